@@ -1,0 +1,14 @@
+using System.Windows.Controls;
+using System.Windows.Markup;
+using QuaneniaSoftware.Windows.Controls.PropertyGrid.Primitives;
+
+namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Editors
+{
+	/// <summary>
+	/// Represents an action that sets a PropertyEditor at a specified index.  This type is typically used in XAML.
+	/// </summary>
+	public class PropertyEditorsModifierActionSet : ListModifierActionSet<PropertyEditor>
+	{
+
+	}
+}

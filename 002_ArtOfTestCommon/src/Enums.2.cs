@@ -1,0 +1,107 @@
+namespace ArtOfTest.Common
+{
+    /// <summary>
+    /// States section of a D2OM tree that contains supported attributes used for 
+    /// URL/D2OM query as well as the type of logic to use for inclusion
+    /// </summary>
+    public enum StringCompareType
+    {
+        /// <summary>
+        /// An exact comparison, taking into account any pattern wild
+        /// cards such as '*'.
+        /// </summary>
+        Exact,
+
+        /// <summary>
+        /// An case insensitive, exact comparison.
+        /// </summary>
+        Same,
+
+        /// <summary>
+        /// A case insensitive, inclusive comparison
+        /// </summary>
+        Contains,
+
+        /// <summary>
+        /// A case insensitive, strict comparison
+        /// </summary>
+        NotContain,
+
+        /// <summary>
+        /// A case insensitive, strict comparison
+        /// </summary>
+        StartsWith,
+
+        /// <summary>
+        /// A case insensitive, strict comparison
+        /// </summary>
+        EndsWith,
+
+        /// <summary>
+        /// A RegEx based comparison
+        /// </summary>
+        RegEx
+    }
+
+    /// <summary>
+    /// An enum of all the different automation technologies that WebAii
+    /// supports.
+    /// </summary>
+    public enum TechnologyType
+    {
+        /// <summary>
+        /// Not a valid technology type.
+        /// </summary>
+        Unknown,
+
+        /// <summary>
+        /// Automation is against pages or controls using
+        /// HTML/DHTML and any browser-supported technology
+        /// </summary>
+        Html,
+
+        /// <summary>
+        /// Automation is against pages or controls contained in
+        /// a Silverlight control.
+        /// </summary>
+        Silverlight,
+    }
+
+    /// <summary>
+    /// An enum of all possible Find node types. This enum is
+    /// maintained central because all TargetElements share
+    /// the common Find logic.
+    /// </summary>
+    public enum ParsedElementType
+    {
+        /// <summary>
+        /// An element that contains textual mixed-content but is not a comment or markup.
+        /// </summary>
+        TextLiteral,
+
+        /// <summary>
+        /// An element within the 
+        /// </summary>
+        Markup,
+
+        /// <summary>
+        /// An element that doesn't have an opening tag
+        /// </summary>
+        OrphanedClosingTag,
+
+        /// <summary>
+        /// An element that is not well formed xml.
+        /// </summary>
+        MalFormed,
+
+        /// <summary>
+        /// An XML comment element
+        /// </summary>
+        Comment,
+
+        /// <summary>
+        /// An DTD element
+        /// </summary>
+        DocType
+    }
+}

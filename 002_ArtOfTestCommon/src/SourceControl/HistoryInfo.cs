@@ -1,0 +1,9 @@
+namespace ArtOfTest.Common.SourceControl
+{
+    /// <summary>
+    /// Provides a history entry.
+    /// </summary>
+    abstract class HistoryInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ArtOfTest.Common.SourceControl
+{
+    /// <summary>
+    /// Provides lock information.
+    /// </summary>
+    abstract class LockInfo
+    {
+    }
+}

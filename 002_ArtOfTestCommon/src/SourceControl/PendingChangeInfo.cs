@@ -1,0 +1,9 @@
+namespace ArtOfTest.Common.SourceControl
+{
+    /// <summary>
+    /// Provides pending change information.
+    /// </summary>
+    abstract class PendingChangeInfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ArtOfTest.Common.SourceControl
+{
+    /// <summary>
+    /// Provides revision information.
+    /// </summary>
+    abstract class RevisionInfo
+    {
+    }
+}

@@ -1,0 +1,168 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using System.Windows.Threading;
+using ArtOfTest.Common.Win32;
+using ArtOfTest.Common.Win32.NativeMethods;
+using Color = System.Drawing.Color;
+using PixelFormat = System.Drawing.Imaging.PixelFormat;
+
+namespace ArtOfTest.Common
+{
+    /// <summary>
+    /// Misc methods and utilitites used throughout the attlib.
+    /// </summary>
+    public static class Utils
+    {
+        /// <summary>
+        /// A single shared instance. Hash objects keep state between calls, so every use is locked.
+        /// </summary>
+        static HashAlgorithm s_HashAlg = HashAlgorithm.Create("SHA1");
+
+        /// <summary>
+        /// Generates a hash of the specified string
+        /// </summary>
+        /// <param name="str">The string to hash.</param>
+        public static string GenerateHash(string str)
+        {
+            string messageDigest;
+
+            lock (s_HashAlg)
+            {
+                byte[] messageBytes = s_HashAlg.ComputeHash(Encoding.UTF8.GetBytes(str));
+                // SHA1 gives 20 bytes, which Base64 encodes as 28 characters.
+                messageDigest = Convert.ToBase64String(messageBytes);
+            }
+
+            return (messageDigest);
+        }
+
+        /// <summary>
+        /// Returns a boolean value specifying whether
+        /// the Operating System is Windows 7 or Later
+        /// </summary>
+        public static bool IsWin7OrLater()
+        {
+            // Version 6.1 and above counts as Windows 7 or later, so 6.0 is excluded and 6.2 or
+            // 7.x is included.
+            return (User32.MajorVersion == 6 && User32.MinorVersion >= 1) || User32.MajorVersion >= 7;
+        }
+
+        /// <summary>
+        /// Returns a boolean value specifying whether
+        /// the Operating System is Vista or Later
+        /// </summary>
+        public static bool IsVistaOrLater()
+        {
+            return User32.MajorVersion >= 6;
+        }
+
+        /// <summary>
+        /// Takes ownership of original and disposes it. cutArea is given in the same screen
+        /// coordinates as originalRects.
+        /// </summary>
+        internal static Bitmap CropBitmap(Bitmap original, Rectangle originalRects, Rectangle cutArea)
+        {
+            //correct area and viewArea
+            if (!originalRects.Contains(cutArea))
+            {
+                // The crop is clipped to the source bounds. An area with no overlap becomes empty.
+                cutArea = Rectangle.Intersect(originalRects, cutArea);
+            }
+
+            Bitmap bit = original;
+            Bitmap cropedBit = null;
+
+            // this check avoids creating a Bitmap instance with zero width and/or height
+            if (cutArea.Width >= 1 && cutArea.Height >= 1)
+            {
+                cropedBit = new Bitmap(cutArea.Width, cutArea.Height);
+            }
+            else
+            {
+                // Falls back to a 1x1 bitmap because Bitmap rejects a zero width or height.
+                cropedBit = new Bitmap(1, 1);
+            }
+
+            Graphics gr = Graphics.FromImage(cropedBit);
+
+            // Since cutArea is relative to Screen we need to make it relative to the originalRects
+            // so the image (which is already cropped to window bounds) is cropped correctly
+            cutArea.X -= originalRects.X;
+            cutArea.Y -= originalRects.Y;
+
+            gr.DrawImage(bit,
+                         new Rectangle(0, 0, cutArea.Width, cutArea.Height),
+                         cutArea,
+                         GraphicsUnit.Pixel);
+            bit.Dispose();
+            gr.Dispose();
+
+            return cropedBit;
+        }
+
+        internal static System.Windows.Media.Color ConvertToMediaColor(System.Drawing.Color color)
+        {
+            return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
+        }
+
+        internal static Byte[] ImageToByteArray(System.Drawing.Image image)
+        {
+            MemoryStream ms = new MemoryStream();
+            // RawFormat keeps the encoding the image was loaded with.
+            image.Save(ms, image.RawFormat);
+
+            // ToArray still works after Close on a MemoryStream.
+            ms.Close();
+            return ms.ToArray();
+        }
+
+        internal static System.Windows.Media.Imaging.BitmapSource BitmapToSource(System.Drawing.Bitmap bitmap)
+        {
+            // GetHbitmap creates a GDI handle that this method does not release.
+            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+        }
+
+        internal static BitmapImage GetBitmapImage(MemoryStream stream)
+        {
+            try
+            {
+                BitmapImage bitmap = new BitmapImage();
+                bitmap.BeginInit();
+                // Rewound because a stream that was just written to sits at its end.
+                stream.Seek(0, SeekOrigin.Begin);
+
+                bitmap.CacheOption = BitmapCacheOption.Default;
+                // Decodes to a fixed 400x250, which ignores the source aspect ratio.
+                bitmap.DecodePixelWidth = 400;
+                bitmap.DecodePixelHeight = 250;
+
+                bitmap.StreamSource = stream;
+                bitmap.EndInit();
+
+                return bitmap;
+            }
+            catch (ObjectDisposedException ex)
+            {
+                // Log exception message and continue
+                TraceInfo.TraceException(ex, "Exception loading image from resource file");
+                return null;
+            }
+        }
+        /// <summary>
+        /// Swaps 1st and 2nd
+        /// </summary>
+        internal static void Swap<T>(ref T lhs, ref T rhs)
+        {
+            T temp;
+            temp = lhs;
+            lhs = rhs;
+            rhs = temp;
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace ArtOfTest.Common.Design
+{
+    /// <summary>
+    /// Execution type
+    /// </summary>
+	public enum ExecutionType
+	{
+		/// <summary>
+		/// Implicit values follow declaration order; append new kinds at the end.
+		/// </summary>
+		QuickExecution,
+		RunToStepExecution,
+		RunFromStepExecution,
+		RunSelectedExecution,
+		VisualStudioExecution,
+        ManualExecution,
+        Recapture
+	}
+}

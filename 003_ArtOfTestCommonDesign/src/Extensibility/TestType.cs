@@ -1,0 +1,17 @@
+namespace ArtOfTest.Common.Design.Extensibility
+{
+    /// <summary>
+    /// Specifies the kind of application a test targets.
+    /// </summary>
+    public enum TestType
+    {
+        /// <summary>
+        /// A web application.
+        /// </summary>
+        Web = 0,
+        /// <summary>
+        /// A WPF application.
+        /// </summary>
+        Wpf = 1,
+    }
+}

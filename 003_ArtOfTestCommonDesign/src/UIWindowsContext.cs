@@ -1,0 +1,21 @@
+namespace ArtOfTest.Common.Design
+{
+    /// <summary>
+    /// used by the UserInterface to determine which tabs and behaviors are valid
+    /// at any given time.
+    /// </summary>
+    public enum UIWindowsContext
+    {
+        /// <summary>
+        /// Explicit values; keep existing numbers when adding contexts.
+        /// </summary>
+        Project = 0,
+        Record = 1,
+        TestLists = 2,
+        Results = 3,
+        Help = 4,
+        Welcome = 5,
+		Shared = 6,
+		Reports = 7
+    }
+}

@@ -1,0 +1,25 @@
+using ArtOfTest.Common.Design.Exceptions;
+using ArtOfTest.Common.Serialization;
+using ArtOfTest.WebAii.Design.Execution.ProxyClasses.Interfaces;
+using Newtonsoft.Json;
+using System;
+
+namespace ArtOfTest.WebAii.Design.Execution.ProxyClasses
+{
+    [Serializable]
+    public class ProxyExecutionException : ExecutionException, IProxyClass
+    {
+        public string SerializedBaseClass { get; set; }
+
+        public XmlStoreNode XmlStoreNode { get; set; }
+
+        public string XmlLabel { get; set; }
+
+        /// <summary>
+        /// Left empty so loading does not fill the base state.
+        /// </summary>
+        public override void LoadFrom(XmlStoreNode store)
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
+{
+    /// <summary>
+    /// Defines how a drop down option is selected
+    /// </summary>
+    enum SelectDropDownType
+    {
+        /// <summary>
+        /// Picks which option property is matched when a drop down selection is replayed.
+        /// </summary>
+        ByIndex,
+        ByValue,
+        ByText
+    }
+}

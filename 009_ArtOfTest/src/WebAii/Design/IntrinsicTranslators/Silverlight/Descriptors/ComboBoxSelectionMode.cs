@@ -1,0 +1,16 @@
+using System.Runtime.Serialization;
+
+namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
+{
+    /// <summary>
+    /// Choose a combo box item by position or by its text.
+    /// </summary>
+    public enum ComboBoxSelectionMode
+    {
+        [EnumMember]
+        ByIndex = 0,
+
+        [EnumMember]
+        ByText = 1
+    }
+}

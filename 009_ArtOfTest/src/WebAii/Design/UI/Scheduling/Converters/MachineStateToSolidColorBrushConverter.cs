@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Windows.Data;
+using System.Windows.Media;
+using Telerik.TestStudio.Shared.Communication.Transports;
+
+namespace ArtOfTest.WebAii.Design.UI.Scheduling.Converters
+{
+    public class MachineStateToSolidColorBrushConverter : IValueConverter
+    {
+        private static readonly IDictionary<MachineState, SolidColorBrush> MachineStateColors = new Dictionary<MachineState, SolidColorBrush>
+        {
+            { MachineState.Online, new SolidColorBrush(Colors.Green) },
+            { MachineState.Offline, new SolidColorBrush(Colors.Red) }
+        };
+
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (!(value is MachineState))
+            {
+                throw new ArgumentException(string.Format("Value of type {0} cannot be converted to MachineState!", value?.GetType()));
+            }
+            
+            var stateValue = (MachineState) value;
+            // Faulted is deliberately shown in the Online colour; every other state, including any
+            // new enum member, gets the Offline brush, so the dictionary lookup never misses.
+            return stateValue == MachineState.Online || stateValue == MachineState.Faulted
+                ? MachineStateColors[MachineState.Online]
+                : MachineStateColors[MachineState.Offline];
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using ArtOfTest.Common.Design.Controls;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels;
+using ArtOfTest.WebAii.Design.UI.TestLists;
+using Telerik.TestingFramework.Controls.WPF;
+using Telerik.TestingFramework.Controls.WPF.KnownBrushes;
+using TelerikTestingFrameworkControls;
+
+namespace ArtOfTest.WebAii.Design.UI.Scheduling
+{
+    /// <summary>
+    /// Raised to ask a parent to show the given control as its child view.
+    /// </summary>
+    public delegate void SwitchChildViewEventHandler(object sender, UserControl control);
+}

@@ -1,0 +1,125 @@
+using System;
+
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Design.UI.RecordingSurface;
+using ArtOfTest.WebAii.Design.Execution;
+using ArtOfTest.Common.Design.UI;
+
+namespace ArtOfTest.WebAii.Design.RemoteRecorder
+{
+    /// <summary>
+    /// Handles commands sent by the host. _userSettings and _rsm must be set before any of them is
+    /// called, or they throw NullReferenceException.
+    /// </summary>
+    public abstract class InternetExplorerHtmlRecorderHostEventCallbacks : IHtmlRecorderHostEventCallbacks
+    {
+        internal UserSettings _userSettings;
+        internal WebRecordingSurfaceManager _rsm;
+
+        public void UserSettingsChanged(UserSettings settings)
+        {
+            // Copies into the existing object so holders of that instance see the change.
+            _userSettings.CopyFrom(settings);
+        }
+
+        public void TranslatorGroupEnabledChanged(string groupName)
+        {
+            TraceInfo.Trace("RemoteRecorder.TranslatorGroupEnabledChanged called for " + groupName);
+
+            // The group name is only used to find the group; its Enabled state is flipped, not set
+            // to a given value. A name with no match does nothing.
+            foreach (TranslatorGroup group in _rsm.TranslationManager.TranslatorGroups)
+            {
+                if (group.Name.Equals(groupName))
+                {
+                    group.Enabled = !group.Enabled;
+                    TraceInfo.Trace("RemoteRecorder.TranslatorGroupEnabledChanged for '" + groupName + "' to '" + (group.Enabled ? "Enabled" : "Disabled") + "'!");
+                    return;
+                }
+            }
+        }
+
+        public void LocateInDom(ElementDescriptor element, bool forceDomVisible)
+        {
+            try
+            {
+                // Refreshes the DOM tree first so the descriptor can be resolved against the
+                // current page.
+                if (!this._rsm.Recorder.IsDomLoaded)
+                {
+                    this._rsm.Recorder.DesignerBrowser.RefreshDomTree();
+                }
+
+                ArtOfTest.Common.ITargetElement target = ExecutionUtils.GetITargetElementFromDescriptor(this._rsm.Recorder.DesignerBrowser, element);
+
+                if (target != null)
+                {
+
+                    // The surface manager's UI work must run on its own UI thread; Invoke waits
+                    // until it has finished.
+                    this._rsm.UIThread.Invoke((Action)delegate()
+                        {
+                            _rsm.LocateInDOM(target);
+                        });
+                }
+            }
+            catch (Exception ex)
+            {
+                // Any failure, including one raised on the UI thread, is shown to the user instead
+                // of going back to the host.
+                MessageBoxes.ShowErrorDialog("Unable to locate element in the DOM. Error: " + ex.Message);
+            }
+        }
+
+        public void HighlightOnSurface(ElementDescriptor element, bool forceSurfaceVisible)
+        {
+            // Unlike LocateInDom, failures here are not caught and go back to the caller.
+            if (!this._rsm.Recorder.IsDomLoaded)
+            {
+                this._rsm.Recorder.DesignerBrowser.RefreshDomTree();
+            }
+
+            ArtOfTest.Common.ITargetElement target =
+                ExecutionUtils.GetITargetElementFromDescriptor(this._rsm.Recorder.DesignerBrowser, element);
+
+            if (target != null)
+            {
+
+                this._rsm.UIThread.Invoke(
+                    (Action)delegate()
+                        {
+                            // Highlighting is switched on first so the highlighted element is
+                            // shown.
+                            this._rsm.NavigationBar.DoToggleHighlighting(true);
+                            this._rsm.HighlightElement(new System.Collections.Generic.List<ArtOfTest.Common.ITargetElement>() { target }, false);
+                        });
+            }
+            else
+                _rsm.Notify("Can't find Element on Page");
+        }
+
+        public void ToggleRecording(bool enable)
+        {
+            TraceInfo.Trace("RemoteRecorder.ToggleRecording called from Host");
+
+            this._rsm.UIThread.Invoke((Action)delegate()
+                        {
+                            // The listener flag is the inverse of the recording flag, so events
+                            // are only captured while recording.
+                            this._rsm.IsRecording = enable;
+                            this._rsm.Recorder.DisableListeners = !enable;
+
+                            this._rsm.NavigationBar.DoToggleRecording(enable);
+                            if (enable)
+                            {
+                                // Reinitializes the current document when recording starts, so it
+                                // picks up the page as it is now.
+                                this._rsm.Recorder.InitializeDocument();
+                            }
+                        });
+        }
+    }
+}

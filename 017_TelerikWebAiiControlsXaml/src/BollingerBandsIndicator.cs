@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using Color = ArtOfTest.WebAii.Silverlight.UI.Color;
+using Point = ArtOfTest.WebAii.Silverlight.UI.Point;
+using PathFigure = ArtOfTest.WebAii.Silverlight.UI.PathFigure;
+using System.Linq;
+using PathGeometry = ArtOfTest.WebAii.Silverlight.UI.PathGeometry;
+using SolidColorBrush = ArtOfTest.WebAii.Silverlight.UI.SolidColorBrush;
+
+namespace Telerik.WebAii.Controls.Xaml
+{
+    /// <summary>
+    /// Adds accessors for the second entry of Paths, so the rendered series must have at least two
+    /// paths.
+    /// </summary>
+    public class BollingerBandsIndicator : ContinuousSeriesBase
+    {
+        #region Fields
+
+        private Color secondIndicatorColor;
+        private List<Point> secondIndicatorPointsCollection;
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets the second Bollinger Bands indicator paths figures
+        /// </summary>
+        public List<PathFigure> SecondIndicatorFigures
+        {
+            get
+            {
+                // The path data must be a PathGeometry. Any other geometry makes the cast null,
+                // and reading Figures then throws.
+                return (this.Paths[1].Data as PathGeometry).Figures;
+            }
+        }
+
+        /// <summary>
+        /// Gets the color of the second Bollinger Bands indicator 
+        /// </summary>
+        public Color SecondIndicatorColor
+        {
+            get
+            {
+                var absColor = this.Paths[1].Stroke as SolidColorBrush;
+                // The colour is read again on every call. The field only keeps the last value
+                // read.
+                this.secondIndicatorColor = absColor != null ? absColor.Color : null;
+
+                return this.secondIndicatorColor;
+            }
+        }
+
+        /// <summary>
+        /// Gets a string with descriptive value of the Bollinger Bands indicator's  color
+        /// </summary>
+        public string SecondIndicatorColorValue
+        {
+            get { return Helper.GetColorRGBPatternValue(this.SecondIndicatorColor); }
+        }
+
+        /// <summary>
+        /// Gets a list of Points consisting of the x and y coordinates of the second Bollinger Bands indicator path's vertices
+        /// </summary>
+        public List<Point> SecondIndicatorPointsCollection
+        {
+            get
+            {
+                if (this.secondIndicatorPointsCollection == null)
+                {
+                    // Only the first figure is used, and it is cached on first read. Later changes
+                    // to the path are not picked up by this object.
+                    this.secondIndicatorPointsCollection = GetPoints(SecondIndicatorFigures[0]).ToList();
+                }
+
+                return this.secondIndicatorPointsCollection;
+            }
+        }
+
+        #endregion
+
+        #region Miscellaneous
+
+        /// <summary>
+        /// Returns the XAML tag for this control. You will need this when finding 
+        /// an element using Find.ByXPath.
+        /// </summary>
+        public override string XamlTag
+        {
+            get { return "bollingerbandsindicator"; }
+        }
+
+        /// <summary>
+        /// Associates a new reference object with this control proxy object
+        /// </summary>
+        public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
+        {
+            // ALWAYS call base.
+            base.AssignReference(reference);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,36 @@
+using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Design.Execution;
+using ArtOfTest.WebAii.Extensions;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Silverlight.UI;
+
+namespace Telerik.WebAii.Controls.Xaml
+{
+    /// <summary>
+    /// Chart's horizontal stripLines2d.
+    /// </summary>
+    public class ChartHorizontalStripLines2D : ContentControl
+    {
+        #region Overrides
+        /// <summary>
+        /// Gets control's xaml tag.
+        /// </summary>
+        public override string XamlTag
+        {
+            // Container for the striplines, found by part name from ChartArea; it reads no colours
+            // itself.
+            get { return "horizontalstriplines2d"; }
+        }
+
+        /// <summary>
+        /// Assigns the given reference to the current instance.
+        /// </summary>
+        public override void AssignReference(AutomationReference reference)
+        {
+            // Only the base assignment runs; nothing is cached here.
+            base.AssignReference(reference);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,37 @@
+using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Design.Execution;
+using ArtOfTest.WebAii.Extensions;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Silverlight.UI;
+using XamlCast = ArtOfTest.WebAii.Silverlight.FrameworkElement;
+
+namespace Telerik.WebAii.Controls.Xaml
+{
+    /// <summary>
+    /// Chart's vertical stripLines2d.
+    /// </summary>
+    public class ChartVerticalStripLines2D : ContentControl
+    {
+
+        #region Overrides
+        /// <summary>
+        /// Gets control's xaml tag.
+        /// </summary>
+        public override string XamlTag
+        {
+            // Container for the vertical striplines, found by part name from ChartArea.
+            get { return "verticalstriplines2d"; }
+        }
+
+        /// <summary>
+        /// Assigns the given reference to the current instance.
+        /// </summary>
+        public override void AssignReference(AutomationReference reference)
+        {
+            // Only the base assignment runs; nothing is cached here.
+            base.AssignReference(reference);
+        }
+        #endregion
+    }
+}

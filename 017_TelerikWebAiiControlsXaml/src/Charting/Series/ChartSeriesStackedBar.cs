@@ -1,0 +1,93 @@
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Silverlight.UI;
+
+namespace Telerik.WebAii.Controls.Xaml.Charting.Series
+{
+    /// <summary>
+    /// ChartSeriesStackedBar automation peer
+    /// </summary>
+    public class ChartSeriesStackedBar : ChartSeriesBar
+    {
+        #region Fields
+        /// <summary>
+        /// These fields are declared on this class, so Color, BarWidth and BarHeight here return
+        /// the values captured below.
+        /// </summary>
+        private Color color;
+        private double barWidth;
+        private double barHeight;
+        #endregion
+
+        #region Constructor
+        public ChartSeriesStackedBar() : base() { }
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets the color of the <see cref="StackedBarSeries"/>
+        /// </summary>
+        public Color Color
+        {
+            get { return color; }
+        }
+
+        /// <summary>
+        /// Gets the color value of the <see cref="StackedBarSeries"/> in the form '#AARRGGBB'
+        /// </summary>
+        public string StackedBarSeriesColorValue
+        {
+            get
+            {
+                // Formats the colour captured at reference time.
+                return Helper.GetColorRGBPatternValue(this.Color);
+            }
+        }
+
+        /// <summary>
+        /// Gets the Width of the <see cref="StackedBar"/>.
+        /// </summary>
+        public double BarWidth
+        {
+            get { return barWidth; }
+        }
+
+        /// <summary>
+        /// Gets the Height of the <see cref="StackedBar"/>.
+        /// </summary>    
+        public double BarHeight
+        {
+            get { return barHeight; }
+        }
+
+        /// <summary>
+        /// gets the Xaml tag
+        /// </summary>
+        public override string XamlTag
+        {
+            get
+            {
+                return "stackedbar";
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Overriden AssignReference method that captures information about this control.
+        /// </summary>
+        /// <param name="reference">The new reference to be assigned to this peer.</param>
+        public override void AssignReference(AutomationReference reference)
+        {
+            base.AssignReference(reference);
+            // PART_DefiningGeometry is read as a Rectangle after the base call, and its fill and
+            // size are captured once.
+            var definingRectangle = this.Find.ByName<Rectangle>("PART_DefiningGeometry");
+
+            // Determine the Series color
+            var definingGeometry = definingRectangle.Fill as SolidColorBrush;
+            // A non-solid fill yields a null Color instead of an exception.
+            this.color = definingGeometry == null ? null : definingGeometry.Color;
+            this.barWidth = definingRectangle.Width;
+            this.barHeight = definingRectangle.Height;
+        }
+    }
+}

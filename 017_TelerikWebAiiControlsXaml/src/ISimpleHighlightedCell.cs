@@ -1,0 +1,29 @@
+namespace Telerik.WebAii.Controls.Xaml
+{
+	#region Imports
+
+	using System.Windows.Forms;
+
+	using ArtOfTest.Common;
+	using ArtOfTest.WebAii.Core;
+	using ArtOfTest.WebAii.Design;
+	using ArtOfTest.WebAii.Controls;
+	using ArtOfTest.WebAii.Controls.Xaml;
+    using ArtOfTest.WebAii.SLExtensions;
+    using ArtOfTest.WebAii.Silverlight;
+    using ArtOfTest.WebAii.Silverlight.UI;
+	using ArtOfTest.WebAii.Controls.HtmlControls;
+
+	using Button = ArtOfTest.WebAii.Silverlight.UI.Button;
+
+	#endregion
+
+	/// <summary>
+	/// Same members as ISimpleCell, kept as a separate type.
+	/// </summary>
+	public interface ISimpleHighlightedCell : IControl
+	{
+        string CellText { get; }
+        void Select();
+    }
+}

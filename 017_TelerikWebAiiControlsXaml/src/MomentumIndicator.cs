@@ -1,0 +1,25 @@
+namespace Telerik.WebAii.Controls.Xaml
+{
+    public class MomentumIndicator : ContinuousSeriesBase
+    {
+        /// <summary>
+        /// Returns the XAML tag for this control. You will need this when finding 
+        /// an element using Find.ByXPath.
+        /// </summary>
+        public override string XamlTag
+        {
+            // The XAML tag is the class name in lower case. Find.ByXPath must use this exact
+            // string.
+            get { return "momentumindicator"; }
+        }
+
+        /// <summary>
+        /// Associates a new reference object with this control proxy object
+        /// </summary>
+        public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
+        {
+            // ALWAYS call base.
+            base.AssignReference(reference);
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using ArtOfTest.WebAii.Silverlight.UI;
+using System.Collections.Generic;
+using ArtOfTest.WebAii.Silverlight;
+
+namespace Telerik.WebAii.Controls.Xaml
+{
+	/// <summary>
+	/// The panel of value cells. Cells and AllCells fill the same cached list.
+	/// </summary>
+	public class RadPivotCellPanel : Control,IRadPivotCellPanel
+	{
+		private IList<IRadPivotCell> cells; 
+
+
+		public RadPivotCellPanel()
+		{
+		}
+
+		public override string XamlTag
+		{
+			get
+			{
+				return "pivotcellspanel";
+			}
+		}
+
+		public IList<IRadPivotCell> Cells
+		{
+			get
+			{
+				// Whichever of Cells or AllCells is read first decides what the shared list holds
+				// for the life of this instance.
+				if(cells == null)
+				{
+					cells = new List<IRadPivotCell>();
+					foreach (FrameworkElement c in Children) 
+					{
+						// Only visible cells are kept here.
+						if(c.CastAs<TextBlock>().IsVisible)
+							cells.Add(c.CastAs<Telerik.WebAii.Controls.Xaml.RadPivotCell>());
+					}
+				}
+					return cells;
+			}
+		}
+
+		public IList<IRadPivotCell> AllCells
+		{
+			get
+			{
+				if(cells == null)
+				{
+					cells = new List<IRadPivotCell>();
+					foreach (FrameworkElement c in Children) 
+					{
+						cells.Add(c.CastAs<Telerik.WebAii.Controls.Xaml.RadPivotCell>());
+					}
+				}
+					return cells;
+			}
+		}
+	}
+}

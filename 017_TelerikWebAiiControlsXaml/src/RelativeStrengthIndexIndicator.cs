@@ -1,0 +1,25 @@
+namespace Telerik.WebAii.Controls.Xaml
+{
+    public class RelativeStrengthIndexIndicator : ContinuousSeriesBase
+    {
+        /// <summary>
+        /// Returns the XAML tag for this control. You will need this when finding 
+        /// an element using Find.ByXPath.
+        /// </summary>
+        public override string XamlTag
+        {
+            // The tag is the class name in lower case. Queries through Find.ByXPath must spell it
+            // exactly this way.
+            get { return "relativestrengthindexindicator"; }
+        }
+
+        /// <summary>
+        /// Associates a new reference object with this control proxy object
+        /// </summary>
+        public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
+        {
+            // ALWAYS call base.
+            base.AssignReference(reference);
+        }
+    }
+}

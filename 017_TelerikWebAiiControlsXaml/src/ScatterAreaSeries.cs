@@ -1,0 +1,123 @@
+using System.Collections.Generic;
+using System.Linq;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Silverlight.UI;
+
+namespace Telerik.WebAii.Controls.Xaml
+{
+    /// <summary>
+    /// Wrapper for a scatter area series. The fill comes from the second entry of Paths, so at
+    /// least two paths must be present.
+    /// </summary>
+    public class ScatterAreaSeries : ContinuousSeriesBase
+    {
+        Color areaColor;
+        List<Point> secondPolylinePointsCollection; 
+        public ScatterAreaSeries()
+            : base()
+        {
+        }
+
+        public int ZIndex
+        {
+            // This is the Canvas.ZIndex attached value. Higher values are drawn over lower ones.
+            get { return this.GetAttachedProperty<int>("System.Windows.Controls.Canvas", "ZIndex"); }
+        }
+
+        public Color AreaColor
+        {
+            get
+            {
+                // If there is no fill, or the fill is not a solid brush, this returns null instead
+                // of throwing.
+                var brush = ((Shape)Paths[1]).Fill as SolidColorBrush;
+                return this.areaColor = (brush == null ? null : brush.Color);
+            }
+        }
+
+        public string AreaSeriesColorValue
+        {
+            get
+            {
+                return Helper.GetColorRGBPatternValue(this.AreaColor);
+            }
+        }
+
+        public IList<ChartViewEllipsePointMark> EllipsePointMarks
+        {
+            get
+            {
+                // Each read searches the element tree again and builds a new list, so the result
+                // follows the current rendering.
+                return this.Find.AllByType<Ellipse>().Select(ellipse => new ChartViewEllipsePointMark(ellipse)).ToList();
+            }
+        }
+
+        public IList<ChartViewRectanglePointMark> RectanglePointMarks
+        {
+            get
+            {
+                return this.Find.AllByType<Rectangle>().Select(rectangle => new ChartViewRectanglePointMark(rectangle)).ToList();
+            }
+        }
+
+        public List<PathFigure> AreaFigures
+        {
+            get
+            {
+                // The cast yields null if the second path's data is not a PathGeometry, and
+                // reading Figures then throws.
+                return (this.Paths[1].Data as PathGeometry).Figures;
+            }            
+        }
+
+        public List<Point> ScatterAreaPointsCollection
+        {
+            get
+            {
+                // This is filled on first read and kept for the object's life. Later redraws are
+                // not reflected.
+                if (this.secondPolylinePointsCollection == null)
+                {
+                    this.secondPolylinePointsCollection = this.GetPoints(this.AreaFigures[0]).ToList();
+                }
+                return this.secondPolylinePointsCollection;
+            }
+        }
+
+        public int EllipsePointMarksCount
+        {
+            get
+            {
+                // Returns one less than the number found: 6 ellipses give 5, none gives -1.
+                return EllipsePointMarks.Count - 1;
+            }
+        }
+
+        public int RectanglePointMarksCount
+        {
+            get
+            {
+                // Uses the same one-less offset as the ellipse count.
+                return RectanglePointMarks.Count - 1;
+            }
+        }
+
+        #region XAML Tag
+
+        public override string XamlTag
+        {
+            get
+            {
+                return "scatterareaseries";
+            }
+        }
+
+        #endregion XAML Tag
+
+        public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
+        {
+            base.AssignReference(reference);            
+        }
+    }
+}

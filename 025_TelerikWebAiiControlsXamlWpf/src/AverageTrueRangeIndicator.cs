@@ -1,0 +1,42 @@
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.WebAii.Controls.Xaml.Wpf;
+using Telerik.WebAii.Controls.Xaml;
+
+namespace Telerik.WebAii.Controls.Xaml.Wpf
+{
+	/// <summary>
+	/// Represents a AverageTrueRange
+	/// </summary>
+	public class AverageTrueRangeIndicator : ContinuousSeriesBase
+	{
+		#region Constructors
+
+		/// <summary>
+		/// Default Constructor
+		/// </summary>
+		public AverageTrueRangeIndicator() {}
+		#endregion
+
+		#region XamlTag
+		/// <summary>
+		/// Lower-case tag used to locate this indicator element by type.
+		/// </summary>
+		public override string XamlTag
+		{
+			get { return "averagetruerangeindicator"; }
+		}
+		#endregion
+		
+		#region Methods
+		/// <summary>
+		/// Only binds through the base, so all readings are inherited.
+		/// </summary>
+		public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
+        {
+			base.AssignReference(reference);
+			
+        }
+		#endregion
+	}
+}

@@ -1,0 +1,28 @@
+using ArtOfTest.WebAii.Silverlight;
+using Telerik.WebAii.Controls.Xaml.Wpf.Common.TelerikDynamicClasses;
+
+namespace Telerik.WebAii.Controls.Xaml.Wpf.FileDialogs
+{
+    using System.Linq;
+
+   using Telerik.WebAii.Controls.Xaml.Wpf;
+
+    using Telerik.WebAii.Controls.Xaml.Wpf.Common;
+
+    using ArtOfTest.WebAii.Controls.Xaml.Wpf;
+
+    /// <summary>
+    /// Open folder variant; it exposes only the open button and no read-only checkbox.
+    /// </summary>
+    public class RadOpenFolderDialog : RadFileDialog
+    {
+        public RadOpenFolderDialog()
+        {
+        }
+
+        public RadButton OpenButton
+        {
+            get { return OperationsPane.Find.AllByName<RadButton>("OpenButton").FirstOrDefault(); }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using ArtOfTest.WebAii.Silverlight;
+using Telerik.WebAii.Controls.Xaml.Wpf.Common.TelerikDynamicClasses;
+
+namespace Telerik.WebAii.Controls.Xaml.Wpf.FileDialogs
+{
+    using System.Linq;
+
+   using Telerik.WebAii.Controls.Xaml.Wpf;
+
+    using Telerik.WebAii.Controls.Xaml.Wpf.Common;
+
+    using ArtOfTest.WebAii.Controls.Xaml.Wpf;
+
+    /// <summary>
+    /// Save variant, which adds the save button and the file type filter combo box.
+    /// </summary>
+    public class RadSaveFileDialog : RadFileDialog
+    {
+        public RadSaveFileDialog()
+        {
+        }
+
+        public RadButton SaveButton
+        {
+            get { return OperationsPane.Find.AllByName<RadButton>("SaveButton").FirstOrDefault(); }
+        }
+        
+        public RadComboBox FilterComboBox
+        {
+            get { return OperationsPane.Find.AllByName<RadComboBox>("PART_FilterComboBox").FirstOrDefault(); }
+        }
+        
+    }
+}

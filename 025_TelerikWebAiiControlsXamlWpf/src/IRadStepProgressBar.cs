@@ -1,0 +1,26 @@
+using ArtOfTest.WebAii.Silverlight;
+using Telerik.WebAii.Controls.Xaml.Wpf.Common.TelerikDynamicClasses;
+
+namespace Telerik.WebAii.Controls.Xaml.Wpf
+{
+    using System.Collections.Generic;
+
+
+    using Telerik.WebAii.Controls.Xaml.Wpf;
+
+    using Telerik.WebAii.Controls.Xaml.Wpf.Common;
+
+    using ArtOfTest.WebAii.Controls.Xaml.Wpf;
+
+    using ArtOfTest.WebAii.Controls.Xaml;
+
+    /// <summary>
+    /// Step progress bar contract; SelectedIndex can be both read and set.
+    /// </summary>
+    public interface IRadStepProgressBar : IContentControl
+    {
+        int SelectedIndex { get; set; }
+
+        List<RadStepProgressBarItem> Items { get; }
+    }
+}

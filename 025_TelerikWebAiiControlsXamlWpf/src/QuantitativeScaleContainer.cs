@@ -1,0 +1,83 @@
+namespace Telerik.WebAii.Controls.Xaml.Wpf
+{
+    using ArtOfTest.WebAii.Controls.Xaml.Wpf;
+    using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
+
+    public class QuantitativeScaleContainer : ArtOfTest.WebAii.Controls.Xaml.Wpf.Control
+    {
+        private IList<HorizontalLabelTick> cacheHorizontalLabelTickList;
+        private IList<VerticalLabelTick> cacheVerticalLabelTickList;
+
+        public QuantitativeScaleContainer()
+        {
+        }
+
+        /// <summary>
+        /// The list is built on first use and then cached, so ticks added later are not seen by
+        /// this instance.
+        /// </summary>
+        public IList<HorizontalLabelTick> HorizontalLabelTickList
+        {
+            get
+            {
+                if (this.cacheHorizontalLabelTickList == null)
+                {
+                    // Returns null, not an empty list, when no PositioningScalePanel exists; the
+                    // cache stays empty in that case, so the search runs again on the next call.
+                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> list = base.Find.AllByType("PositioningScalePanel");
+                    if (list.Count == 0)
+                    {
+                        return null;
+                    }
+                    // Every child of the first panel is cast to a tick, whatever its actual type.
+                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> children = list[0].Children;
+                    List<HorizontalLabelTick> list2 = new List<HorizontalLabelTick>();
+                    foreach (ArtOfTest.WebAii.Silverlight.FrameworkElement element2 in children)
+                    {
+                        list2.Add(element2.CastAs<HorizontalLabelTick>());
+                    }
+                    this.cacheHorizontalLabelTickList = list2;
+                }
+                return this.cacheHorizontalLabelTickList;
+            }
+        }
+
+        public IList<VerticalLabelTick> VerticalLabelTickList
+        {
+            get
+            {
+                // Same caching and null rule as the horizontal list, over the same panel.
+                if (this.cacheVerticalLabelTickList == null)
+                {
+                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> list = base.Find.AllByType("PositioningScalePanel");
+                    if (list.Count == 0)
+                    {
+                        return null;
+                    }
+                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> children = list[0].Children;
+                    List<VerticalLabelTick> list2 = new List<VerticalLabelTick>();
+                    foreach (ArtOfTest.WebAii.Silverlight.FrameworkElement element2 in children)
+                    {
+                        list2.Add(element2.CastAs<VerticalLabelTick>());
+                    }
+                    this.cacheVerticalLabelTickList = list2;
+                }
+                return this.cacheVerticalLabelTickList;
+            }
+        }
+
+        public override string XamlTag
+        {
+            get
+            {
+                return "quantitativescalecontainer";
+            }
+        }
+
+        public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
+        {
+            base.AssignReference(reference);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using ArtOfTest.Common;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Controls.Xaml;
+
+using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Popups;
+
+namespace Telerik.WebAii.Controls.Xaml.Wpf
+{
+    /// <summary>
+    /// Provides access to a/an RadDiagramToolboxGroup control in your WPF applications. Automation 
+    /// support is provided at all levels including: navigation, events, actions, verifications, and 
+    /// design-time designers. <seealso cref="IRadDiagramToolboxGroup"/>
+    /// </summary>
+    public class RadDiagramToolboxGroup : ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentControl, IRadDiagramToolboxGroup
+    {
+    }
+}

@@ -1,0 +1,44 @@
+using Telerik.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Controls;
+using ArtOfTest.WebAii.Design.Execution;
+using ArtOfTest.WebAii.Silverlight.UI.Charting;
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Controls.Xaml.Telerik;
+using ArtOfTest.WebAii.ObjectModel;
+using ArtOfTest.Common;
+using ArtOfTest.Common.UnitTesting;
+using ArtOfTest.WebAii.Silverlight.Input;
+using ArtOfTest.WebAii.Silverlight.UI.Media;
+using ArtOfTest.WebAii.Win32.Input;
+
+namespace Telerik.WebAii.Controls.Xaml.Wpf
+{
+    /// <summary>
+    /// RadNavigationView - Element Names
+    /// </summary>
+    public class RadNavigationViewElementNames
+    {
+        /// <summary>
+        /// The value of the "PaneToggleButton" property
+        /// </summary>
+        public const string PaneToggleButtonName = "PaneToggleButton";
+
+        /// <summary>
+        /// The value of the "PART_PaneRoot" property
+        /// </summary>
+        public const string PaneRootName = "PART_PaneRoot";
+
+        /// <summary>
+        /// The value of the "PART_ScrollViewer" property
+        /// </summary>
+        public const string ScrollViewerName = "PART_ScrollViewer";
+
+        /// <summary>
+        /// The value of the "PART_FlyoutOverlay" property
+        /// </summary>
+        public const string FlyoutOverlayName = "PART_FlyoutOverlay";
+    }
+}

@@ -1,0 +1,45 @@
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Controls.Xaml.Wpf;
+using ArtOfTest.WebAii.Silverlight;
+
+namespace Telerik.WebAii.Controls.Xaml.Wpf
+{
+    /// <summary>
+    /// Represents a Silverlight ShadeControl control.
+    /// </summary>
+    public class ShadeControl : ContentControl
+    {
+        #region Constructor
+        /// <summary>
+        /// Initializes a new instance of the ShadeControl class.
+        /// </summary>
+        public ShadeControl()
+        {
+        }
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Gets the root XAML tag of the control.
+        /// </summary>
+        public override string XamlTag
+        {
+            get
+            {
+                // Tag used to match this wrapper to shade elements in the tree.
+                return "shadecontrol";
+            }
+        }
+        #endregion    
+
+        /// <summary>
+        /// Assigns reference of the actual element in the web page to the current ShadeControl.
+        /// </summary>
+        /// <param name="reference"></param>
+        public override void AssignReference(AutomationReference reference)
+        {
+            base.AssignReference(reference);
+        }
+    }
+}

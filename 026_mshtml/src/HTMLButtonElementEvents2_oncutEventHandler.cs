@@ -1,0 +1,14 @@
+namespace mshtml
+{
+	using System.Diagnostics.CodeAnalysis;
+	using System.Runtime.InteropServices;
+	using System.Runtime.InteropServices.ComTypes;
+	using System.Security.Permissions;
+
+	/// <summary>
+	/// Returning false cancels the default cut, letting the handler control removal and clipboard
+	/// data.
+	/// </summary>
+	[TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLButtonElementEvents2_oncutEventHandler")]
+	public delegate bool HTMLButtonElementEvents2_oncutEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+}

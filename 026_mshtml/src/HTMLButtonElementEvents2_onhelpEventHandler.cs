@@ -1,0 +1,14 @@
+namespace mshtml
+{
+	using System.Diagnostics.CodeAnalysis;
+	using System.Runtime.InteropServices;
+	using System.Runtime.InteropServices.ComTypes;
+	using System.Security.Permissions;
+
+	/// <summary>
+	/// Returning false suppresses the browser's default help behavior, so the handler's help is
+	/// shown instead.
+	/// </summary>
+	[TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLButtonElementEvents2_onhelpEventHandler")]
+	public delegate bool HTMLButtonElementEvents2_onhelpEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+}

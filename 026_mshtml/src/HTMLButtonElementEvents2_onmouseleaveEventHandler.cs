@@ -1,0 +1,14 @@
+namespace mshtml
+{
+	using System.Diagnostics.CodeAnalysis;
+	using System.Runtime.InteropServices;
+	using System.Runtime.InteropServices.ComTypes;
+	using System.Security.Permissions;
+
+	/// <summary>
+	/// Void handler: unlike mouseout, this does not fire when the pointer moves into child
+	/// elements.
+	/// </summary>
+	[TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLButtonElementEvents2_onmouseleaveEventHandler")]
+	public delegate void HTMLButtonElementEvents2_onmouseleaveEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+}

@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+
+namespace mshtml;
+
+/// <summary>
+/// Returns bool; the result lets the handler allow or reject the pending update.
+/// </summary>
+[TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLStyleElementEvents2_onbeforeupdateEventHandler")]
+public delegate bool HTMLStyleElementEvents2_onbeforeupdateEventHandler(
+    [MarshalAs(UnmanagedType.Interface)] [In]
+    IHTMLEventObj pEvtObj);

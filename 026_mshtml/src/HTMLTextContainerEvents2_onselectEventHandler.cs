@@ -1,0 +1,10 @@
+namespace mshtml
+{
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Void, while onselectstart returns bool.
+    /// </summary>
+    [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLTextContainerEvents2_onselectEventHandler")]
+    public delegate void HTMLTextContainerEvents2_onselectEventHandler([In][MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+}

@@ -1,0 +1,9 @@
+namespace ArtOfTest.Common.SourceControl
+{
+    /// <summary>
+    /// Contains information about a pending change in source control.
+    /// </summary>
+    public abstract class PendingChangeInfo
+    {
+    }
+}

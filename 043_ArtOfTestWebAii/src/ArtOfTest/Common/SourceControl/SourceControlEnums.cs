@@ -1,0 +1,74 @@
+using System;
+
+namespace ArtOfTest.Common.SourceControl
+{
+  /// <summary>
+  /// Type of an item on the server
+  /// </summary>
+  public enum ServerItemType
+  {
+    /// <summary>
+    /// A file
+    /// </summary>
+    File = 0,
+    /// <summary>
+    /// A folder
+    /// </summary>
+    Folder = 1
+  }
+
+  /// <summary>
+  /// Source control status of a file
+  /// </summary>
+  [Flags]
+  public enum SourceControlStatus
+  {
+    /// <summary>
+    /// Not under source control
+    /// </summary>
+    Uncontrolled = 1,
+    /// <summary>
+    /// Not modified
+    /// </summary>
+    Unmodified = 2,
+    /// <summary>
+    /// Modified locally
+    /// </summary>
+    LocallyModified = 4,
+    /// <summary>
+    /// Modified on the server
+    /// </summary>
+    RemotelyModified = 8,
+    /// <summary>
+    /// Added
+    /// </summary>
+    Added = 16,
+    /// <summary>
+    /// Deleted on the server
+    /// </summary>
+    RemotelyDeleted = 32,
+    /// <summary>
+    /// Deleted locally
+    /// </summary>
+    LocallyDeleted = 64,
+    /// <summary>
+    /// Offline
+    /// </summary>
+    Offline = 128
+  }
+
+  /// <summary>
+  /// Type of the source control server
+  /// </summary>
+  public enum SourceControlType
+  {
+    /// <summary>
+    /// No source control
+    /// </summary>
+    None = 0,
+    /// <summary>
+    /// Team Foundation Server
+    /// </summary>
+    TFS = 1
+  }
+}

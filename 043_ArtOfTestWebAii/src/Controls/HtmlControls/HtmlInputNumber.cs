@@ -1,0 +1,97 @@
+using System;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.ObjectModel;
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.Silverlight.UI;
+
+namespace ArtOfTest.WebAii.Controls.HtmlControls
+{
+	/// <summary>
+	/// An INPUT of type NUMBER
+	/// </summary>
+	public class HtmlInputNumber : HtmlInputText
+	{
+		#region Constructors
+		public HtmlInputNumber( Element element) : base(element ) { }
+		public HtmlInputNumber() :base() { }
+		/// <summary>
+		/// Makes type validation require "number".
+		/// </summary>
+		protected override InputElementType ValidationType { get { return InputElementType.Number; } }
+        #endregion
+
+        public double Min
+        {
+            get
+            {
+                // An absent or unparsable attribute gives NaN rather than 0, so callers can tell
+                // "not set" from a real value.
+                if (double.TryParse(GetValue<string>("min"), out var result))
+                    return result;
+                else
+                    return double.NaN;
+            }
+            set
+            {
+                GetValue<string>(string.Format("min={0}", value));
+            }
+        }
+
+        public double Max
+        {
+            get
+            {
+                if (double.TryParse(GetValue<string>("max"), out var result))
+                    return result;
+                else
+                    return double.NaN;
+            }
+            set { GetValue<string>(string.Format("max={0}",value)); }
+        }
+
+        public double Step
+        {
+            get
+            {
+                if (double.TryParse(GetValue<string>("step"), out var result))
+                    return result;
+                else
+                    return double.NaN;
+            }
+            set { GetValue<string>(string.Format("step={0}", value)); }
+        }
+
+        public double ValueAsNumber
+        {
+            get
+            {
+                return GetValue<double>("valueAsNumber");
+            }
+            set { GetValue<string>(string.Format("valueAsNumber={0}", value)); }
+        }
+
+        /// <summary>
+        /// Checks the bound before stepping. A NaN Max makes the comparison false, so stepping goes
+        /// ahead. The check adds n directly, not n times Step; with step 5, value 10, max 12 and n
+        /// = 1, the check sees 11 and passes.
+        /// </summary>
+        public void StepUp(int n = 1)
+        {
+            if (ValueAsNumber + n > Max)
+                throw new Exception($"{ValueAsNumber + n} is out of the range of the input control! Max allowed value is {Max}");
+
+            GetValue<string>(string.Format("stepUp({0})", n));
+        }
+
+        /// <summary>
+        /// Mirror of StepUp, against Min; a NaN Min also lets the step through.
+        /// </summary>
+        public void StepDown(int n = 1)
+        {
+            if (ValueAsNumber - n < Min)
+                throw new Exception($"{ValueAsNumber - n} is out of the range of the input control! Min allowed value is {Min}");
+
+            GetValue<string>(string.Format("stepDown({0})", n));
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.Serialization;
+
+using ArtOfTest.WebAii.Silverlight;
+
+namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
+{
+	[DataContract]
+	public class ContainerVisual: Visual
+	{
+		#region Constructors (1)
+
+		public ContainerVisual() : base() { }
+
+		#endregion Constructors
+
+		#region Methods (1)
+
+		/// <summary>
+		/// Full name of the desktop type this object mirrors.
+		/// </summary>
+		public override string GetRealType()
+		{
+			return "System.Windows.Media.ContainerVisual, PresentationCore, Version=3.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35";
+		}
+
+		#endregion Methods
+	}
+}

@@ -1,0 +1,17 @@
+using ArtOfTest.WebAii.DesktopAutomation.Patterns;
+
+namespace ArtOfTest.WebAii.DesktopAutomation.PropertyValueExtractors.Window
+{
+    internal class WindowIsTopmostExtractor : IPropertyValueExtractor
+    {
+        public string PropertyName => "Window.IsTopmost";
+
+        public string ExtractValue(DesktopElement element)
+        {
+            // Wraps the element in a window pattern to read the flag; lowercased for XPath
+            // comparison.
+            var wnd = new DesktopWindowPattern(element);
+            return wnd.IsTopmost.ToString().ToLower();
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+
+namespace ArtOfTest.WebAii.Silverlight.UI
+{
+    /// <summary>
+    /// Members serialize by name. A new member also needs EnumMember.
+    /// </summary>
+    [DataContractAttribute]
+    public enum CalendarSelectionMode
+    {
+        [EnumMember]
+        SingleDate,
+        [EnumMember]
+        SingleRange,
+        [EnumMember]
+        MultipleRange,
+        [EnumMember]
+        None,
+    }
+}

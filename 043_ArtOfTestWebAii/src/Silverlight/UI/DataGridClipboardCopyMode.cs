@@ -1,0 +1,18 @@
+using System.Runtime.Serialization;
+
+namespace ArtOfTest.WebAii.Silverlight.UI
+{
+    /// <summary>
+    /// Data-contract enum. Members serialize by name. A new member needs EnumMember.
+    /// </summary>
+    [DataContractAttribute]
+    public enum DataGridClipboardCopyMode
+    {
+        [EnumMember]
+        None,
+        [EnumMember]    
+        ExcludeHeader, 
+        [EnumMember]
+        IncludeHeader
+    } 
+}

@@ -1,0 +1,18 @@
+using System.Runtime.Serialization;
+
+namespace ArtOfTest.WebAii.Silverlight.UI
+{
+    /// <summary>
+    /// Data-contract enum. Members serialize by name, so keep the names stable.
+    /// </summary>
+    [DataContractAttribute]
+    public enum DataGridRowDetailsVisibilityMode
+    {
+        [EnumMember]
+        VisibleWhenSelected,
+        [EnumMember]
+        Visible,
+        [EnumMember]
+        Collapsed      
+    } 
+}

@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+
+namespace ArtOfTest.WebAii.Silverlight.UI
+{
+    /// <summary>
+    /// Data-contract enum. Members serialize by name, so keep the names stable.
+    /// </summary>
+    [DataContractAttribute]
+    public enum HorizontalAlignment
+    {
+        [EnumMember]
+        Left,
+        [EnumMember]
+        Center,
+        [EnumMember]
+        Right,
+        [EnumMember]
+        Stretch
+    }
+}

@@ -1,0 +1,22 @@
+using System.Runtime.Serialization;
+
+namespace ArtOfTest.WebAii.Silverlight.UI
+{
+    /// <summary>
+    /// Data-contract enum. Members serialize by name, so keep the names stable.
+    /// </summary>
+    [DataContractAttribute]
+    public enum PlacementMode
+    {
+        [EnumMember]
+        Bottom, 
+        [EnumMember]
+        Right, 
+        [EnumMember]
+        Mouse, 
+        [EnumMember]
+        Left, 
+        [EnumMember]
+        Top
+    }
+}

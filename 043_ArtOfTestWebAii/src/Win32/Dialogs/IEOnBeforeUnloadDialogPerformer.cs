@@ -1,0 +1,58 @@
+using System;
+using System.Windows.Forms;
+using ArtOfTest.Common.Win32;
+
+namespace ArtOfTest.WebAii.Win32.Dialogs
+{
+    internal class IEOnBeforeUnloadDialogPerformer : IDialogHandlePerformer
+    {
+        private Win32.Window _window;
+        private DialogButton _dismissButton;
+        private Button btn;
+
+        #region IDialogHandlePerformer Members
+        public IEOnBeforeUnloadDialogPerformer(Win32.Window window, DialogButton dismissButton)
+        {
+            _window = window;
+            _dismissButton = dismissButton;
+        }
+
+
+        public void Perform()
+        {
+            switch (this._dismissButton)
+            {
+                // CANCEL deliberately does nothing and leaves the leave-page dialog open.
+                case DialogButton.CANCEL:
+                    break;
+                case DialogButton.OK:
+                    try
+                    {
+                        // The IE9 caption is tried first; Button throws ArgumentException when no
+                        // button has that caption, and then the generic localized caption is used.
+                        btn = new Button((HWND)_window.Handle, OnBeforeUnloadDialog.IE90_OK_BUTTON_TITLE);
+                        btn.Click();
+                    }
+                    catch (ArgumentException)
+                    {
+                        btn = new Button((HWND)_window.Handle, HandlerPerformersConstants.OK_BUTTON_TITLE);
+                        btn.Click();
+                    }
+                    break;
+                case DialogButton.CLOSE:
+                    try
+                    {
+                        btn = new Button((HWND)_window.Handle, OnBeforeUnloadDialog.IE90_CANCEL_BUTTON_TITLE);
+                        btn.Click();
+                    }
+                    catch (ArgumentException)
+                    {
+                        btn = new Button((HWND)_window.Handle, HandlerPerformersConstants.CANCEL_BUTTON_TITLE);
+                        btn.Click();
+                    }
+                    break;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,3 @@
+namespace Telerik.WebAii.Controls.Html.Constants
+{
+}

@@ -1,0 +1,55 @@
+using System.Windows;
+using System.Windows.Automation;
+using System.Windows.Automation.Peers;
+using System.Windows.Shapes;
+using Telerik.Windows.Controls.Automation.Peers;
+using Telerik.Windows.Controls.ChartView;
+
+namespace Telerik.Windows.Automation.Peers
+{
+    /// <summary>
+    /// UI Automation peer for a RadarLine.
+    /// </summary>
+    public class RadarLineAutomationPeer : ChartPathElementAutomationPeer
+    {
+        /// <summary>
+        /// Initializes a new instance of the RadarLineAutomationPeer class.
+        /// </summary>
+        /// <param name="owner">The owning Path.</param>
+        public RadarLineAutomationPeer(Path owner)
+            : base(owner)
+        {
+        }
+
+        /// <summary>
+        /// Gets aa string that describes the control that this item represents.
+        /// </summary>
+        /// <returns>"radar line".</returns>
+        protected override string GetLocalizedControlTypeCore()
+        {
+            // Fixed English text that screen readers announce as the control type.
+            return "radar line";
+        }
+
+        /// <summary>
+        /// Gets a string describing the Windows class.
+        /// </summary>
+        /// <returns>"Path".</returns>
+        protected override string GetClassNameCore()
+        {
+            // Reports the WPF shape type this peer wraps.
+            return "Path";
+        }
+
+        /// <summary>
+        /// Gets the control type (custom).
+        /// </summary>
+        /// <returns>AutomationControlType.Custom.</returns>
+        protected override AutomationControlType GetAutomationControlTypeCore()
+        {
+            // No standard control type fits a drawn line, so clients tell it apart by the
+            // localized type string.
+            return AutomationControlType.Custom;
+        }
+    }
+}

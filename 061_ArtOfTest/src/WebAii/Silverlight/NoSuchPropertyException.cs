@@ -1,0 +1,9 @@
+namespace ArtOfTest.WebAii.Silverlight
+{
+    public class NoSuchPropertyException : ExecuteSilverlightCommandException
+    {
+        public NoSuchPropertyException(string message)
+            : base(message)   
+        {}
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Windows.Forms;
+using Telerik.TestingFramework.Extensions;
+
+namespace Telerik.TestingFramework
+{
+    /// <summary>
+    /// Converts a numeric amount in a given TimeUnit to a TimeSpan.
+    /// </summary>
+    public static class TimeUnitUtilities
+    {
+        public static TimeSpan TimeUnitsToTimeSpan(double units, TimeUnit timeUnit)
+        {
+            switch (timeUnit)
+            {
+                case TimeUnit.Days:
+                    return TimeSpan.FromDays(units);
+
+                case TimeUnit.Hours:
+                    return TimeSpan.FromHours(units);
+
+                case TimeUnit.Minutes:
+                    return TimeSpan.FromMinutes(units);
+
+                case TimeUnit.Seconds:
+                    return TimeSpan.FromSeconds(units);
+
+                case TimeUnit.Milliseconds:
+                    return TimeSpan.FromMilliseconds(units);
+
+                case TimeUnit.Microseconds:
+                    // Sub-millisecond units are scaled to milliseconds. For example, 2500
+                    // microseconds becomes 2.5 ms, and 20000 file-time ticks (100 ns each) become
+                    // 2 ms.
+                    return TimeSpan.FromMilliseconds(((double)units) / 1000d);
+
+                case TimeUnit.NtFileTimeTicks:
+                    return TimeSpan.FromMilliseconds(((double)units) / 10000d);
+
+                case TimeUnit.Nanoseconds:
+                    return TimeSpan.FromMilliseconds(((double)units) / 1000000d);
+
+                case TimeUnit.Picoseconds:
+                    return TimeSpan.FromMilliseconds(((double)units) / 1000000000d);
+
+                // === Unsupported / unimplemented in all WPF, WinForms and .NET 1 - .NET 5 / 6 =====================================================
+
+                // All of the below are either too cultural-subjective, or proprietary, or where/when "All styles" (per Microsoft)
+                // indicates that the time varies as a function of the OS and of the locale, etc.
+                //
+                // SEE: https://docs.microsoft.com/en-us/dotnet/standard/base-types/custom-time-format-strings
+                // SEE: https://msdn.microsoft.com/en-us/library/zdtaw1bw(v=vs%20100).aspx
+                //
+                // ... and see: https://www.onlinemathlearning.com/days-in-month.html
+                //
+                // SlacDays / Months / Years / DateYears / Decades / DecadesSherwoodAnchorForest / Centuries / etc.
+                // ... and/or also any other cultural (or even religious, race-based, and/or purely subject measurements, such as the SystemTick,
+                // "All styles", etc...
+                //
+
+                default:
+                    // Any unit not listed above throws, including values added to TimeUnit later.
+                    throw new NotSupportedException("The provided unit {0} is either too cultural-subjective or not otherwise supported or implemented.".FormatWith(timeUnit));
+            }
+        }
+    }
+}

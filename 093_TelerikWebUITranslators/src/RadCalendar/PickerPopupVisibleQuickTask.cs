@@ -1,0 +1,55 @@
+using System;
+
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
+using ArtOfTest.WebAii.TestTemplates;
+using ArtOfTest.WebAii.Win32;
+using ArtOfTest.WebAii.Win32.Dialogs;
+
+using ArtOfTest.WebAii.ObjectModel;
+using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Design.WebControls;
+using ArtOfTest.WebAii.Design.Translation;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.Templates;
+using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Design.Extensibility;
+
+using Telerik.Web.UI.Translators.Common;
+
+namespace Telerik.Web.UI.Translators.RadCalendar
+{
+    /// <summary>
+    /// Represents the quick task for RadPicker's calendar popup visibility.
+    /// </summary>
+    public class PickerPopupVisibleQuickTask : RadControlQuickTask
+    {
+        /// <summary>
+        /// Calendar popup visibility read at Initialize and used as the expected value of the
+        /// check.
+        /// </summary>
+        Boolean state;
+        protected override string DisplayMessage
+        {
+            get { return String.Format("calendar popup is {0}.", this.state ? "visible" : "not visible"); }
+        }
+
+        public override bool Initialize(Element currentElement)
+        {
+            // Passes "RadPicker" so the base resolves the picker element rather than the calendar
+            // default.
+            base.Initialize(currentElement, "RadPicker");
+            RadPickerHtmlControl radPicker = currentElement.As<RadPickerHtmlControl>();
+            this.state = radPicker.IsCalendarPopupVisible;
+            // Returns the visibility, so the quick task is offered only while the calendar popup
+            // is open.
+            return this.state;
+        }
+
+        public override AutomationDescriptor GetTask()
+        {
+            return new PickerPopupVisibleVerificationDescriptor(this.ControlElement, this.state);
+        }
+    }
+}

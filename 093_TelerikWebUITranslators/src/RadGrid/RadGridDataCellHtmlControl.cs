@@ -1,0 +1,247 @@
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.ObjectModel;
+using ArtOfTest.WebAii.Core;
+using System;
+using ArtOfTest.WebAii.Controls;
+
+namespace Telerik.Web.UI.Translators.RadGrid
+{
+    /// <summary>
+    /// Unique mapping for RadGrid Data Cell.
+    /// </summary>
+    public class RadGridDataCellHtmlControl : HtmlTableCell
+    {
+        /// <summary>
+        /// FindParam for the Grid Data Cell.
+        /// </summary>
+        private FindParam cellLocator;
+        /// <summary>
+        /// Client-side select item CheckBox handle.
+        /// </summary>
+        private HtmlInputCheckBox clientSelectCheckBox;
+        /// <summary>
+        /// Built-in Edit button handle.
+        /// </summary>
+        private Element editButton;
+        /// <summary>
+        /// Built-in Delete button handle.
+        /// </summary>
+        private Element deleteButton;
+        /// <summary>
+        /// Expand Collapse button.
+        /// </summary>
+        private Element expandCollapseButton;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="RadGridDataCellHtmlControl"/> class.
+        /// </summary>
+        public RadGridDataCellHtmlControl() : base()
+        {
+            // Both constructors build the same locator, so the Locator property is never null
+            // after construction.
+            this.InitializeCellLocator();
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="RadGridDataCellHtmlControl"/> class.
+        /// </summary>
+        /// <param name="element">Element represents a UI element in the application.</param>
+        public RadGridDataCellHtmlControl(Element element) : base(element)
+        {
+            this.InitializeCellLocator();
+        }
+
+        /// <summary>
+        /// Gets the default HtmlTable locator.
+        /// </summary>
+        public override FindParam Locator
+        {
+            get
+            {
+                return this.cellLocator;
+            }
+        }
+
+        /// <summary>
+        /// Gets the HtmlTableCell's content.
+        /// </summary>
+        public string CellContent
+        {
+            get
+            {
+                return this.InnerText;
+            }
+        }
+
+        /// <summary>
+        /// Gets the index of the parent tr (Grid data item).
+        /// </summary>
+        public int ParentItemIndex
+        {
+            get
+            {
+                // The index is that of the nearest parent tr, read each time the property is read.
+                return this.Parent<HtmlTableRow>().RowIndex;
+            }
+        }
+
+        /// <summary>
+        /// Clicks an action button.
+        /// </summary>
+        /// <param name="actionButton">The action button to be clicked.</param>
+        public static void ActionButtonClick(Element actionButton)
+        {
+            // An element of any other type, or an input of another kind, is silently not clicked.
+            switch (actionButton.ElementType)
+            {
+                case ElementType.Anchor:
+                    actionButton.As<HtmlAnchor>().Click();
+                    break;
+                case ElementType.Input:
+                    switch (actionButton.InputElementType)
+                    {
+                        case InputElementType.Image:
+                            actionButton.As<HtmlInputImage>().Click();
+                            break;
+                        case InputElementType.Button:
+                            actionButton.As<HtmlInputButton>().Click();
+                            break;
+                        case InputElementType.Submit:
+                            actionButton.As<HtmlInputSubmit>().Click();
+                            break;
+                    }
+                    break;
+                case ElementType.Image:
+                    actionButton.As<HtmlImage>().Click();
+                    break;
+            }            
+        }
+
+        /// <summary>
+        /// Perform handle assignment.
+        /// </summary>
+        /// <param name="e">Element represents a UI element in the application.</param>
+        public override void AssignElement(Element e)
+        {
+            base.AssignElement(e);
+
+            try
+            {
+                // The child buttons are looked up only when validation succeeds; otherwise they
+                // stay null and the click methods below throw.
+                if (this.ValidateControl())
+                {
+                    this.clientSelectCheckBox = Find.ByCustom<HtmlInputCheckBox>(input => input.ID.EndsWith("SelectCheckBox", StringComparison.Ordinal));
+                    this.expandCollapseButton = Find.ByAttributes("id=~_GECBtnExpandColumn");
+                    this.editButton = Find.ByAttributes("id=~EditButton");
+                    this.deleteButton = Find.ByAttributes("id=~_AutoGeneratedDeleteButton");
+                }
+            }
+            catch (Exception ex)
+            {
+                // Assignment failure is reported first and the exception is then rethrown, so
+                // callers still see it.
+                AssignFailed(ex);
+                throw;
+            }
+        }
+        /// <summary>
+        /// Provides assert capabilities on Text.
+        /// </summary>
+        /// <returns>RadAssertString object.</returns>
+        public Common.RadAssertString AssertString()
+        {
+            return new Common.RadAssertString(this);
+        }
+
+        /// <summary>
+        /// Clicks the client select column checkbox.
+        /// </summary>
+        public void ClientSelectCheckBoxClick()
+        {
+            // The checkbox is null when the cell has no client select column or when validation
+            // failed during assignment.
+            if (this.clientSelectCheckBox == null)
+            {
+                throw new InvalidOperationException("Client select column is not available!");
+            }
+
+            this.clientSelectCheckBox.Click();
+        }
+        /// <summary>
+        /// Clicks the expand/collapse button.
+        /// </summary>
+        public void ExpandCollapseButtonClick()
+        {
+            if (this.expandCollapseButton == null)
+            {
+                throw new InvalidOperationException("This RadGrid instance is not in hierarchy mode!");
+            }
+
+            RadGridDataCellHtmlControl.ActionButtonClick(this.expandCollapseButton);
+        }
+
+        /// <summary>
+        /// Clicks the built-in Edit button.
+        /// </summary>
+        public void EditButtonClick()
+        {
+            if (this.editButton == null)
+            {
+                throw new InvalidOperationException("The built-in 'Edit' button cannot be located!");
+            }
+
+            RadGridDataCellHtmlControl.ActionButtonClick(this.editButton);
+
+            // The parent table is refreshed after an edit click, so later finds see the edit-mode
+            // markup.
+            this.Parent<HtmlTable>().Refresh();
+        }
+
+        /// <summary>
+        /// Clicks the built-in Delete button.
+        /// </summary>
+        public void DeleteButtonClick()
+        {
+            if (this.deleteButton == null)
+            {
+                throw new InvalidOperationException("The built-in 'Delete' button cannot be located!");
+            }
+
+            RadGridDataCellHtmlControl.ActionButtonClick(this.deleteButton);
+        }
+
+        /// <summary>
+        /// Performs an update or cancel of the edited item.
+        /// </summary>
+        /// <param name="action">GridUpdateCancelActionType - specifies the action type.</param>
+        public void UpdateCancelEditedItem(GridUpdateCancelActionType action)
+        {
+            // The button is matched by id suffix: "_UpdateButton" for Update and "_CancelButton"
+            // for every other action value.
+            string btnId = (action == GridUpdateCancelActionType.Update) ? "_UpdateButton" : "_CancelButton";
+
+            Element actionButton = this.Find.ByCustom<Element>(btn => btn.IdAttributeValue.EndsWith(btnId, StringComparison.Ordinal));
+
+            if (actionButton == null)
+            {
+                throw new InvalidOperationException("The built-in 'Update' or 'Cancel' button cannot be located!"); 
+            }
+
+            RadGridDataCellHtmlControl.ActionButtonClick(actionButton);
+
+            // The table is refreshed after update or cancel, because the row markup changes.
+            this.Parent<HtmlTable>().Refresh();
+        }
+
+        private void InitializeCellLocator()
+        {
+            this.cellLocator = new FindParam();
+            // The cell locator matches td elements under a parent row whose class contains "Row_",
+            // and it excludes command and filter rows.
+            this.cellLocator.Type = FindType.Parent;
+            this.cellLocator.Constraints = new FindParamConstraint[] { new FindParamConstraint(-1, new FindParam(new string[] { "class=~Row_", "class=!Command", "class=!Filter" })) };            
+            this.cellLocator.TagName = "td";
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Telerik.Web.UI.Translators.RadScheduler
+{
+    /// <summary>
+    /// Panels of the advanced form that a test can check.
+    /// </summary>
+    public enum AdvancedFormPanelType
+    {
+        RecurrencePanel,
+
+        AdvancedControlPanel
+    }
+}

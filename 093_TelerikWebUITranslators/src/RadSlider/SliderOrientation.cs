@@ -1,0 +1,9 @@
+namespace Telerik.Web.UI.Translators.RadSlider
+{
+    public enum SliderOrientation
+    {
+        Horizontal,
+
+        Vertical
+    }
+}

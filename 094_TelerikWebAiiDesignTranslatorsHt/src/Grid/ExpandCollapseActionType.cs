@@ -1,0 +1,11 @@
+namespace Telerik.WebAii.Design.Translators.Html.Grid
+{
+    /// <summary>
+    /// Expands or collapses grid items.
+    /// </summary>
+    public enum ExpandCollapseActionType
+    {
+        Expand,
+        Collapse
+    }
+}

@@ -1,0 +1,161 @@
+using System;
+using System.Linq;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common;
+using ArtOfTest.WebAii.ObjectModel;
+using Telerik.WebAii.Controls.Html;
+using Telerik.WebAii.Design.Translators.Html.Properties;
+using Telerik.WebAii.Design.Translators.Html.Common;
+using System.Runtime.Serialization;
+using System.ComponentModel;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Core;
+
+namespace Telerik.WebAii.Design.Translators.Html.Notification
+{
+    /// <summary>
+    /// Compares the notification's position with an expected value as text, using the step's
+    /// CompareType. The Sentence placeholders must match the parameter names used in
+    /// OnSentenceLoad.
+    /// </summary>
+    [Serializable]
+    [Sentence("Notification position", "Notification position {CompareType} {NotificationPosition}")]
+    [DataContract(Name = "NotificationPositionVerificationDescriptor")]
+    public class NotificationPositionVerificationDescriptor : StringComparerVerificationDescriptor, IExtendedParamEditorInfo
+    {
+        /// <summary>
+        /// Expected value. It holds the enum default when the parameterless constructor is used.
+        /// </summary>
+        private NotificationPosition notificationPosition;
+
+        public NotificationPositionVerificationDescriptor(Element notification, NotificationPosition value)
+            : base(notification)
+        {
+            notificationPosition = value;
+            this.TargetsCustomControlTypes.Add(ControlName, typeof(RadNotification));
+        }
+
+        public NotificationPositionVerificationDescriptor()
+            : base()
+        {
+        }
+
+        /// <summary>
+        /// Editable in the step editor and bindable to data. IsExtractedValue marks it as filled
+        /// from the page, and the DataMember name must stay stable for saved tests.
+        /// </summary>
+        [Description("The Notification position to verify.")]
+        [Category("Behavior")]
+        [SentenceParam("NotificationPosition?", IsExtractedValue = true)]
+        [DataMember(Name = "NotificationPosition")]
+        [DataDriven]
+        public NotificationPosition NotificationPosition
+        {
+            get
+            {
+                return notificationPosition; 
+            }
+            set
+            {
+                // Raising the change lets the editor and data binding pick up the new value.
+                notificationPosition = value;
+                OnPropertyChanged("NotificationPosition");
+            }
+        }
+
+        protected override string Description
+        {
+            get
+            {
+                if (this.StepType == AutomationDescriptorType.Live)
+                {
+                    return "RadNotification position";
+                }
+                // The compare type is quoted by hand because {0} has no quotes. For example,
+                // operator X and value Y give "RadNotification position 'X' 'Y'."
+                return String.Format("RadNotification position {0} '{1}'.", '\'' + CompareType.ToString() + '\'', NotificationPosition.ToString());
+            }
+        }
+
+        protected override string FailureMessage
+        {
+            get
+            {
+                return String.Format("{0}: position by operator '{1}' verification failed!", "RadNotification", CompareType);
+            }
+        }
+
+        #region Generation
+
+        public override ArtOfTest.Common.Design.Extensibility.Descriptors.IQuickTask[] GetQuickTasks()
+        {
+            return new IQuickTask[] { new NotificationPositionQuickTask() };
+        }
+
+        public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
+        {
+            RadNotification notification = this.ControlElement.As<RadNotification>();
+            // Stored as the enum value. Verify reads it back with the same key and type.
+            dataStore.Add("NotificationPosition", notification.Position);
+        }
+
+        public override VerificationResult Verify(DescriptorValueStore dataStore)
+        {
+            NotificationPosition valueToVerify = dataStore.GetValue<NotificationPosition>("NotificationPosition");
+            NotificationPosition value = this.NotificationPosition;
+
+            // Both sides are compared as enum names, so the string operators act on names, not
+            // numeric values.
+            return GenerateVerificationResult(valueToVerify.ToString(),
+                value.ToString());
+        }
+
+        public override void ToCode()
+        {
+            // The expected value is emitted as its enum name.
+            ToCode(typeof(RadNotification), "NotificationPosition", this.NotificationPosition.ToString());
+        }
+
+        #endregion
+
+        #region IExtendedParamEditorInfo
+
+        /// <summary>
+        /// Notifies the driven descriptor that the associated extended Paramerter editor controls
+        /// must recieve a string that describes a list of IQuickTasks.
+        /// </summary>
+        /// <param name="valueStore"></param>
+        public void GetExtendedEditorInfo(DescriptorValueStore valueStore)
+        {
+        }
+
+        /// <summary>
+        /// Notifies the descriptor that a paramerter value has been changed by the user from
+        /// the Editor's Sentence Paramerter user interface.
+        /// </summary>
+        /// <param name="param"></param>
+        /// <param name="context"></param>
+        public void OnParameterChanged(SentenceParam param, Sentence context)
+        {
+        }
+
+        /// <summary>
+        /// Notifies the driven descriptor that a user drove a descriptor to its code (Sentence) view.
+        /// </summary>
+        /// <param name="context"></param>
+        public void OnSentenceLoad(Sentence context)
+        {
+            // Prefills only live steps whose value is not yet set, so a value the user already
+            // chose is never overwritten.
+            if (context.HasLiveDescriptor && !context.Params["NotificationPosition"].IsSet)
+            {
+                // The operator is copied along with the value, so the sentence starts from the
+                // descriptor's current CompareType.
+                context.Params["CompareType"].Value = this.CompareType;
+                context.Params["NotificationPosition"].Value = this.ControlElement.As<RadNotification>().Position;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common;
+using ArtOfTest.WebAii.ObjectModel;
+using Telerik.WebAii.Controls.Html;
+using Telerik.WebAii.Design.Translators.Html.Properties;
+using Telerik.WebAii.Design.Translators.Html.Common;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Core;
+using System.Runtime.Serialization;
+
+namespace Telerik.WebAii.Design.Translators.Html.Notification
+{
+    /// <summary>
+    /// Is/is-not verification of whether the notification's title bar is visible. The DataContract
+    /// name must stay stable for saved tests to load.
+    /// </summary>
+    [Serializable]
+    [DataContract(Name = "NotificationVisibleTitlebarVerificationDescriptor")]
+    public class NotificationVisibleTitlebarVerificationDescriptor : IsOrIsNotVerificationDescriptor
+    {
+        public NotificationVisibleTitlebarVerificationDescriptor(Element notification, bool state)
+            : base(notification)
+        {
+            // true maps to Is and false to IsNot, so the step expects the state passed in at
+            // creation.
+            IsOrIsNot = state ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;                
+            this.TargetsCustomControlTypes.Add(ControlName, typeof(RadNotification));
+        }
+
+        /// <summary>
+        /// Parameterless constructor. It leaves IsOrIsNot at the base default and registers no
+        /// control type.
+        /// </summary>
+        public NotificationVisibleTitlebarVerificationDescriptor()
+            :base()
+        {
+        }
+
+        protected override string Description
+        {
+            get
+            {
+                // Live steps get a label without the expected state. Other steps spell out "is" or
+                // "is not".
+                if (this.StepType == AutomationDescriptorType.Live)
+                {
+                    return "Notification visibleTitlebar state";
+                }
+                return String.Format("Notification Titlebar {0} visible.", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");
+            }
+        }
+
+        protected override string FailureMessage
+        {
+            get
+            {
+                return "RadNotificationcontrol visibleTitlebar verification failed!";
+            }
+        }
+
+        #region Generation
+
+        public override ArtOfTest.Common.Design.Extensibility.Descriptors.IQuickTask[] GetQuickTasks()
+        {
+            return new IQuickTask[] { new NotificationVisibleTitlebarQuickTask() };
+        }
+
+        public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
+        {
+            // The key "VisibleTitlebar" must match the one Verify reads back.
+            dataStore.Add("VisibleTitlebar", this.ControlElement.As<RadNotification>().VisibleTitlebar);
+        }
+
+        public override VerificationResult Verify(DescriptorValueStore dataStore)
+        {
+            bool valueToVerify = dataStore.GetValue<bool>("VisibleTitlebar");
+            // Is expects true and IsNot expects false. The base compares this against the
+            // extracted value.
+            bool stateIs = IsOrIsNot == SimpleBooleanLogic.Is;
+
+            return GenerateVerificationResult(valueToVerify, stateIs);
+        }
+
+        public override void ToCode()
+        {
+            // Generated code reads the VisibleTitlebar property of RadNotification.
+            ToCode(typeof(RadNotification), "VisibleTitlebar");
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,73 @@
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design;
+
+using ArtOfTest.WebAii.ObjectModel;
+using ArtOfTest.WebAii.ObjectModel.BrowserSpecific;
+using Telerik.WebAii.Design.Translators.Html.Common;
+using Telerik.WebAii.Controls.Html;
+
+namespace Telerik.WebAii.Design.Translators.Html.OrgChart
+{
+    /// <summary>
+    /// One-click check that the node keeps the collapsed or expanded state it had when the check
+    /// was offered.
+    /// </summary>
+    public class NodeCollapsedQuickTask : RadControlIsOrIsNotQuickTask
+    {
+        #region Members
+
+        private bool isCollapsed;
+        private string index;
+
+        #endregion
+
+        #region Mandatory Quick Task Impl
+
+
+        /// <summary>
+        /// This message should reflect the assertion being made.
+        /// </summary>
+        protected override string DisplayMessage
+        {
+            // The wording follows the Collapsed state captured in Initialize.
+            get { return string.Format("is {0}", (isCollapsed) ? "collapsed" : "expanded"); }
+        }
+
+        /// <summary>
+        /// This should return the full shortcut implementation (is the node collapsed).
+        /// </summary>
+        /// <returns></returns>
+        public override ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
+        {
+            // GetTask relies on Initialize having run first, since that is where the state and
+            // index are captured.
+            return new OrgChartNodeCollapsedVerificationDescriptor(ControlElement, isCollapsed, index); 
+        }
+
+        /// <summary>
+        /// This method give the quicktask the ability to extract any properties and values
+        /// that it may need. For example, you need to know if the node is collapsed before
+        /// creating the shortcut descriptor.
+        /// </summary>
+        /// <param name="currentElement"></param>
+        /// <returns></returns>
+        public override bool Initialize(ITargetElement currentElement)
+        {
+            // The base must bind ControlElement before the node properties below are read.
+            base.Initialize(currentElement, "RadOrgChartNode");
+            RadOrgChartNode list =
+                                ControlElement.As<RadOrgChartNode>();
+
+            // The current Collapsed value becomes the expected state. Initialize always returns
+            // true.
+            isCollapsed = list.Collapsed;
+            index = list.HierarchicalIndex;
+
+            return true;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,55 @@
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using Telerik.WebAii.Design.Extensibility.QuickTasks;
+
+namespace Telerik.WebAii.Design.Translators.Html.SocialShare
+{
+    using Telerik.WebAii.Controls.Html;
+    using Telerik.WebAii.Design.Translators.Html.Common;
+
+    /// <summary>
+    /// Is-or-is-not quick task that records whether the Tumblr button is visible and turns that
+    /// into a visibility verification step.
+    /// </summary>
+    public class SocialShareTumblrVisibleQuickTask : RadControlIsOrIsNotQuickTask
+    {
+        /// <summary>
+        /// Set once in Initialize and then passed unchanged to the descriptor. GetTask does not
+        /// check the button again.
+        /// </summary>
+        bool isVisible;
+
+        #region Properties
+       
+        protected override string DisplayMessage
+        {
+            get
+            {
+                return string.Format("Tumblr button {0} visible.", isVisible ? "is" : "is not");
+            }
+        }
+       
+        #endregion
+
+        #region Methods
+
+        public override bool Initialize(ITargetElement currentElement)
+        {
+            base.Initialize(currentElement);
+
+            SocialShareTumblr control = ControlElement.As<SocialShareTumblr>();
+
+            this.isVisible = control.IsVisible();
+
+            // Returns true whether the button is visible or hidden, so a hidden button still gives
+            // a usable task.
+            return true;
+        }
+
+        public override AutomationDescriptor GetTask()
+        {
+            return new SocialShareTumblrVisibleVerificationDescriptor(ControlElement, this.isVisible);
+        }
+        #endregion
+    }
+}

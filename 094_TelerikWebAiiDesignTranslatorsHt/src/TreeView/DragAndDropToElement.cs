@@ -1,0 +1,126 @@
+using System;
+using System.ComponentModel;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Translation;
+using ArtOfTest.WebAii.ObjectModel;
+using ArtOfTest.WebAii.Core;
+using Telerik.WebAii.Design.Translators.Html.Common;
+using Telerik.WebAii.Controls.Html;
+using System.Runtime.Serialization;
+
+namespace Telerik.WebAii.Design.Translators.Html.TreeView
+{
+    /// <summary>
+    /// Drag and drop to element action of rad tree node.
+    /// </summary>
+    [ Serializable()]
+    [ DataContract(Name="DragAndDropToElement" , Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadTreeView")]
+    public class DragAndDropToElement : RadControlAction
+    {
+        #region Fields
+        string destinationNodeText;
+        string sourceNodeText;
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// The destination node's text doubles as its key in Targets. Two steps with the same
+        /// destination text would collide on that key.
+        /// </summary>
+        public DragAndDropToElement(Element sourceNode, Element destinationNode, string text)
+            : base("RadTreeNode", sourceNode)
+        {
+            this.destinationNodeText = text;
+            // The source text is taken from the live element at record time, not from the caller.
+            this.sourceNodeText = sourceNode.InnerText;
+
+            // Execute looks this element up again by DestinationNodeText. If that property is
+            // changed after recording, the lookup no longer finds the stored target.
+            Targets.Add(destinationNodeText, destinationNode);
+            TargetsCustomControlTypes.Add(ControlName, typeof(RadTreeNode));
+        }
+
+        /// <summary>
+        /// Create a new DragAndDropToElement.
+        /// </summary>
+        public DragAndDropToElement()
+        {
+        }
+        #endregion
+
+        [Description("The text of the destination node."),
+         Category("Behavior"),
+         DataDriven,
+         DataMember]
+        public string DestinationNodeText
+        {
+            get
+            {
+                return destinationNodeText;
+            }
+            set
+            {
+                destinationNodeText = value;
+                this.OnPropertyChanged("DestinationNodeText");
+            }
+        }
+
+        [Description("The text of the source node."),
+         Category("Behavior"),
+         DataDriven,
+         DataMember]
+        public string SourceNodeText
+        {
+            get
+            {
+                return sourceNodeText;
+            }
+            set
+            {
+                sourceNodeText = value;
+                this.OnPropertyChanged("SourceNodeText");
+            }
+        }
+
+        #region ActionDescriptor overrides
+        /// <summary>Gets the descriptor's description.</summary>
+        /// <remarks>This string is used to display the descriptor in GUI fields
+        /// (such as the Web Test Editor).</remarks>
+        protected override string Description
+        {
+            get
+            {
+                return string.Format("'{0}' drag to '{1}' ", this.SourceNodeText, this.DestinationNodeText);
+            }
+        }
+
+        /// <summary>Execute the node action.</summary>
+        /// <param name="browser">The browser instance to execute against.</param>
+        public override void Execute(Browser browser)
+        {
+            RadTreeNode sourceNode = ControlElement.As<RadTreeNode>();
+            // The cast assumes the stored target resolves to a RadTreeNode.
+            RadTreeNode destinationNode = (RadTreeNode) Targets[DestinationNodeText];
+            sourceNode.DragAndDropTo(destinationNode);
+        }
+
+        /// <summary>Generate code that represents this descriptor.</summary>
+        /// <remarks>ActionDescriptors should always override this method,
+        /// so that a code generator (such as the WebTestGenerator) can interpret 
+        /// the descriptor and will know which members to include in the generated 
+        /// output.</remarks>
+        public override void ToCode()
+        {
+            base.ToCode();
+
+            // No destination argument is passed here. The generated call relies on the destination
+            // target that was registered under DestinationNodeText.
+            InvokeMethod(ControlName, typeof(RadTreeNode), true, "DragAndDropTo");
+        }
+
+        #endregion
+    }
+}

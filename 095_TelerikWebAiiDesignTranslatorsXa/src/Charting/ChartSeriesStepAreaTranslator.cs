@@ -1,0 +1,82 @@
+using System;
+
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Controls;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Silverlight;
+using Telerik.WebAii.Design.Translators;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+using Telerik.WebAii.Design.Translators.Xaml.Charting;
+using Telerik.WebAii.Controls.Xaml.Charting;
+using Telerik.WebAii.Controls.Xaml.Charting.Series;
+
+namespace Telerik.WebAii.Design.Translators.Xaml.Charting
+{
+    /// <summary>
+    /// Recognizes a step area series inside a chart panel so checks can be added to it; it records
+    /// no actions.
+    /// </summary>
+    public class ChartSeriesStepAreaTranslator : RadControlActionTranslatorBase, IVerificationProvider
+{
+    private IFindExpression[] findExpressions;
+
+    /// <summary>
+    /// Gets the find expressions to locate this control.
+    /// </summary>
+    public override IFindExpression[] Locators
+    {
+        get
+        {
+            // The step area tag is matched alone and the result is cached on the first read.
+            return findExpressions ??
+                   (findExpressions = new[]{new XamlFindExpression("XamlTagBase=steparea")});
+        }
+    }
+
+    /// <summary>
+    /// Gets the control type.
+    /// </summary>
+    public override Type ControlType
+    {
+        get
+        {
+            return typeof(ChartSeriesStepArea);
+        }
+    }
+
+    /// <summary>
+    /// Gets the native parent type
+    /// </summary>
+    public override Type[] ParentLocators
+    {
+      get
+      {
+        return new Type[] {
+                                 typeof(ChartPanelTranslator)
+                             };
+      }
+    }
+
+    public Type[] GetVerifications()
+    {
+        // This is the only step series here offering both a color check and a start and end point
+        // check.
+        return new Type[]{typeof(StepAreaSeriesColorVerification),                          
+                          typeof(StepAreaSeriesLabelTextVerification),
+                          typeof(StepAreaSeriesTypeVerification),
+                          typeof(StepAreaSeriesStartEndPointPropertyVerification)
+                          };
+    }
+
+    public override bool TranslateCommand(ArtOfTest.WebAii.Silverlight.FrameworkElement translatorLocatorElement, ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand command, out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
+    {
+        // The out parameter is set to null and false is returned, so no action is recorded for
+        // this series.
+        recordedDescriptor = null;
+        return false;
+    }
+}
+}

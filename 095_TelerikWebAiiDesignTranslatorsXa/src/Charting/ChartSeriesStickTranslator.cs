@@ -1,0 +1,80 @@
+using System;
+
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Controls;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Silverlight;
+using Telerik.WebAii.Design.Translators;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+using Telerik.WebAii.Design.Translators.Xaml.Charting;
+using Telerik.WebAii.Controls.Xaml.Charting;
+using Telerik.WebAii.Controls.Xaml.Charting.Series;
+
+namespace Telerik.WebAii.Design.Translators.Xaml.Charting
+{
+    /// <summary>
+    /// Recognizes a stick series inside a chart panel so checks can be added to it; it records no
+    /// actions.
+    /// </summary>
+    public class ChartSeriesStickTranslator : RadControlActionTranslatorBase, IVerificationProvider
+{
+    private IFindExpression[] findExpressions;
+
+    /// <summary>
+    /// Gets the find expressions to locate this control.
+    /// </summary>
+    public override IFindExpression[] Locators
+    {
+        get
+        {
+            // The stick tag is matched alone with no hierarchy constraint, and the array is cached
+            // after the first read.
+            return findExpressions ??
+                   (findExpressions = new[]{new XamlFindExpression("XamlTagBase=stick")});
+        }
+    }
+
+    /// <summary>
+    /// Gets the control type.
+    /// </summary>
+    public override Type ControlType
+    {
+        get
+        {
+            return typeof(ChartSeriesStick);
+        }
+    }
+
+    /// <summary>
+    /// Gets the native parent type
+    /// </summary>
+    public override Type[] ParentLocators
+    {
+      get
+      {
+        return new Type[] {
+                                 typeof(ChartPanelTranslator)
+                             };
+      }
+    }
+
+    public Type[] GetVerifications()
+    {
+        // Only type and color checks are offered for a stick series, with no label text check.
+        return new Type[]{typeof(StickSeriesTypeVerification),
+                          typeof(StickSeriesColorVerification)
+                          };
+    }
+
+    public override bool TranslateCommand(ArtOfTest.WebAii.Silverlight.FrameworkElement translatorLocatorElement, ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand command, out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
+    {
+        // The out parameter is set to null and false is returned, so no action is recorded for
+        // this series.
+        recordedDescriptor = null;
+        return false;
+    }
+}
+}

@@ -1,0 +1,102 @@
+namespace Telerik.WebAii.Design.Translators.Xaml.Charting
+{
+    using System;
+    using ArtOfTest.Common;
+    using ArtOfTest.Common.Design.Extensibility;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
+    using ArtOfTest.WebAii.Design;
+    using ArtOfTest.WebAii.Design.Translation.Silverlight;
+    using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
+    using ArtOfTest.WebAii.Silverlight;
+    using ArtOfTest.WebAii.Silverlight.ControlObjects;
+    using ArtOfTest.WebAii.Silverlight.UI;
+    using Telerik.WebAii.Controls.Xaml;
+    using Telerik.WebAii.Design.Translators.Xaml.Common;
+
+	#region XAxisTranslator
+
+	/// <summary>
+	/// This RadControlTranslatorBase represents RadChart's X Axis element
+	/// </summary>
+	public class ChartXAxisTranslator : RadControlActionTranslatorBase, IVerificationProvider
+	{
+		#region RadControlTranslatorBase Members
+
+		/// <summary>
+		/// Built on first read of Locators and then reused, so every caller gets the same array
+		/// instance.
+		/// </summary>
+		XamlFindExpression[] findExpressions;
+		public override IFindExpression[] Locators
+		{
+			get
+			{
+				if (findExpressions == null)
+				{
+					XamlFindExpression chartSeriesXAxisExpression = 
+						new XamlFindExpression("XamlTagBase=axisx2d");
+
+					findExpressions = new XamlFindExpression[] { chartSeriesXAxisExpression };
+				}
+				return findExpressions;
+			}
+		}
+		
+		public override Type ControlType
+		{
+			get
+			{
+				return typeof(ChartAxisX);
+			}
+		}
+
+		public override Type[] ParentLocators
+		{
+			get
+			{
+				// The X axis is located inside the chart area, so the chart area translator has to
+				// match first.
+				Type[] retVal = new Type[]
+				{
+					typeof(ChartAreaTranslator)
+				};
+
+				return retVal;
+			}
+		}
+
+		#region IVerificationProvider Members
+
+		/// <summary>
+		/// Returns all improtant verifications for the Chart X Axis
+		/// </summary>
+		public Type[] GetVerifications()
+		{
+			// Offers the line color, title color and title text checks for the axis element.
+			Type[] verifications = new Type[] 
+				{
+					typeof(XAxisLineColorVerification),
+					typeof(XAxisTitleColorVerification),
+					typeof(XAxisTitleTextVerification)
+				};
+
+			return verifications;
+		}
+
+		#endregion
+		#endregion
+
+		/// <summary>
+		/// Translates commands into verifications. Here no translation is needed, so its not implemented
+		/// </summary>
+		public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
+		{
+			// Always returns false with a null descriptor, so no action is ever recorded from this
+			// element.
+			recordedDescriptor = null;
+			return false;
+		}
+	}
+
+	#endregion XAxisTranslator
+}

@@ -1,0 +1,101 @@
+namespace Telerik.WebAii.Design.Translators.Xaml.Charting
+{
+    using System;
+    using ArtOfTest.Common;
+    using ArtOfTest.Common.Design.Extensibility;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
+    using ArtOfTest.WebAii.Design;
+    using ArtOfTest.WebAii.Design.Translation.Silverlight;
+    using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
+    using ArtOfTest.WebAii.Silverlight;
+    using ArtOfTest.WebAii.Silverlight.ControlObjects;
+    using ArtOfTest.WebAii.Silverlight.UI;
+    using Telerik.WebAii.Controls.Xaml;
+    using Telerik.WebAii.Design.Translators.Xaml.Common;
+
+
+	#region ChartYAxisItemTranslator
+
+	/// <summary>
+	/// This RadControlTranslatorBase represents RadChart's Y Axis Item element
+	/// </summary>
+	public class ChartYAxisItemTranslator : RadControlActionTranslatorBase, IVerificationProvider
+	{
+		#region RadControlTranslatorBase Members
+
+		/// <summary>
+		/// Built on first read of Locators and then reused, so every caller gets the same array
+		/// instance.
+		/// </summary>
+		XamlFindExpression[] findExpressions;
+		public override IFindExpression[] Locators
+		{
+			get
+			{
+				if (findExpressions == null)
+				{
+					XamlFindExpression chartSeriesYAxisItemExpression =
+						new XamlFindExpression("XamlTagBase=axisyitem2d");
+
+					findExpressions = new XamlFindExpression[] { chartSeriesYAxisItemExpression };
+				}
+				return findExpressions;
+			}
+		}
+
+		public override Type ControlType
+		{
+			get
+			{
+				return typeof(ChartYAxisItem);
+			}
+		}
+
+		public override Type[] ParentLocators
+		{
+			get
+			{
+				// Items are located beneath the Y axis, so the Y axis translator has to match
+				// first.
+				Type[] retVal = new Type[]
+				{
+					typeof(ChartYAxisTranslator)
+				};
+
+				return retVal;
+			}
+		}
+
+		#region IVerificationProvider Members
+
+		/// <summary>
+		/// Returns all improtant verifications for the Chart Y axis Item
+		/// </summary> 
+		public Type[] GetVerifications()
+		{
+			// Offers the item text and the tick color checks.
+			Type[] verifications = new Type[] { 
+					typeof(YAxisItemTextVerification), 
+					typeof(YAxisItemTickColorVerification) 
+					};
+
+			return verifications;
+		}
+
+		#endregion
+		#endregion
+
+		/// <summary>
+		/// Translates commands into verifications. Here no translation is needed, so its not implemented
+		/// </summary>
+		public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
+		{
+			// Always returns false with a null descriptor, so no action is ever recorded from this
+			// element.
+			recordedDescriptor = null;
+			return false;
+		}
+	}
+
+	#endregion ChartYAxisItemTranslator
+}

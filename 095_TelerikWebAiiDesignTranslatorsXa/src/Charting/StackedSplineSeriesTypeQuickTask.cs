@@ -1,0 +1,49 @@
+using System;
+
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.QuickTasks;
+
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using Telerik.WebAii.Controls.Xaml.Charting;
+using Telerik.WebAii.Controls.Xaml.Charting.Series;
+using Telerik.WebAii.Design.Translators.Xaml;
+using System.Windows.Forms;
+
+namespace Telerik.WebAii.Design.Translators.Xaml.Charting
+{
+    /// <summary>
+    /// Quick task that reads the chart type of a selected ChartSeriesStackedSpline and offers a
+    /// type verification.
+    /// </summary>
+    public class StackedSplineSeriesTypeQuickTask : RadControlPropertyQuickTask
+    {
+        protected override string PropertyDescription
+        {
+            get
+            {
+                return "series type";
+            }
+        }
+        public override AutomationDescriptor GetTask()
+        {
+            // The value handed on is the ToString text of ChartType, so the verification compares
+            // strings rather than typed values.
+            return new StackedSplineSeriesTypeVerification(this.ControlElement, this.Value,"Series Type");
+        }
+
+        public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)
+        {
+            // The direct cast throws InvalidCastException when the target element is not a
+            // FrameworkElement.
+            FrameworkElement radControl = (FrameworkElement)currentElement;
+            string chartType = radControl.As<ChartSeriesStackedSpline>().ChartType.ToString();
+
+            // The key "stackedspline" must match the one used by the other stacked spline tasks.
+            Initialize("stackedspline", radControl, chartType);
+            return true;
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.QuickTasks;
+
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using Telerik.WebAii.Controls.Xaml.Charting;
+using Telerik.WebAii.Design.Translators.Xaml;
+using Telerik.WebAii.Controls.Xaml.Charting.Series;
+using System.Windows.Forms;
+
+namespace Telerik.WebAii.Design.Translators.Xaml.Charting
+{
+    /// <summary>
+    /// Quick task that reads the colour text of a selected ChartSeriesStepArea and offers a colour
+    /// verification.
+    /// </summary>
+    public class StepAreaSeriesColorQuickTask : RadControlPropertyQuickTask
+    {
+        protected override string PropertyDescription
+        {
+            get
+            {
+                return "steparea series color";
+            }
+        }
+        public override AutomationDescriptor GetTask()
+        {
+            // The property name given here must match the member read in Initialize, or the
+            // verification checks a different value.
+            return new StepAreaSeriesColorVerification(this.ControlElement, this.Value, "StepAreaSeriesColorValue");
+        }
+        public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)
+        {
+            // The direct cast throws InvalidCastException when the target element is not a
+            // FrameworkElement.
+            FrameworkElement radControl = (FrameworkElement)currentElement;
+            string seriesColor = radControl.CastAs<ChartSeriesStepArea>().StepAreaSeriesColorValue;
+
+            // The colour is kept as a string, so the verification compares text rather than parsed
+            // colours.
+            Initialize("steparea", radControl, seriesColor);
+            return true;
+        }
+    }
+}

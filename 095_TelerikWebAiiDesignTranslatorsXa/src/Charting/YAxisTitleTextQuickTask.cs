@@ -1,0 +1,51 @@
+namespace Telerik.WebAii.Design.Translators.Xaml.Charting
+{
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
+    using Telerik.WebAii.Controls.Xaml;
+    using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using Silverlight = ArtOfTest.WebAii.Silverlight;
+
+    /// <summary>
+    /// The PropertyQuickTask implementation for testing Chart YAxis - title text property
+    /// </summary>
+    public class YAxisTitleTextQuickTask : RadControlPropertyQuickTask
+    {
+        /// <summary>
+        /// Property description displayed in the Quick Selection Tasks
+        /// </summary>
+        protected override string PropertyDescription
+        {
+            get { return "yaxis title text"; }
+        }
+
+        /// <summary>
+        /// Gets the AutomationDescriptor when the quick task executes.
+        /// </summary>
+        /// <returns>An AutomationDescriptor.</returns>
+        public override AutomationDescriptor GetTask()
+        {
+            // "TitleText" is the member read below from the y-axis itself, not from a title
+            // element.
+            return new YAxisTitleTextVerification(ControlElement, Value, "TitleText");
+        }
+
+        /// <summary>
+        /// Initialize the quick selection task.
+        /// </summary>
+        /// <param name="currentElement">The element on which the quick tasks are based.</param>
+        /// <returns>A boolean indicating if the task should be displayed.  This is how the task can decide
+        /// if it's relevant.</returns>
+        public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)
+        {
+            // Direct cast: throws InvalidCastException for other target types.
+            Silverlight.FrameworkElement element = (Silverlight.FrameworkElement)currentElement;
+            // Read on ChartAxisY, while the title color task reads ChartAxisTitle under the same
+            // axisy2d tag.
+            string value = (element.CastAs<Telerik.WebAii.Controls.Xaml.ChartAxisY>()).TitleText;
+            Initialize("axisy2d", element, value);
+
+            // Offered for any title text, empty included.
+            return true;
+        }
+    }
+}

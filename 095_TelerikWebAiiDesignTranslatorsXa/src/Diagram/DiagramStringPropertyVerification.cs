@@ -1,0 +1,111 @@
+using System;
+using Telerik.WebAii.Control;
+using ArtOfTest.WebAii.Core;
+using System.Windows;
+using ArtOfTest.WebAii.ObjectModel;
+using System.Windows.Forms;
+using ArtOfTest.Common;
+
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsp;
+using ArtOfTest.WebAii.Controls.HtmlControls.HtmlTelerik;
+using ArtOfTest.WebAii.Controls.HtmlControls.HtmlEnum;
+using ArtOfTest.WebAii.Controls.HtmlControls.HtmlKendo;
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Controls.Xaml.Telerik;
+using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Design.Execution;
+using ArtOfTest.WebAii.Extensions.OpenCvSharp;
+using ArtOfTest.WebAii.Find;
+using ArtOfTest.WebAii.Logging;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Win32.Dialogs;
+using ArtOfTest.WebAii.Win32.Input;
+using ArtOfTest.WebAii.Win32.Popup;
+using ArtOfTest.WebAii.Core.Properties;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+
+using System.Runtime.Serialization;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+using Telerik.WebAii.Controls.Xaml;
+namespace Telerik.WebAii.Design.Translators.Xaml.Diagram
+{
+    /// <summary>
+    /// The stored name differs from the class name, so saved tests keep this exact contract name;
+    /// changing it breaks loading them.
+    /// </summary>
+    [DataContract(Name = "RadDiagramStringPropertyVerification")]
+	[Serializable()]
+    [Sentence("ActiveTool", "{PropertyDescription}{Comparison}{Value}")]
+    public class DiagramStringPropertyVerification : RadControlStringPropertyVerificationDescriptor, IQuickTasks
+    {
+		#region Helper methods
+
+		/// <summary>
+		/// The description text "ActiveTool is" maps to the ActiveTool property.
+		/// </summary>
+		protected override void InitializeDescriptionPropertyReference()
+		{
+			DescriptionPropertyReference["ActiveTool is"]= "ActiveTool";		
+		}
+
+        #endregion
+
+        #region Constructor
+
+        public DiagramStringPropertyVerification()
+            : base("raddiagram", typeof(IRadDiagram))
+        {
+            
+        }
+        
+        /// <summary>
+        /// Builds a check bound to a diagram element and its expected value.
+        /// </summary>
+        public DiagramStringPropertyVerification(ArtOfTest.WebAii.Silverlight.FrameworkElement element, object value, string propertyName, string propertyDescription)
+            : base("raddiagram",
+                element,
+                value,
+                typeof(IRadDiagram),
+                 propertyName,
+				propertyDescription)
+        {
+        }
+
+        #endregion
+
+        #region GetValueByProperty
+
+        /// <summary>
+        /// Only ActiveTool is handled; any other property name throws.
+        /// </summary>
+        protected override object GetValueByProperty(string name)
+        {
+            IRadDiagram control = ControlElement.CastAs<IRadDiagram>();
+			switch ( name )
+			{
+				case "ActiveTool" : {
+					return control.ActiveTool;
+				}
+				default :
+	                throw new InvalidOperationException(
+	                    "Unhandled property verification scenario! Property: [" + name + "].");
+            }
+        }
+        
+        #endregion
+		
+		#region IQuickTasks
+
+		/// <summary>
+		/// No quick tasks are offered for the active tool.
+		/// </summary>
+		public IQuickTask[] GetQuickTasks()
+		{
+			return null;
+		}
+
+		#endregion
+    }
+}

@@ -1,0 +1,35 @@
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Translators;
+using ArtOfTest.WebAii.Silverlight;
+using Telerik.WebAii.Controls.Xaml;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+
+namespace Telerik.WebAii.Design.Translators.Xaml.Gauge
+{
+    /// <summary>
+    /// Offers a quick check of a numeric indicator's width; it mirrors the height task apart from
+    /// the property read.
+    /// </summary>
+    public class NumericIndicatorWidthQuickTask : RadControlPropertyQuickTask
+    {
+        protected override string PropertyDescription
+        {
+            get { return "numeric indicator width"; }
+        }
+
+        public override AutomationDescriptor GetTask()
+        {
+            return new NumericIndicatorDimensionsVerification(ControlElement, this.Value, "IndicatorWidth", PropertyDescription);
+        }
+
+        public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)
+        {
+            FrameworkElement ce = (FrameworkElement)currentElement;
+            // The target element is assumed to be a numeric indicator, so the cast is made with no
+            // type check.
+            double val = ce.CastAs<GaugeNumericIndicator>().IndicatorWidth;
+            Initialize("numericindicator", ce, val);
+            return true;
+        }
+    }
+}

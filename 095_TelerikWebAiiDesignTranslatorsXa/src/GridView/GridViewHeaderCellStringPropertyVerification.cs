@@ -1,0 +1,69 @@
+namespace Telerik.WebAii.Design.Translators.Xaml.GridView
+{
+  using System;
+  using System.Runtime.Serialization;
+
+  using ArtOfTest.Common.Design.Extensibility;
+  using ArtOfTest.Common.Design.Extensibility.Descriptors;
+  using ArtOfTest.WebAii.Controls.Xaml;
+  using ArtOfTest.WebAii.Silverlight;
+
+  using Telerik.WebAii.Controls.Xaml;
+  using Telerik.WebAii.Design.Translators.Xaml.Common;
+
+  /// <summary>
+  /// Retrieves/sets the reference to the verification descriptor
+  /// </summary>
+  [Serializable]
+  [DataContract(Name = "GridViewHeaderCellPropertyVerification")]
+  [Sentence("Header Cell Text", "{PropertyDescription}{Comparison}{Value}")]
+  public class GridViewHeaderCellStringPropertyVerification : RadControlStringPropertyVerificationDescriptor, IQuickTasks
+  {
+    /// <summary>
+    /// Parameterless constructor used when the step is deserialized.
+    /// </summary>
+    public GridViewHeaderCellStringPropertyVerification() :
+      base("gridviewheadercell", typeof(IGridViewHeaderCell))
+    {
+    }
+
+    /// <summary>
+    /// The caller supplies the description, while the property read is still limited to Text.
+    /// </summary>
+    public GridViewHeaderCellStringPropertyVerification(FrameworkElement element, object value, string propertyName, string propertyDescription) :
+      base("gridviewheadercell", element, value, typeof(IGridViewHeaderCell), propertyName, propertyDescription)
+    {
+    }
+
+    public IQuickTask[] GetQuickTasks()
+    {
+      return new IQuickTask[] { new GridView.GridViewHeaderCellTextQuickTask() };
+    }
+
+    protected override void InitializeDescriptionPropertyReference()
+    {
+      // Maps the sentence word "text" to the Text property read in GetValueByProperty.
+      this.DescriptionPropertyReference["text"] = "Text";
+    }
+
+    protected override void InitializeDefaultSentenceLoadParameters()
+    {
+      this.DefaultSentenceLoadParameters["PropertyDescription"] = "text";
+    }
+
+    protected override object GetValueByProperty(string name)
+    {
+      // The live header cell is queried each time the verification runs.
+      IGridViewHeaderCell headerCell = this.ControlElement.CastAs<IGridViewHeaderCell>();
+
+      switch(name)
+      {
+        case "Text":
+          return headerCell.Text;
+      }
+
+      // Any name other than Text fails the verification with this exception.
+      throw new InvalidOperationException("Unhandled property verification scenario! Property: [" + name + "].");
+    }
+  }
+}

@@ -1,0 +1,108 @@
+namespace Telerik.WebAii.Design.Translators.Xaml.GridView
+{
+  using System;
+
+  using ArtOfTest.Common;
+  using ArtOfTest.Common.Design.Extensibility;
+  using ArtOfTest.Common.Design.Extensibility.Descriptors;
+  using ArtOfTest.WebAii.Design.Translation.Silverlight;
+  using ArtOfTest.WebAii.Silverlight;
+
+  using Telerik.WebAii.Controls.Xaml;
+  using Telerik.WebAii.Design.Translators.Xaml.Common;
+
+  /// <summary>
+  /// Translator for GridViewHeaderRow
+  /// </summary>
+  public class GridViewHeaderRowTranslator : RadControlActionTranslatorBase, IVerificationProvider
+  {
+    /// <summary>
+    /// Built once on first access and reused for every later lookup.
+    /// </summary>
+    private IFindExpression[] findExpressions;
+
+    /// <summary>
+    /// Locator of the GridViewHeaderRow element
+    /// </summary>
+    public override IFindExpression[] Locators
+    {
+      get
+      {
+        if (this.findExpressions == null)
+        {
+          // Matches by XAML tag base, so derived header row types are found too.
+          XamlFindExpression findExpressionRadEditor = new XamlFindExpression("XamlTagBase=gridviewheaderrow");
+
+          this.findExpressions = new XamlFindExpression[] { findExpressionRadEditor };
+        }
+
+        return this.findExpressions;
+      }
+    }
+
+    /// <summary>
+    /// System.Type of the element representing the GridViewHeaderRow
+    /// </summary>
+    public override System.Type ControlType
+    {
+      get
+      {
+        return typeof(IGridViewHeaderRow);
+      }
+    }
+
+    /// <summary>
+    /// Name of the RadControl translator
+    /// </summary>
+    /// <remarks>
+    /// Title that will be shown in the Control Map dialogs
+    /// </remarks>
+    public override string Name
+    {
+      get
+      {
+        return "GridViewHeaderRow";
+      }
+    }
+
+    /// <summary>
+    /// Parent RadControl translator elements required to resolve the translator 
+    /// </summary>
+    public override Type[] ParentLocators
+    {
+      get
+      {
+        // A header row resolves only beneath an element found by the grid translator.
+        return new Type[] { typeof(GridView.GridViewTranslator) };
+      }
+    }
+
+    #region IVerificationProvider members
+    /// <summary>
+    /// Query the provider for a collection of verification descriptors supported by its translator
+    /// </summary>
+    /// <returns>An array of <see cref="ArtOfTest.Common.Design.Translation.Descriptors.IVerificationDescriptor"/> instances representing the verifications supported.</returns>
+    public Type[] GetVerifications()
+    {
+      // The header row offers only integer checks.
+      return new Type[] { typeof(GridViewHeaderRowIntegerPropertyVerification) };
+    }
+    #endregion
+    #region ITranslator members
+    /// <summary>
+    /// Identify a captured command and generate an ActionDescriptor representing it
+    /// </summary>
+    /// <param name="translatorLocatorElement">The type of DomElement for which this translator was registered.</param>
+    /// <param name="command">The captured command.</param>
+    /// <param name="recordedDescriptor">The generated ActionDescriptor or null.</param>
+    /// <returns>True if the action could be identified, false otherwise.</returns>
+    public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
+    {
+      // Clicks on the header row itself record nothing; sorting is captured by the header cell
+      // translator instead.
+      recordedDescriptor = null;
+      return false;
+    }
+    #endregion
+  }
+}

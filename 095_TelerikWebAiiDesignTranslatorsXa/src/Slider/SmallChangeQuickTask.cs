@@ -1,0 +1,52 @@
+namespace Telerik.WebAii.Design.Translators.Xaml.Slider
+{
+    #region Usings
+
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
+    using ArtOfTest.WebAii.Controls.Xaml;
+    using ArtOfTest.WebAii.Silverlight;
+
+    using Telerik.WebAii.Controls.Xaml;
+    using Telerik.WebAii.Design.Translators.Xaml.Common;
+
+    using ITargetElement = ArtOfTest.Common.ITargetElement;
+
+    #endregion
+
+    /// <summary>
+    /// Quick check of a slider's SmallChange, starting from the value read when the element was
+    /// picked.
+    /// </summary>
+    public class SmallChangeQuickTask : RadControlPropertyQuickTask
+    {
+        #region Methods
+
+        public override AutomationDescriptor GetTask()
+        {
+            return new SliderValuesVerification(this.ControlElement, this.Value, "SmallChange", this.PropertyDescription);
+        }
+
+        public override bool Initialize(ITargetElement currentElement)
+        {
+            var element = (FrameworkElement)currentElement;
+            // SmallChange is reached through IRangeBase. The explicit cast throws
+            // InvalidCastException if the slider wrapper does not implement it.
+            var value = ((IRangeBase)element.CastAs<IRadSlider>()).SmallChange;
+            this.Initialize("radslider", element, value);
+            // Returns true for every slider, so this task is always listed.
+            return true;
+        }
+        #endregion
+        #region Nested Types
+
+        #region Propoerties
+
+        protected override string PropertyDescription
+        {
+            get { return "small change"; }
+        }
+
+        #endregion
+        #endregion
+    }
+}

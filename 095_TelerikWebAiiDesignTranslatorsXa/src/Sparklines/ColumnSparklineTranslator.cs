@@ -1,0 +1,60 @@
+using System;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Translator;
+using ArtOfTest.WebAii.Design.Translation;
+using ArtOfTest.WebAii.Design.Translation.Silverlight;
+using ArtOfTest.WebAii.Silverlight;
+using Telerik.WebAii.Controls.Xaml;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+
+namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
+{
+	/// <summary>
+	/// Locates column sparklines. Its translator type is listed as a parent locator of
+	/// SparklineColumnTranslator.
+	/// </summary>
+	public class ColumnSparklineTranslator : RadControlActionTranslatorBase, IVerificationProvider
+	{
+		private IFindExpression[] findExpressions;
+
+		public override IFindExpression[] Locators
+		{
+			get
+			{
+				if (findExpressions == null)
+				{
+					XamlFindExpression xfel = new XamlFindExpression("XamlTagBase=radcolumnsparkline");
+					findExpressions = new XamlFindExpression[] { xfel };
+				}
+
+				return findExpressions;
+			}
+		}
+
+		public override Type ControlType
+		{
+			get { return typeof(RadColumnSparkline); }
+		}
+
+		public Type[] GetVerifications()
+		{
+			return new Type[] {
+				typeof(ColumnSparklineColumnsCountVerification),
+                typeof(ColumnSparklineDimensionsVerification),
+				typeof(ColumnSparklineTypeVerification),
+				typeof(ColumnSparklineAxisStrokeVerification)
+			};
+		}
+
+		/// <summary>
+		/// Verification-only: actions on the control are never recorded.
+		/// </summary>
+		public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
+		{
+			recordedDescriptor = null;
+			return false;
+		}
+	}
+}

@@ -1,0 +1,83 @@
+using System;
+using System.ComponentModel.Design;
+using System.Drawing.Design;
+
+using ArtOfTest.WebAii;
+using ArtOfTest.WebAii.ObjectModel;
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Controls.Xaml.Telerik;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Design.Translators;
+using ArtOfTest.WebAii.Design.HtmlDialog;
+using ArtOfTest.WebAii.Silverlight.UI.Xaml;
+
+
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors.Util;
+using ArtOfTest.Common.Design.ComponentModel;
+using ArtOfTest.Common.Design.ComponentModel.Editors;
+using ArtOfTest.Common.Design.ComponentModel.TypeConverters;
+using System.Runtime.Serialization;
+using Telerik.WebAii.Controls.Xaml;
+using Telerik.WebAii.Design.Translators.Xaml;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+using System.Reflection.Emit;
+
+
+namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines {
+    /// <summary>
+    /// Represents verification on the Line Stroke color of the RadLinearSparkline.
+    /// </summary>
+    [Serializable]
+    [DataContract(Name = "RadLinearSparklineLineStrokeColorVerification")]
+    public class LineStrokeVerification : RadControlStringPropertyVerificationDescriptor, IQuickTasks {
+        /// <summary>
+        /// Default constructor for the Actions Descriptor (required for plugin module).
+        /// </summary>
+        public LineStrokeVerification()
+            : base("radlinearsparkline", typeof(RadLinearSparkline)) {
+        }
+
+        /// <summary>
+        /// The description is fixed because this verification covers only the line stroke colour.
+        /// </summary>
+        public LineStrokeVerification (FrameworkElement element, object value, string propertyName)
+            : base ("radlinearsparkline", element, value, typeof(RadLinearSparkline), propertyName, "Line stroke color") {
+        }
+
+        /// <summary>
+        /// Gets the value by property name.
+        /// </summary>
+        /// <param name="name">The property name.</param>
+        protected override object GetValueByProperty(string name) {
+            // The colour is read from the live linear sparkline each time the check runs.
+            RadLinearSparkline element = this.ControlElement.CastAs<RadLinearSparkline>();
+
+            // "LineStrokeColorValue" must match the name the stroke colour quick task passes in.
+            switch (name) {
+                case "LineStrokeColorValue":
+                    // The colour value returned here is what the expected colour is compared with.
+                    return element.LineStrokeColorValue;                    
+            }
+
+            // Any other property name ends the check with this exception.
+            throw new InvalidOperationException("Unhandled property verification scenario! Property: [" + name + "].");
+        }
+
+        /// <summary>
+        /// Returns the Quick Tasks for this AttributeVerification action.
+        /// </summary>
+        /// <returns>The Quick Tasks.</returns>
+        public IQuickTask[] GetQuickTasks() {
+            // One slot for the single colour task; size and fill must stay in step.
+            IQuickTask[] tasks = new IQuickTask[1];
+            tasks[0] = new LineStrokeColorQuickTask();
+            return tasks;
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using ArtOfTest.WebAii.Silverlight;
+using Telerik.WebAii.Controls.Xaml;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Common;
+using ArtOfTest.WebAii.Common.Silverlight;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+
+namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
+{
+    /// <summary>
+    /// Records a scatter item's width, sharing ScatterItemDimensionsVerification with the height
+    /// task and differing only by "Width".
+    /// </summary>
+    public class ScatterItemWidthQuickTask : RadControlPropertyQuickTask
+    {
+        protected override string PropertyDescription
+        {
+            get { return "scatter item width"; }
+        }
+
+        public override AutomationDescriptor GetTask()
+        {
+            return new ScatterItemDimensionsVerification(this.ControlElement, this.Value, "Width", this.PropertyDescription);
+        }
+
+        /// <summary>
+        /// Always returns true; a target that is not a FrameworkElement throws at the cast.
+        /// </summary>
+        public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)
+        {
+            FrameworkElement element = (FrameworkElement)currentElement;
+            double _width = element.CastAs<RadSparklineIndicatorItem>().Width;
+            this.Initialize("scatteritem", element, _width);
+            return true;
+        }
+    }
+}

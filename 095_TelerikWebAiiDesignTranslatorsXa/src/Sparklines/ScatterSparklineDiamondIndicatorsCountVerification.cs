@@ -1,0 +1,86 @@
+using System;
+using System.ComponentModel.Design;
+using System.Drawing.Design;
+
+using ArtOfTest.WebAii;
+using ArtOfTest.WebAii.ObjectModel;
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Controls.Xaml.Telerik;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Design.Translators;
+using ArtOfTest.WebAii.Design.HtmlDialog;
+using ArtOfTest.WebAii.Silverlight.UI.Xaml;
+
+
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors.Util;
+using ArtOfTest.Common.Design.ComponentModel;
+using ArtOfTest.Common.Design.ComponentModel.Editors;
+using ArtOfTest.Common.Design.ComponentModel.TypeConverters;
+using System.Runtime.Serialization;
+using Telerik.WebAii.Controls.Xaml;
+using Telerik.WebAii.Design.Translators.Xaml;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+using System.Reflection.Emit;
+/// <summary>
+/// Represents verification on the diamond indicators count of the RadScatterSparkline.
+/// </summary>
+namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines {
+    /// <summary>
+    /// The DataContract name is the serialized identity of this check, so renaming it stops stored
+    /// checks from matching this type.
+    /// </summary>
+    [Serializable]
+    [DataContract(Name = "RadScatterSparklineDiamondIndicatorsCountVerification")]
+    public class ScatterSparklineDiamondIndicatorsCountVerification : RadControlStringPropertyVerificationDescriptor, IQuickTasks {
+        /// <summary>
+        /// Default constructor for the Actions Descriptor (required for plugin module).
+        /// </summary>
+        public ScatterSparklineDiamondIndicatorsCountVerification()
+            : base("radscattersparkline", typeof(RadScatterSparkline)) {
+        }
+
+        /// <summary>
+        /// The description is fixed because this verification has only one property.
+        /// </summary>
+        public ScatterSparklineDiamondIndicatorsCountVerification (FrameworkElement element, object value, string propertyName)
+            : base ("radscattersparkline", element, value, typeof(RadScatterSparkline), propertyName, "Diamond indicators count") {
+        }
+
+        /// <summary>
+        /// Gets the value by property name.
+        /// </summary>
+        /// <param name="name">The property name.</param>
+        protected override object GetValueByProperty(string name) {
+            // The count is taken from the live scatter sparkline each time the check runs.
+            RadScatterSparkline element = this.ControlElement.CastAs<RadScatterSparkline>();
+
+            // The accepted name is "DiamondIndicators.Count", while the member read below is
+            // DiamondIndicatorsList.
+            switch (name) {
+                case "DiamondIndicators.Count":
+                    // The result is an integer count; an empty list gives zero.
+                    return element.DiamondIndicatorsList.Count;
+            }
+
+            // Any other property name ends the check with this exception.
+            throw new InvalidOperationException("Unhandled property verification scenario! Property: [" + name + "].");
+        }
+
+        /// <summary>
+        /// Returns the Quick Tasks for this AttributeVerification action.
+        /// </summary>
+        /// <returns>The Quick Tasks.</returns>
+        public IQuickTask[] GetQuickTasks() {
+            // One slot for the single count task; size and fill must stay in step.
+            IQuickTask[] tasks = new IQuickTask[1];           
+            tasks[0] = new ScatterSparklineDiamondIndicatorsCountQuickTask();
+            return tasks;
+        }
+    }
+}

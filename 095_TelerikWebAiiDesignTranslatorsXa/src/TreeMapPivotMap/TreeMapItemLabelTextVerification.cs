@@ -1,0 +1,53 @@
+using System;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Silverlight;
+using Telerik.WebAii.Controls.Xaml;
+using System.Runtime.Serialization;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+
+namespace Telerik.WebAii.Design.Translators.Xaml.TreeMapPivotMap
+{
+    /// <summary>
+    /// The DataContract name is kept in saved tests, so renaming it breaks loading tests already
+    /// recorded.
+    /// </summary>
+    [Serializable]
+	[DataContract(Name = "TreeMapItemLabelTextVerification")]
+    public class TreeMapItemLabelTextVerification : RadControlStringPropertyVerificationDescriptor, IQuickTasks
+    {
+        public TreeMapItemLabelTextVerification()
+            : base("radtreemapitem", typeof(RadTreeMapItem))
+        {
+        }
+
+        public TreeMapItemLabelTextVerification(FrameworkElement element, object value, string propertyName)
+            : base("radtreemapitem", element, value, typeof(RadTreeMapItem), propertyName, "TreeMapItem label text")
+        {
+        }
+
+        protected override object GetValueByProperty(string name)
+        {
+            RadTreeMapItem treemapItem = ControlElement.CastAs<RadTreeMapItem>();
+
+            switch (name)
+            {
+                case "LabelText":
+					// The label text is the element's Text, read through the FrameworkElement
+					// cast.
+					return ((FrameworkElement)treemapItem).Text;
+                // Any other name throws rather than passing silently.
+                default:
+                    throw new InvalidOperationException("Unhandled property verification scenario! Property: [" + name + "].");
+            }
+        }
+
+        public IQuickTask[] GetQuickTasks()
+        {
+            return new IQuickTask[] 
+            {
+                new TreeMapItemLabelTextQuickTask(),
+            };
+        }
+
+    }
+}

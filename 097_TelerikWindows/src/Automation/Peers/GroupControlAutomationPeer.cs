@@ -1,0 +1,47 @@
+using System.Windows.Automation.Peers;
+using System.Windows.Controls;
+using Telerik.Windows.Controls;
+
+namespace Telerik.Windows.Automation.Peers
+{
+    /// <summary>
+    /// The automation peer for the items of a group container.
+    /// </summary>
+    public class GroupControlAutomationPeer : ItemAutomationPeer
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="GroupControlAutomationPeer"/> class.
+        /// </summary>
+        /// <param name="item">The item.</param>
+        /// <param name="itemsControlAutomationPeer">The items control automation peer.</param>
+        public GroupControlAutomationPeer(object item, ItemsControlAutomationPeer itemsControlAutomationPeer)
+            : base(item, itemsControlAutomationPeer)
+        {
+        }
+
+        #region Methods
+
+        /// <inheritdoc />
+        protected override string GetClassNameCore()
+        {
+            // Every item reports this same class name, whatever the item's own type.
+            return "GroupControl";
+        }
+
+        /// <inheritdoc />
+        protected override string GetLocalizedControlTypeCore()
+        {
+            return "group control";
+        }
+
+        /// <inheritdoc />
+        protected override AutomationControlType GetAutomationControlTypeCore()
+        {
+            // ListItem pairs with the List type of GroupContainerAutomationPeer, giving clients
+            // the usual list and list-item structure.
+            return AutomationControlType.ListItem;
+        }
+
+        #endregion
+    }
+}

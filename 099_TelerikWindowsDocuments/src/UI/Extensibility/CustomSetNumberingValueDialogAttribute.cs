@@ -1,0 +1,19 @@
+namespace Telerik.Windows.Documents.UI.Extensibility
+{
+    /// <summary>
+    /// Represents a custom, anti-default export.
+    /// </summary>
+    public class CustomSetNumberingValueDialogAttribute : SetNumberingValueDialogAttribute
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CustomSetNumberingValueDialogAttribute"/> class.
+        /// </summary>
+        public CustomSetNumberingValueDialogAttribute()
+            : base()
+        {
+            // False marks a host export, as opposed to the built-in dialog, whose attribute sets
+            // true.
+            this.IsDefault = false;
+        }
+    }
+}

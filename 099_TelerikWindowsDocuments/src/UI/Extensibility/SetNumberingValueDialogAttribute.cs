@@ -1,0 +1,27 @@
+using System;
+using System.ComponentModel.Composition;
+
+
+namespace Telerik.Windows.Documents.UI.Extensibility
+{
+    /// <summary>
+    /// Represents a custom attribute.
+    /// </summary>
+    [MetadataAttribute]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public abstract class SetNumberingValueDialogAttribute : ExportAttribute
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="SetNumberingValueDialogAttribute" /> class.
+        /// </summary>
+        public SetNumberingValueDialogAttribute()
+            : base(typeof(ISetNumberingValueDialog))
+        {
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether this instance is default.
+        /// </summary>
+        public bool IsDefault { get; protected set; }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls.Primitives;
+
+namespace Telerik.Windows.Documents.UI.TextBlocks.Direct2D
+{
+    /// <summary>
+    /// Represents a collection of RadRun objects.
+    /// </summary>
+    class RadRunCollection : ObservableCollection<RadRun>
+    {
+        /// <summary>
+        /// Adds the specified runs to the collection.
+        /// </summary>
+        public void AddRange(IEnumerable<RadRun> inlines)
+        {
+            foreach (RadRun item in inlines)
+            {
+                // Items are added through the inner list so that a single Add notification is
+                // raised for the whole batch instead of one per item.
+                this.Items.Add(item);
+            }
+
+            // The sequence is enumerated a second time here, so it must give the same items on
+            // each pass. Index 0 is reported even though the items are appended at the end.
+            this.OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(
+                System.Collections.Specialized.NotifyCollectionChangedAction.Add,
+                inlines.ToList(),
+                0));
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+
+namespace Telerik.Windows.Documents.Utils
+{
+    /// <summary>
+    /// Reads and writes dates as "yyyy-MM-ddTHH:mm:ssZ" in the invariant culture, so saved files do
+    /// not depend on the machine culture.
+    /// </summary>
+    internal class UniversalDateTimeConverter : TypeConverter
+    {
+        public static readonly string DATETIME_FORMAT = "yyyy-MM-ddTHH:mm:ssZ";
+
+        private static readonly CultureInfo invariantCultureInfo = CultureInfo.InvariantCulture;
+
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(string);
+        }
+
+        public override bool CanConvertTo(ITypeDescriptorContext context, Type destinationType)
+        {
+            return destinationType == typeof(string);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            if (value == null)
+            {
+                throw new ArgumentNullException("value");
+            }
+
+            // A string that does not match the format exactly throws FormatException. The parsed
+            // value is normalised to UTC.
+            return DateTime.ParseExact(value.ToString(), UniversalDateTimeConverter.DATETIME_FORMAT, invariantCultureInfo, DateTimeStyles.AdjustToUniversal);
+        }
+
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            if (destinationType == null)
+            {
+                throw new ArgumentNullException("destinationType");
+            }
+
+            DateTime? date = value as DateTime?;
+            if (!date.HasValue || destinationType != typeof(string))
+            {
+                throw new NotSupportedException();
+            }
+
+            // The value is written without converting it to UTC first, so a local time is written
+            // with the 'Z' suffix unchanged.
+            return date.Value.ToString(UniversalDateTimeConverter.DATETIME_FORMAT, invariantCultureInfo);
+        }
+    }
+}
