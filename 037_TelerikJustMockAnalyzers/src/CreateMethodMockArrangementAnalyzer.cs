@@ -36,6 +36,13 @@ namespace Telerik.JustMock.Analyzers
         public override ImmutableArray<DiagnosticDescriptor> SupportedDiagnostics => ImmutableArray.Create(Rule);
 
         /////////// Analyzer and symbol analysis invocation on compare build symbols /////////////
+        public override void Initialize(AnalysisContext context)
+        {
+            context.ConfigureGeneratedCodeAnalysis(GeneratedCodeAnalysisFlags.None);
+            context.EnableConcurrentExecution();
+            context.RegisterSyntaxNodeAction(AnalyzeSyntaxNode, SyntaxKind.IdentifierName, SyntaxKind.GenericName);
+        }
+
         private static void AnalyzeSyntaxNode(SyntaxNodeAnalysisContext context)
         {
             var node = context.Node;
