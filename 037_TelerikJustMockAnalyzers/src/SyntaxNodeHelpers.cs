@@ -12,7 +12,7 @@ namespace Telerik.JustMock.Analyzers
         /// </summary>
         /// <param name="node">Current node</param>
         /// <param name="matcher">Matcher that determines if a specific search condition is fulfilled</param>
-        public static SyntaxNode FindParentNode(SyntaxNode node, Func<SyntaxNode, bool> matcher)
+        public static SyntaxNode FindParentNode(this SyntaxNode node, Func<SyntaxNode, bool> matcher)
         {
             // The walk begins at the node itself, so a matching starting node is returned
             // unchanged, and a null node returns null right away.
