@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
-using XamlPreprocessorDll;
 using Microsoft.Build.Framework;
 
 namespace Telerik.BuildTasks

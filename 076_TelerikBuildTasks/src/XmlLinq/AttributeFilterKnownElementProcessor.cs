@@ -1,5 +1,4 @@
 using System.Xml.Linq;
-using Telerik.BuildTasks.BamlTargetFile;
 
 namespace Telerik.BuildTasks.XmlLinq
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Telerik.BuildTasks.BamlTargetFile;
 
 namespace Telerik.BuildTasks.XmlLinq
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using Telerik.BuildTasks.BamlTargetFile;
 
 namespace Telerik.BuildTasks.XmlLinq
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Linq;
-using Telerik.BuildTasks.BamlTargetFile;
 
 namespace Telerik.BuildTasks.XmlLinq
 {
