@@ -131,6 +131,7 @@ namespace Telerik.TestStudio.Scheduling.ConfigMigrator
 
 			// The new file is written before the delete. If this write throws, the old file is
 			// kept.
+			Directory.CreateDirectory(Path.GetDirectoryName(newConfigFilePath));
 			File.WriteAllText(newConfigFilePath, oldFileContent);
 
 			//and cleanup

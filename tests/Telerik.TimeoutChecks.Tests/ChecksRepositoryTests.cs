@@ -1,0 +1,58 @@
+using System;
+using Telerik.TimeoutChecks;
+using Telerik.TimeoutChecks.Models;
+using Telerik.TimeoutChecks.Storage;
+using Xunit;
+
+namespace Telerik.TimeoutChecks.Tests
+{
+    public class NamedCheck : Check, IEquatable<NamedCheck>
+    {
+        public NamedCheck() { }
+
+        public NamedCheck(string name, DateTime time) : base(time) { this.Name = name; }
+
+        [System.Xml.Serialization.XmlAttribute]
+        public string Name { get; set; }
+
+        public bool Equals(NamedCheck other) { return other != null && other.Name == this.Name; }
+    }
+
+    public class NamedChecksStorage : ChecksIsolatedStorage<NamedChecksStorage, NamedCheck>
+    {
+        // A new file each run: the store belongs to the library's assembly, not to the tests.
+        private static readonly string Path = "TimeoutChecksTests-" + Guid.NewGuid().ToString("N") + ".xml";
+
+        public override string StoragePath { get { return Path; } }
+    }
+
+    public class ChecksRepositoryTests
+    {
+        [Fact]
+        public void InvalidateOldChecks_RemovesDueCheck_KeepsOthers_AndPersists()
+        {
+            var repository = new ChecksRepository<NamedChecksStorage, NamedCheck>();
+            repository.AddCheck(new NamedCheck("old", DateTime.UtcNow.AddDays(-2)));
+            repository.AddCheck(new NamedCheck("fresh", DateTime.UtcNow.AddHours(-1)));
+            repository.AddCheck(new NamedCheck("fresh", DateTime.UtcNow.AddDays(-5)));
+            var manager = new ChecksRepositoryManager<NamedCheck>(repository, TimeSpan.FromDays(1));
+
+            manager.InvalidateOldChecks();
+
+            var reloaded = new ChecksRepository<NamedChecksStorage, NamedCheck>().GetChecks();
+            var check = Assert.Single(reloaded);
+            Assert.Equal("fresh", check.Name);
+            Assert.False(manager.CheckIsExpired(check));
+        }
+
+        [Fact]
+        public void CheckIsExpired_DueAtTheInterval_AndForUnreadableTime()
+        {
+            var manager = new ChecksRepositoryManager<NamedCheck>(null, TimeSpan.FromHours(1));
+
+            Assert.True(manager.CheckIsExpired(new NamedCheck("due", DateTime.UtcNow.AddHours(-1))));
+            Assert.False(manager.CheckIsExpired(new NamedCheck("notDue", DateTime.UtcNow.AddMinutes(-59))));
+            Assert.True(manager.CheckIsExpired(new NamedCheck { LastChecked = "not a date" }));
+        }
+    }
+}
