@@ -66,7 +66,7 @@ namespace DistributionValidator
             }
             else
             {
-                distribution = new Distribution(options.Directory, isFirstTime: true);
+                distribution = new Distribution(options.Directory, oneToOneMatch: true);
                 distribution.CompanyName = options.CompanyName;
                 distribution.CopyrightString = options.CopyrightString;
                 // Recording mode writes the record and produces no output file.

@@ -1,5 +1,4 @@
 using NuspecGenerator.Dependencies.Nuget;
-using NuspecGenerator.FrameworkClasses;
 using static NuspecGenerator.FrameworkClasses.Frameworks;
 using NuspecGenerator.Packages;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 using CommandLine;
-using NuspecGenerator.FrameworkClasses;
+using BaseTargetFramework = NuspecGenerator.FrameworkClasses.BaseTargetFramework;
 using static NuspecGenerator.FrameworkClasses.Frameworks;
 using NuspecGenerator.Packages;
 using System;

@@ -1,7 +1,6 @@
 using Mono.Cecil;
 using System.Collections.Generic;
 using System.Linq;
-using NuspecGenerator.FrameworkClasses;
 using static NuspecGenerator.FrameworkClasses.Frameworks;
 
 namespace NuspecGenerator
