@@ -65,6 +65,21 @@ namespace ArtOfTest.Common
         /// a Silverlight control.
         /// </summary>
         Silverlight,
+
+        /// <summary>
+        /// Automation is against XAML content (Silverlight or WPF).
+        /// </summary>
+        Xaml,
+
+        /// <summary>
+        /// Automation is against a WPF application.
+        /// </summary>
+        Wpf,
+
+        /// <summary>
+        /// Automation is against a desktop application through UI Automation.
+        /// </summary>
+        Desktop,
     }
 
     /// <summary>

@@ -142,28 +142,4 @@ namespace ArtOfTest.Common.Serialization
             return Encoding.ASCII.GetString(UnGZipBytes(compbytes));
         }
 	}
-
-	/// <summary>
-	/// Used in XmlSerialization to hold unknown objects.
-	/// </summary>
-	[Serializable]
-	public class XmlBlob
-	{
-		internal List<string> Unknowns
-		{
-			get { return _unknowns; }
-		}
-
-
-		#region Private Vars
-
-		#region Unknowns
-
-		private List<string> _unknowns = new List<string>();
-
-		#endregion
-
-		#endregion
-
-	}
 }

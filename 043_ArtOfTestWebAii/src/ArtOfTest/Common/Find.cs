@@ -1,13 +1,11 @@
 using System;
 using System.Collections;
-using ArtOfTest.Common.Connection;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using ArtOfTest.Common;
 using System.Linq;
 using System.Text;
-using ArtOfTest.WebAii.Win32.Dom;
 
 namespace ArtOfTest.Common
 {

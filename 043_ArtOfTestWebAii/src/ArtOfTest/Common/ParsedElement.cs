@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.Text.RegularExpressions;
 using System.Globalization;
-using ArtOfTest.WebAii.ObjectModel;
 
 namespace ArtOfTest.Common
 {

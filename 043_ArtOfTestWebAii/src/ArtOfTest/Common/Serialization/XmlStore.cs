@@ -10,7 +10,6 @@ using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Xml;
 
-using ArtOfTest.WebAii.Design;
 
 namespace ArtOfTest.Common.Serialization
 {
