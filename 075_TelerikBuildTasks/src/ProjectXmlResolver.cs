@@ -24,9 +24,9 @@ namespace Telerik.BuildTasks
             // to them.
             if (ofObjectToReturn.IsAssignableFrom(typeof(FileStream)))
             {
-                // OriginalString is used rather than LocalPath, so the URI text must already be a
-                // usable file path.
-                var absoluteFile = absoluteUri.OriginalString;
+                // LocalPath, not the URI text: an include resolved against its document is a
+                // "file:///..." URI, which is no file path.
+                var absoluteFile = absoluteUri.LocalPath;
                 var fileStream = File.OpenRead(absoluteFile);
                 return fileStream;
             }
