@@ -23,6 +23,7 @@ using Telerik.JustMock.VS.Tracking;
 using JustMockStartPage;
 using Window = System.Windows.Window;
 using Process = System.Diagnostics.Process;
+using Thread = System.Threading.Thread;
 
 namespace Telerik.JustMock.VS
 {
@@ -31,7 +32,7 @@ namespace Telerik.JustMock.VS
 	/// configuration, which is stored in the solution user options. Also handles shell and solution
 	/// events.
 	/// </summary>
-	public class JustMockPackageImplementation : IJustMockPackageImplementation, IDisposable, IVsPersistSolutionOpts, IVsShellPropertyEvents, IStateAddIn, IVsSolutionEvents, IVsSolutionLoadEvents
+	public partial class JustMockPackageImplementation : IJustMockPackageImplementation, IDisposable, IVsPersistSolutionOpts, IVsShellPropertyEvents, IStateAddIn, IVsSolutionEvents, IVsSolutionLoadEvents
 	{
 		private readonly DTE2 dte;
 		private readonly Commands.VSCommandsService commandsService;
@@ -185,7 +186,7 @@ namespace Telerik.JustMock.VS
 							{
 								// Owned by the main IDE window so that CenterOwner centres it over
 								// that window.
-								var hostWindow = new WpfHostWindow<LicenseInformationWindow>(new IntPtr(dte.MainWindow.HWnd));
+								var hostWindow = new WpfHostWindow<LicenseInformationWindow>(dte.MainWindow.HWnd);
 								(hostWindow as Window).WindowStyle = WindowStyle.None;
 								(hostWindow as Window).AllowsTransparency = true;
 								(hostWindow as Window).Background = Brushes.Transparent;
@@ -585,11 +586,11 @@ namespace Telerik.JustMock.VS
 		{
 			ULARGE_INTEGER[] streamsize = new ULARGE_INTEGER[1];
 
-			pOptionsStream.Seek(new LARGE_INTEGER(), (uint)System.Runtime.InteropServices.ComTypes.STREAM_SEEK.STREAM_SEEK_END, streamsize);
+			pOptionsStream.Seek(new LARGE_INTEGER(), (uint)STREAM_SEEK.STREAM_SEEK_END, streamsize);
 			uint sizew = (uint)streamsize[0].QuadPart;
 
 			byte[] bytes = new byte[sizew];
-			pOptionsStream.Seek(new LARGE_INTEGER(), (uint)System.Runtime.InteropServices.ComTypes.STREAM_SEEK.STREAM_SEEK_SET, streamsize);
+			pOptionsStream.Seek(new LARGE_INTEGER(), (uint)STREAM_SEEK.STREAM_SEEK_SET, streamsize);
 
 			uint read;
 			pOptionsStream.Read(bytes, sizew, out read);

@@ -87,7 +87,7 @@ namespace Telerik.JustMock.VS.Commands
                         {
                             // The default destination is a "JustMock" folder beside the .sln file,
                             // and this dialog calls back into AddJustMockReferences and Validate.
-                            var window = new WpfHostWindow<AddReferenceControl>(new IntPtr(this.application.MainWindow.HWnd))
+                            var window = new WpfHostWindow<AddReferenceControl>(this.application.MainWindow.HWnd)
                             {
                                 Title = "Add JustMock Reference",
                                 View =

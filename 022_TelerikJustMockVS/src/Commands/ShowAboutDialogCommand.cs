@@ -19,7 +19,7 @@ namespace Telerik.JustMock.VS.Commands
 
         protected override void OnExecute()
         {
-            WpfHostWindow<AboutWindow> host = new WpfHostWindow<AboutWindow>(new System.IntPtr(Application.MainWindow.HWnd));
+            WpfHostWindow<AboutWindow> host = new WpfHostWindow<AboutWindow>(Application.MainWindow.HWnd);
             host.WindowStyle = System.Windows.WindowStyle.None;
             // WPF only allows AllowsTransparency when WindowStyle is None, so the order of these
             // settings matters.

@@ -19,7 +19,7 @@ namespace Telerik.JustMock.VS.Commands
 
         protected override void OnExecute()
         {
-            WpfHostWindow<LicenseInformationWindow> host = new WpfHostWindow<LicenseInformationWindow>(new System.IntPtr(Application.MainWindow.HWnd));
+            WpfHostWindow<LicenseInformationWindow> host = new WpfHostWindow<LicenseInformationWindow>(Application.MainWindow.HWnd);
             host.WindowStyle = System.Windows.WindowStyle.None;
             host.AllowsTransparency = true;
             host.Background = Brushes.Transparent;
