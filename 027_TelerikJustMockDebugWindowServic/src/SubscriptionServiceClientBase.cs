@@ -105,6 +105,25 @@ namespace Telerik.JustMock.DebugWindow.Service.Client
             SubscribeToProxyEvents();
         }
 
+        protected override bool IsRemoteServiceAvilable()
+        {
+            // A failed probe reports false, so the availability timer rebuilds the faulted proxy.
+            try
+            {
+                proxy.Ping();
+                return true;
+            }
+            catch (SystemException)
+            {
+                return false;
+            }
+        }
+
+        protected override void KeepRemoteServiceAlive()
+        {
+            proxy.KeepAlive();
+        }
+
         protected T GetCallbackHandler<T>()
         {
             // Throws InvalidCastException if T is not the type the handler factory built.

@@ -7,7 +7,7 @@ namespace Telerik.JustMock.DebugWindow.Service.Proxy
     /// <summary>
     /// inputInstance wraps the object that receives the service's callbacks.
     /// </summary>
-    public abstract class SubscriptionServiceProxyBase<T> : DuplexClientBase<T>
+    public abstract class SubscriptionServiceProxyBase<T> : DuplexClientBase<T>, ISubscriptionService
         where T : class, ISubscriptionService
     {
         public SubscriptionServiceProxyBase(InstanceContext inputInstance, Binding binding, EndpointAddress remoteAddress)
