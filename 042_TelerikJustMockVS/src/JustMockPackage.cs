@@ -50,6 +50,16 @@ namespace Telerik.JustMock.VS
             AppDomain.CurrentDomain.AssemblyResolve += CurrentDomain_AssemblyResolve;
         }
 
+        /// <summary>
+        /// The IDE's automation object is taken from the global service provider, which the shell
+        /// sets before it creates packages; the implementation is built around it.
+        /// </summary>
+        public JustMockPackage()
+        {
+            this.applicationObject = (EnvDTE80.DTE2)GetGlobalService(typeof(EnvDTE.DTE));
+            this.packageImplementation = new JustMockPackageImplementation(this.applicationObject);
+        }
+
         protected override void Initialize()
         {
             try
