@@ -4,7 +4,6 @@
 //   <collection>/<TeamProject>/<Definition>/queue/    one file per queued request (priority, then process parameters)
 //   <collection>/agents.txt                           the controller's agents: "name<TAB>uri of the build it is reserved for"
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 

@@ -2,7 +2,6 @@
 // parameters are written one "key=value" line each (the real client writes XAML).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 
 namespace Microsoft.TeamFoundation.Build.Workflow
