@@ -499,7 +499,7 @@ namespace ArtOfTest.Common.Win32
             Rectangle workingArea1 = new Rectangle(workingArea.Left, workingArea.Top, width, workingArea.Height);
             Rectangle workingArea2 = new Rectangle(workingArea.Left + width, workingArea.Top, width, workingArea.Height);
 
-            if (option == TileWindowsOption.Horizontal)
+            if (option == TileWindowsOption.FirstWindowLeft)
             {
                 //* determine if window 1 is big enough for its min size
                 Rectangle w1Rectangle = RecommendSize(workingArea1, window1MinSize);
