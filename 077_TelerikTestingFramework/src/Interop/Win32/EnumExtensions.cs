@@ -5,7 +5,6 @@ namespace Telerik.TestingFramework.Interop.Win32
     using global::System.Diagnostics;
     using global::System.Globalization;
 
-    using global::Telerik.TestingFramework.Common.Data;
     using global::Telerik.TestingFramework.Extensions;
 
     [DebuggerStepThrough]
