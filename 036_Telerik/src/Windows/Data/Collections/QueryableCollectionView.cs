@@ -1,0 +1,233 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Linq;
+using System.Linq.Expressions;
+
+namespace Telerik.Windows.Data
+{
+    /// <summary>
+    /// A view over a source sequence that filters, sorts and groups it by its descriptors. The view
+    /// is rebuilt whenever a descriptor collection, a descriptor or an observable source changes.
+    /// </summary>
+    public class QueryableCollectionView : IEnumerable, INotifyCollectionChanged, INotifyPropertyChanged
+    {
+        private readonly IEnumerable sourceCollection;
+        private readonly Type elementType;
+        private List<object> items;
+        private ReadOnlyCollection<object> groups;
+
+        public QueryableCollectionView(IEnumerable sourceCollection)
+            : this(sourceCollection, null)
+        {
+        }
+
+        public QueryableCollectionView(IEnumerable sourceCollection, Type itemType)
+        {
+            if (sourceCollection == null)
+            {
+                throw new ArgumentNullException("sourceCollection");
+            }
+
+            this.sourceCollection = sourceCollection;
+            this.elementType = itemType ?? FindElementType(sourceCollection);
+            this.FilterDescriptors = new FilterDescriptorCollection();
+            this.SortDescriptors = new SortDescriptorCollection();
+            this.GroupDescriptors = new GroupDescriptorCollection();
+            this.FilterDescriptors.CollectionChanged += this.OnDescriptorsChanged;
+            this.SortDescriptors.CollectionChanged += this.OnDescriptorsChanged;
+            this.GroupDescriptors.CollectionChanged += this.OnDescriptorsChanged;
+
+            INotifyCollectionChanged observable = sourceCollection as INotifyCollectionChanged;
+            if (observable != null)
+            {
+                observable.CollectionChanged += (s, e) => this.Refresh();
+            }
+        }
+
+        public event NotifyCollectionChangedEventHandler CollectionChanged;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public IEnumerable SourceCollection
+        {
+            get { return this.sourceCollection; }
+        }
+
+        public Type ElementType
+        {
+            get { return this.elementType; }
+        }
+
+        public FilterDescriptorCollection FilterDescriptors { get; private set; }
+
+        public SortDescriptorCollection SortDescriptors { get; private set; }
+
+        public GroupDescriptorCollection GroupDescriptors { get; private set; }
+
+        public int Count
+        {
+            get { return this.Items.Count; }
+        }
+
+        public bool IsEmpty
+        {
+            get { return this.Items.Count == 0; }
+        }
+
+        /// <summary>
+        /// The groups by the first group descriptor (null with none), in key order.
+        /// </summary>
+        public ReadOnlyCollection<object> Groups
+        {
+            get
+            {
+                var unused = this.Items;
+                return this.groups;
+            }
+        }
+
+        private List<object> Items
+        {
+            get
+            {
+                if (this.items == null)
+                {
+                    this.items = this.CreateView();
+                }
+                return this.items;
+            }
+        }
+
+        public object GetItemAt(int index)
+        {
+            return this.Items[index];
+        }
+
+        public int IndexOf(object item)
+        {
+            return this.Items.IndexOf(item);
+        }
+
+        public void Refresh()
+        {
+            this.items = null;
+            this.groups = null;
+            NotifyCollectionChangedEventHandler handler = this.CollectionChanged;
+            if (handler != null)
+            {
+                handler(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            }
+            PropertyChangedEventHandler propertyHandler = this.PropertyChanged;
+            if (propertyHandler != null)
+            {
+                propertyHandler(this, new PropertyChangedEventArgs("Count"));
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return this.Items.GetEnumerator();
+        }
+
+        private List<object> CreateView()
+        {
+            IEnumerable<object> query = this.sourceCollection.Cast<object>();
+
+            if (this.FilterDescriptors.Count > 0)
+            {
+                ParameterExpression item = Expression.Parameter(this.elementType, "item");
+                Expression body = null;
+                foreach (IFilterDescriptor descriptor in this.FilterDescriptors)
+                {
+                    Expression next = descriptor.CreateFilterExpression(item);
+                    body = body == null ? next : Expression.AndAlso(body, next);
+                }
+                var predicate = (Func<object, object>)BindingToExpressionHelper.CreateUntypedMemberAccessFunc(Expression.Lambda(body, item));
+                query = query.Where(i => (bool)predicate(i));
+            }
+
+            IOrderedEnumerable<object> ordered = null;
+            var sortKeys = this.GroupDescriptors.OfType<GroupDescriptor>().Where(g => g.SortDirection.HasValue)
+                .Select(g => Tuple.Create(g.CreateValueGetter(this.elementType), g.SortDirection.Value))
+                .Concat(this.SortDescriptors.OfType<SortDescriptor>().Select(s => Tuple.Create(s.CreateValueGetter(this.elementType), s.SortDirection)));
+            foreach (var key in sortKeys)
+            {
+                var getter = key.Item1;
+                bool descending = key.Item2 == ListSortDirection.Descending;
+                ordered = ordered == null
+                    ? (descending ? query.OrderByDescending(getter, ValueComparer.Instance) : query.OrderBy(getter, ValueComparer.Instance))
+                    : (descending ? ordered.ThenByDescending(getter, ValueComparer.Instance) : ordered.ThenBy(getter, ValueComparer.Instance));
+            }
+            List<object> result = (ordered ?? query).ToList();
+
+            GroupDescriptor group = this.GroupDescriptors.OfType<GroupDescriptor>().FirstOrDefault();
+            if (group != null)
+            {
+                var getter = group.CreateValueGetter(this.elementType);
+                this.groups = new ReadOnlyCollection<object>(result.GroupBy(getter)
+                    .Select(g => (object)new QueryableCollectionViewGroup(g.Key, g.ToList())).ToList());
+            }
+            return result;
+        }
+
+        private void OnDescriptorsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (e.NewItems != null)
+            {
+                foreach (INotifyPropertyChanged descriptor in e.NewItems.OfType<INotifyPropertyChanged>())
+                {
+                    descriptor.PropertyChanged += this.OnDescriptorPropertyChanged;
+                }
+            }
+            if (e.OldItems != null)
+            {
+                foreach (INotifyPropertyChanged descriptor in e.OldItems.OfType<INotifyPropertyChanged>())
+                {
+                    descriptor.PropertyChanged -= this.OnDescriptorPropertyChanged;
+                }
+            }
+            this.Refresh();
+        }
+
+        private void OnDescriptorPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            this.Refresh();
+        }
+
+        private static Type FindElementType(IEnumerable source)
+        {
+            Type itemType = source.GetType().GetItemType();
+            object first;
+            if (itemType == typeof(object) && source.TryGetFirstElement(out first) && first != null)
+            {
+                itemType = first.GetType();
+            }
+            return itemType;
+        }
+
+        /// <summary>
+        /// Orders keys with nulls first, comparable values by their own order, others by text.
+        /// </summary>
+        private sealed class ValueComparer : IComparer<object>
+        {
+            internal static readonly ValueComparer Instance = new ValueComparer();
+
+            public int Compare(object x, object y)
+            {
+                if (x == null || y == null)
+                {
+                    return x == null ? (y == null ? 0 : -1) : 1;
+                }
+                if (x is IComparable && x.GetType() == y.GetType())
+                {
+                    return ((IComparable)x).CompareTo(y);
+                }
+                return string.Compare(x.ToString(), y.ToString(), StringComparison.CurrentCulture);
+            }
+        }
+    }
+}

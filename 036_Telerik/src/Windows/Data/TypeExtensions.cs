@@ -1,0 +1,60 @@
+using System;
+using System.Dynamic;
+using System.Linq;
+using System.Reflection;
+
+namespace Telerik.Windows.Data
+{
+    /// <summary>
+    /// Type checks that the item-property and expression code of the data layer asks for.
+    /// </summary>
+    internal static class TypeExtensions
+    {
+        internal static bool IsCompatibleWith(this Type source, Type target)
+        {
+            return source != null && target != null && target.IsAssignableFrom(source);
+        }
+
+        internal static bool IsNullableType(this Type type)
+        {
+            return type != null && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>);
+        }
+
+        internal static Type GetNonNullableType(this Type type)
+        {
+            return IsNullableType(type) ? type.GetGenericArguments()[0] : type;
+        }
+
+        internal static string GetTypeName(this Type type)
+        {
+            Type baseType = type.GetNonNullableType();
+            return IsNullableType(type) ? baseType.Name + "?" : baseType.Name;
+        }
+
+        internal static bool IsDynamicMetaObjectProvider(this Type type)
+        {
+            return typeof(IDynamicMetaObjectProvider).IsAssignableFrom(type);
+        }
+
+        internal static bool IsCustomTypeProvider(this Type type)
+        {
+            return typeof(ICustomTypeProvider).IsAssignableFrom(type);
+        }
+
+        /// <summary>
+        /// The item type of a sequence: the T of the first IEnumerable&lt;T&gt; it implements, else object.
+        /// </summary>
+        internal static Type GetItemType(this Type sequenceType)
+        {
+            if (sequenceType.IsArray)
+            {
+                return sequenceType.GetElementType();
+            }
+
+            Type enumerable = sequenceType.IsGenericType && sequenceType.GetGenericTypeDefinition() == typeof(System.Collections.Generic.IEnumerable<>)
+                ? sequenceType
+                : sequenceType.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(System.Collections.Generic.IEnumerable<>));
+            return enumerable != null ? enumerable.GetGenericArguments()[0] : typeof(object);
+        }
+    }
+}
