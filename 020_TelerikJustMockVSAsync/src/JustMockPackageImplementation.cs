@@ -38,7 +38,6 @@ using Telerik.JustMock.Analytics;
 using Telerik.JustMock.AddIn;
 using Telerik.JustMock.AddIn.Dialogs;
 using Telerik.JustMock.AddIn.VSIntegration;
-using Telerik.JustMock.Configuration;
 using Telerik.JustMock.DebugWindow.Service.Client;
 using Telerik.JustMock.DebugWindow.Service.Model;
 using Telerik.JustMock.VS;
@@ -175,7 +174,7 @@ namespace Telerik.JustMock.VS.Async
 					{
 						try
 						{
-                            new WpfHostWindow<LicenseInformationWindow>(new IntPtr(this.applicationObject.MainWindow.HWnd)) {
+                            new WpfHostWindow<LicenseInformationWindow>(this.applicationObject.MainWindow.HWnd) {
 							    WindowStyle 		  = System.Windows.WindowStyle.None,
 							    AllowsTransparency	  = true,
 							    Background			  = System.Windows.Media.Brushes.Transparent,

@@ -78,7 +78,7 @@ namespace Telerik.JustMock.VS.Async.Commands {
                     return;
                 }
 
-                var addReferenceView = new WpfHostWindow<AddReferenceControl>(new IntPtr(application.MainWindow.HWnd)) {
+                var addReferenceView = new WpfHostWindow<AddReferenceControl>(application.MainWindow.HWnd) {
                     Title = "Add JustMock Reference",
                     View = { AddReferenceControlCallback = this }
                 };

@@ -16,7 +16,7 @@ namespace Telerik.JustMock.VS.Async.Commands {
         }
 
         protected override void OnExecute() {
-            var aboutWindow = new WpfHostWindow<AboutWindow>(new System.IntPtr(Application.MainWindow.HWnd));
+            var aboutWindow = new WpfHostWindow<AboutWindow>(Application.MainWindow.HWnd);
             aboutWindow.WindowStyle = System.Windows.WindowStyle.None;
             // WPF requires WindowStyle.None when AllowsTransparency is true, so that line comes
             // first.

@@ -16,7 +16,7 @@ namespace Telerik.JustMock.VS.Async.Commands {
         }
 
         protected override void OnExecute() {
-            var licenseWindow = new WpfHostWindow<LicenseInformationWindow>(new System.IntPtr(Application.MainWindow.HWnd));
+            var licenseWindow = new WpfHostWindow<LicenseInformationWindow>(Application.MainWindow.HWnd);
             // WindowStyle.None is needed because AllowsTransparency is set on the next line.
             licenseWindow.WindowStyle = System.Windows.WindowStyle.None;
             licenseWindow.AllowsTransparency = true;

@@ -10,10 +10,13 @@ namespace Telerik.JustMock.VS.Core
 		/// <summary>
 		/// Points the project at the library at dllPath: a reference of the same name is removed
 		/// first. A reference to a copy beside the solution is copied to the output
-		/// (isLocalCopy); one into the install folder is not.
+		/// (isLocalCopy); one into the install folder is not. The project comes as object
+		/// because the async package declares its own embedded copy of the VSLangProj interfaces;
+		/// the COM object behind either copy is cast here.
 		/// </summary>
-		public static void AddReference(VSProject project, string dllPath, bool isLocalCopy)
+		public static void AddReference(object vsProject, string dllPath, bool isLocalCopy)
 		{
+			var project = (VSProject)vsProject;
 			string name = Path.GetFileNameWithoutExtension(dllPath);
 			foreach (var existing in project.References.OfType<Reference>().Where(r => r.Name == name).ToList())
 			{
