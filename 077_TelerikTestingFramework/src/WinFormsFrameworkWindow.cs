@@ -66,9 +66,6 @@ namespace Telerik.TestingFramework
 
         #region Cursor Handling
 
-        /// <summary>
-        /// No setter is declared here.
-        /// </summary>
         public override object Cursor
         {
             get
@@ -82,6 +79,11 @@ namespace Telerik.TestingFramework
                     return Cursors.Default;
                 }
                 return cursor;
+            }
+            set
+            {
+                // The form's Cursor setter puts Cursors.Default back for null.
+                _form.Cursor = (Cursor)value;
             }
         }
 

@@ -18,8 +18,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Interop;
 using System.Windows.Markup;
-using Telerik.TestingFramework.Controls;
-using Telerik.TestingFramework.Controls.Kendo;
 using Telerik.TestingFramework.Interop;
 using Telerik.TestingFramework;
 

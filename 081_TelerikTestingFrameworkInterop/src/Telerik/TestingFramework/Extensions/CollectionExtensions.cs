@@ -933,6 +933,14 @@ namespace Telerik.TestingFramework.Extensions
         }
 
         /// <summary>
+        /// The same List instance when the sequence already is one; otherwise a new List of its items.
+        /// </summary>
+        public static List<T> AsList<T>(this IEnumerable<T> source)
+        {
+            return source as List<T> ?? new List<T>(source);
+        }
+
+        /// <summary>
         /// Each chunk is a lazy Skip/Take over the source, so the source is enumerated again for
         /// every Any check and every chunk read. Five items with chunkSize 2 give chunks of 2, 2
         /// and 1.

@@ -1,0 +1,18 @@
+namespace Telerik.TestingFramework
+{
+    /// <summary>
+    /// Units that TimeUnitUtilities.TimeUnitsToTimeSpan converts (NtFileTimeTicks are 100 ns).
+    /// </summary>
+    public enum TimeUnit
+    {
+        Picoseconds,
+        Nanoseconds,
+        NtFileTimeTicks,
+        Microseconds,
+        Milliseconds,
+        Seconds,
+        Minutes,
+        Hours,
+        Days
+    }
+}
