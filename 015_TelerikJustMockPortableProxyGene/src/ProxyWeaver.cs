@@ -8,6 +8,7 @@ namespace Telerik.JustMock.Portable.ProxyGenerator
     using Mono.Cecil;
     using Mono.Cecil.Cil;
     using Mono.Cecil.Rocks;
+    using Telerik.JustMock.Portable.ProxyGenerator.WinRT;
 
     sealed class ProxyWeaver
     {
