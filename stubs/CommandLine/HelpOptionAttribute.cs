@@ -15,6 +15,6 @@ namespace CommandLine
 
         public string LongName { get; private set; }
 
-        public string HelpText { get; set; }
+        public string HelpText { get; private set; }
     }
 }

@@ -17,7 +17,7 @@ namespace CommandLine
 
         private readonly TextWriter helpWriter;
 
-        public Parser(TextWriter helpWriter)
+        private Parser(TextWriter helpWriter)
         {
             this.helpWriter = helpWriter;
         }
@@ -148,13 +148,9 @@ namespace CommandLine
                 return true;
             }
 
-            var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
             try
             {
-                var converted = type.IsEnum
-                    ? Enum.Parse(type, value, true)
-                    : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-                property.SetValue(options, converted, null);
+                property.SetValue(options, Convert.ChangeType(value, property.PropertyType, CultureInfo.InvariantCulture), null);
                 return true;
             }
             catch (FormatException)
@@ -162,10 +158,6 @@ namespace CommandLine
                 return false;
             }
             catch (OverflowException)
-            {
-                return false;
-            }
-            catch (ArgumentException)
             {
                 return false;
             }
