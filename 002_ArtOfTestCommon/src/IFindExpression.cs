@@ -16,6 +16,8 @@ namespace ArtOfTest.Common
         /// </summary>
         bool Match(ITargetElement target, IList<FindClause> clauses, bool ignoreConstraints);
 
+        bool Match(ITargetElement target, IList<FindClause> clauses, bool ignoreConstraints, ITargetElement root);
+
         /// <summary>
         /// Gets a flat list index of the chain of clauses in this expession.  Pipe characters are ommiteded.
         /// </summary>

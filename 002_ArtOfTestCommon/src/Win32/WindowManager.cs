@@ -632,9 +632,9 @@ namespace ArtOfTest.Common.Win32
             {
                 TraceInfo.Trace("Locating " + _aot_connector_dll);
 
-                // The connector path comes from the registry install location. If the key or value
-                // is missing, the lookup throws here before LoadLibrary is reached.
-                string installPath = RegistryConstants.GetRegistryRoot().OpenSubKey("Frameworks\\" + RegistryConstants.WebAiiVersionString).GetValue("InstallPath") as string;
+                // The connector path comes from the registry install location. If the value is
+                // missing, Path.Combine throws below before LoadLibrary is reached.
+                string installPath = RegistryConstants.FrameworkInstallPath;
                 string baseDir = System.IO.Path.Combine(installPath, "Bin");
                 string dll = System.IO.Path.Combine(baseDir, _aot_connector_dll);
 
