@@ -27,7 +27,7 @@ namespace Telerik.JustMock.Portable.ProxyGenerator
         readonly TypeDefinition mockedType;
         readonly TypeReference[] baseInterfaces;
         readonly IList<TypeReference> additionalInterfaces;
-        readonly Dictionary<TypeDefinition, FieldDefinition> mixinFields = new Dictionary<TypeDefinition, FieldDefinition>();
+        readonly Dictionary<TypeDefinition, FieldReference> mixinFields = new Dictionary<TypeDefinition, FieldReference>();
         MethodReference interceptMethod;
 
         internal ProxyEmitter(ModuleDefinition module, TypeDefinition mockedType, TypeReference[] baseInterfaces, IList<TypeReference> additionalInterfaces)
@@ -89,7 +89,12 @@ namespace Telerik.JustMock.Portable.ProxyGenerator
             {
                 var field = new FieldDefinition("mixin_" + mixin.Name, FieldAttributes.Private, this.module.Import(mixin));
                 this.implType.Fields.Add(field);
-                this.mixinFields.Add(mixin.Resolve(), field);
+                // In a generic proxy the field is reached through the proxy instantiated over its
+                // own parameters.
+                var fieldRef = this.implType.HasGenericParameters
+                    ? new FieldReference(field.Name, field.FieldType, InstantiateOver(this.implType, this.implType))
+                    : field;
+                this.mixinFields.Add(mixin.Resolve(), fieldRef);
             }
 
             var mockMixin = this.baseInterfaces[0].Resolve();
@@ -152,14 +157,14 @@ namespace Telerik.JustMock.Portable.ProxyGenerator
 
         protected override void ImplementMethodCore(MethodDefinition method, MethodReference baseMethod, MethodDefinition baseMethodDef, GenericContext genericContext)
         {
-            FieldDefinition mixinField;
+            FieldReference mixinField;
             if (this.mixinFields.TryGetValue(baseMethodDef.DeclaringType, out mixinField))
                 this.EmitForwarder(method, baseMethod, mixinField);
             else
                 this.EmitInterceptor(method, baseMethod, baseMethodDef, genericContext);
         }
 
-        void EmitForwarder(MethodDefinition method, MethodReference baseMethod, FieldDefinition mixinField)
+        void EmitForwarder(MethodDefinition method, MethodReference baseMethod, FieldReference mixinField)
         {
             var il = method.Body.GetILProcessor();
             il.Emit(OpCodes.Ldarg_0);

@@ -2,6 +2,7 @@
 // default value of the return type.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Telerik.JustMock.Core.Behaviors;
 
@@ -47,7 +48,9 @@ namespace Telerik.JustMock.Core
 		{
 			var delegateType = CallOriginal.GetType();
 			var definition = delegateType.IsGenericType ? delegateType.GetGenericTypeDefinition() : delegateType;
-			var caller = delegateType.Assembly.GetType("Telerik.JustMock.Proxies.Callers." + definition.FullName, true);
+			// The caller's name is the delegate's full name, dots and all, so it is matched on
+			// namespace and name rather than parsed from one string.
+			var caller = delegateType.Assembly.GetTypes().Single(t => t.Namespace == "Telerik.JustMock.Proxies.Callers" && t.Name == definition.FullName);
 			if (delegateType.IsGenericType)
 				caller = caller.MakeGenericType(delegateType.GetGenericArguments());
 			return caller.GetMethod("Invoke").Invoke(null, new object[] { CallOriginal, Args });
