@@ -1,11 +1,8 @@
 #if !IMPL_Wpf_UIPropertyGrid
 #define CODE_ANALYSIS
 #region Using Directives
-using QuaneniaSoftware.ComponentModel;
-using QuaneniaSoftware.Properties;
 using QuaneniaSoftware.Windows.Controls;
 using QuaneniaSoftware.Windows.Controls.PropertyGrid;
-using QuaneniaSoftware.Windows.Input;
 using QuaneniaSoftware.Windows.Media;
 using System.Diagnostics.CodeAnalysis;
 using System.Resources;

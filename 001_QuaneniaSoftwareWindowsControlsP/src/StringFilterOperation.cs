@@ -1,13 +1,10 @@
 #if !IMPL_Wpf_UIPropertyGrid || !IMPL_Wpf_UIPropertyGridEditors
 #define CODE_ANALYSIS
 #region Using Directives
-using QuaneniaSoftware.ComponentModel;
-using QuaneniaSoftware.Properties;
 using QuaneniaSoftware.Windows.Controls.PropertyGrid;
 using QuaneniaSoftware.Windows.Controls.PropertyGrid.Editors;
 using QuaneniaSoftware.Windows.Controls.PropertyGrid.Primitives;
 using QuaneniaSoftware.Windows.Media;
-using QuaneniaSoftware.Windows.Media.Effects;
 using System.Diagnostics.CodeAnalysis;
 using System.Resources;
 using System.Windows;

@@ -1,5 +1,4 @@
 namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Primitives {
-    using QuaneniaSoftware.ComponentModel;
     using QuaneniaSoftware.Windows.Controls.PropertyGrid.Editors;
     using System;
     using System.Diagnostics.CodeAnalysis;

@@ -1,9 +1,6 @@
-using QuaneniaSoftware.ComponentModel;
-using QuaneniaSoftware.Properties;
 using QuaneniaSoftware.Windows.Controls.PropertyGrid;
 using QuaneniaSoftware.Windows.Controls.PropertyGrid.Editors;
 using QuaneniaSoftware.Windows.Media;
-using QuaneniaSoftware.Windows.Media.Effects;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using System.Windows.Automation.Peers;

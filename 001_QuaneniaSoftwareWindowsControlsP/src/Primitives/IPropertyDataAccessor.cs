@@ -1,10 +1,7 @@
 #define CODE_ANALYSIS
-using QuaneniaSoftware.ComponentModel;
-using QuaneniaSoftware.Properties;
 using QuaneniaSoftware.Windows.Controls.PropertyGrid;
 using QuaneniaSoftware.Windows.Controls.PropertyGrid.Editors;
 using QuaneniaSoftware.Windows.Media;
-using QuaneniaSoftware.Windows.Media.Effects;
 using System;
 using System.Collections;
 using System.Collections.Generic;

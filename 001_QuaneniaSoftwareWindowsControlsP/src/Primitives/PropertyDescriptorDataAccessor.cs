@@ -1,5 +1,4 @@
 namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Primitives {
-    using QuaneniaSoftware.ComponentModel;
     using System;
     using System.ComponentModel;
     using System.Diagnostics.CodeAnalysis;

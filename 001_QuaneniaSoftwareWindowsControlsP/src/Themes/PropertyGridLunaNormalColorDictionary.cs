@@ -1,4 +1,3 @@
-using QuaneniaSoftware.Windows.Controls.PropertyGrid.Cells;
 using QuaneniaSoftware.Windows.Themes;
 using System;
 using System.Reflection;
