@@ -80,7 +80,7 @@ namespace Telerik.TestingFramework.Interop.Win32
         public static readonly HANDLE INVALID_HANDLE_VALUE = new HANDLE { _handle = (IntPtr)(-1) };
         public bool IsNull { get { return _handle == IntPtr.Zero; } }
         public static implicit operator IntPtr(HANDLE h) { return h._handle; }
-        public static explicit operator HANDLE(IntPtr p) { return new HANDLE { _handle = p }; }
+        public static implicit operator HANDLE(IntPtr p) { return new HANDLE { _handle = p }; }
         public static explicit operator HANDLE(UINT_PTR p) { return new HANDLE { _handle = p }; }
         public static bool operator ==(HANDLE a, HANDLE b) { return a._handle == b._handle; }
         public static bool operator !=(HANDLE a, HANDLE b) { return a._handle != b._handle; }

@@ -16,6 +16,20 @@ namespace Telerik.TestingFramework.Interop.Win32
         SYNCHRONIZE = 0x00100000,
     }
 
+    /// <summary>Process access rights (PROCESS_*); the other spellings are those its callers use.</summary>
+    [Flags]
+    public enum ProcessAccessRights : uint
+    {
+        PROCESS_TERMINATE = 0x0001,
+        PROCESS_VM_READ = 0x0010,
+        PROCESS_QUERY_INFORMATION = 0x0400,
+        QUERY_INFORMATION = PROCESS_QUERY_INFORMATION,
+        QueryInformation = PROCESS_QUERY_INFORMATION,
+        PROCESS_QUERY_LIMITED_INFORMATION = 0x1000,
+        SYNCHRONIZE = 0x00100000,
+        Synchronize = SYNCHRONIZE,
+    }
+
     [Flags]
     public enum DuplicateHandleOptions : uint
     {
@@ -38,6 +52,39 @@ namespace Telerik.TestingFramework.Interop.Win32
 
         [DllImport(Constants.ModuleNames.KERNEL32)]
         public static extern HANDLE GetCurrentProcess();
+
+        [DllImport(Constants.ModuleNames.KERNEL32)]
+        public static extern uint GetCurrentProcessId();
+
+        [DllImport(Constants.ModuleNames.KERNEL32)]
+        public static extern uint GetCurrentThreadId();
+
+        [DllImport(Constants.ModuleNames.KERNEL32, SetLastError = true)]
+        public static extern HANDLE OpenProcess(ProcessAccessRights dwDesiredAccess, [MarshalAs(UnmanagedType.Bool)] bool bInheritHandle, uint dwProcessId);
+
+        [DllImport(Constants.ModuleNames.KERNEL32, SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool CloseHandle(HANDLE hObject);
+
+        /// <summary>WAIT_OBJECT_0 (0), WAIT_TIMEOUT (258) or WAIT_FAILED (0xFFFFFFFF).</summary>
+        [DllImport(Constants.ModuleNames.KERNEL32, SetLastError = true)]
+        public static extern uint WaitForSingleObject(HANDLE hHandle, uint dwMilliseconds);
+
+        [DllImport(Constants.ModuleNames.KERNEL32, SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool GetExitCodeProcess(HANDLE hProcess, out uint lpExitCode);
+
+        [DllImport(Constants.ModuleNames.KERNEL32, CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "QueryFullProcessImageNameW")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool QueryFullProcessImageName(HANDLE hProcess, QueryFullProcessImageNameFlags dwFlags, StringBuilder lpExeName, ref uint lpdwSize);
+
+        /// <summary>The image path of the process; null on failure.</summary>
+        public static string QueryFullProcessImageName(HANDLE hProcess, QueryFullProcessImageNameFlags dwFlags, int cchBuffer = 260)
+        {
+            var buffer = new StringBuilder(cchBuffer);
+            uint cch = (uint)cchBuffer;
+            return QueryFullProcessImageName(hProcess, dwFlags, buffer, ref cch) ? buffer.ToString() : null;
+        }
 
         [DllImport(Constants.ModuleNames.KERNEL32, SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]
@@ -225,6 +272,20 @@ namespace Telerik.TestingFramework.Interop.Win32
         [DllImport(Constants.ModuleNames.ADVAPI32, SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool CloseServiceHandle(IntPtr hSCObject);
+    }
+
+    /// <summary>psapi.dll.</summary>
+    public static class PSAPI
+    {
+        [DllImport(Constants.ModuleNames.PSAPI, CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "GetProcessImageFileNameW")]
+        private static extern uint GetProcessImageFileName(HANDLE hProcess, StringBuilder lpImageFileName, uint nSize);
+
+        /// <summary>The image path of the process in device form (\Device\...); null on failure.</summary>
+        public static string GetProcessImageFileName(HANDLE hProcess, int cchBuffer = 260)
+        {
+            var buffer = new StringBuilder(cchBuffer);
+            return GetProcessImageFileName(hProcess, buffer, (uint)cchBuffer) > 0 ? buffer.ToString() : null;
+        }
     }
 
     /// <summary>msvcrt.dll.</summary>
