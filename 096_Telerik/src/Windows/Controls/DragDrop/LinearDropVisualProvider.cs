@@ -2,7 +2,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Primitives;
+using Telerik.Windows.DragDrop;
 using Telerik.Windows.DragDrop.Behaviors;
 
 namespace Telerik.Windows.Controls.DragDrop

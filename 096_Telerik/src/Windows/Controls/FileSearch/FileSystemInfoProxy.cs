@@ -6,7 +6,6 @@ namespace Telerik.Windows.Controls.FileSearch
     using System.IO;
     using System.Linq;
 
-    using Telerik.Windows.Controls.Commands;
 
     #endregion //End of References
 

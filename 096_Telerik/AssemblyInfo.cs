@@ -1,0 +1,11 @@
+using System.Runtime.CompilerServices;
+using System.Windows.Markup;
+
+// The suite's other assemblies name the license provider and call internals of this one.
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.Input")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.Data")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.Navigation")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.Chart")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.RibbonView")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.Tests")]
+[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]

@@ -1,0 +1,96 @@
+namespace Telerik.Windows.Automation.Peers
+{
+    using System.Collections.Generic;
+    using System.Globalization;
+    using System.Linq;
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// How much the controls expose to UI automation.
+    /// </summary>
+    public enum AutomationMode
+    {
+        Disabled,
+        Basic,
+        Advanced,
+        Full,
+        FrameworkOnly,
+        Custom,
+        Native,
+        Peers,
+        Semantic,
+        Test,
+        Testing
+    }
+
+    /// <summary>
+    /// The automation mode of all the suite's controls (Advanced unless set otherwise).
+    /// </summary>
+    public static class AutomationManager
+    {
+        static AutomationManager()
+        {
+            AutomationMode = AutomationMode.Advanced;
+        }
+
+        public static AutomationMode AutomationMode { get; set; }
+    }
+
+    /// <summary>
+    /// A property name and value that a peer reports in its item status.
+    /// </summary>
+    public class PropertyValuePair
+    {
+        public PropertyValuePair(string propertyName, object value)
+        {
+            this.PropertyName = propertyName;
+            this.Value = value;
+        }
+
+        public string PropertyName { get; private set; }
+
+        public object Value { get; private set; }
+    }
+
+    public static class PropertyValuePairExtensions
+    {
+        /// <summary>
+        /// The properties every control reports; none for a null control.
+        /// </summary>
+        public static List<PropertyValuePair> ListControlProperties(this Control control)
+        {
+            var list = new List<PropertyValuePair>();
+            if (control != null)
+            {
+                list.Add(new PropertyValuePair("Name", control.Name));
+                list.Add(new PropertyValuePair("IsEnabled", control.IsEnabled));
+                list.Add(new PropertyValuePair("IsFocused", control.IsFocused));
+                list.Add(new PropertyValuePair("Visibility", control.Visibility));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The control properties and the range (Minimum, Maximum, Value) of a range control.
+        /// </summary>
+        public static List<PropertyValuePair> ListRangeBaseControlProperties(this System.Windows.Controls.Primitives.RangeBase control)
+        {
+            var list = ListControlProperties(control);
+            if (control != null)
+            {
+                list.Add(new PropertyValuePair("Minimum", control.Minimum));
+                list.Add(new PropertyValuePair("Maximum", control.Maximum));
+                list.Add(new PropertyValuePair("Value", control.Value));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// "Name:Value;" for each pair, in order.
+        /// </summary>
+        public static string Serialize(this IEnumerable<PropertyValuePair> pairs)
+        {
+            return string.Concat(pairs.Select(p => string.Format(CultureInfo.InvariantCulture, "{0}:{1};", p.PropertyName, p.Value)));
+        }
+    }
+}

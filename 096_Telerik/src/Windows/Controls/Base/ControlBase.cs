@@ -1,0 +1,223 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq.Expressions;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>
+    /// A control that takes its look from the current theme.
+    /// </summary>
+    public interface IThemable
+    {
+        void ResetTheme();
+    }
+
+    /// <summary>
+    /// Applies the default style of the suite's controls: the style key is the control type,
+    /// looked up in the theme resources.
+    /// </summary>
+    public static class StyleManager
+    {
+        private static readonly DependencyProperty DefaultStyleKeyProperty = (DependencyProperty)typeof(FrameworkElement)
+            .GetField("DefaultStyleKeyProperty", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy)
+            .GetValue(null);
+
+        public static void SetDefaultStyleKey(Control control, Type type)
+        {
+            control.SetValue(DefaultStyleKeyProperty, type);
+        }
+
+        public static void SetDefaultStyleKey(FrameworkElement element, Type type)
+        {
+            element.SetValue(DefaultStyleKeyProperty, type);
+        }
+
+        /// <summary>
+        /// Gives an element (a popup or a drop cue outside its owner's tree) its owner's resources,
+        /// so it takes the same theme.
+        /// </summary>
+        public static void SetThemeFromParent(FrameworkElement element, FrameworkElement parent)
+        {
+            if (element != null && parent != null && element.Resources != parent.Resources)
+            {
+                element.Resources.MergedDictionaries.Add(parent.Resources);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The toolbox category a control is listed under in a designer.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class TelerikToolboxCategoryAttribute : Attribute
+    {
+        public TelerikToolboxCategoryAttribute(string categoryName)
+        {
+            this.CategoryName = categoryName;
+        }
+
+        public string CategoryName { get; private set; }
+    }
+
+    /// <summary>
+    /// A property-grid category of the suite's controls.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.All)]
+    internal sealed class SRCategoryAttribute : CategoryAttribute
+    {
+        public SRCategoryAttribute(string category)
+            : base(category)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Base of the view models: raises PropertyChanged by name or by a property expression.
+    /// </summary>
+    public abstract class ViewModelBase : INotifyPropertyChanged
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = this.PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        protected void OnPropertyChanged<T>(Expression<Func<T>> propertyExpression)
+        {
+            this.OnPropertyChanged(((MemberExpression)propertyExpression.Body).Member.Name);
+        }
+    }
+
+    /// <summary>
+    /// Routed event data of the suite's controls.
+    /// </summary>
+    public class RadRoutedEventArgs : RoutedEventArgs
+    {
+        public RadRoutedEventArgs()
+        {
+        }
+
+        public RadRoutedEventArgs(RoutedEvent routedEvent)
+            : base(routedEvent)
+        {
+        }
+
+        public RadRoutedEventArgs(RoutedEvent routedEvent, object source)
+            : base(routedEvent, source)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The text of an item of an items control: its TextSearch.TextPath or DisplayMemberPath
+    /// member, else the item itself as text.
+    /// </summary>
+    public static class TextSearch
+    {
+        public static string GetPrimaryTextFromItem(ItemsControl itemsControl, object item)
+        {
+            if (item == null)
+            {
+                return string.Empty;
+            }
+
+            string path = System.Windows.Controls.TextSearch.GetTextPath(itemsControl);
+            if (string.IsNullOrEmpty(path))
+            {
+                path = itemsControl.DisplayMemberPath;
+            }
+
+            object value = item;
+            if (!string.IsNullOrEmpty(path))
+            {
+                foreach (string step in path.Split('.'))
+                {
+                    PropertyDescriptor descriptor = value != null ? TypeDescriptor.GetProperties(value)[step] : null;
+                    value = descriptor != null ? descriptor.GetValue(value) : null;
+                }
+            }
+
+            return value != null ? value.ToString() : string.Empty;
+        }
+    }
+
+    /// <summary>
+    /// A button that also reports when its pressed state changes.
+    /// </summary>
+    public class RadButton : Button
+    {
+        public event EventHandler IsPressedChanged;
+
+        protected override void OnIsPressedChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnIsPressedChanged(e);
+            EventHandler handler = this.IsPressedChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
+    }
+
+    public class RadToggleButton : System.Windows.Controls.Primitives.ToggleButton
+    {
+    }
+
+    public class RadProgressBar : ProgressBar
+    {
+    }
+
+    public class RadListBox : ListBox
+    {
+        /// <summary>
+        /// Set while SelectedItems is being brought in step with a bound selected-items source.
+        /// </summary>
+        internal bool IsInternallySyncing { get; set; }
+
+        /// <summary>
+        /// While set, SelectionChanged is not raised.
+        /// </summary>
+        internal bool ShouldSuppressSelectionChangedEvent { get; set; }
+
+        /// <summary>
+        /// Whether a selected-items source may hold items of another type than ItemsSource.
+        /// </summary>
+        public bool IsDifferentTypeSelectedItemsSourceAllowed { get; set; }
+
+        internal DependencyObject ContainerFromItemOrContainer(object itemOrContainer)
+        {
+            return this.ItemContainerGenerator.ContainerFromItem(itemOrContainer) ?? itemOrContainer as DependencyObject;
+        }
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            if (!this.ShouldSuppressSelectionChangedEvent)
+            {
+                base.OnSelectionChanged(e);
+            }
+        }
+
+        protected override DependencyObject GetContainerForItemOverride()
+        {
+            return new RadListBoxItem();
+        }
+
+        protected override bool IsItemItsOwnContainerOverride(object item)
+        {
+            return item is RadListBoxItem;
+        }
+    }
+
+    public class RadListBoxItem : ListBoxItem
+    {
+    }
+}
