@@ -36,9 +36,12 @@ namespace Telerik.Windows.Data
             return typeof(IDynamicMetaObjectProvider).IsAssignableFrom(type);
         }
 
+        /// <summary>
+        /// Checked by name, so the check also runs where the framework lacks the interface (Mono).
+        /// </summary>
         internal static bool IsCustomTypeProvider(this Type type)
         {
-            return typeof(ICustomTypeProvider).IsAssignableFrom(type);
+            return type.GetInterfaces().Any(i => i.FullName == "System.Reflection.ICustomTypeProvider");
         }
 
         /// <summary>
