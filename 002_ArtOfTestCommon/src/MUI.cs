@@ -42,7 +42,7 @@ namespace ArtOfTest.Common
 			{
 				// Any failure, including one thrown by func, is traced and the default value is
 				// returned.
-				TraceInfo.TraceException(ex, "Unable to localize string #" + Id + " in module " + module);
+				TraceInfo.Error.ReportException(ex, "Unable to localize string #" + Id + " in module " + module);
 			}
 			finally
 			{

@@ -43,6 +43,27 @@ namespace ArtOfTest.Common
         }
 
         /// <summary>
+        /// Returns the file path of an assembly in the global assembly cache, given its full
+        /// display name, or an empty string when the cache does not hold it.
+        /// </summary>
+        public static string QueryAssemblyInfo(string assemblyName)
+        {
+            Fusion.ASSEMBLY_INFO assemblyInfo = new Fusion.ASSEMBLY_INFO();
+            assemblyInfo.cbAssemblyInfo = (uint)System.Runtime.InteropServices.Marshal.SizeOf(typeof(Fusion.ASSEMBLY_INFO));
+            assemblyInfo.cchBuf = 1024;
+            assemblyInfo.pszCurrentAssemblyPathBuf = new string('\0', (int)assemblyInfo.cchBuf);
+
+            Fusion.IAssemblyCache assemblyCache;
+            int hr = Fusion.CreateAssemblyCache(out assemblyCache, 0);
+            if (hr == 0)
+            {
+                hr = assemblyCache.QueryAssemblyInfo(0, assemblyName, ref assemblyInfo);
+            }
+
+            return (hr == 0) ? assemblyInfo.pszCurrentAssemblyPathBuf.TrimEnd('\0') : string.Empty;
+        }
+
+        /// <summary>
         /// Returns a boolean value specifying whether
         /// the Operating System is Windows 7 or Later
         /// </summary>
@@ -150,7 +171,7 @@ namespace ArtOfTest.Common
             catch (ObjectDisposedException ex)
             {
                 // Log exception message and continue
-                TraceInfo.TraceException(ex, "Exception loading image from resource file");
+                TraceInfo.Error.ReportException(ex, "Exception loading image from resource file");
                 return null;
             }
         }

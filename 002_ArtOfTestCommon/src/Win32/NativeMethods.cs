@@ -103,6 +103,37 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         public static extern bool FreeLibrary(IntPtr hModule);
     }
 
+    /// <summary>
+    /// fusion.dll: the global assembly cache.
+    /// </summary>
+    public static class Fusion
+    {
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        public struct ASSEMBLY_INFO
+        {
+            public uint cbAssemblyInfo;
+            public uint dwAssemblyFlags;
+            public ulong uliAssemblySizeInKB;
+            [MarshalAs(UnmanagedType.LPWStr)]
+            public string pszCurrentAssemblyPathBuf;
+            public uint cchBuf;
+        }
+
+        [ComImport, Guid("E707DCDE-D1CD-11D2-BAB9-00C04F8ECEAE"), InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+        public interface IAssemblyCache
+        {
+            [PreserveSig]
+            int UninstallAssembly(uint dwFlags, [MarshalAs(UnmanagedType.LPWStr)] string pszAssemblyName, IntPtr pRefData, out uint pulDisposition);
+
+            /// <summary>Fills pAsmInfo for the assembly of this display name; an HRESULT of ERROR_FILE_NOT_FOUND when the cache lacks it.</summary>
+            [PreserveSig]
+            int QueryAssemblyInfo(uint dwFlags, [MarshalAs(UnmanagedType.LPWStr)] string pszAssemblyName, ref ASSEMBLY_INFO pAsmInfo);
+        }
+
+        [DllImport("fusion.dll")]
+        public static extern int CreateAssemblyCache(out IAssemblyCache ppAsmCache, uint dwReserved);
+    }
+
     public static class User32
     {
         /// <summary>

@@ -630,7 +630,7 @@ namespace ArtOfTest.Common.Win32
             //* We need to use the AOT connector for CallWndProc Hooks
             if (_connector == System.IntPtr.Zero)
             {
-                TraceInfo.Trace("Locating " + _aot_connector_dll);
+                TraceInfo.Window.WriteLine("Locating " + _aot_connector_dll);
 
                 // The connector path comes from the registry install location. If the value is
                 // missing, Path.Combine throws below before LoadLibrary is reached.
@@ -638,7 +638,7 @@ namespace ArtOfTest.Common.Win32
                 string baseDir = System.IO.Path.Combine(installPath, "Bin");
                 string dll = System.IO.Path.Combine(baseDir, _aot_connector_dll);
 
-                TraceInfo.Trace("Loading " + dll);
+                TraceInfo.Window.WriteLine("Loading " + dll);
                 // Loads the library into this process as well, because SetWindowsHookEx needs a
                 // module handle that contains the hook procedure in order to inject it into the
                 // target thread.
@@ -652,7 +652,7 @@ namespace ArtOfTest.Common.Win32
 
             if (_proc == null)
             {
-                TraceInfo.Trace("Loading " + _hook_proc + "");
+                TraceInfo.Window.WriteLine("Loading " + _hook_proc + "");
                 // The resulting delegate is never invoked from managed code. It is passed back so
                 // that the marshaller can hand the native address to SetWindowsHookEx.
                 IntPtr ptr = NativeMethods.Kernel32.GetProcAddress(_connector, _hook_proc);
@@ -701,7 +701,7 @@ namespace ArtOfTest.Common.Win32
                 handle = tmpHandle;
             }
 
-            TraceInfo.Trace("Hooking window " + handle.ToString());
+            TraceInfo.Window.WriteLine("Hooking window " + handle.ToString());
             int dummyProcId;
             // WH_CALLWNDPROC hooks a single thread: the one that owns handle, found after the tab
             // window substitution above.
@@ -718,7 +718,7 @@ namespace ArtOfTest.Common.Win32
 
             if (loadClr)
             {
-                TraceInfo.Trace("Starting up the .NET runtime");
+                TraceInfo.Window.WriteLine("Starting up the .NET runtime");
                 // SendMessage blocks until the hooked thread has handled the message, so the
                 // runtime load has happened (or failed) before Attach returns.
                 NativeMethods.User32.SendMessage(handle, _loadCLRMsg, IntPtr.Zero, IntPtr.Zero);

@@ -84,6 +84,20 @@ namespace Telerik.TestingFramework.Interop.Win32
         ERROR_FILE_INVALID = 1006,
     }
 
+    /// <summary>Registry value types (winnt.h REG_*), as RegQueryValueEx reports and RegSetValueEx takes them.</summary>
+    public enum RegistryValueType : uint
+    {
+        REG_NONE = 0,
+        REG_SZ = 1,
+        REG_EXPAND_SZ = 2,
+        REG_BINARY = 3,
+        REG_DWORD = 4,
+        REG_DWORD_BIG_ENDIAN = 5,
+        REG_LINK = 6,
+        REG_MULTI_SZ = 7,
+        REG_QWORD = 11,
+    }
+
     /// <summary>PDH status codes (pdhmsg.h). The top two bits are the severity.</summary>
     public enum PDH_STATUS : uint
     {

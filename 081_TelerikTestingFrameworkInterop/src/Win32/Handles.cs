@@ -79,6 +79,8 @@ namespace Telerik.TestingFramework.Interop.Win32
         /// <summary>INVALID_HANDLE_VALUE, ((HANDLE)(LONG_PTR)-1).</summary>
         public static readonly HANDLE INVALID_HANDLE_VALUE = new HANDLE { _handle = (IntPtr)(-1) };
         public bool IsNull { get { return _handle == IntPtr.Zero; } }
+        /// <summary>NULL or INVALID_HANDLE_VALUE: what the handle-returning calls give on failure.</summary>
+        public bool IsNullOrInvalid { get { return _handle == IntPtr.Zero || _handle == (IntPtr)(-1); } }
         public static implicit operator IntPtr(HANDLE h) { return h._handle; }
         public static implicit operator HANDLE(IntPtr p) { return new HANDLE { _handle = p }; }
         public static explicit operator HANDLE(UINT_PTR p) { return new HANDLE { _handle = p }; }
@@ -103,6 +105,36 @@ namespace Telerik.TestingFramework.Interop.Win32
         public override bool Equals(object obj) { return obj is HWND && ((HWND)obj)._handle == _handle; }
         public override int GetHashCode() { return _handle.GetHashCode(); }
         public override string ToString() { return "0x" + _handle.ToString("X"); }
+    }
+
+    /// <summary>
+    /// Registry key handle. The predefined roots are the fixed values of winreg.h.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct HKEY
+    {
+        private IntPtr _handle;
+        public static readonly HKEY NULL;
+        public static readonly HKEY HKEY_CURRENT_USER = new HKEY { _handle = (IntPtr)unchecked((int)0x80000001) };
+        public static readonly HKEY HKEY_LOCAL_MACHINE = new HKEY { _handle = (IntPtr)unchecked((int)0x80000002) };
+        public bool IsNull { get { return _handle == IntPtr.Zero; } }
+        public static implicit operator IntPtr(HKEY h) { return h._handle; }
+        public static bool operator ==(HKEY a, HKEY b) { return a._handle == b._handle; }
+        public static bool operator !=(HKEY a, HKEY b) { return a._handle != b._handle; }
+        public override bool Equals(object obj) { return obj is HKEY && ((HKEY)obj)._handle == _handle; }
+        public override int GetHashCode() { return _handle.GetHashCode(); }
+        public override string ToString() { return "0x" + _handle.ToString("X"); }
+    }
+
+    /// <summary>Module handle (HINSTANCE / HMODULE); NULL names the process's own executable.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct HINSTANCE
+    {
+        private IntPtr _handle;
+        public static readonly HINSTANCE NULL;
+        public bool IsNull { get { return _handle == IntPtr.Zero; } }
+        public static implicit operator IntPtr(HINSTANCE h) { return h._handle; }
+        public static explicit operator HINSTANCE(IntPtr p) { return new HINSTANCE { _handle = p }; }
     }
 
     /// <summary>Menu handle.</summary>

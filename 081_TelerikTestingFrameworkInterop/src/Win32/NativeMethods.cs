@@ -30,6 +30,25 @@ namespace Telerik.TestingFramework.Interop.Win32
         Synchronize = SYNCHRONIZE,
     }
 
+    /// <summary>Registry key access rights (REGSAM): the KEY_* rights and the generic rights that map onto them.</summary>
+    [Flags]
+    public enum REGSAM : uint
+    {
+        KEY_QUERY_VALUE = 0x0001,
+        KEY_SET_VALUE = 0x0002,
+        KEY_CREATE_SUB_KEY = 0x0004,
+        KEY_ENUMERATE_SUB_KEYS = 0x0008,
+        KEY_NOTIFY = 0x0010,
+        KEY_WOW64_64KEY = 0x0100,
+        KEY_WOW64_32KEY = 0x0200,
+        KEY_READ = 0x00020019,
+        KEY_WRITE = 0x00020006,
+        KEY_ALL_ACCESS = 0x000F003F,
+        GENERIC_ALL = 0x10000000,
+        GENERIC_WRITE = 0x40000000,
+        GENERIC_READ = 0x80000000,
+    }
+
     [Flags]
     public enum DuplicateHandleOptions : uint
     {
@@ -73,6 +92,20 @@ namespace Telerik.TestingFramework.Interop.Win32
         [DllImport(Constants.ModuleNames.KERNEL32, SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool GetExitCodeProcess(HANDLE hProcess, out uint lpExitCode);
+
+        [DllImport(Constants.ModuleNames.KERNEL32, CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "GetModuleHandleW")]
+        public static extern HINSTANCE GetModuleHandle(string lpModuleName);
+
+        [DllImport(Constants.ModuleNames.KERNEL32, CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "GetModuleFileNameW")]
+        private static extern uint GetModuleFileName(HINSTANCE hModule, StringBuilder lpFilename, uint nSize);
+
+        /// <summary>The full path of the module's file (NULL: the process's executable); null on failure.</summary>
+        public static string GetModuleFileName(HINSTANCE hModule, int cchBuffer)
+        {
+            var buffer = new StringBuilder(cchBuffer);
+            uint cch = GetModuleFileName(hModule, buffer, (uint)cchBuffer);
+            return (cch == 0 || cch >= cchBuffer) ? null : buffer.ToString();
+        }
 
         [DllImport(Constants.ModuleNames.KERNEL32, CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "QueryFullProcessImageNameW")]
         [return: MarshalAs(UnmanagedType.Bool)]
@@ -272,6 +305,24 @@ namespace Telerik.TestingFramework.Interop.Win32
         [DllImport(Constants.ModuleNames.ADVAPI32, SetLastError = true)]
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool CloseServiceHandle(IntPtr hSCObject);
+
+        [DllImport(Constants.ModuleNames.ADVAPI32, CharSet = CharSet.Unicode, EntryPoint = "RegOpenKeyExW")]
+        public static extern Win32ErrorCode RegOpenKeyEx(HKEY hKey, string lpSubKey, uint ulOptions, REGSAM samDesired, out HKEY phkResult);
+
+        [DllImport(Constants.ModuleNames.ADVAPI32, CharSet = CharSet.Unicode, EntryPoint = "RegCreateKeyExW")]
+        public static extern Win32ErrorCode RegCreateKeyEx(HKEY hKey, string lpSubKey, uint Reserved, string lpClass, RegistryOption dwOptions, REGSAM samDesired,
+            ref SECURITY_ATTRIBUTES lpSecurityAttributes, out HKEY phkResult, out RegistryCreationDisposition lpdwDisposition);
+
+        /// <summary>With lpData null, only the type and the size in bytes (lpcbData) are reported.</summary>
+        [DllImport(Constants.ModuleNames.ADVAPI32, CharSet = CharSet.Unicode, EntryPoint = "RegQueryValueExW")]
+        public static extern Win32ErrorCode RegQueryValueEx(HKEY hKey, string lpValueName, UINT_PTR lpReserved, out RegistryValueType lpType, byte[] lpData, ref uint lpcbData);
+
+        [DllImport(Constants.ModuleNames.ADVAPI32, CharSet = CharSet.Unicode, EntryPoint = "RegSetValueExW")]
+        public static extern Win32ErrorCode RegSetValueEx(HKEY hKey, string lpValueName, uint Reserved, RegistryValueType dwType, byte[] lpData, uint cbData);
+
+        [DllImport(Constants.ModuleNames.ADVAPI32)]
+        public static extern Win32ErrorCode RegNotifyChangeKeyValue(HKEY hKey, [MarshalAs(UnmanagedType.Bool)] bool bWatchSubtree, RegistryNotifyChangeFlags dwNotifyFilter,
+            HANDLE hEvent, [MarshalAs(UnmanagedType.Bool)] bool fAsynchronous);
     }
 
     /// <summary>psapi.dll.</summary>

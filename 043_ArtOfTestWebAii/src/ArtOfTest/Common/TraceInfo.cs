@@ -1122,7 +1122,7 @@ namespace ArtOfTest.Common
                     ushort code = hr.HRESULT_CODE();
                     // For example, 0x80070005 reports FAILED, facility FACILITY_WIN32 (7) and code
                     // 5, which is shown as a Win32 error name.
-                    sb.AppendFormat(strBaseMargin + "HRESULT: 0x{0:X8} (Official ID (if app.) = {1}, Error Bit = {2}, Facility = {3}, Code = {4})", (uint)hr, hr, hr.SUCCEEDED() ? "SUCCEEDED" : "FAILED", facility, facility == HResultFacility.FACILITY_WIN32 ? (Win32.Win32ErrorCode)code : (object)code);
+                    sb.AppendFormat(strBaseMargin + "HRESULT: 0x{0:X8} (Official ID (if app.) = {1}, Error Bit = {2}, Facility = {3}, Code = {4})", (uint)hr, hr, hr.SUCCEEDED() ? "SUCCEEDED" : "FAILED", facility, facility == HResultFacility.FACILITY_WIN32 ? (Win32ErrorCode)code : (object)code);
                     sb.AppendLine();
 
                     string[] aStackTrace = ex.StackTrace.TrimToEmpty().Split(StringSplitOptions.RemoveEmptyEntries, Environment.NewLine);
@@ -1225,7 +1225,7 @@ namespace ArtOfTest.Common
 
                     // The exit code is queried natively by process ID. bExited chooses between
                     // "exited" and "killed" only.
-                    this.WriteLine(2, "Process {0} (ID={1}, ExitCode={2}, Path=\"{3}\", Arguments={4}).".FormatWith((bExited) ? "exited" : "killed", process.Id, Win32.KERNEL32.GetExitCodeProcess((uint)process.Id), process.GetEntryModulePath(), strArgExplained));
+                    this.WriteLine(2, "Process {0} (ID={1}, ExitCode={2}, Path=\"{3}\", Arguments={4}).".FormatWith((bExited) ? "exited" : "killed", process.Id, ProcessExtensions.GetExitCodeProcess((uint)process.Id), process.GetEntryModulePath(), strArgExplained));
                 }
                 catch (Exception ex)
                 {
