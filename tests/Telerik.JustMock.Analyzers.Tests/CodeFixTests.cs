@@ -14,7 +14,7 @@ namespace Telerik.JustMock.Analyzers.Tests
 		{
 			using (var host = new Host(AnalyzerTests.Bank))
 			{
-				var diagnostic = host.Diagnostics().First(d => d.Id == "JMC001");
+				var diagnostic = host.Diagnostics().Where(d => d.Id == "JMC001").OrderBy(d => d.Location.SourceSpan.Start).First();
 				var operations = host.Fix(new CreateClassMockCodeFixProvider(), diagnostic);
 
 				Assert.Equal("var mockAccount = Mock.Create<Account>();", Host.Snippet(operations.Single()));
