@@ -1,0 +1,9 @@
+namespace Telerik.TestStudio.Interfaces.Profiler
+{
+    /// <summary>
+    /// Marks the view a profiler component creates for its IProfilerConfigurationViewModel.
+    /// </summary>
+    public interface IProfilerConfigurationView
+    {
+    }
+}
