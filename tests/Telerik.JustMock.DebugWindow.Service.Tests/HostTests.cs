@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Telerik.JustMock.DebugWindow.Service.Client;
+using Telerik.JustMock.DebugWindow.Service.Model;
+using Xunit;
+
+namespace Telerik.JustMock.DebugWindow.Service.Tests
+{
+    public class HostTests
+    {
+        [Fact]
+        public void HostOpensOneListenerPerNamedServiceAndKeepsRunning()
+        {
+            using (var host = new HostProcess(new[] { "TraceEventsPublishingService", "MockRepositorySubscriptionService" }))
+            {
+                Assert.True(host.WaitListening(30000), "host did not start");
+                Thread.Sleep(500);
+                Assert.False(host.Process.HasExited);
+            }
+        }
+
+        /// <summary>
+        /// Main returns the exception's HResult; the process exit status keeps its low byte.
+        /// </summary>
+        [Theory]
+        [InlineData("--services NoSuchService:{0}", unchecked((int)0x80131577))] // KeyNotFoundException
+        [InlineData("--port {0}", unchecked((int)0x80070057))] // ArgumentException: no --services
+        public void HostRefusesABadCommandLine(string arguments, int hresult)
+        {
+            int port = AddressHelper.ServicesFromString(HostProcess.MakeServicesString(new[] { "x" }))["x"];
+            using (var process = HostProcess.Start(string.Format(arguments, port)))
+            {
+                Assert.True(process.WaitForExit(30000));
+                Assert.Equal(hresult & 0xFF, process.ExitCode);
+                Assert.False(HostProcess.IsListening(port));
+            }
+        }
+
+        [Fact]
+        public void MonitorStartsTheHostAndReportsStartAndStop()
+        {
+            string servicesString = HostProcess.MakeServicesString(HostProcess.AllServices);
+            var ports = AddressHelper.ServicesFromString(servicesString).Values.ToArray();
+
+            using (var monitor = new ServiceHostMonitor(HostProcess.HostPath, "--services " + servicesString))
+            {
+                var started = new ManualResetEvent(false);
+                var stopped = new ManualResetEvent(false);
+                monitor.ServiceStarted += (sender, e) => started.Set();
+                monitor.ServiceStopped += (sender, e) => stopped.Set();
+
+                monitor.StartService(2000);
+
+                Assert.True(started.WaitOne(0), "no start notice");
+                var deadline = DateTime.UtcNow.AddSeconds(30);
+                while (!ports.All(HostProcess.IsListening) && DateTime.UtcNow < deadline)
+                {
+                    Thread.Sleep(100);
+                }
+
+                Assert.True(ports.All(HostProcess.IsListening), "host services are not listening");
+
+                // Ctrl+C written to the host's input does not stop it here, so the monitor kills
+                // it after its 3000 ms grace.
+                monitor.StopService();
+
+                Assert.True(stopped.WaitOne(0), "no stop notice");
+                Assert.Null(monitor.ServiceHost);
+                Assert.DoesNotContain(ports, HostProcess.IsListening);
+            }
+        }
+    }
+}
