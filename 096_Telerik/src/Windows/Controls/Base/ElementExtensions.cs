@@ -60,6 +60,15 @@ namespace Telerik.Windows.Controls
             return property != null ? (Orientation)property.GetValue(panel, null) : Orientation.Vertical;
         }
 
+        /// <summary>
+        /// The panel that holds the item containers: the child of the control's ItemsPresenter.
+        /// </summary>
+        public static Panel GetItemsPanel(this ItemsControl itemsControl)
+        {
+            ItemsPresenter presenter = itemsControl.ChildrenOfType<ItemsPresenter>().FirstOrDefault();
+            return presenter != null && VisualTreeHelper.GetChildrenCount(presenter) > 0 ? VisualTreeHelper.GetChild(presenter, 0) as Panel : null;
+        }
+
         private static DependencyObject GetParentObject(DependencyObject element)
         {
             if (element is Visual || element is System.Windows.Media.Media3D.Visual3D)
@@ -71,6 +80,22 @@ namespace Telerik.Windows.Controls
                 }
             }
             return LogicalTreeHelper.GetParent(element);
+        }
+    }
+
+    /// <summary>
+    /// Registration of dependency properties.
+    /// </summary>
+    public static class DependencyPropertyExtensions
+    {
+        public static DependencyProperty Register(string name, System.Type propertyType, System.Type ownerType, PropertyMetadata metadata)
+        {
+            return DependencyProperty.Register(name, propertyType, ownerType, metadata);
+        }
+
+        public static DependencyPropertyKey RegisterReadOnly(string name, System.Type propertyType, System.Type ownerType, PropertyMetadata metadata)
+        {
+            return DependencyProperty.RegisterReadOnly(name, propertyType, ownerType, metadata);
         }
     }
 
