@@ -6,7 +6,7 @@ using Telerik.TestStudio.Interfaces.Serialization;
 using Telerik.TestStudio.Interfaces.Storage.Cloud;
 using System.Net.Http;
 using ArtOfTest.Common;
-using ArtOfTest.Common.TraceInfo;
+using static ArtOfTest.Common.TraceInfo;
 using System.Threading.Tasks;
 using System.Net.Http.Formatting;
 using System.Net.Http.Headers;
@@ -217,7 +217,7 @@ namespace Telerik.TestStudio.Shared.Storage.Cloud
         
         /// <summary>
         /// Fetches one page. The total count comes from the X-Total-Count header, which is
-        /// requested through getTotalCount. If the header is missing or not a number, TotalCount
+        /// requested through shouldRequestTotalCount. If the header is missing or not a number, TotalCount
         /// keeps its default value.
         /// </summary>
         public async Task<IStorageCollection<T>> All(Expression<Func<T, bool>> criteria, CancellationToken token, int skip, int take, string sort, string unwindField)
@@ -227,7 +227,7 @@ namespace Telerik.TestStudio.Shared.Storage.Cloud
 
             try
             {
-                var response = await _repositorySession.GetResponse<T, U>(HttpMethod.Get, builder.ToString(), token, default(T), this._fieldsList, _schemaSettings, criteria, sort, unwindField, getTotalCount: true);
+                var response = await _repositorySession.GetResponse<T, U>(HttpMethod.Get, builder.ToString(), token, default(T), this._fieldsList, _schemaSettings, criteria, sort, unwindField, shouldRequestTotalCount: true);
                 var collection = new StorageCollection<T>(await this.ExtractItemsFromResponseAsync(response));
                 IEnumerable<string> headerValues;
 

@@ -10,7 +10,6 @@ using Telerik.TestStudio.Interfaces.Storage;
 using Telerik.TestStudio.Interfaces.Storage.Cloud;
 using Telerik.TestStudio.Shared.Communication;
 using System.Linq.Expressions;
-using Telerik.TestStudio.Shared.Serialization.Options;
 using System.Net;
 using System.Net.Http.Headers;
 using Telerik.TestStudio.Shared.Serialization;

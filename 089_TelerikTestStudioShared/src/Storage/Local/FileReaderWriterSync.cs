@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 using Telerik.TestStudio.Interfaces.Storage.Local;
-using ArtOfTest.Common.TraceInfo;
+using static ArtOfTest.Common.TraceInfo;
 
 namespace Telerik.TestStudio.Shared.Storage.Local
 {

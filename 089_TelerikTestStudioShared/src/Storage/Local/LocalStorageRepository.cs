@@ -8,7 +8,7 @@ using System.Linq.Expressions;
 using Telerik.TestStudio.Interfaces.Storage;
 using Telerik.TestStudio.Interfaces.Storage.Local;
 using Telerik.TestStudio.Interfaces.Serialization;
-using ArtOfTest.Common.TraceInfo;
+using static ArtOfTest.Common.TraceInfo;
 
 namespace Telerik.TestStudio.Shared.Storage.Local
 {

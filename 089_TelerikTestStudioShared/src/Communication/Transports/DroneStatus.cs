@@ -1,0 +1,13 @@
+namespace Telerik.TestStudio.Shared.Communication.Transports
+{
+    /// <summary>
+    /// A test machine as the execution manager knows it: its state and the details its process
+    /// manager last reported.
+    /// </summary>
+    public class DroneStatus
+    {
+        public MachineState State { get; set; }
+
+        public MachineDetail Details { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace Telerik.TestStudio.Shared.Communication.Transports
+{
+    /// <summary>
+    /// A test list run queued with the execution manager. Id names the run in the jobs/{id}
+    /// routes; Path is read as PathType says.
+    /// </summary>
+    public class Job
+    {
+        public Guid Id { get; set; }
+
+        public string TestList { get; set; }
+
+        public Guid TestListId { get; set; }
+
+        public string Path { get; set; }
+
+        public PathType PathType { get; set; }
+    }
+}

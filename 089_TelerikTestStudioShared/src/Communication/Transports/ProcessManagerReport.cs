@@ -1,0 +1,11 @@
+namespace Telerik.TestStudio.Shared.Communication.Transports
+{
+    /// <summary>
+    /// What a process manager reports about its machine to the execution manager, which files it
+    /// under MachineDetail.MachineName.
+    /// </summary>
+    public class ProcessManagerReport
+    {
+        public MachineDetail MachineDetail { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace Telerik.TestStudio.Shared.Communication.Transports
+{
+    /// <summary>
+    /// The state of one job run: whether it still runs, and how many processes it uses on each
+    /// machine, keyed by machine name.
+    /// </summary>
+    public class TestListExecutionStatus
+    {
+        public bool IsRunning { get; set; }
+
+        public Dictionary<string, int> MachineProcessesUsed { get; set; }
+    }
+}
