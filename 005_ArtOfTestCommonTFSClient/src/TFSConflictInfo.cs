@@ -19,11 +19,11 @@ namespace ArtOfTest.Common.TFSClient
             // message leaves Reason at its default value.
             if ("A newer version exists on the server.".Equals(conflict.GetBriefMessage()))
             {
-                Reason = AFS.ConflictReason.NewerServerVersionExists;
+                Reason = AFS.ConflictReason.StaleLocalCopy;
             }
             else if ("You have a conflicting pending change.".Equals(conflict.GetBriefMessage()))
             {
-                Reason = ArtOfTest.Common.SourceControl.ConflictReason.PendingChangeExists; ;
+                Reason = ArtOfTest.Common.SourceControl.ConflictReason.UnresolvedMergeConflict; ;
             }
             _conflict = conflict;
         }

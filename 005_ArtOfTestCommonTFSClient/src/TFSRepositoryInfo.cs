@@ -89,12 +89,13 @@ namespace ArtOfTest.Common.TFSClient
             get { return AFSC.SourceControlType.TFS; }
         }
 
-        public override AFSC.ServerInfo ServerInfo
+        public override AFSC.IServerInfo ServerInfo
         {
             get
             {
                 return _serverInfo;
             }
+            protected set { _serverInfo = (TFSServerInfo)value; }
         }
 
         /// <summary>

@@ -9,6 +9,7 @@ using Microsoft.TeamFoundation.Build.Client;
 using System.Collections;
 using System.Reflection;
 using System.Linq;
+using System.ComponentModel;
 using ArtOfTest.Common;
 
 namespace ArtOfTest.Common.TFSClient
@@ -26,7 +27,7 @@ namespace ArtOfTest.Common.TFSClient
         /// TFSRepositoryInfo, the server must be connected, and a workspace must already be
         /// attached. Returns the cast repository.
         /// </summary>
-        private TFSRepositoryInfo EnsureWorkspaceIsConnected(RepositoryInfo repository)
+        private TFSRepositoryInfo EnsureWorkspaceIsConnected(IRepositoryInfo repository)
         {
             // ensure the repository is a TFS repository
             if (repository as TFSRepositoryInfo == null)
@@ -71,10 +72,10 @@ namespace ArtOfTest.Common.TFSClient
         /// Returns false and sets ErrorMessage on server or service lookup failures. Throws
         /// ArgumentException for anything that is not a TFSServerInfo.
         /// </summary>
-        public bool ConnectToServer(ServerInfo server)
+        public bool ConnectToServer(IServerInfo server)
         {
             // check for argument validity
-            TraceInfo.StartFunctionScope("TFSServer.ConnectToServer");
+            TraceInfo.TeamFoundation.StartFunctionScope();
             try
             {
                 if (server as TFSServerInfo != null)
@@ -88,7 +89,7 @@ namespace ArtOfTest.Common.TFSClient
                         _server = TeamFoundationServerFactory.GetServer(tfsInfo.ServerName, new UICredentialsProvider());
                         if (_server == null)
                         {
-                            TraceInfo.Trace("Error getting TFS server from server factory");
+                            TraceInfo.TeamFoundation.WriteLine("Error getting TFS server from server factory");
                             _errorMessage = "Unable to connect to TFS server";
                             return false;
                         }
@@ -98,7 +99,7 @@ namespace ArtOfTest.Common.TFSClient
                     }
                     catch (Exception exc)
                     {
-                        TraceInfo.TraceException(exc, "Exception connecting to TFS server");
+                        TraceInfo.TeamFoundation.ReportException(exc, "Exception connecting to TFS server");
                         _errorMessage = exc.Message;
                         return false;
                     }
@@ -106,7 +107,7 @@ namespace ArtOfTest.Common.TFSClient
                     _vcs = _server.GetService(typeof(VersionControlServer)) as VersionControlServer;
                     if (_vcs == null)
                     {
-                        TraceInfo.Trace("Error getting version control service from TFS server");
+                        TraceInfo.TeamFoundation.WriteLine("Error getting version control service from TFS server");
                         _errorMessage = "Unable to connect to version control server";
                         return false;
                     }
@@ -116,12 +117,12 @@ namespace ArtOfTest.Common.TFSClient
             }
             catch (FileNotFoundException fnfe)
             {
-                TraceInfo.TraceException(fnfe, "Error connecting to server");
+                TraceInfo.TeamFoundation.ReportException(fnfe, "Error connecting to server");
                 return false;
             }
             finally
             {
-                TraceInfo.EndFunctionScope();
+                TraceInfo.TeamFoundation.EndFunctionScope();
             }
         }
 
@@ -158,7 +159,7 @@ namespace ArtOfTest.Common.TFSClient
         /// Every team project on the server is listed, including deleted ones because of the true
         /// argument, and each is wrapped as a repository.
         /// </summary>
-        public RepositoryInfo[] QueryRepositories()
+        public IRepositoryInfo[] QueryRepositories()
         {
             if (!IsConnected)
                 throw new InvalidOperationException("Not connected to a Team Foundation Server");
@@ -179,9 +180,9 @@ namespace ArtOfTest.Common.TFSClient
         /// repository. The lookup order is by local path first, then by workspace name, then
         /// creation. Returns false only if no workspace came out of this.
         /// </summary>
-        public bool AttachToRepository(RepositoryInfo repository)
+        public bool AttachToRepository(IRepositoryInfo repository)
         {
-            TraceInfo.StartFunctionScope("TFSServer.AttachToRepository");
+            TraceInfo.TeamFoundation.StartFunctionScope();
             try
             {
                 // first, ensure the argument is valid
@@ -306,12 +307,12 @@ namespace ArtOfTest.Common.TFSClient
             }
             finally
             {
-                TraceInfo.EndFunctionScope();
+                TraceInfo.TeamFoundation.EndFunctionScope();
             }
         }
 
 
-        public bool DeleteRepository(RepositoryInfo repository)
+        public bool DeleteRepository(IRepositoryInfo repository)
         {
             // first, ensure the argument is valid
             if (repository as TFSRepositoryInfo == null)
@@ -329,7 +330,7 @@ namespace ArtOfTest.Common.TFSClient
             return _vcs.DeleteWorkspace(repo.WorkspaceName, ".");
         }
 
-        public string[] QueryProjects(RepositoryInfo repository)
+        public string[] QueryProjects(IRepositoryInfo repository)
         {
             TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
             Workspace workspace = repo.Workspace;
@@ -409,7 +410,7 @@ namespace ArtOfTest.Common.TFSClient
             }
         }
 
-        public bool AddFiles(RepositoryInfo repository, params string[] files)
+        public bool AddFiles(IRepositoryInfo repository, params string[] files)
         {
             TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
 
@@ -449,7 +450,7 @@ namespace ArtOfTest.Common.TFSClient
                 _lastFailure = null;
                 int pendAddRet = repo.Workspace.PendAdd(files);
                 if (_lastFailure != null)
-                    TraceInfo.Trace("Error adding files");
+                    TraceInfo.TeamFoundation.WriteLine("Error adding files");
 
                 // True when at least one item was pended, even if some of the files failed. Unlike
                 // RemoveFiles and Checkout, the files are passed to PendAdd without being made
@@ -485,7 +486,7 @@ namespace ArtOfTest.Common.TFSClient
             }
         }
 
-        public bool RemoveFiles(RepositoryInfo repository, params string[] files)
+        public bool RemoveFiles(IRepositoryInfo repository, params string[] files)
         {
             TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
             List<string> absoluteFiles = EnsureAbsolutePaths(repo, files);
@@ -548,7 +549,7 @@ namespace ArtOfTest.Common.TFSClient
             }
         }
 
-        public bool RenameFile(RepositoryInfo repository, string oldFile, string newFile)
+        public bool RenameFile(IRepositoryInfo repository, string oldFile, string newFile)
         {
             TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
 
@@ -614,7 +615,7 @@ namespace ArtOfTest.Common.TFSClient
             }
         }
 
-        public ConflictInfo[] CommitRevision(RepositoryInfo repository, string comment, params string[] files)
+        public ConflictInfo[] CommitRevision(IRepositoryInfo repository, string comment, BackgroundWorker worker, params string[] files)
         {
             // cranky TFS doesn't like it when we check in no files
             if (files.Length == 0)
@@ -675,7 +676,7 @@ namespace ArtOfTest.Common.TFSClient
                 catch (CheckinException ce)
                 {
                     // this probably means that merge conflicts occurred
-                    TraceInfo.TraceException(ce, "CommitRevision");
+                    TraceInfo.TeamFoundation.ReportException(ce, "CommitRevision");
                     List<ConflictInfo> conflicts = new List<ConflictInfo>();
                     Conflict[] tfsConflicts = repo.Workspace.QueryConflicts(files, true);
                     foreach (Conflict tfsc in tfsConflicts)
@@ -686,7 +687,7 @@ namespace ArtOfTest.Common.TFSClient
                 }
                 catch (Exception exc)
                 {
-                    TraceInfo.TraceException(exc, "Exception checking files in to TFS");
+                    TraceInfo.TeamFoundation.ReportException(exc, "Exception checking files in to TFS");
                     throw;
                 }
                 // no conflicts, return an empty list
@@ -719,7 +720,7 @@ namespace ArtOfTest.Common.TFSClient
             }
         }
 
-        public SourceControlStatus QueryStatus(RepositoryInfo repository, string filename)
+        public SourceControlStatus QueryStatus(IRepositoryInfo repository, string filename)
         {
             TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
 
@@ -766,12 +767,12 @@ namespace ArtOfTest.Common.TFSClient
                 // A path outside every mapping of this workspace is not under source control, and
                 // no server call is made.
                 if (serverFilename == null)
-                    return SourceControlStatus.NotUnderSourceControl;
+                    return SourceControlStatus.Uncontrolled;
 
                 // check if the file exists on the server
                 onServer = _vcs.ServerItemExists(serverFilename, ItemType.Any);
 
-                SourceControlStatus status = SourceControlStatus.Unknown;
+                SourceControlStatus status = 0;
 
                 PendingSet[] setes = repo.Workspace.QueryPendingSets(
                     new string[] { filename }, RecursionType.Full,
@@ -815,20 +816,20 @@ namespace ArtOfTest.Common.TFSClient
                 // see what we found - note that we can have multiple of these things set,
                 // hence the weird if blocks
                 if (!onServer && !hasEdits && !hasAdds)
-                    return SourceControlStatus.NotUnderSourceControl;
+                    return SourceControlStatus.Uncontrolled;
 
                 if (hasEdits)
-                    status |= SourceControlStatus.Changed;
+                    status |= SourceControlStatus.LocallyModified;
                 if (hasDeletes)
-                    status |= SourceControlStatus.Deleted;
+                    status |= SourceControlStatus.LocallyDeleted;
                 if (hasAdds)
                     status |= SourceControlStatus.Added;
                 if (hasBranch)
-                    status |= SourceControlStatus.Conflicted;
+                    status |= SourceControlStatus.RemotelyModified;
                 // Unknown is used only as the empty starting value. When no flag is set, the
                 // result is Normal.
-                if (status == SourceControlStatus.Unknown)
-                    status = SourceControlStatus.Normal;
+                if (status == 0)
+                    status = SourceControlStatus.Unmodified;
 
                 return status;
             }
@@ -874,9 +875,9 @@ namespace ArtOfTest.Common.TFSClient
 
         // because this is called so frequently to color the Source Control Explorer tree,
         // this method batches up the TFS calls
-        public Dictionary<string, SourceControlStatus> QueryStatus(RepositoryInfo repository, string[] filenames)
+        public Dictionary<string, SourceControlStatus> QueryStatus(IRepositoryInfo repository, string[] filenames)
         {
-            TraceInfo.StartFunctionScope("TFSServer.QueryStatus(string[])");
+            TraceInfo.TeamFoundation.StartFunctionScope();
             // we start by building a list of original items that guarantees that all items
             // in the array are accounted for.  i.e. items in filenames that come back from TFS
             // as unknown will still be represented in the Dictionary
@@ -910,7 +911,7 @@ namespace ArtOfTest.Common.TFSClient
                 Dictionary<string, SourceControlStatus> ret = new Dictionary<string, SourceControlStatus>(filenames.Length);
                 foreach (string file in filenames)
                 {
-                    ret.Add(file, SourceControlStatus.Unknown);
+                    ret.Add(file, 0);
                 }
 
                 // The dictionary is filled before this check, but if the check fails the exception
@@ -926,9 +927,9 @@ namespace ArtOfTest.Common.TFSClient
                     if ((pc.ChangeType & ChangeType.Add) > 0)
                         ret[pc.LocalItem] |= SourceControlStatus.Added;
                     if ((pc.ChangeType & ChangeType.Edit) > 0)
-                        ret[pc.LocalItem] |= SourceControlStatus.Changed;
+                        ret[pc.LocalItem] |= SourceControlStatus.LocallyModified;
                     if ((pc.ChangeType & ChangeType.Rename) > 0)
-                        ret[pc.LocalItem] |= SourceControlStatus.Changed;
+                        ret[pc.LocalItem] |= SourceControlStatus.LocallyModified;
                 }
                 // lookup the server names of all the local files to query the TFS server simultaneously
                 List<ItemSpec> ispecs = new List<ItemSpec>(filenames.Length);
@@ -944,18 +945,18 @@ namespace ArtOfTest.Common.TFSClient
 
                 // now trim the return values back to the valid values
                 var newOnes = (from p in ret
-                              where p.Value == SourceControlStatus.Unknown
+                              where p.Value == 0
                               select p).ToList();
                 foreach (KeyValuePair<string,SourceControlStatus> pair in newOnes)
                 {
                     if (itemSets.Any(iset => (iset.Items.Any(i => string.Equals(tfsRepo.Workspace.GetLocalItemForServerItem(i.ServerItem),
                         pair.Key, StringComparison.OrdinalIgnoreCase)))))
                     {
-                        ret[pair.Key] = SourceControlStatus.Normal;
+                        ret[pair.Key] = SourceControlStatus.Unmodified;
                     }
                     else
                     {
-                        ret[pair.Key] = SourceControlStatus.NotUnderSourceControl;
+                        ret[pair.Key] = SourceControlStatus.Uncontrolled;
                     }
                 }
                 return ret;
@@ -984,13 +985,13 @@ namespace ArtOfTest.Common.TFSClient
                 _vcs.UnshelveShelveset -= new UnshelveShelvesetEventHandler(_vcs_UnshelveShelveset);
                 _vcs.UpdatedWorkspace -= new WorkspaceEventHandler(_vcs_UpdatedWorkspace);
                 _vcs.WorkItemUpdated -= new WorkItemUpdatedEventHandler(_vcs_WorkItemUpdated);
-                TraceInfo.EndFunctionScope();
+                TraceInfo.TeamFoundation.EndFunctionScope();
             }
         }
 
-        public bool Checkout(RepositoryInfo repository, params string[] files)
+        public bool Checkout(IRepositoryInfo repository, params string[] files)
         {
-            TraceInfo.StartFunctionScope("TFSServer.Checkout");
+            TraceInfo.TeamFoundation.StartFunctionScope();
             try
             {
                 TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
@@ -1024,7 +1025,7 @@ namespace ArtOfTest.Common.TFSClient
                     _lastFailure = null;
                     int checkoutAttempts = repo.Workspace.PendEdit(absoluteFiles.ToArray());
                     if (_lastFailure != null)
-                        TraceInfo.Trace("Error pending edits");
+                        TraceInfo.TeamFoundation.WriteLine("Error pending edits");
                     // True only when an edit was pended for every requested file.
                     return checkoutAttempts == absoluteFiles.Count;
                 }
@@ -1056,10 +1057,10 @@ namespace ArtOfTest.Common.TFSClient
             }
             finally
             {
-                TraceInfo.EndFunctionScope();
+                TraceInfo.TeamFoundation.EndFunctionScope();
             }
         }
-        public ConflictInfo[] GetLatest(RepositoryInfo repository)
+        public ConflictInfo[] GetLatest(IRepositoryInfo repository)
         {
             TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
             Workspace workspace = repo.Workspace;
@@ -1129,7 +1130,17 @@ namespace ArtOfTest.Common.TFSClient
             }
         }
 
-        public ConflictInfo[] GetLatest(RepositoryInfo repository, params string[] files)
+        public ConflictInfo[] GetLatest(IRepositoryInfo repository, bool shouldOverride, params string[] files)
+        {
+            return GetLatest(repository, shouldOverride ? GetOptions.Overwrite : GetOptions.None, files);
+        }
+
+        public ConflictInfo[] GetLatestOverwriteAll(IRepositoryInfo repository, params string[] files)
+        {
+            return GetLatest(repository, GetOptions.GetAll | GetOptions.Overwrite, files);
+        }
+
+        private ConflictInfo[] GetLatest(IRepositoryInfo repository, GetOptions options, params string[] files)
         {
             TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
             Workspace workspace = repo.Workspace;
@@ -1163,7 +1174,7 @@ namespace ArtOfTest.Common.TFSClient
                 List<ConflictInfo>remainingConflicts = new List<ConflictInfo>();
 
                 // Full recursion, so a folder in the list also brings in everything below it.
-                GetStatus actualState = workspace.Get(absoluteFiles.ToArray(), VersionSpec.Latest, RecursionType.Full, GetOptions.None);
+                GetStatus actualState = workspace.Get(absoluteFiles.ToArray(), VersionSpec.Latest, RecursionType.Full, options);
                 if (actualState.NumConflicts > 0)
                 {
                     ResolveConflictsInt(workspace, absoluteFiles.ToArray(), remainingConflicts);
@@ -1231,27 +1242,27 @@ namespace ArtOfTest.Common.TFSClient
             }
         }
 
-        public ConflictInfo[] GetRevision(RepositoryInfo respository, RevisionInfo revision, params string[] files)
+        public ConflictInfo[] GetRevision(IRepositoryInfo respository, RevisionInfo revision, params string[] files)
         {
             throw new NotImplementedException();
         }
 
-        public RevisionInfo[] QueryRevisions(RepositoryInfo repository)
+        public RevisionInfo[] QueryRevisions(IRepositoryInfo repository)
         {
             throw new NotImplementedException();
 
         }
-        public ConflictInfo[] QueryConflicts(RepositoryInfo repository, params string[] files)
+        public ConflictInfo[] QueryConflicts(IRepositoryInfo repository, params string[] files)
         {
             throw new NotImplementedException();
         }
 
-        public bool SetLabel(RepositoryInfo repository, RevisionInfo revision, string label)
+        public bool SetLabel(IRepositoryInfo repository, RevisionInfo revision, string label)
         {
             throw new NotImplementedException();
         }
 
-        public HistoryInfo[] GetHistory(RepositoryInfo repository, string file)
+        public HistoryInfo[] GetHistory(IRepositoryInfo repository, string file)
         {
             TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
 
@@ -1357,12 +1368,12 @@ namespace ArtOfTest.Common.TFSClient
             }
         }
 
-        public bool SetLock(RepositoryInfo repository, LockInfo lockInfo)
+        public bool SetLock(IRepositoryInfo repository, LockInfo lockInfo)
         {
             throw new NotImplementedException();
         }
 
-        public PendingChangeInfo[] QueryPendingChanges(RepositoryInfo repository)
+        public PendingChangeInfo[] QueryPendingChanges(IRepositoryInfo repository)
          {
              // first, ensure the argument is valid
              if (repository as TFSRepositoryInfo == null)
@@ -1392,12 +1403,12 @@ namespace ArtOfTest.Common.TFSClient
              return ret.ToArray();
         }
 
-        public PendingChangeInfo[] QueryPendingChanges(RepositoryInfo repository, params string[] files)
+        public PendingChangeInfo[] QueryPendingChanges(IRepositoryInfo repository, params string[] files)
         {
             //always use recurse because it is faster for any number than QueryPendingSets
             return QueryPendingChanges(repository, true, files);
         }
-        private PendingChangeInfo[] QueryPendingChanges(RepositoryInfo repository, bool recurse, params string[] files)
+        private PendingChangeInfo[] QueryPendingChanges(IRepositoryInfo repository, bool recurse, params string[] files)
         {
             // first, ensure the argument is valid
             if (repository as TFSRepositoryInfo == null)
@@ -1459,7 +1470,7 @@ namespace ArtOfTest.Common.TFSClient
             return ret.ToArray();
         }
 
-        public bool UndoPendingChanges(RepositoryInfo repository, params string[] files)
+        public bool UndoPendingChanges(IRepositoryInfo repository, params string[] files)
         {
             TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
             Workspace workspace = repo.Workspace;
@@ -1542,7 +1553,7 @@ namespace ArtOfTest.Common.TFSClient
         // you need to navigate the source control repository.  The trick is that you
         // first need to discover the version control project through a call to the
         // QueryProjects method
-        public ServerItemInfo[] QueryFolderContents(RepositoryInfo repository, string folderPath)
+        public ServerItemInfo[] QueryFolderContents(IRepositoryInfo repository, string folderPath)
         {
             // ensure we are connected to a server
             if (!IsConnected)
@@ -1626,7 +1637,7 @@ namespace ArtOfTest.Common.TFSClient
             }
         }
 
-        public string QueryLocalPathForServerPath(RepositoryInfo repository, string path)
+        public string QueryLocalPathForServerPath(IRepositoryInfo repository, string path)
         {
             // first, ensure the argument is valid
             if(repository as TFSRepositoryInfo == null)
@@ -1675,7 +1686,7 @@ namespace ArtOfTest.Common.TFSClient
         /// server listing under RemotePath with the given local files and pends deletes, adds and
         /// edits. It sorts the caller's list in place.
         /// </summary>
-        public void ReconcileOfflineChanges(RepositoryInfo repository, List<string> files)
+        public void ReconcileOfflineChanges(IRepositoryInfo repository, List<string> files)
         {
             TFSRepositoryInfo repo = EnsureWorkspaceIsConnected(repository);
 
@@ -1894,7 +1905,7 @@ namespace ArtOfTest.Common.TFSClient
         /// </summary>
         private void _vcs_NonFatalError(object sender, ExceptionEventArgs e)
         {
-            TraceInfo.Trace("Non-fatal error handling TFS request: " +
+            TraceInfo.TeamFoundation.WriteLine("Non-fatal error handling TFS request: " +
                 (e.Failure != null ? e.Failure.ToString() : e.Exception.Message));
             _lastFailure = e.Failure;
         }
@@ -1967,7 +1978,7 @@ namespace ArtOfTest.Common.TFSClient
             {
                 // A failure here gives a null manager instead of an exception. Because the field
                 // stays null, BuildClientManager tries again on its next read.
-                TraceInfo.TraceException(ex, "TFSServer.ResolveTeamFoundationBuildClient");
+                TraceInfo.TeamFoundation.ReportException(ex, "TFSServer.ResolveTeamFoundationBuildClient");
                 return null;
             }
             finally

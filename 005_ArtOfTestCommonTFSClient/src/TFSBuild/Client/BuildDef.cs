@@ -2,10 +2,10 @@ using System.Collections.Generic;
 
 using ABuild=ArtOfTest.Common.SourceControl.Build.Client;
 
-using TFSBuild = Microsoft.TeamFoundation.Build.Client;
 
 namespace ArtOfTest.Common.TFSClient.TFSBuild.Client
 {
+    using TFSBuild = Microsoft.TeamFoundation.Build.Client;
     /// <summary>
     /// Adapts a server build definition to the product's build-definition interface; every call
     /// reads through to the wrapped definition.

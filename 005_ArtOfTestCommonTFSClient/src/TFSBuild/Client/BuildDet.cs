@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using TFSBuild = Microsoft.TeamFoundation.Build.Client;
 
 using ABuild=ArtOfTest.Common.SourceControl.Build.Client;
 
 namespace ArtOfTest.Common.TFSClient.TFSBuild.Client
 {
+    using TFSBuild = Microsoft.TeamFoundation.Build.Client;
     /// <summary>
     /// Read-only view of one server build; values are read from the wrapped detail on every access,
     /// not copied.

@@ -1,11 +1,11 @@
 using System;
 using ABuild = ArtOfTest.Common.SourceControl.Build.Client;
 
-using TFSBuild = Microsoft.TeamFoundation.Build.Client;
 
 
 namespace ArtOfTest.Common.TFSClient.TFSBuild.Client
 {
+    using TFSBuild = Microsoft.TeamFoundation.Build.Client;
     /// <summary>
     /// Wraps one build step; every property reads the live step object, and Status is the enum name
     /// as text.

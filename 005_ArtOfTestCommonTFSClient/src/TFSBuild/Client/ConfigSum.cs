@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 
-using TFSBuild = Microsoft.TeamFoundation.Build.Client;
 
 using ABuild=ArtOfTest.Common.SourceControl.Build.Client;
 
 namespace ArtOfTest.Common.TFSClient.TFSBuild.Client
 {
+    using TFSBuild = Microsoft.TeamFoundation.Build.Client;
     /// <summary>
     /// Unlike the other wrappers, this copies the summary's fields when constructed, so later
     /// changes to the server object are not seen.

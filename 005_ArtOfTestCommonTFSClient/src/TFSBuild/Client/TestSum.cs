@@ -1,9 +1,9 @@
-using TFSBuild = Microsoft.TeamFoundation.Build.Client;
 
 using ABuild=ArtOfTest.Common.SourceControl.Build.Client;
 
 namespace ArtOfTest.Common.TFSClient.TFSBuild.Client
 {
+    using TFSBuild = Microsoft.TeamFoundation.Build.Client;
     /// <summary>
     /// Pass-through view of one test run summary; counts come straight from the server object and
     /// are not checked against each other.
