@@ -804,7 +804,7 @@ namespace ArtOfTest.Common {
 			try {
 				// Any exception is reported and the result is an empty string, so callers never
 				// see a throw from here.
-				if(Telerik.TestStudio.Core.Common.Utils.IsVistaOrLater()) {
+				if(Utils.IsVistaOrLater()) {
 					result = GetDefaultBrowserForVistaOrLater();
 				}
 				else {

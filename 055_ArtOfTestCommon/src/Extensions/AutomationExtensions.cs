@@ -7,7 +7,7 @@ using System.Threading;
 using System.Windows.Automation;
 using ArtOfTest.Common.Extensions;
 using Telerik.TestingFramework.Extensions;
-using Telerik.TestStudio.Core.Win32;
+using ArtOfTest.Common.Win32;
 
 namespace ArtOfTest.Common.Extensions
 {

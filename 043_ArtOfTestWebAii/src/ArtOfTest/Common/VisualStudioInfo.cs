@@ -33,7 +33,27 @@ namespace ArtOfTest.Common
             /// <summary>
             /// Visual Studio 2013 
             /// </summary>
-            V2013 = 3
+            V2013 = 3,
+
+            /// <summary>
+            /// Visual Studio 2015 
+            /// </summary>
+            V2015 = 4,
+
+            /// <summary>
+            /// Visual Studio 2017 
+            /// </summary>
+            V2017 = 5,
+
+            /// <summary>
+            /// Visual Studio 2019 
+            /// </summary>
+            V2019 = 6,
+
+            /// <summary>
+            /// Visual Studio 2022 
+            /// </summary>
+            V2022 = 7
         }
 
         /// <summary>
