@@ -1,5 +1,6 @@
 namespace Telerik.Windows.Controls
 {
+    using System.Collections.Specialized;
     using System.Windows;
 
     /// <summary>
@@ -7,6 +8,15 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public sealed class TimeSpanComponentCollection : FreezableCollection<TimeSpanComponentBase>
     {
+        /// <summary>
+        /// Raised when components are added or removed.
+        /// </summary>
+        public event NotifyCollectionChangedEventHandler CollectionChanged
+        {
+            add { ((INotifyCollectionChanged)this).CollectionChanged += value; }
+            remove { ((INotifyCollectionChanged)this).CollectionChanged -= value; }
+        }
+
         /// <summary>
         /// When implemented in a derived class, creates a new instance of the <see cref="T:System.Windows.Freezable" /> derived class.
         /// </summary>

@@ -269,7 +269,7 @@ namespace Telerik.Windows.Automation.Peers
         {
             // Custom property values are serialized into ItemStatus only in Advanced automation
             // mode; otherwise the base status is returned.
-            if (AutomationManager.AutomationMode == Automation.AutomationMode.Advanced)
+            if (AutomationManager.AutomationMode == AutomationMode.Advanced)
             {
                 IList<PropertyValuePair> customPropertyValues = this.GetCustomPropertyValuesCore();
                 string customPropertyValuesString = customPropertyValues.Serialize();

@@ -86,6 +86,37 @@ namespace Telerik.Windows.Automation.Peers
         }
 
         /// <summary>
+        /// The control properties and the selection of a selector.
+        /// </summary>
+        public static List<PropertyValuePair> ListSelectorProperties(this System.Windows.Controls.Primitives.Selector control)
+        {
+            var list = ListControlProperties(control);
+            if (control != null)
+            {
+                list.Add(new PropertyValuePair("SelectedIndex", control.SelectedIndex));
+                list.Add(new PropertyValuePair("SelectedItem", control.SelectedItem));
+                list.Add(new PropertyValuePair("SelectedValue", control.SelectedValue));
+                list.Add(new PropertyValuePair("SelectedValuePath", control.SelectedValuePath));
+                list.Add(new PropertyValuePair("DisplayMemberPath", control.DisplayMemberPath));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The control properties and the selected state of a list item.
+        /// </summary>
+        public static List<PropertyValuePair> ListListBoxItemProperties(this ListBoxItem item)
+        {
+            var list = ListControlProperties(item);
+            if (item != null)
+            {
+                list.Add(new PropertyValuePair("IsSelected", item.IsSelected));
+                list.Add(new PropertyValuePair("Content", item.Content));
+            }
+            return list;
+        }
+
+        /// <summary>
         /// "Name:Value;" for each pair, in order.
         /// </summary>
         public static string Serialize(this IEnumerable<PropertyValuePair> pairs)

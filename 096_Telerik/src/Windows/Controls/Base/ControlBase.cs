@@ -121,7 +121,7 @@ namespace Telerik.Windows.Controls
     /// The text of an item of an items control: its TextSearch.TextPath or DisplayMemberPath
     /// member, else the item itself as text.
     /// </summary>
-    public static class TextSearch
+    public static partial class TextSearch
     {
         public static string GetPrimaryTextFromItem(ItemsControl itemsControl, object item)
         {
@@ -192,6 +192,24 @@ namespace Telerik.Windows.Controls
         /// Whether a selected-items source may hold items of another type than ItemsSource.
         /// </summary>
         public bool IsDifferentTypeSelectedItemsSourceAllowed { get; set; }
+
+        /// <summary>
+        /// Brings the item into view and gives its container keyboard focus.
+        /// </summary>
+        public void FocusItem(object item)
+        {
+            if (item == null)
+            {
+                return;
+            }
+
+            this.ScrollIntoView(item);
+            UIElement container = this.ItemContainerGenerator.ContainerFromItem(item) as UIElement;
+            if (container != null)
+            {
+                container.Focus();
+            }
+        }
 
         internal DependencyObject ContainerFromItemOrContainer(object itemOrContainer)
         {

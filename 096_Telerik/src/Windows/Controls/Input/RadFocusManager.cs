@@ -22,6 +22,12 @@ namespace Telerik.Windows.Controls.Input
             element.SetValue(FocusableProperty, value);
         }
     }
+}
+
+namespace Telerik.Windows.Controls
+{
+    using System.Windows;
+    using System.Windows.Input;
 
     internal static class FocusManagerHelper
     {
@@ -41,6 +47,11 @@ namespace Telerik.Windows.Controls.Input
         internal static bool IsShiftDown
         {
             get { return (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift; }
+        }
+
+        internal static bool IsControlDown
+        {
+            get { return (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control; }
         }
     }
 }

@@ -262,6 +262,35 @@ namespace Telerik.Windows.Controls.Primitives
         {
             return this.items.Cast<object>().FirstOrDefault(item => predicate(retriever.GetValue(item)));
         }
+
+        /// <summary>
+        /// All items whose value matches, with their indexes.
+        /// </summary>
+        public IEnumerable<ItemSearchResult> FindItems(Predicate<object> match, IValueRetriever retriever)
+        {
+            int index = 0;
+            foreach (object item in this.items)
+            {
+                if (match(retriever.GetValue(item)))
+                {
+                    yield return new ItemSearchResult(item, index);
+                }
+                index++;
+            }
+        }
+    }
+
+    public sealed class ItemSearchResult
+    {
+        public ItemSearchResult(object item, int index)
+        {
+            this.Item = item;
+            this.Index = index;
+        }
+
+        public object Item { get; private set; }
+
+        public int Index { get; private set; }
     }
 
     /// <summary>

@@ -1,0 +1,187 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>
+    /// Marks a control whose look comes from the theme.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ThemableAttribute : Attribute
+    {
+    }
+
+    /// <summary>
+    /// How typed text is matched against the text of the items.
+    /// </summary>
+    public enum TextSearchMode
+    {
+        StartsWith,
+        StartsWithCaseSensitive,
+        Contains,
+        ContainsCaseSensitive
+    }
+
+    public static class TextSearchModeExtensions
+    {
+        public static bool IsContains(this TextSearchMode mode)
+        {
+            return mode == TextSearchMode.Contains || mode == TextSearchMode.ContainsCaseSensitive;
+        }
+
+        public static bool IsStartsWith(this TextSearchMode mode)
+        {
+            return mode == TextSearchMode.StartsWith || mode == TextSearchMode.StartsWithCaseSensitive;
+        }
+
+        public static bool IsCaseSensitive(this TextSearchMode mode)
+        {
+            return mode == TextSearchMode.StartsWithCaseSensitive || mode == TextSearchMode.ContainsCaseSensitive;
+        }
+    }
+
+    public static partial class TextSearch
+    {
+        public static string ConvertToPlainText(object value)
+        {
+            return value != null ? value.ToString() : string.Empty;
+        }
+
+        /// <summary>
+        /// Fills <paramref name="matches"/> with the indexes (from <paramref name="startIndex"/> on) of
+        /// the items whose text matches <paramref name="text"/>, leaving out <paramref name="excludedItems"/>;
+        /// returns the index of the first item whose text equals it, or -1.
+        /// </summary>
+        public static int FindMatchingItems(ItemsControl itemsControl, string text, TextSearchMode mode, int startIndex, ref List<int> matches, IList excludedItems)
+        {
+            int fullMatchIndex = -1;
+            if (string.IsNullOrEmpty(text))
+            {
+                return fullMatchIndex;
+            }
+
+            StringComparison comparison = mode.IsCaseSensitive() ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+            for (int index = startIndex; index < itemsControl.Items.Count; index++)
+            {
+                object item = itemsControl.Items[index];
+                if (excludedItems != null && excludedItems.Contains(item))
+                {
+                    continue;
+                }
+
+                string itemText = GetPrimaryTextFromItem(itemsControl, item);
+                bool isMatch = mode.IsContains() ? itemText.IndexOf(text, comparison) > -1 : itemText.StartsWith(text, comparison);
+                if (isMatch)
+                {
+                    matches.Add(index);
+                    if (fullMatchIndex < 0 && string.Equals(itemText, text, comparison))
+                    {
+                        fullMatchIndex = index;
+                    }
+                }
+            }
+
+            return fullMatchIndex;
+        }
+    }
+
+    /// <summary>
+    /// A button that opens its drop-down content in a popup when clicked.
+    /// </summary>
+    public class RadDropDownButton : RadButton
+    {
+        public static readonly DependencyProperty DropDownContentProperty =
+            DependencyProperty.Register("DropDownContent", typeof(object), typeof(RadDropDownButton), new PropertyMetadata(null, OnDropDownContentChanged));
+
+        public static readonly DependencyProperty IsOpenProperty =
+            DependencyProperty.Register("IsOpen", typeof(bool), typeof(RadDropDownButton), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnIsOpenChanged));
+
+        public static readonly RoutedEvent DropDownOpenedEvent =
+            EventManager.RegisterRoutedEvent("DropDownOpened", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(RadDropDownButton));
+
+        public static readonly RoutedEvent DropDownClosedEvent =
+            EventManager.RegisterRoutedEvent("DropDownClosed", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(RadDropDownButton));
+
+        private readonly Popup popup;
+
+        public RadDropDownButton()
+        {
+            this.popup = new Popup { PlacementTarget = this, Placement = PlacementMode.Bottom, StaysOpen = false };
+            this.popup.Closed += (s, e) => this.IsOpen = false;
+        }
+
+        public object DropDownContent
+        {
+            get { return this.GetValue(DropDownContentProperty); }
+            set { this.SetValue(DropDownContentProperty, value); }
+        }
+
+        public bool IsOpen
+        {
+            get { return (bool)this.GetValue(IsOpenProperty); }
+            set { this.SetValue(IsOpenProperty, value); }
+        }
+
+        protected override void OnClick()
+        {
+            base.OnClick();
+            this.IsOpen = !this.IsOpen;
+        }
+
+        private static void OnDropDownContentChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            RadDropDownButton button = (RadDropDownButton)d;
+            button.popup.Child = e.NewValue as UIElement ?? new ContentPresenter { Content = e.NewValue };
+        }
+
+        private static void OnIsOpenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            RadDropDownButton button = (RadDropDownButton)d;
+            bool isOpen = (bool)e.NewValue;
+            button.popup.IsOpen = isOpen;
+            button.RaiseEvent(new RadRoutedEventArgs(isOpen ? DropDownOpenedEvent : DropDownClosedEvent, button));
+        }
+    }
+
+    /// <summary>
+    /// Attached tool-tip content of an element, shown through the WPF tool-tip service.
+    /// </summary>
+    public static class RadToolTipService
+    {
+        public static readonly DependencyProperty ToolTipContentProperty =
+            DependencyProperty.RegisterAttached("ToolTipContent", typeof(object), typeof(RadToolTipService), new PropertyMetadata(null, OnToolTipChanged));
+
+        public static readonly DependencyProperty ToolTipContentTemplateProperty =
+            DependencyProperty.RegisterAttached("ToolTipContentTemplate", typeof(DataTemplate), typeof(RadToolTipService), new PropertyMetadata(null, OnToolTipChanged));
+
+        public static object GetToolTipContent(DependencyObject element)
+        {
+            return element.GetValue(ToolTipContentProperty);
+        }
+
+        public static void SetToolTipContent(DependencyObject element, object value)
+        {
+            element.SetValue(ToolTipContentProperty, value);
+        }
+
+        public static DataTemplate GetToolTipContentTemplate(DependencyObject element)
+        {
+            return (DataTemplate)element.GetValue(ToolTipContentTemplateProperty);
+        }
+
+        public static void SetToolTipContentTemplate(DependencyObject element, DataTemplate value)
+        {
+            element.SetValue(ToolTipContentTemplateProperty, value);
+        }
+
+        private static void OnToolTipChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            object content = GetToolTipContent(d);
+            d.SetValue(ToolTipService.ToolTipProperty, content == null ? null : new ToolTip { Content = content, ContentTemplate = GetToolTipContentTemplate(d) });
+        }
+    }
+}
