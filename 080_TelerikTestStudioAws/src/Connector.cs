@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Threading;
 using System.Threading.Tasks;
 
 using Telerik.TestStudio.Aws.ObjectModel;
@@ -115,7 +116,7 @@ namespace Telerik.TestStudio.Aws
             using (var client = new AmazonS3Client(this.credentials, RegionEndpoint.USEast1))
             using (var response = await client.GetObjectAsync(request))
             {
-                await response.WriteResponseStreamToFileAsync(localPath, append: false);
+                await response.WriteResponseStreamToFileAsync(localPath, append: false, cancellationToken: CancellationToken.None);
             }
         }
 
@@ -246,7 +247,7 @@ namespace Telerik.TestStudio.Aws
             using (var response = await client.GetObjectAsync(request))
             {
                 // Overwrites any existing file at localPath.
-                await response?.WriteResponseStreamToFileAsync(localPath, append: false);
+                await response?.WriteResponseStreamToFileAsync(localPath, append: false, cancellationToken: CancellationToken.None);
             }
         }
 
