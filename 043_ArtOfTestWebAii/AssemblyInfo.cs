@@ -1,0 +1,5 @@
+using System.Runtime.CompilerServices;
+
+// The tests of ArtOfTest.Common build element trees and crawlers on the library's base classes, whose
+// constructors and crawl members are internal.
+[assembly: InternalsVisibleTo("ArtOfTest.Common.Tests")]

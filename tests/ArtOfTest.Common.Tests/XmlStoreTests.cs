@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ArtOfTest.Common.Serialization;
+using Xunit;
+
+namespace ArtOfTest.Common.Tests
+{
+    // Job: an object that persists itself through XmlStoreNode is saved to an XML file and read back.
+    public class XmlStoreTests
+    {
+        public class RunSettings : IXmlPersistable
+        {
+            public string Browser { get; set; }
+            public int Timeout { get; set; }
+            public bool Headless { get; set; }
+            public List<string> Tags { get; set; }
+            public WaitResultType LastResult { get; set; }
+
+            public string RootName { get { return "RunSettings"; } }
+            public Version CurrentVersion { get { return new Version(1, 0); } }
+            public XmlBlob XmlBlob { get; set; }
+
+            public void SaveTo(XmlStoreNode store)
+            {
+                store.AddValue("Browser", Browser);
+                store.AddValue("Timeout", Timeout);
+                store.AddValue("Headless", Headless);
+                store.AddValue("Tags", Tags);
+                store.AddValue("LastResult", LastResult);
+            }
+
+            public void LoadFrom(XmlStoreNode store)
+            {
+                Browser = store.GetValue<string>("Browser");
+                Timeout = store.GetValue<int>("Timeout");
+                Headless = store.GetValue<bool>("Headless");
+                Tags = store.GetValue<List<string>>("Tags");
+                LastResult = store.GetValue<WaitResultType>("LastResult");
+            }
+        }
+
+        [Fact]
+        public void Save_to_file_and_load_gives_back_the_same_values()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "xmlstore-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string file = Path.Combine(folder, "settings.xml");
+                var saved = new RunSettings { Browser = "chrome", Timeout = 30000, Headless = true, Tags = new List<string> { "smoke", "login" }, LastResult = WaitResultType.TimedOut };
+
+                XmlStore.SaveToFile(file, saved);
+                RunSettings loaded = XmlStore.ReadFromFile<RunSettings>(file);
+
+                Assert.Equal("chrome", loaded.Browser);
+                Assert.Equal(30000, loaded.Timeout);
+                Assert.True(loaded.Headless);
+                Assert.Equal(new[] { "smoke", "login" }, loaded.Tags);
+                Assert.Equal(WaitResultType.TimedOut, loaded.LastResult);
+                Assert.Contains("<RunSettings", File.ReadAllText(file));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void Reading_xml_that_is_not_well_formed_fails_with_a_persistence_exception()
+        {
+            Assert.Throws<XmlPersistenceException>(() => XmlStore.ReadFromString<RunSettings>("<RunSettings"));
+        }
+    }
+}
