@@ -137,7 +137,10 @@ namespace Telerik.TestStudio.Shared.Tests
                 Assert.True(await client.LogSize() > 0);
 
                 Assert.True(await client.ExitProcess());
-                await Task.Delay(200);
+                for (int i = 0; i < 50 && server.IsRunning; i++)
+                {
+                    await Task.Delay(20);
+                }
                 Assert.False(server.IsRunning);
             }
         }

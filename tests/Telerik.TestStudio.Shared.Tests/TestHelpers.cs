@@ -22,6 +22,8 @@ namespace Telerik.TestStudio.Shared.Tests
         public string Name { get; set; }
 
         public string Content { get; set; }
+
+        public int Size { get; set; }
     }
 
     /// <summary>
