@@ -10,10 +10,7 @@ namespace Telerik.Windows.Data
     {
         void ReceiveWeakEvent(object sender, TArgs args);
     }
-}
 
-namespace Telerik.Windows.Data.WeakEvent
-{
     /// <summary>
     /// Subscriptions that do not keep the listener alive: the source holds only a forwarder, which
     /// reaches the listener through a weak reference and drops itself once the listener is gone.
@@ -30,47 +27,47 @@ namespace Telerik.Windows.Data.WeakEvent
 
             return new WeakEventToken<TArgs>(source, eventInfo, listener);
         }
-    }
 
-    /// <summary>
-    /// A weak subscription; <see cref="Unsubscribe"/> ends it.
-    /// </summary>
-    public sealed class WeakEventToken<TArgs>
-    {
-        private readonly WeakReference listener;
-        private object source;
-        private EventInfo eventInfo;
-        private Delegate handler;
-
-        internal WeakEventToken(object source, EventInfo eventInfo, IWeakEventListener<TArgs> listener)
+        /// <summary>
+        /// A weak subscription; <see cref="Unsubscribe"/> ends it.
+        /// </summary>
+        public sealed class WeakEventToken<TArgs>
         {
-            this.source = source;
-            this.eventInfo = eventInfo;
-            this.listener = new WeakReference(listener);
-            this.handler = Delegate.CreateDelegate(eventInfo.EventHandlerType, this, typeof(WeakEventToken<TArgs>).GetMethod("OnEvent", BindingFlags.Instance | BindingFlags.NonPublic));
-            eventInfo.AddEventHandler(source, this.handler);
-        }
+            private readonly WeakReference listener;
+            private object source;
+            private EventInfo eventInfo;
+            private Delegate handler;
 
-        public void Unsubscribe()
-        {
-            if (this.handler != null)
+            internal WeakEventToken(object source, EventInfo eventInfo, IWeakEventListener<TArgs> listener)
             {
-                this.eventInfo.RemoveEventHandler(this.source, this.handler);
-                this.handler = null;
-                this.source = null;
-            }
-        }
-
-        private void OnEvent(object sender, TArgs args)
-        {
-            IWeakEventListener<TArgs> target = this.listener.Target as IWeakEventListener<TArgs>;
-            if (target == null)
-            {
-                this.Unsubscribe();
-                return;
+                this.source = source;
+                this.eventInfo = eventInfo;
+                this.listener = new WeakReference(listener);
+                this.handler = Delegate.CreateDelegate(eventInfo.EventHandlerType, this, typeof(WeakEventToken<TArgs>).GetMethod("OnEvent", BindingFlags.Instance | BindingFlags.NonPublic));
+                eventInfo.AddEventHandler(source, this.handler);
             }
 
-            target.ReceiveWeakEvent(sender, args);
+            public void Unsubscribe()
+            {
+                if (this.handler != null)
+                {
+                    this.eventInfo.RemoveEventHandler(this.source, this.handler);
+                    this.handler = null;
+                    this.source = null;
+                }
+            }
+
+            private void OnEvent(object sender, TArgs args)
+            {
+                IWeakEventListener<TArgs> target = this.listener.Target as IWeakEventListener<TArgs>;
+                if (target == null)
+                {
+                    this.Unsubscribe();
+                    return;
+                }
+
+                target.ReceiveWeakEvent(sender, args);
+            }
         }
     }
 }
