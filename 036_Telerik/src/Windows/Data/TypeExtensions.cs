@@ -25,6 +25,27 @@ namespace Telerik.Windows.Data
             return IsNullableType(type) ? type.GetGenericArguments()[0] : type;
         }
 
+        internal static bool IsNumericType(this Type type)
+        {
+            switch (Type.GetTypeCode(type.GetNonNullableType()))
+            {
+                case TypeCode.Byte:
+                case TypeCode.SByte:
+                case TypeCode.Int16:
+                case TypeCode.UInt16:
+                case TypeCode.Int32:
+                case TypeCode.UInt32:
+                case TypeCode.Int64:
+                case TypeCode.UInt64:
+                case TypeCode.Single:
+                case TypeCode.Double:
+                case TypeCode.Decimal:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
         internal static string GetTypeName(this Type type)
         {
             Type baseType = type.GetNonNullableType();

@@ -69,7 +69,6 @@ namespace Telerik.Windows.Controls
 
         public RadComboBox()
         {
-            StyleManager.SetDefaultStyleKey(this, typeof(RadComboBox));
             this.FilteringBehavior = new ComboBoxFilteringBehavior();
             this.CommandBindings.Add(new CommandBinding(RadComboBoxCommands.SelectAll, (s, e) => this.SetAllSelected(true), this.CanSelectAll));
             this.CommandBindings.Add(new CommandBinding(RadComboBoxCommands.UnselectAll, (s, e) => this.SetAllSelected(false), this.CanSelectAll));
@@ -305,9 +304,5 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadComboBoxItem : ComboBoxItem
     {
-        public RadComboBoxItem()
-        {
-            StyleManager.SetDefaultStyleKey(this, typeof(RadComboBoxItem));
-        }
     }
 }

@@ -24,7 +24,6 @@ namespace Telerik.Windows.Controls
 
         public RadClock()
         {
-            StyleManager.SetDefaultStyleKey(this, typeof(RadClock));
             this.GenerateItems();
         }
 
@@ -86,10 +85,6 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadClockItem : ListBoxItem, ISelectorItem
     {
-        public RadClockItem()
-        {
-            StyleManager.SetDefaultStyleKey(this, typeof(RadClockItem));
-        }
     }
 }
 

@@ -37,6 +37,48 @@ namespace Telerik.Windows.Controls
         }
 
         /// <summary>
+        /// The theme of an element; setting it merges the theme's resources into the element's.
+        /// </summary>
+        public static readonly DependencyProperty ThemeProperty =
+            DependencyProperty.RegisterAttached("Theme", typeof(Theme), typeof(StyleManager), new PropertyMetadata(null, OnThemeChanged));
+
+        /// <summary>
+        /// The theme of the elements that set none.
+        /// </summary>
+        public static Theme ApplicationTheme { get; set; }
+
+        public static Theme GetTheme(DependencyObject element)
+        {
+            return (Theme)element.GetValue(ThemeProperty) ?? ApplicationTheme;
+        }
+
+        public static void SetTheme(DependencyObject element, Theme value)
+        {
+            element.SetValue(ThemeProperty, value);
+        }
+
+        private static void OnThemeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            FrameworkElement element = d as FrameworkElement;
+            if (element == null)
+            {
+                return;
+            }
+
+            Theme oldTheme = e.OldValue as Theme;
+            if (oldTheme != null && oldTheme.Resources != null)
+            {
+                element.Resources.MergedDictionaries.Remove(oldTheme.Resources);
+            }
+
+            Theme newTheme = e.NewValue as Theme;
+            if (newTheme != null && newTheme.Resources != null)
+            {
+                element.Resources.MergedDictionaries.Add(newTheme.Resources);
+            }
+        }
+
+        /// <summary>
         /// Gives an element (a popup or a drop cue outside its owner's tree) its owner's resources,
         /// so it takes the same theme.
         /// </summary>
@@ -45,6 +87,37 @@ namespace Telerik.Windows.Controls
             if (element != null && parent != null && element.Resources != parent.Resources)
             {
                 element.Resources.MergedDictionaries.Add(parent.Resources);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A theme: the resource dictionary at <see cref="Source"/> that styles the controls.
+    /// </summary>
+    public class Theme
+    {
+        private ResourceDictionary resources;
+
+        public Theme()
+        {
+        }
+
+        public Theme(Uri source)
+        {
+            this.Source = source;
+        }
+
+        public Uri Source { get; set; }
+
+        internal ResourceDictionary Resources
+        {
+            get
+            {
+                if (this.resources == null && this.Source != null)
+                {
+                    this.resources = new ResourceDictionary { Source = this.Source };
+                }
+                return this.resources;
             }
         }
     }

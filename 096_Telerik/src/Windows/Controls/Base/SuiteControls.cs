@@ -184,4 +184,11 @@ namespace Telerik.Windows.Controls
             d.SetValue(ToolTipService.ToolTipProperty, content == null ? null : new ToolTip { Content = content, ContentTemplate = GetToolTipContentTemplate(d) });
         }
     }
+
+    /// <summary>
+    /// A header that shows or hides its content.
+    /// </summary>
+    public class RadExpander : Expander
+    {
+    }
 }
