@@ -11,7 +11,6 @@ using ArtOfTest.Licensing.Properties;
 using System.Drawing;
 using System.ComponentModel;
 using System.Threading;
-using ArtOfTest.Licensing.BL;
 
 #endregion
 
