@@ -5,11 +5,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Linq;
 
-using Telerik.Windows.Controls.Data.PropertyGrid.Commands;
 
 using Telerik.Windows.Automation.Peers;
 using System.Windows.Automation;
-using Telerik.Windows.Controls.Data.TreeListView.Commands;
 
 namespace Telerik.Windows.Controls.Data.PropertyGrid
 {

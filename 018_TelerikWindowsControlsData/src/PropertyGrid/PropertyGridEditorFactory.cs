@@ -11,7 +11,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Media;
 using Telerik.Windows.Controls.Data.PropertyGrid.Converters;
-using Telerik.Windows.Controls.Data.ValidationView;
 using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls.Data.PropertyGrid {

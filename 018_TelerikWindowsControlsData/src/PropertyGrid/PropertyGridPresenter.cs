@@ -7,7 +7,6 @@ using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Data;
-using Telerik.Windows.Data.WeakEvent;
 
 namespace Telerik.Windows.Controls.Data.PropertyGrid
 {
@@ -18,7 +17,7 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid
     {
         private FilterDescriptor searchAsYouTypeFilterDescriptor;
         private Dictionary<PropertyDefinition, FrameworkElement> editorsCache;
-        private WeakEventToken<ItemChangedEventArgs<GroupDefinition>> itemChangedToken;
+        private WeakEvent.WeakEventToken<ItemChangedEventArgs<GroupDefinition>> itemChangedToken;
 
         static void OnIsGroupedPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

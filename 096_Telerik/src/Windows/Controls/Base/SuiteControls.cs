@@ -191,4 +191,84 @@ namespace Telerik.Windows.Controls
     public class RadExpander : Expander
     {
     }
+
+    /// <summary>
+    /// When a text box writes its text back to the source: on Enter, or on every change.
+    /// </summary>
+    public static class TextBoxBehavior
+    {
+        public static readonly DependencyProperty UpdateTextOnEnterProperty =
+            DependencyProperty.RegisterAttached("UpdateTextOnEnter", typeof(bool), typeof(TextBoxBehavior), new PropertyMetadata(false, OnUpdateTextOnEnterChanged));
+
+        public static readonly DependencyProperty UpdateTextOnTextChangedProperty =
+            DependencyProperty.RegisterAttached("UpdateTextOnTextChanged", typeof(bool), typeof(TextBoxBehavior), new PropertyMetadata(false, OnUpdateTextOnTextChangedChanged));
+
+        public static bool GetUpdateTextOnEnter(DependencyObject element)
+        {
+            return (bool)element.GetValue(UpdateTextOnEnterProperty);
+        }
+
+        public static void SetUpdateTextOnEnter(DependencyObject element, bool value)
+        {
+            element.SetValue(UpdateTextOnEnterProperty, value);
+        }
+
+        public static bool GetUpdateTextOnTextChanged(DependencyObject element)
+        {
+            return (bool)element.GetValue(UpdateTextOnTextChangedProperty);
+        }
+
+        public static void SetUpdateTextOnTextChanged(DependencyObject element, bool value)
+        {
+            element.SetValue(UpdateTextOnTextChangedProperty, value);
+        }
+
+        private static void OnUpdateTextOnEnterChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            TextBox textBox = d as TextBox;
+            if (textBox != null)
+            {
+                textBox.KeyDown -= OnTextBoxKeyDown;
+                if ((bool)e.NewValue)
+                {
+                    textBox.KeyDown += OnTextBoxKeyDown;
+                }
+            }
+        }
+
+        private static void OnUpdateTextOnTextChangedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            TextBox textBox = d as TextBox;
+            if (textBox != null)
+            {
+                textBox.TextChanged -= OnTextBoxTextChanged;
+                if ((bool)e.NewValue)
+                {
+                    textBox.TextChanged += OnTextBoxTextChanged;
+                }
+            }
+        }
+
+        private static void OnTextBoxKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
+        {
+            if (e.Key == System.Windows.Input.Key.Enter)
+            {
+                UpdateSource((TextBox)sender);
+            }
+        }
+
+        private static void OnTextBoxTextChanged(object sender, TextChangedEventArgs e)
+        {
+            UpdateSource((TextBox)sender);
+        }
+
+        private static void UpdateSource(TextBox textBox)
+        {
+            System.Windows.Data.BindingExpression expression = textBox.GetBindingExpression(TextBox.TextProperty);
+            if (expression != null)
+            {
+                expression.UpdateSource();
+            }
+        }
+    }
 }
