@@ -17,7 +17,7 @@ namespace ArtOfTest.Licensing
 
 		internal override void ProcessNextClick()
 		{
-			if (!this.ActivationForm.txtActivationKey.MaskCompleted)
+			if (!this.ActivationForm.txtActivationKey.MaskFull)
 			{
 				this.ActivationForm.txtActivationKey.Focus();
 				return;

@@ -80,11 +80,11 @@ namespace ArtOfTest.Licensing
             {
                 bool success = false;
                 // The machine id is built from the system drive letter, e.g. "C" for
-                // C:\Windows\system32.
+                // C:\Windows\system32; Mono on Unix has no system directory, and "/" stands for it.
                 if (activationService.ActivateProduct(
                     out activationId,
                     out errorString,
-                    License.GetSerial(Environment.SystemDirectory[0].ToString()),
+                    License.GetSerial((Environment.SystemDirectory + System.IO.Path.DirectorySeparatorChar)[0].ToString()),
                     ActivationForm.txtActivationKey.Text,
                     ActivationForm.radioMachineLicense.Checked ? (int)ActivationService.Products.WebAiiDesignCanvasMachineV2 : (int)ActivationService.Products.WebAiiDesignCanvasServerV11))
                 {

@@ -37,8 +37,9 @@ namespace ArtOfTest.Licensing
 
 		private string GetManualActivationKey()
 		{
-			// The serial is read for the system drive letter, e.g. "C" from "C:\Windows\system32".
-			string k = License.GenerateOfflineActivationRequest(License.GetSerial(Environment.SystemDirectory[0].ToString()),this.ActivationForm.txtActivationKey.Text, this.ActivationForm.ProductId);
+			// The serial is read for the system drive letter, e.g. "C" from "C:\Windows\system32"
+			// ("/" on Mono on Unix, which has no system directory).
+			string k = License.GenerateOfflineActivationRequest(License.GetSerial((Environment.SystemDirectory + System.IO.Path.DirectorySeparatorChar)[0].ToString()),this.ActivationForm.txtActivationKey.Text, this.ActivationForm.ProductId);
 			return k;
 		}
 
