@@ -12,7 +12,7 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// The TileListPanel class.
     /// </summary>   
-    public class TileListPanel : VirtualizingPanel, IScrollInfo, IScrollingServiceCore
+    public class TileListPanel : VirtualizingPanel, IScrollInfo, IScrollingServiceCore, IScrollingInfo
     {
         public static readonly DependencyProperty PaddingProperty = DependencyProperty.Register("Padding", typeof(Thickness), typeof(TileListPanel), new PropertyMetadata(new Thickness(0, 0, 0, 0)));
 

@@ -10,7 +10,7 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// Walks of the element tree.
     /// </summary>
-    public static class ElementExtensions
+    public static partial class ElementExtensions
     {
         /// <summary>
         /// The nearest ancestor of type T (visual parent first, else logical parent); null if none.
@@ -67,6 +67,11 @@ namespace Telerik.Windows.Controls
         {
             ItemsPresenter presenter = itemsControl.ChildrenOfType<ItemsPresenter>().FirstOrDefault();
             return presenter != null && VisualTreeHelper.GetChildrenCount(presenter) > 0 ? VisualTreeHelper.GetChild(presenter, 0) as Panel : null;
+        }
+
+        public static T GetItemsPanel<T>(this ItemsControl itemsControl) where T : Panel
+        {
+            return itemsControl.GetItemsPanel() as T;
         }
 
         private static DependencyObject GetParentObject(DependencyObject element)

@@ -26,16 +26,71 @@ namespace Telerik.Windows.Input.Touch
             set { this.inner.Handled = value; }
         }
 
+        public StylusDevice StylusDevice
+        {
+            get { return this.inner.StylusDevice; }
+        }
+
         public Point GetPosition(IInputElement relativeTo)
         {
             return this.inner.GetPosition(relativeTo);
         }
     }
 
+    public delegate void SwipeEventHandler(object sender, SwipeEventArgs e);
+
+    public delegate void SwipeInertiaEventHandler(object sender, SwipeInertiaEventArgs e);
+
     /// <summary>
-    /// Attaches tap handlers to elements.
+    /// Whether an element takes part in touch gestures.
     /// </summary>
-    public static class TouchManager
+    public enum TouchMode
+    {
+        Normal,
+        None
+    }
+
+    /// <summary>
+    /// A step of a swipe: how far the touch moved since the last step.
+    /// </summary>
+    public class SwipeEventArgs : TouchEventArgs
+    {
+        public SwipeEventArgs(TouchDevice touchDevice, int timestamp, double horizontalChange, double verticalChange)
+            : base(touchDevice, timestamp)
+        {
+            this.RoutedEvent = TouchManager.SwipeEvent;
+            this.HorizontalChange = horizontalChange;
+            this.VerticalChange = verticalChange;
+        }
+
+        public double HorizontalChange { get; private set; }
+
+        public double VerticalChange { get; private set; }
+    }
+
+    /// <summary>
+    /// A step of the glide after a swipe.
+    /// </summary>
+    public class SwipeInertiaEventArgs : Telerik.Windows.Controls.RadRoutedEventArgs
+    {
+        public SwipeInertiaEventArgs(object source, double horizontalChange, double verticalChange)
+            : base(TouchManager.SwipeInertiaEvent, source)
+        {
+            this.HorizontalChange = horizontalChange;
+            this.VerticalChange = verticalChange;
+        }
+
+        public double HorizontalChange { get; private set; }
+
+        public double VerticalChange { get; private set; }
+    }
+
+    /// <summary>
+    /// Attaches tap, touch-move and swipe handlers to elements. A swipe starts when a touch moves
+    /// further than the system drag distance; when it ends, it glides on with its last speed,
+    /// slowing down, as swipe-inertia steps.
+    /// </summary>
+    public static partial class TouchManager
     {
         private static readonly ConditionalWeakTable<UIElement, Dictionary<TapEventHandler, MouseButtonEventHandler>> Handlers = new ConditionalWeakTable<UIElement, Dictionary<TapEventHandler, MouseButtonEventHandler>>();
 
