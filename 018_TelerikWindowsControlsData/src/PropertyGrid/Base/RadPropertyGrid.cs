@@ -193,10 +193,19 @@ namespace Telerik.Windows.Controls
         {
             this.PropertyDefinitions.Clear();
             object item = this.Item;
-            if (item == null || !this.AutoGeneratePropertyDefinitions)
+            if (item != null && this.AutoGeneratePropertyDefinitions)
             {
-                return;
+                this.AddPropertyDefinitions(item);
             }
+
+            foreach (PropertyGridPresenter presenter in this.ChildrenOfType<PropertyGridPresenter>())
+            {
+                presenter.UpdateContent(true);
+            }
+        }
+
+        private void AddPropertyDefinitions(object item)
+        {
 
             foreach (PropertyDescriptor descriptor in TypeDescriptor.GetProperties(item).Cast<PropertyDescriptor>().Where(d => d.IsBrowsable))
             {

@@ -91,7 +91,7 @@ namespace Telerik.Windows.Controls
         /// </summary>
         public FrameworkElement NavigationHeader
         {
-            get { return this.GetTemplateChild("PART_HeaderButton") as FrameworkElement; }
+            get { return this.ChildrenOfType<Button>().FirstOrDefault(b => b.Name == "PART_HeaderButton"); }
         }
 
         /// <summary>
@@ -162,9 +162,17 @@ namespace Telerik.Windows.Controls
 
         private void OnSelectedDatesChanged(object sender, SelectionChangedEventArgs e)
         {
-            foreach (DateTime date in this.SelectedDates.Where(d => !this.IsSelectable(d)).ToList())
+            // Dates outside the selectable range are taken out once the calendar has finished
+            // its own change of the selection.
+            if (this.SelectedDates.Any(d => !this.IsSelectable(d)))
             {
-                this.SelectedDates.Remove(date);
+                this.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    foreach (DateTime date in this.SelectedDates.Where(d => !this.IsSelectable(d)).ToList())
+                    {
+                        this.SelectedDates.Remove(date);
+                    }
+                }));
             }
             this.InvalidateViews();
         }

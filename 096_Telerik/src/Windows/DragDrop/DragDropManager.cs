@@ -128,7 +128,8 @@ namespace Telerik.Windows.DragDrop
     /// <summary>
     /// Drag and drop on top of the WPF one: an element with <see cref="AllowDragProperty"/> set
     /// raises <see cref="DragInitializeEvent"/> once the mouse moves it further than the system
-    /// drag distance; its handlers give the data and drag cue, the drag runs as a WPF drag with the
+    /// drag distance; its handlers give the data and drag cue (giving neither starts no drag),
+    /// the drag runs as a WPF drag with the
     /// cue under the pointer, and <see cref="DragDropCompletedEvent"/> reports how it ended.
     /// </summary>
     public static class DragDropManager
@@ -288,7 +289,8 @@ namespace Telerik.Windows.DragDrop
             element.ClearValue(DragStartPointProperty);
             DragInitializeEventArgs args = new DragInitializeEventArgs(DragInitializeEvent, element, start.Value);
             element.RaiseEvent(args);
-            if (!args.Cancel)
+            // A drag starts only when a handler gave something to drag (data or a drag cue).
+            if (!args.Cancel && (args.Data != null || args.DragVisual != null))
             {
                 DoDragDrop(element, args.Data, args.AllowedEffects, DragDropKeyStates.LeftMouseButton, args.DragVisual, start.Value, args.DragVisualOffset);
             }
