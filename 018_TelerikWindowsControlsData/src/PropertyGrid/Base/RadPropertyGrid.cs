@@ -206,7 +206,6 @@ namespace Telerik.Windows.Controls
 
         private void AddPropertyDefinitions(object item)
         {
-
             foreach (PropertyDescriptor descriptor in TypeDescriptor.GetProperties(item).Cast<PropertyDescriptor>().Where(d => d.IsBrowsable))
             {
                 PropertyDefinition definition = PropertyDefinition.FromDescriptor(descriptor);
