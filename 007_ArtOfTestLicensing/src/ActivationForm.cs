@@ -676,6 +676,9 @@ namespace ArtOfTest.Licensing
             bool done = false;
 
             // The splash runs on a pool thread and pumps its own messages until done is set below.
+            // Mono's WinForms can't pump messages on a second thread beside this one (it crashes), so
+            // there the wizard starts without the splash.
+            if (Type.GetType("Mono.Runtime") == null)
             ThreadPool.QueueUserWorkItem(
                 (x) =>
                 {
