@@ -14,8 +14,8 @@ namespace ArtOfTest.Licensing.Tests
     public class ActivationWizardTests : IDisposable
     {
         private const int ProductId = 3;
-        private readonly RefusingActivationServer server = new RefusingActivationServer("http://127.0.0.1:47311/");
         private readonly ActivationForm form = new ActivationForm(ProductId);
+        private readonly RefusingActivationServer server = new RefusingActivationServer("http://127.0.0.1:47311/");
 
         public ActivationWizardTests()
         {
