@@ -1,0 +1,8 @@
+namespace Telerik.Windows.Documents.FormatProviders.Html
+{
+    public enum DocumentExportLevel
+    {
+        Document,
+        Fragment
+    }
+}

@@ -1,0 +1,13 @@
+namespace Telerik.Windows.Documents.FormatProviders.Html
+{
+    public enum ImageExportMode
+    {
+        Automatic,
+        Base64Encoded,
+        DataUri,
+        DataUriOrExternal,
+        DataUriWithEvent,
+        UseExternal,
+        DoNotExport
+    }
+}

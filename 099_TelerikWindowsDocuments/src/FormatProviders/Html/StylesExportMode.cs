@@ -1,0 +1,9 @@
+namespace Telerik.Windows.Documents.FormatProviders.Html
+{
+    public enum StylesExportMode
+    {
+        Classes,
+        Inline,
+        Preserve
+    }
+}

@@ -1,0 +1,9 @@
+namespace Telerik.Windows.Documents.Layout
+{
+    public enum RadHorizontalAlignment
+    {
+        Left,
+        Center,
+        Right
+    }
+}

@@ -1,0 +1,11 @@
+namespace Telerik.Windows.Documents.Layout
+{
+    public enum RadTextAlignment
+    {
+        Left,
+        Center,
+        Right,
+        Justify,
+        Distribute
+    }
+}

@@ -1,0 +1,9 @@
+namespace Telerik.Windows.Documents.Layout
+{
+    public enum RadVerticalAlignment
+    {
+        Top,
+        Center,
+        Bottom
+    }
+}

@@ -1,0 +1,10 @@
+namespace Telerik.Windows.Documents.Layout
+{
+    public enum SectionBreakType
+    {
+        NextPage,
+        Continuous,
+        EvenPage,
+        OddPage
+    }
+}

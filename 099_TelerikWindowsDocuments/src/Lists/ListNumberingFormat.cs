@@ -1,0 +1,12 @@
+namespace Telerik.Windows.Documents.Lists
+{
+    public enum ListNumberingFormat
+    {
+        Bullet,
+        Decimal,
+        LowerLetter,
+        LowerRoman,
+        UpperLetter,
+        UpperRoman
+    }
+}

@@ -1,0 +1,11 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum AnnotationMarkerDeleteBehavior
+    {
+        RemoveAnnotation,
+        PreserveAnnotation,
+        SelectAnnotation,
+        SelectAnnotationMarker,
+        SelectToStart
+    }
+}

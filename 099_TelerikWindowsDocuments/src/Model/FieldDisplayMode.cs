@@ -1,0 +1,9 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum FieldDisplayMode
+    {
+        Result,
+        Code,
+        DisplayName
+    }
+}

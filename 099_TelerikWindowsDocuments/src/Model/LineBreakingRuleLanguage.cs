@@ -1,0 +1,8 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum LineBreakingRuleLanguage
+    {
+        None,
+        NotApplicable
+    }
+}

@@ -1,0 +1,8 @@
+namespace Telerik.Windows.Documents.Model.Notes
+{
+    public enum EndnotesPosition
+    {
+        DocumentEnd,
+        SectionEnd
+    }
+}

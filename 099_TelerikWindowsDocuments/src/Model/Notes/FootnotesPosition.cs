@@ -1,0 +1,7 @@
+namespace Telerik.Windows.Documents.Model.Notes
+{
+    public enum FootnotesPosition
+    {
+        PageBottom
+    }
+}

@@ -1,0 +1,9 @@
+namespace Telerik.Windows.Documents.Model.Notes
+{
+    public enum NumberingRestartType
+    {
+        Continuous,
+        EachSection,
+        EachPage
+    }
+}

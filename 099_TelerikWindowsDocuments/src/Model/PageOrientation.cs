@@ -1,0 +1,10 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum PageOrientation
+    {
+        Portrait,
+        Landscape,
+        ReversePortrait,
+        ReverseLandscape
+    }
+}

@@ -1,0 +1,11 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum ReferenceContentType
+    {
+        EntireContent,
+        OnlyLabelAndNumber,
+        OnlyCaption,
+        PageNumber,
+        RelativePosition
+    }
+}

@@ -1,0 +1,11 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum SectionColumnsLayout
+    {
+        One,
+        Two,
+        Three,
+        Left,
+        Right
+    }
+}

@@ -1,0 +1,10 @@
+namespace Telerik.Windows.Documents.Model.Styles
+{
+    public enum RadValueSource
+    {
+        Default,
+        Style,
+        Parent,
+        Local
+    }
+}

@@ -1,0 +1,11 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum TabStopType
+    {
+        Left,
+        Center,
+        Right,
+        Decimal,
+        Clear
+    }
+}

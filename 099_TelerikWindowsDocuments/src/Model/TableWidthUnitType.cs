@@ -1,0 +1,9 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum TableWidthUnitType
+    {
+        Auto,
+        Fixed,
+        Percent
+    }
+}

@@ -1,0 +1,9 @@
+namespace Telerik.Windows.Documents.Model.Themes
+{
+    public enum ThemeFontsEnum
+    {
+        none,
+        major,
+        minor
+    }
+}
