@@ -6,6 +6,8 @@ using System.Windows.Markup;
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Data")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Navigation")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Chart")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.ScheduleView")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.DataVisualization")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.RibbonView")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Tests")]
 [assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]

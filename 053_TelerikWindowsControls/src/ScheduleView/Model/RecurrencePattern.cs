@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace Telerik.Windows.Controls.ScheduleView
+{
+    /// <summary>
+    /// How a series repeats: the frequency and interval, the days it falls on and where it ends.
+    /// </summary>
+    public class RecurrencePattern : ICopyable<RecurrencePattern>
+    {
+        private readonly CultureInfo culture;
+
+        public RecurrencePattern()
+            : this(CultureInfo.CurrentCulture)
+        {
+        }
+
+        public RecurrencePattern(CultureInfo culture)
+        {
+            this.culture = culture ?? CultureInfo.CurrentCulture;
+            this.Interval = 1;
+        }
+
+        public RecurrenceFrequency Frequency { get; set; }
+
+        /// <summary>
+        /// The number of frequency units between two repetitions.
+        /// </summary>
+        public int Interval { get; set; }
+
+        public RecurrenceDays DaysOfWeekMask { get; set; }
+
+        /// <summary>
+        /// The days of the month of a monthly or yearly pattern.
+        /// </summary>
+        public int[] DaysOfMonth { get; set; }
+
+        /// <summary>
+        /// The month (1-12) of a yearly pattern.
+        /// </summary>
+        public int? MonthOfYear { get; set; }
+
+        /// <summary>
+        /// The position of the day among the month's days of <see cref="DaysOfWeekMask"/>: 1 the first, -1 the last.
+        /// </summary>
+        public int? DayOrdinal { get; set; }
+
+        public int? MaxOccurrences { get; set; }
+
+        public DateTime? RecursUntil { get; set; }
+
+        public DayOfWeek? FirstDayOfWeek { get; set; }
+
+        public RecurrencePattern Copy()
+        {
+            var copy = new RecurrencePattern(this.culture);
+            copy.CopyFrom(this);
+            return copy;
+        }
+
+        public void CopyFrom(RecurrencePattern other)
+        {
+            this.Frequency = other.Frequency;
+            this.Interval = other.Interval;
+            this.DaysOfWeekMask = other.DaysOfWeekMask;
+            this.DaysOfMonth = other.DaysOfMonth == null ? null : (int[])other.DaysOfMonth.Clone();
+            this.MonthOfYear = other.MonthOfYear;
+            this.DayOrdinal = other.DayOrdinal;
+            this.MaxOccurrences = other.MaxOccurrences;
+            this.RecursUntil = other.RecursUntil;
+            this.FirstDayOfWeek = other.FirstDayOfWeek;
+        }
+
+        /// <summary>
+        /// The starts of the series that begins at <paramref name="start"/>, from <paramref name="from"/> up to
+        /// <paramref name="to"/> (both inclusive). MaxOccurrences counts from the series start.
+        /// </summary>
+        public IEnumerable<DateTime> GetOccurrences(DateTime start, DateTime from, DateTime to)
+        {
+            int count = 0;
+            foreach (DateTime occurrence in this.Expand(start))
+            {
+                if (this.MaxOccurrences != null && count >= this.MaxOccurrences.Value)
+                {
+                    yield break;
+                }
+
+                if (occurrence > to || (this.RecursUntil != null && occurrence > this.RecursUntil.Value))
+                {
+                    yield break;
+                }
+
+                count++;
+                if (occurrence >= from)
+                {
+                    yield return occurrence;
+                }
+            }
+        }
+
+        private IEnumerable<DateTime> Expand(DateTime start)
+        {
+            int interval = Math.Max(this.Interval, 1);
+            switch (this.Frequency)
+            {
+                case RecurrenceFrequency.Secondly:
+                    return this.Step(start, d => d.AddSeconds(interval));
+                case RecurrenceFrequency.Minutely:
+                    return this.Step(start, d => d.AddMinutes(interval));
+                case RecurrenceFrequency.Hourly:
+                    return this.Step(start, d => d.AddHours(interval));
+                case RecurrenceFrequency.Daily:
+                    return this.Step(start, d => d.AddDays(interval));
+                case RecurrenceFrequency.Weekly:
+                    return this.ExpandWeekly(start, interval);
+                case RecurrenceFrequency.Monthly:
+                    return this.ExpandMonthly(start, interval, false);
+                case RecurrenceFrequency.Yearly:
+                    return this.ExpandMonthly(start, interval, true);
+                default:
+                    return new[] { start };
+            }
+        }
+
+        private IEnumerable<DateTime> Step(DateTime start, Func<DateTime, DateTime> next)
+        {
+            for (DateTime current = start; ; current = next(current))
+            {
+                if (this.DaysOfWeekMask == RecurrenceDays.None || this.DaysOfWeekMask.HasDay(current.DayOfWeek.GetRecurrenceDay()))
+                {
+                    yield return current;
+                }
+
+                if ((DateTime.MaxValue - current).TotalDays <= Math.Max(this.Interval, 1) + 1)
+                {
+                    yield break;
+                }
+            }
+        }
+
+        private IEnumerable<DateTime> ExpandWeekly(DateTime start, int interval)
+        {
+            DayOfWeek firstDay = this.FirstDayOfWeek ?? this.culture.DateTimeFormat.FirstDayOfWeek;
+            RecurrenceDays mask = this.DaysOfWeekMask == RecurrenceDays.None ? start.DayOfWeek.GetRecurrenceDay() : this.DaysOfWeekMask;
+            DateTime weekStart = CalendarHelper.GetFirstDayOfWeek(start.Date, firstDay);
+            for (; weekStart < DateTime.MaxValue.AddDays(-7 * (interval + 1)); weekStart = weekStart.AddDays(7 * interval))
+            {
+                for (int i = 0; i < 7; i++)
+                {
+                    DateTime day = weekStart.AddDays(i) + start.TimeOfDay;
+                    if (day >= start && mask.HasDay(day.DayOfWeek.GetRecurrenceDay()))
+                    {
+                        yield return day;
+                    }
+                }
+            }
+        }
+
+        private IEnumerable<DateTime> ExpandMonthly(DateTime start, int interval, bool yearly)
+        {
+            DateTime month = new DateTime(start.Year, yearly ? (this.MonthOfYear ?? start.Month) : start.Month, 1);
+            int monthsStep = yearly ? 12 * interval : interval;
+            for (; month.Year < DateTime.MaxValue.Year - interval; month = month.AddMonths(monthsStep))
+            {
+                foreach (DateTime day in this.DaysInMonth(month, start))
+                {
+                    DateTime occurrence = day + start.TimeOfDay;
+                    if (occurrence >= start)
+                    {
+                        yield return occurrence;
+                    }
+                }
+            }
+        }
+
+        private IEnumerable<DateTime> DaysInMonth(DateTime month, DateTime start)
+        {
+            int daysInMonth = DateTime.DaysInMonth(month.Year, month.Month);
+            if (this.DayOrdinal != null)
+            {
+                RecurrenceDays mask = this.DaysOfWeekMask == RecurrenceDays.None ? start.DayOfWeek.GetRecurrenceDay() : this.DaysOfWeekMask;
+                var matching = Enumerable.Range(0, daysInMonth).Select(i => month.AddDays(i)).Where(d => mask.HasDay(d.DayOfWeek.GetRecurrenceDay())).ToList();
+                int ordinal = this.DayOrdinal.Value;
+                int index = ordinal < 0 ? matching.Count + ordinal : ordinal - 1;
+                if (index >= 0 && index < matching.Count)
+                {
+                    yield return matching[index];
+                }
+
+                yield break;
+            }
+
+            int[] days = this.DaysOfMonth != null && this.DaysOfMonth.Length > 0 ? this.DaysOfMonth : new[] { start.Day };
+            foreach (int day in days.OrderBy(d => d))
+            {
+                if (day >= 1 && day <= daysInMonth)
+                {
+                    yield return month.AddDays(day - 1);
+                }
+            }
+        }
+    }
+}
