@@ -5,7 +5,7 @@ namespace Telerik.Windows.Controls.GridView.Cells
     /// <summary>
     /// Represents a base RoutedEventArgs type used by some events raised from cells.
     /// </summary>
-    public class CellRoutedEventArgs : Telerik.Windows.RadRoutedEventArgs
+    public class CellRoutedEventArgs : Telerik.Windows.Controls.RadRoutedEventArgs
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="CellRoutedEventArgs"/> class.

@@ -1,0 +1,184 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows;
+using Telerik.Windows.Data;
+
+namespace Telerik.Windows.Controls.GridView
+{
+    /// <summary>
+    /// A column or column-group header laid out by the cells panels.
+    /// </summary>
+    public interface IColumnElement
+    {
+        int DisplayIndex { get; }
+
+        bool IsFrozen { get; }
+
+        bool IsVisible { get; }
+
+        double ActualWidth { get; }
+
+        GridViewLength Width { get; }
+
+        double MaxWidth { get; }
+    }
+
+    /// <summary>
+    /// What an export writer reads from a column.
+    /// </summary>
+    public interface IExportableColumn
+    {
+        object Header { get; }
+
+        object Footer { get; }
+
+        string DataFormatString { get; }
+
+        double ActualWidth { get; }
+
+        TextAlignment TextAlignment { get; }
+
+        object GetCellContent(object item);
+    }
+
+    /// <summary>
+    /// A header element that spans exported columns.
+    /// </summary>
+    public interface IExportableElement
+    {
+        object Content { get; }
+
+        int ExportedElementColumnSpan { get; }
+    }
+
+    /// <summary>
+    /// An element that belongs to one column (cells, headers).
+    /// </summary>
+    public interface IProvideGridViewColumn
+    {
+        GridViewColumn Column { get; }
+    }
+
+    /// <summary>
+    /// A container that the virtualizing panel prepares, positions and recycles.
+    /// </summary>
+    public interface IVirtualizedContainer
+    {
+        void Prepare(object item, GridViewDataControl owner);
+
+        void Clear(GridViewDataControl owner);
+
+        bool ShouldNotRecycle { get; }
+
+        bool ShouldPrepare { get; }
+
+        object Item { get; }
+
+        FrameworkElement Container { get; }
+
+        Type ContainerType { get; }
+
+        Point ArrangeLocation { get; set; }
+    }
+
+    /// <summary>
+    /// An element that runs actions after its next measure or arrange pass.
+    /// </summary>
+    public interface ILayoutObserver
+    {
+        void SubscribeToMeasure(Action action);
+
+        void SubscribeToArrange(Action action);
+    }
+
+    /// <summary>
+    /// A row that shows a group.
+    /// </summary>
+    public interface IGroupRow
+    {
+        IGroup Group { get; }
+
+        bool IsExpanded { get; set; }
+
+        int Level { get; }
+    }
+
+    public interface ICellLocator
+    {
+        GridViewCellBase GetCell(GridViewRowItem row, GridViewColumn column);
+    }
+
+    public interface IClipboardProvider
+    {
+        string GetText();
+
+        void SetText(string text);
+    }
+
+    /// <summary>
+    /// Maps a key to the grid commands that run for it.
+    /// </summary>
+    public interface IKeyboardCommandProvider
+    {
+        IEnumerable<System.Windows.Input.ICommand> ProvideCommandsForKey(System.Windows.Input.Key key);
+    }
+
+    public interface IControlPanelItem
+    {
+        object Content { get; }
+    }
+
+    /// <summary>
+    /// Makes the details element of a row.
+    /// </summary>
+    public interface IDetailsProvider
+    {
+        bool IsVisible(GridViewRow row);
+
+        FrameworkElement CreateDetails(GridViewRow row);
+    }
+
+    public interface IContainerGenerator
+    {
+        DependencyObject ContainerFromItem(object item);
+
+        object ItemFromContainer(DependencyObject container);
+
+        DependencyObject ContainerFromIndex(int index);
+
+        int IndexFromContainer(DependencyObject container);
+    }
+
+    internal interface IContainerGeneratorInternal : IContainerGenerator
+    {
+        void Release();
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>
+    /// Offsets of laid-out items, found by index and back.
+    /// </summary>
+    public interface IRenderInfo
+    {
+        double OffsetFromIndex(int index);
+
+        int IndexFromOffset(double offset);
+
+        double ValueForIndex(int index);
+
+        int Count { get; }
+    }
+}
+
+namespace Telerik.Windows.Controls.TreeListView
+{
+    /// <summary>
+    /// Sizes of the lines that join a tree list row to its parent.
+    /// </summary>
+    public interface ITreeLinesMetricsProvider
+    {
+    }
+}
