@@ -1,4 +1,3 @@
-using ArtOfTest.WebAii.Core.CDP.Native.Browser;
 
 namespace ArtOfTest.WebAii.Core
 {

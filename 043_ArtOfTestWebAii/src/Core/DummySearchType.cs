@@ -1,10 +1,11 @@
 namespace ArtOfTest.WebAii.Core
 {
   /// <summary>
-  /// The only member is Name, so this search type is always Name.
+  /// The search types a DummyFindClause recognizes; an InnerText clause keeps its value.
   /// </summary>
   public enum DummySearchType
   {
     Name,
+    InnerText,
   }
 }

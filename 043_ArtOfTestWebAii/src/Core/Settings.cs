@@ -12,7 +12,6 @@ namespace ArtOfTest.WebAii.Core
 	using System.Runtime.Serialization;
 	using ArtOfTest.Common;
 	using ArtOfTest.Common.Design;
-	using ArtOfTest.Common.Design.EventLog;
 	using ArtOfTest.Common.Serialization;
 	using Newtonsoft.Json;
 	using System.Runtime.InteropServices;

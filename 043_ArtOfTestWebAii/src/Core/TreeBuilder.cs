@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Windows.Forms;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
 

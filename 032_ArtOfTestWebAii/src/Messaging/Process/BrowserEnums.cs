@@ -52,6 +52,8 @@ namespace ArtOfTest.WebAii.Messaging.Process
         StartLogonMonitoring,
         OpenNewTab,
         LoadRecorderScripts,
+        // Name of NotSet in the newer framework callers.
+        None = NotSet,
     }
 
     public enum BrowserCommandType
@@ -60,7 +62,9 @@ namespace ArtOfTest.WebAii.Messaging.Process
         Information,
         Action,
         Silverlight,
-        Channel
+        Channel,
+        // Name of Information in the newer framework callers.
+        GetInformation = Information,
     }
 
     public enum BrowserInformationType
@@ -80,7 +84,10 @@ namespace ArtOfTest.WebAii.Messaging.Process
         JSConsoleErrors,
         GetScrollPosition,
         WindowInformation,
-        OpenedJSDialog
+        OpenedJSDialog,
+        // Names of NotSet and ElementRectangle in the newer framework callers.
+        None = NotSet,
+        Rectangle = ElementRectangle,
     }
 
     /// <summary>
@@ -103,12 +110,14 @@ namespace ArtOfTest.WebAii.Messaging.Process
         EdgeChromiumHeadless,
     }
 
+#if !PROCESS_COMMANDS_IN_043
     public enum EdgeTimeoutType
     {
       Implicit,
       PageLoad,
       Script,
     }
+#endif
 
     /// <summary>
     /// A log type the can be used for Log transmission. Values

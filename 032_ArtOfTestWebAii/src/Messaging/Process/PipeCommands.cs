@@ -11,6 +11,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 namespace ArtOfTest.WebAii.Messaging.Process
 {
     #region Generic Base Classes
+#if !PROCESS_COMMANDS_IN_043
     /// <summary>
     /// The base class of all piped communication
     /// </summary>
@@ -42,6 +43,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
             }
         }
     }
+#endif
 
     /// <summary>
     /// A generic wrapper for a message sent over the IPC
@@ -187,6 +189,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
     #region Commands
 
     #region Client commands
+#if !PROCESS_COMMANDS_IN_043
     [Serializable]
     public class LogMessageCommand : PipeCommand
     {
@@ -209,6 +212,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
                 );
         }
     } 
+#endif
     
     [Serializable]
     public class ClientDisconnectRequest : PipeCommand
@@ -249,6 +253,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
     #region Javascript
 
     #region Javascript Events
+#if !PROCESS_COMMANDS_IN_043
     [Serializable]
     public class JavaScriptEventCommand : PipeCommand<Javascript.JavascriptEventMessage>
     {
@@ -272,6 +277,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
         #endregion
 
     } //class
+#endif
     #endregion //JavaScriptEvents
 
     #endregion //Javascript

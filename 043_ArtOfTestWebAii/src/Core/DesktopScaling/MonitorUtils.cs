@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Win32;
 using Telerik.TestingFramework.Interop.Win32;
-using Telerik.TestingFramework.Interop.Win32.Enums;
+using static Telerik.TestingFramework.Interop.Win32.Enums;
 using HMONITOR = Telerik.TestingFramework.Interop.Win32.HMONITOR;
 
 namespace ArtOfTest.WebAii.Core.DesktopScaling
@@ -40,7 +40,7 @@ namespace ArtOfTest.WebAii.Core.DesktopScaling
         // Last resort is the default DPI scale 96 or 100% scaling factor in Windows.
         public static float GetPrimaryMonitorScale()
         {
-            POINT point = new POINT()
+            POINTL point = new POINTL()
             {
                 x = Screen.PrimaryScreen.Bounds.X,
                 y = Screen.PrimaryScreen.Bounds.Y
@@ -52,7 +52,7 @@ namespace ArtOfTest.WebAii.Core.DesktopScaling
 
         public static float GetMonitorScale(int x, int y)
         {
-            POINT point = new POINT()
+            POINTL point = new POINTL()
             {
                 x = x,
                 y = y
@@ -101,9 +101,9 @@ namespace ArtOfTest.WebAii.Core.DesktopScaling
         {
             Graphics g = Graphics.FromHwnd(IntPtr.Zero);
             IntPtr desktop = g.GetHdc();
-            int logicalScreenHeight = NativeMethods.Gdi32.GetDeviceCaps(desktop, VERTRES);
-            int physicalScreenHeight = NativeMethods.Gdi32.GetDeviceCaps(desktop, DESKTOPVERTRES);
-            int logPixelsY = NativeMethods.Gdi32.GetDeviceCaps(desktop, LOGPIXELSY);
+            int logicalScreenHeight = GDI32.GetDeviceCaps(desktop, VERTRES);
+            int physicalScreenHeight = GDI32.GetDeviceCaps(desktop, DESKTOPVERTRES);
+            int logPixelsY = GDI32.GetDeviceCaps(desktop, LOGPIXELSY);
             float currentDpiFromScreenHeight = ((float)physicalScreenHeight / (float)logicalScreenHeight);
             float defaultDpiScale = (float)logPixelsY / (float)DPI_SCREEN_DEFAULT;
 
@@ -172,10 +172,10 @@ namespace ArtOfTest.WebAii.Core.DesktopScaling
         /// Gets current screen where the selection rectangle covers the biggest percent of its area.
         /// </summary>
         /// <param name="rectangle">The given rectangle of which the screen to be determined.</param>
-        /// <param name="isRectScaled">Indicates if the rectangle is scaled.</param>
+        /// <param name="ignoreGDIStretching">Indicates if the rectangle is scaled (matched against the real bounds, not the GDI-stretched screenshot).</param>
         /// <param name="desktopBounds">The desktop bounds.</param>
         /// <returns>The current screen.</returns>
-        public static ScaledScreen GetScreenByRectangle(Rectangle rectangle, bool isRectScaled, DesktopBounds desktopBounds)
+        public static ScaledScreen GetScreenByRectangle(Rectangle rectangle, bool ignoreGDIStretching, DesktopBounds desktopBounds)
         {
             // The screen with the largest overlap area wins. On a tie the first screen in the list
             // is kept, so the primary screen is preferred.
@@ -187,7 +187,7 @@ namespace ArtOfTest.WebAii.Core.DesktopScaling
                 // Scaled rectangles are matched against the real bounds and unscaled ones against
                 // screenshot rectangles. The names are the reverse of what one might expect, so
                 // keep both sides of this choice in step.
-                var currentRectangle = isRectScaled ? Rectangle.Intersect(screen.OriginalScreenBounds, rectangle) : Rectangle.Intersect(screen.ScreenshotRectangle, rectangle);
+                var currentRectangle = ignoreGDIStretching ? Rectangle.Intersect(screen.OriginalScreenBounds, rectangle) : Rectangle.Intersect(screen.ScreenshotRectangle, rectangle);
                 if (currentRectangle.Width * currentRectangle.Height > intersection.Width * intersection.Height)
                 {
                     result = screen;
@@ -480,7 +480,7 @@ namespace ArtOfTest.WebAii.Core.DesktopScaling
             var currentProcessId = Process.GetCurrentProcess().Id;
 
             ProcessDPIAwareness awareness;
-            IntPtr processHandl = NativeMethods.Kernel32.OpenProcess(NativeMethods.ProcessAccessRights.PROCESS_VM_READ | NativeMethods.ProcessAccessRights.PROCESS_QUERY_INFORMATION, false, (uint)currentProcessId);
+            IntPtr processHandl = KERNEL32.OpenProcess(ProcessAccessRights.PROCESS_VM_READ | ProcessAccessRights.PROCESS_QUERY_INFORMATION, false, (uint)currentProcessId);
 
             int result = SHCORE.GetProcessDpiAwareness(processHandl, out awareness);
 

@@ -1,0 +1,91 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using ArtOfTest.WebAii.Win32;
+
+namespace ArtOfTest.WebAii.Core
+{
+    /// <summary>
+    /// Real user input for a test: the Mouse and the KeyBoard, sent to the desktop. The input
+    /// classes for a browser driven through the DevTools protocol (Headless) read
+    /// LastActiveCDPManagedBrowser and the checks below.
+    /// </summary>
+    public class Desktop
+    {
+        private readonly Manager _manager;
+        private readonly Mouse _mouse;
+        private readonly KeyBoard _keyBoard;
+
+        internal Desktop(Manager manager)
+        {
+            _manager = manager;
+            _mouse = new Mouse(this);
+            _keyBoard = new KeyBoard(this);
+        }
+
+        public Manager Manager
+        {
+            get { return _manager; }
+        }
+
+        public Mouse Mouse
+        {
+            get { return _mouse; }
+        }
+
+        public KeyBoard KeyBoard
+        {
+            get { return _keyBoard; }
+        }
+
+        /// <summary>
+        /// The active browser when it is DevTools-managed, else the last such browser connected.
+        /// </summary>
+        internal Browser LastActiveCDPManagedBrowser
+        {
+            get
+            {
+                Browser active = _manager.ActiveBrowser;
+                if (active != null && active.IsCDPManaged)
+                {
+                    return active;
+                }
+                return _manager.Browsers.LastOrDefault(b => b.IsCDPManaged);
+            }
+        }
+
+        /// <summary>
+        /// Input can only go where a browser is connected: false when the DevTools-managed
+        /// browser is gone.
+        /// </summary>
+        internal bool EnsureBrowserOnFocusIfPossible()
+        {
+            Browser browser = LastActiveCDPManagedBrowser;
+            return browser == null || browser.IsConnected;
+        }
+
+        /// <summary>
+        /// A point outside the content of the browser being driven is refused.
+        /// </summary>
+        internal void ValidateMouseLocationIfNeeded(Point point)
+        {
+            Browser browser = LastActiveCDPManagedBrowser;
+            if (browser != null && (point.X < 0 || point.Y < 0))
+            {
+                throw new ArgumentOutOfRangeException("point", point, "The mouse location is outside the browser content.");
+            }
+        }
+
+        /// <summary>
+        /// Reads the DOM again after input when the active browser refreshes automatically.
+        /// </summary>
+        internal void AutoRefreshDomIfNeeded()
+        {
+            Browser browser = _manager.ActiveBrowser;
+            if (browser != null && browser.AutoDomRefresh)
+            {
+                browser.RefreshDomTree();
+            }
+        }
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Drawing;
+
+namespace ArtOfTest.WebAii.Core
+{
+    /// <summary>
+    /// Identifies a frame (FRAME/IFRAME) of a page: id, name, src and index, plus the tag
+    /// occurrence it was read from, and its location inside the parent browser.
+    /// </summary>
+    [Serializable]
+    public class FrameInfo
+    {
+        public FrameInfo(string id, string name, string src, int index)
+        {
+            Id = id ?? string.Empty;
+            Name = name ?? string.Empty;
+            Src = src ?? string.Empty;
+            Index = index;
+        }
+
+        public FrameInfo(string id, string name, int index)
+            : this(id, name, string.Empty, index)
+        {
+        }
+
+        public string Id { get; set; }
+
+        public string Name { get; set; }
+
+        public string Src { get; set; }
+
+        public int Index { get; set; }
+
+        public string TagName { get; set; }
+
+        public int TagIndex { get; set; }
+
+        /// <summary>
+        /// The frame's bounds relative to its owner browser's content area.
+        /// </summary>
+        internal RectangleF Bounds { get; set; }
+
+        public Rectangle GetRectangle()
+        {
+            return Rectangle.Round(Bounds);
+        }
+
+        public RectangleF GetRectangleF()
+        {
+            return Bounds;
+        }
+
+        /// <summary>
+        /// A frame matches another with the same id, name and src, or, when both were read from a
+        /// tag, with the same tag occurrence.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            FrameInfo other = obj as FrameInfo;
+            if (other == null)
+            {
+                return false;
+            }
+
+            return string.Equals(Id, other.Id, StringComparison.Ordinal)
+                && string.Equals(Name, other.Name, StringComparison.Ordinal)
+                && string.Equals(Src, other.Src, StringComparison.OrdinalIgnoreCase)
+                && Index == other.Index;
+        }
+
+        public override int GetHashCode()
+        {
+            return (Id + "|" + Name + "|" + Src.ToLowerInvariant() + "|" + Index).GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return string.Format("FrameInfo(Id='{0}', Name='{1}', Src='{2}', Index={3})", Id, Name, Src, Index);
+        }
+    }
+}

@@ -1,0 +1,194 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Threading;
+using ArtOfTest.WebAii.Core;
+
+namespace ArtOfTest.WebAii.Win32
+{
+    /// <summary>
+    /// The mouse of Desktop: clicks, moves, hovers, drags and wheel turns at screen points
+    /// (sent to the desktop through user32).
+    /// </summary>
+    public class Mouse
+    {
+        protected readonly Desktop _desktop;
+
+        internal Mouse(Desktop desktop)
+        {
+            _desktop = desktop;
+            MouseMoveIntervalTime = 10;
+        }
+
+        /// <summary>
+        /// Milliseconds between the steps of a mouse move.
+        /// </summary>
+        public int MouseMoveIntervalTime { get; set; }
+
+        public void Click(MouseClickType clickType, int x, int y)
+        {
+            ClickImpl(clickType, x, y);
+        }
+
+        public void Click(MouseClickType clickType, Point point)
+        {
+            ClickImpl(clickType, point.X, point.Y);
+        }
+
+        /// <summary>
+        /// Clicks at the center of the rectangle.
+        /// </summary>
+        public void Click(MouseClickType clickType, Rectangle rectangle)
+        {
+            ClickImpl(clickType, rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
+        }
+
+        public void TurnWheel(int delta, int x, int y)
+        {
+            ClickImpl(MouseClickType.Wheel, x, y, delta);
+        }
+
+        public void HoverOver(Point point)
+        {
+            HoverOver(point.X, point.Y);
+        }
+
+        public void Move(Point from, Point to)
+        {
+            HoverOver(from.X, from.Y, false);
+            const int steps = 10;
+            for (int i = 1; i <= steps; i++)
+            {
+                Thread.Sleep(MouseMoveIntervalTime);
+                HoverOver(from.X + (to.X - from.X) * i / steps, from.Y + (to.Y - from.Y) * i / steps, false);
+            }
+        }
+
+        public void DragDrop(Point from, Point to)
+        {
+            ClickImpl(MouseClickType.LeftDown, from.X, from.Y);
+            Move(from, to);
+            ClickImpl(MouseClickType.LeftUp, to.X, to.Y);
+        }
+
+        internal virtual void ClickImpl(MouseClickType clickType, int x, int y, int wheelDelta = 120, bool relativeCoordinates = true)
+        {
+            SetCursorPos(x, y);
+            switch (clickType)
+            {
+                case MouseClickType.LeftClick:
+                    Send(LeftDown); Send(LeftUp);
+                    break;
+                case MouseClickType.LeftDoubleClick:
+                    Send(LeftDown); Send(LeftUp); Send(LeftDown); Send(LeftUp);
+                    break;
+                case MouseClickType.LeftDown:
+                    Send(LeftDown);
+                    break;
+                case MouseClickType.LeftUp:
+                    Send(LeftUp);
+                    break;
+                case MouseClickType.RightClick:
+                    Send(RightDown); Send(RightUp);
+                    break;
+                case MouseClickType.RightDoubleClick:
+                    Send(RightDown); Send(RightUp); Send(RightDown); Send(RightUp);
+                    break;
+                case MouseClickType.RightDown:
+                    Send(RightDown);
+                    break;
+                case MouseClickType.RightUp:
+                    Send(RightUp);
+                    break;
+                case MouseClickType.MiddleClick:
+                    Send(MiddleDown); Send(MiddleUp);
+                    break;
+                case MouseClickType.MiddleDoubleClick:
+                    Send(MiddleDown); Send(MiddleUp); Send(MiddleDown); Send(MiddleUp);
+                    break;
+                case MouseClickType.MiddleDown:
+                    Send(MiddleDown);
+                    break;
+                case MouseClickType.MiddleUp:
+                    Send(MiddleUp);
+                    break;
+                case MouseClickType.Wheel:
+                    mouse_event(Wheel, 0, 0, wheelDelta, UIntPtr.Zero);
+                    break;
+            }
+            _desktop.AutoRefreshDomIfNeeded();
+        }
+
+        internal virtual void HoverOver(int x, int y, bool useExecutionDelay = true, bool relativeCoordinates = true)
+        {
+            if (useExecutionDelay && _desktop.Manager.Settings.ExecutionDelay > 0)
+            {
+                Thread.Sleep(_desktop.Manager.Settings.ExecutionDelay);
+            }
+            SetCursorPos(x, y);
+        }
+
+        /// <summary>
+        /// Searches the rectangle, within the radius of its center, for the point where the
+        /// cursor takes the given shape.
+        /// </summary>
+        public virtual Point DetectHotSpot(Rectangle rectangle, System.Windows.Forms.Cursor hotSpotCursor, int radius)
+        {
+            Point center = new Point(rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
+            for (int r = 0; r <= radius; r++)
+            {
+                for (int dx = -r; dx <= r; dx++)
+                {
+                    foreach (int dy in new int[] { -r, r })
+                    {
+                        Point p = new Point(center.X + dx, center.Y + dy);
+                        HoverOver(p.X, p.Y, false);
+                        if (GetCursorHandle() == hotSpotCursor.Handle)
+                        {
+                            return p;
+                        }
+                    }
+                }
+            }
+            return Point.Empty;
+        }
+
+        public virtual IntPtr GetCursorHandle()
+        {
+            CURSORINFO info = new CURSORINFO();
+            info.cbSize = Marshal.SizeOf(typeof(CURSORINFO));
+            return GetCursorInfo(ref info) ? info.hCursor : IntPtr.Zero;
+        }
+
+        private static void Send(int flags)
+        {
+            mouse_event(flags, 0, 0, 0, UIntPtr.Zero);
+        }
+
+        private const int LeftDown = 0x0002;
+        private const int LeftUp = 0x0004;
+        private const int RightDown = 0x0008;
+        private const int RightUp = 0x0010;
+        private const int MiddleDown = 0x0020;
+        private const int MiddleUp = 0x0040;
+        private const int Wheel = 0x0800;
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct CURSORINFO
+        {
+            public int cbSize;
+            public int flags;
+            public IntPtr hCursor;
+            public Point ptScreenPos;
+        }
+
+        [DllImport("user32.dll")]
+        private static extern bool SetCursorPos(int x, int y);
+
+        [DllImport("user32.dll")]
+        private static extern void mouse_event(int dwFlags, int dx, int dy, int dwData, UIntPtr dwExtraInfo);
+
+        [DllImport("user32.dll")]
+        private static extern bool GetCursorInfo(ref CURSORINFO pci);
+    }
+}

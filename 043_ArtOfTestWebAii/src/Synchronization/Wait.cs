@@ -1,0 +1,100 @@
+using System;
+using System.Diagnostics;
+using System.Threading;
+using ArtOfTest.WebAii.ObjectModel;
+
+namespace ArtOfTest.WebAii.Synchronization
+{
+    /// <summary>
+    /// Waits on one element (Element.Wait): for it to exist in the DOM, for a condition on it,
+    /// or for it to be visible. Each check reads the element again from the browser.
+    /// </summary>
+    public class Wait
+    {
+        private readonly Element _element;
+        private readonly int _checkInterval;
+
+        public Wait(Element element, int checkInterval)
+        {
+            _element = element;
+            _checkInterval = checkInterval;
+        }
+
+        public int Timeout
+        {
+            get
+            {
+                return _element.OwnerBrowser == null || _element.OwnerBrowser.Manager == null
+                    ? 10000
+                    : _element.OwnerBrowser.Manager.Settings.ElementWaitTimeout;
+            }
+        }
+
+        public void ForExists()
+        {
+            ForExists(Timeout);
+        }
+
+        /// <summary>
+        /// Waits until the element's find expression matches in the DOM (a proxy element becomes
+        /// a real one).
+        /// </summary>
+        public void ForExists(int timeout)
+        {
+            ForCondition(e => { e.Refresh(true); return !e.IsProxy; }, false, timeout);
+        }
+
+        public void ForVisible()
+        {
+            ForVisible(Timeout);
+        }
+
+        /// <summary>
+        /// Waits until the element's computed display and visibility show it.
+        /// </summary>
+        public void ForVisible(int timeout)
+        {
+            ForCondition(e =>
+            {
+                string display = e.OwnerBrowser.Actions.GetComputedStyle(e, "display");
+                string visibility = e.OwnerBrowser.Actions.GetComputedStyle(e, "visibility");
+                return display != "none" && visibility != "hidden";
+            }, false, timeout);
+        }
+
+        public void ForCondition(Func<Element, bool> condition, int timeout)
+        {
+            ForCondition(condition, false, timeout);
+        }
+
+        /// <summary>
+        /// Checks the condition every check interval until it holds (or, inverted, fails);
+        /// throws TimeoutException after the timeout.
+        /// </summary>
+        public void ForCondition(Func<Element, bool> condition, bool invertCondition, int timeout)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (true)
+            {
+                bool met;
+                try
+                {
+                    met = condition(_element) != invertCondition;
+                }
+                catch (Exception)
+                {
+                    met = false;
+                }
+                if (met)
+                {
+                    return;
+                }
+                if (watch.ElapsedMilliseconds >= timeout)
+                {
+                    throw new TimeoutException(string.Format("Wait for condition on '{0}' timed out after {1} ms.", _element, timeout));
+                }
+                Thread.Sleep(_checkInterval);
+            }
+        }
+    }
+}
