@@ -139,7 +139,8 @@ namespace ArtOfTest.WebAii.Win32
         {
             public int type;
             public KEYBDINPUT ki;
-            public long padding;
+            public int padding1;
+            public int padding2;
         }
 
         [DllImport("user32.dll")]

@@ -91,7 +91,9 @@ namespace ArtOfTest.WebAii.Synchronization
                 }
                 if (watch.ElapsedMilliseconds >= timeout)
                 {
-                    throw new TimeoutException(string.Format("Wait for condition on '{0}' timed out after {1} ms.", _element, timeout));
+                    // A proxy element is known only by its find expression.
+                    object target = _element.IsProxy ? (object)_element.FindExpressionUsed : _element;
+                    throw new TimeoutException(string.Format("Wait for condition on '{0}' timed out after {1} ms.", target, timeout));
                 }
                 Thread.Sleep(_checkInterval);
             }
