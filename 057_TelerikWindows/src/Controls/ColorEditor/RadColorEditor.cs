@@ -75,6 +75,11 @@ namespace Telerik.Windows.Controls
             set { this.SetValue(ActiveSectionsProperty, value); }
         }
 
+        protected override System.Windows.Automation.Peers.AutomationPeer OnCreateAutomationPeer()
+        {
+            return new Telerik.Windows.Automation.Peers.RadColorEditorAutomationPeer(this);
+        }
+
         private static void OnSelectedColorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             RadColorEditor editor = (RadColorEditor)d;
