@@ -95,6 +95,11 @@ namespace ArtOfTest.Common
         TextLiteral,
 
         /// <summary>
+        /// The name the framework's Element uses for TextLiteral.
+        /// </summary>
+        Content = TextLiteral,
+
+        /// <summary>
         /// An element within the 
         /// </summary>
         Markup,

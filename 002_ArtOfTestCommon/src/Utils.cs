@@ -132,6 +132,86 @@ namespace ArtOfTest.Common
             return System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
         }
 
+        /// <summary>
+        /// Crops the area (in the bitmap's own coordinates) out of the bitmap; takes ownership of
+        /// original and disposes it.
+        /// </summary>
+        internal static Bitmap CropBitmap(Bitmap original, Rectangle cutArea)
+        {
+            return CropBitmap(original, new Rectangle(Point.Empty, original.Size), cutArea);
+        }
+
+        /// <summary>
+        /// The image encoded in the given format.
+        /// </summary>
+        internal static Byte[] ImageToByteArray(System.Drawing.Image image, ImageFormat format)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            {
+                image.Save(ms, format);
+                return ms.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// True on Windows 8.1 (6.3) and later, where the system scales per monitor.
+        /// </summary>
+        internal static bool IsWin81OrLater()
+        {
+            return Environment.OSVersion.Platform == PlatformID.Win32NT
+                && Environment.OSVersion.Version >= new Version(6, 3);
+        }
+
+        /// <summary>
+        /// Brings a rectangle given in physical screen pixels to logical pixels of the monitor
+        /// that shows the window.
+        /// </summary>
+        internal static void AdjustRectViaMonitorScaleFactor(ref RectangleF rect, IntPtr hwnd)
+        {
+            float scale = GetWindowMonitorScale(hwnd);
+            rect = new RectangleF(rect.X / scale, rect.Y / scale, rect.Width / scale, rect.Height / scale);
+        }
+
+        /// <summary>
+        /// Brings a rectangle given in logical pixels to physical screen pixels of the monitor
+        /// that shows the window.
+        /// </summary>
+        internal static void ScaleRectViaMonitorScalefactor(ref RectangleF rect, IntPtr hwnd)
+        {
+            float scale = GetWindowMonitorScale(hwnd);
+            rect = new RectangleF(rect.X * scale, rect.Y * scale, rect.Width * scale, rect.Height * scale);
+        }
+
+        internal static void ScaleRectViaMonitorScalefactor(ref Rectangle rect, IntPtr hwnd)
+        {
+            RectangleF scaled = rect;
+            ScaleRectViaMonitorScalefactor(ref scaled, hwnd);
+            rect = Rectangle.Round(scaled);
+        }
+
+        private static float GetWindowMonitorScale(IntPtr hwnd)
+        {
+            Rectangle windowRect = new Window(hwnd).Rectangle;
+            return ArtOfTest.WebAii.Core.DesktopScaling.MonitorUtils.GetMonitorScale(
+                windowRect.X + windowRect.Width / 2, windowRect.Y + windowRect.Height / 2);
+        }
+
+        /// <summary>
+        /// The width of the browser's content area as the page reports it.
+        /// </summary>
+        internal static int JSGetContentWindowWidth(ArtOfTest.WebAii.Core.Browser browser)
+        {
+            return int.Parse(browser.Actions.InvokeScript("document.documentElement.clientWidth"), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The height of the browser's content area as the page reports it.
+        /// </summary>
+        internal static int JSGetContentWindowHeight(ArtOfTest.WebAii.Core.Browser browser)
+        {
+            return int.Parse(browser.Actions.InvokeScript("document.documentElement.clientHeight"), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         internal static Byte[] ImageToByteArray(System.Drawing.Image image)
         {
             MemoryStream ms = new MemoryStream();

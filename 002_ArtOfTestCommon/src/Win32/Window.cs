@@ -187,6 +187,22 @@ namespace ArtOfTest.Common.Win32
         }
 
         /// <summary>
+        /// The window's rectangle in screen coordinates.
+        /// </summary>
+        public Rectangle GetRectangle()
+        {
+            return Rectangle;
+        }
+
+        /// <summary>
+        /// Captures an area of the given size from the window's top-left corner.
+        /// </summary>
+        public Bitmap GetBitmap(Size size)
+        {
+            return GetBitmap(new Rectangle(Location, size));
+        }
+
+        /// <summary>
         /// Captures the given screen rectangle (usually a part of this window) from the screen.
         /// </summary>
         public Bitmap GetBitmap(Rectangle rectangle)

@@ -475,6 +475,14 @@ namespace Telerik.TestingFramework.Interop.Win32
         PERF_DETAIL_NOVICE = 100, PERF_DETAIL_ADVANCED = 200, PERF_DETAIL_EXPERT = 300, PERF_DETAIL_WIZARD = 400,
     }
 
+    /// <summary>MonitorFromPoint/MonitorFromWindow flags (MONITOR_DEFAULTTO*).</summary>
+    public enum DefaultMonitorCode : uint
+    {
+        NULLMONITOR = 0,
+        PRIMARYMONITOR = 1,
+        NEARESTMONITOR = 2,
+    }
+
     /// <summary>Enum holder for shcore.dll declarations.</summary>
     public static class Enums
     {
@@ -483,6 +491,9 @@ namespace Telerik.TestingFramework.Interop.Win32
             PROCESS_DPI_UNAWARE = 0,
             PROCESS_SYSTEM_DPI_AWARE = 1,
             PROCESS_PER_MONITOR_DPI_AWARE = 2,
+            Unaware = PROCESS_DPI_UNAWARE,
+            SystemDPIAware = PROCESS_SYSTEM_DPI_AWARE,
+            PerMonitorDPIAware = PROCESS_PER_MONITOR_DPI_AWARE,
         }
     }
 }

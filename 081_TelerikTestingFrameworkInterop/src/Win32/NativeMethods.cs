@@ -271,6 +271,13 @@ namespace Telerik.TestingFramework.Interop.Win32
     /// <summary>user32.dll.</summary>
     public static class USER32
     {
+        [DllImport(Constants.ModuleNames.USER32)]
+        public static extern HMONITOR MonitorFromPoint(POINTL pt, DefaultMonitorCode dwFlags);
+
+        [DllImport(Constants.ModuleNames.USER32)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool IsProcessDPIAware();
+
         [DllImport(Constants.ModuleNames.USER32, CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "RegisterWindowMessageW")]
         public static extern WindowMessageId RegisterWindowMessage(string lpString);
 
@@ -283,6 +290,13 @@ namespace Telerik.TestingFramework.Interop.Win32
             var buffer = new StringBuilder(cchMaxCount);
             return GetClipboardFormatName(format, buffer, cchMaxCount) > 0 ? buffer.ToString() : null;
         }
+    }
+
+    /// <summary>gdi32.dll.</summary>
+    public static class GDI32
+    {
+        [DllImport("gdi32.dll")]
+        public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
     }
 
     /// <summary>advapi32.dll (service control manager).</summary>
