@@ -1,0 +1,54 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>
+    /// A panel of tiles, each a RadTileViewItem with a header and content, laid out side by side.
+    /// </summary>
+    public class RadTileView : ItemsControl
+    {
+        private static readonly ItemsPanelTemplate DefaultItemsPanel = new ItemsPanelTemplate(new FrameworkElementFactory(typeof(UniformGrid)));
+
+        static RadTileView()
+        {
+            ItemsPanelProperty.OverrideMetadata(typeof(RadTileView), new FrameworkPropertyMetadata(DefaultItemsPanel));
+        }
+
+        protected override DependencyObject GetContainerForItemOverride()
+        {
+            return new RadTileViewItem();
+        }
+
+        protected override bool IsItemItsOwnContainerOverride(object item)
+        {
+            return item is RadTileViewItem;
+        }
+    }
+
+    /// <summary>
+    /// A tile: a header above its content; it also stands on its own in a layout.
+    /// </summary>
+    public class RadTileViewItem : HeaderedContentControl
+    {
+        private static readonly ControlTemplate DefaultTemplate = CreateTemplate();
+
+        static RadTileViewItem()
+        {
+            TemplateProperty.OverrideMetadata(typeof(RadTileViewItem), new FrameworkPropertyMetadata(DefaultTemplate));
+        }
+
+        private static ControlTemplate CreateTemplate()
+        {
+            FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
+            FrameworkElementFactory header = new FrameworkElementFactory(typeof(ContentPresenter));
+            header.SetValue(DockPanel.DockProperty, Dock.Top);
+            header.SetValue(ContentPresenter.ContentSourceProperty, "Header");
+            root.AppendChild(header);
+            FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter));
+            root.AppendChild(content);
+            return new ControlTemplate(typeof(RadTileViewItem)) { VisualTree = root };
+        }
+    }
+}
