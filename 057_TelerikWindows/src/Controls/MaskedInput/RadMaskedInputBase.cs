@@ -62,22 +62,6 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
-    /// The value a masked input is about to take. A handled change is dropped; ReverseValue is the
-    /// value it would go back to.
-    /// </summary>
-    public class RadMaskedInputValueChangingEventArgs : RoutedEventArgs
-    {
-        public RadMaskedInputValueChangingEventArgs(object newValue)
-        {
-            this.NewValue = newValue;
-        }
-
-        public object NewValue { get; private set; }
-
-        public object ReverseValue { get; set; }
-    }
-
-    /// <summary>
     /// The text box of the masked inputs. The text is laid out from Mask: token slots (see
     /// <see cref="TokenLocator"/>) show Placeholder until filled, the rest are literals and
     /// separators. Typing, deleting, spinning and pasting go through the hooks the inputs override;
@@ -121,6 +105,13 @@ namespace Telerik.Windows.Controls
             DependencyProperty.Register("EmptyContent", typeof(object), typeof(RadMaskedInputBase), new PropertyMetadata(null));
 
         /// <summary>
+        /// Raised before a value the text gave reaches the typed Value; a handled change is
+        /// dropped and the text goes back to the current Value.
+        /// </summary>
+        public static readonly RoutedEvent ValueChangingEvent =
+            EventManager.RegisterRoutedEvent("ValueChanging", RoutingStrategy.Bubble, typeof(EventHandler<RadMaskedInputValueChangingEventArgs>), typeof(RadMaskedInputBase));
+
+        /// <summary>
         /// The value as the text reads it, before it reaches the typed Value.
         /// </summary>
         protected static readonly DependencyProperty ValueInternalProperty =
@@ -134,6 +125,12 @@ namespace Telerik.Windows.Controls
         private bool isShowingText;
         private bool isProcessingValue;
         private bool isUpdatingValue;
+
+        public event EventHandler<RadMaskedInputValueChangingEventArgs> ValueChanging
+        {
+            add { this.AddHandler(ValueChangingEvent, value); }
+            remove { this.RemoveHandler(ValueChangingEvent, value); }
+        }
 
         public string Mask
         {
@@ -216,7 +213,8 @@ namespace Telerik.Windows.Controls
         }
 
         /// <summary>
-        /// The editing text: the mask layout with the typed characters and placeholders.
+        /// The editing text: the mask layout with the typed characters and placeholders. Setting
+        /// it finds the editable slots again.
         /// </summary>
         protected internal string TextInternal
         {
@@ -228,6 +226,7 @@ namespace Telerik.Windows.Controls
             set
             {
                 this.textInternal = value ?? string.Empty;
+                this.UpdateEditableTextEndPositions();
                 if (this.IsKeyboardFocusWithin)
                 {
                     this.ShowText(this.textInternal);
@@ -354,7 +353,6 @@ namespace Telerik.Windows.Controls
                 this.ParseMaskInternalBase();
                 int selectionStart = this.SelectionStart;
                 this.TextInternal = this.CoerceTextInternalOverride(ref selectionStart);
-                this.UpdateEditableTextEndPositions();
                 this.CoerceDisplayText();
                 this.SetSelectionStart(selectionStart);
                 this.Snapshot.TakeSnapshot();
@@ -909,7 +907,7 @@ namespace Telerik.Windows.Controls
         protected override void OnPreviewTextInput(TextCompositionEventArgs e)
         {
             e.Handled = true;
-            if (this.IsReadOnly || string.IsNullOrEmpty(e.Text))
+            if (this.IsReadOnly || string.IsNullOrEmpty(e.Text) || this.Snapshot == null)
             {
                 return;
             }
@@ -1025,7 +1023,6 @@ namespace Telerik.Windows.Controls
         {
             int selectionStart = this.SelectionStart;
             this.TextInternal = this.CoerceTextInternalOverride(ref selectionStart);
-            this.UpdateEditableTextEndPositions();
             this.SetSelectionStart(selectionStart);
         }
 
@@ -1064,9 +1061,18 @@ namespace Telerik.Windows.Controls
                 return;
             }
 
-            RadMaskedInputValueChangingEventArgs args = new RadMaskedInputValueChangingEventArgs(this.ValueInternal);
+            RadMaskedInputValueChangingEventArgs args = new RadMaskedInputValueChangingEventArgs(this.ValueInternal, this.TextInternal, ValueChangingEvent, this);
             if (this.ValueChangingOverride(args))
             {
+                return;
+            }
+
+            this.RaiseEvent(args);
+            if (args.Handled)
+            {
+                this.CoerceInternalValueFromStronglyTypeValueOverride();
+                this.CoerceTextInternal();
+                this.CoerceDisplayText();
                 return;
             }
 
