@@ -1,5 +1,6 @@
 namespace Telerik.Windows.Automation.Peers
 {
+    using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Automation;
     using System.Windows.Automation.Peers;
@@ -16,6 +17,16 @@ namespace Telerik.Windows.Automation.Peers
         {
         }
 
+        /// <summary>
+        /// The properties the button reports in its item status.
+        /// </summary>
+        protected List<PropertyValuePair> GetProperties()
+        {
+            var properties = ((System.Windows.Controls.Control)this.Owner).ListControlProperties();
+            properties.Add(new PropertyValuePair("IsChecked", ((RadToggleButton)this.Owner).IsChecked));
+            return properties;
+        }
+
         protected override string GetClassNameCore()
         {
             return "RadToggleButton";
@@ -30,6 +41,16 @@ namespace Telerik.Windows.Automation.Peers
         public RadRadioButtonAutomationPeer(RadRadioButton owner)
             : base(owner)
         {
+        }
+
+        /// <summary>
+        /// The properties the button reports in its item status.
+        /// </summary>
+        protected List<PropertyValuePair> GetProperties()
+        {
+            var properties = ((System.Windows.Controls.Control)this.Owner).ListControlProperties();
+            properties.Add(new PropertyValuePair("IsChecked", ((RadRadioButton)this.Owner).IsChecked));
+            return properties;
         }
 
         protected override string GetClassNameCore()
@@ -68,6 +89,16 @@ namespace Telerik.Windows.Automation.Peers
             ((RadDropDownButton)this.Owner).IsOpen = false;
         }
 
+        /// <summary>
+        /// The properties the button reports in its item status.
+        /// </summary>
+        protected List<PropertyValuePair> GetProperties()
+        {
+            var properties = ((System.Windows.Controls.Control)this.Owner).ListControlProperties();
+            properties.Add(new PropertyValuePair("IsOpen", ((RadDropDownButton)this.Owner).IsOpen));
+            return properties;
+        }
+
         protected override string GetClassNameCore()
         {
             return "RadDropDownButton";
@@ -103,6 +134,16 @@ namespace Telerik.Windows.Automation.Peers
         void IExpandCollapseProvider.Collapse()
         {
             ((RadSplitButton)this.Owner).IsOpen = false;
+        }
+
+        /// <summary>
+        /// The properties the button reports in its item status.
+        /// </summary>
+        protected List<PropertyValuePair> GetProperties()
+        {
+            var properties = ((System.Windows.Controls.Control)this.Owner).ListControlProperties();
+            properties.Add(new PropertyValuePair("IsOpen", ((RadSplitButton)this.Owner).IsOpen));
+            return properties;
         }
 
         protected override string GetClassNameCore()

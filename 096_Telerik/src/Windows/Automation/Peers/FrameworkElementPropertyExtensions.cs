@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Controls;
 
 namespace Telerik.Windows.Automation.Peers
 {
     /// <summary>
-    /// The properties that every element (not only controls) reports to automation in its item status.
+    /// The properties that elements report to automation in their item status.
     /// </summary>
     public static class FrameworkElementPropertyExtensions
     {
@@ -20,6 +21,33 @@ namespace Telerik.Windows.Automation.Peers
                 list.Add(new PropertyValuePair("IsEnabled", element.IsEnabled));
                 list.Add(new PropertyValuePair("IsFocused", element.IsFocused));
                 list.Add(new PropertyValuePair("Visibility", element.Visibility));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The control properties and the content of a content control.
+        /// </summary>
+        public static List<PropertyValuePair> ListContentControlProperties(this ContentControl control)
+        {
+            var list = control.ListControlProperties();
+            if (control != null)
+            {
+                list.Add(new PropertyValuePair("Content", control.Content));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The control properties, the header and the number of items of a headered items control.
+        /// </summary>
+        public static List<PropertyValuePair> ListHeaderedItemsControlProperties(this HeaderedItemsControl control)
+        {
+            var list = control.ListControlProperties();
+            if (control != null)
+            {
+                list.Add(new PropertyValuePair("Header", control.Header));
+                list.Add(new PropertyValuePair("ItemsCount", control.Items.Count));
             }
             return list;
         }
