@@ -1,0 +1,313 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Automation.Peers;
+using System.Windows.Controls;
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>
+    /// The size a ribbon button is shown at: small icon, small icon with text, or large icon with text below.
+    /// </summary>
+    public enum ButtonSize
+    {
+        Small,
+        Medium,
+        Large
+    }
+
+    /// <summary>
+    /// How much room a ribbon group takes, from its full look down to a single collapsed button.
+    /// </summary>
+    public enum RibbonGroupVariant
+    {
+        Large,
+        Medium,
+        Small,
+        Collapsed
+    }
+
+    /// <summary>
+    /// A look a ribbon group may take when the ribbon runs out of width; variants of higher Priority are taken first.
+    /// </summary>
+    public class GroupVariant
+    {
+        public RibbonGroupVariant Variant { get; set; }
+
+        public int Priority { get; set; }
+
+        /// <summary>
+        /// The group the variant belongs to.
+        /// </summary>
+        public RadRibbonGroup Group { get; internal set; }
+    }
+
+    /// <summary>
+    /// The variants of a group; each added variant is tied to the group.
+    /// </summary>
+    public class GroupVariantCollection : Collection<GroupVariant>
+    {
+        private readonly RadRibbonGroup owner;
+
+        internal GroupVariantCollection(RadRibbonGroup owner)
+        {
+            this.owner = owner;
+        }
+
+        protected override void InsertItem(int index, GroupVariant item)
+        {
+            item.Group = this.owner;
+            base.InsertItem(index, item);
+        }
+
+        protected override void SetItem(int index, GroupVariant item)
+        {
+            item.Group = this.owner;
+            base.SetItem(index, item);
+        }
+    }
+
+    /// <summary>
+    /// A group of ribbon controls under a header, inside a ribbon tab. When the ribbon is too narrow the groups panel
+    /// moves it through its variants.
+    /// </summary>
+    public class RadRibbonGroup : HeaderedItemsControl
+    {
+        public static readonly DependencyProperty VariantProperty =
+            DependencyProperty.Register("Variant", typeof(RibbonGroupVariant), typeof(RadRibbonGroup), new FrameworkPropertyMetadata(RibbonGroupVariant.Large, FrameworkPropertyMetadataOptions.AffectsMeasure));
+
+        public static readonly DependencyProperty DialogLauncherVisibilityProperty =
+            DependencyProperty.Register("DialogLauncherVisibility", typeof(Visibility), typeof(RadRibbonGroup), new PropertyMetadata(Visibility.Collapsed));
+
+        public RadRibbonGroup()
+        {
+            this.Variants = new GroupVariantCollection(this);
+            this.GroupSizePerVariant = new Dictionary<RibbonGroupVariant, double>();
+        }
+
+        public RibbonGroupVariant Variant
+        {
+            get { return (RibbonGroupVariant)this.GetValue(VariantProperty); }
+            set { this.SetValue(VariantProperty, value); }
+        }
+
+        public Visibility DialogLauncherVisibility
+        {
+            get { return (Visibility)this.GetValue(DialogLauncherVisibilityProperty); }
+            set { this.SetValue(DialogLauncherVisibilityProperty, value); }
+        }
+
+        public GroupVariantCollection Variants { get; private set; }
+
+        /// <summary>
+        /// The width the group took in each variant it was measured in.
+        /// </summary>
+        internal Dictionary<RibbonGroupVariant, double> GroupSizePerVariant { get; private set; }
+
+        protected override AutomationPeer OnCreateAutomationPeer()
+        {
+            return new Telerik.Windows.Automation.Peers.RibbonGroupAutomationPeer(this);
+        }
+    }
+
+    /// <summary>
+    /// A tab of the ribbon: a header and the groups shown when it is selected.
+    /// </summary>
+    public class RadRibbonTab : HeaderedItemsControl
+    {
+        public static readonly DependencyProperty IsSelectedProperty =
+            System.Windows.Controls.Primitives.Selector.IsSelectedProperty.AddOwner(typeof(RadRibbonTab), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+        public bool IsSelected
+        {
+            get { return (bool)this.GetValue(IsSelectedProperty); }
+            set { this.SetValue(IsSelectedProperty, value); }
+        }
+    }
+
+    /// <summary>
+    /// A ribbon button: text and size besides the button's content.
+    /// </summary>
+    public class RadRibbonButton : RadButton
+    {
+        public static readonly DependencyProperty TextProperty =
+            DependencyProperty.Register("Text", typeof(string), typeof(RadRibbonButton), new PropertyMetadata(null, RibbonButtonHelper.OnTextChanged));
+
+        public static readonly DependencyProperty SizeProperty =
+            DependencyProperty.Register("Size", typeof(ButtonSize), typeof(RadRibbonButton), new PropertyMetadata(ButtonSize.Large));
+
+        public static readonly DependencyProperty IsBackgroundVisibleProperty =
+            DependencyProperty.Register("IsBackgroundVisible", typeof(bool), typeof(RadRibbonButton), new PropertyMetadata(true));
+
+        public string Text
+        {
+            get { return (string)this.GetValue(TextProperty); }
+            set { this.SetValue(TextProperty, value); }
+        }
+
+        public ButtonSize Size
+        {
+            get { return (ButtonSize)this.GetValue(SizeProperty); }
+            set { this.SetValue(SizeProperty, value); }
+        }
+
+        public bool IsBackgroundVisible
+        {
+            get { return (bool)this.GetValue(IsBackgroundVisibleProperty); }
+            set { this.SetValue(IsBackgroundVisibleProperty, value); }
+        }
+
+        /// <summary>
+        /// The size the button is shown at now.
+        /// </summary>
+        public ButtonSize CurrentSize
+        {
+            get { return this.Size; }
+        }
+
+        protected override AutomationPeer OnCreateAutomationPeer()
+        {
+            return new Telerik.Windows.Automation.Peers.RibbonButtonAutomationPeer(this);
+        }
+    }
+
+    public class RadRibbonToggleButton : RadToggleButton
+    {
+        public static readonly DependencyProperty TextProperty =
+            DependencyProperty.Register("Text", typeof(string), typeof(RadRibbonToggleButton), new PropertyMetadata(null, RibbonButtonHelper.OnTextChanged));
+
+        public static readonly DependencyProperty SizeProperty =
+            DependencyProperty.Register("Size", typeof(ButtonSize), typeof(RadRibbonToggleButton), new PropertyMetadata(ButtonSize.Large));
+
+        public string Text
+        {
+            get { return (string)this.GetValue(TextProperty); }
+            set { this.SetValue(TextProperty, value); }
+        }
+
+        public ButtonSize Size
+        {
+            get { return (ButtonSize)this.GetValue(SizeProperty); }
+            set { this.SetValue(SizeProperty, value); }
+        }
+
+        public ButtonSize CurrentSize
+        {
+            get { return this.Size; }
+        }
+
+        protected override AutomationPeer OnCreateAutomationPeer()
+        {
+            return new Telerik.Windows.Automation.Peers.RibbonToggleButtonAutomationPeer(this);
+        }
+    }
+
+    public class RadRibbonSplitButton : RadSplitButton
+    {
+        public static readonly DependencyProperty TextProperty =
+            DependencyProperty.Register("Text", typeof(string), typeof(RadRibbonSplitButton), new PropertyMetadata(null, RibbonButtonHelper.OnTextChanged));
+
+        public static readonly DependencyProperty SizeProperty =
+            DependencyProperty.Register("Size", typeof(ButtonSize), typeof(RadRibbonSplitButton), new PropertyMetadata(ButtonSize.Large));
+
+        public string Text
+        {
+            get { return (string)this.GetValue(TextProperty); }
+            set { this.SetValue(TextProperty, value); }
+        }
+
+        public ButtonSize Size
+        {
+            get { return (ButtonSize)this.GetValue(SizeProperty); }
+            set { this.SetValue(SizeProperty, value); }
+        }
+
+        public ButtonSize CurrentSize
+        {
+            get { return this.Size; }
+        }
+
+        protected override AutomationPeer OnCreateAutomationPeer()
+        {
+            return new Telerik.Windows.Automation.Peers.RibbonSplitButtonAutomationPeer(this);
+        }
+    }
+
+    public class RadRibbonDropDownButton : RadDropDownButton
+    {
+        public static readonly DependencyProperty TextProperty =
+            DependencyProperty.Register("Text", typeof(string), typeof(RadRibbonDropDownButton), new PropertyMetadata(null, RibbonButtonHelper.OnTextChanged));
+
+        public static readonly DependencyProperty SizeProperty =
+            DependencyProperty.Register("Size", typeof(ButtonSize), typeof(RadRibbonDropDownButton), new PropertyMetadata(ButtonSize.Large));
+
+        public string Text
+        {
+            get { return (string)this.GetValue(TextProperty); }
+            set { this.SetValue(TextProperty, value); }
+        }
+
+        public ButtonSize Size
+        {
+            get { return (ButtonSize)this.GetValue(SizeProperty); }
+            set { this.SetValue(SizeProperty, value); }
+        }
+
+        public ButtonSize CurrentSize
+        {
+            get { return this.Size; }
+        }
+
+        protected override AutomationPeer OnCreateAutomationPeer()
+        {
+            return new Telerik.Windows.Automation.Peers.RibbonDropDownButtonAutomationPeer(this);
+        }
+    }
+
+    public class RadRibbonRadioButton : RadRadioButton
+    {
+        public static readonly DependencyProperty TextProperty =
+            DependencyProperty.Register("Text", typeof(string), typeof(RadRibbonRadioButton), new PropertyMetadata(null, RibbonButtonHelper.OnTextChanged));
+
+        public static readonly DependencyProperty SizeProperty =
+            DependencyProperty.Register("Size", typeof(ButtonSize), typeof(RadRibbonRadioButton), new PropertyMetadata(ButtonSize.Large));
+
+        public string Text
+        {
+            get { return (string)this.GetValue(TextProperty); }
+            set { this.SetValue(TextProperty, value); }
+        }
+
+        public ButtonSize Size
+        {
+            get { return (ButtonSize)this.GetValue(SizeProperty); }
+            set { this.SetValue(SizeProperty, value); }
+        }
+
+        public ButtonSize CurrentSize
+        {
+            get { return this.Size; }
+        }
+
+        protected override AutomationPeer OnCreateAutomationPeer()
+        {
+            return new Telerik.Windows.Automation.Peers.RibbonRadioButtonAutomationPeer(this);
+        }
+    }
+
+    internal static class RibbonButtonHelper
+    {
+        /// <summary>
+        /// With no theme template to show the Text part, a button without content of its own shows its text as content.
+        /// </summary>
+        internal static void OnTextChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ContentControl button = (ContentControl)d;
+            if (button.Content == null || Equals(button.Content, e.OldValue))
+            {
+                button.Content = e.NewValue;
+            }
+        }
+    }
+}
