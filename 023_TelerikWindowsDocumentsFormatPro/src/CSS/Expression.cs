@@ -25,6 +25,14 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.CSS
             this.separators.Add(separator);
         }
 
+        /// <summary>
+        /// The separator written before the term at the index: " ", ", " or " / ".
+        /// </summary>
+        internal string GetSeparator(int index)
+        {
+            return index > 0 && index < this.separators.Count ? this.separators[index] : " ";
+        }
+
         public override string ToString()
         {
             StringBuilder builder = new StringBuilder();
@@ -32,7 +40,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.CSS
             {
                 if (i > 0)
                 {
-                    builder.Append(i < this.separators.Count ? this.separators[i] : " ");
+                    builder.Append(this.GetSeparator(i));
                 }
 
                 builder.Append(this.propertyValues[i].ToString());
