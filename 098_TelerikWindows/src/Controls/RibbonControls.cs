@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
+using Telerik.Windows.Automation.Peers;
 
 namespace Telerik.Windows.Controls
 {
@@ -107,7 +108,7 @@ namespace Telerik.Windows.Controls
 
         protected override AutomationPeer OnCreateAutomationPeer()
         {
-            return new Telerik.Windows.Automation.Peers.RibbonGroupAutomationPeer(this);
+            return new RibbonGroupAutomationPeer(this);
         }
     }
 
@@ -168,7 +169,7 @@ namespace Telerik.Windows.Controls
 
         protected override AutomationPeer OnCreateAutomationPeer()
         {
-            return new Telerik.Windows.Automation.Peers.RibbonButtonAutomationPeer(this);
+            return new RibbonButtonAutomationPeer(this);
         }
     }
 
@@ -199,7 +200,7 @@ namespace Telerik.Windows.Controls
 
         protected override AutomationPeer OnCreateAutomationPeer()
         {
-            return new Telerik.Windows.Automation.Peers.RibbonToggleButtonAutomationPeer(this);
+            return new RibbonToggleButtonAutomationPeer(this);
         }
     }
 
@@ -230,7 +231,7 @@ namespace Telerik.Windows.Controls
 
         protected override AutomationPeer OnCreateAutomationPeer()
         {
-            return new Telerik.Windows.Automation.Peers.RibbonSplitButtonAutomationPeer(this);
+            return new RibbonSplitButtonAutomationPeer(this);
         }
     }
 
@@ -261,7 +262,7 @@ namespace Telerik.Windows.Controls
 
         protected override AutomationPeer OnCreateAutomationPeer()
         {
-            return new Telerik.Windows.Automation.Peers.RibbonDropDownButtonAutomationPeer(this);
+            return new RibbonDropDownButtonAutomationPeer(this);
         }
     }
 
@@ -292,7 +293,7 @@ namespace Telerik.Windows.Controls
 
         protected override AutomationPeer OnCreateAutomationPeer()
         {
-            return new Telerik.Windows.Automation.Peers.RibbonRadioButtonAutomationPeer(this);
+            return new RibbonRadioButtonAutomationPeer(this);
         }
     }
 
