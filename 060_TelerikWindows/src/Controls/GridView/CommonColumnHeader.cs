@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Automation.Peers;
 using Telerik.Windows.Automation.Peers;
 
 namespace Telerik.Windows.Controls.GridView

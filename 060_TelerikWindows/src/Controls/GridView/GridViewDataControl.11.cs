@@ -11,6 +11,7 @@ namespace Telerik.Windows.Controls.GridView
     using System.ComponentModel;
     using System.Windows.Automation.Peers;
     using Telerik.Windows.Controls;
+    using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
     using System.Linq;
     using Telerik.Windows.Input.Touch;
     using System.Collections.Generic;

@@ -10,6 +10,7 @@ namespace Telerik.Windows.Controls.GridView
     using Telerik.Windows.Data;
     using Telerik.Windows.DragDrop;
     using Telerik.Windows.Input.Touch;
+    using TouchEventArgs = System.Windows.Input.TouchEventArgs;
 
     public partial class GridViewDataControl
     {

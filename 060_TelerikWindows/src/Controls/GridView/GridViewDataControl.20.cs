@@ -34,7 +34,7 @@ namespace Telerik.Windows.Controls.GridView
     public partial class GridViewDataControl : BaseItemsControl, IScrollingServiceCore, IScrollingInfo,
         Telerik.Windows.Data.IWeakEventListener<System.ComponentModel.DataErrorsChangedEventArgs>, Telerik.Windows.Data.IWeakEventListener<System.ComponentModel.PropertyChangedEventArgs>, IDataControl
     {
-        private class NestedLayoutStrategy : LayoutStrategyBase
+        private partial class NestedLayoutStrategy : LayoutStrategyBase
         {
             /// <summary>
             /// The generator is refreshed first. Then, for each modified item that belongs to a

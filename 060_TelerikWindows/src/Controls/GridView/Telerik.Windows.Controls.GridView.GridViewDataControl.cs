@@ -16,6 +16,7 @@ namespace Telerik.Windows.Controls.GridView
     using Telerik.Windows;
     using Telerik.Windows.Automation.Peers;
     using Telerik.Windows.Controls;
+    using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
     using Telerik.Windows.Controls.Primitives;
     using Telerik.Windows.Data;
 

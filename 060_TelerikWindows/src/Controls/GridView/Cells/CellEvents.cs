@@ -1,3 +1,4 @@
+using System.Windows.Controls;
 using Telerik.Windows.Automation.Peers;
 
 namespace Telerik.Windows.Controls.GridView.Cells

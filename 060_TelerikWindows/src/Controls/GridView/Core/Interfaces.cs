@@ -71,11 +71,11 @@ namespace Telerik.Windows.Controls.GridView
 
         bool ShouldNotRecycle { get; }
 
-        bool ShouldPrepare { get; }
+        bool ShouldPrepare { get; set; }
 
         object Item { get; }
 
-        FrameworkElement Container { get; }
+        UIElement Container { get; }
 
         Type ContainerType { get; }
 
@@ -106,7 +106,7 @@ namespace Telerik.Windows.Controls.GridView
 
     public interface ICellLocator
     {
-        GridViewCellBase GetCell(GridViewRowItem row, GridViewColumn column);
+        GridViewCell FindCell(GridViewCellInfo info);
     }
 
     public interface IClipboardProvider
@@ -130,13 +130,24 @@ namespace Telerik.Windows.Controls.GridView
     }
 
     /// <summary>
-    /// Makes the details element of a row.
+    /// What a details presenter shows: a template over a data context, and whether it is shown;
+    /// the presenter reports the details element it loads and unloads.
     /// </summary>
-    public interface IDetailsProvider
+    public interface IDetailsProvider : System.ComponentModel.INotifyPropertyChanged
     {
-        bool IsVisible(GridViewRow row);
+        DataTemplate Template { get; }
 
-        FrameworkElement CreateDetails(GridViewRow row);
+        object DataContext { get; }
+
+        Visibility Visibility { get; }
+
+        void OnDetailsLoading(FrameworkElement detailsElement);
+
+        void OnDetailsUnloading(FrameworkElement detailsElement);
+
+        bool OnVisibilityChanging(Visibility? newVisibility);
+
+        void OnVisibilityChanged(FrameworkElement detailsElement);
     }
 
     public interface IContainerGenerator
@@ -170,6 +181,16 @@ namespace Telerik.Windows.Controls
         double ValueForIndex(int index);
 
         int Count { get; }
+
+        void Update(int index, double value);
+
+        void Insert(int index, double value);
+
+        void InsertRange(int index, double value, int count);
+
+        void RemoveAt(int index);
+
+        void RemoveRange(int index, int count);
     }
 }
 
@@ -180,5 +201,18 @@ namespace Telerik.Windows.Controls.TreeListView
     /// </summary>
     public interface ITreeLinesMetricsProvider
     {
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>
+    /// The state a data control tells its containers about.
+    /// </summary>
+    public interface IDataControl
+    {
+        bool CanUserSelect { get; }
+
+        bool IsInEditMode { get; }
     }
 }

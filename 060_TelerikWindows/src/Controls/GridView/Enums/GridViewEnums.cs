@@ -254,6 +254,16 @@ namespace Telerik.Windows.Controls
         FooterCell
     }
 
+    /// <summary>
+    /// Nested: each group is a row that holds its items; Flat: group headers, items and footers
+    /// are rows of one list.
+    /// </summary>
+    public enum GroupRenderMode
+    {
+        Nested,
+        Flat
+    }
+
     public enum GridViewToggleButtonPresentationMode
     {
         Arrow,

@@ -54,7 +54,7 @@ namespace Telerik.Windows.Controls.GridView.SearchPanel
             }
         }
 
-        protected override Expression CreateFilterExpression(ParameterExpression parameterExpression)
+        public override Expression CreateFilterExpression(Expression parameterExpression)
         {
             if (string.IsNullOrEmpty(this.FilterValue))
             {
