@@ -11,7 +11,6 @@ using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls.Extensions;
 using Telerik.Windows.Controls.ScheduleView;
 using Telerik.Windows.Controls.TransitionControl;
-using Telerik.Windows.Core;
 using Telerik.Windows.Data;
 using Telerik.Windows.DragDrop;
 

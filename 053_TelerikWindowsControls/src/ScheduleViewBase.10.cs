@@ -10,9 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls.ScheduleView;
-using Telerik.Windows.Controls.ScheduleView.Agenda;
-using Telerik.Windows.Controls.ScheduleView.CommandRouting;
-using Telerik.Windows.Controls.ScheduleView.Navigator;
 
 namespace Telerik.Windows.Controls
 {

@@ -13,11 +13,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Markup;
 using Telerik.Windows.Controls.ScheduleView;
-using Telerik.Windows.Controls.ScheduleView.Automation.Peers;
-using Telerik.Windows.Controls.ScheduleView.Commands;
 using Telerik.Windows.Controls.ScheduleView.Helpers;
-using Telerik.Windows.Controls.ScheduleView.Resources.Localization;
-using Telerik.Windows.Core;
 using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls

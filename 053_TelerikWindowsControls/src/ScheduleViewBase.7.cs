@@ -16,21 +16,10 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Telerik.Windows;
 using Telerik.Windows.Controls.ScheduleView;
-using Telerik.Windows.Controls.ScheduleView.Contextmenu;
-using Telerik.Windows.Controls.ScheduleView.DayView;
 using Telerik.Windows.Controls.ScheduleView.DragDrop;
 using Telerik.Windows.Controls.ScheduleView.DragDrop.Adorners;
 using Telerik.Windows.Controls.ScheduleView.DragDrop.Adorners.Grip;
 using Telerik.Windows.Controls.ScheduleView.DragDrop.Manipulation;
-using Telerik.Windows.Controls.ScheduleView.Editing;
-using Telerik.Windows.Controls.ScheduleView.MonthView;
-using Telerik.Windows.Controls.ScheduleView.Printing;
-using Telerik.Windows.Controls.ScheduleView.Resizing;
-using Telerik.Windows.Controls.ScheduleView.Services;
-using Telerik.Windows.Controls.ScheduleView.Services.ViewDefinitionServices;
-using Telerik.Windows.Controls.ScheduleView.TimelineView;
-using Telerik.Windows.Controls.ScheduleView.WeekView;
-using Telerik.Windows.Controls.ScrollView;
 #endregion
 
 namespace Telerik.Windows.Controls

@@ -10,7 +10,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using Telerik.Windows.Controls.ScheduleView;
-using Telerik.Windows.Controls.Scrolling;
 
 namespace Telerik.Windows.Controls
 {

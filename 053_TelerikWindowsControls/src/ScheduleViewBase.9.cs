@@ -14,14 +14,10 @@ namespace Telerik.Windows.Controls
     using System.Windows.Input;
     using System.Windows.Threading;
     using Telerik.Windows.Automation.Peers;
-    using Telerik.Windows.Automation.Peers.ScheduleView;
     using Telerik.Windows.Controls;
-    using Telerik.Windows.Controls.ScheduleView.CommandView;
-    using Telerik.Windows.Controls.ScheduleView.Resources;
     using Telerik.Windows.Controls.ScheduleView.Snapping;
     using Telerik.Windows.Input;
     using Telerik.Windows.Input.Touch;
-    using Telerik.Windows.Controls.Primitives.ScrollViewer;
     using Telerik.Windows.Media;
     using Telerik.Windows.Controls.ScheduleView;
     using System.Windows.Media.Animation;

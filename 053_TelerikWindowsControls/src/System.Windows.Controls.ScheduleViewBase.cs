@@ -16,7 +16,6 @@ using Telerik.Windows.Controls.ScheduleView;
 using Telerik.Windows.DragDrop;
 using Telerik.Windows.DragDrop.Behaviors;
 using Telerik.Windows.Input.Touch;
-using Telerik.Windows.Controls.ScheduleView.Commands;
 using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Telerik.Windows.Controls.ScheduleView.Legacy;
-using Telerik.Windows.Diagnostics;
 
 namespace Telerik.Windows.Controls.ScheduleView
 {

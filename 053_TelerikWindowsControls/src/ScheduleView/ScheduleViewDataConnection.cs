@@ -11,7 +11,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Threading;
-using Telerik.Windows.Core;
 using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls.ScheduleView

@@ -1,6 +1,4 @@
 using System.Windows.Controls;
-using Telerik.Windows.Controls.ConfigurationControl;
-using Telerik.Windows.Controls.ScheduleView.ConfigurationControl;
 using System.Windows;
 using System.IO.IsolatedStorage;
 
