@@ -1,4 +1,5 @@
 using System.Windows;
+using Telerik.Windows.Documents.Layout;
 
 namespace Telerik.Windows.Documents.Model
 {

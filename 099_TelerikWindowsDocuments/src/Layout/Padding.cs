@@ -1,8 +1,7 @@
 using System;
 using System.ComponentModel;
-using Telerik.Windows.Documents.Layout;
 
-namespace Telerik.Windows.Documents.Model
+namespace Telerik.Windows.Documents.Layout
 {
     /// <summary>
     /// The space around a part of the document (page margins, cell padding), in left, top, right, bottom order.
