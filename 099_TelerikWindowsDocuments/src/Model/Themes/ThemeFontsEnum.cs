@@ -3,7 +3,6 @@ namespace Telerik.Windows.Documents.Model.Themes
     public enum ThemeFontsEnum
     {
         none,
-        major,
-        minor
+        major
     }
 }

@@ -1,0 +1,8 @@
+namespace Telerik.Windows.Documents.FormatProviders
+{
+    public enum DataProviderUpdateSourceTrigger
+    {
+        PropertyChanged,
+        LostFocus
+    }
+}

@@ -1,0 +1,7 @@
+namespace Telerik.Windows.Documents.FormatProviders.Html
+{
+    public enum SpanExportMode
+    {
+        ForceToAlwaysExport
+    }
+}

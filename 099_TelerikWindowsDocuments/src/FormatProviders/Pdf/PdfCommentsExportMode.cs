@@ -1,0 +1,7 @@
+namespace Telerik.Windows.Documents.FormatProviders.Pdf
+{
+    public enum PdfCommentsExportMode
+    {
+        None
+    }
+}

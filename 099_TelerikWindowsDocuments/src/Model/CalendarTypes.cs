@@ -1,0 +1,8 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum CalendarTypes
+    {
+        Lunar,
+        SakaEra
+    }
+}

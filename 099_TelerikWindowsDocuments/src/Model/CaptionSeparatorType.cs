@@ -1,0 +1,8 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum CaptionSeparatorType
+    {
+        Period,
+        Colon
+    }
+}

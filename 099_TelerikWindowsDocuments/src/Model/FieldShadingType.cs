@@ -1,0 +1,9 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum FieldShadingType
+    {
+        Never,
+        Always,
+        WhenSelected
+    }
+}

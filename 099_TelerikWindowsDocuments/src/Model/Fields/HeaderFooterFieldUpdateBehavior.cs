@@ -1,0 +1,8 @@
+namespace Telerik.Windows.Documents.Model.Fields
+{
+    public enum HeaderFooterFieldUpdateBehavior
+    {
+        OnShowing,
+        Explicit
+    }
+}

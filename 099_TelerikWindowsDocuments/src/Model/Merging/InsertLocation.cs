@@ -1,0 +1,8 @@
+namespace Telerik.Windows.Documents.Model.Merging
+{
+    public enum InsertLocation
+    {
+        CurrentLocation,
+        EndOfDocument
+    }
+}

@@ -1,0 +1,7 @@
+namespace Telerik.Windows.Documents.Model
+{
+    public enum PaperTypes
+    {
+        A4
+    }
+}

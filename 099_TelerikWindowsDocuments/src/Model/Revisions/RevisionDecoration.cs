@@ -1,0 +1,9 @@
+namespace Telerik.Windows.Documents.Model.Revisions
+{
+    public enum RevisionDecoration
+    {
+        None,
+        Underline,
+        Strikethrough
+    }
+}

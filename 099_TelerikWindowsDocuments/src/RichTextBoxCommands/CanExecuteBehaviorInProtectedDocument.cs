@@ -1,0 +1,10 @@
+namespace Telerik.Windows.Documents.RichTextBoxCommands
+{
+    public enum CanExecuteBehaviorInProtectedDocument
+    {
+        Always,
+        Never,
+        DocumentContentIsEditable,
+        InPermissionRange
+    }
+}

@@ -1,0 +1,11 @@
+namespace Telerik.Windows.Documents.UI
+{
+    public enum DocumentEditorType
+    {
+        MainDocument,
+        Header,
+        Footer,
+        Comment,
+        Note
+    }
+}

@@ -1,0 +1,8 @@
+namespace Telerik.Windows.Documents.UI
+{
+    public enum PrintMode
+    {
+        Native,
+        Paginate
+    }
+}

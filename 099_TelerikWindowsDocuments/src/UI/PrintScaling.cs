@@ -1,0 +1,7 @@
+namespace Telerik.Windows.Documents.UI
+{
+    public enum PrintScaling
+    {
+        ShrinkToPageSize
+    }
+}
