@@ -26,17 +26,20 @@ namespace Telerik.Windows.Controls.InternalWindow.Standard
             DependencyProperty.Register("CanMoveWindow", typeof(bool), typeof(ChromelessWindowHelper), new PropertyMetadata(true, OnChromeSettingChanged));
 
         private readonly Window window;
+        private readonly WindowBase hostedWindow;
         private readonly WindowChrome chrome;
         private WindowState lastState;
 
-        private ChromelessWindowHelper(Window window)
+        private ChromelessWindowHelper(Window window, WindowBase hostedWindow)
         {
             this.window = window;
+            this.hostedWindow = hostedWindow;
             this.chrome = new WindowChrome { GlassFrameThickness = new Thickness(0), UseAeroCaptionButtons = false };
             WindowChrome.SetWindowChrome(window, this.chrome);
             this.lastState = window.WindowState;
             window.StateChanged += this.OnStateChanged;
             window.MouseMove += this.OnMouseMove;
+            window.LocationChanged += this.OnLocationChanged;
             window.MouseLeave += (s, e) => this.IsMouseOverCaption = false;
         }
 
@@ -101,7 +104,7 @@ namespace Telerik.Windows.Controls.InternalWindow.Standard
 
         public static ChromelessWindowHelper MakeWindowChromeless(Window window, WindowHostBase host)
         {
-            return new ChromelessWindowHelper(window);
+            return new ChromelessWindowHelper(window, host.WindowBase);
         }
 
         private static void OnChromeSettingChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -120,6 +123,17 @@ namespace Telerik.Windows.Controls.InternalWindow.Standard
             }
 
             this.lastState = this.window.WindowState;
+        }
+
+        /// <summary>
+        /// A move while the left button is down is the user dragging the caption.
+        /// </summary>
+        private void OnLocationChanged(object sender, System.EventArgs e)
+        {
+            if (this.hostedWindow != null)
+            {
+                this.hostedWindow.IsDragging = Mouse.LeftButton == MouseButtonState.Pressed;
+            }
         }
 
         private void OnMouseMove(object sender, MouseEventArgs e)
