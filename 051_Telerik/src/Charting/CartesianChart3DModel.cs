@@ -1,6 +1,5 @@
 namespace Telerik.Charting
 {
-	using Windows.Controls.DataVisualization.Charting;
 
 	/// <summary>
 	/// Represents the entity of cartesian 3D chart that holds the 3D data model.

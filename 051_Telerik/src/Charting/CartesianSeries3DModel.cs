@@ -38,6 +38,14 @@ namespace Telerik.Charting
 
         bool ISeriesModel.IsDataBound { get; set; }
 
+        internal IList<DataPoint3D> DataPoints
+        {
+            get
+            {
+                return (IList<DataPoint3D>)this.dataPoints;
+            }
+        }
+
         IDataPointCollection ISeriesModel.DataPoints
         {
             get

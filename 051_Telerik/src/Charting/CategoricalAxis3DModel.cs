@@ -4,7 +4,6 @@ using System.Linq;
 
 namespace Telerik.Charting
 {
-	using Windows.Controls.DataVisualization.Charting;
 
 	/// <summary>
 	/// Represents category axis in the 3D chart data model.

@@ -6,7 +6,6 @@ using System.Linq;
 namespace Telerik.Charting
 {
 	using System.Windows;
-	using Windows.Controls.DataVisualization.Charting;
 
 	/// <summary>
 	/// Represents axis in the 3D chart data model.

@@ -1,0 +1,392 @@
+using System;
+using System.Windows;
+using System.Windows.Media.Media3D;
+
+namespace Telerik.Charting
+{
+    /// <summary>
+    /// A point of the chart's layout.
+    /// </summary>
+    public struct RadPoint
+    {
+        public static readonly RadPoint Empty = new RadPoint();
+
+        public double X;
+        public double Y;
+
+        public RadPoint(double x, double y)
+        {
+            this.X = x;
+            this.Y = y;
+        }
+
+        public Point ToPoint()
+        {
+            return new Point(this.X, this.Y);
+        }
+
+        public override string ToString()
+        {
+            return this.X + ", " + this.Y;
+        }
+    }
+
+    /// <summary>
+    /// A point of the 3D chart's space.
+    /// </summary>
+    public struct RadPoint3D
+    {
+        public double X;
+        public double Y;
+        public double Z;
+
+        public RadPoint3D(double x, double y, double z)
+        {
+            this.X = x;
+            this.Y = y;
+            this.Z = z;
+        }
+
+        public Point3D ToPoint3D()
+        {
+            return new Point3D(this.X, this.Y, this.Z);
+        }
+
+        public static bool operator ==(RadPoint3D point1, RadPoint3D point2)
+        {
+            return point1.X == point2.X && point1.Y == point2.Y && point1.Z == point2.Z;
+        }
+
+        public static bool operator !=(RadPoint3D point1, RadPoint3D point2)
+        {
+            return !(point1 == point2);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is RadPoint3D && (RadPoint3D)obj == this;
+        }
+
+        public override int GetHashCode()
+        {
+            return this.X.GetHashCode() ^ this.Y.GetHashCode() ^ this.Z.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return this.X + ", " + this.Y + ", " + this.Z;
+        }
+    }
+
+    /// <summary>
+    /// A size of the chart's layout; <see cref="Invalid"/> stands for "not measured".
+    /// </summary>
+    public struct RadSize
+    {
+        public static readonly RadSize Empty = new RadSize();
+        public static readonly RadSize Invalid = new RadSize(-1, -1);
+
+        public double Width;
+        public double Height;
+
+        public RadSize(double width, double height)
+        {
+            this.Width = width;
+            this.Height = height;
+        }
+
+        public static bool operator ==(RadSize size1, RadSize size2)
+        {
+            return size1.Width == size2.Width && size1.Height == size2.Height;
+        }
+
+        public static bool operator !=(RadSize size1, RadSize size2)
+        {
+            return !(size1 == size2);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is RadSize && (RadSize)obj == this;
+        }
+
+        public override int GetHashCode()
+        {
+            return this.Width.GetHashCode() ^ this.Height.GetHashCode();
+        }
+    }
+
+    /// <summary>
+    /// A rectangle of the chart's layout; <see cref="Invalid"/> (all NaN) stands for "not arranged".
+    /// </summary>
+    public struct RadRect
+    {
+        public static readonly RadRect Empty = new RadRect();
+        public static readonly RadRect Invalid = new RadRect(double.NaN, double.NaN, double.NaN, double.NaN);
+
+        public double X;
+        public double Y;
+        public double Width;
+        public double Height;
+
+        public RadRect(double x, double y, double width, double height)
+        {
+            this.X = x;
+            this.Y = y;
+            this.Width = width;
+            this.Height = height;
+        }
+
+        public RadRect(double width, double height)
+            : this(0, 0, width, height)
+        {
+        }
+
+        public RadRect(RadPoint point1, RadPoint point2)
+        {
+            this.X = Math.Min(point1.X, point2.X);
+            this.Y = Math.Min(point1.Y, point2.Y);
+            this.Width = Math.Abs(point2.X - point1.X);
+            this.Height = Math.Abs(point2.Y - point1.Y);
+        }
+
+        public double Right
+        {
+            get { return this.X + this.Width; }
+        }
+
+        public double Bottom
+        {
+            get { return this.Y + this.Height; }
+        }
+
+        public RadPoint Location
+        {
+            get { return new RadPoint(this.X, this.Y); }
+        }
+
+        public RadSize Size
+        {
+            get { return new RadSize(this.Width, this.Height); }
+        }
+
+        public RadPoint Center
+        {
+            get { return new RadPoint(this.X + this.Width / 2, this.Y + this.Height / 2); }
+        }
+
+        public static RadRect Round(RadRect rect)
+        {
+            return new RadRect(Math.Round(rect.X), Math.Round(rect.Y), Math.Round(rect.Width), Math.Round(rect.Height));
+        }
+
+        public bool Contains(double x, double y)
+        {
+            return x >= this.X && x <= this.Right && y >= this.Y && y <= this.Bottom;
+        }
+
+        public bool IntersectsWith(RadRect rect)
+        {
+            return rect.X <= this.Right && rect.Right >= this.X && rect.Y <= this.Bottom && rect.Bottom >= this.Y;
+        }
+
+        public Rect ToRect()
+        {
+            return new Rect(this.X, this.Y, Math.Max(0, this.Width), Math.Max(0, this.Height));
+        }
+
+        public static bool operator ==(RadRect rect1, RadRect rect2)
+        {
+            return rect1.X == rect2.X && rect1.Y == rect2.Y && rect1.Width == rect2.Width && rect1.Height == rect2.Height;
+        }
+
+        public static bool operator !=(RadRect rect1, RadRect rect2)
+        {
+            return !(rect1 == rect2);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is RadRect && (RadRect)obj == this;
+        }
+
+        public override int GetHashCode()
+        {
+            return this.X.GetHashCode() ^ this.Y.GetHashCode() ^ this.Width.GetHashCode() ^ this.Height.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return this.X + ", " + this.Y + ", " + this.Width + ", " + this.Height;
+        }
+    }
+
+    /// <summary>
+    /// A line between two layout points.
+    /// </summary>
+    public struct RadLine
+    {
+        public double X1;
+        public double Y1;
+        public double X2;
+        public double Y2;
+
+        public RadLine(RadPoint point1, RadPoint point2)
+        {
+            this.X1 = point1.X;
+            this.Y1 = point1.Y;
+            this.X2 = point2.X;
+            this.Y2 = point2.Y;
+        }
+    }
+
+    /// <summary>
+    /// A line between two points of the 3D chart's space.
+    /// </summary>
+    public struct RadLine3D
+    {
+        public RadPoint3D Point1;
+        public RadPoint3D Point2;
+
+        public RadLine3D(RadPoint3D point1, RadPoint3D point2)
+        {
+            this.Point1 = point1;
+            this.Point2 = point2;
+        }
+    }
+
+    /// <summary>
+    /// A range between two values; the minimum is not above the maximum in a valid range.
+    /// </summary>
+    public struct ValueRange<T> where T : IComparable<T>
+    {
+        internal T minimum;
+        internal T maximum;
+
+        public ValueRange(T minimum, T maximum)
+        {
+            this.minimum = minimum;
+            this.maximum = maximum;
+        }
+
+        public T Minimum
+        {
+            get { return this.minimum; }
+            set { this.minimum = value; }
+        }
+
+        public T Maximum
+        {
+            get { return this.maximum; }
+            set { this.maximum = value; }
+        }
+
+        public bool IsInRangeInclusive(T value)
+        {
+            return value.CompareTo(this.minimum) >= 0 && value.CompareTo(this.maximum) <= 0;
+        }
+
+        public static bool operator ==(ValueRange<T> range1, ValueRange<T> range2)
+        {
+            return range1.minimum.CompareTo(range2.minimum) == 0 && range1.maximum.CompareTo(range2.maximum) == 0;
+        }
+
+        public static bool operator !=(ValueRange<T> range1, ValueRange<T> range2)
+        {
+            return !(range1 == range2);
+        }
+
+        public override bool Equals(object obj)
+        {
+            return obj is ValueRange<T> && (ValueRange<T>)obj == this;
+        }
+
+        public override int GetHashCode()
+        {
+            return this.minimum.GetHashCode() ^ this.maximum.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return "[" + this.minimum + ", " + this.maximum + "]";
+        }
+    }
+
+    public enum Axis3DType
+    {
+        X,
+        Y,
+        Z
+    }
+
+    /// <summary>
+    /// Where the data points of an axis are plotted: on the ticks, between them, or on them with half a step of space at the ends.
+    /// </summary>
+    public enum AxisPlotMode
+    {
+        BetweenTicks,
+        OnTicks,
+        OnTicksPadded
+    }
+
+    /// <summary>
+    /// The directions in which a numeric axis may extend its range past the data to round values.
+    /// </summary>
+    [Flags]
+    public enum NumericalAxisRangeExtendDirection
+    {
+        None = 0,
+        Positive = 1,
+        Negative = 2,
+        Both = Positive | Negative
+    }
+
+    public enum AxisTickDirection3D
+    {
+        Up,
+        UpRight,
+        Right,
+        RightDown,
+        Down,
+        DownLeft,
+        Left,
+        LeftUp
+    }
+
+    /// <summary>
+    /// The planes on which the 3D chart draws grid lines.
+    /// </summary>
+    [Flags]
+    public enum CartesianChart3DGridLinesVisibility
+    {
+        None = 0,
+        X = 1,
+        Y = 2,
+        Z = 4,
+        All = X | Y | Z
+    }
+
+    public enum PlaneType3D
+    {
+        XY,
+        XZ,
+        YZ
+    }
+
+    /// <summary>
+    /// How an axis avoids overlapping labels: by a larger step, or by a larger step and range.
+    /// </summary>
+    public enum AxisSmartLabelsMode
+    {
+        None,
+        SmartStep,
+        SmartStepAndRange
+    }
+
+    public enum AxisLastLabelVisibility
+    {
+        Visible,
+        Hidden,
+        Clip
+    }
+}
