@@ -264,6 +264,17 @@ namespace Telerik.Windows.Controls
         Flat
     }
 
+    /// <summary>
+    /// The ss:Type of an exported ExcelML cell.
+    /// </summary>
+    public enum ExcelMLDataType
+    {
+        String,
+        Number,
+        Boolean,
+        DateTime
+    }
+
     public enum GridViewToggleButtonPresentationMode
     {
         Arrow,

@@ -7,17 +7,3 @@ namespace Telerik.Windows.Controls.GridView
     {
     }
 }
-
-namespace Telerik.Windows.Controls
-{
-    /// <summary>
-    /// The ss:Type of an exported ExcelML cell.
-    /// </summary>
-    public enum ExcelMLDataType
-    {
-        String,
-        Number,
-        Boolean,
-        DateTime
-    }
-}
