@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Data;
+using System.Windows.Input;
 using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
@@ -54,20 +54,24 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
-    /// The content of an alert window: the message and an OK button that closes the window with a true result.
+    /// The content of an alert window: the message and an OK button (the theme's button runs WindowCommands.Confirm),
+    /// which closes the window with a true result.
     /// </summary>
-    [TemplatePart(Name = "PART_OkButton", Type = typeof(Button))]
     public class RadAlert : ContentControl
     {
         public static readonly DependencyProperty IconTemplateProperty =
             DependencyProperty.Register("IconTemplate", typeof(DataTemplate), typeof(RadAlert), null);
 
-        private Button okButton;
-        private object okButtonContent;
+        public static readonly DependencyProperty OkButtonContentProperty =
+            DependencyProperty.Register("OkButtonContent", typeof(object), typeof(RadAlert), new PropertyMetadata("OK"));
+
+        public static readonly DependencyProperty CancelButtonContentProperty =
+            DependencyProperty.Register("CancelButtonContent", typeof(object), typeof(RadAlert), new PropertyMetadata("Cancel"));
 
         public RadAlert()
         {
-            this.Template = this.CreateTemplate();
+            this.CommandBindings.Add(new CommandBinding(WindowCommands.Confirm, (s, e) => this.CloseWindow(true)));
+            this.CommandBindings.Add(new CommandBinding(WindowCommands.Cancel, (s, e) => this.CloseWindow(false)));
         }
 
         public DataTemplate IconTemplate
@@ -76,26 +80,22 @@ namespace Telerik.Windows.Controls
             set { this.SetValue(IconTemplateProperty, value); }
         }
 
+        public object OkButtonContent
+        {
+            get { return this.GetValue(OkButtonContentProperty); }
+            set { this.SetValue(OkButtonContentProperty, value); }
+        }
+
+        public object CancelButtonContent
+        {
+            get { return this.GetValue(CancelButtonContentProperty); }
+            set { this.SetValue(CancelButtonContentProperty, value); }
+        }
+
         /// <summary>
         /// The window the dialog is shown in.
         /// </summary>
         protected RadWindow ParentWindow { get; private set; }
-
-        public override void OnApplyTemplate()
-        {
-            base.OnApplyTemplate();
-            if (this.okButton != null)
-            {
-                this.okButton.Click -= this.OnOkClicked;
-            }
-
-            this.okButton = this.GetTemplateChild("PART_OkButton") as Button;
-            if (this.okButton != null)
-            {
-                this.okButton.Content = this.okButtonContent ?? "OK";
-                this.okButton.Click += this.OnOkClicked;
-            }
-        }
 
         /// <summary>
         /// Takes the window it is shown in and the button texts of the parameters.
@@ -103,64 +103,18 @@ namespace Telerik.Windows.Controls
         internal virtual void Configure(RadWindow window, DialogParameters dialogParams)
         {
             this.ParentWindow = window;
-            this.okButtonContent = dialogParams.OkButtonContent;
-        }
-
-        /// <summary>
-        /// The look of the dialog: the message above a row of buttons on the right.
-        /// </summary>
-        internal virtual ControlTemplate CreateTemplate()
-        {
-            return CreateTemplate(typeof(RadAlert), false, false);
-        }
-
-        internal static ControlTemplate CreateTemplate(Type type, bool withCancel, bool withPrompt)
-        {
-            FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
-            root.SetValue(FrameworkElement.MarginProperty, new Thickness(10));
-
-            FrameworkElementFactory buttons = new FrameworkElementFactory(typeof(StackPanel));
-            buttons.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
-            buttons.SetValue(FrameworkElement.HorizontalAlignmentProperty, HorizontalAlignment.Right);
-            buttons.SetValue(DockPanel.DockProperty, Dock.Bottom);
-            buttons.AppendChild(CreateButton("PART_OkButton", ResponseButton.Accept));
-            if (withCancel)
+            if (dialogParams.OkButtonContent != null)
             {
-                buttons.AppendChild(CreateButton("PART_CancelButton", ResponseButton.Decline));
+                this.OkButtonContent = dialogParams.OkButtonContent;
             }
 
-            root.AppendChild(buttons);
-
-            if (withPrompt)
+            if (dialogParams.CancelButtonContent != null)
             {
-                FrameworkElementFactory textBox = new FrameworkElementFactory(typeof(TextBox), "PART_PromptTextBox");
-                textBox.SetValue(DockPanel.DockProperty, Dock.Bottom);
-                textBox.SetValue(FrameworkElement.MarginProperty, new Thickness(0, 8, 0, 0));
-                root.AppendChild(textBox);
+                this.CancelButtonContent = dialogParams.CancelButtonContent;
             }
-
-            FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter));
-            content.SetValue(FrameworkElement.MarginProperty, new Thickness(0, 0, 0, 10));
-            root.AppendChild(content);
-
-            return new ControlTemplate(type) { VisualTree = root };
         }
 
-        private static FrameworkElementFactory CreateButton(string name, ResponseButton response)
-        {
-            FrameworkElementFactory button = new FrameworkElementFactory(typeof(Button), name);
-            button.SetValue(FrameworkElement.MinWidthProperty, 70d);
-            button.SetValue(FrameworkElement.MarginProperty, new Thickness(8, 0, 0, 0));
-            button.SetValue(RadWindow.ResponseButtonProperty, response);
-            return button;
-        }
-
-        protected virtual void OnOkClicked(object sender, RoutedEventArgs e)
-        {
-            this.CloseWindow(true);
-        }
-
-        protected void CloseWindow(bool dialogResult)
+        private void CloseWindow(bool dialogResult)
         {
             if (this.ParentWindow != null)
             {
@@ -171,84 +125,23 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
-    /// The content of a confirm window: OK closes it with a true result, Cancel with a false one.
+    /// The content of a confirm window: OK (WindowCommands.Confirm) closes it with a true result, Cancel
+    /// (WindowCommands.Cancel) with a false one.
     /// </summary>
-    [TemplatePart(Name = "PART_CancelButton", Type = typeof(Button))]
     public class RadConfirm : RadAlert
     {
-        private Button cancelButton;
-        private object cancelButtonContent;
-
-        public override void OnApplyTemplate()
-        {
-            base.OnApplyTemplate();
-            if (this.cancelButton != null)
-            {
-                this.cancelButton.Click -= this.OnCancelClicked;
-            }
-
-            this.cancelButton = this.GetTemplateChild("PART_CancelButton") as Button;
-            if (this.cancelButton != null)
-            {
-                this.cancelButton.Content = this.cancelButtonContent ?? "Cancel";
-                this.cancelButton.Click += this.OnCancelClicked;
-            }
-        }
-
-        internal override void Configure(RadWindow window, DialogParameters dialogParams)
-        {
-            base.Configure(window, dialogParams);
-            this.cancelButtonContent = dialogParams.CancelButtonContent;
-        }
-
-        internal override ControlTemplate CreateTemplate()
-        {
-            return CreateTemplate(typeof(RadConfirm), true, false);
-        }
-
-        protected virtual void OnCancelClicked(object sender, RoutedEventArgs e)
-        {
-            this.CloseWindow(false);
-        }
     }
 
     /// <summary>
-    /// The content of a prompt window: a text box whose text becomes the window's PromptResult.
+    /// The content of a prompt window: the theme's text box edits the window's PromptResult, which starts as the
+    /// parameters' default value.
     /// </summary>
-    [TemplatePart(Name = "PART_PromptTextBox", Type = typeof(TextBox))]
     public class RadPrompt : RadConfirm
     {
-        public override void OnApplyTemplate()
-        {
-            base.OnApplyTemplate();
-            TextBox textBox = this.GetTemplateChild("PART_PromptTextBox") as TextBox;
-            if (textBox != null && this.ParentWindow != null)
-            {
-                textBox.SetBinding(TextBox.TextProperty, new Binding("PromptResult") { Source = this.ParentWindow, Mode = BindingMode.TwoWay, UpdateSourceTrigger = UpdateSourceTrigger.LostFocus });
-                textBox.Focus();
-            }
-        }
-
         internal override void Configure(RadWindow window, DialogParameters dialogParams)
         {
             base.Configure(window, dialogParams);
             window.PromptResult = dialogParams.DefaultPromptResultValue;
-        }
-
-        internal override ControlTemplate CreateTemplate()
-        {
-            return CreateTemplate(typeof(RadPrompt), true, true);
-        }
-
-        protected override void OnCancelClicked(object sender, RoutedEventArgs e)
-        {
-            // A declined prompt gives no text.
-            if (this.ParentWindow != null)
-            {
-                this.ParentWindow.PromptResult = null;
-            }
-
-            base.OnCancelClicked(sender, e);
         }
     }
 }

@@ -32,23 +32,5 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadTileViewItem : HeaderedContentControl
     {
-        private static readonly ControlTemplate DefaultTemplate = CreateTemplate();
-
-        static RadTileViewItem()
-        {
-            TemplateProperty.OverrideMetadata(typeof(RadTileViewItem), new FrameworkPropertyMetadata(DefaultTemplate));
-        }
-
-        private static ControlTemplate CreateTemplate()
-        {
-            FrameworkElementFactory root = new FrameworkElementFactory(typeof(DockPanel));
-            FrameworkElementFactory header = new FrameworkElementFactory(typeof(ContentPresenter));
-            header.SetValue(DockPanel.DockProperty, Dock.Top);
-            header.SetValue(ContentPresenter.ContentSourceProperty, "Header");
-            root.AppendChild(header);
-            FrameworkElementFactory content = new FrameworkElementFactory(typeof(ContentPresenter));
-            root.AppendChild(content);
-            return new ControlTemplate(typeof(RadTileViewItem)) { VisualTree = root };
-        }
     }
 }
