@@ -56,17 +56,20 @@ namespace Telerik.Windows.Controls
         private const string DragFormat = "RadTreeViewDraggedItems";
 
         private readonly ObservableCollection<object> selectedItems = new ObservableCollection<object>();
+        private readonly List<object> selectionSnapshot = new List<object>();
         private bool isSyncingSelection;
         private Point? dragStart;
 
         static RadTreeView()
         {
             EventManager.RegisterClassHandler(typeof(RadTreeView), TreeViewItem.SelectedEvent, new RoutedEventHandler(OnItemSelected));
+            EventManager.RegisterClassHandler(typeof(RadTreeView), TreeViewItem.UnselectedEvent, new RoutedEventHandler(OnItemUnselected));
         }
 
         public RadTreeView()
         {
             this.AllowDrop = true;
+            this.selectedItems.CollectionChanged += this.OnSelectedItemsChanged;
         }
 
         public event EventHandler<RadTreeViewItemPreparedEventArgs> ItemPrepared;
@@ -293,6 +296,55 @@ namespace Telerik.Windows.Controls
             }
         }
 
+        /// <summary>
+        /// Reports the difference between the last reported selection and SelectedItems, and remembers the new one.
+        /// </summary>
+        private void RaiseSelectionChanged()
+        {
+            List<object> removed = this.selectionSnapshot.Where(i => !this.selectedItems.Contains(i)).ToList();
+            List<object> added = this.selectedItems.Where(i => !this.selectionSnapshot.Contains(i)).ToList();
+            this.selectionSnapshot.Clear();
+            this.selectionSnapshot.AddRange(this.selectedItems);
+            if (added.Count > 0 || removed.Count > 0)
+            {
+                this.RaiseEvent(new SelectionChangedEventArgs(SelectionChangedEvent, removed, added));
+            }
+        }
+
+        /// <summary>
+        /// SelectedItems changed by the caller: the containers and SelectedItem follow it.
+        /// </summary>
+        private void OnSelectedItemsChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            if (this.isSyncingSelection)
+            {
+                return;
+            }
+
+            using (new SyncScope(this))
+            {
+                foreach (object old in this.selectionSnapshot.Where(i => !this.selectedItems.Contains(i)))
+                {
+                    RadTreeViewItem oldContainer = this.ContainerFromItemRecursive(old);
+                    if (oldContainer != null)
+                    {
+                        oldContainer.IsSelected = false;
+                    }
+                }
+
+                object last = this.selectedItems.LastOrDefault();
+                RadTreeViewItem container = last != null ? this.ContainerFromItemRecursive(last) : null;
+                if (container != null)
+                {
+                    container.IsSelected = true;
+                }
+
+                this.SelectedItem = last;
+            }
+
+            this.RaiseSelectionChanged();
+        }
+
         private static RadTreeViewItem GetDropTarget(DragEventArgs e)
         {
             DependencyObject source = e.OriginalSource as DependencyObject;
@@ -333,34 +385,57 @@ namespace Telerik.Windows.Controls
             }
 
             object item = container.Item;
-            List<object> removed = new List<object>();
-            bool extend = tree.SelectionMode == SelectionMode.Multiple
-                || (tree.SelectionMode == SelectionMode.Extended && (Keyboard.Modifiers & ModifierKeys.Control) != 0);
             using (new SyncScope(tree))
             {
-                if (!extend)
+                if (!IsExtending(tree))
                 {
                     foreach (object old in tree.selectedItems.Where(i => i != item).ToList())
                     {
                         tree.selectedItems.Remove(old);
-                        removed.Add(old);
                     }
                 }
 
-                List<object> added = new List<object>();
                 if (!tree.selectedItems.Contains(item))
                 {
                     tree.selectedItems.Add(item);
-                    added.Add(item);
                 }
 
                 tree.SelectedItem = item;
                 container.RaiseEvent(new RadRoutedEventArgs(SelectedEvent, container));
-                if (added.Count > 0 || removed.Count > 0)
+            }
+
+            tree.RaiseSelectionChanged();
+        }
+
+        /// <summary>
+        /// A node unselected by the caller leaves the selection; the WPF tree's own unselecting of the previous node
+        /// while the selection is extended with Ctrl does not.
+        /// </summary>
+        private static void OnItemUnselected(object sender, RoutedEventArgs e)
+        {
+            RadTreeView tree = (RadTreeView)sender;
+            RadTreeViewItem container = e.OriginalSource as RadTreeViewItem;
+            if (container == null || tree.isSyncingSelection || IsExtending(tree))
+            {
+                return;
+            }
+
+            using (new SyncScope(tree))
+            {
+                tree.selectedItems.Remove(container.Item);
+                if (tree.SelectedItem == container.Item)
                 {
-                    tree.RaiseEvent(new SelectionChangedEventArgs(SelectionChangedEvent, removed, added));
+                    tree.SelectedItem = tree.selectedItems.LastOrDefault();
                 }
             }
+
+            tree.RaiseSelectionChanged();
+        }
+
+        private static bool IsExtending(RadTreeView tree)
+        {
+            return tree.SelectionMode == SelectionMode.Multiple
+                || (tree.SelectionMode == SelectionMode.Extended && (Keyboard.Modifiers & ModifierKeys.Control) != 0);
         }
 
         private static void OnSelectedItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -371,11 +446,9 @@ namespace Telerik.Windows.Controls
                 return;
             }
 
-            List<object> removed = tree.selectedItems.Where(i => i != e.NewValue).ToList();
-            List<object> added = new List<object>();
             using (new SyncScope(tree))
             {
-                foreach (object old in removed)
+                foreach (object old in tree.selectedItems.Where(i => i != e.NewValue).ToList())
                 {
                     tree.selectedItems.Remove(old);
                     RadTreeViewItem oldContainer = tree.ContainerFromItemRecursive(old);
@@ -388,7 +461,6 @@ namespace Telerik.Windows.Controls
                 if (e.NewValue != null && !tree.selectedItems.Contains(e.NewValue))
                 {
                     tree.selectedItems.Add(e.NewValue);
-                    added.Add(e.NewValue);
                 }
 
                 RadTreeViewItem container = e.NewValue != null ? tree.ContainerFromItemRecursive(e.NewValue) : null;
@@ -398,10 +470,7 @@ namespace Telerik.Windows.Controls
                 }
             }
 
-            if (added.Count > 0 || removed.Count > 0)
-            {
-                tree.RaiseEvent(new SelectionChangedEventArgs(SelectionChangedEvent, removed, added));
-            }
+            tree.RaiseSelectionChanged();
         }
 
         private sealed class SyncScope : IDisposable
