@@ -1,5 +1,7 @@
-namespace Telerik.Windows.Controls
+namespace Telerik.Windows
 {
+    using Telerik.Windows.Controls;
+
     /// <summary>
     /// Handles a routed event of the suite's controls.
     /// </summary>
