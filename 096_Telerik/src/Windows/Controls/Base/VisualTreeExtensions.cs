@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
@@ -26,6 +28,21 @@ namespace Telerik.Windows.Controls
         public static T FindChildByType<T>(this DependencyObject element) where T : DependencyObject
         {
             return element.ChildrenOfType<T>().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The generated containers of the items control's items that are of type T, in item order.
+        /// </summary>
+        public static IEnumerable<T> GetContainers<T>(this ItemsControl itemsControl) where T : DependencyObject
+        {
+            for (int index = 0; index < itemsControl.Items.Count; index++)
+            {
+                T container = itemsControl.ItemContainerGenerator.ContainerFromIndex(index) as T;
+                if (container != null)
+                {
+                    yield return container;
+                }
+            }
         }
     }
 }
