@@ -115,7 +115,7 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// A tab of the ribbon: a header and the groups shown when it is selected.
     /// </summary>
-    public class RadRibbonTab : HeaderedItemsControl
+    public class RadRibbonTab : HeaderedItemsControl, Telerik.Windows.Controls.TabControl.IRadTabItem
     {
         public static readonly DependencyProperty IsSelectedProperty =
             System.Windows.Controls.Primitives.Selector.IsSelectedProperty.AddOwner(typeof(RadRibbonTab), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
