@@ -12,6 +12,7 @@ namespace Telerik.Windows.Controls.GridView
     using System.Windows.Automation.Peers;
     using Telerik.Windows.Controls;
     using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
+    using GridViewColumnCollection = Telerik.Windows.Controls.GridViewColumnCollection;
     using System.Linq;
     using Telerik.Windows.Input.Touch;
     using System.Collections.Generic;

@@ -7,6 +7,7 @@ namespace Telerik.Windows.Controls.GridView
     using System.Linq;
     using System.Windows;
     using System.Windows.Controls;
+    using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
     using System.Windows.Data;
     using System.Windows.Threading;
     using Telerik.Windows.Data;

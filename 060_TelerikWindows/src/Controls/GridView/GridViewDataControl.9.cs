@@ -11,6 +11,7 @@ namespace Telerik.Windows.Controls.GridView
     using System.Windows;
     using System.Windows.Automation.Peers;
     using System.Windows.Controls;
+    using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
     using System.Windows.Data;
     using System.Windows.Input;
     using System.Windows.Media;
