@@ -312,3 +312,35 @@ namespace Telerik.Windows.Controls
         }
     }
 }
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>
+    /// Where the quick-access tool bar stands: above or below the ribbon, or outside it.
+    /// </summary>
+    public enum QuickAccessToolBarPosition
+    {
+        AboveRibbon,
+        BelowRibbon,
+        NotHosted
+    }
+
+    /// <summary>
+    /// The application button of the ribbon, which drops down the application menu.
+    /// </summary>
+    public class RadRibbonApplicationDropDownButton : RadRibbonDropDownButton
+    {
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>
+    /// Where the backstage opens: over the whole window below its title (Office2010) or beside the ribbon.
+    /// </summary>
+    public enum BackstagePosition
+    {
+        Office2010,
+        BesideRibbon
+    }
+}
