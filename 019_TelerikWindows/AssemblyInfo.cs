@@ -1,4 +1,8 @@
+using System.Runtime.CompilerServices;
 using System.Windows.Markup;
 
 // The IDE's XAML names the window, tab, tree, menu and tile controls with the suite's presentation namespace.
 [assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]
+
+// The ribbon's backstage is a tab control and overrides its internal members.
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.RibbonView")]

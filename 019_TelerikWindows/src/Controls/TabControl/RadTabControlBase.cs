@@ -18,6 +18,9 @@ namespace Telerik.Windows.Controls
         public static readonly RoutedEvent DropDownClosedEvent =
             EventManager.RegisterRoutedEvent("DropDownClosed", RoutingStrategy.Bubble, typeof(DropDownEventHandler), typeof(RadTabControlBase));
 
+        public static readonly RoutedEvent PreviewSelectionChangedEvent =
+            EventManager.RegisterRoutedEvent("PreviewSelectionChanged", RoutingStrategy.Bubble, typeof(SelectionChangedEventHandler), typeof(RadTabControlBase));
+
         public static readonly DependencyProperty IsContentPreservedProperty =
             DependencyProperty.Register("IsContentPreserved", typeof(bool), typeof(RadTabControlBase), new PropertyMetadata(false));
 
@@ -26,6 +29,17 @@ namespace Telerik.Windows.Controls
 
         public static readonly DependencyProperty PropagateItemDataContextToContentProperty =
             DependencyProperty.Register("PropagateItemDataContextToContent", typeof(bool), typeof(RadTabControlBase), new PropertyMetadata(true));
+
+        private bool isRevertingSelection;
+
+        /// <summary>
+        /// Occurs before the selected tab changes; handling it keeps the old tab selected.
+        /// </summary>
+        public event SelectionChangedEventHandler PreviewSelectionChanged
+        {
+            add { this.AddHandler(PreviewSelectionChangedEvent, value); }
+            remove { this.RemoveHandler(PreviewSelectionChangedEvent, value); }
+        }
 
         /// <summary>
         /// Occurs when the drop-down list of the tabs opens.
@@ -154,6 +168,29 @@ namespace Telerik.Windows.Controls
 
         protected sealed override void OnSelectionChanged(SelectionChangedEventArgs e)
         {
+            if (this.isRevertingSelection)
+            {
+                return;
+            }
+
+            SelectionChangedEventArgs preview = new SelectionChangedEventArgs(PreviewSelectionChangedEvent, e.RemovedItems, e.AddedItems);
+            this.RaiseEvent(preview);
+            if (preview.Handled)
+            {
+                // A handled preview puts the previous tab back without reporting either change.
+                this.isRevertingSelection = true;
+                try
+                {
+                    this.SelectedItem = e.RemovedItems.Count > 0 ? e.RemovedItems[0] : null;
+                }
+                finally
+                {
+                    this.isRevertingSelection = false;
+                }
+
+                return;
+            }
+
             this.OnSelectionChanged(new RadSelectionChangedEventArgs(e.RoutedEvent, e.RemovedItems, e.AddedItems));
         }
 
