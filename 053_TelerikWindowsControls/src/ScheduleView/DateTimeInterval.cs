@@ -5,50 +5,6 @@ using System.Linq;
 namespace Telerik.Windows.Controls.ScheduleView
 {
     /// <summary>
-    /// Gives the ticks of the time ruler: where the tick after a given start begins.
-    /// </summary>
-    public interface ITickProvider
-    {
-        DateTime GetNextStart(TimeSpan pixelLength, DateTime currentStart);
-
-        string GetFormatString(IFormatProvider formatInfo, string formatString, DateTime currentStart);
-    }
-
-    /// <summary>
-    /// Ticks of one fixed length, whatever the zoom.
-    /// </summary>
-    public class FixedTickProvider : ITickProvider
-    {
-        public FixedTickProvider(DateTimeInterval interval)
-        {
-            this.Interval = interval;
-        }
-
-        public DateTimeInterval Interval { get; private set; }
-
-        public DateTime GetNextStart(TimeSpan pixelLength, DateTime currentStart)
-        {
-            return this.Interval.AddTo(currentStart);
-        }
-
-        public string GetFormatString(IFormatProvider formatInfo, string formatString, DateTime currentStart)
-        {
-            return string.Format(formatInfo, formatString, currentStart);
-        }
-
-        public override bool Equals(object obj)
-        {
-            var other = obj as FixedTickProvider;
-            return other != null && Equals(other.Interval, this.Interval);
-        }
-
-        public override int GetHashCode()
-        {
-            return this.Interval == null ? 0 : this.Interval.GetHashCode();
-        }
-    }
-
-    /// <summary>
     /// A length of calendar time: minutes, hours, days, weeks and months, which differ in length from date to date.
     /// </summary>
     [System.ComponentModel.TypeConverter(typeof(Design.DateTimeIntervalConverter))]
@@ -141,17 +97,5 @@ namespace Telerik.Windows.Controls.ScheduleView
                 .Where(p => p.Item1 != 0).Select(p => p.Item1.ToString(CultureInfo.InvariantCulture) + p.Item2).ToArray();
             return parts.Length == 0 ? "0min" : string.Join(" ", parts);
         }
-    }
-}
-
-namespace Telerik.Windows.Controls
-{
-    /// <summary>
-    /// The kind of a time ruler tick.
-    /// </summary>
-    public enum TickType
-    {
-        Minor,
-        Major
     }
 }
