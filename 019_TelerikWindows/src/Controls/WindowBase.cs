@@ -320,11 +320,12 @@ namespace Telerik.Windows.Controls
         }
 
         /// <summary>
-        /// Moves and sizes the open window into the area its restrictions allow.
+        /// Moves and sizes the open window into the area it is restricted to, if it is restricted.
         /// </summary>
         internal void CheckRestrictedArea()
         {
-            if (!this.IsOpen || this.WindowState != WindowState.Normal)
+            // A window whose position is not known yet (its host still places it) is left where it is.
+            if (!this.IsOpen || this.WindowState != WindowState.Normal || double.IsNaN(this.Left) || double.IsNaN(this.Top))
             {
                 return;
             }
@@ -335,7 +336,12 @@ namespace Telerik.Windows.Controls
             }
 
             this.UpdatePositionHelper(this.positionHelper);
-            Rect bounds = new Rect(double.IsNaN(this.Left) ? 0 : this.Left, double.IsNaN(this.Top) ? 0 : this.Top, this.ActualWidth, this.ActualHeight);
+            if (!this.positionHelper.IsRestricted)
+            {
+                return;
+            }
+
+            Rect bounds = new Rect(this.Left, this.Top, this.ActualWidth, this.ActualHeight);
             Rect coerced = this.positionHelper.CoerceBoundingBox(bounds, bounds, false);
             this.Left = coerced.Left;
             this.Top = coerced.Top;
