@@ -8,7 +8,6 @@ namespace ArtOfTest.Common.Design.Data
     using System.Data.OleDb;
     using System.IO;
     using System.Linq.Expressions;
-    using Common.Data;
 
     /// <summary>
     /// This class provides data to the SteP Automation Project 

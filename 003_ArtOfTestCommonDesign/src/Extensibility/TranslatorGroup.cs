@@ -6,6 +6,8 @@ using System.Drawing;
 using System.ComponentModel;
 using ArtOfTest.WebAii.Core;
 
+using ArtOfTest.WebAii.Design.Extensibility;
+
 namespace ArtOfTest.Common.Design.Extensibility
 {
     /// <summary>

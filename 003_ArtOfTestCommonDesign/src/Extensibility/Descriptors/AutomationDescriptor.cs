@@ -16,7 +16,6 @@ using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.Design.UI.TypeEditors;
-using ArtOfTest.Common.Design.ProjectModel.UI;
 using descConstraints = ArtOfTest.Common.Design.Extensibility.Descriptors.DescriptorConstraints;
 
 namespace ArtOfTest.Common.Design.Extensibility.Descriptors

@@ -1,6 +1,8 @@
 using System;
 
 
+using ArtOfTest.WebAii.Design.Extensibility.Editors;
+
 namespace ArtOfTest.Common.Design.Extensibility.Editors
 {
 	public interface IRuleParameterEditor<TParam> : IRuleParameter

@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
 
+using ArtOfTest.WebAii.Design.Extensibility.Editors;
+
 namespace ArtOfTest.Common.Design.Extensibility.Editors
 {
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Json;
 using System.Xml;
-using ArtOfTest.Common.TraceInfo;
+using static ArtOfTest.Common.TraceInfo;
 namespace ArtOfTest.Common.Design
 {
     internal class XmlFileHandler<T>

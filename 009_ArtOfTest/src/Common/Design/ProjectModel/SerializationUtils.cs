@@ -4,7 +4,7 @@ namespace ArtOfTest.Common.Design.ProjectModel
 	using System.Collections.Generic;
 	using System.Linq;
 	using System.Reflection;
-	using ArtOfTest.Common.TraceInfo;
+	using static ArtOfTest.Common.TraceInfo;
 	using ArtOfTest.WebAii.Design.ProjectModel;
 
 	/// <summary>

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Serialization;
-using ArtOfTest.Common.Translation;
 using ArtOfTest.WebAii.Core;
 
 namespace ArtOfTest.Common.Design.Translation

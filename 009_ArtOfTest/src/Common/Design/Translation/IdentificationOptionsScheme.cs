@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Serialization;
-using ArtOfTest.Common.Translation;
 namespace ArtOfTest.Common.Design.Translation
 {
     /// <summary>

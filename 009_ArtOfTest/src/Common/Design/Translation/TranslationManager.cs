@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Properties;
 using ArtOfTest.Common.Design.EventArguments;
 using ArtOfTest.Common;
 using System.ComponentModel;

@@ -1,6 +1,8 @@
 using System.Windows.Forms;
 using System.Windows;
 
+using ArtOfTest.Common.Design.Extensibility;
+
 namespace ArtOfTest.WebAii.Design.Extensibility
 {
 	/// <summary>

@@ -1,6 +1,8 @@
 using System;
 using ArtOfTest.WebAii.ObjectModel;
 
+using ArtOfTest.Common.Design.Extensibility;
+
 namespace ArtOfTest.WebAii.Design.Extensibility
 {
     /// <summary>

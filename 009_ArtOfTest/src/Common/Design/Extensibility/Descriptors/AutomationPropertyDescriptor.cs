@@ -1,4 +1,3 @@
-using ArtOfTest.Common.Design.WPF;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 using System;
 using System.ComponentModel;

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using ArtOfTest.WebAii.Design.Data;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using System.Reflection;
 
 namespace ArtOfTest.WebAii.Design.UI.TypeEditors
