@@ -7,6 +7,7 @@ using System.Drawing.Design;
 using System.Runtime.Serialization;
 using System.ComponentModel;
 using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.Execution;
 
 namespace ArtOfTest.Common.Design.Extensibility.Descriptors
 {
