@@ -7,10 +7,14 @@ using System.ComponentModel;
 namespace Telerik.Windows.Data
 {
     /// <summary>
-    /// An observable collection.
+    /// An observable collection whose change notifications can be held back: changes made between
+    /// SuspendNotifications and ResumeNotifications are reported once, as a reset.
     /// </summary>
     public class RadObservableCollection<T> : ObservableCollection<T>
     {
+        private int suspendCount;
+        private bool changedWhileSuspended;
+
         public RadObservableCollection()
         {
         }
@@ -18,6 +22,68 @@ namespace Telerik.Windows.Data
         public RadObservableCollection(IEnumerable<T> collection)
             : base(collection)
         {
+        }
+
+        public bool NotificationsSuspended
+        {
+            get { return this.suspendCount > 0; }
+        }
+
+        public void SuspendNotifications()
+        {
+            this.suspendCount++;
+        }
+
+        public void ResumeNotifications()
+        {
+            if (this.suspendCount == 0 || --this.suspendCount > 0 || !this.changedWhileSuspended)
+            {
+                return;
+            }
+
+            this.changedWhileSuspended = false;
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Count"));
+            this.OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
+            this.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
+
+        public void AddRange(IEnumerable<T> items)
+        {
+            this.SuspendNotifications();
+            foreach (T item in new List<T>(items))
+            {
+                this.Add(item);
+            }
+            this.ResumeNotifications();
+        }
+
+        public void RemoveRange(IEnumerable<T> items)
+        {
+            this.SuspendNotifications();
+            foreach (T item in new List<T>(items))
+            {
+                this.Remove(item);
+            }
+            this.ResumeNotifications();
+        }
+
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        {
+            if (this.NotificationsSuspended)
+            {
+                this.changedWhileSuspended = true;
+                return;
+            }
+
+            base.OnCollectionChanged(e);
+        }
+
+        protected override void OnPropertyChanged(PropertyChangedEventArgs e)
+        {
+            if (!this.NotificationsSuspended)
+            {
+                base.OnPropertyChanged(e);
+            }
         }
     }
 

@@ -62,6 +62,19 @@ namespace Telerik.Windows.Data
             get { return this.elementType; }
         }
 
+        public Type ItemType
+        {
+            get { return this.elementType; }
+        }
+
+        /// <summary>
+        /// The source as a query over the item type, before filters, sorts and groups.
+        /// </summary>
+        public IQueryable QueryableSourceCollection
+        {
+            get { return QueryableFactory.CreateQueryable(this.sourceCollection, this.elementType); }
+        }
+
         public FilterDescriptorCollection FilterDescriptors { get; private set; }
 
         public SortDescriptorCollection SortDescriptors { get; private set; }
@@ -79,7 +92,8 @@ namespace Telerik.Windows.Data
         }
 
         /// <summary>
-        /// The groups by the first group descriptor (null with none), in key order.
+        /// The groups by the first group descriptor (null with none), in key order; each holds the
+        /// groups by the next descriptor.
         /// </summary>
         public ReadOnlyCollection<object> Groups
         {
@@ -164,14 +178,31 @@ namespace Telerik.Windows.Data
             }
             List<object> result = (ordered ?? query).ToList();
 
-            GroupDescriptor group = this.GroupDescriptors.OfType<GroupDescriptor>().FirstOrDefault();
-            if (group != null)
+            List<GroupDescriptor> groupDescriptors = this.GroupDescriptors.OfType<GroupDescriptor>().ToList();
+            if (groupDescriptors.Count > 0)
             {
-                var getter = group.CreateValueGetter(this.elementType);
-                this.groups = new ReadOnlyCollection<object>(result.GroupBy(getter)
-                    .Select(g => (object)new QueryableCollectionViewGroup(g.Key, g.ToList())).ToList());
+                this.groups = new ReadOnlyCollection<object>(this.CreateGroups(result, groupDescriptors, 0, null));
             }
             return result;
+        }
+
+        /// <summary>
+        /// Groups the items by the descriptor at <paramref name="index"/>; each group holds the
+        /// groups of the next descriptor, and those of the last descriptor hold the items.
+        /// </summary>
+        private List<object> CreateGroups(IEnumerable<object> items, List<GroupDescriptor> descriptors, int index, QueryableCollectionViewGroup parent)
+        {
+            GroupDescriptor descriptor = descriptors[index];
+            var getter = descriptor.CreateValueGetter(this.elementType);
+            var groups = new List<object>();
+            foreach (var itemsWithKey in items.GroupBy(getter))
+            {
+                var children = new List<object>();
+                var group = new QueryableCollectionViewGroup(itemsWithKey.Key, children, parent, descriptor.AggregateFunctions);
+                children.AddRange(index + 1 < descriptors.Count ? this.CreateGroups(itemsWithKey, descriptors, index + 1, group) : itemsWithKey);
+                groups.Add(group);
+            }
+            return groups;
         }
 
         private void OnDescriptorsChanged(object sender, NotifyCollectionChangedEventArgs e)

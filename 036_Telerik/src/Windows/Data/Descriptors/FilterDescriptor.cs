@@ -59,15 +59,27 @@ namespace Telerik.Windows.Data
         }
     }
 
-    public class FilterDescriptorCollection : ObservableCollection<IFilterDescriptor>
+    public class FilterDescriptorCollection : RadObservableCollection<IFilterDescriptor>
     {
+    }
+
+    /// <summary>
+    /// A filter that compares a value by an operator; <see cref="UnsetValue"/> stands for a value
+    /// not given, which lets every item pass.
+    /// </summary>
+    public abstract class OperatorValueFilterDescriptorBase : FilterDescriptorBase
+    {
+        public static object UnsetValue
+        {
+            get { return DBNull.Value; }
+        }
     }
 
     /// <summary>
     /// Compares the value of an item's member with Value by Operator. Strings compare without case
     /// unless IsCaseSensitive is set; the value is converted to the member's type.
     /// </summary>
-    public class FilterDescriptor : FilterDescriptorBase
+    public class FilterDescriptor : OperatorValueFilterDescriptorBase
     {
         private static readonly MethodInfo MatchesMethod = typeof(FilterDescriptor).GetMethod("MatchesText", BindingFlags.NonPublic | BindingFlags.Static);
 
@@ -91,11 +103,6 @@ namespace Telerik.Windows.Data
             this.filterOperator = filterOperator;
             this.value = filterValue;
             this.isCaseSensitive = isCaseSensitive;
-        }
-
-        public static object UnsetValue
-        {
-            get { return DBNull.Value; }
         }
 
         public string Member

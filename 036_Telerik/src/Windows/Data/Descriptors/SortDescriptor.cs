@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Linq.Expressions;
 using Telerik.Windows.Data.Expressions;
 
@@ -63,6 +65,22 @@ namespace Telerik.Windows.Data
     public class GroupDescriptor : MemberDescriptorBase, IGroupDescriptor
     {
         private ListSortDirection? sortDirection = ListSortDirection.Ascending;
+        private AggregateFunctionCollection aggregateFunctions;
+
+        /// <summary>
+        /// The functions whose results each group of this descriptor reports.
+        /// </summary>
+        public AggregateFunctionCollection AggregateFunctions
+        {
+            get
+            {
+                if (this.aggregateFunctions == null)
+                {
+                    this.aggregateFunctions = new AggregateFunctionCollection();
+                }
+                return this.aggregateFunctions;
+            }
+        }
 
         public ListSortDirection? SortDirection
         {
@@ -71,23 +89,36 @@ namespace Telerik.Windows.Data
         }
     }
 
-    public class SortDescriptorCollection : ObservableCollection<ISortDescriptor>
+    public class SortDescriptorCollection : RadObservableCollection<ISortDescriptor>
     {
     }
 
-    public class GroupDescriptorCollection : ObservableCollection<IGroupDescriptor>
+    public class GroupDescriptorCollection : ObservableItemCollection<IGroupDescriptor>
     {
     }
 
     /// <summary>
-    /// One group of a view: its key and the items that share it.
+    /// One group of a view: its key and the items that share it. A group of a descriptor that has
+    /// further descriptors after it holds their groups (its subgroups) as its items. Levels start
+    /// at 1 for the groups of the first descriptor.
     /// </summary>
-    public class QueryableCollectionViewGroup
+    public class QueryableCollectionViewGroup : IGroup
     {
+        private readonly IEnumerable<AggregateFunction> aggregateFunctions;
+        private AggregateResultCollection aggregateResults;
+
         internal QueryableCollectionViewGroup(object key, IList<object> items)
+            : this(key, items, null, null)
+        {
+        }
+
+        internal QueryableCollectionViewGroup(object key, IList<object> items, QueryableCollectionViewGroup parentGroup, IEnumerable<AggregateFunction> aggregateFunctions)
         {
             this.Key = key;
             this.Items = new ReadOnlyCollection<object>(items);
+            this.ParentGroup = parentGroup;
+            this.Level = parentGroup == null ? 1 : parentGroup.Level + 1;
+            this.aggregateFunctions = aggregateFunctions;
         }
 
         public object Key { get; private set; }
@@ -97,6 +128,59 @@ namespace Telerik.Windows.Data
         public int ItemCount
         {
             get { return this.Items.Count; }
+        }
+
+        public int Level { get; private set; }
+
+        public QueryableCollectionViewGroup ParentGroup { get; private set; }
+
+        public bool HasSubgroups
+        {
+            get { return this.Items.Count > 0 && this.Items[0] is QueryableCollectionViewGroup; }
+        }
+
+        public ReadOnlyCollection<IGroup> Subgroups
+        {
+            get { return new ReadOnlyCollection<IGroup>(this.Items.OfType<IGroup>().ToList()); }
+        }
+
+        /// <summary>
+        /// The results of the descriptor's aggregate functions over the group's items (the items
+        /// of all its subgroups), worked out on first read.
+        /// </summary>
+        public AggregateResultCollection AggregateResults
+        {
+            get
+            {
+                if (this.aggregateResults == null)
+                {
+                    this.aggregateResults = new AggregateResultCollection();
+                    if (this.aggregateFunctions != null)
+                    {
+                        List<object> leaves = ((IGroup)this).Leaves().Cast<object>().ToList();
+                        foreach (AggregateFunction function in this.aggregateFunctions)
+                        {
+                            this.aggregateResults.Add(function.Calculate(leaves));
+                        }
+                    }
+                }
+                return this.aggregateResults;
+            }
+        }
+
+        IEnumerable IGroup.Items
+        {
+            get { return this.Items; }
+        }
+
+        IEnumerable<IGroup> IGroup.Subgroups
+        {
+            get { return this.Subgroups; }
+        }
+
+        IGroup IGroup.ParentGroup
+        {
+            get { return this.ParentGroup; }
         }
     }
 }
