@@ -6,7 +6,7 @@ namespace Telerik.Windows.Controls.GridView.Cells
     /// <summary>
     /// Represents a base RoutedEventArgs type used by some events raised from cells.
     /// </summary>
-    public class CellRoutedEventArgs : Telerik.Windows.Controls.RadRoutedEventArgs
+    public class CellRoutedEventArgs : Telerik.Windows.RadRoutedEventArgs
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="CellRoutedEventArgs"/> class.

@@ -13,6 +13,7 @@ namespace Telerik.Windows.Automation.Peers
         Disabled,
         Basic,
         Advanced,
+        Enhanced,
         Full,
         FrameworkOnly,
         Custom,

@@ -171,26 +171,6 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
-    /// Routed event data of the suite's controls.
-    /// </summary>
-    public class RadRoutedEventArgs : RoutedEventArgs
-    {
-        public RadRoutedEventArgs()
-        {
-        }
-
-        public RadRoutedEventArgs(RoutedEvent routedEvent)
-            : base(routedEvent)
-        {
-        }
-
-        public RadRoutedEventArgs(RoutedEvent routedEvent, object source)
-            : base(routedEvent, source)
-        {
-        }
-    }
-
-    /// <summary>
     /// The text of an item of an items control: its TextSearch.TextPath or DisplayMemberPath
     /// member, else the item itself as text.
     /// </summary>

@@ -46,6 +46,16 @@ namespace Telerik.Windows.Controls
 
     public static partial class TextSearch
     {
+        public static string GetTextPath(DependencyObject element)
+        {
+            return System.Windows.Controls.TextSearch.GetTextPath(element);
+        }
+
+        public static void SetTextPath(DependencyObject element, string path)
+        {
+            System.Windows.Controls.TextSearch.SetTextPath(element, path);
+        }
+
         public static string ConvertToPlainText(object value)
         {
             return value != null ? value.ToString() : string.Empty;

@@ -40,18 +40,37 @@ namespace Telerik.Windows.Controls
         {
             return element != null && element.IsKeyboardFocusWithin;
         }
+
+        /// <summary>
+        /// The focused element of the element's focus scope, else the keyboard's.
+        /// </summary>
+        internal static IInputElement GetFocusedElement(DependencyObject element)
+        {
+            DependencyObject scope = FocusManager.GetFocusScope(element);
+            return scope != null ? FocusManager.GetFocusedElement(scope) : Keyboard.FocusedElement;
+        }
     }
 
     internal static class KeyboardModifiers
     {
+        /// <summary>
+        /// Reads the pressed modifier keys (the keyboard's unless a control sets its own reader).
+        /// </summary>
+        internal static System.Func<ModifierKeys> ModifierKeysFunc { get; set; }
+
+        private static ModifierKeys Modifiers
+        {
+            get { return ModifierKeysFunc != null ? ModifierKeysFunc() : Keyboard.Modifiers; }
+        }
+
         internal static bool IsShiftDown
         {
-            get { return (Keyboard.Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift; }
+            get { return (Modifiers & ModifierKeys.Shift) == ModifierKeys.Shift; }
         }
 
         internal static bool IsControlDown
         {
-            get { return (Keyboard.Modifiers & ModifierKeys.Control) == ModifierKeys.Control; }
+            get { return (Modifiers & ModifierKeys.Control) == ModifierKeys.Control; }
         }
     }
 }

@@ -217,6 +217,14 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public interface IScrollingInfo
     {
+        double ExtentHeight { get; }
+
+        double ExtentWidth { get; }
+
+        double HorizontalOffset { get; }
+
+        double VerticalOffset { get; }
+
         double ViewportWidth { get; }
 
         double ViewportHeight { get; }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows;
@@ -31,9 +32,23 @@ namespace Telerik.Windows.Input.Touch
             get { return this.inner.StylusDevice; }
         }
 
+        public int TapCount
+        {
+            get { return this.inner.ClickCount; }
+        }
+
         public Point GetPosition(IInputElement relativeTo)
         {
             return this.inner.GetPosition(relativeTo);
+        }
+
+        /// <summary>
+        /// The tap as a touch point at its position relative to <paramref name="relativeTo"/>.
+        /// </summary>
+        public TouchPoint GetTouchPoint(IInputElement relativeTo)
+        {
+            Point position = this.GetPosition(relativeTo);
+            return new TouchPoint(null, position, new Rect(position, new Size()), TouchAction.Up);
         }
     }
 
@@ -71,7 +86,7 @@ namespace Telerik.Windows.Input.Touch
     /// <summary>
     /// A step of the glide after a swipe.
     /// </summary>
-    public class SwipeInertiaEventArgs : Telerik.Windows.Controls.RadRoutedEventArgs
+    public class SwipeInertiaEventArgs : Telerik.Windows.RadRoutedEventArgs
     {
         public SwipeInertiaEventArgs(object source, double horizontalChange, double verticalChange)
             : base(TouchManager.SwipeInertiaEvent, source)
@@ -99,6 +114,16 @@ namespace Telerik.Windows.Input.Touch
             MouseButtonEventHandler wrapper = (s, e) => handler(s, new TapEventArgs(e));
             Handlers.GetOrCreateValue(element)[handler] = wrapper;
             element.AddHandler(UIElement.PreviewMouseLeftButtonUpEvent, wrapper, handledEventsToo);
+        }
+
+        public static void AddTouchDownEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo)
+        {
+            element.AddHandler(UIElement.TouchDownEvent, handler, handledEventsToo);
+        }
+
+        public static void RemoveTouchDownEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        {
+            element.RemoveHandler(UIElement.TouchDownEvent, handler);
         }
 
         public static void RemoveTapEventHandler(UIElement element, TapEventHandler handler)
