@@ -149,6 +149,33 @@ namespace Telerik.Windows.Controls
             this.SelectedItem = item;
         }
 
+        /// <summary>
+        /// Takes a character typed before the combo box had focus: an editable one shows it as its
+        /// text, caret after it; any other selects the first item whose text it matches.
+        /// </summary>
+        internal void AddTextInputString(char input)
+        {
+            string text = input.ToString();
+            if (this.IsEditable)
+            {
+                this.Text = text;
+                TextBox textBox = this.EditableTextBox;
+                if (textBox != null)
+                {
+                    textBox.CaretIndex = text.Length;
+                }
+
+                return;
+            }
+
+            List<int> matches = new List<int>();
+            TextSearch.FindMatchingItems(this, text, this.TextSearchMode, 0, ref matches, null);
+            if (matches.Count > 0)
+            {
+                this.SelectedIndex = matches[0];
+            }
+        }
+
         protected override DependencyObject GetContainerForItemOverride()
         {
             return new RadComboBoxItem();
