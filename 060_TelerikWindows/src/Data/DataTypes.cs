@@ -7,24 +7,6 @@ using System.ComponentModel;
 
 namespace Telerik.Windows.Data
 {
-    /// <summary>
-    /// A group of items: its key, items, subgroups and parent.
-    /// </summary>
-    public interface IGroup
-    {
-        object Key { get; }
-
-        IEnumerable Items { get; }
-
-        int ItemCount { get; }
-
-        bool HasSubgroups { get; }
-
-        IEnumerable<IGroup> Subgroups { get; }
-
-        IGroup ParentGroup { get; }
-    }
-
     public class Pair<TFirst, TSecond>
     {
         public Pair(TFirst first, TSecond second)

@@ -41,49 +41,39 @@ namespace Telerik.Windows.Controls.GridView
 
         #region Clipboard Dependency Properties
 
-        public static readonly DependencyProperty ClipboardCopyModeProperty = DependencyProperty.Register(
-            "ClipboardCopyMode",
-            typeof(GridViewClipboardCopyMode),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(GridViewClipboardCopyMode.Cells | GridViewClipboardCopyMode.Header, GridViewDataControl.OnClipboardModesChanged, GridViewDataControl.OnClipboardCopyModeCoerced)
-            );
+        public static readonly DependencyProperty ClipboardCopyModeProperty;
 
-        public static readonly DependencyProperty ClipboardPasteModeProperty = DependencyProperty.Register(
-           "ClipboardPasteMode",
-           typeof(GridViewClipboardPasteMode),
-           typeof(GridViewDataControl),
-           new PropertyMetadata(GridViewClipboardPasteMode.Cells, GridViewDataControl.OnClipboardModesChanged)
-           );
+        public static readonly DependencyProperty ClipboardPasteModeProperty;
 
         /// <summary>
         /// Defines a Routed for the <see cref="Copying"/>.
         /// </summary>
-        public static readonly RoutedEvent CopyingEvent = EventManager.RegisterRoutedEvent("Copying", RoutingStrategy.Bubble, typeof(EventHandler<GridViewClipboardEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent CopyingEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="Copied"/>.
         /// </summary>
-        public static readonly RoutedEvent CopiedEvent = EventManager.RegisterRoutedEvent("Copied", RoutingStrategy.Bubble, typeof(EventHandler<RadRoutedEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent CopiedEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="Pasting"/>.
         /// </summary>
-        public static readonly RoutedEvent PastingEvent = EventManager.RegisterRoutedEvent("Pasting", RoutingStrategy.Bubble, typeof(EventHandler<GridViewClipboardEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent PastingEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="Pasted"/>.
         /// </summary>
-        public static readonly RoutedEvent PastedEvent = EventManager.RegisterRoutedEvent("Pasted", RoutingStrategy.Bubble, typeof(EventHandler<RadRoutedEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent PastedEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="CopyingCellClipboardContent"/>.
         /// </summary>
-        public static readonly RoutedEvent CopyingCellClipboardContentEvent = EventManager.RegisterRoutedEvent("CopyingCellClipboardContent", RoutingStrategy.Bubble, typeof(EventHandler<GridViewCellClipboardEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent CopyingCellClipboardContentEvent;
 
         /// <summary>
         /// Defines a Routed event raised before cell content is pasted from the clipboard.
         /// </summary>
-        public static readonly RoutedEvent PastingCellClipboardContentEvent = EventManager.RegisterRoutedEvent("PastingCellClipboardContent", RoutingStrategy.Bubble, typeof(EventHandler<GridViewCellClipboardEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent PastingCellClipboardContentEvent;
         #endregion
 
         #region Clipboard Properties
@@ -211,11 +201,7 @@ namespace Telerik.Windows.Controls.GridView
 
         #region Cells Dependency Properties
 
-        public static readonly DependencyProperty ControlPanelItemsProperty = DependencyProperty.Register(
-            "ControlPanelItems",
-            typeof(IEnumerable),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(OnControlPanelItemsChanged));
+        public static readonly DependencyProperty ControlPanelItemsProperty;
 
         private List<GridViewColumn> oldFrozenColumns;
         private DispatcherTimer openTimer;
@@ -223,95 +209,46 @@ namespace Telerik.Windows.Controls.GridView
         private ToolTip cellToolTip;
         private string previousTooltipData;
 
-        public static readonly DependencyProperty GroupHeaderTemplateProperty = DependencyProperty.Register(
-            "GroupHeaderTemplate",
-            typeof(DataTemplate),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(null));
+        public static readonly DependencyProperty GroupHeaderTemplateProperty;
 
         #region Row
 
-        public static readonly DependencyProperty RowHeightProperty = DependencyProperty.Register(
-            "RowHeight",
-            typeof(double?),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(new double?(), (x, y) => (x as GridViewDataControl).OnRowHeightPropertyChanged((double?)y.NewValue)));
+        public static readonly DependencyProperty RowHeightProperty;
 
-        public static readonly DependencyProperty RowIndicatorVisibilityProperty = DependencyProperty.Register(
-            "RowIndicatorVisibility",
-            typeof(Visibility),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(Visibility.Visible));
+        public static readonly DependencyProperty RowIndicatorVisibilityProperty;
 
-        public static readonly DependencyProperty FrozenColumnsSplitterVisibilityProperty = DependencyProperty.Register(
-            "FrozenColumnsSplitterVisibility",
-            typeof(Visibility),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(Visibility.Visible));
+        public static readonly DependencyProperty FrozenColumnsSplitterVisibilityProperty;
 
-        public static readonly DependencyProperty NewRowPositionProperty = DependencyProperty.Register(
-            "NewRowPosition",
-            typeof(GridViewNewRowPosition),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(GridViewNewRowPosition.None, (x, y) => (x as GridViewDataControl).OnNewRowPositionChanged((GridViewNewRowPosition)y.OldValue, (GridViewNewRowPosition)y.NewValue)));
+        public static readonly DependencyProperty NewRowPositionProperty;
 
         /// <summary>
         /// Defines a Routed for the <see cref="Deleting"/>.
         /// </summary>
-        public static readonly RoutedEvent DeletingEvent = EventManager.RegisterRoutedEvent("Deleting", RoutingStrategy.Direct, typeof(EventHandler<GridViewRowChangingEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent DeletingEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="Deleted"/>.
         /// </summary>
-        public static readonly RoutedEvent DeletedEvent = EventManager.RegisterRoutedEvent("Deleted", RoutingStrategy.Direct, typeof(EventHandler<GridViewRowChangedEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent DeletedEvent;
 
-        public static readonly DependencyProperty CanUserResizeRowsProperty = DependencyProperty.Register(
-            "CanUserResizeRows",
-            typeof(bool),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(true));
+        public static readonly DependencyProperty CanUserResizeRowsProperty;
 
-        public static readonly DependencyProperty CurrentColumnProperty =
-            DependencyProperty.Register("CurrentColumn", typeof(GridViewColumn), typeof(GridViewDataControl),
-                new FrameworkPropertyMetadata((d, e) =>
-                {
-                    (d as GridViewDataControl).CurrentColumnChanged(e.OldValue as GridViewColumn, (GridViewColumn)e.NewValue);
-                }));
+        public static readonly DependencyProperty CurrentColumnProperty;
 
         private EventHandler<VisibilityChangedEventArgs> currentColumnVisibilityChanged;
 
-        public static readonly DependencyProperty PinnedRowsPositionProperty = DependencyProperty.Register(
-            "PinnedRowsPosition",
-            typeof(PinnedRowsPosition),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(PinnedRowsPosition.Floating));
+        public static readonly DependencyProperty PinnedRowsPositionProperty;
 
-        public static readonly DependencyProperty ShowToolTipOnTrimmedTextProperty = DependencyProperty.Register(
-            "ShowToolTipOnTrimmedText",
-            typeof(bool),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(false));
+        public static readonly DependencyProperty ShowToolTipOnTrimmedTextProperty;
         #endregion
 
         #region Add
 
         private EventHandler<GridViewAddingNewEventArgs> addingNewEvent;
 
-        public static readonly DependencyProperty ValidatesOnDataErrorsProperty = DependencyProperty.Register(
-            "ValidatesOnDataErrors",
-            typeof(GridViewValidatesOnDataErrors),
-            typeof(GridViewDataControl),
-            null);
+        public static readonly DependencyProperty ValidatesOnDataErrorsProperty;
 
-        public static readonly DependencyProperty ValidationTypeProperty = DependencyProperty.Register(
-            "ValidationType",
-            typeof(GridViewValidationType),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(GridViewValidationType.All, (d, e) =>
-            {
-                GridViewDataControl gridView = d as GridViewDataControl;
-                gridView.OnValidationTypePropertyChanged((GridViewValidationType)e.OldValue, (GridViewValidationType)e.NewValue);
-            }));
+        public static readonly DependencyProperty ValidationTypeProperty;
         #endregion
 
         #region AutogeneratePropertyDescriptors
@@ -319,9 +256,9 @@ namespace Telerik.Windows.Controls.GridView
         private EventHandler<RowLoadedEventArgs> rowLoadedEvent;
         private EventHandler<RowUnloadedEventArgs> rowUnloadedEvent;
 
-        public static readonly RoutedEvent CellUnloadedEvent = EventManager.RegisterRoutedEvent("CellUnloaded", RoutingStrategy.Direct, typeof(EventHandler<GridViewCellEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent CellUnloadedEvent;
 
-        public static readonly RoutedEvent CellLoadedEvent = EventManager.RegisterRoutedEvent("CellLoaded", RoutingStrategy.Direct, typeof(EventHandler<GridViewCellEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent CellLoadedEvent;
 
 
         private static object newItemPlaceholder = CollectionView.NewItemPlaceholder;
@@ -329,27 +266,14 @@ namespace Telerik.Windows.Controls.GridView
 
         #region AutoGenerateColums
 
-        public static readonly DependencyProperty AutoGenerateColumnsProperty = DependencyProperty.Register(
-            "AutoGenerateColumns",
-            typeof(bool),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(true)
-            );
+        public static readonly DependencyProperty AutoGenerateColumnsProperty;
         #endregion
 
         #region Cell Editing
 
-        public static readonly DependencyProperty ActionOnLostFocusProperty = DependencyProperty.Register(
-            "ActionOnLostFocus",
-            typeof(GridViewActionOnLostFocus),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(GridViewActionOnLostFocus.Commit));
+        public static readonly DependencyProperty ActionOnLostFocusProperty;
 
-        public static readonly DependencyProperty IsReadOnlyProperty = DependencyProperty.Register(
-            "IsReadOnly",
-            typeof(bool),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(OnIsReadOnlyChanged));
+        public static readonly DependencyProperty IsReadOnlyProperty;
 
         private Binding isReadOnlyBinding;
         bool childTablesCollectionChangedAttached = false;
@@ -357,20 +281,12 @@ namespace Telerik.Windows.Controls.GridView
 
         #region CanUserFreezeColumnsProperty
 
-        public static readonly DependencyProperty CanUserFreezeColumnsProperty = DependencyProperty.Register(
-           "CanUserFreezeColumns",
-           typeof(bool),
-           typeof(GridViewDataControl),
-           new PropertyMetadata(true));
+        public static readonly DependencyProperty CanUserFreezeColumnsProperty;
         #endregion
 
         #region EditTriggersProperty
 
-        public static readonly DependencyProperty EditTriggersProperty = DependencyProperty.Register(
-           "EditTriggers",
-           typeof(GridViewEditTriggers),
-           typeof(GridViewDataControl),
-           new PropertyMetadata(GridViewEditTriggers.CellClick));
+        public static readonly DependencyProperty EditTriggersProperty;
         #endregion
         #endregion
 
@@ -385,59 +301,50 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="GroupCount"/> property.
         /// </summary>
-        public static readonly DependencyProperty GroupCountProperty = DependencyProperty.Register("GroupCount", typeof(int), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty GroupCountProperty;
         
-        public static readonly DependencyProperty CanUserSortColumnsProperty = DependencyProperty.Register("CanUserSortColumns", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnCanUserSortColumnsChanged));
+        public static readonly DependencyProperty CanUserSortColumnsProperty;
 
-        public static readonly DependencyProperty ParentRowProperty =
-            DependencyProperty.RegisterAttached("ParentRow", typeof(GridViewRow), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty ParentRowProperty;
         
-        public static readonly DependencyProperty ShowGroupFootersProperty =
-            DependencyProperty.Register("ShowGroupFooters", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnShowGroupFootersChanged));
+        public static readonly DependencyProperty ShowGroupFootersProperty;
 
-        public static readonly DependencyProperty CanUserReorderColumnsProperty = DependencyProperty.Register("CanUserReorderColumns", typeof(bool), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty ShouldReorderColumnsOnUngroupingProperty = DependencyProperty.Register("ShouldReorderColumnsOnUngrouping", typeof(bool), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty CanUserInsertRowsProperty = DependencyProperty.Register("CanUserInsertRows", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnCanUserInsertRowsChanged));
-        public static readonly DependencyProperty CanUserSortGroupsProperty = DependencyProperty.Register("CanUserSortGroups", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnCanUserSortGroupsChanged));  
-        public static readonly DependencyProperty DataLoadModeProperty = DependencyProperty.Register("DataLoadMode", typeof(GridViewDataLoadMode), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty CanUserReorderColumnsProperty;
+        public static readonly DependencyProperty ShouldReorderColumnsOnUngroupingProperty;
+        public static readonly DependencyProperty CanUserInsertRowsProperty;
+        public static readonly DependencyProperty CanUserSortGroupsProperty;  
+        public static readonly DependencyProperty DataLoadModeProperty;
 
-        private static readonly DependencyProperty LanguagePropertyRelayProperty =
-            DependencyProperty.Register("LanguagePropertyRelay", typeof(XmlLanguage), typeof(GridViewDataControl),
-                                         new PropertyMetadata(null, OnLanguagePropertyRelayChanged));
+        private static readonly DependencyProperty LanguagePropertyRelayProperty;
 
-        public static readonly DependencyProperty IsLocalizationLanguageRespectedProperty =
-            DependencyProperty.Register("IsLocalizationLanguageRespected", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
+        public static readonly DependencyProperty IsLocalizationLanguageRespectedProperty;
 
-        public static readonly DependencyProperty HierarchyChildTemplateProperty = DependencyProperty.Register("HierarchyChildTemplate", typeof(DataTemplate), typeof(GridViewDataControl), new PropertyMetadata(OnHierarchyChildTemplateChanged));
+        public static readonly DependencyProperty HierarchyChildTemplateProperty;
 
-        public static readonly DependencyProperty HeaderRowStyleProperty = DependencyProperty.Register("HeaderRowStyle", typeof(Style), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty FooterRowStyleProperty = DependencyProperty.Register("FooterRowStyle", typeof(Style), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty GroupFooterRowStyleProperty = DependencyProperty.Register("GroupFooterRowStyle", typeof(Style), typeof(GridViewDataControl), new PropertyMetadata(null, OnGroupFooterRowStyleChanged));
-        public static readonly DependencyProperty GroupFooterRowStyleSelectorProperty = DependencyProperty.Register("GroupFooterRowStyleSelector", typeof(StyleSelector), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty HeaderRowStyleProperty;
+        public static readonly DependencyProperty FooterRowStyleProperty;
+        public static readonly DependencyProperty GroupFooterRowStyleProperty;
+        public static readonly DependencyProperty GroupFooterRowStyleSelectorProperty;
         
-        public static readonly DependencyProperty MergedCellsStyleSelectorProperty = DependencyProperty.Register("MergedCellsStyleSelector", typeof(StyleSelector), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty MergedCellsStyleProperty = DependencyProperty.Register("MergedCellsStyle", typeof(Style), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty MergedCellsStyleSelectorProperty;
+        public static readonly DependencyProperty MergedCellsStyleProperty;
 
-        public static readonly DependencyProperty RowStyleProperty = DependencyProperty.Register("RowStyle", typeof(Style), typeof(GridViewDataControl), new PropertyMetadata(OnRowStyleChanged));
-        public static readonly DependencyProperty RowStyleSelectorProperty = DependencyProperty.Register("RowStyleSelector", typeof(StyleSelector), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty AlternateRowStyleSelectorProperty = DependencyProperty.Register("AlternateRowStyleSelector", typeof(StyleSelector), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty NewRowStyleProperty = DependencyProperty.Register("NewRowStyle", typeof(Style), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty GroupPanelStyleProperty = DependencyProperty.Register("GroupPanelStyle", typeof(Style), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty HierarchyExpandButtonStyleProperty = DependencyProperty.Register("HierarchyExpandButtonStyle", typeof(Style), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty HierarchyExpandButtonStyleSelectorProperty = DependencyProperty.Register("HierarchyExpandButtonStyleSelector", typeof(StyleSelector), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty GroupPanelItemStyleProperty = DependencyProperty.Register("GroupPanelItemStyle", typeof(Style), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty RowStyleProperty;
+        public static readonly DependencyProperty RowStyleSelectorProperty;
+        public static readonly DependencyProperty AlternateRowStyleSelectorProperty;
+        public static readonly DependencyProperty NewRowStyleProperty;
+        public static readonly DependencyProperty GroupPanelStyleProperty;
+        public static readonly DependencyProperty HierarchyExpandButtonStyleProperty;
+        public static readonly DependencyProperty HierarchyExpandButtonStyleSelectorProperty;
+        public static readonly DependencyProperty GroupPanelItemStyleProperty;
        
-        public static readonly DependencyProperty ScrollPositionIndicatorTemplateProperty = DependencyProperty.Register("ScrollPositionIndicatorTemplate", typeof(DataTemplate), typeof(GridViewDataControl), new PropertyMetadata(OnScrollPostionIndicatorTemplateChanged));
+        public static readonly DependencyProperty ScrollPositionIndicatorTemplateProperty;
 
-        public static readonly DependencyProperty AlternateRowStyleProperty = DependencyProperty.Register(
-            "AlternateRowStyle",
-            typeof(Style),
-            typeof(GridViewDataControl),
-            null);
+        public static readonly DependencyProperty AlternateRowStyleProperty;
 
-        public static readonly DependencyProperty AlternateRowBackgroundProperty = DependencyProperty.Register("AlternateRowBackground", typeof(Brush), typeof(GridViewDataControl), new PropertyMetadata(new SolidColorBrush(Color.FromArgb(0x1E, 0x70, 0x70, 0x70))));
-        public static readonly DependencyProperty GroupRowStyleProperty = DependencyProperty.Register("GroupRowStyle", typeof(Style), typeof(GridViewDataControl), new PropertyMetadata(OnGroupRowStyleChanged));
-        public static readonly DependencyProperty GroupRowStyleSelectorProperty = DependencyProperty.Register("GroupRowStyleSelector", typeof(StyleSelector), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty AlternateRowBackgroundProperty;
+        public static readonly DependencyProperty GroupRowStyleProperty;
+        public static readonly DependencyProperty GroupRowStyleSelectorProperty;
 
         #endregion
 
@@ -560,7 +467,7 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="CanUserDeleteRows"/> property.
         /// </summary>
-        public static readonly DependencyProperty CanUserDeleteRowsProperty = DependencyProperty.Register("CanUserDeleteRows", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnCanUserDeleteRowsChanged));
+        public static readonly DependencyProperty CanUserDeleteRowsProperty;
         #endregion
 
         #region ColumnBackgroundProperty
@@ -568,7 +475,7 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="ColumnBackground"/> property.
         /// </summary>
-        public static readonly DependencyProperty ColumnBackgroundProperty = DependencyProperty.Register("ColumnBackground", typeof(Brush), typeof(GridViewDataControl), new PropertyMetadata(OnColumnBackgroundChanged));
+        public static readonly DependencyProperty ColumnBackgroundProperty;
         #endregion
 
         #region Fields
@@ -596,7 +503,7 @@ namespace Telerik.Windows.Controls.GridView
 
         #region Dependency Properties 
 
-        public static readonly RoutedEvent ColumnReorderingEvent = EventManager.RegisterRoutedEvent("ColumnReordering", RoutingStrategy.Direct, typeof(EventHandler<GridViewColumnEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent ColumnReorderingEvent;
         #endregion
         #region Events
 
@@ -618,21 +525,21 @@ namespace Telerik.Windows.Controls.GridView
 
         #region Depenency Properties
 
-        internal static readonly DependencyProperty HorizontalScrollOffsetProperty = DependencyProperty.Register("HorizontalScrollOffset", typeof(double), typeof(GridViewDataControl), new PropertyMetadata(OnHorizontalScrollOffsetChanged));
+        internal static readonly DependencyProperty HorizontalScrollOffsetProperty;
         #endregion
 
         #region Dependency Properties
 
-        public static readonly RoutedEvent ColumnWidthChangedEvent = EventManager.RegisterRoutedEvent("ColumnWidthChanged", RoutingStrategy.Bubble, typeof(EventHandler<GridViewColumnEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent ColumnWidthChangedEvent;
 
-        public static readonly RoutedEvent ColumnWidthChangingEvent = EventManager.RegisterRoutedEvent("ColumnWidthChanging", RoutingStrategy.Bubble, typeof(EventHandler), typeof(GridViewDataControl));
+        public static readonly RoutedEvent ColumnWidthChangingEvent;
 
-        public static readonly DependencyProperty CanUserResizeColumnsProperty = DependencyProperty.Register("CanUserResizeColumns", typeof(bool), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty CanUserResizeColumnsProperty;
         
-        public static readonly DependencyProperty ColumnWidthProperty = DependencyProperty.Register("ColumnWidth", typeof(GridViewLength), typeof(GridViewDataControl), new PropertyMetadata(new GridViewLength(0, DataControlsGridViewLengthUnitType.Star)));
+        public static readonly DependencyProperty ColumnWidthProperty;
 
-        public static readonly DependencyProperty MinColumnWidthProperty = DependencyProperty.Register("MinColumnWidth", typeof(double), typeof(GridViewDataControl), new PropertyMetadata(OnColumnWidthPropertyChanged));
-        public static readonly DependencyProperty MaxColumnWidthProperty = DependencyProperty.Register("MaxColumnWidth", typeof(double), typeof(GridViewDataControl), new PropertyMetadata(OnColumnWidthPropertyChanged));
+        public static readonly DependencyProperty MinColumnWidthProperty;
+        public static readonly DependencyProperty MaxColumnWidthProperty;
         #endregion
         #region Events
         
@@ -641,31 +548,30 @@ namespace Telerik.Windows.Controls.GridView
         #endregion
         #region Dependency Properties
 
-        public static readonly DependencyProperty EnableLostFocusSelectedStateProperty = DependencyProperty.Register("EnableLostFocusSelectedState", typeof(bool), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty EnableLostFocusSelectedStateProperty;
 
-        public static readonly DependencyProperty EnableRowVirtualizationProperty =
-            DependencyProperty.Register("EnableRowVirtualization", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+        public static readonly DependencyProperty EnableRowVirtualizationProperty;
 
-        public static readonly DependencyProperty EnableColumnGroupsVirtualizationProperty = DependencyProperty.Register("EnableColumnGroupsVirtualization", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
-        public static readonly DependencyProperty EnableColumnVirtualizationProperty = DependencyProperty.Register("EnableColumnVirtualization", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
+        public static readonly DependencyProperty EnableColumnGroupsVirtualizationProperty;
+        public static readonly DependencyProperty EnableColumnVirtualizationProperty;
 
-        private static readonly DependencyPropertyKey CellsPanelHorizontalOffsetPropertyKey = DependencyProperty.RegisterReadOnly("CellsPanelHorizontalOffset", typeof(double), typeof(GridViewDataControl), new PropertyMetadata(new PropertyChangedCallback(OnCellsPanelHorizontalOffsetChanged)));
-        public static readonly DependencyProperty CellsPanelHorizontalOffsetProperty = GridViewDataControl.CellsPanelHorizontalOffsetPropertyKey.DependencyProperty;
+        private static readonly DependencyPropertyKey CellsPanelHorizontalOffsetPropertyKey;
+        public static readonly DependencyProperty CellsPanelHorizontalOffsetProperty;
 
-        public static readonly DependencyProperty FrozenColumnCountProperty = DependencyProperty.Register("FrozenColumnCount", typeof(int), typeof(GridViewDataControl), new PropertyMetadata(0, OnFrozenColumnCountPropertyChanged));
+        public static readonly DependencyProperty FrozenColumnCountProperty;
 
         private EventHandler<Telerik.Windows.Controls.GridView.GridView.FrozenColumnsChangedEventArgs> frozenItemsChangedEvent;
 
-        private static readonly DependencyPropertyKey NonFrozenColumnsViewportHorizontalOffsetPropertyKey = DependencyProperty.RegisterReadOnly("NonFrozenColumnsViewportHorizontalOffset", typeof(double), typeof(GridViewDataControl), new PropertyMetadata(new PropertyChangedCallback(OnNonFrozenColumnsViewportHorizontalOffsetChanged)));
-        public static readonly DependencyProperty NonFrozenColumnsViewportHorizontalOffsetProperty = GridViewDataControl.NonFrozenColumnsViewportHorizontalOffsetPropertyKey.DependencyProperty;
+        private static readonly DependencyPropertyKey NonFrozenColumnsViewportHorizontalOffsetPropertyKey;
+        public static readonly DependencyProperty NonFrozenColumnsViewportHorizontalOffsetProperty;
 
-        internal static readonly DependencyProperty CellsPanelActualWidthProperty = DependencyProperty.Register("CellsPanelActualWidth", typeof(double), typeof(GridViewDataControl), new PropertyMetadata(OnCellsPanelActualWidthChanged));
+        internal static readonly DependencyProperty CellsPanelActualWidthProperty;
 
-        internal static readonly DependencyProperty CellStyleProperty = DependencyProperty.Register("CellStyle", typeof(Style), typeof(GridViewDataControl), new PropertyMetadata(OnCellStyleChanged));
-        internal static readonly DependencyProperty ColumnHeaderStyleProperty = DependencyProperty.Register("ColumnHeaderStyle", typeof(Style), typeof(GridViewDataControl), null);
-        internal static readonly DependencyProperty RowHeaderStyleProperty = DependencyProperty.Register("RowHeaderStyle", typeof(Style), typeof(GridViewDataControl), null);
-        internal static readonly DependencyProperty RowHeaderTemplateProperty = DependencyProperty.Register("RowHeaderTemplate", typeof(DataTemplate), typeof(GridViewDataControl), null);
-        internal static readonly DependencyProperty RowHeaderTemplateSelectorProperty = DependencyProperty.Register("RowHeaderTemplateSelector", typeof(DataTemplateSelector), typeof(GridViewDataControl), null);
+        internal static readonly DependencyProperty CellStyleProperty;
+        internal static readonly DependencyProperty ColumnHeaderStyleProperty;
+        internal static readonly DependencyProperty RowHeaderStyleProperty;
+        internal static readonly DependencyProperty RowHeaderTemplateProperty;
+        internal static readonly DependencyProperty RowHeaderTemplateSelectorProperty;
         #endregion
 
         #region Fields
@@ -678,56 +584,49 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="ShowColumnHeaders"/> property.
         /// </summary>
-        public static readonly DependencyProperty ShowColumnHeadersProperty = DependencyProperty.Register("ShowColumnHeaders", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnShowColumnHeadersChanged));
+        public static readonly DependencyProperty ShowColumnHeadersProperty;
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="ShowColumnFooters"/> property.
         /// </summary>
-        public static readonly DependencyProperty ShowColumnFootersProperty = DependencyProperty.Register("ShowColumnFooters", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnShowColumnFootersChanged));
+        public static readonly DependencyProperty ShowColumnFootersProperty;
 
-        public static readonly DependencyProperty ScrollModeProperty = DependencyProperty.Register("ScrollMode", typeof(GridViewScrollMode), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty ScrollModeProperty;
 
-        public static readonly DependencyProperty IsScrollingProperty = DependencyProperty.Register("IsScrolling", typeof(bool?), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty IsScrollingProperty;
 
-        public static readonly DependencyProperty IsSearchingDeferredProperty = DependencyProperty.Register("IsSearchingDeferred", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(false));
+        public static readonly DependencyProperty IsSearchingDeferredProperty;
 
-        public static readonly DependencyProperty ShowSearchPanelProperty = DependencyProperty.Register("ShowSearchPanel", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnShowSearchPanelChanged));
-        public static readonly DependencyProperty ShowGroupPanelProperty = DependencyProperty.Register("ShowGroupPanel", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnShowGroupPanelChanged));
-        public static readonly DependencyProperty VisibleRowsHeightProperty = DependencyProperty.Register("VisibleRowsHeight", typeof(double), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty ShowSearchPanelProperty;
+        public static readonly DependencyProperty ShowGroupPanelProperty;
+        public static readonly DependencyProperty VisibleRowsHeightProperty;
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="GroupPanelBackground"/> property.
         /// </summary>
-        public static readonly DependencyProperty GroupPanelBackgroundProperty =
-            DependencyProperty.Register("GroupPanelBackground", typeof(Brush), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty GroupPanelBackgroundProperty;
 
-        public static readonly DependencyProperty GroupPanelForegroundProperty =
-            DependencyProperty.Register("GroupPanelForeground", typeof(Brush), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty GroupPanelForegroundProperty;
 
-        public static readonly DependencyProperty SearchPanelBackgroundProperty =
-            DependencyProperty.Register("SearchPanelBackground", typeof(Brush), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty SearchPanelBackgroundProperty;
 
-        public static readonly DependencyProperty SearchPanelForegroundProperty =
-            DependencyProperty.Register("SearchPanelForeground", typeof(Brush), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty SearchPanelForegroundProperty;
         #endregion
 
         #region Events
 
-        public static readonly RoutedEvent DataErrorEvent =
-            EventManager.RegisterRoutedEvent("DataError", RoutingStrategy.Direct, typeof(EventHandler<GridViewDataErrorEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent DataErrorEvent;
 
-        public static readonly RoutedEvent SelectionKeyEvent = EventManager.RegisterRoutedEvent("SelectionKey", RoutingStrategy.Bubble,
-            typeof(EventHandler<GridViewSelectionEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent SelectionKeyEvent;
         #endregion
         #region Dependency Properties
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="HasHierarchy"/> property.
         /// </summary>
-        public static readonly DependencyProperty HasHierarchyProperty = DependencyProperty.Register("HasHierarchy", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(new PropertyChangedCallback(OnHasHierarchyChanged)));
+        public static readonly DependencyProperty HasHierarchyProperty;
 
-        private static readonly DependencyPropertyKey HasHierarchyPropertyKey = DependencyProperty.RegisterAttachedReadOnly("HasHierarchyPropertyKey", typeof(bool), typeof(GridViewDataControl),
-            new PropertyMetadata());
+        private static readonly DependencyPropertyKey HasHierarchyPropertyKey;
         #endregion
 
         private System.Windows.FrameworkElement frozenColumnsPreview;
@@ -748,31 +647,13 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="ReorderColumnsMode"/> property.
         /// </summary>
-        public static readonly DependencyProperty ReorderColumnsModeProperty = DependencyProperty.Register(
-            "ReorderColumnsMode",
-            typeof(GridViewColumnReorderMode),
-            typeof(GridViewDataControl),
-            null);
+        public static readonly DependencyProperty ReorderColumnsModeProperty;
 
-        public static readonly DependencyProperty GridLinesVisibilityProperty =
-    DependencyProperty.Register(
-        GridViewDataControl.GridLinesVisibilityPropertyName,
-        typeof(GridLinesVisibility),
-        typeof(GridViewDataControl),
-        new PropertyMetadata(GridLinesVisibility.None));
+        public static readonly DependencyProperty GridLinesVisibilityProperty;
 
-        public static readonly DependencyProperty VerticalGridLinesBrushProperty = DependencyProperty.Register(
-        GridViewDataControl.VerticalGridLinesBrushPropertyName,
-        typeof(Brush),
-        typeof(GridViewDataControl),
-        null);
+        public static readonly DependencyProperty VerticalGridLinesBrushProperty;
 
-        public static readonly DependencyProperty HorizontalGridLinesBrushProperty =
-            DependencyProperty.Register(
-            GridViewDataControl.HorizontalGridLinesBrushPropertyName,
-            typeof(Brush),
-            typeof(GridViewDataControl),
-            null);
+        public static readonly DependencyProperty HorizontalGridLinesBrushProperty;
 
         internal const string GridLinesVisibilityPropertyName = "GridLinesVisibility";
         internal const string VerticalGridLinesBrushPropertyName = "VerticalGridLinesBrush";
@@ -788,19 +669,9 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="MergedCellsDirection"/> property.
         /// </summary>
-        public static readonly DependencyProperty MergedCellsDirectionProperty = DependencyProperty.Register(
-            "MergedCellsDirection",
-            typeof(Orientation),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(
-                Orientation.Vertical,
-                delegate(DependencyObject sender, DependencyPropertyChangedEventArgs e)
-                {
-                    GridViewDataControl gridView = sender as GridViewDataControl;
-                    gridView.OnMergedCellsDirectionChanged((Orientation)e.OldValue, (Orientation)e.NewValue);
-                }));
+        public static readonly DependencyProperty MergedCellsDirectionProperty;
 
-        public static readonly DependencyProperty ShouldCloseFilteringPopupOnKeyboardFocusChangedProperty = DependencyProperty.Register("ShouldCloseFilteringPopupOnKeyboardFocusChanged", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(true));
+        public static readonly DependencyProperty ShouldCloseFilteringPopupOnKeyboardFocusChangedProperty;
         #endregion
 
         private Dictionary<GridViewColumn, int> selectedCellCountForColumn;
@@ -813,20 +684,20 @@ namespace Telerik.Windows.Controls.GridView
         #endregion
         #region Dependency Properties
 
-        public static readonly DependencyProperty IsFilteringAllowedProperty = DependencyProperty.Register("IsFilteringAllowed", typeof(bool), typeof(GridViewDataControl), null);
-        public static readonly DependencyProperty FilteringModeProperty = DependencyProperty.Register("FilteringMode", typeof(GridViewFilteringMode), typeof(GridViewDataControl), new PropertyMetadata(GridViewFilteringMode.Popup));
+        public static readonly DependencyProperty IsFilteringAllowedProperty;
+        public static readonly DependencyProperty FilteringModeProperty;
         #endregion
         #region Events
 
         /// <summary>
         /// Defines a Routed for the <see cref="Filtering"/>.
         /// </summary>
-        public static readonly RoutedEvent FilteringEvent = EventManager.RegisterRoutedEvent("Filtering", RoutingStrategy.Bubble, typeof(EventHandler<GridViewFilteringEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent FilteringEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="Filtered"/>.
         /// </summary>
-        public static readonly RoutedEvent FilteredEvent = EventManager.RegisterRoutedEvent("Filtered", RoutingStrategy.Bubble, typeof(EventHandler<GridViewFilteredEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent FilteredEvent;
 
         private EventHandler<FilterOperatorsLoadingEventArgs> filterOperatorsLoadingEvent;
 
@@ -844,12 +715,12 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a Routed for the <see cref="Grouping"/>.
         /// </summary>
-        public static readonly RoutedEvent GroupingEvent = EventManager.RegisterRoutedEvent("Grouping", RoutingStrategy.Direct, typeof(EventHandler<GridViewGroupingEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent GroupingEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="Grouped"/>.
         /// </summary>
-        public static readonly RoutedEvent GroupedEvent = EventManager.RegisterRoutedEvent("Grouped", RoutingStrategy.Direct, typeof(EventHandler<GridViewGroupedEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent GroupedEvent;
         #endregion
 
         private GridViewGroupPanel groupPanel;
@@ -868,41 +739,26 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="IsPropertyChangedAggregationEnabled"/> property.
         /// </summary>
-        public static readonly DependencyProperty IsPropertyChangedAggregationEnabledProperty = DependencyProperty.Register("IsPropertyChangedAggregationEnabled", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnIsPropertyChangedAggregationEnabledChanged));
+        public static readonly DependencyProperty IsPropertyChangedAggregationEnabledProperty;
         #endregion
         #region RowDetails
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="RowDetailsTemplateSelector "/> property.
         /// </summary>
-        public static readonly DependencyProperty RowDetailsTemplateSelectorProperty =
-            DependencyProperty.Register(
-            "RowDetailsTemplateSelector",
-            typeof(DataTemplateSelector),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(OnRowDetailsTemplateSelectorChanged));
+        public static readonly DependencyProperty RowDetailsTemplateSelectorProperty;
 
         private readonly DetailsProvider rowDetailsProvider;
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="RowDetailsTemplate "/> property.
         /// </summary>
-        public static readonly DependencyProperty RowDetailsTemplateProperty =
-            DependencyProperty.Register(
-                RowDetailsTemplatePropertyName,
-                typeof(DataTemplate),
-                typeof(GridViewDataControl),
-                new PropertyMetadata(OnRowDetailsTemplateChanged));
+        public static readonly DependencyProperty RowDetailsTemplateProperty;
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="RowDetailsVisibilityMode"/> property.
         /// </summary>
-        public static readonly DependencyProperty RowDetailsVisibilityModeProperty =
-            DependencyProperty.Register(
-            RowDetailsVisibilityModePropertyName,
-            typeof(DetailsVisibilityMode),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(OnRowDetailsVisibilityModeChanged));
+        public static readonly DependencyProperty RowDetailsVisibilityModeProperty;
 
         internal const string RowDetailsTemplatePropertyName = "RowDetailsTemplate";
         internal const string RowDetailsVisibilityModePropertyName = "RowDetailsVisibilityMode";
@@ -910,36 +766,21 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="AreRowDetailsFrozen"/> property.
         /// </summary>
-        public static readonly DependencyProperty AreRowDetailsFrozenProperty =
-            DependencyProperty.Register(
-            AreRowDetailsFrozenPropertyName,
-            typeof(bool),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(null));
+        public static readonly DependencyProperty AreRowDetailsFrozenProperty;
 
         internal const string AreRowDetailsFrozenPropertyName = "AreRowDetailsFrozen";
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="RowDetailsStyle"/> property.
         /// </summary>
-        public static readonly DependencyProperty RowDetailsStyleProperty =
-            DependencyProperty.Register(
-            RowDetailsStylePropertyName,
-            typeof(Style),
-            typeof(GridViewDataControl),
-            null);
+        public static readonly DependencyProperty RowDetailsStyleProperty;
 
         internal const string RowDetailsStylePropertyName = "RowDetailsStyle";
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="RowDetailsStyleSelector"/> property.
         /// </summary>
-        public static readonly DependencyProperty RowDetailsStyleSelectorProperty =
-            DependencyProperty.Register(
-            RowDetailsStyleSelectorPropertyName,
-            typeof(StyleSelector),
-            typeof(GridViewDataControl),
-            new PropertyMetadata(OnRowDetailsStyleSelectorChanged));
+        public static readonly DependencyProperty RowDetailsStyleSelectorProperty;
 
         internal const string RowDetailsStyleSelectorPropertyName = "RowDetailsStyleSelector";
         
@@ -960,19 +801,18 @@ namespace Telerik.Windows.Controls.GridView
 
         #region Dependency properties
 
-        public static readonly DependencyProperty DragElementActionProperty =
-            DependencyProperty.Register("DragElementAction", typeof(DragElementAction), typeof(GridViewDataControl), new PropertyMetadata(DragElementAction.Ignore));
+        public static readonly DependencyProperty DragElementActionProperty;
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="SelectionMode"/> property.
         /// </summary>
-        public static readonly DependencyProperty SelectionModeProperty = DependencyProperty.Register("SelectionMode", typeof(GridViewSelectionMode), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty SelectionModeProperty;
 
         private EventHandler<GridViewSelectedCellsChangedEventArgs> selectedCellsChangedEvent;
 
         private EventHandler<GridViewSelectedCellsChangingEventArgs> selectedCellsChangingEvent;
 
-        public static readonly DependencyProperty SelectionUnitProperty = DependencyProperty.Register("SelectionUnit", typeof(GridViewSelectionUnit), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty SelectionUnitProperty;
         #endregion
 
         #region Fields
@@ -988,7 +828,7 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a Routed for the <see cref="Sorted"/>.
         /// </summary>
-        public static readonly RoutedEvent SortedEvent = EventManager.RegisterRoutedEvent("Sorted", RoutingStrategy.Direct, typeof(EventHandler<GridViewSortedEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent SortedEvent;
         #endregion
 
         #region Definitions
@@ -996,7 +836,7 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a Routed for the <see cref="Sorting"/>.
         /// </summary>
-        public static readonly RoutedEvent SortingEvent = EventManager.RegisterRoutedEvent("Sorting", RoutingStrategy.Direct, typeof(EventHandler<GridViewSortingEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent SortingEvent;
         #endregion
 
         #region Fields 
@@ -1014,7 +854,7 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="ShouldRespectIEditableObject"/> property.
         /// </summary>
-        public static readonly DependencyProperty ShouldRespectIEditableObjectProperty = DependencyProperty.Register("ShouldRespectIEditableObject", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnShouldRespectIEditableObjectChanged));
+        public static readonly DependencyProperty ShouldRespectIEditableObjectProperty;
         #endregion
 
 
@@ -1041,42 +881,42 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a Routed event for the BeginningEdit.
         /// </summary>
-        public static readonly RoutedEvent BeginningEditEvent = EventManager.RegisterRoutedEvent("BeginningEdit", RoutingStrategy.Bubble, typeof(EventHandler<GridViewPreparingCellForEditEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent BeginningEditEvent;
 
         /// <summary>
         /// Defines a Routed event for the CurrentCellChanged.
         /// </summary>
-        public static readonly RoutedEvent CurrentCellChangedEvent = EventManager.RegisterRoutedEvent("CurrentCellChanged", RoutingStrategy.Bubble, typeof(EventHandler<GridViewCurrentCellChangedEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent CurrentCellChangedEvent;
 
         /// <summary>
         /// Defines a Routed event for the RowValidated.
         /// </summary>
-        public static readonly RoutedEvent RowValidatedEvent = EventManager.RegisterRoutedEvent("RowValidated", RoutingStrategy.Direct, typeof(EventHandler<GridViewRowValidatedEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent RowValidatedEvent;
 
         /// <summary>
         /// Defines a Routed event for the CellValidated.
         /// </summary>
-        public static readonly RoutedEvent CellValidatedEvent = EventManager.RegisterRoutedEvent("CellValidated", RoutingStrategy.Direct, typeof(EventHandler<GridViewCellValidatedEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent CellValidatedEvent;
 
         /// <summary>
         /// Defines a Routed event for the CellValidating.
         /// </summary>
-        public static readonly RoutedEvent CellValidatingEvent = EventManager.RegisterRoutedEvent("CellValidating", RoutingStrategy.Direct, typeof(EventHandler<GridViewCellValidatingEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent CellValidatingEvent;
 
         /// <summary>
         /// Defines a Routed event for the RowValidating.
         /// </summary>
-        public static readonly RoutedEvent RowValidatingEvent = EventManager.RegisterRoutedEvent("RowValidating", RoutingStrategy.Direct, typeof(EventHandler<GridViewRowValidatingEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent RowValidatingEvent;
 
         /// <summary>
         /// Defines a Routed event for the CellEditEnd.
         /// </summary>
-        public static readonly RoutedEvent CellEditEndedEvent = EventManager.RegisterRoutedEvent("CellEditEnded", RoutingStrategy.Bubble, typeof(EventHandler<GridViewCellEditEndedEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent CellEditEndedEvent;
 
         /// <summary>
         /// Defines a Routed event for the RowEditEnded.
         /// </summary>
-        public static readonly RoutedEvent RowEditEndedEvent = EventManager.RegisterRoutedEvent("RowEditEnded", RoutingStrategy.Bubble, typeof(EventHandler<GridViewRowEditEndedEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent RowEditEndedEvent;
         #endregion
 
         #region Definitions
@@ -1084,37 +924,27 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a Routed event for the RowActivated.
         /// </summary>
-        public static readonly RoutedEvent RowActivatedEvent = EventManager.RegisterRoutedEvent("RowActivated", RoutingStrategy.Direct, typeof(EventHandler<GridViewRowEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent RowActivatedEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="RowDetailsVisibilityChanged"/>.
         /// </summary>
-        public static readonly RoutedEvent RowIsExpandedChangedEvent = EventManager.RegisterRoutedEvent(
-            "RowIsExpandedChanged",
-            RoutingStrategy.Bubble, typeof(EventHandler<GridViewRowDetailsEventArgs>),
-            typeof(GridViewDataControl));
+        public static readonly RoutedEvent RowIsExpandedChangedEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="RowDetailsVisibilityChanging"/>.
         /// </summary>
-        public static readonly RoutedEvent RowIsExpandedChangingEvent = EventManager.RegisterRoutedEvent(
-            "RowIsExpandedChanging",
-            RoutingStrategy.Bubble, typeof(EventHandler<Telerik.Windows.Controls.RowDetailsVisibilityChangingEventArgs>),
-            typeof(GridViewDataControl));
+        public static readonly RoutedEvent RowIsExpandedChangingEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="GroupRowDetailsVisibilityChanged"/>.
         /// </summary>
-        public static readonly RoutedEvent GroupRowIsExpandedChangedEvent =
-            EventManager.RegisterRoutedEvent("GroupRowIsExpandedChanged", RoutingStrategy.Bubble,
-            typeof(EventHandler<GridViewGroupRowDetailsEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent GroupRowIsExpandedChangedEvent;
 
         /// <summary>
         /// Defines a Routed for the <see cref="GroupRowDetailsVisibilityChanging"/>.
         /// </summary>
-        public static readonly RoutedEvent GroupRowIsExpandedChangingEvent =
-            EventManager.RegisterRoutedEvent("GroupRowIsExpandedChanging", RoutingStrategy.Bubble,
-            typeof(EventHandler<GroupRowDetailsVisibilityChangingEventArgs>), typeof(GridViewDataControl));
+        public static readonly RoutedEvent GroupRowIsExpandedChangingEvent;
         #endregion
 
         private ScrollPositionIndicator scrollIndicator;
@@ -1124,17 +954,17 @@ namespace Telerik.Windows.Controls.GridView
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="IsBusy"/> property.
         /// </summary>
-        public static readonly DependencyProperty IsBusyProperty = DependencyProperty.Register("IsBusy", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnIsBusyChanged));
+        public static readonly DependencyProperty IsBusyProperty;
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="HierarchyChildTemplateSelector"/> property.
         /// </summary>
-        public static readonly DependencyProperty HierarchyChildTemplateSelectorProperty = DependencyProperty.Register("HierarchyChildTemplateSelector", typeof(DataTemplateSelector), typeof(GridViewDataControl), null);
+        public static readonly DependencyProperty HierarchyChildTemplateSelectorProperty;
 
         /// <summary>
         /// Defines a DependencyProperty for the <see cref="AutoExpandGroups"/> property.
         /// </summary>
-        public static readonly DependencyProperty AutoExpandGroupsProperty = DependencyProperty.Register("AutoExpandGroups", typeof(bool), typeof(GridViewDataControl), new PropertyMetadata(OnAutoExpandGroupsChanged));
+        public static readonly DependencyProperty AutoExpandGroupsProperty;
 
         #endregion
     }
