@@ -139,6 +139,11 @@ namespace Telerik.Windows.Controls
             VisualStateManager.GoToState(this, this.IsEnabled ? "Normal" : "Disabled", useTransitions);
         }
 
+        protected override System.Windows.Automation.Peers.AutomationPeer OnCreateAutomationPeer()
+        {
+            return new Telerik.Windows.Automation.Peers.RadTabControlAutomationPeer(this);
+        }
+
         private static void OnPlacementTemplateChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             RadTabControl tabControl = (RadTabControl)d;
