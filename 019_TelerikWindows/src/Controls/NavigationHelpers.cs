@@ -1,7 +1,6 @@
 using System.Security;
 using System.Security.Permissions;
 using System.Windows;
-using System.Windows.Input;
 using System.Windows.Media;
 
 namespace Telerik.Windows.Controls
@@ -53,19 +52,6 @@ namespace Telerik.Windows.Controls
 
                 return mainWindow.WindowState == WindowState.Maximized ? new Point() : new Point(mainWindow.Left, mainWindow.Top);
             }
-        }
-    }
-
-    /// <summary>
-    /// The focused element of an element's focus scope.
-    /// (The base assembly has an internal class of this name with other members; this one serves this assembly.)
-    /// </summary>
-    internal static class FocusManagerHelper
-    {
-        internal static IInputElement GetFocusedElement(DependencyObject element)
-        {
-            DependencyObject scope = FocusManager.GetFocusScope(element);
-            return scope != null ? FocusManager.GetFocusedElement(scope) : Keyboard.FocusedElement;
         }
     }
 
