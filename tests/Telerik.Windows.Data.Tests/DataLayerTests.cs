@@ -72,6 +72,52 @@ namespace Telerik.Windows.Data.Tests
             Assert.Equal(2, groups[1].ItemCount);
         }
 
+        private class CountFunction : AggregateFunction
+        {
+            protected override object CalculateValue(System.Collections.IEnumerable items)
+            {
+                return items.Cast<object>().Count();
+            }
+        }
+
+        [Fact]
+        public void NestsGroupsByEachDescriptorWithAggregatesOverTheirItems()
+        {
+            var view = new QueryableCollectionView(People());
+            var byAge = new GroupDescriptor { Member = "Age" };
+            byAge.AggregateFunctions.Add(new CountFunction { FunctionName = "Count", ResultFormatString = "{0} people" });
+            view.GroupDescriptors.Add(byAge);
+            view.GroupDescriptors.Add(new GroupDescriptor { Member = "Name", SortDirection = ListSortDirection.Descending });
+
+            var thirty = view.Groups.Cast<QueryableCollectionViewGroup>().Single(g => 30.Equals(g.Key));
+            Assert.True(thirty.HasSubgroups);
+            Assert.Equal(new object[] { "Carol", "bob" }, thirty.Subgroups.Select(g => g.Key));
+            var carol = (QueryableCollectionViewGroup)thirty.Subgroups[0];
+            Assert.Equal(2, carol.Level);
+            Assert.Equal(new IGroup[] { thirty, carol }, carol.ParentsAndSelf());
+            Assert.Equal("2 people", thirty.AggregateResults.Single().FormattedValue);
+            Assert.Equal(new[] { "Carol", "bob" }, ((IGroup)thirty).Leaves().Cast<Person>().Select(p => p.Name));
+        }
+
+        [Fact]
+        public void SuspendedDescriptorChangesRefreshTheViewOnceOnResume()
+        {
+            var view = new QueryableCollectionView(People());
+            int resets = 0;
+            view.CollectionChanged += (s, e) => resets++;
+
+            view.FilterDescriptors.SuspendNotifications();
+            view.FilterDescriptors.AddRange(new IFilterDescriptor[] { new FilterDescriptor("Age", FilterOperator.IsLessThan, 50), new FilterDescriptor("Name", FilterOperator.Contains, "o") });
+            Assert.Equal(0, resets);
+            view.FilterDescriptors.ResumeNotifications();
+
+            Assert.Equal(1, resets);
+            Assert.Equal(new[] { "bob", "Carol" }, view.Cast<Person>().Select(p => p.Name));
+
+            ((FilterDescriptor)view.FilterDescriptors[1]).Value = "a";
+            Assert.Equal(new[] { "Alice", "Carol" }, view.Cast<Person>().Select(p => p.Name));
+        }
+
         [Fact]
         public void CompositeFilterJoinsWithOr()
         {

@@ -5,7 +5,7 @@ namespace Telerik.Windows.Controls.GridView
     /// <summary>
     /// Provides data for cell specific events that don't specify <see cref="RoutedEventArgs.OriginalSource"/>.
     /// </summary>
-    public class CellEventArgs : Telerik.Windows.Controls.RadRoutedEventArgs
+    public class CellEventArgs : Telerik.Windows.RadRoutedEventArgs
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="CellEventArgs"/> class.

@@ -207,9 +207,19 @@ namespace Telerik.Windows.Data
 
         private void OnDescriptorsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            if (e.NewItems != null)
+            // A reset (changes made while the collection held back its notifications) names no
+            // items: every descriptor it holds now is followed, once.
+            IList newItems = e.Action == NotifyCollectionChangedAction.Reset ? ((IEnumerable)sender).Cast<object>().ToList() : e.NewItems;
+            if (e.Action == NotifyCollectionChangedAction.Reset)
             {
-                foreach (INotifyPropertyChanged descriptor in e.NewItems.OfType<INotifyPropertyChanged>())
+                foreach (INotifyPropertyChanged descriptor in newItems.OfType<INotifyPropertyChanged>())
+                {
+                    descriptor.PropertyChanged -= this.OnDescriptorPropertyChanged;
+                }
+            }
+            if (newItems != null)
+            {
+                foreach (INotifyPropertyChanged descriptor in newItems.OfType<INotifyPropertyChanged>())
                 {
                     descriptor.PropertyChanged += this.OnDescriptorPropertyChanged;
                 }
