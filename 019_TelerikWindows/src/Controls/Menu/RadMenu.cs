@@ -36,6 +36,14 @@ namespace Telerik.Windows.Controls
             set { this.SetValue(IsSeparatorProperty, value); }
         }
 
+        /// <summary>
+        /// Clicks the item as the user would (key tips and other keyboard access call it).
+        /// </summary>
+        internal void OnClickImpl()
+        {
+            this.OnClick();
+        }
+
         protected override DependencyObject GetContainerForItemOverride()
         {
             return new RadMenuItem();

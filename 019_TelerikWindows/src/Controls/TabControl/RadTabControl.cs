@@ -23,6 +23,9 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty RightTemplateProperty =
             DependencyProperty.Register("RightTemplate", typeof(ControlTemplate), typeof(RadTabControl), new PropertyMetadata(null, OnPlacementTemplateChanged));
 
+        public static readonly DependencyProperty ScrollModeProperty =
+            DependencyProperty.Register("ScrollMode", typeof(TabControlScrollMode), typeof(RadTabControl), new PropertyMetadata(TabControlScrollMode.Pixel));
+
         static RadTabControl()
         {
             TabStripPlacementProperty.OverrideMetadata(typeof(RadTabControl), new FrameworkPropertyMetadata(OnPlacementTemplateChanged));
@@ -55,6 +58,15 @@ namespace Telerik.Windows.Controls
         {
             get { return (ControlTemplate)this.GetValue(RightTemplateProperty); }
             set { this.SetValue(RightTemplateProperty, value); }
+        }
+
+        /// <summary>
+        /// The step by which the tab strip scrolls.
+        /// </summary>
+        public TabControlScrollMode ScrollMode
+        {
+            get { return (TabControlScrollMode)this.GetValue(ScrollModeProperty); }
+            set { this.SetValue(ScrollModeProperty, value); }
         }
 
         /// <summary>
@@ -119,6 +131,11 @@ namespace Telerik.Windows.Controls
             {
                 this.ContentElementsPanel.Children.Clear();
             }
+        }
+
+        internal override FrameworkElement GetCurrentContentElement()
+        {
+            return this.ContentElement ?? base.GetCurrentContentElement();
         }
 
         internal DependencyObject ContainerFromIndex(int index)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Specialized;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls.TabControl;
@@ -31,6 +32,12 @@ namespace Telerik.Windows.Controls
             DependencyProperty.Register("PropagateItemDataContextToContent", typeof(bool), typeof(RadTabControlBase), new PropertyMetadata(true));
 
         private bool isRevertingSelection;
+        private bool isDefaultSelectionSuppressed;
+
+        public RadTabControlBase()
+        {
+            this.IsDefaultItemSelected = true;
+        }
 
         /// <summary>
         /// Occurs before the selected tab changes; handling it keeps the old tab selected.
@@ -136,16 +143,27 @@ namespace Telerik.Windows.Controls
         protected bool CanSelectMultipleItems { get; set; }
 
         /// <summary>
-        /// Whether the selection is the one the control chose itself (no index or item was given to it).
+        /// Whether the control selects its first tab while none is selected (the default); derived controls that make
+        /// the first selection themselves turn it off.
         /// </summary>
-        protected bool IsDefaultItemSelected
+        protected bool IsDefaultItemSelected { get; set; }
+
+        /// <summary>
+        /// The element of the template that shows the selected tab's content.
+        /// </summary>
+        internal virtual FrameworkElement GetCurrentContentElement()
         {
-            get
-            {
-                return this.SelectedIndex >= 0
-                    && DependencyPropertyHelper.GetValueSource(this, SelectedIndexProperty).BaseValueSource == BaseValueSource.Default
-                    && DependencyPropertyHelper.GetValueSource(this, SelectedItemProperty).BaseValueSource == BaseValueSource.Default;
-            }
+            return this.GetTemplateChild("PART_SelectedContentHost") as FrameworkElement;
+        }
+
+        protected override void OnInitialized(EventArgs e)
+        {
+            this.RunSuppressingDefaultSelection(() => base.OnInitialized(e));
+        }
+
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            this.RunSuppressingDefaultSelection(() => base.OnItemsChanged(e));
         }
 
         /// <summary>
@@ -166,9 +184,36 @@ namespace Telerik.Windows.Controls
             return item is IRadTabItem;
         }
 
+        /// <summary>
+        /// Runs a step of the WPF tab control that selects the first tab when none is selected; without
+        /// IsDefaultItemSelected that selection is taken back unreported.
+        /// </summary>
+        private void RunSuppressingDefaultSelection(Action step)
+        {
+            if (this.IsDefaultItemSelected || this.SelectedIndex != -1)
+            {
+                step();
+                return;
+            }
+
+            this.isDefaultSelectionSuppressed = true;
+            try
+            {
+                step();
+                if (this.SelectedIndex != -1)
+                {
+                    this.SetCurrentValue(SelectedIndexProperty, -1);
+                }
+            }
+            finally
+            {
+                this.isDefaultSelectionSuppressed = false;
+            }
+        }
+
         protected sealed override void OnSelectionChanged(SelectionChangedEventArgs e)
         {
-            if (this.isRevertingSelection)
+            if (this.isRevertingSelection || this.isDefaultSelectionSuppressed)
             {
                 return;
             }
