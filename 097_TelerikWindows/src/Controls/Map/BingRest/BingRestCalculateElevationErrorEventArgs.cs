@@ -1,0 +1,17 @@
+namespace Telerik.Windows.Controls.DataVisualization.Map.BingRest
+{
+    using System;
+
+    /// <summary>
+    /// The error that ended a request to the service.
+    /// </summary>
+    public class BingRestCalculateElevationErrorEventArgs : EventArgs
+    {
+        public BingRestCalculateElevationErrorEventArgs(Exception error)
+        {
+            this.Error = error;
+        }
+
+        public Exception Error { get; private set; }
+    }
+}
