@@ -1,0 +1,22 @@
+namespace Telerik.Windows.Documents.UI.Extensibility
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Windows;
+    using System.Windows.Media;
+    using Telerik.Windows.Controls;
+    using Telerik.Windows.Documents.Model;
+    using Telerik.Windows.Documents.Model.Fields;
+    using Telerik.Windows.Documents.Proofing;
+    using Telerik.Windows.Documents.UI;
+
+    /// <summary>
+    /// A dialog the rich-text box opens through composition: it inserts a symbol.
+    /// </summary>
+    public interface IInsertSymbolWindow
+    {
+        bool IsOpen { get; }
+
+        void Show(Action<char, FontFamily> insertSymbolCallback, FontFamily fontFamily, RadRichTextBox owner);
+    }
+}
