@@ -26,6 +26,11 @@ namespace Telerik.Windows.Controls
             .GetField("DefaultStyleKeyProperty", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy)
             .GetValue(null);
 
+        /// <summary>
+        /// Whether the controls take their default style key from the theme (on unless switched off).
+        /// </summary>
+        public static bool IsEnabled { get; set; } = true;
+
         public static void SetDefaultStyleKey(Control control, Type type)
         {
             control.SetValue(DefaultStyleKeyProperty, type);
@@ -88,6 +93,14 @@ namespace Telerik.Windows.Controls
             {
                 element.Resources.MergedDictionaries.Add(parent.Resources);
             }
+        }
+
+        /// <summary>
+        /// As above for any element: only a framework element has resources to take.
+        /// </summary>
+        public static void SetThemeFromParent(DependencyObject element, FrameworkElement parent)
+        {
+            SetThemeFromParent(element as FrameworkElement, parent);
         }
     }
 

@@ -129,6 +129,25 @@ namespace Telerik.Windows.Controls
         {
             return System.Math.Abs(value) < Epsilon;
         }
+
+        /// <summary>
+        /// The value kept between min and max; min wins when max is below it.
+        /// </summary>
+        internal static double Clamp(double value, double min, double max)
+        {
+            if (value < min)
+            {
+                return min;
+            }
+
+            return value > max ? max : value;
+        }
+
+        /// <summary>Whether the value lies within min and max, both included.</summary>
+        internal static bool IsInRange(int value, int min, int max)
+        {
+            return value >= min && value <= max;
+        }
     }
 
     /// <summary>

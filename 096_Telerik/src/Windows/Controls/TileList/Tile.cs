@@ -256,6 +256,49 @@ namespace Telerik.Windows.Controls
         {
             get { return Application.Current != null ? Application.Current.MainWindow : null; }
         }
+
+        private static bool? isFullTrust;
+
+        /// <summary>
+        /// Whether the application runs with full trust (unrestricted UI permission).
+        /// </summary>
+        internal static bool IsFullTrust
+        {
+            get
+            {
+                if (!isFullTrust.HasValue)
+                {
+                    try
+                    {
+                        new System.Security.Permissions.UIPermission(System.Security.Permissions.PermissionState.Unrestricted).Demand();
+                        isFullTrust = true;
+                    }
+                    catch (System.Security.SecurityException)
+                    {
+                        isFullTrust = false;
+                    }
+                }
+
+                return isFullTrust.Value;
+            }
+        }
+
+        /// <summary>
+        /// The screen location of the application's main window; the screen origin without one.
+        /// </summary>
+        internal static Point ApplicationLocation
+        {
+            get
+            {
+                Window mainWindow = Application.Current != null ? Application.Current.MainWindow : null;
+                if (mainWindow == null || double.IsNaN(mainWindow.Left) || double.IsNaN(mainWindow.Top))
+                {
+                    return new Point();
+                }
+
+                return mainWindow.WindowState == WindowState.Maximized ? new Point() : new Point(mainWindow.Left, mainWindow.Top);
+            }
+        }
     }
 
     public static partial class ElementExtensions
