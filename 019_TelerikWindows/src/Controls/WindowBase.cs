@@ -87,30 +87,6 @@ namespace Telerik.Windows.Controls
 
         private PositionHelper positionHelper;
 
-        /// <summary>
-        /// The suite's style manager as the windows call it: the base assembly's StyleManager has no IsEnabled switch,
-        /// so the switch is kept here (true: the windows take their default style key from the theme).
-        /// </summary>
-        internal static class StyleManager
-        {
-            static StyleManager()
-            {
-                IsEnabled = true;
-            }
-
-            public static bool IsEnabled { get; set; }
-
-            public static void SetTheme(DependencyObject element, Theme value)
-            {
-                global::Telerik.Windows.Controls.StyleManager.SetTheme(element, value);
-            }
-
-            public static void SetDefaultStyleKey(Control control, Type type)
-            {
-                global::Telerik.Windows.Controls.StyleManager.SetDefaultStyleKey(control, type);
-            }
-        }
-
         static WindowBase()
         {
             CommandManager.RegisterClassCommandBinding(typeof(WindowBase), new CommandBinding(WindowCommands.Close, (s, e) => ((WindowBase)s).Close(), (s, e) => e.CanExecute = ((WindowBase)s).CanClose));
