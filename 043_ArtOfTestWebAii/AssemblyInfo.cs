@@ -7,3 +7,9 @@ using System.Runtime.CompilerServices;
 // The framework tests connect browsers and command processors of their own through the Manager's internal
 // connect members.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Tests")]
+
+// The DevTools side (its browser manager and headless browser) and the hosts manager program build on the
+// framework's internal browser manager contract, command processor and configuration classes.
+[assembly: InternalsVisibleTo("Telerik.TestingFramework.CDP")]
+[assembly: InternalsVisibleTo("Telerik.TestingFramework.Hosts.Manager")]
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Chromium.Tests")]

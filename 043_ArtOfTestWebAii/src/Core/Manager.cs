@@ -322,7 +322,7 @@ namespace ArtOfTest.WebAii.Core
         /// The command processor that starts browser sessions (the DevTools connection for the
         /// Chromium browsers); null when no browser can be launched in this build.
         /// </summary>
-        internal ICommandProcessor CommandProcessor { get; set; }
+        internal ICommandProcessor CommandProcessor { get; set; } = ExecutionMediator.Instance;
 
         public void LaunchNewBrowser()
         {

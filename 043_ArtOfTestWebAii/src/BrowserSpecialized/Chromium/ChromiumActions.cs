@@ -8,10 +8,8 @@ using System.Runtime.Serialization.Json;
 using System.Text;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.ApplicationSettingsManager;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.EventsHandling;
 using ArtOfTest.WebAii.Messaging.Process;
 using Newtonsoft.Json;
 using ResponsiveWebActions = ArtOfTest.WebAii.BrowserSpecialized.WebKit.ResponsiveWebActions;
@@ -42,7 +40,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Chromium
 
         public override string GetComputedStyle(Element targetElement, string style)
         {
-            var command = new BrowserCommand(BrowserCommandType.Information, BrowserInformationType.AttributeValue, BrowserActionType.None, style, ElementIdMessageFactory.Create(targetElement));
+            var command = new BrowserCommand(BrowserCommandType.Information, BrowserInformationType.ComputedStyle, BrowserActionType.None, style, ElementIdMessageFactory.Create(targetElement));
             return Browser.ExecuteCommand(command, false, false).Response;
         }
 
@@ -67,7 +65,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Chromium
                     BrowserCommandType.Action,
                     BrowserInformationType.None,
                     BrowserActionType.EnableResponsiveMode,
-                    settings);
+                    settings, null);
 
                 Browser.ExecuteCommand(command);
             }
@@ -120,7 +118,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Chromium
         /// </summary>
         internal override T GetCookies<T>(Uri uri)
         {
-            var command = new BrowserCommand(BrowserCommandType.Information, BrowserInformationType.Attribute, BrowserActionType.None, uri.AbsoluteUri);
+            var command = new BrowserCommand(BrowserCommandType.Information, BrowserInformationType.Cookies, BrowserActionType.None, uri.AbsoluteUri, null);
             var result = Browser.ExecuteCommand(command, false, false);
             object value;
             if (typeof (T) == typeof (CookieCollection)) // Is CookieCollection
@@ -161,7 +159,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Chromium
                 var serializer = new DataContractJsonSerializer(typeof (CookieWrapper));
                 serializer.WriteObject(dataStream, data);
                 command = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.None, BrowserActionType.SetCookie,
-                    Encoding.UTF8.GetString(dataStream.ToArray()));
+                    Encoding.UTF8.GetString(dataStream.ToArray()), null);
             }
             // The browser's response must be "True" or "False". Any other text makes bool.Parse
             // throw.
@@ -187,8 +185,8 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Chromium
             {
                 var serializer = new DataContractJsonSerializer(typeof(CookieWrapper));
                 serializer.WriteObject(dataStream, data);
-                command = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.None, BrowserActionType.DeleteCookie,
-                    Encoding.UTF8.GetString(dataStream.ToArray()));
+                command = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.None, BrowserActionType.ClearCookies,
+                    Encoding.UTF8.GetString(dataStream.ToArray()), null);
             }
             Browser.ExecuteCommand(command);
         }
@@ -203,19 +201,19 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Chromium
                 case BrowserCacheType.Cookies:
                     // Clearing the cookie cache sends DeleteCookie with empty data instead of a
                     // specific cookie.
-                    actionType = BrowserActionType.DeleteCookie;
+                    actionType = BrowserActionType.ClearCookies;
                     break;
                 case BrowserCacheType.History:
                     actionType = BrowserActionType.ClearHistory;
                     break;
                 case BrowserCacheType.TempFilesCache:
-                    actionType = BrowserActionType.ClearTempFilesCache;
+                    actionType = BrowserActionType.ClearFilesCache;
                     break;
             }
 
             if (actionType != BrowserActionType.None)
             {
-                var command = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.None, actionType, string.Empty);
+                var command = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.None, actionType, string.Empty, null);
                 Browser.ExecuteCommand(command);
             }
         }
@@ -237,7 +235,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Chromium
         internal override string GetTagIndexFromClientRectangle(int x, int y, int width, int height, Point offset)
         {
             var command = BrowserCommandFactory.Create(null, BrowserCommandType.Action);
-            command.ActionType = BrowserActionType.GetTagFromRectangle;
+            command.ActionType = BrowserActionType.TagIndexFromClientRectangle;
             // The data is sent as "x,y,width,height,offsetX,offsetY", for example
             // "10,20,100,50,0,0".
             command.Data = string.Join(",", x, y, width, height, offset.X, offset.Y);
@@ -247,14 +245,14 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Chromium
         internal override string GetViewPortAndScrollSize()
         {
             var command = BrowserCommandFactory.Create(null, BrowserCommandType.Action);
-            command.ActionType = BrowserActionType.GetViewportAndScrollSize;
+            command.ActionType = BrowserActionType.ViewPortAndScrollSize;
             return Browser.ExecuteCommand(command, false, false).Response;
         }
 
         internal override string ScrollToDocumentCoordinates(int x, int y)
         {
             var command = BrowserCommandFactory.Create(null, BrowserCommandType.Action);
-            command.ActionType = BrowserActionType.Scroll;
+            command.ActionType = BrowserActionType.ScrollToDocumentCoordinates;
             command.Data = string.Join(",", x, y);
             return Browser.ExecuteCommand(command, false, false).Response;
         }
@@ -262,7 +260,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Chromium
         internal override string GetScrollPosition()
         {
             var command = BrowserCommandFactory.Create(null, BrowserCommandType.Information);
-            command.InformationType = BrowserInformationType.ScrollPosition;
+            command.InformationType = BrowserInformationType.GetScrollPosition;
             return Browser.ExecuteCommand(command, false, false).Response;
         }
 

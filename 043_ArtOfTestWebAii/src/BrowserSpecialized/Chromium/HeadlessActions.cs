@@ -1,5 +1,4 @@
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
 
 namespace ArtOfTest.WebAii.BrowserSpecialized.Chromium

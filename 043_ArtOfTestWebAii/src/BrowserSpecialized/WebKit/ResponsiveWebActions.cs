@@ -37,7 +37,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.WebKit
         /// <param name="enable">True to enable, false to disable responsive mode.</param>
         internal static void EnableResponsiveMode(Browser browser, bool enable)
         {
-            BrowserCommand cmd = new BrowserCommand(BrowserCommandType.BrowserController, BrowserInformationType.None, BrowserActionType.WebKit_EnableResponsiveMode,
+            BrowserCommand cmd = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.None, BrowserActionType.EnableResponsiveMode,
                 GenerateEnableResponsiveModeData(browser, enable), null);
             browser.ExecuteCommand(cmd);
         }

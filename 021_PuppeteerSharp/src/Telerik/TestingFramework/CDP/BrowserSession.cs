@@ -127,7 +127,7 @@ namespace Telerik.TestingFramework.CDP
                     BrowserCommand response;
                     // Opening a connection is handled by the session, which creates a new page,
                     // rather than by the tab that received it.
-                    if (browserCommand.ActionType == BrowserActionType.OpenNewClientConnection)
+                    if (browserCommand.ActionType == BrowserActionType.OpenNewTab)
                     {
                         response = await this.OpenNewTabAsync(browserCommand).ConfigureAwait(false);
                     }
@@ -195,7 +195,7 @@ namespace Telerik.TestingFramework.CDP
             }
 
             EventHandler<string> handler = null;
-            Page newPage = null;
+            IPage newPage = null;
             // The first tab initialized after this subscription is taken as the new page; the
             // handler removes itself and navigates with no timeout.
             handler = async (sender, e) =>
@@ -370,7 +370,7 @@ namespace Telerik.TestingFramework.CDP
             }
 
             var newTab = new BrowserTab();
-            var targetId = page.Target.TargetId;
+            var targetId = ((PuppeteerSharp.Cdp.CdpTarget)page.Target).TargetId;
             // TryAdd keeps one tab per target if the event repeats.
             if (this.tabs.TryAdd(targetId, newTab))
             {
@@ -389,7 +389,7 @@ namespace Telerik.TestingFramework.CDP
         private void Browser_TargetDestroyed(object sender, TargetChangedArgs e)
         {
             // Removing first ensures a destroyed target is closed and unhooked only once.
-            if (this.tabs.TryRemove(e.Target.TargetId, out var tab))
+            if (this.tabs.TryRemove(e.TargetInfo.TargetId, out var tab))
             {
                 tab.Close();
                 this.RemoveEventHandlers(tab);

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using ArtOfTest.Common;
@@ -34,7 +35,7 @@ namespace Telerik.TestingFramework.CDP
         private string userAgent;
         private string browserVersion;
 
-        private Browser nativeInstance;
+        private IBrowser nativeInstance;
         private TempDirectory tempUserDataDir;
         private TempDirectory tempDownloadsDir;
 
@@ -44,7 +45,7 @@ namespace Telerik.TestingFramework.CDP
             this.tempUserDataDir = new TempDirectory();
         }
 
-        public Browser NativeInstance
+        public IBrowser NativeInstance
         {
             get
             {
@@ -131,15 +132,21 @@ namespace Telerik.TestingFramework.CDP
                             "--disable-site-isolation-trials",
                             "--disable-features=IsolateOrigins,site-per-process,Translate",
                             "--no-startup-window",
-                            "--disable-web-security"},
+                            "--disable-web-security"}
+                            // The browser's additional arguments setting (ChromeArguments, EdgeChromiumArguments).
+                            .Concat((browserType == BrowserType.EdgeChromium || browserType == BrowserType.EdgeChromiumHeadless
+                                ? EdgeChromiumInstallation.GetAditonalParamaters() : ChromeInstallation.GetAditonalParamaters())
+                                .Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)).ToArray(),
                         UserDataDir = userDataDirectoryName,
-                        IgnoreHTTPSErrors = true,
+                        AcceptInsecureCerts = true,
                         Headless = options.Headless,
                         DumpIO = false,
                         ExecutablePath = pathToExecutable,
                         LogProcess = false,
                         Timeout = options.ClientReadyTimeout,
                         DefaultViewport = new ViewPortOptions(),
+                        // With --no-startup-window there is no first page to wait for: the session opens it.
+                        WaitForInitialPage = false,
                     };
 
                     // Headless runs skip profile calibration and launch with the profile as is.
@@ -159,7 +166,7 @@ namespace Telerik.TestingFramework.CDP
                         // still have been created above.
                         if (browserType == BrowserType.Chrome)
                         {
-                            if (!ChromeConfiguration.ConfigureBrowser(preferencesFileName, false, ref error2))
+                            if (!ChromeConfiguration.ConfigureBrowser(preferencesFileName, false, out error2))
                             {
                                 throw new InvalidOperationException(
                                     "Could not calibrate Chrome profile: " + preferencesFileName + ". Error: " + error2);
@@ -167,7 +174,7 @@ namespace Telerik.TestingFramework.CDP
                         }
                         else if (browserType == BrowserType.EdgeChromium)
                         {
-                            if (!EdgeChromiumConfiguration.ConfigureBrowser(preferencesFileName, false, ref error))
+                            if (!EdgeChromiumConfiguration.ConfigureBrowser(preferencesFileName, false, out error))
                             {
                                 throw new InvalidOperationException(
                                     "Could not calibrate EdgeChromium profile: " + preferencesFileName + ". Error: " + error);

@@ -1,8 +1,8 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using PuppeteerSharp;
 using PuppeteerSharp.Input;
-using PuppeteerSharp.Messaging;
 
 namespace Telerik.TestingFramework.CDP
 {
@@ -12,7 +12,7 @@ namespace Telerik.TestingFramework.CDP
     /// </summary>
     internal static class PageExtensions
     {
-        public static async Task<CookieParam[]> GetAllCookiesAsync(this Page page)
+        public static async Task<CookieParam[]> GetAllCookiesAsync(this IPage page)
         {
             var response = await page.Client.SendAsync<NetworkGetCookiesResponse>(
                 "Network.getAllCookies",
@@ -20,12 +20,12 @@ namespace Telerik.TestingFramework.CDP
             return response.Cookies;
         }
 
-        public static async Task<object> ClearBrowserCookiesAsync(this Page page)
+        public static async Task<object> ClearBrowserCookiesAsync(this IPage page)
         {
             return await page.Client.SendAsync<object>("Network.clearBrowserCookies", null).ConfigureAwait(false);
         }
 
-        public static async Task<object> StorageClearAllDataAsync(this Page page)
+        public static async Task<object> StorageClearAllDataAsync(this IPage page)
         {
             // Origin "*" with type "all" is sent to clear every storage type without naming a
             // site.
@@ -38,7 +38,7 @@ namespace Telerik.TestingFramework.CDP
             return await page.Client.SendAsync<object>("Storage.clearDataForOrigin", request).ConfigureAwait(false);
         }
 
-        public static async Task<object> StorageClearLocalStorageAsync(this Page page)
+        public static async Task<object> StorageClearLocalStorageAsync(this IPage page)
         {
             var request = new StorageClearDataForOriginRequest
             {
@@ -49,18 +49,18 @@ namespace Telerik.TestingFramework.CDP
             return await page.Client.SendAsync<object>("Storage.clearDataForOrigin", request).ConfigureAwait(false);
         }
 
-        public static async Task<object> ResetNavigationHistoryAsync(this Page page)
+        public static async Task<object> ResetNavigationHistoryAsync(this IPage page)
         {
             return await page.Client.SendAsync<object>("Page.resetNavigationHistory", null).ConfigureAwait(false);
         }
 
-        public static async Task<Bounds> GetWindowBoundsAsync(this Browser browser, string targetId)
+        public static async Task<Bounds> GetWindowBoundsAsync(this IBrowser browser, string targetId)
         {
             var window = await GetWindowForTargetAsync(browser, targetId).ConfigureAwait(false);
             return window.Bounds;
         }
 
-        public static async Task<int> GetWindowIdAsync(this Browser browser, string targetId)
+        public static async Task<int> GetWindowIdAsync(this IBrowser browser, string targetId)
         {
             var window = await GetWindowForTargetAsync(browser, targetId).ConfigureAwait(false);
             return window.WindowId;
@@ -70,7 +70,7 @@ namespace Telerik.TestingFramework.CDP
         /// The target is first resolved to its window id, since window bounds are set per window,
         /// not per tab.
         /// </summary>
-        public static async Task<object> SetWindowBoundsAsync(this Browser browser, string targetId, int left, int top, int width, int height)
+        public static async Task<object> SetWindowBoundsAsync(this IBrowser browser, string targetId, int left, int top, int width, int height)
         {
             var window = await GetWindowForTargetAsync(browser, targetId).ConfigureAwait(false);
             var arguments = new BrowserSetWindowBoundsRequest
@@ -85,7 +85,7 @@ namespace Telerik.TestingFramework.CDP
                 }
             };
 
-            return await browser.Connection.SendAsync<object>(
+            return await (await browser.CreateCDPSessionAsync().ConfigureAwait(false)).SendAsync<object>(
                 "Browser.setWindowBounds",
                 arguments).ConfigureAwait(false);
         }
@@ -94,7 +94,7 @@ namespace Telerik.TestingFramework.CDP
         /// Uses the same setWindowBounds command as resizing; only the window state is sent,
         /// because the protocol does not accept a size in the same call as a state change.
         /// </summary>
-        public static async Task<object> SetWindowStateAsync(this Browser browser, string targetId, string windowState)
+        public static async Task<object> SetWindowStateAsync(this IBrowser browser, string targetId, string windowState)
         {
             var window = await GetWindowForTargetAsync(browser, targetId).ConfigureAwait(false);
             var arguments = new BrowserSetWindowStateRequest
@@ -106,24 +106,24 @@ namespace Telerik.TestingFramework.CDP
                 }
             };
 
-            return await browser.Connection.SendAsync<object>(
+            return await (await browser.CreateCDPSessionAsync().ConfigureAwait(false)).SendAsync<object>(
                 "Browser.setWindowBounds",
                 arguments).ConfigureAwait(false);
         }
 
-        private static async Task<BrowserGetWindowForTargetResponse> GetWindowForTargetAsync(Browser browser, string targetId)
+        private static async Task<BrowserGetWindowForTargetResponse> GetWindowForTargetAsync(IBrowser browser, string targetId)
         {
             var arguments = new BrowserGetWindowForTargetRequest()
             {
                 TargetId = targetId
             };
 
-            return await browser.Connection.SendAsync<BrowserGetWindowForTargetResponse>(
+            return await (await browser.CreateCDPSessionAsync().ConfigureAwait(false)).SendAsync<BrowserGetWindowForTargetResponse>(
                 "Browser.getWindowForTarget",
                 arguments).ConfigureAwait(false);
         }
 
-        public static async Task<object> SetDownloadBehaviourAsync(this Browser browser, string behavior, string downloadPath)
+        public static async Task<object> SetDownloadBehaviourAsync(this IBrowser browser, string behavior, string downloadPath)
         {
             var arguments = new BrowserSetDownloadBehaviorRequest
             {
@@ -131,7 +131,7 @@ namespace Telerik.TestingFramework.CDP
                 DownloadPath = downloadPath,
             };
 
-            return await browser.Connection.SendAsync<object>(
+            return await (await browser.CreateCDPSessionAsync().ConfigureAwait(false)).SendAsync<object>(
                 "Browser.setDownloadBehavior",
                 arguments).ConfigureAwait(false);
         }
@@ -150,12 +150,12 @@ namespace Telerik.TestingFramework.CDP
                 DownloadPath = downloadPath,
             };
 
-            return await browserContext.Browser.Connection.SendAsync<object>(
+            return await (await browserContext.Browser.CreateCDPSessionAsync().ConfigureAwait(false)).SendAsync<object>(
                 "Browser.setDownloadBehavior",
                 arguments).ConfigureAwait(false);
         }
 
-        public static async Task<PageGetLayoutMetricsResponse> GetLayoutMetricsAsync(this Page page)
+        public static async Task<PageGetLayoutMetricsResponse> GetLayoutMetricsAsync(this IPage page)
         {
             return await page.Client.SendAsync<PageGetLayoutMetricsResponse>(
                 "Page.getLayoutMetrics",
@@ -166,7 +166,7 @@ namespace Telerik.TestingFramework.CDP
         /// Key and Text both carry the character so the page receives it as typed text; Code is
         /// left empty since no physical key is known.
         /// </summary>
-        public static async Task DispatchUnicodeKeyEventAsync(this Page page, string key, string keyEventType)
+        public static async Task DispatchUnicodeKeyEventAsync(this IPage page, string key, string keyEventType)
         {
             // Note, failed to find an alternative how to send an unicode key event using Puppeteer.
             await page.Client.SendAsync<object>(
@@ -181,7 +181,7 @@ namespace Telerik.TestingFramework.CDP
                 }).ConfigureAwait(false);
         }
 
-        public static async Task SetInterceptFileChooserDialog(this Page page, bool enabled)
+        public static async Task SetInterceptFileChooserDialog(this IPage page, bool enabled)
         {
             await page.Client.SendAsync<object>(
                 "Page.setInterceptFileChooserDialog",
@@ -191,12 +191,12 @@ namespace Telerik.TestingFramework.CDP
                 }).ConfigureAwait(false);
         }
 
-        public static Task GoBackWithoutNavigationWaitAsync(this Page page)
+        public static Task GoBackWithoutNavigationWaitAsync(this IPage page)
         {
             return page.GoToHistoryWithoutNavigationWait(-1);
         }
 
-        public static Task GoForwardWithoutNavigationWaitAsync(this Page page)
+        public static Task GoForwardWithoutNavigationWaitAsync(this IPage page)
         {
             return page.GoToHistoryWithoutNavigationWait(1);
         }
@@ -205,7 +205,7 @@ namespace Telerik.TestingFramework.CDP
         /// Moves delta entries through history and returns without waiting for navigation; a step
         /// past either end does nothing.
         /// </summary>
-        private static async Task GoToHistoryWithoutNavigationWait(this Page page, int delta)
+        private static async Task GoToHistoryWithoutNavigationWait(this IPage page, int delta)
         {
             var navigationHistory = await page.Client.SendAsync<PageGetNavigationHistoryResponse>(
                 "Page.getNavigationHistory",
@@ -229,6 +229,25 @@ namespace Telerik.TestingFramework.CDP
                     EntryId = entry.Id
                 },
                 true).ConfigureAwait(false);
+        }
+
+        internal class PageGetNavigationHistoryResponse
+        {
+            public int CurrentIndex { get; set; }
+
+            public List<NavigationEntry> Entries { get; set; }
+        }
+
+        internal class NavigationEntry
+        {
+            public int Id { get; set; }
+
+            public string Url { get; set; }
+        }
+
+        internal class PageNavigateToHistoryEntryRequest
+        {
+            public int EntryId { get; set; }
         }
 
         internal class PageGetLayoutMetricsResponse
