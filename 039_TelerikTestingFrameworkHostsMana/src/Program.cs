@@ -4,6 +4,7 @@ using System.Threading;
 using System.Xml;
 using ArtOfTest.Common;
 using ArtOfTest.Core.Common;
+using BaseDependencyLoader = ArtOfTest.Core.Common.BaseDependencyLoader;
 using Telerik.TestingFramework.Hosts.Common;
 
 

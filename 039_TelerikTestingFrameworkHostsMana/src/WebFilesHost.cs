@@ -5,6 +5,7 @@ using System.Net;
 using System.Web;
 using ArtOfTest.Common;
 using Telerik.TestStudio.Core.Common;
+using Utils = Telerik.TestStudio.Core.Common.Utils;
 using Telerik.TestStudio.Core.Threading;
 
 namespace Telerik.TestingFramework.Hosts.Manager

@@ -12,6 +12,7 @@ using SuperWebSocket;
 using Telerik.TestingFramework.Hosts.Common;
 using Telerik.TestingFramework.Hosts.Manager.SocketLogging;
 using Telerik.TestStudio.Core.Common;
+using Utils = Telerik.TestStudio.Core.Common.Utils;
 using Telerik.TestStudio.Core.Threading;
 
 namespace Telerik.TestingFramework.Hosts.Manager
