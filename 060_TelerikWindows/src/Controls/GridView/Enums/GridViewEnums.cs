@@ -254,6 +254,27 @@ namespace Telerik.Windows.Controls
         FooterCell
     }
 
+    /// <summary>
+    /// Nested: each group is a row that holds its items; Flat: group headers, items and footers
+    /// are rows of one list.
+    /// </summary>
+    public enum GroupRenderMode
+    {
+        Nested,
+        Flat
+    }
+
+    /// <summary>
+    /// The ss:Type of an exported ExcelML cell.
+    /// </summary>
+    public enum ExcelMLDataType
+    {
+        String,
+        Number,
+        Boolean,
+        DateTime
+    }
+
     public enum GridViewToggleButtonPresentationMode
     {
         Arrow,
