@@ -75,6 +75,19 @@ namespace ArtOfTest.WebAii.Chromium.Tests
         }
 
         [Fact]
+        public void A_command_for_a_frame_runs_in_the_frame_s_document()
+        {
+            string inner = _fixture.AddPage("inner.html", "<html><body><span id='where'>in the frame</span></body></html>");
+            _browser.NavigateTo(_fixture.AddPage("outer.html", "<html><body><span id='where'>on the page</span><iframe src='" + inner + "'></iframe></body></html>"));
+
+            Browser frame = _browser.Frames[0];
+            frame.RefreshDomTree();
+
+            Assert.Equal("in the frame", frame.Find.ById("where").InnerText);
+            Assert.Equal("in the frame", frame.Actions.InvokeScript("document.getElementById('where').textContent"));
+        }
+
+        [Fact]
         public void A_cookie_set_for_the_page_is_read_back_and_cleared()
         {
             string url = _fixture.AddPage("cookies.html", Form);
