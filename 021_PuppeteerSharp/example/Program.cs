@@ -2,7 +2,6 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using Microsoft.Win32;
@@ -67,25 +66,28 @@ namespace ChromiumExample
             HttpListener server = new HttpListener();
             server.Prefixes.Add(url);
             server.Start();
-            new Thread(() =>
-            {
-                while (server.IsListening)
-                {
-                    try
-                    {
-                        HttpListenerContext context = server.GetContext();
-                        byte[] body = Encoding.UTF8.GetBytes(Page);
-                        context.Response.ContentType = "text/html; charset=utf-8";
-                        context.Response.OutputStream.Write(body, 0, body.Length);
-                        context.Response.Close();
-                    }
-                    catch (Exception)
-                    {
-                        // The listener stopped.
-                    }
-                }
-            }) { IsBackground = true }.Start();
+            server.BeginGetContext(Answer, server);
             return server;
+        }
+
+        // Answers one request with the page and waits for the next; no thread waits on the
+        // listener, so nothing is left waiting once it is closed.
+        static void Answer(IAsyncResult result)
+        {
+            HttpListener server = (HttpListener)result.AsyncState;
+            try
+            {
+                HttpListenerContext context = server.EndGetContext(result);
+                server.BeginGetContext(Answer, server);
+                byte[] body = Encoding.UTF8.GetBytes(Page);
+                context.Response.ContentType = "text/html; charset=utf-8";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+                // The listener was closed.
+            }
         }
     }
 }

@@ -35,7 +35,7 @@ namespace ArtOfTest.WebAii.Chromium.Tests
             _server = new HttpListener();
             _server.Prefixes.Add(BaseUrl);
             _server.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
+            _server.BeginGetContext(Answer, null);
 
             Settings settings = new Settings();
             settings.Web.DefaultBrowser = BrowserType.ChromeHeadless;
@@ -73,35 +73,34 @@ namespace ArtOfTest.WebAii.Chromium.Tests
             return port;
         }
 
-        private void Serve()
+        // Answers one request and waits for the next; no thread is left waiting on the closed server.
+        private void Answer(IAsyncResult result)
         {
-            while (_server.IsListening)
+            try
             {
-                try
+                HttpListenerContext context = _server.EndGetContext(result);
+                _server.BeginGetContext(Answer, null);
+                string html;
+                lock (_pages)
                 {
-                    HttpListenerContext context = _server.GetContext();
-                    string html;
-                    lock (_pages)
-                    {
-                        _pages.TryGetValue(context.Request.Url.AbsolutePath.TrimStart('/'), out html);
-                    }
-                    context.Response.StatusCode = html == null ? 404 : 200;
-                    byte[] body = Encoding.UTF8.GetBytes(html ?? "<html><body>Not found</body></html>");
-                    context.Response.ContentType = "text/html; charset=utf-8";
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
+                    _pages.TryGetValue(context.Request.Url.AbsolutePath.TrimStart('/'), out html);
                 }
-                catch (Exception)
-                {
-                    // The server stopped.
-                }
+                context.Response.StatusCode = html == null ? 404 : 200;
+                byte[] body = Encoding.UTF8.GetBytes(html ?? "<html><body>Not found</body></html>");
+                context.Response.ContentType = "text/html; charset=utf-8";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+                // The server stopped.
             }
         }
 
         public void Dispose()
         {
             Manager.Dispose();
-            _server.Stop();
+            _server.Close();
 
             // Closing the browser's main tab ends its session; whatever is left of the profile's
             // processes after a while is ended here.

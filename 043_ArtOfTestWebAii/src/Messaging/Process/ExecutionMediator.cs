@@ -30,6 +30,12 @@ namespace ArtOfTest.WebAii.Messaging.Process
         /// The session of each connected client.
         /// </summary>
         private readonly ConcurrentDictionary<string, string> clientSessions = new ConcurrentDictionary<string, string>();
+        /// <summary>
+        /// The first client (the main tab) of each session, and the end of each session.
+        /// </summary>
+        private readonly ConcurrentDictionary<string, string> mainClients = new ConcurrentDictionary<string, string>();
+        private readonly ConcurrentDictionary<string, TaskCompletionSource<bool>> sessionsEnded = new ConcurrentDictionary<string, TaskCompletionSource<bool>>();
+        private readonly ConcurrentDictionary<string, Task> sessionsClosing = new ConcurrentDictionary<string, Task>();
         private readonly object hostsProxyLock = new object();
         private HostsProxy hostsProxy;
         private Manager manager;
@@ -136,13 +142,28 @@ namespace ArtOfTest.WebAii.Messaging.Process
             }
         }
 
-        internal void CloseSession(string clientId)
+        /// <summary>
+        /// Closing the main tab of a session ends the session (its browser process): waits for
+        /// that end, up to the timeout, so the process that closed it may exit.
+        /// </summary>
+        internal void WaitForSessionEnd(string clientId, int timeout)
         {
-            string sessionId;
-            if (this.clientSessions.TryGetValue(clientId, out sessionId))
+            foreach (var main in this.mainClients)
             {
-                this.HostsProxy.CloseSession(sessionId);
+                if (main.Value == clientId)
+                {
+                    Task closing;
+                    if (this.SessionEnded(main.Key).Task.Wait(timeout) && this.sessionsClosing.TryGetValue(main.Key, out closing))
+                    {
+                        closing.Wait(timeout);
+                    }
+                }
             }
+        }
+
+        private TaskCompletionSource<bool> SessionEnded(string sessionId)
+        {
+            return this.sessionsEnded.GetOrAdd(sessionId, id => new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously));
         }
 
         private void OnMessageReceived(object sender, NewMessageEventArgs e)
@@ -176,7 +197,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
                         // The main tab of the session closed: the session (its browser process) ends too.
                         if (data.Value<string>("state") == "mainClosed")
                         {
-                            Task.Run(() => this.HostsProxy.CloseSession(e.SessionId));
+                            this.sessionsClosing[e.SessionId] = Task.Run(() => this.HostsProxy.CloseSession(e.SessionId));
                         }
                         break;
                     default:
@@ -200,6 +221,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
             }
 
             this.clientSessions[clientParams.ClientId] = sessionId;
+            this.mainClients.TryAdd(sessionId, clientParams.ClientId);
             Browser browser = AssemblyLoader.CreateHeadlessBrowser(clientParams, owner);
             owner.OnClientConnected(clientParams, browser);
         }
@@ -209,6 +231,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
         /// </summary>
         private void OnSessionClosed(object sender, string sessionId)
         {
+            this.SessionEnded(sessionId).TrySetResult(true);
             foreach (var pending in this.pendingCommands.Values)
             {
                 if (pending.SessionId == sessionId)

@@ -26,6 +26,19 @@ namespace Telerik.TestingFramework.CDP
             return response;
         }
 
+        /// <summary>
+        /// Closing the main tab ends the browser session; the close returns once it has ended.
+        /// </summary>
+        public override void Close(int waitToCloseTimeout)
+        {
+            bool wasClosed = this.IsClosed;
+            base.Close(waitToCloseTimeout);
+            if (!wasClosed)
+            {
+                ExecutionMediator.Instance.WaitForSessionEnd(this.ClientId, waitToCloseTimeout);
+            }
+        }
+
         protected internal override Actions CreateActions()
         {
             if (this.BrowserType == BrowserType.EdgeChromiumHeadless)
