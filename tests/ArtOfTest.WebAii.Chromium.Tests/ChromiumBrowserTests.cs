@@ -4,6 +4,7 @@ using System.Net.Sockets;
 using System.Linq;
 using System.Threading;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Messaging.Process;
 using ArtOfTest.WebAii.ObjectModel;
 using Xunit;
 
@@ -72,6 +73,34 @@ namespace ArtOfTest.WebAii.Chromium.Tests
             Assert.Equal("3", _browser.Actions.InvokeScript("1 + 2"));
             Assert.Equal("nobody", _browser.Actions.InvokeScript("document.getElementById('greeting').textContent"));
             Assert.Equal(new[] { 1, 2, 3 }, _browser.Actions.InvokeScript<int[]>("[1, 2, 3]"));
+        }
+
+        [Fact]
+        public void Real_mouse_and_keyboard_input_reaches_the_page()
+        {
+            _browser.NavigateTo(_fixture.AddPage("input.html", Form));
+
+            RealInput(BrowserActionType.RealMouseButtonAction, "R,LeftClick," + Center("name"));
+            foreach (string key in new[] { "H", "i", "Back", "o" })
+            {
+                RealInput(BrowserActionType.RealKeyboardAction, "keyDown#$TS$#" + key);
+                RealInput(BrowserActionType.RealKeyboardAction, "keyUp#$TS$#" + key);
+            }
+            RealInput(BrowserActionType.RealMouseButtonAction, "R,LeftClick," + Center("greet"));
+            _browser.RefreshDomTree();
+
+            Assert.Equal("Hello, Ho", _browser.Find.ById("greeting").InnerText);
+        }
+
+        private string Center(string id)
+        {
+            return _browser.Actions.InvokeScript("(function (r) { return Math.round(r.left + r.width / 2) + ',' + Math.round(r.top + r.height / 2); })(document.getElementById('" + id + "').getBoundingClientRect())");
+        }
+
+        private void RealInput(BrowserActionType action, string data)
+        {
+            BrowserCommand answer = _browser.ExecuteCommand(new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.NotSet, action, data, null), false, false);
+            Assert.False(answer.InError, answer.Response);
         }
 
         [Fact]

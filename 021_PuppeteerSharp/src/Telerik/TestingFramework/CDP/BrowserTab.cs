@@ -4,6 +4,7 @@ using ArtOfTest.WebAii.Messaging.Process;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PuppeteerSharp;
+using PuppeteerSharp.Input;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,6 +27,19 @@ namespace Telerik.TestingFramework.CDP
         private const string DialogDataSeparator = "-%$%-TS-%$%-";
         private const string EventDataSeparator = "--@@--";
         private const string ResponsiveDataSeparator = "_$TS#_";
+        private const string KeyboardDataSeparator = "#$TS$#";
+
+        /// <summary>
+        /// Windows Forms key names whose DevTools key name differs.
+        /// </summary>
+        private static readonly Dictionary<string, string> KeyNames = new Dictionary<string, string>
+        {
+            { "Return", "Enter" }, { "Back", "Backspace" }, { "Left", "ArrowLeft" }, { "Right", "ArrowRight" },
+            { "Up", "ArrowUp" }, { "Down", "ArrowDown" }, { "Prior", "PageUp" }, { "Next", "PageDown" },
+            { "ShiftKey", "Shift" }, { "LShiftKey", "Shift" }, { "RShiftKey", "Shift" }, { "ControlKey", "Control" },
+            { "LControlKey", "Control" }, { "RControlKey", "Control" }, { "Menu", "Alt" }, { "LMenu", "Alt" }, { "RMenu", "Alt" },
+            { "D0", "0" }, { "D1", "1" }, { "D2", "2" }, { "D3", "3" }, { "D4", "4" }, { "D5", "5" }, { "D6", "6" }, { "D7", "7" }, { "D8", "8" }, { "D9", "9" },
+        };
 
         private static readonly Lazy<string> ContentScript = new Lazy<string>(() =>
         {
@@ -221,6 +235,17 @@ namespace Telerik.TestingFramework.CDP
                 case BrowserActionType.RemoveEventHandler:
                     command.Response = await this.EvaluateAsync(this.EventHandlerScript(command)).ConfigureAwait(false);
                     break;
+                case BrowserActionType.RealMouseButtonAction:
+                    await this.MouseButtonAsync(command.Data).ConfigureAwait(false);
+                    break;
+                case BrowserActionType.RealMouseMoveAction:
+                    // Data is "R|A,x,y" (relative or absolute; a headless page has no window offset).
+                    string[] point = command.Data.Split(',');
+                    await this.page.Mouse.MoveAsync(decimal.Parse(point[1], CultureInfo.InvariantCulture), decimal.Parse(point[2], CultureInfo.InvariantCulture)).ConfigureAwait(false);
+                    break;
+                case BrowserActionType.RealKeyboardAction:
+                    await this.KeyboardAsync(command.Data).ConfigureAwait(false);
+                    break;
                 case BrowserActionType.LoadRecorderScripts:
                     this.settings.EnableLoadRecorderScripts();
                     break;
@@ -331,6 +356,74 @@ namespace Telerik.TestingFramework.CDP
             if (matching.Length > 0)
             {
                 await this.page.DeleteCookieAsync(matching).ConfigureAwait(false);
+            }
+        }
+
+        /// <summary>
+        /// Data is "R|A,clickType,x,y,wheelDelta" with a MouseClickType name.
+        /// </summary>
+        private async Task MouseButtonAsync(string data)
+        {
+            string[] parts = data.Split(',');
+            string clickType = parts[1];
+            decimal x = decimal.Parse(parts[2], CultureInfo.InvariantCulture);
+            decimal y = decimal.Parse(parts[3], CultureInfo.InvariantCulture);
+            await this.page.Mouse.MoveAsync(x, y).ConfigureAwait(false);
+            if (clickType == "Wheel")
+            {
+                // A positive wheel delta turns the wheel away from the user: the page scrolls up.
+                int delta = parts.Length > 4 ? int.Parse(parts[4], CultureInfo.InvariantCulture) : 120;
+                await this.page.Mouse.WheelAsync(0, -delta).ConfigureAwait(false);
+                return;
+            }
+
+            MouseButton button = clickType.StartsWith("Right", StringComparison.Ordinal) ? MouseButton.Right
+                : clickType.StartsWith("Middle", StringComparison.Ordinal) ? MouseButton.Middle : MouseButton.Left;
+            switch (clickType.Substring(button.ToString().Length))
+            {
+                case "Down":
+                    await this.page.Mouse.DownAsync(new ClickOptions { Button = button }).ConfigureAwait(false);
+                    break;
+                case "Up":
+                    await this.page.Mouse.UpAsync(new ClickOptions { Button = button }).ConfigureAwait(false);
+                    break;
+                case "DoubleClick":
+                    await this.page.Mouse.ClickAsync(x, y, new ClickOptions { Button = button }).ConfigureAwait(false);
+                    await this.page.Mouse.ClickAsync(x, y, new ClickOptions { Button = button, Count = 2 }).ConfigureAwait(false);
+                    break;
+                default:
+                    await this.page.Mouse.ClickAsync(x, y, new ClickOptions { Button = button }).ConfigureAwait(false);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Data is "keyDown|keyUp#$TS$#key": one character, typed as text, or a Windows Forms key
+        /// name.
+        /// </summary>
+        private async Task KeyboardAsync(string data)
+        {
+            string[] parts = data.Split(new[] { KeyboardDataSeparator }, StringSplitOptions.None);
+            bool up = parts[0] == "keyUp";
+            string key = parts[1];
+            if (key.Length == 1)
+            {
+                await this.page.DispatchUnicodeKeyEventAsync(key, up ? "keyUp" : "keyDown").ConfigureAwait(false);
+                return;
+            }
+
+            string name;
+            if (!KeyNames.TryGetValue(key, out name))
+            {
+                name = key;
+            }
+            if (up)
+            {
+                await this.page.Keyboard.UpAsync(name).ConfigureAwait(false);
+            }
+            else
+            {
+                await this.page.Keyboard.DownAsync(name).ConfigureAwait(false);
             }
         }
 
