@@ -12,7 +12,9 @@ namespace ChromiumExample
     // into, a button whose script changes the page, and the changed text read back.
     //   mono ChromiumExample.exe [path to chromium] [extra chromium arguments]
     // The chromium path and arguments are the framework's ChromeExePath and ChromeArguments
-    // settings (HKLM\SOFTWARE\Telerik\TestStudio); the example writes them first.
+    // settings (HKLM\SOFTWARE\Telerik\TestStudio); the example writes them first. Under Mono the
+    // registry is a folder of files (MONO_REGISTRY_PATH), and the browser profile is made under
+    // LocalApplicationData (XDG_DATA_HOME).
     class Program
     {
         const string Page =
@@ -46,6 +48,7 @@ namespace ChromiumExample
                     browser.Actions.Click(browser.Find.ById("greet"));
                     browser.RefreshDomTree();
                     string greeting = browser.Find.ById("greeting").InnerText;
+                    browser.Close();
 
                     Console.WriteLine("Page title: " + browser.PageTitle);
                     Console.WriteLine("Greeting: " + greeting);
