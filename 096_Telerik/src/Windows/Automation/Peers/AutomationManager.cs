@@ -21,7 +21,8 @@ namespace Telerik.Windows.Automation.Peers
         Peers,
         Semantic,
         Test,
-        Testing
+        Testing,
+        Raw
     }
 
     /// <summary>

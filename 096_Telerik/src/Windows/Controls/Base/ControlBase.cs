@@ -214,6 +214,44 @@ namespace Telerik.Windows.Controls
 
             return value != null ? value.ToString() : string.Empty;
         }
+
+        /// <summary>
+        /// The text of an item: its TextSearch.Text, else the member at the path, else its header or
+        /// content, else the item itself as text.
+        /// </summary>
+        public static string GetPrimaryText(object item, string textPath)
+        {
+            DependencyObject element = item as DependencyObject;
+            string text = element != null ? System.Windows.Controls.TextSearch.GetText(element) : null;
+            if (!string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+
+            object value = item;
+            if (!string.IsNullOrEmpty(textPath))
+            {
+                foreach (string step in textPath.Split('.'))
+                {
+                    PropertyDescriptor descriptor = value != null ? TypeDescriptor.GetProperties(value)[step] : null;
+                    value = descriptor != null ? descriptor.GetValue(value) : null;
+                }
+            }
+            else if (item is HeaderedItemsControl)
+            {
+                value = ((HeaderedItemsControl)item).Header;
+            }
+            else if (item is HeaderedContentControl)
+            {
+                value = ((HeaderedContentControl)item).Header;
+            }
+            else if (item is ContentControl)
+            {
+                value = ((ContentControl)item).Content;
+            }
+
+            return value != null ? value.ToString() : string.Empty;
+        }
     }
 
     /// <summary>
@@ -221,7 +259,34 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadButton : Button
     {
+        public static readonly DependencyProperty CornerRadiusProperty =
+            DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(RadButton), new PropertyMetadata(new CornerRadius()));
+
+        /// <summary>
+        /// Raised after each click, however the button was clicked.
+        /// </summary>
+        public static readonly RoutedEvent ActivateEvent =
+            EventManager.RegisterRoutedEvent("Activate", RoutingStrategy.Bubble, typeof(EventHandler<RadRoutedEventArgs>), typeof(RadButton));
+
         public event EventHandler IsPressedChanged;
+
+        public event EventHandler<RadRoutedEventArgs> Activate
+        {
+            add { this.AddHandler(ActivateEvent, value); }
+            remove { this.RemoveHandler(ActivateEvent, value); }
+        }
+
+        public CornerRadius CornerRadius
+        {
+            get { return (CornerRadius)this.GetValue(CornerRadiusProperty); }
+            set { this.SetValue(CornerRadiusProperty, value); }
+        }
+
+        protected override void OnClick()
+        {
+            base.OnClick();
+            this.RaiseEvent(new RadRoutedEventArgs(ActivateEvent, this));
+        }
 
         protected override void OnIsPressedChanged(DependencyPropertyChangedEventArgs e)
         {
@@ -236,6 +301,14 @@ namespace Telerik.Windows.Controls
 
     public class RadToggleButton : System.Windows.Controls.Primitives.ToggleButton
     {
+        public static readonly DependencyProperty CornerRadiusProperty =
+            DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(RadToggleButton), new PropertyMetadata(new CornerRadius()));
+
+        public CornerRadius CornerRadius
+        {
+            get { return (CornerRadius)this.GetValue(CornerRadiusProperty); }
+            set { this.SetValue(CornerRadiusProperty, value); }
+        }
     }
 
     public class RadProgressBar : ProgressBar
@@ -277,6 +350,21 @@ namespace Telerik.Windows.Controls
             }
         }
 
+        /// <summary>
+        /// Whether selection can be shown on containers: not without an items panel, nor on a Grid panel.
+        /// A click on an item selects it only when this is true.
+        /// </summary>
+        protected virtual bool CanPerformSelection()
+        {
+            Panel itemsPanel = this.GetItemsPanel();
+            return itemsPanel != null && !(itemsPanel is Grid);
+        }
+
+        internal bool CanSelectOnClick()
+        {
+            return this.CanPerformSelection();
+        }
+
         internal DependencyObject ContainerFromItemOrContainer(object itemOrContainer)
         {
             return this.ItemContainerGenerator.ContainerFromItem(itemOrContainer) ?? itemOrContainer as DependencyObject;
@@ -303,5 +391,15 @@ namespace Telerik.Windows.Controls
 
     public class RadListBoxItem : ListBoxItem
     {
+        protected override void OnMouseLeftButtonDown(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            RadListBox listBox = ItemsControl.ItemsControlFromItemContainer(this) as RadListBox;
+            if (listBox != null && !listBox.CanSelectOnClick())
+            {
+                return;
+            }
+
+            base.OnMouseLeftButtonDown(e);
+        }
     }
 }

@@ -74,6 +74,32 @@ namespace Telerik.Windows.Controls
             return itemsControl.GetItemsPanel() as T;
         }
 
+        /// <summary>
+        /// The first element named so in the element's visual tree (breadth first); null if none.
+        /// </summary>
+        public static FrameworkElement GetChildByName(this FrameworkElement element, string name)
+        {
+            var queue = new Queue<DependencyObject>();
+            queue.Enqueue(element);
+            while (queue.Count > 0)
+            {
+                DependencyObject current = queue.Dequeue();
+                for (int i = 0; i < VisualTreeHelper.GetChildrenCount(current); i++)
+                {
+                    DependencyObject child = VisualTreeHelper.GetChild(current, i);
+                    FrameworkElement frameworkElement = child as FrameworkElement;
+                    if (frameworkElement != null && frameworkElement.Name == name)
+                    {
+                        return frameworkElement;
+                    }
+
+                    queue.Enqueue(child);
+                }
+            }
+
+            return null;
+        }
+
         private static DependencyObject GetParentObject(DependencyObject element)
         {
             if (element is Visual || element is System.Windows.Media.Media3D.Visual3D)
@@ -101,6 +127,52 @@ namespace Telerik.Windows.Controls
         public static DependencyPropertyKey RegisterReadOnly(string name, System.Type propertyType, System.Type ownerType, PropertyMetadata metadata)
         {
             return DependencyProperty.RegisterReadOnly(name, propertyType, ownerType, metadata);
+        }
+
+        public static DependencyProperty RegisterAttached(string name, System.Type propertyType, System.Type ownerType, PropertyMetadata metadata)
+        {
+            return DependencyProperty.RegisterAttached(name, propertyType, ownerType, metadata);
+        }
+    }
+
+    public static class DependencyObjectExtensions
+    {
+        /// <summary>
+        /// True only when the element has a local value of the property, not one from a style, binding default or inheritance.
+        /// </summary>
+        public static bool IsLocalValueSet(this DependencyObject element, DependencyProperty property)
+        {
+            return element.ReadLocalValue(property) != DependencyProperty.UnsetValue;
+        }
+    }
+
+    /// <summary>
+    /// Gives an items control's container the style meant for its item.
+    /// </summary>
+    public static class CustomContainerStyleSelector
+    {
+        /// <summary>
+        /// A container with no style of its own takes the control's ItemContainerStyle, else the style its
+        /// ItemContainerStyleSelector picks for the item.
+        /// </summary>
+        public static void SetContainerStyle(ItemsControl itemsControl, object item, DependencyObject container)
+        {
+            FrameworkElement element = container as FrameworkElement;
+            if (element == null || element.IsLocalValueSet(FrameworkElement.StyleProperty))
+            {
+                return;
+            }
+
+            Style style = itemsControl.ItemContainerStyle;
+            if (style == null && itemsControl.ItemContainerStyleSelector != null)
+            {
+                style = itemsControl.ItemContainerStyleSelector.SelectStyle(item, container);
+            }
+
+            if (style != null)
+            {
+                element.Style = style;
+            }
         }
     }
 

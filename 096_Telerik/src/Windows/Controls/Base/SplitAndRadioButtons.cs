@@ -160,5 +160,13 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadRadioButton : RadioButton
     {
+        public static readonly DependencyProperty CornerRadiusProperty =
+            DependencyProperty.Register("CornerRadius", typeof(CornerRadius), typeof(RadRadioButton), new PropertyMetadata(new CornerRadius()));
+
+        public CornerRadius CornerRadius
+        {
+            get { return (CornerRadius)this.GetValue(CornerRadiusProperty); }
+            set { this.SetValue(CornerRadiusProperty, value); }
+        }
     }
 }

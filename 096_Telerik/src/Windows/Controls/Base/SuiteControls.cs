@@ -102,13 +102,22 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// A button that opens its drop-down content in a popup when clicked.
     /// </summary>
-    public class RadDropDownButton : RadButton
+    public class RadDropDownButton : RadButton, IPopupHost
     {
         public static readonly DependencyProperty DropDownContentProperty =
             DependencyProperty.Register("DropDownContent", typeof(object), typeof(RadDropDownButton), new PropertyMetadata(null, OnDropDownContentChanged));
 
         public static readonly DependencyProperty IsOpenProperty =
-            DependencyProperty.Register("IsOpen", typeof(bool), typeof(RadDropDownButton), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnIsOpenChanged));
+            DependencyProperty.Register("IsOpen", typeof(bool), typeof(RadDropDownButton), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnIsOpenChanged, CoerceIsOpen));
+
+        /// <summary>
+        /// While set, the open drop-down stays open: IsOpen = false is refused and a click outside leaves it.
+        /// </summary>
+        public static readonly DependencyProperty KeepOpenProperty =
+            DependencyProperty.Register("KeepOpen", typeof(bool), typeof(RadDropDownButton), new PropertyMetadata(false, OnKeepOpenChanged));
+
+        public static readonly RoutedEvent DropDownOpeningEvent =
+            EventManager.RegisterRoutedEvent("DropDownOpening", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(RadDropDownButton));
 
         public static readonly RoutedEvent DropDownOpenedEvent =
             EventManager.RegisterRoutedEvent("DropDownOpened", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(RadDropDownButton));
@@ -124,6 +133,18 @@ namespace Telerik.Windows.Controls
             this.popup.Closed += (s, e) => this.IsOpen = false;
         }
 
+        public event RoutedEventHandler DropDownOpening
+        {
+            add { this.AddHandler(DropDownOpeningEvent, value); }
+            remove { this.RemoveHandler(DropDownOpeningEvent, value); }
+        }
+
+        public event RoutedEventHandler DropDownOpened
+        {
+            add { this.AddHandler(DropDownOpenedEvent, value); }
+            remove { this.RemoveHandler(DropDownOpenedEvent, value); }
+        }
+
         public object DropDownContent
         {
             get { return this.GetValue(DropDownContentProperty); }
@@ -134,6 +155,41 @@ namespace Telerik.Windows.Controls
         {
             get { return (bool)this.GetValue(IsOpenProperty); }
             set { this.SetValue(IsOpenProperty, value); }
+        }
+
+        public bool KeepOpen
+        {
+            get { return (bool)this.GetValue(KeepOpenProperty); }
+            set { this.SetValue(KeepOpenProperty, value); }
+        }
+
+        /// <summary>
+        /// The popup that shows the drop-down content.
+        /// </summary>
+        public Popup DropDownPopup
+        {
+            get { return this.popup; }
+        }
+
+        /// <summary>
+        /// Where the popup opens, relative to its placement target.
+        /// </summary>
+        public void SetPopupPlacement(PlacementMode placement)
+        {
+            this.popup.Placement = placement;
+        }
+
+        /// <summary>
+        /// Places the popup relative to another element than the button.
+        /// </summary>
+        public void SetPopupPlacementTarget(UIElement target)
+        {
+            this.popup.PlacementTarget = target ?? this;
+        }
+
+        void IPopupHost.Close()
+        {
+            this.IsOpen = false;
         }
 
         protected override void OnClick()
@@ -148,10 +204,27 @@ namespace Telerik.Windows.Controls
             button.popup.Child = e.NewValue as UIElement ?? new ContentPresenter { Content = e.NewValue };
         }
 
+        private static object CoerceIsOpen(DependencyObject d, object value)
+        {
+            RadDropDownButton button = (RadDropDownButton)d;
+            return button.KeepOpen && button.IsOpen && !(bool)value ? true : value;
+        }
+
+        private static void OnKeepOpenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((RadDropDownButton)d).popup.StaysOpen = (bool)e.NewValue;
+        }
+
         private static void OnIsOpenChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             RadDropDownButton button = (RadDropDownButton)d;
             bool isOpen = (bool)e.NewValue;
+            if (isOpen)
+            {
+                // Opening handlers may still move or resize the popup before it shows.
+                button.RaiseEvent(new RadRoutedEventArgs(DropDownOpeningEvent, button));
+            }
+
             button.popup.IsOpen = isOpen;
             button.RaiseEvent(new RadRoutedEventArgs(isOpen ? DropDownOpenedEvent : DropDownClosedEvent, button));
         }
