@@ -385,7 +385,7 @@ namespace Telerik.Windows.Controls
                 this.BottomLevelHeaders.Clear();
                 this.ScheduleView.PositioningData.BottomLevelGroupItemInfos.Clear();
 
-                Calendar calendar = viewDefinition.Calendar;
+                System.Globalization.Calendar calendar = viewDefinition.Calendar;
                 CalendarWeekRule weekRule = viewDefinition.CalendarWeekRule;
                 DayOfWeek firstDayOfWeek = this.ScheduleView.GetFirstDayOfWeek();
 
@@ -1107,7 +1107,7 @@ namespace Telerik.Windows.Controls
             }
         }
 
-        private void AddHeaders(GroupHeader header, bool isHorizontal, bool showWeekHeaders, Calendar calendar, CalendarWeekRule weekRule, DayOfWeek firstDayOfWeek)
+        private void AddHeaders(GroupHeader header, bool isHorizontal, bool showWeekHeaders, System.Globalization.Calendar calendar, CalendarWeekRule weekRule, DayOfWeek firstDayOfWeek)
         {
             if (header.GroupKey is DateTime)
             {

@@ -11,8 +11,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Threading;
 using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls.ScheduleView;
-using Telerik.Windows.Controls.TransitionEffects;
-using Telerik.Windows.Controls.TransitionEffects.Flip;
 
 namespace Telerik.Windows.Controls
 {

@@ -13,7 +13,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Markup;
 using Telerik.Windows.Controls.ScheduleView;
-using Telerik.Windows.Controls.ScheduleView.Helpers;
 using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls

@@ -16,10 +16,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Telerik.Windows;
 using Telerik.Windows.Controls.ScheduleView;
-using Telerik.Windows.Controls.ScheduleView.DragDrop;
-using Telerik.Windows.Controls.ScheduleView.DragDrop.Adorners;
-using Telerik.Windows.Controls.ScheduleView.DragDrop.Adorners.Grip;
-using Telerik.Windows.Controls.ScheduleView.DragDrop.Manipulation;
 #endregion
 
 namespace Telerik.Windows.Controls
@@ -343,6 +339,15 @@ namespace Telerik.Windows.Controls
         IEnumerable<Occurrence> IOccurrenceIterationProvider.GetOccurrencesFrom(IOccurrence start)
         {
             return ((IOccurrenceIterationProvider)this).GetOccurrences().SkipWhile(o => !this.DoesMatch(o, start));
+        }
+
+        IEnumerable<Occurrence> IOccurrenceIterationProvider.GetOccurrencesTo(IOccurrence end)
+        {
+            // The counterpart of GetOccurrencesFrom: the occurrences in view order up to and
+            // including the one that matches end, or all of them when none matches.
+            var occurrences = ((IOccurrenceIterationProvider)this).GetOccurrences().ToList();
+            int index = occurrences.FindIndex(o => this.DoesMatch(o, end));
+            return index < 0 ? occurrences : occurrences.Take(index + 1);
         }
 
         IEnumerable<Occurrence> IOccurrenceIterationProvider.GetOccurrences()

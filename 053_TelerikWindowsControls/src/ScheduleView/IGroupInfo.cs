@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Data;
 
-namespace Telerik.Windows.Controls.ScheduleView
+namespace Telerik.Windows.Controls
 {
     /// <summary>
     /// A group of the schedule view's grouping (by resource or date) and its place in the group tree.
