@@ -22,10 +22,117 @@ namespace Telerik.Windows.Data
         IEnumerable<IGroup> Subgroups { get; }
 
         IGroup ParentGroup { get; }
+
+        /// <summary>
+        /// 1 for the groups of the first group descriptor, one more for each level below.
+        /// </summary>
+        int Level { get; }
+
+        AggregateResultCollection AggregateResults { get; }
+    }
+
+    /// <summary>
+    /// A row of the flat list of a grouped view that is not an item: a group's header or footer.
+    /// </summary>
+    internal class GroupRowItem
+    {
+        public GroupRowItem(IGroup group, GroupRowType rowType)
+        {
+            this.Group = group;
+            this.RowType = rowType;
+        }
+
+        public IGroup Group { get; private set; }
+
+        public GroupRowType RowType { get; private set; }
+
+        public override bool Equals(object obj)
+        {
+            GroupRowItem other = obj as GroupRowItem;
+            return other != null && object.Equals(this.Group, other.Group) && this.RowType == other.RowType;
+        }
+
+        public override int GetHashCode()
+        {
+            return (this.Group != null ? this.Group.GetHashCode() : 0) ^ (int)this.RowType;
+        }
+    }
+
+    internal enum GroupRowType
+    {
+        GroupHeader,
+        GroupFooter
     }
 
     public static class GroupExtensions
     {
+        /// <summary>
+        /// The rows the group takes in the flat list: its header, then (when expanded) the rows
+        /// of its subgroups or its items, then its footer when footers are shown. A collapsed
+        /// group takes its header only. Counts are kept in the cache until it is cleared.
+        /// </summary>
+        public static int GetRowCount(this IGroup group, Func<IGroup, bool> isExpanded, bool showFooters, IDictionary<IGroup, int> cache)
+        {
+            int count;
+            if (cache != null && cache.TryGetValue(group, out count))
+            {
+                return count;
+            }
+
+            bool isRoot = group is QueryableCollectionViewGroupRoot;
+            count = isRoot ? 0 : 1;
+            if (isRoot || isExpanded(group))
+            {
+                count += group.HasSubgroups ? group.Subgroups.Sum(g => g.GetRowCount(isExpanded, showFooters, cache)) : group.ItemCount;
+                if (showFooters && !isRoot)
+                {
+                    count++;
+                }
+            }
+
+            if (cache != null)
+            {
+                cache[group] = count;
+            }
+            return count;
+        }
+
+        /// <summary>
+        /// The first group (at any depth) whose own items hold the item.
+        /// </summary>
+        public static IGroup FindGroupByItem(this IEnumerable<IGroup> groups, object item)
+        {
+            foreach (IGroup group in groups)
+            {
+                IGroup found = group.HasSubgroups ? group.Subgroups.FindGroupByItem(item) : (group.Items.Cast<object>().Contains(item) ? group : null);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The elements and, depth first, the children of each.
+        /// </summary>
+        public static IEnumerable<T> SelectRecursive<T>(this IEnumerable<T> source, Func<T, IEnumerable<T>> children)
+        {
+            if (source == null)
+            {
+                yield break;
+            }
+
+            foreach (T element in source)
+            {
+                yield return element;
+                foreach (T child in children(element).SelectRecursive(children))
+                {
+                    yield return child;
+                }
+            }
+        }
+
         /// <summary>
         /// The group's parents from the top-level one down, then the group itself.
         /// </summary>
@@ -141,5 +248,21 @@ namespace Telerik.Windows.Data
 
     public partial class AggregateResultCollection : RadObservableCollection<AggregateResult>
     {
+    }
+}
+
+namespace Telerik.Windows.Data
+{
+    using System.ComponentModel;
+
+    public static class GroupDescriptorExtensions
+    {
+        /// <summary>
+        /// Ascending goes to descending, anything else to ascending.
+        /// </summary>
+        public static void CycleGroupSortDirection(this IGroupDescriptor descriptor)
+        {
+            descriptor.SortDirection = descriptor.SortDirection == ListSortDirection.Ascending ? ListSortDirection.Descending : ListSortDirection.Ascending;
+        }
     }
 }

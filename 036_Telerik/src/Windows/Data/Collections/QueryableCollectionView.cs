@@ -19,6 +19,7 @@ namespace Telerik.Windows.Data
         private readonly Type elementType;
         private List<object> items;
         private ReadOnlyCollection<object> groups;
+        private QueryableCollectionViewGroupRoot rootGroup;
 
         public QueryableCollectionView(IEnumerable sourceCollection)
             : this(sourceCollection, null)
@@ -34,7 +35,7 @@ namespace Telerik.Windows.Data
 
             this.sourceCollection = sourceCollection;
             this.elementType = itemType ?? FindElementType(sourceCollection);
-            this.FilterDescriptors = new FilterDescriptorCollection();
+            this.FilterDescriptors = new CompositeFilterDescriptorCollection();
             this.SortDescriptors = new SortDescriptorCollection();
             this.GroupDescriptors = new GroupDescriptorCollection();
             this.FilterDescriptors.CollectionChanged += this.OnDescriptorsChanged;
@@ -75,7 +76,10 @@ namespace Telerik.Windows.Data
             get { return QueryableFactory.CreateQueryable(this.sourceCollection, this.elementType); }
         }
 
-        public FilterDescriptorCollection FilterDescriptors { get; private set; }
+        /// <summary>
+        /// The filters, joined by the collection's logical operator (And unless set otherwise).
+        /// </summary>
+        public CompositeFilterDescriptorCollection FilterDescriptors { get; private set; }
 
         public SortDescriptorCollection SortDescriptors { get; private set; }
 
@@ -104,6 +108,47 @@ namespace Telerik.Windows.Data
             }
         }
 
+        public bool IsGrouped
+        {
+            get { return this.Groups != null; }
+        }
+
+        /// <summary>
+        /// The group that holds the top-level groups (null when the view is not grouped).
+        /// </summary>
+        public QueryableCollectionViewGroupRoot RootQCVGGroup
+        {
+            get
+            {
+                var unused = this.Items;
+                return this.rootGroup;
+            }
+        }
+
+        /// <summary>
+        /// The filtered and sorted items as a query over the item type.
+        /// </summary>
+        public IQueryable FilterAndSortQueryableSourceCollection
+        {
+            get { return QueryableFactory.CreateQueryable(this.Items, this.elementType); }
+        }
+
+        /// <summary>
+        /// Whether the items are read on another thread; this view reads them at once, so it is
+        /// never loading.
+        /// </summary>
+        public bool IsAsynchronous { get; set; }
+
+        public bool IsLoading
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// Whether editing an item goes through its IEditableObject methods.
+        /// </summary>
+        public bool ShouldRespectIEditableObject { get; set; }
+
         private List<object> Items
         {
             get
@@ -130,6 +175,7 @@ namespace Telerik.Windows.Data
         {
             this.items = null;
             this.groups = null;
+            this.rootGroup = null;
             NotifyCollectionChangedEventHandler handler = this.CollectionChanged;
             if (handler != null)
             {
@@ -158,7 +204,7 @@ namespace Telerik.Windows.Data
                 foreach (IFilterDescriptor descriptor in this.FilterDescriptors)
                 {
                     Expression next = descriptor.CreateFilterExpression(item);
-                    body = body == null ? next : Expression.AndAlso(body, next);
+                    body = body == null ? next : (this.FilterDescriptors.LogicalOperator == FilterCompositionLogicalOperator.And ? Expression.AndAlso(body, next) : Expression.OrElse(body, next));
                 }
                 var predicate = (Func<object, object>)BindingToExpressionHelper.CreateUntypedMemberAccessFunc(Expression.Lambda(body, item));
                 query = query.Where(i => (bool)predicate(i));
@@ -182,6 +228,7 @@ namespace Telerik.Windows.Data
             if (groupDescriptors.Count > 0)
             {
                 this.groups = new ReadOnlyCollection<object>(this.CreateGroups(result, groupDescriptors, 0, null));
+                this.rootGroup = new QueryableCollectionViewGroupRoot(this.groups.ToList());
             }
             return result;
         }

@@ -105,6 +105,7 @@ namespace Telerik.Windows.Data
     public class QueryableCollectionViewGroup : IGroup
     {
         private readonly IEnumerable<AggregateFunction> aggregateFunctions;
+        private readonly int level;
         private AggregateResultCollection aggregateResults;
 
         internal QueryableCollectionViewGroup(object key, IList<object> items)
@@ -117,7 +118,7 @@ namespace Telerik.Windows.Data
             this.Key = key;
             this.Items = new ReadOnlyCollection<object>(items);
             this.ParentGroup = parentGroup;
-            this.Level = parentGroup == null ? 1 : parentGroup.Level + 1;
+            this.level = parentGroup == null ? 1 : parentGroup.Level + 1;
             this.aggregateFunctions = aggregateFunctions;
         }
 
@@ -130,7 +131,10 @@ namespace Telerik.Windows.Data
             get { return this.Items.Count; }
         }
 
-        public int Level { get; private set; }
+        public virtual int Level
+        {
+            get { return this.level; }
+        }
 
         public QueryableCollectionViewGroup ParentGroup { get; private set; }
 
@@ -168,6 +172,109 @@ namespace Telerik.Windows.Data
             }
         }
 
+        public int IndexOf(object item)
+        {
+            return this.Items.IndexOf(item);
+        }
+
+        /// <summary>
+        /// The innermost group below this one whose items hold the item.
+        /// </summary>
+        public QueryableCollectionViewGroup FindLastLevelGroupByItem(object item)
+        {
+            if (!this.HasSubgroups)
+            {
+                return this.Items.Contains(item) ? this : null;
+            }
+
+            return this.Items.Cast<QueryableCollectionViewGroup>().Select(g => g.FindLastLevelGroupByItem(item)).FirstOrDefault(g => g != null);
+        }
+
+        /// <summary>
+        /// The row at the index of the group's rows (see GroupExtensions.GetRowCount): a header
+        /// or footer row item, or a data item; null past the last row.
+        /// </summary>
+        public object GetRowAtIndex(int index, Func<IGroup, bool> isExpanded, bool showFooters, IDictionary<IGroup, int> cache)
+        {
+            bool isRoot = this is QueryableCollectionViewGroupRoot;
+            if (!isRoot)
+            {
+                if (index == 0)
+                {
+                    return new GroupRowItem(this, GroupRowType.GroupHeader);
+                }
+
+                index--;
+                if (!isExpanded(this))
+                {
+                    return null;
+                }
+            }
+
+            if (this.HasSubgroups)
+            {
+                foreach (QueryableCollectionViewGroup subgroup in this.Items)
+                {
+                    int count = subgroup.GetRowCount(isExpanded, showFooters, cache);
+                    if (index < count)
+                    {
+                        return subgroup.GetRowAtIndex(index, isExpanded, showFooters, cache);
+                    }
+                    index -= count;
+                }
+            }
+            else
+            {
+                if (index < this.Items.Count)
+                {
+                    return this.Items[index];
+                }
+                index -= this.Items.Count;
+            }
+
+            return showFooters && !isRoot && index == 0 ? new GroupRowItem(this, GroupRowType.GroupFooter) : null;
+        }
+
+        public IList<object> GetRowItemsAtRange(int startIndex, int count, Func<IGroup, bool> isExpanded, bool showFooters, IDictionary<IGroup, int> cache)
+        {
+            var rows = new List<object>();
+            for (int index = startIndex; index < startIndex + count; index++)
+            {
+                object row = this.GetRowAtIndex(index, isExpanded, showFooters, cache);
+                if (row == null)
+                {
+                    break;
+                }
+                rows.Add(row);
+            }
+            return rows;
+        }
+
+        /// <summary>
+        /// The index of the item's row among the group's rows, given the groups from the top
+        /// level down to the item's own; -1 when a group on the way is collapsed or the item is
+        /// not there.
+        /// </summary>
+        public int GetRowIndexFromItem(object item, IList<IGroup> parentsAndSelfGroups, Func<IGroup, bool> isExpanded, bool showFooters, IDictionary<IGroup, int> cache)
+        {
+            int index = 0;
+            QueryableCollectionViewGroup current = this;
+            foreach (QueryableCollectionViewGroup group in parentsAndSelfGroups.OfType<QueryableCollectionViewGroup>())
+            {
+                int position = current.Items.IndexOf(group);
+                if (position < 0 || !isExpanded(group))
+                {
+                    return -1;
+                }
+
+                index += current.Items.Take(position).Cast<IGroup>().Sum(g => g.GetRowCount(isExpanded, showFooters, cache)) + 1;
+                current = group;
+            }
+
+            int itemIndex = current.Items.IndexOf(item);
+            return itemIndex < 0 ? -1 : index + itemIndex;
+        }
+
         IEnumerable IGroup.Items
         {
             get { return this.Items; }
@@ -181,6 +288,23 @@ namespace Telerik.Windows.Data
         IGroup IGroup.ParentGroup
         {
             get { return this.ParentGroup; }
+        }
+    }
+
+    /// <summary>
+    /// The group above the top-level groups of a view: it has no key, header or footer, and is
+    /// always expanded.
+    /// </summary>
+    public class QueryableCollectionViewGroupRoot : QueryableCollectionViewGroup
+    {
+        internal QueryableCollectionViewGroupRoot(IList<object> groups)
+            : base(null, groups)
+        {
+        }
+
+        public override int Level
+        {
+            get { return 0; }
         }
     }
 }
