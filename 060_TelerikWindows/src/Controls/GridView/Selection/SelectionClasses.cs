@@ -134,36 +134,4 @@ namespace Telerik.Windows.Controls.GridView
     {
     }
 
-    /// <summary>
-    /// An entry of the flat row list: a group header or footer.
-    /// </summary>
-    internal partial class GroupRowItem
-    {
-        public GroupRowItem(IGroup group, GroupRowType rowType)
-        {
-            this.Group = group;
-            this.RowType = rowType;
-        }
-
-        public IGroup Group { get; private set; }
-
-        public GroupRowType RowType { get; private set; }
-
-        public override bool Equals(object obj)
-        {
-            GroupRowItem other = obj as GroupRowItem;
-            return other != null && object.Equals(this.Group, other.Group) && this.RowType == other.RowType;
-        }
-
-        public override int GetHashCode()
-        {
-            return (this.Group != null ? this.Group.GetHashCode() : 0) ^ (int)this.RowType;
-        }
-    }
-
-    internal enum GroupRowType
-    {
-        GroupHeader,
-        GroupFooter
-    }
 }
