@@ -133,5 +133,40 @@ namespace Telerik.Windows.Controls.ScheduleView.Tests
             editable.EndEdit();
             Assert.Equal(D(6, 1, 11), appointment.End);
         }
+    
+        [Theory]
+        [InlineData(RecurrenceFrequency.Weekly, 1, RecurrenceDays.Monday, null, true)]
+        [InlineData(RecurrenceFrequency.Weekly, 1, RecurrenceDays.None, null, false)]  // a week without days
+        [InlineData(RecurrenceFrequency.Daily, 0, RecurrenceDays.EveryDay, null, false)] // no interval
+        [InlineData(RecurrenceFrequency.Monthly, 1, RecurrenceDays.Friday, 0, false)]   // no such ordinal
+        [InlineData(RecurrenceFrequency.None, 1, RecurrenceDays.None, null, false)]
+        public void DialogAcceptsOnlyPatternsThatMakeASeries(RecurrenceFrequency frequency, int interval, RecurrenceDays days, int? ordinal, bool valid)
+        {
+            var pattern = new RecurrencePattern(Culture) { Frequency = frequency, Interval = interval, DaysOfWeekMask = days, DayOrdinal = ordinal };
+
+            Assert.Equal(valid, RecurrencePattern.IsValidPattern(pattern));
+        }
+
+        [Fact]
+        public void OccurrenceMayNotOutlastTheGapToTheNextOne()
+        {
+            var weekly = new RecurrencePattern(Culture) { Frequency = RecurrenceFrequency.Weekly, DaysOfWeekMask = RecurrenceDays.Monday | RecurrenceDays.Thursday };
+            var hourly = new RecurrencePattern(Culture) { Frequency = RecurrenceFrequency.Hourly, Interval = 4 };
+
+            Assert.Equal(TimeSpan.FromDays(3), weekly.GetMaxDaysDuration());
+            Assert.Equal(TimeSpan.FromHours(4), hourly.GetMaxDaysDuration());
+        }
+
+        [Fact]
+        public void RestoringAnExceptionBringsTheOccurrenceBack()
+        {
+            var appointment = new Appointment { Start = D(7, 1), End = D(7, 1, 10) };
+            appointment.RecurrenceRule = new RecurrenceRule(new RecurrencePattern(Culture) { Frequency = RecurrenceFrequency.Daily });
+            appointment.RecurrenceRule.AddException(D(7, 2));
+
+            Assert.DoesNotContain(D(7, 2), appointment.GetOccurrences(D(7, 1, 0), D(7, 4, 0)).Select(o => o.Start));
+            Assert.True(appointment.RecurrenceRule.RestoreException(D(7, 2)));
+            Assert.Contains(D(7, 2), appointment.GetOccurrences(D(7, 1, 0), D(7, 4, 0)).Select(o => o.Start));
+        }
     }
 }

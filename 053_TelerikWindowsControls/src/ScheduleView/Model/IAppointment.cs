@@ -76,6 +76,11 @@ namespace Telerik.Windows.Controls.ScheduleView
         void AddException(DateTime exceptionDate);
 
         bool RemoveException(IAppointment appointment);
+
+        /// <summary>
+        /// Brings back the occurrence of the series at <paramref name="exceptionDate"/>, dropping its exception.
+        /// </summary>
+        bool RestoreException(DateTime exceptionDate);
     }
 
     /// <summary>

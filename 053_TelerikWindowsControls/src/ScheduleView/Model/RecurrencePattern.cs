@@ -74,6 +74,70 @@ namespace Telerik.Windows.Controls.ScheduleView
         }
 
         /// <summary>
+        /// Whether the pattern can make a series: a frequency and a positive interval, days of the week for a weekly
+        /// pattern, a count of at least one, and days, months and ordinals in their ranges.
+        /// </summary>
+        public static bool IsValidPattern(RecurrencePattern pattern)
+        {
+            if (pattern == null || pattern.Frequency == RecurrenceFrequency.None || pattern.Interval < 1)
+            {
+                return false;
+            }
+
+            if (pattern.Frequency == RecurrenceFrequency.Weekly && pattern.DaysOfWeekMask == RecurrenceDays.None)
+            {
+                return false;
+            }
+
+            if ((pattern.MaxOccurrences != null && pattern.MaxOccurrences < 1)
+                || (pattern.MonthOfYear != null && (pattern.MonthOfYear < 1 || pattern.MonthOfYear > 12))
+                || (pattern.DayOrdinal != null && (pattern.DayOrdinal == 0 || pattern.DayOrdinal < -1 || pattern.DayOrdinal > 5)))
+            {
+                return false;
+            }
+
+            return pattern.DaysOfMonth == null || pattern.DaysOfMonth.All(d => d >= 1 && d <= 31);
+        }
+
+        /// <summary>
+        /// The shortest time between the starts of two occurrences, which an occurrence may not outlast: the interval
+        /// in minutes, hours or days, the smallest gap between the chosen days of a weekly pattern, the shortest
+        /// month (or the gap between chosen days of the month) and the shortest year.
+        /// </summary>
+        public TimeSpan GetMaxDaysDuration()
+        {
+            int interval = Math.Max(this.Interval, 1);
+            switch (this.Frequency)
+            {
+                case RecurrenceFrequency.Secondly:
+                    return TimeSpan.FromSeconds(interval);
+                case RecurrenceFrequency.Minutely:
+                    return TimeSpan.FromMinutes(interval);
+                case RecurrenceFrequency.Hourly:
+                    return TimeSpan.FromHours(interval);
+                case RecurrenceFrequency.Daily:
+                    return TimeSpan.FromDays(interval);
+                case RecurrenceFrequency.Weekly:
+                    var days = Enumerable.Range(0, 7).Where(d => this.DaysOfWeekMask.HasDay(((DayOfWeek)d).GetRecurrenceDay())).ToList();
+                    if (days.Count < 2)
+                    {
+                        return TimeSpan.FromDays(7 * interval);
+                    }
+
+                    int gap = days.Zip(days.Skip(1), (a, b) => b - a).Min();
+                    return TimeSpan.FromDays(Math.Min(gap, 7 * interval - (days.Last() - days.First())));
+                case RecurrenceFrequency.Monthly:
+                    return TimeSpan.FromDays(this.DaysOfMonth != null && this.DaysOfMonth.Length > 1 && this.DayOrdinal == null
+                        ? this.DaysOfMonth.OrderBy(d => d).Zip(this.DaysOfMonth.OrderBy(d => d).Skip(1), (a, b) => b - a).Min()
+                        : 28 * interval);
+                case RecurrenceFrequency.Yearly:
+                    return TimeSpan.FromDays(365 * interval);
+                default:
+                    return TimeSpan.MaxValue;
+            }
+        }
+
+        /// <summary>
         /// The starts of the series that begins at <paramref name="start"/>, from <paramref name="from"/> up to
         /// <paramref name="to"/> (both inclusive). MaxOccurrences counts from the series start.
         /// </summary>

@@ -63,6 +63,12 @@ namespace Telerik.Windows.Controls.ScheduleView
             return exception != null && this.exceptions.Remove(exception);
         }
 
+        public bool RestoreException(DateTime exceptionDate)
+        {
+            var exception = this.exceptions.FirstOrDefault(e => e.ExceptionDate == exceptionDate);
+            return exception != null && this.exceptions.Remove(exception);
+        }
+
         public IRecurrenceRule Copy()
         {
             var copy = new RecurrenceRule();
