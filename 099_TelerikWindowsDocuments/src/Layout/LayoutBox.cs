@@ -202,6 +202,11 @@ namespace Telerik.Windows.Documents.Layout
         }
 
         /// <summary>
+        /// Gets or sets where the content sits in the box.
+        /// </summary>
+        public ContentAlignment Alignment { get; set; }
+
+        /// <summary>
         /// Gets or sets the column of the section that the box was placed in; null outside columns.
         /// </summary>
         public int? SectionColumnIndex { get; internal set; }
