@@ -60,7 +60,7 @@ namespace Telerik.Windows.Controls.HeatMap
         /// Weak references, so a settings object shared between grids does not keep them alive.
         /// Dead entries are pruned on the next notify.
         /// </summary>
-        Telerik.Windows.WeakReferenceList<HeatMapLabelsGrid> listeners;
+        WeakReferenceList<HeatMapLabelsGrid> listeners;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="HeatMapCellLabelSettings" /> class.
