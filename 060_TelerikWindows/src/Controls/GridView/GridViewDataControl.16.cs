@@ -53,7 +53,7 @@ namespace Telerik.Windows.Controls.GridView
         {
             // Reading the delegate into a local once means the null check and the call see the
             // same value.
-            EventHandler<GridViewRowDetailsEventArgs> handler = this.pm;
+            EventHandler<GridViewRowDetailsEventArgs> handler = this.LoadingRowDetails;
             if (handler != null)
             {
                 handler(this, e);
@@ -65,7 +65,7 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         protected virtual void OnUnloadingRowDetails(GridViewRowDetailsEventArgs e)
         {
-            EventHandler<GridViewRowDetailsEventArgs> handler = this.po;
+            EventHandler<GridViewRowDetailsEventArgs> handler = this.UnloadingRowDetails;
             if (handler != null)
             {
                 handler(this, e);
@@ -77,7 +77,7 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         protected virtual void OnRowDetailsVisibilityChanging(RowDetailsVisibilityChangingEventArgs e)
         {
-            EventHandler<RowDetailsVisibilityChangingEventArgs> handler = this.pp;
+            EventHandler<RowDetailsVisibilityChangingEventArgs> handler = this.RowDetailsVisibilityChanging;
             if (handler != null)
             {
                 handler(this, e);
@@ -89,7 +89,7 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         protected virtual void OnRowDetailsVisibilityChanged(GridViewRowDetailsEventArgs e)
         {
-            EventHandler<GridViewRowDetailsEventArgs> handler = this.pq;
+            EventHandler<GridViewRowDetailsEventArgs> handler = this.RowDetailsVisibilityChanged;
             if (handler != null)
             {
                 handler(this, e);

@@ -4,6 +4,16 @@ namespace Telerik.Windows.Controls.GridView
 
     public partial class GridViewDataControl
     {
+        // The delegates behind the events whose accessors GridViewDataControl.3, .16, .17 and .19
+        // write out.
+        private EventHandler<VisibilityChangedEventArgs> os;
+        private EventHandler<GridViewSelectedCellsChangedEventArgs> pr;
+        private EventHandler<GridViewSelectedCellsChangingEventArgs> ps;
+        private EventHandler<GridViewPreparingCellForEditEventArgs> pt;
+        private EventHandler<GridViewPreparingCellForEditEventArgs> pu;
+
+        private event EventHandler<GridView.FrozenColumnsChangedEventArgs> FrozenColumnsChangedInternal;
+
         /// <summary>
         /// The directions the grid moves the current cell in; the grid-only ones (Home, End, Top,
         /// Bottom, PageUp, PageDown) map to the nearest system direction.

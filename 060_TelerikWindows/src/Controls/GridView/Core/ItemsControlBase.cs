@@ -175,6 +175,74 @@ namespace Telerik.Windows.Controls.GridView
     /// </summary>
     internal partial class ItemAttachedStorage
     {
+        private readonly Dictionary<object, Dictionary<DependencyProperty, object>> values = new Dictionary<object, Dictionary<DependencyProperty, object>>();
+
+        /// <summary>
+        /// Keeps the container's local value of the property for its item, or forgets the kept
+        /// one when the container has none.
+        /// </summary>
+        public void StoreValue(DependencyObject container, DependencyProperty property, object item)
+        {
+            if (item == null)
+            {
+                return;
+            }
+
+            object value = container.ReadLocalValue(property);
+            if (value == DependencyProperty.UnsetValue)
+            {
+                this.ClearValue(item, property);
+            }
+            else
+            {
+                this.SetValue(item, property, value);
+            }
+        }
+
+        public void SetValue(object item, DependencyProperty property, object value)
+        {
+            Dictionary<DependencyProperty, object> itemValues;
+            if (!this.values.TryGetValue(item, out itemValues))
+            {
+                itemValues = new Dictionary<DependencyProperty, object>();
+                this.values[item] = itemValues;
+            }
+
+            itemValues[property] = value;
+        }
+
+        public bool TryGetValue(object item, DependencyProperty property, out object value)
+        {
+            Dictionary<DependencyProperty, object> itemValues;
+            value = null;
+            return item != null && this.values.TryGetValue(item, out itemValues) && itemValues.TryGetValue(property, out value);
+        }
+
+        public void ClearValue(object item, DependencyProperty property)
+        {
+            Dictionary<DependencyProperty, object> itemValues;
+            if (item != null && this.values.TryGetValue(item, out itemValues))
+            {
+                itemValues.Remove(property);
+                if (itemValues.Count == 0)
+                {
+                    this.values.Remove(item);
+                }
+            }
+        }
+
+        public void ClearItem(object item)
+        {
+            if (item != null)
+            {
+                this.values.Remove(item);
+            }
+        }
+
+        public void Clear()
+        {
+            this.values.Clear();
+        }
     }
 
     internal partial class ItemDataCellPresenterHeightStorage

@@ -549,16 +549,24 @@ namespace Telerik.Windows.Controls.GridView
 
 namespace Telerik.Windows.Controls.GridView.GridView
 {
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// The columns that became frozen, those that stopped being frozen, and all frozen now.
+    /// </summary>
     public class FrozenColumnsChangedEventArgs : EventArgs
     {
-        public FrozenColumnsChangedEventArgs(int oldCount, int newCount)
+        public FrozenColumnsChangedEventArgs(IList<GridViewColumn> newFrozenColumns, IList<GridViewColumn> nonFrozenColumns, IList<GridViewColumn> frozenColumns)
         {
-            this.OldCount = oldCount;
-            this.NewCount = newCount;
+            this.NewFrozenColumns = newFrozenColumns;
+            this.NonFrozenColumns = nonFrozenColumns;
+            this.FrozenColumns = frozenColumns;
         }
 
-        public int OldCount { get; private set; }
+        public IList<GridViewColumn> NewFrozenColumns { get; private set; }
 
-        public int NewCount { get; private set; }
+        public IList<GridViewColumn> NonFrozenColumns { get; private set; }
+
+        public IList<GridViewColumn> FrozenColumns { get; private set; }
     }
 }
