@@ -8,6 +8,8 @@ namespace Telerik.Windows.Documents.Model.Styles
     {
         string StyleName { get; set; }
 
+        StyleDefinition Style { get; set; }
+
         void StyleNameChanged();
 
         void OnStyleRemovedFromDocument();

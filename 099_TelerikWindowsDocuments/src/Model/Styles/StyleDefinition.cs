@@ -409,6 +409,30 @@ namespace Telerik.Windows.Documents.Model.Styles
             }
         }
 
+        /// <summary>
+        /// Gets the type of style that properties of this kind take: character styles for spans,
+        /// paragraph styles for paragraphs, table styles for tables; null for the rest.
+        /// </summary>
+        internal static StyleType? GetStyleTypeForElement(DocumentElementPropertiesBase properties)
+        {
+            if (properties is SpanProperties)
+            {
+                return StyleType.Character;
+            }
+
+            if (properties is ParagraphProperties)
+            {
+                return StyleType.Paragraph;
+            }
+
+            if (properties is TableProperties)
+            {
+                return StyleType.Table;
+            }
+
+            return null;
+        }
+
         public override string ToString()
         {
             return this.Name ?? base.ToString();
