@@ -153,7 +153,7 @@ namespace Telerik.Windows.Controls.GridView
                     GridViewColumnEventArgs args = new GridViewColumnEventArgs(column);
                     this.OnColumnReordered(args);
 
-                    if (this.MergedCellsDirection != HeaderRowMergeDirection.None)
+                    if (this.MergedCellsDirection != MergedCellsDirection.None)
                     {
                         this.RedrawMergedCells = true;
                     }
@@ -767,7 +767,7 @@ namespace Telerik.Windows.Controls.GridView
                 DispatcherPriority.Loaded, 
                 (Action)(() =>
                 {
-                    if (this.MergedCellsDirection != HeaderRowMergeDirection.None)
+                    if (this.MergedCellsDirection != MergedCellsDirection.None)
                     {
                         this.RedrawMergedCells = true;
                     }

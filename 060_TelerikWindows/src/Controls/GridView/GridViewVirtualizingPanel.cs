@@ -2048,7 +2048,7 @@ namespace Telerik.Windows.Controls.GridView
 
                     // Merged cells are recalculated when the new row appears, because it changes
                     // the row list they are computed from.
-                    if (this.ParentGrid.MergedCellsDirection != CellMergingDirection.None)
+                    if (this.ParentGrid.MergedCellsDirection != MergedCellsDirection.None)
                     {
                         this.ParentGrid.VirtualizingPanel.CalculateMergedCells(true);
                     }
@@ -2851,7 +2851,7 @@ namespace Telerik.Windows.Controls.GridView
             /// </summary>
             public override void CalculateMergedCells(bool shouldInvalidateMeasure)
             {
-                if (this.ParentGrid.MergedCellsDirection == CellMergingDirection.None)
+                if (this.ParentGrid.MergedCellsDirection == MergedCellsDirection.None)
                 {
                     this.ClearMergedCells();
                     return;

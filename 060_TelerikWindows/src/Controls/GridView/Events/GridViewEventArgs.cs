@@ -215,12 +215,20 @@ namespace Telerik.Windows.Controls.GridView
         public FrameworkElement EditingElement { get; set; }
     }
 
+    public enum ErrorLevel
+    {
+        Error,
+        Warning
+    }
+
     /// <summary>
-    /// One validation failure: the property it concerns and its message.
+    /// One validation failure: the property it concerns, its level and its message.
     /// </summary>
     public class GridViewCellValidationResult
     {
         public string PropertyName { get; set; }
+
+        public ErrorLevel ErrorLevel { get; set; }
 
         public object ErrorMessage { get; set; }
     }

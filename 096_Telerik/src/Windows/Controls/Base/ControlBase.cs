@@ -136,6 +136,23 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
+    /// The themes the suite ships, by name. The controls keep the WPF look, so the default theme
+    /// adds no resources.
+    /// </summary>
+    public static class ThemeManager
+    {
+        public const string DefaultThemeName = "Default";
+
+        private static readonly System.Collections.Generic.Dictionary<string, Theme> Themes =
+            new System.Collections.Generic.Dictionary<string, Theme> { { DefaultThemeName, new Theme() } };
+
+        public static System.Collections.Generic.IDictionary<string, Theme> StandardThemes
+        {
+            get { return Themes; }
+        }
+    }
+
+    /// <summary>
     /// The toolbox category a control is listed under in a designer.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
