@@ -13,6 +13,11 @@ namespace Telerik.Windows.Controls
             IsOverflowOpenProperty.OverrideMetadata(typeof(RadToolBar), new FrameworkPropertyMetadata(OnIsOverflowOpenChanged));
         }
 
+        protected override System.Windows.Automation.Peers.AutomationPeer OnCreateAutomationPeer()
+        {
+            return new Telerik.Windows.Automation.Peers.ToolBarAutomationPeer(this);
+        }
+
         /// <summary>
         /// Called when the overflow area opens or closes.
         /// </summary>
