@@ -765,7 +765,7 @@ namespace Telerik.Windows.Controls
 
         private void FindAndModifyRibbonView()
         {
-            RadRibbonView ribbonView = ChildrenOfTypeExtensions.FindChildByType<RadRibbonView>(this);
+            RadRibbonView ribbonView = this.FindChildByType<RadRibbonView>();
             this.ModifyRibbonView(ribbonView);
         }
 

@@ -102,6 +102,23 @@ namespace Telerik.Windows.Controls
         public GroupVariantCollection Variants { get; private set; }
 
         /// <summary>
+        /// The chrome around the expanded group (template part "GroupChrome"), holding its dialog launcher.
+        /// </summary>
+        internal RibbonView.Primitives.GroupChrome GroupChrome { get; private set; }
+
+        /// <summary>
+        /// The button the collapsed group shows instead of its content (template part "CollapsedButton").
+        /// </summary>
+        internal UIElement CollapsedButton { get; private set; }
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            this.GroupChrome = this.GetTemplateChild("GroupChrome") as RibbonView.Primitives.GroupChrome;
+            this.CollapsedButton = this.GetTemplateChild("CollapsedButton") as UIElement;
+        }
+
+        /// <summary>
         /// The width the group took in each variant it was measured in.
         /// </summary>
         internal Dictionary<RibbonGroupVariant, double> GroupSizePerVariant { get; private set; }
@@ -120,17 +137,86 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty IsSelectedProperty =
             System.Windows.Controls.Primitives.Selector.IsSelectedProperty.AddOwner(typeof(RadRibbonTab), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
+        /// <summary>
+        /// The name of the contextual group the tab belongs to; a tab with one is a contextual tab.
+        /// </summary>
+        public static readonly DependencyProperty ContextualGroupNameProperty =
+            DependencyProperty.Register("ContextualGroupName", typeof(string), typeof(RadRibbonTab), new PropertyMetadata(null));
+
+        /// <summary>
+        /// Whether the contextual tab shows (its group is active); null until the ribbon has decided.
+        /// </summary>
+        internal static readonly DependencyProperty IsContextualTabVisibleProperty =
+            DependencyProperty.Register("IsContextualTabVisible", typeof(bool?), typeof(RadRibbonTab), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsParentMeasure));
+
+        private ItemsControl content;
+
         public bool IsSelected
         {
             get { return (bool)this.GetValue(IsSelectedProperty); }
             set { this.SetValue(IsSelectedProperty, value); }
+        }
+
+        public string ContextualGroupName
+        {
+            get { return (string)this.GetValue(ContextualGroupNameProperty); }
+            set { this.SetValue(ContextualGroupNameProperty, value); }
+        }
+
+        public bool IsContextualTab
+        {
+            get { return !string.IsNullOrEmpty(this.ContextualGroupName); }
+        }
+
+        internal bool? IsContextualTabVisible
+        {
+            get { return (bool?)this.GetValue(IsContextualTabVisibleProperty); }
+            set { this.SetValue(IsContextualTabVisibleProperty, value); }
+        }
+
+        internal bool IsFirstContextualTab { get; set; }
+
+        internal bool IsLastContextualTab { get; set; }
+
+        internal RadRibbonView ParentRibbon { get; set; }
+
+        /// <summary>
+        /// The element the ribbon shows for the selected tab: the tab's groups, laid out by the groups panel.
+        /// </summary>
+        internal bool TryGetContent(out FrameworkElement content)
+        {
+            if (this.content == null)
+            {
+                this.content = new ItemsControl
+                {
+                    ItemsSource = this.Items,
+                    ItemTemplate = this.ItemTemplate,
+                    ItemsPanel = new ItemsPanelTemplate(new FrameworkElementFactory(typeof(RibbonView.Primitives.RibbonGroupsPanel)))
+                };
+            }
+
+            content = this.content;
+            return true;
+        }
+
+        /// <summary>
+        /// Shows the tab's selection and its place among the tabs of its contextual group.
+        /// </summary>
+        internal void ChangeVisualState(bool useTransitions)
+        {
+            VisualStateManager.GoToState(this, this.IsSelected ? "Selected" : "Unselected", useTransitions);
+            string contextualState = !this.IsContextualTab ? "NotContextual"
+                : this.IsFirstContextualTab && this.IsLastContextualTab ? "SingleContextualTab"
+                : this.IsFirstContextualTab ? "FirstContextualTab"
+                : this.IsLastContextualTab ? "LastContextualTab" : "MiddleContextualTab";
+            VisualStateManager.GoToState(this, contextualState, useTransitions);
         }
     }
 
     /// <summary>
     /// A ribbon button: text and size besides the button's content.
     /// </summary>
-    public class RadRibbonButton : RadButton
+    public class RadRibbonButton : RadButton, RibbonView.IRibbonButton
     {
         public static readonly DependencyProperty TextProperty =
             DependencyProperty.Register("Text", typeof(string), typeof(RadRibbonButton), new PropertyMetadata(null, RibbonButtonHelper.OnTextChanged));
@@ -173,7 +259,7 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    public class RadRibbonToggleButton : RadToggleButton
+    public class RadRibbonToggleButton : RadToggleButton, RibbonView.IRibbonButton
     {
         public static readonly DependencyProperty TextProperty =
             DependencyProperty.Register("Text", typeof(string), typeof(RadRibbonToggleButton), new PropertyMetadata(null, RibbonButtonHelper.OnTextChanged));
@@ -204,7 +290,7 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    public class RadRibbonSplitButton : RadSplitButton
+    public class RadRibbonSplitButton : RadSplitButton, RibbonView.IRibbonButton
     {
         public static readonly DependencyProperty TextProperty =
             DependencyProperty.Register("Text", typeof(string), typeof(RadRibbonSplitButton), new PropertyMetadata(null, RibbonButtonHelper.OnTextChanged));
@@ -235,7 +321,7 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    public class RadRibbonDropDownButton : RadDropDownButton
+    public class RadRibbonDropDownButton : RadDropDownButton, RibbonView.IRibbonButton
     {
         public static readonly DependencyProperty TextProperty =
             DependencyProperty.Register("Text", typeof(string), typeof(RadRibbonDropDownButton), new PropertyMetadata(null, RibbonButtonHelper.OnTextChanged));
@@ -266,7 +352,7 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    public class RadRibbonRadioButton : RadRadioButton
+    public class RadRibbonRadioButton : RadRadioButton, RibbonView.IRibbonButton
     {
         public static readonly DependencyProperty TextProperty =
             DependencyProperty.Register("Text", typeof(string), typeof(RadRibbonRadioButton), new PropertyMetadata(null, RibbonButtonHelper.OnTextChanged));
@@ -330,6 +416,10 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadRibbonApplicationDropDownButton : RadRibbonDropDownButton
     {
+        /// <summary>
+        /// The ribbon whose application menu or backstage the button opens.
+        /// </summary>
+        internal RadRibbonView ParentRibbonView { get; set; }
     }
 }
 

@@ -150,7 +150,7 @@ namespace Telerik.Windows.Automation.Peers
             if (string.IsNullOrEmpty(name))
             {
                 // Falls back to the item's TextSearch primary text when no explicit name exists.
-                name = TextSearch.GetPrimaryText(this.Item, string.Empty);
+                name = Telerik.Windows.Controls.TextSearch.GetPrimaryText(this.Item, string.Empty);
             }
             return name;
         }

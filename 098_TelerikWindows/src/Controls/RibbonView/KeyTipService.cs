@@ -1067,10 +1067,10 @@ namespace Telerik.Windows.Controls.RibbonView
             {
                 case Key.Left:
                 case Key.Right:
-                    closeElements = item1.AreClose(item2, isHorizontalDistance: true);
+                    closeElements = item1.AreClose(item2, isVertical: true);
                     break;
                 default:
-                    closeElements = item1.AreClose(item2, isHorizontalDistance: false);
+                    closeElements = item1.AreClose(item2, isVertical: false);
                     break;
             }
 

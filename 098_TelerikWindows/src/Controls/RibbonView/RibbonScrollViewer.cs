@@ -19,6 +19,14 @@ namespace Telerik.Windows.Controls.RibbonView
             get { return this.ViewportWidth > 0 ? this.ViewportWidth : this.ActualWidth; }
         }
 
+        /// <summary>
+        /// How far the content is scrolled to the side.
+        /// </summary>
+        internal double Offset
+        {
+            get { return this.HorizontalOffset; }
+        }
+
         protected override void OnScrollChanged(ScrollChangedEventArgs e)
         {
             base.OnScrollChanged(e);

@@ -1,5 +1,6 @@
 namespace Telerik.Windows.Controls.RibbonView.Primitives
 {
+    using System.Collections.Specialized;
     using System.Windows;
 
     /// <summary>
@@ -7,5 +8,13 @@ namespace Telerik.Windows.Controls.RibbonView.Primitives
     /// </summary>
     public class ContextualGroupCollection : FreezableCollection<RadRibbonContextualGroup>
     {
+        /// <summary>
+        /// Raised when groups are added, removed or replaced.
+        /// </summary>
+        public event NotifyCollectionChangedEventHandler CollectionChanged
+        {
+            add { ((INotifyCollectionChanged)this).CollectionChanged += value; }
+            remove { ((INotifyCollectionChanged)this).CollectionChanged -= value; }
+        }
     }
 }
