@@ -161,6 +161,15 @@ namespace Telerik.Windows.Controls
             typeof(RadRibbonView));
 
         /// <summary>
+        /// Routed Event for SelectedTabChanged.
+        /// </summary>
+        public static readonly RoutedEvent SelectedTabChangedEvent = EventManager.RegisterRoutedEvent(
+            "SelectedTabChanged",
+            RoutingStrategy.Bubble,
+            typeof(EventHandler<RadRoutedEventArgs>),
+            typeof(RadRibbonView));
+
+        /// <summary>
         /// Routed Event for PreviewPopupOpened.
         /// </summary>
         public static readonly RoutedEvent PreviewPopupOpenedEvent = EventManager.RegisterRoutedEvent(
@@ -295,6 +304,21 @@ namespace Telerik.Windows.Controls
             remove
             {
                 this.RemoveHandler(HelpRequestedEvent, value);
+            }
+        }
+
+        /// <summary>
+        /// Occurs when another tab becomes the selected tab.
+        /// </summary>
+        public event EventHandler<RadRoutedEventArgs> SelectedTabChanged
+        {
+            add
+            {
+                this.AddHandler(SelectedTabChangedEvent, value);
+            }
+            remove
+            {
+                this.RemoveHandler(SelectedTabChangedEvent, value);
             }
         }
 
@@ -2601,6 +2625,7 @@ namespace Telerik.Windows.Controls
             if (view != null)
             {
                 view.ShowSelectedTab();
+                view.RaiseEvent(new Telerik.Windows.RadRoutedEventArgs(SelectedTabChangedEvent, view));
             }
         }
 
