@@ -61,21 +61,9 @@ namespace Telerik.Windows.Documents.Layout
         }
 
         /// <summary>
-        /// Gets whether the box is the first one of its line segment.
+        /// Gets or sets whether the box starts a line segment; the paragraph's measure sets it.
         /// </summary>
-        public bool IsStartOfLineSegment
-        {
-            get
-            {
-                if (this.LineSegmentInfo == null)
-                {
-                    return false;
-                }
-
-                InlineLayoutBox previous = this.GetPreviousSibling() as InlineLayoutBox;
-                return previous == null || previous.LineSegmentInfo != this.LineSegmentInfo;
-            }
-        }
+        public bool IsStartOfLineSegment { get; set; }
 
         public override bool IsContainerBox
         {
