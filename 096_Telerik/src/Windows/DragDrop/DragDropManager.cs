@@ -48,6 +48,39 @@ namespace Telerik.Windows.DragDrop
         }
 
         public DragDropEffects Effects { get; private set; }
+
+        /// <summary>
+        /// The data that was dragged.
+        /// </summary>
+        public object Data { get; internal set; }
+    }
+
+    /// <summary>
+    /// Reads dragged data back in the format it was given.
+    /// </summary>
+    public static class DragDropPayloadManager
+    {
+        /// <summary>
+        /// The data of the format (a type or a format name) from a WPF data object, or the dragged object
+        /// itself when it is of the type asked for; null when there is none of that format.
+        /// </summary>
+        public static object GetDataFromObject(object draggedData, object format)
+        {
+            Type type = format as Type;
+            IDataObject dataObject = draggedData as IDataObject;
+            if (dataObject == null)
+            {
+                return type != null && type.IsInstanceOfType(draggedData) ? draggedData : null;
+            }
+
+            if (type != null)
+            {
+                return dataObject.GetDataPresent(type) ? dataObject.GetData(type) : null;
+            }
+
+            string name = format as string;
+            return name != null && dataObject.GetDataPresent(name) ? dataObject.GetData(name) : null;
+        }
     }
 
     /// <summary>
@@ -155,6 +188,13 @@ namespace Telerik.Windows.DragDrop
 
         public static DragDropOperation DragOperation { get; private set; }
 
+        /// <summary>
+        /// How far the mouse must move across (and down) before a drag starts; the system distances unless set.
+        /// </summary>
+        public static double MinimumHorizontalDragDistance { get; set; } = SystemParameters.MinimumHorizontalDragDistance;
+
+        public static double MinimumVerticalDragDistance { get; set; } = SystemParameters.MinimumVerticalDragDistance;
+
         public static bool GetAllowDrag(DependencyObject element)
         {
             return (bool)element.GetValue(AllowDragProperty);
@@ -229,7 +269,7 @@ namespace Telerik.Windows.DragDrop
                 IsInTouchDrag = false;
             }
 
-            source.RaiseEvent(new DragDropCompletedEventArgs(DragDropCompletedEvent, source, effects));
+            source.RaiseEvent(new DragDropCompletedEventArgs(DragDropCompletedEvent, source, effects) { Data = data });
         }
 
         private static UIElement AsElement(DependencyObject element)
@@ -281,7 +321,7 @@ namespace Telerik.Windows.DragDrop
             }
 
             Vector moved = e.GetPosition(element) - start.Value;
-            if (Math.Abs(moved.X) < SystemParameters.MinimumHorizontalDragDistance && Math.Abs(moved.Y) < SystemParameters.MinimumVerticalDragDistance)
+            if (Math.Abs(moved.X) < MinimumHorizontalDragDistance && Math.Abs(moved.Y) < MinimumVerticalDragDistance)
             {
                 return;
             }
