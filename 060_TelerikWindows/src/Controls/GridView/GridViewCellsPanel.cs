@@ -501,7 +501,7 @@ namespace Telerik.Windows.Controls.GridView
             // when taller, or when the owning column is hidden.
             if (this.MinRowHeight == null)
             {
-                this.MinRowHeight = new Data.Pair<GridViewColumn, double>(gridViewColumn, cell.DesiredSize.Height);
+                this.MinRowHeight = new Telerik.Windows.Data.Pair<GridViewColumn, double>(gridViewColumn, cell.DesiredSize.Height);
             }
             else if (this.MinRowHeight.First != null && this.MinRowHeight.First.DisplayIndex == gridViewColumn.DisplayIndex)
             {
@@ -510,7 +510,7 @@ namespace Telerik.Windows.Controls.GridView
             else if (this.MinRowHeight.Second < cell.DesiredSize.Height ||
                     (this.MinRowHeight.First != null && !this.MinRowHeight.First.IsVisible))
             {
-                this.MinRowHeight = new Data.Pair<GridViewColumn, double>(gridViewColumn, cell.DesiredSize.Height);
+                this.MinRowHeight = new Telerik.Windows.Data.Pair<GridViewColumn, double>(gridViewColumn, cell.DesiredSize.Height);
             }
         }
 

@@ -16,7 +16,6 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Threading;
-using Telerik.Windows.Controls.GridView.Automation;
 using Telerik.Windows.Data;
 using Telerik.Windows.Input;
 using SelectionChangedEventArgs = System.Windows.Controls.SelectionChangedEventArgs;

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls.Decorators;
-using Telerik.Windows.Controls.GridView.Automation.Peers;
 using Telerik.Windows.Controls.GridView.DragDrop;
 using Telerik.Windows.Controls.GridView.Layouting;
 using Telerik.Windows.Controls.GridView.Reorderings;
@@ -102,7 +101,7 @@ namespace Telerik.Windows.Controls.GridView
                 {
                     // Clearing ItemsSource releases the row's link to this group's items. It
                     // happens only when both the element and the item have the expected types.
-                    groupRow.ClearValue(Telerik.Windows.Controls.DataControl.ItemsSourceProperty);
+                    groupRow.ClearValue(Telerik.Windows.Controls.BaseItemsControl.ItemsSourceProperty);
                 }
             }
 

@@ -115,7 +115,7 @@ namespace Telerik.Windows.Controls.GridView
 
         /// <summary>
         /// Null passes unchanged. Any other value is kept only when it is one of Columns; a foreign
-        /// column, or any column while Columns is null, becomes DataControl.UnsetValue.
+        /// column, or any column while Columns is null, becomes DependencyProperty.UnsetValue.
         /// </summary>
         private static object CurrentColumnCoerce(DependencyObject d, object baseValue)
         {
@@ -136,7 +136,7 @@ namespace Telerik.Windows.Controls.GridView
                 return baseValue;
             }
 
-            return Telerik.Windows.Controls.DataControl.UnsetValue;
+            return DependencyProperty.UnsetValue;
         }
 
         /// <summary>

@@ -3,6 +3,16 @@ using System;
 namespace Telerik.Windows.Controls.GridView
 {
     /// <summary>
+    /// Nested: each group is a row that holds its items; Flat: group headers, items and footers
+    /// are rows of one list.
+    /// </summary>
+    public enum GroupRenderMode
+    {
+        Nested,
+        Flat
+    }
+
+    /// <summary>
     /// What the grid does with an edited row when it loses focus.
     /// </summary>
     public enum ActionOnLostFocus
@@ -252,16 +262,6 @@ namespace Telerik.Windows.Controls
         GroupFooterCell,
         FooterRow,
         FooterCell
-    }
-
-    /// <summary>
-    /// Nested: each group is a row that holds its items; Flat: group headers, items and footers
-    /// are rows of one list.
-    /// </summary>
-    public enum GroupRenderMode
-    {
-        Nested,
-        Flat
     }
 
     /// <summary>
