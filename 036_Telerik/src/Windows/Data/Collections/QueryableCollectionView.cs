@@ -211,9 +211,9 @@ namespace Telerik.Windows.Data
             }
 
             IOrderedEnumerable<object> ordered = null;
-            var sortKeys = this.GroupDescriptors.OfType<GroupDescriptor>().Where(g => g.SortDirection.HasValue)
-                .Select(g => Tuple.Create(g.CreateValueGetter(this.elementType), g.SortDirection.Value))
-                .Concat(this.SortDescriptors.OfType<SortDescriptor>().Select(s => Tuple.Create(s.CreateValueGetter(this.elementType), s.SortDirection)));
+            var sortKeys = this.GroupDescriptors.Where(g => g.SortDirection.HasValue)
+                .Select(g => Tuple.Create(this.CreateKeyGetter(g.CreateGroupKeyExpression), g.SortDirection.Value))
+                .Concat(this.SortDescriptors.Select(s => Tuple.Create(this.CreateKeyGetter(s.CreateSortKeyExpression), s.SortDirection)));
             foreach (var key in sortKeys)
             {
                 var getter = key.Item1;
@@ -224,7 +224,7 @@ namespace Telerik.Windows.Data
             }
             List<object> result = (ordered ?? query).ToList();
 
-            List<GroupDescriptor> groupDescriptors = this.GroupDescriptors.OfType<GroupDescriptor>().ToList();
+            List<IGroupDescriptor> groupDescriptors = this.GroupDescriptors.ToList();
             if (groupDescriptors.Count > 0)
             {
                 this.groups = new ReadOnlyCollection<object>(this.CreateGroups(result, groupDescriptors, 0, null));
@@ -237,19 +237,29 @@ namespace Telerik.Windows.Data
         /// Groups the items by the descriptor at <paramref name="index"/>; each group holds the
         /// groups of the next descriptor, and those of the last descriptor hold the items.
         /// </summary>
-        private List<object> CreateGroups(IEnumerable<object> items, List<GroupDescriptor> descriptors, int index, QueryableCollectionViewGroup parent)
+        private List<object> CreateGroups(IEnumerable<object> items, List<IGroupDescriptor> descriptors, int index, QueryableCollectionViewGroup parent)
         {
-            GroupDescriptor descriptor = descriptors[index];
-            var getter = descriptor.CreateValueGetter(this.elementType);
+            IGroupDescriptor descriptor = descriptors[index];
+            var getter = this.CreateKeyGetter(descriptor.CreateGroupKeyExpression);
+            var memberDescriptor = descriptor as GroupDescriptor;
             var groups = new List<object>();
             foreach (var itemsWithKey in items.GroupBy(getter))
             {
                 var children = new List<object>();
-                var group = new QueryableCollectionViewGroup(itemsWithKey.Key, children, parent, descriptor.AggregateFunctions);
+                var group = new QueryableCollectionViewGroup(itemsWithKey.Key, children, parent, memberDescriptor != null ? memberDescriptor.AggregateFunctions : null);
                 children.AddRange(index + 1 < descriptors.Count ? this.CreateGroups(itemsWithKey, descriptors, index + 1, group) : itemsWithKey);
                 groups.Add(group);
             }
             return groups;
+        }
+
+        /// <summary>
+        /// Compiles the key a descriptor makes for an item into a function of the item.
+        /// </summary>
+        private Func<object, object> CreateKeyGetter(Func<ParameterExpression, Expression> createKeyExpression)
+        {
+            ParameterExpression item = Expression.Parameter(this.elementType, "item");
+            return (Func<object, object>)BindingToExpressionHelper.CreateUntypedMemberAccessFunc(Expression.Lambda(createKeyExpression(item), item));
         }
 
         private void OnDescriptorsChanged(object sender, NotifyCollectionChangedEventArgs e)

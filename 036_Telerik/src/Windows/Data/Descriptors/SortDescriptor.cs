@@ -12,11 +12,21 @@ namespace Telerik.Windows.Data
     public interface ISortDescriptor : INotifyPropertyChanged
     {
         ListSortDirection SortDirection { get; set; }
+
+        /// <summary>
+        /// The key the items are sorted by, read from the item the parameter stands for.
+        /// </summary>
+        Expression CreateSortKeyExpression(ParameterExpression itemExpression);
     }
 
     public interface IGroupDescriptor : INotifyPropertyChanged
     {
         ListSortDirection? SortDirection { get; set; }
+
+        /// <summary>
+        /// The key the items are grouped by, read from the item the parameter stands for.
+        /// </summary>
+        Expression CreateGroupKeyExpression(ParameterExpression itemExpression);
     }
 
     /// <summary>
@@ -32,6 +42,16 @@ namespace Telerik.Windows.Data
         {
             get { return this.member; }
             set { this.member = value; this.OnPropertyChanged("Member"); }
+        }
+
+        /// <summary>
+        /// The value of Member of the item the parameter stands for.
+        /// </summary>
+        protected Expression CreateMemberAccessExpression(ParameterExpression itemExpression)
+        {
+            var builder = ExpressionBuilderFactory.MemberAccess(itemExpression.Type, null, this.Member);
+            builder.ParameterExpression = itemExpression;
+            return builder.CreateMemberAccessExpression();
         }
 
         internal Func<object, object> CreateValueGetter(Type elementType)
@@ -60,6 +80,11 @@ namespace Telerik.Windows.Data
             get { return this.sortDirection; }
             set { this.sortDirection = value; this.OnPropertyChanged("SortDirection"); }
         }
+
+        public Expression CreateSortKeyExpression(ParameterExpression itemExpression)
+        {
+            return this.CreateMemberAccessExpression(itemExpression);
+        }
     }
 
     public class GroupDescriptor : MemberDescriptorBase, IGroupDescriptor
@@ -86,6 +111,16 @@ namespace Telerik.Windows.Data
         {
             get { return this.sortDirection; }
             set { this.sortDirection = value; this.OnPropertyChanged("SortDirection"); }
+        }
+
+        Expression IGroupDescriptor.CreateGroupKeyExpression(ParameterExpression itemExpression)
+        {
+            return this.CreateGroupKeyExpression(itemExpression);
+        }
+
+        protected virtual Expression CreateGroupKeyExpression(ParameterExpression parameterExpression)
+        {
+            return this.CreateMemberAccessExpression(parameterExpression);
         }
     }
 
