@@ -318,14 +318,228 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// The grid's own list of its columns, in declaration order, with their display-order offsets.
     /// </summary>
-    internal partial class GridViewColumnCollectionInternal
+    internal partial class GridViewColumnCollectionInternal : GridViewColumnCollection
     {
+        private readonly List<int> displayIndexes = new List<int>();
+        private IndexStorage indexStorage;
+        private double? averageColumnWidth;
+
         public GridViewColumnCollectionInternal(GridViewDataControl owner)
         {
             this.Owner = owner;
         }
 
         public GridViewDataControl Owner { get; private set; }
+
+        /// <summary>
+        /// Column index by display index: with [2, 0, 1], the column at 2 is shown first.
+        /// </summary>
+        public List<int> DisplayIndexes
+        {
+            get { return this.displayIndexes; }
+        }
+
+        public bool DisplayIndexesCreated { get; private set; }
+
+        /// <summary>
+        /// Set while star widths wait to be worked out from the viewport.
+        /// </summary>
+        public bool ColumnWidthsCalculationPending { get; private set; }
+
+        public bool RecreateColumnsBlockListForVirtualizedRows { get; set; }
+
+        public bool RecreateColumnsBlockListForNonVirtualizedRows { get; set; }
+
+        public int FirstVisibleDisplayIndex
+        {
+            get
+            {
+                this.EnsureDisplayIndexes();
+                return Enumerable.Range(0, this.displayIndexes.Count).Where(i => this[this.displayIndexes[i]].IsVisible).DefaultIfEmpty(-1).First();
+            }
+        }
+
+        public int LastVisibleDisplayIndex
+        {
+            get
+            {
+                this.EnsureDisplayIndexes();
+                return Enumerable.Range(0, this.displayIndexes.Count).Where(i => this[this.displayIndexes[i]].IsVisible).DefaultIfEmpty(-1).Last();
+            }
+        }
+
+        /// <summary>
+        /// The widths of the columns in display order (0 for hidden ones), for offsets.
+        /// </summary>
+        public IndexStorage IndexStorage
+        {
+            get
+            {
+                if (this.indexStorage == null)
+                {
+                    this.EnsureDisplayIndexes();
+                    this.indexStorage = new IndexStorage(this.Count, 0);
+                    for (int i = 0; i < this.displayIndexes.Count; i++)
+                    {
+                        GridViewColumn column = this[this.displayIndexes[i]];
+                        this.indexStorage.Update(i, column.IsVisible && !double.IsNaN(column.ActualWidth) ? column.ActualWidth : 0);
+                    }
+                }
+
+                return this.indexStorage;
+            }
+        }
+
+        /// <summary>
+        /// The mean width of the visible columns that have one.
+        /// </summary>
+        internal double AverageColumnWidth
+        {
+            get
+            {
+                if (!this.averageColumnWidth.HasValue)
+                {
+                    var widths = this.Where(c => c.IsVisible && !double.IsNaN(c.ActualWidth)).Select(c => c.ActualWidth).ToList();
+                    this.averageColumnWidth = widths.Count > 0 ? widths.Average() : 0;
+                }
+
+                return this.averageColumnWidth.Value;
+            }
+        }
+
+        /// <summary>
+        /// Gives each column without a display index the first free one, in declaration order,
+        /// and builds the map from display index to column index.
+        /// </summary>
+        public void InitializeDisplayIndexes()
+        {
+            var taken = new HashSet<int>(this.Select(c => c.DisplayIndex).Where(i => i >= 0 && i < this.Count));
+            int next = 0;
+            foreach (GridViewColumn column in this.Where(c => c.DisplayIndex < 0 || c.DisplayIndex >= this.Count).ToList())
+            {
+                while (taken.Contains(next))
+                {
+                    next++;
+                }
+
+                column.DisplayIndex = next;
+                taken.Add(next);
+            }
+
+            this.displayIndexes.Clear();
+            this.displayIndexes.AddRange(Enumerable.Range(0, this.Count).OrderBy(i => this[i].DisplayIndex).ThenBy(i => i));
+            this.DisplayIndexesCreated = true;
+            this.indexStorage = null;
+        }
+
+        public void ClearDisplayIndexMap()
+        {
+            this.displayIndexes.Clear();
+            this.DisplayIndexesCreated = false;
+            this.indexStorage = null;
+        }
+
+        public GridViewColumn ColumnFromDisplayIndex(int displayIndex)
+        {
+            this.EnsureDisplayIndexes();
+            return this[this.displayIndexes[displayIndex]];
+        }
+
+        /// <summary>
+        /// A display index must name a slot of the columns (-1 leaves it to be assigned).
+        /// </summary>
+        public void CheckDisplayIndex(GridViewColumn column, int displayIndex)
+        {
+            if (displayIndex < -1 || displayIndex >= this.Count)
+            {
+                throw new ArgumentOutOfRangeException("displayIndex", string.Format("The DisplayIndex of column {0} must be between -1 and {1}.", column != null ? column.UniqueName : null, this.Count - 1));
+            }
+        }
+
+        public void InvalidateAverageColumnWidth()
+        {
+            this.averageColumnWidth = null;
+        }
+
+        /// <summary>
+        /// Column widths or visibility changed: offsets are worked out again, and with
+        /// <paramref name="invalidateDisplayIndexes"/> the display order too.
+        /// </summary>
+        public void InvalidateColumn(bool invalidateDisplayIndexes)
+        {
+            this.indexStorage = null;
+            this.averageColumnWidth = null;
+            if (invalidateDisplayIndexes && this.DisplayIndexesCreated)
+            {
+                this.InitializeDisplayIndexes();
+            }
+        }
+
+        public void InvalidateColumnWidthsCalculation()
+        {
+            this.ColumnWidthsCalculationPending = true;
+            this.indexStorage = null;
+        }
+
+        /// <summary>
+        /// Star columns share what the other visible columns leave of the available width, in
+        /// proportion to their stars and within their minimum and maximum widths.
+        /// </summary>
+        public void SetColumnWidthsOnAvailableSpaceChange(double deltaWidth, double availableWidth)
+        {
+            var visible = this.Where(c => c.IsVisible).ToList();
+            var stars = visible.Where(c => c.Width.IsStar).ToList();
+            double used = visible.Except(stars).Sum(c => double.IsNaN(c.ActualWidth) ? 0 : c.ActualWidth);
+            double starTotal = stars.Sum(c => c.Width.Value);
+            double left = Math.Max(0, availableWidth - used);
+            foreach (GridViewColumn column in stars)
+            {
+                double width = starTotal > 0 ? left * column.Width.Value / starTotal : 0;
+                column.ActualWidth = Math.Max(column.MinWidth, Math.Min(column.MaxWidth, width));
+            }
+
+            this.ColumnWidthsCalculationPending = false;
+            this.indexStorage = null;
+            this.averageColumnWidth = null;
+        }
+
+        /// <summary>
+        /// A property of the grid that columns take on (such as the column width) changed: the
+        /// columns take it again and offsets are worked out anew.
+        /// </summary>
+        public void NotifyPropertyChanged(DependencyObject d, string propertyName, DependencyPropertyChangedEventArgs e, UpdateTarget target)
+        {
+            if (d != this.Owner)
+            {
+                return;
+            }
+
+            foreach (GridViewColumn column in this.ToList())
+            {
+                column.UpdateProperties();
+            }
+
+            this.InvalidateColumn(false);
+        }
+
+        protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            this.indexStorage = null;
+            if (this.DisplayIndexesCreated)
+            {
+                this.InitializeDisplayIndexes();
+            }
+
+            base.OnCollectionChanged(e);
+        }
+
+        private void EnsureDisplayIndexes()
+        {
+            if (!this.DisplayIndexesCreated || this.displayIndexes.Count != this.Count)
+            {
+                this.InitializeDisplayIndexes();
+            }
+        }
     }
 
     /// <summary>
