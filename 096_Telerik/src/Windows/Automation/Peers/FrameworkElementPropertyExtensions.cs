@@ -39,6 +39,32 @@ namespace Telerik.Windows.Automation.Peers
         }
 
         /// <summary>
+        /// The control properties and the number of items of an items control.
+        /// </summary>
+        public static List<PropertyValuePair> ListItemsControlProperties(this ItemsControl control)
+        {
+            var list = control.ListControlProperties();
+            if (control != null)
+            {
+                list.Add(new PropertyValuePair("ItemsCount", control.Items.Count));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The content control properties and the header of a headered content control.
+        /// </summary>
+        public static List<PropertyValuePair> ListHeaderedContentControlProperties(this HeaderedContentControl control)
+        {
+            var list = control.ListContentControlProperties();
+            if (control != null)
+            {
+                list.Add(new PropertyValuePair("Header", control.Header));
+            }
+            return list;
+        }
+
+        /// <summary>
         /// The control properties, the header and the number of items of a headered items control.
         /// </summary>
         public static List<PropertyValuePair> ListHeaderedItemsControlProperties(this HeaderedItemsControl control)
