@@ -16,8 +16,8 @@ using Telerik.Windows.Controls.LayoutControl;
 using Telerik.Windows.Controls.LayoutControl.Serialization;
 using Telerik.Windows.DragDrop;
 using System.Windows.Threading;
-using DragEventArgs = Telerik.Windows.DragDrop.DragEventArgs;
-using DragEventHandler = Telerik.Windows.DragDrop.DragEventHandler;
+using DragEventArgs = System.Windows.DragEventArgs;
+using DragEventHandler = System.Windows.DragEventHandler;
 
 namespace Telerik.Windows.Controls
 {
@@ -1125,7 +1125,7 @@ namespace Telerik.Windows.Controls
         /// A drag that started elsewhere carrying a hierarchical node proxy is adopted as a layout
         /// drag of the proxy's original element.
         /// </summary>
-        private void OnDragEnter(object sender, Telerik.Windows.DragDrop.DragEventArgs e)
+        private void OnDragEnter(object sender, DragEventArgs e)
         {
             if (this.dragDropInfo == null)
             {

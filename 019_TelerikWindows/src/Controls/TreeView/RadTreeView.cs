@@ -29,6 +29,12 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty IsLineEnabledProperty =
             DependencyProperty.Register("IsLineEnabled", typeof(bool), typeof(RadTreeView), new PropertyMetadata(false));
 
+        /// <summary>
+        /// What separates the steps of a path to an item (see <see cref="SelectItemByPath"/>).
+        /// </summary>
+        public static readonly DependencyProperty PathSeparatorProperty =
+            DependencyProperty.Register("PathSeparator", typeof(string), typeof(RadTreeView), new PropertyMetadata("\\"));
+
         public static readonly new DependencyProperty SelectedItemProperty =
             DependencyProperty.Register("SelectedItem", typeof(object), typeof(RadTreeView), new PropertyMetadata(null, OnSelectedItemChanged));
 
@@ -147,6 +153,51 @@ namespace Telerik.Windows.Controls
         {
             get { return this.GetValue(SelectedItemProperty); }
             set { this.SetValue(SelectedItemProperty, value); }
+        }
+
+        public string PathSeparator
+        {
+            get { return (string)this.GetValue(PathSeparatorProperty); }
+            set { this.SetValue(PathSeparatorProperty, value); }
+        }
+
+        /// <summary>
+        /// Selects the item the path leads to: each step is the text (TextSearch.TextPath member) of an item
+        /// among the children of the item before it; the items on the way are expanded so their children
+        /// exist. A step that matches no item selects nothing.
+        /// </summary>
+        public void SelectItemByPath(string path, string separator)
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                return;
+            }
+
+            ItemsControl parent = this;
+            object found = null;
+            foreach (string step in path.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                if (found != null)
+                {
+                    TreeViewItem container = parent.ItemContainerGenerator.ContainerFromItem(found) as TreeViewItem;
+                    if (container == null)
+                    {
+                        return;
+                    }
+
+                    container.IsExpanded = true;
+                    container.UpdateLayout();
+                    parent = container;
+                }
+
+                found = parent.Items.Cast<object>().FirstOrDefault(item => TextSearch.GetPrimaryTextFromItem(this, item) == step);
+                if (found == null)
+                {
+                    return;
+                }
+            }
+
+            this.SelectedItem = found;
         }
 
         /// <summary>
