@@ -7,3 +7,5 @@ using System.Runtime.CompilerServices;
 // The framework tests connect browsers and command processors of their own through the Manager's internal
 // connect members.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Tests")]
+
+[assembly: InternalsVisibleTo("ArtOfTest.WpfExtension")]

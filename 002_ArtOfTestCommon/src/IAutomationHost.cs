@@ -60,5 +60,20 @@ namespace ArtOfTest.Common
         /// <summary>Takes a screenshot of this host</summary>
         /// <returns>Screenshot or null if the host doesn't support it</returns>
         Bitmap Capture();
+
+        /// <summary>
+        /// Refuses a mouse location that the host can't take (e.g. outside its content).
+        /// </summary>
+        void ValidateMouseLocation(Point point);
+
+        /// <summary>
+        /// Brings the host's window to the front; true when it got the focus.
+        /// </summary>
+        bool SetWindowFocus();
+
+        /// <summary>
+        /// The host window's rectangle in screen coordinates.
+        /// </summary>
+        Rectangle GetWindowRectangle();
     }
 }

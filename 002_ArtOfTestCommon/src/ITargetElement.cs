@@ -96,5 +96,15 @@ namespace ArtOfTest.Common
 
         TechnologyType TechnologyType { get; }
         Bitmap Capture();
+
+        /// <summary>
+        /// The element's image with the OS version it was taken on.
+        /// </summary>
+        ElementImage CaptureImage();
+
+        /// <summary>
+        /// A short text that names the element to a user.
+        /// </summary>
+        string GetStringPresentation();
     }
 }

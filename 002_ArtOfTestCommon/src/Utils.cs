@@ -189,6 +189,28 @@ namespace ArtOfTest.Common
             rect = Rectangle.Round(scaled);
         }
 
+        /// <summary>
+        /// A DPI-aware window reports physical pixels; for such a window the rectangle is brought
+        /// to logical pixels by the primary monitor's scale (the system DPI that input uses).
+        /// </summary>
+        internal static void AdjustRectViaPrimaryMonitorScaleFactorForDpiAwareWindows(ref Rectangle rect, IntPtr hwnd)
+        {
+            if (hwnd == IntPtr.Zero || !Telerik.TestingFramework.Interop.Win32.USER32.IsProcessDPIAware())
+            {
+                return;
+            }
+            float scale = ArtOfTest.WebAii.Core.DesktopScaling.MonitorUtils.GetPrimaryMonitorScale();
+            rect = Rectangle.Round(new RectangleF(rect.X / scale, rect.Y / scale, rect.Width / scale, rect.Height / scale));
+        }
+
+        /// <summary>
+        /// The scale factor (1.0 for 100%) of a monitor.
+        /// </summary>
+        internal static float GetMonitorScaleFactor(Telerik.TestingFramework.Interop.Win32.HMONITOR monitor)
+        {
+            return ArtOfTest.WebAii.Core.DesktopScaling.MonitorUtils.GetScaleFactorForMonitor(monitor);
+        }
+
         private static float GetWindowMonitorScale(IntPtr hwnd)
         {
             Rectangle windowRect = new Window(hwnd).Rectangle;

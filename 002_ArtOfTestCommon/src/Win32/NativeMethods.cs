@@ -10,6 +10,18 @@ namespace ArtOfTest.Common.Win32.NativeMethods
 
     public delegate bool EnumWindowsProc(IntPtr hwnd, int lParam);
 
+    /// <summary>
+    /// The payload of WM_COPYDATA: a number and a string handed from another process.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct COPYDATASTRUCT
+    {
+        public IntPtr dwData;
+        public int cbData;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string lpData;
+    }
+
     public delegate bool EnumThreadProc(IntPtr hwnd, IntPtr lParam);
 
     public delegate void WinEventProc(IntPtr hWinEventHook, AccessibleEvents accEvent, IntPtr hwnd, int idObject, int idChild, uint dwEventThread, uint dwmsEventTime);
@@ -156,6 +168,9 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         public static extern bool EnumWindows(EnumWindowsProc lpEnumFunc, IntPtr lParam);
 
         [DllImport("user32.dll")]
+        public static extern IntPtr GetForegroundWindow();
+
+        [DllImport("user32.dll")]
         public static extern bool EnumChildWindows(IntPtr hWndParent, EnumWindowsProc lpEnumFunc, IntPtr lParam);
 
         /// <summary>
@@ -238,6 +253,8 @@ namespace ArtOfTest.Common.Win32.NativeMethods
 
         [DllImport("user32.dll")]
         public static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+        public const int WM_COPYDATA = 0x004A;
 
         [DllImport("user32.dll", EntryPoint = "RegisterWindowMessageW", CharSet = CharSet.Unicode)]
         public static extern uint RegisterWindowMessage(string lpString);

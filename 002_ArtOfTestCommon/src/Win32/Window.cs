@@ -87,6 +87,23 @@ namespace ArtOfTest.Common.Win32
         }
 
         /// <summary>
+        /// The screen rectangle given relative to this window's top-left corner.
+        /// </summary>
+        public Rectangle MakeRelative(Rectangle screenRectangle)
+        {
+            Rectangle window = Rectangle;
+            return new Rectangle(screenRectangle.X - window.X, screenRectangle.Y - window.Y, screenRectangle.Width, screenRectangle.Height);
+        }
+
+        /// <summary>
+        /// Whether this is the window the user works in now.
+        /// </summary>
+        public bool IsForegroundWindow
+        {
+            get { return NativeMethods.User32.GetForegroundWindow() == _handle; }
+        }
+
+        /// <summary>
         /// The direct child windows.
         /// </summary>
         public WindowCollection Children

@@ -726,6 +726,36 @@ namespace ArtOfTest.Common.Win32
         }
 
         /// <summary>
+        /// Loads a managed agent into the thread that owns the window: the connector is hooked into
+        /// that thread and, through a WM_COPYDATA whose wParam is the LoadCLR message id, asked to
+        /// start the .NET runtime there and call the agent's static "int method(string argument)".
+        /// The data is "assemblyPath|typeName|methodName|argument".
+        /// </summary>
+        internal static void LoadAgent(IntPtr handle, string assemblyPath, string typeName, string methodName, string argument)
+        {
+            IntPtr hookId = IntPtr.Zero;
+            Attach(ref handle, false, false, ref hookId);
+
+            NativeMethods.COPYDATASTRUCT data = new NativeMethods.COPYDATASTRUCT();
+            data.lpData = string.Join("|", assemblyPath, typeName, methodName, argument);
+            data.cbData = (data.lpData.Length + 1) * 2;
+            IntPtr lParam = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(NativeMethods.COPYDATASTRUCT)));
+            try
+            {
+                Marshal.StructureToPtr(data, lParam, false);
+                TraceInfo.Window.WriteLine("Loading the agent " + assemblyPath + " into window " + handle.ToString());
+                // SendMessage returns once the hooked thread has run the agent's entry point.
+                NativeMethods.User32.SendMessage(handle, NativeMethods.User32.WM_COPYDATA, new IntPtr(_loadCLRMsg), lParam);
+            }
+            finally
+            {
+                Marshal.DestroyStructure(lParam, typeof(NativeMethods.COPYDATASTRUCT));
+                Marshal.FreeHGlobal(lParam);
+                UnAttach(hookId);
+            }
+        }
+
+        /// <summary>
         /// Unhooks from an existing hook.
         /// </summary>
         internal static void UnAttach(IntPtr hookId)

@@ -121,6 +121,19 @@ namespace ArtOfTest.WebAii.Core
             _browser.Action(BrowserActionType.ScrollToVisible, scrollType.ToString(), ElementIdMessageFactory.Create(targetElement), false, false);
         }
 
+        /// <summary>
+        /// Hands a custom assembly to the browser's XAML plug-ins: the stream is written to a
+        /// temporary file whose path the browser is told to load.
+        /// </summary>
+        public virtual void AddCustomSilverlightAssembly(string assemblyName, System.IO.MemoryStream assembly)
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ArtOfTestAssemblies");
+            System.IO.Directory.CreateDirectory(folder);
+            string path = System.IO.Path.Combine(folder, assemblyName);
+            System.IO.File.WriteAllBytes(path, assembly.ToArray());
+            _browser.Action(BrowserActionType.LoadAssembly, path, null, false, false);
+        }
+
         public void Focus(Element targetElement)
         {
             InvokeEvent(targetElement, ScriptEventType.OnFocus);

@@ -91,6 +91,23 @@ namespace ArtOfTest.WebAii.Core
             get { return _manager; }
         }
 
+        /// <summary>
+        /// Marks the steps run in this browser (and the XAML applications it hosts); made on first use.
+        /// </summary>
+        public virtual ArtOfTest.WebAii.Win32.Annotator Annotator
+        {
+            get { return _annotator ?? (_annotator = new ArtOfTest.WebAii.Win32.Annotator(_manager)); }
+        }
+        private ArtOfTest.WebAii.Win32.Annotator _annotator;
+
+        /// <summary>
+        /// The desktop (mouse and keyboard) of this browser's manager.
+        /// </summary>
+        public Desktop Desktop
+        {
+            get { return _manager.Desktop; }
+        }
+
         public IntPtr Hwnd
         {
             get { return _hwnd; }
@@ -342,6 +359,16 @@ namespace ArtOfTest.WebAii.Core
         public virtual bool ContainsRectangle(Rectangle rectangle)
         {
             return ContentRectangle.Contains(rectangle);
+        }
+
+        public virtual bool ContainsPoint(Point point)
+        {
+            return ContentRectangle.Contains(point);
+        }
+
+        public void ResizeContent(int x, int y, int width, int height)
+        {
+            ResizeContent(new Rectangle(x, y, width, height));
         }
 
         public virtual void EnableResponsiveWebMode(bool enable)
@@ -661,6 +688,28 @@ namespace ArtOfTest.WebAii.Core
         {
             Window w = Window;
             return w == null ? null : w.GetBitmap();
+        }
+
+        public void ValidateMouseLocation(System.Drawing.Point point)
+        {
+            _manager.Desktop.ValidateMouseLocationIfNeeded(point);
+        }
+
+        public bool SetWindowFocus()
+        {
+            Window w = Window;
+            if (w == null)
+            {
+                return false;
+            }
+            w.SetActive();
+            return true;
+        }
+
+        public Rectangle GetWindowRectangle()
+        {
+            Window w = Window;
+            return w == null ? Rectangle.Empty : w.Rectangle;
         }
 
         public ITargetElement LocateInHost(string[] expression)

@@ -39,6 +39,15 @@ namespace ArtOfTest.WebAii.Core
         }
 
         /// <summary>
+        /// Marks the steps run on the desktop (made on first use).
+        /// </summary>
+        public Annotator Annotator
+        {
+            get { return _annotator ?? (_annotator = new Annotator(_manager)); }
+        }
+        private Annotator _annotator;
+
+        /// <summary>
         /// The active browser when it is DevTools-managed, else the last such browser connected.
         /// </summary>
         internal Browser LastActiveCDPManagedBrowser

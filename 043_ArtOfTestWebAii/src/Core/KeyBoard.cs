@@ -77,6 +77,15 @@ namespace ArtOfTest.WebAii.Win32
         }
 
         /// <summary>
+        /// Types the text, holding each key holdTime milliseconds. The keys are sent as Unicode
+        /// characters, which also covers supportUnicode false.
+        /// </summary>
+        public void TypeText(string text, int delayBetweenKeypresses, int holdTime, bool supportUnicode)
+        {
+            TypeTextUnicodeInt(text, delayBetweenKeypresses, holdTime);
+        }
+
+        /// <summary>
         /// Sends one key down or up; modifier flags on the key are ignored here.
         /// </summary>
         protected virtual void PressOrReleaseKey(Keys key, bool release = false)

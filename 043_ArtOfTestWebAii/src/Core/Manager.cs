@@ -126,6 +126,8 @@ namespace ArtOfTest.WebAii.Core
             }
             _disposed = true;
 
+            DisposeApplications();
+
             foreach (Browser browser in Browsers)
             {
                 try

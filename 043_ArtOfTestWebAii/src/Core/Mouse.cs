@@ -48,9 +48,92 @@ namespace ArtOfTest.WebAii.Win32
             ClickImpl(MouseClickType.Wheel, x, y, delta);
         }
 
+        /// <summary>
+        /// Turns the wheel delta clicks where the pointer is: Forward/Up scroll the content up,
+        /// Backward/Down scroll it down, Left/Right turn the horizontal wheel.
+        /// </summary>
+        public void TurnWheel(int delta, ArtOfTest.WebAii.Core.MouseWheelTurnDirection direction)
+        {
+            int amount = delta * WheelClick;
+            switch (direction)
+            {
+                case ArtOfTest.WebAii.Core.MouseWheelTurnDirection.Backward:
+                case ArtOfTest.WebAii.Core.MouseWheelTurnDirection.Down:
+                    mouse_event(Wheel, 0, 0, -amount, UIntPtr.Zero);
+                    break;
+                case ArtOfTest.WebAii.Core.MouseWheelTurnDirection.Left:
+                    mouse_event(HorizontalWheel, 0, 0, -amount, UIntPtr.Zero);
+                    break;
+                case ArtOfTest.WebAii.Core.MouseWheelTurnDirection.Right:
+                    mouse_event(HorizontalWheel, 0, 0, amount, UIntPtr.Zero);
+                    break;
+                default:
+                    mouse_event(Wheel, 0, 0, amount, UIntPtr.Zero);
+                    break;
+            }
+            _desktop.AutoRefreshDomIfNeeded();
+        }
+
         public void HoverOver(Point point)
         {
             HoverOver(point.X, point.Y);
+        }
+
+        /// <summary>
+        /// Hovers over the center of the rectangle.
+        /// </summary>
+        public void HoverOver(Rectangle rectangle)
+        {
+            HoverOver(CalculateOffset(rectangle, Point.Empty, ArtOfTest.Common.OffsetReference.AbsoluteCenter));
+        }
+
+        /// <summary>
+        /// Hovers over the point at offset from the reference point of the rectangle.
+        /// </summary>
+        public void HoverOver(Rectangle rectangle, Point offset, ArtOfTest.Common.OffsetReference reference)
+        {
+            HoverOver(CalculateOffset(rectangle, offset, reference));
+        }
+
+        /// <summary>
+        /// The screen point at offset from a reference point of the rectangle (a corner, the middle
+        /// of a side or the center); the offset is added to it.
+        /// </summary>
+        public static Point CalculateOffset(Rectangle rectangle, Point offset, ArtOfTest.Common.OffsetReference reference)
+        {
+            int x;
+            int y;
+            switch (reference)
+            {
+                case ArtOfTest.Common.OffsetReference.BottomLeftCorner:
+                    x = rectangle.Left; y = rectangle.Bottom;
+                    break;
+                case ArtOfTest.Common.OffsetReference.TopRightCorner:
+                    x = rectangle.Right; y = rectangle.Top;
+                    break;
+                case ArtOfTest.Common.OffsetReference.BottomRightCorner:
+                    x = rectangle.Right; y = rectangle.Bottom;
+                    break;
+                case ArtOfTest.Common.OffsetReference.TopCenter:
+                    x = rectangle.Left + rectangle.Width / 2; y = rectangle.Top;
+                    break;
+                case ArtOfTest.Common.OffsetReference.RightCenter:
+                    x = rectangle.Right; y = rectangle.Top + rectangle.Height / 2;
+                    break;
+                case ArtOfTest.Common.OffsetReference.LeftCenter:
+                    x = rectangle.Left; y = rectangle.Top + rectangle.Height / 2;
+                    break;
+                case ArtOfTest.Common.OffsetReference.BottomCenter:
+                    x = rectangle.Left + rectangle.Width / 2; y = rectangle.Bottom;
+                    break;
+                case ArtOfTest.Common.OffsetReference.AbsoluteCenter:
+                    x = rectangle.Left + rectangle.Width / 2; y = rectangle.Top + rectangle.Height / 2;
+                    break;
+                default:
+                    x = rectangle.Left; y = rectangle.Top;
+                    break;
+            }
+            return new Point(x + offset.X, y + offset.Y);
         }
 
         public void Move(Point from, Point to)
@@ -172,6 +255,8 @@ namespace ArtOfTest.WebAii.Win32
         private const int MiddleDown = 0x0020;
         private const int MiddleUp = 0x0040;
         private const int Wheel = 0x0800;
+        private const int HorizontalWheel = 0x1000;
+        private const int WheelClick = 120;
 
         [StructLayout(LayoutKind.Sequential)]
         private struct CURSORINFO

@@ -76,9 +76,9 @@ namespace ArtOfTest.WebAii.DesktopAutomation
             return null;
         }
 
-        internal IEnumerable<DesktopElement> AllByMatch(Func<DesktopElement, bool> match, int maxDepth)
+        internal IEnumerable<DesktopElement> AllByMatch(Func<DesktopElement, bool> match, int maxLevelDepth)
         {
-            return EnumMatches(element, 0, maxDepth, match);
+            return EnumMatches(element, 0, maxLevelDepth, match);
         }
 
         #endregion

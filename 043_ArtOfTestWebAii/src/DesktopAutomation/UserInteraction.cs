@@ -8,7 +8,6 @@ using ArtOfTest.WebAii.DesktopAutomation.Controls;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Win32;
-using ArtOfTest.WebAii.Design;
 
 namespace ArtOfTest.WebAii.DesktopAutomation
 {

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.ActiveCore;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Silverlight;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
@@ -18,6 +17,13 @@ using Point = ArtOfTest.WebAii.Silverlight.UI.Point;
 using Size = ArtOfTest.WebAii.Silverlight.UI.Size;
 using Brush = ArtOfTest.WebAii.Silverlight.UI.Brush;
 using RectangleF = System.Drawing.RectangleF;
+using Rectangle = System.Drawing.Rectangle;
+using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+using HorizontalAlignment = ArtOfTest.WebAii.Silverlight.UI.HorizontalAlignment;
+using VerticalAlignment = ArtOfTest.WebAii.Silverlight.UI.VerticalAlignment;
+using Thickness = ArtOfTest.WebAii.Silverlight.UI.Thickness;
+using Geometry = ArtOfTest.WebAii.Silverlight.UI.Geometry;
+using Transform = ArtOfTest.WebAii.Silverlight.UI.Transform;
 
 namespace ArtOfTest.WebAii.Silverlight
 {
@@ -557,7 +563,7 @@ namespace ArtOfTest.WebAii.Silverlight
             get
             {
                 StringBuilder result = new StringBuilder();
-                if (ParsedElement.ParsingType == ParsingType.Literal)
+                if (ParsedElement.ParsingType == ParsedElementType.TextLiteral)
                 {
                     // Xaml literal content is demangled.
                     if (_demangledTextContent == null)
@@ -575,7 +581,7 @@ namespace ArtOfTest.WebAii.Silverlight
                 // no separator.
                 foreach (FrameworkElement child in _children)
                 {
-                    if (child.ParsedElement.ParsingType == ParsingType.Literal)
+                    if (child.ParsedElement.ParsingType == ParsedElementType.TextLiteral)
                     {
                         result.Append(child.ParsedElement.ToString());
                     }
@@ -1596,7 +1602,7 @@ namespace ArtOfTest.WebAii.Silverlight
             // call.
             if (_hashCode == 0)
             {
-                if (_parsedElement.ParsingType == ParsingType.Literal)
+                if (_parsedElement.ParsingType == ParsedElementType.TextLiteral)
                 {
                     // Literal elements are generated from one instance, so the same hashcode is prepared for them to avoid 
                     // duplicates in cache.
@@ -2130,6 +2136,19 @@ namespace ArtOfTest.WebAii.Silverlight
         public T GetProperty<T>(string name)
         {
             return (T)GetProperty(GetAutomationProperty(name));
+        }
+
+        /// <summary>
+        /// Reads the property and converts the value to T (e.g. a double sent as an int).
+        /// </summary>
+        public T GetProperty<T>(AutomationProperty property)
+        {
+            object value = GetProperty(property);
+            if (value is T)
+            {
+                return (T)value;
+            }
+            return (T)Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>

@@ -5,6 +5,7 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Xaml;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace ArtOfTest.WebAii.Silverlight {
     /// <summary>

@@ -9,7 +9,6 @@ namespace UI
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.Common;
-    using ArtOfTest.Common.UIAutomation;
     /// <summary>
     /// Wrapper for a Silverlight navigation Frame. Each value is read from or written to the live
     /// control through GetProperty and SetProperty, keyed by the static AutomationProperty
@@ -354,7 +353,6 @@ namespace UI
 
 namespace UI
 {
-    using ArtOfTest.Common.UIAutomation;
     using System.ComponentModel;
 	using System.Runtime.Serialization;
     /// <summary>
@@ -374,7 +372,7 @@ namespace UI
 			set 
 			{
 			    // write is only allowed if the element is not a reference
-			    if (Reference.HostType == Host.HostType.NONE)
+			    if (Reference.HostType == AutomationHostType.SilverlightApp)
 				    SetProperty(UriSourceProperty, value); 
 			}
         }

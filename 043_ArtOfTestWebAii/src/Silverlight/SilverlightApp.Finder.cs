@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Win32.Dom;
 
 namespace ArtOfTest.WebAii.Silverlight
 {

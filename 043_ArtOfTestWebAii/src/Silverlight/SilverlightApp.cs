@@ -10,16 +10,13 @@ using System.Threading;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Win32.Dom;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Input;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Xaml;
 using Drawing = System.Drawing;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.Common.Extensibility;
 using ArtOfTest.WebAii.Messaging;
-using ArtOfTest.WebAii.Messaging.RemoteData;
 
 namespace ArtOfTest.WebAii.Silverlight
 {	

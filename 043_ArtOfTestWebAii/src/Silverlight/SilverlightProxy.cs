@@ -6,13 +6,11 @@ using System.Drawing;
 using ArtOfTest.Common;
 using System.Globalization;
 using ArtOfTest.WebAii.Messaging.Process;
-using ArtOfTest.WebAii.Wcf;
-using ArtOfTest.WebAii.CommunicationProxies;
 using ArtOfTest.WebAii.Messaging;
 using System.Collections;
 using System.Runtime.Serialization.Json;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Extensions.Zip;
+using Point = System.Drawing.Point;
 
 namespace ArtOfTest.WebAii.Silverlight
 {
@@ -23,8 +21,12 @@ namespace ArtOfTest.WebAii.Silverlight
     {
         #region Data members
 
-        SilverlightApp _app;
-        Core.Browser _ownerBrowser;
+        IApplication _app;
+        // Sends a command to the agent and returns its answer: through the owner browser for a
+        // plug-in, through the window's pipe for a WPF window.
+        Func<BrowserCommand, BrowserCommand> _execute;
+        // The element that hosts the agent (the plug-in), or null when the channel is the agent's own.
+        Func<ElementIdMessage> _target;
 
         #endregion
 
@@ -106,7 +108,19 @@ namespace ArtOfTest.WebAii.Silverlight
         {
             _app = hostApp;
             // The browser is captured once; every command of this proxy goes through it.
-            _ownerBrowser = _app.Plugin.OwnerBrowser;
+            Core.Browser ownerBrowser = hostApp.Plugin.OwnerBrowser;
+            _execute = command => ownerBrowser.ExecuteCommand(command, false, false);
+            _target = () => ElementIdMessageFactory.Create(hostApp.Plugin.BaseElement);
+        }
+
+        /// <summary>
+        /// A proxy for an application whose agent answers on its own channel (a WPF window).
+        /// </summary>
+        internal SilverlightProxy(IApplication hostApp, Func<BrowserCommand, BrowserCommand> execute)
+        {
+            _app = hostApp;
+            _execute = execute;
+            _target = () => null;
         }
 
         /// <summary>
@@ -498,7 +512,7 @@ namespace ArtOfTest.WebAii.Silverlight
                                       BrowserInformationType.None,
                                       BrowserActionType.None,
                                       SlCommand.AsString(),
-                                      ElementIdMessageFactory.Create(_app.Plugin.BaseElement));
+                                      _target());
         }
 
         /// <summary>
@@ -510,7 +524,7 @@ namespace ArtOfTest.WebAii.Silverlight
             var slBrowserCommand = CreateCommand(cmd);
             // The response is parsed before any status check, so an unparseable reply throws from
             // deserialization.
-            SilverlightResponse sr = SilverlightResponse.FromString(_ownerBrowser.ExecuteCommand(slBrowserCommand, false, false).Response);
+            SilverlightResponse sr = SilverlightResponse.FromString(_execute(slBrowserCommand).Response);
 
             if (sr.Status == ResponseStatus.ERROR)
             {

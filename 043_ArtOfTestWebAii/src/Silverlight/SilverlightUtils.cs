@@ -7,8 +7,6 @@ using System.Text;
 using System.Xml;
 using ArtOfTest.Common;
 using User32 = ArtOfTest.Common.Win32.NativeMethods.User32;
-using ArtOfTest.WebAii.Properties;
-using ArtOfTest.WebAii.Zip.Zip;
 
 namespace ArtOfTest.WebAii.Silverlight
 {

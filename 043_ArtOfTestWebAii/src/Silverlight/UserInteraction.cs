@@ -11,6 +11,7 @@ namespace ArtOfTest.WebAii.Silverlight
     using ArtOfTest.WebAii.Win32;
     using Common.Win32;
     using Telerik.TestingFramework.Interop.Win32;
+    using HWND = Telerik.TestingFramework.Interop.Win32.HWND;
 
     /// <summary>
     /// Drives mouse and keyboard input against one element. All points are worked out from the
@@ -448,7 +449,7 @@ namespace ArtOfTest.WebAii.Silverlight
                     // X becomes (300 - 100) / 2 + 100 = 200.
                     if (_element?.Host is SilverlightApp)
                     {
-                        var monitorScaleFactor = Utils.GetMonitorScaleFactor(USER32.MonitorFromWindow((HWND)((SilverlightApp)_element.Host).Window.Handle, DefaultMonitorCode.ReturnNearest));
+                        var monitorScaleFactor = Utils.GetMonitorScaleFactor(USER32.MonitorFromWindow((HWND)((SilverlightApp)_element.Host).Window.Handle, DefaultMonitorCode.NEARESTMONITOR));
                         rect.X = (int)((rect.X - ((SilverlightApp)_element.Application).Bounds.X) / monitorScaleFactor + ((SilverlightApp)_element.Application).Bounds.X);
                         rect.Y = (int)((rect.Y - ((SilverlightApp)_element.Application).Bounds.Y) / monitorScaleFactor + ((SilverlightApp)_element.Application).Bounds.Y);
                         rect.Width = (int)(rect.Width / monitorScaleFactor);

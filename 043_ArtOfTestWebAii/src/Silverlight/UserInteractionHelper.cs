@@ -1,5 +1,4 @@
 using System.Drawing;
-using ArtOfTest.WebAii.Misc;
 using ArtOfTest.WebAii.Win32;
 
 namespace ArtOfTest.WebAii.Silverlight

@@ -3,18 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Silverlight.UI.Html;
-using ArtOfTest.Common.XamlTree;
 using System.Web;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.Common.Exceptions;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.ObjectModel.Xaml;
 using ArtOfTest.WebAii.Xaml;
-using ArtOfTest.Common.Native;
-using ArtOfTest.Common.Native.Win32;
 using System.Windows;
 using System.Windows.Controls.Primitives;
 
@@ -173,6 +168,16 @@ namespace ArtOfTest.WebAii.Silverlight
             return found;
         }
 
+
+        /// <summary>
+        /// Finds the element by expression and returns it as T; null when nothing matches.
+        /// </summary>
+        public T ByExpression<T>(XamlFindExpression expression)
+            where T : IFrameworkElement
+        {
+            FrameworkElement found = ByExpression(expression);
+            return found == null ? default(T) : InternalAs<T>(found);
+        }
 
         public T ByName<T>(string name)
             where T : IFrameworkElement

@@ -1,5 +1,4 @@
 using System;
-using ArtOfTest.Common.XamlTree;
 using System.Windows.Resources;
 using System.Security.Cryptography;
 

@@ -1,11 +1,9 @@
 using System;
 using System.Drawing;
 using ArtOfTest.Common;
-using ArtOfTest.Common.KeyboardMap;
 using ArtOfTest.WebAii.Core;
 using System.Threading;
 using ArtOfTest.Common.Exceptions;
-using ArtOfTest.Common.Native.Win32;
 using System.Diagnostics;
 using ArtOfTest.WebAii.Silverlight.UI;
 

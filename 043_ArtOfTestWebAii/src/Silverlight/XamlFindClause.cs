@@ -170,7 +170,7 @@ namespace ArtOfTest.WebAii.Silverlight
                     return CompareUtils.StringCompare(fx.XamlTag, Value, CompareType);
 
                 case XamlSearchType.TextContent:
-                    return fx.ParsedElement.ParsingType != ParsingType.SelfClosingTag
+                    return !fx.ParsedElement.IsSelfClosing
                            && CompareUtils.StringCompare(fx.TextLiteralContent, Value, CompareType);
 
                 case XamlSearchType.Uid:
@@ -263,7 +263,7 @@ namespace ArtOfTest.WebAii.Silverlight
                         break;
 
                     case XamlSearchType.TextContent:
-                        if (fx.ParsedElement.ParsingType == ParsingType.SelfClosingTag) return string.Empty;
+                        if (fx.ParsedElement.IsSelfClosing) return string.Empty;
                         xval = fx.TextLiteralContent;
                         break;
                     case XamlSearchType.TagIndex:

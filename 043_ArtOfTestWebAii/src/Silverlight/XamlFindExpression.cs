@@ -2,7 +2,6 @@ using System;
 using ArtOfTest.Common;
 
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.ControlInternal;
 using ArtOfTest.WebAii.Silverlight;
 using System.Runtime.Serialization;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using ArtOfTest.Common;
-using ArtOfTest.Common.XamlTree;
 using System.Security.Cryptography;
 using ArtOfTest.WebAii.Xaml;
 

@@ -1,5 +1,6 @@
 using ArtOfTest.Common;
 using ArtOfTest.Common.Win32;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

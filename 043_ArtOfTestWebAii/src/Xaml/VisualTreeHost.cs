@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.Common.Object_Model;
 using System.Linq;
 
 

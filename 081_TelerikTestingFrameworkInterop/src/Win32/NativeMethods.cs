@@ -107,6 +107,17 @@ namespace Telerik.TestingFramework.Interop.Win32
             return (cch == 0 || cch >= cchBuffer) ? null : buffer.ToString();
         }
 
+        [DllImport(Constants.ModuleNames.KERNEL32, CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "K32GetModuleFileNameExW")]
+        private static extern uint GetModuleFileNameEx(HANDLE hProcess, HINSTANCE hModule, StringBuilder lpFilename, uint nSize);
+
+        /// <summary>The full path of a module of another process (NULL: its executable); null on failure.</summary>
+        public static string GetModuleFileNameEx(HANDLE hProcess, HINSTANCE hModule, int cchBuffer)
+        {
+            var buffer = new StringBuilder(cchBuffer);
+            uint cch = GetModuleFileNameEx(hProcess, hModule, buffer, (uint)cchBuffer);
+            return (cch == 0 || cch >= cchBuffer) ? null : buffer.ToString();
+        }
+
         [DllImport(Constants.ModuleNames.KERNEL32, CharSet = CharSet.Unicode, SetLastError = true, EntryPoint = "QueryFullProcessImageNameW")]
         [return: MarshalAs(UnmanagedType.Bool)]
         private static extern bool QueryFullProcessImageName(HANDLE hProcess, QueryFullProcessImageNameFlags dwFlags, StringBuilder lpExeName, ref uint lpdwSize);
@@ -273,6 +284,9 @@ namespace Telerik.TestingFramework.Interop.Win32
     {
         [DllImport(Constants.ModuleNames.USER32)]
         public static extern HMONITOR MonitorFromPoint(POINTL pt, DefaultMonitorCode dwFlags);
+
+        [DllImport(Constants.ModuleNames.USER32)]
+        public static extern HMONITOR MonitorFromWindow(HWND hwnd, DefaultMonitorCode dwFlags);
 
         [DllImport(Constants.ModuleNames.USER32)]
         [return: MarshalAs(UnmanagedType.Bool)]

@@ -52,6 +52,8 @@ namespace ArtOfTest.WebAii.Messaging.Process
         StartLogonMonitoring,
         OpenNewTab,
         LoadRecorderScripts,
+        // Loads an assembly (a file path in Data) into the connected client's process.
+        LoadAssembly,
         // Name of NotSet in the newer framework callers.
         None = NotSet,
     }
@@ -63,6 +65,12 @@ namespace ArtOfTest.WebAii.Messaging.Process
         Action,
         Silverlight,
         Channel,
+        // A command for the in-process XAML automation agent (Silverlight plug-in, WPF window).
+        AutomationAdapter,
+        // A command for a native application client (Data is an encoded WpfCommand).
+        NativeCmd,
+        // An operation on the connected client itself (e.g. LoadAssembly).
+        BrowserOperation,
         // Name of Information in the newer framework callers.
         GetInformation = Information,
     }

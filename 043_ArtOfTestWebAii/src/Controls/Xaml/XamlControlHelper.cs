@@ -147,7 +147,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml
                 var checkIcon = button.CheckIcon;
                 // Falls back to the whole element when there is no icon or it is not visible,
                 // since a hidden icon cannot be clicked.
-                if (checkIcon == null || checkIcon.ComputedVisibility != Silverlight.Visibility.Visible)
+                if (checkIcon == null || checkIcon.ComputedVisibility != ArtOfTest.WebAii.Silverlight.UI.Visibility.Visible)
                 {
                     button.User.Click();
                 }
@@ -249,7 +249,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml
 
                 foreach (var date in dates)
                 {
-                    Silverlight.FrameworkElement dayElement = null;
+                    ArtOfTest.WebAii.Silverlight.FrameworkElement dayElement = null;
 
                     int day = date.Day;
                     // Days are matched by their displayed number, so only the day part of each
@@ -375,7 +375,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml
         {
             // Each click on the header zooms out one level, so reaching the year view may need
             // more than one call.
-            Silverlight.FrameworkElement hb = calendar.HeaderButton;
+            ArtOfTest.WebAii.Silverlight.FrameworkElement hb = calendar.HeaderButton;
             if (hb == null)
             {
                 throw new InvalidOperationException("Unable to find the calendar header button! For custom control template please override the HeaderButton property.");
@@ -485,9 +485,9 @@ namespace ArtOfTest.WebAii.Controls.Xaml
         private static ArtOfTest.WebAii.Silverlight.FrameworkElement FindElement(ArtOfTest.WebAii.Silverlight.FrameworkElement root, string value, FindMethod method)
         {
             var originalStrategy = root.Find.Strategy;
-            root.Find.Strategy = Silverlight.FindStrategy.WhenNotVisibleReturnNull;
+            root.Find.Strategy = ArtOfTest.WebAii.Silverlight.FindStrategy.WhenNotVisibleReturnNull;
 
-            Silverlight.FrameworkElement element = null;
+            ArtOfTest.WebAii.Silverlight.FrameworkElement element = null;
 
             switch (method)
             {

@@ -1,6 +1,5 @@
 using System;
 using ArtOfTest.WebAii.DesktopAutomation.Patterns;
-using ArtOfTest.WebAii.TelerikExceptions;
 
 namespace ArtOfTest.WebAii.DesktopAutomation.Controls
 {
@@ -20,8 +19,8 @@ namespace ArtOfTest.WebAii.DesktopAutomation.Controls
         protected override void InitControl(DesktopElement element)
         {
             // All windows must support these pattern            
-            ValidatePatternAvailable(UIAutomationClient.UIA_PropertyIds.UIA_IsWindowPatternAvailablePropertyId, "WindowPattern");
-            ValidatePatternAvailable(UIAutomationClient.UIA_PropertyIds.UIA_IsTransformPatternAvailablePropertyId, "TransformPattern");
+            ValidatePatternAvailable(Interop.UIAutomationClient.UIA_PropertyIds.UIA_IsWindowPatternAvailablePropertyId, "WindowPattern");
+            ValidatePatternAvailable(Interop.UIAutomationClient.UIA_PropertyIds.UIA_IsTransformPatternAvailablePropertyId, "TransformPattern");
 
             windowPattern = new DesktopWindowPattern(element);
             transformPattern = new DesktopTransformPattern(element);

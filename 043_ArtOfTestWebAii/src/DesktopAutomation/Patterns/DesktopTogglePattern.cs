@@ -11,7 +11,7 @@ namespace ArtOfTest.WebAii.DesktopAutomation.Patterns
             this.pattern = GetNativePattern<IUIAutomationTogglePattern>((int)UIA_PatternIds.UIA_TogglePatternId);
         }
 
-        public ToggleState State => pattern.CurrentToggleState;
+        public ToggleState State => (ToggleState)pattern.CurrentToggleState;
 
         public void Toggle()
         {

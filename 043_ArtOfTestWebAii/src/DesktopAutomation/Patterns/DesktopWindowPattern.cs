@@ -70,7 +70,7 @@ namespace ArtOfTest.WebAii.DesktopAutomation.Patterns
                 {
                         get
                         {
-                                return pattern.CurrentWindowVisualState;
+                                return (WindowVisualState)pattern.CurrentWindowVisualState;
                         }
                 }
 
@@ -87,7 +87,7 @@ namespace ArtOfTest.WebAii.DesktopAutomation.Patterns
                 {
                         get
                         {
-                                return pattern.CurrentWindowInteractionState;
+                                return (WindowInteractionState)pattern.CurrentWindowInteractionState;
                         }
                 }
 

@@ -1,27 +1,12 @@
 using System;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Bridge;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Controls.Denali;
-using ArtOfTest.WebAii.Controls.AspNet.Mvc;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Silverlight;
-using RuntimeUrl = ArtOfTest.WebAii.Core.Url;
 using ArtOfTest.WebAii.TestTemplates;
-using Mouse=ArtOfTest.WebAii.Core.Mouse;
-using Convert=ArtOfTest.WebAii.Core.Convert;
 using Browser=ArtOfTest.WebAii.Core.Browser;
-using Telerik.TestingFramework.Controls.KendoUI;
-using Telerik.TestingFramework.Controls.KendoUI.Dom;
-using Telerik.TestingFramework.Controls.KendoUI.Gantt;
-using Telerik.TestingFramework.Controls.KendoUI.Common;
-using Telerik.TestingFramework.Controls.KendoUI.Angular;
-using Telerik.TestingFramework.Controls.KendoUI.Common.Pdf;
-using Telerik.TestingFramework.Controls.KendoUI.Spreadsheet;
-using Telerik.TestingFramework.Controls.KendoUI.Scheduler;
 
 namespace ArtOfTest.WebAii.Silverlight.UI
 {

@@ -528,7 +528,7 @@ namespace ArtOfTest.WebAii.Silverlight.UI
         public static AutomationProperty DownloadProgressProperty = new AutomationProperty("DownloadProgress", typeof(double));
         public static AutomationProperty BufferingProgressProperty = new AutomationProperty("BufferingProgress", typeof(double));
         public static AutomationProperty DownloadProgressOffsetProperty = new AutomationProperty("DownloadProgressOffset", typeof(double));
-        public static AutomationProperty CurrentStateProperty = new AutomationProperty("CurrentState", typeof(global::System.Windows.MediaElementState));
+        public static AutomationProperty CurrentStateProperty = new AutomationProperty("CurrentState", typeof(global::ArtOfTest.WebAii.Silverlight.UI.MediaElementState));
         public static AutomationProperty BufferingTimeProperty = new AutomationProperty("BufferingTime", typeof(TimeSpan));
         public static AutomationProperty CanSeekProperty = new AutomationProperty("CanSeek", typeof(bool));
         public static AutomationProperty CanPauseProperty = new AutomationProperty("CanPause", typeof(bool));
@@ -606,9 +606,9 @@ namespace ArtOfTest.WebAii.Silverlight.UI
            get {return (global::System.Double)GetProperty(DownloadProgressOffsetProperty);}
             set {SetProperty(DownloadProgressOffsetProperty,value);}
         }
-        public global::System.Windows.MediaElementState CurrentState
+        public global::ArtOfTest.WebAii.Silverlight.UI.MediaElementState CurrentState
         {
-           get {return (global::System.Windows.MediaElementState)GetProperty(CurrentStateProperty);}
+           get {return (global::ArtOfTest.WebAii.Silverlight.UI.MediaElementState)GetProperty(CurrentStateProperty);}
             set {SetProperty(CurrentStateProperty,value);}
         }
         public global::System.TimeSpan BufferingTime
@@ -678,7 +678,7 @@ namespace ArtOfTest.WebAii.Silverlight.UI
     public class MultiScaleImage:ArtOfTest.WebAii.Controls.Xaml.Silverlight.SilverlightTestElement {
         public MultiScaleImage() { }
         
-        public static AutomationProperty SourceProperty = new AutomationProperty("Source", typeof(global::System.Windows.Media.Imaging.MultiScaleTileSource));
+        public static AutomationProperty SourceProperty = new AutomationProperty("Source", typeof(global::ArtOfTest.WebAii.Silverlight.UI.MultiScaleTileSource));
         public static AutomationProperty ViewportOriginProperty = new AutomationProperty("ViewportOrigin", typeof(global::System.Windows.Point));
         public static AutomationProperty ViewportWidthProperty = new AutomationProperty("ViewportWidth", typeof(double));
         public static AutomationProperty SkipLevelsProperty = new AutomationProperty("SkipLevels", typeof(int));
@@ -688,12 +688,12 @@ namespace ArtOfTest.WebAii.Silverlight.UI
         public static AutomationProperty AllowDownloadingProperty = new AutomationProperty("AllowDownloading", typeof(bool));
         public static AutomationProperty BlurFactorProperty = new AutomationProperty("BlurFactor", typeof(double));
         public static AutomationProperty IsIdleProperty = new AutomationProperty("IsIdle", typeof(bool));
-        public static AutomationProperty SubImagesProperty = new AutomationProperty("SubImages", typeof(global::System.Collections.ObjectModel.ReadOnlyCollection<global::System.Windows.Controls.MultiScaleSubImage>));
+        public static AutomationProperty SubImagesProperty = new AutomationProperty("SubImages", typeof(global::System.Collections.ObjectModel.ReadOnlyCollection<global::ArtOfTest.WebAii.Silverlight.UI.MultiScaleSubImage>));
 
         
-        public global::System.Windows.Media.Imaging.MultiScaleTileSource Source
+        public global::ArtOfTest.WebAii.Silverlight.UI.MultiScaleTileSource Source
         {
-           get {return (global::System.Windows.Media.Imaging.MultiScaleTileSource)GetProperty(SourceProperty);}
+           get {return (global::ArtOfTest.WebAii.Silverlight.UI.MultiScaleTileSource)GetProperty(SourceProperty);}
             set {SetProperty(SourceProperty,value);}
         }
         public global::System.Windows.Point ViewportOrigin
@@ -745,9 +745,9 @@ namespace ArtOfTest.WebAii.Silverlight.UI
         /// SubImages is typed as a ReadOnlyCollection, so the setter replaces the whole collection
         /// rather than adding to it.
         /// </summary>
-        public global::System.Collections.ObjectModel.ReadOnlyCollection<global::System.Windows.Controls.MultiScaleSubImage> SubImages
+        public global::System.Collections.ObjectModel.ReadOnlyCollection<global::ArtOfTest.WebAii.Silverlight.UI.MultiScaleSubImage> SubImages
         {
-           get {return (global::System.Collections.ObjectModel.ReadOnlyCollection<global::System.Windows.Controls.MultiScaleSubImage>)GetProperty(SubImagesProperty);}
+           get {return (global::System.Collections.ObjectModel.ReadOnlyCollection<global::ArtOfTest.WebAii.Silverlight.UI.MultiScaleSubImage>)GetProperty(SubImagesProperty);}
             set {SetProperty(SubImagesProperty,value);}
         }
         public override string GetRealType() { return "System.Windows.Controls.MultiScaleImage, System.Windows, Version=2.0.5.0, Culture=neutral, PublicKeyToken=7cec85d7bea7798e";}

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using ArtOfTest.WebAii.Controls.Xaml;
 using System.Windows.Automation.Provider;
-using ArtOfTest.WebAii.Controls.Xaml.Automation.Provider;
 using ArtOfTest.WebAii.Controls.Xaml.Silverlight;
 using ArtOfTest.WebAii.Xaml;
 

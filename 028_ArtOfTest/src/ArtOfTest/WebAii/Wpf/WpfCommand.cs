@@ -84,9 +84,7 @@ namespace ArtOfTest.WebAii.Wpf
         /// </param>
         public void SaveTo(XmlStoreNode store)
         {
-            // The attribute written is "CommmandType", but LoadFrom reads "CommandType", so
-            // CommandType does not round-trip through these methods.
-            store.AddAttribute("CommmandType", _type);
+            store.AddAttribute("CommandType", _type);
             store.AddAttribute("CloseAfterCommand", CloseAfterCommand);
         }
 

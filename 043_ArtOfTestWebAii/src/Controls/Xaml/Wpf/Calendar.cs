@@ -20,7 +20,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
         /// Read-only here: unlike the other calendar properties it has no setter, so selection
         /// changes go through SelectDates.
         /// </summary>
-        public static AutomationProperty SelectedDatesProperty = new AutomationProperty("SelectedDates", typeof(Silverlight.SelectedDatesCollection));
+        public static AutomationProperty SelectedDatesProperty = new AutomationProperty("SelectedDates", typeof(ArtOfTest.WebAii.Silverlight.SelectedDatesCollection));
         /// <summary>
         /// The PART_ names are looked up in the calendar's template; a restyled calendar that
         /// renames these parts makes the button and view getters come back without a match.
@@ -31,11 +31,11 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
         private const string MonthViewElementName = "PART_MonthView";
         private const string YearViewElementName = "PART_YearView";
 
-        public Silverlight.SelectedDatesCollection SelectedDates
+        public ArtOfTest.WebAii.Silverlight.SelectedDatesCollection SelectedDates
         {
             get
             {
-                return (Silverlight.SelectedDatesCollection)GetProperty(SelectedDatesProperty);
+                return (ArtOfTest.WebAii.Silverlight.SelectedDatesCollection)GetProperty(SelectedDatesProperty);
             }
         }
 
@@ -43,28 +43,28 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
         /// Looked up again on every read rather than cached, so it follows template changes in the
         /// live application.
         /// </summary>
-        public virtual Silverlight.FrameworkElement NextButton
+        public virtual ArtOfTest.WebAii.Silverlight.FrameworkElement NextButton
         {
             get
             {
                 return XamlControlHelper.FindElementByName(this, NextButtonName);
             }
         }
-        public virtual Silverlight.FrameworkElement PreviousButton
+        public virtual ArtOfTest.WebAii.Silverlight.FrameworkElement PreviousButton
         {
             get
             {
                 return XamlControlHelper.FindElementByName(this, PreviousButtonName);
             }
         }
-        public virtual Silverlight.FrameworkElement MonthViewElement
+        public virtual ArtOfTest.WebAii.Silverlight.FrameworkElement MonthViewElement
         {
             get
             {
                 return XamlControlHelper.FindElementByName(this, MonthViewElementName);
             }
         }
-        public virtual Silverlight.FrameworkElement YearViewElement
+        public virtual ArtOfTest.WebAii.Silverlight.FrameworkElement YearViewElement
         {
             get
             {
@@ -72,7 +72,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
             }
         }
        
-        public virtual Silverlight.FrameworkElement HeaderButton
+        public virtual ArtOfTest.WebAii.Silverlight.FrameworkElement HeaderButton
         {
             get
             {

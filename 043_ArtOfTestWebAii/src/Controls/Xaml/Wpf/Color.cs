@@ -1,7 +1,6 @@
 using System;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Wpf;
 using ArtOfTest.WebAii.Silverlight;

@@ -20,7 +20,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
         /// </summary>
         private IList<ComboBoxItem> _items;
 
-        public virtual Silverlight.FrameworkElement ItemsPopup
+        public virtual ArtOfTest.WebAii.Silverlight.FrameworkElement ItemsPopup
         {
             get
             {
@@ -46,7 +46,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
                     // the combo.
                     if (_items.Count == 0)
                     {
-                        Silverlight.FrameworkElement itemsPopup = ItemsPopup;
+                        ArtOfTest.WebAii.Silverlight.FrameworkElement itemsPopup = ItemsPopup;
                         if (itemsPopup != null)
                         {
                             _items = itemsPopup.Find.AllByType<ComboBoxItem>();
@@ -61,7 +61,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
         /// <summary>
         /// Called when the proxy is rebound to a new element in the application.
         /// </summary>
-        public override void AssignReference(Silverlight.AutomationReference reference)
+        public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
         {
             base.AssignReference(reference);
             
@@ -124,16 +124,16 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
 
             // The find strategy is shared by the combo, so it is saved and restored in finally
             // even when the lookup throws.
-            Silverlight.FindStrategy currentStrat = this.Find.Strategy;
+            ArtOfTest.WebAii.Silverlight.FindStrategy currentStrat = this.Find.Strategy;
 
             try
             {
                 // force the application to look online for the control
-                this.Find.Strategy = Silverlight.FindStrategy.WhenNotVisibleReturnNull;
+                this.Find.Strategy = ArtOfTest.WebAii.Silverlight.FindStrategy.WhenNotVisibleReturnNull;
 
                 // Searches the popup, so the drop-down must be open or populated; text matching
                 // goes by content, with special characters subject to FindSpecialChars handling.
-                Silverlight.FrameworkElement itemByText = ItemsPopup.Find.ByTextContent(text);
+                ArtOfTest.WebAii.Silverlight.FrameworkElement itemByText = ItemsPopup.Find.ByTextContent(text);
                 if (itemByText == null)
                 {
                     throw new ArgumentException(string.Format("Unable to locate an item by text '{0}'!", text));

@@ -242,7 +242,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
         {
             // The wrapper passes itself as the target, so the helper acts on the control this
             // instance stands for.
-            ArtOfTest.WebAii.Controls.Xaml.Wpf.XamlControlHelper.SetPassword(this, simulateRealUser, text, keyPressTime, keyHoldTime);
+            ArtOfTest.WebAii.Controls.Xaml.XamlControlHelper.SetPassword(this, simulateRealUser, text, keyPressTime, keyHoldTime);
         }
 
         /// <summary>
@@ -689,7 +689,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
         {
             // The wrapper passes itself, so the press goes to the control this instance stands
             // for.
-            ArtOfTest.WebAii.Controls.Xaml.Wpf.XamlControlHelper.PressRepeatButton(this, holdTime);
+            ArtOfTest.WebAii.Controls.Xaml.XamlControlHelper.PressRepeatButton(this, holdTime);
         }
     }
     /// <summary>

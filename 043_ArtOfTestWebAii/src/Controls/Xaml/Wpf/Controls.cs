@@ -13,7 +13,6 @@ using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.TestTemplates;
 using System.Security.Cryptography;
 using System.Security;
-using ArtOfTest.WebAii.Messaging.Messages;
 using ArtOfTest.WebAii.Messaging;
 
 namespace ArtOfTest.WebAii.Controls.Xaml.Wpf

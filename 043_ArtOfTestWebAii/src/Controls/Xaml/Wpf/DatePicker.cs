@@ -8,12 +8,9 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
     
     using ArtOfTest.WebAii;
     using ArtOfTest.WebAii.Controls;
-    using ArtOfTest.WebAii.Controls.Silverlight;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Controls.Xaml.Wpf;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -85,7 +82,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
 		/// <summary>
 		/// Returns internal part for TogglePopupButton
 		/// </summary>
-		public virtual ArtOfTest.WebAii.Controls.Xaml.Wpf.IButton TogglePopupButton
+		public virtual ArtOfTest.WebAii.Controls.Xaml.IButton TogglePopupButton
         {
 			get
 			{
@@ -98,7 +95,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
 		/// <summary>
 		/// Returns internal part for PickerTextBox
 		/// </summary>
-		public virtual ArtOfTest.WebAii.Controls.Xaml.Wpf.IDatePickerTextBox PickerTextBox
+		public virtual ArtOfTest.WebAii.Controls.Xaml.IDatePickerTextBox PickerTextBox
         {
 			get
 			{

@@ -8,12 +8,9 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
     
     using ArtOfTest.WebAii;
     using ArtOfTest.WebAii.Controls;
-    using ArtOfTest.WebAii.Controls.Silverlight;
     
     using ArtOfTest.WebAii.Controls.Xaml.Wpf;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;

@@ -1,13 +1,8 @@
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.Execution.Web;
-using ArtOfTest.WebAii.Design.XamlWpf;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Wpf.UI;
 using System;
 
 namespace ArtOfTest.WebAii.Controls.Xaml.Wpf

@@ -45,6 +45,11 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
         }
 
         public static AutomationProperty LayoutTransformProperty = new AutomationProperty(nameof(LayoutTransform), typeof(Transform));
+        public Transform LayoutTransform
+        {
+            get => (Transform)GetProperty(LayoutTransformProperty);
+            set => SetProperty(LayoutTransformProperty, value);
+        }
 
         public static AutomationProperty FlowDirectionProperty = new AutomationProperty(nameof(FlowDirection), typeof(FlowDirection));
         public FlowDirection FlowDirection

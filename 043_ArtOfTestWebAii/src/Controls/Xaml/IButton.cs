@@ -1,0 +1,11 @@
+namespace ArtOfTest.WebAii.Controls.Xaml
+{
+    using ArtOfTest.WebAii.Silverlight;
+
+    /// <summary>
+    /// A push button (WPF and Silverlight Button).
+    /// </summary>
+    public interface IButton : IButtonBase
+    {
+    }
+}
