@@ -1,3 +1,4 @@
+using System.Windows.Controls;
 using Telerik.Windows.Automation.Peers;
 
 namespace Telerik.Windows.Controls.GridView.Cells
@@ -5,7 +6,7 @@ namespace Telerik.Windows.Controls.GridView.Cells
     /// <summary>
     /// Represents a base RoutedEventArgs type used by some events raised from cells.
     /// </summary>
-    public class CellRoutedEventArgs : Telerik.Windows.Controls.RadRoutedEventArgs
+    public class CellRoutedEventArgs : Telerik.Windows.RadRoutedEventArgs
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="CellRoutedEventArgs"/> class.
