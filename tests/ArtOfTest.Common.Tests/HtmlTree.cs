@@ -37,6 +37,8 @@ namespace ArtOfTest.Common.Tests
         public Rectangle GetRectangle() { return Rectangle.Empty; }
         public TechnologyType TechnologyType { get { return TechnologyType.Html; } }
         public Bitmap Capture() { return null; }
+        public ElementImage CaptureImage() { return null; }
+        public string GetStringPresentation() { return ParsedElement.ToString(); }
         public override string ToString() { return ParsedElement.ToString(); }
     }
 
