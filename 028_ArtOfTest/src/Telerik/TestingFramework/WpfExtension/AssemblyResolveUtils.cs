@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ArtOfTest.Common;
 using ArtOfTest.Core.Common;
+using BaseDependencyLoader = ArtOfTest.Core.Common.BaseDependencyLoader;
 using System.Reflection;
 
 namespace Telerik.TestingFramework.WpfExtension

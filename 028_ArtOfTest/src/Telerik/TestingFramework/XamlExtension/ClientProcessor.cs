@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 using ArtOfTest.Common;
-using ArtOfTest.Common.PerformanceBenchmarks;
-using ArtOfTest.Common.PerformanceBenchmarks.Formatting;
 using ArtOfTest.WebAii.Silverlight;
 using System.Windows;
 using System.Windows.Threading;

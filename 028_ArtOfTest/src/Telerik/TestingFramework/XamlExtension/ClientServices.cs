@@ -16,6 +16,8 @@ using System.Collections.Generic;
 using System.Windows.Threading;
 using ArtOfTest.WebAii.Silverlight;
 using shapes = System.Windows.Shapes;
+using FrameworkElement = System.Windows.FrameworkElement;
+using AutomationProperty = ArtOfTest.WebAii.Silverlight.AutomationProperty;
 
 namespace Telerik.TestingFramework.XamlExtension
 {

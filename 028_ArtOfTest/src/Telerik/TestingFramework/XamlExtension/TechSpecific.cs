@@ -218,6 +218,19 @@ namespace Telerik.TestingFramework.XamlExtension
             return (FrameworkElement)_rootVisual;
         }
 
+        /// <summary>
+        /// The element of this window that has the keyboard focus; null when none has.
+        /// </summary>
+        internal FrameworkElement GetFocusedElement()
+        {
+            FrameworkElement root = EnsureRoot();
+            if (root == null)
+            {
+                return null;
+            }
+            return DispatcherInvoke(root.Dispatcher, new Func<object>(() => System.Windows.Input.Keyboard.FocusedElement)) as FrameworkElement;
+        }
+
         internal bool IsDetachedFromRootVisual(FrameworkElement fe)
         {
           return true;
