@@ -9,3 +9,5 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Tests")]
 
 [assembly: InternalsVisibleTo("ArtOfTest.WpfExtension")]
+
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Desktop.Tests")]

@@ -33,6 +33,7 @@ namespace ArtOfTest.WebAii.Wpf
         {
             ClientId = clientId;
             _window = window;
+            _proxy = new SilverlightProxy(this, ExecuteAgentCommand);
             this.VisualTree = new VisualTree(this);
             _wholeAppFind = new VisualFind(this);
         }
@@ -42,7 +43,6 @@ namespace ArtOfTest.WebAii.Wpf
         {
             _application = application;
             _connection = connection;
-            _proxy = new SilverlightProxy(this, ExecuteAgentCommand);
             FrameworkElement.InitKnownWpfControlTypes();
             _proxy.PublishKnownControlTypes(FrameworkElement.GetKnownControlTypes(TechnologyType.Wpf));
             RefreshVisualTrees();
@@ -329,8 +329,15 @@ namespace ArtOfTest.WebAii.Wpf
             }
         }
 
+        /// <summary>
+        /// A window known only by its handle has no agent to ask.
+        /// </summary>
         private BrowserCommand ExecuteAgentCommand(BrowserCommand request)
         {
+            if (_connection == null)
+            {
+                throw new ArtOfTest.WebAii.Exceptions.ExecuteCommandException("The WPF window " + ClientId + " is not connected to its agent.");
+            }
             return _connection.Execute(request);
         }
     }

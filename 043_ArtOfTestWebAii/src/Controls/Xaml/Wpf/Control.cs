@@ -13,17 +13,6 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
         {
         }
 
-        public static AutomationProperty IsEnabledProperty = new AutomationProperty("IsEnabled", typeof(bool));
-
-        /// <summary>
-        /// Reports whether the control takes user input.
-        /// </summary>
-        public bool IsEnabled
-        {
-            get { return (bool)GetProperty(IsEnabledProperty); }
-            set { SetProperty(IsEnabledProperty, value); }
-        }
-
         public override string GetRealType()
         {
             return "System.Windows.Controls.Control, PresentationFramework, Version=3.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35";
