@@ -54,7 +54,17 @@ namespace ArtOfTest.WebAii.Silverlight
         {
 
             // Get all types of the executing assembly
-            Type[] typelist = Assembly.GetExecutingAssembly().GetTypes();
+            Type[] typelist;
+            try
+            {
+                typelist = Assembly.GetExecutingAssembly().GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                // Types that need an assembly this runtime lacks (UI Automation under Mono) can't
+                // be loaded, so they can't be carried either; the others still are.
+                typelist = e.Types.Where(type => type != null).ToArray();
+            }
 
             _knownTypes = new List<Type>();
 
