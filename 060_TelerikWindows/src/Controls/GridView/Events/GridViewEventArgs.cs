@@ -215,12 +215,20 @@ namespace Telerik.Windows.Controls.GridView
         public FrameworkElement EditingElement { get; set; }
     }
 
+    public enum ErrorLevel
+    {
+        Error,
+        Warning
+    }
+
     /// <summary>
-    /// One validation failure: the property it concerns and its message.
+    /// One validation failure: the property it concerns, its level and its message.
     /// </summary>
     public class GridViewCellValidationResult
     {
         public string PropertyName { get; set; }
+
+        public ErrorLevel ErrorLevel { get; set; }
 
         public object ErrorMessage { get; set; }
     }
@@ -549,16 +557,24 @@ namespace Telerik.Windows.Controls.GridView
 
 namespace Telerik.Windows.Controls.GridView.GridView
 {
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// The columns that became frozen, those that stopped being frozen, and all frozen now.
+    /// </summary>
     public class FrozenColumnsChangedEventArgs : EventArgs
     {
-        public FrozenColumnsChangedEventArgs(int oldCount, int newCount)
+        public FrozenColumnsChangedEventArgs(IList<GridViewColumn> newFrozenColumns, IList<GridViewColumn> nonFrozenColumns, IList<GridViewColumn> frozenColumns)
         {
-            this.OldCount = oldCount;
-            this.NewCount = newCount;
+            this.NewFrozenColumns = newFrozenColumns;
+            this.NonFrozenColumns = nonFrozenColumns;
+            this.FrozenColumns = frozenColumns;
         }
 
-        public int OldCount { get; private set; }
+        public IList<GridViewColumn> NewFrozenColumns { get; private set; }
 
-        public int NewCount { get; private set; }
+        public IList<GridViewColumn> NonFrozenColumns { get; private set; }
+
+        public IList<GridViewColumn> FrozenColumns { get; private set; }
     }
 }
