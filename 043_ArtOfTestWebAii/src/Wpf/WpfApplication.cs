@@ -168,6 +168,17 @@ namespace ArtOfTest.WebAii.Wpf
                 try
                 {
                     pipe = new NamedPipeServerStream(_pipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Message);
+                }
+                catch (Exception e)
+                {
+                    // No pipe can be offered (e.g. message pipes on a platform without them): no
+                    // window can connect.
+                    TraceInfo.Error.ReportException(e, "WPF application listener");
+                    _listening = false;
+                    return;
+                }
+                try
+                {
                     pipe.WaitForConnection();
                     if (!_listening)
                     {
@@ -184,10 +195,7 @@ namespace ArtOfTest.WebAii.Wpf
                 }
                 catch (Exception e)
                 {
-                    if (pipe != null)
-                    {
-                        pipe.Dispose();
-                    }
+                    pipe.Dispose();
                     if (_listening)
                     {
                         TraceInfo.Error.ReportException(e, "WPF application listener");
