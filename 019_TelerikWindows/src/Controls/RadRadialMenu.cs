@@ -1103,7 +1103,7 @@ namespace Telerik.Windows.Controls
             }
         }
 
-        static void TapHoldAndReleaseFired(object sender, Telerik.Windows.Input.Touch.TouchEventArgs e)
+        static void TapHoldAndReleaseFired(object sender, System.Windows.Input.TouchEventArgs e)
         {
             var targetElement = sender as FrameworkElement;
             if (targetElement != null)
