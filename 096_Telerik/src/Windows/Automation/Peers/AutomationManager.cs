@@ -119,6 +119,14 @@ namespace Telerik.Windows.Automation.Peers
         }
 
         /// <summary>
+        /// Appends a property name and value.
+        /// </summary>
+        public static void Add(this List<PropertyValuePair> pairs, string propertyName, object value)
+        {
+            pairs.Add(new PropertyValuePair(propertyName, value));
+        }
+
+        /// <summary>
         /// "Name:Value;" for each pair, in order.
         /// </summary>
         public static string Serialize(this IEnumerable<PropertyValuePair> pairs)

@@ -124,6 +124,11 @@ namespace Telerik.Windows.Controls
             return DependencyProperty.Register(name, propertyType, ownerType, metadata);
         }
 
+        public static DependencyProperty Register(string name, System.Type propertyType, System.Type ownerType, PropertyMetadata metadata, ValidateValueCallback validateValueCallback)
+        {
+            return DependencyProperty.Register(name, propertyType, ownerType, metadata, validateValueCallback);
+        }
+
         public static DependencyPropertyKey RegisterReadOnly(string name, System.Type propertyType, System.Type ownerType, PropertyMetadata metadata)
         {
             return DependencyProperty.RegisterReadOnly(name, propertyType, ownerType, metadata);
@@ -213,6 +218,23 @@ namespace Telerik.Windows.Controls
             }
 
             return value > max ? max : value;
+        }
+
+        /// <summary>
+        /// The point in polar coordinates around the pole: its distance and its angle in degrees (0 to 360),
+        /// counterclockwise from the positive x axis; with reverseY the y axis points up (screen y grows down).
+        /// </summary>
+        internal static System.Tuple<double, double> ToPolarCoordinates(Point point, Point pole, bool reverseY)
+        {
+            double x = point.X - pole.X;
+            double y = reverseY ? pole.Y - point.Y : point.Y - pole.Y;
+            double angle = System.Math.Atan2(y, x) * 180 / System.Math.PI;
+            if (angle < 0)
+            {
+                angle += 360;
+            }
+
+            return System.Tuple.Create(System.Math.Sqrt((x * x) + (y * y)), angle);
         }
 
         /// <summary>Whether the value lies within min and max, both included.</summary>
