@@ -272,11 +272,18 @@ namespace Telerik.Windows.Data
         }
 
         /// <summary>
-        /// The index of a top-level group.
+        /// The position of the item among the items of its own (innermost) group; among all
+        /// items when the view is not grouped.
         /// </summary>
-        public int GroupIndexOf(object group)
+        public int GroupIndexOf(object item)
         {
-            return this.Groups != null ? this.Groups.IndexOf(group) : -1;
+            if (!this.IsGrouped)
+            {
+                return this.IndexOf(item);
+            }
+
+            var group = this.collectionView.RootQCVGGroup.FindLastLevelGroupByItem(item);
+            return group != null ? group.IndexOf(item) : -1;
         }
 
         public IEnumerator GetEnumerator()

@@ -92,7 +92,7 @@ namespace Telerik.Windows.Controls.GridView
                             MakeNextCellFocusedAndCurrent(nextCell, currentRow);
                         }
 
-                        this.MarkKeyEventAsHandled(keyArgs);
+                        MarkKeyEventAsHandled(keyArgs);
                         this.ExecutePendingCommand(true);
 
                         return;
@@ -125,7 +125,7 @@ namespace Telerik.Windows.Controls.GridView
                     this.ExecutePendingCommand();
                 }
 
-                this.MarkKeyEventAsHandled(keyArgs);
+                MarkKeyEventAsHandled(keyArgs);
                 return;
             }
 
@@ -147,7 +147,7 @@ namespace Telerik.Windows.Controls.GridView
             // Focus leaves the grid only when editing could be finished. Otherwise the key stays
             // handled and focus remains on the cell with the failed commit.
             this.IsTabNavigation = canFinishEditing;
-            this.MarkKeyEventAsHandled(keyArgs, !canFinishEditing);
+            MarkKeyEventAsHandled(keyArgs, !canFinishEditing);
 
             // The parent grid's key handling is re-enabled only when focus really leaves this
             // grid. Otherwise it stays suppressed so the parent does not also react to the same

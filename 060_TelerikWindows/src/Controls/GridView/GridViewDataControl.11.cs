@@ -77,7 +77,7 @@ namespace Telerik.Windows.Controls.GridView
             GridViewRowItem nextRow = this.GetRowForItem(nextItem);
             // Only pinned items advance the attempt counter, so without them this bound does not
             // limit the retries.
-            if (nextRow == null && this.scrollIntoViewAttempts < this.MaxNumberOfScrollIntoViewAttempts)
+            if (nextRow == null && this.scrollIntoViewAttempts < MaxNumberOfScrollIntoViewAttempts)
             {
                 if (this.Items.HasPinnedItems)
                 {

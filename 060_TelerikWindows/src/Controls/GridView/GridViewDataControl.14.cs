@@ -874,7 +874,7 @@ namespace Telerik.Windows.Controls.GridView
 
         public IEnumerable GetDistinctValues(GridViewColumn column, bool filter)
         {
-            return this.GetDistinctValues(column, filter, this.DefaultDistinctValueCount);
+            return this.GetDistinctValues(column, filter, DefaultDistinctValueCount);
         }
 
         /// <summary>

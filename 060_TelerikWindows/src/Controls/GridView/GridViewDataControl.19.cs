@@ -101,7 +101,7 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         public bool BeginEdit()
         {
-            GridViewEditTriggers editTriggers = this.GetAllTriggers();
+            GridViewEditTriggers editTriggers = GetAllTriggers();
             return this.BeginEdit(editTriggers);
         }
 
@@ -278,7 +278,7 @@ namespace Telerik.Windows.Controls.GridView
                     // Assigned before the switch so it is already set while the cell enters edit
                     // mode.
                     this.editingEventArgs = editEventArgs;
-                    this.SwitchCellToEditMode(gridViewCell);
+                    SwitchCellToEditMode(gridViewCell);
 
                     // An invalid cell entering edit mode is flagged as changed before IsValid is
                     // reset to true.
@@ -734,7 +734,7 @@ namespace Telerik.Windows.Controls.GridView
                 {
                     if (!cell.ValidationPassed)
                     {
-                        if (!this.PerformCellValidation(cell))
+                        if (!PerformCellValidation(cell))
                         {
                             cell.EditorPresenter.IsContentValid = false;
                             // Despite its name, this flag becomes true when any editing cell fails

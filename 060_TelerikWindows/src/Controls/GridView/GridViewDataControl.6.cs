@@ -561,9 +561,9 @@ namespace Telerik.Windows.Controls.GridView
 
             // Old header, footer and new rows drop their link to this grid before the new template
             // parts replace them.
-            this.ClearRowReferences(this.HeaderRow);
-            this.ClearRowReferences(this.FooterRow);
-            this.ClearRowReferences(this.NewRow);
+            ClearRowReferences(this.HeaderRow);
+            ClearRowReferences(this.FooterRow);
+            ClearRowReferences(this.NewRow);
 
             this.HeaderRow = this.GetTemplateChild("PART_HeaderRow") as GridViewHeaderRow;
             this.FooterRow = this.GetTemplateChild("PART_FooterRow") as GridViewFooterRow;
@@ -575,9 +575,9 @@ namespace Telerik.Windows.Controls.GridView
             this.UpdateSearchPanelReference(this.InternalColumns, false);
 
             this.EnsureDragDropController();
-            this.SetRowReferences(this.HeaderRow, this);
-            this.SetRowReferences(this.FooterRow, this);
-            this.SetRowReferences(this.NewRow, this);
+            SetRowReferences(this.HeaderRow, this);
+            SetRowReferences(this.FooterRow, this);
+            SetRowReferences(this.NewRow, this);
 
             // Scroll parts and row tracking are reset before EnsureInternalScrollControls, so they
             // are rebuilt from the new template.

@@ -385,8 +385,8 @@ namespace Telerik.Windows.Controls.GridView
 			RowDetailsStyleSelectorProperty = DependencyProperty.Register(RowDetailsStyleSelectorPropertyName, typeof(StyleSelector),
 						typeof(GridViewDataControl), new PropertyMetadata(null, AppearancePropertyChanged));
 
-			DragElementActionProperty = DependencyProperty.Register("EnableSelectOnDrag", typeof(DragAction),
-						typeof(GridViewDataControl), new PropertyMetadata(DragAction.Select));
+			DragElementActionProperty = DependencyProperty.Register("EnableSelectOnDrag", typeof(Selection.DragAction),
+						typeof(GridViewDataControl), new PropertyMetadata(Selection.DragAction.Select));
 
 			// The type is fully qualified so that the WPF SelectionMode enum is the one
 			// registered.

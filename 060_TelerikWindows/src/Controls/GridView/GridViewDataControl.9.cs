@@ -866,7 +866,7 @@ namespace Telerik.Windows.Controls.GridView
                 {
                     // Only a row with visible details can hold focus. The list is built from the
                     // details presenter only when focus first enters them.
-                    if (this.FocusIsInRowDetail || this.CheckIsLeavingRow(dataRow, this.CurrentCell.Column.DisplayIndex, navigationDirection))
+                    if (this.FocusIsInRowDetail || CheckIsLeavingRow(dataRow, this.CurrentCell.Column.DisplayIndex, navigationDirection))
                     {
                         if (!this.FocusIsInRowDetail)
                         {
@@ -914,7 +914,7 @@ namespace Telerik.Windows.Controls.GridView
             }
         }
 
-        private static void MarkKeyEventAsHandled(KeyEventArgs args, bool handled)
+        private static void MarkKeyEventAsHandled(KeyEventArgs args, bool handled = true)
         {
             if (args != null)
             {

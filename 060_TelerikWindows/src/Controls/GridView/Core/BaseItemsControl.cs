@@ -112,20 +112,13 @@ namespace Telerik.Windows.Controls
         /// <summary>
         /// The items an items host lays out: the items of the control that generates for it.
         /// </summary>
-        internal static IList GetEffectiveItems(Panel itemsHost)
+        /// <summary>
+        /// The items an items control's containers stand for; an empty list for anything else.
+        /// </summary>
+        internal static IList GetEffectiveItems(DependencyObject itemsControl)
         {
-            BaseItemsControl owner = itemsHost != null ? itemsHost.TemplatedParent as BaseItemsControl : null;
-            if (owner == null)
-            {
-                DependencyObject parent = itemsHost;
-                while (parent != null && owner == null)
-                {
-                    parent = System.Windows.Media.VisualTreeHelper.GetParent(parent);
-                    owner = parent as BaseItemsControl;
-                }
-            }
-
-            return owner != null ? (IList)owner.Items : new object[0];
+            BaseItemsControl owner = itemsControl as BaseItemsControl;
+            return owner != null ? owner.EffectiveItems ?? new object[0] : new object[0];
         }
 
         protected virtual DataItemCollection CreateItems()

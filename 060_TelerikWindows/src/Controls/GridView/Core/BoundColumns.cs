@@ -313,7 +313,7 @@ namespace Telerik.Windows.Controls
                 var errors = notifyDataErrorInfo.GetErrors(string.IsNullOrEmpty(propertyName) ? null : propertyName);
                 if (errors != null)
                 {
-                    results.AddRange(errors.Cast<object>().Select(error => new GridViewCellValidationResult { PropertyName = propertyName, ErrorMessage = error }));
+                    results.AddRange(errors.Cast<object>().Select(error => new GridViewCellValidationResult { PropertyName = propertyName, ErrorMessage = Convert.ToString(error, System.Globalization.CultureInfo.CurrentCulture) }));
                 }
             }
 

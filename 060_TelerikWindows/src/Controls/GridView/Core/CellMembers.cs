@@ -325,7 +325,7 @@ namespace Telerik.Windows.Controls.GridView
             GridViewDataControl grid = this.ParentDataControl;
             GridViewValidationType type = grid != null ? grid.ValidationType : GridViewValidationType.Default;
             return GridViewBoundColumnBase.GetDataErrorValidationErrors(this.DataContext, this.DataColumn.GetDataMemberName(), type)
-                .Select(r => Convert.ToString(r.ErrorMessage, System.Globalization.CultureInfo.CurrentCulture))
+                .Select(r => r.ErrorMessage)
                 .Where(message => !string.IsNullOrEmpty(message))
                 .ToList();
         }

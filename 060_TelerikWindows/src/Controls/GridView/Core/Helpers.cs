@@ -50,6 +50,16 @@ namespace Telerik.Windows.Controls
         {
             return double.IsNaN(value);
         }
+
+        public static bool AreClose(Size size1, Size size2)
+        {
+            return AreClose(size1.Width, size2.Width) && AreClose(size1.Height, size2.Height);
+        }
+
+        public static bool AreClose(Vector vector1, Vector vector2)
+        {
+            return AreClose(vector1.X, vector2.X) && AreClose(vector1.Y, vector2.Y);
+        }
     }
 
     /// <summary>

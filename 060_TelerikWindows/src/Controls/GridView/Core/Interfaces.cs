@@ -164,6 +164,10 @@ namespace Telerik.Windows.Controls.GridView
     internal interface IContainerGeneratorInternal : IContainerGenerator
     {
         void Release();
+
+        void Refresh();
+
+        void ChangeAlternationCount();
     }
 }
 

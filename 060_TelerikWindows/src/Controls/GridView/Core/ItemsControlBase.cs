@@ -42,6 +42,10 @@ namespace Telerik.Windows.Controls.GridView
     /// </summary>
     public abstract partial class GridViewBaseVirtualizingPanel : VirtualizingPanel
     {
+        internal void RemoveInternalChild(UIElement child)
+        {
+            this.RemoveInternalChildRange(this.InternalChildren.IndexOf(child), 1);
+        }
     }
 
     public partial class GridViewScrollViewer : ScrollViewer

@@ -57,9 +57,10 @@ namespace Telerik.Windows.Controls
 namespace Telerik.Windows.Controls.GridView
 {
     /// <summary>
-    /// The cells a row has prepared, its grid, indent and hierarchy state.
+    /// The cells a row has prepared, its grid, indent and hierarchy state; the virtualizing
+    /// panel prepares, places and reuses it as a container.
     /// </summary>
-    public abstract partial class GridViewRowItem
+    public abstract partial class GridViewRowItem : IVirtualizedContainer
     {
         public static readonly DependencyProperty IndentLevelProperty =
             DependencyProperty.Register("IndentLevel", typeof(int), typeof(GridViewRowItem), new PropertyMetadata(0));
@@ -127,6 +128,56 @@ namespace Telerik.Windows.Controls.GridView
         /// The width the row gives to what is not a column: the indent and the row indicator.
         /// </summary>
         internal double NonColumnElementsWidth { get; private set; }
+
+        /// <summary>
+        /// Where the panel places the row.
+        /// </summary>
+        public Point ArrangeLocation { get; set; }
+
+        bool IVirtualizedContainer.ShouldNotRecycle
+        {
+            get { return false; }
+        }
+
+        bool IVirtualizedContainer.ShouldPrepare { get; set; }
+
+        UIElement IVirtualizedContainer.Container
+        {
+            get { return this; }
+        }
+
+        Type IVirtualizedContainer.ContainerType
+        {
+            get { return this.GetType(); }
+        }
+
+        /// <summary>
+        /// A data row is prepared by its grid; other rows (footers) just take the item.
+        /// </summary>
+        void IVirtualizedContainer.Prepare(object item, GridViewDataControl owner)
+        {
+            this.GridViewDataControl = owner;
+            if (this is GridViewRow)
+            {
+                owner.PrepareContainerForItemInternal(this, item);
+            }
+            else
+            {
+                this.Item = item;
+            }
+        }
+
+        void IVirtualizedContainer.Clear(GridViewDataControl owner)
+        {
+            if (this is GridViewRow)
+            {
+                owner.ClearContainerForItemInternal(this, this.Item);
+            }
+            else
+            {
+                this.ClearValue(ItemProperty);
+            }
+        }
 
         internal void SetNonColumnElementsWidth()
         {
@@ -319,16 +370,9 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         /// <summary>
-        /// Odd rows of the grid's items are the alternating ones.
+        /// Set by the grid when the row takes the last alternation index.
         /// </summary>
-        public bool IsAlternating
-        {
-            get
-            {
-                GridViewDataControl grid = this.GridViewDataControl;
-                return grid != null && grid.Items.IndexOf(this.Item) % 2 == 1;
-            }
-        }
+        public bool IsAlternating { get; internal set; }
 
         public ActionOnLostFocus ActionOnLostFocus
         {

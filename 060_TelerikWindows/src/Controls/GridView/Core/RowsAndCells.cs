@@ -94,14 +94,11 @@ namespace Telerik.Windows.Controls.GridView
     }
 
     /// <summary>
-    /// The row of a group in the nested group render mode.
+    /// The row of a group in the nested group render mode: an items control of the group's
+    /// items (its subgroups or data items).
     /// </summary>
-    public partial class GridViewGroupRow : GridViewRowItem
+    public partial class GridViewGroupRow : BaseItemsControl, IGroupRow
     {
-        protected internal override GridViewCellBase CreateItem()
-        {
-            return new GridViewGroupFooterCell();
-        }
     }
 
     /// <summary>

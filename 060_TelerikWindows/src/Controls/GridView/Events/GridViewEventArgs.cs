@@ -136,7 +136,7 @@ namespace Telerik.Windows.Controls.GridView
         public GridViewRowItem Row { get; private set; }
     }
 
-    public class GridViewCellClipboardEventArgs : EventArgs
+    public class GridViewCellClipboardEventArgs : RadRoutedEventArgs
     {
         public GridViewCellClipboardEventArgs(GridViewCellInfo cell, object value)
         {
@@ -210,7 +210,7 @@ namespace Telerik.Windows.Controls.GridView
 
         public bool IsValid { get; set; }
 
-        public object ErrorMessage { get; set; }
+        public string ErrorMessage { get; set; }
 
         public FrameworkElement EditingElement { get; set; }
     }
@@ -230,7 +230,7 @@ namespace Telerik.Windows.Controls.GridView
 
         public ErrorLevel ErrorLevel { get; set; }
 
-        public object ErrorMessage { get; set; }
+        public string ErrorMessage { get; set; }
     }
 
     public class GridViewClipboardEventArgs : RadRoutedEventArgs
@@ -238,7 +238,7 @@ namespace Telerik.Windows.Controls.GridView
         public bool Cancel { get; set; }
     }
 
-    public class GridViewCurrentCellChangedEventArgs : EventArgs
+    public class GridViewCurrentCellChangedEventArgs : RadRoutedEventArgs
     {
         public GridViewCurrentCellChangedEventArgs(GridViewCell oldCell, GridViewCell newCell)
         {
