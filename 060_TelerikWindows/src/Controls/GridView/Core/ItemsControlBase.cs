@@ -56,9 +56,6 @@ namespace Telerik.Windows.Controls.GridView
     {
     }
 
-    public partial class DataCellsPresenter : Control
-    {
-    }
 
     public partial class DetailsPresenter : ContentControl
     {

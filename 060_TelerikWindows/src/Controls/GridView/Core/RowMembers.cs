@@ -433,11 +433,6 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         internal object ToolTipCache { get; set; }
 
-        public DataCellsPresenter CellsPresenter
-        {
-            get { return this.GetTemplateChild("PART_DataCellsPresenter") as DataCellsPresenter; }
-        }
-
         public DetailsPresenter DetailsPresenter
         {
             get { return this.GetTemplateChild("PART_DetailsPresenter") as DetailsPresenter; }
@@ -822,11 +817,6 @@ namespace Telerik.Windows.Controls.GridView
             {
                 this.suspendCount--;
             }
-        }
-
-        internal string GetBaseControlItemStatus()
-        {
-            return string.Format("{0}!#{1}!#", this.IsSelected, this.IsCurrent);
         }
 
         private void OnIsExpandedChanged()

@@ -130,6 +130,6 @@ namespace Telerik.Windows.Controls.GridView
             this.CellInfo = cellInfo;
         }
 
-        public MergedCellInfo CellInfo { get; private set; }
+        public MergedCellInfo CellInfo { get; internal set; }
     }
 }

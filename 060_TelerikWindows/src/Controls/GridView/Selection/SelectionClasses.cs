@@ -639,6 +639,47 @@ namespace Telerik.Windows.Controls.GridView
     /// </summary>
     public partial class MergedCellInfo
     {
+        public MergedCellInfo(int horizontalStart, int verticalStart, int height, int width, object value)
+        {
+            this.HorizontalStart = horizontalStart;
+            this.VerticalStart = verticalStart;
+            this.Height = height;
+            this.Width = width;
+            this.Value = value;
+        }
+
+        /// <summary>
+        /// The display index of the first column.
+        /// </summary>
+        public int HorizontalStart { get; private set; }
+
+        /// <summary>
+        /// The index of the first row.
+        /// </summary>
+        public int VerticalStart { get; private set; }
+
+        public int Height { get; private set; }
+
+        public int Width { get; private set; }
+
+        public object Value { get; private set; }
+
+        public bool IsCurrent { get; set; }
+
+        public bool IsInEditMode { get; set; }
+
+        public bool IntersectWithCell(int columnIndex, int rowIndex)
+        {
+            return columnIndex >= this.HorizontalStart && columnIndex < this.HorizontalStart + this.Width
+                && rowIndex >= this.VerticalStart && rowIndex < this.VerticalStart + this.Height;
+        }
+
+        public bool IntersectWithCellInfo(MergedCellInfo other)
+        {
+            return other != null
+                && this.HorizontalStart < other.HorizontalStart + other.Width && other.HorizontalStart < this.HorizontalStart + this.Width
+                && this.VerticalStart < other.VerticalStart + other.Height && other.VerticalStart < this.VerticalStart + this.Height;
+        }
     }
 
     public partial class SelectionChangeEventArgs : EventArgs
