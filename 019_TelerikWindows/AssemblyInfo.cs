@@ -6,3 +6,6 @@ using System.Windows.Markup;
 
 // The ribbon's backstage is a tab control and overrides its internal members.
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.RibbonView")]
+
+// The tests read the radial menu's segment layout.
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.Navigation.Tests")]
