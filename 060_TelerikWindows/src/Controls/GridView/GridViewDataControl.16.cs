@@ -806,7 +806,7 @@ namespace Telerik.Windows.Controls.GridView
                     return !row.IsSelected;
                 }
             }
-            bool isExtended = this.DragElementAction == Selection.DragAction.ExtendedSelect && this.SelectionMode == SelectionMode.Extended;
+            bool isExtended = this.DragElementAction == Telerik.Windows.Controls.GridView.Selection.DragAction.ExtendedSelect && this.SelectionMode == SelectionMode.Extended;
             return (row.IsSelected && isExtended && !KeyboardModifiers.IsControlDown);
         }
 
@@ -829,7 +829,7 @@ namespace Telerik.Windows.Controls.GridView
                 }
             }
 
-            bool isExtended = this.DragElementAction == Selection.DragAction.ExtendedSelect && this.SelectionMode == SelectionMode.Extended;
+            bool isExtended = this.DragElementAction == Telerik.Windows.Controls.GridView.Selection.DragAction.ExtendedSelect && this.SelectionMode == SelectionMode.Extended;
             if ((cell.IsSelected || cell.ParentRow.IsSelected) && isExtended)
             {
                 return !KeyboardModifiers.IsControlDown;

@@ -386,7 +386,7 @@ namespace Telerik.Windows.Controls.GridView
 						typeof(GridViewDataControl), new PropertyMetadata(null, AppearancePropertyChanged));
 
 			DragElementActionProperty = DependencyProperty.Register("EnableSelectOnDrag", typeof(Selection.DragAction),
-						typeof(GridViewDataControl), new PropertyMetadata(Selection.DragAction.Select));
+						typeof(GridViewDataControl), new PropertyMetadata(Telerik.Windows.Controls.GridView.Selection.DragAction.Select));
 
 			// The type is fully qualified so that the WPF SelectionMode enum is the one
 			// registered.

@@ -15,6 +15,24 @@ namespace Telerik.Windows.Controls.GridView
         private event EventHandler<GridView.FrozenColumnsChangedEventArgs> FrozenColumnsChangedInternal;
 
         /// <summary>
+        /// The selected items (rows).
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<object> SelectedItems
+        {
+            get { return this.ItemSelection != null ? this.ItemSelection.SelectedItems : null; }
+        }
+
+        internal Selection.GridViewItemSelectionHandler ItemSelection { get; private set; }
+
+        /// <summary>
+        /// The grid runs its own item selection.
+        /// </summary>
+        private bool ShouldHandleSelection
+        {
+            get { return true; }
+        }
+
+        /// <summary>
         /// The directions the grid moves the current cell in; the grid-only ones (Home, End, Top,
         /// Bottom, PageUp, PageDown) map to the nearest system direction.
         /// </summary>

@@ -35,10 +35,6 @@ namespace Telerik.Windows.Controls.GridView.Selection
         ExtendedSelect
     }
 
-    internal interface ISelectionDispatcher
-    {
-    }
-
     /// <summary>
     /// The indices of the selected items, kept in step with the items.
     /// </summary>
