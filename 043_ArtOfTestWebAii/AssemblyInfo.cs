@@ -13,3 +13,8 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Telerik.TestingFramework.CDP")]
 [assembly: InternalsVisibleTo("Telerik.TestingFramework.Hosts.Manager")]
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Chromium.Tests")]
+
+// The image processor program serves the framework's requests through the internal local pipe communicators and
+// image processing commands; its tests start it through the internal ImageProcessorController.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ImageProcessor")]
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ImageProcessor.Tests")]

@@ -31,16 +31,16 @@ namespace Telerik.TestStudio.ImageProcessor.Communication
         {
             switch (command.CommandType)
             {
-                case PipeCommandType.MatchTemplate:
+                case PipeCommandType.ImageProcessorMatchTemplate:
                     return command.CreateResponse(await MatchTemplate(command.Data));
-                case PipeCommandType.FindAllMatches:
+                case PipeCommandType.ImageProcessorFindAllMatches:
                     return command.CreateResponse(await FindAllMatches(command.Data));
-                case PipeCommandType.ComparePNG:
+                case PipeCommandType.ImageProcessorCompareImages:
                     return command.CreateResponse(await CompareImages(command.Data));
-                case PipeCommandType.ComparePNGBytes:
+                case PipeCommandType.ImageProcessorCompareImageBytes:
                     return command.CreateResponse(await CompareImageBytes(command.Data));
 
-                case PipeCommandType.FindAllMatchesByte:
+                case PipeCommandType.ImageProcessorFindAllMatchesByte:
                     return command.CreateResponse(await FindAllMatchesByte(command.Data));
                 // Unknown command types throw instead of returning a JSON error result.
                 default:

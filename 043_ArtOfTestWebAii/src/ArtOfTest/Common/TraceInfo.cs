@@ -80,6 +80,7 @@ namespace ArtOfTest.Common
         public static readonly TraceCategory Window = new TraceCategory("Window");
         public static readonly TraceCategory WindowsServices = new TraceCategory("WindowsServices");
         public static readonly TraceCategory HttpProxy = new TraceCategory("HttpProxy");
+        public static readonly TraceCategory ImageProcessing = new TraceCategory("ImageProcessing");
         public static readonly TraceCategory BuildsDownloadClient = new TraceCategory("BuildsDownloadClient");
         public static readonly TraceCategory VisualStudioTestAdapter = new TraceCategory("VisualStudioTestAdapter");
         public static readonly TraceCategory WebSocket = new TraceCategory("WebSocket");

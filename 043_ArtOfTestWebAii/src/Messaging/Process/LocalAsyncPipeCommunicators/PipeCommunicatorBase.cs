@@ -34,6 +34,13 @@ namespace ArtOfTest.WebAii.Messaging.Process.LocalAsyncPipeCommunicators
         protected P sendCommandPipe;
         protected P receiveCommandPipe;
 
+        /// <summary>
+        /// Message mode is a Windows pipe feature; elsewhere (Mono on Unix) the pipes are byte streams, which the
+        /// length-prefixed frames below are read from all the same.
+        /// </summary>
+        protected static readonly PipeTransmissionMode TransmissionMode =
+            Environment.OSVersion.Platform == PlatformID.Unix ? PipeTransmissionMode.Byte : PipeTransmissionMode.Message;
+
         private bool disposed = false;
 
         public abstract void InitPipes(string pipeBaseName, Func<T, Task<T>> incommingCommandProcessor);

@@ -66,9 +66,9 @@ namespace ArtOfTest.WebAii.Messaging.Process.LocalAsyncPipeCommunicators
                 receiveCommandPipe.Connect();
                 // ReadMode can only be set once connected, and must match the server's message
                 // mode.
-                receiveCommandPipe.ReadMode = PipeTransmissionMode.Message;
+                receiveCommandPipe.ReadMode = TransmissionMode;
                 sendCommandPipe.Connect();
-                sendCommandPipe.ReadMode = PipeTransmissionMode.Message;
+                sendCommandPipe.ReadMode = TransmissionMode;
                 // Connect() without a timeout blocks until the server pipe exists, and the
                 // cancellation token does not interrupt it once it has started.
                 connectionEstablihedSignal.Set();

@@ -28,12 +28,12 @@ namespace ArtOfTest.WebAii.Messaging.Process.LocalAsyncPipeCommunicators
 
             receiveCommandPipe =
                         new NamedPipeServerStream(pipeBaseName + ".ServerIn", PipeDirection.InOut,
-                            1, PipeTransmissionMode.Message,
+                            1, TransmissionMode,
                             PipeOptions.Asynchronous);
 
             sendCommandPipe =
                 new NamedPipeServerStream(pipeBaseName + ".ServerOut", PipeDirection.InOut,
-                    1, PipeTransmissionMode.Message,
+                    1, TransmissionMode,
                     PipeOptions.Asynchronous);
 
             this.incommingCommandProcessor = incommingCommandProcessor;
