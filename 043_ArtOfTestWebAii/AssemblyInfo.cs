@@ -18,3 +18,9 @@ using System.Runtime.CompilerServices;
 // image processing commands; its tests start it through the internal ImageProcessorController.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.ImageProcessor")]
 [assembly: InternalsVisibleTo("Telerik.TestStudio.ImageProcessor.Tests")]
+
+// The in-process WPF agent reads the framework's native window commands and XAML peer converter; the desktop
+// tests fill XAML trees and read the window pipe's messages.
+[assembly: InternalsVisibleTo("ArtOfTest.WpfExtension")]
+
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Desktop.Tests")]

@@ -10,6 +10,18 @@ namespace ArtOfTest.Common.Win32.NativeMethods
 
     public delegate bool EnumWindowsProc(IntPtr hwnd, int lParam);
 
+    /// <summary>
+    /// The payload of WM_COPYDATA: a number and a string handed from another process.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct COPYDATASTRUCT
+    {
+        public IntPtr dwData;
+        public int cbData;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string lpData;
+    }
+
     public delegate bool EnumThreadProc(IntPtr hwnd, IntPtr lParam);
 
     public delegate void WinEventProc(IntPtr hWinEventHook, AccessibleEvents accEvent, IntPtr hwnd, int idObject, int idChild, uint dwEventThread, uint dwmsEventTime);
@@ -156,6 +168,9 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         public static extern bool EnumWindows(EnumWindowsProc lpEnumFunc, IntPtr lParam);
 
         [DllImport("user32.dll")]
+        public static extern IntPtr GetForegroundWindow();
+
+        [DllImport("user32.dll")]
         public static extern bool EnumChildWindows(IntPtr hWndParent, EnumWindowsProc lpEnumFunc, IntPtr lParam);
 
         /// <summary>
@@ -172,7 +187,7 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         public static extern bool EnumThreadWindows(int dwThreadId, EnumThreadProc lpfn, IntPtr lParam);
 
         [DllImport("user32.dll", EntryPoint = "GetClassNameW", CharSet = CharSet.Unicode)]
-        private static extern int GetClassName(IntPtr hWnd, StringBuilder lpClassName, int nMaxCount);
+        public static extern int GetClassName(IntPtr hWnd, StringBuilder lpClassName, int nMaxCount);
 
         /// <summary>
         /// Returns the class name of the window, read into a buffer of maxLength characters.
@@ -185,10 +200,10 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         }
 
         [DllImport("user32.dll", EntryPoint = "GetWindowTextW", CharSet = CharSet.Unicode)]
-        private static extern int GetWindowText(IntPtr hWnd, StringBuilder lpString, int nMaxCount);
+        public static extern int GetWindowText(IntPtr hWnd, StringBuilder lpString, int nMaxCount);
 
         [DllImport("user32.dll", EntryPoint = "GetWindowTextLengthW", CharSet = CharSet.Unicode)]
-        private static extern int GetWindowTextLength(IntPtr hWnd);
+        public static extern int GetWindowTextLength(IntPtr hWnd);
 
         /// <summary>
         /// Returns the title text of the window.
@@ -238,6 +253,8 @@ namespace ArtOfTest.Common.Win32.NativeMethods
 
         [DllImport("user32.dll")]
         public static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+        public const int WM_COPYDATA = 0x004A;
 
         [DllImport("user32.dll", EntryPoint = "RegisterWindowMessageW", CharSet = CharSet.Unicode)]
         public static extern uint RegisterWindowMessage(string lpString);
