@@ -148,6 +148,24 @@ namespace Telerik.Windows.Documents.Layout
             }
         }
 
+        /// <summary>
+        /// Sets the size the element is given by its parent after measuring (a table sets its cells
+        /// and rows to the row heights); <paramref name="validateMeasure"/> marks the measure valid too.
+        /// </summary>
+        internal void SetDesiredSize(SizeF desiredSize, bool validateMeasure)
+        {
+            if (desiredSize != this.DesiredSize)
+            {
+                this.DesiredSize = desiredSize;
+                this.IsArrangeValid = false;
+            }
+
+            if (validateMeasure)
+            {
+                this.IsMeasureValid = true;
+            }
+        }
+
         public void Arrange(RectangleF finalRect)
         {
             if (this.IsArrangeValid && this.PreviousArrangeRect == finalRect)
