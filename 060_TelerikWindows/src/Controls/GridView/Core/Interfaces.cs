@@ -21,6 +21,8 @@ namespace Telerik.Windows.Controls.GridView
 
         GridViewLength Width { get; }
 
+        double MinWidth { get; }
+
         double MaxWidth { get; }
     }
 
@@ -36,6 +38,11 @@ namespace Telerik.Windows.Controls.GridView
         string DataFormatString { get; }
 
         double ActualWidth { get; }
+
+        /// <summary>
+        /// The width an export gives the column.
+        /// </summary>
+        double ExportedElementWidth { get; }
 
         TextAlignment TextAlignment { get; }
 
@@ -111,9 +118,11 @@ namespace Telerik.Windows.Controls.GridView
 
     public interface IClipboardProvider
     {
-        string GetText();
+        IDataObject GetDataObject();
 
-        void SetText(string text);
+        void SetDataObject(IDataObject dataObject);
+
+        bool GetIsEnabled();
     }
 
     /// <summary>
