@@ -245,6 +245,68 @@ namespace Telerik.Windows.DragDrop
             AsElement(element).AddHandler(System.Windows.DragDrop.DropEvent, handler);
         }
 
+        public static void RemoveDragOverHandler(DependencyObject element, DragEventHandler handler)
+        {
+            AsElement(element).RemoveHandler(System.Windows.DragDrop.DragOverEvent, handler);
+        }
+
+        public static void RemoveDragLeaveHandler(DependencyObject element, DragEventHandler handler)
+        {
+            AsElement(element).RemoveHandler(System.Windows.DragDrop.DragLeaveEvent, handler);
+        }
+
+        public static void RemoveDropHandler(DependencyObject element, DragEventHandler handler)
+        {
+            AsElement(element).RemoveHandler(System.Windows.DragDrop.DropEvent, handler);
+        }
+
+        public static void AddQueryContinueDragHandler(DependencyObject element, QueryContinueDragEventHandler handler)
+        {
+            AsElement(element).AddHandler(System.Windows.DragDrop.QueryContinueDragEvent, handler);
+        }
+
+        public static void RemoveQueryContinueDragHandler(DependencyObject element, QueryContinueDragEventHandler handler)
+        {
+            AsElement(element).RemoveHandler(System.Windows.DragDrop.QueryContinueDragEvent, handler);
+        }
+
+        public static void AddGiveFeedbackHandler(DependencyObject element, GiveFeedbackEventHandler handler)
+        {
+            AsElement(element).AddHandler(System.Windows.DragDrop.GiveFeedbackEvent, handler);
+        }
+
+        public static void RemoveGiveFeedbackHandler(DependencyObject element, GiveFeedbackEventHandler handler)
+        {
+            AsElement(element).RemoveHandler(System.Windows.DragDrop.GiveFeedbackEvent, handler);
+        }
+
+        private static bool? isFullTrust;
+
+        /// <summary>
+        /// Whether the application runs with full trust (unrestricted UI permission), so that
+        /// system data objects may be used.
+        /// </summary>
+        public static bool IsFullTrust
+        {
+            get
+            {
+                if (!isFullTrust.HasValue)
+                {
+                    try
+                    {
+                        new System.Security.Permissions.UIPermission(System.Security.Permissions.PermissionState.Unrestricted).Demand();
+                        isFullTrust = true;
+                    }
+                    catch (System.Security.SecurityException)
+                    {
+                        isFullTrust = false;
+                    }
+                }
+
+                return isFullTrust.Value;
+            }
+        }
+
         /// <summary>
         /// Drags <paramref name="data"/> from <paramref name="dragSource"/>, showing
         /// <paramref name="dragVisual"/> at <paramref name="dragVisualOffset"/> from the pointer, and
@@ -334,6 +396,17 @@ namespace Telerik.Windows.DragDrop
             {
                 DoDragDrop(element, args.Data, args.AllowedEffects, DragDropKeyStates.LeftMouseButton, args.DragVisual, start.Value, args.DragVisualOffset);
             }
+        }
+    }
+
+    public static class GiveFeedbackEventArgsExtensions
+    {
+        /// <summary>
+        /// Shows <paramref name="cursor"/> while the drag gives this feedback.
+        /// </summary>
+        public static void SetCursor(this GiveFeedbackEventArgs e, Cursor cursor)
+        {
+            Mouse.SetCursor(cursor);
         }
     }
 }

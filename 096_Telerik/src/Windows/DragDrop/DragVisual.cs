@@ -8,6 +8,17 @@ namespace Telerik.Windows.DragDrop
     /// </summary>
     public class DragVisual : ContentControl
     {
+        public static readonly DependencyProperty DraggedItemsSourceProperty =
+            DependencyProperty.Register("DraggedItemsSource", typeof(System.Collections.IEnumerable), typeof(DragVisual), null);
+
+        /// <summary>
+        /// The items being dragged, for the cue's template to show.
+        /// </summary>
+        public System.Collections.IEnumerable DraggedItemsSource
+        {
+            get { return (System.Collections.IEnumerable)this.GetValue(DraggedItemsSourceProperty); }
+            set { this.SetValue(DraggedItemsSourceProperty, value); }
+        }
     }
 
     /// <summary>

@@ -22,7 +22,10 @@ namespace Telerik.Windows.Automation.Peers
         Semantic,
         Test,
         Testing,
-        Raw
+        Raw,
+        Enabled,
+        Explicit,
+        AutomationPeersForAll
     }
 
     /// <summary>
