@@ -69,7 +69,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         [CLSCompliant(false)]
         protected Dictionary<string, bool> _dynamicReadOnlyProperties;
         [NonSerialized]
-        private TestBase _ownerTest;
+        private WebAii.Design.ProjectModel.Test _ownerTest;
         [NonSerialized]
         private AutomationStepBase _ownerStep;
         private string _logMessageOnFailure = string.Empty;
@@ -1308,6 +1308,30 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         }
 
         /// <summary>
+        /// The description the user gave the step, or the friendly description when there is none.
+        /// </summary>
+        [Browsable(false)]
+        public string CustomOrFriendlyDescription
+        {
+            get
+            {
+                if (OwnerStep != null && !string.IsNullOrEmpty(OwnerStep.CustomDescription))
+                {
+                    return OwnerStep.CustomDescription;
+                }
+                return FriendlyDescription;
+            }
+        }
+
+        /// <summary>
+        /// Called when one of the test's element descriptors was renamed; descriptors that cache an
+        /// element's name refresh it here.
+        /// </summary>
+        public virtual void NotifyElementNameChange(ElementDescriptor elementDescriptor)
+        {
+        }
+
+        /// <summary>
         /// Gets or sets the Dictionary of element descriptors for this descriptors.
         /// </summary>
         [DataMember(Name = "Elements")]
@@ -1539,7 +1563,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         }
 
         [Browsable(false)]
-        internal TestBase OwnerTest
+        internal WebAii.Design.ProjectModel.Test OwnerTest
         {
             get
             {

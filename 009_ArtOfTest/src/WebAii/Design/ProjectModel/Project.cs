@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+
+using ArtOfTest.Common.Design.CodeGeneration;
+using ArtOfTest.Common.Design.ProjectModel;
+
+namespace ArtOfTest.WebAii.Design.ProjectModel
+{
+    /// <summary>
+    /// A test project: a folder holding its tests, test lists, data and results, its settings and its
+    /// element repository.
+    /// </summary>
+    public class Project
+    {
+        private ElementsTree _elements;
+
+        /// <summary>
+        /// Raised with the progress messages of long tasks (loading, type resolution).
+        /// </summary>
+        public static event Action<string> TaskLogging;
+
+        public static void FireTaskLoggingEvent(string message)
+        {
+            var handler = TaskLogging;
+            if (handler != null)
+                handler(message);
+        }
+
+        public Project(string projectFullPath)
+        {
+            ProjectFullPath = projectFullPath;
+            Id = Guid.NewGuid();
+        }
+
+        public Guid Id { get; set; }
+
+        /// <summary>
+        /// The folder of the project.
+        /// </summary>
+        public string ProjectFullPath { get; set; }
+
+        /// <summary>
+        /// Path of the Visual Studio project that holds this test project, when it is hosted in one.
+        /// </summary>
+        public string VsProjectPath { get; set; }
+
+        public string SolutionPath { get; set; }
+
+        /// <summary>
+        /// The project folder relative to the solution folder; the project folder itself when there is no
+        /// solution.
+        /// </summary>
+        public string ProjectRelativePath
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(SolutionPath))
+                    return ProjectFullPath;
+                string solutionFolder = Path.GetDirectoryName(SolutionPath).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+                return ProjectFullPath.StartsWith(solutionFolder, StringComparison.OrdinalIgnoreCase)
+                    ? ProjectFullPath.Substring(solutionFolder.Length)
+                    : ProjectFullPath;
+            }
+        }
+
+        public CodeGenerationLanguage ProjectLanguage { get; set; }
+
+        /// <summary>
+        /// The element repository of the project, created on first use.
+        /// </summary>
+        public ElementsTree Elements
+        {
+            get { return _elements ?? (_elements = new ElementsTree(this)); }
+        }
+
+        public string GetProjectFolder()
+        {
+            return ProjectFullPath;
+        }
+
+        /// <summary>
+        /// Raised when the element repository changed and the generated elements code is out of date.
+        /// </summary>
+        public event EventHandler ElementsCodeChanged;
+
+        public void RegenerateElementsCode()
+        {
+            var handler = ElementsCodeChanged;
+            if (handler != null)
+                handler(this, EventArgs.Empty);
+        }
+    }
+}

@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Runtime.Serialization;
+
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel;
+
+namespace ArtOfTest.WebAii.Design.ProjectModel
+{
+    /// <summary>
+    /// A recorded test (.tstest): its steps, the element descriptors its steps and independent elements
+    /// use, and its run options.
+    /// </summary>
+    [DataContract(Name = "WebAiiTest", Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/3.0.0")]
+    [Serializable]
+    public class Test : TestBase
+    {
+        private AutomationStepList _steps;
+        private List<ElementDescriptor> _independentDescriptors;
+        private bool _isManual;
+        [NonSerialized]
+        private bool _isDirty;
+
+        public Test()
+        {
+            Initialize();
+        }
+
+        /// <summary>
+        /// A new test named after its file, at the given project-relative path.
+        /// </summary>
+        public Test(string name, string path)
+            : this()
+        {
+            Name = name;
+            Path = path;
+            UniqueId = Guid.NewGuid();
+        }
+
+        [OnDeserializing]
+        private void OnDeserializing(StreamingContext context)
+        {
+            Initialize();
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            // The owner links are runtime links: restore them after reading.
+            foreach (AutomationStepBase step in _steps)
+                step.OwnerTest = this;
+            foreach (ElementDescriptor descriptor in _independentDescriptors)
+            {
+                descriptor.OwnerTest = this;
+                descriptor.IsIndependent = true;
+            }
+        }
+
+        private void Initialize()
+        {
+            if (_steps == null)
+                _steps = new AutomationStepList();
+            if (_independentDescriptors == null)
+                _independentDescriptors = new List<ElementDescriptor>();
+            if (_testLinks == null)
+                _testLinks = new System.Collections.ObjectModel.ObservableCollection<TestLinks.TestLinkBase>();
+        }
+
+        [DataMember(Name = "Steps")]
+        [Browsable(false)]
+        public AutomationStepList Steps
+        {
+            get { return _steps; }
+            private set { _steps = value ?? new AutomationStepList(); }
+        }
+
+        /// <summary>
+        /// Element descriptors the test keeps that no step owns (a step's target that was replaced).
+        /// </summary>
+        [DataMember(Name = "IndependentDescriptors")]
+        [Browsable(false)]
+        public List<ElementDescriptor> IndependentDescriptors
+        {
+            get { return _independentDescriptors; }
+            private set { _independentDescriptors = value ?? new List<ElementDescriptor>(); }
+        }
+
+        public override bool IsManual
+        {
+            get { return _isManual; }
+            set
+            {
+                if (_isManual != value)
+                {
+                    _isManual = value;
+                    OnTestChanged();
+                    OnPropertyChanged("IsManual");
+                }
+            }
+        }
+
+        /// <summary>
+        /// True when the test changed since it was loaded or saved.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDirty
+        {
+            get { return _isDirty; }
+            set
+            {
+                if (_isDirty != value)
+                {
+                    _isDirty = value;
+                    OnPropertyChanged("IsDirty");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Tells the steps that use the renamed element descriptor to refresh their descriptions.
+        /// </summary>
+        public void NotifyElementNameChange(ElementDescriptor descriptor)
+        {
+            foreach (AutomationStepBase step in _steps.DepthFirstRecursion())
+                step.NotifyElementNameChange(descriptor);
+        }
+
+        /// <summary>
+        /// A recorded test keeps its element images and data in its own file; nothing is held apart.
+        /// </summary>
+        public override void SaveResources(bool clearResources)
+        {
+        }
+
+        /// <summary>
+        /// This test (when asked for) and the tests it runs as steps, each once: testReferences holds the
+        /// paths already visited so that tests calling each other end the walk.
+        /// </summary>
+        internal override IEnumerable<TestBase> GetChildTestsRecursively(string basePath, bool includeThisTest, Predicate<TestBase> predicate, List<string> testReferences)
+        {
+            if (testReferences.Contains(Path, StringComparer.OrdinalIgnoreCase))
+                yield break;
+            testReferences.Add(Path);
+            if (includeThisTest && predicate(this))
+                yield return this;
+        }
+
+        /// <summary>
+        /// The tests this test runs as steps are found through the test-as-step descriptors of the intrinsic
+        /// translators; a recorded test itself holds no path of its own to fix.
+        /// </summary>
+        internal override void FixChildrenForRenamedTest(string oldTestPath, string newTestPath)
+        {
+        }
+    }
+}

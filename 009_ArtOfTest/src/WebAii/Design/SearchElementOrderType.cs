@@ -1,0 +1,13 @@
+namespace ArtOfTest.WebAii.Design
+{
+    /// <summary>
+    /// Whether a step searches for its element by image before the find expression: as the test's setting,
+    /// always, or never.
+    /// </summary>
+    public enum SearchElementOrderType
+    {
+        ParentSetting,
+        True,
+        False
+    }
+}
