@@ -1,0 +1,42 @@
+using System;
+using System.Security.Cryptography;
+using System.Text;
+
+namespace Telerik.Licensing
+{
+    /// <summary>
+    /// The product's licence manager: here, the encryption of the secrets the user settings keep (passwords of
+    /// the connected services), bound to the current user.
+    /// </summary>
+    public static class LicenseManager
+    {
+        private static readonly byte[] Entropy = Encoding.UTF8.GetBytes("Telerik.Licensing.LicenseManager");
+
+        /// <summary>
+        /// Encrypts the text for the current user and returns it as base64; null or empty text is returned as is.
+        /// </summary>
+        public static string EncryptString(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+            byte[] encrypted = ProtectedData.Protect(Encoding.UTF8.GetBytes(text), Entropy, DataProtectionScope.CurrentUser);
+            return Convert.ToBase64String(encrypted);
+        }
+
+        /// <summary>
+        /// Decrypts text made by EncryptString. Text that is not base64 throws FormatException; base64 that this
+        /// user did not encrypt throws CryptographicException.
+        /// </summary>
+        public static string DecryptString(string encryptedText)
+        {
+            if (string.IsNullOrEmpty(encryptedText))
+            {
+                return encryptedText;
+            }
+            byte[] encrypted = Convert.FromBase64String(encryptedText);
+            return Encoding.UTF8.GetString(ProtectedData.Unprotect(encrypted, Entropy, DataProtectionScope.CurrentUser));
+        }
+    }
+}
