@@ -13,5 +13,13 @@ namespace ArtOfTest.Common.Design.Extensibility
         /// A WPF application.
         /// </summary>
         Wpf = 1,
+        /// <summary>
+        /// A load test.
+        /// </summary>
+        Load = 2,
+        /// <summary>
+        /// A manual test, whose steps a person carries out.
+        /// </summary>
+        Manual = 3,
     }
 }

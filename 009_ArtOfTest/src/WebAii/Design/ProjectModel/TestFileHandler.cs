@@ -1,0 +1,102 @@
+using System;
+using System.IO;
+
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.Extensibility;
+
+namespace ArtOfTest.WebAii.Design.ProjectModel
+{
+    /// <summary>
+    /// Reads and writes test files (.tstest): the test as JSON (older XML files are still read), its code-behind
+    /// file beside it.
+    /// </summary>
+    public static class TestFileHandler
+    {
+        public static TestBase LoadFromDisk(string path, out FileOpenResult result)
+        {
+            return LoadFromDisk(path, false, out result);
+        }
+
+        /// <summary>
+        /// Reads the test; a file that is missing or that no format reads gives null and FileOpenResult.Error.
+        /// </summary>
+        public static TestBase LoadFromDisk(string path, bool autoLoadTypes, out FileOpenResult result)
+        {
+            try
+            {
+                TestBase test = new FileHandler<TestBase>().LoadFromDisk(path, autoLoadTypes);
+                result = test == null ? FileOpenResult.Error : FileOpenResult.DeserializationCompleted;
+                return test;
+            }
+            catch (Exception ex)
+            {
+                TraceInfo.TestStudio.ReportException(ex);
+                result = FileOpenResult.Error;
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Saves the test to its place in the project; warning tells why it was not saved.
+        /// </summary>
+        public static bool SaveToDisk(TestBase test, out string warning, Project project)
+        {
+            string fullPath = test.GetFullPath(project);
+            warning = null;
+            if (File.Exists(fullPath) && (File.GetAttributes(fullPath) & FileAttributes.ReadOnly) != 0)
+            {
+                warning = string.Format("The test file '{0}' is read-only.", fullPath);
+                return false;
+            }
+            string savePath;
+            return SaveToDisk(test, out savePath, fullPath, test.TestType == TestType.Load);
+        }
+
+        /// <summary>
+        /// Saves the test to the given path, its resources first (a load test keeps them apart and clears
+        /// them from the test); savePath is the written file, or null when the save failed.
+        /// </summary>
+        public static bool SaveToDisk(TestBase test, out string savePath, string path, bool clearResources)
+        {
+            test.SaveResources(clearResources);
+            string folder = Path.GetDirectoryName(Path.GetFullPath(path));
+            if (!Directory.Exists(folder))
+            {
+                Directory.CreateDirectory(folder);
+            }
+            savePath = new FileHandler<TestBase>().SaveToDisk(path, test);
+            return savePath != null;
+        }
+
+        /// <summary>
+        /// Deletes the test file and its code-behind file; errors lists what could not be deleted.
+        /// </summary>
+        public static bool DeleteTestFilesFromDisk(LightTest test, out string errors, Project project)
+        {
+            errors = string.Empty;
+            string folder = project.ProjectFullPath;
+            var files = new System.Collections.Generic.List<string> { Path.Combine(folder, test.RelativePath) };
+            if (test.HasCodeBehind && test.LightCodeFile != null)
+            {
+                files.Add(Path.Combine(folder, test.LightCodeFile.RelativePath));
+            }
+            foreach (string file in files)
+            {
+                try
+                {
+                    if (File.Exists(file))
+                    {
+                        File.Delete(file);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    errors += string.Format("{0}: {1}{2}", file, ex.Message, Environment.NewLine);
+                }
+            }
+            return errors.Length == 0;
+        }
+    }
+}
