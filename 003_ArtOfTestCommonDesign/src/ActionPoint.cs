@@ -57,19 +57,19 @@ namespace ArtOfTest.Common.Design
         public ActionPoint()
         {
             // Defaults shared with OnDeserializing below; keep the two in step.
-            this._offsetReference = OffsetReference.LeftTop;
+            this._offsetReference = OffsetReference.TopLeftCorner;
             this._clickUnitType = ActionPointUnitType.Pixel;
         }
 
         /// <summary>
         /// DataContract deserialization does not run constructors, so this restores the defaults of
         /// the parameterless constructor. A stream that lacks OffSetReference or ClickUnitType then
-        /// reads as LeftTop and Pixel.
+        /// reads as TopLeftCorner and Pixel.
         /// </summary>
         [OnDeserializing]
         void OnDeserializing(StreamingContext sc)
         {
-            this._offsetReference = OffsetReference.LeftTop;
+            this._offsetReference = OffsetReference.TopLeftCorner;
             this._clickUnitType = ActionPointUnitType.Pixel;
         }
 

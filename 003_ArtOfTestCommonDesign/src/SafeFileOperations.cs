@@ -47,7 +47,7 @@ namespace ArtOfTest.Common.Design
             }
             catch(Exception ex)
             {
-                TraceInfo.TraceException(ex, "SafeFileOperations.CreateFolder");
+                TraceInfo.Error.ReportException(ex, "SafeFileOperations.CreateFolder");
                 MessageBoxes.ShowErrorDialog(
                     string.Format("Unable to create folder '{0}'. Error: '{1}'", folder, ex.Message), MessageBoxButtons.OK);
                 return false;
@@ -110,7 +110,7 @@ namespace ArtOfTest.Common.Design
             }
             catch (Exception ex)
             {   
-                TraceInfo.TraceException(ex, "SafeFileOperations.DeleteFile");
+                TraceInfo.Error.ReportException(ex, "SafeFileOperations.DeleteFile");
                 if (promptOnError)
                 {
                     MessageBoxes.ShowErrorDialog(

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Windows;
 using System.Runtime.Serialization;
 using System.ComponentModel;
@@ -353,7 +354,7 @@ namespace ArtOfTest.Common.Design.Data
 
         public string UpgradeData(string testName)
         {
-            TraceInfo.Trace(string.Format("Upgrading DataInfo object: ", _connectionString));
+            TraceInfo.Uncategorized.WriteLine(string.Format("Upgrading DataInfo object: ", _connectionString));
             string tempFileName = string.Empty;
 
             DetectVSBindingDataType2();
@@ -370,7 +371,7 @@ namespace ArtOfTest.Common.Design.Data
                 _dataProvider = System.IO.Path.GetFileName(path);
                 tempFileName = "$ROOT" + path;
 
-                TraceInfo.Trace(string.Format("Adding data file : {0}", tempFileName));
+                TraceInfo.Uncategorized.WriteLine(string.Format("Adding data file : {0}", tempFileName));
 
                 _connectionString = string.Empty;
             }
@@ -384,14 +385,14 @@ namespace ArtOfTest.Common.Design.Data
 
                 if (!DbDataSource.CreateNew(_dataProvider, _connectionString, fileToCreate))
                 {
-                    TraceInfo.Trace(string.Format("Creating '{0}' failed", fileToCreate));
+                    TraceInfo.Uncategorized.WriteLine(string.Format("Creating '{0}' failed", fileToCreate));
                 }
                 else
                 {
                     _connectionString = string.Empty;
                     _dataProvider = routedFileName;
 
-                    TraceInfo.Trace(string.Format("Adding data file : '{0}'", routedFileName));
+                    TraceInfo.Uncategorized.WriteLine(string.Format("Adding data file : '{0}'", routedFileName));
 
                     tempFileName = fileToCreate;
                 }

@@ -200,7 +200,7 @@ namespace ArtOfTest.Common.Design.Translation
                     }
                     catch(Exception e)
                     {
-                        TraceInfo.TraceException(e, "Exception in TranslatorsCache.Match().");
+                        TraceInfo.Error.ReportException(e, "Exception in TranslatorsCache.Match().");
                     }
                 }
 
@@ -221,7 +221,7 @@ namespace ArtOfTest.Common.Design.Translation
                         {
                             if(_newAllMatches.ContainsKey(match))
                             {
-                                TraceInfo.Trace("WARNING: Duplicate key detected during translator matching");
+                                TraceInfo.Uncategorized.WriteLine("WARNING: Duplicate key detected during translator matching");
                                 // On a duplicate element key, the version enumerated last wins.
                                 _newAllMatches[match] = matches[match];
                             }
@@ -262,7 +262,7 @@ namespace ArtOfTest.Common.Design.Translation
             }
             catch(Exception e)
             {
-                TraceInfo.TraceException(e, "Exception building translator match lookup in TranslatorsCache.");
+                TraceInfo.Error.ReportException(e, "Exception building translator match lookup in TranslatorsCache.");
             }
         }
 
@@ -302,7 +302,7 @@ namespace ArtOfTest.Common.Design.Translation
             _hostMatchVersions.Add(lookupKey);
             if(!_tempCache.ContainsKey(lookupKey))
             {
-                TraceInfo.Trace(string.Format("Building Translator Cache for '{0}'.", host.FriendlyName));
+                TraceInfo.Uncategorized.WriteLine(string.Format("Building Translator Cache for '{0}'.", host.FriendlyName));
                 Stopwatch sw = new Stopwatch();
                 sw.Start();
                 ITargetElement root = host.GetHostRoot();
@@ -313,11 +313,11 @@ namespace ArtOfTest.Common.Design.Translation
                 }
 
                 sw.Stop();
-                TraceInfo.Trace(string.Format("Caching took '{0}' msec.", sw.ElapsedMilliseconds));
+                TraceInfo.Uncategorized.WriteLine(string.Format("Caching took '{0}' msec.", sw.ElapsedMilliseconds));
             }
             else
             {
-                TraceInfo.Trace(string.Format("Cache State is current for '{0}'. Skipping...", host.FriendlyName));
+                TraceInfo.Uncategorized.WriteLine(string.Format("Cache State is current for '{0}'. Skipping...", host.FriendlyName));
             }
 
             if(_tempCache.ContainsKey(lookupKey))
@@ -326,7 +326,7 @@ namespace ArtOfTest.Common.Design.Translation
                 // entry and is traced.
                 if (_perHostCaches.ContainsKey(host.UniqueId))
                 {
-                    TraceInfo.Trace("WARNING: Duplicate host cache key detected");
+                    TraceInfo.Uncategorized.WriteLine("WARNING: Duplicate host cache key detected");
                     _perHostCaches[host.UniqueId] = _tempCache[lookupKey];
                 }
                 else
@@ -542,11 +542,11 @@ namespace ArtOfTest.Common.Design.Translation
             }
             catch(ThreadAbortException e)
             {
-                TraceInfo.TraceException(e, "TranslatorThread abort exception.");
+                TraceInfo.Error.ReportException(e, "TranslatorThread abort exception.");
             }
             catch(Exception e)
             {
-                TraceInfo.TraceException(e, "Exception in TranslatorThread.");
+                TraceInfo.Error.ReportException(e, "Exception in TranslatorThread.");
             }
         }
         #endregion
