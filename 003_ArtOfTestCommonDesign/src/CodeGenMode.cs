@@ -6,6 +6,10 @@ namespace ArtOfTest.Common.Design
 		/// OneWay is 0 and so is the default value.
 		/// </summary>
 		OneWay = 0,
-		CodedStep
+		CodedStep,
+		/// <summary>
+		/// Code of generated unit tests, which read their data rows from the test context.
+		/// </summary>
+		GenerateTests
 	}
 }

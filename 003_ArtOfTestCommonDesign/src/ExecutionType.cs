@@ -14,6 +14,10 @@ namespace ArtOfTest.Common.Design
 		RunSelectedExecution,
 		VisualStudioExecution,
         ManualExecution,
-        Recapture
+        Recapture,
+        /// <summary>
+        /// A run that prepares a test for maintenance: data-driven tests use their first data row only.
+        /// </summary>
+        MaintenancePrep
 	}
 }

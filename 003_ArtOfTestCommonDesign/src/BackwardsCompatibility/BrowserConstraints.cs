@@ -14,7 +14,9 @@ namespace ArtOfTest.Common.Design.BackwardsCompatibility
 		InternetExplorerOnly,
 		FirefoxOnly,
 		SafariOnly,
-		ChromeOnly
+		ChromeOnly,
+		MicrosoftEdgeOnly,
+		EdgeChromiumOnly
 
 		#endregion
 	}

@@ -33,7 +33,7 @@ namespace ArtOfTest.Common.Design.Data
         {
             DataTable documentTable = null;
 
-            if (info.DataType == TestDataType.BuiltIn)
+            if (info.DataType == TestDataType.BuiltInGrid)
             {
                 documentTable = info.BuiltInDocument;
             }

@@ -5,12 +5,12 @@ namespace ArtOfTest.Common.Design.BackwardsCompatibility
     public static class BrowserConstraintsHelper
     {
         /// <summary>
-        /// True when the constraint is None or when it names exactly the given browser. Any other
+        /// True when the constraint is AllBrowsers or when it names exactly the given browser. Any other
         /// pairing, and any constraint value not listed here, gives false.
         /// </summary>
         public static bool CanRunAgainst(BrowserConstraints constraint, BrowserType browserType)
         {
-            if (constraint == BrowserConstraints.None)
+            if (constraint == BrowserConstraints.AllBrowsers)
                 return true;
 
             if (constraint == BrowserConstraints.InternetExplorerOnly &&

@@ -545,7 +545,7 @@ namespace ArtOfTest.Common.Design.CodeGeneration
             {
                 case CodeGenerationLanguage.CSharp:
                     return new CSharpCodeProvider();
-                case CodeGenerationLanguage.VBasic:
+                case CodeGenerationLanguage.VisualBasic:
                     return new VBCodeProvider();
             }
             TraceInfo.Error.WriteLine("{0} - Unrecognized language provider '{1}'", Constants.ComponentName, language);

@@ -114,16 +114,16 @@ namespace ArtOfTest.Common.Design.Extensibility
 			// Passed is computed once, here, from the two outcomes; changing WaitResult or
 			// VerificationOutcome later does not recompute Passed or ErrorMessage. A null wait
 			// result or verification outcome throws a NullReferenceException here.
-			if (_waitResult.ResultType != WaitResultType.Pass)
+			if (_waitResult.ResultType != WaitResultType.ConditionMet)
 			{
 				// get the wait's error message.
 				_passed = false;
 
-				// Only the Exception and Timeout states get specific messages; any other non-pass
+				// Only the ErrorAbort and TimedOut states get specific messages; any other non-pass
 				// state fails with a message naming the state and both error texts.
-				if (_waitResult.ResultType == WaitResultType.Exception)
+				if (_waitResult.ResultType == WaitResultType.ErrorAbort)
 					_errorMessage = @"Exception thrown during the wait. Exception: " + _waitResult.Error;
-				else if (_waitResult.ResultType == WaitResultType.Timeout)
+				else if (_waitResult.ResultType == WaitResultType.TimedOut)
 				{
 					// Don't report a timeout if the verification itself passed.
 					if (_verificationOutcome.Passed)
