@@ -105,7 +105,7 @@ namespace ArtOfTest.Common.Design
             {
                 // Errors are logged and give null instead of throwing, so callers must check the
                 // return value.
-                var jsonText = _serializer.SerializeToJSON(data, formatted: false);
+                var jsonText = _serializer.SerializeToJSON(data);
                 File.WriteAllText(filePath, jsonText);
                 return filePath;
             }
@@ -152,7 +152,7 @@ namespace ArtOfTest.Common.Design
                                 }
                                 else
                                 {
-                                    string serializedText = _serializer.SerializeToJSON(entry.Key, formatted: false);
+                                    string serializedText = _serializer.SerializeToJSON(entry.Key);
 
                                     textWriter.Write(serializedText);
                                 }

@@ -26,7 +26,7 @@ namespace ArtOfTest.Common.Design.ProjectModel
         public int Kind
         {
             // Match compares only this value.
-            get { return (int)ArtOfTest.Common.Design.UINodeKey.SpecialDummyElements; }
+            get { return (int)NodeKindSpecial.DummyElements; }
         }
 
         /// <summary>
