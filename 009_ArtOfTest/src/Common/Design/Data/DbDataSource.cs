@@ -119,7 +119,7 @@ namespace ArtOfTest.Common.Design.Data
         {
             try
             {
-                string fileData = Telerik.TestStudio.BaseUI.Common.SafeFileOperations.ReadFileContent(this.FilePath);
+                string fileData = SafeFileOperations.ReadFileContent(this.FilePath);
 
                 if (string.IsNullOrEmpty(fileData))
                     throw new Exception("There is no a valid file content.");
@@ -236,7 +236,7 @@ namespace ArtOfTest.Common.Design.Data
             ST.AppendLine(invariantName);
             ST.AppendLine(connectionString);
 
-            return Telerik.TestStudio.BaseUI.Common.SafeFileOperations.CreateOrUpdateFile(ST.ToString(), targetFilePath);
+            return SafeFileOperations.CreateOrUpdateFile(ST.ToString(), targetFilePath);
         }
 }
 }
