@@ -13,6 +13,7 @@ namespace Telerik.Windows.Automation.Peers
         Disabled,
         Basic,
         Advanced,
+        Enhanced,
         Full,
         FrameworkOnly,
         Custom,
@@ -20,7 +21,8 @@ namespace Telerik.Windows.Automation.Peers
         Peers,
         Semantic,
         Test,
-        Testing
+        Testing,
+        Raw
     }
 
     /// <summary>
