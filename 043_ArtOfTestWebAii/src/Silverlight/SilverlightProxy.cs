@@ -317,6 +317,16 @@ namespace ArtOfTest.WebAii.Silverlight
         }
 
         /// <summary>
+        /// Has the agent load every assembly in the given folder (custom control types).
+        /// </summary>
+        public void LoadAssembliesFromFolder(string folder)
+        {
+            SilverlightCommand cmd = new SilverlightCommand(SilverlightCommandType.LoadAssembliesFromFolder, null);
+            cmd.Value = folder;
+            ExecuteSLCommand(cmd);
+        }
+
+        /// <summary>
         /// Publishes the discovered known control types from C# to Silverlight.
         /// Once told, Silverlight can try and map to those objects when creating
         /// the tree.

@@ -28,6 +28,7 @@ namespace ArtOfTest.WebAii.Wpf
         private readonly List<ArtOfTest.WebAii.Silverlight.VisualTreeHost> _popupTrees = new List<ArtOfTest.WebAii.Silverlight.VisualTreeHost>();
         private readonly Window _window;
         private bool _enableValidateMouseLocation;
+        private static readonly Dictionary<string, string> _customAssemblies = new Dictionary<string, string>();
 
         public WpfWindow(string clientId, Window window)
         {
@@ -45,7 +46,31 @@ namespace ArtOfTest.WebAii.Wpf
             _connection = connection;
             FrameworkElement.InitKnownWpfControlTypes();
             _proxy.PublishKnownControlTypes(FrameworkElement.GetKnownControlTypes(TechnologyType.Wpf));
+            foreach (string folder in CustomAssemblyFolders())
+                _proxy.LoadAssembliesFromFolder(folder);
             RefreshVisualTrees();
+        }
+
+        /// <summary>
+        /// Registers an assembly of custom WPF control types by name and file path; the agent of every WPF window
+        /// connected afterwards loads the assemblies of their folders. A repeated name keeps its first path.
+        /// </summary>
+        public static void AddCustomAssembly(string assemblyName, string assemblyPath)
+        {
+            lock (_customAssemblies)
+            {
+                if (!_customAssemblies.ContainsKey(assemblyName))
+                    _customAssemblies.Add(assemblyName, assemblyPath);
+            }
+        }
+
+        private static List<string> CustomAssemblyFolders()
+        {
+            lock (_customAssemblies)
+            {
+                return _customAssemblies.Values.Select(path => System.IO.Path.GetDirectoryName(path))
+                    .Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            }
         }
 
         public string ClientId { get; private set; }
