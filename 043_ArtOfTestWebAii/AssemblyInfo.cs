@@ -19,3 +19,7 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("ArtOfTest.WpfExtension")]
 
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Desktop.Tests")]
+
+// The design-time loader (ArtOfTest.WebAii.Design) finds the custom Silverlight type providers of the assemblies it
+// indexes through CustomSilverlightTypesUtils.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design")]
