@@ -8,7 +8,6 @@ using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
-using ArtOfTest.WebAii.Design.Telerik.RadControls.Generic.Web2010.Framework;
 
 
 namespace ArtOfTest.Common.Design.Extensibility.Descriptors
