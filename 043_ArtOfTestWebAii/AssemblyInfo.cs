@@ -14,6 +14,11 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Telerik.TestingFramework.Hosts.Manager")]
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Chromium.Tests")]
 
+// The image processor program serves the framework's requests through the internal local pipe communicators and
+// image processing commands; its tests start it through the internal ImageProcessorController.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ImageProcessor")]
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ImageProcessor.Tests")]
+
 // The in-process WPF agent reads the framework's native window commands and XAML peer converter; the desktop
 // tests fill XAML trees and read the window pipe's messages.
 [assembly: InternalsVisibleTo("ArtOfTest.WpfExtension")]
