@@ -6,6 +6,25 @@ namespace Telerik.Windows.Data
 {
     internal static class EnumerableExtensions
     {
+        /// <summary>
+        /// The position of the item in the sequence; -1 when it is not there.
+        /// </summary>
+        internal static int IndexOf(this IEnumerable source, object item)
+        {
+            int index = 0;
+            foreach (object element in source)
+            {
+                if (object.Equals(element, item))
+                {
+                    return index;
+                }
+
+                index++;
+            }
+
+            return -1;
+        }
+
         internal static bool IsNotEmpty(this IEnumerable source)
         {
             object first;

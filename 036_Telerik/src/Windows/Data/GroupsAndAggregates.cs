@@ -220,7 +220,7 @@ namespace Telerik.Windows.Data
         protected abstract object CalculateValue(IEnumerable items);
     }
 
-    public class AggregateFunctionCollection : ObservableCollection<AggregateFunction>
+    public class AggregateFunctionCollection : RadObservableCollection<AggregateFunction>
     {
     }
 

@@ -58,6 +58,14 @@ namespace Telerik.Windows.Data
         }
 
         /// <summary>
+        /// Items of the type are dynamic objects (their members are not known from the type).
+        /// </summary>
+        internal static bool IsDynamic(this Type type)
+        {
+            return type.IsDynamicMetaObjectProvider();
+        }
+
+        /// <summary>
         /// Checked by name, so the check also runs where the framework lacks the interface (Mono).
         /// </summary>
         internal static bool IsCustomTypeProvider(this Type type)

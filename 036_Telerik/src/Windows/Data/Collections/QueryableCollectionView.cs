@@ -13,7 +13,7 @@ namespace Telerik.Windows.Data
     /// A view over a source sequence that filters, sorts and groups it by its descriptors. The view
     /// is rebuilt whenever a descriptor collection, a descriptor or an observable source changes.
     /// </summary>
-    public class QueryableCollectionView : IEnumerable, INotifyCollectionChanged, INotifyPropertyChanged
+    public class QueryableCollectionView : IEnumerable, INotifyCollectionChanged, INotifyPropertyChanged, IQueryableCollectionView
     {
         private readonly IEnumerable sourceCollection;
         private readonly Type elementType;
