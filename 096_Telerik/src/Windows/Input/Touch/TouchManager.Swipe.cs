@@ -254,7 +254,7 @@ namespace Telerik.Windows.Input.Touch
             {
                 for (DependencyObject current = element; current != null; current = current.ParentOfType<DependencyObject>())
                 {
-                    if (GetTouchMode(current) == TouchMode.None)
+                    if (GetTouchMode(current) == TouchMode.None || GetTouchMode(current) == TouchMode.Ignore)
                     {
                         return true;
                     }

@@ -62,7 +62,13 @@ namespace Telerik.Windows.Input.Touch
     public enum TouchMode
     {
         Normal,
-        None
+        None,
+
+        /// <summary>
+        /// Touches that start on the element start no gesture of the manager; the element
+        /// handles them itself.
+        /// </summary>
+        Ignore
     }
 
     /// <summary>
