@@ -20,7 +20,7 @@ namespace Telerik.Windows.Controls.GridView
         {
             base.OnInitialized(e);
             // Touch handling is set to Ignore for this button.
-            Input.Touch.TouchManager.SetTouchMode(this, Input.Touch.TouchMode.Ignore);
+            Telerik.Windows.Input.Touch.TouchManager.SetTouchMode(this, Telerik.Windows.Input.Touch.TouchMode.Ignore);
             // Sets the default style key again through StyleManager alongside the static
             // DefaultStyleKey override.
             StyleManager.SetDefaultStyleKey(this, typeof(GridViewPinButton));
