@@ -1,16 +1,12 @@
 using System;
 
-using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Common;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Dom;
 using System.Text.RegularExpressions;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 
-using ArtOfTest.WebAii.Common.Validation;
 using ArtOfTest.Common.Exceptions;
 using ArtOfTest.WebAii.Controls;
 
@@ -89,32 +85,32 @@ namespace ArtOfTest.WebAii.Controls
         /// The number to check for
         /// The compare type to use
         /// true if numbers are comparable.
-        public static bool NumberCompare(int leftPortion, int rightPortion, HtmlControls.HtmlAsserts.NumberCompareType compareType)
+        public static bool NumberCompare(int leftPortion, int rightPortion, ArtOfTest.Common.NumberCompareType compareType)
         {
             // Returns false for a compare type not listed.
             switch (compareType)
             {
-                case HtmlControls.HtmlAsserts.NumberCompareType.Equals:
+                case ArtOfTest.Common.NumberCompareType.Equals:
                     {
                         return (leftPortion == rightPortion);
                     }
-                case HtmlControls.HtmlAsserts.NumberCompareType.GreaterThan:
+                case ArtOfTest.Common.NumberCompareType.GreaterThan:
                     {
                         return (leftPortion > rightPortion);
                     }
-                case HtmlControls.HtmlAsserts.NumberCompareType.GreaterThanOrEqual:
+                case ArtOfTest.Common.NumberCompareType.GreaterThanOrEqual:
                     {
                         return (leftPortion >= rightPortion);
                     }
-                case HtmlControls.HtmlAsserts.NumberCompareType.LessThan:
+                case ArtOfTest.Common.NumberCompareType.LessThan:
                     {
                         return (leftPortion < rightPortion);
                     }
-                case HtmlControls.HtmlAsserts.NumberCompareType.LessThanOrEqual:
+                case ArtOfTest.Common.NumberCompareType.LessThanOrEqual:
                     {
                         return (leftPortion <= rightPortion);
                     }
-                case HtmlControls.HtmlAsserts.NumberCompareType.NotEqual:
+                case ArtOfTest.Common.NumberCompareType.NotEqual:
                     {
                         return (leftPortion != rightPortion);
                     }
@@ -129,36 +125,36 @@ namespace ArtOfTest.WebAii.Controls
         /// Right portion of compare
         /// Compare type
         /// true if strings match according to compare type
-        public static bool StringCompare(string a, string b, HtmlControls.HtmlAsserts.StringCompareType compareType)
+        public static bool StringCompare(string a, string b, ArtOfTest.Common.StringCompareType compareType)
         {
             // All cases except RegEx ignore case using ordinal rules. A null a throws
             // NullReferenceException; a null b throws ArgumentNullException in IndexOf, StartsWith
             // and EndsWith.
             switch (compareType)
             {
-                case HtmlControls.HtmlAsserts.StringCompareType.NotContain:
+                case ArtOfTest.Common.StringCompareType.NotContain:
                     {
                         // An empty b is found at index 0, so NotContain with an empty b is always
                         // false and Contains always true.
                         return (a.IndexOf(b, StringComparison.OrdinalIgnoreCase) == -1);
                     }
-                case HtmlControls.HtmlAsserts.StringCompareType.Contains:
+                case ArtOfTest.Common.StringCompareType.Contains:
                     {
                         return (a.IndexOf(b, StringComparison.OrdinalIgnoreCase) != -1);
                     }
-                case HtmlControls.HtmlAsserts.StringCompareType.EndsWith:
+                case ArtOfTest.Common.StringCompareType.EndsWith:
                     {
                         return (a.EndsWith(b, StringComparison.OrdinalIgnoreCase));
                     }
-                case HtmlControls.HtmlAsserts.StringCompareType.StartsWith:
+                case ArtOfTest.Common.StringCompareType.StartsWith:
                     {
                         return (a.StartsWith(b, StringComparison.OrdinalIgnoreCase));
                     }
-                case HtmlControls.HtmlAsserts.StringCompareType.Exact:
+                case ArtOfTest.Common.StringCompareType.Exact:
                     {
                         return (a.Equals(b, StringComparison.OrdinalIgnoreCase));
                     }
-                case HtmlControls.HtmlAsserts.StringCompareType.RegEx:
+                case ArtOfTest.Common.StringCompareType.RegEx:
                     {
                         // b is a pattern here, so characters such as dot or brackets have special
                         // meaning, and unlike the other cases the match is case-sensitive. A

@@ -1,4 +1,5 @@
 using System;
+using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 
@@ -38,7 +39,7 @@ namespace ArtOfTest.WebAii.Controls
         /// The expression that recognizes elements of this control type; null when any element
         /// fits.
         /// </summary>
-        public virtual HtmlFindExpression LocatorExpression
+        public virtual IFindExpression LocatorExpression
         {
             get { return null; }
         }
@@ -52,13 +53,23 @@ namespace ArtOfTest.WebAii.Controls
         }
 
         /// <summary>
+        /// Reads the element again from the browser and assigns it anew, so what the control
+        /// gathered from it (rows, options, ...) is current.
+        /// </summary>
+        public virtual void Refresh()
+        {
+            _baseElement.Refresh(true);
+            AssignElement(_baseElement);
+        }
+
+        /// <summary>
         /// Creates the control for the element. With validate, an element that does not match
         /// the control's locator expression is refused.
         /// </summary>
         public static TControl CreateInstance<TControl>(Element element, bool validate) where TControl : Control, new()
         {
             TControl control = new TControl();
-            HtmlFindExpression locator = control.LocatorExpression;
+            IFindExpression locator = control.LocatorExpression;
             if (validate && locator != null && !locator.Match(element))
             {
                 throw new ArgumentException(string.Format("Element '{0}' is not a {1}.", element, typeof(TControl).Name));

@@ -16,7 +16,7 @@ namespace ArtOfTest.WebAii.Core
     /// their shortcuts: id, name, tag index, content, attributes, XPath, node index path or custom
     /// logic.
     /// </summary>
-    public class Find : TreeCrawler<Element, HtmlFindExpression, HtmlFindClause>
+    public class Find : HtmlTreeCrawler
     {
         private readonly Browser _browser;
         private readonly Element _searchRoot;
@@ -306,7 +306,7 @@ namespace ArtOfTest.WebAii.Core
         /// </summary>
         public ReadOnlyCollection<TControl> AllControls<TControl>() where TControl : Control, new()
         {
-            HtmlFindExpression locator = new TControl().LocatorExpression;
+            HtmlFindExpression locator = (HtmlFindExpression)new TControl().LocatorExpression;
             IList<Element> elements = locator == null
                 ? AllByCustom(e => e.ParsingType == ParsedElementType.Markup)
                 : AllByExpression(locator);
@@ -337,125 +337,34 @@ namespace ArtOfTest.WebAii.Core
             return new HtmlFindExpression(string.Format(CultureInfo.InvariantCulture, "TagIndex={0}:{1}", element.TagName, element.TagNameIndex));
         }
 
-        #region TreeCrawler
-
-        public override Element FindUsingHierarchicalClause(Element startNode, HtmlFindClause clause)
-        {
-            return FindUsingHierarchicalClause(startNode, clause, false);
-        }
-
-        public override IEnumerable<Element> FindAllUsingHierarchicalClause(Element startNode, HtmlFindClause clause)
-        {
-            return FindAllUsingHierarchicalClause(startNode, clause, false);
-        }
-
-        internal override Element FindUsingHierarchicalClause(Element startNode, HtmlFindClause clause, bool includeRoot)
-        {
-            return FindAllUsingHierarchicalClause(startNode, clause, includeRoot).FirstOrDefault();
-        }
-
-        internal override IEnumerable<Element> FindAllUsingHierarchicalClause(Element startNode, HtmlFindClause clause, bool includeRoot)
-        {
-            if (startNode == null)
-            {
-                return new Element[0];
-            }
-
-            switch (clause.SearchType)
-            {
-                case HtmlSearchType.TagIndex:
-                    int occurrence = -1;
-                    foreach (Element e in Descendants(startNode, includeRoot))
-                    {
-                        if (string.Equals(e.TagName, clause.TagIndexName, StringComparison.OrdinalIgnoreCase)
-                            && ++occurrence == clause.TagIndex)
-                        {
-                            return new Element[] { e };
-                        }
-                    }
-                    return new Element[0];
-
-                case HtmlSearchType.XPath:
-                    return ByXPathNodes(startNode, clause.Value);
-
-                case HtmlSearchType.IndexPath:
-                    Element node = startNode;
-                    foreach (string segment in clause.Value.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
-                    {
-                        int index = int.Parse(segment, CultureInfo.InvariantCulture);
-                        if (index < 0 || index >= node.Children.Count)
-                        {
-                            return new Element[0];
-                        }
-                        node = node.Children[index];
-                    }
-                    return new Element[] { node };
-
-                default:
-                    throw new NotSupportedException(string.Format("'{0}' is not a hierarchical clause.", clause.Clause));
-            }
-        }
-
-        internal override string GenerateExpressionPath(Element node, Element relativeTo)
-        {
-            List<string> segments = new List<string>();
-            for (Element e = node; e != null && e != relativeTo; e = e.Parent)
-            {
-                Element parent = e.Parent;
-                segments.Insert(0, string.Format(CultureInfo.InvariantCulture, "{0}[{1}]", e.TagName,
-                    parent == null ? 0 : parent.Children.Where(c => string.Equals(c.TagName, e.TagName, StringComparison.OrdinalIgnoreCase)).ToList().IndexOf(e)));
-            }
-            return "/" + string.Join("/", segments);
-        }
-
-        #endregion
-
-        private static IEnumerable<Element> Descendants(Element root, bool includeRoot)
-        {
-            if (includeRoot)
-            {
-                yield return root;
-            }
-            foreach (Element child in root.Children)
-            {
-                foreach (Element e in Descendants(child, true))
-                {
-                    yield return e;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Runs the XPath on the XML form of the subtree and maps the nodes back to elements by
-        /// their absolute tag index.
-        /// </summary>
-        private static IEnumerable<Element> ByXPathNodes(Element startNode, string xpath)
-        {
-            XmlDocument doc = startNode.ToXml(true, true, true);
-            Dictionary<int, Element> byIndex = new Dictionary<int, Element>();
-            foreach (Element e in Descendants(startNode, true))
-            {
-                byIndex[e.AbsoluteTagIndex] = e;
-            }
-
-            List<Element> result = new List<Element>();
-            foreach (XmlNode n in doc.SelectNodes(xpath))
-            {
-                XmlAttribute abs = n.Attributes == null ? null : n.Attributes["__absIndex"];
-                Element e;
-                if (abs != null && byIndex.TryGetValue(int.Parse(abs.Value, CultureInfo.InvariantCulture), out e))
-                {
-                    result.Add(e);
-                }
-            }
-            return result;
-        }
-
         private void Log(HtmlFindExpression expression, Element startNode)
         {
             _searchLog.Length = 0;
             _searchLog.AppendFormat("Search for '{0}' starting at '{1}'.", expression, startNode == null ? "(no DOM)" : startNode.ToString());
             _searchLog.AppendLine();
+        }
+
+        /// <summary>
+        /// The elements that make a TControl, as controls (the others are skipped); unless
+        /// directDescendantsOnly, the elements' descendants are tried as well.
+        /// </summary>
+        public static ReadOnlyCollection<TControl> GetStronglyTypedCollection<TControl>(IList<Element> elements, bool directDescendantsOnly) where TControl : Control, new()
+        {
+            List<TControl> controls = new List<TControl>();
+            foreach (Element element in elements)
+            {
+                foreach (Element e in directDescendantsOnly ? new Element[] { element } : Descendants(element, true))
+                {
+                    try
+                    {
+                        controls.Add(Control.CreateInstance<TControl>(e, true));
+                    }
+                    catch (ArgumentException)
+                    {
+                    }
+                }
+            }
+            return new ReadOnlyCollection<TControl>(controls);
         }
 
         private static TControl AsControl<TControl>(Element e) where TControl : Control, new()

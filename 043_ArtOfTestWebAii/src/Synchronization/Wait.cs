@@ -14,10 +14,22 @@ namespace ArtOfTest.WebAii.Synchronization
         private readonly Element _element;
         private readonly int _checkInterval;
 
+        /// <summary>
+        /// The default timeout of the waits that take none (HtmlWait reads it).
+        /// </summary>
+        protected internal int _timeout;
+
+        /// <summary>
+        /// The synchronous waiter that the control waits (HtmlWait and its extensions) poll through.
+        /// </summary>
+        internal ArtOfTest.Common.WaitSync _syncWait;
+
         public Wait(Element element, int checkInterval)
         {
             _element = element;
             _checkInterval = checkInterval;
+            _timeout = Timeout;
+            _syncWait = new ArtOfTest.Common.WaitSync(_timeout, checkInterval);
         }
 
         public int Timeout
@@ -40,6 +52,14 @@ namespace ArtOfTest.WebAii.Synchronization
         /// a real one).
         /// </summary>
         public void ForExists(int timeout)
+        {
+            ForExists(timeout, true);
+        }
+
+        /// <summary>
+        /// Waits for the element to exist; HtmlWait overrides this to refresh its control as well.
+        /// </summary>
+        protected virtual void ForExists(int timeout, bool refreshElement)
         {
             ForCondition(e => { e.Refresh(true); return !e.IsProxy; }, false, timeout);
         }

@@ -4,7 +4,6 @@ namespace ArtOfTest.WebAii.jQuery
     using System.Linq;
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.DomAutomation;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.TestTemplates;
 

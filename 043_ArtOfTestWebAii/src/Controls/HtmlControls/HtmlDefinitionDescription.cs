@@ -1,7 +1,6 @@
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 
-using ArtOfTest.WebAii.Silverlight.UI;
 namespace ArtOfTest.WebAii.Controls.HtmlControls
 {
     /// <summary>

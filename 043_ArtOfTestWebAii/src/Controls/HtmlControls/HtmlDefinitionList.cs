@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Silverlight.UI;
 
 namespace ArtOfTest.WebAii.Controls.HtmlControls
 {

@@ -2,12 +2,8 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.Design;
 using Html = ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Controls.Xaml;
 
 namespace ArtOfTest.WebAii.Controls.HtmlControls
 {

@@ -1,5 +1,4 @@
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Controls.HtmlControls.ActionProviders;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 
 namespace ArtOfTest.WebAii.Controls.HtmlControls

@@ -1,6 +1,5 @@
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.Controls.HtmlControls.ActionProviders;
 
 namespace ArtOfTest.WebAii.Controls.HtmlControls
 {

@@ -4,7 +4,6 @@ using System;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Silverlight.UI;
 
 namespace ArtOfTest.WebAii.Controls.HtmlControls
 {

@@ -2,7 +2,6 @@ using System;
 using ArtOfTest.WebAii.Core;
 using System.Linq;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Silverlight.UI;
 
 namespace ArtOfTest.WebAii.Controls.HtmlControls
 {

@@ -2,7 +2,6 @@ using ArtOfTest.WebAii.Core;
 using System.Collections.Generic;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Silverlight.UI;
 
 namespace ArtOfTest.WebAii.Controls.HtmlControls
 {

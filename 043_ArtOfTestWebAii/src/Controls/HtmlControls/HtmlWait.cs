@@ -6,9 +6,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design.Execution;
 
-    using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Win32;
 
     /// <summary>
