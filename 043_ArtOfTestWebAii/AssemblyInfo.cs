@@ -13,3 +13,9 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Telerik.TestingFramework.CDP")]
 [assembly: InternalsVisibleTo("Telerik.TestingFramework.Hosts.Manager")]
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Chromium.Tests")]
+
+// The in-process WPF agent reads the framework's native window commands and XAML peer converter; the desktop
+// tests fill XAML trees and read the window pipe's messages.
+[assembly: InternalsVisibleTo("ArtOfTest.WpfExtension")]
+
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Desktop.Tests")]
