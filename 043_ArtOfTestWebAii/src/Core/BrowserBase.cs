@@ -684,6 +684,15 @@ namespace ArtOfTest.WebAii.Core
             _frames = null;
         }
 
+        /// <summary>
+        /// The script errors that the page has raised so far, each message with its number of
+        /// occurrences.
+        /// </summary>
+        public Javascript.JavascriptConsoleErrorsCollection GetJavascriptConsoleErrors()
+        {
+            return Javascript.JavascriptConsoleErrorsCollection.FromJson(Information(BrowserInformationType.JSConsoleErrors, string.Empty).Response);
+        }
+
         public Bitmap Capture()
         {
             Window w = Window;

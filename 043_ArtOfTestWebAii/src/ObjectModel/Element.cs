@@ -2126,6 +2126,13 @@ namespace ArtOfTest.WebAii.ObjectModel
 		/// <returns></returns>
 		public Bitmap Capture()
 		{
+			// A DevTools-managed headless browser has no window: the page's picture comes through
+			// its connection and is cropped to the element's place in the content area.
+			if (this.OwnerBrowser.Window == null)
+			{
+				return Utils.CropBitmap(Screenshot.DevToolsScreenshot.CaptureContent(this.OwnerBrowser), GetRectangleRelativeToContentArea());
+			}
+
 			Rectangle rect = this.OwnerBrowser.ContentWindow.GetRectangle();
 
 			// Safari can report an empty content window. In that case the size is read through
