@@ -1,0 +1,214 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Exceptions;
+using ArtOfTest.WebAii.Chromium.Tests;
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Javascript;
+using ArtOfTest.WebAii.jQuery;
+using ArtOfTest.WebAii.ObjectModel;
+using Xunit;
+
+namespace ArtOfTest.WebAii.Controls.Tests
+{
+    // The typed HTML wrappers on pages served from 127.0.0.1 to one headless Chromium.
+    public class HtmlControlsTests : IClassFixture<ChromiumFixture>
+    {
+        private const string Form =
+            "<html><head><title>Form</title></head><body>" +
+            "<input id='name' type='text' value='Ann'/>" +
+            "<input id='agree' type='checkbox'/>" +
+            "<select id='color'><option value='r'>Red</option><option value='g'>Green</option><option value='b'>Blue</option></select>" +
+            "<span id='note' style='color: red; font-weight: bold'>Hello there</span>" +
+            "<div id='box'><p>inside</p></div>" +
+            "</body></html>";
+
+        private const string Table =
+            "<html><body><table id='people'>" +
+            "<thead><tr><th>Name</th><th>Age</th></tr></thead>" +
+            "<tbody><tr><td>Ann</td><td>31</td></tr><tr><td>Bob</td><td>42</td></tr></tbody>" +
+            "</table></body></html>";
+
+        private readonly ChromiumFixture _fixture;
+        private readonly Browser _browser;
+
+        public HtmlControlsTests(ChromiumFixture fixture)
+        {
+            _fixture = fixture;
+            _browser = fixture.Browser;
+        }
+
+        private void Open(string name, string html)
+        {
+            _browser.NavigateTo(_fixture.AddPage(name, html));
+        }
+
+        [Fact]
+        public void An_input_s_text_is_read_and_set()
+        {
+            Open("input.html", Form);
+            HtmlInputText input = _browser.Find.ById<HtmlInputText>("name");
+
+            Assert.Equal("Ann", input.Text);
+            input.Text = "Bob";
+
+            Assert.Equal("Bob", input.Text);
+            Assert.Equal("Bob", _browser.Actions.InvokeScript("document.getElementById('name').value"));
+        }
+
+        [Fact]
+        public void An_option_is_selected_in_a_drop_down()
+        {
+            Open("select.html", Form);
+            HtmlSelect select = _browser.Find.ById<HtmlSelect>("color");
+
+            Assert.Equal(new[] { "Red", "Green", "Blue" }, select.Options.Select(o => o.Text));
+            select.SelectByText("Blue");
+
+            Assert.Equal(2, select.SelectedIndex);
+            Assert.Equal("b", select.SelectedOption.Value);
+            select.Wait.ForSelectedValue("b", 5000);
+        }
+
+        [Fact]
+        public void A_checkbox_is_checked()
+        {
+            Open("check.html", Form);
+            HtmlInputCheckBox box = _browser.Find.ById<HtmlInputCheckBox>("agree");
+
+            Assert.False(box.Checked);
+            box.Checked = true;
+
+            Assert.True(box.Checked);
+            Assert.True(box.AssertCheck().IsTrue());
+        }
+
+        [Fact]
+        public void A_table_s_rows_and_cells_are_read()
+        {
+            Open("table.html", Table);
+            HtmlTable table = _browser.Find.ById<HtmlTable>("people");
+
+            Assert.Single(table.HeadRows);
+            Assert.Equal(2, table.Rows.Count);
+            Assert.Equal(3, table.AllRows.Count);
+            Assert.Equal(2, table.ColumnCount);
+            Assert.Equal("Bob", table.Rows[1].Cells[0].TextContent);
+            Assert.Equal("42", table[1][1].InnerText);
+            // A cell found by its text knows its row and table.
+            HtmlTableCell cell = new HtmlFind(table.BaseElement).TableCell("42");
+            Assert.Equal("people", cell.Parent<HtmlTable>().ID);
+        }
+
+        [Fact]
+        public void A_control_s_text_and_style_are_asserted()
+        {
+            Open("assert.html", Form);
+            HtmlSpan note = _browser.Find.ById<HtmlSpan>("note");
+
+            Assert.True(note.AssertContent().InnerText(StringCompareType.Exact, "Hello there"));
+            Assert.True(note.AssertContent().TextContent(StringCompareType.StartsWith, "Hello"));
+            Assert.True(note.AssertStyle().ColorAndBackground(HtmlStyleColorAndBackground.Color, "red", HtmlStyleType.Inline, StringCompareType.Exact));
+            // The computed colour "rgb(255, 0, 0)" and the expected "#FF0000" compare as one colour.
+            Assert.True(note.AssertStyle().ColorAndBackground(HtmlStyleColorAndBackground.Color, "#FF0000", HtmlStyleType.Computed, StringCompareType.Exact));
+            Assert.True(note.AssertStyle().Font(HtmlStyleFont.FontWeight, "700", HtmlStyleType.Computed, StringCompareType.Exact));
+
+            Assert.Throws<AssertException>(() => note.AssertContent().InnerText(StringCompareType.Exact, "Goodbye"));
+            Assert.False(note.AssertStyle(false).Font(HtmlStyleFont.FontWeight, "400", HtmlStyleType.Computed, StringCompareType.Exact));
+        }
+
+        [Fact]
+        public void A_screenshot_of_an_element_is_captured()
+        {
+            Open("capture.html",
+                "<html><body style='margin:0'><div style='height:20px'></div>" +
+                "<div id='square' style='margin-left:30px;width:40px;height:25px;background:rgb(0,0,255)'></div></body></html>");
+            HtmlDiv square = _browser.Find.ById<HtmlDiv>("square");
+
+            using (Bitmap picture = square.Capture())
+            {
+                Assert.Equal(new Size(40, 25), picture.Size);
+                Color middle = picture.GetPixel(20, 12);
+                Assert.Equal(Color.Blue.ToArgb(), middle.ToArgb());
+            }
+        }
+
+        [Fact]
+        public void A_page_s_script_error_is_caught()
+        {
+            Open("error.html",
+                "<html><body><p>page</p>" +
+                "<script>setTimeout(function () { undefinedFunction(); }, 0);</script>" +
+                "<script>setTimeout(function () { undefinedFunction(); }, 0);</script></body></html>");
+
+            JavascriptConsoleError error = null;
+            for (int i = 0; i < 50 && error == null; i++)
+            {
+                error = _browser.GetJavascriptConsoleErrors().Errors.FirstOrDefault();
+                System.Threading.Thread.Sleep(100);
+            }
+
+            Assert.NotNull(error);
+            Assert.Contains("undefinedFunction", error.ErrorContent);
+            Assert.Equal(2, error.NumberOfOccurences);
+        }
+
+        [Fact]
+        public void A_wrapper_refuses_an_element_of_another_tag()
+        {
+            Open("wrong.html", Form);
+            Element div = _browser.Find.ById("box");
+
+            ArgumentException error = Assert.Throws<ArgumentException>(() => div.As<HtmlTable>());
+
+            Assert.Contains("'div'", error.Message);
+            Assert.Contains("'table'", error.Message);
+        }
+
+        [Fact]
+        public void An_input_of_another_type_is_refused_by_the_typed_input_wrappers()
+        {
+            Open("types.html", Form);
+            Element checkbox = _browser.Find.ById("agree");
+
+            Assert.Throws<ArgumentException>(() => checkbox.As<HtmlInputText>());
+            Assert.Throws<ArgumentException>(() => _browser.Find.ById("name").As<HtmlInputCheckBox>());
+            Assert.IsType<HtmlInputCheckBox>(checkbox.As<HtmlInputCheckBox>());
+        }
+
+        [Fact]
+        public void Typed_collections_keep_only_the_elements_that_make_the_control()
+        {
+            Open("jquery.html", Form);
+
+            var texts = _browser.Find.jQuery().text();
+            var boxes = _browser.Find.jQuery().checkbox();
+
+            Assert.Equal(new[] { "name" }, texts.Select(t => t.ID));
+            Assert.Equal(new[] { "agree" }, boxes.Select(b => b.ID));
+            // Not only the given elements but their descendants are tried when asked.
+            var body = _browser.Find.ByTagIndex("body", 0);
+            Assert.Empty(Find.GetStronglyTypedCollection<HtmlSpan>(new[] { body }, true));
+            Assert.Single(Find.GetStronglyTypedCollection<HtmlSpan>(new[] { body }, false));
+        }
+
+        [Fact]
+        public void A_control_waits_for_its_style_and_visibility()
+        {
+            Open("wait.html",
+                "<html><body><div id='panel' style='display:none'>late</div>" +
+                "<script>setTimeout(function () { document.getElementById('panel').style.display = 'block'; }, 300);</script></body></html>");
+            HtmlDiv panel = _browser.Find.ById<HtmlDiv>("panel");
+
+            panel.Wait.ForStyles(5000, "display=block");
+            panel.Wait.ForVisible(5000);
+
+            Assert.True(panel.IsVisible());
+            Assert.Equal("block", panel.GetStyleValue("display"));
+            Assert.Throws<TimeoutException>(() => panel.Wait.ForVisibleNot(300));
+        }
+    }
+}
