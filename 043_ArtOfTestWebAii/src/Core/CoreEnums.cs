@@ -89,6 +89,8 @@ namespace ArtOfTest.WebAii.Core
         ElementTopAtWindowTop,
         ElementBottomAtWindowBottom,
         ScrollIfNotVisibleForClick,
+        ElementCenterAtWindowCenter,
+        ScrollToTop,
     }
 
     /// <summary>

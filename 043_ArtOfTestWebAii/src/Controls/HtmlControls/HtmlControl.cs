@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Globalization;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Messaging.Process;
 using ArtOfTest.WebAii.ObjectModel;
 
 namespace ArtOfTest.WebAii.Controls.HtmlControls
@@ -29,6 +30,8 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         protected internal bool _assignmentSucceeded = true;
 
         private HtmlWait _wait;
+        private Find _find;
+        private TelerikComponentsVersion? _telerikComponentsVersion;
 
         public HtmlControl()
         {
@@ -49,6 +52,29 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             _browser = e.OwnerBrowser;
             _assignmentSucceeded = true;
             _wait = null;
+            _find = null;
+            if (_browser != null && _browser.Manager != null)
+            {
+                SetTelerikComponentsVersion(_browser.Manager.Settings.TelerikComponentsVersion);
+            }
+        }
+
+        /// <summary>
+        /// The version of the component suite on the page (the manager's setting once an element
+        /// is assigned); controls whose markup differs between versions read it.
+        /// </summary>
+        public TelerikComponentsVersion TelerikComponentsVersion
+        {
+            get { return _telerikComponentsVersion ?? TelerikComponentsVersion.Latest; }
+        }
+
+        /// <summary>
+        /// Sets the version; controls that build their locators from it override this to build
+        /// them again.
+        /// </summary>
+        protected virtual void SetTelerikComponentsVersion(TelerikComponentsVersion? newTelerikComponentsVersion)
+        {
+            _telerikComponentsVersion = newTelerikComponentsVersion;
         }
 
         /// <summary>
@@ -131,6 +157,29 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         public ReadOnlyCollection<Element> ChildNodes
         {
             get { return this.BaseElement.ChildNodes; }
+        }
+
+        /// <summary>
+        /// The attributes of the element in the markup.
+        /// </summary>
+        public ReadOnlyCollection<iAttribute> Attributes
+        {
+            get { return this.BaseElement.Attributes; }
+        }
+
+        /// <summary>
+        /// Finds elements and controls under this control (an HtmlFind, which adds the table
+        /// lookups).
+        /// </summary>
+        public Find Find
+        {
+            get
+            {
+                if (_find == null)
+                    _find = new HtmlFind(this.BaseElement);
+
+                return _find;
+            }
         }
 
         /// <summary>
@@ -279,6 +328,20 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         }
 
         /// <summary>
+        /// Clicks the element; when the click closes what shows it (a popup, a window), the
+        /// browser is neither waited for nor read again afterwards.
+        /// </summary>
+        public virtual void Click(bool isClosing)
+        {
+            if (!isClosing)
+            {
+                Click();
+                return;
+            }
+            _browser.Action(BrowserActionType.Click, string.Empty, ElementIdMessageFactory.Create(this.BaseElement), false, false);
+        }
+
+        /// <summary>
         /// Clicks the middle of the element with the desktop mouse.
         /// </summary>
         public void MouseClick()
@@ -352,7 +415,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         /// <summary>
         /// Gives the element the focus.
         /// </summary>
-        public void Focus()
+        public virtual void Focus()
         {
             _browser.Actions.Focus(this.BaseElement);
         }
@@ -407,14 +470,22 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         /// </summary>
         public T CallMethod<T>(string method)
         {
+            return CallMethod<T>(method, default(T));
+        }
+
+        /// <summary>
+        /// As CallMethod&lt;T&gt;, with the value to give when the script answers nothing.
+        /// </summary>
+        public T CallMethod<T>(string method, T defaultValue)
+        {
             string result = CallMethod(method);
+            if (string.IsNullOrEmpty(result))
+            {
+                return defaultValue;
+            }
             if (typeof(T) == typeof(string))
             {
                 return (T)(object)result;
-            }
-            if (string.IsNullOrEmpty(result))
-            {
-                return default(T);
             }
             return (T)SimplePropertyDescriptor.ConvertValueType(result, typeof(T));
         }
