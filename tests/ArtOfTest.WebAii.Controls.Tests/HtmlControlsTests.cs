@@ -104,6 +104,22 @@ namespace ArtOfTest.WebAii.Controls.Tests
         }
 
         [Fact]
+        public void A_refreshed_table_reads_the_rows_the_page_added()
+        {
+            Open("grow.html", Table);
+            HtmlTable table = _browser.Find.ById<HtmlTable>("people");
+            _browser.Actions.InvokeScript("var r = document.querySelector('#people tbody').insertRow(); r.insertCell().textContent = 'Cy'; r.insertCell().textContent = '7';");
+
+            Assert.Equal(2, table.Rows.Count);
+            table.Refresh();
+
+            Assert.Equal(3, table.Rows.Count);
+            Assert.Equal("Cy", table.Rows[2].Cells[0].TextContent);
+            // No ancestor of the table is a row.
+            Assert.Null(table.Parent<HtmlTableRow>());
+        }
+
+        [Fact]
         public void A_control_s_text_and_style_are_asserted()
         {
             Open("assert.html", Form);
