@@ -112,11 +112,11 @@ namespace Telerik.Windows.Controls.GridView
     {
     }
 
-    public partial class GridViewFooterCell : GridViewCellBase
+    public partial class GridViewFooterCell : GridViewFooterCellBase
     {
     }
 
-    public partial class GridViewGroupFooterCell : GridViewCellBase
+    public partial class GridViewGroupFooterCell : GridViewFooterCellBase
     {
     }
 
