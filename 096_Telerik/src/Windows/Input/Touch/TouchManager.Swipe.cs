@@ -49,7 +49,7 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(UIElement.TouchMoveEvent, handler);
         }
 
-        public static void AddSwipeStartedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo)
+        public static void AddSwipeStartedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeStartedEvent, handler, handledEventsToo);
         }
@@ -59,7 +59,7 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(SwipeStartedEvent, handler);
         }
 
-        public static void AddSwipeEventHandler(UIElement element, SwipeEventHandler handler, bool handledEventsToo)
+        public static void AddSwipeEventHandler(UIElement element, SwipeEventHandler handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeEvent, handler, handledEventsToo);
         }
@@ -69,7 +69,7 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(SwipeEvent, handler);
         }
 
-        public static void AddSwipeFinishedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo)
+        public static void AddSwipeFinishedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeFinishedEvent, handler, handledEventsToo);
         }
@@ -79,7 +79,7 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(SwipeFinishedEvent, handler);
         }
 
-        public static void AddSwipeInertiaStartedEventHandler(UIElement element, EventHandler<RadRoutedEventArgs> handler, bool handledEventsToo)
+        public static void AddSwipeInertiaStartedEventHandler(UIElement element, EventHandler<RadRoutedEventArgs> handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeInertiaStartedEvent, handler, handledEventsToo);
         }
@@ -89,7 +89,7 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(SwipeInertiaStartedEvent, handler);
         }
 
-        public static void AddSwipeInertiaEventHandler(UIElement element, SwipeInertiaEventHandler handler, bool handledEventsToo)
+        public static void AddSwipeInertiaEventHandler(UIElement element, SwipeInertiaEventHandler handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeInertiaEvent, handler, handledEventsToo);
         }
@@ -99,7 +99,7 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(SwipeInertiaEvent, handler);
         }
 
-        public static void AddSwipeInertiaFinishedEventHandler(UIElement element, EventHandler<RadRoutedEventArgs> handler, bool handledEventsToo)
+        public static void AddSwipeInertiaFinishedEventHandler(UIElement element, EventHandler<RadRoutedEventArgs> handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeInertiaFinishedEvent, handler, handledEventsToo);
         }
@@ -254,7 +254,7 @@ namespace Telerik.Windows.Input.Touch
             {
                 for (DependencyObject current = element; current != null; current = current.ParentOfType<DependencyObject>())
                 {
-                    if (GetTouchMode(current) == TouchMode.None || GetTouchMode(current) == TouchMode.Ignore)
+                    if (GetTouchMode(current) == TouchMode.None || GetTouchMode(current) == TouchMode.Ignore || GetTouchMode(current) == TouchMode.OnlyManipulations)
                     {
                         return true;
                     }

@@ -68,7 +68,13 @@ namespace Telerik.Windows.Input.Touch
         /// Touches that start on the element start no gesture of the manager; the element
         /// handles them itself.
         /// </summary>
-        Ignore
+        Ignore,
+
+        /// <summary>
+        /// The element takes the touches as manipulations of its own (a scroll bar dragged by
+        /// touch); the manager starts no gesture there.
+        /// </summary>
+        OnlyManipulations
     }
 
     /// <summary>
@@ -115,7 +121,7 @@ namespace Telerik.Windows.Input.Touch
     {
         private static readonly ConditionalWeakTable<UIElement, Dictionary<TapEventHandler, MouseButtonEventHandler>> Handlers = new ConditionalWeakTable<UIElement, Dictionary<TapEventHandler, MouseButtonEventHandler>>();
 
-        public static void AddTapEventHandler(UIElement element, TapEventHandler handler, bool handledEventsToo)
+        public static void AddTapEventHandler(UIElement element, TapEventHandler handler, bool handledEventsToo = false)
         {
             MouseButtonEventHandler wrapper = (s, e) => handler(s, new TapEventArgs(e));
             Handlers.GetOrCreateValue(element)[handler] = wrapper;
