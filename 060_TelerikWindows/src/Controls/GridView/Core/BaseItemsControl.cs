@@ -13,7 +13,7 @@ namespace Telerik.Windows.Controls
     public abstract partial class BaseItemsControl
     {
         public static readonly DependencyProperty ItemsSourceProperty =
-            DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(BaseItemsControl), new PropertyMetadata(null, OnItemsSourcePropertyChanged));
+            DependencyProperty.Register("ItemsSource", typeof(object), typeof(BaseItemsControl), new PropertyMetadata(null, OnItemsSourcePropertyChanged));
 
         public static readonly DependencyProperty AlternationCountProperty =
             DependencyProperty.Register("AlternationCount", typeof(int), typeof(BaseItemsControl), new PropertyMetadata(0, OnAlternationCountPropertyChanged));
@@ -61,9 +61,12 @@ namespace Telerik.Windows.Controls
             }
         }
 
-        public IEnumerable ItemsSource
+        /// <summary>
+        /// The source of the items: a sequence, or a data set or table (whose rows are read).
+        /// </summary>
+        public object ItemsSource
         {
-            get { return (IEnumerable)this.GetValue(ItemsSourceProperty); }
+            get { return this.GetValue(ItemsSourceProperty); }
             set { this.SetValue(ItemsSourceProperty, value); }
         }
 

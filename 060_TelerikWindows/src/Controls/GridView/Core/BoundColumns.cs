@@ -294,16 +294,16 @@ namespace Telerik.Windows.Controls
         /// The error messages an item reports for a property (an empty name asks for the item's
         /// own errors), from the sources the validation type names.
         /// </summary>
-        internal static IEnumerable<GridViewCellValidationResult> GetDataErrorValidationErrors(object item, string propertyName, GridViewValidationType validationType)
+        internal static IEnumerable<string> GetDataErrorValidationErrors(object item, string propertyName, GridViewValidationType validationType)
         {
-            var results = new List<GridViewCellValidationResult>();
+            var results = new List<string>();
             IDataErrorInfo dataErrorInfo = item as IDataErrorInfo;
             if (dataErrorInfo != null && validationType.IsGridViewValidationTypeSet(GridViewValidationType.IDataErrorInfo))
             {
                 string error = string.IsNullOrEmpty(propertyName) ? dataErrorInfo.Error : dataErrorInfo[propertyName];
                 if (!string.IsNullOrEmpty(error))
                 {
-                    results.Add(new GridViewCellValidationResult { PropertyName = propertyName, ErrorMessage = error });
+                    results.Add(error);
                 }
             }
 
@@ -313,7 +313,7 @@ namespace Telerik.Windows.Controls
                 var errors = notifyDataErrorInfo.GetErrors(string.IsNullOrEmpty(propertyName) ? null : propertyName);
                 if (errors != null)
                 {
-                    results.AddRange(errors.Cast<object>().Select(error => new GridViewCellValidationResult { PropertyName = propertyName, ErrorMessage = Convert.ToString(error, System.Globalization.CultureInfo.CurrentCulture) }));
+                    results.AddRange(errors.Cast<object>().Select(error => Convert.ToString(error, System.Globalization.CultureInfo.CurrentCulture)).Where(error => !string.IsNullOrEmpty(error)));
                 }
             }
 

@@ -206,17 +206,17 @@ namespace Telerik.Windows.Controls.GridView
             this.Content = element != null ? (object)element : this.Column.GetCellContent(this.DataContext);
         }
 
-        public bool BeginEdit()
+        public void BeginEdit()
         {
             GridViewDataControl grid = this.ParentDataControl;
             if (grid == null)
             {
                 this.IsInEditMode = true;
-                return this.IsInEditMode;
+                return;
             }
 
             grid.CurrentCellInfo = new GridViewCellInfo(this);
-            return grid.BeginEdit();
+            grid.BeginEdit();
         }
 
         /// <summary>
@@ -324,10 +324,7 @@ namespace Telerik.Windows.Controls.GridView
 
             GridViewDataControl grid = this.ParentDataControl;
             GridViewValidationType type = grid != null ? grid.ValidationType : GridViewValidationType.Default;
-            return GridViewBoundColumnBase.GetDataErrorValidationErrors(this.DataContext, this.DataColumn.GetDataMemberName(), type)
-                .Select(r => r.ErrorMessage)
-                .Where(message => !string.IsNullOrEmpty(message))
-                .ToList();
+            return GridViewBoundColumnBase.GetDataErrorValidationErrors(this.DataContext, this.DataColumn.GetDataMemberName(), type).ToList();
         }
 
         internal bool HasErrors()
@@ -395,6 +392,14 @@ namespace Telerik.Windows.Controls.GridView
         internal GridViewCellInfo GetCellInfo()
         {
             return new GridViewCellInfo(this);
+        }
+
+        /// <summary>
+        /// The cell of the column for another item.
+        /// </summary>
+        internal GridViewCellInfo GetCellInfo(object item)
+        {
+            return new GridViewCellInfo(item, this.Column, this.ParentDataControl);
         }
 
         /// <summary>

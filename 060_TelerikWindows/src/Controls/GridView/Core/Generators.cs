@@ -710,7 +710,11 @@ namespace Telerik.Windows.Controls.GridView
 
         internal override IList EffectiveItems
         {
-            get { return this.ItemsSource as IList ?? (this.ItemsSource != null ? this.ItemsSource.Cast<object>().ToList() : (IList)new object[0]); }
+            get
+            {
+                var items = this.ItemsSource as IEnumerable;
+                return items as IList ?? (items != null ? items.Cast<object>().ToList() : (IList)new object[0]);
+            }
         }
 
         /// <summary>

@@ -692,13 +692,15 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         /// <summary>
-        /// A property of the item changed: the cells bound to it show the new value.
+        /// Properties of the item changed: the cells bound to them show the new values (all
+        /// cells for an empty name).
         /// </summary>
-        internal void ProcessDataItemPropertyChanged(GridViewDataControl owner, object sender, string propertyName)
+        internal void ProcessDataItemPropertyChanged(GridViewDataControl owner, object sender, IEnumerable<string> propertyNames)
         {
+            var names = propertyNames != null ? propertyNames.ToList() : new List<string>();
             foreach (GridViewCell cell in this.Cells.OfType<GridViewCell>())
             {
-                if (string.IsNullOrEmpty(propertyName) || (cell.DataColumn != null && cell.DataColumn.GetDataMemberName() == propertyName))
+                if (names.Count == 0 || names.Any(string.IsNullOrEmpty) || (cell.DataColumn != null && names.Contains(cell.DataColumn.GetDataMemberName())))
                 {
                     cell.UpdateCellValue();
                 }

@@ -66,6 +66,11 @@ namespace Telerik.Windows.Controls.GridView
         public Exception Exception { get; private set; }
 
         public bool Handled { get; set; }
+
+        /// <summary>
+        /// The row stays in edit mode so the user can correct the value.
+        /// </summary>
+        public bool KeepRowInEditMode { get; set; }
     }
 
     public class EditorCreatedEventArgs : EventArgs
@@ -173,15 +178,18 @@ namespace Telerik.Windows.Controls.GridView
 
     public class GridViewCellValidatedEventArgs : RadRoutedEventArgs
     {
-        public GridViewCellValidatedEventArgs(RoutedEvent routedEvent, IEnumerable<GridViewCellValidationResult> validationResults, GridViewCell cell, object editingElement)
+        public GridViewCellValidatedEventArgs(RoutedEvent routedEvent, GridViewCellValidationResult validationResult, GridViewCell cell, object editingElement)
             : base(routedEvent)
         {
-            this.ValidationResults = validationResults;
+            this.ValidationResult = validationResult;
             this.Cell = cell;
             this.EditingElement = editingElement;
         }
 
-        public IEnumerable<GridViewCellValidationResult> ValidationResults { get; private set; }
+        /// <summary>
+        /// The cell's validation result: its property and, when invalid, its error message.
+        /// </summary>
+        public GridViewCellValidationResult ValidationResult { get; private set; }
 
         public GridViewCell Cell { get; private set; }
 
@@ -251,8 +259,12 @@ namespace Telerik.Windows.Controls.GridView
         public GridViewCell NewCell { get; private set; }
     }
 
-    public class GridViewDataLoadingEventArgs : EventArgs
+    /// <summary>
+    /// The grid is about to read a new source; a handler may cancel or replace it.
+    /// </summary>
+    public class GridViewDataLoadingEventArgs : CancelEventArgs
     {
+        public object ItemsSource { get; set; }
     }
 
     public class GridViewDeletedEventArgs : RadRoutedEventArgs
@@ -281,7 +293,7 @@ namespace Telerik.Windows.Controls.GridView
         public IEnumerable<object> Items { get; private set; }
     }
 
-    public class GridViewDistinctValuesLoadingEventArgs : EventArgs
+    public class GridViewDistinctValuesLoadingEventArgs : CancelEventArgs
     {
         public GridViewDistinctValuesLoadingEventArgs(GridViewColumn column)
         {
@@ -408,6 +420,8 @@ namespace Telerik.Windows.Controls.GridView
 
     public class GridViewRowValidatingEventArgs : CancelRoutedEventArgs
     {
+        public GridViewEditOperationType EditOperationType { get; set; }
+
         public GridViewRowValidatingEventArgs(GridViewRowItem row, IDictionary<string, object> oldValues, RoutedEvent routedEvent)
             : base(routedEvent)
         {
@@ -464,13 +478,42 @@ namespace Telerik.Windows.Controls.GridView
             this.NewSortingState = newSortingState;
         }
 
+        private SortingState newSortingState;
+
         public GridViewColumn Column { get; private set; }
 
         public SortingState OldSortingState { get; private set; }
 
-        public SortingState NewSortingState { get; set; }
+        /// <summary>
+        /// The state the column goes to; a handler that sets it is noted, so the column takes it
+        /// even when the sorting is cancelled.
+        /// </summary>
+        public SortingState NewSortingState
+        {
+            get { return this.newSortingState; }
+            set
+            {
+                this.newSortingState = value;
+                this.IsCustomNewSortingStateSet = true;
+            }
+        }
 
         public bool IsMultipleColumnSorting { get; set; }
+
+        internal bool IsCustomNewSortingStateSet { get; private set; }
+
+        /// <summary>
+        /// A click on a column header sorts it ascending, then descending, then not at all.
+        /// </summary>
+        internal static GridViewSortingEventArgs FromColumn(GridViewColumn column, bool appendToExisting)
+        {
+            SortingState next = column.SortingState == SortingState.None ? SortingState.Ascending
+                : column.SortingState == SortingState.Ascending ? SortingState.Descending
+                : SortingState.None;
+            var args = new GridViewSortingEventArgs(column, column.SortingState, next) { IsMultipleColumnSorting = appendToExisting };
+            args.IsCustomNewSortingStateSet = false;
+            return args;
+        }
     }
 
     public class RequestGroupActionEventArgs : RadRoutedEventArgs
@@ -481,7 +524,18 @@ namespace Telerik.Windows.Controls.GridView
             this.Action = action;
         }
 
+        internal RequestGroupActionEventArgs(RoutedEvent routedEvent, object source, GroupingActionRequestType requestType, IGroupDescriptor groupDescriptor)
+            : base(routedEvent, source)
+        {
+            this.RequestType = requestType;
+            this.GroupDescriptor = groupDescriptor;
+        }
+
         public GroupingEventAction Action { get; private set; }
+
+        public GroupingActionRequestType RequestType { get; private set; }
+
+        public IGroupDescriptor GroupDescriptor { get; private set; }
     }
 
     public class RowEventArgs : RadRoutedEventArgs
