@@ -25,6 +25,58 @@ namespace Telerik.Windows.Data
             return -1;
         }
 
+        internal static int Count(this IEnumerable source)
+        {
+            if (source == null)
+            {
+                return 0;
+            }
+
+            ICollection collection = source as ICollection;
+            if (collection != null)
+            {
+                return collection.Count;
+            }
+
+            int count = 0;
+            foreach (object item in source)
+            {
+                count++;
+            }
+
+            return count;
+        }
+
+        internal static bool Any(this IEnumerable source, Func<object, bool> predicate)
+        {
+            foreach (object item in source)
+            {
+                if (predicate(item))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// The element at the index; ArgumentOutOfRangeException past the end.
+        /// </summary>
+        internal static object ElementAt(this IEnumerable source, int index)
+        {
+            int position = 0;
+            foreach (object item in source)
+            {
+                if (position++ == index)
+                {
+                    return item;
+                }
+            }
+
+            throw new ArgumentOutOfRangeException("index");
+        }
+
         internal static bool IsNotEmpty(this IEnumerable source)
         {
             object first;

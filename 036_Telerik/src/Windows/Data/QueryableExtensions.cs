@@ -63,6 +63,15 @@ namespace Telerik.Windows.Data
     public static class QueryableExtensions
     {
         /// <summary>
+        /// The result of each aggregate function over the query's items.
+        /// </summary>
+        public static IEnumerable<AggregateResult> Aggregate(this IQueryable source, IEnumerable<AggregateFunction> aggregateFunctions)
+        {
+            var items = source.Cast<object>().ToList();
+            return aggregateFunctions.Select(function => function.Calculate(items)).ToList();
+        }
+
+        /// <summary>
         /// Orders the query by each sort descriptor's member in turn.
         /// </summary>
         public static IQueryable Sort(this IQueryable source, SortDescriptorCollection sortDescriptors)
