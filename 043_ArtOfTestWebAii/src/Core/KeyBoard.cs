@@ -80,7 +80,7 @@ namespace ArtOfTest.WebAii.Win32
         /// Types the text, holding each key holdTime milliseconds. The keys are sent as Unicode
         /// characters, which also covers supportUnicode false.
         /// </summary>
-        public void TypeText(string text, int delayBetweenKeypresses, int holdTime, bool supportUnicode)
+        public void TypeText(string text, int delayBetweenKeypresses, int holdTime, bool supportUnicode = true)
         {
             TypeTextUnicodeInt(text, delayBetweenKeypresses, holdTime);
         }
