@@ -12,12 +12,25 @@ namespace ArtOfTest.WebAii.Core
     /// </summary>
     [DataContractAttribute(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/2.0.0")]
     [Serializable]
-    public class HtmlFindExpression : FindExpression<HtmlFindClause>
+    public class HtmlFindExpression : FindExpression<HtmlFindClause>, System.Collections.IEnumerable
     {
         public HtmlFindExpression(params string[] findClauses)
             :base(findClauses) { }
 
         public HtmlFindExpression() { }
+
+        /// <summary>
+        /// Adds a clause, so that a collection initializer can list the clauses.
+        /// </summary>
+        public void Add(string clause)
+        {
+            AddClause(clause);
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return FindClauses.GetEnumerator();
+        }
 
         public override void AddClause(string clause)
         {
