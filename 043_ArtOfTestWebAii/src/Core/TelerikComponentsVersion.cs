@@ -22,5 +22,12 @@ namespace ArtOfTest.WebAii.Core
 		R22022SP1 =  9996,
 
         R32022 = 9994,
+
+        // older releases, named by the jQuery and Angular wrappers' version checks
+        Q1_2015 = 10001,
+
+        R1_2014 = 10002,
+
+        R1_2012 = 10003,
     }
 }
