@@ -9,7 +9,6 @@ using System.Windows;
 using Telerik.Windows.Documents.Lists;
 using Telerik.Windows.Documents.Model.Tables;
 using Telerik.Windows.Documents.Model.ContextualSpacing;
-using Telerik.Windows.Documents.Model.Headers;
 using Telerik.Windows.Documents.Model.Notes;
 
 namespace Telerik.Windows.Documents.Model.Styles

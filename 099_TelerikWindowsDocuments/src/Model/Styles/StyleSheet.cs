@@ -38,28 +38,28 @@ namespace Telerik.Windows.Documents.Model.Styles
         /// Gets or sets the version of the stylesheet format.
         /// </summary>
         /// <value>The version.</value>
-        [Xaml.XamlSerializable]
+        [XamlSerializable]
         public string Version { get; set; }
 
         /// <summary>
         /// Gets or sets the list styles serialization data.
         /// </summary>
         /// <value>The list styles.</value>
-        [Xaml.XamlCompositePropertySerializable]
+        [XamlCompositePropertySerializable]
         public List<ListStyle> ListStyles { get; set; }
 
         /// <summary>
         /// Gets or sets the list serialization data.
         /// </summary>
         /// <value>The lists.</value>
-        [Xaml.XamlCompositePropertySerializable]
+        [XamlCompositePropertySerializable]
         public List<ListSerializationData> Lists { get; set; }
 
         /// <summary>
         /// Gets or sets the styles serialization data.
         /// </summary>
         /// <value>The styles.</value>
-        [Xaml.XamlCompositePropertySerializable]
+        [XamlCompositePropertySerializable]
         public List<StyleDefinition> Styles { get; set; }
 
         /// <summary>

@@ -2,7 +2,6 @@ namespace Telerik.Windows.Documents.Model.Styles
 {
     using System.ComponentModel;
     using System.Windows.Media;
-    using Xaml;
     using Telerik.Windows.Documents.Layout;
     using Telerik.Windows.Documents.Model.Themes;
 
