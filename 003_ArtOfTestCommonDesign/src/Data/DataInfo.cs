@@ -293,6 +293,12 @@ namespace ArtOfTest.Common.Design.Data
         #endregion
 
         #region Public Methods/Properties
+        /// <summary>
+        /// When set, the data sources read at most this many records (not persisted).
+        /// </summary>
+        [Browsable(false)]
+        public int? LoadRecordsCount { get; set; }
+
         internal string XmlFilePath
         {
             get { return _xmlFilePath; }

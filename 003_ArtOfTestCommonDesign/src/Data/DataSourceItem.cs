@@ -23,7 +23,17 @@ namespace ArtOfTest.Common.Design.Data
             UpdateFile(file);
         }
 
-        public abstract DataTable GetData(DataInfo testBindingInfo);
+        /// <summary>
+        /// The rows of the source, cut down to the binding's data range unless unfiltered is set.
+        /// </summary>
+        public DataTable GetData(DataInfo testBindingInfo, bool unfiltered)
+        {
+            DataTable table = GetDataUnfiltered(testBindingInfo);
+            return unfiltered ? table : DataRange.FilterRange(testBindingInfo, table);
+        }
+
+        protected abstract DataTable GetDataUnfiltered(DataInfo testBindingInfo);
+        public abstract long GetDataCount(DataInfo testBindingInfo);
         public abstract TestDataType DataType { get; }
 
         /// <summary>
@@ -31,14 +41,14 @@ namespace ArtOfTest.Common.Design.Data
         /// directory as the OLE DB data source and the file name as the table, so they must change
         /// together.
         /// </summary>
-        public void UpdateFile(string file)
+        public virtual void UpdateFile(string file)
         {
             _filePath       = file;
             _fileName       = System.IO.Path.GetFileName(file);
             _directoryName  = System.IO.Path.GetDirectoryName(file);
         }
 
-        public string DataSourceName
+        public virtual string DataSourceName
         {
             get
             {

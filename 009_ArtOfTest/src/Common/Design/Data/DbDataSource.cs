@@ -1,4 +1,4 @@
-using ArtOfTest.Common.TraceInfo;
+using static ArtOfTest.Common.TraceInfo;
 using System;
 using System.Collections.Generic;
 using System.Data;
