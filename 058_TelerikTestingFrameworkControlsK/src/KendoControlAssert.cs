@@ -72,22 +72,22 @@ namespace Telerik.TestingFramework.Controls.KendoUI
                 bool result = false;
                 switch (compareType)
                 {
-                    case NumberCompareType.EQUALS:
+                    case NumberCompareType.Equals:
                         result = expected == actual;
                         break;
-                    case NumberCompareType.GREATER:
+                    case NumberCompareType.GreaterThan:
                         result = actual > expected;
                         break;
-                    case NumberCompareType.GREATER_OR_EQUAL:
+                    case NumberCompareType.GreaterThanOrEqual:
                         result = actual >= expected;
                         break;
-                    case NumberCompareType.LESS:
+                    case NumberCompareType.LessThan:
                         result = actual < expected;
                         break;
-                    case NumberCompareType.LESS_OR_EQUAL:
+                    case NumberCompareType.LessThanOrEqual:
                         result = actual <= expected;
                         break;
-                    case NumberCompareType.NOT_EQUALS:
+                    case NumberCompareType.NotEqual:
                         result = actual != expected;
                         break;
                 }

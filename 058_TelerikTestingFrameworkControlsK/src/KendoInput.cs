@@ -249,7 +249,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
 
                 // Only older builds render a separate inner input; on newer builds innerInput
                 // stays null, and the ?. calls in TypeText depend on that.
-                if (TelerikComponentsVersion < TelerikVersions.build_2022)
+                if (TelerikComponentsVersion < TelerikComponentsVersion.R12022)
                 {
                     innerInput = Find.ByExpression<HtmlInputControl>("class=~k-input-inner");
                 }
@@ -277,7 +277,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
         {
             // Typing goes through the desktop keyboard, so the browser window and the right inner
             // element must have focus before any keys are sent.
-            if (TelerikComponentsVersion < TelerikVersions.build_2022_2)
+            if (TelerikComponentsVersion < TelerikComponentsVersion.R22022)
             {
                 ScrollToVisible();
 
@@ -289,7 +289,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
 
                 // A change event is raised by hand because typing through the desktop keyboard may
                 // not commit the value to the widget.
-                innerInput?.InvokeEvent(ScriptEventType.Change);
+                innerInput?.InvokeEvent(ScriptEventType.OnChange);
 
                 if (InputType == KendoInputControlType.MaskedTextBox)
                 {
@@ -299,7 +299,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
             }
             else
             {
-                if (TelerikComponentsVersion < TelerikVersions.build_2022)
+                if (TelerikComponentsVersion < TelerikComponentsVersion.R12022)
                 {
                     if (InputType == KendoInputControlType.MaskedTextBox)
                     {
@@ -429,7 +429,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
 
             // Each component build range uses its own markup, so the search clauses are chosen to
             // match the build under test.
-            if (TelerikComponentsVersion < TelerikVersions.build_2022)
+            if (TelerikComponentsVersion < TelerikComponentsVersion.R12022)
             {
                 findClauses = KendoInputConstants.FindClauses;
             }

@@ -69,7 +69,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
 
                 // The selected class name depends on the component build, so selection checks must
                 // use the constant for the build under test.
-                if (TelerikComponentsVersion < TelerikVersions.build_2022_2)
+                if (TelerikComponentsVersion < TelerikComponentsVersion.R22022)
                 {
                     return Items.Where(item => item.CssClass.Contains(KendoListBoxConstants.CssSelected)).ToArray();
                 }
@@ -85,7 +85,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
         {
             get 
 			{ 
-				if (TelerikComponentsVersion < TelerikVersions.build_2022_2)
+				if (TelerikComponentsVersion < TelerikComponentsVersion.R22022)
                 {
                     return Items.Count(item => item.CssClass.Contains(KendoListBoxConstants.CssSelected));
                 }

@@ -117,7 +117,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
 
         if (this.ValidateControl() == true)
         {
-            linkElement = ArtOfTest.WebAii.ObjectModel.ElementExtensions.As<HtmlContainerControl>(Find.ByAttributes("class=~k-link"));
+            linkElement = Find.ByAttributes("class=~k-link").As<HtmlContainerControl>();
             arrowSpan = Find.ByAttributes<HtmlSpan>(string.Format("class=~{0}", "k-i-arrow"));
             parentMenu = this.Parent<KendoMenu>();
         }
