@@ -13,7 +13,7 @@ namespace Telerik.Windows.Data
     /// editing of items, and items pinned to the top or bottom. The descriptors belong to the
     /// collection and pass on to each view made for a new source.
     /// </summary>
-    public partial class DataItemCollection : IList, INotifyCollectionChanged, INotifyPropertyChanged
+    public partial class DataItemCollection : IList, INotifyCollectionChanged, INotifyPropertyChanged, IEditableCollectionView
     {
         private readonly CompositeFilterDescriptorCollection filterDescriptors = new CompositeFilterDescriptorCollection();
         private readonly SortDescriptorCollection sortDescriptors = new SortDescriptorCollection();
@@ -218,9 +218,17 @@ namespace Telerik.Windows.Data
         /// <summary>
         /// A source that is itself a view is used as it is, with no view made over it.
         /// </summary>
-        public static bool ShouldWorkDirectlyWithSource(IEnumerable source)
+        public static bool ShouldWorkDirectlyWithSource(object source)
         {
             return source is QueryableCollectionView;
+        }
+
+        /// <summary>
+        /// The collection shows no source any more.
+        /// </summary>
+        public void ClearItemsSource()
+        {
+            this.SetItemsSource(null);
         }
 
         public void SetSource(IEnumerable source)
@@ -528,9 +536,29 @@ namespace Telerik.Windows.Data
             throw new NotSupportedException();
         }
 
-        void IList.RemoveAt(int index)
+        public void RemoveAt(int index)
         {
             this.Remove(this[index]);
+        }
+
+        /// <summary>
+        /// The collection shows no placeholder for a new item.
+        /// </summary>
+        public NewItemPlaceholderPosition NewItemPlaceholderPosition
+        {
+            get { return NewItemPlaceholderPosition.None; }
+            set
+            {
+                if (value != NewItemPlaceholderPosition.None)
+                {
+                    throw new NotSupportedException();
+                }
+            }
+        }
+
+        public bool CanCancelEdit
+        {
+            get { return this.IsEditingItem; }
         }
 
         void ICollection.CopyTo(Array array, int index)

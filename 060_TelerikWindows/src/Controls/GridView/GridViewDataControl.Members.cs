@@ -15,6 +15,20 @@ namespace Telerik.Windows.Controls.GridView
         private event EventHandler<GridView.FrozenColumnsChangedEventArgs> FrozenColumnsChangedInternal;
 
         /// <summary>
+        /// Occurs when a property of the grid that is not a dependency property changes.
+        /// </summary>
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            var handler = this.PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        /// <summary>
         /// The selected items (rows).
         /// </summary>
         public System.Collections.ObjectModel.ObservableCollection<object> SelectedItems

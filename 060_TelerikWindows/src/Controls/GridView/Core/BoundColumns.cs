@@ -96,7 +96,7 @@ namespace Telerik.Windows.Controls
         /// <summary>
         /// The property of the items that the data member binding names, when the items have it.
         /// </summary>
-        public ItemPropertyInfo ItemPropertyInfo { get; private set; }
+        public ItemPropertyInfo ItemPropertyInfo { get; internal set; }
 
         /// <summary>
         /// The type of the items the column reads.

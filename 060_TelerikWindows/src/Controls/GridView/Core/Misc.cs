@@ -175,7 +175,7 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         public void Rebind()
         {
-            this.Items.SetItemsSource(this.ItemsSource, this.Items.CollectionView != null ? this.Items.ItemType : null);
+            this.Items.SetItemsSource(this.ItemsSource as IEnumerable, this.Items.CollectionView != null ? this.Items.ItemType : null);
         }
 
         /// <summary>

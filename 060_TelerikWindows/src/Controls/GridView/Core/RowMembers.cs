@@ -185,7 +185,10 @@ namespace Telerik.Windows.Controls.GridView
             this.NonColumnElementsWidth = grid != null ? grid.NonColumnElementsWidth : 0;
         }
 
-        internal GridViewColumn ColumnFromDisplayIndex(int displayIndex)
+        /// <summary>
+        /// The column (or, in a merged header row, the header) laid out at the display index.
+        /// </summary>
+        internal virtual IColumnElement ColumnFromDisplayIndex(int displayIndex)
         {
             GridViewDataControl grid = this.GridViewDataControl;
             return grid != null ? grid.InternalColumns.ColumnFromDisplayIndex(displayIndex) : null;
@@ -196,8 +199,16 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         internal GridViewCellBase TryGetCell(int displayIndex)
         {
-            GridViewColumn column = this.ColumnFromDisplayIndex(displayIndex);
-            return column == null ? null : this.cells.FirstOrDefault(c => c.Column == column);
+            IColumnElement column = this.ColumnFromDisplayIndex(displayIndex);
+            return column == null ? null : this.cells.FirstOrDefault(c => c.ColumnElement == column || c.Column == column);
+        }
+
+        /// <summary>
+        /// The panel that holds the row's cells.
+        /// </summary>
+        internal Panel GetItemsPanel()
+        {
+            return this.CellsPresenter != null ? this.CellsPresenter.ItemsHost : null;
         }
 
         internal virtual void PrepareCell(GridViewCellBase cell, IColumnElement column)
@@ -695,6 +706,11 @@ namespace Telerik.Windows.Controls.GridView
         /// Properties of the item changed: the cells bound to them show the new values (all
         /// cells for an empty name).
         /// </summary>
+        internal void ProcessDataItemPropertyChanged(GridViewDataControl owner, object sender, string propertyName)
+        {
+            this.ProcessDataItemPropertyChanged(owner, sender, new[] { propertyName });
+        }
+
         internal void ProcessDataItemPropertyChanged(GridViewDataControl owner, object sender, IEnumerable<string> propertyNames)
         {
             var names = propertyNames != null ? propertyNames.ToList() : new List<string>();

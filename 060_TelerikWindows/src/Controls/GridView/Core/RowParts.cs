@@ -193,6 +193,14 @@ namespace Telerik.Windows.Controls.GridView
         internal ColumnGroupRowItem Level { get; private set; }
 
         /// <summary>
+        /// The merged header that starts at the display index.
+        /// </summary>
+        internal override IColumnElement ColumnFromDisplayIndex(int displayIndex)
+        {
+            return this.Level.CommonColumnHeaderInfos.OrderBy(c => c.DisplayIndex).ElementAtOrDefault(displayIndex);
+        }
+
+        /// <summary>
         /// Column widths changed: the headers measure again.
         /// </summary>
         internal void NotifyColumnWidthChanged()
@@ -229,12 +237,23 @@ namespace Telerik.Windows.Controls.GridView
             get { return this.TemplatedParent as GridViewRowItem ?? this.FindAncestor<GridViewRowItem>(); }
         }
 
+        private GroupHeaderRow groupRow;
+
         /// <summary>
         /// The group header row the presenter shows aggregates in, if any.
         /// </summary>
         internal GroupHeaderRow GroupRow
         {
-            get { return this.TemplatedParent as GroupHeaderRow ?? this.FindAncestor<GroupHeaderRow>(); }
+            get { return this.groupRow ?? this.TemplatedParent as GroupHeaderRow ?? this.FindAncestor<GroupHeaderRow>(); }
+            set { this.groupRow = value; }
+        }
+
+        /// <summary>
+        /// The item of the presenter's row.
+        /// </summary>
+        internal object Item
+        {
+            get { return this.RadRowItem != null ? this.RadRowItem.Item : this.DataContext; }
         }
 
         private T FindAncestor<T>() where T : DependencyObject
