@@ -80,6 +80,36 @@ namespace ArtOfTest.Common
         /// Automation is against a desktop application through UI Automation.
         /// </summary>
         Desktop,
+
+        /// <summary>
+        /// Web pages, as the design-time elements model names them.
+        /// </summary>
+        Web,
+
+        /// <summary>
+        /// A WPF application, as the design-time elements model names it.
+        /// </summary>
+        WPF,
+
+        /// <summary>
+        /// A Silverlight element reached through its host page (HTML and XAML find expressions).
+        /// </summary>
+        Hybrid,
+
+        /// <summary>
+        /// The application under test itself.
+        /// </summary>
+        Aut,
+
+        /// <summary>
+        /// An expression of no automation technology (used internally).
+        /// </summary>
+        InternalSystem,
+
+        /// <summary>
+        /// A Silverlight application hosted in a page.
+        /// </summary>
+        SilverlightApp,
     }
 
     /// <summary>
