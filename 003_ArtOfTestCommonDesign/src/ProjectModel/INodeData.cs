@@ -21,7 +21,14 @@ namespace ArtOfTest.Common.Design.ProjectModel
         SubElement, //This means that the object is an STE 
         SilverlightApp,
         WpfApplication,
-        WpfWindow 
+        WpfWindow,
+        Find,
+        TargetElement,
+        XPath,
+        PageUri,
+        FrameSetFrame,
+        WPFFrame,
+        WPFWindow = WpfWindow
     }
 
     /// <summary>
