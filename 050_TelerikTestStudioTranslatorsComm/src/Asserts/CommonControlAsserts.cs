@@ -61,7 +61,7 @@ namespace Telerik.TestStudio.Translators.Common.Asserts
                 // An enum value not listed below leaves ret false, so the assert fails.
                 switch (compareType)
                 {
-                    case NumberCompareType.EqualsTo:
+                    case NumberCompareType.Equals:
                         ret = expected == actual;
                         break;
                     case NumberCompareType.GreaterThan:
@@ -76,7 +76,7 @@ namespace Telerik.TestStudio.Translators.Common.Asserts
                     case NumberCompareType.LessThanOrEqual:
                         ret = actual <= expected;
                         break;
-                    case NumberCompareType.DoesNotEqual:
+                    case NumberCompareType.NotEqual:
                         ret = actual != expected;
                         break;
                 }
