@@ -111,9 +111,9 @@ namespace Telerik.TestingFramework.Controls.KendoUI.Angular.ComboBox
             if(ValidateControl())
             {
                 // The components version decides which class names locate the input and toggle
-                // button; versions below TelerikWindowsUi use the first set, all others the R32021
+                // button; versions below R32021 use the first set, all others the R32021
                 // set.
-                if (this.TelerikComponentsVersion < TelerikComponentsVersion.TelerikWindowsUi)
+                if (this.TelerikComponentsVersion < TelerikComponentsVersion.R32021)
                 {
                     // Assign input element
                     this.inputElement = Find.ByExpression<HtmlInputText>("class=~" + KendoAngularComboBoxConstants.CssInputClass);

@@ -1,7 +1,7 @@
 namespace Telerik.TestingFramework.Controls.KendoUI.Angular.ComboBox
 {
     /// <summary>
-    /// Two class sets for one widget: the plain ones are used below TelerikWindowsUi and the R32021
+    /// Two class sets for one widget: the plain ones are used below R32021 and the R32021
     /// ones from that version on, as chosen in the combobox AssignElement; keep each pair in step
     /// with that check.
     /// </summary>

@@ -31,7 +31,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI.Angular.Input
                 // The native change event is fired after setting the text, so Angular bindings see
                 // the new value.
                 OwnerBrowser.Actions.SetText(inputElement.BaseElement, value);
-                OwnerBrowser.Actions.InvokeEvent(inputElement.BaseElement, ScriptEventType.nativeOnChange);
+                OwnerBrowser.Actions.InvokeEvent(inputElement.BaseElement, ScriptEventType.OnChange);
             }
         }
 

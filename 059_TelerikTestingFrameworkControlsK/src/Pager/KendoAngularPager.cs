@@ -82,7 +82,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI.Angular.Pager
                     // The Change event is raised after setting the text because the pager
                     // navigates on change, not on each keystroke.
                     OwnerBrowser.Actions.SetText(inputElement.BaseElement, value);
-                    OwnerBrowser.Actions.InvokeEvent(inputElement.BaseElement, ScriptEventType.Change);
+                    OwnerBrowser.Actions.InvokeEvent(inputElement.BaseElement, ScriptEventType.OnChange);
                 }
                 else
                 {
