@@ -305,6 +305,14 @@ namespace Telerik.Windows.Controls
             this.RaiseEvent(new RadRoutedEventArgs(ActivateEvent, this));
         }
 
+        /// <summary>
+        /// Clicks the button from code (a tap that raises no mouse click).
+        /// </summary>
+        internal void OnClickInternal()
+        {
+            this.OnClick();
+        }
+
         protected override void OnIsPressedChanged(DependencyPropertyChangedEventArgs e)
         {
             base.OnIsPressedChanged(e);
