@@ -462,7 +462,7 @@ namespace Telerik.Windows.Controls
             {
                 // Called only when not yet selected, so an item that is already part of a multiple
                 // selection keeps that selection.
-                this.ScheduleView.UpdateSelectionOnMouseButton(this.occurrenceInfo.Occurrence, this.ActualRange, false, true, true);
+                this.ScheduleView.UpdateSelectionOnMouseButton(this.occurrenceInfo.Occurrence, this.ActualRange, false, true, true, true);
             }
         }
 
@@ -613,7 +613,7 @@ namespace Telerik.Windows.Controls
         /// </summary>
         protected override AutomationPeer OnCreateAutomationPeer()
         {
-            AutomationPeerBase result = null;
+            AutomationPeer result = null;
             // Disabled mode gives no peer, Basic gives the default control peer, and every other
             // mode gives the appointment peer.
             switch (AutomationManager.AutomationMode)

@@ -131,6 +131,53 @@ namespace Telerik.Windows.Controls
             return asgiCollectinon;
         }
 
+        /// <summary>
+        /// Puts the group's occurrences, in their order, each into the first column where it
+        /// overlaps no occurrence already there (spans as the round service gives them); each one
+        /// then spans the free columns to its right, up to the group's column count.
+        /// </summary>
+        internal static List<List<AppointmentSlotInfo>> SplitToColumns(AppointmentSlotGroupInfo group, IRoundService roundService)
+        {
+            var columns = new List<List<AppointmentSlotInfo>>();
+            var spans = new Dictionary<AppointmentSlotInfo, IDateSpan>();
+            foreach (OccurrenceInfo info in group.Occurrences)
+            {
+                var slotInfo = new AppointmentSlotInfo { Occurrence = info.Occurrence, ColumnsSpan = 1 };
+                IDateSpan span = roundService.GetAppointmentDateSpan(info.Occurrence);
+                spans[slotInfo] = span;
+                var column = columns.FirstOrDefault(c => c.All(other => !Overlap(spans[other], span)));
+                if (column == null)
+                {
+                    column = new List<AppointmentSlotInfo>();
+                    columns.Add(column);
+                }
+
+                column.Add(slotInfo);
+            }
+
+            int columnCount = Math.Max(group.Columns, columns.Count);
+            for (int i = 0; i < columns.Count; i++)
+            {
+                foreach (AppointmentSlotInfo slotInfo in columns[i])
+                {
+                    int next = i + 1;
+                    while (next < columns.Count && columns[next].All(other => !Overlap(spans[other], spans[slotInfo])))
+                    {
+                        next++;
+                    }
+
+                    slotInfo.ColumnsSpan = (next < columns.Count ? next : columnCount) - i;
+                }
+            }
+
+            return columns;
+        }
+
+        private static bool Overlap(IDateSpan first, IDateSpan second)
+        {
+            return first.Start < second.End && second.Start < first.End;
+        }
+
         internal static DateTime GetOccurrenceEnd(Occurrence occurrence, bool roundAppointmentDurationToDay)
         {
             if (roundAppointmentDurationToDay)

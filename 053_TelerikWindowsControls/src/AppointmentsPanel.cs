@@ -170,7 +170,7 @@ namespace Telerik.Windows.Controls
 
                 if (resources != null)
                 {
-                    var ourItemKeys = AppointmentsHelper.GetParentKeysAndSelf(header.Info, reverse: true);
+                    var ourItemKeys = AppointmentsHelper.GetParentKeysAndSelf(header.Info, skipDates: true);
                     matchesOurItem = AppointmentsHelper.IsInGroup(ourItemKeys, resources, this.ScheduleView.GetGroupByResourceTypeNames());
                 }
                 else
@@ -185,7 +185,7 @@ namespace Telerik.Windows.Controls
                     // moves on to the next header.
                     if (this.IsGroupedByDate)
                     {
-                        var parentKeys = AppointmentsHelper.GetParentKeysAndSelf(header.Info, reverse: false);
+                        var parentKeys = AppointmentsHelper.GetParentKeysAndSelf(header.Info, skipDates: false);
 
                         if (!parentKeys.Contains(itemToScrollTo)) continue;
                         headerToScrollTo = header;
@@ -972,7 +972,7 @@ namespace Telerik.Windows.Controls
                     this.GetCalculatedRenderLength(container, isHorizontal, true, 0, 0, 0, 0);
                 }
 
-                this.ScheduleView.PositioningData.BottomLevelGroupItemInfos = this.BottomLevelHeaders.Select(gh=>gh.Info).ToList();
+                this.ScheduleView.PositioningData.BottomLevelGroupItemInfos = this.BottomLevelHeaders.Select(gh=>gh.Info).ToList<IGroupItemInfo>();
                 this.ScheduleView.PositioningData.BottomLevelGroupsIndexTree = this.IndexTree;
             }
         }

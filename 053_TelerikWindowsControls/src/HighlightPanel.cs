@@ -168,7 +168,7 @@ namespace Telerik.Windows.Controls
             // Drag-drop blocks get the slot highlight style and type; all other blocks are treated
             // as resize ranges.
             item.Style = isDragDropDecorationBlock ? this.ScheduleView.DragDropHighlightStyle : this.ScheduleView.ResizeHighlightStyle;
-            item.Type = isDragDropDecorationBlock ? HighlightItemType.SlotHighlighted : HighlightItemType.ResizeRange;
+            item.Type = isDragDropDecorationBlock ? HighlightItemType.DragDrop : HighlightItemType.Resize;
             item.DataContext = block;
             item.CalculatedRect = this.ScheduleView.CalculateDecorationRectangle(block, groupHeader);
             this.decorationsRecycleHelper.Add(item);

@@ -191,7 +191,7 @@ namespace Telerik.Windows.Controls
                 // back to turn it into a time of day.
                 this.FirstVisibleTime = positioningHelper.GetTimeOffset(zeroZero) + this.GetDayStartTime();
 
-                GroupInfo groupInfo = positioningHelper.GetGroupInfo(zeroZero);
+                IGroupItemInfo groupInfo = positioningHelper.GetGroupInfo(zeroZero);
                 this.FirstVisibleGroup = GroupIdentifier.CreateIdentifier(groupInfo);
             }
         }
@@ -694,7 +694,7 @@ namespace Telerik.Windows.Controls
 
             return !isHandled
                 && isCommited
-                && (originalSource is TimeRulerLinesPanel || this.GetElementsInHostCoordinates<TimeRulerLinesPanel>(this, clickedPoint).Any());
+                && (originalSource is TimeRulerLinesPanel || GetElementsInHostCoordinates<TimeRulerLinesPanel>(this, clickedPoint).Any());
         }
 
         private void OnScheduleViewLoaded(object sender, RoutedEventArgs e)
@@ -794,7 +794,7 @@ namespace Telerik.Windows.Controls
                 {
                     // With no selector the style is null, which EnsureElementStyle receives as is.
                     Style newStyle = this.GroupHeaderStyleSelector != null ? this.GroupHeaderStyleSelector.SelectStyle(groupHeader.Info.Group, groupHeader, activeView) : null;
-                    this.EnsureElementStyle(groupHeader, newStyle);
+                    EnsureElementStyle(groupHeader, newStyle);
 
                     if (!groupHeader.IsBottomLevel)
                     {
@@ -824,7 +824,7 @@ namespace Telerik.Windows.Controls
                             newStyle = this.AppointmentStyleSelector.SelectStyle(appointment.Appointment, appointment, activeView);
                         }
 
-                        this.EnsureElementStyle(appointment, newStyle);
+                        EnsureElementStyle(appointment, newStyle);
                     }
                 }
             }

@@ -36,12 +36,12 @@ namespace Telerik.Windows.Controls
                 if (isHorizontal)
                 {
                     this.VerticalSmallChange = this.MinAppointmentHeight;
-                    this.VerticalLargeChange = this.GetFiniteValueOrZero(this.PanelAvailableSize.Height);
+                    this.VerticalLargeChange = GetFiniteValueOrZero(this.PanelAvailableSize.Height);
                 }
                 else
                 {
                     this.VerticalSmallChange = this.timeRulerHelper.MinorTickLength;
-                    this.VerticalLargeChange = this.GetFiniteValueOrZero(this.PanelAvailableSize.Height);
+                    this.VerticalLargeChange = GetFiniteValueOrZero(this.PanelAvailableSize.Height);
                 }
 
                 // The extent is only the overflow beyond the viewport, not the full content size.
@@ -94,12 +94,12 @@ namespace Telerik.Windows.Controls
                 if (isHorizontal)
                 {
                     this.HorizontalSmallChange = this.timeRulerHelper.MinorTickLength;
-                    this.HorizontalLargeChange = this.GetFiniteValueOrZero(this.PanelAvailableSize.Width);
+                    this.HorizontalLargeChange = GetFiniteValueOrZero(this.PanelAvailableSize.Width);
                 }
                 else
                 {
                     this.HorizontalSmallChange = this.MinAppointmentWidth;
-                    this.HorizontalLargeChange = this.GetFiniteValueOrZero(this.PanelAvailableSize.Width);
+                    this.HorizontalLargeChange = GetFiniteValueOrZero(this.PanelAvailableSize.Width);
                 }
 
                 this.ExtentWidth = Math.Max(0, this.PanelDesiredSize.Width - this.PanelAvailableSize.Width);
@@ -283,7 +283,7 @@ namespace Telerik.Windows.Controls
                 style = this.GroupHeaderStyleSelector.SelectStyle(dataItem, header, this.ActiveViewDefinitionInternal);
             }
 
-            this.EnsureElementStyle(header, style);
+            EnsureElementStyle(header, style);
         }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace Telerik.Windows.Controls
                 appointmentItemLength = Math.Max(0, this.GetAppointmentLength(desiredSpan, effectiveTicksPerPixel, this.visibleRangeCache));
             }
 
-            double appointmentItemHeight = Math.Max(0, this.GetAppointmentHeight(appointmentLength, allowAppointmentOverlapping, appointmentSpanSize));
+            double appointmentItemHeight = Math.Max(0, GetAppointmentHeight(appointmentLength, allowAppointmentOverlapping, appointmentSpanSize));
 
             // Returns Size.Empty when the panel has no length for this occurrence yet, so callers
             // can tell the item cannot be arranged.

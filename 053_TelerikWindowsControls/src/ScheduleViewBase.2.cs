@@ -564,7 +564,7 @@ namespace Telerik.Windows.Controls
                 }
                 // Only bottom-level groups that contain the slot and share its time zone display
                 // name supply decoration blocks.
-                IEnumerable<IGroupItemInfo> groups = this.PositioningData.BottomLevelGroupItemInfos.Where(info => this.IsInGroup(slot, info) && this.PositioningHelper.GetGroupTimeZone(info).DisplayName == slot.TimeZone.DisplayName);
+                IEnumerable<IGroupItemInfo> groups = this.PositioningData.BottomLevelGroupItemInfos.Where(info => IsInGroup(slot, info) && this.PositioningHelper.GetGroupTimeZone(info).DisplayName == slot.TimeZone.DisplayName);
 
                 if (groups.Any())
                 {

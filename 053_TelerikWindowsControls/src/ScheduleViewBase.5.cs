@@ -415,7 +415,7 @@ namespace Telerik.Windows.Controls
                 // only when one path succeeds, so a failed commit leaves the item in edit state.
                 if (!this.IsAdding && !this.IsInlineEditing && this.CommitEdit(this.EditedAppointment) ||
                     this.IsAdding && this.CommitNew(this.EditedAppointment) ||
-                    this.IsInlineEditing && this.EndInlineEdit(commit: true, useCheckForFocus: this.ContainsFocus) && this.CommitEdit(this.EditedAppointment))
+                    this.IsInlineEditing && this.EndInlineEdit(commit: true, keepFocus: this.ContainsFocus) && this.CommitEdit(this.EditedAppointment))
                 {
                     this.ClearEditState();
                     return true;
@@ -447,7 +447,7 @@ namespace Telerik.Windows.Controls
                 {
                     // The inline editor is closed without committing before the data edit is
                     // cancelled, so the editor does not write its values back afterwards.
-                    this.EndInlineEdit(commit: false, useCheckForFocus: this.ContainsFocus);
+                    this.EndInlineEdit(commit: false, keepFocus: this.ContainsFocus);
                     result = this.DataConnection.CancelEdit(this.EditedAppointment);
                 }
                 else if (this.IsEditingException)

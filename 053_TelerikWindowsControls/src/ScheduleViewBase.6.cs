@@ -101,7 +101,7 @@ namespace Telerik.Windows.Controls
             var vm = sender as AppointmentDialogViewModel;
             // Dialog handlers are removed first, so a second confirm or cancel from the same
             // dialog does nothing.
-            this.CleanViewModelHandlers(vm, this.OnAppointmentEditConfirmed, this.OnAppointmentEditCancelled);
+            CleanViewModelHandlers(vm, this.OnAppointmentEditConfirmed, this.OnAppointmentEditCancelled);
 
             // The read-only rules are checked before Commit. A refused save ends as a cancel, and
             // the selection is left as it was.
@@ -142,7 +142,7 @@ namespace Telerik.Windows.Controls
 
         private void OnAppointmentEditCancelled(object sender, EventArgs e)
         {
-            this.CleanViewModelHandlers(sender as SchedulerDialogViewModel, this.OnAppointmentEditConfirmed, this.OnAppointmentEditCancelled);
+            CleanViewModelHandlers(sender as SchedulerDialogViewModel, this.OnAppointmentEditConfirmed, this.OnAppointmentEditCancelled);
             this.Cancel();
         }
 

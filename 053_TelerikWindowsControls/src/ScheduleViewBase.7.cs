@@ -332,13 +332,13 @@ namespace Telerik.Windows.Controls
             // walk finds the other bound contributes the occurrences, and Union removes
             // duplicates.
             return provider.GetOccurrencesTo(end)
-                .SkipWhile(o => !this.DoesMatch(o, start))
-                .Union(provider.GetOccurrencesTo(start).SkipWhile(o => !this.DoesMatch(o, end)));
+                .SkipWhile(o => !DoesMatch(o, start))
+                .Union(provider.GetOccurrencesTo(start).SkipWhile(o => !DoesMatch(o, end)));
         }
 
         IEnumerable<Occurrence> IOccurrenceIterationProvider.GetOccurrencesFrom(IOccurrence start)
         {
-            return ((IOccurrenceIterationProvider)this).GetOccurrences().SkipWhile(o => !this.DoesMatch(o, start));
+            return ((IOccurrenceIterationProvider)this).GetOccurrences().SkipWhile(o => !DoesMatch(o, start));
         }
 
         IEnumerable<Occurrence> IOccurrenceIterationProvider.GetOccurrencesTo(IOccurrence end)
@@ -346,7 +346,7 @@ namespace Telerik.Windows.Controls
             // The counterpart of GetOccurrencesFrom: the occurrences in view order up to and
             // including the one that matches end, or all of them when none matches.
             var occurrences = ((IOccurrenceIterationProvider)this).GetOccurrences().ToList();
-            int index = occurrences.FindIndex(o => this.DoesMatch(o, end));
+            int index = occurrences.FindIndex(o => DoesMatch(o, end));
             return index < 0 ? occurrences : occurrences.Take(index + 1);
         }
 

@@ -270,7 +270,7 @@ namespace Telerik.Windows.Controls
             return tickPanel;
         }
 
-        internal IDateSpan GetVisibleTimeSpan(DateTime? groupDate)
+        internal IDateSpan GetVisibleTimeSpan(DateTime? groupDate = null)
         {
             bool isHorizontal = this.IsHorizontal();
 
@@ -346,7 +346,7 @@ namespace Telerik.Windows.Controls
                 tickItemStyle = this.TimeRulerItemStyleSelector.SelectStyle(item, container, this.ActiveViewDefinitionInternal);
             }
 
-            this.EnsureElementStyle(container, tickItemStyle);
+            EnsureElementStyle(container, tickItemStyle);
         }
 
         internal Func<object, bool> GetGroupFilter()

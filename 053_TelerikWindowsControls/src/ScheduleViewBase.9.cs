@@ -34,7 +34,7 @@ namespace Telerik.Windows.Controls
             if (this.AppointmentsSource != null)
             {
                 var appointments = this.AppointmentsSource.OfType<IAppointment>();
-                var regularAppointmentsOccurrences = this.GetAllOccurencesForRegularAppointments(range, appointments);
+                var regularAppointmentsOccurrences = GetAllOccurencesForRegularAppointments(range, appointments);
                 // When skipping is on, only occurrences lying wholly inside the range count; one
                 // that merely overlaps an edge is ignored. When it is off, any occurrence returned
                 // for the range is enough.
@@ -43,7 +43,7 @@ namespace Telerik.Windows.Controls
                 {
                     return true;
                 }
-                var reccuringExceptions = this.GetExceptionsForReccurringAppointments(range, appointments);
+                var reccuringExceptions = GetExceptionsForReccurringAppointments(range, appointments);
                 if (reccuringExceptions.Where(occ => !skipIntersectedWithTheRangeAppointments
                     || (skipIntersectedWithTheRangeAppointments && occ.Start >= range.Start && occ.End <= range.End)).Any())
                 {
@@ -51,7 +51,7 @@ namespace Telerik.Windows.Controls
                 }
                 // Recurrences with no end date cannot be expanded in full, so only a first part is
                 // taken, in the given direction and stepped by the interval.
-                var firstPartOfreccuringAppointments = this.GetFirstPartOfOccurrencesWithNoEndDates(range, appointments, moveForward, interval);
+                var firstPartOfreccuringAppointments = GetFirstPartOfOccurrencesWithNoEndDates(range, appointments, moveForward, interval);
                 return firstPartOfreccuringAppointments.Where(occ => !skipIntersectedWithTheRangeAppointments
                     || (skipIntersectedWithTheRangeAppointments && occ.Start >= range.Start && occ.End <= range.End)).Any();
             }
@@ -124,7 +124,7 @@ namespace Telerik.Windows.Controls
             appointmentItem.IsReadOnly = !ReadOnlyHelper.CanEditAppointment(appointmentItem.OccurrenceInfo.Occurrence);
             appointmentItem.IsAllDay = this.PositioningHelper.ShowAllDayArea && appointment.IsAllDay();
 
-            var host = this.GetHost(this);
+            var host = GetHost(this);
             var isKeyboardFocusWithin = !DesignerProperties.GetIsInDesignMode(this) && host != null && FocusManagerHelper.IsKeyboardFocusWithin(host);
             // Focus is handed to the new container only when keyboard focus is already in the
             // appointments panel and this appointment is current. Re-created containers then keep
@@ -288,7 +288,7 @@ namespace Telerik.Windows.Controls
         {
             return new CurrentTimeIndicator
             {
-                Style = location == CurrentTimeIndicatorLocation.Lines
+                Style = location == CurrentTimeIndicatorLocation.TimeRulerArea
                             ? this.CurrentTimeIndicatorStyle
                             : this.CurrentTimeIndicatorAppointmentsAreaStyle
             };
@@ -400,7 +400,7 @@ namespace Telerik.Windows.Controls
         {
             if (this.ActiveViewDefinitionInternal == null)
             {
-                return this.DefaultOrientation;
+                return DefaultOrientation;
             }
 
             return this.ActiveViewDefinitionInternal.GetOrientation();
@@ -523,7 +523,7 @@ namespace Telerik.Windows.Controls
                 // Searches from the end of the visible range onward; the sorted list's first item
                 // is the nearest next occurrence.
                 DateSpan visibleRange = new DateSpan(this.VisibleRange.End, DateTime.MaxValue);
-                List<Occurrence> appointments = this.GetAllSortedOccurrencesForGivenRange(this.AppointmentsSource, visibleRange, true, true, this.ActiveViewDefinition.LargeChangeInterval);
+                List<Occurrence> appointments = GetAllSortedOccurrencesForGivenRange(this.AppointmentsSource, visibleRange, true, true, this.ActiveViewDefinition.LargeChangeInterval);
 
                 if (appointments.Any())
                 {
@@ -543,7 +543,7 @@ namespace Telerik.Windows.Controls
                 // Searches from the start of the visible range back; the sorted list's last item
                 // is the nearest previous occurrence.
                 DateSpan visibleRange = new DateSpan(DateTime.MinValue, this.VisibleRange.Start);
-                List<Occurrence> appointments = this.GetAllSortedOccurrencesForGivenRange(this.AppointmentsSource, visibleRange, true, false, this.ActiveViewDefinition.LargeChangeInterval);
+                List<Occurrence> appointments = GetAllSortedOccurrencesForGivenRange(this.AppointmentsSource, visibleRange, true, false, this.ActiveViewDefinition.LargeChangeInterval);
 
                 if (appointments.Any())
                 {

@@ -94,7 +94,7 @@ namespace Telerik.Windows.Controls
 		public static readonly RoutedEvent AppointmentEditingEvent = EventManager.RegisterRoutedEvent("AppointmentEditing", RoutingStrategy.Bubble, typeof(EventHandler<AppointmentEditingEventArgs>), typeof(RadScheduleView));
 		public static readonly RoutedEvent AppointmentSavingEvent = EventManager.RegisterRoutedEvent("AppointmentSaving", RoutingStrategy.Bubble, typeof(EventHandler<AppointmentSavingEventArgs>), typeof(ScheduleViewBase));
 		public static readonly RoutedEvent ShowDialogEvent = EventManager.RegisterRoutedEvent("ShowDialog", RoutingStrategy.Bubble, typeof(EventHandler<ShowDialogEventArgs>), typeof(ScheduleViewBase));
-		public static readonly RoutedEvent DialogClosingEvent = EventManager.RegisterRoutedEvent("DialogClosing", RoutingStrategy.Bubble, typeof(EventHandler<DialogClosingEventArgs>), typeof(ScheduleViewBase));
+		public static readonly RoutedEvent DialogClosingEvent = EventManager.RegisterRoutedEvent("DialogClosing", RoutingStrategy.Bubble, typeof(EventHandler<CancelRoutedEventArgs>), typeof(ScheduleViewBase));
 
 		#endregion
 
@@ -158,12 +158,12 @@ namespace Telerik.Windows.Controls
 		/// Shared with TimeZoneProperties. The default is the local zone of the machine running the
 		/// control.
 		/// </summary>
-		public static readonly DependencyProperty TimeZoneProperty = TimeZoneProperties.TimeZoneProperty.AddOwner(typeof(ScheduleViewBase), new PropertyMetadata(TimeZoneInfo.Local, OnTimeZoneChanged));
+		public static readonly DependencyProperty TimeZoneProperty = TimeZoneProperties.TimeZoneProperty.AddOwner(typeof(ScheduleViewBase), new PropertyMetadata(TimeZoneInfo.Local, OnTimeZonePropertyChanged));
 
 	    /// <summary>
 		/// A dependency property for the SelectedAppointment.
 		/// </summary>
-	    public static readonly DependencyProperty SelectedAppointmentProperty = DependencyProperty.Register("SelectedAppointment", typeof(Appointment), typeof(ScheduleViewBase), new PropertyMetadata(null, OnSelectedAppointmentChanged));
+	    public static readonly DependencyProperty SelectedAppointmentProperty = DependencyProperty.Register("SelectedAppointment", typeof(Appointment), typeof(ScheduleViewBase), new PropertyMetadata(null, OnSelectedAppointmentPropertyChanged));
 
 		private static readonly DependencyProperty AllowAppointmentOverlappingProperty = DependencyProperty.Register("AllowAppointmentOverlapping", typeof(bool), typeof(RadScheduleView), new PropertyMetadata(OnAllowAppointmentOverlappingChanged));
 
@@ -196,13 +196,13 @@ namespace Telerik.Windows.Controls
 
 		public static readonly DependencyProperty ComputedVerticalScrollBarVisibilityProperty = ComputedVerticalScrollBarVisibilityPropertyKey.DependencyProperty;
 
-		public static readonly DependencyProperty ToolTipTemplateProperty = DependencyProperty.Register("ToolTipTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), new PropertyMetadata(OnToolTipTemplateChanged));
+		public static readonly DependencyProperty ToolTipTemplateProperty = DependencyProperty.Register("ToolTipTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), new PropertyMetadata(OnToolTipTemplatePropertyChanged));
 
-		public static readonly DependencyProperty ToolTipStyleProperty = DependencyProperty.Register("ToolTipStyle", typeof(Style), typeof(ScheduleViewBase), new PropertyMetadata(OnToolTipStyleChanged));
+		public static readonly DependencyProperty ToolTipStyleProperty = DependencyProperty.Register("ToolTipStyle", typeof(Style), typeof(ScheduleViewBase), new PropertyMetadata(OnToolTipStylePropertyChanged));
 
-		public static readonly DependencyProperty ExtentHeightProperty = DependencyProperty.Register("ExtentHeight", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnExtentHeightChanged));
+		public static readonly DependencyProperty ExtentHeightProperty = DependencyProperty.Register("ExtentHeight", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnExtentHeightPropertyChanged));
 
-		public static readonly DependencyProperty ExtentWidthProperty = DependencyProperty.Register("ExtentWidth", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnExtentWidthChanged));
+		public static readonly DependencyProperty ExtentWidthProperty = DependencyProperty.Register("ExtentWidth", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnExtentWidthPropertyChanged));
 
 		public static readonly DependencyProperty ResizeHighlightStyleProperty = DependencyProperty.Register("ResizeHighlightStyle", typeof(Style), typeof(ScheduleViewBase), new PropertyMetadata(OnSlotHighlightStyleChanged));
 
@@ -221,23 +221,23 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		public static readonly DependencyProperty RecurringSelectionModifierProperty = DependencyProperty.Register("RecurringSelectionModifier", typeof(ModifierKeys), typeof(ScheduleViewBase), new PropertyMetadata(ModifierKeys.Alt));	
 
-		public static readonly DependencyProperty HorizontalOffsetProperty = DependencyProperty.Register("HorizontalOffset", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnHorizontalOffsetChanged));
+		public static readonly DependencyProperty HorizontalOffsetProperty = DependencyProperty.Register("HorizontalOffset", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnHorizontalOffsetPropertyChanged));
 
-	    public static readonly DependencyProperty VerticalOffsetProperty = DependencyProperty.Register("VerticalOffset", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnVerticalOffsetChanged));
+	    public static readonly DependencyProperty VerticalOffsetProperty = DependencyProperty.Register("VerticalOffset", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnVerticalOffsetPropertyChanged));
 
-		public static readonly DependencyProperty FirstVisibleGroupProperty = DependencyProperty.Register("FirstVisibleGroup", typeof(object), typeof(ScheduleViewBase), new PropertyMetadata(OnFirstVisibleGroupChanged));
+		public static readonly DependencyProperty FirstVisibleGroupProperty = DependencyProperty.Register("FirstVisibleGroup", typeof(IGroupIdentifier), typeof(ScheduleViewBase), new PropertyMetadata(OnLogicalScrollPositionPropertyChanged));
 
-		public static readonly DependencyProperty FirstVisibleTimeProperty = DependencyProperty.Register("FirstVisibleTime", typeof(DateTime), typeof(ScheduleViewBase), new PropertyMetadata(OnFirstVisibleTimeChanged));
+		public static readonly DependencyProperty FirstVisibleTimeProperty = DependencyProperty.Register("FirstVisibleTime", typeof(TimeSpan), typeof(ScheduleViewBase), new PropertyMetadata(OnLogicalScrollPositionPropertyChanged));
 
-		public static readonly DependencyProperty ViewportHeightProperty = DependencyProperty.Register("ViewportHeight", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnViewportHeightChanged));
+		public static readonly DependencyProperty ViewportHeightProperty = DependencyProperty.Register("ViewportHeight", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnViewportHeightPropertyChanged));
 
-	    public static readonly DependencyProperty ViewportWidthProperty = DependencyProperty.Register("ViewportWidth", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnViewportWidthChanged));
+	    public static readonly DependencyProperty ViewportWidthProperty = DependencyProperty.Register("ViewportWidth", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnViewportWidthPropertyChanged));
 
-		public static readonly DependencyProperty ResourceTypesSourceProperty = DependencyProperty.Register("ResourceTypesSource", typeof(IEnumerable), typeof(ScheduleViewBase), new PropertyMetadata(OnResourceTypesSourceChanged));
+		public static readonly DependencyProperty ResourceTypesSourceProperty = DependencyProperty.Register("ResourceTypesSource", typeof(IEnumerable), typeof(ScheduleViewBase), new PropertyMetadata(OnResourceTypesSourcePropertyChanged));
 
-		public static readonly DependencyProperty TimeZonesSourceProperty = DependencyProperty.Register("TimeZonesSource", typeof(IEnumerable), typeof(ScheduleViewBase), new PropertyMetadata(OnTimeZonesSourceChanged));
+		public static readonly DependencyProperty TimeZonesSourceProperty = DependencyProperty.Register("TimeZonesSource", typeof(IEnumerable), typeof(ScheduleViewBase), new PropertyMetadata(OnTimeZonesSourcePropertyChanged));
 
-		public static readonly DependencyProperty SpecialSlotsSourceProperty = DependencyProperty.Register("SpecialSlotsSource", typeof(IEnumerable), typeof(ScheduleViewBase), new PropertyMetadata(OnSpecialSlotsSourceChanged));
+		public static readonly DependencyProperty SpecialSlotsSourceProperty = DependencyProperty.Register("SpecialSlotsSource", typeof(IEnumerable), typeof(ScheduleViewBase), new PropertyMetadata(OnSpecialSlotsSourcePropertyChanged));
 
 		public static readonly DependencyProperty GroupDescriptionsSourceProperty = DependencyProperty.Register("GroupDescriptionsSource", typeof(IEnumerable), typeof(ScheduleViewBase), new PropertyMetadata(OnGroupDescriptionsSourceChanged));
 
@@ -270,9 +270,9 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		public static readonly DependencyProperty LargeScaleModeProperty = DependencyProperty.Register("LargeScaleMode", typeof(bool), typeof(ScheduleViewBase), new PropertyMetadata(false, OnLargeScaleModeChanged));
 
-		public static readonly DependencyProperty MinAppointmentHeightProperty = DependencyProperty.Register("MinAppointmentHeight", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnMinAppointmentHeightChanged));
+		public static readonly DependencyProperty MinAppointmentHeightProperty = DependencyProperty.Register("MinAppointmentHeight", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnMinAppointmentHeightPropertyChanged));
 
-		public static readonly DependencyProperty MinAppointmentWidthProperty = DependencyProperty.Register("MinAppointmentWidth", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnMinAppointmentWidthChanged));
+		public static readonly DependencyProperty MinAppointmentWidthProperty = DependencyProperty.Register("MinAppointmentWidth", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnMinAppointmentWidthPropertyChanged));
 
 		public static readonly DependencyProperty MinTimeRulerExtentProperty = DependencyProperty.Register("MinTimeRulerExtent", typeof(double), typeof(ScheduleViewBase), new PropertyMetadata(OnMinTimeRulerExtentChanged));
 
@@ -285,7 +285,7 @@ namespace Telerik.Windows.Controls
 		/// <summary>
 		/// Identifies the <see cref="CurrentDateProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty CurrentDateProperty = DependencyProperty.Register("CurrentDate", typeof(DateTime), typeof(ScheduleViewBase), new PropertyMetadata(DateTime.Today, OnCurrentDateChanged));
+		public static readonly DependencyProperty CurrentDateProperty = DependencyProperty.Register("CurrentDate", typeof(DateTime), typeof(ScheduleViewBase), new PropertyMetadata(DateTime.Today, OnCurrentDatePropertyChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="FirstDayOfWeek"/> dependency property.
@@ -300,47 +300,47 @@ namespace Telerik.Windows.Controls
 		/// <summary>
 		/// Identifies the <see cref="AppointmentStyleSelectorProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty AppointmentStyleSelectorProperty = DependencyProperty.Register("AppointmentStyleSelector", typeof(StyleSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnAppointmentStyleSelectorChanged));
+		public static readonly DependencyProperty AppointmentStyleSelectorProperty = DependencyProperty.Register("AppointmentStyleSelector", typeof(StyleSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnAppointmentStyleSelectorPropertyChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="AppointmentItemContentTemplateProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty AppointmentItemContentTemplateProperty = DependencyProperty.Register("AppointmentContentTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), new PropertyMetadata(OnAppointmentItemContentTemplateChanged));
+		public static readonly DependencyProperty AppointmentItemContentTemplateProperty = DependencyProperty.Register("AppointmentContentTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), new PropertyMetadata(OnAppointmentItemContentTemplatePropertyChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="AppointmentItemContentTemplateSelectorProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty AppointmentItemContentTemplateSelectorProperty = DependencyProperty.Register("AppointmentContentTemplateSelector", typeof(DataTemplateSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnAppointmentItemContentTemplateSelectorChanged));
+		public static readonly DependencyProperty AppointmentItemContentTemplateSelectorProperty = DependencyProperty.Register("AppointmentContentTemplateSelector", typeof(DataTemplateSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnAppointmentItemContentTemplateSelectorPropertyChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="GroupHeaderContentTemplateProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty GroupHeaderContentTemplateProperty = DependencyProperty.Register("GroupHeaderContentTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), new PropertyMetadata(OnGroupHeaderContentTemplateChanged));
+		public static readonly DependencyProperty GroupHeaderContentTemplateProperty = DependencyProperty.Register("GroupHeaderContentTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), new PropertyMetadata(OnGroupHeaderContentTemplatePropertyChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="GroupHeaderContentTemplateSelectorProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty GroupHeaderContentTemplateSelectorProperty = DependencyProperty.Register("GroupHeaderContentTemplateSelector", typeof(DataTemplateSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnGroupHeaderContentTemplateSelectorChanged));
+		public static readonly DependencyProperty GroupHeaderContentTemplateSelectorProperty = DependencyProperty.Register("GroupHeaderContentTemplateSelector", typeof(DataTemplateSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnGroupHeaderContentTemplateSelectorPropertyChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="TimeRulerItemTemplateProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty TimeRulerItemTemplateProperty = DependencyProperty.Register("TimeRulerItemTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), new PropertyMetadata(OnTimeRulerItemTemplateChanged));
+		public static readonly DependencyProperty TimeRulerItemTemplateProperty = DependencyProperty.Register("TimeRulerItemTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), new PropertyMetadata(OnTimeRulerItemTemplatePropertyChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="TimeRulerItemTemplateSelectorProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty TimeRulerItemTemplateSelectorProperty = DependencyProperty.Register("TimeRulerItemTemplateSelector", typeof(DataTemplateSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnTimeRulerItemTemplateSelectorChanged));
+		public static readonly DependencyProperty TimeRulerItemTemplateSelectorProperty = DependencyProperty.Register("TimeRulerItemTemplateSelector", typeof(DataTemplateSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnTimeRulerItemTemplateSelectorPropertyChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="TimeRulerItemStyleSelectorProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty TimeRulerItemStyleSelectorProperty = DependencyProperty.Register("TimeRulerItemStyleSelector", typeof(StyleSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnTimeRulerItemStyleSelectorChanged));
+		public static readonly DependencyProperty TimeRulerItemStyleSelectorProperty = DependencyProperty.Register("TimeRulerItemStyleSelector", typeof(StyleSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnTimeRulerItemStyleSelectorPropertyChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="GroupHeaderStyleSelectorProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty GroupHeaderStyleSelectorProperty = DependencyProperty.Register("GroupHeaderStyleSelector", typeof(StyleSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnGroupHeaderStyleSelectorChanged));
+		public static readonly DependencyProperty GroupHeaderStyleSelectorProperty = DependencyProperty.Register("GroupHeaderStyleSelector", typeof(StyleSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnGroupHeaderStyleSelectorPropertyChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="SpecialSlotStyleSelectorProperty"/> dependency property.
@@ -356,7 +356,7 @@ namespace Telerik.Windows.Controls
 		/// A metadata default is one object shared by every instance that does not set its own
 		/// factory.
 		/// </summary>
-		public static readonly DependencyProperty SchedulerDialogHostFactoryProperty = DependencyProperty.Register("SchedulerDialogHostFactory", typeof(ISchedulerDialogHostFactory), typeof(ScheduleViewBase), new PropertyMetadata(new DefaultSchedulerDialogHostFactory(), OnSchedulerDialogHostFactoryChanged));
+		public static readonly DependencyProperty SchedulerDialogHostFactoryProperty = DependencyProperty.Register("SchedulerDialogHostFactory", typeof(IScheduleViewDialogHostFactory), typeof(ScheduleViewBase), new PropertyMetadata(new ScheduleViewDialogHostFactory(), OnSchedulerDialogHostFactoryChanged));
 
 		public static readonly DependencyProperty SchedulerDialogHostStyleProperty = DependencyProperty.Register("SchedulerDialogHostStyle", typeof(Style), typeof(ScheduleViewBase), new PropertyMetadata(OnSchedulerDialogHostStyleChanged));
 
@@ -383,29 +383,29 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		public static readonly DependencyProperty EditRecurrenceDialogStyleProperty = DependencyProperty.Register("EditRecurrenceDialogStyle", typeof(Style), typeof(ScheduleViewBase), new PropertyMetadata(OnEditRecurrenceDialogStyleChanged));
 
-		public static readonly DependencyProperty DragDropBehaviorProperty = DependencyProperty.Register("DragDropBehavior", typeof(ScheduleViewDragDropBehaviorBase), typeof(ScheduleViewBase), new PropertyMetadata(null, OnDragDropBehaviorChanged));
+		public static readonly DependencyProperty DragDropBehaviorProperty = DependencyProperty.Register("DragDropBehavior", typeof(ScheduleViewDragDropBehavior), typeof(ScheduleViewBase), new PropertyMetadata(null, OnDragDropBehaviorChanged));
 
-		public static readonly DependencyProperty DataObjectProviderProperty = DependencyProperty.Register("DataObjectProvider", typeof(DataObjectProvider), typeof(ScheduleViewBase), new PropertyMetadata(OnDataObjectProviderChanged));
+		public static readonly DependencyProperty DataObjectProviderProperty = DependencyProperty.Register("DataObjectProvider", typeof(IDataObjectProvider), typeof(ScheduleViewBase), new PropertyMetadata(OnDataObjectProviderChanged));
 
-		public static readonly DependencyProperty AppointmentSelectionBehaviorProperty = DependencyProperty.Register("AppointmentSelectionBehavior", typeof(IHighlightingBehavior), typeof(ScheduleViewBase), new PropertyMetadata(OnAppointmentSelectionBehaviorChanged));
+		public static readonly DependencyProperty AppointmentSelectionBehaviorProperty = DependencyProperty.Register("AppointmentSelectionBehavior", typeof(AppointmentSelectionBehavior), typeof(ScheduleViewBase), new PropertyMetadata(OnAppointmentSelectionBehaviorChanged));
 
-		public static readonly DependencyProperty SlotSelectionBehaviorProperty = DependencyProperty.Register("SlotSelectionBehavior", typeof(IHighlightingBehavior), typeof(ScheduleViewBase), new PropertyMetadata(OnSlotSelectionBehaviorChanged));
+		public static readonly DependencyProperty SlotSelectionBehaviorProperty = DependencyProperty.Register("SlotSelectionBehavior", typeof(SlotSelectionBehavior), typeof(ScheduleViewBase), new PropertyMetadata(OnSlotSelectionBehaviorChanged));
 
-		public static readonly DependencyProperty SnapBehaviorProperty = DependencyProperty.Register("SnapBehavior", typeof(ISnapBehavior), typeof(ScheduleViewBase), new PropertyMetadata(OnSnapBehaviorChanged));
+		public static readonly DependencyProperty SnapBehaviorProperty = DependencyProperty.Register("SnapBehavior", typeof(SnapBehavior), typeof(ScheduleViewBase), new PropertyMetadata(OnSnapBehaviorChanged));
 
-		public static readonly DependencyProperty ReadOnlyBehaviorProperty = DependencyProperty.Register("ReadOnlyBehavior", typeof(ReadOnlyBehaviorBase), typeof(ScheduleViewBase), new PropertyMetadata(OnReadOnlyBehaviorChanged));
-
-		/// <summary>
-		/// Defaults to true. Changes go through OnShowCurrentTimeChanged.
-		/// </summary>
-		public static readonly DependencyProperty ShowCurrentTimeProperty = DependencyProperty.Register("ShowCurrentTime", typeof(bool), typeof(ScheduleViewBase), new PropertyMetadata(true, OnShowCurrentTimeChanged));
+		public static readonly DependencyProperty ReadOnlyBehaviorProperty = DependencyProperty.Register("ReadOnlyBehavior", typeof(IReadOnlyBehavior), typeof(ScheduleViewBase), new PropertyMetadata(OnReadOnlyBehaviorChanged));
 
 		/// <summary>
-		/// By default, the indicator is drawn on the slot lines.
+		/// Defaults to true. Changes go through OnShowCurrentTimePropertyChanged.
 		/// </summary>
-		public static readonly DependencyProperty CurrentTimeIndicatorLocationProperty = DependencyProperty.Register("CurrentTimeIndicatorLocation", typeof(CurrentTimeIndicatorLocation), typeof(ScheduleViewBase), new PropertyMetadata(CurrentTimeIndicatorLocation.OnSlotLines, OnCurrentTimeIndicatorLocationChanged));
+		public static readonly DependencyProperty ShowCurrentTimeProperty = DependencyProperty.Register("ShowCurrentTime", typeof(bool), typeof(ScheduleViewBase), new PropertyMetadata(true, OnShowCurrentTimePropertyChanged));
 
-		public static readonly DependencyProperty NavigationBehaviorProperty = DependencyProperty.Register("NavigationBehavior", typeof(INavigationBehavior), typeof(ScheduleViewBase), new PropertyMetadata(OnNavigationBehaviorChanged));
+		/// <summary>
+		/// By default, the indicator is drawn in the time ruler area.
+		/// </summary>
+		public static readonly DependencyProperty CurrentTimeIndicatorLocationProperty = DependencyProperty.Register("CurrentTimeIndicatorLocation", typeof(CurrentTimeIndicatorLocation), typeof(ScheduleViewBase), new PropertyMetadata(CurrentTimeIndicatorLocation.TimeRulerArea, OnCurrentTimeIndicatorLocationPropertyChanged));
+
+		public static readonly DependencyProperty NavigationBehaviorProperty = DependencyProperty.Register("NavigationBehavior", typeof(NavigationBehavior), typeof(ScheduleViewBase), new PropertyMetadata(OnNavigationBehaviorChanged));
 
 		public static readonly DependencyProperty VisibleRangeChangedCommandProperty = DependencyProperty.Register("VisibleRangeChangedCommand", typeof(ICommand), typeof(ScheduleViewBase), new PropertyMetadata(null));
 
@@ -417,18 +417,18 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		public static readonly DependencyProperty VerticalScrollBarVisibilityProperty = ScrollingSettingsBase.VerticalScrollBarVisibilityProperty.AddOwner(
 			typeof(ScheduleViewBase),
-			new PropertyMetadata(ScrollBarVisibility.Auto, (d, e) => ((ScheduleViewBase)d).OnVerticalScrollBarVisibilityChanged((ScrollBarVisibility)e.OldValue, (ScrollBarVisibility)e.NewValue)));
+			new PropertyMetadata(ScrollBarVisibility.Auto, OnVerticalScrollBarVisibilityPropertyChanged));
 
 		public static readonly DependencyProperty HorizontalScrollBarVisibilityProperty = ScrollingSettingsBase.HorizontalScrollBarVisibilityProperty.AddOwner(
 			typeof(ScheduleViewBase),
-			new PropertyMetadata(ScrollBarVisibility.Auto, (d, e) => ((ScheduleViewBase)d).OnHorizontalScrollBarVisibilityChanged((ScrollBarVisibility)e.OldValue, (ScrollBarVisibility)e.NewValue)));
+			new PropertyMetadata(ScrollBarVisibility.Auto, OnHorizontalScrollBarVisibilityPropertyChanged));
 
 		/// <summary>
 		/// Shared with ScrollingSettingsBase. Changes are passed on as TimeSpan old and new values.
 		/// </summary>
 		public static readonly DependencyProperty ScrollStepProperty = ScrollingSettingsBase.ScrollStepProperty.AddOwner(
 			typeof(ScheduleViewBase),
-			new PropertyMetadata((d, e) => ((ScheduleViewBase)d).OnScrollStepChanged((TimeSpan)e.OldValue, (TimeSpan)e.NewValue)));
+			new PropertyMetadata((d, e) => ((ScheduleViewBase)d).OnScrollStepChanged((double)e.OldValue, (double)e.NewValue)));
 
 		/// <summary>
 		/// Shared with ScrollingSettingsBase. The default is MarginHelper.Empty.
@@ -660,7 +660,7 @@ namespace Telerik.Windows.Controls
 		/// <summary>
 		/// Marked handled so the start does not bubble to outer controls.
 		/// </summary>
-		private void OnSwipeStarted(object sender, RadRoutedEventArgs args)
+		private void OnSwipeStarted(object sender, RoutedEventArgs args)
 		{
 			args.Handled = true;
 		}
@@ -683,7 +683,7 @@ namespace Telerik.Windows.Controls
 		/// <summary>
 		/// Also used for the end of inertia.
 		/// </summary>
-		private void OnSwipeFinished(object sender, RadRoutedEventArgs args)
+		private void OnSwipeFinished(object sender, RoutedEventArgs args)
 		{
 			args.Handled = true;
 		}

@@ -292,8 +292,8 @@ namespace Telerik.Windows.Controls
                     disabledPeriod = availablePeriodPerDay.Ticks - (this.ScheduleView.DayEndTimeCache - this.ScheduleView.DayStartTimeCache).Ticks;
                 }
 
-                this.TickIndexTree = this.GetIndexTreeByTicks(this.ticks, disabledPeriod);
-                this.DateIndexTree = this.GetIndexTreeByTicks(this.dates, disabledPeriod);
+                this.TickIndexTree = GetIndexTreeByTicks(this.ticks, disabledPeriod);
+                this.DateIndexTree = GetIndexTreeByTicks(this.dates, disabledPeriod);
 
                 if (!this.IsInsideGroupHeader)
                 {

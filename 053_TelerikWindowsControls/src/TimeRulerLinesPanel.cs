@@ -185,10 +185,10 @@ namespace Telerik.Windows.Controls
                 range.End);
 
             // Only the view's main time ruler panel hosts the current-time indicator, and only
-            // when a location is set.
+            // when the indicator is not kept to the time ruler area.
             if (this.ScheduleView.ShouldDisplayCurrentTimeIndicator()
                 && this.ScheduleView.ScheduleViewTimeRulerLinesPanel == this
-                && this.ScheduleView.CurrentTimeIndicatorLocation != CurrentTimeIndicatorLocation.None)
+                && this.ScheduleView.CurrentTimeIndicatorLocation != CurrentTimeIndicatorLocation.TimeRulerArea)
             {
                 if (this.currentTimeIndicator == null)
                 {

@@ -25,6 +25,53 @@ namespace Telerik.Windows.Controls
             }
         }
 
+        public static IEnumerable<T> Append<T>(this IEnumerable<T> first, IEnumerable<T> second)
+        {
+            return first.Concat(second);
+        }
+
+        public static void ForEach<T>(this IEnumerable<T> source, System.Action<T> action)
+        {
+            foreach (T item in source.ToList())
+            {
+                action(item);
+            }
+        }
+
+        public static void RemoveAll(this IList list, System.Func<object, bool> match)
+        {
+            for (int i = list.Count - 1; i >= 0; i--)
+            {
+                if (match(list[i]))
+                {
+                    list.RemoveAt(i);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The items after the first one that matches; none when nothing matches.
+        /// </summary>
+        public static IEnumerable<T> TakeAfter<T>(this IEnumerable<T> source, System.Func<T, bool> match)
+        {
+            return source.SkipWhile(item => !match(item)).Skip(1);
+        }
+
+        /// <summary>
+        /// The items up to the given one, itself included; all of them when it is not there.
+        /// </summary>
+        public static IEnumerable<T> TakeTo<T>(this IEnumerable<T> source, T last)
+        {
+            foreach (T item in source)
+            {
+                yield return item;
+                if (Equals(item, last))
+                {
+                    yield break;
+                }
+            }
+        }
+
         public static IEnumerable<T> ToEnumerable<T>(this T item)
         {
             return new[] { item };
@@ -61,6 +108,25 @@ namespace Telerik.Windows.Controls
             }
 
             return list.Skip(System.Math.Min(a, b)).Take(System.Math.Abs(a - b) + 1);
+        }
+    }
+
+    internal static class PointExtensions
+    {
+        /// <summary>
+        /// The point moved by the other point's coordinates.
+        /// </summary>
+        public static System.Windows.Point Offset(this System.Windows.Point point, System.Windows.Point offset)
+        {
+            return new System.Windows.Point(point.X + offset.X, point.Y + offset.Y);
+        }
+
+        /// <summary>
+        /// The point moved by the size's width and height.
+        /// </summary>
+        public static System.Windows.Point Offset(this System.Windows.Point point, System.Windows.Size offset)
+        {
+            return new System.Windows.Point(point.X + offset.Width, point.Y + offset.Height);
         }
     }
 }

@@ -17,6 +17,16 @@ namespace Telerik.Windows.Controls
             return first > second ? first : second;
         }
 
+        public static DateTime AddInterval(this DateTime date, Telerik.Windows.Controls.ScheduleView.DateTimeInterval interval)
+        {
+            return interval.AddTo(date);
+        }
+
+        public static DateTime SubtractInterval(this DateTime date, Telerik.Windows.Controls.ScheduleView.DateTimeInterval interval)
+        {
+            return interval.SubtractFrom(date);
+        }
+
         public static bool IsToday(this DateTime date)
         {
             return date.Date == DateTime.Today;

@@ -330,7 +330,7 @@ namespace Telerik.Windows.Controls.ScheduleView
             {
                 this.SlotSelectionService.SetSelection(firstSlot);
                 // Only Home forces scrolling; End uses the default ScrollIntoView behaviour.
-                this.ScrollingService.ScrollIntoView(firstSlot, forceScrollingIntoViewWhenNavigating: true);
+                this.ScrollingService.ScrollIntoView(firstSlot, scrollToStart: true);
             }
         }
 
@@ -431,8 +431,8 @@ namespace Telerik.Windows.Controls.ScheduleView
             if (item != null)
             {
                 IOccurrence occurrenceOrMaster = item;
-                // A changed occurrence is selected through its master.
-                if (item.State == AppointmentInstanceState.Changed)
+                // An exception occurrence is selected through its master.
+                if (item.State == RecurrenceState.Exception)
                 {
                     occurrenceOrMaster = item.GetMaster();
                 }

@@ -20,7 +20,7 @@ namespace Telerik.Windows.Controls.ScheduleView {
             // its date and time zone; groupingConfiguration must not be null once group is
             // non-null.
             var resourceTypes = groupingConfiguration.GroupByResourceTypes;
-            return GroupIdentifier.CreateIdentifier(group.GroupDate, resourceTypes.SelectMany(x => x.Resources), group.TimeZone);
+            return GroupIdentifier.CreateIdentifier(group.GroupDate, resourceTypes.SelectMany(x => x.Resources.OfType<IResource>()), group.TimeZone);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace Telerik.Windows.Controls.ScheduleView
         /// Same contract as RegisterPropertyChangedHandler: null source returns null, null handler
         /// throws, and the result must be disposed to unsubscribe.
         /// </summary>
-        public static IDisposable RegisterCollectionChangedHandler(INotifyCollectionChanged source
+        public static IDisposable RegisterCollectionChangedHandler(this INotifyCollectionChanged source
            , NotifyCollectionChangedEventHandler handler)
         {
             if (source == null)

@@ -32,6 +32,34 @@ namespace Telerik.Windows.Controls
             this.OnTransitionStatusChanged(new TransitionStatusChangedEventArgs(TransitionStatus.Completed));
         }
 
+        /// <summary>
+        /// Sets the direction the next transition slides in.
+        /// </summary>
+        public void SetDirection(FlowDirection direction)
+        {
+            Telerik.Windows.Controls.Extensions.TransitionControlExtensions.SetDirection(this, direction);
+        }
+
+        /// <summary>
+        /// Marks the start of a transition whose new content is put in place next; StartAnimation ends it.
+        /// </summary>
+        public void PrepareAnimation()
+        {
+            this.isPrepared = true;
+            this.OnTransitionStatusChanged(new TransitionStatusChangedEventArgs(TransitionStatus.Started));
+        }
+
+        public void StartAnimation()
+        {
+            if (this.isPrepared)
+            {
+                this.isPrepared = false;
+                this.OnTransitionStatusChanged(new TransitionStatusChangedEventArgs(TransitionStatus.Completed));
+            }
+        }
+
+        private bool isPrepared;
+
         protected virtual void OnTransitionStatusChanged(TransitionStatusChangedEventArgs e)
         {
             if (this.TransitionStatusChanged != null)

@@ -16,6 +16,30 @@ namespace Telerik.Windows.Controls.ScheduleView
         }
 
         /// <summary>
+        /// Begins an edit of <paramref name="exceptionAppointment"/>, one of the master's exceptions;
+        /// false, and no edit, for an appointment that is none of them.
+        /// </summary>
+        public static bool BeginEditException(this IAppointment master, IAppointment exceptionAppointment)
+        {
+            if (master.RecurrenceRule == null || exceptionAppointment == null || !master.RecurrenceRule.Exceptions.Any(e => e.Appointment == exceptionAppointment))
+            {
+                return false;
+            }
+
+            exceptionAppointment.BeginEdit();
+            return true;
+        }
+
+        /// <summary>
+        /// Whether the span is an occurrence of a recurring appointment.
+        /// </summary>
+        public static bool IsRecurring(this IDateSpan span)
+        {
+            var occurrence = span as IOccurrence;
+            return occurrence != null && occurrence.IsRecurring();
+        }
+
+        /// <summary>
         /// The appointment shown by <paramref name="occurrence"/>.
         /// </summary>
         public static IAppointment GetAppointment(this IOccurrence occurrence)

@@ -30,6 +30,11 @@ namespace Telerik.Windows.Controls.ScheduleView
             this.end = end;
         }
 
+        public DateSpan(DateTime start, TimeSpan duration)
+            : this(start, start + duration)
+        {
+        }
+
         public DateSpan(IDateSpan other)
             : this(other.Start, other.End)
         {
