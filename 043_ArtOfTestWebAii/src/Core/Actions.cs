@@ -107,6 +107,14 @@ namespace ArtOfTest.WebAii.Core
             ElementAction(BrowserActionType.InvokeEvent, GetDomEventName(eventType), targetElement);
         }
 
+        /// <summary>
+        /// The pause between two checks of a wait, from the manager's settings.
+        /// </summary>
+        public int WaitCheckInterval
+        {
+            get { return _browser.Manager.Settings.WaitCheckInterval; }
+        }
+
         public void ScrollToVisible(Element targetElement)
         {
             ScrollToVisible(targetElement, ScrollToVisibleType.ElementTopAtWindowTop);
