@@ -1,6 +1,5 @@
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using Telerik.TestingFramework.Controls.SynoNia.Blazor.Common;
 
 namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.Button
 {

@@ -5,7 +5,6 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using Telerik.TestingFramework.Controls.SynoNia.Blazor.Common;
 using System.Windows.Forms;
 
 namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.DateInput

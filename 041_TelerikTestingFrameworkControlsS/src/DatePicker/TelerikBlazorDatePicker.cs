@@ -2,7 +2,6 @@ using System.Threading;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using Telerik.TestingFramework.Controls.SynoNia.Blazor.Common;
 using Telerik.TestingFramework.Controls.SynoNia.Blazor.DateInput;
 
 namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.DatePicker

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using Telerik.TestingFramework.Controls.SynoNia.Blazor.Common;
 
 namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.DropdownList
 {

@@ -93,7 +93,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.Grid
             {
                 // Counts rows with the class that fits the component version; a failed read gives
                 // 0.
-                if (this.TelerikComponentsVersion < TelerikSelectorVersion.R22022)
+                if (this.TelerikComponentsVersion < TelerikComponentsVersion.R22022)
                 {
                     return this.GetValue<int>("querySelectorAll('tr.k-selected').length", 0);
                 }

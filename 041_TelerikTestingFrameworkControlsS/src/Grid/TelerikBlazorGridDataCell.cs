@@ -37,7 +37,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.Grid
             get
             {
                 this.Refresh();
-                if (this.TelerikComponentsVersion < TelerikSelectorVersion.R22022)
+                if (this.TelerikComponentsVersion < TelerikComponentsVersion.R22022)
                 {
                     return this.ParentGridDataItem.CssClass.Contains(TelerikBlazorGridConstants.CssSelectedItem);
                 }
@@ -83,7 +83,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.Grid
             HierarchyConstraint hierarchyConstraint;
             // The grid must sit exactly 9 levels above the cell before R22022 and 8 from then on,
             // so markup depth changes break matching.
-            if (this.TelerikComponentsVersion < TelerikSelectorVersion.R22022)
+            if (this.TelerikComponentsVersion < TelerikComponentsVersion.R22022)
             {
                 hierarchyConstraint = new HierarchyConstraint(gridFindExpression, -9);
             }

@@ -20,7 +20,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.Grid
             get
             {
                 this.Refresh();
-                if (this.TelerikComponentsVersion < TelerikSelectorVersion.R22022)
+                if (this.TelerikComponentsVersion < TelerikComponentsVersion.R22022)
                 {
                     return this.CssClass.Contains(TelerikBlazorGridConstants.CssSelectedItem);
                 }
@@ -59,7 +59,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.Grid
             HierarchyConstraint hierarchyConstraint;
             // The grid is 8 levels above the row before R22022 and 7 from then on, one level fewer
             // than for cells.
-            if (this.TelerikComponentsVersion < TelerikSelectorVersion.R22022)
+            if (this.TelerikComponentsVersion < TelerikComponentsVersion.R22022)
             {
                 hierarchyConstraint = new HierarchyConstraint(gridFindExpression, -8);
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.TestingFramework.Controls.SynoNia.Blazor.Drawer;

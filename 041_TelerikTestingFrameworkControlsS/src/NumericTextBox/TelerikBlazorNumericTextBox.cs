@@ -34,7 +34,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.NumericTextBox
             {
                 // Before R32021 the input uses "k-input-inner" and the spinners use "k-spinner-*";
                 // from R32021 on they use "k-input" and "k-link-*".
-                if (this.TelerikComponentsVersion < TelerikSelectorVersion.R32021)
+                if (this.TelerikComponentsVersion < TelerikComponentsVersion.R32021)
                 {
                     input = this.Find.ByExpression(TelerikBlazorNumericTextBoxConstants.InputFindExpression).As<HtmlInputControl>();
                     up = this.Find.ByExpression(TelerikBlazorNumericTextBoxConstants.UpArrowFindExpression)?.As<HtmlControl>();
@@ -152,7 +152,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.NumericTextBox
         {
             get
             {
-                if (this.TelerikComponentsVersion < TelerikSelectorVersion.R32021)
+                if (this.TelerikComponentsVersion < TelerikComponentsVersion.R32021)
                 {
                     return this.CssClass.Contains(TelerikBlazorNumericTextBoxConstants.CssValidStateClass);
                 }

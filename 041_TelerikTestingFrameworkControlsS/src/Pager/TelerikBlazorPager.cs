@@ -45,7 +45,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.Pager
             {
                 // Below R22022 the class read is "k-selected", from that release on
                 // "k-state-selected"; both strings are passed to script exactly as written.
-                if (this.TelerikComponentsVersion < TelerikSelectorVersion.R22022)
+                if (this.TelerikComponentsVersion < TelerikComponentsVersion.R22022)
                 {
                     return this.GetValue<string>("getElementsByClassName('k-selected')[0].innerText").Trim();
                 }
@@ -166,7 +166,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.Pager
         protected override void InitializeMatchExpression()
         {
             // Older releases match on two classes; from R32021 on, "k-widget" is required as well.
-            if (this.TelerikComponentsVersion < TelerikSelectorVersion.R32021)
+            if (this.TelerikComponentsVersion < TelerikComponentsVersion.R32021)
             {
                 matchExpression = new HtmlFindExpression(TelerikBlazorPagerConstants.TelerikBlazorPagerFindExpression);
             }

@@ -39,7 +39,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.Pager
             HtmlFindExpression httpFindExpression = new HtmlFindExpression(TelerikBlazorPagerConstants.TelerikBlazorPagerInfoFindExpression);
 
             HtmlFindExpression findExpression;
-            if (this.TelerikComponentsVersion < TelerikSelectorVersion.R32021)
+            if (this.TelerikComponentsVersion < TelerikComponentsVersion.R32021)
             {
                 findExpression = new HtmlFindExpression(TelerikBlazorPagerConstants.TelerikBlazorPagerFindExpression);
             }

@@ -1,7 +1,6 @@
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using Telerik.TestingFramework.Controls.SynoNia.Blazor.Common;
 
 namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.TabStrip
 {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using Telerik.TestingFramework.Controls.SynoNia.Blazor.Common;
 
 namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.TabStrip
 {

@@ -28,7 +28,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.TextBox
         {
             base.AssignElement(e);
             if (ValidateControl()) {
-                if (TelerikComponentsVersion < TelerikComponentsVersion.R20213) {
+                if (TelerikComponentsVersion < TelerikComponentsVersion.R32021) {
                     input = Find.ByExpression("tagname=input", "class=~k-input-inner").As<HtmlInputControl>();
                 } else {
                     // For later versions, the matched element is the input itself.
@@ -109,7 +109,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.TextBox
             get
             {
                 // The invalid-state class name depends on the library version.
-                if (TelerikComponentsVersion < TelerikComponentsVersion.R20213) return !CssClass.Contains(TelerikBlazorTextBoxConstants.CssInvalidStateClass);
+                if (TelerikComponentsVersion < TelerikComponentsVersion.R32021) return !CssClass.Contains(TelerikBlazorTextBoxConstants.CssInvalidStateClass);
 
                 return !CssClass.Contains(TelerikBlazorTextBoxConstants.R32021CssInvalidStateClass);
             }

@@ -39,13 +39,13 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.TimePicker
                 Telerik.TestingFramework.Controls.SynoNia.Blazor.ActionsExtensions.WaitForTelerikBlazorInstances(OwnerBrowser.Actions);
 
                 input = Find.ByExpression("tagname=input", "class=~k-input").As<TelerikBlazorDateInput>();
-                if (TelerikComponentsVersion < TelerikComponentsVersion.R20213)
+                if (TelerikComponentsVersion < TelerikComponentsVersion.R32021)
                 {
                     toggleButton = Find.ByExpression("class=~k-button").As<HtmlControl>();
                 }
                 else
                 {
-                    // The toggle's class differs by library version: k-button before R20213,
+                    // The toggle's class differs by library version: k-button before R32021,
                     // k-select after.
                     toggleButton = Find.ByExpression("class=~k-select").As<HtmlControl>();
                 }

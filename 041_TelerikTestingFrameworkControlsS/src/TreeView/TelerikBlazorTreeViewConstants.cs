@@ -2,7 +2,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.TreeView
 {
     /// <summary>
     /// Unprefixed values are for newer library versions. The R32021 values are for versions before
-    /// R20213.
+    /// R32021.
     /// </summary>
     public class TelerikBlazorTreeViewConstants
     {

@@ -69,9 +69,9 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.TreeView
             base.AssignElement(e);
             if (ValidateControl()) {
                 parentTreeView = Parent<TelerikBlazorTreeView>();
-                // Versions before R20213 use the R32021 markup. Note that the branches take the
+                // Versions before R32021 use the R32021 markup. Note that the branches take the
                 // unprefixed names for older versions.
-                if (TelerikComponentsVersion < TelerikComponentsVersion.R20213)
+                if (TelerikComponentsVersion < TelerikComponentsVersion.R32021)
                 {
                     // A null-safe lookup: a node without a link element leaves innerElement null,
                     // and later reads of NodeName or Selected will throw.
@@ -213,7 +213,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.TreeView
                 }
 
                 Element contentElement;
-                if (TelerikComponentsVersion < TelerikComponentsVersion.R20213)
+                if (TelerikComponentsVersion < TelerikComponentsVersion.R32021)
                 {
                     contentElement = animationContainerElement.Find.ByExpression(TelerikBlazorTreeViewConstants.ContentFindExpression);
                 }
@@ -260,7 +260,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.TreeView
             get
             {
                 Refresh();
-                if (TelerikComponentsVersion < TelerikComponentsVersion.R20213)
+                if (TelerikComponentsVersion < TelerikComponentsVersion.R32021)
                 {
                     return innerElement.CssClass.Contains(TelerikBlazorTreeViewConstants.CssSelectedNode);
                 }
