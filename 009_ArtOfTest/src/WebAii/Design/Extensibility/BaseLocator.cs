@@ -1,4 +1,5 @@
 using System;
+using ArtOfTest.Common;
 using ArtOfTest.WebAii.ObjectModel;
 
 using ArtOfTest.Common.Design.Extensibility;
@@ -107,6 +108,37 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         }
         public virtual void OnAfterContextMenuHide(Element locatorElement, Element targetElement)
         {
+        }
+
+        /// <summary>
+        /// The locators of this base find HTML elements.
+        /// </summary>
+        public virtual TechnologyType TechnologyType
+        {
+            get
+            {
+                return TechnologyType.Html;
+            }
+        }
+        #endregion
+
+        #region IControlLocator members through the HTML ones
+        IFindExpression[] IControlLocator.Locators
+        {
+            get
+            {
+                return Array.ConvertAll(Locators, param => (IFindExpression)param.Expression);
+            }
+        }
+
+        void IControlLocator.OnBeforeContextMenuShow(ITargetElement locatorElement, ITargetElement targetElement)
+        {
+            OnBeforeContextMenuShow(locatorElement as Element, targetElement as Element);
+        }
+
+        void IControlLocator.OnAfterContextMenuHide(ITargetElement locatorElement, ITargetElement targetElement)
+        {
+            OnAfterContextMenuHide(locatorElement as Element, targetElement as Element);
         }
         #endregion
 

@@ -1,0 +1,189 @@
+namespace ArtOfTest.Common.Design.ProjectModel.Elements
+{
+    using System;
+    using System.CodeDom;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Linq;
+    using System.Runtime.Serialization;
+    using ArtOfTest.Common;
+
+    /// <summary>
+    /// The find expressions of one element, in search order, each tagged with its technology.
+    /// </summary>
+    [Serializable]
+    public class FindExpressionList : List<KeyValuePair<TechnologyType, IFindExpression>>
+    {
+        public FindExpressionList()
+        {
+        }
+
+        public FindExpressionList(IEnumerable<KeyValuePair<TechnologyType, IFindExpression>> expressions)
+            : base(expressions)
+        {
+        }
+
+        /// <summary>
+        /// The expressions without their technology tags, in search order.
+        /// </summary>
+        public IEnumerable<IFindExpression> Values
+        {
+            get { return this.Select(pair => pair.Value); }
+        }
+    }
+
+    /// <summary>
+    /// The node data of an element in the elements tree: the chain of find expressions that locate
+    /// it (an HTML host page expression before a XAML one for Silverlight), its name and technology.
+    /// </summary>
+    [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")]
+    public class FindExpressionElement : INodeData, INotifyPropertyChanged
+    {
+        private string _friendlyName;
+        private string _containerName;
+        private string _uniqueKey;
+
+        [NonSerialized]
+        private CodeExpression _variableReference;
+
+        public FindExpressionElement(IEnumerable<KeyValuePair<TechnologyType, IFindExpression>> findExpressions,
+            string friendlyName, TechnologyType technologyType, int kind)
+        {
+            FindExpressions = new FindExpressionList(findExpressions);
+            _friendlyName = friendlyName;
+            TechnologyType = technologyType;
+            Kind = kind;
+        }
+
+        [DataMember]
+        public FindExpressionList FindExpressions { get; private set; }
+
+        [DataMember]
+        public TechnologyType TechnologyType { get; private set; }
+
+        [DataMember]
+        [Browsable(false)]
+        public int Kind { get; private set; }
+
+        /// <summary>
+        /// The control type the element is wrapped in.
+        /// </summary>
+        [Browsable(false)]
+        public Type ControlType { get; set; }
+
+        /// <summary>
+        /// An XPath search used when the find expressions find nothing.
+        /// </summary>
+        [DataMember]
+        public string BackupSearchClause { get; set; }
+
+        /// <summary>
+        /// When set, code refers to the element through VariableReference itself rather than
+        /// through the path of its parents.
+        /// </summary>
+        [DataMember]
+        public bool UseVarRefAsElementRef { get; set; }
+
+        /// <summary>
+        /// The name of the node (a Silverlight application) that contains the element.
+        /// </summary>
+        [DataMember]
+        public string ContainerName
+        {
+            get { return _containerName; }
+            set
+            {
+                _containerName = value;
+                OnPropertyChanged("ContainerName");
+            }
+        }
+
+        [DataMember]
+        public string FriendlyName
+        {
+            get { return _friendlyName; }
+            set
+            {
+                if (_friendlyName != value)
+                {
+                    _friendlyName = value;
+                    OnPropertyChanged("FriendlyName");
+                }
+            }
+        }
+
+        [Browsable(false)]
+        public CodeExpression VariableReference
+        {
+            get { return _variableReference; }
+            set { _variableReference = value; }
+        }
+
+        /// <summary>
+        /// The key is built from the technology tags and expressions once and kept; after an
+        /// expression changes, ClearUniqueKey makes the next call build it again.
+        /// </summary>
+        public string GetUniqueKey()
+        {
+            if (_uniqueKey == null)
+            {
+                _uniqueKey = string.Join("|", FindExpressions.Select(pair =>
+                    pair.Key + ":" + (pair.Value == null ? string.Empty : pair.Value.StringRepresentation)).ToArray());
+            }
+            return _uniqueKey;
+        }
+
+        public void ClearUniqueKey()
+        {
+            _uniqueKey = null;
+        }
+
+        public INodeData Clone()
+        {
+            var clone = new FindExpressionElement(FindExpressions, _friendlyName, TechnologyType, Kind);
+            CopyTo(clone);
+            return clone;
+        }
+
+        /// <summary>
+        /// Two elements match when they are of the same kind and their expressions are the same.
+        /// </summary>
+        public bool Match(INodeData obj)
+        {
+            var other = obj as FindExpressionElement;
+            return other != null && other.Kind == Kind && other.GetUniqueKey() == GetUniqueKey();
+        }
+
+        public void CopyTo(INodeData o)
+        {
+            var other = o as FindExpressionElement;
+            if (other == null)
+            {
+                return;
+            }
+            other.FriendlyName = _friendlyName;
+            other.ContainerName = _containerName;
+            other.ControlType = ControlType;
+            other.BackupSearchClause = BackupSearchClause;
+            other.UseVarRefAsElementRef = UseVarRefAsElementRef;
+            other.VariableReference = _variableReference;
+        }
+
+        [field: NonSerialized]
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+
+        public override string ToString()
+        {
+            return _friendlyName;
+        }
+    }
+}
