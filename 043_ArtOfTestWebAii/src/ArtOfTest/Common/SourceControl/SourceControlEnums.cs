@@ -54,7 +54,8 @@ namespace ArtOfTest.Common.SourceControl
     /// <summary>
     /// Offline
     /// </summary>
-    Offline = 128
+    Offline = 128,
+    Latest = 256
   }
 
   /// <summary>
