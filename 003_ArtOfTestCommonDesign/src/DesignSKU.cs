@@ -4,7 +4,7 @@ namespace ArtOfTest.Common.Design
 	/// An enum to describe which product we are running in so that code can be changed based on whether
 	/// we are runnin in VSTS/VSTT or Professional or Standalone
 	/// </summary>
-	internal enum DesignSKU
+	public enum DesignSKU
 	{
 		/// <summary>
 		/// Explicit numbers; keep them fixed when adding new values.
@@ -14,6 +14,14 @@ namespace ArtOfTest.Common.Design
 		SketchPad = 2,
 		MSTest = 3,
 		TestHost = 4,
-		Standalone = 5
+		Standalone = 5,
+		TSHttpAgent = 6,
+		Developer = 7,
+		Testing = 8,
+		EntLite = 9,
+		ExecutionTestStudio = 10,
+		IntegratedWithVS = 11,
+		TestStudioWithTeamEditions = 12,
+		VS = 13
 	}
 }

@@ -339,7 +339,7 @@ namespace ArtOfTest.Common.Design
             // New as of V7.1
             // Load plugin assemblies if necessary. These assemblies do not have to have any translators, but some
             // Plugins might have types that may be serialized so we need those types to be loaded.
-            if (Orchestrator.Current != null && Orchestrator.Current.SKU != SKU.TSHttpAgent && bIdentifySerializableTypes)
+            if (Orchestrator.Current != null && Orchestrator.Current.SKU != DesignSKU.TSHttpAgent && bIdentifySerializableTypes)
             {
                 var assemblies = AppDomain.CurrentDomain.GetAssemblies()
                     .Where(assembly => assembly.FullName.StartsWith("Telerik.TestStudio.Load"));

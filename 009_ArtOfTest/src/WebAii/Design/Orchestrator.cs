@@ -1,16 +1,8 @@
+using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.ProjectModel;
 
 namespace ArtOfTest.WebAii.Design
 {
-    /// <summary>
-    /// The editions of the product a host runs as.
-    /// </summary>
-    public enum SKU
-    {
-        Professional,
-        TSHttpAgent
-    }
-
     /// <summary>
     /// The design host's root object: the running host (the IDE, the Visual Studio package, the HTTP agent) sets
     /// Current to itself; with none set, design-time code runs without a host.
@@ -22,7 +14,7 @@ namespace ArtOfTest.WebAii.Design
         /// <summary>
         /// The edition the host runs as.
         /// </summary>
-        public SKU SKU { get; set; }
+        public DesignSKU SKU { get; set; }
 
         /// <summary>
         /// The project open in the host.
