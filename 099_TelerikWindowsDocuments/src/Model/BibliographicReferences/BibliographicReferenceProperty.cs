@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.Model.Extensibility;
 
 namespace Telerik.Windows.Documents.Model.BibliographicReferences
 {
