@@ -241,7 +241,7 @@ namespace Telerik.Windows.Data
         {
             IGroupDescriptor descriptor = descriptors[index];
             var getter = this.CreateKeyGetter(descriptor.CreateGroupKeyExpression);
-            var memberDescriptor = descriptor as GroupDescriptor;
+            var memberDescriptor = descriptor as AggregatedGroupDescriptorBase;
             var groups = new List<object>();
             foreach (var itemsWithKey in items.GroupBy(getter))
             {

@@ -87,38 +87,9 @@ namespace Telerik.Windows.Data
         }
     }
 
-    public class GroupDescriptor : MemberDescriptorBase, IGroupDescriptor
+    public class GroupDescriptor : AggregatedGroupDescriptorBase
     {
-        private ListSortDirection? sortDirection = ListSortDirection.Ascending;
-        private AggregateFunctionCollection aggregateFunctions;
-
-        /// <summary>
-        /// The functions whose results each group of this descriptor reports.
-        /// </summary>
-        public AggregateFunctionCollection AggregateFunctions
-        {
-            get
-            {
-                if (this.aggregateFunctions == null)
-                {
-                    this.aggregateFunctions = new AggregateFunctionCollection();
-                }
-                return this.aggregateFunctions;
-            }
-        }
-
-        public ListSortDirection? SortDirection
-        {
-            get { return this.sortDirection; }
-            set { this.sortDirection = value; this.OnPropertyChanged("SortDirection"); }
-        }
-
-        Expression IGroupDescriptor.CreateGroupKeyExpression(ParameterExpression itemExpression)
-        {
-            return this.CreateGroupKeyExpression(itemExpression);
-        }
-
-        protected virtual Expression CreateGroupKeyExpression(ParameterExpression parameterExpression)
+        protected override Expression CreateGroupKeyExpression(ParameterExpression parameterExpression)
         {
             return this.CreateMemberAccessExpression(parameterExpression);
         }
@@ -137,7 +108,7 @@ namespace Telerik.Windows.Data
     /// further descriptors after it holds their groups (its subgroups) as its items. Levels start
     /// at 1 for the groups of the first descriptor.
     /// </summary>
-    public class QueryableCollectionViewGroup : IGroup
+    public class QueryableCollectionViewGroup : AggregateFunctionsGroup, IGroup
     {
         private readonly IEnumerable<AggregateFunction> aggregateFunctions;
         private readonly int level;
