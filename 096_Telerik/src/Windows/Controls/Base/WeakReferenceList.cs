@@ -40,6 +40,19 @@ namespace Telerik.Windows.Controls
             return true;
         }
 
+        /// <summary>
+        /// The item at the index; null when it has been collected.
+        /// </summary>
+        public T this[int index]
+        {
+            get { return this.items[index].Target as T; }
+        }
+
+        public void RemoveAt(int index)
+        {
+            this.items.RemoveAt(index);
+        }
+
         public void Clear()
         {
             this.items.Clear();
