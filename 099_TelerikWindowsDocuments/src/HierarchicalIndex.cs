@@ -141,6 +141,16 @@ namespace Telerik.Windows.Documents
             return box;
         }
         
+        /// <summary>
+        /// The document element at this index in the document (the element whose layout box the index
+        /// leads to).
+        /// </summary>
+        public T GetElement<T>(RadDocument document) where T : DocumentElement
+        {
+            LayoutBox box = HierarchicalIndex.GetBoxByHierarchicalIndex(document.DocumentLayoutBox, this);
+            return box != null ? (T)box.AssociatedDocumentElement : null;
+        }
+
         public int[] GetIndexArray()
         {
             return this.indexes;

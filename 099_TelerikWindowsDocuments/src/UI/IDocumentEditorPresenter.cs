@@ -1,7 +1,7 @@
 using System.Windows;
 using Telerik.Windows.Documents.Model.Notes;
 
-namespace Telerik.Windows.Documents
+namespace Telerik.Windows.Documents.Model
 {
     /// <summary>
     /// A view of a document in the container (web layout, print layout, a printed page): scrolling, the
