@@ -261,6 +261,57 @@ namespace Telerik.Windows.Controls
             element.SetValue(ToolTipContentTemplateProperty, value);
         }
 
+        /// <summary>
+        /// Whether the element shows its tool tip, and the tool tip's place and timing: the WPF
+        /// tool-tip service's settings of the element.
+        /// </summary>
+        public static readonly DependencyProperty IsEnabledProperty = ToolTipService.IsEnabledProperty;
+
+        public static bool GetIsEnabled(DependencyObject element)
+        {
+            return ToolTipService.GetIsEnabled(element);
+        }
+
+        public static double GetHorizontalOffset(DependencyObject element)
+        {
+            return ToolTipService.GetHorizontalOffset(element);
+        }
+
+        public static double GetVerticalOffset(DependencyObject element)
+        {
+            return ToolTipService.GetVerticalOffset(element);
+        }
+
+        public static System.Windows.Controls.Primitives.PlacementMode GetPlacement(DependencyObject element)
+        {
+            return ToolTipService.GetPlacement(element);
+        }
+
+        public static UIElement GetPlacementTarget(DependencyObject element)
+        {
+            return ToolTipService.GetPlacementTarget(element);
+        }
+
+        public static Rect GetPlacementRectangle(DependencyObject element)
+        {
+            return ToolTipService.GetPlacementRectangle(element);
+        }
+
+        public static int GetInitialShowDelay(DependencyObject element)
+        {
+            return ToolTipService.GetInitialShowDelay(element);
+        }
+
+        public static int GetShowDuration(DependencyObject element)
+        {
+            return ToolTipService.GetShowDuration(element);
+        }
+
+        public static int GetBetweenShowDelay(DependencyObject element)
+        {
+            return ToolTipService.GetBetweenShowDelay(element);
+        }
+
         private static void OnToolTipChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             object content = GetToolTipContent(d);
