@@ -6,4 +6,5 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Data")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.GridView")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Chart")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.DataVisualization")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Data.Tests")]
