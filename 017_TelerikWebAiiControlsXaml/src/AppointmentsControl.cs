@@ -19,7 +19,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// later UI changes stay unseen until then.
         /// </summary>
         private IList<TimeSlotItem> timeSlots;
-        private IList<AppointmentItem> appointments;
+        private IList<Scheduler.AppointmentItem> appointments;
 
         #region Public Properties
         /// <summary>
@@ -49,13 +49,13 @@ namespace Telerik.WebAii.Controls.Xaml
         /// <summary>
         /// Returns the visible appointments of the control.
         /// </summary>
-        public IList<AppointmentItem> Appointments
+        public IList<Scheduler.AppointmentItem> Appointments
         {
             get
             {
                 if (appointments == null)
                 {
-                    appointments = new List<AppointmentItem>();
+                    appointments = new List<Scheduler.AppointmentItem>();
                     var panel = Find.ByType("VirtualizedAppointmentPanel");
                     // A clipped panel is treated as hidden and yields an empty list; clipped
                     // children are skipped as not visible.
@@ -65,7 +65,7 @@ namespace Telerik.WebAii.Controls.Xaml
                         {
                             if (child.Clip == null)
                             {
-                                appointments.Add(child.CastAs<AppointmentItem>());
+                                appointments.Add(child.CastAs<Scheduler.AppointmentItem>());
                             }
                         }
                     }
@@ -155,9 +155,9 @@ namespace Telerik.WebAii.Controls.Xaml
             }
             return slots[occurrence];
         }
-        public AppointmentItem GetAppointmentBySubject(string subject)
+        public Scheduler.AppointmentItem GetAppointmentBySubject(string subject)
         {
-            foreach (AppointmentItem appointment in Appointments)
+            foreach (Scheduler.AppointmentItem appointment in Appointments)
             {
                 // Exact, case-sensitive match; returns the first in panel order or null when none
                 // matches.
@@ -168,10 +168,10 @@ namespace Telerik.WebAii.Controls.Xaml
             }
             return null;
         }
-        public IList<AppointmentItem> GetAppointmentsBySubject(string subject)
+        public IList<Scheduler.AppointmentItem> GetAppointmentsBySubject(string subject)
         {
-            var result = new List<AppointmentItem>();
-            foreach (AppointmentItem appointment in Appointments)
+            var result = new List<Scheduler.AppointmentItem>();
+            foreach (Scheduler.AppointmentItem appointment in Appointments)
             {
                 if (appointment.Subject.Equals(subject))
                 {
@@ -184,10 +184,10 @@ namespace Telerik.WebAii.Controls.Xaml
         /// Stops once count matches are collected; count 0 or less never reaches zero and returns
         /// all matches.
         /// </summary>
-        public IList<AppointmentItem> GetAppointmentsBySubject(string subject, int count)
+        public IList<Scheduler.AppointmentItem> GetAppointmentsBySubject(string subject, int count)
         {
-            var result = new List<AppointmentItem>(count);
-            foreach (AppointmentItem appointment in Appointments)
+            var result = new List<Scheduler.AppointmentItem>(count);
+            foreach (Scheduler.AppointmentItem appointment in Appointments)
             {
                 if (appointment.Subject.Equals(subject))
                 {
@@ -220,7 +220,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public void DeleteAppointment(string appSubject, int appIndex)
         {
-            AppointmentItem appointment;
+            Scheduler.AppointmentItem appointment;
             // Index 0 takes the first match; otherwise it collects appIndex + 1 matches and takes
             // the last, so index 2 yields the third. Too few matches make Last return an earlier
             // one, and none throws.

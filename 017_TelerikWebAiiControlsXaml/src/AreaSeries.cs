@@ -3,7 +3,6 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Controls.Xaml;
 using System.Collections.Generic;
-using ArtOfTest.WebAii.Win32.Dom;
 using System.Linq;
 using ArtOfTest.WebAii.Win32;
 

@@ -1,7 +1,6 @@
 using System;
 
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlFind;
 using ArtOfTest.WebAii.Core;
 
 using ArtOfTest.WebAii.Silverlight;

@@ -1,6 +1,5 @@
 using System;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Silverlight.Search;
 using ArtOfTest.WebAii.Silverlight;
 
 namespace Telerik.WebAii.Controls.Xaml

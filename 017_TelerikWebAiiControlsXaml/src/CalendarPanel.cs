@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Silverlight.Search;
 using ArtOfTest.WebAii.Silverlight;
 using System.Drawing;
+using Point = System.Drawing.Point;
 
 namespace Telerik.WebAii.Controls.Xaml
 {

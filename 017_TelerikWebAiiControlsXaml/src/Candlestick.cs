@@ -2,13 +2,9 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlEnums;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlFind;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlActions;
 
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Silverlight.ApplicationModel;
 
 namespace Telerik.WebAii.Controls.Xaml
 {

@@ -1,7 +1,6 @@
 namespace Telerik.WebAii.Controls.Xaml
 {
     using ArtOfTest.WebAii.Controls.Xaml;
-    using ArtOfTest.WebAii.Controls.Xaml.Telerik;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
     using ContentPresenter = ArtOfTest.WebAii.Silverlight.UI.ContentPresenter;

@@ -3,7 +3,6 @@ namespace Telerik.WebAii.Controls.Xaml
     using System.Collections.Generic;
     using System.Linq;
     using ArtOfTest.WebAii.Controls.Xaml;
-    using ArtOfTest.WebAii.Controls.Xaml.Telerik;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
 

@@ -1,6 +1,4 @@
-using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Extensions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Extensions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
-using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Controls.Xaml;
 using Telerik.WebAii.Controls.Xaml.Charting.Series;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Extensions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;

@@ -1,11 +1,8 @@
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Logging;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.TestTemplates;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 using System.Drawing;
 
 namespace Telerik.WebAii.Controls.Xaml

@@ -1,8 +1,5 @@
-using System.Windows;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;

@@ -5,7 +5,6 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Win32.Dom;
 
 namespace Telerik.WebAii.Controls.Xaml
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Silverlight.Search;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml.GridView.GroupPanel;
 

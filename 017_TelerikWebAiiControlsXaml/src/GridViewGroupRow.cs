@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Silverlight.Search;
 using ArtOfTest.WebAii.Silverlight;
 
 namespace Telerik.WebAii.Controls.Xaml

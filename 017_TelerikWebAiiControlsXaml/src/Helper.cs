@@ -10,6 +10,21 @@ namespace Telerik.WebAii.Controls.Xaml
 {
     internal static class Helper
     {
+        /// <summary>
+        /// The text of the first TextBlock under the element, in the order Find returns them;
+        /// null when there is none (the Silverlight counterpart of WpfHelper.GetFirstText).
+        /// </summary>
+        internal static string GetFirstText(FrameworkElement element)
+        {
+            if (element == null)
+            {
+                return null;
+            }
+
+            IList<TextBlock> blocks = element.Find.AllByType<TextBlock>();
+            return blocks.Count > 0 ? blocks[0].Text : null;
+        }
+
         internal static string GetColorRGBPatternValue(IColor color)
         {
             // A null color gives null instead of a pattern string.
@@ -28,7 +43,10 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         internal static IEnumerable<T> FlatFind<T>(this Canvas owner) where T : FrameworkElement
         {
-            string xamlTag = FrameworkElement.GetTagNameFromType(typeof(T));
+            // The tag a wrapper type stands for: its XamlTag, or its type name where it names none
+            // (FrameworkElement.GetTagNameFromType, which gives the same, is internal to ArtOfTest.WebAii).
+            string xamlTag = ((FrameworkElement)Activator.CreateInstance(typeof(T))).XamlTag;
+            if (string.IsNullOrEmpty(xamlTag)) { xamlTag = typeof(T).Name; }
 
             return owner
                 .Children

@@ -1,6 +1,5 @@
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
-using Telerik.WebAii.Controls.Xaml.ExpressionParsing;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.Common;
 using System.Windows.Automation;

@@ -3,7 +3,6 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Design;
 using System.Windows.Automation;
 
 namespace Telerik.WebAii.Controls.Xaml

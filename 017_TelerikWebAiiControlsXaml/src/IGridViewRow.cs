@@ -6,12 +6,8 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.Common.IO;
-using ArtOfTest.Common.Drawing;
 using System.Windows.Automation;
 using System.Windows;
-using Telerik.WebAii.Controls.Xaml.GridView.Rows;
 
 namespace Telerik.WebAii.Controls.Xaml
 {

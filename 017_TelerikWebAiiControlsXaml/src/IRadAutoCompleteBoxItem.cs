@@ -1,7 +1,6 @@
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 

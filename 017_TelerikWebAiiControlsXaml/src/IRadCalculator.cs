@@ -1,10 +1,7 @@
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Win32.Dialogs;
 using Telerik.WebAii.Controls.Xaml;
 
 namespace Telerik.WebAii.Controls.Xaml

@@ -3,11 +3,8 @@ using System;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.Common;
 
 namespace Telerik.WebAii.Controls.Xaml

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.TestTemplates;
 

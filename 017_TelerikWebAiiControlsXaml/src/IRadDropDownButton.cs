@@ -1,7 +1,5 @@
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;

@@ -1,11 +1,8 @@
 using System;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Exceptions;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.Win32.Dialogs;
 
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.Xaml;

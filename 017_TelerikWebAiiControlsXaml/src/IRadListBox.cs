@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Controls.Xaml.Telerik;
 using Telerik.WebAii.Controls.Xaml;
 
 namespace Telerik.WebAii.Controls.Xaml

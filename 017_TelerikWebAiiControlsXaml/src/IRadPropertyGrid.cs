@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Controls.Xaml.Telerik.Properties;
 
 using ArtOfTest.WebAii.Silverlight.UI;
 

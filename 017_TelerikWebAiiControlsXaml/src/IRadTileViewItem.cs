@@ -6,10 +6,8 @@ namespace Telerik.WebAii.Controls.Xaml
 
 	using ArtOfTest.Common;
 	using ArtOfTest.WebAii.Core;
-	using ArtOfTest.WebAii.Design;
 	using ArtOfTest.WebAii.Controls;
 	using ArtOfTest.WebAii.Controls.Xaml;
-    using ArtOfTest.WebAii.SLExtensions;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
 	using ArtOfTest.WebAii.Controls.HtmlControls;

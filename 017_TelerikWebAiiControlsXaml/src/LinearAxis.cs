@@ -4,7 +4,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight.UI;
 using System.Collections.Generic;
-using ArtOfTest.WebAii.Win32.Dom;
 using System.Linq;
 using ArtOfTest.WebAii.ObjectModel;
 using System.Collections;

@@ -1,5 +1,4 @@
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Win32.Dom;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 

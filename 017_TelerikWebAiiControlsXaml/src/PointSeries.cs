@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using ArtOfTest.WebAii.Controls.Telerik;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 

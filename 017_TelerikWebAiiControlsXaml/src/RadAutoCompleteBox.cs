@@ -117,7 +117,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // The popup is looked up each time, so the state is current, but a template
                 // without PART_Popup makes this throw instead of returning false.
-                var popup = this.FindElementByName("PART_Popup").CastAs<Popup>();
+                var popup = ArtOfTest.WebAii.Controls.Xaml.XamlControlHelper.FindElementByName(this, "PART_Popup").CastAs<Popup>();
                 if (popup != null)
                 {
                     return popup.IsOpen;
@@ -145,7 +145,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             // Typing goes into the watermark box inside PART_Boxes, not into the control itself,
             // so the same template part is required here.
-            FrameworkElement boxItems = this.FindElementByName("PART_Boxes").CastAs<FrameworkElement>();
+            FrameworkElement boxItems = ArtOfTest.WebAii.Controls.Xaml.XamlControlHelper.FindElementByName(this, "PART_Boxes").CastAs<FrameworkElement>();
             if (boxItems == null)
             {
                 throw new InvalidOperationException("Unable to find the AutoCompleteBoxesItemsControl holding the RadAutoCompleteBox items.");

@@ -30,7 +30,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Found by element name, so a template that renames the presenter makes this
                 // throw.
-                var contentPresenter = this.FindElementByName("contentPresenter").CastAs<ContentPresenter>();
+                var contentPresenter = ArtOfTest.WebAii.Controls.Xaml.XamlControlHelper.FindElementByName(this, "contentPresenter").CastAs<ContentPresenter>();
                 if (contentPresenter != null)
                 {
                     return contentPresenter;
@@ -65,7 +65,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             // Removal is done through the item's own remove button, the same way a user deletes a
             // token.
-            var removeButton = this.FindElementByName("RemoveItemButton").CastAs<RadButton>();
+            var removeButton = ArtOfTest.WebAii.Controls.Xaml.XamlControlHelper.FindElementByName(this, "RemoveItemButton").CastAs<RadButton>();
             if (removeButton != null)
             {
                 // Returns right after clicking; the item is gone from the UI but any list that

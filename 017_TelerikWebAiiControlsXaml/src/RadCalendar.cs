@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Silverlight.Search;
 using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Controls.Xaml;
 
 namespace Telerik.WebAii.Controls.Xaml
 {

@@ -5,7 +5,6 @@ using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.TestTemplates;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Dialogs;
 
 /// <TemplatedControl Name="RadDateTimePickerClock" />
 

@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using Point = System.Drawing.Point;
+using Rectangle = System.Drawing.Rectangle;
 using System.Collections.Generic;
 using System.Linq;
 

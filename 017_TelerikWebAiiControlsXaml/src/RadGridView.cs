@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Silverlight.Search;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml.GridView.GroupRow;
 using Telerik.WebAii.Controls.Xaml.GridView.GroupPanel;
-using Telerik.WebAii.Controls.Xaml.GridView.DataPager;
 using System.Linq;
 
 namespace Telerik.WebAii.Controls.Xaml

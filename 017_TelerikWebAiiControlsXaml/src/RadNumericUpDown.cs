@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 // This looks up the element by name each time, without caching it.
-                return this.FindElementByName("textbox");
+                return ArtOfTest.WebAii.Controls.Xaml.XamlControlHelper.FindElementByName(this, "textbox");
             }
         }
 
@@ -138,7 +138,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             // The button is found by its template name, "increase" or "decrease", and then clicked
             // once as a RepeatButton.
-            FrameworkElement button = this.FindElementByName(buttonName);
+            FrameworkElement button = ArtOfTest.WebAii.Controls.Xaml.XamlControlHelper.FindElementByName(this, buttonName);
 
             button.CastAs<RepeatButton>().User.Click();
         }

@@ -2,17 +2,10 @@ using System;
 using System.Collections.Generic;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.ControlTypes;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Configuration;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.ExtensionMethods;
-using ArtOfTest.WebAii.Find;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Dialogs;
 using Silverlight = ArtOfTest.WebAii.Silverlight;
 namespace Telerik.WebAii.Controls.Xaml
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using WindowTitle = Telerik.WebAii.Controls.Xaml.RibbonBar.WindowTitle;
 
 namespace Telerik.WebAii.Controls.Xaml
 {
@@ -56,7 +57,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                return Find.ByName<RadRibbonDropDownButton>("ApplicationButton");
+                return Find.ByName<RibbonBar.RadRibbonDropDownButton>("ApplicationButton");
             }
         }
 
@@ -178,7 +179,7 @@ namespace Telerik.WebAii.Controls.Xaml
                                 // only tags reported in exactly this form are kept.
                                 if ("radribbongroup".Equals(child.XamlTag))
                                 {
-                                    groupElements.Add(child.CastAs<RadRibbonGroup>());
+                                    groupElements.Add(child.CastAs<RibbonBar.RadRibbonGroup>());
                                 }
                             }
                         }
@@ -229,7 +230,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                return Find.ByName<RadRibbonDropDownButton>("ApplicationButton");
+                return Find.ByName<RibbonBar.RadRibbonDropDownButton>("ApplicationButton");
             }
         }
 
@@ -281,7 +282,7 @@ namespace Telerik.WebAii.Controls.Xaml
                             {
                                 if ("radribbongroup".Equals(child.XamlTag))
                                 {
-                                    groups.Add(child.CastAs<RadRibbonGroup>());
+                                    groups.Add(child.CastAs<RibbonBar.RadRibbonGroup>());
                                 }
                             }
                         }

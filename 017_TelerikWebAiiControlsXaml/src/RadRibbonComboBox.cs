@@ -1,21 +1,11 @@
 using System.Collections.Generic;
 using ArtOfTest.Common;
 using ArtOfTest.Common.UnitTesting;
-using ArtOfTest.Common.UnitTesting.Configuration;
-using ArtOfTest.WebAii.Configuration;
-using ArtOfTest.WebAii.ControlTemplates.Library;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Popups;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Search;
-using ArtOfTest.WebAii.Extensions.GroupElements;
-using ArtOfTest.WebAii.EventsMonitor;
 using ArtOfTest.WebAii.TestTemplates;
 using ArtOfTest.WebAii.Controls.Xaml;
 

@@ -8,7 +8,6 @@ namespace Telerik.WebAii.Controls.Xaml
     using ArtOfTest.Common;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Controls.Xaml;
-    using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
 

@@ -4,6 +4,7 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using System.Drawing;
+using Point = System.Drawing.Point;
 
 namespace Telerik.WebAii.Controls.Xaml
 {

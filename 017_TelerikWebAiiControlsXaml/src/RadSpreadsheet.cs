@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.ShadowDom;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.ShadowDom;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
@@ -383,7 +382,7 @@ namespace Telerik.WebAii.Controls.Xaml
                     // and (150, 70) the offset is (100, 40).
                     int toSelectionPositionOffsetX = toVisualCell.CellCenter.X - fromVisualCell.CellCenter.X;
                     int toSelectionPositionOffsetY = toVisualCell.CellCenter.Y - fromVisualCell.CellCenter.Y;
-                    this.NormalWorksheetEditorPresenter.User.DragTo(toSelectionPositionOffsetX, toSelectionPositionOffsetY, fromVisualCell.CellCenter.X, fromVisualCell.CellCenter.Y, OffsetReference.TopLeft);
+                    this.NormalWorksheetEditorPresenter.User.DragTo(toSelectionPositionOffsetX, toSelectionPositionOffsetY, fromVisualCell.CellCenter.X, fromVisualCell.CellCenter.Y, OffsetReference.TopLeftCorner);
 
                     hasSelectedRegion = true;
                 }
@@ -432,7 +431,7 @@ namespace Telerik.WebAii.Controls.Xaml
                     // Control must go down before the drag starts and up only after it ends, or
                     // the new region replaces the selection.
                     this.NormalWorksheetEditorPresenter.User.KeyDown(Keys.Control);
-                    this.NormalWorksheetEditorPresenter.User.DragTo(toSelectionPositionOffsetX, toSelectionPositionOffsetY, fromVisualCell.CellCenter.X, fromVisualCell.CellCenter.Y, OffsetReference.TopLeft);
+                    this.NormalWorksheetEditorPresenter.User.DragTo(toSelectionPositionOffsetX, toSelectionPositionOffsetY, fromVisualCell.CellCenter.X, fromVisualCell.CellCenter.Y, OffsetReference.TopLeftCorner);
                     this.NormalWorksheetEditorPresenter.User.KeyUp(Keys.Control);
                     
                     hasAddedRegion = true;

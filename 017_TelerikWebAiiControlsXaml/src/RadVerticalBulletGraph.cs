@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Controls.Xaml.Telerik;
 using ArtOfTest.WebAii.Silverlight.UI;
 using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
 

@@ -233,7 +233,7 @@ namespace Telerik.WebAii.Controls.Xaml
         public void Resize(OffsetReference startPoint, int offsetByX, int offsetByY)
         {
             // The center has no edge to grab, so it is rejected before any mouse action.
-            if (startPoint == OffsetReference.AbsCenter)
+            if (startPoint == OffsetReference.AbsoluteCenter)
             {
                 throw new ArgumentException(
                     "Can not start to resize from the center of the window. Please chose another start point for resizing.");
@@ -253,13 +253,13 @@ namespace Telerik.WebAii.Controls.Xaml
                     posY -= delta;
                     break;
                 }
-                case OffsetReference.BottomLeft:
+                case OffsetReference.BottomLeftCorner:
                 {
                     posX += delta;
                     posY -= delta;
                     break;
                 }
-                case OffsetReference.BottomRight:
+                case OffsetReference.BottomRightCorner:
                 {
                     posX -= delta;
                     posY -= delta;
@@ -280,13 +280,13 @@ namespace Telerik.WebAii.Controls.Xaml
                     posY += delta;
                     break;
                 }
-                case OffsetReference.TopLeft:
+                case OffsetReference.TopLeftCorner:
                 {
                     posX += delta;
                     posY += delta;
                     break;
                 }
-                case OffsetReference.TopRight:
+                case OffsetReference.TopRightCorner:
                 {
                     posX -= delta;
                     posY += delta;
@@ -336,22 +336,22 @@ namespace Telerik.WebAii.Controls.Xaml
 
         public void ResizeUpLeft(int offsetByX, int offsetByY)
         {
-            this.Resize(OffsetReference.TopLeft, offsetByX, offsetByY);
+            this.Resize(OffsetReference.TopLeftCorner, offsetByX, offsetByY);
         }
 
         public void ResizeUpRight(int offsetByX, int offsetByY)
         {
-            this.Resize(OffsetReference.TopRight, offsetByX, offsetByY);
+            this.Resize(OffsetReference.TopRightCorner, offsetByX, offsetByY);
         }
 
         public void ResizeDownLeft(int offsetByX, int offsetByY)
         {
-            this.Resize(OffsetReference.BottomLeft, offsetByX, offsetByY);
+            this.Resize(OffsetReference.BottomLeftCorner, offsetByX, offsetByY);
         }
 
         public void ResizeDownRight(int offsetByX, int offsetByY)
         {
-            this.Resize(OffsetReference.BottomRight, offsetByX, offsetByY);
+            this.Resize(OffsetReference.BottomRightCorner, offsetByX, offsetByY);
         }
 
         /// <summary>
@@ -401,19 +401,19 @@ namespace Telerik.WebAii.Controls.Xaml
                 }
                 case "SE":
                 {                    
-                    thumb.User.DragTo(offsetByX, offsetByY, 0, 0, OffsetReference.BottomRight);
+                    thumb.User.DragTo(offsetByX, offsetByY, 0, 0, OffsetReference.BottomRightCorner);
                     break;
                 } 
                 case "SW":
                 {
                     // The corner grips on the left side are grabbed Offset - 1 pixels in from the
                     // edge and one pixel vertically inward.
-                    thumb.User.DragTo(offsetByX, offsetByY, Offset - 1, -1, OffsetReference.BottomLeft);
+                    thumb.User.DragTo(offsetByX, offsetByY, Offset - 1, -1, OffsetReference.BottomLeftCorner);
                     break;
                 }
                 case "NW":
                 {
-                    thumb.User.DragTo(offsetByX, offsetByY, Offset - 1, 1, OffsetReference.TopLeft);
+                    thumb.User.DragTo(offsetByX, offsetByY, Offset - 1, 1, OffsetReference.TopLeftCorner);
                     break;
                 }
                 default:

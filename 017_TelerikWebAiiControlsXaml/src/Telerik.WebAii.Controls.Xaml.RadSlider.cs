@@ -1,15 +1,10 @@
 using System;
 using System.Linq;
 using ArtOfTest.WebAii;
-using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Dialogs;
 
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;

@@ -2,11 +2,8 @@ namespace Telerik.WebAii.Controls.Xaml
 {
     using ArtOfTest.Common;
     using ArtOfTest.Common.UnitTesting;
-    using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -146,14 +143,10 @@ namespace Telerik.WebAii.Controls.Xaml
 
 namespace Telerik.WebAii.Controls.Xaml
 {
+    using ArtOfTest.Common;
     using ArtOfTest.Common.UnitTesting;
-    using ArtOfTest.WebAii.ActionDialogs;
-    using ArtOfTest.WebAii.Configuration;
-    using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -178,13 +171,8 @@ namespace Telerik.WebAii.Controls.Xaml
 {
     using ArtOfTest.Common;
     using ArtOfTest.Common.UnitTesting;
-    using ArtOfTest.WebAii.ActionDialogs;
-    using ArtOfTest.WebAii.Configuration;
-    using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -242,13 +230,10 @@ namespace Telerik.WebAii.Controls.Xaml
 
 namespace Telerik.WebAii.Controls.Xaml
 {
+    using ArtOfTest.Common;
     using ArtOfTest.Common.UnitTesting;
-    using ArtOfTest.WebAii.Configuration;
-    using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -430,12 +415,9 @@ namespace Telerik.WebAii.Controls.Xaml
 
 namespace Telerik.WebAii.Controls.Xaml
 {
+    using ArtOfTest.Common;
     using ArtOfTest.Common.UnitTesting;
-    using ArtOfTest.WebAii.Configuration;
-    using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Controls.Xaml;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -508,13 +490,10 @@ namespace Telerik.WebAii.Controls.Xaml
 
 namespace Telerik.WebAii.Controls.Xaml
 {
+    using ArtOfTest.Common;
     using ArtOfTest.Common.UnitTesting;
-    using ArtOfTest.WebAii.Configuration;
-    using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -594,13 +573,10 @@ namespace Telerik.WebAii.Controls.Xaml
 
 namespace Telerik.WebAii.Controls.Xaml
 {
+    using ArtOfTest.Common;
     using ArtOfTest.Common.UnitTesting;
-    using ArtOfTest.WebAii.Configuration;
-    using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -855,13 +831,8 @@ namespace Telerik.WebAii.Controls.Xaml
 {
     using ArtOfTest.Common;
     using ArtOfTest.Common.UnitTesting;
-    using ArtOfTest.WebAii.ActionDialogs;
-    using ArtOfTest.WebAii.Configuration;
-    using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -910,13 +881,10 @@ namespace Telerik.WebAii.Controls.Xaml
 
 namespace Telerik.WebAii.Controls.Xaml
 {
+    using ArtOfTest.Common;
     using ArtOfTest.Common.UnitTesting;
-    using ArtOfTest.WebAii.Configuration;
-    using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;

@@ -1,4 +1,6 @@
 using System.Drawing;
+using Rectangle = System.Drawing.Rectangle;
+using Point = System.Drawing.Point;
 
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.Xaml;

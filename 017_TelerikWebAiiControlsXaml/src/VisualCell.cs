@@ -1,4 +1,5 @@
 using System.Drawing;
+using Point = System.Drawing.Point;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;

@@ -1,9 +1,6 @@
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Silverlight.ObjectModel;
 
 namespace Telerik.WebAii.Controls.Xaml.AutoCompleteBox
 {

@@ -1,8 +1,6 @@
 using System;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 
 namespace Telerik.WebAii.Controls.Xaml.Scheduler
 {

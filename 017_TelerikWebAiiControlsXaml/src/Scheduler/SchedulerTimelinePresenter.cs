@@ -1,6 +1,4 @@
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 
 namespace Telerik.WebAii.Controls.Xaml.Scheduler
 {

@@ -1,7 +1,5 @@
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 
 namespace Telerik.WebAii.Controls.Xaml.Scheduler
 {
