@@ -145,9 +145,13 @@ namespace ArtOfTest.Common
             }
         }
 
-        public void For<T,V>(Func<T, V, bool> func, T target, V custom, int timeout)
+        /// <summary>
+        /// Returns whether the condition was met within the timeout.
+        /// </summary>
+        public bool For<T,V>(Func<T, V, bool> func, T target, V custom, int timeout)
         {
             For(func, target, custom, false, timeout);
+            return _waitResult != null && _waitResult.ResultType == WaitResultType.ConditionMet;
         }
 
         /// <summary>
