@@ -152,6 +152,16 @@ namespace ArtOfTest.Common
         /// <summary>
         /// An DTD element
         /// </summary>
-        DocType
+        DocType,
+
+        /// <summary>
+        /// A processing directive (such as &lt;?xml ... ?&gt;); never identified as a target.
+        /// </summary>
+        Directive,
+
+        /// <summary>
+        /// An element that only carries data and is never shown; never identified as a target.
+        /// </summary>
+        DataOnly
     }
 }
