@@ -1,20 +1,22 @@
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.CodeGeneration;
 
 namespace ArtOfTest.WebAii.Design.UI
 {
-    
     /// <summary>
-    /// Settings for a quick test run; being a struct, it is copied on assignment.
+    /// What the test explorer's container tells a quick run of the current test: the browser to run in, whether
+    /// steps are annotated and the delay between them, and the address of a Silverlight application.
     /// </summary>
-    public struct QuickExecutionInfo
+    public class QuickExecutionInfo
     {
-        public BrowserType Browser;
-        public bool UseAnnotation;
+        public BrowserType Browser { get; set; }
+
+        public bool UseAnnotation { get; set; }
+
         /// <summary>
-        /// Delay used between steps during the run.
+        /// The delay between steps (ms) while annotating.
         /// </summary>
-        public int ExecutionDelay;
-        public string SilverlightApplicationPath;
+        public int ExecutionDelay { get; set; }
+
+        public string SilverlightApplicationPath { get; set; }
     }
 }

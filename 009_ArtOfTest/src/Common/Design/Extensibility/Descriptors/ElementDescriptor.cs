@@ -11,7 +11,6 @@ using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 using System.Runtime.Serialization.Formatters.Binary;
 

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 
 
