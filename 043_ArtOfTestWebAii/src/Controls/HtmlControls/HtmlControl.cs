@@ -275,6 +275,19 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         }
 
         /// <summary>
+        /// The styles that the element's style attribute sets, by name (an empty collection when
+        /// it has no style attribute).
+        /// </summary>
+        public System.Collections.Specialized.NameValueCollection Styles
+        {
+            get
+            {
+                iAttribute style = this.BaseElement.GetAttribute("style");
+                return style != null && style.Styles != null ? style.Styles : new System.Collections.Specialized.NameValueCollection();
+            }
+        }
+
+        /// <summary>
         /// The style as the browser computed it for the element.
         /// </summary>
         public HtmlStyle GetComputedStyle(string styleName)
