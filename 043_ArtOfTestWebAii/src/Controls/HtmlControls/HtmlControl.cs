@@ -395,6 +395,14 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         }
 
         /// <summary>
+        /// Drags the element and drops it at the offset from the reference point of the target.
+        /// </summary>
+        public void DragTo(HtmlControl target, OffsetReference reference, Point offset)
+        {
+            DragTo(ArtOfTest.WebAii.Win32.Mouse.CalculateOffset(target.GetRectangle(), offset, reference));
+        }
+
+        /// <summary>
         /// Drags the element and drops it at the screen point.
         /// </summary>
         public void DragTo(Point destination)
