@@ -9,12 +9,23 @@ namespace ArtOfTest.WebAii.HttpProxy
     class ByteQueue
     {
         byte[] _backingStore;
+        int _capacity;
 
         #region CTORs
 
         public ByteQueue()
         {
             _backingStore = new byte[0];
+        }
+
+        /// <summary>
+        /// A queue that holds at most capacity bytes; Enqueue past that throws.
+        /// </summary>
+        public static ByteQueue Create(int capacity)
+        {
+            ByteQueue queue = new ByteQueue();
+            queue._capacity = capacity;
+            return queue;
         }
 
         #endregion
@@ -40,6 +51,10 @@ namespace ArtOfTest.WebAii.HttpProxy
         public void Enqueue( byte[] buffer, int offset, int count)
         {
             int curr = _backingStore.Length;
+            if (_capacity > 0 && curr + count > _capacity)
+            {
+                throw new InvalidOperationException("Queue capacity of " + _capacity + " bytes exceeded");
+            }
             // Example: 10 queued bytes plus Enqueue with count 4 resize the store to 14 and copy
             // into positions 10 to 13.
             Array.Resize<byte>( ref _backingStore, _backingStore.Length + count );

@@ -4,7 +4,7 @@ using System.IO;
 using System.Xml;
 using System.Linq;
 using Newtonsoft.Json;
-using ArtOfTest.WebAii.Zip.Zip;
+using Ionic.Zip;
 
 namespace ArtOfTest.WebAii.Messaging.Http
 {

@@ -1,0 +1,7 @@
+namespace ArtOfTest.WebAii.Messaging.Http
+{
+    public enum ProxyCommandType
+    {
+        StopProfiling
+    }
+}

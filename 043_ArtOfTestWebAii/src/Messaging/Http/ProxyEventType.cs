@@ -1,0 +1,8 @@
+namespace ArtOfTest.WebAii.Messaging.Http
+{
+    public enum ProxyEventType
+    {
+        AckInstallProxy,
+        AckInstallProxyEventHandler
+    }
+}
