@@ -7,3 +7,24 @@ using System.Runtime.CompilerServices;
 // The framework tests connect browsers and command processors of their own through the Manager's internal
 // connect members.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Tests")]
+
+// The DevTools side (its browser manager and headless browser) and the hosts manager program build on the
+// framework's internal browser manager contract, command processor and configuration classes.
+[assembly: InternalsVisibleTo("Telerik.TestingFramework.CDP")]
+[assembly: InternalsVisibleTo("Telerik.TestingFramework.Hosts.Manager")]
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Chromium.Tests")]
+
+// The image processor program serves the framework's requests through the internal local pipe communicators and
+// image processing commands; its tests start it through the internal ImageProcessorController.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ImageProcessor")]
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ImageProcessor.Tests")]
+
+// The in-process WPF agent reads the framework's native window commands and XAML peer converter; the desktop
+// tests fill XAML trees and read the window pipe's messages.
+[assembly: InternalsVisibleTo("ArtOfTest.WpfExtension")]
+
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Desktop.Tests")]
+
+// The design-time loader (ArtOfTest.WebAii.Design) finds the custom Silverlight type providers of the assemblies it
+// indexes through CustomSilverlightTypesUtils.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design")]

@@ -16,21 +16,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Telerik.Windows;
 using Telerik.Windows.Controls.ScheduleView;
-using Telerik.Windows.Controls.ScheduleView.Contextmenu;
-using Telerik.Windows.Controls.ScheduleView.DayView;
-using Telerik.Windows.Controls.ScheduleView.DragDrop;
-using Telerik.Windows.Controls.ScheduleView.DragDrop.Adorners;
-using Telerik.Windows.Controls.ScheduleView.DragDrop.Adorners.Grip;
-using Telerik.Windows.Controls.ScheduleView.DragDrop.Manipulation;
-using Telerik.Windows.Controls.ScheduleView.Editing;
-using Telerik.Windows.Controls.ScheduleView.MonthView;
-using Telerik.Windows.Controls.ScheduleView.Printing;
-using Telerik.Windows.Controls.ScheduleView.Resizing;
-using Telerik.Windows.Controls.ScheduleView.Services;
-using Telerik.Windows.Controls.ScheduleView.Services.ViewDefinitionServices;
-using Telerik.Windows.Controls.ScheduleView.TimelineView;
-using Telerik.Windows.Controls.ScheduleView.WeekView;
-using Telerik.Windows.Controls.ScrollView;
 #endregion
 
 namespace Telerik.Windows.Controls
@@ -354,6 +339,15 @@ namespace Telerik.Windows.Controls
         IEnumerable<Occurrence> IOccurrenceIterationProvider.GetOccurrencesFrom(IOccurrence start)
         {
             return ((IOccurrenceIterationProvider)this).GetOccurrences().SkipWhile(o => !this.DoesMatch(o, start));
+        }
+
+        IEnumerable<Occurrence> IOccurrenceIterationProvider.GetOccurrencesTo(IOccurrence end)
+        {
+            // The counterpart of GetOccurrencesFrom: the occurrences in view order up to and
+            // including the one that matches end, or all of them when none matches.
+            var occurrences = ((IOccurrenceIterationProvider)this).GetOccurrences().ToList();
+            int index = occurrences.FindIndex(o => this.DoesMatch(o, end));
+            return index < 0 ? occurrences : occurrences.Take(index + 1);
         }
 
         IEnumerable<Occurrence> IOccurrenceIterationProvider.GetOccurrences()

@@ -8,7 +8,6 @@ namespace ArtOfTest.Common.Design.Data
     using System.Data.OleDb;
     using System.IO;
     using System.Linq.Expressions;
-    using Common.Data;
 
     /// <summary>
     /// This class provides data to the SteP Automation Project 
@@ -34,7 +33,7 @@ namespace ArtOfTest.Common.Design.Data
         {
             DataTable documentTable = null;
 
-            if (info.DataType == TestDataType.BuiltIn)
+            if (info.DataType == TestDataType.BuiltInGrid)
             {
                 documentTable = info.BuiltInDocument;
             }

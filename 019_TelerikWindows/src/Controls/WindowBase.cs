@@ -87,30 +87,6 @@ namespace Telerik.Windows.Controls
 
         private PositionHelper positionHelper;
 
-        /// <summary>
-        /// The suite's style manager as the windows call it: the base assembly's StyleManager has no IsEnabled switch,
-        /// so the switch is kept here (true: the windows take their default style key from the theme).
-        /// </summary>
-        internal static class StyleManager
-        {
-            static StyleManager()
-            {
-                IsEnabled = true;
-            }
-
-            public static bool IsEnabled { get; set; }
-
-            public static void SetTheme(DependencyObject element, Theme value)
-            {
-                global::Telerik.Windows.Controls.StyleManager.SetTheme(element, value);
-            }
-
-            public static void SetDefaultStyleKey(Control control, Type type)
-            {
-                global::Telerik.Windows.Controls.StyleManager.SetDefaultStyleKey(control, type);
-            }
-        }
-
         static WindowBase()
         {
             CommandManager.RegisterClassCommandBinding(typeof(WindowBase), new CommandBinding(WindowCommands.Close, (s, e) => ((WindowBase)s).Close(), (s, e) => e.CanExecute = ((WindowBase)s).CanClose));
@@ -320,11 +296,12 @@ namespace Telerik.Windows.Controls
         }
 
         /// <summary>
-        /// Moves and sizes the open window into the area its restrictions allow.
+        /// Moves and sizes the open window into the area it is restricted to, if it is restricted.
         /// </summary>
         internal void CheckRestrictedArea()
         {
-            if (!this.IsOpen || this.WindowState != WindowState.Normal)
+            // A window whose position is not known yet (its host still places it) is left where it is.
+            if (!this.IsOpen || this.WindowState != WindowState.Normal || double.IsNaN(this.Left) || double.IsNaN(this.Top))
             {
                 return;
             }
@@ -335,7 +312,12 @@ namespace Telerik.Windows.Controls
             }
 
             this.UpdatePositionHelper(this.positionHelper);
-            Rect bounds = new Rect(double.IsNaN(this.Left) ? 0 : this.Left, double.IsNaN(this.Top) ? 0 : this.Top, this.ActualWidth, this.ActualHeight);
+            if (!this.positionHelper.IsRestricted)
+            {
+                return;
+            }
+
+            Rect bounds = new Rect(this.Left, this.Top, this.ActualWidth, this.ActualHeight);
             Rect coerced = this.positionHelper.CoerceBoundingBox(bounds, bounds, false);
             this.Left = coerced.Left;
             this.Top = coerced.Top;

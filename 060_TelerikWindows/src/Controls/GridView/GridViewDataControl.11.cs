@@ -11,6 +11,8 @@ namespace Telerik.Windows.Controls.GridView
     using System.ComponentModel;
     using System.Windows.Automation.Peers;
     using Telerik.Windows.Controls;
+    using GridViewColumn = Telerik.Windows.Controls.GridViewColumn;
+    using GridViewColumnCollection = Telerik.Windows.Controls.GridViewColumnCollection;
     using System.Linq;
     using Telerik.Windows.Input.Touch;
     using System.Collections.Generic;
@@ -75,7 +77,7 @@ namespace Telerik.Windows.Controls.GridView
             GridViewRowItem nextRow = this.GetRowForItem(nextItem);
             // Only pinned items advance the attempt counter, so without them this bound does not
             // limit the retries.
-            if (nextRow == null && this.scrollIntoViewAttempts < this.MaxNumberOfScrollIntoViewAttempts)
+            if (nextRow == null && this.scrollIntoViewAttempts < MaxNumberOfScrollIntoViewAttempts)
             {
                 if (this.Items.HasPinnedItems)
                 {
@@ -151,7 +153,7 @@ namespace Telerik.Windows.Controls.GridView
                     GridViewColumnEventArgs args = new GridViewColumnEventArgs(column);
                     this.OnColumnReordered(args);
 
-                    if (this.MergedCellsDirection != HeaderRowMergeDirection.None)
+                    if (this.MergedCellsDirection != MergedCellsDirection.None)
                     {
                         this.RedrawMergedCells = true;
                     }
@@ -765,7 +767,7 @@ namespace Telerik.Windows.Controls.GridView
                 DispatcherPriority.Loaded, 
                 (Action)(() =>
                 {
-                    if (this.MergedCellsDirection != HeaderRowMergeDirection.None)
+                    if (this.MergedCellsDirection != MergedCellsDirection.None)
                     {
                         this.RedrawMergedCells = true;
                     }

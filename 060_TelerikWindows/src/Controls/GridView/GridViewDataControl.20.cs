@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls.Decorators;
-using Telerik.Windows.Controls.GridView.Automation.Peers;
 using Telerik.Windows.Controls.GridView.DragDrop;
 using Telerik.Windows.Controls.GridView.Layouting;
 using Telerik.Windows.Controls.GridView.Reorderings;
@@ -34,7 +33,7 @@ namespace Telerik.Windows.Controls.GridView
     public partial class GridViewDataControl : BaseItemsControl, IScrollingServiceCore, IScrollingInfo,
         Telerik.Windows.Data.IWeakEventListener<System.ComponentModel.DataErrorsChangedEventArgs>, Telerik.Windows.Data.IWeakEventListener<System.ComponentModel.PropertyChangedEventArgs>, IDataControl
     {
-        private class NestedLayoutStrategy : LayoutStrategyBase
+        private partial class NestedLayoutStrategy : LayoutStrategyBase
         {
             /// <summary>
             /// The generator is refreshed first. Then, for each modified item that belongs to a
@@ -102,7 +101,7 @@ namespace Telerik.Windows.Controls.GridView
                 {
                     // Clearing ItemsSource releases the row's link to this group's items. It
                     // happens only when both the element and the item have the expected types.
-                    groupRow.ClearValue(Telerik.Windows.Controls.DataControl.ItemsSourceProperty);
+                    groupRow.ClearValue(Telerik.Windows.Controls.BaseItemsControl.ItemsSourceProperty);
                 }
             }
 

@@ -48,6 +48,39 @@ namespace Telerik.Windows.DragDrop
         }
 
         public DragDropEffects Effects { get; private set; }
+
+        /// <summary>
+        /// The data that was dragged.
+        /// </summary>
+        public object Data { get; internal set; }
+    }
+
+    /// <summary>
+    /// Reads dragged data back in the format it was given.
+    /// </summary>
+    public static class DragDropPayloadManager
+    {
+        /// <summary>
+        /// The data of the format (a type or a format name) from a WPF data object, or the dragged object
+        /// itself when it is of the type asked for; null when there is none of that format.
+        /// </summary>
+        public static object GetDataFromObject(object draggedData, object format)
+        {
+            Type type = format as Type;
+            IDataObject dataObject = draggedData as IDataObject;
+            if (dataObject == null)
+            {
+                return type != null && type.IsInstanceOfType(draggedData) ? draggedData : null;
+            }
+
+            if (type != null)
+            {
+                return dataObject.GetDataPresent(type) ? dataObject.GetData(type) : null;
+            }
+
+            string name = format as string;
+            return name != null && dataObject.GetDataPresent(name) ? dataObject.GetData(name) : null;
+        }
     }
 
     /// <summary>
@@ -155,6 +188,13 @@ namespace Telerik.Windows.DragDrop
 
         public static DragDropOperation DragOperation { get; private set; }
 
+        /// <summary>
+        /// How far the mouse must move across (and down) before a drag starts; the system distances unless set.
+        /// </summary>
+        public static double MinimumHorizontalDragDistance { get; set; } = SystemParameters.MinimumHorizontalDragDistance;
+
+        public static double MinimumVerticalDragDistance { get; set; } = SystemParameters.MinimumVerticalDragDistance;
+
         public static bool GetAllowDrag(DependencyObject element)
         {
             return (bool)element.GetValue(AllowDragProperty);
@@ -205,6 +245,68 @@ namespace Telerik.Windows.DragDrop
             AsElement(element).AddHandler(System.Windows.DragDrop.DropEvent, handler);
         }
 
+        public static void RemoveDragOverHandler(DependencyObject element, DragEventHandler handler)
+        {
+            AsElement(element).RemoveHandler(System.Windows.DragDrop.DragOverEvent, handler);
+        }
+
+        public static void RemoveDragLeaveHandler(DependencyObject element, DragEventHandler handler)
+        {
+            AsElement(element).RemoveHandler(System.Windows.DragDrop.DragLeaveEvent, handler);
+        }
+
+        public static void RemoveDropHandler(DependencyObject element, DragEventHandler handler)
+        {
+            AsElement(element).RemoveHandler(System.Windows.DragDrop.DropEvent, handler);
+        }
+
+        public static void AddQueryContinueDragHandler(DependencyObject element, QueryContinueDragEventHandler handler)
+        {
+            AsElement(element).AddHandler(System.Windows.DragDrop.QueryContinueDragEvent, handler);
+        }
+
+        public static void RemoveQueryContinueDragHandler(DependencyObject element, QueryContinueDragEventHandler handler)
+        {
+            AsElement(element).RemoveHandler(System.Windows.DragDrop.QueryContinueDragEvent, handler);
+        }
+
+        public static void AddGiveFeedbackHandler(DependencyObject element, GiveFeedbackEventHandler handler)
+        {
+            AsElement(element).AddHandler(System.Windows.DragDrop.GiveFeedbackEvent, handler);
+        }
+
+        public static void RemoveGiveFeedbackHandler(DependencyObject element, GiveFeedbackEventHandler handler)
+        {
+            AsElement(element).RemoveHandler(System.Windows.DragDrop.GiveFeedbackEvent, handler);
+        }
+
+        private static bool? isFullTrust;
+
+        /// <summary>
+        /// Whether the application runs with full trust (unrestricted UI permission), so that
+        /// system data objects may be used.
+        /// </summary>
+        public static bool IsFullTrust
+        {
+            get
+            {
+                if (!isFullTrust.HasValue)
+                {
+                    try
+                    {
+                        new System.Security.Permissions.UIPermission(System.Security.Permissions.PermissionState.Unrestricted).Demand();
+                        isFullTrust = true;
+                    }
+                    catch (System.Security.SecurityException)
+                    {
+                        isFullTrust = false;
+                    }
+                }
+
+                return isFullTrust.Value;
+            }
+        }
+
         /// <summary>
         /// Drags <paramref name="data"/> from <paramref name="dragSource"/>, showing
         /// <paramref name="dragVisual"/> at <paramref name="dragVisualOffset"/> from the pointer, and
@@ -229,7 +331,7 @@ namespace Telerik.Windows.DragDrop
                 IsInTouchDrag = false;
             }
 
-            source.RaiseEvent(new DragDropCompletedEventArgs(DragDropCompletedEvent, source, effects));
+            source.RaiseEvent(new DragDropCompletedEventArgs(DragDropCompletedEvent, source, effects) { Data = data });
         }
 
         private static UIElement AsElement(DependencyObject element)
@@ -281,7 +383,7 @@ namespace Telerik.Windows.DragDrop
             }
 
             Vector moved = e.GetPosition(element) - start.Value;
-            if (Math.Abs(moved.X) < SystemParameters.MinimumHorizontalDragDistance && Math.Abs(moved.Y) < SystemParameters.MinimumVerticalDragDistance)
+            if (Math.Abs(moved.X) < MinimumHorizontalDragDistance && Math.Abs(moved.Y) < MinimumVerticalDragDistance)
             {
                 return;
             }
@@ -294,6 +396,17 @@ namespace Telerik.Windows.DragDrop
             {
                 DoDragDrop(element, args.Data, args.AllowedEffects, DragDropKeyStates.LeftMouseButton, args.DragVisual, start.Value, args.DragVisualOffset);
             }
+        }
+    }
+
+    public static class GiveFeedbackEventArgsExtensions
+    {
+        /// <summary>
+        /// Shows <paramref name="cursor"/> while the drag gives this feedback.
+        /// </summary>
+        public static void SetCursor(this GiveFeedbackEventArgs e, Cursor cursor)
+        {
+            Mouse.SetCursor(cursor);
         }
     }
 }

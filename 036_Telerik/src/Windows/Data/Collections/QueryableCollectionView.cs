@@ -13,12 +13,13 @@ namespace Telerik.Windows.Data
     /// A view over a source sequence that filters, sorts and groups it by its descriptors. The view
     /// is rebuilt whenever a descriptor collection, a descriptor or an observable source changes.
     /// </summary>
-    public class QueryableCollectionView : IEnumerable, INotifyCollectionChanged, INotifyPropertyChanged
+    public class QueryableCollectionView : IEnumerable, INotifyCollectionChanged, INotifyPropertyChanged, IQueryableCollectionView
     {
         private readonly IEnumerable sourceCollection;
         private readonly Type elementType;
         private List<object> items;
         private ReadOnlyCollection<object> groups;
+        private QueryableCollectionViewGroupRoot rootGroup;
 
         public QueryableCollectionView(IEnumerable sourceCollection)
             : this(sourceCollection, null)
@@ -34,7 +35,7 @@ namespace Telerik.Windows.Data
 
             this.sourceCollection = sourceCollection;
             this.elementType = itemType ?? FindElementType(sourceCollection);
-            this.FilterDescriptors = new FilterDescriptorCollection();
+            this.FilterDescriptors = new CompositeFilterDescriptorCollection();
             this.SortDescriptors = new SortDescriptorCollection();
             this.GroupDescriptors = new GroupDescriptorCollection();
             this.FilterDescriptors.CollectionChanged += this.OnDescriptorsChanged;
@@ -62,7 +63,23 @@ namespace Telerik.Windows.Data
             get { return this.elementType; }
         }
 
-        public FilterDescriptorCollection FilterDescriptors { get; private set; }
+        public Type ItemType
+        {
+            get { return this.elementType; }
+        }
+
+        /// <summary>
+        /// The source as a query over the item type, before filters, sorts and groups.
+        /// </summary>
+        public IQueryable QueryableSourceCollection
+        {
+            get { return QueryableFactory.CreateQueryable(this.sourceCollection, this.elementType); }
+        }
+
+        /// <summary>
+        /// The filters, joined by the collection's logical operator (And unless set otherwise).
+        /// </summary>
+        public CompositeFilterDescriptorCollection FilterDescriptors { get; private set; }
 
         public SortDescriptorCollection SortDescriptors { get; private set; }
 
@@ -79,7 +96,8 @@ namespace Telerik.Windows.Data
         }
 
         /// <summary>
-        /// The groups by the first group descriptor (null with none), in key order.
+        /// The groups by the first group descriptor (null with none), in key order; each holds the
+        /// groups by the next descriptor.
         /// </summary>
         public ReadOnlyCollection<object> Groups
         {
@@ -89,6 +107,47 @@ namespace Telerik.Windows.Data
                 return this.groups;
             }
         }
+
+        public bool IsGrouped
+        {
+            get { return this.Groups != null; }
+        }
+
+        /// <summary>
+        /// The group that holds the top-level groups (null when the view is not grouped).
+        /// </summary>
+        public QueryableCollectionViewGroupRoot RootQCVGGroup
+        {
+            get
+            {
+                var unused = this.Items;
+                return this.rootGroup;
+            }
+        }
+
+        /// <summary>
+        /// The filtered and sorted items as a query over the item type.
+        /// </summary>
+        public IQueryable FilterAndSortQueryableSourceCollection
+        {
+            get { return QueryableFactory.CreateQueryable(this.Items, this.elementType); }
+        }
+
+        /// <summary>
+        /// Whether the items are read on another thread; this view reads them at once, so it is
+        /// never loading.
+        /// </summary>
+        public bool IsAsynchronous { get; set; }
+
+        public bool IsLoading
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// Whether editing an item goes through its IEditableObject methods.
+        /// </summary>
+        public bool ShouldRespectIEditableObject { get; set; }
 
         private List<object> Items
         {
@@ -116,6 +175,7 @@ namespace Telerik.Windows.Data
         {
             this.items = null;
             this.groups = null;
+            this.rootGroup = null;
             NotifyCollectionChangedEventHandler handler = this.CollectionChanged;
             if (handler != null)
             {
@@ -144,16 +204,16 @@ namespace Telerik.Windows.Data
                 foreach (IFilterDescriptor descriptor in this.FilterDescriptors)
                 {
                     Expression next = descriptor.CreateFilterExpression(item);
-                    body = body == null ? next : Expression.AndAlso(body, next);
+                    body = body == null ? next : (this.FilterDescriptors.LogicalOperator == FilterCompositionLogicalOperator.And ? Expression.AndAlso(body, next) : Expression.OrElse(body, next));
                 }
                 var predicate = (Func<object, object>)BindingToExpressionHelper.CreateUntypedMemberAccessFunc(Expression.Lambda(body, item));
                 query = query.Where(i => (bool)predicate(i));
             }
 
             IOrderedEnumerable<object> ordered = null;
-            var sortKeys = this.GroupDescriptors.OfType<GroupDescriptor>().Where(g => g.SortDirection.HasValue)
-                .Select(g => Tuple.Create(g.CreateValueGetter(this.elementType), g.SortDirection.Value))
-                .Concat(this.SortDescriptors.OfType<SortDescriptor>().Select(s => Tuple.Create(s.CreateValueGetter(this.elementType), s.SortDirection)));
+            var sortKeys = this.GroupDescriptors.Where(g => g.SortDirection.HasValue)
+                .Select(g => Tuple.Create(this.CreateKeyGetter(g.CreateGroupKeyExpression), g.SortDirection.Value))
+                .Concat(this.SortDescriptors.Select(s => Tuple.Create(this.CreateKeyGetter(s.CreateSortKeyExpression), s.SortDirection)));
             foreach (var key in sortKeys)
             {
                 var getter = key.Item1;
@@ -164,21 +224,59 @@ namespace Telerik.Windows.Data
             }
             List<object> result = (ordered ?? query).ToList();
 
-            GroupDescriptor group = this.GroupDescriptors.OfType<GroupDescriptor>().FirstOrDefault();
-            if (group != null)
+            List<IGroupDescriptor> groupDescriptors = this.GroupDescriptors.ToList();
+            if (groupDescriptors.Count > 0)
             {
-                var getter = group.CreateValueGetter(this.elementType);
-                this.groups = new ReadOnlyCollection<object>(result.GroupBy(getter)
-                    .Select(g => (object)new QueryableCollectionViewGroup(g.Key, g.ToList())).ToList());
+                this.groups = new ReadOnlyCollection<object>(this.CreateGroups(result, groupDescriptors, 0, null));
+                this.rootGroup = new QueryableCollectionViewGroupRoot(this.groups.ToList());
             }
             return result;
         }
 
+        /// <summary>
+        /// Groups the items by the descriptor at <paramref name="index"/>; each group holds the
+        /// groups of the next descriptor, and those of the last descriptor hold the items.
+        /// </summary>
+        private List<object> CreateGroups(IEnumerable<object> items, List<IGroupDescriptor> descriptors, int index, QueryableCollectionViewGroup parent)
+        {
+            IGroupDescriptor descriptor = descriptors[index];
+            var getter = this.CreateKeyGetter(descriptor.CreateGroupKeyExpression);
+            var memberDescriptor = descriptor as GroupDescriptor;
+            var groups = new List<object>();
+            foreach (var itemsWithKey in items.GroupBy(getter))
+            {
+                var children = new List<object>();
+                var group = new QueryableCollectionViewGroup(itemsWithKey.Key, children, parent, memberDescriptor != null ? memberDescriptor.AggregateFunctions : null);
+                children.AddRange(index + 1 < descriptors.Count ? this.CreateGroups(itemsWithKey, descriptors, index + 1, group) : itemsWithKey);
+                groups.Add(group);
+            }
+            return groups;
+        }
+
+        /// <summary>
+        /// Compiles the key a descriptor makes for an item into a function of the item.
+        /// </summary>
+        private Func<object, object> CreateKeyGetter(Func<ParameterExpression, Expression> createKeyExpression)
+        {
+            ParameterExpression item = Expression.Parameter(this.elementType, "item");
+            return (Func<object, object>)BindingToExpressionHelper.CreateUntypedMemberAccessFunc(Expression.Lambda(createKeyExpression(item), item));
+        }
+
         private void OnDescriptorsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            if (e.NewItems != null)
+            // A reset (changes made while the collection held back its notifications) names no
+            // items: every descriptor it holds now is followed, once.
+            IList newItems = e.Action == NotifyCollectionChangedAction.Reset ? ((IEnumerable)sender).Cast<object>().ToList() : e.NewItems;
+            if (e.Action == NotifyCollectionChangedAction.Reset)
             {
-                foreach (INotifyPropertyChanged descriptor in e.NewItems.OfType<INotifyPropertyChanged>())
+                foreach (INotifyPropertyChanged descriptor in newItems.OfType<INotifyPropertyChanged>())
+                {
+                    descriptor.PropertyChanged -= this.OnDescriptorPropertyChanged;
+                }
+            }
+            if (newItems != null)
+            {
+                foreach (INotifyPropertyChanged descriptor in newItems.OfType<INotifyPropertyChanged>())
                 {
                     descriptor.PropertyChanged += this.OnDescriptorPropertyChanged;
                 }

@@ -21,6 +21,8 @@ namespace Telerik.Windows.Controls.GridView
 
         GridViewLength Width { get; }
 
+        double MinWidth { get; }
+
         double MaxWidth { get; }
     }
 
@@ -36,6 +38,11 @@ namespace Telerik.Windows.Controls.GridView
         string DataFormatString { get; }
 
         double ActualWidth { get; }
+
+        /// <summary>
+        /// The width an export gives the column.
+        /// </summary>
+        double ExportedElementWidth { get; }
 
         TextAlignment TextAlignment { get; }
 
@@ -71,11 +78,11 @@ namespace Telerik.Windows.Controls.GridView
 
         bool ShouldNotRecycle { get; }
 
-        bool ShouldPrepare { get; }
+        bool ShouldPrepare { get; set; }
 
         object Item { get; }
 
-        FrameworkElement Container { get; }
+        UIElement Container { get; }
 
         Type ContainerType { get; }
 
@@ -106,14 +113,16 @@ namespace Telerik.Windows.Controls.GridView
 
     public interface ICellLocator
     {
-        GridViewCellBase GetCell(GridViewRowItem row, GridViewColumn column);
+        GridViewCell FindCell(GridViewCellInfo info);
     }
 
     public interface IClipboardProvider
     {
-        string GetText();
+        IDataObject GetDataObject();
 
-        void SetText(string text);
+        void SetDataObject(IDataObject dataObject);
+
+        bool GetIsEnabled();
     }
 
     /// <summary>
@@ -130,13 +139,24 @@ namespace Telerik.Windows.Controls.GridView
     }
 
     /// <summary>
-    /// Makes the details element of a row.
+    /// What a details presenter shows: a template over a data context, and whether it is shown;
+    /// the presenter reports the details element it loads and unloads.
     /// </summary>
-    public interface IDetailsProvider
+    public interface IDetailsProvider : System.ComponentModel.INotifyPropertyChanged
     {
-        bool IsVisible(GridViewRow row);
+        DataTemplate Template { get; }
 
-        FrameworkElement CreateDetails(GridViewRow row);
+        object DataContext { get; }
+
+        Visibility Visibility { get; }
+
+        void OnDetailsLoading(FrameworkElement detailsElement);
+
+        void OnDetailsUnloading(FrameworkElement detailsElement);
+
+        bool OnVisibilityChanging(Visibility? newVisibility);
+
+        void OnVisibilityChanged(FrameworkElement detailsElement);
     }
 
     public interface IContainerGenerator
@@ -153,6 +173,10 @@ namespace Telerik.Windows.Controls.GridView
     internal interface IContainerGeneratorInternal : IContainerGenerator
     {
         void Release();
+
+        void Refresh();
+
+        void ChangeAlternationCount();
     }
 }
 
@@ -170,6 +194,16 @@ namespace Telerik.Windows.Controls
         double ValueForIndex(int index);
 
         int Count { get; }
+
+        void Update(int index, double value);
+
+        void Insert(int index, double value);
+
+        void InsertRange(int index, double value, int count);
+
+        void RemoveAt(int index);
+
+        void RemoveRange(int index, int count);
     }
 }
 
@@ -180,5 +214,18 @@ namespace Telerik.Windows.Controls.TreeListView
     /// </summary>
     public interface ITreeLinesMetricsProvider
     {
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>
+    /// The state a data control tells its containers about.
+    /// </summary>
+    public interface IDataControl
+    {
+        bool CanUserSelect { get; }
+
+        bool IsInEditMode { get; }
     }
 }

@@ -3,6 +3,16 @@ using System;
 namespace Telerik.Windows.Controls.GridView
 {
     /// <summary>
+    /// Nested: each group is a row that holds its items; Flat: group headers, items and footers
+    /// are rows of one list.
+    /// </summary>
+    public enum GroupRenderMode
+    {
+        Nested,
+        Flat
+    }
+
+    /// <summary>
     /// What the grid does with an edited row when it loses focus.
     /// </summary>
     public enum ActionOnLostFocus
@@ -252,6 +262,17 @@ namespace Telerik.Windows.Controls
         GroupFooterCell,
         FooterRow,
         FooterCell
+    }
+
+    /// <summary>
+    /// The ss:Type of an exported ExcelML cell.
+    /// </summary>
+    public enum ExcelMLDataType
+    {
+        String,
+        Number,
+        Boolean,
+        DateTime
     }
 
     public enum GridViewToggleButtonPresentationMode

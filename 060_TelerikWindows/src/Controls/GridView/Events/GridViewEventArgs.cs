@@ -136,7 +136,7 @@ namespace Telerik.Windows.Controls.GridView
         public GridViewRowItem Row { get; private set; }
     }
 
-    public class GridViewCellClipboardEventArgs : EventArgs
+    public class GridViewCellClipboardEventArgs : RadRoutedEventArgs
     {
         public GridViewCellClipboardEventArgs(GridViewCellInfo cell, object value)
         {
@@ -210,19 +210,27 @@ namespace Telerik.Windows.Controls.GridView
 
         public bool IsValid { get; set; }
 
-        public object ErrorMessage { get; set; }
+        public string ErrorMessage { get; set; }
 
         public FrameworkElement EditingElement { get; set; }
     }
 
+    public enum ErrorLevel
+    {
+        Error,
+        Warning
+    }
+
     /// <summary>
-    /// One validation failure: the property it concerns and its message.
+    /// One validation failure: the property it concerns, its level and its message.
     /// </summary>
     public class GridViewCellValidationResult
     {
         public string PropertyName { get; set; }
 
-        public object ErrorMessage { get; set; }
+        public ErrorLevel ErrorLevel { get; set; }
+
+        public string ErrorMessage { get; set; }
     }
 
     public class GridViewClipboardEventArgs : RadRoutedEventArgs
@@ -230,7 +238,7 @@ namespace Telerik.Windows.Controls.GridView
         public bool Cancel { get; set; }
     }
 
-    public class GridViewCurrentCellChangedEventArgs : EventArgs
+    public class GridViewCurrentCellChangedEventArgs : RadRoutedEventArgs
     {
         public GridViewCurrentCellChangedEventArgs(GridViewCell oldCell, GridViewCell newCell)
         {
@@ -549,16 +557,24 @@ namespace Telerik.Windows.Controls.GridView
 
 namespace Telerik.Windows.Controls.GridView.GridView
 {
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// The columns that became frozen, those that stopped being frozen, and all frozen now.
+    /// </summary>
     public class FrozenColumnsChangedEventArgs : EventArgs
     {
-        public FrozenColumnsChangedEventArgs(int oldCount, int newCount)
+        public FrozenColumnsChangedEventArgs(IList<GridViewColumn> newFrozenColumns, IList<GridViewColumn> nonFrozenColumns, IList<GridViewColumn> frozenColumns)
         {
-            this.OldCount = oldCount;
-            this.NewCount = newCount;
+            this.NewFrozenColumns = newFrozenColumns;
+            this.NonFrozenColumns = nonFrozenColumns;
+            this.FrozenColumns = frozenColumns;
         }
 
-        public int OldCount { get; private set; }
+        public IList<GridViewColumn> NewFrozenColumns { get; private set; }
 
-        public int NewCount { get; private set; }
+        public IList<GridViewColumn> NonFrozenColumns { get; private set; }
+
+        public IList<GridViewColumn> FrozenColumns { get; private set; }
     }
 }

@@ -13,6 +13,7 @@ namespace Telerik.Windows.Automation.Peers
         Disabled,
         Basic,
         Advanced,
+        Enhanced,
         Full,
         FrameworkOnly,
         Custom,
@@ -20,7 +21,11 @@ namespace Telerik.Windows.Automation.Peers
         Peers,
         Semantic,
         Test,
-        Testing
+        Testing,
+        Raw,
+        Enabled,
+        Explicit,
+        AutomationPeersForAll
     }
 
     /// <summary>
@@ -114,6 +119,14 @@ namespace Telerik.Windows.Automation.Peers
                 list.Add(new PropertyValuePair("Content", item.Content));
             }
             return list;
+        }
+
+        /// <summary>
+        /// Appends a property name and value.
+        /// </summary>
+        public static void Add(this List<PropertyValuePair> pairs, string propertyName, object value)
+        {
+            pairs.Add(new PropertyValuePair(propertyName, value));
         }
 
         /// <summary>

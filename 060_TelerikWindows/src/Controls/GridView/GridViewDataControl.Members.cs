@@ -1,0 +1,57 @@
+namespace Telerik.Windows.Controls.GridView
+{
+    using System;
+
+    public partial class GridViewDataControl
+    {
+        // The delegates behind the events whose accessors GridViewDataControl.3, .16, .17 and .19
+        // write out.
+        private EventHandler<VisibilityChangedEventArgs> os;
+        private EventHandler<GridViewSelectedCellsChangedEventArgs> pr;
+        private EventHandler<GridViewSelectedCellsChangingEventArgs> ps;
+        private EventHandler<GridViewPreparingCellForEditEventArgs> pt;
+        private EventHandler<GridViewPreparingCellForEditEventArgs> pu;
+
+        private event EventHandler<GridView.FrozenColumnsChangedEventArgs> FrozenColumnsChangedInternal;
+
+        /// <summary>
+        /// The selected items (rows).
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<object> SelectedItems
+        {
+            get { return this.ItemSelection != null ? this.ItemSelection.SelectedItems : null; }
+        }
+
+        internal Selection.GridViewItemSelectionHandler ItemSelection { get; private set; }
+
+        /// <summary>
+        /// The grid runs its own item selection.
+        /// </summary>
+        private bool ShouldHandleSelection
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// The directions the grid moves the current cell in; the grid-only ones (Home, End, Top,
+        /// Bottom, PageUp, PageDown) map to the nearest system direction.
+        /// </summary>
+        internal enum FocusNavigationDirection
+        {
+            Next,
+            Previous,
+            First,
+            Last,
+            Left,
+            Right,
+            Up,
+            Down,
+            Home,
+            End,
+            Top,
+            Bottom,
+            PageUp,
+            PageDown
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+
+namespace Telerik.Windows.Data
+{
+    public class Pair<TFirst, TSecond>
+    {
+        public Pair(TFirst first, TSecond second)
+        {
+            this.First = first;
+            this.Second = second;
+        }
+
+        public TFirst First { get; set; }
+
+        public TSecond Second { get; set; }
+    }
+
+    /// <summary>
+    /// A parent column and the child column that holds its key.
+    /// </summary>
+    public class FieldDescriptorNamePair
+    {
+        public FieldDescriptorNamePair(string parentFieldDescriptorName, string childFieldDescriptorName)
+        {
+            this.ParentFieldDescriptorName = parentFieldDescriptorName;
+            this.ChildFieldDescriptorName = childFieldDescriptorName;
+        }
+
+        public string ParentFieldDescriptorName { get; set; }
+
+        public string ChildFieldDescriptorName { get; set; }
+    }
+}
