@@ -11,7 +11,7 @@ namespace mshtml
 	/// either string, or the ComEventInterface source types, breaks that type equivalence. Events
 	/// are wired through the HTMLButtonElementEvents2 source interface.
 	/// </summary>
-	[ComImport, ComEventInterface(typeof(HTMLButtonElementEvents2), typeof(HTMLButtonElementEvents2)), TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLButtonElementEvents2_Event")]
+	[ComEventInterface(typeof(HTMLButtonElementEvents2), typeof(HTMLButtonElementEvents2)), TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLButtonElementEvents2_Event")]
 	public interface HTMLButtonElementEvents2_Event
 	{
 		/// <summary>

@@ -10,7 +10,6 @@ namespace mshtml;
 /// </summary>
 [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLStyleElementEvents2_Event")]
 [ComEventInterface(typeof(HTMLStyleElementEvents2), typeof(HTMLStyleElementEvents2))]
-[ComImport]
 public interface HTMLStyleElementEvents2_Event
 {
     /// <summary>

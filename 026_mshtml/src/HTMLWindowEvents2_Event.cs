@@ -7,7 +7,6 @@ namespace mshtml
     /// Adding a handler connects a sink to the window's connection point, and removing the last one
     /// disconnects it.
     /// </summary>
-    [ComImport]
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLWindowEvents2_Event")]
     [ComEventInterface(typeof(HTMLWindowEvents2), typeof(HTMLWindowEvents2))]
     public interface HTMLWindowEvents2_Event

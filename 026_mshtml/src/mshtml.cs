@@ -11,7 +11,6 @@ namespace mshtml {
     /// derives the sink from that one dispinterface. Renaming or retyping either argument stops
     /// subscriptions from reaching the browser.
     /// </summary>
-    [ComImport]
     [ComEventInterface(typeof(HTMLInputTextElementEvents2), typeof(HTMLInputTextElementEvents2))]
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_Event")]
     public interface HTMLInputTextElementEvents2_Event
