@@ -10,7 +10,7 @@ using Xunit;
 namespace ArtOfTest.WebAii.HttpProxy.Tests
 {
     /// <summary>
-    /// A headless Chromium launched by the Manager, with the framework's Chrome arguments pointing it at
+    /// A headless Chromium launched by the Manager, with the framework's Chrome arguments (ChromeArguments) pointing it at
     /// the proxy: the page it shows comes through the proxy's handlers.
     /// </summary>
     public class BrowserThroughProxyTests
@@ -49,7 +49,6 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
 
                 Settings settings = new Settings();
                 settings.Web.DefaultBrowser = BrowserType.ChromeHeadless;
-                settings.Web.UseHttpProxy = true;
                 settings.CreateLogFile = false;
                 settings.ClientReadyTimeout = 30000;
                 settings.ExecuteCommandTimeout = 30000;
