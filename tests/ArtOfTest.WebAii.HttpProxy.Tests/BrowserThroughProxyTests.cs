@@ -4,7 +4,6 @@ using System.Net;
 using System.Text;
 using System.Threading;
 using ArtOfTest.WebAii.Core;
-using Microsoft.Win32;
 using Xunit;
 
 namespace ArtOfTest.WebAii.HttpProxy.Tests
@@ -20,7 +19,6 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
         {
             string root = Path.Combine(Path.GetTempPath(), "proxy-browser-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(root);
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(root, "data"));
 
             using (LocalServer server = new LocalServer(head => LocalServer.Text("200 OK", "text/html",
@@ -42,9 +40,8 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
                 };
 
                 // Chromium sends 127.0.0.1 past any proxy unless <-loopback> takes it off the bypass list.
-                Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeExePath",
-                    Environment.GetEnvironmentVariable("CHROMIUM") ?? "/usr/bin/chromium");
-                Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeArguments",
+                TestRegistry.Set("", "ChromeExePath", Environment.GetEnvironmentVariable("CHROMIUM") ?? "/usr/bin/chromium");
+                TestRegistry.Set("", "ChromeArguments",
                     "--no-sandbox --disable-gpu --disable-background-networking --disable-component-update --disable-sync --no-first-run --proxy-server=http://127.0.0.1:" + port + " --proxy-bypass-list=<-loopback>");
 
                 Settings settings = new Settings();

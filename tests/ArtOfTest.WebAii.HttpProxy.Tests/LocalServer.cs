@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -93,6 +94,35 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
         public void Dispose()
         {
             _listener.Stop();
+        }
+    }
+
+    /// <summary>
+    /// The framework's settings live in the registry, which Mono keeps as files under MONO_REGISTRY_PATH; the tests'
+    /// registry is one temporary folder for the whole run.
+    /// </summary>
+    internal static class TestRegistry
+    {
+        public static readonly string Root = Path.Combine(Path.GetTempPath(), "proxy-tests-registry-" + Guid.NewGuid().ToString("N"));
+
+        static TestRegistry()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Root);
+            AppDomain.CurrentDomain.ProcessExit += (sender, args) =>
+            {
+                try
+                {
+                    Directory.Delete(Root, true);
+                }
+                catch (Exception)
+                {
+                }
+            };
+        }
+
+        public static void Set(string key, string name, string value)
+        {
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio" + key, name, value);
         }
     }
 

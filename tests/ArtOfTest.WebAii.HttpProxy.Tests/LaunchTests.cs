@@ -1,0 +1,51 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using ArtOfTest.Common.Design;
+using ArtOfTest.WebAii.Messaging.Http;
+using Xunit;
+
+namespace ArtOfTest.WebAii.HttpProxy.Tests
+{
+    /// <summary>
+    /// The framework finds the proxy program under its install folder's bin and runs it with
+    /// InstallCertificate, as its settings page does.
+    /// </summary>
+    public class LaunchTests
+    {
+        private static readonly string FrameworkKey = @"\Frameworks\WebAii " + new Version(VersionConstants.DesignerVersion).ToString(2);
+
+        [Fact]
+        public void FrameworkFindsTheProxyUnderItsInstallPathAndRunsItToInstallTheCertificate()
+        {
+            string install = Path.Combine(Path.GetTempPath(), "proxy-install-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(install, "bin"));
+            try
+            {
+                TestRegistry.Set(FrameworkKey, "InstallPath", install);
+                Assert.Throws<ArgumentException>(() => HttpProxyConstants.ExecutablePath());
+
+                string exe = Path.Combine(install, "bin", "ArtOfTest.WebAii.HttpProxy.exe");
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ArtOfTest.WebAii.HttpProxy.exe"), exe);
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ArtOfTest.WebAii.dll"), Path.Combine(install, "bin", "ArtOfTest.WebAii.dll"));
+                Assert.Equal(exe, HttpProxyConstants.ExecutablePath());
+
+                bool mono = Type.GetType("Mono.Runtime") != null;
+                ProcessStartInfo info = new ProcessStartInfo(mono ? "mono" : exe,
+                    (mono ? "\"" + exe + "\" " : "") + HttpProxyConstants.InstallCertificateArg) { UseShellExecute = false };
+                using (Process process = Process.Start(info))
+                {
+                    Assert.True(process.WaitForExit(10000));
+                    Assert.Equal(0, process.ExitCode);
+                }
+
+                TestRegistry.Set(FrameworkKey, "InstallPath", " ");
+                Assert.Throws<InvalidOperationException>(() => HttpProxyConstants.ExecutablePath());
+            }
+            finally
+            {
+                Directory.Delete(install, true);
+            }
+        }
+    }
+}
