@@ -98,26 +98,16 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
     }
 
     /// <summary>
-    /// The framework's settings live in the registry, which Mono keeps as files under MONO_REGISTRY_PATH; the tests'
-    /// registry is one temporary folder for the whole run.
+    /// The framework's settings live in the registry, which Mono keeps as files under MONO_REGISTRY_PATH; the tests
+    /// keep theirs in one temporary folder, reused by later runs.
     /// </summary>
     internal static class TestRegistry
     {
-        public static readonly string Root = Path.Combine(Path.GetTempPath(), "proxy-tests-registry-" + Guid.NewGuid().ToString("N"));
+        public static readonly string Root = Path.Combine(Path.GetTempPath(), "ArtOfTest.WebAii.HttpProxy.Tests-registry");
 
         static TestRegistry()
         {
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Root);
-            AppDomain.CurrentDomain.ProcessExit += (sender, args) =>
-            {
-                try
-                {
-                    Directory.Delete(Root, true);
-                }
-                catch (Exception)
-                {
-                }
-            };
         }
 
         public static void Set(string key, string name, string value)
