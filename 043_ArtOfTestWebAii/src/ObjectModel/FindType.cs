@@ -41,6 +41,16 @@ namespace ArtOfTest.WebAii.ObjectModel {
         /// strings using any number of regular expressions.
         /// </summary>
         Expression,
+
+        /// <summary>
+        /// The element is identified by its id attribute.
+        /// </summary>
+        ById,
+
+        /// <summary>
+        /// The element is identified by one named attribute.
+        /// </summary>
+        Attributes,
     }
 
 }
