@@ -73,7 +73,7 @@ namespace ArtOfTest.Common.Design.Translation
 
             // When no order matches, the element is its own matched element and gets the default
             // translator and group.
-            return new TranslatorMatch(defaultTranslator, elementToMatch, elementToMatch, defaultGroup);
+            return new TranslatorMatch((IControlLocator)defaultTranslator, elementToMatch, elementToMatch, defaultGroup);
         }
 
         /// <summary>
