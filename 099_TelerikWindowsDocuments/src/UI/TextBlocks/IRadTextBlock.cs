@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Media;
+
+namespace Telerik.Windows.Documents.UI.TextBlocks
+{
+    /// <summary>
+    /// A text block that shows the text of a span box: its text or runs, font, colour, direction, size and
+    /// place on the layer.
+    /// </summary>
+    public interface IRadTextBlock
+    {
+        string Text { get; set; }
+
+        FontFamily FontFamily { get; set; }
+
+        double FontSize { get; set; }
+
+        FontWeight FontWeight { get; set; }
+
+        FontStyle FontStyle { get; set; }
+
+        Color ForegroundColor { get; set; }
+
+        FlowDirection FlowDirection { get; set; }
+
+        double Width { get; set; }
+
+        double Height { get; set; }
+
+        double Left { get; set; }
+
+        double Top { get; set; }
+
+        FrameworkElement GetUIElement();
+
+        void SetClip(Rect? newClip);
+
+        void SetInlines(IEnumerable<IRadRun> runs);
+
+        void ClearInlines();
+
+        void ReleaseAndClearInlines(ObjectPool pool);
+    }
+
+    /// <summary>
+    /// A run of text in a text block, with its own font, colour and direction.
+    /// </summary>
+    public interface IRadRun
+    {
+        string Text { get; set; }
+
+        FontFamily FontFamily { get; set; }
+
+        double FontSize { get; set; }
+
+        FontWeight FontWeight { get; set; }
+
+        FontStyle FontStyle { get; set; }
+
+        Color ForegroundColor { get; set; }
+
+        FlowDirection FlowDirection { get; set; }
+    }
+}
