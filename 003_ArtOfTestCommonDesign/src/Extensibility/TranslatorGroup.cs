@@ -173,9 +173,44 @@ namespace ArtOfTest.Common.Design.Extensibility
         /// Returns a copy, while TypeMappings, Translators and GroupFindParams expose the live
         /// collections.
         /// </summary>
-        public virtual string[] ImportStatements
+        public virtual Dictionary<TestType, string[]> ImportStatements
         {
-            get { return _importNamespaces.ToArray(); }
+            get
+            {
+                // The group's namespaces, imported by tests of every type.
+                Dictionary<TestType, string[]> statements = new Dictionary<TestType, string[]>();
+                if (_importNamespaces.Count > 0)
+                {
+                    foreach (TestType type in Enum.GetValues(typeof(TestType)))
+                    {
+                        statements[type] = _importNamespaces.ToArray();
+                    }
+                }
+                return statements;
+            }
+        }
+
+        /// <summary>
+        /// The verification descriptors that this group's enabled translators of the control type (or a base
+        /// of it) provide, under TranslatorSupportTypes.Verification; empty when none.
+        /// </summary>
+        public virtual Dictionary<TranslatorSupportTypes, Type[]> GetDescriptorsSupportingControl(Type controlType)
+        {
+            Dictionary<TranslatorSupportTypes, Type[]> descriptors = new Dictionary<TranslatorSupportTypes, Type[]>();
+            List<Type> verifications = new List<Type>();
+            foreach (IControlLocator translator in _translators)
+            {
+                if (translator.Enabled && translator.ControlType != null && controlType != null
+                    && translator.ControlType.IsAssignableFrom(controlType) && translator.HasVerificationProvider)
+                {
+                    verifications.AddRange(translator.VerificationProvider.GetVerifications());
+                }
+            }
+            if (verifications.Count > 0)
+            {
+                descriptors.Add(TranslatorSupportTypes.Verification, verifications.Distinct().ToArray());
+            }
+            return descriptors;
         }
 
         public virtual Dictionary<string, string> TypeMappings
