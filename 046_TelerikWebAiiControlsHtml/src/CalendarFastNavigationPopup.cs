@@ -202,9 +202,9 @@ namespace Telerik.WebAii.Controls.Html
 
 					// A table id ending in "MonthYearTableViewID" marks a month/year picker owner;
 					// any other id is treated as a calendar owner.
-					ownerType = fastNavTable.ID.EndsWith("MonthYearTableViewID") ? FastNavigationOwnerType.MonthYear : FastNavigationOwnerType.CalendarLite;
+					ownerType = fastNavTable.ID.EndsWith("MonthYearTableViewID") ? FastNavigationOwnerType.Picker : FastNavigationOwnerType.Calendar;
 
-					if (ownerType == FastNavigationOwnerType.CalendarLite)
+					if (ownerType == FastNavigationOwnerType.Calendar)
 					{
 						// The owner id is the popup table id with the suffix removed, for example
 						// "cal1_FastNavPopup" gives "cal1".

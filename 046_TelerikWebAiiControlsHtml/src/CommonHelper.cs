@@ -58,7 +58,7 @@ namespace Telerik.WebAii.Controls.Html
                     return element.As<HtmlInputImage>();
                 case InputElementType.CheckBox:
                     return element.As<HtmlInputCheckBox>();
-                case InputElementType.RadioButton:
+                case InputElementType.Radio:
                     return element.As<HtmlInputRadioButton>();
                 case InputElementType.Text:
                     return element.As<HtmlInputText>();
@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Controls.Html
             {
                 case InputElementType.CheckBox:
                     return typeof(HtmlInputCheckBox);
-                case InputElementType.RadioButton:
+                case InputElementType.Radio:
                     return typeof(HtmlInputRadioButton);
                 case InputElementType.Text:
                     return typeof(HtmlInputText);

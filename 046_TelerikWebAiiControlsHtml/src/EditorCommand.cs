@@ -3,7 +3,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.DesignPatterns.Pagination;
 using System.Resources;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Win32.Dialogs;
@@ -177,14 +176,14 @@ namespace Telerik.WebAii.Controls.Html
             {
                 // Throws when no RadEditor container encloses the tool, which sends control to the
                 // RadWindow fallback below.
-                RadEditor radEditor = FindParentContainer<RadEditor>().As<RadEditor>();
+                RadEditor radEditor = Parent<RadEditor>();
 
                 editorId = radEditor.ID;
-                isNonDefaultToolBarMode = radEditor.ToolBarMode != RadEditorToolBarMode.Default;
+                isNonDefaultToolBarMode = radEditor.ToolBarMode != EditorToolBarMode.Default;
             }
             catch (Exception)
             {
-                RadWindow radWindow = FindParentContainer<RadWindow>().As<RadWindow>();
+                RadWindow radWindow = Parent<RadWindow>();
                 editorId = radWindow.ID;
                 // Strips the window wrapper prefix and suffix from the window id to recover the
                 // editor id it wraps.

@@ -4,7 +4,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.DesignPatterns.Pagination;
 using System.Resources;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Win32.Dialogs;
@@ -202,14 +201,14 @@ namespace Telerik.WebAii.Controls.Html
                 //Get the editor id
                 try
                 {
-                    RadEditor radEditor = FindParentContainer<RadEditor>().As<RadEditor>();
+                    RadEditor radEditor = Parent<RadEditor>();
                     editorId = radEditor.ID;
                 }
                 catch (Exception)
                 {
                     // Reached when no RadEditor parent is found; throws too if there is no
                     // RadWindow parent either.
-                    RadWindow radWindow = FindParentContainer<RadWindow>().As<RadWindow>();
+                    RadWindow radWindow = Parent<RadWindow>();
                     editorId = radWindow.ID;
                     editorId = editorId
                         .Replace("RadWindowWrapper_", string.Empty)

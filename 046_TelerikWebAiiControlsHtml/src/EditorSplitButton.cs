@@ -4,7 +4,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.DesignPatterns.Pagination;
 using System.Drawing;
 using System.Resources;
 using ArtOfTest.WebAii.Win32;
@@ -240,13 +239,13 @@ namespace Telerik.WebAii.Controls.Html
                 // Get editor ID
                 try
                 {
-                    RadEditor radEditor = FindParentContainer<RadEditor>().As<RadEditor>();
+                    RadEditor radEditor = Parent<RadEditor>();
 
                     editorId = radEditor.ID;
                 }
                 catch(Exception)
                 {
-                    RadWindow radWindow = FindParentContainer<RadWindow>().As<RadWindow>();
+                    RadWindow radWindow = Parent<RadWindow>();
                     editorId = radWindow.ID;
                     editorId = editorId
                         .Replace("RadWindowWrapper_", string.Empty)

@@ -6,7 +6,6 @@ namespace Telerik.WebAii.Controls.Html
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using ArtOfTest.WebAii.ObjectModel;
-    using ArtOfTest.WebAii.Search;
     using ArtOfTest.WebAii.Exceptions;
     using ArtOfTest.WebAii.Win32.Dialogs;
     using ArtOfTest.WebAii.Design;

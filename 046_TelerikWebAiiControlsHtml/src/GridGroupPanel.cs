@@ -5,14 +5,12 @@ using System.Collections.Generic;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Log;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Controls;
 using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 

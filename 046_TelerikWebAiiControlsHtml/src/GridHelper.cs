@@ -45,7 +45,7 @@ namespace Telerik.WebAii.Controls.Html
 
             // Unlike the desktop check, a substring match is used, so buttons that carry more
             // classes also qualify.
-            if (element.TagName == "button" || element.ElementType == ElementType.Button)
+            if (element.TagName == "button" || element.ElementType == ElementType.Input)
             {
                 if (cssClass.Contains("rgExpand") || cssClass.Contains("rgCollapse"))
                 {

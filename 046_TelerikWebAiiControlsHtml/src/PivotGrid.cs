@@ -5,7 +5,6 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution.Web;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html.Design.PivotGrid;

@@ -165,10 +165,10 @@ namespace Telerik.WebAii.Controls.Html
                     // false.
                     if (this.BaseElement.ChildNodes.Count > 0)
                     {
-                        inputExpandCollapse = Find.ByCustom(button => button.ElementType == ElementType.HtmlInputButton &&
+                        inputExpandCollapse = Find.ByCustom(button => button.ElementType == ElementType.Input &&
                                                                        (button.CssClassAttributeValue.Contains("rpgCollapse") ||
                                                                         button.CssClassAttributeValue.Contains("rpgExpand")));
-                        anchorExpandCollapse = Find.ByCustom(button => button.ElementType == ElementType.HtmlAnchor &&
+                        anchorExpandCollapse = Find.ByCustom(button => button.ElementType == ElementType.Anchor &&
                                                                        (button.CssClassAttributeValue.Contains("rpgCollapse") ||
                                                                         button.CssClassAttributeValue.Contains("rpgExpand")));
                         if (inputExpandCollapse != null || anchorExpandCollapse != null)

@@ -305,19 +305,19 @@ namespace Telerik.WebAii.Controls.Html
                 {
                     if (this.BaseElement.ChildNodes.Count > 0)
                     {
-                        inputSort = Find.ByCustom(button => button.ElementType == ElementType.HtmlInputButton &&
+                        inputSort = Find.ByCustom(button => button.ElementType == ElementType.Input &&
                                                                        button.CssClassAttributeValue.Contains("rpgSort"));
-                        anchorSort = Find.ByCustom(button => button.ElementType == ElementType.HtmlAnchor &&
+                        anchorSort = Find.ByCustom(button => button.ElementType == ElementType.Anchor &&
                                                                        button.CssClassAttributeValue.Contains("rpgSort"));
-                        inputFilter = Find.ByCustom(button => button.ElementType == ElementType.HtmlInputButton &&
+                        inputFilter = Find.ByCustom(button => button.ElementType == ElementType.Input &&
                                                                        button.CssClassAttributeValue.Contains("rpgFilter"));
-                        anchorFilter = Find.ByCustom(button => button.ElementType == ElementType.HtmlAnchor &&
+                        anchorFilter = Find.ByCustom(button => button.ElementType == ElementType.Anchor &&
                                                                        button.CssClassAttributeValue.Contains("rpgFilter"));
                         // This makes an extra client call for each field that has child nodes.
                         if(IsConfigurationPanelField){
-                            inputConetxtMenu = Find.ByCustom(button => button.ElementType == ElementType.HtmlInputButton &&
+                            inputConetxtMenu = Find.ByCustom(button => button.ElementType == ElementType.Input &&
                                                                        button.CssClassAttributeValue.Contains("rpgItemContextMenu"));
-                            anchorConetxtMenu = Find.ByCustom(button => button.ElementType == ElementType.HtmlAnchor &&
+                            anchorConetxtMenu = Find.ByCustom(button => button.ElementType == ElementType.Anchor &&
                                                                        button.CssClassAttributeValue.Contains("rpgItemContextMenu"));
                         }
                     }

@@ -129,10 +129,10 @@ namespace Telerik.WebAii.Controls.Html
                 {
                     if (BaseElement.ChildNodes.Count > 0)
                     {
-                        this.inputExpandCollapse = this.Find.ByCustom(button => button.ElementType == ElementType.HtmlInputButton &&
+                        this.inputExpandCollapse = this.Find.ByCustom(button => button.ElementType == ElementType.Input &&
                             (button.CssClassAttributeValue.Contains("rpgCollapse") || button.CssClassAttributeValue.Contains("rpgExpand")));
 
-                        this.anchorExpandCollapse = Find.ByCustom(button => button.ElementType == ElementType.HtmlAnchor &&
+                        this.anchorExpandCollapse = Find.ByCustom(button => button.ElementType == ElementType.Anchor &&
                             (button.CssClassAttributeValue.Contains("rpgCollapse") || button.CssClassAttributeValue.Contains("rpgExpand")));
 
                         if (this.inputExpandCollapse != null || this.anchorExpandCollapse != null)

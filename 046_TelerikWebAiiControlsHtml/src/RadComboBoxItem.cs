@@ -274,7 +274,7 @@ namespace Telerik.WebAii.Controls.Html
             }
 
             // Hovers before clicking, matching the sequence a real pointer produces.
-            this.InvokeEvent(ScriptEventType.Mouseover);
+            this.InvokeEvent(ScriptEventType.OnMouseOver);
             this.Click();
         }
 

@@ -70,27 +70,27 @@ namespace Telerik.WebAii.Controls.Html
 
                 switch (compareType)
                 {
-                    case NumberCompareType.Equal:
+                    case NumberCompareType.Equals:
                         {
                             result = expected == value;
                             break;
                         }
-                    case NumberCompareType.Greater:
+                    case NumberCompareType.GreaterThan:
                         {
                             result = value > expected;
                             break;
                         }
-                    case NumberCompareType.GreaterOrEqual:
+                    case NumberCompareType.GreaterThanOrEqual:
                         {
                             result = value >= expected;
                             break;
                         }
-                    case NumberCompareType.Less:
+                    case NumberCompareType.LessThan:
                         {
                             result = value < expected;
                             break;
                         }
-                    case NumberCompareType.LessOrEqual:
+                    case NumberCompareType.LessThanOrEqual:
                         {
                             result = value <= expected;
                             break;

@@ -5,10 +5,8 @@ namespace Telerik.WebAii.Controls.Html
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using ArtOfTest.WebAii.ObjectModel;
-    using ArtOfTest.WebAii.SilverLight;
     using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Design;
-    using Telerik.WebAii.Controls.Html.HelperClasses;
 
     /// <summary>
     /// This is the Telerik.WebAii.Controls.Html.RadDataForm class.

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.ControlObjects;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Extensions;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.TestFilters;
 
 namespace Telerik.WebAii.Controls.Html
 {

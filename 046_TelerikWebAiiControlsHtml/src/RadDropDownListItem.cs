@@ -7,7 +7,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Extensions;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.TestFilters;
 
 namespace Telerik.WebAii.Controls.Html
 {

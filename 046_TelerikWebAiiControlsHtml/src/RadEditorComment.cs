@@ -5,7 +5,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.TypeConverters;
 
 namespace Telerik.WebAii.Controls.Html
 {

@@ -3,7 +3,6 @@ using System.Globalization;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.ControlTypes;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Design;

@@ -1,7 +1,6 @@
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.ControlTypes;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Design;

@@ -3,7 +3,6 @@ namespace Telerik.WebAii.Controls.Html
   using System;
   using System.Collections.Generic;
   using System.Globalization;
-  using Telerik.WebAii.Controls.HtmlControls;
   using ArtOfTest.WebAii;
   using ArtOfTest.WebAii.Controls.HtmlControls;
   using ArtOfTest.WebAii.Exceptions;

@@ -2,7 +2,6 @@ using System;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.ControlTypes;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Design;

@@ -1,4 +1,3 @@
-using ArtOfTest.WebAii.Common.Html;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;

@@ -1,5 +1,6 @@
 using System;
 using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using System.Web.UI;
 using ArtOfTest.WebAii.ObjectModel;

@@ -4,15 +4,11 @@ using System.Globalization;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.ActionDialogs;
 using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Input;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.ExtJS;
 using System.Web.UI.WebControls;
 
 namespace Telerik.WebAii.Controls.Html
@@ -199,15 +195,4 @@ namespace Telerik.WebAii.Controls.Html
 
     }
 
-    #region Enums
-    public enum SocialShareButton
-    {
-        Delicious,
-        Blogger,
-        ShareOnFacebook,
-        ShareOnTwitter,
-        Digg,
-        ShareOnYammer
-    }
-    #endregion
 }

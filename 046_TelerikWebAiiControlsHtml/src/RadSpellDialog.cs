@@ -1,9 +1,7 @@
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.ActionDialogs;
 
 
 namespace Telerik.WebAii.Controls.Html

@@ -2,7 +2,6 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Drawing;
 using ArtOfTest.WebAii.ObjectModel;
 using System;
 using System.Web.UI.WebControls;

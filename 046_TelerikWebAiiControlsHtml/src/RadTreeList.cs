@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 

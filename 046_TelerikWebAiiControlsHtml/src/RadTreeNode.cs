@@ -1232,7 +1232,7 @@ namespace Telerik.WebAii.Controls.Html
 		{
 			// Uses the first rtIn element inside this node. Its class must contain rtIn, and it is
 			// treated as a span.
-			Find.ByAttributes("class=~rtIn").As<HtmlSpan>().InvokeEvent(ScriptEventType.MouseDown);
+			Find.ByAttributes("class=~rtIn").As<HtmlSpan>().InvokeEvent(ScriptEventType.OnMouseDown);
 		}
 
 		#endregion

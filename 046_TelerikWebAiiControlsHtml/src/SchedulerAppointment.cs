@@ -1,6 +1,4 @@
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Common;
-using ArtOfTest.WebAii.Common.Html;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using ArtOfTest.WebAii.ActionDialogs;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
