@@ -296,7 +296,7 @@ namespace ArtOfTest.Common.Design.UI
                     // This catch covers parse errors and exceptions from the descriptor's setter
                     // alike; both only set InError and trace.
                     InError = true;
-                    TraceInfo.TraceException(ex, "Unable to set property value");
+                    TraceInfo.Error.ReportException(ex, "Unable to set property value");
                 }
             }
         }
@@ -314,7 +314,7 @@ namespace ArtOfTest.Common.Design.UI
                 catch (Exception ex)
                 {
                     InError = true;
-                    TraceInfo.TraceException(ex, "Unable to set property value");
+                    TraceInfo.Error.ReportException(ex, "Unable to set property value");
                 }
             }
         }
@@ -331,7 +331,7 @@ namespace ArtOfTest.Common.Design.UI
             catch (Exception ex)
             {
                 InError = true;
-                TraceInfo.TraceException(ex, "Unable to set property value");
+                TraceInfo.Error.ReportException(ex, "Unable to set property value");
             }
         }
 
@@ -345,7 +345,7 @@ namespace ArtOfTest.Common.Design.UI
             catch (Exception ex)
             {
                 InError = true;
-                TraceInfo.TraceException(ex, "Unable to set property value");
+                TraceInfo.Error.ReportException(ex, "Unable to set property value");
             }
         }
         /// <summary>
