@@ -833,21 +833,6 @@ namespace ArtOfTest.WebAii.ObjectModel
 		}
 
 		/// <summary>
-		/// The element as an HTML control, or null when it can't be one.
-		/// </summary>
-		public ArtOfTest.WebAii.Controls.HtmlControls.HtmlControl GetControl()
-		{
-			try
-			{
-				return As<ArtOfTest.WebAii.Controls.HtmlControls.HtmlControl>();
-			}
-			catch (ArgumentException)
-			{
-				return null;
-			}
-		}
-
-		/// <summary>
 		/// Cast element to TControl if possible (using the element first, then its parent, etc. up to depth)
 		/// </summary>
 		/// <typeparam name="TControl"></typeparam>
