@@ -1,0 +1,49 @@
+namespace ArtOfTest.WebAii.Design.Properties
+{
+    using System.Drawing;
+
+    /// <summary>
+    /// The images of ArtOfTest.WebAii.Design that the design-time code reads (step results, translator group icons,
+    /// the data-binding editor, the browser intro page). The image files are not in the repository: each one is a
+    /// blank 16x16 placeholder, made once on first read.
+    /// </summary>
+    internal static class Resources
+    {
+        private static readonly System.Collections.Generic.Dictionary<string, Bitmap> images =
+            new System.Collections.Generic.Dictionary<string, Bitmap>();
+
+        private static Bitmap Placeholder(string name)
+        {
+            lock (images)
+            {
+                Bitmap image;
+                if (!images.TryGetValue(name, out image))
+                {
+                    image = new Bitmap(16, 16);
+                    images.Add(name, image);
+                }
+                return image;
+            }
+        }
+
+        internal static Bitmap BrowerIntro { get { return Placeholder("BrowerIntro"); } }
+
+        internal static Bitmap datadriveneditor { get { return Placeholder("datadriveneditor"); } }
+
+        internal static Bitmap Fail { get { return Placeholder("Fail"); } }
+
+        internal static Bitmap flash { get { return Placeholder("flash"); } }
+
+        internal static Bitmap IntrinsicQT { get { return Placeholder("IntrinsicQT"); } }
+
+        internal static Bitmap notRun_16 { get { return Placeholder("notRun_16"); } }
+
+        internal static Bitmap Pass { get { return Placeholder("Pass"); } }
+
+        internal static Bitmap testFailed_16 { get { return Placeholder("testFailed_16"); } }
+
+        internal static Bitmap testNotRun_16 { get { return Placeholder("testNotRun_16"); } }
+
+        internal static Bitmap testPassed_16 { get { return Placeholder("testPassed_16"); } }
+    }
+}
