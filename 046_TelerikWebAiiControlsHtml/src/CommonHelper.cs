@@ -14,7 +14,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         /// <param name="element"></param>
         /// <returns></returns>
-        public static HtmlControl GetControl(Element element)
+        public static HtmlControl GetControl(this Element element)
         {
             // Header and data cells share the HtmlTableCell wrapper. Element types not listed here
             // return null, so callers must check the result.
