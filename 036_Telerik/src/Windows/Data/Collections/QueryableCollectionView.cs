@@ -228,7 +228,9 @@ namespace Telerik.Windows.Data
             if (groupDescriptors.Count > 0)
             {
                 this.groups = new ReadOnlyCollection<object>(this.CreateGroups(result, groupDescriptors, 0, null));
-                this.rootGroup = new QueryableCollectionViewGroupRoot(this.groups.ToList());
+                this.rootGroup = new QueryableCollectionViewGroupRoot(
+                    this.groups.ToList(),
+                    groupDescriptors.Select(g => new QueryableCollectionViewGroupInfo(this.CreateKeyGetter(g.CreateGroupKeyExpression))).ToList());
             }
             return result;
         }

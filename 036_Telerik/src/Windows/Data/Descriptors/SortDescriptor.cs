@@ -298,15 +298,39 @@ namespace Telerik.Windows.Data
     }
 
     /// <summary>
+    /// A grouping level of a view: the key an item has at that level.
+    /// </summary>
+    public class QueryableCollectionViewGroupInfo
+    {
+        internal QueryableCollectionViewGroupInfo(Func<object, object> groupKeyFunction)
+        {
+            this.GroupKeyFunction = groupKeyFunction;
+        }
+
+        public Func<object, object> GroupKeyFunction { get; private set; }
+    }
+
+    /// <summary>
     /// The group above the top-level groups of a view: it has no key, header or footer, and is
     /// always expanded.
     /// </summary>
     public class QueryableCollectionViewGroupRoot : QueryableCollectionViewGroup
     {
         internal QueryableCollectionViewGroupRoot(IList<object> groups)
-            : base(null, groups)
+            : this(groups, new List<QueryableCollectionViewGroupInfo>())
         {
         }
+
+        internal QueryableCollectionViewGroupRoot(IList<object> groups, IList<QueryableCollectionViewGroupInfo> groupInfos)
+            : base(null, groups)
+        {
+            this.GroupInfos = new ReadOnlyCollection<QueryableCollectionViewGroupInfo>(groupInfos);
+        }
+
+        /// <summary>
+        /// How each level groups: one info per group descriptor, from the top level down.
+        /// </summary>
+        public ReadOnlyCollection<QueryableCollectionViewGroupInfo> GroupInfos { get; private set; }
 
         public override int Level
         {
