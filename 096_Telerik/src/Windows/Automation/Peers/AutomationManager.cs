@@ -11,6 +11,7 @@ namespace Telerik.Windows.Automation.Peers
     public enum AutomationMode
     {
         Disabled,
+        Off,
         Basic,
         Advanced,
         Enhanced,
