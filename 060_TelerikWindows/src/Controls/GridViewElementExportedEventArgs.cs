@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Telerik.Windows.Controls.GridView.Export;
 
 namespace Telerik.Windows.Controls
 {

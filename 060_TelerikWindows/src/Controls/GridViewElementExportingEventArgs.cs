@@ -2,7 +2,6 @@
 
 using System;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.GridView.Export;
 
 #endregion Namespaces imports
 

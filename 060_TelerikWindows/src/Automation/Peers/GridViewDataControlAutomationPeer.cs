@@ -20,6 +20,15 @@ namespace Telerik.Windows.Automation.Peers
 
         internal DataItemPeerCache CachedPeers { get; private set; }
 
+        /// <summary>
+        /// The peer of an item (kept for later), at its index in the grid's items.
+        /// </summary>
+        internal DataItemAutomationPeer GeneratePeerForDataItem(object item)
+        {
+            GridViewDataControl grid = this.OwnerGridViewDataControl;
+            return this.CachedPeers.GetOrCreate(item, grid != null ? grid.Items.IndexOf(item) : -1);
+        }
+
         protected GridViewDataControl OwnerGridViewDataControl
         {
             get { return this.Owner as GridViewDataControl; }

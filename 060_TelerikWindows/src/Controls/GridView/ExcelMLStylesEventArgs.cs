@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.GridView.Export;
 
 #endregion Namespaces imports
 

@@ -10,7 +10,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Telerik.Windows.Automation.Peers;
-using Telerik.Windows.Controls.GridView.Commands;
 using Telerik.Windows.Controls.Primitives;
 using Telerik.Windows.Data;
 using Telerik.Windows.Input;

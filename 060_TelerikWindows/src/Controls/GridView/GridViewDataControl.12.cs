@@ -11,9 +11,7 @@ using System.Windows.Threading;
 using Telerik.Windows.Controls.GridView.GridView;
 using Telerik.Windows.Data;
 using System.ComponentModel;
-using Telerik.Windows.Controls.GridView.Search;
 using Telerik.Windows.Controls.Data;
-using Telerik.Windows.Diagnostics;
 
 namespace Telerik.Windows.Controls.GridView
 {

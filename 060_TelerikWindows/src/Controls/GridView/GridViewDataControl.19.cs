@@ -13,7 +13,6 @@ using Telerik.Windows.Automation.Peers;
 using System.Windows.Automation.Peers;
 using Telerik.Windows.Controls.Data;
 using System.ComponentModel.DataAnnotations;
-using Telerik.Windows.Controls.GridView.Commands;
 using Telerik.Windows.Input;
 
 namespace Telerik.Windows.Controls.GridView

@@ -7,10 +7,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Telerik.Windows.Automation.Peers;
-using Telerik.Windows.Controls.Decorators;
-using Telerik.Windows.Controls.GridView.DragDrop;
-using Telerik.Windows.Controls.GridView.Layouting;
-using Telerik.Windows.Controls.GridView.Reorderings;
 using Telerik.Windows.Data;
 using Telerik.Windows.Input.Touch;
 

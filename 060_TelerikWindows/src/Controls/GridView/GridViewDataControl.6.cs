@@ -725,7 +725,7 @@ namespace Telerik.Windows.Controls.GridView
             if (this.cellToolTip != null)
             {
                 BindingOperations.ClearBinding(this.cellToolTip, ContentControl.ContentProperty);
-                this.cellToolTip.ClearValue(ToolTip.PlacementTargetProperty);
+                this.cellToolTip.ClearValue(System.Windows.Controls.ToolTip.PlacementTargetProperty);
                 this.cellToolTip = null;
             }
 

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Telerik.Windows.Controls.Primitives;
 using Telerik.Windows.Data;
-using Telerik.Windows.Controls.GridView.Helpers;
 using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls.Input;
 

@@ -20,5 +20,14 @@ namespace Telerik.Windows.Controls.TreeListView
     /// </summary>
     public partial class TreeListViewRow : GridViewRow
     {
+        /// <summary>
+        /// The item whose child the row's item is (none for a root item).
+        /// </summary>
+        public object ParentItem { get; internal set; }
+
+        /// <summary>
+        /// The view of the parent's children that holds the row's item (none for a root item).
+        /// </summary>
+        public System.Collections.IEnumerable ParentView { get; internal set; }
     }
 }

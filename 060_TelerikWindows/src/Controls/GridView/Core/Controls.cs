@@ -45,13 +45,6 @@ namespace Telerik.Windows.Controls.GridView
     }
 
     /// <summary>
-    /// Shows the display value that a lookup column finds for a cell's value.
-    /// </summary>
-    public partial class LookupElement : Control
-    {
-    }
-
-    /// <summary>
     /// A merged column header and the columns it spans.
     /// </summary>
     internal partial class CommonColumnHeaderInfo : IColumnElement, IExportableElement

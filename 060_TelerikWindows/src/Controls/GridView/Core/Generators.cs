@@ -331,6 +331,19 @@ namespace Telerik.Windows.Controls.GridView
             this.OnItemsChanged(new ItemsChangedEventArgs(NotifyCollectionChangedAction.Reset, new GeneratorPosition(-1, 0), 0, 0));
         }
 
+        bool IContainerGeneratorInternal.ContainersAreGenerated
+        {
+            get { return this.containerByItem.Count > 0 || this.ItemsAreRealizedFlat; }
+        }
+
+        /// <summary>
+        /// The flat generator keeps its containers by row item.
+        /// </summary>
+        protected virtual bool ItemsAreRealizedFlat
+        {
+            get { return false; }
+        }
+
         void IContainerGeneratorInternal.ChangeAlternationCount()
         {
             foreach (var pair in this.itemByContainer.ToList())
@@ -502,6 +515,11 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         internal Dictionary<object, IVirtualizedContainer> RealizedContainers { get; private set; }
+
+        protected override bool ItemsAreRealizedFlat
+        {
+            get { return this.RealizedContainers.Count > 0; }
+        }
 
         public override DependencyObject ContainerFromItem(object item)
         {

@@ -177,6 +177,11 @@ namespace Telerik.Windows.Controls.GridView
         void Refresh();
 
         void ChangeAlternationCount();
+
+        /// <summary>
+        /// Whether the generator holds any containers.
+        /// </summary>
+        bool ContainersAreGenerated { get; }
     }
 }
 

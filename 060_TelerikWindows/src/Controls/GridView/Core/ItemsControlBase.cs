@@ -42,6 +42,25 @@ namespace Telerik.Windows.Controls.GridView
     /// </summary>
     public abstract partial class GridViewBaseVirtualizingPanel : VirtualizingPanel
     {
+        /// <summary>
+        /// The items control whose containers the panel holds.
+        /// </summary>
+        internal BaseItemsControl ItemsControl
+        {
+            get
+            {
+                var owner = this.TemplatedParent as BaseItemsControl;
+                DependencyObject parent = this;
+                while (owner == null && parent != null)
+                {
+                    parent = System.Windows.Media.VisualTreeHelper.GetParent(parent);
+                    owner = parent as BaseItemsControl;
+                }
+
+                return owner;
+            }
+        }
+
         internal void RemoveInternalChild(UIElement child)
         {
             this.RemoveInternalChildRange(this.InternalChildren.IndexOf(child), 1);

@@ -278,7 +278,7 @@ namespace Telerik.Windows.Controls.GridView
     /// <summary>
     /// A column of check boxes that select their rows.
     /// </summary>
-    public class GridViewSelectColumn : GridViewColumn
+    public partial class GridViewSelectColumn : GridViewColumn
     {
         public override FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
         {
