@@ -1,0 +1,41 @@
+using System;
+using System.Security.Cryptography;
+using Telerik.Licensing;
+using Xunit;
+
+namespace ArtOfTest.WebAii.Design.Tests
+{
+    /// <summary>
+    /// The user settings keep the passwords of connected services encrypted for the current user.
+    /// </summary>
+    public class LicenseManagerTests
+    {
+        [Fact]
+        public void Password_EncryptedForTheUser_DecryptsBack()
+        {
+            string encrypted = LicenseManager.EncryptString("s3cret!");
+
+            Assert.NotEqual("s3cret!", encrypted);
+            Assert.Equal("s3cret!", LicenseManager.DecryptString(encrypted));
+        }
+
+        [Theory]
+        [InlineData(null)]
+        [InlineData("")]
+        public void NoPassword_IsKeptAsIs(string text)
+        {
+            Assert.Equal(text, LicenseManager.EncryptString(text));
+            Assert.Equal(text, LicenseManager.DecryptString(text));
+        }
+
+        [Fact]
+        public void TamperedOrForeignText_IsRefused()
+        {
+            byte[] encrypted = Convert.FromBase64String(LicenseManager.EncryptString("s3cret!"));
+            encrypted[encrypted.Length - 1] ^= 0xFF;
+
+            Assert.ThrowsAny<CryptographicException>(() => LicenseManager.DecryptString(Convert.ToBase64String(encrypted)));
+            Assert.Throws<FormatException>(() => LicenseManager.DecryptString("not base64!"));
+        }
+    }
+}
