@@ -16,7 +16,7 @@ namespace Telerik.Windows.Documents.RichTextBoxCommands
 
         public ICommand Command { get; private set; }
 
-        public object CommandParameter { get; set; }
+        public object CommandParameter { get; private set; }
 
         public bool Cancel { get; set; }
     }
