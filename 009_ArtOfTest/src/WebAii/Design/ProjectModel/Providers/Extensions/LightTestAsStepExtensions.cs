@@ -60,7 +60,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions
         /// <param name="testPath"></param>
         /// <param name="stepId"></param>
         /// <param name="newOrder"></param>
-        public static void UpdateTestAsStepReferencesStepOrder(string testPath, Guid stepId, int newOrder)
+        public static void UpdateTestAsStepReferencesStepOrder(this string testPath, Guid stepId, int newOrder)
         {
             // The getter resolves a provider on every access; a null result means no project is
             // loaded, so there is nothing to update.
