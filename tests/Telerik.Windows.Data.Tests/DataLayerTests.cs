@@ -153,6 +153,53 @@ namespace Telerik.Windows.Data.Tests
         }
     }
 
+    public class DataItemCollectionTests
+    {
+        // A control's items keep its filters and sorts when it is given a new source.
+        [Fact]
+        public void DescriptorsCarryOverToEachNewSource()
+        {
+            var items = new DataItemCollection();
+            items.FilterDescriptors.Add(new FilterDescriptor("Age", FilterOperator.IsGreaterThan, 26));
+            items.SortDescriptors.Add(new SortDescriptor { Member = "Name" });
+
+            items.SetItemsSource(new List<Person> { new Person { Name = "Zoe", Age = 50 }, new Person { Name = "Al", Age = 20 }, new Person { Name = "Bo", Age = 30 } });
+            Assert.Equal(new[] { "Bo", "Zoe" }, items.Cast<Person>().Select(p => p.Name));
+
+            items.SetItemsSource(new List<Person> { new Person { Name = "Cy", Age = 40 }, new Person { Name = "Ann", Age = 60 } });
+            Assert.Equal(new[] { "Ann", "Cy" }, items.Cast<Person>().Select(p => p.Name));
+        }
+
+        [Fact]
+        public void CancelledNewItemLeavesTheSource()
+        {
+            var source = new List<Person> { new Person { Name = "Al" } };
+            var items = new DataItemCollection();
+            items.SetItemsSource(source);
+
+            var added = (Person)items.AddNew();
+            Assert.True(items.IsAddingNew);
+            Assert.Same(added, source[1]);
+
+            items.CancelNew();
+            Assert.False(items.IsAddingNew);
+            Assert.Single(source);
+        }
+
+        [Fact]
+        public void CurrencyStaysWithinTheItems()
+        {
+            var items = new DataItemCollection();
+            items.SetItemsSource(new List<Person> { new Person { Name = "Al" }, new Person { Name = "Bo" } });
+
+            Assert.True(items.IsCurrentBeforeFirst);
+            Assert.True(items.MoveCurrentToLast());
+            Assert.Equal("Bo", ((Person)items.CurrentItem).Name);
+            Assert.False(items.MoveCurrentToNext());
+            Assert.True(items.IsCurrentAfterLast);
+        }
+    }
+
     public class ExpressionBuilderTests
     {
         [Fact]
