@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Telerik.Windows.Documents.Model.BibliographicReferences;
 using Telerik.Windows.Documents.Model.Fields.CodeExpressions;
 
 namespace Telerik.Windows.Documents.Model
@@ -12,6 +13,8 @@ namespace Telerik.Windows.Documents.Model
 	{
 		private static readonly Dictionary<string, Func<CodeBasedField>> FieldCreators = new Dictionary<string, Func<CodeBasedField>>(StringComparer.OrdinalIgnoreCase)
 		{
+			{ BibliographyField.FieldType, () => new BibliographyField() },
+			{ CitationField.FieldType, () => new CitationField() },
 			{ DateField.FieldType, () => new DateField() },
 			{ DocumentVariableField.FieldType, () => new DocumentVariableField() },
 			{ HyperlinkField.FieldType, () => new HyperlinkField() },
