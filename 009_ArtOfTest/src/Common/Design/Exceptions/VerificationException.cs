@@ -113,7 +113,7 @@ namespace ArtOfTest.Common.Design.Exceptions
         {
             StringBuilder sb = new StringBuilder();
             // Sentence.CreateNew may return null, and then the message is empty.
-            Sentence sentence = Sentence.CreateNew(descriptor, ignoreAttributeFlags: false, isExecutionContext: isExecutionContext);
+            Sentence sentence = Sentence.CreateNew(descriptor, throwOnError: false, isExecutionContext: isExecutionContext);
 
             if (sentence != null)
             {
