@@ -4,6 +4,8 @@ using System.Text;
 using System.Resources;
 using System.Windows.Forms;
 using System.IO;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Logging;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {
@@ -67,7 +69,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             }
             catch (Exception ex)
             {
-                Utils.LogError(ComponentType.ProjectModel, "TryGetType", ex.ToString());
+                LogProvider.LogError("ProjectModel", "TryGetType", ex.ToString());
             }
             #endregion First try to find it in the cache
 
