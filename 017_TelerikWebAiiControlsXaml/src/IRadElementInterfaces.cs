@@ -114,4 +114,32 @@ namespace Telerik.WebAii.Controls.Xaml
     public interface ITreeViewPanel : IFrameworkElement, ITargetElement
     {
     }
+
+    /// <summary>
+    /// A RadCallout: a content control drawn as a callout shape.
+    /// </summary>
+    public interface IRadCallout : IContentControl, IControl, IFrameworkElement, ITargetElement
+    {
+    }
+
+    /// <summary>
+    /// A RadSyntaxEditor: a code editor control.
+    /// </summary>
+    public interface IRadSyntaxEditor : IControl, IFrameworkElement, ITargetElement
+    {
+    }
+
+    /// <summary>
+    /// A RadVirtualGrid: a grid that creates its cells on demand.
+    /// </summary>
+    public interface IRadVirtualGrid : IControl, IFrameworkElement, ITargetElement
+    {
+    }
+
+    /// <summary>
+    /// A RadVirtualKeyboard: an on-screen keyboard.
+    /// </summary>
+    public interface IRadVirtualKeyboard : IControl, IFrameworkElement, ITargetElement
+    {
+    }
 }

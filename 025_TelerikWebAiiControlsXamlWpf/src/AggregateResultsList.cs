@@ -6,12 +6,14 @@ using ArtOfTest.WebAii;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Control = ArtOfTest.WebAii.Controls.Xaml.Wpf.Control;
 using Telerik.WebAii.Controls.Xaml.GridView.GroupRow;
+using StackPanel = ArtOfTest.WebAii.Controls.Xaml.Wpf.StackPanel;
+using ContentPresenter = ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentPresenter;
+using ItemsControl = ArtOfTest.WebAii.Controls.Xaml.Wpf.ItemsControl;
+using ItemsPresenter = ArtOfTest.WebAii.Controls.Xaml.Wpf.ItemsPresenter;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

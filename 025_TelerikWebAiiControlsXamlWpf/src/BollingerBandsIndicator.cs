@@ -4,6 +4,8 @@ using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using Telerik.WebAii.Controls.Xaml;
 using System.Collections.Generic;
+using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+using Point = ArtOfTest.WebAii.Controls.Xaml.Wpf.Point;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

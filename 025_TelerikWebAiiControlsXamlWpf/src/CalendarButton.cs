@@ -3,12 +3,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using ArtOfTest.WebAii.Controls.HtmlControls;
 	using Telerik.WebAii.Controls.Xaml;
 	using ArtOfTest.WebAii.Silverlight;
-	using ArtOfTest.WebAii.Silverlight.Charting;
 	using ArtOfTest.WebAii.Silverlight.UI;
-	using ArtOfTest.WebAii.Silverlight.UI.Html;
 	using ArtOfTest.WebAii.Core;
 	using ArtOfTest.WebAii.Exceptions;
-	using ArtOfTest.WebAii.Extensions.System;
     using System;
     using System.Collections.Generic;
     using Wpf = ArtOfTest.WebAii.Controls.Xaml.Wpf;

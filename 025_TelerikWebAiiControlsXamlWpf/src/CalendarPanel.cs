@@ -2,12 +2,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 {
 	using ArtOfTest.WebAii.Controls.HtmlControls;
 	using ArtOfTest.WebAii.Silverlight;
-	using ArtOfTest.WebAii.Silverlight.Charting;
 	using ArtOfTest.WebAii.Silverlight.UI;
-	using ArtOfTest.WebAii.Silverlight.UI.Html;
 	using ArtOfTest.WebAii.Core;
 	using ArtOfTest.WebAii.Exceptions;
-	using ArtOfTest.WebAii.Extensions.System;
     using Telerik.WebAii.Controls.Xaml;
     using System.Drawing;
     using System;

@@ -2,6 +2,9 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using Telerik.WebAii.Controls.Xaml;
+using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+using Path = ArtOfTest.WebAii.Controls.Xaml.Wpf.Path;
+using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

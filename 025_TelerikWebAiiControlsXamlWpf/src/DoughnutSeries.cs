@@ -6,6 +6,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
+    using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+    using Path = ArtOfTest.WebAii.Controls.Xaml.Wpf.Path;
+    using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 
 	/// <summary>
 	/// Wraps one slice Path of a pie or doughnut series and exposes its geometry, fill, stroke and

@@ -2,6 +2,7 @@ using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Telerik.WebAii.Controls.Xaml.GridView.GroupRow;
+using ContentControl = ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentControl;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -1,7 +1,6 @@
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using System;
@@ -191,7 +190,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // Text from a "HighlightTextBlock" wins when one exists, so highlighted search
                 // text is read from it; otherwise the base text is used.
-                FrameworkElement f = this.FindElementByType("HighlightTextBlock");
+                FrameworkElement f = ArtOfTest.WebAii.Controls.Xaml.XamlControlHelper.FindElementByType(this, "HighlightTextBlock");
 
                 if (f != null)
                 {

@@ -9,6 +9,10 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Control = ArtOfTest.WebAii.Controls.Xaml.Wpf.Control;
 using System.Linq;
+using StackPanel = ArtOfTest.WebAii.Controls.Xaml.Wpf.StackPanel;
+using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
+using Grid = ArtOfTest.WebAii.Controls.Xaml.Wpf.Grid;
+using ToggleButton = ArtOfTest.WebAii.Controls.Xaml.Wpf.ToggleButton;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

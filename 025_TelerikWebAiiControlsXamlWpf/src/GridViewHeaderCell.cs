@@ -127,10 +127,10 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
 			switch (thumbName)
 			{
-				case HeaderCellThumbName.LeftHeaderGripper:
+				case HeaderCellThumbName.LeftThumb:
 					this.User.DragTo(currentHeaderCell.LeftHeaderGripper);
 					break;
-				case HeaderCellThumbName.RightHeaderGripper:
+				case HeaderCellThumbName.RightThumb:
 					this.User.DragTo(currentHeaderCell.RightHeaderGripper);
 					break;
 				default:

@@ -6,6 +6,7 @@ using System.Drawing;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using System.Linq;
+using Point = System.Drawing.Point;
 using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf

@@ -6,6 +6,9 @@ using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
+using Grid = ArtOfTest.WebAii.Controls.Xaml.Wpf.Grid;
+using ToggleButton = ArtOfTest.WebAii.Controls.Xaml.Wpf.ToggleButton;
 using Control = ArtOfTest.WebAii.Controls.Xaml.Wpf.Control;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf

@@ -3,7 +3,6 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using System.Collections.Generic;
 	using System.Linq;
 	using ArtOfTest.WebAii.Silverlight;
-	using ArtOfTest.WebAii.Silverlight.Charting;
 	using Wpf = ArtOfTest.WebAii.Controls.Xaml.Wpf;
 
 	#region HeatMapLabel Elements

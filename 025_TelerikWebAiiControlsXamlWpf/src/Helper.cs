@@ -32,7 +32,10 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             // The tag is derived from the wrapper type, so T must be a type the framework can map
             // to a tag.
-            string xamlTag = ArtOfTest.WebAii.Silverlight.FrameworkElement.GetTagNameFromType(typeof(T));
+            // (FrameworkElement.GetTagNameFromType, which gives the same, is internal to ArtOfTest.WebAii: the tag is the
+            // type's XamlTag, or its type name where it names none.)
+            string xamlTag = ((ArtOfTest.WebAii.Silverlight.FrameworkElement)Activator.CreateInstance(typeof(T))).XamlTag;
+            if (string.IsNullOrEmpty(xamlTag)) { xamlTag = typeof(T).Name; }
             // Only direct children of the canvas are matched, and the tag comparison ignores case.
             return owner.Children
                     .Where(p => p.XamlTag.Equals(xamlTag, StringComparison.OrdinalIgnoreCase))

@@ -1,10 +1,8 @@
 using ArtOfTest.WebAii.Silverlight;
-using Telerik.WebAii.Controls.Xaml.Wpf.Common.TelerikDynamicClasses;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {
     using Telerik.WebAii.Controls.Xaml.Wpf;
-    using Telerik.WebAii.Controls.Xaml.Wpf.Common;
     using ArtOfTest.WebAii.Controls.Xaml.Wpf;
     using ArtOfTest.WebAii.Controls.Xaml;
 

@@ -4,6 +4,8 @@ using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using Telerik.WebAii.Controls.Xaml;
 using System.Collections.Generic;
+using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
+using Control = ArtOfTest.WebAii.Controls.Xaml.Wpf.Control;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -3,6 +3,7 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using Telerik.WebAii.Controls.Xaml;
+using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -6,6 +6,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
+    using Path = ArtOfTest.WebAii.Controls.Xaml.Wpf.Path;
 	
 	/// <summary>
 	/// Wraps a pie series; each Path found under it is wrapped as one slice, the same way the

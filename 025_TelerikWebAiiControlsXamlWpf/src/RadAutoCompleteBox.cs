@@ -6,7 +6,6 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using ArtOfTest.WebAii.Controls.HtmlControls;
 	using ArtOfTest.WebAii.Controls.Xaml;
 	using ArtOfTest.WebAii.Core;
-	using ArtOfTest.WebAii.Find;
 	using ArtOfTest.WebAii.Silverlight;
 	using ArtOfTest.WebAii.Silverlight.UI;
 	using Telerik.WebAii.Controls.Xaml;

@@ -3,7 +3,6 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using System;
 	using ArtOfTest.WebAii.Controls.HtmlControls;
 	using ArtOfTest.WebAii.Core;
-	using ArtOfTest.WebAii.Find;
 	using ArtOfTest.WebAii.Silverlight;
 	using ArtOfTest.WebAii.Silverlight.UI;
 

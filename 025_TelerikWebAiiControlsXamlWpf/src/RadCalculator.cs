@@ -3,7 +3,6 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using System;
 	using ArtOfTest.WebAii.Controls.HtmlControls;
 	using ArtOfTest.WebAii.Core;
-	using ArtOfTest.WebAii.Find;
 	using ArtOfTest.WebAii.Silverlight;
 	using ArtOfTest.WebAii.Silverlight.UI;
 	using Wpf = ArtOfTest.WebAii.Controls.Xaml.Wpf;
@@ -294,43 +293,43 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 			{
 				#region Inputs
 
-				case CalculatorOperation.Input0:
+				case CalculatorOperation.Input_0:
 					button = this.Input0Button;
 					break;
 
-				case CalculatorOperation.Input1:
+				case CalculatorOperation.Input_1:
 					button = this.Input1Button;
 					break;
 
-				case CalculatorOperation.Input2:
+				case CalculatorOperation.Input_2:
 					button = this.Input2Button;
 					break;
 
-				case CalculatorOperation.Input3:
+				case CalculatorOperation.Input_3:
 					button = this.Input3Button;
 					break;
 
-				case CalculatorOperation.Input4:
+				case CalculatorOperation.Input_4:
 					button = this.Input4Button;
 					break;
 
-				case CalculatorOperation.Input5:
+				case CalculatorOperation.Input_5:
 					button = this.Input5Button;
 					break;
 
-				case CalculatorOperation.Input6:
+				case CalculatorOperation.Input_6:
 					button = this.Input6Button;
 					break;
 
-				case CalculatorOperation.Input7:
+				case CalculatorOperation.Input_7:
 					button = this.Input7Button;
 					break;
 
-				case CalculatorOperation.Input8:
+				case CalculatorOperation.Input_8:
 					button = this.Input8Button;
 					break;
 
-				case CalculatorOperation.Input9:
+				case CalculatorOperation.Input_9:
 					button = this.Input9Button;
 					break;
 

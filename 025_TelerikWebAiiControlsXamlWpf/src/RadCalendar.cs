@@ -4,6 +4,7 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 using Rectangle = ArtOfTest.WebAii.Silverlight.UI.Rectangle;
 using Control = ArtOfTest.WebAii.Controls.Xaml.Wpf.Control;
 using StackPanel = ArtOfTest.WebAii.Controls.Xaml.Wpf.StackPanel;

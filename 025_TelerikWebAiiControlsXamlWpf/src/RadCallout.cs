@@ -2,8 +2,6 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 {
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Controls.Xaml.Wpf;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.TestTemplates;
 

@@ -7,6 +7,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
+    using Size = ArtOfTest.WebAii.Controls.Xaml.Wpf.Size;
 
 	/// <summary>
 	/// Wraps the cartesian chart and exposes its series, indicators, axes, annotations, labels,

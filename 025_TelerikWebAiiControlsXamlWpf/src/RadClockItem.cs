@@ -4,6 +4,9 @@ using ArtOfTest.WebAii.Core;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
+using ContentControl = ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentControl;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -7,6 +7,7 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
+using Point = System.Drawing.Point;
 using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 using Popup = ArtOfTest.WebAii.Controls.Xaml.Wpf.Popup;
 using TextBox = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBox;

@@ -5,6 +5,8 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Control = ArtOfTest.WebAii.Controls.Xaml.Wpf.Control;
+using Popup = ArtOfTest.WebAii.Controls.Xaml.Wpf.Popup;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Controls.Xaml;
 
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Popups;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -8,6 +8,7 @@ using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Control = ArtOfTest.WebAii.Controls.Xaml.Wpf.Control;
 using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 using Point = System.Drawing.Point;
 namespace Telerik.WebAii.Controls.Xaml.Wpf

@@ -2,7 +2,6 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Popups;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -4,10 +4,8 @@ using System.Linq;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Win32;
-using DataControl = ArtOfTest.WebAii.Controls.Xaml.DataControl;
 using Telerik.WebAii.Controls.Xaml.GridView.GroupPanel;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf

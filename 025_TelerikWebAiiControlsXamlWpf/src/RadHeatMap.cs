@@ -2,9 +2,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 {
 	using ArtOfTest.WebAii.Controls.HtmlControls;
 	using ArtOfTest.WebAii.Core;
-	using ArtOfTest.WebAii.Find;
 	using ArtOfTest.WebAii.Silverlight;
-	using ArtOfTest.WebAii.Silverlight.Charting;
 	using ArtOfTest.WebAii.Silverlight.UI;
 
 	#region RadHeatMap Element

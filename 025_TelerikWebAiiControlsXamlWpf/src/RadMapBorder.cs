@@ -2,6 +2,8 @@ using ArtOfTest.WebAii.Silverlight.UI;
 using WpfBorder = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using System.Collections.Generic;
+using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf {
     /// <summary>

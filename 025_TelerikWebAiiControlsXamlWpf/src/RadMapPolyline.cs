@@ -1,5 +1,9 @@
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+using Point = ArtOfTest.WebAii.Controls.Xaml.Wpf.Point;
+using Polyline = ArtOfTest.WebAii.Controls.Xaml.Wpf.Polyline;
+using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf {
     /// <summary>

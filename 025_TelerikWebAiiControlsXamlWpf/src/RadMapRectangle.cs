@@ -1,5 +1,8 @@
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+using Rectangle = ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle;
+using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf {
     /// <summary>

@@ -2,6 +2,7 @@ using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Controls.Xaml;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -4,6 +4,11 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using ArtOfTest.WebAii.Silverlight;
 	using ArtOfTest.WebAii.Silverlight.UI;
 	using Telerik.WebAii.Controls.Xaml;
+	using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
+	using Grid = ArtOfTest.WebAii.Controls.Xaml.Wpf.Grid;
+	using Rectangle = ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle;
+	using ContentControl = ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentControl;
+	using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 
 	/// <summary>
 	///<inheritdoc/>

@@ -4,6 +4,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using ArtOfTest.WebAii.Silverlight;
 	using ArtOfTest.WebAii.Silverlight.UI;
 	using Telerik.WebAii.Controls.Xaml;
+	using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
+	using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
+	using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 
 	/// <summary>
 	///<inheritdoc/>

@@ -5,6 +5,7 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Selector = ArtOfTest.WebAii.Controls.Xaml.Wpf.Selector;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

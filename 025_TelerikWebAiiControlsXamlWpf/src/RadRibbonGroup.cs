@@ -6,6 +6,9 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Grid = ArtOfTest.WebAii.Controls.Xaml.Wpf.Grid;
+using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
+using ItemsControl = ArtOfTest.WebAii.Controls.Xaml.Wpf.ItemsControl;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -4,6 +4,10 @@ using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
+using Popup = ArtOfTest.WebAii.Controls.Xaml.Wpf.Popup;
+using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
+using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

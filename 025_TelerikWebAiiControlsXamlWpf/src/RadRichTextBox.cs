@@ -6,6 +6,7 @@ using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml.Documents;
+using Point = System.Drawing.Point;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -6,6 +6,7 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.Common;
 using System.Drawing;
 using ArtOfTest.WebAii;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {
@@ -230,11 +231,11 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 case OffsetReference.BottomCenter:
                     Y -= OFFSET;
                     break;
-                case OffsetReference.BottomLeft:
+                case OffsetReference.BottomLeftCorner:
                     X += OFFSET;
                     Y -= OFFSET;
                     break;
-                case OffsetReference.BottomRight:
+                case OffsetReference.BottomRightCorner:
                     X -= OFFSET;
                     Y -= OFFSET;
                     break;
@@ -247,11 +248,11 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 case OffsetReference.TopCenter:
                     Y += OFFSET;
                     break;
-                case OffsetReference.TopLeft:
+                case OffsetReference.TopLeftCorner:
                     X += OFFSET;
                     Y += OFFSET;
                     break;
-                case OffsetReference.TopRight:
+                case OffsetReference.TopRightCorner:
                     X -= OFFSET;
                     Y += OFFSET;
                     break;
@@ -289,22 +290,22 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
         public void ResizeUpLeft(int offsetByX, int offsetByY)
         {
-            this.Resize(OffsetReference.TopLeft, offsetByX, offsetByY);
+            this.Resize(OffsetReference.TopLeftCorner, offsetByX, offsetByY);
         }
 
         public void ResizeUpRight(int offsetByX, int offsetByY)
         {
-            this.Resize(OffsetReference.TopRight, offsetByX, offsetByY);
+            this.Resize(OffsetReference.TopRightCorner, offsetByX, offsetByY);
         }
 
         public void ResizeDownLeft(int offsetByX, int offsetByY)
         {
-            this.Resize(OffsetReference.BottomLeft, offsetByX, offsetByY);
+            this.Resize(OffsetReference.BottomLeftCorner, offsetByX, offsetByY);
         }
 
         public void ResizeDownRight(int offsetByX, int offsetByY)
         {
-            this.Resize(OffsetReference.BottomRight, offsetByX, offsetByY);
+            this.Resize(OffsetReference.BottomRightCorner, offsetByX, offsetByY);
         }
 
         /// <summary>
@@ -348,13 +349,13 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                     resizeThumb.User.DragTo(offsetByX, offsetByY, 0, 0, OffsetReference.RightCenter);
                     break;
                 case "SE":
-                    resizeThumb.User.DragTo(offsetByX, offsetByY, 0, 0, OffsetReference.BottomRight);
+                    resizeThumb.User.DragTo(offsetByX, offsetByY, 0, 0, OffsetReference.BottomRightCorner);
                     break;
                 case "SW":
-                    resizeThumb.User.DragTo(offsetByX, offsetByY, 3, -1, OffsetReference.BottomLeft);
+                    resizeThumb.User.DragTo(offsetByX, offsetByY, 3, -1, OffsetReference.BottomLeftCorner);
                     break;
                 case "NW":
-                    resizeThumb.User.DragTo(offsetByX, offsetByY, 3, 1, OffsetReference.TopLeft);
+                    resizeThumb.User.DragTo(offsetByX, offsetByY, 3, 1, OffsetReference.TopLeftCorner);
                     break;
                 default:
                     resizeThumb.User.DragTo(offsetByX, offsetByY);

@@ -2,17 +2,15 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 {
     using ArtOfTest.WebAii.Controls.Xaml.Wpf;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.WpfControls;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
-    using mshtml;
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Automation;
     using Telerik.WebAii;
     using Telerik.WebAii.Controls;
     using Telerik.WebAii.Controls.Xaml;
+    using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
 
 
     public class RadPieChart : ArtOfTest.WebAii.Controls.Xaml.Wpf.Control

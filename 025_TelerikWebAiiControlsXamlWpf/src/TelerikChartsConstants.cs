@@ -1,5 +1,4 @@
 using ArtOfTest.WebAii.Silverlight;
-using Telerik.WebAii.Controls.Xaml.Wpf.Common.TelerikDynamicClasses;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

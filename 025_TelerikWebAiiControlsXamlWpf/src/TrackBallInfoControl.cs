@@ -6,6 +6,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
+    using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
 	
 	/// <summary>
 	/// Wraps the trackball info box so tests can check its size, its position on the hosting canvas

@@ -6,6 +6,7 @@ using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using ToggleButton = ArtOfTest.WebAii.Controls.Xaml.Wpf.ToggleButton;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

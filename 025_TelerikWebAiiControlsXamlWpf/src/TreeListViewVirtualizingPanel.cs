@@ -5,6 +5,7 @@ using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Panel = ArtOfTest.WebAii.Controls.Xaml.Wpf.Panel;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

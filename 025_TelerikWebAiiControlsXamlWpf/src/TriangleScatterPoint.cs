@@ -2,6 +2,8 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using Telerik.WebAii.Controls.Xaml;
+using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+using Polygon = ArtOfTest.WebAii.Controls.Xaml.Wpf.Polygon;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

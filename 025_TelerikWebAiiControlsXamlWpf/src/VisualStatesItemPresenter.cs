@@ -3,16 +3,10 @@ using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Controls;
-using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Silverlight.UI.Charting;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Controls.Xaml.Telerik;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common;
 using ArtOfTest.Common.UnitTesting;
-using ArtOfTest.WebAii.Silverlight.Input;
-using ArtOfTest.WebAii.Silverlight.UI.Media;
-using ArtOfTest.WebAii.Win32.Input;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -6,6 +6,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
     using ArtOfTest.WebAii.Silverlight.UI;
     using System.Collections.Generic;
     using System.Drawing;
+    using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
     
     
     /// <summary>

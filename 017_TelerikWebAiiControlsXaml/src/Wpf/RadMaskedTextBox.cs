@@ -4,6 +4,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Silverlight;
     using System.Drawing;
+    using Point = System.Drawing.Point;
+    using Rectangle = System.Drawing.Rectangle;
     
     
     /// <summary>

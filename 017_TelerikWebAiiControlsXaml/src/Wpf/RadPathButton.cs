@@ -4,8 +4,6 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Silverlight;
 
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

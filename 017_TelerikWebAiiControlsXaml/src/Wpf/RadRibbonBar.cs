@@ -50,7 +50,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 if (titleAligner != null)
                 {
                     // The first QuickAccessToolBar under TitleAligner is used.
-                    return titleAligner.Find.ByType<QuickAccessToolBar>();
+                    return titleAligner.Find.ByType<RibbonBar.QuickAccessToolBar>();
                 }
 
                 return null;
@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return Find.ByName<RadRibbonDropDownButton>("ApplicationButton");
+                return Find.ByName<RibbonBar.RadRibbonDropDownButton>("ApplicationButton");
             }
         }
 
@@ -189,7 +189,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                                 // children are checked.
                                 if ("radribbongroup".Equals(child.XamlTag))
                                 {
-                                    groups.Add(child.CastAs<RadRibbonGroup>());
+                                    groups.Add(child.CastAs<RibbonBar.RadRibbonGroup>());
                                 }
                             }
                         }

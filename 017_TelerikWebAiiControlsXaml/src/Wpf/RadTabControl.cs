@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.Input;
 using System.Drawing;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Controls;

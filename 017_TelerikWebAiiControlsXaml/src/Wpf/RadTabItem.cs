@@ -1,7 +1,6 @@
 using System;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.Input;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Controls.Xaml;
 using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;

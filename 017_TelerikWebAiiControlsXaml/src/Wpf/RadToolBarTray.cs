@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.Input;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Controls.Xaml;
 using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;

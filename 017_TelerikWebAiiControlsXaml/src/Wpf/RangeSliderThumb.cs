@@ -1,7 +1,5 @@
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

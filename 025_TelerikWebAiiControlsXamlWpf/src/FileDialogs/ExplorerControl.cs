@@ -3,7 +3,6 @@ using System.Linq;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using ArtOfTest.WebAii.Silverlight;
-using Telerik.WebAii.Controls.Xaml.Wpf.Common.TelerikDynamicClasses;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf.FileDialogs
 {

@@ -1,8 +1,6 @@
 using System.Linq;
 
-using Telerik.WebAii.Controls.Xaml.Wpf.Common;
 
-using Telerik.WebAii.Controls.Xaml.Wpf.Common.TelerikDynamicClasses;
 
 using ArtOfTest.WebAii.Core;
 

@@ -1,5 +1,4 @@
 using ArtOfTest.WebAii.Silverlight;
-using Telerik.WebAii.Controls.Xaml.Wpf.Common.TelerikDynamicClasses;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf.FileDialogs
 {
@@ -7,7 +6,6 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf.FileDialogs
 
    using Telerik.WebAii.Controls.Xaml.Wpf;
 
-    using Telerik.WebAii.Controls.Xaml.Wpf.Common;
 
     using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 

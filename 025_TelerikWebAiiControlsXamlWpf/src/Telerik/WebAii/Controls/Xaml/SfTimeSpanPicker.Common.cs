@@ -1,6 +1,5 @@
 namespace Telerik.WebAii.Controls.Xaml
 {
-	using ArtOfTest.WebAii.Common;
 
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Controls.Xaml;

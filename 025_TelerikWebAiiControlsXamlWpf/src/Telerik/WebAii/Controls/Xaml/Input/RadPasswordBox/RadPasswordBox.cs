@@ -4,6 +4,7 @@ namespace Telerik.WebAii.Controls.Xaml.Input.RadPasswordBox
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
     using System.Runtime.CompilerServices;
+    using Telerik.WebAii.Controls.Xaml.Wpf;
 
     /// <summary>
     /// Wrapper over a password box that reaches its show-password button and the inner watermark
