@@ -8,9 +8,10 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight;
 using SilverlightDesigner = ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
 
-namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
+namespace ArtOfTest.WebAii.Design.Extensibility
 {
     /// <summary>
     /// Base class for action translators of XAML elements.
