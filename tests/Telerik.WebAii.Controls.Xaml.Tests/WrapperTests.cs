@@ -1,0 +1,74 @@
+using System;
+using System.Reflection;
+using ArtOfTest.Common.Win32;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Wpf;
+using Telerik.WebAii.Controls.Xaml.Documents;
+using Xunit;
+using Wpf = Telerik.WebAii.Controls.Xaml.Wpf;
+
+namespace Telerik.WebAii.Controls.Xaml.Tests
+{
+    /// <summary>
+    /// The XAML control wrappers: a wrapper object's real-type name and the counts it keeps, and a
+    /// WPF wrapper family (the split button and its parts) reading a window's visual tree. WPF doesn't
+    /// run here: the tree is the markup the in-process agent sends (type, Name, Uid), read into a window
+    /// known only by its handle.
+    /// </summary>
+    public class WrapperTests
+    {
+        private const string Tree =
+            "<Window Uid='1'><Grid Uid='2'>" +
+            "<RadSplitButton Name='saveSplit' Uid='3'><Grid Uid='4'>" +
+            "<RadButton Name='ButtonPart' Uid='5'><TextBlock Uid='6'>Save</TextBlock></RadButton>" +
+            "<RadToggleButton Name='DropDownPart' Uid='7'><Path Name='arrow' Uid='8' /></RadToggleButton>" +
+            "</Grid></RadSplitButton>" +
+            "</Grid></Window>";
+
+        private static WpfWindow NewWindow()
+        {
+            // A window registers the WPF wrapper types when it connects; the tree is read as the agent
+            // sends it (VisualTree.Refresh(string), internal to ArtOfTest.WebAii).
+            FrameworkElement.InitKnownWpfControlTypes();
+            var window = new WpfWindow("client", new Window(IntPtr.Zero));
+            typeof(VisualTree).GetMethod("Refresh", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null)
+                .Invoke(window.VisualTree, new object[] { Tree });
+            return window;
+        }
+
+        [Theory]
+        [InlineData(typeof(DocumentStatisticsInfo))]
+        [InlineData(typeof(Wpf.DocumentStatisticsInfo))]
+        public void DocumentStatisticsNameTheirRealTypeAndKeepTheirCounts(Type wrapperType)
+        {
+            var info = (IDocumentStatisticsInfo)Activator.CreateInstance(wrapperType);
+
+            info.WordsCount = 12;
+            info.PagesCount = 2;
+
+            Assert.Equal("Telerik.Windows.Documents.Model.DocumentStatisticsInfo, Telerik.Windows.Documents, Culture=neutral, PublicKeyToken=5803cfa389c90ce7",
+                ((dynamic)info).GetRealType());
+            Assert.Equal(12, info.WordsCount);
+            Assert.Equal(2, info.PagesCount);
+            // A count never set reads as the default of its type.
+            Assert.Equal(0, info.LinesCount);
+        }
+
+        [Fact]
+        public void SplitButtonFindsItsPartsInTheVisualTree()
+        {
+            var window = NewWindow();
+
+            Wpf.RadSplitButton split = window.Find.ByType<Wpf.RadSplitButton>();
+            IRadSplitButton asInterface = split;
+
+            Assert.Equal("saveSplit", split.Name);
+            Assert.Equal("ButtonPart", asInterface.ButtonElement.Name);
+            Assert.IsType<Wpf.RadButton>(asInterface.ButtonElement);
+            Assert.Equal("DropDownPart", asInterface.DropDownElement.Name);
+            Assert.IsType<Wpf.RadToggleButton>(asInterface.DropDownElement);
+            Assert.Equal("arrow", asInterface.DropDownIndicatorElement.Name);
+            Assert.Equal("8", asInterface.DropDownIndicatorElement.Uid);
+        }
+    }
+}
