@@ -67,7 +67,7 @@ namespace ArtOfTest.WebAii.Design.UI
             InitializeComponent();
 
             // Only the Professional SKU lets the tree select several items at once.
-            if (Orchestrator.Current.SKU == ArtOfTest.WebAii.Design.SKU.Professional)
+            if (Orchestrator.Current.SKU == ArtOfTest.Common.Design.DesignSKU.Professional)
             {
                 testStepListTree.SelectionMode = System.Windows.Controls.SelectionMode.Extended;
             }
