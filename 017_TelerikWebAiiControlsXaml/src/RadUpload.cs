@@ -4,6 +4,7 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.WebAii.Win32.Dialogs;
 using Grid = ArtOfTest.WebAii.Silverlight.UI.Grid;
 using TextBlock = ArtOfTest.WebAii.Silverlight.UI.TextBlock;
 
