@@ -123,7 +123,17 @@ namespace ArtOfTest.WebAii.Core
             IList<Element> found = base.AllByExpression(startNode, expression);
             foreach (Element e in found)
             {
-                e.SetFindProperties(expression, this);
+                // Of several matches in a browser's page each keeps an expression of its own (over
+                // the whole page), so that Refresh finds that element again and not the first of
+                // the matches.
+                if (found.Count == 1 || e.OwnerBrowser == null)
+                {
+                    e.SetFindProperties(expression, this);
+                }
+                else
+                {
+                    e.SetFindProperties(BuildBestFitFindExpression(e), e.OwnerBrowser.Find);
+                }
             }
             return found;
         }
