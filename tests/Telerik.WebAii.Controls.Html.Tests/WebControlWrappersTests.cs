@@ -1,0 +1,229 @@
+using System;
+using System.Linq;
+using ArtOfTest.WebAii.Chromium.Tests;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.ObjectModel;
+using Telerik.TestingFramework.Controls.KendoUI;
+using Telerik.TestingFramework.Controls.KendoUI.Angular.DropdownList;
+using Telerik.TestingFramework.Controls.KendoUI.Angular.List;
+using Telerik.TestingFramework.Controls.SynoNia.Blazor.Grid;
+using Xunit;
+
+namespace Telerik.WebAii.Controls.Html.Tests
+{
+    // The wrappers read and drive pages served from 127.0.0.1 to one headless Chromium. Each page holds the markup
+    // and the client-side objects of its control as a page of that library would have them.
+    public class WebControlWrappersTests : IClassFixture<ChromiumFixture>
+    {
+        // A server-rendered grid (046): the master table and its rows, and the client objects that $find gives.
+        private const string RadGridPage =
+            "<html><body><div id='grid' class='RadGrid RadGrid_Default'>" +
+            "<table id='grid_ctl00' class='rgMasterTable'>" +
+            "<thead><tr><th class='rgHeader'>Name</th><th class='rgHeader'>Age</th></tr></thead>" +
+            "<tbody><tr id='grid_ctl00__0' class='rgRow'><td>Ann</td><td>31</td></tr>" +
+            "<tr id='grid_ctl00__1' class='rgAltRow'><td>Bob</td><td>42</td></tr></tbody>" +
+            "</table></div>" +
+            "<div id='plain'>not a control</div>" +
+            "<script>" +
+            "var items = [].map.call(document.querySelectorAll('#grid_ctl00 tbody tr'), function (row) {" +
+            "  var selected = false;" +
+            "  return { get_element: function () { return row; }, get_selected: function () { return selected; }," +
+            "           set_selected: function (value) { selected = value; row.className += value ? ' rgSelectedRow' : ''; } };" +
+            "});" +
+            "var tableView = { _hasMultiHeaders: false, get_dataItems: function () { return items; }," +
+            "  selectItem: function (row) { items.forEach(function (item) { if (item.get_element() === row) item.set_selected(true); }); } };" +
+            "var grid = { ClientSettings: { Selecting: { AllowRowSelect: true } } };" +
+            "window.$find = function (id) { return { grid: grid, grid_ctl00: tableView }[id] || null; };" +
+            "</script></body></html>";
+
+        // A jQuery-widget grid, tree view and tab strip (058); the tree's icons and the tabs answer clicks as the
+        // widgets do.
+        private const string KendoPage =
+            "<html><body>" +
+            "<div id='grid' data-role='grid' class='k-grid'><table role='grid'>" +
+            "<thead><tr><th>Name</th><th>Age</th></tr></thead>" +
+            "<tbody><tr role='row' class='k-master-row'><td role='gridcell'>Ann</td><td role='gridcell'>31</td></tr>" +
+            "<tr role='row' class='k-alt k-state-selected'><td role='gridcell'>Bob</td><td role='gridcell'>42</td></tr></tbody>" +
+            "</table></div>" +
+            "<div id='tree' data-role='treeview'><ul class='k-group k-treeview-lines'>" +
+            "<li class='k-item' role='treeitem' data-expanded='false'><div><span class='k-icon k-i-expand'></span><span class='k-in'>Fruits</span></div>" +
+            "<ul class='k-group' style='display:none'>" +
+            "<li class='k-item' role='treeitem'><div><span class='k-in'>Apple</span></div></li>" +
+            "<li class='k-item' role='treeitem'><div><span class='k-in'>Pear</span></div></li></ul></li>" +
+            "</ul></div>" +
+            "<div id='tabs' data-role='tabstrip'><ul class='k-tabstrip-items k-reset'>" +
+            "<li class='k-item k-state-active'><span class='k-link'>One</span></li>" +
+            "<li class='k-item'><span class='k-link'>Two</span></li></ul></div>" +
+            "<script>" +
+            "[].forEach.call(document.querySelectorAll('#tree .k-icon'), function (icon) {" +
+            "  icon.addEventListener('click', function () { var node = icon.parentNode.parentNode;" +
+            "    var open = node.getAttribute('data-expanded') !== 'true'; node.setAttribute('data-expanded', open ? 'true' : 'false');" +
+            "    icon.className = open ? 'k-icon k-i-collapse' : 'k-icon k-i-expand'; node.querySelector('ul').style.display = open ? '' : 'none'; });" +
+            "});" +
+            "[].forEach.call(document.querySelectorAll('#tabs li'), function (tab) {" +
+            "  tab.addEventListener('click', function () {" +
+            "    [].forEach.call(document.querySelectorAll('#tabs li'), function (t) { t.className = 'k-item'; });" +
+            "    tab.className = 'k-item k-state-active'; });" +
+            "});" +
+            "</script></body></html>";
+
+        // An Angular drop-down list (059) with its popup list; an item's click selects it as the component does.
+        private const string AngularPage =
+            "<html><body>" +
+            "<kendo-dropdownlist id='fruit' class='k-dropdownlist' role='combobox' aria-expanded='false'>" +
+            "<span class='k-input-inner'>Apple</span>" +
+            "</kendo-dropdownlist>" +
+            "<kendo-popup id='popup' style='display:none'><kendo-list><div class='k-list-content'><ul role='listbox' class='k-list-ul'>" +
+            "<li class='k-list-item k-state-selected' id='k-a1b2-c3d4-e5f6-g7h8-apple'>Apple</li>" +
+            "<li class='k-list-item' id='k-a1b2-c3d4-e5f6-g7h8-banana'>Banana</li>" +
+            "<li class='k-list-item' id='k-a1b2-c3d4-e5f6-g7h8-cherry'>Cherry</li>" +
+            "</ul></div></kendo-list></kendo-popup>" +
+            "<script>" +
+            "var host = document.getElementById('fruit'), input = host.querySelector('.k-input-inner'), popup = document.getElementById('popup');" +
+            "input.addEventListener('click', function () { var open = host.getAttribute('aria-expanded') !== 'true';" +
+            "  host.setAttribute('aria-expanded', open ? 'true' : 'false'); popup.style.display = open ? '' : 'none'; });" +
+            "[].forEach.call(popup.querySelectorAll('li'), function (item) {" +
+            "  item.addEventListener('click', function () {" +
+            "    [].forEach.call(popup.querySelectorAll('li'), function (i) { i.className = 'k-list-item'; });" +
+            "    item.className = 'k-list-item k-state-selected'; input.textContent = item.textContent;" +
+            "    host.setAttribute('aria-expanded', 'false'); popup.style.display = 'none'; });" +
+            "});" +
+            "</script></body></html>";
+
+        // A web-assembly component grid (041): the component's root and the wrappers of its rendered table.
+        private const string BlazorGridPage =
+            "<html><body><div id='people' class='k-grid telerik-blazor' data-id='a7c1'>" +
+            "<div class='k-grid-aria-root'><div class='k-grid-container'><div class='k-grid-content'><div class='k-virtual-content'><div class='k-virtual-position'>" +
+            "<table role='grid'><tbody>" +
+            "<tr class='k-master-row' role='row' data-render-row-index='1'><td role='gridcell'>Ann</td><td role='gridcell'>31</td></tr>" +
+            "<tr class='k-master-row k-alt k-selected' role='row' data-render-row-index='2'><td role='gridcell'>Bob</td><td role='gridcell'>42</td></tr>" +
+            "</tbody></table></div></div></div></div></div></div></body></html>";
+
+        private readonly ChromiumFixture _fixture;
+        private readonly Browser _browser;
+
+        public WebControlWrappersTests(ChromiumFixture fixture)
+        {
+            _fixture = fixture;
+            _browser = fixture.Browser;
+        }
+
+        private void Open(string name, string html)
+        {
+            _browser.NavigateTo(_fixture.AddPage(name, html));
+        }
+
+        [Fact]
+        public void A_server_grid_s_rows_and_cells_are_read_and_a_row_is_selected_through_its_client_object()
+        {
+            Open("radgrid.html", RadGridPage);
+            RadGrid grid = _browser.Find.ById<RadGrid>("grid");
+            GridTableView master = grid.MasterTable;
+
+            Assert.Equal(2, master.DataItems.Count);
+            Assert.Equal("Bob", master.DataItems[1].DataCells[0].CellText);
+            Assert.False(master.DataItems[1].Selected);
+
+            master.SelectItems(1);
+
+            Assert.True(master.DataItems[1].Selected);
+            Assert.False(master.DataItems[0].Selected);
+        }
+
+        [Fact]
+        public void A_jquery_grid_s_rows_and_a_cell_s_text_are_read()
+        {
+            Open("kendogrid.html", KendoPage);
+            KendoGrid grid = _browser.Find.ById<KendoGrid>("grid");
+
+            var rows = grid.DataItems;
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal("Bob", rows[1].Find.AllControls<KendoGridDataCell>()[0].CellText);
+            Assert.True(rows[1].Selected);
+            Assert.False(rows[0].Selected);
+        }
+
+        [Fact]
+        public void A_jquery_tree_node_is_expanded()
+        {
+            Open("kendotree.html", KendoPage);
+            KendoTreeView tree = _browser.Find.ById<KendoTreeView>("tree");
+            KendoTreeNode fruits = tree.AllNodes[0];
+
+            Assert.Equal("Fruits", fruits.NodeName);
+            Assert.Equal(2, fruits.ChildNodesCount);
+            Assert.False(fruits.Expanded);
+
+            fruits.Expand();
+
+            Assert.True(fruits.Expanded);
+        }
+
+        [Fact]
+        public void A_jquery_tab_is_selected()
+        {
+            Open("kendotabs.html", KendoPage);
+            KendoTabStrip strip = _browser.Find.ById<KendoTabStrip>("tabs");
+            KendoTab two = strip.AllTabs[1];
+
+            Assert.Equal("Two", two.TabTitle);
+            Assert.False(two.Selected);
+
+            two.Select();
+            two.Refresh();
+            strip.AllTabs[0].Refresh();
+
+            Assert.True(two.Selected);
+            Assert.False(strip.AllTabs[0].Selected);
+        }
+
+        [Fact]
+        public void An_item_is_selected_from_an_angular_drop_down_list()
+        {
+            Open("angular.html", AngularPage);
+            KendoAngularDropdownList list = _browser.Find.ById<KendoAngularDropdownList>("fruit");
+
+            Assert.Equal("Apple", list.SelectedItemText);
+            list.ToggleList();
+            Assert.True(list.IsExpanded);
+
+            KendoAngularList popup = _browser.Find.ByExpression<KendoAngularList>("tagname=kendo-list");
+            Assert.Equal(3, popup.ItemsCount);
+            popup.SelectItemByText("Banana", false);
+            list.Refresh();
+            popup.Refresh();
+
+            Assert.Equal("Banana", list.SelectedItemText);
+            Assert.Equal("banana", popup.SelectedItemsList.Single().Value);
+            Assert.False(list.IsExpanded);
+        }
+
+        [Fact]
+        public void A_web_assembly_grid_s_rows_and_a_cell_s_text_are_read()
+        {
+            Open("blazorgrid.html", BlazorGridPage);
+            TelerikBlazorGrid grid = _browser.Find.ById<TelerikBlazorGrid>("people");
+
+            var rows = grid.DataItems;
+
+            Assert.Equal(2, rows.Count);
+            Assert.Equal(1, rows[1].ItemIndex);
+            Assert.Equal("Bob", rows[1].Find.AllControls<TelerikBlazorGridDataCell>()[0].CellText);
+            Assert.True(rows[1].IsSelected);
+            Assert.False(rows[0].IsSelected);
+        }
+
+        [Fact]
+        public void A_wrapper_refuses_an_element_that_is_not_its_control()
+        {
+            Open("plain.html", RadGridPage);
+            Element plain = _browser.Find.ById("plain");
+
+            Assert.Throws<ArgumentException>(() => plain.As<RadGrid>());
+            Assert.Throws<ArgumentException>(() => plain.As<KendoGrid>());
+            Assert.Throws<ArgumentException>(() => plain.As<KendoAngularDropdownList>());
+            Assert.Throws<ArgumentException>(() => plain.As<TelerikBlazorGrid>());
+        }
+    }
+}
