@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Exceptions;
 using ArtOfTest.WebAii.Chromium.Tests;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
@@ -98,6 +100,14 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "<tr class='k-master-row' role='row' data-render-row-index='1'><td role='gridcell'>Ann</td><td role='gridcell'>31</td></tr>" +
             "<tr class='k-master-row k-alt k-selected' role='row' data-render-row-index='2'><td role='gridcell'>Bob</td><td role='gridcell'>42</td></tr>" +
             "</tbody></table></div></div></div></div></div></div></body></html>";
+
+        // Two tree nodes (058), one marked selected with the class of the current releases, one with the class of
+        // the releases from R1_2012 on.
+        private const string KendoSelectedNodesPage =
+            "<html><body><div id='tree' data-role='treeview'><ul class='k-group'>" +
+            "<li class='k-item' role='treeitem'><div><span class='k-in k-selected'>Current</span></div></li>" +
+            "<li class='k-item' role='treeitem'><div><span class='k-in k-state-selected'>Older</span></div></li>" +
+            "</ul></div></body></html>";
 
         private readonly ChromiumFixture _fixture;
         private readonly Browser _browser;
@@ -212,6 +222,38 @@ namespace Telerik.WebAii.Controls.Html.Tests
             Assert.Equal("Bob", rows[1].Find.AllControls<TelerikBlazorGridDataCell>()[0].CellText);
             Assert.True(rows[1].IsSelected);
             Assert.False(rows[0].IsSelected);
+        }
+
+        [Theory]
+        [InlineData(TelerikComponentsVersion.Latest, "Current")]
+        [InlineData(TelerikComponentsVersion.R1_2012, "Older")]
+        public void A_tree_node_reads_its_selection_with_the_class_of_the_components_version_in_the_settings(TelerikComponentsVersion version, string selected)
+        {
+            Open("kendoversions.html", KendoSelectedNodesPage);
+            _fixture.Manager.Settings.TelerikComponentsVersion = version;
+            try
+            {
+                KendoTreeView tree = _browser.Find.ById<KendoTreeView>("tree");
+
+                Assert.Equal(new[] { selected }, tree.AllNodes.Where(node => node.Selected).Select(node => node.NodeName));
+            }
+            finally
+            {
+                _fixture.Manager.Settings.TelerikComponentsVersion = TelerikComponentsVersion.Latest;
+            }
+        }
+
+        [Fact]
+        public void The_common_asserts_compare_a_wrapper_s_property_and_throw_when_it_does_not_match()
+        {
+            Open("blazorasserts.html", BlazorGridPage);
+            TelerikBlazorGrid grid = _browser.Find.ById<TelerikBlazorGrid>("people");
+
+            Assert.True(grid.ControlAssert().NumberValue("SelectedItemsCount", 1, NumberCompareType.Equals));
+            Assert.True(grid.ControlAssert().DecimalValue("SelectedItemsCount", 0.5m, NumberCompareType.GreaterThan));
+            Assert.True(grid.ControlAssert().StringValue("ID", "peop", StringCompareType.StartsWith));
+            Assert.Throws<AssertException>(() => grid.ControlAssert().DecimalValue("SelectedItemsCount", 1m, NumberCompareType.NotEqual));
+            Assert.Throws<AssertException>(() => grid.ControlAssert().NumberValue("SelectedItemsCount", 2, NumberCompareType.Equals));
         }
 
         [Fact]
