@@ -8,6 +8,7 @@ using ArtOfTest.WebAii.ObjectModel;
 using Telerik.TestingFramework.Controls.KendoUI;
 using Telerik.TestingFramework.Controls.KendoUI.Angular.DropdownList;
 using Telerik.TestingFramework.Controls.KendoUI.Angular.List;
+using Telerik.TestingFramework.Controls.SynoNia.Blazor.DropdownList;
 using Telerik.TestingFramework.Controls.SynoNia.Blazor.Grid;
 using Xunit;
 
@@ -100,6 +101,19 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "<tr class='k-master-row' role='row' data-render-row-index='1'><td role='gridcell'>Ann</td><td role='gridcell'>31</td></tr>" +
             "<tr class='k-master-row k-alt k-selected' role='row' data-render-row-index='2'><td role='gridcell'>Bob</td><td role='gridcell'>42</td></tr>" +
             "</tbody></table></div></div></div></div></div></div></body></html>";
+
+        // A web-assembly drop-down list (041) and its popup, tied together in the library's registry of component
+        // instances by their data-id; a click on the list shows the popup.
+        private const string BlazorDropDownPage =
+            "<html><body>" +
+            "<span id='size' class='k-dropdownlist k-dropdown telerik-blazor' data-id='b41f'><span class='k-input-inner'>Medium</span></span>" +
+            "<div class='k-animation-container telerik-blazor' data-id='c77e' style='display:none'><ul><li>Small</li><li>Medium</li></ul></div>" +
+            "<script>" +
+            "var list = document.getElementById('size'), popup = document.querySelector('[data-id=c77e]');" +
+            "window.TelerikBlazor = { _instances: { b41f: { element: list }, c77e: { element: popup, anchor: list, _visible: false } } };" +
+            "list.addEventListener('click', function () { var p = TelerikBlazor._instances.c77e; p._visible = !p._visible;" +
+            "  popup.style.display = p._visible ? '' : 'none'; });" +
+            "</script></body></html>";
 
         // Two tree nodes (058), one marked selected with the class of the current releases, one with the class of
         // the releases from R1_2012 on.
@@ -222,6 +236,20 @@ namespace Telerik.WebAii.Controls.Html.Tests
             Assert.Equal("Bob", rows[1].Find.AllControls<TelerikBlazorGridDataCell>()[0].CellText);
             Assert.True(rows[1].IsSelected);
             Assert.False(rows[0].IsSelected);
+        }
+
+        [Fact]
+        public void A_web_assembly_drop_down_list_opens_its_popup_found_through_the_data_ids()
+        {
+            Open("blazordropdown.html", BlazorDropDownPage);
+            TelerikBlazorDropdownList list = _browser.Find.ById<TelerikBlazorDropdownList>("size");
+
+            Assert.Equal("Medium", list.SelectedItemText);
+            Assert.False(list.IsExpanded);
+
+            list.ToggleList(false, 0);
+
+            Assert.True(list.IsExpanded);
         }
 
         [Theory]
