@@ -60,6 +60,7 @@ namespace ArtOfTest.WebAii.Silverlight.UI
     public abstract class Geometry : AutomationObject<Geometry>
     {
         public static AutomationProperty TransformProperty = new AutomationProperty("Transform", typeof(Transform));
+        public static AutomationProperty BoundsProperty = new AutomationProperty("Bounds", typeof(Rect));
 
         public Geometry()
         {
@@ -70,6 +71,14 @@ namespace ArtOfTest.WebAii.Silverlight.UI
         {
             get { return (Transform)GetProperty(TransformProperty); }
             set { SetProperty(TransformProperty, value); }
+        }
+
+        /// <summary>
+        /// The rectangle that the geometry covers.
+        /// </summary>
+        public Rect Bounds
+        {
+            get { return (Rect)GetProperty(BoundsProperty); }
         }
 
         public override string GetRealType()
