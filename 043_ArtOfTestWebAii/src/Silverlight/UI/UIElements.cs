@@ -317,6 +317,11 @@ public class ContentControl : global::ArtOfTest.WebAii.Silverlight.UI.Control, g
 
 public class Control : global::ArtOfTest.WebAii.Controls.Xaml.Silverlight.SilverlightTestElement, global::ArtOfTest.WebAii.Controls.Xaml.IControl
 {
+	/// <summary>
+	/// The bounds of an unbounded range, which the wrappers' RangeMetaData attributes name.
+	/// </summary>
+	public const int MinValue = int.MinValue;
+	public const int MaxValue = int.MaxValue;
 	public static AutomationProperty IsTabStopProperty = new AutomationProperty("IsTabStop", typeof(bool));
 	public static AutomationProperty TabIndexProperty = new AutomationProperty("TabIndex", typeof(int));
 	public static AutomationProperty TabNavigationProperty = new AutomationProperty("TabNavigation", typeof(KeyboardNavigationMode));
