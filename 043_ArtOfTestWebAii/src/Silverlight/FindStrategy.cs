@@ -26,5 +26,26 @@ namespace ArtOfTest.WebAii.Silverlight
         /// Throw exception if element is invisible
         /// </summary>
         WhenNotVisibleThrowException = 0x03,
+        /// <summary>
+        /// Search the visual tree depth first. The finder walks the tree depth first under every strategy;
+        /// a miss returns null.
+        /// </summary>
+        VisualTreeDFS = 0x04,
+        /// <summary>
+        /// Search the run-time tree of the element (its templated parts included). A miss returns null.
+        /// </summary>
+        FindInRuntimeTree = 0x05,
+        /// <summary>
+        /// Search by the elements' Uids. A miss returns null.
+        /// </summary>
+        Uids = 0x06,
+        /// <summary>
+        /// Search the live tree, walking it at the time of the search. A miss returns null.
+        /// </summary>
+        LiveTraversal = 0x07,
+        /// <summary>
+        /// Search the visual tree. A miss returns null.
+        /// </summary>
+        Visual = 0x08,
     }
 }
