@@ -47,6 +47,7 @@ namespace ArtOfTest.Common
     /// An enum of all the different automation technologies that WebAii
     /// supports.
     /// </summary>
+    /// <remarks>Callers combine the values as flags (Silverlight | Wpf).</remarks>
     public enum TechnologyType
     {
         /// <summary>
@@ -69,47 +70,47 @@ namespace ArtOfTest.Common
         /// <summary>
         /// Automation is against XAML content (Silverlight or WPF).
         /// </summary>
-        Xaml,
+        Xaml = 4,
 
         /// <summary>
         /// Automation is against a WPF application.
         /// </summary>
-        Wpf,
+        Wpf = 8,
 
         /// <summary>
         /// Automation is against a desktop application through UI Automation.
         /// </summary>
-        Desktop,
+        Desktop = 16,
 
         /// <summary>
         /// Web pages, as the design-time elements model names them.
         /// </summary>
-        Web,
+        Web = 32,
 
         /// <summary>
-        /// A WPF application, as the design-time elements model names it.
+        /// A WPF application, as the design-time elements model names it (the same as Wpf).
         /// </summary>
-        WPF,
+        WPF = Wpf,
 
         /// <summary>
         /// A Silverlight element reached through its host page (HTML and XAML find expressions).
         /// </summary>
-        Hybrid,
+        Hybrid = 64,
 
         /// <summary>
         /// The application under test itself.
         /// </summary>
-        Aut,
+        Aut = 128,
 
         /// <summary>
         /// An expression of no automation technology (used internally).
         /// </summary>
-        InternalSystem,
+        InternalSystem = 256,
 
         /// <summary>
         /// A Silverlight application hosted in a page.
         /// </summary>
-        SilverlightApp,
+        SilverlightApp = 512,
     }
 
     /// <summary>
