@@ -39,6 +39,29 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "window.$find = function (id) { return { grid: grid, grid_ctl00: tableView }[id] || null; };" +
             "</script></body></html>";
 
+        // A server-rendered tree view (046), its nodes' text in links (as nodes with a navigate URL have it), and the
+        // client objects of the tree and its nodes.
+        private const string RadTreeViewPage =
+            "<html><body><div id='tree' class='RadTreeView RadTreeView_Default'><ul class='rtUL rtLines'>" +
+            "<li class='rtLI rtFirst'><div class='rtTop'><span class='rtPlus'></span><a class='rtIn' href='#fruits'>Fruits</a></div>" +
+            "<ul class='rtUL' style='display:none'><li class='rtLI'><div><a class='rtIn' href='#apple'>Apple</a></div></li></ul></li>" +
+            "<li class='rtLI rtLast'><div><a class='rtIn' href='#roots'>Roots</a></div></li>" +
+            "</ul></div>" +
+            "<script>" +
+            "var nodes = [];" +
+            "function addNodes(ul, prefix) { [].forEach.call(ul.children, function (li, i) {" +
+            "  var index = prefix + i, expanded = false, group = li.querySelector('ul');" +
+            "  nodes.push({ _li: li, get_text: function () { return li.querySelector('.rtIn').textContent; }," +
+            "    get_expanded: function () { return expanded; }, _getHierarchicalIndex: function () { return index; }," +
+            "    expand: function () { expanded = true; group.style.display = ''; } });" +
+            "  if (group) addNodes(group, index + ':'); }); }" +
+            "addNodes(document.querySelector('#tree > ul'), '');" +
+            "var tree = { get_allNodes: function () { return nodes; }," +
+            "  findNodeByText: function (text) { return nodes.filter(function (n) { return n.get_text() === text; })[0]; }," +
+            "  _extractItemFromDomElement: function (li) { return nodes.filter(function (n) { return n._li === li; })[0]; } };" +
+            "window.$find = function (id) { return id === 'tree' ? tree : null; };" +
+            "</script></body></html>";
+
         // A jQuery-widget grid, tree view and tab strip (058); the tree's icons and the tabs answer clicks as the
         // widgets do.
         private const string KendoPage =
@@ -152,6 +175,22 @@ namespace Telerik.WebAii.Controls.Html.Tests
 
             Assert.True(master.DataItems[1].Selected);
             Assert.False(master.DataItems[0].Selected);
+        }
+
+        [Fact]
+        public void A_server_tree_node_is_found_by_its_text_and_expanded_through_its_client_object()
+        {
+            Open("radtree.html", RadTreeViewPage);
+            RadTreeView tree = _browser.Find.ById<RadTreeView>("tree");
+            RadTreeNode fruits = tree.FindNodeByText("Fruits");
+
+            Assert.Equal("Fruits", fruits.Text);
+            Assert.Equal("Apple", tree.FindNodeByText("Apple").Text);
+            Assert.False(fruits.Expanded);
+
+            tree.ExpandNodeByText("Fruits");
+
+            Assert.True(fruits.Expanded);
         }
 
         [Fact]
