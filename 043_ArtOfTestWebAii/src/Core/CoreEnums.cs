@@ -78,6 +78,10 @@ namespace ArtOfTest.WebAii.Core
         MiddleDown,
         MiddleUp,
         Wheel,
+        /// <summary>
+        /// Three left clicks in a row (selects all the text of a text box).
+        /// </summary>
+        MultipleLeftClicks,
     }
 
     /// <summary>

@@ -165,6 +165,9 @@ namespace ArtOfTest.WebAii.Win32
                 case MouseClickType.LeftDoubleClick:
                     Send(LeftDown); Send(LeftUp); Send(LeftDown); Send(LeftUp);
                     break;
+                case MouseClickType.MultipleLeftClicks:
+                    Send(LeftDown); Send(LeftUp); Send(LeftDown); Send(LeftUp); Send(LeftDown); Send(LeftUp);
+                    break;
                 case MouseClickType.LeftDown:
                     Send(LeftDown);
                     break;
