@@ -154,6 +154,41 @@ namespace ArtOfTest.WebAii.Win32
             ClickImpl(MouseClickType.LeftUp, to.X, to.Y);
         }
 
+        /// <summary>
+        /// Drags from the point at the start offset from the start rectangle's reference point and
+        /// drops at the point at the end offset from the end rectangle's reference point.
+        /// </summary>
+        public void DragDrop(Rectangle startRectangle, int startOffsetX, int startOffsetY, ArtOfTest.Common.OffsetReference startReference,
+            Rectangle endRectangle, int endOffsetX, int endOffsetY, ArtOfTest.Common.OffsetReference endReference)
+        {
+            DragDrop(CalculateOffset(startRectangle, new Point(startOffsetX, startOffsetY), startReference),
+                CalculateOffset(endRectangle, new Point(endOffsetX, endOffsetY), endReference));
+        }
+
+        /// <summary>
+        /// The same drag, with moveIntervalTime milliseconds between the steps of the move (in place
+        /// of MouseMoveIntervalTime) and a pause of holdTime milliseconds after the button goes down.
+        /// </summary>
+        public void DragDrop(Rectangle startRectangle, int startOffsetX, int startOffsetY, ArtOfTest.Common.OffsetReference startReference,
+            Rectangle endRectangle, int endOffsetX, int endOffsetY, ArtOfTest.Common.OffsetReference endReference, int moveIntervalTime, int holdTime)
+        {
+            Point from = CalculateOffset(startRectangle, new Point(startOffsetX, startOffsetY), startReference);
+            Point to = CalculateOffset(endRectangle, new Point(endOffsetX, endOffsetY), endReference);
+            int interval = MouseMoveIntervalTime;
+            try
+            {
+                MouseMoveIntervalTime = moveIntervalTime;
+                ClickImpl(MouseClickType.LeftDown, from.X, from.Y);
+                Thread.Sleep(holdTime);
+                Move(from, to);
+                ClickImpl(MouseClickType.LeftUp, to.X, to.Y);
+            }
+            finally
+            {
+                MouseMoveIntervalTime = interval;
+            }
+        }
+
         internal virtual void ClickImpl(MouseClickType clickType, int x, int y, int wheelDelta = 120, bool relativeCoordinates = true)
         {
             SetCursorPos(x, y);
