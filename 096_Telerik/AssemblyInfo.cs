@@ -10,5 +10,6 @@ using System.Windows.Markup;
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.DataVisualization")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.RibbonView")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.GridView")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Documents")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Tests")]
 [assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]
