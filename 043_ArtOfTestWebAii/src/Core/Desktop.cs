@@ -48,6 +48,17 @@ namespace ArtOfTest.WebAii.Core
         private Annotator _annotator;
 
         /// <summary>
+        /// Tells the desktop that a mouse action sent outside it (a drag made of separate presses
+        /// and moves) ended at the point: a point outside the driven browser's content is refused,
+        /// and the DOM is read again when the active browser refreshes automatically.
+        /// </summary>
+        public void NotifyMouseAction(Point point)
+        {
+            ValidateMouseLocationIfNeeded(point);
+            AutoRefreshDomIfNeeded();
+        }
+
+        /// <summary>
         /// The active browser when it is DevTools-managed, else the last such browser connected.
         /// </summary>
         internal Browser LastActiveCDPManagedBrowser
