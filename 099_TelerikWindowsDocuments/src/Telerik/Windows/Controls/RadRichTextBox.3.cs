@@ -97,7 +97,7 @@ namespace Telerik.Windows.Controls
             "IsInPagedLayoutMode",
             typeof(bool),
             typeof(RadRichTextBox),
-            null);
+            new PropertyMetadata(true));
 
         /// <summary>
         /// Identifies the HasValidationErrors dependency property.
@@ -115,19 +115,19 @@ namespace Telerik.Windows.Controls
             "MouseOverBorderThickness",
             typeof(Thickness),
             typeof(RadRichTextBox),
-            null);
+            new PropertyMetadata(new Thickness()));
 
         /// <summary>
         /// Identifies the SelectionFill dependency property.
         /// </summary>
         public static DependencyProperty SelectionFillProperty = DependencyProperty.Register("SelectionFill", typeof(Brush), typeof(RadRichTextBox),
-            new PropertyMetadata(SelectionFillChangedCallback));
+            new PropertyMetadata(new SolidColorBrush(System.Windows.Media.Color.FromArgb(100, 119, 185, 223)), SelectionFillChangedCallback));
 
         /// <summary>
         /// Identifies the SelectionStroke dependency property.
         /// </summary>
         public static DependencyProperty SelectionStrokeProperty = DependencyProperty.Register("SelectionStroke", typeof(Brush), typeof(RadRichTextBox),
-            new PropertyMetadata(SelectionStrokeChangedCallback));
+            new PropertyMetadata(new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 119, 185, 223)), SelectionStrokeChangedCallback));
 
         /// <summary>
         /// Identifies the CaretColor dependency property.
@@ -305,7 +305,6 @@ namespace Telerik.Windows.Controls
             typeof(RadRichTextBox),
             new PropertyMetadata(null, ProtectionAuthenticationProviderChangedCallback));
 
-        static List<InputBinding> defaultInputBindings;
         /// <summary>
         /// The static constructor overrides the default style key and starts font warm-up once per
         /// process, before any instance is created.

@@ -126,15 +126,6 @@ namespace Telerik.Windows.Controls
             }
         }
 
-        /// <summary>
-        /// Inserts a new bookmark with the given name.
-        /// </summary>
-        /// <param name="bookmarkName">The name of the newly created bookmark.</param>
-        private void InsertBookmark(string bookmarkName)
-        {
-            this.documentEditor.InsertBookmark(bookmarkName);
-        }
-
         private void GoToBookmark(string bookmarkName)
         {
             BookmarkRangeStart bookmark = this.document.GetBookmarkByName(bookmarkName);

@@ -72,20 +72,6 @@ namespace Telerik.Windows.Controls
         /// </summary>
         public const string MeasuringPanelName = "MeasuringPanel";
 
-        /// <summary>
-        /// Gets the minimum scale factor for <see cref="ScaleFactor" />.
-        /// </summary>
-        public static readonly double MinScaleFactor = 0.1;
-
-        /// <summary>
-        /// Gets the maximum scale factor for <see cref="ScaleFactor" />.
-        /// </summary>
-        public static readonly double MaxScaleFactor = 10;
-
-        /// <summary>
-        /// Shared by all instances. It maps names to attached properties that carry notifications.
-        /// </summary>
-        private static Dictionary<string, DependencyProperty> notificationAttachedProperties;
         private readonly UIProviderRegistry uiManager;
         private readonly Telerik.Windows.Documents.UI.Extensibility.UIExtensibilityManager uiExtensibilityManager;
         private ContentControl contentPresenter;
@@ -188,211 +174,15 @@ namespace Telerik.Windows.Controls
         #region Dependency properties
 
         /// <summary>
-        /// Identifies the <see cref="IsInPagedLayoutMode" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty IsInPagedLayoutModeProperty =
-            DependencyProperty.Register("IsInPagedLayoutMode", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(true));
-
-        /// <summary>
-        /// Identifies the <see cref="HasValidationErrors" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty HasValidationErrorsProperty =
-            DependencyProperty.Register("HasValidationErrors", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(false));
-
-        /// <summary>
-        /// Identifies the <see cref="MouseOverBorderThickness" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty MouseOverBorderThicknessProperty =
-            DependencyProperty.Register("MouseOverBorderThickness", typeof(Thickness), typeof(RadRichTextBox), new PropertyMetadata(new Thickness()));
-
-        /// <summary>
-        /// Identifies the <see cref="SelectionFill" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty SelectionFillProperty =
-            DependencyProperty.Register("SelectionFill", typeof(Brush), typeof(RadRichTextBox), new PropertyMetadata(new SolidColorBrush(Color.FromArgb(100, 119, 185, 223))));
-
-        /// <summary>
-        /// Identifies the <see cref="SelectionStroke" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty SelectionStrokeProperty =
-            DependencyProperty.Register("SelectionStroke", typeof(Brush), typeof(RadRichTextBox), new PropertyMetadata(new SolidColorBrush(Color.FromArgb(255, 119, 185, 223))));
-
-        /// <summary>
-        /// Identifies the <see cref="CaretColor"/> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty CaretColorProperty = 
-            DependencyProperty.Register("CaretColor", typeof(Color), typeof(RadRichTextBox), new PropertyMetadata(Colors.White));
-
-        /// <summary>
-        /// Identifies the <see cref="IsFocusable"/> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty IsFocusableProperty =
-            DependencyProperty.Register("IsFocusable", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(true, IsFocusableChangedCallback));
-
-        /// <summary>
-        /// Identifies the <see cref="AcceptsReturn"/> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty AcceptsReturnProperty =
-            DependencyProperty.Register("AcceptsReturn", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(true));
-
-        /// <summary>
-        /// Identifies the <see cref="AcceptsTab"/> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty AcceptsTabProperty =
-            DependencyProperty.Register("AcceptsTab", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(true));
-
-        /// <summary>
-        /// Identifies the <see cref="AllowScaling" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty AllowScalingProperty =
-            DependencyProperty.Register("AllowScaling", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(false));
-
-        /// <summary>
-        /// Identifies the <see cref="ScaleFactor" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty ScaleFactorProperty =
-            DependencyProperty.Register("ScaleFactor", typeof(Size), typeof(RadRichTextBox), new PropertyMetadata(new Size(1, 1)));
-
-        /// <summary>
-        /// Identifies the <see cref="HorizontalScrollBarVisibility" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty HorizontalScrollBarVisibilityProperty =
-            DependencyProperty.Register("HorizontalScrollBarVisibility", typeof(ScrollBarVisibility), typeof(RadRichTextBox), new PropertyMetadata(ScrollBarVisibility.Auto));
-
-        /// <summary>
-        /// Identifies the <see cref="VerticalScrollBarVisibility" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty VerticalScrollBarVisibilityProperty =
-            DependencyProperty.Register("VerticalScrollBarVisibility", typeof(ScrollBarVisibility), typeof(RadRichTextBox), new PropertyMetadata(ScrollBarVisibility.Auto));
-
-        /// <summary>
-        /// Identifies the <see cref="IsReadOnly" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty IsReadOnlyProperty =
-            DependencyProperty.Register("IsReadOnly", typeof(bool), typeof(RadRichTextBox), null);
-
-        /// <summary>
-        /// Identifies the <see cref="IsSelectionEnabled" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty IsSelectionEnabledProperty =
-            DependencyProperty.Register("IsSelectionEnabled", typeof(bool), typeof(RadRichTextBox), null);
-
-        /// <summary>
-        /// Identifies the <see cref="HyperlinkNavigationMode" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty HyperlinkNavigationModeProperty =
-            DependencyProperty.Register("HyperlinkNavigationMode", typeof(HyperlinkNavigationMode), typeof(RadRichTextBox), null);
-
-        /// <summary>
-        /// Identifies the <see cref="LayoutMode" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty LayoutModeProperty =
-            DependencyProperty.Register("LayoutMode", typeof(DocumentLayoutMode?), typeof(RadRichTextBox), null);
-
-        /// <summary>
-        /// Identifies the <see cref="HyperlinkToolTipFormatString"/> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty HyperlinkToolTipFormatStringProperty =
-            DependencyProperty.Register("HyperlinkToolTipFormatString", typeof(string), typeof(RadRichTextBox), null);
-
-        /// <summary>
-        /// Identifies the <see cref="IsSelectionMiniToolBarEnabled" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty IsSelectionMiniToolBarEnabledProperty =
-            DependencyProperty.Register("IsSelectionMiniToolBarEnabled", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(true));
-
-        /// <summary>
-        /// Identifies the <see cref="IsImageMiniToolBarEnabled" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty IsImageMiniToolBarEnabledProperty =
-            DependencyProperty.Register("IsImageMiniToolBarEnabled", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(true));
-
-        /// <summary>
-        /// Identifies the <see cref="IsContextMenuEnabled" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty IsContextMenuEnabledProperty =
-            DependencyProperty.Register("IsContextMenuEnabled", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(false));
-
-        /// <summary>
-        /// Identifies the <see cref="ShowComments" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty ShowCommentsProperty =
-            DependencyProperty.Register("ShowComments", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(true));
-
-        /// <summary>
-        /// Identifies the <see cref="ShowFormattingSymbols" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty ShowFormattingSymbolsProperty =
-            DependencyProperty.Register("ShowFormattingSymbols", typeof(bool), typeof(RadRichTextBox), null);
-
-        /// <summary>
-        /// Identifies the <see cref="IsTrackChangesEnabled" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty IsTrackChangesEnabledProperty =
-            DependencyProperty.Register("IsTrackChangesEnabled", typeof(bool), typeof(RadRichTextBox), null);
-
-        /// <summary>
-        /// Identifies the <see cref="ShowMergeFieldsHighlight"/> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty ShowMergeFieldsHighlightProperty =
-            DependencyProperty.Register("ShowMergeFieldsHighlight", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(true));
-
-        /// <summary>
-        /// Identifies the <see cref="CommentTemplateContentMargin"/> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty CommentTemplateContentMarginProperty =
-             DependencyProperty.Register("CommentTemplateContentMargin", typeof(Thickness), typeof(RadRichTextBox), new PropertyMetadata(new Thickness(0, 0, 0, 20)));
-
-        /// <summary>
-        /// Identifies the <see cref="IsSpellCheckingEnabled" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty IsSpellCheckingEnabledProperty =
-            DependencyProperty.Register("IsSpellCheckingEnabled", typeof(bool), typeof(RadRichTextBox), null);
-
-        /// <summary>
-        /// Identifies the <see cref="DocumentInheritsDefaultStyleSettings" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty DocumentInheritsDefaultStyleSettingsProperty =
-            DependencyProperty.Register("DocumentInheritsDefaultStyleSettings", typeof(bool), typeof(RadRichTextBox), new PropertyMetadata(true, DocumentInheritsDefaultStyleSettingsProperty_Changed));
-
-        /// <summary>
-        /// Identifies the <see cref="Commands" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty CommandsProperty =
-            DependencyProperty.Register("Commands", typeof(Telerik.Windows.Documents.RichTextBoxCommands.RichTextBoxCommands), typeof(RadRichTextBox), new PropertyMetadata(null));
-
-        /// <summary>
-        /// Identifies the <see cref="EnforcedPermissionRangeBrush" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty EnforcedPermissionRangeBrushProperty =
-            DependencyProperty.Register("EnforcedPermissionRangeBrush", typeof(Brush), typeof(RadRichTextBox), new PropertyMetadata(null));
-
-        /// <summary>
-        /// Identifies the <see cref="LineBreakingRuleLanguage" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty LineBreakingRuleLanguageProperty =
-            DependencyProperty.Register("LineBreakingRuleLanguage", typeof(LineBreakingRuleLanguage), typeof(RadRichTextBox), new PropertyMetadata(LineBreakingRuleLanguage.NotApplicable));
-
-        /// <summary>
         /// Backs FieldShadingMode. It is a plain field, not a dependency property, so it cannot be
         /// bound or styled.
         /// </summary>
         private FieldShadingType fieldShadingType;
 
         /// <summary>
-        /// Identifies the <see cref="CurrentUser" /> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty CurrentUserProperty = DependencyProperty.Register(nameof(CurrentUser), typeof(UserInfo), typeof(RadRichTextBox), new PropertyMetadata(null, CurrentUserChangedCallback));
-
-        /// <summary>
         /// Stays null until TrackChangesOptions is first read.
         /// </summary>
         private TrackChangesOptions trackChangesOptions = null;
-
-        /// <summary>
-        /// Identifies the <see cref="ProtectionAuthenticationProvider"/> dependency property.
-        /// </summary>
-        public static readonly DependencyProperty ProtectionAuthenticationProviderProperty = DependencyProperty.Register(nameof(ProtectionAuthenticationProvider), typeof(IProtectionAuthenticationProvider), typeof(RadRichTextBox), new PropertyMetadata(null, ProtectionAuthenticationProviderChangedCallback));
 
         #endregion
 
@@ -443,24 +233,9 @@ namespace Telerik.Windows.Controls
         public event EventHandler UserProvidersChanged;
 
         /// <summary>
-        /// Occurs when a Document has changed.
-        /// </summary>
-        public event EventHandler DocumentChanged;
-
-        /// <summary>
         /// Occurs when a current style has changed.
         /// </summary>
         public event EventHandler CurrentStyleChanged;
-
-        /// <summary>
-        /// Occurs when the Document has changed.
-        /// </summary>
-        public event EventHandler<PresentationChangedEventArgs> DocumentPresentationChanged;
-
-        /// <summary>
-        /// Fires when document selection has changed.
-        /// </summary>
-        public event EventHandler SelectionChanged;
 
         /// <summary>
         /// Fires when the result of <see cref="RadRichTextBox.GetCaretPosition" /> has been changed.
@@ -484,11 +259,6 @@ namespace Telerik.Windows.Controls
         public event EventHandler CustomDictionariesChanged;
 
         /// <summary>
-        /// Occurs when the SelectedLayoutBox property is changed.
-        /// </summary>
-        public event EventHandler<SelectedLayoutBoxChangedEventArgs> SelectedLayoutBoxChanged;
-
-        /// <summary>
         /// Occurs when the selected comment has been changed.
         /// </summary>
         public event EventHandler SelectedCommentChanged;
@@ -499,39 +269,9 @@ namespace Telerik.Windows.Controls
         public event EventHandler<CommandErrorEventArgs> CopyTextCommandError;
 
         /// <summary>
-        /// Occurs when a <see cref="Comment" /> is being shown.
-        /// </summary>
-        public event EventHandler<CommentShowingEventArgs> CommentShowing;
-
-        /// <summary>
-        /// Fires when the execution of <see cref="RichTextBoxCommand" /> has started.
-        /// </summary>
-        public event EventHandler<CommandExecutingEventArgs> CommandExecuting;
-
-        /// <summary>
-        /// Fires when the execution of the <see cref="RichTextBoxCommand" /> has completed.
-        /// </summary>
-        public event EventHandler<CommandExecutedEventArgs> CommandExecuted;
-
-        /// <summary>
-        /// Fires when a <see cref="Hyperlink" /> has been clicked.
-        /// </summary>
-        public event EventHandler<HyperlinkClickedEventArgs> HyperlinkClicked;
-
-        /// <summary>
-        /// Fires when text of <see cref="MergeField" /> is being converting to string.
-        /// </summary>
-        public event EventHandler<MergeFieldToStringConvertingEventArgs> MergeFieldToStringConverting;
-
-        /// <summary>
         /// Fires when the selected note has been changed.
         /// </summary>
         public event EventHandler SelectedNoteChanged;
-
-        /// <summary>
-        /// Occurs when the documents has been printed.
-        /// </summary>
-        public event EventHandler<PrintCompletedEventArgs> PrintCompleted;
 
         /// <summary>
         /// Fires when the page size of the page with the current visible page number is changed.
@@ -539,19 +279,9 @@ namespace Telerik.Windows.Controls
         public event EventHandler VisiblePageSizeChanged;
 
         /// <summary>
-        /// Fires when a stream is being resolved from a relative or absolute Uri.
-        /// </summary>
-        public event EventHandler<StreamFromUriResolvingEventArgs> StreamFromUriResolving;
-
-        /// <summary>
         /// Fires when the spell check is completed.
         /// </summary>
         public event EventHandler SpellCheckCompleted;
-
-        /// <summary>
-        /// Occurs when the active editor changes.
-        /// </summary>
-        public event EventHandler<ActiveDocumentEditorChangedEventArgs> ActiveDocumentEditorChanged;
 
         /// <summary>
         /// Occurs when the preview editor <see cref="KeyDown" /> event is fired.
