@@ -18,8 +18,7 @@ using Telerik.Windows.Documents.Selection;
 using Telerik.Windows.Documents.UI.Adorner;
 using Telerik.Windows.Documents.UI.UIProviders;
 using Telerik.Windows.Input.Touch;
-using Telerik.Windows.Input.Touch.Common;
-using TouchEventArgs = Telerik.Windows.Input.Touch.TouchEventArgs;
+using TouchEventArgs = System.Windows.Input.TouchEventArgs;
 
 namespace Telerik.Windows.Documents.UI
 {

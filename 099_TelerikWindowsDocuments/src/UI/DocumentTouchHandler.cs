@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Input;
 using Telerik.Windows.Input.Touch;
 
 namespace Telerik.Windows.Documents.UI

@@ -23,7 +23,7 @@ namespace Telerik.Windows.Controls.MarkupExtensions
             // effect.
             if (StyleManager.IsEnabled)
             {
-                ThemeResourceKey themeKey = ThemeResourceKey.GetDefaultStyleKey(StyleManager.GetTheme(this), typeof(DocumentsResourceProvider));
+                object themeKey = ThemeResourceKey.GetDefaultStyleKey(StyleManager.GetTheme(this), typeof(DocumentsResourceProvider));
                 this.SetValue(FrameworkElement.DefaultStyleKeyProperty, themeKey);
             }
         }
