@@ -13,9 +13,9 @@ namespace Telerik.Windows.Input.Touch
 
         private static readonly ConditionalWeakTable<UIElement, DragRecognizer> DragRecognizers = new ConditionalWeakTable<UIElement, DragRecognizer>();
 
-        public static void AddDragStartedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void AddDragStartedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
         {
-            AddDragHandler(element, DragStartedEvent, handler);
+            AddDragHandler(element, DragStartedEvent, handler, handledEventsToo);
         }
 
         public static void RemoveDragStartedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
@@ -23,9 +23,9 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(DragStartedEvent, handler);
         }
 
-        public static void AddDragEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void AddDragEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
         {
-            AddDragHandler(element, DragEvent, handler);
+            AddDragHandler(element, DragEvent, handler, handledEventsToo);
         }
 
         public static void RemoveDragEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
@@ -33,9 +33,9 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(DragEvent, handler);
         }
 
-        public static void AddDragFinishedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void AddDragFinishedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
         {
-            AddDragHandler(element, DragFinishedEvent, handler);
+            AddDragHandler(element, DragFinishedEvent, handler, handledEventsToo);
         }
 
         public static void RemoveDragFinishedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
@@ -43,10 +43,10 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(DragFinishedEvent, handler);
         }
 
-        private static void AddDragHandler(UIElement element, RoutedEvent routedEvent, Delegate handler)
+        private static void AddDragHandler(UIElement element, RoutedEvent routedEvent, Delegate handler, bool handledEventsToo)
         {
             DragRecognizers.GetValue(element, e => new DragRecognizer(e));
-            element.AddHandler(routedEvent, handler);
+            element.AddHandler(routedEvent, handler, handledEventsToo);
         }
 
         /// <summary>
