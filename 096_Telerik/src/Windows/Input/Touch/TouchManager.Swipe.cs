@@ -226,7 +226,8 @@ namespace Telerik.Windows.Input.Touch
             private void OnInertiaTick(object sender, EventArgs e)
             {
                 Vector step = this.velocity * 16;
-                this.element.RaiseEvent(new SwipeInertiaEventArgs(this.element, step.X, step.Y));
+                this.last += step;
+                this.element.RaiseEvent(new SwipeInertiaEventArgs(this.element, step.X, step.Y) { Position = this.last });
                 this.velocity *= Friction;
                 if (this.velocity.Length <= MinimumSpeed)
                 {

@@ -110,6 +110,11 @@ namespace Telerik.Windows.Input.Touch
         public double HorizontalChange { get; private set; }
 
         public double VerticalChange { get; private set; }
+
+        /// <summary>
+        /// Where the glide has come to, relative to the element that was swiped.
+        /// </summary>
+        public Point Position { get; internal set; }
     }
 
     /// <summary>
