@@ -9,7 +9,7 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Primitives;
 using Telerik.Windows.Controls.TimeControlsCommon;
 using Telerik.Windows.Input.Touch;
-using TouchEventArgs = Telerik.Windows.Input.Touch.TouchEventArgs;
+using TouchEventArgs = System.Windows.Input.TouchEventArgs;
 
 namespace Telerik.Windows.Controls.TimeBar
 {
