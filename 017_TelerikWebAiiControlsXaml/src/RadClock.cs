@@ -10,6 +10,9 @@ namespace Telerik.WebAii.Controls.Xaml
 {
     #region IRadClock
 
+    // left out: repeat of IRadClock.cs, the interface that the WPF clock (part 025) implements as well;
+    // this copy adds SelectedTime and Items of Silverlight types, which the WPF clock cannot give
+#if false
     /// <summary>
     /// Represents the RadClock element.
     /// </summary>
@@ -49,6 +52,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// <returns>RadClockItem</returns>
         IRadClockItem GetItemByText(string itemText);
     }
+#endif
 
     #endregion
 

@@ -58,7 +58,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 return Find.ByName<Canvas>("labelContainer")
                                      .Children
                                      .Where(p => p.Name != "renderSurface")
-                                     .Select(p => p.Children.Select(label => new ChartViewSeriesItemLabel(label.As<TextBlock>())).ToArray()).ToList();
+                                     .Select(p => p.Children.Select(label => new ChartViewSeriesItemLabel(label.As<TextBlock>())).ToArray()).ToList<IList<ChartViewSeriesItemLabel>>();
             }
         }
 

@@ -18,7 +18,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// <summary>
         /// Separate cache for the obsolete RibbonGroups property, also cleared by AssignReference.
         /// </summary>
-        private IList<RadRibbonGroup> groups;
+        private IList<RibbonBar.RadRibbonGroup> groups;
 
         /// <summary>
         /// Constructs a RadRibbonBar wrapper by passing its reference
@@ -226,7 +226,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// Gets the ApplicationButton of RadRibbonBar
         /// </summary>
         [System.Obsolete("The property is deprecated. Please use ApplicationButtonElement instead.")]
-        public RadRibbonDropDownButton ApplicationButton
+        public RibbonBar.RadRibbonDropDownButton ApplicationButton
         {
             get
             {
@@ -262,7 +262,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// Gets a list of all visible RadRibbonGroup elements
         /// </summary>		
         [System.Obsolete("The property is deprecated. Please us RibbonGroupElements instead.")]
-        public IList<RadRibbonGroup> RibbonGroups
+        public IList<RibbonBar.RadRibbonGroup> RibbonGroups
         {
             get
             {
@@ -270,7 +270,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 // cache reflects the tab that was active when it was first read.
                 if (groups == null)
                 {
-                    groups = new List<RadRibbonGroup>();
+                    groups = new List<RibbonBar.RadRibbonGroup>();
 
                     FrameworkElement host = ActiveContentHost;
                     if (host != null)

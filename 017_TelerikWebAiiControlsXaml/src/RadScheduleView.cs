@@ -702,7 +702,7 @@ namespace Telerik.WebAii.Controls.Xaml
             // later mouse action keeps this pace until something else changes it; the value is
             // never restored here.
             Manager.Current.Desktop.Mouse.MouseMoveIntervalTime = 150;
-            int simulateMoveSpeed = Manager.Current.Settings.SimulatedMouseMoveSpeed;
+            float simulateMoveSpeed = Manager.Current.Settings.SimulatedMouseMoveSpeed;
             int ofset = 5;
 
             System.Drawing.Point start = ArtOfTest.WebAii.Win32.Mouse.CalculateOffset((sourceAppointment as T).GetScreenRectangle(), new System.Drawing.Point(appointmentXOffset, appointmentYOffset), appointmentOffsetRef);
@@ -824,7 +824,7 @@ namespace Telerik.WebAii.Controls.Xaml
 
         public bool DragAppointmentToAppointment(IAppointmentItem sourceAppointment, IAppointmentItem destinationAppointment, DropLocationType dropLocation)
         {
-            int simulateMoveSpeed = Manager.Current.Settings.SimulatedMouseMoveSpeed;
+            float simulateMoveSpeed = Manager.Current.Settings.SimulatedMouseMoveSpeed;
             System.Drawing.Point dropPoint = new System.Drawing.Point();
 
             System.Drawing.Rectangle destinationRectangle = (destinationAppointment as T).GetScreenRectangle();

@@ -6,6 +6,7 @@ using Telerik.WebAii.Controls.Xaml;
 using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
 using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
 using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

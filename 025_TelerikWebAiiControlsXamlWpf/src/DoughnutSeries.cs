@@ -9,6 +9,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
     using Path = ArtOfTest.WebAii.Controls.Xaml.Wpf.Path;
     using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+    using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 	/// <summary>
 	/// Wraps one slice Path of a pie or doughnut series and exposes its geometry, fill, stroke and

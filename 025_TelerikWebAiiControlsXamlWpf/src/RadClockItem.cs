@@ -7,6 +7,7 @@ using ArtOfTest.WebAii.Silverlight.UI;
 using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
 using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
 using ContentControl = ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentControl;
+using LinearGradientBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.LinearGradientBrush;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -4,6 +4,7 @@ using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
 using Point = ArtOfTest.WebAii.Controls.Xaml.Wpf.Point;
 using Polygon = ArtOfTest.WebAii.Controls.Xaml.Wpf.Polygon;
 using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf {
     /// <summary>

@@ -3,6 +3,7 @@ using ArtOfTest.WebAii.Silverlight.UI;
 using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
 using Rectangle = ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle;
 using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf {
     /// <summary>

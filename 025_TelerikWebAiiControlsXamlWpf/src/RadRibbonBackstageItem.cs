@@ -9,6 +9,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using Rectangle = ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle;
 	using ContentControl = ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentControl;
 	using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+	using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 	/// <summary>
 	///<inheritdoc/>

@@ -7,6 +7,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
 	using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
 	using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+	using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 	/// <summary>
 	///<inheritdoc/>

@@ -8,6 +8,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using Popup = ArtOfTest.WebAii.Controls.Xaml.Wpf.Popup;
 	using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
 	using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+	using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 	/// <summary>
 	///<inheritdoc/>

@@ -8,6 +8,7 @@ using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
 using Popup = ArtOfTest.WebAii.Controls.Xaml.Wpf.Popup;
 using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
 using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

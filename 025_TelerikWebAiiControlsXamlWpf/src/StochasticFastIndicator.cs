@@ -6,6 +6,9 @@ using Telerik.WebAii.Controls.Xaml;
 using System.Collections.Generic;
 using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
 using Point = ArtOfTest.WebAii.Controls.Xaml.Wpf.Point;
+using PathFigure = ArtOfTest.WebAii.Controls.Xaml.Wpf.PathFigure;
+using PathGeometry = ArtOfTest.WebAii.Controls.Xaml.Wpf.PathGeometry;
+using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -4,6 +4,7 @@ using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using Telerik.WebAii.Controls.Xaml;
 using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
 using Polygon = ArtOfTest.WebAii.Controls.Xaml.Wpf.Polygon;
+using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {
