@@ -28,3 +28,7 @@ using System.Runtime.CompilerServices;
 // The design-time loader (ArtOfTest.WebAii.Design) finds the custom Silverlight type providers of the assemblies it
 // indexes through CustomSilverlightTypesUtils.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design")]
+
+// The add-on inside Internet Explorer registers its MIME filter by process bitness (Process.Is64Bit) and hooks window
+// creation (WinEventHook) through the framework's internals.
+[assembly: InternalsVisibleTo("ArtOfTest.InternetExplorer")]
