@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Telerik.Windows.Controls.ChartView.Mathematics;
 
 namespace Telerik.Windows.Controls.ChartView
 {
