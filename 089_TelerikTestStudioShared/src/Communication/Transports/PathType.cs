@@ -10,5 +10,13 @@ namespace Telerik.TestStudio.Shared.Communication.Transports
         Guid,
         SourceControlWithLocalResults,
         SourceControlWithCloudResults,
+        Default,
+        File,
+        Cloud,
+        Persistent,
+        NetworkUNC,
+        SchedulingService,
+        TfsWorkspaceMappedToNetworkPath,
+        SchedulingServerLocalTfsPath,
     }
 }
