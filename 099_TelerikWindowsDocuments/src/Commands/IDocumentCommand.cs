@@ -63,9 +63,15 @@ namespace Telerik.Windows.Documents.Commands
 
         public bool IsInUndo { get; private set; }
     }
+}
+
+namespace Telerik.Windows.Documents
+{
+    using Telerik.Windows.Documents.Commands;
 
     /// <summary>
-    /// Raised when a document command (or its undo) threw.
+    /// Raised when a document command (or its undo) threw. It stands in Telerik.Windows.Documents, where both the
+    /// document and the rich-text box that handles the document's CommandError find it.
     /// </summary>
     internal class DocumentCommandErrorEventArgs : EventArgs
     {
