@@ -710,6 +710,14 @@ namespace ArtOfTest.WebAii.Silverlight
         }
 
         /// <summary>
+        /// Clicks the element and types the text, each key held the keyboard's KeyDownDelay.
+        /// </summary>
+        public void TypeText(string text)
+        {
+            TypeText(text, Desktop.KeyBoard.KeyDownDelay, true);
+        }
+
+        /// <summary>
         /// Use this method to type some text. The text can include
         /// any characters supported by the <see cref="Keys"/> class.
         /// Keys can be specified as Special keys by surronding them
@@ -772,6 +780,14 @@ namespace ArtOfTest.WebAii.Silverlight
         {
             _element.Application.SetWindowFocus();
             Desktop.KeyBoard.KeyPress(key, holdFor);
+        }
+
+        /// <summary>
+        /// Press the specified key, held the keyboard's KeyDownDelay.
+        /// </summary>
+        public void KeyPress(Keys key)
+        {
+            KeyPress(key, Desktop.KeyBoard.KeyDownDelay);
         }
 
         /// <summary>
