@@ -50,6 +50,14 @@ namespace ArtOfTest.WebAii.Controls.Xaml.Wpf
         }
 
         /// <summary>
+        /// Unchecks the button as a real user does, with a click.
+        /// </summary>
+        public void UnCheck()
+        {
+            UnCheck(true);
+        }
+
+        /// <summary>
         /// Clicks the check icon when it is shown, else the button itself.
         /// </summary>
         public void Toggle()
