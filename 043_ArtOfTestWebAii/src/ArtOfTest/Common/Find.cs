@@ -844,6 +844,14 @@ namespace ArtOfTest.Common
             }
         }
        
+        /// <summary>
+        /// The first node under startNode, startNode included, that customLogic accepts.
+        /// </summary>
+        public T ByCustom(T startNode, Predicate<T> customLogic)
+        {
+            return ByCustom(startNode, customLogic, true);
+        }
+
         public virtual T ByCustom(T startNode, Predicate<T> customLogic, bool includeRoot)
         {
             if(includeRoot && customLogic(startNode))
