@@ -25,6 +25,15 @@ namespace ArtOfTest.WebAii.Win32
         /// </summary>
         public int KeyDownDelay { get; set; }
 
+        /// <summary>
+        /// The keys that a key combination names as the Windows Forms keys converter writes it,
+        /// e.g. "Ctrl+F" or "Shift+Tab".
+        /// </summary>
+        public static Keys KeysFromString(string keys)
+        {
+            return (Keys)new KeysConverter().ConvertFromInvariantString(keys);
+        }
+
         public void KeyDown(Keys key)
         {
             PressOrReleaseKey(key, false);
