@@ -45,8 +45,29 @@ namespace Telerik.Windows.Data
             INotifyCollectionChanged observable = sourceCollection as INotifyCollectionChanged;
             if (observable != null)
             {
-                observable.CollectionChanged += (s, e) => this.Refresh();
+                observable.CollectionChanged += this.OnSourceCollectionChanged;
             }
+        }
+
+        /// <summary>
+        /// Stops following the source collection and the descriptors.
+        /// </summary>
+        public void Dispose()
+        {
+            this.FilterDescriptors.CollectionChanged -= this.OnDescriptorsChanged;
+            this.SortDescriptors.CollectionChanged -= this.OnDescriptorsChanged;
+            this.GroupDescriptors.CollectionChanged -= this.OnDescriptorsChanged;
+
+            INotifyCollectionChanged observable = this.sourceCollection as INotifyCollectionChanged;
+            if (observable != null)
+            {
+                observable.CollectionChanged -= this.OnSourceCollectionChanged;
+            }
+        }
+
+        private void OnSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            this.Refresh();
         }
 
         public event NotifyCollectionChangedEventHandler CollectionChanged;
