@@ -47,5 +47,13 @@ namespace ArtOfTest.WebAii.Silverlight
         /// Search the visual tree. A miss returns null.
         /// </summary>
         Visual = 0x08,
+        /// <summary>
+        /// Search the visual tree and the open popups. A miss returns null.
+        /// </summary>
+        VisualTreeAndPopups = 0x09,
+        /// <summary>
+        /// Search in depth, as the tree is at the time of the search. A miss returns null.
+        /// </summary>
+        Dynamic = 0x0A,
     }
 }
