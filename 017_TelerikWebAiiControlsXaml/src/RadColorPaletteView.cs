@@ -10,6 +10,9 @@ namespace Telerik.WebAii.Controls.Xaml
 {
     #region IRadColorPaletteView
 
+    // left out: repeat of IRadColorPaletteView.cs, the interface that the WPF wrapper (part 025) implements as well;
+    // this copy adds members of Silverlight types, which the WPF wrapper cannot give
+#if false
     /// <summary>
     /// Represents a palette with standard and header colors.
     /// </summary>
@@ -42,6 +45,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// <param name="itemIndex"></param>
         void SelectItem(int itemIndex);
     }
+#endif
     #endregion
 
     /// <summary>

@@ -6,6 +6,9 @@ namespace Telerik.WebAii.Controls.Xaml
 {
     #region IRadColorPaletteViewItem
 
+    // left out: repeat of IRadColorPaletteViewItem.cs, the interface that the WPF wrapper (part 025) implements as well;
+    // this copy adds members of Silverlight types, which the WPF wrapper cannot give
+#if false
     /// <summary>
     /// Represents the palette items.
     /// </summary>
@@ -26,6 +29,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         bool IsFocused { get; }
     }
+#endif
     #endregion
 
     /// <summary>

@@ -7,6 +7,9 @@ namespace Telerik.WebAii.Controls.Xaml
 {
     #region IRadColorPicker
 
+    // left out: repeat of IRadColorPicker.cs, the interface that the WPF wrapper (part 025) implements as well;
+    // this copy adds members of Silverlight types, which the WPF wrapper cannot give
+#if false
     /// <summary>
     /// Represents the RadColorPicker control.
     /// </summary>
@@ -45,6 +48,7 @@ namespace Telerik.WebAii.Controls.Xaml
         void SelectItem(int paletteIndex, int itemIndex);
 		void WaitPopupAnimation(int checkDuration);
     }
+#endif
     #endregion
 
     /// <summary>

@@ -8,6 +8,9 @@ namespace Telerik.WebAii.Controls.Xaml
 {
     #region IRadColorSelector
 
+    // left out: repeat of IRadColorSelector.cs, the interface that the WPF wrapper (part 025) implements as well;
+    // this copy adds members of Silverlight types, which the WPF wrapper cannot give
+#if false
     /// <summary>
     /// Represents the RadColorPicker popup's color selector.
     /// </summary>
@@ -65,6 +68,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// <param name="itemIndex"></param>
         void SelectItem(int paletteIndex, int itemIndex);
     }
+#endif
 
     #endregion
 

@@ -6,6 +6,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
+    using Line = ArtOfTest.WebAii.Controls.Xaml.Wpf.Line;
+    using Rectangle = ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle;
 	
 	/// <summary>
 	/// Wraps the chart's grid element so tests can read its line and stripline shapes and the major

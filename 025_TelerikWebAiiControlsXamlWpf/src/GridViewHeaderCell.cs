@@ -78,7 +78,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 				var strategy = this.Find.Strategy;
 				// The distinct filter control is looked up in popups as well, since the visual
 				// tree alone may not contain it.
-				this.Find.Strategy = Telerik.WebAii.Controls.Xaml.FindStrategy.VisualTreeAndPopups;
+				this.Find.Strategy = FindStrategy.VisualTreeAndPopups;
 				try
 				{
 					return this.Find.ByName<WpfAutomation.Control>("PART_DistinctFilterControl");
@@ -97,7 +97,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 				// Same save-and-restore of the find strategy as FilteringDropDown, so later
 				// searches from this cell stay in the visual tree only.
 				var strategy = this.Find.Strategy;
-				this.Find.Strategy = Telerik.WebAii.Controls.Xaml.FindStrategy.VisualTreeAndPopups;
+				this.Find.Strategy = FindStrategy.VisualTreeAndPopups;
 				try
 				{
 					return this.Find.ByName<FieldFilterControl>("PART_FieldFilterControl");

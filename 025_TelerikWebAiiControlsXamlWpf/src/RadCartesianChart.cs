@@ -8,6 +8,12 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
     using Size = ArtOfTest.WebAii.Controls.Xaml.Wpf.Size;
+    using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
+    using Canvas = ArtOfTest.WebAii.Controls.Xaml.Wpf.Canvas;
+    using ContentPresenter = ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentPresenter;
+    using Label = ArtOfTest.WebAii.Controls.Xaml.Wpf.Label;
+    using Line = ArtOfTest.WebAii.Controls.Xaml.Wpf.Line;
+    using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
 
 	/// <summary>
 	/// Wraps the cartesian chart and exposes its series, indicators, axes, annotations, labels,

@@ -4,6 +4,10 @@ using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using System.Collections.Generic;
 using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
 using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+using GradientStop = ArtOfTest.WebAii.Controls.Xaml.Wpf.GradientStop;
+using GradientBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.GradientBrush;
+using LinearGradientBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.LinearGradientBrush;
+using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf {
     /// <summary>

@@ -8,6 +8,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 	using Border = ArtOfTest.WebAii.Controls.Xaml.Wpf.Border;
 	using TextBox = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBox;
 	using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+	using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 	/// <summary>
 	///<inheritdoc/>

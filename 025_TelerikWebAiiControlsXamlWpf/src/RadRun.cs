@@ -6,7 +6,7 @@ using System.Windows.Media;
 using ArtOfTest.WebAii.Silverlight;
 using System.Windows;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
-using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
+using SolidColorBrush = System.Windows.Media.SolidColorBrush;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

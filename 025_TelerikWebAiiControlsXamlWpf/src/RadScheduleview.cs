@@ -1183,7 +1183,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             // A 150 ms step between simulated mouse moves slows the drag so the control can track
             // it. This setting is global to the desktop mouse and stays in effect after the call.
             ArtOfTest.WebAii.Core.Manager.Current.Desktop.Mouse.MouseMoveIntervalTime = 150;
-            int mouseMoveSpeed = ArtOfTest.WebAii.Core.Manager.Current.Settings.SimulatedMouseMoveSpeed;
+            float mouseMoveSpeed = ArtOfTest.WebAii.Core.Manager.Current.Settings.SimulatedMouseMoveSpeed;
 
             // Pixel distance used to push the target point just past the ruler item when both
             // panels share an orientation.
@@ -1378,13 +1378,13 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         /// <returns>The drag operations is finished.</returns>
         public bool DragAppointmentToAppointment(IAppointmentItem sourceAppointment, IAppointmentItem destinationAppointment, DropLocationType dropLocation)
         {
-            int mouseMoveSpeed = ArtOfTest.WebAii.Core.Manager.Current.Settings.SimulatedMouseMoveSpeed;
+            float mouseMoveSpeed = ArtOfTest.WebAii.Core.Manager.Current.Settings.SimulatedMouseMoveSpeed;
 
             Point endPostion = new Point();
             Rectangle destinationAppointmentPosition = (destinationAppointment as FrameworkElement).GetScreenRectangle();
 
             // Top, Bottom, Left and Right drop 5 px outside the destination's edge, so the drop
-            // lands next to the appointment rather than on it. Center drops on its middle.
+            // lands next to the appointment rather than on it. Inside drops on its middle.
             int valueOfset = 5;
 
             // A dropLocation outside the listed cases leaves endPostion at (0,0), the screen
@@ -1407,7 +1407,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                     endPostion.X = destinationAppointmentPosition.Right + valueOfset;
                     endPostion.Y = UserInteractionHelper.GetCenterPoint(destinationAppointmentPosition).Y;
                     break;
-                case DropLocationType.Center:
+                case DropLocationType.Inside:
                     endPostion = UserInteractionHelper.GetCenterPoint(destinationAppointmentPosition);
                     break;
             }

@@ -11,6 +11,13 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     using Telerik.WebAii.Controls;
     using Telerik.WebAii.Controls.Xaml;
     using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+    using Canvas = ArtOfTest.WebAii.Controls.Xaml.Wpf.Canvas;
+    using ContentPresenter = ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentPresenter;
+    using Ellipse = ArtOfTest.WebAii.Controls.Xaml.Wpf.Ellipse;
+    using Line = ArtOfTest.WebAii.Controls.Xaml.Wpf.Line;
+    using Path = ArtOfTest.WebAii.Controls.Xaml.Wpf.Path;
+    using Rectangle = ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle;
+    using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
 
 
     public class RadPieChart : ArtOfTest.WebAii.Controls.Xaml.Wpf.Control
@@ -48,7 +55,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 // one inner list, holding that child's TextBlocks in visual-tree order. With two
                 // series groups of five labels each, the result is two lists of five.
                 return Find.ByName<Canvas>("labelContainer").Children.Where(p => p.Name != "renderSurface").Select(p =>
-                p.Children.Select(label => new ChartViewSeriesItemLabel(label.As<TextBlock>())).ToArray()).ToList();
+                p.Children.Select(label => new ChartViewSeriesItemLabel(label.As<TextBlock>())).ToArray()).ToList<IList<ChartViewSeriesItemLabel>>();
             }
         }
 
