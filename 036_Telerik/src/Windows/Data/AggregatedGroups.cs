@@ -65,6 +65,14 @@ namespace Telerik.Windows.Data
     /// </summary>
     public abstract class AggregateFunctionsGroup
     {
+        /// <summary>
+        /// The group's items (its subgroups when it has them).
+        /// </summary>
+        public IEnumerable Items
+        {
+            get { return ((IGroup)this).Items; }
+        }
+
         public AggregateResultCollection GetAggregateResults(IEnumerable<AggregateFunction> aggregateFunctions)
         {
             var results = new AggregateResultCollection();
