@@ -2,8 +2,6 @@ using System.Linq;
 using Telerik.Charting;
 using System.Windows;
 using System.Windows.Media.Media3D;
-using Telerik.Charting.Renderer;
-using Telerik.Charting.Styles;
 using System.Windows.Automation.Peers;
 using Telerik.Windows.Automation.Peers;
 

@@ -9,7 +9,7 @@ using System.Windows.Threading;
 using Telerik.Charting;
 using Telerik.Windows;
 using Telerik.Windows.Input.Touch;
-using TouchEventArgs = Telerik.Windows.Input.Touch.TouchEventArgs;
+using TouchEventArgs = System.Windows.Input.TouchEventArgs;
 
 namespace Telerik.Windows.Controls.ChartView
 {

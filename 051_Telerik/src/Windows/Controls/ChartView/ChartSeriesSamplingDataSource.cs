@@ -222,7 +222,7 @@ namespace Telerik.Windows.Controls.ChartView
                 IEnumerable<AggregateFunction> aggregateFunction = samplingDescriptor.GetAggregateFunctions();
         
                 foreach (AggregateFunctionsGroup aggregateFunctionsGroup in
-                    this.internalView.Cast<IGroup>().Flatten())
+                    this.internalView.Groups.Cast<IGroup>().Flatten())
                 {
                     var result = aggregateFunctionsGroup.GetAggregateResults(aggregateFunction);
                     var newDataPoint = this.CreateDataPointFromSampling(result);

@@ -5,7 +5,6 @@ using Telerik.Charting;
 using System.Windows.Media.Media3D;
 using System.Windows.Controls;
 using Telerik.Windows.Data;
-using Telerik.Charting.Styles;
 
 namespace Telerik.Windows.Controls.ChartView
 {
