@@ -32,3 +32,9 @@ using System.Runtime.CompilerServices;
 // The add-on inside Internet Explorer registers its MIME filter by process bitness (Process.Is64Bit) and hooks window
 // creation (WinEventHook) through the framework's internals.
 [assembly: InternalsVisibleTo("ArtOfTest.InternetExplorer")]
+
+// The XAML control wrappers read the tag a wrapper type stands for (FrameworkElement.GetTagNameFromType) and their
+// tests refresh visual trees built in the test.
+[assembly: InternalsVisibleTo("Telerik.WebAii.Controls.Xaml")]
+[assembly: InternalsVisibleTo("Telerik.WebAii.Controls.Xaml.Wpf")]
+[assembly: InternalsVisibleTo("Telerik.WebAii.Controls.Xaml.Tests")]
