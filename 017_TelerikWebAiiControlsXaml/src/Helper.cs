@@ -43,10 +43,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         internal static IEnumerable<T> FlatFind<T>(this Canvas owner) where T : FrameworkElement
         {
-            // The tag a wrapper type stands for: its XamlTag, or its type name where it names none
-            // (FrameworkElement.GetTagNameFromType, which gives the same, is internal to ArtOfTest.WebAii).
-            string xamlTag = ((FrameworkElement)Activator.CreateInstance(typeof(T))).XamlTag;
-            if (string.IsNullOrEmpty(xamlTag)) { xamlTag = typeof(T).Name; }
+            string xamlTag = FrameworkElement.GetTagNameFromType(typeof(T));
 
             return owner
                 .Children

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Wpf;
@@ -28,11 +27,10 @@ namespace Telerik.WebAii.Controls.Xaml.Tests
         private static WpfWindow NewWindow()
         {
             // A window registers the WPF wrapper types when it connects; the tree is read as the agent
-            // sends it (VisualTree.Refresh(string), internal to ArtOfTest.WebAii).
+            // sends it.
             FrameworkElement.InitKnownWpfControlTypes();
             var window = new WpfWindow("client", new Window(IntPtr.Zero));
-            typeof(VisualTree).GetMethod("Refresh", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null)
-                .Invoke(window.VisualTree, new object[] { Tree });
+            window.VisualTree.Refresh(Tree);
             return window;
         }
 
