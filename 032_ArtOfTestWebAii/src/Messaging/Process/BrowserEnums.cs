@@ -54,6 +54,10 @@ namespace ArtOfTest.WebAii.Messaging.Process
         LoadRecorderScripts,
         // Loads an assembly (a file path in Data) into the connected client's process.
         LoadAssembly,
+        // Runs a script in the top window's document even when the command targets a frame (the IE add-on).
+        InvokeTopLevelFrameJS,
+        // Drags an element (the IE add-on answers that it has no such command).
+        Drag,
         // Name of NotSet in the newer framework callers.
         None = NotSet,
     }
