@@ -14,6 +14,26 @@ namespace ArtOfTest.WebAii.EventsArgs
             Command = command;
         }
 
+        /// <summary>
+        /// An answer to the request with the given id (the IE add-on hands back the id of the request it answers).
+        /// </summary>
+        public BrowserCommandEventArgs(BrowserCommand command, string id)
+            : this(command)
+        {
+            Id = id;
+        }
+
         public BrowserCommand Command { get; private set; }
+
+        /// <summary>
+        /// The id of the request: the one given, else the command's RequestId.
+        /// </summary>
+        public string Id
+        {
+            get { return _id ?? (Command != null ? Command.RequestId : null); }
+            private set { _id = value; }
+        }
+
+        private string _id;
     }
 }
