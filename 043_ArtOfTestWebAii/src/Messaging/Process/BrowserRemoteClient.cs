@@ -4,6 +4,7 @@ using System.Threading;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.EventsArgs;
+using ArtOfTest.WebAii.Javascript;
 
 namespace ArtOfTest.WebAii.Messaging.Process
 {
@@ -80,6 +81,34 @@ namespace ArtOfTest.WebAii.Messaging.Process
             _reader.IsBackground = true;
             _reader.Name = "BrowserRemoteClient reader " + ClientId;
             _reader.Start();
+        }
+
+        /// <summary>
+        /// What the framework asks of the client (Silverlight support, script logging); the defaults (all off) until
+        /// it says otherwise.
+        /// </summary>
+        public BrowserRemotedSettings Settings { get; private set; } = new BrowserRemotedSettings();
+
+        /// <summary>
+        /// Sends a log line to the framework's log (the IE add-on passes on what a page logs).
+        /// </summary>
+        public void LogMessage(LogType logType, string message)
+        {
+            if (IsConnected)
+            {
+                PipeCommunication.WriteCommandToPipe(new LogMessageCommand(logType, message), _pipe, true);
+            }
+        }
+
+        /// <summary>
+        /// Tells the framework that a DOM event it attached a handler to has fired.
+        /// </summary>
+        public void DispatchJavascriptEvent(JavascriptEventMessage eventMessage)
+        {
+            if (IsConnected)
+            {
+                PipeCommunication.WriteCommandToPipe(new JavaScriptEventCommand(eventMessage), _pipe, true);
+            }
         }
 
         /// <summary>
