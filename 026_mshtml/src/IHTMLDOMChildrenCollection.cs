@@ -19,10 +19,11 @@ namespace mshtml
         [DispId(1500)]
         int length { [MethodImpl(MethodImplOptions.InternalCall), DispId(1500)] get; }
         /// <summary>
-        /// Comes back as IDispatch, so callers cast to the interface they need.
+        /// Comes back as IDispatch, late bound (dynamic) as an embedded interop type gives it, so callers
+        /// read its members or cast to the interface they need.
         /// </summary>
         [return: MarshalAs(UnmanagedType.IDispatch)]
         [DispId(0), MethodImpl(MethodImplOptions.InternalCall)]
-        object item([In] int index);
+        dynamic item([In] int index);
     }
 }

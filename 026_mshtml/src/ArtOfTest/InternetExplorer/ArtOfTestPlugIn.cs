@@ -12,6 +12,7 @@ using ArtOfTest.WebAii.Javascript;
 using ArtOfTest.WebAii.Messaging.Process;
 using ArtOfTest.WebAii.Silverlight;
 using mshtml;
+using BaseDependencyLoader = ArtOfTest.Common.BaseDependencyLoader;
 
 namespace ArtOfTest.InternetExplorer
 {
@@ -162,7 +163,7 @@ namespace ArtOfTest.InternetExplorer
         /// </summary>
         private void ConnectDialog(IntPtr hwnd)
         {
-            BrowserRemoteClient dialogClient = new BrowserRemoteClient(SilverlightApp.AddCustomAssembly);
+            BrowserRemoteClient dialogClient = new BrowserRemoteClient();
             IHTMLDocument2 targetDocument1 = InternetExplorerActions.WaitForDocument(hwnd, 10000);
             if (dialogClient.DoProvision(ArtOfTestPluginEntryPoint.PipeName))
             {
@@ -178,7 +179,7 @@ namespace ArtOfTest.InternetExplorer
         {
             try
             {
-                if (e.Command.ActionType == BrowserActionType.WindowOpen)
+                if (e.Command.ActionType == BrowserActionType.IEConnectDialog)
                 {
                     // Command.Data carries the dialog window handle as decimal text, read as 32
                     // bits. The reply goes to the dialog client that asked, named by the command's
@@ -215,7 +216,7 @@ namespace ArtOfTest.InternetExplorer
         {
             try
             {
-                if (e.Command.ActionType == BrowserActionType.WindowOpen)
+                if (e.Command.ActionType == BrowserActionType.IEConnectDialog)
                 {
                     // The reply is sent only after the dialog is connected, so the runner can
                     // address the new client once it is answered.
@@ -269,7 +270,7 @@ namespace ArtOfTest.InternetExplorer
                     }
                     else
                     {
-                        this._browserClient.LogMessage(LogType.INFO, _logElement.innerText);
+                        this._browserClient.LogMessage(LogType.Information, _logElement.innerText);
                     }
 
                 }

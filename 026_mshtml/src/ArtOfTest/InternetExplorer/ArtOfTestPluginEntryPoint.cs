@@ -9,6 +9,7 @@ using ArtOfTest.WebAii.Messaging;
 using ArtOfTest.WebAii.Messaging.Process;
 using ArtOfTest.WebAii.Silverlight;
 using mshtml;
+using BaseDependencyLoader = ArtOfTest.Common.BaseDependencyLoader;
 
 namespace ArtOfTest.InternetExplorer
 {

@@ -99,7 +99,7 @@ namespace ArtOfTest.InternetExplorer
                         break;
                     // Silverlight commands
                     //
-                    case BrowserCommandType.SilverlightCommand:
+                    case BrowserCommandType.Silverlight:
                         response = ProcessSilverlightCommand(request);
                         break;
                 }
@@ -207,7 +207,7 @@ namespace ArtOfTest.InternetExplorer
 
                 // Get element rectangle
                 //
-                case BrowserInformationType.ElementXY:
+                case BrowserInformationType.ElementRectangle:
                     target = FindElement(request.Target);
                     Rectangle rect = GetElementXY(target);
                     // The response is "x,y,width,height" in invariant culture, so the decimal
@@ -215,7 +215,7 @@ namespace ArtOfTest.InternetExplorer
                     request.Response = rect.X.ToString(CultureInfo.InvariantCulture) + "," + rect.Y.ToString(CultureInfo.InvariantCulture) + "," + rect.Width.ToString(CultureInfo.InvariantCulture) + "," + rect.Height.ToString(CultureInfo.InvariantCulture);
                     break;
 
-                case BrowserInformationType.GetStyleProperty:
+                case BrowserInformationType.ComputedStyle:
                     target = FindElement(request.Target);
                     // First try and use javascript
                     string retVal = "window.getComputedStyle(document.getElementsByTagName('" + request.Target.TagName + "')[" + request.Target.OccurrenceIndex.ToString() + "], null).getPropertyValue('" + request.Data + "')";
@@ -258,19 +258,19 @@ namespace ArtOfTest.InternetExplorer
 
                     break;
 
-                case BrowserInformationType.FrameXY:
+                case BrowserInformationType.FrameRectangle:
                     // Data is the zero-based frame index as text. The rectangle is formatted like
                     // ElementXY.
                     Rectangle r = _frames.GetFrameRectangle(_frames[int.Parse(request.Data)]);
                     request.Response = r.X.ToString(CultureInfo.InvariantCulture) + "," + r.Y.ToString(CultureInfo.InvariantCulture) + "," + r.Width.ToString(CultureInfo.InvariantCulture) + "," + r.Height.ToString(CultureInfo.InvariantCulture);
                     break;
-                case BrowserInformationType.QuerySelectAll:
+                case BrowserInformationType.QuerySelectorAll:
                     QuerySelectAll(request);
                     break;
-                case BrowserInformationType.QuerySelect:
+                case BrowserInformationType.QuerySelector:
                     QuerySelect(request);
                     break;
-                case BrowserInformationType.AccessJSConsoleErrorMessages:
+                case BrowserInformationType.JSConsoleErrors:
                     // Returns the page's window.TS_JS_Console_Errors as JSON, or "{}" when the
                     // page does not define it.
                     string script = "(function (){ let result = {}; if(window.TS_JS_Console_Errors) { result = window.TS_JS_Console_Errors; } return JSON.stringify(result)})()";
@@ -441,7 +441,7 @@ namespace ArtOfTest.InternetExplorer
             {
                 // Refresh
                 //
-                case BrowserActionType.RefreshWhole:
+                case BrowserActionType.Refresh:
                     ((IWebBrowser2)_ie).Refresh();
                     break;
 
@@ -453,13 +453,13 @@ namespace ArtOfTest.InternetExplorer
 
                 // Back
                 //
-                case BrowserActionType.NavigateBack:
+                case BrowserActionType.GoBack:
                     ((IWebBrowser2)_ie).GoBack();
                     break;
 
                 // Forward
                 //
-                case BrowserActionType.NavigateForward:
+                case BrowserActionType.GoForward:
                     ((IWebBrowser2)_ie).GoForward();
                     break;
 
@@ -471,10 +471,10 @@ namespace ArtOfTest.InternetExplorer
 
                 // InvokeScript
                 //
-                case BrowserActionType.InvokeScript:
+                case BrowserActionType.InvokeJsFunction:
                     request.Response = InvokeFunction(request.Data, true);
                     break;
-                case BrowserActionType.InvokeJavaScript:
+                case BrowserActionType.InvokeJsFunctionReturnJSON:
                     request.Response = InvokeFunction(request.Data, true, true);
                     break;
                 case BrowserActionType.InvokeTopLevelFrameJS:
@@ -506,12 +506,12 @@ namespace ArtOfTest.InternetExplorer
                     RemoveEventHandler(target, request.Data);
 
                     break;
-                case BrowserActionType.Navigate:
-                case BrowserActionType.NavigateInNewTab:
+                case BrowserActionType.NavigateTo:
+                case BrowserActionType.OpenNewTab:
                     {
                         object url = request.Data;
                         object flag = null;
-                        if (request.ActionType == BrowserActionType.NavigateInNewTab)
+                        if (request.ActionType == BrowserActionType.OpenNewTab)
                         {
                             flag = BrowserNavConstants.OpenInNewTab;
                         }
@@ -536,7 +536,7 @@ namespace ArtOfTest.InternetExplorer
 
                 // ScrollPage
                 //
-                case BrowserActionType.ScrollPage:
+                case BrowserActionType.ScrollBy:
                     string[] parts = request.Data.Split(';');
                     int x = Convert.ToInt32(parts[0]);
                     int y = Convert.ToInt32(parts[1]);
@@ -545,7 +545,7 @@ namespace ArtOfTest.InternetExplorer
 
                 // ScrollTo
                 //
-                case BrowserActionType.ScrollTo:
+                case BrowserActionType.ScrollToVisible:
                     target = FindElement(request.Target);
                     // A one-character Data value means "0", "1" or another single mode. "0" and
                     // "1" go to scrollIntoView with false and true, meaning align to the bottom or
@@ -667,7 +667,7 @@ namespace ArtOfTest.InternetExplorer
 
                 // Type
                 //
-                case BrowserActionType.Type:
+                case BrowserActionType.SetText:
                     IHTMLElement elementToType = FindElement(request.Target);
                     if (elementToType.tagName.Equals("input", StringComparison.OrdinalIgnoreCase))
                     {
@@ -684,7 +684,7 @@ namespace ArtOfTest.InternetExplorer
 
                 // SelectDropdown
                 //
-                case BrowserActionType.SelectDropdown:
+                case BrowserActionType.SelectDropDown:
                     target = FindElement(request.Target);
                     // Data prefixes: "I:" selects by zero-based index, "T:" by visible text and
                     // "V:" by value attribute. Any other prefix is an ArgumentException.
@@ -709,7 +709,7 @@ namespace ArtOfTest.InternetExplorer
 
                 // SetCheckboxState
                 //
-                case BrowserActionType.SetCheckboxState:
+                case BrowserActionType.Check:
                     target = FindElement(request.Target);
                     IHTMLInputElement checkElement = (IHTMLInputElement)target;
                     bool doCheck = Boolean.Parse(request.Data);
@@ -729,10 +729,10 @@ namespace ArtOfTest.InternetExplorer
 
                 case BrowserActionType.Drag:
                     throw new NotImplementedException("Command not implemented for IE!");
-                case BrowserActionType.RegisterFilters:
+                case BrowserActionType.EnableMimeFilter:
                     FilterUtils.RegisterFilter();
                     break;
-                case BrowserActionType.RegisterSilverlightCustomAssembly:
+                case BrowserActionType.AddCustomSilverlightAssembly:
                     //
                     // this tells our silverlight app to use our stream as the body of an assembly.
                     // the data for this command contains the assembly name. the blob contains the
