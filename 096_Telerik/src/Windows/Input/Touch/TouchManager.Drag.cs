@@ -13,32 +13,32 @@ namespace Telerik.Windows.Input.Touch
 
         private static readonly ConditionalWeakTable<UIElement, DragRecognizer> DragRecognizers = new ConditionalWeakTable<UIElement, DragRecognizer>();
 
-        public static void AddDragStartedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
+        public static void AddDragStartedEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
         {
             AddDragHandler(element, DragStartedEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveDragStartedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void RemoveDragStartedEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler)
         {
             element.RemoveHandler(DragStartedEvent, handler);
         }
 
-        public static void AddDragEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
+        public static void AddDragEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
         {
             AddDragHandler(element, DragEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveDragEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void RemoveDragEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler)
         {
             element.RemoveHandler(DragEvent, handler);
         }
 
-        public static void AddDragFinishedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
+        public static void AddDragFinishedEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
         {
             AddDragHandler(element, DragFinishedEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveDragFinishedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void RemoveDragFinishedEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler)
         {
             element.RemoveHandler(DragFinishedEvent, handler);
         }

@@ -48,32 +48,32 @@ namespace Telerik.Windows.Input.Touch
 
         private static readonly ConditionalWeakTable<UIElement, PinchRecognizer> PinchRecognizers = new ConditionalWeakTable<UIElement, PinchRecognizer>();
 
-        public static void AddPinchStartedEventHandler(UIElement element, EventHandler<PinchEventArgs> handler, bool handledEventsToo = false)
+        public static void AddPinchStartedEventHandler(this UIElement element, EventHandler<PinchEventArgs> handler, bool handledEventsToo = false)
         {
             AddPinchHandler(element, PinchStartedEvent, handler, handledEventsToo);
         }
 
-        public static void RemovePinchStartedEventHandler(UIElement element, EventHandler<PinchEventArgs> handler)
+        public static void RemovePinchStartedEventHandler(this UIElement element, EventHandler<PinchEventArgs> handler)
         {
             element.RemoveHandler(PinchStartedEvent, handler);
         }
 
-        public static void AddPinchEventHandler(UIElement element, EventHandler<PinchEventArgs> handler, bool handledEventsToo = false)
+        public static void AddPinchEventHandler(this UIElement element, EventHandler<PinchEventArgs> handler, bool handledEventsToo = false)
         {
             AddPinchHandler(element, PinchEvent, handler, handledEventsToo);
         }
 
-        public static void RemovePinchEventHandler(UIElement element, EventHandler<PinchEventArgs> handler)
+        public static void RemovePinchEventHandler(this UIElement element, EventHandler<PinchEventArgs> handler)
         {
             element.RemoveHandler(PinchEvent, handler);
         }
 
-        public static void AddPinchFinishedEventHandler(UIElement element, EventHandler<PinchEventArgs> handler, bool handledEventsToo = false)
+        public static void AddPinchFinishedEventHandler(this UIElement element, EventHandler<PinchEventArgs> handler, bool handledEventsToo = false)
         {
             AddPinchHandler(element, PinchFinishedEvent, handler, handledEventsToo);
         }
 
-        public static void RemovePinchFinishedEventHandler(UIElement element, EventHandler<PinchEventArgs> handler)
+        public static void RemovePinchFinishedEventHandler(this UIElement element, EventHandler<PinchEventArgs> handler)
         {
             element.RemoveHandler(PinchFinishedEvent, handler);
         }

@@ -39,72 +39,72 @@ namespace Telerik.Windows.Input.Touch
             return stylusDevice != null && stylusDevice.TabletDevice != null && stylusDevice.TabletDevice.Type == TabletDeviceType.Touch;
         }
 
-        public static void AddTouchMoveEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo)
+        public static void AddTouchMoveEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo)
         {
             element.AddHandler(UIElement.TouchMoveEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveTouchMoveEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void RemoveTouchMoveEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler)
         {
             element.RemoveHandler(UIElement.TouchMoveEvent, handler);
         }
 
-        public static void AddSwipeStartedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
+        public static void AddSwipeStartedEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeStartedEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveSwipeStartedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void RemoveSwipeStartedEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler)
         {
             element.RemoveHandler(SwipeStartedEvent, handler);
         }
 
-        public static void AddSwipeEventHandler(UIElement element, SwipeEventHandler handler, bool handledEventsToo = false)
+        public static void AddSwipeEventHandler(this UIElement element, SwipeEventHandler handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveSwipeEventHandler(UIElement element, SwipeEventHandler handler)
+        public static void RemoveSwipeEventHandler(this UIElement element, SwipeEventHandler handler)
         {
             element.RemoveHandler(SwipeEvent, handler);
         }
 
-        public static void AddSwipeFinishedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
+        public static void AddSwipeFinishedEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeFinishedEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveSwipeFinishedEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void RemoveSwipeFinishedEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler)
         {
             element.RemoveHandler(SwipeFinishedEvent, handler);
         }
 
-        public static void AddSwipeInertiaStartedEventHandler(UIElement element, EventHandler<RadRoutedEventArgs> handler, bool handledEventsToo = false)
+        public static void AddSwipeInertiaStartedEventHandler(this UIElement element, EventHandler<RadRoutedEventArgs> handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeInertiaStartedEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveSwipeInertiaStartedEventHandler(UIElement element, EventHandler<RadRoutedEventArgs> handler)
+        public static void RemoveSwipeInertiaStartedEventHandler(this UIElement element, EventHandler<RadRoutedEventArgs> handler)
         {
             element.RemoveHandler(SwipeInertiaStartedEvent, handler);
         }
 
-        public static void AddSwipeInertiaEventHandler(UIElement element, SwipeInertiaEventHandler handler, bool handledEventsToo = false)
+        public static void AddSwipeInertiaEventHandler(this UIElement element, SwipeInertiaEventHandler handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeInertiaEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveSwipeInertiaEventHandler(UIElement element, SwipeInertiaEventHandler handler)
+        public static void RemoveSwipeInertiaEventHandler(this UIElement element, SwipeInertiaEventHandler handler)
         {
             element.RemoveHandler(SwipeInertiaEvent, handler);
         }
 
-        public static void AddSwipeInertiaFinishedEventHandler(UIElement element, EventHandler<RadRoutedEventArgs> handler, bool handledEventsToo = false)
+        public static void AddSwipeInertiaFinishedEventHandler(this UIElement element, EventHandler<RadRoutedEventArgs> handler, bool handledEventsToo = false)
         {
             AddSwipeHandler(element, SwipeInertiaFinishedEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveSwipeInertiaFinishedEventHandler(UIElement element, EventHandler<RadRoutedEventArgs> handler)
+        public static void RemoveSwipeInertiaFinishedEventHandler(this UIElement element, EventHandler<RadRoutedEventArgs> handler)
         {
             element.RemoveHandler(SwipeInertiaFinishedEvent, handler);
         }

@@ -20,7 +20,7 @@ namespace Telerik.Windows.Input.Touch
         /// </summary>
         public static TimeSpan TapHoldTime { get; set; } = TimeSpan.FromMilliseconds(800);
 
-        public static void AddTapHoldAndReleaseEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo)
+        public static void AddTapHoldAndReleaseEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo)
         {
             TapHoldRecognizer recognizer;
             if (!TapHoldRecognizers.TryGetValue(element, out recognizer))
@@ -31,7 +31,7 @@ namespace Telerik.Windows.Input.Touch
             element.AddHandler(TapHoldAndReleaseEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveTapHoldAndReleaseEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void RemoveTapHoldAndReleaseEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler)
         {
             element.RemoveHandler(TapHoldAndReleaseEvent, handler);
         }

@@ -126,24 +126,24 @@ namespace Telerik.Windows.Input.Touch
     {
         private static readonly ConditionalWeakTable<UIElement, Dictionary<TapEventHandler, MouseButtonEventHandler>> Handlers = new ConditionalWeakTable<UIElement, Dictionary<TapEventHandler, MouseButtonEventHandler>>();
 
-        public static void AddTapEventHandler(UIElement element, TapEventHandler handler, bool handledEventsToo = false)
+        public static void AddTapEventHandler(this UIElement element, TapEventHandler handler, bool handledEventsToo = false)
         {
             MouseButtonEventHandler wrapper = (s, e) => handler(s, new TapEventArgs(e));
             Handlers.GetOrCreateValue(element)[handler] = wrapper;
             element.AddHandler(UIElement.PreviewMouseLeftButtonUpEvent, wrapper, handledEventsToo);
         }
 
-        public static void AddTouchDownEventHandler(UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo)
+        public static void AddTouchDownEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo)
         {
             element.AddHandler(UIElement.TouchDownEvent, handler, handledEventsToo);
         }
 
-        public static void RemoveTouchDownEventHandler(UIElement element, EventHandler<TouchEventArgs> handler)
+        public static void RemoveTouchDownEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler)
         {
             element.RemoveHandler(UIElement.TouchDownEvent, handler);
         }
 
-        public static void RemoveTapEventHandler(UIElement element, TapEventHandler handler)
+        public static void RemoveTapEventHandler(this UIElement element, TapEventHandler handler)
         {
             Dictionary<TapEventHandler, MouseButtonEventHandler> map;
             MouseButtonEventHandler wrapper;
