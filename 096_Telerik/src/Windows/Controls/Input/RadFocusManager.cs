@@ -72,5 +72,13 @@ namespace Telerik.Windows.Controls
         {
             get { return (Modifiers & ModifierKeys.Control) == ModifierKeys.Control; }
         }
+
+        /// <summary>
+        /// Whether the key that adds to a selection (Control) is down.
+        /// </summary>
+        internal static bool IsShortcutKeyDown
+        {
+            get { return IsControlDown; }
+        }
     }
 }

@@ -324,6 +324,28 @@ namespace Telerik.Windows.Controls
                 new System.Windows.Media.PointHitTestParameters(point));
             return found;
         }
+
+        /// <summary>
+        /// The elements of type T that a rectangle of the element touches.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<T> GetElementsInHostCoordinates<T>(this UIElement element, Rect rect) where T : DependencyObject
+        {
+            var found = new System.Collections.Generic.List<T>();
+            System.Windows.Media.VisualTreeHelper.HitTest(
+                element,
+                null,
+                result =>
+                {
+                    T match = result.VisualHit as T ?? result.VisualHit.ParentOfType<T>();
+                    if (match != null && !found.Contains(match))
+                    {
+                        found.Add(match);
+                    }
+                    return System.Windows.Media.HitTestResultBehavior.Continue;
+                },
+                new System.Windows.Media.GeometryHitTestParameters(new System.Windows.Media.RectangleGeometry(rect)));
+            return found;
+        }
     }
 }
 
