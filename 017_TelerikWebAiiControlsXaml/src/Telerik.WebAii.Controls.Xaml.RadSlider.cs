@@ -8,6 +8,8 @@ using ArtOfTest.WebAii.Win32;
 
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Core = ArtOfTest.WebAii.Core;
+using Silverlight = ArtOfTest.WebAii.Silverlight;
 
 namespace Telerik.WebAii.Controls.Xaml
 {
@@ -436,12 +438,12 @@ namespace Telerik.WebAii.Controls.Xaml
                 if (IsSelectionRangeEnabled)
                 {                    
                     point.Y = UserInteractionHelper.GetCenterPoint(HorizontalRangeTemplate.GetScreenRectangle()).Y;
-                    User.ClickPoint(Core.MouseClickType.MouseLeftClick, point);
+                    User.ClickPoint(Core.MouseClickType.LeftClick, point);
                 }
                 else
                 {                    
                     point.Y = UserInteractionHelper.GetCenterPoint(HorizontalSingleThumbTemplate.GetScreenRectangle()).Y;
-                    User.ClickPoint(Core.MouseClickType.MouseLeftClick, point);                 
+                    User.ClickPoint(Core.MouseClickType.LeftClick, point);                 
                 }
             }
             else
@@ -452,12 +454,12 @@ namespace Telerik.WebAii.Controls.Xaml
                 if (IsSelectionRangeEnabled)
                 {                    
                     point.X = UserInteractionHelper.GetCenterPoint(VerticalRangeTemplate.GetScreenRectangle()).X;
-                    User.ClickPoint(Core.MouseClickType.MouseLeftClick, point);                    
+                    User.ClickPoint(Core.MouseClickType.LeftClick, point);                    
                 }
                 else
                 {                    
                     point.X = UserInteractionHelper.GetCenterPoint(VerticalSingleThumbTemplate.GetScreenRectangle()).X;
-                    User.ClickPoint(Core.MouseClickType.MouseLeftClick, point);                  
+                    User.ClickPoint(Core.MouseClickType.LeftClick, point);                  
                 }
             }
         }
@@ -482,14 +484,14 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 for (int i = 0; i < numberOfClicks; i++)
                 {
-                    HorizontalIncreaseHandle.User.Click(Core.MouseClickType.MouseLeftClick);
+                    HorizontalIncreaseHandle.User.Click(Core.MouseClickType.LeftClick);
                 }
             }
             else
             {
                 for (int i = 0; i < numberOfClicks; i++)
                 {
-                    VerticalIncreaseHandle.User.Click(Core.MouseClickType.MouseLeftClick);
+                    VerticalIncreaseHandle.User.Click(Core.MouseClickType.LeftClick);
                 }
             }
         }
@@ -512,14 +514,14 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 for (int i = 0; i < numberOfClicks; i++)
                 {
-                    HorizontalDecreaseHandle.User.Click(Core.MouseClickType.MouseLeftClick);
+                    HorizontalDecreaseHandle.User.Click(Core.MouseClickType.LeftClick);
                 }
             }
             else
             {
                 for (int i = 0; i < numberOfClicks; i++)
                 {
-                    VerticalDecreaseHandle.User.Click(Core.MouseClickType.MouseLeftClick);
+                    VerticalDecreaseHandle.User.Click(Core.MouseClickType.LeftClick);
                 }
             }
         }
