@@ -297,6 +297,11 @@ namespace Telerik.Windows.Controls
             return ToolTipService.GetPlacementRectangle(element);
         }
 
+        public static void SetBetweenShowDelay(DependencyObject element, int value)
+        {
+            ToolTipService.SetBetweenShowDelay(element, value);
+        }
+
         public static int GetInitialShowDelay(DependencyObject element)
         {
             return ToolTipService.GetInitialShowDelay(element);
