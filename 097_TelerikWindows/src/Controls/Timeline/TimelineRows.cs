@@ -30,6 +30,11 @@ namespace Telerik.Windows.Controls.Timeline
         }
 
         /// <summary>
+        /// Whether the item is selected in its timeline.
+        /// </summary>
+        public bool IsSelected { get; set; }
+
+        /// <summary>
         /// The item's length in ticks.
         /// </summary>
         public long Ticks
