@@ -55,5 +55,9 @@ namespace ArtOfTest.WebAii.Silverlight
         /// Search in depth, as the tree is at the time of the search. A miss returns null.
         /// </summary>
         Dynamic = 0x0A,
+        /// <summary>
+        /// Search the whole current application (its popups included), not only under the element. A miss returns null.
+        /// </summary>
+        CurrentApplication = 0x0B,
     }
 }
