@@ -75,19 +75,19 @@ namespace Telerik.WebAii.Controls.Xaml
             base.AbsoluteSiblingTagIndex;
 
         public ArtOfTest.WebAii.Silverlight.UI.CheckBox Checkbox =>
-            this.AlignementContentPresenter.Find.ByType<ArtOfTest.WebAii.Silverlight.UI.CheckBox>(new string[0]);
+            this.AlignementContentPresenter.Find.ByType<ArtOfTest.WebAii.Silverlight.UI.CheckBox>();
 
         public ArtOfTest.WebAii.Silverlight.UI.Image Image =>
-            this.AlignementContentPresenter.Find.ByType<ArtOfTest.WebAii.Silverlight.UI.Image>(new string[0]);
+            this.AlignementContentPresenter.Find.ByType<ArtOfTest.WebAii.Silverlight.UI.Image>();
 
         public ArtOfTest.WebAii.Silverlight.UI.HyperlinkButton HyperLinkButton =>
-            this.AlignementContentPresenter.Find.ByType<ArtOfTest.WebAii.Silverlight.UI.HyperlinkButton>(new string[0]);
+            this.AlignementContentPresenter.Find.ByType<ArtOfTest.WebAii.Silverlight.UI.HyperlinkButton>();
 
         public ArtOfTest.WebAii.Silverlight.UI.TextBlock TextBlockEditor =>
-            this.AlignementContentPresenter.Find.ByType<ArtOfTest.WebAii.Silverlight.UI.TextBlock>(new string[0]);
+            this.AlignementContentPresenter.Find.ByType<ArtOfTest.WebAii.Silverlight.UI.TextBlock>();
 
         public ArtOfTest.WebAii.Silverlight.UI.ComboBox ComboBoxEditor =>
-            this.AlignementContentPresenter.Find.ByType<ArtOfTest.WebAii.Silverlight.UI.ComboBox>(new string[0]);
+            this.AlignementContentPresenter.Find.ByType<ArtOfTest.WebAii.Silverlight.UI.ComboBox>();
 
         /// <summary>
         /// All typed child lookups of the cell search inside the part named
@@ -160,7 +160,7 @@ namespace Telerik.WebAii.Controls.Xaml
     public class GridViewFooterCell : ContentControl, IGridViewFooterCell, IFrameworkElement, ITargetElement
     {
         public AggregateResultsList AggregateResultList =>
-            base.Find.ByType<AggregateResultsList>(new string[0]);
+            base.Find.ByType<AggregateResultsList>();
 
         IAggregateResultsList IGridViewFooterCell.AggregateResultList =>
             this.AggregateResultList;
@@ -212,7 +212,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// Cells live in the "GridViewCellsPanel" found under the part "PART_DataCellsPresenter".
         /// </summary>
         private FrameworkElement CellPanel =>
-            this.DataCellsPanel.Find.ByType("GridViewCellsPanel", new string[0]);
+            this.DataCellsPanel.Find.ByType("GridViewCellsPanel");
 
         /// <summary>
         /// Drops the cached list when the element is bound to a new automation reference.
@@ -264,7 +264,7 @@ namespace Telerik.WebAii.Controls.Xaml
             (string) base.GetProperty(sortingStateProperty);
 
         public FilteringControl FilteringControl =>
-            base.Find.ByType<FilteringControl>(new string[0]);
+            base.Find.ByType<FilteringControl>();
 
         public Thumb LeftHeaderGripper =>
             base.Find.ByName<Thumb>("PART_LeftHeaderGripper");
@@ -334,11 +334,11 @@ namespace Telerik.WebAii.Controls.Xaml
             switch (thumbName)
             {
                 case HeaderCellThumbName.LeftThumb:
-                    base.User.DragTo(cell.LeftHeaderGripper, null);
+                    base.User.DragTo(cell.LeftHeaderGripper);
                     break;
 
                 case HeaderCellThumbName.RightThumb:
-                    base.User.DragTo(cell.RightHeaderGripper, null);
+                    base.User.DragTo(cell.RightHeaderGripper);
                     break;
             }
             // Refresh reloads this element after the drag has changed the layout.
@@ -350,7 +350,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public void DragToGroupPanel(FrameworkElement groupPanel)
         {
-            base.User.DragTo(groupPanel, null);
+            base.User.DragTo(groupPanel);
             base.Refresh();
         }
 
@@ -361,10 +361,9 @@ namespace Telerik.WebAii.Controls.Xaml
         public void Resize(int widthOffset)
         {
             System.Drawing.Rectangle screenRectangle = this.RightHeaderGripper.GetScreenRectangle();
-            // The pointer is placed on the gripper's top-left corner before the drag, because the
-            // relative DragTo starts from the current mouse position.
+            // The pointer is placed on the gripper's top-left corner, and the drag starts from there.
             base.User.HoverOver(new System.Drawing.Point(screenRectangle.Location.X, screenRectangle.Location.Y));
-            base.User.DragTo(widthOffset, 0, null);
+            base.Application.Desktop.Mouse.DragDrop(screenRectangle.Location, new System.Drawing.Point(screenRectangle.Location.X + widthOffset, screenRectangle.Location.Y));
         }
 
         void IGridViewHeaderCell.DragToGroupPanel()
@@ -457,7 +456,7 @@ namespace Telerik.WebAii.Controls.Xaml
             base.Find.ByName("PART_DataCellsPresenter");
 
         private FrameworkElement CellPanel =>
-            this.DataCellsPanel.Find.ByType("GridViewCellsPanel", new string[0]);
+            this.DataCellsPanel.Find.ByType("GridViewCellsPanel");
 
         /// <summary>
         /// Drops the cached list when the element is bound to a new automation reference.
@@ -530,7 +529,7 @@ namespace Telerik.WebAii.Controls.Xaml
             base.Find.ByName("PART_DataCellsPresenter");
 
         private FrameworkElement CellPanel =>
-            this.DataCellsPanel.Find.ByType("GridViewCellsPanel", new string[0]);
+            this.DataCellsPanel.Find.ByType("GridViewCellsPanel");
 
         /// <summary>
         /// Drops the cached list when the element is bound to a new automation reference.
@@ -654,7 +653,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// is visible, opaque and checked.
         /// </summary>
         public RadGridView ChildGridView =>
-            this.ChildDataItemsControl.Find.ByType<RadGridView>(new string[0]);
+            this.ChildDataItemsControl.Find.ByType<RadGridView>();
 
         public ToggleButton GridViewToggleButton
         {
@@ -666,7 +665,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 {
                     return null;
                 }
-                return this.SelectiveScrollingGrid.Find.ByType("GridViewToggleButton", new string[0]).CastAs<ToggleButton>();
+                return this.SelectiveScrollingGrid.Find.ByType("GridViewToggleButton").CastAs<ToggleButton>();
             }
         }
 
@@ -674,7 +673,7 @@ namespace Telerik.WebAii.Controls.Xaml
             base.Find.ByName("PART_DataCellsPresenter");
 
         protected virtual FrameworkElement CellPanel =>
-            this.DataCellsPanel.Find.ByType("GridViewCellsPanel", new string[0]);
+            this.DataCellsPanel.Find.ByType("GridViewCellsPanel");
 
         private Grid SelectiveScrollingGrid =>
             base.Find.ByName<Grid>("grid");
