@@ -193,7 +193,8 @@ namespace Telerik.Windows.Controls.ChartView
             return this.GetModel("cube", material, () =>
             {
                 var mesh = new MeshGeometry3D();
-                // Each face gets its own four corners, so the faces stay flat.
+                // Each face gets its own four corners, so the faces stay flat; the corners go
+                // counter-clockwise seen from outside, so the faces look outwards.
                 int[][] faces =
                 {
                     new[] { 0, 1, 3, 2 }, new[] { 4, 6, 7, 5 }, new[] { 0, 4, 5, 1 },
@@ -207,8 +208,8 @@ namespace Telerik.Windows.Controls.ChartView
                         mesh.Positions.Add(new Point3D(corner & 1, (corner >> 1) & 1, (corner >> 2) & 1));
                     }
 
-                    AddTriangle(mesh, first, first + 1, first + 2);
-                    AddTriangle(mesh, first, first + 2, first + 3);
+                    AddTriangle(mesh, first, first + 2, first + 1);
+                    AddTriangle(mesh, first, first + 3, first + 2);
                 }
 
                 return mesh;
