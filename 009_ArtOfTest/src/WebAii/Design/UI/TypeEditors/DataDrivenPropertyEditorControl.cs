@@ -6,6 +6,8 @@ using System.Windows.Forms.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using System.Reflection;
+using ArtOfTest.Common.Design.Data;
+using ArtOfTest.Common.Design.UI;
 
 namespace ArtOfTest.WebAii.Design.UI.TypeEditors
 {
@@ -141,7 +143,7 @@ namespace ArtOfTest.WebAii.Design.UI.TypeEditors
             if (DataResolver.GetMatches(txtBxExpression.Text.Trim()).Count == 0 && 
                 !string.IsNullOrEmpty(txtBxExpression.Text.Trim()))
             {
-                Utils.ShowErrorDialog("Binding Information must contain at least one binding expression.", MessageBoxButtons.OK);
+                MessageBoxes.ShowErrorDialog("Binding Information must contain at least one binding expression.", MessageBoxButtons.OK);
                 ok = false;
             }
              // Update property            
@@ -149,13 +151,13 @@ namespace ArtOfTest.WebAii.Design.UI.TypeEditors
             {
                 if (!UpdateProperty(propTreeView.SelectedNode, txtBxExpression.Text.Trim()))
                 {
-                    Utils.ShowWarningDialog("Please select a property in the treeview above to set the expression to.", MessageBoxButtons.OK);
+                    MessageBoxes.ShowWarningDialog("Please select a property in the treeview above to set the expression to.", MessageBoxButtons.OK);
                     ok = false;
                 }
             }
             else
             {
-                Utils.ShowWarningDialog("Please select a property in the treeview above to set the expression to.", MessageBoxButtons.OK);
+                MessageBoxes.ShowWarningDialog("Please select a property in the treeview above to set the expression to.", MessageBoxButtons.OK);
                 ok = false;
             }
             propTreeView.Select();
