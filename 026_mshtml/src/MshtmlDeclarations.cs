@@ -28,4 +28,58 @@ namespace mshtml
         void focus();
         IHTMLRect getBoundingClientRect();
     }
+
+    // The event series of select elements, form controls and image-map areas, over the handler delegates this project
+    // declares for them: attaching a handler by name finds these events by reflection.
+    public interface HTMLSelectElementEvents2_Event
+    {
+        event HTMLSelectElementEvents2_onmoveendEventHandler onmoveend;
+        event HTMLSelectElementEvents2_onmovestartEventHandler onmovestart;
+        event HTMLSelectElementEvents2_onpageEventHandler onpage;
+        event HTMLSelectElementEvents2_onpasteEventHandler onpaste;
+        event HTMLSelectElementEvents2_onpropertychangeEventHandler onpropertychange;
+        event HTMLSelectElementEvents2_onreadystatechangeEventHandler onreadystatechange;
+        event HTMLSelectElementEvents2_onresizeEventHandler onresize;
+        event HTMLSelectElementEvents2_onresizeendEventHandler onresizeend;
+        event HTMLSelectElementEvents2_onresizestartEventHandler onresizestart;
+        event HTMLSelectElementEvents2_onrowenterEventHandler onrowenter;
+        event HTMLSelectElementEvents2_onrowexitEventHandler onrowexit;
+        event HTMLSelectElementEvents2_onrowsdeleteEventHandler onrowsdelete;
+        event HTMLSelectElementEvents2_onrowsinsertedEventHandler onrowsinserted;
+        event HTMLSelectElementEvents2_onscrollEventHandler onscroll;
+        event HTMLSelectElementEvents2_onselectstartEventHandler onselectstart;
+    }
+
+    public interface HTMLControlElementEvents2_Event
+    {
+        event HTMLControlElementEvents2_onpageEventHandler onpage;
+        event HTMLControlElementEvents2_onpasteEventHandler onpaste;
+        event HTMLControlElementEvents2_onpropertychangeEventHandler onpropertychange;
+        event HTMLControlElementEvents2_onreadystatechangeEventHandler onreadystatechange;
+        event HTMLControlElementEvents2_onresizeEventHandler onresize;
+        event HTMLControlElementEvents2_onresizeendEventHandler onresizeend;
+        event HTMLControlElementEvents2_onresizestartEventHandler onresizestart;
+        event HTMLControlElementEvents2_onrowenterEventHandler onrowenter;
+        event HTMLControlElementEvents2_onrowexitEventHandler onrowexit;
+        event HTMLControlElementEvents2_onrowsdeleteEventHandler onrowsdelete;
+        event HTMLControlElementEvents2_onrowsinsertedEventHandler onrowsinserted;
+        event HTMLControlElementEvents2_onscrollEventHandler onscroll;
+        event HTMLControlElementEvents2_onselectstartEventHandler onselectstart;
+    }
+
+    public interface HTMLAreaEvents2_Event
+    {
+        event HTMLAreaEvents2_onpasteEventHandler onpaste;
+        event HTMLAreaEvents2_onpropertychangeEventHandler onpropertychange;
+        event HTMLAreaEvents2_onreadystatechangeEventHandler onreadystatechange;
+        event HTMLAreaEvents2_onresizeEventHandler onresize;
+        event HTMLAreaEvents2_onresizeendEventHandler onresizeend;
+        event HTMLAreaEvents2_onresizestartEventHandler onresizestart;
+        event HTMLAreaEvents2_onrowenterEventHandler onrowenter;
+        event HTMLAreaEvents2_onrowexitEventHandler onrowexit;
+        event HTMLAreaEvents2_onrowsdeleteEventHandler onrowsdelete;
+        event HTMLAreaEvents2_onrowsinsertedEventHandler onrowsinserted;
+        event HTMLAreaEvents2_onscrollEventHandler onscroll;
+        event HTMLAreaEvents2_onselectstartEventHandler onselectstart;
+    }
 }

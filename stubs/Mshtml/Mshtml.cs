@@ -124,9 +124,7 @@ namespace mshtml
     // to such an element reports false.
     public interface HTMLTextContainerEvents2_Event { }
     public interface HTMLAnchorEvents2_Event { }
-    public interface HTMLAreaEvents2_Event { }
     public interface HTMLFormElementEvents2_Event { }
-    public interface HTMLControlElementEvents2_Event { }
     public interface HTMLFrameSiteEvents2_Event { }
     public interface HTMLImgEvents2_Event { }
     public interface HTMLLabelEvents2_Event { }
@@ -135,7 +133,6 @@ namespace mshtml
     public interface HTMLMarqueeElementEvents2_Event { }
     public interface HTMLObjectElementEvents2_Event { }
     public interface HTMLScriptEvents2_Event { }
-    public interface HTMLSelectElementEvents2_Event { }
     public interface HTMLTableEvents2_Event { }
     public interface HTMLElementEvents_Event { }
     public interface HTMLElementEvents2_Event { }
