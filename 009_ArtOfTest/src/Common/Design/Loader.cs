@@ -491,7 +491,7 @@ namespace ArtOfTest.Common.Design
             // indexed.
             if(loadedAssemblies.FirstOrDefault() == null)
             {
-                var loadedAssembly = Utils.LoadPluginsAssembly(assemblyName);
+                var loadedAssembly = WebAii.Design.Utils.LoadPluginsAssembly(assemblyName);
                 if(loadedAssembly != null)
                 {
                     loadedAssemblies = new List<Assembly>() { loadedAssembly };
