@@ -10,7 +10,7 @@ namespace Telerik.WebAii.Controls.Xaml.Tests
 {
     /// <summary>
     /// The XAML control wrappers: a wrapper object's real-type name and the counts it keeps, and a
-    /// WPF wrapper family (the split button and its parts) reading a window's visual tree. WPF doesn't
+    /// WPF wrapper family (the split button and its parts, the tree view and its nodes) reading a window's visual tree. WPF doesn't
     /// run here: the tree is the markup the in-process agent sends (type, Name, Uid), read into a window
     /// known only by its handle.
     /// </summary>
@@ -24,14 +24,34 @@ namespace Telerik.WebAii.Controls.Xaml.Tests
             "</Grid></RadSplitButton>" +
             "</Grid></Window>";
 
-        private static WpfWindow NewWindow()
+        private static WpfWindow NewWindow(string tree)
         {
             // A window registers the WPF wrapper types when it connects; the tree is read as the agent
             // sends it.
             FrameworkElement.InitKnownWpfControlTypes();
             var window = new WpfWindow("client", new Window(IntPtr.Zero));
-            window.VisualTree.Refresh(Tree);
+            window.VisualTree.Refresh(tree);
             return window;
+        }
+
+        private const string TreeViewTree =
+            "<Window Uid='1'><RadTreeView Name='folders' Uid='2'><TreeViewPanel Uid='3'>" +
+            "<RadTreeViewItem Name='docs' Uid='4'><TreeViewPanel Uid='5'>" +
+            "<RadTreeViewItem Name='letters' Uid='6' />" +
+            "</TreeViewPanel></RadTreeViewItem>" +
+            "<RadTreeViewItem Name='music' Uid='7' />" +
+            "</TreeViewPanel></RadTreeView></Window>";
+
+        [Fact]
+        public void TreeViewFindsANodeAtAnyDepthUnderItself()
+        {
+            var window = NewWindow(TreeViewTree);
+
+            Wpf.RadTreeView tree = window.Find.ByType<Wpf.RadTreeView>();
+
+            Wpf.RadTreeViewItem letters = tree.FindNode(node => node.Name == "letters");
+            Assert.Equal("6", letters.Uid);
+            Assert.Null(tree.FindNode(node => node.Name == "photos"));
         }
 
         [Theory]
@@ -55,7 +75,7 @@ namespace Telerik.WebAii.Controls.Xaml.Tests
         [Fact]
         public void SplitButtonFindsItsPartsInTheVisualTree()
         {
-            var window = NewWindow();
+            var window = NewWindow(Tree);
 
             Wpf.RadSplitButton split = window.Find.ByType<Wpf.RadSplitButton>();
             IRadSplitButton asInterface = split;
