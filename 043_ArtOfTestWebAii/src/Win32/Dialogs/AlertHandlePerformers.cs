@@ -22,9 +22,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
     internal class CommonAlertHandlePerformer : IDialogHandlePerformer
     {
         private DialogButton _dismissButton;
-        private Win32.Window _window;
+        private Window _window;
 
-        public CommonAlertHandlePerformer(Win32.Window dialogWindow, DialogButton dismissButton)
+        public CommonAlertHandlePerformer(Window dialogWindow, DialogButton dismissButton)
         {
             _window = dialogWindow;
             _dismissButton = dismissButton;
@@ -39,13 +39,13 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
             // Some hosts put the dialog content in a child WebViewWindowClass window, and keys
             // only reach the dialog once that child has focus.
-            Win32.Window webviewWindowClass = WindowManager.FindWindowRecursively(_window.Handle, "WebViewWindowClass", 0);
+            Window webviewWindowClass = WindowManager.FindWindowRecursively(_window.Handle, "WebViewWindowClass", 0);
             if (webviewWindowClass != null)
             {
                 webviewWindowClass.SetFocus();
             }
 
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
             switch (this._dismissButton)
             {
                 // Enter presses the default button and Escape closes the dialog; any other button
@@ -64,9 +64,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
     internal class IEAlertHandlePerformer : IDialogHandlePerformer
     {
         private DialogButton _dismissButton;
-        private Win32.Window _window;
+        private Window _window;
 
-        public IEAlertHandlePerformer(Win32.Window dialogWindow, DialogButton dismissButton)
+        public IEAlertHandlePerformer(Window dialogWindow, DialogButton dismissButton)
         {
             _window = dialogWindow;
             _dismissButton = dismissButton;
@@ -128,7 +128,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public void Perform()
         {
-            BrowserCommand cmd = new BrowserCommand(BrowserCommandType.SetData, BrowserInformationType.OpenDialog, BrowserActionType.SendDialog, null, null);
+            BrowserCommand cmd = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.OpenedJSDialog, BrowserActionType.HandleDialog, null, null);
 
             switch (this.dismissButton)
             {

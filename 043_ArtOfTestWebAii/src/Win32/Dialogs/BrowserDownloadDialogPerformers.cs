@@ -90,7 +90,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         {
             // Keystrokes go to whatever window has focus, so the SetFocus and SetActive calls
             // before them must stay.
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
 
             //AutomationExtensions.FocusAndActivate is not used here as it fails
             //with the California Light MUI version of Firefox
@@ -175,7 +175,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             // A null close button skips the keystroke entirely.
             if (closeButton != null)
             {
-                using (Desktop desktop = new Desktop())
+                using (Desktop desktop = new Desktop(Manager.Current))
                 {
                     // Focus must reach the close button before Escape is sent, because the key
                     // goes to the focused element.
@@ -209,7 +209,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         }
         public void Perform()
         {
-            using (Desktop desktop = new Desktop())
+            using (Desktop desktop = new Desktop(Manager.Current))
             {
                 window.SetFocus();
                 window.SetActive();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using ArtOfTest.Common;
+using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Messaging.Process;
 
@@ -91,7 +92,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                     // A headless browser cannot show the dialog to a custom handler, so the
                     // download is dismissed first to unblock the page, and only then is the dialog
                     // marked as in error.
-                    BrowserCommand cmd = new BrowserCommand(BrowserCommandType.SetData, BrowserInformationType.OpenDialog, BrowserActionType.SendDialog
+                    BrowserCommand cmd = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.OpenedJSDialog, BrowserActionType.HandleDialog
                         , string.Join("-%$%-TS-%$%-", CDPDialogType.Download, "dismiss"), null);
                     targetBrowser.ExecuteCommand(cmd);
 
@@ -108,7 +109,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                 {
                     TraceInfo.DialogPlayback.WriteLine("Handle ChromeHeadless download dialog");
 
-                    BrowserCommand cmd = new BrowserCommand(BrowserCommandType.SetData, BrowserInformationType.OpenDialog, BrowserActionType.SendDialog, null, null);
+                    BrowserCommand cmd = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.OpenedJSDialog, BrowserActionType.HandleDialog, null, null);
 
                     switch (this.DismissButton)
                     {

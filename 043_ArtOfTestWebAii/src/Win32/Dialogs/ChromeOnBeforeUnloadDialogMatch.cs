@@ -1,4 +1,4 @@
-using ArtOfTest.Common.Extensions.AutomationExtensions;
+using ArtOfTest.Common.Extensions;
 using System.Runtime.InteropServices;
 using System.Windows.Automation;
 

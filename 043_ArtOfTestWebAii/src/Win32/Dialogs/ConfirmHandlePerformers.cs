@@ -11,9 +11,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
     internal class CommonConfirmHandlePerformer : IDialogHandlePerformer
     {
         private DialogButton _dismissButton;
-        private Win32.Window _window;
+        private Window _window;
 
-        public CommonConfirmHandlePerformer(Win32.Window dialogWindow, DialogButton dismissButton)
+        public CommonConfirmHandlePerformer(Window dialogWindow, DialogButton dismissButton)
         {
             _window = dialogWindow;
             _dismissButton = dismissButton;
@@ -23,7 +23,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public void Perform()
         {
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
             _window.SetActive();
             _window.SetFocus();
             // Waiting for the window to settle before the key press keeps Enter or Escape from
@@ -49,9 +49,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
     internal class IEConfirmHandlePerformer : IDialogHandlePerformer
     {
         private DialogButton _dismissButton;
-        private Win32.Window _window;
+        private Window _window;
 
-        public IEConfirmHandlePerformer(Win32.Window dialogWindow, DialogButton dismissButton)
+        public IEConfirmHandlePerformer(Window dialogWindow, DialogButton dismissButton)
         {
             _window = dialogWindow;
             _dismissButton = dismissButton;
@@ -114,7 +114,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public void Perform()
         {
-            BrowserCommand cmd = new BrowserCommand(BrowserCommandType.SetData, BrowserInformationType.OpenDialog, BrowserActionType.SendDialog, null, null);
+            BrowserCommand cmd = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.OpenedJSDialog, BrowserActionType.HandleDialog, null, null);
 
             switch (this.dismissButton)
             {

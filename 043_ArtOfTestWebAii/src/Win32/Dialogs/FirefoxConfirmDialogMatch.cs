@@ -1,4 +1,4 @@
-using ArtOfTest.Common.Extensions.AutomationExtensions;
+using ArtOfTest.Common.Extensions;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Automation;

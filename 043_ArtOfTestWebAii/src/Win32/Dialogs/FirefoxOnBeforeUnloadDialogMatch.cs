@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Automation;
-using ArtOfTest.Common.Extensions.AutomationExtensions;
+using ArtOfTest.Common.Extensions;
 
 namespace ArtOfTest.WebAii.Win32.Dialogs
 {

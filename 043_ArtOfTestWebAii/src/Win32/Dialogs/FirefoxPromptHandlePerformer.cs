@@ -22,11 +22,11 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         {
             // Text goes through simulated keystrokes, so the prompt's edit field must already have
             // focus; _edit is not used.
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
 
             // Type / Set Text
             if (text != null && !string.IsNullOrEmpty(text)) 
-                desktop.KeyBoard.TypeText(text, 10, 10);
+                desktop.KeyBoard.TypeText(text, 10);
 
             // Text is typed even when no button exists; the dialog then stays open.
             if (_button == null)

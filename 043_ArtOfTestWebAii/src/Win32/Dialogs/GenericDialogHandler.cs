@@ -25,7 +25,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public void Perform()
         {
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
             // The window must be active and stable first, because the key press goes to whatever
             // window has focus.
             _window.SetActive();

@@ -30,8 +30,8 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             // The command carries no payload until the switch fills Data; its format is the dialog
             // type, the action and optional credentials, joined by the "-%$%-TS-%$%-" separator.
             BrowserCommand command = new BrowserCommand(
-                            BrowserCommandType.BrowserAction,
-                            BrowserInformationType.Unknown,
+                            BrowserCommandType.Action,
+                            BrowserInformationType.NotSet,
                             BrowserActionType.HandleDialog,
                             null,
                             null);

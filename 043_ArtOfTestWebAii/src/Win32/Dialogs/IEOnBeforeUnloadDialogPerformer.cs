@@ -6,12 +6,12 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 {
     internal class IEOnBeforeUnloadDialogPerformer : IDialogHandlePerformer
     {
-        private Win32.Window _window;
+        private Window _window;
         private DialogButton _dismissButton;
         private Button btn;
 
         #region IDialogHandlePerformer Members
-        public IEOnBeforeUnloadDialogPerformer(Win32.Window window, DialogButton dismissButton)
+        public IEOnBeforeUnloadDialogPerformer(Window window, DialogButton dismissButton)
         {
             _window = window;
             _dismissButton = dismissButton;

@@ -10,10 +10,10 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 {
     internal class IELogOnDialogPerformer : ILogOnHandlePerformer
     {
-        private Win32.Window _window;
+        private Window _window;
         private DialogButton _dismissButton;
 
-        public IELogOnDialogPerformer(Win32.Window window, DialogButton dismissButton)
+        public IELogOnDialogPerformer(Window window, DialogButton dismissButton)
         {
             _window = window;
             _dismissButton = dismissButton;
@@ -109,10 +109,10 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
     internal class CommonLogOnDialogPerformer : ILogOnHandlePerformer
     {
-        private Win32.Window _parentWindow;
+        private Window _parentWindow;
         private DialogButton _dismissButton;
 
-        public CommonLogOnDialogPerformer(Win32.Window parentWindow, DialogButton dismissButton)
+        public CommonLogOnDialogPerformer(Window parentWindow, DialogButton dismissButton)
         {
             _parentWindow = parentWindow;
             _dismissButton = dismissButton;
@@ -120,7 +120,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public void Perform(string userName, string password)
         {
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
             _parentWindow.SetFocus();
             // There is no window to wait on, so fixed one-second pauses give the browser time to
             // move focus between steps.

@@ -24,6 +24,8 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                 case BrowserType.FireFox :
                     return new FireFoxPromptDialog(parentBrowser, dismissButton, text);
                 case BrowserType.Chrome:
+                case BrowserType.ChromeHeadless:
+                case BrowserType.EdgeChromiumHeadless:
                     return new ChromePromptDialog(parentBrowser, dismissButton, text);
                 case BrowserType.Safari:
                     return new SafariPromptDialog(parentBrowser, dismissButton, text);
@@ -102,7 +104,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             {
                 try
                 {
-                    Desktop desktop = new Desktop();
+                    Desktop desktop = new Desktop(Manager.Current);
                     // TypeText sends keys to whatever has focus, so the dialog must be focused and
                     // settled before typing starts.
                     Window.SetFocus();
@@ -119,7 +121,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                     {
                         // The two 10 ms arguments pace the keystrokes so the dialog can take each
                         // character.
-                        desktop.KeyBoard.TypeText(_text, 10, 10);
+                        desktop.KeyBoard.TypeText(_text, 10);
                     }
 
                     switch (DismissButton)
@@ -230,11 +232,11 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                     if (_dialogElement == null)
                         return;
 
-                    Desktop d = new Desktop();
+                    Desktop d = new Desktop(Manager.Current);
 
                     if (_text != null)
                     {
-                        d.KeyBoard.TypeText(_text, 10, 10);
+                        d.KeyBoard.TypeText(_text, 10);
                     }
 
                     // click on selected button
@@ -270,10 +272,25 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         /// </summary>
         Regex _regex = new Regex("The page at .* says:$");
 
+        /// <summary>
+        /// Set when the browser reported the prompt through its DevTools connection.
+        /// </summary>
+        IPromptHandlePerformer _headlessPerformer;
+
         public ChromePromptDialog(Browser parentBrowser, DialogButton dismissButton, string text)
             : base(parentBrowser, dismissButton)
         {
             _text = text;
+        }
+
+        internal override bool MatchesCDPDialogType(CDPDialogType dialogType, Browser targetBrowser)
+        {
+            if (dialogType == CDPDialogType.Prompt)
+            {
+                _headlessPerformer = new HeadlessPromptHandlePerformer(targetBrowser, DismissButton);
+                return true;
+            }
+            return false;
         }
 
         public override bool IsDialogActive(WindowCollection dialogs)
@@ -302,15 +319,22 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             }
             else
             {
+                if (_headlessPerformer != null)
+                {
+                    // The DevTools connection answers the prompt with the text; nothing is typed.
+                    _headlessPerformer.Perform(_text);
+                    CurrentState = DialogCurrentState.Handled;
+                    return;
+                }
                 try
                 {
-                    Desktop desktop = new Desktop();
+                    Desktop desktop = new Desktop(Manager.Current);
                     Window.SetFocus();
                     Window.WaitForStable(500, 5000);
 
                     if (_text != null)
                     {
-                        desktop.KeyBoard.TypeText(_text, 10, 10);
+                        desktop.KeyBoard.TypeText(_text, 10);
                     }
 
                     // This assumes focus is still in the edit box after typing. One Tab reaches OK
@@ -366,7 +390,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             {
                 try
                 {
-                    Desktop desktop = new Desktop();
+                    Desktop desktop = new Desktop(Manager.Current);
                     Window.SetFocus();
                     Window.WaitForStable(500, 5000);
 
@@ -376,7 +400,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                     desktop.KeyBoard.KeyPress(System.Windows.Forms.Keys.Tab, 10);
                     if (_text != null)
                     {
-                        desktop.KeyBoard.TypeText(_text, 10, 10);
+                        desktop.KeyBoard.TypeText(_text, 10);
                     }
 
                     // The focus order here is the same as in the Chrome dialog: one Tab for OK,

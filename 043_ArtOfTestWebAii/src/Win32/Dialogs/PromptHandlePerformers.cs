@@ -11,11 +11,11 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 {
     internal class IEPromptHandlePerformer : IPromptHandlePerformer
     {
-        private Win32.Window _window;
+        private Window _window;
         private Button _okButton;
         private DialogButton _dismissButton;
 
-        public IEPromptHandlePerformer(Win32.Window window, Button okButton, DialogButton dismissButton)
+        public IEPromptHandlePerformer(Window window, Button okButton, DialogButton dismissButton)
         {
             _window = window;
             _okButton = okButton;
@@ -26,7 +26,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public void Perform(string text)
         {
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
             // create all the children windows NOW !!!!
             System.Collections.Generic.IList<HWND> d = ((HWND)this._window.Handle).Descendants;
             this._window.SetActive();
@@ -78,7 +78,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         #region IPromptHandlePerformer Members
         public void Perform(string text)
         {
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
             // Text is typed wherever keyboard focus is, so the prompt's edit box must already have
             // focus; _edit is not used.
             if (text != null && !string.IsNullOrEmpty(text))
@@ -95,10 +95,10 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
     internal class ChromePromptHandlePerformer : IPromptHandlePerformer
     {
-        private Win32.Window _window;
+        private Window _window;
         private DialogButton _dismissButton;
 
-        public ChromePromptHandlePerformer(Win32.Window window, DialogButton dismissButton)
+        public ChromePromptHandlePerformer(Window window, DialogButton dismissButton)
         {
             _window = window;
             _dismissButton = dismissButton;
@@ -108,7 +108,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public void Perform(string text)
         {
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
             _window.SetActive();
             _window.WaitForStable();
 
@@ -136,10 +136,10 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
     internal class EdgeChromiumPromptHandlePerformer : IPromptHandlePerformer
     {
-        private Win32.Window _window;
+        private Window _window;
         private DialogButton _dismissButton;
 
-        public EdgeChromiumPromptHandlePerformer(Win32.Window window, DialogButton dismissButton)
+        public EdgeChromiumPromptHandlePerformer(Window window, DialogButton dismissButton)
         {
             _window = window;
             _dismissButton = dismissButton;
@@ -149,7 +149,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public void Perform(string text)
         {
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
             _window.SetActive();
             _window.WaitForStable();
 
@@ -174,11 +174,11 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
     internal class SafariPromptHandlePerformer : IPromptHandlePerformer
     {
-        private Win32.Window _window;
+        private Window _window;
         private DialogButton _dismissButton;
         private AutomationElement _edit;
 
-        public SafariPromptHandlePerformer(Win32.Window window, AutomationElement edit, DialogButton dismissButton)
+        public SafariPromptHandlePerformer(Window window, AutomationElement edit, DialogButton dismissButton)
         {
             _window = window;
             _dismissButton = dismissButton;
@@ -189,7 +189,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public void Perform(string text)
         {
-            Desktop desktop = new Desktop();
+            Desktop desktop = new Desktop(Manager.Current);
             _window.SetFocus();
             _window.WaitForStable();
 
@@ -235,7 +235,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public void Perform(string text)
         {
-            BrowserCommand cmd = new BrowserCommand(BrowserCommandType.SetData, BrowserInformationType.OpenDialog, BrowserActionType.SendDialog, null, null);
+            BrowserCommand cmd = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.OpenedJSDialog, BrowserActionType.HandleDialog, null, null);
 
             switch (this.dismissButton)
             {

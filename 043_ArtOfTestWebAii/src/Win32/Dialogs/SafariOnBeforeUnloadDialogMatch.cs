@@ -1,5 +1,5 @@
 using System.Windows.Automation;
-using ArtOfTest.Common.Extensions.AutomationExtensions;
+using ArtOfTest.Common.Extensions;
 
 namespace ArtOfTest.WebAii.Win32.Dialogs
 {

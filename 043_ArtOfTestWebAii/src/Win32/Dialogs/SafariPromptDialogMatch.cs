@@ -1,4 +1,4 @@
-using ArtOfTest.Common.Extensions.AutomationExtensions;
+using ArtOfTest.Common.Extensions;
 using System.Windows.Automation;
 
 namespace ArtOfTest.WebAii.Win32.Dialogs

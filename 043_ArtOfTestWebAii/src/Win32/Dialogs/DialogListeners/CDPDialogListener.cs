@@ -31,11 +31,11 @@ namespace ArtOfTest.WebAii.Win32.Dialogs.DialogListeners
             {
                 if (TargetBrowser != null)
                 {
-                    var q = new BrowserCommand(BrowserCommandType.Query, BrowserInformationType.CDPCurrentPendingDialog, BrowserActionType.None);
+                    var q = new BrowserCommand(BrowserCommandType.Information, BrowserInformationType.OpenedJSDialog, BrowserActionType.None, null, null);
 
                     // The browser's debugging channel is queried for a pending dialog. Errors are
                     // neither thrown nor logged, because this runs on every tick.
-                    q = TargetBrowser.ExecuteCommand(q, throwOnInError: false, logCommand: false);
+                    q = TargetBrowser.ExecuteCommand(q, false, false);
 
                     CDPDialogType t;
                     // Only a response that parses to a known CDPDialogType raises detection; an

@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Threading;
+using System.Windows.Automation;
+using System.Windows.Threading;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Win32;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Messaging.Process;
+using ArtOfTest.WebAii.Win32.Dialogs.DialogListeners;
+using ArtOfTest.WebAii.Win32.Dialogs.DialogMatchProviders;
+
+namespace ArtOfTest.WebAii.Win32.Dialogs
+{
+    /// <summary>
+    /// Watches the manager's browsers for dialogs and hands each one to the first added dialog
+    /// handler that recognises it. A DevTools-managed browser reports its JavaScript dialogs
+    /// through a CDPDialogListener; a Chrome window is searched through its UI-automation tree and
+    /// any other browser's dialogs among the top-level windows (both need Windows). A dialog that
+    /// no handler recognises is dealt with by Settings.UnexpectedDialogAction.
+    /// </summary>
+    public class DialogMonitor
+    {
+        private readonly Manager _manager;
+        private readonly List<IDialog> _dialogs = new List<IDialog>();
+        private readonly object _sync = new object();
+        private readonly Dictionary<Browser, BaseDialogListener> _listeners = new Dictionary<Browser, BaseDialogListener>();
+        private ChromeDialogListener _chromeListener;
+        private Thread _thread;
+        private Dispatcher _dispatcher;
+        private DispatcherTimer _browserTimer;
+        private bool _isMonitoring;
+
+        public DialogMonitor(Manager manager)
+        {
+            _manager = manager;
+        }
+
+        /// <summary>
+        /// The dialog handlers added, in the order they are tried.
+        /// </summary>
+        public ReadOnlyCollection<IDialog> Dialogs
+        {
+            get
+            {
+                lock (_sync)
+                {
+                    return new ReadOnlyCollection<IDialog>(_dialogs.ToArray());
+                }
+            }
+        }
+
+        public bool IsMonitoring
+        {
+            get { return _isMonitoring; }
+        }
+
+        /// <summary>
+        /// Recognises each browser's dialogs in its UI-automation tree; handed to every dialog added.
+        /// </summary>
+        public IDialogMatchProvider DialogMatchProvider { get; set; }
+
+        public void AddDialog(IDialog dialog)
+        {
+            if (dialog == null)
+            {
+                throw new ArgumentNullException("dialog");
+            }
+            BaseDialog baseDialog = dialog as BaseDialog;
+            if (baseDialog != null)
+            {
+                if (baseDialog.DialogMatchProvider == null)
+                {
+                    baseDialog.DialogMatchProvider = DialogMatchProvider;
+                }
+                baseDialog.ResetWait();
+            }
+            lock (_sync)
+            {
+                if (!_dialogs.Contains(dialog))
+                {
+                    _dialogs.Add(dialog);
+                }
+            }
+        }
+
+        public void RemoveDialog(IDialog dialog)
+        {
+            lock (_sync)
+            {
+                _dialogs.Remove(dialog);
+            }
+        }
+
+        /// <summary>
+        /// Starts watching on a thread of its own, whose dispatcher runs the listeners' timers.
+        /// </summary>
+        public void Start()
+        {
+            if (_isMonitoring)
+            {
+                return;
+            }
+
+            using (ManualResetEvent started = new ManualResetEvent(false))
+            {
+                _thread = new Thread(() =>
+                {
+                    _dispatcher = Dispatcher.CurrentDispatcher;
+                    _browserTimer = new DispatcherTimer(DispatcherPriority.Normal, _dispatcher);
+                    _browserTimer.Interval = TimeSpan.FromMilliseconds(300);
+                    _browserTimer.Tick += new EventHandler(FollowBrowsers);
+                    _browserTimer.Start();
+                    started.Set();
+                    Dispatcher.Run();
+                });
+                _thread.Name = "DialogMonitor";
+                _thread.IsBackground = true;
+                _thread.SetApartmentState(ApartmentState.STA);
+                _thread.Start();
+                started.WaitOne();
+            }
+            _isMonitoring = true;
+            _dispatcher.Invoke(new Action(() => FollowBrowsers(null, EventArgs.Empty)));
+        }
+
+        /// <summary>
+        /// Stops the listeners and the monitor's thread; the added dialogs stay.
+        /// </summary>
+        public void Stop()
+        {
+            if (!_isMonitoring)
+            {
+                return;
+            }
+            _isMonitoring = false;
+
+            _dispatcher.Invoke(new Action(() =>
+            {
+                _browserTimer.Stop();
+                foreach (BaseDialogListener listener in _listeners.Values)
+                {
+                    listener.Dispose();
+                }
+                _listeners.Clear();
+                if (_chromeListener != null)
+                {
+                    _chromeListener.Dispose();
+                    _chromeListener = null;
+                }
+            }));
+            _dispatcher.InvokeShutdown();
+            if (_thread != Thread.CurrentThread)
+            {
+                _thread.Join(5000);
+            }
+            _thread = null;
+            _dispatcher = null;
+        }
+
+        /// <summary>
+        /// Gives each DevTools-managed browser a listener (and drops those of closed browsers);
+        /// the browsers that are windows get their dialogs looked for among the windows.
+        /// </summary>
+        private void FollowBrowsers(object sender, EventArgs e)
+        {
+            if (!_isMonitoring)
+            {
+                return;
+            }
+
+            ReadOnlyCollection<Browser> browsers = _manager.Browsers;
+            foreach (Browser gone in new List<Browser>(_listeners.Keys))
+            {
+                if (!browsers.Contains(gone))
+                {
+                    _listeners[gone].Dispose();
+                    _listeners.Remove(gone);
+                }
+            }
+
+            foreach (Browser browser in browsers)
+            {
+                if (browser.IsCDPManaged)
+                {
+                    if (!_listeners.ContainsKey(browser))
+                    {
+                        CDPDialogListener listener = new CDPDialogListener(browser.BrowserType, _dispatcher, browser);
+                        listener.CDPDialogDetected += OnCDPDialogDetected;
+                        _listeners.Add(browser, listener);
+                    }
+                }
+                else if (browser.BrowserType == BrowserType.Chrome)
+                {
+                    if (_chromeListener == null)
+                    {
+                        _chromeListener = new ChromeDialogListener(_dispatcher);
+                        _chromeListener.ChromeDialogDetected += OnUIAutomationDialogDetected;
+                    }
+                }
+                else if (browser.Window != null)
+                {
+                    CheckDialogWindows(browser);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A dialog that a DevTools-managed browser reported: the first handler that matches its
+        /// type handles it.
+        /// </summary>
+        private void OnCDPDialogDetected(CDPDialogType dialogType, Browser browser)
+        {
+            foreach (IDialog dialog in Dialogs)
+            {
+                BaseDialog baseDialog = dialog as BaseDialog;
+                if (baseDialog != null && baseDialog.ParentBrowser == browser && baseDialog.MatchesCDPDialogType(dialogType, browser))
+                {
+                    HandleDialog(baseDialog);
+                    return;
+                }
+            }
+
+            // Nobody handles it: by the unexpected-dialog setting it is dismissed, or left open.
+            UnexpectedDialogAction action = _manager.Settings.UnexpectedDialogAction;
+            if (action == UnexpectedDialogAction.DoNotHandle)
+            {
+                return;
+            }
+            new HeadlessConfirmHandlePerformer(browser, DialogButton.CANCEL, dialogType).Perform();
+            _manager.Log.WriteLine(action == UnexpectedDialogAction.HandleAndFailTest ? LogType.Error : LogType.Information,
+                string.Format("Unexpected dialog ({0}) in browser '{1}' was dismissed.", dialogType, browser.ClientId));
+        }
+
+        /// <summary>
+        /// A dialog element that a browser window's UI-automation tree shows.
+        /// </summary>
+        private void OnUIAutomationDialogDetected(AutomationElement element)
+        {
+            foreach (IDialog dialog in Dialogs)
+            {
+                BaseDialog baseDialog = dialog as BaseDialog;
+                if (baseDialog != null && baseDialog.MatchesUIAutomationElement(element))
+                {
+                    HandleDialog(baseDialog);
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Offers the top-level windows of the browser's process to the dialogs of that browser.
+        /// </summary>
+        private void CheckDialogWindows(Browser browser)
+        {
+            try
+            {
+                WindowManager windows = new WindowManager();
+                windows.GetWindows();
+                foreach (IDialog dialog in Dialogs)
+                {
+                    BaseDialog baseDialog = dialog as BaseDialog;
+                    if (baseDialog != null && baseDialog.ParentBrowser != browser)
+                    {
+                        continue;
+                    }
+                    if (dialog.IsDialogActive(windows.Items))
+                    {
+                        HandleDialog(dialog);
+                        return;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TraceInfo.Uncategorized.WriteException(ex, "Looking for dialog windows");
+            }
+        }
+
+        private void HandleDialog(IDialog dialog)
+        {
+            try
+            {
+                dialog.CurrentState = DialogCurrentState.NotActive;
+                dialog.Handle();
+            }
+            catch (Exception ex)
+            {
+                dialog.CurrentState = DialogCurrentState.InError;
+                dialog.ErrorText = ex.Message;
+            }
+            BaseDialog baseDialog = dialog as BaseDialog;
+            if (baseDialog != null)
+            {
+                baseDialog.OnHandled();
+            }
+            else if (dialog.CurrentState == DialogCurrentState.Handled)
+            {
+                dialog.HandleCount++;
+            }
+        }
+    }
+}
