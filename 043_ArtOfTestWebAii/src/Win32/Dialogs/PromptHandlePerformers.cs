@@ -28,7 +28,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         {
             Desktop desktop = new Desktop(Manager.Current);
             // create all the children windows NOW !!!!
-            System.Collections.Generic.IList<HWND> d = ((HWND)this._window.Handle).Descendants;
+            System.Collections.Generic.IList<HWND> d = ((HWND)this._window.Handle).Children;
             this._window.SetActive();
             this._window.SetFocus();
             this._window.WaitForStable();
