@@ -94,7 +94,8 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         }
 
         /// <summary>
-        /// Starts watching on a thread of its own, whose dispatcher runs the listeners' timers.
+        /// Starts watching, on a thread of its own whose dispatcher runs the listeners' timers (made
+        /// once, and kept for later starts).
         /// </summary>
         public void Start()
         {
@@ -103,30 +104,36 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                 return;
             }
 
-            using (ManualResetEvent started = new ManualResetEvent(false))
+            if (_thread == null)
             {
-                _thread = new Thread(() =>
+                using (ManualResetEvent started = new ManualResetEvent(false))
                 {
-                    _dispatcher = Dispatcher.CurrentDispatcher;
-                    _browserTimer = new DispatcherTimer(DispatcherPriority.Normal, _dispatcher);
-                    _browserTimer.Interval = TimeSpan.FromMilliseconds(300);
-                    _browserTimer.Tick += new EventHandler(FollowBrowsers);
-                    _browserTimer.Start();
-                    started.Set();
-                    Dispatcher.Run();
-                });
-                _thread.Name = "DialogMonitor";
-                _thread.IsBackground = true;
-                _thread.SetApartmentState(ApartmentState.STA);
-                _thread.Start();
-                started.WaitOne();
+                    _thread = new Thread(() =>
+                    {
+                        _dispatcher = Dispatcher.CurrentDispatcher;
+                        _browserTimer = new DispatcherTimer(DispatcherPriority.Normal, _dispatcher);
+                        _browserTimer.Interval = TimeSpan.FromMilliseconds(300);
+                        _browserTimer.Tick += new EventHandler(FollowBrowsers);
+                        started.Set();
+                        Dispatcher.Run();
+                    });
+                    _thread.Name = "DialogMonitor";
+                    _thread.IsBackground = true;
+                    _thread.SetApartmentState(ApartmentState.STA);
+                    _thread.Start();
+                    started.WaitOne();
+                }
             }
             _isMonitoring = true;
-            _dispatcher.Invoke(new Action(() => FollowBrowsers(null, EventArgs.Empty)));
+            RunOnMonitorThread(() =>
+            {
+                FollowBrowsers(null, EventArgs.Empty);
+                _browserTimer.Start();
+            });
         }
 
         /// <summary>
-        /// Stops the listeners and the monitor's thread; the added dialogs stay.
+        /// Stops the listeners; the added dialogs stay.
         /// </summary>
         public void Stop()
         {
@@ -136,7 +143,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             }
             _isMonitoring = false;
 
-            _dispatcher.Invoke(new Action(() =>
+            RunOnMonitorThread(() =>
             {
                 _browserTimer.Stop();
                 foreach (BaseDialogListener listener in _listeners.Values)
@@ -149,14 +156,30 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                     _chromeListener.Dispose();
                     _chromeListener = null;
                 }
-            }));
-            _dispatcher.InvokeShutdown();
-            if (_thread != Thread.CurrentThread)
+            });
+        }
+
+        /// <summary>
+        /// Runs the action on the monitor's thread and waits for it (posted and awaited, since
+        /// Mono's Dispatcher.Invoke from another thread never returns).
+        /// </summary>
+        private void RunOnMonitorThread(Action action)
+        {
+            using (ManualResetEvent done = new ManualResetEvent(false))
             {
-                _thread.Join(5000);
+                _dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
+                {
+                    try
+                    {
+                        action();
+                    }
+                    finally
+                    {
+                        done.Set();
+                    }
+                }));
+                done.WaitOne();
             }
-            _thread = null;
-            _dispatcher = null;
         }
 
         /// <summary>

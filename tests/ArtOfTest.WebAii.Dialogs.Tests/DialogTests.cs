@@ -1,0 +1,125 @@
+using System;
+using ArtOfTest.WebAii.Chromium.Tests;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Win32.Dialogs;
+using Xunit;
+
+namespace ArtOfTest.WebAii.Dialogs.Tests
+{
+    // A page whose buttons open an alert, a confirm and a prompt and write what came back into
+    // the page; the dialog monitor of the fixture's manager hands each dialog to the handler added.
+    public class DialogTests : IClassFixture<ChromiumFixture>, IDisposable
+    {
+        private const string Page =
+            "<html><body>" +
+            "<button id='alert' onclick=\"alert('Hello'); document.getElementById('result').textContent = 'after alert'\">Alert</button>" +
+            "<button id='confirm' onclick=\"document.getElementById('result').textContent = 'confirm ' + confirm('Sure?')\">Confirm</button>" +
+            "<button id='prompt' onclick=\"document.getElementById('result').textContent = 'prompt ' + prompt('Name?', 'nobody')\">Prompt</button>" +
+            "<p id='result'>none</p>" +
+            "</body></html>";
+
+        private readonly ChromiumFixture _fixture;
+        private readonly Browser _browser;
+        private readonly DialogMonitor _monitor;
+        private readonly UnexpectedDialogAction _unexpectedDialogAction;
+
+        public DialogTests(ChromiumFixture fixture)
+        {
+            _fixture = fixture;
+            _browser = fixture.Browser;
+            _monitor = fixture.Manager.DialogMonitor;
+            _unexpectedDialogAction = fixture.Manager.Settings.UnexpectedDialogAction;
+            _browser.NavigateTo(_fixture.AddPage("dialogs.html", Page));
+            _monitor.Start();
+        }
+
+        public void Dispose()
+        {
+            _monitor.Stop();
+            foreach (IDialog dialog in _monitor.Dialogs)
+            {
+                _monitor.RemoveDialog(dialog);
+            }
+            _fixture.Manager.Settings.UnexpectedDialogAction = _unexpectedDialogAction;
+        }
+
+        private string ClickAndRead(string button)
+        {
+            _browser.Actions.Click(_browser.Find.ById(button));
+            _browser.RefreshDomTree();
+            return _browser.Find.ById("result").InnerText;
+        }
+
+        [Fact]
+        public void An_alert_is_accepted_by_the_alert_handler()
+        {
+            AlertDialog alert = AlertDialog.CreateAlertDialog(_browser, DialogButton.OK);
+            _monitor.AddDialog(alert);
+
+            Assert.Equal("after alert", ClickAndRead("alert"));
+            alert.WaitUntilHandled(10000);
+            Assert.Equal(DialogCurrentState.Handled, alert.CurrentState);
+            Assert.Equal(1, alert.HandleCount);
+        }
+
+        [Theory]
+        [InlineData(DialogButton.OK, "confirm true")]
+        [InlineData(DialogButton.CANCEL, "confirm false")]
+        public void A_confirm_is_answered_with_the_handler_s_button(DialogButton button, string expected)
+        {
+            ConfirmDialog confirm = ConfirmDialog.CreateConfirmDialog(_browser, button);
+            _monitor.AddDialog(confirm);
+
+            Assert.Equal(expected, ClickAndRead("confirm"));
+            confirm.WaitUntilHandled(10000);
+        }
+
+        [Theory]
+        [InlineData(DialogButton.OK, "prompt Chromium")]
+        [InlineData(DialogButton.CANCEL, "prompt null")]
+        public void A_prompt_is_answered_with_the_handler_s_text_or_dismissed(DialogButton button, string expected)
+        {
+            BaseDialog prompt = PrompDialogFactory.CreateDialog(_browser, button, "Chromium");
+            _monitor.AddDialog(prompt);
+
+            Assert.Equal(expected, ClickAndRead("prompt"));
+            prompt.WaitUntilHandled(10000);
+        }
+
+        [Fact]
+        public void A_dialog_that_no_handler_matches_is_dismissed_as_unexpected()
+        {
+            // The alert handler added does not match a confirm.
+            AlertDialog alert = AlertDialog.CreateAlertDialog(_browser, DialogButton.OK);
+            _monitor.AddDialog(alert);
+            _fixture.Manager.Settings.UnexpectedDialogAction = UnexpectedDialogAction.HandleAndContinue;
+
+            Assert.Equal("confirm false", ClickAndRead("confirm"));
+            Assert.Equal(0, alert.HandleCount);
+            Assert.Throws<TimeoutException>(() => alert.WaitUntilHandled(200));
+        }
+
+        [Fact]
+        public void A_custom_handler_is_refused_for_a_DevTools_managed_browser_and_the_dialog_is_still_answered()
+        {
+            bool called = false;
+            ConfirmDialog confirm = ConfirmDialog.CreateConfirmDialog(_browser, DialogButton.OK);
+            confirm.HandlerDelegate = d => called = true;
+            _monitor.AddDialog(confirm);
+
+            Assert.Equal("confirm true", ClickAndRead("confirm"));
+            Assert.False(called);
+            Assert.Equal(DialogCurrentState.InError, confirm.CurrentState);
+            InvalidOperationException error = Assert.Throws<InvalidOperationException>(() => confirm.WaitUntilHandled(2000));
+            Assert.Contains("not supported by headless browsers", error.Message);
+        }
+
+        [Fact]
+        public void Handlers_check_the_dismiss_button()
+        {
+            Assert.Throws<ArgumentException>(() => AlertDialog.CreateAlertDialog(_browser, DialogButton.CANCEL));
+            Assert.Throws<ArgumentException>(() => ConfirmDialog.CreateConfirmDialog(_browser, DialogButton.SAVE));
+            Assert.Throws<ArgumentException>(() => OnBeforeUnloadDialog.CreateOnBeforeUnloadDialog(_browser, DialogButton.OPEN));
+        }
+    }
+}
