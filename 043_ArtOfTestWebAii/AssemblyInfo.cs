@@ -19,3 +19,6 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("ArtOfTest.WpfExtension")]
 
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Desktop.Tests")]
+
+// The dialog-match plug-in reads the notification bars' internal control names and prompt patterns.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.DialogMatches")]

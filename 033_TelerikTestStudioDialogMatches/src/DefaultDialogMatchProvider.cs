@@ -84,7 +84,7 @@ namespace Telerik.TestStudio.DialogMatches
 			// Explorer take none.
 			this.automationElementDialogMatchFactories.Add(BrowserType.Chrome, new ChromeDialogMatchesFactory(dialogBrowserVersionInformation.ChromeMajorVersion));
 			this.automationElementDialogMatchFactories.Add(BrowserType.FireFox, new FirefoxDialogMatchesFactory(dialogBrowserVersionInformation.FirefoxMajorVersion));
-			this.automationElementDialogMatchFactories.Add(BrowserType.Edge, new EdgeDialogMatchesFactory(dialogBrowserVersionInformation.WindowsBuildVersion));
+			this.automationElementDialogMatchFactories.Add(BrowserType.MicrosoftEdge, new EdgeDialogMatchesFactory(dialogBrowserVersionInformation.WindowsBuildVersion));
 			this.automationElementDialogMatchFactories.Add(BrowserType.Safari, new SafariDialogMatchesFactory());
 			this.automationElementDialogMatchFactories.Add(BrowserType.InternetExplorer, new InternetExplorerDialogMatchesFactory());
 			this.automationElementDialogMatchFactories.Add(BrowserType.EdgeChromium, new EdgeChromiumDialogMatchesFactory(dialogBrowserVersionInformation.EdgeChromiumMajorVersion));

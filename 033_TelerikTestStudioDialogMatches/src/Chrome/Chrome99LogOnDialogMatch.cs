@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using ArtOfTest.WebAii.Win32.Dialogs.DialogMatchDialogTypeContracts;
 using System.Windows.Automation;
 using ArtOfTest.Common.Extensions;
-using Telerik.TestStudio.Core.Win32.WinDialogs.UIAUtilities;
 
 namespace Telerik.TestStudio.DialogMatches.Chrome
 {

@@ -1,7 +1,6 @@
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Win32.Dialogs.DialogMatchDialogTypeContracts;
-using Telerik.TestStudio.Core.Win32;
 
 namespace Telerik.TestStudio.DialogMatches.WindowBased
 {

@@ -6,8 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Text.RegularExpressions;
-using ArtOfTest.Common.IO;
-using ArtOfTest.Common.Diagnostics;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Win32.Dialogs.DialogMatchDialogTypeContracts;
 using System.Windows.Automation;
