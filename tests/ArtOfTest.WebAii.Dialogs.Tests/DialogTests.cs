@@ -2,6 +2,8 @@ using System;
 using ArtOfTest.WebAii.Chromium.Tests;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Win32.Dialogs;
+using ArtOfTest.WebAii.Win32.Dialogs.DialogMatchDialogTypeContracts;
+using ArtOfTest.WebAii.Win32.Dialogs.DialogMatchProviders;
 using Xunit;
 
 namespace ArtOfTest.WebAii.Dialogs.Tests
@@ -120,6 +122,19 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             Assert.Throws<ArgumentException>(() => AlertDialog.CreateAlertDialog(_browser, DialogButton.CANCEL));
             Assert.Throws<ArgumentException>(() => ConfirmDialog.CreateConfirmDialog(_browser, DialogButton.SAVE));
             Assert.Throws<ArgumentException>(() => OnBeforeUnloadDialog.CreateOnBeforeUnloadDialog(_browser, DialogButton.OPEN));
+        }
+    
+        [Fact]
+        public void The_dialog_match_plug_in_beside_the_framework_is_handed_to_the_dialogs_added()
+        {
+            AlertDialog alert = AlertDialog.CreateAlertDialog(_browser, DialogButton.OK);
+            _monitor.AddDialog(alert);
+
+            IDialogMatchProvider provider = alert.DialogMatchProvider;
+            Assert.Same(_monitor.DialogMatchProvider, provider);
+            Assert.Equal("Telerik.TestStudio.DialogMatches", provider.GetType().Assembly.GetName().Name);
+            // It holds matches for the browsers that are windows; a DevTools-managed one has none.
+            Assert.Null(provider.CreateDialogMatch<IAlertDialogMatch>(BrowserType.ChromeHeadless, null));
         }
     }
 }

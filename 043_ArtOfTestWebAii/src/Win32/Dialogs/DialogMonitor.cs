@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Automation;
 using System.Windows.Threading;
@@ -57,9 +59,80 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         }
 
         /// <summary>
-        /// Recognises each browser's dialogs in its UI-automation tree; handed to every dialog added.
+        /// The file of the dialog-match plug-in, looked for beside this assembly.
         /// </summary>
-        public IDialogMatchProvider DialogMatchProvider { get; set; }
+        internal const string DialogMatchesAssemblyFileName = "Telerik.TestStudio.DialogMatches.dll";
+
+        private IDialogMatchProvider _dialogMatchProvider;
+        private bool _dialogMatchProviderLoaded;
+
+        /// <summary>
+        /// Recognises each browser's dialogs in its UI-automation tree; handed to every dialog added.
+        /// Unless one is set, it is the provider of the dialog-match plug-in (null when the plug-in
+        /// is not beside this assembly).
+        /// </summary>
+        public IDialogMatchProvider DialogMatchProvider
+        {
+            get
+            {
+                if (_dialogMatchProvider == null && !_dialogMatchProviderLoaded)
+                {
+                    _dialogMatchProviderLoaded = true;
+                    // The code base is the assembly's own folder, also when it runs from a shadow copy.
+                    _dialogMatchProvider = LoadDialogMatchProvider(Path.GetDirectoryName(new Uri(typeof(DialogMonitor).Assembly.CodeBase).LocalPath));
+                }
+                return _dialogMatchProvider;
+            }
+            set { _dialogMatchProvider = value; }
+        }
+
+        /// <summary>
+        /// Creates the provider of the dialog-match plug-in in the folder and initializes it for the
+        /// newest browser versions (-1) and this Windows build; null when there is no plug-in.
+        /// </summary>
+        internal static IDialogMatchProvider LoadDialogMatchProvider(string folder)
+        {
+            string path = Path.Combine(folder, DialogMatchesAssemblyFileName);
+            if (!File.Exists(path))
+            {
+                return null;
+            }
+            try
+            {
+                foreach (Type type in Assembly.LoadFrom(path).GetTypes())
+                {
+                    if (!type.IsAbstract && typeof(IDialogMatchProvider).IsAssignableFrom(type))
+                    {
+                        IDialogMatchProvider provider = (IDialogMatchProvider)Activator.CreateInstance(type, true);
+                        provider.Initialize(new DialogBrowserVersionInformation(RegistryConstants.WindowsBuildVersion));
+                        return provider;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                TraceInfo.Uncategorized.WriteException(ex, "Loading the dialog matches from " + path);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Browser versions unknown (-1: the plug-in picks its newest matches).
+        /// </summary>
+        private sealed class DialogBrowserVersionInformation : IDialogBrowserVersionInformation
+        {
+            private readonly int _windowsBuildVersion;
+
+            public DialogBrowserVersionInformation(int windowsBuildVersion)
+            {
+                _windowsBuildVersion = windowsBuildVersion;
+            }
+
+            public int ChromeMajorVersion { get { return -1; } }
+            public int FirefoxMajorVersion { get { return -1; } }
+            public int EdgeChromiumMajorVersion { get { return -1; } }
+            public int WindowsBuildVersion { get { return _windowsBuildVersion; } }
+        }
 
         public void AddDialog(IDialog dialog)
         {
