@@ -14,11 +14,24 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Telerik.TestingFramework.Hosts.Manager")]
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Chromium.Tests")]
 
+// The image processor program serves the framework's requests through the internal local pipe communicators and
+// image processing commands; its tests start it through the internal ImageProcessorController.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ImageProcessor")]
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ImageProcessor.Tests")]
+
 // The in-process WPF agent reads the framework's native window commands and XAML peer converter; the desktop
 // tests fill XAML trees and read the window pipe's messages.
 [assembly: InternalsVisibleTo("ArtOfTest.WpfExtension")]
 
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Desktop.Tests")]
+
+// The design-time loader (ArtOfTest.WebAii.Design) finds the custom Silverlight type providers of the assemblies it
+// indexes through CustomSilverlightTypesUtils.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design")]
+
+// The add-on inside Internet Explorer registers its MIME filter by process bitness (Process.Is64Bit) and hooks window
+// creation (WinEventHook) through the framework's internals.
+[assembly: InternalsVisibleTo("ArtOfTest.InternetExplorer")]
 
 // The dialog-match plug-in reads the notification bars' internal control names and prompt patterns.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.DialogMatches")]

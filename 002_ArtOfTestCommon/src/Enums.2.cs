@@ -47,6 +47,7 @@ namespace ArtOfTest.Common
     /// An enum of all the different automation technologies that WebAii
     /// supports.
     /// </summary>
+    /// <remarks>Callers combine the values as flags (Silverlight | Wpf).</remarks>
     public enum TechnologyType
     {
         /// <summary>
@@ -69,17 +70,47 @@ namespace ArtOfTest.Common
         /// <summary>
         /// Automation is against XAML content (Silverlight or WPF).
         /// </summary>
-        Xaml,
+        Xaml = 4,
 
         /// <summary>
         /// Automation is against a WPF application.
         /// </summary>
-        Wpf,
+        Wpf = 8,
 
         /// <summary>
         /// Automation is against a desktop application through UI Automation.
         /// </summary>
-        Desktop,
+        Desktop = 16,
+
+        /// <summary>
+        /// Web pages, as the design-time elements model names them.
+        /// </summary>
+        Web = 32,
+
+        /// <summary>
+        /// A WPF application, as the design-time elements model names it (the same as Wpf).
+        /// </summary>
+        WPF = Wpf,
+
+        /// <summary>
+        /// A Silverlight element reached through its host page (HTML and XAML find expressions).
+        /// </summary>
+        Hybrid = 64,
+
+        /// <summary>
+        /// The application under test itself.
+        /// </summary>
+        Aut = 128,
+
+        /// <summary>
+        /// An expression of no automation technology (used internally).
+        /// </summary>
+        InternalSystem = 256,
+
+        /// <summary>
+        /// A Silverlight application hosted in a page.
+        /// </summary>
+        SilverlightApp = 512,
     }
 
     /// <summary>
@@ -122,6 +153,16 @@ namespace ArtOfTest.Common
         /// <summary>
         /// An DTD element
         /// </summary>
-        DocType
+        DocType,
+
+        /// <summary>
+        /// A processing directive (such as &lt;?xml ... ?&gt;); never identified as a target.
+        /// </summary>
+        Directive,
+
+        /// <summary>
+        /// An element that only carries data and is never shown; never identified as a target.
+        /// </summary>
+        DataOnly
     }
 }

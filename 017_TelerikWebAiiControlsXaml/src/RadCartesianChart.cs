@@ -1,11 +1,8 @@
 using System;
-using System.Windows;
 using System.Collections.Generic;
 using System.Linq;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
@@ -401,7 +398,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 return Find.ByName<Canvas>("labelContainer")
                                      .Children
                                      .Where(p => p.Name != "renderSurface")
-                                     .Select(p => p.Children.Select(label => new ChartViewSeriesItemLabel(label.As<TextBlock>())).ToArray()).ToList();
+                                     .Select(p => p.Children.Select(label => new ChartViewSeriesItemLabel(label.As<TextBlock>())).ToArray()).ToList<IList<ChartViewSeriesItemLabel>>();
             }
         }
 

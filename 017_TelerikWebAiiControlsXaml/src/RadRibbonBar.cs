@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using WindowTitle = Telerik.WebAii.Controls.Xaml.RibbonBar.WindowTitle;
 
 namespace Telerik.WebAii.Controls.Xaml
 {
@@ -17,7 +18,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// <summary>
         /// Separate cache for the obsolete RibbonGroups property, also cleared by AssignReference.
         /// </summary>
-        private IList<RadRibbonGroup> groups;
+        private IList<RibbonBar.RadRibbonGroup> groups;
 
         /// <summary>
         /// Constructs a RadRibbonBar wrapper by passing its reference
@@ -56,7 +57,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                return Find.ByName<RadRibbonDropDownButton>("ApplicationButton");
+                return Find.ByName<RibbonBar.RadRibbonDropDownButton>("ApplicationButton");
             }
         }
 
@@ -178,7 +179,7 @@ namespace Telerik.WebAii.Controls.Xaml
                                 // only tags reported in exactly this form are kept.
                                 if ("radribbongroup".Equals(child.XamlTag))
                                 {
-                                    groupElements.Add(child.CastAs<RadRibbonGroup>());
+                                    groupElements.Add(child.CastAs<RibbonBar.RadRibbonGroup>());
                                 }
                             }
                         }
@@ -225,11 +226,11 @@ namespace Telerik.WebAii.Controls.Xaml
         /// Gets the ApplicationButton of RadRibbonBar
         /// </summary>
         [System.Obsolete("The property is deprecated. Please use ApplicationButtonElement instead.")]
-        public RadRibbonDropDownButton ApplicationButton
+        public RibbonBar.RadRibbonDropDownButton ApplicationButton
         {
             get
             {
-                return Find.ByName<RadRibbonDropDownButton>("ApplicationButton");
+                return Find.ByName<RibbonBar.RadRibbonDropDownButton>("ApplicationButton");
             }
         }
 
@@ -261,7 +262,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// Gets a list of all visible RadRibbonGroup elements
         /// </summary>		
         [System.Obsolete("The property is deprecated. Please us RibbonGroupElements instead.")]
-        public IList<RadRibbonGroup> RibbonGroups
+        public IList<RibbonBar.RadRibbonGroup> RibbonGroups
         {
             get
             {
@@ -269,7 +270,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 // cache reflects the tab that was active when it was first read.
                 if (groups == null)
                 {
-                    groups = new List<RadRibbonGroup>();
+                    groups = new List<RibbonBar.RadRibbonGroup>();
 
                     FrameworkElement host = ActiveContentHost;
                     if (host != null)
@@ -281,7 +282,7 @@ namespace Telerik.WebAii.Controls.Xaml
                             {
                                 if ("radribbongroup".Equals(child.XamlTag))
                                 {
-                                    groups.Add(child.CastAs<RadRibbonGroup>());
+                                    groups.Add(child.CastAs<RibbonBar.RadRibbonGroup>());
                                 }
                             }
                         }

@@ -3,6 +3,10 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
 using Telerik.WebAii.Controls.Xaml;
+using Color = ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+using TextBlock = ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock;
+using Visibility = ArtOfTest.WebAii.Silverlight.UI.Visibility;
+using SolidColorBrush = ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {

@@ -6,6 +6,77 @@ namespace Telerik.Windows.Data
 {
     internal static class EnumerableExtensions
     {
+        /// <summary>
+        /// The position of the item in the sequence; -1 when it is not there.
+        /// </summary>
+        internal static int IndexOf(this IEnumerable source, object item)
+        {
+            int index = 0;
+            foreach (object element in source)
+            {
+                if (object.Equals(element, item))
+                {
+                    return index;
+                }
+
+                index++;
+            }
+
+            return -1;
+        }
+
+        internal static int Count(this IEnumerable source)
+        {
+            if (source == null)
+            {
+                return 0;
+            }
+
+            ICollection collection = source as ICollection;
+            if (collection != null)
+            {
+                return collection.Count;
+            }
+
+            int count = 0;
+            foreach (object item in source)
+            {
+                count++;
+            }
+
+            return count;
+        }
+
+        internal static bool Any(this IEnumerable source, Func<object, bool> predicate)
+        {
+            foreach (object item in source)
+            {
+                if (predicate(item))
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// The element at the index; ArgumentOutOfRangeException past the end.
+        /// </summary>
+        internal static object ElementAt(this IEnumerable source, int index)
+        {
+            int position = 0;
+            foreach (object item in source)
+            {
+                if (position++ == index)
+                {
+                    return item;
+                }
+            }
+
+            throw new ArgumentOutOfRangeException("index");
+        }
+
         internal static bool IsNotEmpty(this IEnumerable source)
         {
             object first;

@@ -13,7 +13,6 @@ using Telerik.Windows.Automation.Peers;
 using System.Windows.Automation.Peers;
 using Telerik.Windows.Controls.Data;
 using System.ComponentModel.DataAnnotations;
-using Telerik.Windows.Controls.GridView.Commands;
 using Telerik.Windows.Input;
 
 namespace Telerik.Windows.Controls.GridView
@@ -101,7 +100,7 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         public bool BeginEdit()
         {
-            GridViewEditTriggers editTriggers = this.GetAllTriggers();
+            GridViewEditTriggers editTriggers = GetAllTriggers();
             return this.BeginEdit(editTriggers);
         }
 
@@ -278,7 +277,7 @@ namespace Telerik.Windows.Controls.GridView
                     // Assigned before the switch so it is already set while the cell enters edit
                     // mode.
                     this.editingEventArgs = editEventArgs;
-                    this.SwitchCellToEditMode(gridViewCell);
+                    SwitchCellToEditMode(gridViewCell);
 
                     // An invalid cell entering edit mode is flagged as changed before IsValid is
                     // reset to true.
@@ -734,7 +733,7 @@ namespace Telerik.Windows.Controls.GridView
                 {
                     if (!cell.ValidationPassed)
                     {
-                        if (!this.PerformCellValidation(cell))
+                        if (!PerformCellValidation(cell))
                         {
                             cell.EditorPresenter.IsContentValid = false;
                             // Despite its name, this flag becomes true when any editing cell fails

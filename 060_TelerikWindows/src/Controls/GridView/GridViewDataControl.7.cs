@@ -7,9 +7,7 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using Telerik.Windows.Controls.DragDrop;
-using Telerik.Windows.Controls.GridView.Layouting;
 using Telerik.Windows.Controls.GridView.Selection;
-using Telerik.Windows.Controls.GridView.Settings;
 using Telerik.Windows.Data;
 using Telerik.Windows.Input;
 using Telerik.Windows.Input.Touch;
@@ -385,8 +383,8 @@ namespace Telerik.Windows.Controls.GridView
 			RowDetailsStyleSelectorProperty = DependencyProperty.Register(RowDetailsStyleSelectorPropertyName, typeof(StyleSelector),
 						typeof(GridViewDataControl), new PropertyMetadata(null, AppearancePropertyChanged));
 
-			DragElementActionProperty = DependencyProperty.Register("EnableSelectOnDrag", typeof(DragAction),
-						typeof(GridViewDataControl), new PropertyMetadata(DragAction.Select));
+			DragElementActionProperty = DependencyProperty.Register("EnableSelectOnDrag", typeof(Selection.DragAction),
+						typeof(GridViewDataControl), new PropertyMetadata(Telerik.Windows.Controls.GridView.Selection.DragAction.Select));
 
 			// The type is fully qualified so that the WPF SelectionMode enum is the one
 			// registered.

@@ -13,7 +13,7 @@ namespace Telerik.Windows.Data
     /// A view over a source sequence that filters, sorts and groups it by its descriptors. The view
     /// is rebuilt whenever a descriptor collection, a descriptor or an observable source changes.
     /// </summary>
-    public class QueryableCollectionView : IEnumerable, INotifyCollectionChanged, INotifyPropertyChanged
+    public class QueryableCollectionView : IEnumerable, INotifyCollectionChanged, INotifyPropertyChanged, IQueryableCollectionView
     {
         private readonly IEnumerable sourceCollection;
         private readonly Type elementType;
@@ -228,7 +228,9 @@ namespace Telerik.Windows.Data
             if (groupDescriptors.Count > 0)
             {
                 this.groups = new ReadOnlyCollection<object>(this.CreateGroups(result, groupDescriptors, 0, null));
-                this.rootGroup = new QueryableCollectionViewGroupRoot(this.groups.ToList());
+                this.rootGroup = new QueryableCollectionViewGroupRoot(
+                    this.groups.ToList(),
+                    groupDescriptors.Select(g => new QueryableCollectionViewGroupInfo(this.CreateKeyGetter(g.CreateGroupKeyExpression))).ToList());
             }
             return result;
         }
@@ -241,7 +243,7 @@ namespace Telerik.Windows.Data
         {
             IGroupDescriptor descriptor = descriptors[index];
             var getter = this.CreateKeyGetter(descriptor.CreateGroupKeyExpression);
-            var memberDescriptor = descriptor as GroupDescriptor;
+            var memberDescriptor = descriptor as AggregatedGroupDescriptorBase;
             var groups = new List<object>();
             foreach (var itemsWithKey in items.GroupBy(getter))
             {

@@ -87,38 +87,9 @@ namespace Telerik.Windows.Data
         }
     }
 
-    public class GroupDescriptor : MemberDescriptorBase, IGroupDescriptor
+    public class GroupDescriptor : AggregatedGroupDescriptorBase
     {
-        private ListSortDirection? sortDirection = ListSortDirection.Ascending;
-        private AggregateFunctionCollection aggregateFunctions;
-
-        /// <summary>
-        /// The functions whose results each group of this descriptor reports.
-        /// </summary>
-        public AggregateFunctionCollection AggregateFunctions
-        {
-            get
-            {
-                if (this.aggregateFunctions == null)
-                {
-                    this.aggregateFunctions = new AggregateFunctionCollection();
-                }
-                return this.aggregateFunctions;
-            }
-        }
-
-        public ListSortDirection? SortDirection
-        {
-            get { return this.sortDirection; }
-            set { this.sortDirection = value; this.OnPropertyChanged("SortDirection"); }
-        }
-
-        Expression IGroupDescriptor.CreateGroupKeyExpression(ParameterExpression itemExpression)
-        {
-            return this.CreateGroupKeyExpression(itemExpression);
-        }
-
-        protected virtual Expression CreateGroupKeyExpression(ParameterExpression parameterExpression)
+        protected override Expression CreateGroupKeyExpression(ParameterExpression parameterExpression)
         {
             return this.CreateMemberAccessExpression(parameterExpression);
         }
@@ -137,7 +108,7 @@ namespace Telerik.Windows.Data
     /// further descriptors after it holds their groups (its subgroups) as its items. Levels start
     /// at 1 for the groups of the first descriptor.
     /// </summary>
-    public class QueryableCollectionViewGroup : IGroup
+    public class QueryableCollectionViewGroup : AggregateFunctionsGroup, IGroup
     {
         private readonly IEnumerable<AggregateFunction> aggregateFunctions;
         private readonly int level;
@@ -327,15 +298,39 @@ namespace Telerik.Windows.Data
     }
 
     /// <summary>
+    /// A grouping level of a view: the key an item has at that level.
+    /// </summary>
+    public class QueryableCollectionViewGroupInfo
+    {
+        internal QueryableCollectionViewGroupInfo(Func<object, object> groupKeyFunction)
+        {
+            this.GroupKeyFunction = groupKeyFunction;
+        }
+
+        public Func<object, object> GroupKeyFunction { get; private set; }
+    }
+
+    /// <summary>
     /// The group above the top-level groups of a view: it has no key, header or footer, and is
     /// always expanded.
     /// </summary>
     public class QueryableCollectionViewGroupRoot : QueryableCollectionViewGroup
     {
         internal QueryableCollectionViewGroupRoot(IList<object> groups)
-            : base(null, groups)
+            : this(groups, new List<QueryableCollectionViewGroupInfo>())
         {
         }
+
+        internal QueryableCollectionViewGroupRoot(IList<object> groups, IList<QueryableCollectionViewGroupInfo> groupInfos)
+            : base(null, groups)
+        {
+            this.GroupInfos = new ReadOnlyCollection<QueryableCollectionViewGroupInfo>(groupInfos);
+        }
+
+        /// <summary>
+        /// How each level groups: one info per group descriptor, from the top level down.
+        /// </summary>
+        public ReadOnlyCollection<QueryableCollectionViewGroupInfo> GroupInfos { get; private set; }
 
         public override int Level
         {

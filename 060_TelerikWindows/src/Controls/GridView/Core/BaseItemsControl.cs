@@ -13,7 +13,7 @@ namespace Telerik.Windows.Controls
     public abstract partial class BaseItemsControl
     {
         public static readonly DependencyProperty ItemsSourceProperty =
-            DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(BaseItemsControl), new PropertyMetadata(null, OnItemsSourcePropertyChanged));
+            DependencyProperty.Register("ItemsSource", typeof(object), typeof(BaseItemsControl), new PropertyMetadata(null, OnItemsSourcePropertyChanged));
 
         public static readonly DependencyProperty AlternationCountProperty =
             DependencyProperty.Register("AlternationCount", typeof(int), typeof(BaseItemsControl), new PropertyMetadata(0, OnAlternationCountPropertyChanged));
@@ -61,9 +61,12 @@ namespace Telerik.Windows.Controls
             }
         }
 
-        public IEnumerable ItemsSource
+        /// <summary>
+        /// The source of the items: a sequence, or a data set or table (whose rows are read).
+        /// </summary>
+        public object ItemsSource
         {
-            get { return (IEnumerable)this.GetValue(ItemsSourceProperty); }
+            get { return this.GetValue(ItemsSourceProperty); }
             set { this.SetValue(ItemsSourceProperty, value); }
         }
 
@@ -112,20 +115,13 @@ namespace Telerik.Windows.Controls
         /// <summary>
         /// The items an items host lays out: the items of the control that generates for it.
         /// </summary>
-        internal static IList GetEffectiveItems(Panel itemsHost)
+        /// <summary>
+        /// The items an items control's containers stand for; an empty list for anything else.
+        /// </summary>
+        internal static IList GetEffectiveItems(DependencyObject itemsControl)
         {
-            BaseItemsControl owner = itemsHost != null ? itemsHost.TemplatedParent as BaseItemsControl : null;
-            if (owner == null)
-            {
-                DependencyObject parent = itemsHost;
-                while (parent != null && owner == null)
-                {
-                    parent = System.Windows.Media.VisualTreeHelper.GetParent(parent);
-                    owner = parent as BaseItemsControl;
-                }
-            }
-
-            return owner != null ? (IList)owner.Items : new object[0];
+            BaseItemsControl owner = itemsControl as BaseItemsControl;
+            return owner != null ? owner.EffectiveItems ?? new object[0] : new object[0];
         }
 
         protected virtual DataItemCollection CreateItems()

@@ -57,9 +57,10 @@ namespace Telerik.Windows.Controls
 namespace Telerik.Windows.Controls.GridView
 {
     /// <summary>
-    /// The cells a row has prepared, its grid, indent and hierarchy state.
+    /// The cells a row has prepared, its grid, indent and hierarchy state; the virtualizing
+    /// panel prepares, places and reuses it as a container.
     /// </summary>
-    public abstract partial class GridViewRowItem
+    public abstract partial class GridViewRowItem : IVirtualizedContainer
     {
         public static readonly DependencyProperty IndentLevelProperty =
             DependencyProperty.Register("IndentLevel", typeof(int), typeof(GridViewRowItem), new PropertyMetadata(0));
@@ -128,13 +129,66 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         internal double NonColumnElementsWidth { get; private set; }
 
+        /// <summary>
+        /// Where the panel places the row.
+        /// </summary>
+        public Point ArrangeLocation { get; set; }
+
+        bool IVirtualizedContainer.ShouldNotRecycle
+        {
+            get { return false; }
+        }
+
+        bool IVirtualizedContainer.ShouldPrepare { get; set; }
+
+        UIElement IVirtualizedContainer.Container
+        {
+            get { return this; }
+        }
+
+        Type IVirtualizedContainer.ContainerType
+        {
+            get { return this.GetType(); }
+        }
+
+        /// <summary>
+        /// A data row is prepared by its grid; other rows (footers) just take the item.
+        /// </summary>
+        void IVirtualizedContainer.Prepare(object item, GridViewDataControl owner)
+        {
+            this.GridViewDataControl = owner;
+            if (this is GridViewRow)
+            {
+                owner.PrepareContainerForItemInternal(this, item);
+            }
+            else
+            {
+                this.Item = item;
+            }
+        }
+
+        void IVirtualizedContainer.Clear(GridViewDataControl owner)
+        {
+            if (this is GridViewRow)
+            {
+                owner.ClearContainerForItemInternal(this, this.Item);
+            }
+            else
+            {
+                this.ClearValue(ItemProperty);
+            }
+        }
+
         internal void SetNonColumnElementsWidth()
         {
             GridViewDataControl grid = this.GridViewDataControl;
             this.NonColumnElementsWidth = grid != null ? grid.NonColumnElementsWidth : 0;
         }
 
-        internal GridViewColumn ColumnFromDisplayIndex(int displayIndex)
+        /// <summary>
+        /// The column (or, in a merged header row, the header) laid out at the display index.
+        /// </summary>
+        internal virtual IColumnElement ColumnFromDisplayIndex(int displayIndex)
         {
             GridViewDataControl grid = this.GridViewDataControl;
             return grid != null ? grid.InternalColumns.ColumnFromDisplayIndex(displayIndex) : null;
@@ -145,8 +199,16 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         internal GridViewCellBase TryGetCell(int displayIndex)
         {
-            GridViewColumn column = this.ColumnFromDisplayIndex(displayIndex);
-            return column == null ? null : this.cells.FirstOrDefault(c => c.Column == column);
+            IColumnElement column = this.ColumnFromDisplayIndex(displayIndex);
+            return column == null ? null : this.cells.FirstOrDefault(c => c.ColumnElement == column || c.Column == column);
+        }
+
+        /// <summary>
+        /// The panel that holds the row's cells.
+        /// </summary>
+        internal Panel GetItemsPanel()
+        {
+            return this.CellsPresenter != null ? this.CellsPresenter.ItemsHost : null;
         }
 
         internal virtual void PrepareCell(GridViewCellBase cell, IColumnElement column)
@@ -319,16 +381,9 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         /// <summary>
-        /// Odd rows of the grid's items are the alternating ones.
+        /// Set by the grid when the row takes the last alternation index.
         /// </summary>
-        public bool IsAlternating
-        {
-            get
-            {
-                GridViewDataControl grid = this.GridViewDataControl;
-                return grid != null && grid.Items.IndexOf(this.Item) % 2 == 1;
-            }
-        }
+        public bool IsAlternating { get; internal set; }
 
         public ActionOnLostFocus ActionOnLostFocus
         {
@@ -388,11 +443,6 @@ namespace Telerik.Windows.Controls.GridView
         /// The tooltip the row had before errors were shown on it.
         /// </summary>
         internal object ToolTipCache { get; set; }
-
-        public DataCellsPresenter CellsPresenter
-        {
-            get { return this.GetTemplateChild("PART_DataCellsPresenter") as DataCellsPresenter; }
-        }
 
         public DetailsPresenter DetailsPresenter
         {
@@ -653,13 +703,20 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         /// <summary>
-        /// A property of the item changed: the cells bound to it show the new value.
+        /// Properties of the item changed: the cells bound to them show the new values (all
+        /// cells for an empty name).
         /// </summary>
         internal void ProcessDataItemPropertyChanged(GridViewDataControl owner, object sender, string propertyName)
         {
+            this.ProcessDataItemPropertyChanged(owner, sender, new[] { propertyName });
+        }
+
+        internal void ProcessDataItemPropertyChanged(GridViewDataControl owner, object sender, IEnumerable<string> propertyNames)
+        {
+            var names = propertyNames != null ? propertyNames.ToList() : new List<string>();
             foreach (GridViewCell cell in this.Cells.OfType<GridViewCell>())
             {
-                if (string.IsNullOrEmpty(propertyName) || (cell.DataColumn != null && cell.DataColumn.GetDataMemberName() == propertyName))
+                if (names.Count == 0 || names.Any(string.IsNullOrEmpty) || (cell.DataColumn != null && names.Contains(cell.DataColumn.GetDataMemberName())))
                 {
                     cell.UpdateCellValue();
                 }
@@ -778,11 +835,6 @@ namespace Telerik.Windows.Controls.GridView
             {
                 this.suspendCount--;
             }
-        }
-
-        internal string GetBaseControlItemStatus()
-        {
-            return string.Format("{0}!#{1}!#", this.IsSelected, this.IsCurrent);
         }
 
         private void OnIsExpandedChanged()

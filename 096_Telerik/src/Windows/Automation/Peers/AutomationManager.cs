@@ -11,6 +11,7 @@ namespace Telerik.Windows.Automation.Peers
     public enum AutomationMode
     {
         Disabled,
+        Off,
         Basic,
         Advanced,
         Enhanced,
@@ -22,7 +23,10 @@ namespace Telerik.Windows.Automation.Peers
         Semantic,
         Test,
         Testing,
-        Raw
+        Raw,
+        Enabled,
+        Explicit,
+        AutomationPeersForAll
     }
 
     /// <summary>

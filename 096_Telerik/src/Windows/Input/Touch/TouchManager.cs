@@ -62,7 +62,19 @@ namespace Telerik.Windows.Input.Touch
     public enum TouchMode
     {
         Normal,
-        None
+        None,
+
+        /// <summary>
+        /// Touches that start on the element start no gesture of the manager; the element
+        /// handles them itself.
+        /// </summary>
+        Ignore,
+
+        /// <summary>
+        /// The element takes the touches as manipulations of its own (a scroll bar dragged by
+        /// touch); the manager starts no gesture there.
+        /// </summary>
+        OnlyManipulations
     }
 
     /// <summary>
@@ -98,6 +110,11 @@ namespace Telerik.Windows.Input.Touch
         public double HorizontalChange { get; private set; }
 
         public double VerticalChange { get; private set; }
+
+        /// <summary>
+        /// Where the glide has come to, relative to the element that was swiped.
+        /// </summary>
+        public Point Position { get; internal set; }
     }
 
     /// <summary>
@@ -109,7 +126,7 @@ namespace Telerik.Windows.Input.Touch
     {
         private static readonly ConditionalWeakTable<UIElement, Dictionary<TapEventHandler, MouseButtonEventHandler>> Handlers = new ConditionalWeakTable<UIElement, Dictionary<TapEventHandler, MouseButtonEventHandler>>();
 
-        public static void AddTapEventHandler(UIElement element, TapEventHandler handler, bool handledEventsToo)
+        public static void AddTapEventHandler(UIElement element, TapEventHandler handler, bool handledEventsToo = false)
         {
             MouseButtonEventHandler wrapper = (s, e) => handler(s, new TapEventArgs(e));
             Handlers.GetOrCreateValue(element)[handler] = wrapper;

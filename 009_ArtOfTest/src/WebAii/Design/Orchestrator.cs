@@ -1,0 +1,24 @@
+using ArtOfTest.Common.Design;
+using ArtOfTest.WebAii.Design.ProjectModel;
+
+namespace ArtOfTest.WebAii.Design
+{
+    /// <summary>
+    /// The design host's root object: the running host (the IDE, the Visual Studio package, the HTTP agent) sets
+    /// Current to itself; with none set, design-time code runs without a host.
+    /// </summary>
+    public class Orchestrator
+    {
+        public static Orchestrator Current { get; set; }
+
+        /// <summary>
+        /// The edition the host runs as.
+        /// </summary>
+        public DesignSKU SKU { get; set; }
+
+        /// <summary>
+        /// The project open in the host.
+        /// </summary>
+        public Project Project { get; set; }
+    }
+}
