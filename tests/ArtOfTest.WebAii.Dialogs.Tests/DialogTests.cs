@@ -122,6 +122,7 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             Assert.Throws<ArgumentException>(() => AlertDialog.CreateAlertDialog(_browser, DialogButton.CANCEL));
             Assert.Throws<ArgumentException>(() => ConfirmDialog.CreateConfirmDialog(_browser, DialogButton.SAVE));
             Assert.Throws<ArgumentException>(() => OnBeforeUnloadDialog.CreateOnBeforeUnloadDialog(_browser, DialogButton.OPEN));
+            Assert.Throws<ArgumentException>(() => LogonDialog.CreateLogonDialog(_browser, "user", "secret", DialogButton.RUN));
         }
     
         [Fact]

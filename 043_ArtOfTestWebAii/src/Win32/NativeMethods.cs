@@ -19,8 +19,8 @@ namespace ArtOfTest.WebAii.Win32
             /// <summary>
             /// Sends a message whose lParam is a string (WM_SETTEXT).
             /// </summary>
-            [DllImport("user32.dll", CharSet = CharSet.Unicode)]
-            public static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, string lParam);
+            [DllImport("user32.dll", CharSet = CharSet.Unicode, SetLastError = true)]
+            public static extern int SendMessage(IntPtr hWnd, int msg, IntPtr wParam, string lParam);
 
             /// <summary>
             /// The child control of the dialog with the control ID (IntPtr.Zero when there is none).

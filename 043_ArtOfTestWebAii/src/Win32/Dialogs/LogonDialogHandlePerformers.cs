@@ -29,9 +29,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             // ids; later versions are matched by the count of child windows.
             if (!Utils.IsWin7OrLater())  //Windows Vista
             {
-                IntPtr dialogFields = Win32NativeMethods.GetDlgItem(this._window.Handle, 1002);
-                userNameField = Win32NativeMethods.GetDlgItem(dialogFields, 1003);
-                passwordField = Win32NativeMethods.GetDlgItem(dialogFields, 1005);
+                IntPtr dialogFields = NativeMethods.User32.GetDlgItem(this._window.Handle, 1002);
+                userNameField = NativeMethods.User32.GetDlgItem(dialogFields, 1003);
+                passwordField = NativeMethods.User32.GetDlgItem(dialogFields, 1005);
             }
             else
             {
@@ -71,7 +71,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             int result = NativeMethods.User32.SendMessage(field, (int)Constants.WindowMessages.WM_SETTEXT, IntPtr.Zero, text);
             if (result == 0)
             {
-                Win32NativeMethods.GetLastWin32Error();
+                System.Runtime.InteropServices.Marshal.GetLastWin32Error();
             }
         }
 
