@@ -123,6 +123,7 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             Assert.Throws<ArgumentException>(() => ConfirmDialog.CreateConfirmDialog(_browser, DialogButton.SAVE));
             Assert.Throws<ArgumentException>(() => OnBeforeUnloadDialog.CreateOnBeforeUnloadDialog(_browser, DialogButton.OPEN));
             Assert.Throws<ArgumentException>(() => LogonDialog.CreateLogonDialog(_browser, "user", "secret", DialogButton.RUN));
+            Assert.Throws<ArgumentException>(() => new FileUploadDialog(_browser, "/tmp/upload.txt", DialogButton.OK));
         }
     
         [Fact]
