@@ -110,10 +110,11 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             _monitor.AddDialog(confirm);
 
             Assert.Equal("confirm true", ClickAndRead("confirm"));
-            Assert.False(called);
-            Assert.Equal(DialogCurrentState.InError, confirm.CurrentState);
+            // The dialog is answered before the handler is marked, so the wait comes first.
             InvalidOperationException error = Assert.Throws<InvalidOperationException>(() => confirm.WaitUntilHandled(2000));
             Assert.Contains("not supported by headless browsers", error.Message);
+            Assert.False(called);
+            Assert.Equal(DialogCurrentState.InError, confirm.CurrentState);
         }
 
         [Fact]
