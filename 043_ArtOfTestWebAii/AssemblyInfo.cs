@@ -33,5 +33,11 @@ using System.Runtime.CompilerServices;
 // creation (WinEventHook) through the framework's internals.
 [assembly: InternalsVisibleTo("ArtOfTest.InternetExplorer")]
 
+// The XAML control wrappers read the tag a wrapper type stands for (FrameworkElement.GetTagNameFromType) and their
+// tests refresh visual trees built in the test.
+[assembly: InternalsVisibleTo("Telerik.WebAii.Controls.Xaml")]
+[assembly: InternalsVisibleTo("Telerik.WebAii.Controls.Xaml.Wpf")]
+[assembly: InternalsVisibleTo("Telerik.WebAii.Controls.Xaml.Tests")]
+
 // The dialog-match plug-in reads the notification bars' internal control names and prompt patterns.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.DialogMatches")]
