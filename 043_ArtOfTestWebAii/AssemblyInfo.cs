@@ -38,3 +38,6 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Telerik.WebAii.Controls.Xaml")]
 [assembly: InternalsVisibleTo("Telerik.WebAii.Controls.Xaml.Wpf")]
 [assembly: InternalsVisibleTo("Telerik.WebAii.Controls.Xaml.Tests")]
+
+// The dialog-match plug-in reads the notification bars' internal control names and prompt patterns.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.DialogMatches")]
