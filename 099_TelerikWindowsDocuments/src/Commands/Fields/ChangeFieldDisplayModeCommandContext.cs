@@ -18,5 +18,10 @@ namespace Telerik.Windows.Documents.Commands.Fields
         public HierarchicalIndex FieldStartIndex { get; private set; }
 
         public FieldDisplayMode NewFieldDisplayMode { get; private set; }
+
+        /// <summary>
+        /// The display mode the field had before the first execution, which undo gives it back.
+        /// </summary>
+        public FieldDisplayMode OldFieldDisplayMode { get; set; }
     }
 }
