@@ -11,20 +11,6 @@ using System.Windows.Media;
 using System.Windows.Media.Media3D;
 using Telerik.Charting;
 
-namespace Telerik.Charting
-{
-    /// <summary>
-    /// A data point of a chart series.
-    /// </summary>
-    public abstract class DataPoint : IDataPoint
-    {
-        /// <summary>
-        /// The item the point stands for.
-        /// </summary>
-        public object DataItem { get; set; }
-    }
-}
-
 namespace Telerik.Windows.Controls.ChartView
 {
     /// <summary>

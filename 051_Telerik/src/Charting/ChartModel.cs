@@ -1,0 +1,303 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using Telerik.Windows.Controls.Charting;
+
+namespace Telerik.Windows.Controls.Charting
+{
+    /// <summary>
+    /// The change of a chart model property: its key with the old and the new value.
+    /// </summary>
+    internal class RadPropertyEventArgs : EventArgs
+    {
+        public RadPropertyEventArgs(int key, object oldValue, object newValue)
+        {
+            this.Key = key;
+            this.OldValue = oldValue;
+            this.NewValue = newValue;
+        }
+
+        public int Key { get; private set; }
+
+        public object OldValue { get; private set; }
+
+        public object NewValue { get; private set; }
+    }
+}
+
+namespace Telerik.Charting
+{
+    /// <summary>
+    /// What of the chart area a property change makes out of date.
+    /// </summary>
+    [Flags]
+    internal enum ChartAreaInvalidateFlags
+    {
+        None = 0,
+        InvalidateSeries = 1,
+        InvalidateAxes = 2,
+        All = InvalidateSeries | InvalidateAxes
+    }
+
+    /// <summary>
+    /// The keys of the chart model properties: each name registered for a type gets a key of its own.
+    /// </summary>
+    internal static class PropertyKeys
+    {
+        private static readonly object sync = new object();
+        private static readonly Dictionary<int, string> names = new Dictionary<int, string>();
+        private static readonly Dictionary<int, Type> owners = new Dictionary<int, Type>();
+        private static readonly Dictionary<int, ChartAreaInvalidateFlags> flags = new Dictionary<int, ChartAreaInvalidateFlags>();
+
+        internal static int Register(Type ownerType, string name, ChartAreaInvalidateFlags invalidateFlags = ChartAreaInvalidateFlags.None)
+        {
+            lock (sync)
+            {
+                int key = names.Count + 1;
+                names.Add(key, name);
+                owners.Add(key, ownerType);
+                flags.Add(key, invalidateFlags);
+                return key;
+            }
+        }
+
+        /// <summary>
+        /// The name of the key, when the key was registered for the type, a base type or an interface of it; else null.
+        /// </summary>
+        internal static string GetNameByKey(Type type, int key)
+        {
+            lock (sync)
+            {
+                Type owner;
+                if (owners.TryGetValue(key, out owner) && owner.IsAssignableFrom(type))
+                {
+                    return names[key];
+                }
+
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The key of the name registered for the type, a base type or an interface of it; else -1.
+        /// </summary>
+        internal static int GetKeyByName(Type type, string name)
+        {
+            lock (sync)
+            {
+                foreach (KeyValuePair<int, string> pair in names)
+                {
+                    if (pair.Value == name && owners[pair.Key].IsAssignableFrom(type))
+                    {
+                        return pair.Key;
+                    }
+                }
+
+                return -1;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A node of the chart model: holds its properties by key and reports their changes.
+    /// </summary>
+    public abstract class ChartNode : INotifyPropertyChanged
+    {
+        internal ChartElement parent;
+
+        private readonly Dictionary<int, object> values = new Dictionary<int, object>();
+
+        /// <summary>
+        /// Occurs when a property of the node changes.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        internal object GetValue(int key)
+        {
+            object value;
+            this.values.TryGetValue(key, out value);
+            return value;
+        }
+
+        internal void SetValue(int key, object value)
+        {
+            object oldValue = this.GetValue(key);
+            if (object.Equals(oldValue, value) && this.values.ContainsKey(key))
+            {
+                return;
+            }
+
+            this.values[key] = value;
+            this.OnPropertyChanged(new RadPropertyEventArgs(key, oldValue, value));
+        }
+
+        internal virtual void OnPropertyChanged(RadPropertyEventArgs e)
+        {
+            this.RaisePropertyChanged(null, e.Key);
+        }
+
+        /// <summary>
+        /// Reports the change; with no name given, the name registered for the key is reported.
+        /// </summary>
+        internal void RaisePropertyChanged(string name, int key)
+        {
+            PropertyChangedEventHandler handler = this.PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(name ?? PropertyKeys.GetNameByKey(this.GetType(), key)));
+            }
+        }
+    }
+
+    /// <summary>
+    /// A chart model node that owns other nodes.
+    /// </summary>
+    public abstract class ChartElement : ChartNode
+    {
+    }
+
+    /// <summary>
+    /// The nodes owned by a chart element: each added node gets the element as its parent.
+    /// </summary>
+    public class ElementCollection<T> : Collection<T> where T : ChartNode
+    {
+        private readonly ChartElement owner;
+
+        internal ElementCollection(ChartElement owner)
+        {
+            this.owner = owner;
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            if (item != null)
+            {
+                item.parent = this.owner;
+            }
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            this.Detach(this[index]);
+            base.SetItem(index, item);
+            if (item != null)
+            {
+                item.parent = this.owner;
+            }
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            this.Detach(this[index]);
+            base.RemoveItem(index);
+        }
+
+        protected override void ClearItems()
+        {
+            foreach (T item in this)
+            {
+                this.Detach(item);
+            }
+
+            base.ClearItems();
+        }
+
+        private void Detach(T item)
+        {
+            if (item != null && item.parent == this.owner)
+            {
+                item.parent = null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The model of a series: its data points.
+    /// </summary>
+    public abstract class ChartSeriesModel : ChartElement, ISeriesModel
+    {
+        internal abstract IDataPointCollection DataPointsInternal { get; }
+
+        IDataPointCollection ISeriesModel.DataPoints
+        {
+            get
+            {
+                return this.DataPointsInternal;
+            }
+        }
+
+        /// <summary>
+        /// True when the points come from the series' data source.
+        /// </summary>
+        public bool IsDataBound { get; set; }
+
+        /// <summary>
+        /// True while the points may be added or removed.
+        /// </summary>
+        public bool CanModifyDataPoints { get; set; }
+    }
+
+    /// <summary>
+    /// The model of a series whose points are of type T.
+    /// </summary>
+    public abstract class ChartSeriesModel<T> : ChartSeriesModel where T : DataPoint
+    {
+        private readonly DataPointCollection<T> dataPoints;
+
+        protected ChartSeriesModel()
+        {
+            this.dataPoints = new DataPointCollection<T>(this);
+        }
+
+        public DataPointCollection<T> DataPoints
+        {
+            get
+            {
+                return this.dataPoints;
+            }
+        }
+
+        internal override IDataPointCollection DataPointsInternal
+        {
+            get
+            {
+                return this.dataPoints;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The model of a funnel series.
+    /// </summary>
+    public class FunnelSeriesModel : ChartSeriesModel<FunnelDataPoint>
+    {
+        /// <summary>
+        /// The format of the points' default labels (their share of the total).
+        /// </summary>
+        internal string labelFormat = "p0";
+    }
+
+    /// <summary>
+    /// A point with a bubble size.
+    /// </summary>
+    public interface IBubbleDataPoint
+    {
+        double? BubbleSize { get; set; }
+    }
+
+    /// <summary>
+    /// Where a point lies on a categorical axis.
+    /// </summary>
+    internal class CategoricalAxisPlotInfo
+    {
+    }
+
+    /// <summary>
+    /// Where a point lies on a numerical axis.
+    /// </summary>
+    internal class NumericalAxisPlotInfo
+    {
+    }
+}

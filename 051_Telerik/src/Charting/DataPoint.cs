@@ -1,0 +1,263 @@
+using System;
+using Telerik.Windows.Controls.Charting;
+
+namespace Telerik.Charting
+{
+    /// <summary>
+    /// A data point of a chart series.
+    /// </summary>
+    public abstract class DataPoint : ChartNode, IDataPoint
+    {
+        internal static readonly int LabelPropertyKey = PropertyKeys.Register(typeof(DataPoint), "Label");
+
+        internal object label;
+        internal bool isEmpty;
+        internal bool isSelected;
+
+        /// <summary>
+        /// The item the point stands for.
+        /// </summary>
+        public object DataItem { get; set; }
+
+        /// <summary>
+        /// The label of the point; with none set, its default label.
+        /// </summary>
+        public object Label
+        {
+            get
+            {
+                return this.label ?? this.GetDefaultLabel();
+            }
+            set
+            {
+                this.SetValue(LabelPropertyKey, value);
+            }
+        }
+
+        /// <summary>
+        /// True when the point has no value to plot.
+        /// </summary>
+        public bool IsEmpty
+        {
+            get
+            {
+                return this.isEmpty;
+            }
+        }
+
+        internal static bool CheckIsEmpty(double? value)
+        {
+            return !value.HasValue || double.IsNaN(value.Value);
+        }
+
+        internal override void OnPropertyChanged(RadPropertyEventArgs e)
+        {
+            if (e.Key == LabelPropertyKey)
+            {
+                this.label = e.NewValue;
+            }
+
+            base.OnPropertyChanged(e);
+        }
+
+        internal virtual object GetTooltipValue()
+        {
+            return null;
+        }
+
+        internal virtual object GetDefaultLabel()
+        {
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// A point with one value.
+    /// </summary>
+    public class SingleValueDataPoint : DataPoint
+    {
+        internal static readonly int ValuePropertyKey = PropertyKeys.Register(typeof(SingleValueDataPoint), "Value", ChartAreaInvalidateFlags.All);
+
+        private double? value;
+
+        public SingleValueDataPoint()
+        {
+            this.isEmpty = true;
+        }
+
+        public double? Value
+        {
+            get
+            {
+                return this.value;
+            }
+            set
+            {
+                this.SetValue(ValuePropertyKey, value);
+            }
+        }
+
+        internal override void OnPropertyChanged(RadPropertyEventArgs e)
+        {
+            if (e.Key == ValuePropertyKey)
+            {
+                this.value = (double?)e.NewValue;
+                this.isEmpty = CheckIsEmpty(this.value);
+            }
+
+            base.OnPropertyChanged(e);
+        }
+
+        internal override object GetDefaultLabel()
+        {
+            return this.value;
+        }
+    }
+
+    /// <summary>
+    /// A point plotted against a category.
+    /// </summary>
+    public abstract class CategoricalDataPointBase : DataPoint
+    {
+        internal static readonly int CategoryPropertyKey = PropertyKeys.Register(typeof(CategoricalDataPointBase), "Category", ChartAreaInvalidateFlags.All);
+
+        internal CategoricalAxisPlotInfo categoricalPlot;
+
+        private object category;
+
+        public object Category
+        {
+            get
+            {
+                return this.category;
+            }
+            set
+            {
+                this.SetValue(CategoryPropertyKey, value);
+            }
+        }
+
+        internal override void OnPropertyChanged(RadPropertyEventArgs e)
+        {
+            if (e.Key == CategoryPropertyKey)
+            {
+                this.category = e.NewValue;
+            }
+
+            base.OnPropertyChanged(e);
+        }
+
+        internal object GetDisplayCategoryForTooltip()
+        {
+            return this.category;
+        }
+    }
+
+    /// <summary>
+    /// A point with one value against a category.
+    /// </summary>
+    public class CategoricalDataPoint : CategoricalDataPointBase
+    {
+        internal static readonly int ValuePropertyKey = PropertyKeys.Register(typeof(CategoricalDataPoint), "Value", ChartAreaInvalidateFlags.All);
+
+        internal NumericalAxisPlotInfo numericalPlot;
+
+        private double? value;
+
+        public CategoricalDataPoint()
+        {
+            this.isEmpty = true;
+        }
+
+        public double? Value
+        {
+            get
+            {
+                return this.value;
+            }
+            set
+            {
+                this.SetValue(ValuePropertyKey, value);
+            }
+        }
+
+        internal override void OnPropertyChanged(RadPropertyEventArgs e)
+        {
+            if (e.Key == ValuePropertyKey)
+            {
+                this.value = (double?)e.NewValue;
+                this.isEmpty = CheckIsEmpty(this.value);
+            }
+
+            base.OnPropertyChanged(e);
+        }
+
+        internal override object GetDefaultLabel()
+        {
+            return this.value;
+        }
+    }
+
+    /// <summary>
+    /// A point with an X and a Y value.
+    /// </summary>
+    public class ScatterDataPoint : DataPoint
+    {
+        internal static readonly int XValuePropertyKey = PropertyKeys.Register(typeof(ScatterDataPoint), "XValue", ChartAreaInvalidateFlags.All);
+        internal static readonly int YValuePropertyKey = PropertyKeys.Register(typeof(ScatterDataPoint), "YValue", ChartAreaInvalidateFlags.All);
+
+        internal NumericalAxisPlotInfo xPlot;
+        internal NumericalAxisPlotInfo yPlot;
+
+        private double? xValue;
+        private double? yValue;
+
+        public ScatterDataPoint()
+        {
+            this.isEmpty = true;
+        }
+
+        public double? XValue
+        {
+            get
+            {
+                return this.xValue;
+            }
+            set
+            {
+                this.SetValue(XValuePropertyKey, value);
+            }
+        }
+
+        public double? YValue
+        {
+            get
+            {
+                return this.yValue;
+            }
+            set
+            {
+                this.SetValue(YValuePropertyKey, value);
+            }
+        }
+
+        internal override void OnPropertyChanged(RadPropertyEventArgs e)
+        {
+            if (e.Key == XValuePropertyKey)
+            {
+                this.xValue = (double?)e.NewValue;
+            }
+            else if (e.Key == YValuePropertyKey)
+            {
+                this.yValue = (double?)e.NewValue;
+            }
+
+            if (e.Key == XValuePropertyKey || e.Key == YValuePropertyKey)
+            {
+                this.isEmpty = CheckIsEmpty(this.xValue) || CheckIsEmpty(this.yValue);
+            }
+
+            base.OnPropertyChanged(e);
+        }
+    }
+}
