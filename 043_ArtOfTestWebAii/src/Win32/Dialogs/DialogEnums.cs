@@ -11,6 +11,13 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         OPEN,
         SAVE,
         RUN,
+
+        // The names other callers write for the same buttons.
+        Cancel = CANCEL,
+        Close = CLOSE,
+        Open = OPEN,
+        Save = SAVE,
+        Run = RUN,
     }
 
     /// <summary>
