@@ -63,7 +63,33 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             }
         }
 
-        public CodeGenerationLanguage ProjectLanguage { get; set; }
+        /// <summary>
+        /// The language of the project's code files by name ("CSharp", "VisualBasic" or "VB"), as the project
+        /// settings, the Visual Studio project or the first code-behind file found tell it.
+        /// </summary>
+        public string VsProjectLanguage { get; set; }
+
+        /// <summary>
+        /// The language of the project's code files; NotSet until one is known.
+        /// </summary>
+        public CodeGenerationLanguage ProjectLanguage
+        {
+            get
+            {
+                if (string.Equals(VsProjectLanguage, "CSharp", StringComparison.OrdinalIgnoreCase))
+                    return CodeGenerationLanguage.CSharp;
+                if (string.Equals(VsProjectLanguage, "VisualBasic", StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(VsProjectLanguage, "VB", StringComparison.OrdinalIgnoreCase))
+                    return CodeGenerationLanguage.VisualBasic;
+                return CodeGenerationLanguage.NotSet;
+            }
+            set { VsProjectLanguage = value == CodeGenerationLanguage.NotSet ? null : value.ToString(); }
+        }
+
+        /// <summary>
+        /// The version of the designer that wrote the project; a new project has the running one.
+        /// </summary>
+        public string Version { get; set; } = ArtOfTest.Common.Design.VersionConstants.DesignerVersion;
 
         /// <summary>
         /// The element repository of the project, created on first use.
