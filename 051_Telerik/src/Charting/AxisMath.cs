@@ -30,6 +30,16 @@ namespace Telerik.Charting
             return Math.Max(min, Math.Min(max, value));
         }
 
+        internal static bool IsZero(this decimal value)
+        {
+            return value == 0m;
+        }
+
+        internal static bool IsOne(this decimal value)
+        {
+            return value == 1m;
+        }
+
         internal static double GetPointDistance(double x1, double x2, double y1, double y2)
         {
             double dx = x1 - x2;
@@ -86,9 +96,9 @@ namespace Telerik.Charting
     }
 
     /// <summary>
-    /// The rules of the chart's numeric axes.
+    /// A linear numeric axis; the rules of the chart's numeric axes.
     /// </summary>
-    internal static class LinearAxisModel
+    internal class LinearAxisModel : NumericalAxisModel
     {
         internal static bool IsValidDouble(double value)
         {
@@ -97,9 +107,9 @@ namespace Telerik.Charting
     }
 
     /// <summary>
-    /// Range and step rules shared by the numeric axes.
+    /// Range and step rules shared by the numeric axes, and the numeric axis of the 2D chart (its range and ticks in AxisModel.cs).
     /// </summary>
-    internal static class NumericalAxisModel
+    internal abstract partial class NumericalAxisModel : AxisModel
     {
         /// <summary>
         /// The user's value kept within min-max; null when the user set none.

@@ -105,6 +105,9 @@ namespace Telerik.Charting
     public abstract class ChartNode : INotifyPropertyChanged
     {
         internal ChartElement parent;
+        internal RadRect layoutSlot;
+        internal RadSize desiredSize;
+        internal bool isVisible = true;
 
         private readonly Dictionary<int, object> values = new Dictionary<int, object>();
 
@@ -112,6 +115,15 @@ namespace Telerik.Charting
         /// Occurs when a property of the node changes.
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Places the node in the given slot, rounded to whole pixels when asked.
+        /// </summary>
+        internal RadRect Arrange(RadRect rect, bool shouldRoundLayout)
+        {
+            this.layoutSlot = shouldRoundLayout ? RadRect.Round(rect) : rect;
+            return this.layoutSlot;
+        }
 
         internal object GetValue(int key)
         {

@@ -1,0 +1,323 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+
+namespace Telerik.Charting
+{
+    /// <summary>
+    /// The chart control as its model sees it: zoom, pan and viewport.
+    /// </summary>
+    internal interface IChartView
+    {
+        double ZoomWidth { get; }
+
+        double ZoomHeight { get; }
+
+        double PanOffsetX { get; }
+
+        double PanOffsetY { get; }
+
+        ValueRange<decimal> HorizontalZoomRange { get; }
+
+        ValueRange<decimal> VerticalZoomRange { get; }
+
+        double ViewportWidth { get; }
+
+        double ViewportHeight { get; }
+    }
+
+    /// <summary>
+    /// The visual element that shows a chart model node.
+    /// </summary>
+    public interface IChartElementPresenter
+    {
+        Thickness Margin { get; }
+    }
+
+    /// <summary>
+    /// Thickness of the four sides of a chart layout box.
+    /// </summary>
+    public struct RadThickness
+    {
+        public double Left;
+        public double Top;
+        public double Right;
+        public double Bottom;
+
+        public RadThickness(double left, double top, double right, double bottom)
+        {
+            this.Left = left;
+            this.Top = top;
+            this.Right = right;
+            this.Bottom = bottom;
+        }
+    }
+
+    /// <summary>
+    /// The side of the plot area a vertical axis stands on.
+    /// </summary>
+    public enum AxisHorizontalLocation
+    {
+        Left,
+        Right
+    }
+
+    /// <summary>
+    /// The model of the chart's area: its view.
+    /// </summary>
+    public class ChartAreaModel : ChartElement
+    {
+        internal IChartView view;
+    }
+
+    /// <summary>
+    /// A tick of an axis, at a value's place along the axis (0 the start, 1 the end).
+    /// </summary>
+    internal class AxisTickModel : ChartNode
+    {
+        internal object value;
+        internal decimal normalizedValue;
+        internal AxisLabelModel associatedLabel;
+
+        internal AxisTickModel(object value, decimal normalizedValue)
+        {
+            this.value = value;
+            this.normalizedValue = normalizedValue;
+        }
+    }
+
+    /// <summary>
+    /// A label of an axis with its content and its place along the axis.
+    /// </summary>
+    internal class AxisLabelModel : ChartNode
+    {
+        internal object content;
+        internal decimal normalizedPosition;
+
+        internal AxisLabelModel(object content, decimal normalizedPosition)
+        {
+            this.content = content;
+            this.normalizedPosition = normalizedPosition;
+        }
+    }
+
+    /// <summary>
+    /// The title of an axis.
+    /// </summary>
+    internal class AxisTitleModel : ChartNode
+    {
+    }
+
+    /// <summary>
+    /// The pan and zoom bar of an axis.
+    /// </summary>
+    internal class AxisPanZoomBarModel : ChartNode
+    {
+    }
+
+    /// <summary>
+    /// The model of a chart axis: its ticks and labels along its length, its title and its pan and zoom bar.
+    /// </summary>
+    internal abstract class AxisModel : ChartElement
+    {
+        internal ChartAreaModel chartArea;
+        internal IChartElementPresenter presenter;
+        internal readonly List<AxisTickModel> ticks = new List<AxisTickModel>();
+        internal readonly List<AxisLabelModel> labels = new List<AxisLabelModel>();
+        internal readonly AxisTitleModel title = new AxisTitleModel();
+        internal readonly AxisPanZoomBarModel panZoomBar = new AxisPanZoomBarModel();
+
+        protected AxisModel()
+        {
+            this.TickThickness = 1;
+            this.LineThickness = 1;
+            this.MajorTickLength = 5;
+            this.ActualPlotMode = AxisPlotMode.OnTicks;
+        }
+
+        internal AxisPlotMode ActualPlotMode { get; set; }
+
+        internal AxisHorizontalLocation HorizontalLocation { get; set; }
+
+        internal AxisLastLabelVisibility LastLabelVisibility { get; set; }
+
+        internal double TickThickness { get; set; }
+
+        internal double LineThickness { get; set; }
+
+        internal double MajorTickLength { get; set; }
+
+        /// <summary>
+        /// The tick at the start of the axis (the lowest place).
+        /// </summary>
+        internal AxisTickModel BottomOrLeftTick
+        {
+            get
+            {
+                return this.ticks.Count > 0 ? this.ticks[0] : null;
+            }
+        }
+
+        /// <summary>
+        /// The tick at the end of the axis (the highest place).
+        /// </summary>
+        internal AxisTickModel TopOrRightTick
+        {
+            get
+            {
+                return this.ticks.Count > 0 ? this.ticks[this.ticks.Count - 1] : null;
+            }
+        }
+
+        internal double GetTickLength(AxisTickModel tick)
+        {
+            return this.MajorTickLength;
+        }
+
+        internal AxisLabelModel GetBottomOrLeftLabel()
+        {
+            return this.labels.Count > 0 ? this.labels[0] : null;
+        }
+
+        internal AxisLabelModel GetTopOrRightLabel()
+        {
+            return this.labels.Count > 0 ? this.labels[this.labels.Count - 1] : null;
+        }
+
+        /// <summary>
+        /// The labels at the asked ends of the axis: the first (bottom or left) and the last (top or right).
+        /// </summary>
+        internal IEnumerable<AxisLabelModel> GetLastLabels(bool first, bool last)
+        {
+            AxisLabelModel label;
+            if (first && (label = this.GetBottomOrLeftLabel()) != null)
+            {
+                yield return label;
+            }
+
+            if (last && (label = this.GetTopOrRightLabel()) != null && (!first || this.labels.Count > 1))
+            {
+                yield return label;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Lays out an axis of one direction: places its ticks and labels, measures it and hides what falls outside the plot area.
+    /// </summary>
+    internal abstract class AxisModelLayoutStrategy
+    {
+        internal AxisModel owner;
+        internal double maxLabelHeight;
+        internal double maxLabelWidth;
+
+        internal abstract AxisLastLabelVisibility DefaultLastLabelVisibility { get; }
+
+        internal abstract double GetZoom();
+
+        internal abstract void ApplyLayoutRounding();
+
+        internal abstract void UpdateTicksVisibility(RadRect clipRect);
+
+        internal abstract void Arrange(RadRect availableRect);
+
+        internal abstract void ArrangeTicks(RadRect availableRect);
+
+        internal abstract ValueRange<decimal> GetVisibleRange();
+
+        internal abstract void UpdateLastLabelsVisibility();
+
+        internal abstract RadThickness GetDesiredMargin(RadSize availableSize);
+
+        internal abstract RadSize GetDesiredSize(RadSize availableSize);
+
+        protected abstract void ArrangeLabelMultiline(AxisLabelModel label, RadRect rect);
+
+        protected abstract void ArrangeLabelNone(AxisLabelModel label, RadRect rect);
+    }
+
+    /// <summary>
+    /// The range and the ticks of a numeric axis, by the rules of the 3D chart's numeric axis: the data range widened
+    /// to round steps (1, 2, 5 times a power of ten, about seven ticks), a tick and a label at each step.
+    /// </summary>
+    internal abstract partial class NumericalAxisModel
+    {
+        internal static readonly double[] stepBasis = new double[] { 1, 2, 5 };
+
+        internal ValueRange<double> actualRange;
+
+        private double majorStep;
+        private double actualMajorStep;
+        private int desiredTickCount = 7;
+
+        /// <summary>
+        /// Occurs when the step between the ticks changes.
+        /// </summary>
+        internal event EventHandler ActualMajorStepChanged;
+
+        /// <summary>
+        /// The step the user asks for; 0 (the default) lets the axis choose.
+        /// </summary>
+        internal double MajorStep
+        {
+            get
+            {
+                return this.majorStep;
+            }
+            set
+            {
+                this.majorStep = value;
+            }
+        }
+
+        internal double ActualMajorStep
+        {
+            get
+            {
+                return this.actualMajorStep;
+            }
+        }
+
+        /// <summary>
+        /// Takes the range of the values plotted on the axis: rounds it out to whole steps and makes a tick and a
+        /// label at each step.
+        /// </summary>
+        internal void Update(double minimum, double maximum)
+        {
+            if (maximum == minimum)
+            {
+                minimum -= 0.5;
+                maximum += 0.5;
+            }
+
+            double step = this.majorStep > 0 ? this.majorStep : NormalizeStep((maximum - minimum) / (this.desiredTickCount - 1), 0, stepBasis);
+            double rangeStart = Math.Floor(minimum / step) * step;
+            double rangeEnd = Math.Ceiling(maximum / step) * step;
+            this.actualRange = new ValueRange<double>(rangeStart, rangeEnd);
+
+            if (step != this.actualMajorStep)
+            {
+                this.actualMajorStep = step;
+                EventHandler handler = this.ActualMajorStepChanged;
+                if (handler != null)
+                {
+                    handler(this, EventArgs.Empty);
+                }
+            }
+
+            this.ticks.Clear();
+            this.labels.Clear();
+            int count = (int)Math.Round((rangeEnd - rangeStart) / step);
+            for (int i = 0; i <= count; i++)
+            {
+                double value = rangeStart + i * step;
+                decimal normalized = (decimal)i / count;
+                AxisTickModel tick = new AxisTickModel(value, normalized);
+                AxisLabelModel label = new AxisLabelModel(value, normalized);
+                tick.associatedLabel = label;
+                this.ticks.Add(tick);
+                this.labels.Add(label);
+            }
+        }
+    }
+}

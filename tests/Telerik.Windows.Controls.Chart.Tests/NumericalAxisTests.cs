@@ -1,0 +1,43 @@
+using System.Linq;
+using Telerik.Charting;
+using Xunit;
+
+namespace Telerik.Windows.Controls.Chart.Tests
+{
+    public class NumericalAxisTests
+    {
+        [Fact]
+        public void AVerticalAxisRoundsItsDataToStepsAndHidesTheTicksOutsideThePlotArea()
+        {
+            var axis = new LinearAxisModel();
+            axis.Update(3, 97);
+
+            Assert.Equal(new ValueRange<double>(0, 100), axis.actualRange);
+            Assert.Equal(20, axis.ActualMajorStep);
+            Assert.Equal(new object[] { 0d, 20d, 40d, 60d, 80d, 100d }, axis.ticks.Select(t => t.value).ToArray());
+            Assert.Equal(new[] { 0m, 0.2m, 0.4m, 0.6m, 0.8m, 1m }, axis.ticks.Select(t => t.normalizedValue).ToArray());
+
+            // The axis runs 100 pixels high: value 0 at the bottom (y 100), value 100 at the top (y 0).
+            foreach (AxisTickModel tick in axis.ticks)
+            {
+                tick.Arrange(new RadRect(0, 100 - (double)tick.normalizedValue * 100, 5, 0), false);
+            }
+
+            var strategy = new VerticalAxisLayoutStrategy { owner = axis };
+            strategy.UpdateTicksVisibility(new RadRect(0, 30, 50, 70));
+
+            Assert.Equal(new[] { true, true, true, true, false, false }, axis.ticks.Select(t => t.isVisible).ToArray());
+            Assert.Equal(new[] { true, true, true, true, false, false }, axis.labels.Select(l => l.isVisible).ToArray());
+        }
+
+        [Fact]
+        public void AUserStepIsKeptAndASingleValueGetsARangeAroundIt()
+        {
+            var axis = new LinearAxisModel { MajorStep = 3 };
+            axis.Update(5, 5);
+
+            Assert.Equal(3, axis.ActualMajorStep);
+            Assert.Equal(new ValueRange<double>(3, 6), axis.actualRange);
+        }
+    }
+}
