@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Telerik.TestStudio.BaseUI.Common;
+using ArtOfTest.Common.Design;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
 {
