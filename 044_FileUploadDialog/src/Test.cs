@@ -58,7 +58,7 @@ namespace FileUploadDialog
             Init();
             // Any dialog not registered with the monitor is cancelled rather than left blocking
             // the browser.
-            _manager.Settings.UnexpectedDialogAction = UnexpectedDialogAction.Cancel;
+            _manager.Settings.UnexpectedDialogAction = UnexpectedDialogAction.HandleAndContinue;
 
             // This line launches an Internet Explorer browser.
             _manager.LaunchNewBrowser(BrowserType.InternetExplorer);

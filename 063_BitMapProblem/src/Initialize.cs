@@ -1,15 +1,11 @@
 using System.Runtime;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
-using ArtOfTest.WebAii.Aaut;
-using ArtOfTest.WebAii.Aaut.Wcf;
-using ArtOfTest.WebAii.Aaut.Web;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.ObjectModel.Popups;
 
 
 #pragma warning disable 1591

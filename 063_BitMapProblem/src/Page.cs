@@ -1,6 +1,5 @@
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.ObjectModel.Popups;
 
 namespace BitMapProblem
 {

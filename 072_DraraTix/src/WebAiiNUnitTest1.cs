@@ -3,8 +3,6 @@
 
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.UIMapBase.Pages;
-using ArtOfTest.WebAii.UIMapBase.HtmlControls;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.TestTemplates;

@@ -35,7 +35,7 @@ namespace Test
             // load can be waited on.
             Settings.WebSettings webSettings = new Settings.WebSettings(BrowserType.InternetExplorer, "about:blank") 
             { 
-                Browser = BrowserExecutionType.Local, 
+                Browser = BrowserExecutionType.InternetExplorer, 
                 DefaultBrowser = BrowserType.InternetExplorer, 
                 KillBrowserProcessOnClose = true, 
             }; 
@@ -78,13 +78,13 @@ namespace Test
 
             //Check the Desired CheckBoxes
             HtmlInputCheckBox checkBox1 = GetInputCheckBox(activeBrowser, "cb1"); 
-            checkBox1.Check(true, true); 
+            checkBox1.Check(true); 
 
             HtmlInputCheckBox checkBox2 = GetInputCheckBox(activeBrowser, "cb2"); 
-            checkBox2.Check(true, true); 
+            checkBox2.Check(true); 
 
             HtmlInputCheckBox checkBox3 = GetInputCheckBox(activeBrowser, "cb3"); 
-            checkBox3.Check(true, true); 
+            checkBox3.Check(true); 
 
             // The popup's button of the same id is gone, so the main page's button must be looked
             // up afresh.
@@ -98,14 +98,18 @@ namespace Test
         { 
             // Matches tag, type and id together, so an element with the same id but another input
             // type is not returned.
-            Element elem = browser.WaitForElement(new HtmlFindExpression("tagname=input", "type=button", "id=" + id), 20000, false);
+            HtmlFindExpression expr = new HtmlFindExpression("tagname=input", "type=button", "id=" + id);
+            browser.WaitForElement(expr, 20000, false);
+            Element elem = browser.Find.ByExpression(expr);
             return new HtmlInputButton(elem); 
         } 
 
 
         private HtmlInputCheckBox GetInputCheckBox(Browser browser, string id) 
         { 
-            Element elem = browser.WaitForElement(new HtmlFindExpression("tagname=input", "type=checkbox", "id=" + id), 20000, false);
+            HtmlFindExpression expr = new HtmlFindExpression("tagname=input", "type=checkbox", "id=" + id);
+            browser.WaitForElement(expr, 20000, false);
+            Element elem = browser.Find.ByExpression(expr);
             return new HtmlInputCheckBox(elem); 
         } 
 

@@ -5,11 +5,8 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.Data;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Win32.Dialogs;
-using ArtOfTest.WebAii.ExtensionMethods;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.TestTemplates;
@@ -40,7 +37,7 @@ namespace TreeViewUITest
             base.Initialize(false, new TestContextWriteLine(NUnit.Core.TestContext.Out.WriteLine));
             // Set after base initialization because that call creates the manager this setting
             // lives on.
-            Manager.Current.Settings.EnableSilverlight = true;      
+            Manager.Current.Settings.Web.EnableSilverlight = true;      
         }
 
         ///<summary>
@@ -84,7 +81,7 @@ namespace TreeViewUITest
             TextBlock tbTestIndicator = slApp.FindName<TextBlock>("TestBlock");
             // Gives the indicator up to 5000 ms to become visible; past that the wait throws and
             // the test fails before the tree check.
-            Wait.For<TextBlock>(block => block.Visibility == Visibility.Visible, tbTestIndicator, 5000);
+            Manager.Wait.For<TextBlock>(block => block.Visibility == Visibility.Visible, tbTestIndicator, 5000);
             // The block must then stay still for 500 ms, so the tree is read only after the
             // animation has settled.
             tbTestIndicator.Wait.ForNoMotion(500);
@@ -94,7 +91,7 @@ namespace TreeViewUITest
             // Refreshes the tree's cached visual state so the node count reflects what was loaded
             // after the click.
             tree.Refresh();
-            Assert.AreEqual(1, tree.Nodes.Count);
+            Assert.AreEqual(1, tree.RootNodes.Count);
            
         }
         #endregion
