@@ -3,7 +3,6 @@ using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.Common.Win32;
-using ArtOfTest.WebAii.ExtensionMethods;
 using ArtOfTest.Common.Extensions;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.ObjectModel;
