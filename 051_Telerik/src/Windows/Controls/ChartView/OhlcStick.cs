@@ -24,7 +24,7 @@ namespace Telerik.Windows.Controls.ChartView
 				return;
 			}
 			PathGeometry pathGeometry = new PathGeometry();
-			Charting.NumericalAxisOhlcPlotInfo numericalPlot = this.dataPoint.numericalPlot;
+			Telerik.Charting.NumericalAxisOhlcPlotInfo numericalPlot = this.dataPoint.numericalPlot;
 			double height = this.dataPoint.layoutSlot.Height;
 			double width = this.dataPoint.layoutSlot.Width;
 			OhlcShape.DefiningGeometryContext definingGeometryContext = new OhlcShape.DefiningGeometryContext(width, height, this.dataPoint.Low, this.dataPoint.High, this.dataPoint.Open, this.dataPoint.Close);
