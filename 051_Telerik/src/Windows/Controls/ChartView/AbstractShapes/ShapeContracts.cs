@@ -90,6 +90,14 @@ namespace Telerik.Windows.Controls.ChartView.AbstractShapes
         Brush DownStroke { get; set; }
     }
 
+    /// <summary>
+    /// A shape drawn by a WPF element.
+    /// </summary>
+    internal interface IXamlShape
+    {
+        UIElement Shape { get; }
+    }
+
     internal interface ICandlestick : IOhlc
     {
         Brush UpFill { get; set; }
