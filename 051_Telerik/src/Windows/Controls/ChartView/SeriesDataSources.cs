@@ -1,0 +1,266 @@
+using System.Windows;
+using Telerik.Charting;
+
+namespace Telerik.Windows.Controls.ChartView
+{
+    /// <summary>
+    /// Binds the items of a categorical series to points: each item's category through <see cref="CategoryBinding"/>.
+    /// </summary>
+    internal abstract class CategoricalSeriesDataSourceBase : ChartSeriesDataSource
+    {
+        private DataPointBinding categoryBinding;
+
+        public DataPointBinding CategoryBinding
+        {
+            get
+            {
+                return this.categoryBinding;
+            }
+            set
+            {
+                if (this.categoryBinding == value)
+                {
+                    return;
+                }
+
+                this.categoryBinding = value;
+                this.OnBindingChanged();
+            }
+        }
+
+        protected override void InitializeBinding(DataPointBindingEntry binding)
+        {
+            if (this.categoryBinding != null)
+            {
+                ((CategoricalDataPointBase)binding.DataPoint).Category = this.categoryBinding.GetValue(binding.DataItem);
+            }
+        }
+
+        protected override void ProcessDouble(IDataPoint point, double? value)
+        {
+        }
+
+        protected override void ProcessDoubleArray(IDataPoint point, double[] values)
+        {
+        }
+
+        protected override void ProcessNullableDoubleArray(IDataPoint point, double?[] values)
+        {
+        }
+
+        protected override void ProcessSize(IDataPoint point, Size size)
+        {
+        }
+
+        protected override void ProcessPoint(IDataPoint dataPoint, Point point)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Binds the items of a categorical series to category-value points; a plain number is a point's value.
+    /// </summary>
+    internal class CategoricalSeriesDataSource : CategoricalSeriesDataSourceBase
+    {
+        private DataPointBinding valueBinding;
+
+        public DataPointBinding ValueBinding
+        {
+            get
+            {
+                return this.valueBinding;
+            }
+            set
+            {
+                if (this.valueBinding == value)
+                {
+                    return;
+                }
+
+                this.valueBinding = value;
+                this.OnBindingChanged();
+            }
+        }
+
+        protected override IDataPoint CreateDataPoint()
+        {
+            return new CategoricalDataPoint();
+        }
+
+        protected override void InitializeBinding(DataPointBindingEntry binding)
+        {
+            if (this.valueBinding != null)
+            {
+                double? value;
+                NumericConverter.TryConvertToNullableDouble(this.valueBinding.GetValue(binding.DataItem), out value);
+                ((CategoricalDataPoint)binding.DataPoint).Value = value;
+            }
+
+            base.InitializeBinding(binding);
+        }
+
+        protected override void ProcessDouble(IDataPoint point, double? value)
+        {
+            ((CategoricalDataPoint)point).Value = value;
+        }
+    }
+
+    /// <summary>
+    /// Binds the items of a one-value series (funnel, pie) to points; a plain number is a point's value.
+    /// </summary>
+    internal abstract class SingleValuePointDataSource : ChartSeriesDataSource
+    {
+        private DataPointBinding valueBinding;
+
+        public DataPointBinding ValueBinding
+        {
+            get
+            {
+                return this.valueBinding;
+            }
+            set
+            {
+                if (this.valueBinding == value)
+                {
+                    return;
+                }
+
+                this.valueBinding = value;
+                this.OnBindingChanged();
+            }
+        }
+
+        protected override void InitializeBinding(DataPointBindingEntry binding)
+        {
+            if (this.valueBinding != null)
+            {
+                double? value;
+                NumericConverter.TryConvertToNullableDouble(this.valueBinding.GetValue(binding.DataItem), out value);
+                ((SingleValueDataPoint)binding.DataPoint).Value = value;
+            }
+        }
+
+        protected override void ProcessDouble(IDataPoint point, double? value)
+        {
+            ((SingleValueDataPoint)point).Value = value;
+        }
+
+        protected override void ProcessDoubleArray(IDataPoint point, double[] values)
+        {
+        }
+
+        protected override void ProcessNullableDoubleArray(IDataPoint point, double?[] values)
+        {
+        }
+
+        protected override void ProcessSize(IDataPoint point, Size size)
+        {
+        }
+
+        protected override void ProcessPoint(IDataPoint dataPoint, Point point)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Binds the items of a scatter series to X-Y points; a Point, or an array of X and Y, is taken as it is.
+    /// </summary>
+    internal class ScatterSeriesDataSource : ChartSeriesDataSource
+    {
+        private DataPointBinding xValueBinding;
+        private DataPointBinding yValueBinding;
+
+        public DataPointBinding XValueBinding
+        {
+            get
+            {
+                return this.xValueBinding;
+            }
+            set
+            {
+                if (this.xValueBinding == value)
+                {
+                    return;
+                }
+
+                this.xValueBinding = value;
+                this.OnBindingChanged();
+            }
+        }
+
+        public DataPointBinding YValueBinding
+        {
+            get
+            {
+                return this.yValueBinding;
+            }
+            set
+            {
+                if (this.yValueBinding == value)
+                {
+                    return;
+                }
+
+                this.yValueBinding = value;
+                this.OnBindingChanged();
+            }
+        }
+
+        protected override IDataPoint CreateDataPoint()
+        {
+            return new ScatterDataPoint();
+        }
+
+        protected override void InitializeBinding(DataPointBindingEntry binding)
+        {
+            ScatterDataPoint point = (ScatterDataPoint)binding.DataPoint;
+            double? value;
+            if (this.xValueBinding != null)
+            {
+                NumericConverter.TryConvertToNullableDouble(this.xValueBinding.GetValue(binding.DataItem), out value);
+                point.XValue = value;
+            }
+
+            if (this.yValueBinding != null)
+            {
+                NumericConverter.TryConvertToNullableDouble(this.yValueBinding.GetValue(binding.DataItem), out value);
+                point.YValue = value;
+            }
+        }
+
+        protected override void ProcessDouble(IDataPoint point, double? value)
+        {
+        }
+
+        protected override void ProcessDoubleArray(IDataPoint point, double[] values)
+        {
+            ScatterDataPoint scatterPoint = (ScatterDataPoint)point;
+            if (values.Length > 1)
+            {
+                scatterPoint.XValue = values[0];
+                scatterPoint.YValue = values[1];
+            }
+        }
+
+        protected override void ProcessNullableDoubleArray(IDataPoint point, double?[] values)
+        {
+            ScatterDataPoint scatterPoint = (ScatterDataPoint)point;
+            if (values.Length > 1)
+            {
+                scatterPoint.XValue = values[0];
+                scatterPoint.YValue = values[1];
+            }
+        }
+
+        protected override void ProcessSize(IDataPoint point, Size size)
+        {
+        }
+
+        protected override void ProcessPoint(IDataPoint dataPoint, Point point)
+        {
+            ScatterDataPoint scatterPoint = (ScatterDataPoint)dataPoint;
+            scatterPoint.XValue = point.X;
+            scatterPoint.YValue = point.Y;
+        }
+    }
+}
