@@ -91,6 +91,14 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         }
 
         /// <summary>
+        /// Takes the window that a match found as this dialog's window.
+        /// </summary>
+        protected void SetDialogWindow(Window window)
+        {
+            Window = window;
+        }
+
+        /// <summary>
         /// Matches a window whose caption is the title; the first match becomes Window.
         /// </summary>
         protected bool IsDialogActiveByTitle(WindowCollection dialogs, string title)

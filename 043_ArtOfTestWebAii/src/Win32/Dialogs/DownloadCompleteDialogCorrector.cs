@@ -25,7 +25,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         private Timer _checkTimer;
         private DateTime _startTime;
         private readonly BaseDialog _startDialog;
-        private readonly IDialog _completeDialog;
+        private readonly BaseDialog _completeDialog;
 
         private bool _completeDialogHandled;
         internal bool CompleteDialogHandled

@@ -10,6 +10,8 @@ using ArtOfTest.WebAii.Win32.Dialogs;
 
 namespace ArtOfTest.WebAii.Win32.Dialogs
 {
+    using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
+
     /// <summary>
     /// Recognises the download window only by a caption of "Downloads"; the constructor ignores the
     /// Desktop it is given.

@@ -10,6 +10,8 @@ using ArtOfTest.WebAii.Win32.Dialogs;
 
 namespace ArtOfTest.WebAii.Win32.Dialogs
 {
+    using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
+
     /// <summary>
     /// Recognises Safari's download window; it either closes it at once or waits for another window
     /// to take the foreground.
@@ -93,7 +95,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         {
             // The first window that the Safari matcher accepts becomes this dialog's window; later
             // windows are not checked.
-            foreach (var window in dialogs)
+            foreach (Window window in dialogs)
             {
                 var ae = AutomationElement.FromHandle(window.Handle);
                 var match = DialogMatchProvider?.CreateDialogMatch<DialogMatchDialogTypeContracts.IDownloadCompleteDialogMatch>(
