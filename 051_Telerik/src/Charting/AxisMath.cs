@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Windows;
 
 namespace Telerik.Charting
 {
@@ -38,6 +40,38 @@ namespace Telerik.Charting
         internal static bool IsOne(this decimal value)
         {
             return value == 1m;
+        }
+
+        /// <summary>
+        /// The point at the angle (in degrees, clockwise on screen from the X axis) on the circle around the center.
+        /// </summary>
+        internal static RadPoint GetArcPoint(double angle, RadPoint center, double radius)
+        {
+            double radians = angle * Math.PI / 180;
+            return new RadPoint(center.X + Math.Cos(radians) * radius, center.Y + Math.Sin(radians) * radius);
+        }
+
+        /// <summary>
+        /// The two nearest points, one of each list.
+        /// </summary>
+        internal static void FindClosestPoints(List<Point> points1, List<Point> points2, out Point closestPoint1, out Point closestPoint2)
+        {
+            closestPoint1 = new Point();
+            closestPoint2 = new Point();
+            double minDistance = double.PositiveInfinity;
+            foreach (Point point1 in points1)
+            {
+                foreach (Point point2 in points2)
+                {
+                    double distance = GetPointDistance(point1.X, point2.X, point1.Y, point2.Y);
+                    if (distance < minDistance)
+                    {
+                        minDistance = distance;
+                        closestPoint1 = point1;
+                        closestPoint2 = point2;
+                    }
+                }
+            }
         }
 
         internal static double GetPointDistance(double x1, double x2, double y1, double y2)
