@@ -10,7 +10,7 @@ namespace ArtOfTest.WebAii.Core
     /// classes for a browser driven through the DevTools protocol (Headless) read
     /// LastActiveCDPManagedBrowser and the checks below.
     /// </summary>
-    public class Desktop
+    public class Desktop : IDisposable
     {
         private readonly Manager _manager;
         private readonly Mouse _mouse;
@@ -36,6 +36,15 @@ namespace ArtOfTest.WebAii.Core
         public KeyBoard KeyBoard
         {
             get { return _keyBoard; }
+        }
+
+        /// <summary>
+        /// A desktop holds no window or hook of its own: disposing it (at the end of a using block
+        /// of the dialog performers) lets go of its annotator.
+        /// </summary>
+        public void Dispose()
+        {
+            _annotator = null;
         }
 
         /// <summary>
