@@ -25,6 +25,12 @@ namespace ArtOfTest.WebAii.Win32
         /// </summary>
         public int MouseMoveIntervalTime { get; set; }
 
+        /// <summary>
+        /// True while the mouse is used by the framework itself (a dialog performer): its actions are
+        /// not to be annotated.
+        /// </summary>
+        public bool ShouldSkipActionAnnotation { get; set; }
+
         public void Click(MouseClickType clickType, int x, int y)
         {
             ClickImpl(clickType, x, y);
