@@ -321,3 +321,80 @@ namespace Telerik.Charting
         }
     }
 }
+
+namespace Telerik.Charting
+{
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// An axis of categories: each distinct category, in the order met, gets an equal slot; ticks bound the slots and a
+    /// label names every <see cref="MajorTickInterval"/>-th category at the middle of its slot.
+    /// </summary>
+    internal class CategoricalAxisModel : AxisModel
+    {
+        internal readonly List<object> categories = new List<object>();
+
+        private int majorTickInterval = 1;
+
+        public CategoricalAxisModel()
+        {
+            this.ActualPlotMode = AxisPlotMode.BetweenTicks;
+        }
+
+        internal int MajorTickInterval
+        {
+            get
+            {
+                return this.majorTickInterval;
+            }
+            set
+            {
+                this.majorTickInterval = value;
+            }
+        }
+
+        /// <summary>
+        /// Takes the categories of the points plotted on the axis and makes its ticks and labels.
+        /// </summary>
+        internal void Update(IEnumerable<object> dataCategories)
+        {
+            this.categories.Clear();
+            foreach (object category in dataCategories)
+            {
+                if (category != null && !this.categories.Contains(category))
+                {
+                    this.categories.Add(category);
+                }
+            }
+
+            this.ticks.Clear();
+            this.labels.Clear();
+            int count = this.categories.Count;
+            if (count == 0)
+            {
+                return;
+            }
+
+            int interval = System.Math.Max(1, this.majorTickInterval);
+            for (int i = 0; i <= count; i++)
+            {
+                if (i % interval == 0 || i == count)
+                {
+                    this.ticks.Add(new AxisTickModel(i < count ? this.categories[i] : null, (decimal)i / count));
+                }
+            }
+
+            for (int i = 0; i < count; i += interval)
+            {
+                this.labels.Add(new AxisLabelModel(this.categories[i], (i + 0.5m) / count));
+            }
+        }
+    }
+
+    /// <summary>
+    /// The categorical axis of a polar chart: its categories around the circle.
+    /// </summary>
+    internal class CategoricalRadialAxisModel : CategoricalAxisModel
+    {
+    }
+}

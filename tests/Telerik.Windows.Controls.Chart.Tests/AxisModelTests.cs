@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Telerik.Windows.Controls.Chart.Tests
 {
-    public class NumericalAxisTests
+    public class AxisModelTests
     {
         [Fact]
         public void AVerticalAxisRoundsItsDataToStepsAndHidesTheTicksOutsideThePlotArea()
@@ -38,6 +38,18 @@ namespace Telerik.Windows.Controls.Chart.Tests
 
             Assert.Equal(3, axis.ActualMajorStep);
             Assert.Equal(new ValueRange<double>(3, 6), axis.actualRange);
+        }
+
+        [Fact]
+        public void ACategoricalAxisGivesEachDistinctCategoryASlotAndLabelsEveryIntervalth()
+        {
+            var axis = new CategoricalAxisModel { MajorTickInterval = 2 };
+            axis.Update(new object[] { "Jan", "Feb", "Jan", null, "Mar" });
+
+            Assert.Equal(new object[] { "Jan", "Feb", "Mar" }, axis.categories.ToArray());
+            Assert.Equal(new[] { 0m, 2m / 3, 1m }, axis.ticks.Select(t => t.normalizedValue).ToArray());
+            Assert.Equal(new object[] { "Jan", "Mar" }, axis.labels.Select(l => l.content).ToArray());
+            Assert.Equal(new[] { 0.5m / 3, 2.5m / 3 }, axis.labels.Select(l => l.normalizedPosition).ToArray());
         }
     }
 }
