@@ -4,7 +4,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32.Dialogs;
-using ArtOfTest.WebAii.Win32.Handlers;
 using NUnit.Framework;
 
 namespace TelerikDownloadsReproProject2

@@ -11,7 +11,6 @@ namespace TestProject
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Win32.Dialogs;
-    using ArtOfTest.WebAii.Win32.Dialogs.MicrosoftDialogs;
     using ArtOfTest.WebAii.Controls.HtmlControls;
 
     public enum TestFileType
