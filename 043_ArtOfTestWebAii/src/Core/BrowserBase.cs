@@ -584,7 +584,7 @@ namespace ArtOfTest.WebAii.Core
         /// <summary>
         /// The frames of the current document, one browser each, in document order.
         /// </summary>
-        public ReadOnlyCollection<Browser> Frames
+        public FramesCollection Frames
         {
             get
             {
@@ -605,7 +605,7 @@ namespace ArtOfTest.WebAii.Core
                             }
                         }
                     }
-                    return _frames.AsReadOnly();
+                    return new FramesCollection(_frames);
                 }
             }
         }
