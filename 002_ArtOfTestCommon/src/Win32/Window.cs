@@ -16,6 +16,8 @@ namespace ArtOfTest.Common.Win32
         private const uint SWP_NOZORDER = 0x0004;
         private const uint SWP_NOREDRAW = 0x0008;
         private const uint SWP_NOACTIVATE = 0x0010;
+        private const uint SWP_NOSIZE = 0x0001;
+        private const uint SWP_NOMOVE = 0x0002;
 
         private readonly IntPtr _handle;
 
@@ -154,6 +156,31 @@ namespace ArtOfTest.Common.Win32
         {
             uint flags = SWP_NOZORDER | SWP_NOACTIVATE | (repaint ? 0u : SWP_NOREDRAW);
             NativeMethods.User32.SetWindowPos(_handle, IntPtr.Zero, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, flags);
+        }
+
+        /// <summary>
+        /// Puts the window in the z-order: at the bottom, at the top, among the top-most windows or
+        /// out of them again; its place and size stay.
+        /// </summary>
+        public void SetPosition(WindowPosition position)
+        {
+            IntPtr insertAfter;
+            switch (position)
+            {
+                case WindowPosition.Bottom:
+                    insertAfter = new IntPtr(1);    // HWND_BOTTOM
+                    break;
+                case WindowPosition.NoTopMost:
+                    insertAfter = new IntPtr(-2);   // HWND_NOTOPMOST
+                    break;
+                case WindowPosition.TopMost:
+                    insertAfter = new IntPtr(-1);   // HWND_TOPMOST
+                    break;
+                default:
+                    insertAfter = IntPtr.Zero;      // HWND_TOP
+                    break;
+            }
+            NativeMethods.User32.SetWindowPos(_handle, insertAfter, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE | SWP_NOACTIVATE);
         }
 
         /// <summary>
