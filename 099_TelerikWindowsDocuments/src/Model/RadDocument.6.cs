@@ -7,7 +7,6 @@ using Telerik.Windows.Documents.History;
 using Telerik.Windows.Documents.Model.Bookmarks;
 using Telerik.Windows.Documents.Model.Comments;
 using Telerik.Windows.Documents.Model.Fields;
-using Telerik.Windows.Documents.Model.Lists;
 using Telerik.Windows.Documents.Model.Placeholders;
 using Telerik.Windows.Documents.Model.Revisions;
 using Telerik.Windows.Documents.Model.Styles;

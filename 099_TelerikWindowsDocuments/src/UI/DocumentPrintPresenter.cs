@@ -17,7 +17,6 @@ using Telerik.Windows.Documents.Model.Notes;
 using Telerik.Windows.Documents.Selection;
 using Telerik.Windows.Documents.UI.Layers;
 using Telerik.Windows.Documents.UI.ProofingTools;
-using Telerik.Windows.Documents.UI.TextBox;
 using Telerik.Windows.Documents.UI.TrackedChanges;
 using Telerik.Windows.Documents.UI.UndoRedo;
 using Telerik.Windows.Documents.UI.UndoRedo.Commands;
