@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
 
 namespace Telerik.Windows.Documents.Utils
