@@ -226,5 +226,19 @@ namespace ArtOfTest.WebAii.Controls.Tests
             Assert.Equal("block", panel.GetStyleValue("display"));
             Assert.Throws<TimeoutException>(() => panel.Wait.ForVisibleNot(300));
         }
+
+        [Fact]
+        public void A_mouse_click_on_a_button_in_headless_chromium_goes_to_the_page()
+        {
+            Open("click.html",
+                "<html><body><button id='go' onclick=\"document.getElementById('out').textContent = 'clicked ' + event.isTrusted\">Go</button>" +
+                "<span id='out'>waiting</span></body></html>");
+
+            _browser.Find.ById<HtmlButton>("go").MouseClick();
+            _browser.RefreshDomTree();
+
+            // A trusted event: the click came as input through the DevTools connection, not from a script.
+            Assert.Equal("clicked true", _browser.Find.ById("out").InnerText);
+        }
     }
 }

@@ -48,6 +48,7 @@ namespace ArtOfTest.WebAii.Core
         private Browser _parentBrowser;
         private Element _frameElement;
         private bool _closed;
+        private bool _waitAfterChromiumNavigation;
 
         protected Browser(string clientId, BrowserType browserType, string version, Manager manager,
             IntPtr hwnd, bool isFrame, FrameInfo frameInfo, bool isUILess, bool isDialog, bool isCDPManaged)
@@ -292,6 +293,18 @@ namespace ArtOfTest.WebAii.Core
                 target = Uri.UnescapeDataString(target);
             }
             Action(BrowserActionType.NavigateTo, target, null, AutoDomRefresh, true);
+            _waitAfterChromiumNavigation = _isCDPManaged;
+        }
+
+        /// <summary>
+        /// True once after a navigation of a DevTools-managed (Chromium) browser: the first input
+        /// sent to it then lets the new page settle.
+        /// </summary>
+        internal bool ResetWaitAfterChromiumNavigation()
+        {
+            bool wait = _waitAfterChromiumNavigation;
+            _waitAfterChromiumNavigation = false;
+            return wait;
         }
 
         public virtual void Refresh()

@@ -1,26 +1,31 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using ArtOfTest.WebAii.Headless;
 using ArtOfTest.WebAii.Win32;
 
 namespace ArtOfTest.WebAii.Core
 {
     /// <summary>
-    /// Real user input for a test: the Mouse and the KeyBoard, sent to the desktop. The input
-    /// classes for a browser driven through the DevTools protocol (Headless) read
-    /// LastActiveCDPManagedBrowser and the checks below.
+    /// Real user input for a test: the Mouse and the KeyBoard, sent to the desktop, or, while the
+    /// active browser is driven through the DevTools protocol, to that browser (Headless, whose
+    /// input classes read LastActiveCDPManagedBrowser and the checks below).
     /// </summary>
     public class Desktop : IDisposable
     {
         private readonly Manager _manager;
         private readonly Mouse _mouse;
         private readonly KeyBoard _keyBoard;
+        private readonly Mouse _headlessMouse;
+        private readonly KeyBoard _headlessKeyBoard;
 
         internal Desktop(Manager manager)
         {
             _manager = manager;
             _mouse = new Mouse(this);
             _keyBoard = new KeyBoard(this);
+            _headlessMouse = new HeadlessMouse(this);
+            _headlessKeyBoard = new HeadlessKeyboard(this);
         }
 
         public Manager Manager
@@ -30,12 +35,24 @@ namespace ArtOfTest.WebAii.Core
 
         public Mouse Mouse
         {
-            get { return _mouse; }
+            get { return IsHeadless ? _headlessMouse : _mouse; }
         }
 
         public KeyBoard KeyBoard
         {
-            get { return _keyBoard; }
+            get { return IsHeadless ? _headlessKeyBoard : _keyBoard; }
+        }
+
+        /// <summary>
+        /// The input of a DevTools-managed (headless) active browser goes to that browser.
+        /// </summary>
+        private bool IsHeadless
+        {
+            get
+            {
+                Browser active = _manager.ActiveBrowser;
+                return active != null && active.IsCDPManaged;
+            }
         }
 
         /// <summary>

@@ -31,9 +31,9 @@ namespace ArtOfTest.WebAii.Win32
         /// </summary>
         public bool ShouldSkipActionAnnotation { get; set; }
 
-        public void Click(MouseClickType clickType, int x, int y)
+        public void Click(MouseClickType clickType, int x, int y, int wheelDelta = 120)
         {
-            ClickImpl(clickType, x, y);
+            ClickImpl(clickType, x, y, wheelDelta);
         }
 
         public void Click(MouseClickType clickType, Point point)

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Messaging.Payloads;
 using ArtOfTest.WebAii.Messaging.Process;
 using ArtOfTest.WebAii.Win32;
 

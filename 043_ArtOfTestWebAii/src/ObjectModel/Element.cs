@@ -518,7 +518,7 @@ namespace ArtOfTest.WebAii.ObjectModel
 						Utils.AdjustRectViaMonitorScaleFactor(ref returnedRect, browser.Window.Handle);
 					}
 				}
-				else if (!(Utils.IsWin81OrLater()))
+				else if (!(Utils.IsWin81OrLater()) && browser.Window != null)
 				{
 					Utils.ScaleRectViaMonitorScalefactor(ref returnedRect, browser.Window.Handle);
 				}

@@ -60,6 +60,10 @@ namespace ArtOfTest.WebAii.Messaging.Process
         Drag,
         // Name of NotSet in the newer framework callers.
         None = NotSet,
+        // Names of the real input actions in the newer framework callers (the headless input).
+        SendMouse = RealMouseButtonAction,
+        SendMouseHover = RealMouseMoveAction,
+        SendKeyboard = RealKeyboardAction,
     }
 
     public enum BrowserCommandType
@@ -77,6 +81,8 @@ namespace ArtOfTest.WebAii.Messaging.Process
         BrowserOperation,
         // Name of Information in the newer framework callers.
         GetInformation = Information,
+        // Name of Action in the newer framework callers (input sent to the page).
+        Page = Action,
     }
 
     public enum BrowserInformationType
