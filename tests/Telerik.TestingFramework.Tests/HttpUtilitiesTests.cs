@@ -46,6 +46,7 @@ namespace Telerik.TestingFramework.Tests
 
                 var request = (HttpWebRequest)WebRequest.Create(prefix + "page?a=1&b=x%20y");
                 request.Proxy = null;
+                request.KeepAlive = false;
                 request.AutomaticDecompression = DecompressionMethods.None;
                 using (var response = (HttpWebResponse)request.GetResponse())
                 using (var raw = new MemoryStream())
