@@ -43,14 +43,14 @@ namespace TestProject
                 new ArtOfTest.WebAii.Core.Settings.WebSettings
                     {
                         BaseUrl = "about:blank",
-                        Browser = BrowserExecutionType.ManagedIEProcess,
-                        DefaultBrowser = BrowserType.Ie,
+                        Browser = BrowserExecutionType.InternetExplorer,
+                        DefaultBrowser = BrowserType.InternetExplorer,
                         KillBrowserProcessOnClose = true
                     };
 
             Settings executionSettings = new Settings(webSettings, null)
                                              {
-                                                 UnexpectedDialogAction = UnexpectedDialogAction.Handle,
+                                                 UnexpectedDialogAction = UnexpectedDialogAction.HandleAndContinue,
                                                  ClientReadyTimeout = 30000,
                                                  CreateLogFile = false,
                                                  ElementWaitTimeout = 30000,
@@ -65,7 +65,7 @@ namespace TestProject
 
             var manager = new Manager(executionSettings);
             manager.Start();
-            manager.LaunchNewBrowser(BrowserType.Ie);
+            manager.LaunchNewBrowser(BrowserType.InternetExplorer);
             manager.ActiveBrowser.NavigateTo(TestURL, true);
             manager.ActiveBrowser.WaitUntilReady();
             browser = manager.ActiveBrowser;

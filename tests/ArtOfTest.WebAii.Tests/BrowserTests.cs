@@ -98,11 +98,11 @@ namespace ArtOfTest.WebAii.Tests
             _browser.AddPage("http://127.0.0.1:8080/shop/late.html", "<html><body></body></html>");
             _browser.Show("http://127.0.0.1:8080/shop/late.html");
 
-            Assert.False(_browser.WaitForElement(50, "id=qty"));
-            Assert.True(_browser.WaitForElement(new HtmlFindExpression("id=qty"), 50, true));
+            Assert.Throws<TimeoutException>(() => _browser.WaitForElement(50, "id=qty"));
+            Assert.Null(_browser.WaitForElement(new HtmlFindExpression("id=qty"), 50, true));
 
             _browser.Show("http://127.0.0.1:8080/shop/cart.html");
-            Assert.True(_browser.WaitForElement(200, "id=qty"));
+            Assert.Equal("qty", _browser.WaitForElement(200, "id=qty").IdAttributeValue);
             reads = _browser.Sent.Count(c => c.InformationType == BrowserInformationType.DocumentMarkup);
             Assert.True(reads >= 3);
         }

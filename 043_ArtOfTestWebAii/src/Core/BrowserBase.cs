@@ -429,29 +429,31 @@ namespace ArtOfTest.WebAii.Core
 
         /// <summary>
         /// Waits until an element matches the expression (or, inverted, until none does),
-        /// reading the DOM again at each check. Returns whether the wait was met.
+        /// reading the DOM again at each check. Returns the element found (null once an inverted
+        /// wait is met); throws TimeoutException when the time is up.
         /// </summary>
-        public bool WaitForElement(HtmlFindExpression expression, int timeout, bool invertCondition)
+        public Element WaitForElement(HtmlFindExpression expression, int timeout, bool invertCondition)
         {
             int interval = _manager == null ? 200 : _manager.Settings.WaitCheckInterval;
             Stopwatch watch = Stopwatch.StartNew();
             while (true)
             {
                 RefreshDomTree();
-                bool found = Find.ByExpression(expression) != null;
-                if (found != invertCondition)
+                Element found = Find.ByExpression(expression);
+                if ((found != null) != invertCondition)
                 {
-                    return true;
+                    return found;
                 }
                 if (watch.ElapsedMilliseconds > timeout)
                 {
-                    return false;
+                    throw new TimeoutException(string.Format(CultureInfo.InvariantCulture,
+                        "Wait for element '{0}' {1} timed out after {2} ms.", expression, invertCondition ? "to go" : "to appear", timeout));
                 }
                 Thread.Sleep(interval);
             }
         }
 
-        public bool WaitForElement(int timeout, params string[] clauses)
+        public Element WaitForElement(int timeout, params string[] clauses)
         {
             return WaitForElement(new HtmlFindExpression(clauses), timeout, false);
         }
