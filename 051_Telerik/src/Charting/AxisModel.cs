@@ -24,6 +24,8 @@ namespace Telerik.Charting
         double ViewportWidth { get; }
 
         double ViewportHeight { get; }
+
+        StackedAreaSeriesContext GetStackedAreaSeriesContext();
     }
 
     /// <summary>
@@ -60,14 +62,6 @@ namespace Telerik.Charting
     {
         Left,
         Right
-    }
-
-    /// <summary>
-    /// The model of the chart's area: its view.
-    /// </summary>
-    public class ChartAreaModel : ChartElement
-    {
-        internal IChartView view;
     }
 
     /// <summary>
@@ -120,8 +114,12 @@ namespace Telerik.Charting
     /// </summary>
     internal abstract class AxisModel : ChartElement
     {
+        /// <summary>
+        /// The key of the direction in which a series' points are plotted (its stacks grow along it).
+        /// </summary>
+        internal static readonly int PlotDirectionPropertyKey = PropertyKeys.Register(typeof(AxisModel), "PlotDirection", ChartAreaInvalidateFlags.All);
+
         internal ChartAreaModel chartArea;
-        internal IChartElementPresenter presenter;
         internal readonly List<AxisTickModel> ticks = new List<AxisTickModel>();
         internal readonly List<AxisLabelModel> labels = new List<AxisLabelModel>();
         internal readonly AxisTitleModel title = new AxisTitleModel();

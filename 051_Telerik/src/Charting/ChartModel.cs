@@ -132,6 +132,15 @@ namespace Telerik.Charting
             return value;
         }
 
+        /// <summary>
+        /// The value of the key, when one of type T is set; else the given default.
+        /// </summary>
+        internal T GetTypedValue<T>(int key, T defaultValue)
+        {
+            object value = this.GetValue(key);
+            return value is T ? (T)value : defaultValue;
+        }
+
         internal void SetValue(int key, object value)
         {
             object oldValue = this.GetValue(key);
@@ -167,6 +176,10 @@ namespace Telerik.Charting
     /// </summary>
     public abstract class ChartElement : ChartNode
     {
+        /// <summary>
+        /// The visual element that shows the element.
+        /// </summary>
+        internal IChartElementPresenter presenter;
     }
 
     /// <summary>
@@ -237,6 +250,44 @@ namespace Telerik.Charting
             get
             {
                 return this.DataPointsInternal;
+            }
+        }
+
+        /// <summary>
+        /// The place of the series among the series of its plot area; -1 while it has none.
+        /// </summary>
+        public int Index
+        {
+            get
+            {
+                ChartPlotAreaModel plotArea = this.parent as ChartPlotAreaModel;
+                return plotArea == null ? -1 : plotArea.series.IndexOf(this);
+            }
+        }
+
+        /// <summary>
+        /// False when the series is hidden: its points then take no part in the layout.
+        /// </summary>
+        public bool IsVisible
+        {
+            get
+            {
+                return this.isVisible;
+            }
+            set
+            {
+                this.isVisible = value;
+            }
+        }
+
+        /// <summary>
+        /// The series control that shows the model.
+        /// </summary>
+        internal IChartSeries Presenter
+        {
+            get
+            {
+                return this.presenter as IChartSeries;
             }
         }
 

@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+
+namespace Telerik.Charting
+{
+    /// <summary>
+    /// The direction in which the points of a series are plotted.
+    /// </summary>
+    public enum AxisPlotDirection
+    {
+        Vertical,
+        Horizontal
+    }
+
+    /// <summary>
+    /// How the series of one kind share the place of a category.
+    /// </summary>
+    public enum ChartSeriesCombineMode
+    {
+        None,
+        Cluster
+    }
+
+    /// <summary>
+    /// The series control as the chart model sees it.
+    /// </summary>
+    internal interface IChartSeries : IChartElementPresenter
+    {
+        bool IsVisible { get; }
+
+        void OnDataPointIsSelectedChanged(DataPoint point);
+    }
+
+    /// <summary>
+    /// The points of the stacked areas laid out so far in one layout pass; each pass starts empty.
+    /// </summary>
+    internal class StackedAreaSeriesContext
+    {
+        internal readonly List<DataPoint> previousStackedArea = new List<DataPoint>();
+
+        internal void Clear()
+        {
+            this.previousStackedArea.Clear();
+        }
+    }
+
+    /// <summary>
+    /// The plot area of a chart: its series and the number of their points that are shown.
+    /// </summary>
+    public class ChartPlotAreaModel : ChartElement
+    {
+        internal readonly ElementCollection<ChartSeriesModel> series;
+        internal int dataPointCount;
+
+        internal ChartPlotAreaModel()
+        {
+            this.series = new ElementCollection<ChartSeriesModel>(this);
+        }
+
+        /// <summary>
+        /// Counts the points of the visible series.
+        /// </summary>
+        internal void UpdateDataPointCount()
+        {
+            int count = 0;
+            foreach (ChartSeriesModel model in this.series)
+            {
+                if (model.IsVisible)
+                {
+                    count += model.DataPointsInternal.Count;
+                }
+            }
+
+            this.dataPointCount = count;
+        }
+    }
+
+    /// <summary>
+    /// The model of the chart's area: the view that shows it and its plot area with the series.
+    /// </summary>
+    public class ChartAreaModel : ChartElement
+    {
+        internal IChartView view;
+        internal readonly ChartPlotAreaModel plotArea;
+
+        private bool isTreeLoaded;
+
+        public ChartAreaModel()
+        {
+            this.plotArea = new ChartPlotAreaModel();
+            this.plotArea.parent = this;
+        }
+
+        /// <summary>
+        /// The series of the plot area, in the order of the chart's series.
+        /// </summary>
+        public ElementCollection<ChartSeriesModel> Series
+        {
+            get
+            {
+                return this.plotArea.series;
+            }
+        }
+
+        /// <summary>
+        /// True once the area knows the view it is laid out for.
+        /// </summary>
+        public bool IsTreeLoaded
+        {
+            get
+            {
+                return this.isTreeLoaded;
+            }
+        }
+
+        internal void LoadElementTree(IChartView view)
+        {
+            this.view = view;
+            this.isTreeLoaded = true;
+            this.Invalidate(ChartAreaInvalidateFlags.All);
+        }
+
+        /// <summary>
+        /// Why the area cannot be laid out (keys of localized messages); none for a plain area.
+        /// </summary>
+        internal IEnumerable<string> GetNotLoadedReasons()
+        {
+            yield break;
+        }
+
+        /// <summary>
+        /// Lays the area out over the view's viewport: the plot area fills it, each visible series gets the plot area.
+        /// </summary>
+        internal void Arrange()
+        {
+            if (!this.isTreeLoaded)
+            {
+                return;
+            }
+
+            RadRect rect = this.Arrange(new RadRect(0, 0, this.view.ViewportWidth, this.view.ViewportHeight), true);
+            RadRect plotRect = this.plotArea.Arrange(rect, true);
+            foreach (ChartSeriesModel model in this.plotArea.series)
+            {
+                if (model.IsVisible)
+                {
+                    model.Arrange(plotRect, true);
+                }
+            }
+
+            this.plotArea.UpdateDataPointCount();
+        }
+
+        /// <summary>
+        /// A change of series (points added, removed or hidden) updates the count of shown points.
+        /// </summary>
+        internal void Invalidate(ChartAreaInvalidateFlags flags)
+        {
+            if ((flags & ChartAreaInvalidateFlags.InvalidateSeries) == ChartAreaInvalidateFlags.InvalidateSeries)
+            {
+                this.plotArea.UpdateDataPointCount();
+            }
+        }
+
+        internal void OnZoomChanged()
+        {
+            this.Invalidate(ChartAreaInvalidateFlags.All);
+        }
+
+        internal void OnPanOffsetChanged()
+        {
+            this.Invalidate(ChartAreaInvalidateFlags.InvalidateAxes);
+        }
+    }
+}
