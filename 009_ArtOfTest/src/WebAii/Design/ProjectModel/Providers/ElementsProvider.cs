@@ -10,8 +10,6 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
-using ArtOfTest.Common.Design.ProjectModel.Tests;
-using ArtOfTest.WebAii.Controls.HtmlControls.ActionElements;
 using Telerik.TestingFramework.Extensions;
 using Telerik.TestStudio.BaseUI.Actions;
 using Telerik.TestStudio.BaseUI.Common;

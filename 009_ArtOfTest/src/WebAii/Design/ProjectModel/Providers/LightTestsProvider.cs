@@ -11,22 +11,14 @@ using ArtOfTest.WebAii.Design.ProjectModel.Providers.Reporting;
 using Newtonsoft.Json.Linq;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Data;
-using ArtOfTest.Common.Design.UITesting;
-using ArtOfTest.Common.Design.TestRunner;
 using ArtOfTest.Common.Design.CodeGeneration;
-using ArtOfTest.Common.CodeParsing;
 using ArtOfTest.Common.SourceControl;
 using Telerik.TestStudio.Aws;
 using static ArtOfTest.Common.Design.SafeFileOperations;
 using System.Windows.Forms;
-using ArtOfTest.Common.Design.Model.IntrinsicTranslators.Injections;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
-using ArtOfTest.WebAii.Design.ProjectModel.Persistence;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Model;
-using ArtOfTest.Common.Telemetry;
-using ArtOfTest.WebAii.Design.ProjectModel.Providers.Build;
 using System.ServiceModel;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.SourceControl;
 using Autofac;
@@ -156,6 +148,17 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Replaces the cached light test of the same id; false when no test of that id is cached.
+        /// </summary>
+        public override bool TryUpdateItem(LightTest item)
+        {
+            if (item == null || !cachedTests.ContainsKey(item.Id))
+                return false;
+            cachedTests[item.Id] = item;
+            return true;
         }
 
         public override LightTest GetItem(Guid id)
