@@ -52,7 +52,7 @@ namespace Telerik.Windows.Documents.Model
                 position: previousPosition);
         }
 
-        public bool HasEditingPermissionsForTableCells(IEnumerable<TableCell> tableCells, bool forDeleteOperation)
+        public bool HasEditingPermissionsForTableCells(IEnumerable<TableCell> tableCells, bool forDeleteOperation = false)
         {
             // Distinct stops a table from being checked once per cell when many of its cells are
             // given.
@@ -89,7 +89,7 @@ namespace Telerik.Windows.Documents.Model
             return this.HasEditingPermissionsForTable(table, forDeleteOperation);
         }
 
-        public bool HasEditingPermissionsForTable(Table table, bool forDeleteOperation)
+        public bool HasEditingPermissionsForTable(Table table, bool forDeleteOperation = false)
         {
             DocumentPosition prevPosition = PermissionChecker.GetPreviousPosition(this.document, table);
             // Passes an empty selection so the check falls to the caret-style position test at
@@ -97,7 +97,7 @@ namespace Telerik.Windows.Documents.Model
             return this.HasEditingPermissions(forDeleteOperation, new DocumentSelection(this.document), prevPosition);
         }
 
-        public bool HasEditingPermissionsForTables(IEnumerable<Table> tables, bool forDeleteOperation)
+        public bool HasEditingPermissionsForTables(IEnumerable<Table> tables, bool forDeleteOperation = false)
         {
             foreach (Table table in tables)
             {
@@ -125,7 +125,7 @@ namespace Telerik.Windows.Documents.Model
             return this.HasEditingPermissions(forDeleteOperation, selection);
         }
 
-        public bool HasEditingPermissionsForImage(ImageInline imageInline, bool forDeleteOperation)
+        public bool HasEditingPermissionsForImage(ImageInline imageInline, bool forDeleteOperation = false)
         {
             DocumentPosition position = new DocumentPosition(this.document);
             position.MoveToInline(imageInline);
@@ -148,7 +148,7 @@ namespace Telerik.Windows.Documents.Model
             return this.HasEditingPermissions(forDeleteOperation, selection, first) && this.HasEditingPermissions(forDeleteOperation, selection, second);
         }
 
-        public bool HasEditingPermissions(bool forDeleteOperation, DocumentSelection selection = null, DocumentPosition position = null)
+        public bool HasEditingPermissions(bool forDeleteOperation = false, DocumentSelection selection = null, DocumentPosition position = null)
         {
             // Null arguments fall back to the document's live selection and caret.
             selection = selection ?? this.document.Selection;

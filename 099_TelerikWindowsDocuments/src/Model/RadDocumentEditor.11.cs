@@ -251,7 +251,7 @@ namespace Telerik.Windows.Documents.Model
 
                 // The position keeps its place across relayout, so the caret can return to it
                 // after the fields change.
-                using (DocumentPosition originalPosition = new DocumentPosition(this.documentEditor.Document.CaretPosition, preservePositionOnRelayout: true))
+                using (DocumentPosition originalPosition = new DocumentPosition(this.documentEditor.Document.CaretPosition, trackDocumentChangeEvents: true))
                 {
                     foreach (FieldRangeStart pageReferenceFieldStart in pageReferenceFieldStarts)
                     {
@@ -295,7 +295,7 @@ namespace Telerik.Windows.Documents.Model
                 ChangeParagraphStylePropertyCommandContext<ParagraphProperties> clearParagraphFormattingContext = new ChangeParagraphStylePropertyCommandContext<ParagraphProperties>(this.documentEditor.Document, null);
                 DocumentCommands.ClearParagraphFormatting.Execute(clearParagraphFormattingContext);
 
-                using (DocumentPosition insertPosition = new DocumentPosition(this.documentEditor.Document.CaretPosition, preservePositionOnRelayout: true))
+                using (DocumentPosition insertPosition = new DocumentPosition(this.documentEditor.Document.CaretPosition, trackDocumentChangeEvents: true))
                 {
                     double tabStopPosition = GetTabStopPosition(this.documentEditor.Document.CaretPosition);
 

@@ -129,7 +129,7 @@ namespace Telerik.Windows.Documents.Model
         /// its start marker, inside its field, or directly after its end marker. In the last case
         /// the out flag is set, so the caret offset is not restored.
         /// </summary>
-        private HyperlinkRangeStart GetCurrentHyperlinkRangeStartToDelete(RadDocument document, out bool isPositionAfterEnd)
+        private static HyperlinkRangeStart GetCurrentHyperlinkRangeStartToDelete(RadDocument document, out bool isPositionAfterEnd)
         {
             isPositionAfterEnd = false;
             HyperlinkRangeStart hyperlink = document.CaretPosition.GetCurrentInline() as HyperlinkRangeStart;

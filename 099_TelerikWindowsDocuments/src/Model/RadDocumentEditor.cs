@@ -236,7 +236,7 @@ namespace Telerik.Windows.Documents.Model
         /// <summary>
         /// Looks up the localized text shown for an undo group from a resource key.
         /// </summary>
-        private static string GetDisplayText(string resourceStringKey)
+        private string GetDisplayText(string resourceStringKey)
         {
             return Telerik.Windows.Controls.LocalizationManager.GetString(resourceStringKey);
         }
@@ -268,7 +268,7 @@ namespace Telerik.Windows.Documents.Model
             }
 
             // All steps inside the scope are undone as one unit, under the localized command name.
-            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, RadDocumentEditor.GetDisplayText("Documents_Commands_InsertBookmarkCommand_Name")))
+            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_InsertBookmarkCommand_Name")))
             {
                 // A bookmark name is kept unique: a bookmark with the same name is removed first,
                 // and both the removal and the new insert fall inside one undo group.
@@ -319,7 +319,7 @@ namespace Telerik.Windows.Documents.Model
                 return;
             }
 
-            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, RadDocumentEditor.GetDisplayText("Documents_Commands_DeleteBookmarkCommand_Name")))
+            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_DeleteBookmarkCommand_Name")))
             {
                 DeleteBookmarkCommandContext commandContext = new DeleteBookmarkCommandContext(this.Document, bookmarkRangeStart);
                 DocumentCommands.DeleteBookmark.Execute(commandContext);
@@ -348,7 +348,7 @@ namespace Telerik.Windows.Documents.Model
                 return;
             }
 
-            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, RadDocumentEditor.GetDisplayText("Documents_Commands_InsertCommentCommand_Name")))
+            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_InsertCommentCommand_Name")))
             {
                 InsertCommentCommandContext commandContext = new InsertCommentCommandContext(this.Document, start, end, comment);
                 DocumentCommands.InsertComment.Execute(commandContext);
@@ -388,7 +388,7 @@ namespace Telerik.Windows.Documents.Model
                 return;
             }
 
-            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, RadDocumentEditor.GetDisplayText("Documents_Commands_DeleteCommentCommand_Name")))
+            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_DeleteCommentCommand_Name")))
             {
                 DeleteCommentCommandContext commandContext = new DeleteCommentCommandContext(this.Document, commentRangeStart);
                 DocumentCommands.DeleteComment.Execute(commandContext);
@@ -400,7 +400,7 @@ namespace Telerik.Windows.Documents.Model
         /// </summary>
         public void DeleteAllComments()
         {
-            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, RadDocumentEditor.GetDisplayText("Documents_Commands_DeleteAllCommentsCommand_Name")))
+            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_DeleteAllCommentsCommand_Name")))
             {
                 // Deleted in reverse document order, so removing one comment's markers does not
                 // shift the comments still waiting to be visited.
@@ -445,7 +445,7 @@ namespace Telerik.Windows.Documents.Model
                 return false;
             }
 
-            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, RadDocumentEditor.GetDisplayText("Documents_Commands_InsertPermissionRangeCommand_Name")))
+            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_InsertPermissionRangeCommand_Name")))
             {
                 foreach (PermissionRangeInfo permissionInfo in permissionInfos)
                 {
@@ -497,7 +497,7 @@ namespace Telerik.Windows.Documents.Model
                 return false;
             }
 
-            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, RadDocumentEditor.GetDisplayText("Documents_Commands_DeletePermissionRangeCommand_Name")))
+            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_DeletePermissionRangeCommand_Name")))
             {
                 DeleteAnnotationRangeCommandContext commandContext = new DeleteAnnotationRangeCommandContext(this.Document, permissionRangeStart);
                 DocumentCommands.DeleteAnnotationRange.Execute(commandContext);
@@ -513,7 +513,7 @@ namespace Telerik.Windows.Documents.Model
         /// <param name="permissionsToRemove">The permissions to remove.</param>
         public void UpdatePermissionRanges(IEnumerable<PermissionRangeInfo> permissionsToAdd, IEnumerable<PermissionRangeInfo> permissionsToRemove)
         {
-            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, RadDocumentEditor.GetDisplayText("Documents_Commands_InsertPermissionRangeCommand_Name")))
+            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_InsertPermissionRangeCommand_Name")))
             {
                 // Inserting and deleting share one outer undo group, so a single Undo reverts the
                 // whole update. Cancelling the scope when either step is refused discards the
@@ -620,7 +620,7 @@ namespace Telerik.Windows.Documents.Model
                 return;
             }
 
-            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, RadDocumentEditor.GetDisplayText("Documents_Commands_DeleteReadOnlyRangeCommand_Name")))
+            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_DeleteReadOnlyRangeCommand_Name")))
             {
                 DeleteAnnotationRangeCommandContext commandContext = new DeleteAnnotationRangeCommandContext(this.Document, readOnlyRangeStart);
                 DocumentCommands.DeleteAnnotationRange.Execute(commandContext);
@@ -730,7 +730,7 @@ namespace Telerik.Windows.Documents.Model
                 return;
             }
 
-            string displayText = noteStart is FootnoteRangeStart ? RadDocumentEditor.GetDisplayText("Documents_Commands_InsertFootnoteCommand_Name") : RadDocumentEditor.GetDisplayText("Documents_Commands_InsertEndnoteCommand_Name");
+            string displayText = noteStart is FootnoteRangeStart ? this.GetDisplayText("Documents_Commands_InsertFootnoteCommand_Name") : this.GetDisplayText("Documents_Commands_InsertEndnoteCommand_Name");
             using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, displayText))
             {
                 // Footnote/Endnote have to be at the beginning of a text. The insertion works only if the selection is cleared.
@@ -899,7 +899,7 @@ namespace Telerik.Windows.Documents.Model
                 return false;
             }
 
-            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, RadDocumentEditor.GetDisplayText("Documents_Commands_InsertHyperlinkCommand_Name")))
+            using (UndoGroupScope undoScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_InsertHyperlinkCommand_Name")))
             {
                 // Selected content is deleted first so the hyperlink fragment replaces it. If the
                 // deletion is refused, the undo group is cancelled and nothing is inserted.

@@ -596,7 +596,7 @@ namespace Telerik.Windows.Documents.Selection
 
         void SelectWord( Point position )
         {
-            DocumentPosition tempPosition = new DocumentPosition( this.document.DocumentLayoutBox, useMarker: false );
+            DocumentPosition tempPosition = new DocumentPosition( this.document.DocumentLayoutBox, trackDocumentChangeEvents: false );
             this.SetDocumentPosition( tempPosition, position, useMarker: false );
             DocumentPosition startPosition = new DocumentPosition( tempPosition );
             startPosition.MoveToCurrentWordStart();
@@ -613,13 +613,13 @@ namespace Telerik.Windows.Documents.Selection
 
         void SelectParagraph( Point position )
         {
-            DocumentPosition tempPosition = new DocumentPosition( this.document.DocumentLayoutBox, useMarker: false );
+            DocumentPosition tempPosition = new DocumentPosition( this.document.DocumentLayoutBox, trackDocumentChangeEvents: false );
             this.SetDocumentPosition( tempPosition, position, useMarker: false );
 
-            DocumentPosition startPosition = new DocumentPosition( tempPosition, useMarker: false );
+            DocumentPosition startPosition = new DocumentPosition( tempPosition, trackDocumentChangeEvents: false );
             startPosition.MoveToFirstPositionInParagraph();
 
-            DocumentPosition endPosition = new DocumentPosition( tempPosition, useMarker: false );
+            DocumentPosition endPosition = new DocumentPosition( tempPosition, trackDocumentChangeEvents: false );
             endPosition.MoveToFirstPositionInNextParagraph();
 
             this.AddToSelectionRespectingSkipPositionRanges( startPosition, endPosition );

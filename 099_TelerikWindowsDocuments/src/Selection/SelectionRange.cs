@@ -222,7 +222,7 @@ namespace Telerik.Windows.Documents.Selection
             DocumentPosition position = new DocumentPosition( element.GetRootDocument().DocumentLayoutBox, false );
             position.MoveToStartOfDocumentElement( element );
             SelectionRange tableRange = new SelectionRange();
-            tableRange.StartPosition = new DocumentPosition( position, useMarker: true );
+            tableRange.StartPosition = new DocumentPosition( position, trackDocumentChangeEvents: true );
 
             position.MoveToEndOfDocumentElement( element );
             if( moveEndToNext )
@@ -231,7 +231,7 @@ namespace Telerik.Windows.Documents.Selection
                 // is covered in full.
                 position.MoveToNext();
             }
-            tableRange.EndPosition = new DocumentPosition( position, useMarker: true );
+            tableRange.EndPosition = new DocumentPosition( position, trackDocumentChangeEvents: true );
             tableRange.ParentRange = parentRange;
             // A range with no parent is never reversed.
             tableRange.IsReversed = parentRange != null ? parentRange.IsReversed : false;
@@ -270,8 +270,8 @@ namespace Telerik.Windows.Documents.Selection
             SelectionRange copy = new SelectionRange();
             // Fresh positions are created so the copy does not share, or listen to, this range's
             // positions.
-            copy.StartPosition = new DocumentPosition( this.StartPosition, useMarker: true );
-            copy.EndPosition = new DocumentPosition( this.EndPosition, useMarker: true );
+            copy.StartPosition = new DocumentPosition( this.StartPosition, trackDocumentChangeEvents: true );
+            copy.EndPosition = new DocumentPosition( this.EndPosition, trackDocumentChangeEvents: true );
             if( this.SelectedElement != null )
             {
                 copy.SelectedElement = this.SelectedElement;

@@ -330,8 +330,8 @@ namespace Telerik.Windows.Documents.Selection
                 return newRangesList;
             }
 
-            DocumentPosition startPos = new DocumentPosition(selectionRange.StartPosition, isReadonly: false);
-            DocumentPosition endPos = new DocumentPosition(selectionRange.EndPosition, isReadonly: false);
+            DocumentPosition startPos = new DocumentPosition(selectionRange.StartPosition, trackDocumentChangeEvents: true);
+            DocumentPosition endPos = new DocumentPosition(selectionRange.EndPosition, trackDocumentChangeEvents: true);
             InlineLayoutBox searchLimitInlineBox = endPos.GetCurrentInlineBox();
             // The inline box after the end is worked out here but is never read below.
             searchLimitInlineBox = (InlineLayoutBox)DocumentStructureCollection.GetNextSiblingForDocumentElement(searchLimitInlineBox, null);
@@ -361,7 +361,7 @@ namespace Telerik.Windows.Documents.Selection
                     // the current start and the table.
                     if (startPos != movingPos)
                     {
-                        using (DocumentPosition positionBeforeTable = new DocumentPosition(movingPos, isReadonly: false))
+                        using (DocumentPosition positionBeforeTable = new DocumentPosition(movingPos, trackDocumentChangeEvents: true))
                         {
                             positionBeforeTable.MoveToPreviousInline();
                             Paragraph startParagraph = startPos.GetCurrentParagraphBox().AssociatedParagraph;
@@ -376,8 +376,8 @@ namespace Telerik.Windows.Documents.Selection
                             // the section end is kept.
                             if ((selectionRange.IsLastParagraphInSectionSelected || startSection != currentSection) && lastParagraphInSection == paragraphBeforeTable)
                             {
-                                DocumentPosition rangeStart = new DocumentPosition(startPos, isReadonly: false);
-                                DocumentPosition rangeEnd = new DocumentPosition(startPos, isReadonly: false);
+                                DocumentPosition rangeStart = new DocumentPosition(startPos, trackDocumentChangeEvents: true);
+                                DocumentPosition rangeEnd = new DocumentPosition(startPos, trackDocumentChangeEvents: true);
                                 rangeEnd.MoveToEndOfDocumentElement(paragraphBeforeTable);
                                 IEnumerable<SelectionRange> rangesBeforeTable = SelectionRangeCollection.GetSplitedRangesBeforeTable(rangeStart, rangeEnd, alwaysTrue, selectionRange, true, splitForDeleteOperation);
                                 newRangesList.AddRange(rangesBeforeTable);
@@ -385,8 +385,8 @@ namespace Telerik.Windows.Documents.Selection
                             else
                             {
                                 SelectionRange rangeBeforeTable = new SelectionRange();
-                                rangeBeforeTable.StartPosition = new DocumentPosition(startPos, isReadonly: true);
-                                rangeBeforeTable.EndPosition = new DocumentPosition(movingPos, isReadonly: true);
+                                rangeBeforeTable.StartPosition = new DocumentPosition(startPos, trackDocumentChangeEvents: false);
+                                rangeBeforeTable.EndPosition = new DocumentPosition(movingPos, trackDocumentChangeEvents: false);
                                 rangeBeforeTable.EndPosition.MoveToPreviousInline();
                                 rangeBeforeTable.IsReversed = selectionRange.IsReversed;
                                 rangeBeforeTable.ContainsParagraphSymbolBeforeTable = true;
@@ -405,12 +405,12 @@ namespace Telerik.Windows.Documents.Selection
                     Table table = (Table)layoutBox.AssociatedDocumentElement;
 
                     SelectionRange tableRange = new SelectionRange();
-                    tableRange.StartPosition = new DocumentPosition(movingPos, isReadonly: true);
+                    tableRange.StartPosition = new DocumentPosition(movingPos, trackDocumentChangeEvents: false);
                     // After the end of the table, the position is moved one step further, so the
                     // table range ends after the table and the next segment starts after it.
                     movingPos.MoveToEndOfDocumentElement(table);
                     movingPos.MoveToNext();
-                    tableRange.EndPosition = new DocumentPosition(movingPos, isReadonly: true);
+                    tableRange.EndPosition = new DocumentPosition(movingPos, trackDocumentChangeEvents: false);
                     tableRange.IsReversed = selectionRange.IsReversed;
                     tableRange.SelectedElement = table;
                     newRangesList.Add(tableRange);
@@ -495,16 +495,16 @@ namespace Telerik.Windows.Documents.Selection
             if (shouldSplitRanges)
             {
                 var newBlock = new SelectionRange();
-                newBlock.StartPosition = new DocumentPosition(startPosition, isReadonly: true);
-                newBlock.EndPosition = new DocumentPosition(endPosition, isReadonly: true);
+                newBlock.StartPosition = new DocumentPosition(startPosition, trackDocumentChangeEvents: false);
+                newBlock.EndPosition = new DocumentPosition(endPosition, trackDocumentChangeEvents: false);
                 newBlock.IsReversed = rangeToSplit.IsReversed;
                 ranges.Add(newBlock);
                 startPosition.MoveToPosition(endPosition);
             }
 
             var newBlock2 = new SelectionRange();
-            newBlock2.StartPosition = new DocumentPosition(startPosition, isReadonly: true);
-            newBlock2.EndPosition = new DocumentPosition(endPosition, isReadonly: true);
+            newBlock2.StartPosition = new DocumentPosition(startPosition, trackDocumentChangeEvents: false);
+            newBlock2.EndPosition = new DocumentPosition(endPosition, trackDocumentChangeEvents: false);
             newBlock2.IsReversed = rangeToSplit.IsReversed;
             newBlock2.ContainsParagraphSymbolBeforeTable = forceIsLastSectionSymbolSelected ||
                                                            rangeToSplit.ContainsParagraphSymbolBeforeTable;
@@ -723,8 +723,8 @@ namespace Telerik.Windows.Documents.Selection
             }
 
             SelectionRange tempBlock = new SelectionRange();
-            tempBlock.StartPosition = new DocumentPosition(selectionRange.StartPosition, isReadonly: false);
-            tempBlock.EndPosition = new DocumentPosition(selectionRange.EndPosition, isReadonly: false);
+            tempBlock.StartPosition = new DocumentPosition(selectionRange.StartPosition, trackDocumentChangeEvents: true);
+            tempBlock.EndPosition = new DocumentPosition(selectionRange.EndPosition, trackDocumentChangeEvents: true);
 
             DocumentElement commonParent = this.ExpandRange(tempBlock);
 
@@ -1038,8 +1038,8 @@ namespace Telerik.Windows.Documents.Selection
             if (startPosition < endPosition || (startPosition == endPosition && startBlock is Paragraph))
             {
                 SelectionRange tempBlock = new SelectionRange();
-                tempBlock.StartPosition = new DocumentPosition(startPosition, isReadonly: true);
-                tempBlock.EndPosition = new DocumentPosition(endPosition, isReadonly: true);
+                tempBlock.StartPosition = new DocumentPosition(startPosition, trackDocumentChangeEvents: false);
+                tempBlock.EndPosition = new DocumentPosition(endPosition, trackDocumentChangeEvents: false);
 
                 // The middle text range has its paragraph symbol selected if the original range
                 // goes further than this range, or ends at the same point with the symbol

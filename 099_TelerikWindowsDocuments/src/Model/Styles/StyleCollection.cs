@@ -54,7 +54,7 @@ namespace Telerik.Windows.Documents.Model.Styles
         /// Gets the style named <paramref name="styleName"/>, or null; with
         /// <paramref name="registerBuiltInStyle"/> a missing built-in style is added first.
         /// </summary>
-        public StyleDefinition GetValueOrNull(string styleName, bool registerBuiltInStyle)
+        public StyleDefinition GetValueOrNull(string styleName, bool registerBuiltInStyle = false)
         {
             if (string.IsNullOrEmpty(styleName))
             {

@@ -440,8 +440,8 @@ namespace Telerik.Windows.Documents.Commands.Styles.Spans
                     {
                         // Each unpaired marker closes one piece, and the next piece starts just
                         // past the marker; empty pieces are skipped.
-                        DocumentPosition startPosition = new DocumentPosition(currentPosition, fixBoxIndexes: true);
-                        DocumentPosition endPosition = new DocumentPosition(currentPosition, fixBoxIndexes: true);
+                        DocumentPosition startPosition = new DocumentPosition(currentPosition, trackDocumentChangeEvents: true);
+                        DocumentPosition endPosition = new DocumentPosition(currentPosition, trackDocumentChangeEvents: true);
                         endPosition.MoveToInline(box, 0);
 
                         if (startPosition < endPosition)
@@ -455,8 +455,8 @@ namespace Telerik.Windows.Documents.Commands.Styles.Spans
                     }
                 }
 
-                DocumentPosition lastStartPosition = new DocumentPosition(currentPosition, fixBoxIndexes: true);
-                DocumentPosition lastEndPosition = new DocumentPosition(range.EndPosition, fixBoxIndexes: true);
+                DocumentPosition lastStartPosition = new DocumentPosition(currentPosition, trackDocumentChangeEvents: true);
+                DocumentPosition lastEndPosition = new DocumentPosition(range.EndPosition, trackDocumentChangeEvents: true);
                 // Markers at the start of the final piece are skipped, so that piece never begins
                 // on an annotation box.
                 while (lastStartPosition < lastEndPosition && lastStartPosition.GetCurrentInlineBox() is AnnotationMarkerLayoutBox)
