@@ -27,6 +27,14 @@ namespace Telerik.Charting
             return -eps < delta && eps > delta;
         }
 
+        /// <summary>
+        /// A pan offset in whole pixels (away from zero at .5), so panned visuals stay sharp.
+        /// </summary>
+        internal static double RoundPanOffset(double offset)
+        {
+            return Math.Round(offset, MidpointRounding.AwayFromZero);
+        }
+
         internal static double Coerce(double value, double min, double max)
         {
             return Math.Max(min, Math.Min(max, value));

@@ -243,6 +243,8 @@ namespace Telerik.Charting
     /// </summary>
     public abstract class ChartSeriesModel : ChartElement, ISeriesModel
     {
+        internal bool isDataBound;
+
         internal abstract IDataPointCollection DataPointsInternal { get; }
 
         IDataPointCollection ISeriesModel.DataPoints
@@ -292,9 +294,30 @@ namespace Telerik.Charting
         }
 
         /// <summary>
+        /// The place of the series among the series of its plot area.
+        /// </summary>
+        internal int CollectionIndex
+        {
+            get
+            {
+                return this.Index;
+            }
+        }
+
+        /// <summary>
         /// True when the points come from the series' data source.
         /// </summary>
-        public bool IsDataBound { get; set; }
+        public bool IsDataBound
+        {
+            get
+            {
+                return this.isDataBound;
+            }
+            set
+            {
+                this.isDataBound = value;
+            }
+        }
 
         /// <summary>
         /// True while the points may be added or removed.

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Telerik.Windows.Controls.Charting;
 
 namespace Telerik.Charting
@@ -13,11 +14,47 @@ namespace Telerik.Charting
         internal object label;
         internal bool isEmpty;
         internal bool isSelected;
+        internal object dataItem;
+        internal bool isInPlotRange = true;
 
         /// <summary>
         /// The item the point stands for.
         /// </summary>
-        public object DataItem { get; set; }
+        public object DataItem
+        {
+            get
+            {
+                return this.dataItem;
+            }
+            set
+            {
+                this.dataItem = value;
+            }
+        }
+
+        /// <summary>
+        /// False when the layout puts the point outside the ranges of its axes.
+        /// </summary>
+        internal bool IsInPlotRange
+        {
+            get
+            {
+                return this.isInPlotRange;
+            }
+        }
+
+        /// <summary>
+        /// The place of the point among the points of its series; -1 while it has no series.
+        /// </summary>
+        internal int CollectionIndex
+        {
+            get
+            {
+                ChartSeriesModel series = this.parent as ChartSeriesModel;
+                IList<DataPoint> points = series == null ? null : series.DataPointsInternal as IList<DataPoint>;
+                return points == null ? -1 : points.IndexOf(this);
+            }
+        }
 
         /// <summary>
         /// The label of the point; with none set, its default label.
@@ -63,6 +100,14 @@ namespace Telerik.Charting
         internal virtual object GetTooltipValue()
         {
             return null;
+        }
+
+        /// <summary>
+        /// True when the point lies on the positive side of its series' origin (a bar that grows up or right).
+        /// </summary>
+        internal virtual bool IsPositiveAgainstSeriesOrigin()
+        {
+            return true;
         }
 
         internal virtual object GetDefaultLabel()
@@ -195,6 +240,14 @@ namespace Telerik.Charting
         internal override object GetDefaultLabel()
         {
             return this.value;
+        }
+
+        /// <summary>
+        /// A value below zero, the origin of the value axis, lies on the negative side.
+        /// </summary>
+        internal override bool IsPositiveAgainstSeriesOrigin()
+        {
+            return !this.value.HasValue || this.value.Value >= 0;
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media.Media3D;
 
@@ -188,6 +189,34 @@ namespace Telerik.Charting
         public bool IntersectsWith(RadRect rect)
         {
             return rect.X <= this.Right && rect.Right >= this.X && rect.Y <= this.Bottom && rect.Bottom >= this.Y;
+        }
+
+        /// <summary>
+        /// True when the rectangles overlap or lie within the tolerance of each other.
+        /// </summary>
+        public bool IntersectsWith(RadRect rect, double tolerance)
+        {
+            return rect.X <= this.Right + tolerance && rect.Right >= this.X - tolerance && rect.Y <= this.Bottom + tolerance && rect.Bottom >= this.Y - tolerance;
+        }
+
+        /// <summary>
+        /// The corners and the middles of the sides of the rectangle, clockwise from the top left corner.
+        /// </summary>
+        internal static List<Point> GenerateEightPositions(RadRect rect)
+        {
+            double centerX = rect.X + rect.Width / 2;
+            double centerY = rect.Y + rect.Height / 2;
+            return new List<Point>
+            {
+                new Point(rect.X, rect.Y),
+                new Point(centerX, rect.Y),
+                new Point(rect.Right, rect.Y),
+                new Point(rect.Right, centerY),
+                new Point(rect.Right, rect.Bottom),
+                new Point(centerX, rect.Bottom),
+                new Point(rect.X, rect.Bottom),
+                new Point(rect.X, centerY)
+            };
         }
 
         public Rect ToRect()

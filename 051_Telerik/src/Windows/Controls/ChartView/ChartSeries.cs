@@ -732,7 +732,7 @@ namespace Telerik.Windows.Controls.ChartView
                 case VerticalAlignment.Bottom:
                     // Same flip rule on the vertical axis, applied only when the plot direction is
                     // vertical.
-                    align = labelsContext.PlotDirection == AxisPlotDirection.Vertical && !isPositiveAgainstSeriesOrigin;
+                    bool align = labelsContext.PlotDirection == AxisPlotDirection.Vertical && !isPositiveAgainstSeriesOrigin;
                     if (labelsContext.PlotDirection == AxisPlotDirection.Vertical && labelsContext.IsPlotInverse)
                     {
                         align = !align;

@@ -1,0 +1,333 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows;
+using Telerik.Charting;
+
+namespace Telerik.Windows.Controls.ChartView
+{
+    /// <summary>
+    /// The presenters of one kind that a chart holds (its series, indicators, annotations): each added one is
+    /// attached to the chart, each removed one detached.
+    /// </summary>
+    public class PresenterCollection<T> : ObservableCollection<T> where T : ChartElementPresenter
+    {
+        private readonly RadChartBase owner;
+
+        internal PresenterCollection(RadChartBase owner)
+        {
+            this.owner = owner;
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            this.owner.OnPresenterAdded(item);
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            T oldItem = this[index];
+            base.SetItem(index, item);
+            this.owner.OnPresenterRemoved(oldItem);
+            this.owner.OnPresenterAdded(item);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            T item = this[index];
+            base.RemoveItem(index);
+            this.owner.OnPresenterRemoved(item);
+        }
+
+        protected override void ClearItems()
+        {
+            List<T> items = new List<T>(this);
+            base.ClearItems();
+            foreach (T item in items)
+            {
+                this.owner.OnPresenterRemoved(item);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Base of the chart's axes: the control that shows an axis model.
+    /// </summary>
+    public abstract class Axis : ChartElementPresenter
+    {
+        internal AxisModel model;
+
+        internal Axis()
+        {
+            this.model = this.CreateModel();
+        }
+
+        internal override ChartElement Element
+        {
+            get
+            {
+                return this.model;
+            }
+        }
+
+        internal abstract AxisModel CreateModel();
+    }
+
+    /// <summary>
+    /// An axis of a cartesian chart: the chart's first (horizontal) or second (vertical) axis, drawn above the
+    /// series.
+    /// </summary>
+    public abstract class CartesianAxis : Axis
+    {
+        internal AxisType type;
+
+        internal override int DefaultZIndex
+        {
+            get
+            {
+                return RadCartesianChart.AxisZIndex;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A series of a cartesian chart: plotted against the chart's axes, or against axes of its own.
+    /// </summary>
+    public abstract class CartesianSeries : PointTemplateSeries
+    {
+        public static readonly DependencyProperty HorizontalAxisProperty =
+            DependencyProperty.Register("HorizontalAxis", typeof(CartesianAxis), typeof(CartesianSeries), new PropertyMetadata(null, OnAxisChanged));
+
+        public static readonly DependencyProperty VerticalAxisProperty =
+            DependencyProperty.Register("VerticalAxis", typeof(CartesianAxis), typeof(CartesianSeries), new PropertyMetadata(null, OnAxisChanged));
+
+        /// <summary>
+        /// The horizontal axis of the series itself; with none, the chart's horizontal axis.
+        /// </summary>
+        public CartesianAxis HorizontalAxis
+        {
+            get { return (CartesianAxis)this.GetValue(HorizontalAxisProperty); }
+            set { this.SetValue(HorizontalAxisProperty, value); }
+        }
+
+        /// <summary>
+        /// The vertical axis of the series itself; with none, the chart's vertical axis.
+        /// </summary>
+        public CartesianAxis VerticalAxis
+        {
+            get { return (CartesianAxis)this.GetValue(VerticalAxisProperty); }
+            set { this.SetValue(VerticalAxisProperty, value); }
+        }
+
+        /// <summary>
+        /// The chart changed one of its axes: the series is laid out again against it.
+        /// </summary>
+        internal void ChartAxisChanged(Axis oldAxis, Axis newAxis)
+        {
+            this.Invalidate();
+        }
+
+        protected override void OnAttached()
+        {
+            base.OnAttached();
+
+            this.AttachOwnAxis(this.HorizontalAxis);
+            this.AttachOwnAxis(this.VerticalAxis);
+        }
+
+        private static void OnAxisChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            CartesianSeries series = (CartesianSeries)d;
+            if (series.chart == null)
+            {
+                return;
+            }
+
+            Axis oldAxis = e.OldValue as Axis;
+            if (oldAxis != null && oldAxis.chart == series.chart && !series.chart.GetAllPresenters().Contains(oldAxis))
+            {
+                series.chart.OnPresenterRemoved(oldAxis);
+            }
+
+            series.AttachOwnAxis(e.NewValue as Axis);
+            series.Invalidate();
+        }
+
+        /// <summary>
+        /// An axis of the series' own that is not on the chart yet is put on it.
+        /// </summary>
+        private void AttachOwnAxis(Axis axis)
+        {
+            if (axis != null && axis.chart == null)
+            {
+                this.chart.OnPresenterAdded(axis);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Base of the financial indicators of a cartesian chart: series computed from the items of their source,
+    /// drawn above the chart's series.
+    /// </summary>
+    public abstract class IndicatorBase : CartesianSeries
+    {
+        /// <summary>
+        /// An indicator is not one of the chart's series: its model follows theirs in the chart area.
+        /// </summary>
+        protected override void OnAttached()
+        {
+            this.chart.chartArea.Series.Add(this.Model);
+            this.chart.InvalidateLegendItems();
+            this.Invalidate();
+        }
+    }
+
+    /// <summary>
+    /// The model of an annotation: the place of the annotation in the chart's model.
+    /// </summary>
+    internal abstract class ChartAnnotationModel : ChartElement
+    {
+    }
+
+    /// <summary>
+    /// Base of the chart's annotations (marked zones, lines, labels over the plot area).
+    /// </summary>
+    public abstract class ChartAnnotation : ChartElementPresenter
+    {
+        internal abstract ChartAnnotationModel Model { get; }
+
+        internal override ChartElement Element
+        {
+            get
+            {
+                return this.Model;
+            }
+        }
+    }
+
+    /// <summary>
+    /// An annotation of a cartesian chart, placed by the chart's axes.
+    /// </summary>
+    public abstract class CartesianChartAnnotation : ChartAnnotation
+    {
+        /// <summary>
+        /// The chart changed one of its axes: the annotation is placed again.
+        /// </summary>
+        internal virtual void OnChartAxisChanged()
+        {
+            this.Invalidate();
+        }
+    }
+
+    /// <summary>
+    /// The model of a cartesian chart's grid.
+    /// </summary>
+    internal class CartesianChartGridModel : ChartElement
+    {
+    }
+
+    /// <summary>
+    /// The grid of a cartesian chart's plot area.
+    /// </summary>
+    public class CartesianChartGrid : ChartElementPresenter
+    {
+        private readonly CartesianChartGridModel model = new CartesianChartGridModel();
+
+        internal override ChartElement Element
+        {
+            get
+            {
+                return this.model;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The values of a place in a cartesian chart: the value on the first (horizontal) axis and on the second
+    /// (vertical) axis.
+    /// </summary>
+    public class DataTuple
+    {
+        public DataTuple(object firstValue, object secondValue)
+        {
+            this.FirstValue = firstValue;
+            this.SecondValue = secondValue;
+        }
+
+        public object FirstValue { get; set; }
+
+        public object SecondValue { get; set; }
+    }
+
+    /// <summary>
+    /// A data point near a place of the chart: the point and its distance from the place.
+    /// </summary>
+    public class DataPointInfo
+    {
+        internal DataPointInfo(DataPoint dataPoint, double distanceToTouchLocation)
+        {
+            this.DataPoint = dataPoint;
+            this.DistanceToTouchLocation = distanceToTouchLocation;
+        }
+
+        public DataPoint DataPoint { get; private set; }
+
+        public double DistanceToTouchLocation { get; private set; }
+    }
+
+    /// <summary>
+    /// The selected data points of a chart, read-only.
+    /// </summary>
+    public class ReadOnlyDataPointCollection : ReadOnlyCollection<DataPoint>
+    {
+        public ReadOnlyDataPointCollection()
+            : base(new List<DataPoint>())
+        {
+        }
+
+        internal ReadOnlyDataPointCollection(IList<DataPoint> points)
+            : base(points)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Keeps a chart's SelectedPoints in step with the selected points of its series.
+    /// </summary>
+    public class ChartSelectionBehavior : ChartBehavior
+    {
+        /// <summary>
+        /// A point's selection changed (or a series left the chart): the chart's selected points are gathered
+        /// again from its series, in series order.
+        /// </summary>
+        internal void EnsureSelection(ChartSeries series, DataPoint point)
+        {
+            if (this.chart == null)
+            {
+                return;
+            }
+
+            List<DataPoint> selectedPoints = new List<DataPoint>();
+            foreach (ChartSeries chartSeries in this.chart.SeriesInternal)
+            {
+                foreach (DataPoint dataPoint in chartSeries.Model.DataPointsInternal)
+                {
+                    if (dataPoint.isSelected)
+                    {
+                        selectedPoints.Add(dataPoint);
+                    }
+                }
+            }
+
+            this.chart.suppressUpdateSelectedPoints = true;
+            try
+            {
+                this.chart.SelectedPoints = new ReadOnlyDataPointCollection(selectedPoints);
+            }
+            finally
+            {
+                this.chart.suppressUpdateSelectedPoints = false;
+            }
+        }
+    }
+}

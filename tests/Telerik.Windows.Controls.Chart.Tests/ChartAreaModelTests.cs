@@ -1,0 +1,97 @@
+using Telerik.Charting;
+using Xunit;
+
+namespace Telerik.Windows.Controls.Chart.Tests
+{
+    public class ChartAreaModelTests
+    {
+        private class View : IChartView
+        {
+            private readonly StackedAreaSeriesContext stackedContext = new StackedAreaSeriesContext();
+
+            public double ZoomWidth { get { return 1; } }
+
+            public double ZoomHeight { get { return 1; } }
+
+            public double PanOffsetX { get { return 0; } }
+
+            public double PanOffsetY { get { return 0; } }
+
+            public ValueRange<decimal> HorizontalZoomRange { get { return new ValueRange<decimal>(0, 1); } }
+
+            public ValueRange<decimal> VerticalZoomRange { get { return new ValueRange<decimal>(0, 1); } }
+
+            public double ViewportWidth { get { return 200; } }
+
+            public double ViewportHeight { get { return 100; } }
+
+            public StackedAreaSeriesContext GetStackedAreaSeriesContext()
+            {
+                return this.stackedContext;
+            }
+        }
+
+        private static FunnelSeriesModel Series(params double[] values)
+        {
+            var series = new FunnelSeriesModel();
+            foreach (double value in values)
+            {
+                series.DataPoints.Add(new FunnelDataPoint { Value = value });
+            }
+
+            return series;
+        }
+
+        [Fact]
+        public void TheAreaLaysItsVisibleSeriesOverTheViewportAndCountsTheirPoints()
+        {
+            var area = new ChartAreaModel();
+            FunnelSeriesModel first = Series(1, 2);
+            FunnelSeriesModel hidden = Series(3);
+            hidden.IsVisible = false;
+            area.Series.Add(first);
+            area.Series.Add(hidden);
+
+            area.Arrange();
+            Assert.False(area.IsTreeLoaded);
+            Assert.Equal(0, area.plotArea.dataPointCount);
+
+            area.LoadElementTree(new View());
+            area.Arrange();
+
+            Assert.Equal(new RadRect(0, 0, 200, 100), area.plotArea.layoutSlot);
+            Assert.Equal(new RadRect(0, 0, 200, 100), first.layoutSlot);
+            Assert.Equal(RadRect.Empty, hidden.layoutSlot);
+            Assert.Equal(2, area.plotArea.dataPointCount);
+            Assert.Equal(new[] { 0, 1 }, new[] { first.Index, hidden.Index });
+            Assert.Equal(1, first.DataPoints[1].CollectionIndex);
+
+            hidden.IsVisible = true;
+            area.Invalidate(ChartAreaInvalidateFlags.InvalidateSeries);
+            Assert.Equal(3, area.plotArea.dataPointCount);
+
+            area.Series.Remove(first);
+            Assert.Equal(-1, first.Index);
+        }
+
+        [Theory]
+        [InlineData(-0.5, false)]
+        [InlineData(0d, true)]
+        [InlineData(null, true)]
+        public void APointBelowZeroLiesOnTheNegativeSideOfItsSeriesOrigin(double? value, bool positive)
+        {
+            Assert.Equal(positive, new CategoricalDataPoint { Value = value }.IsPositiveAgainstSeriesOrigin());
+        }
+
+        [Fact]
+        public void AModelValueIsReadAsItsTypeOrElseTheDefault()
+        {
+            var series = Series();
+            Assert.Equal(AxisPlotDirection.Vertical, series.GetTypedValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical));
+
+            series.SetValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Horizontal);
+            Assert.Equal(AxisPlotDirection.Horizontal, series.GetTypedValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical));
+            Assert.Equal(5, series.GetTypedValue(AxisModel.PlotDirectionPropertyKey, 5));
+        }
+    }
+}
