@@ -25,17 +25,17 @@ namespace ArtOfTest.WebAii.Core
             switch (browser)
             {
                 case BrowserType.InternetExplorer:
-                    return InternetExplorerConfiguration.ConfigureBrowser(silent: true, error: out error);
+                    return InternetExplorerConfiguration.ConfigureBrowser(forceShutdown: true, error: out error);
 
                 case BrowserType.FireFox:
                     FirefoxConfiguration.ConfigureBrowser();
                     break;
 
                 case BrowserType.Chrome:
-                    return ChromeConfiguration.ConfigureBrowser(ChromeInstallation.FindChromePreferencesPath(), silent: true, error: out error);
+                    return ChromeConfiguration.ConfigureBrowser(ChromeInstallation.FindChromePreferencesPath(), killProcesses: true, error: out error);
 
                 case BrowserType.Safari:
-                    SafariConfiguration.ConfigureBrowser(silent: true);
+                    SafariConfiguration.ConfigureBrowser(forceShutdown: true);
                     break;
 
                 case BrowserType.MicrosoftEdge:
@@ -43,7 +43,7 @@ namespace ArtOfTest.WebAii.Core
                     break;
 
                 case BrowserType.EdgeChromium:
-                    return EdgeChromiumConfiguration.ConfigureBrowser(EdgeChromiumInstallation.FindPreferencesPath(), silent: true, error: out error);
+                    return EdgeChromiumConfiguration.ConfigureBrowser(EdgeChromiumInstallation.FindPreferencesPath(), killProcesses: true, error: out error);
 
                 // Headless browsers need no configuration, so they always succeed.
                 case BrowserType.ChromeHeadless:

@@ -326,6 +326,30 @@ namespace ArtOfTest.WebAii.Core
         /// </summary>
         internal ICommandProcessor CommandProcessor { get; set; } = ExecutionMediator.Instance;
 
+        /// <summary>
+        /// Sets the installed browser of this type up for automated tests (see
+        /// BrowserConfigurationUtils); false, with the reason in error, when that fails.
+        /// </summary>
+        public bool ConfigureBrowser(BrowserType browserType, out string error)
+        {
+            return BrowserConfigurationUtils.ConfigureBrowser(browserType, out error);
+        }
+
+        /// <summary>
+        /// As ConfigureBrowser(BrowserType, out string); with throwOnError a failure throws a
+        /// BrowserConfigurationException that carries the reason.
+        /// </summary>
+        public bool ConfigureBrowser(BrowserType browserType, bool throwOnError)
+        {
+            string error;
+            bool configured = ConfigureBrowser(browserType, out error);
+            if (!configured && throwOnError)
+            {
+                throw new BrowserConfigurationException(error);
+            }
+            return configured;
+        }
+
         public void LaunchNewBrowser()
         {
             LaunchNewBrowser(_settings.Web.DefaultBrowser, true);

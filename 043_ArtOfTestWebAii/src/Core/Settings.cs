@@ -1357,6 +1357,13 @@ namespace ArtOfTest.WebAii.Core
 
 
 
+		public Settings(WebSettings webSettings): this(webSettings, new WpfSettings())
+		{
+
+		}
+
+
+
 		public Settings(WebSettings webSettings, WpfSettings wpfSettings): this(webSettings, wpfSettings, new ResponsiveWebSettings(), new DesktopSettings())
 		{
 

@@ -1,7 +1,5 @@
 using ArtOfTest.Common;
-using ArtOfTest.Common.TestTools;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Win32.Dialogs;
 using System;
@@ -580,7 +578,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Firefox
                 return null;
             }
 
-            string preferencesSubdir = ArtOfTest.Common.Win32.NativeMethods.ReadPrivateProfileString(profilesPath, FIREFOX_PROFILE_SECTION, FIREFOX_PROFILE_KEY);
+            string preferencesSubdir = ArtOfTest.Common.Win32.NativeMethods.PrivateProfile.ReadPrivateProfileString(profilesPath, FIREFOX_PROFILE_SECTION, FIREFOX_PROFILE_KEY);
             // Example: a Path of "Profiles/abc.default" gives
             // %APPDATA%\Mozilla\Firefox\Profiles/abc.default\prefs.js.
             string preferencesPath = string.Format(FIREFOX_PREFS_FILE_FORMAT, appData, preferencesSubdir);

@@ -6,8 +6,6 @@ using System.Web.Script.Serialization;
 
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Shared.WinAPI;
-using ArtOfTest.WebAii.Shared;
 
 namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
 {
