@@ -1,3 +1,5 @@
+using System;
+using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.ProjectModel;
 
@@ -20,5 +22,22 @@ namespace ArtOfTest.WebAii.Design
         /// The project open in the host.
         /// </summary>
         public Project Project { get; set; }
+
+        /// <summary>
+        /// The host's side of the project model (its services and the project scopes of the providers).
+        /// </summary>
+        public IUIProject UIProject { get; set; }
+
+        /// <summary>
+        /// Raised with the path of a project file that has unsaved changes (the project's own path for its settings).
+        /// </summary>
+        public event EventHandler<GenericEventArgs<string>> ProjectDirtied;
+
+        public void OnProjectDirtied(string path)
+        {
+            var handler = ProjectDirtied;
+            if (handler != null)
+                handler(this, new GenericEventArgs<string>(path));
+        }
     }
 }

@@ -1,8 +1,14 @@
 using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 
+using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {
@@ -32,7 +38,58 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             Id = Guid.NewGuid();
         }
 
+        /// <summary>
+        /// A project the host opens: its folder, the Visual Studio project that holds it (if any) and the language of
+        /// its code files by name.
+        /// </summary>
+        public Project(IUIProject projectHost, string projectFullPath, string vsProjectPath, string vsProjectLanguage)
+            : this(projectFullPath)
+        {
+            ProjectHost = projectHost;
+            VsProjectPath = vsProjectPath;
+            VsProjectLanguage = vsProjectLanguage;
+        }
+
         public Guid Id { get; set; }
+
+        /// <summary>
+        /// The host that opened the project; null outside a host (the command-line runner).
+        /// </summary>
+        public IUIProject ProjectHost { get; private set; }
+
+        /// <summary>
+        /// The project settings (Settings.aiis).
+        /// </summary>
+        public UserSettings UserSettings { get; set; }
+
+        /// <summary>
+        /// The providers of the open project; null while no host has loaded it through them.
+        /// </summary>
+        public ProjectDataManager DataManager { get; set; }
+
+        /// <summary>
+        /// Set while the element repository is being loaded: the elements code is not regenerated meanwhile.
+        /// </summary>
+        public bool DisableProjectCodeGen { get; set; }
+
+        /// <summary>
+        /// The project settings have changes not yet saved.
+        /// </summary>
+        public bool IsDirty { get; set; }
+
+        /// <summary>
+        /// The project was upgraded from an older version while loading.
+        /// </summary>
+        public bool Upgraded { get; set; }
+
+        /// <summary>
+        /// The project's own path, which changes to the project itself are reported under: the Visual Studio project
+        /// file when the project lives in one, else the project folder.
+        /// </summary>
+        public string ProjectFileFullPath
+        {
+            get { return string.IsNullOrEmpty(VsProjectPath) ? ProjectFullPath : VsProjectPath; }
+        }
 
         /// <summary>
         /// The folder of the project.
@@ -97,6 +154,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public ElementsTree Elements
         {
             get { return _elements ?? (_elements = new ElementsTree(this)); }
+            set { _elements = value; }
         }
 
         public string GetProjectFolder()
@@ -111,9 +169,100 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 
         public void RegenerateElementsCode()
         {
+            if (DisableProjectCodeGen)
+                return;
             var handler = ElementsCodeChanged;
             if (handler != null)
                 handler(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Reads the project settings from the settings file (Settings.aiis) in the project folder.
+        /// </summary>
+        public void LoadSettings()
+        {
+            UserSettings = new FileHandler<UserSettings>().LoadFromDisk(Path.Combine(ProjectFullPath, UserSettings.SETTINGS_FILENAME), true);
+        }
+
+        /// <summary>
+        /// The project's code files (code-behind of tests and other code files, of the project's language), outside the
+        /// hidden and excluded folders; with skipInDevelopment, those of tests and files marked in development are left
+        /// out.
+        /// </summary>
+        public List<string> GetCodeFiles(bool skipInDevelopment)
+        {
+            string extension = ProjectLanguage == CodeGenerationLanguage.VisualBasic ? ".vb" : ".cs";
+            var files = new List<string>();
+            foreach (string file in Directory.GetFiles(ProjectFullPath, "*" + extension, SearchOption.AllDirectories))
+            {
+                string relative = file.Substring(ProjectFullPath.Length).TrimStart('\\', '/');
+                string[] segments = relative.Split('\\', '/');
+                if (segments.Length > 1 && LightTestsProvider.HIDDEN_FOLDERS_LOWER.Contains(segments[0].ToLower()))
+                    continue;
+                if (UserSettings.ExcludedFiles.Any(excluded => relative.StartsWith(excluded, StringComparison.OrdinalIgnoreCase)))
+                    continue;
+                // A test's code-behind (Name.tstest.cs) is in development with its test.
+                string owner = relative.Substring(0, relative.Length - extension.Length);
+                if (skipInDevelopment && UserSettings.InDevelopmentFiles.Any(dev => string.Equals(dev, relative, StringComparison.OrdinalIgnoreCase)
+                                                                                   || string.Equals(dev, owner, StringComparison.OrdinalIgnoreCase)))
+                    continue;
+                files.Add(file);
+            }
+            return files;
+        }
+
+        /// <summary>
+        /// Compiles the project's code files (coded steps and other code) through CodeDom into AssemblyName.dll in the
+        /// output folder (bin when none is set), against the framework, the design assembly and the project's references.
+        /// </summary>
+        public CompilerResults Compile(bool skipInDevelopment = false)
+        {
+            string outputFolder = Path.Combine(ProjectFullPath, UserSettings.OutputFolder ?? "bin");
+            Directory.CreateDirectory(outputFolder);
+
+            var parameters = new CompilerParameters
+            {
+                OutputAssembly = Path.Combine(outputFolder, UserSettings.AssemblyName + ".dll"),
+                GenerateExecutable = false,
+                GenerateInMemory = false,
+                IncludeDebugInformation = true
+            };
+            parameters.ReferencedAssemblies.AddRange(new[] { "System.dll", "System.Core.dll", "System.Data.dll", "System.Xml.dll",
+                typeof(ArtOfTest.WebAii.Core.Manager).Assembly.Location, typeof(Project).Assembly.Location });
+            foreach (string reference in UserSettings.ProjectReferences)
+            {
+                parameters.ReferencedAssemblies.Add(ResolveReference(reference, outputFolder));
+            }
+
+            using (CodeDomProvider provider = CodeDomProvider.CreateProvider(ProjectLanguage == CodeGenerationLanguage.VisualBasic ? "VisualBasic" : "CSharp"))
+            {
+                return provider.CompileAssemblyFromFile(parameters, GetCodeFiles(skipInDevelopment).ToArray());
+            }
+        }
+
+        /// <summary>
+        /// A reference is a file (relative to the project folder, or found in the output folder) or an assembly name
+        /// that the running program can load.
+        /// </summary>
+        private string ResolveReference(string reference, string outputFolder)
+        {
+            if (reference.EndsWith(".dll", StringComparison.OrdinalIgnoreCase))
+            {
+                string inProject = Path.Combine(ProjectFullPath, reference);
+                if (File.Exists(inProject))
+                    return inProject;
+                string inOutput = Path.Combine(outputFolder, Path.GetFileName(reference));
+                return File.Exists(inOutput) ? inOutput : reference;
+            }
+
+            try
+            {
+                return Assembly.Load(reference).Location;
+            }
+            catch (IOException)
+            {
+                return new AssemblyName(reference).Name + ".dll";
+            }
         }
     }
 }

@@ -12,6 +12,8 @@ using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using Telerik.TestingFramework.Extensions;
 using Telerik.TestStudio.BaseUI.Actions;
+using DispatcherFactory = Telerik.TestStudio.BaseUI.Actions.DispatcherFactory;
+using Autofac;
 using Telerik.TestStudio.BaseUI.Common;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel.Providers

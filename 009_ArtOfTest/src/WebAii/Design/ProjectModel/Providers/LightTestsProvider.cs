@@ -469,7 +469,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
             if (Project.ProjectLanguage == CodeGenerationLanguage.CSharp)
                 return string.Concat(lightTest.Path, ".cs");
 
-            if (Project.ProjectLanguage == CodeGenerationLanguage.VB)
+            if (Project.ProjectLanguage == CodeGenerationLanguage.VisualBasic)
                 return string.Concat(lightTest.Path, ".vb");
 
             return string.Empty;

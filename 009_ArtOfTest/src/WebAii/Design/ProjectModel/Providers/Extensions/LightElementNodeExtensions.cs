@@ -6,6 +6,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design;
 
 using Autofac;
 namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions

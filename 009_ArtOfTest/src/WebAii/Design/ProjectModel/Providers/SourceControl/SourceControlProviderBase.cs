@@ -104,7 +104,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.SourceControl
                     // Only the first conflict's description reaches the output panel. For a manual
                     // cancel this may be empty.
                     var firstFailure = conflicts.FirstOrDefault().ReasonDescription;
-                    OutputPanelCommands.SetInfoOutput.Execute(new Tuple<string, OutputCategory>(firstFailure,
+                    OutputPanelCommands.SetInfoOutput.Execute(new System.Tuple<string, OutputCategory>(firstFailure,
                         OutputCategory.SourceControl), null);
                 }
                 else
@@ -257,7 +257,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.SourceControl
             {
                 if (SourceControl == null || !IsConnected) return;
                 var pushOuput = SourceControl.Push();
-                OutputPanelCommands.SetInfoOutput.Execute(new Tuple<string, OutputCategory>(pushOuput, OutputCategory.SourceControl), null);
+                OutputPanelCommands.SetInfoOutput.Execute(new System.Tuple<string, OutputCategory>(pushOuput, OutputCategory.SourceControl), null);
             }
             catch (Exception ex)
             {

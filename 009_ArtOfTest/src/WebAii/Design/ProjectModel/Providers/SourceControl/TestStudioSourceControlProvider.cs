@@ -1,5 +1,6 @@
 using ArtOfTest.Common;
 using ArtOfTest.Common.SourceControl;
+using ArtOfTest.Common.Design;
 using System;
 using Telerik.TestStudio.BaseUI.Common;
 
