@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.Utilities;
 using Telerik.Windows.Documents.Utils;
 
 namespace Telerik.Windows.Documents.FormatProviders

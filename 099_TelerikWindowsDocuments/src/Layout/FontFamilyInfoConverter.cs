@@ -5,7 +5,7 @@ namespace Telerik.Windows.Documents.Layout
     using System.Globalization;
     using System.Windows.Media;
 
-    using Telerik.Windows.Documents.Utilities;
+    using Telerik.Windows.Documents.Utils;
 
     /// <summary>
     /// Represents a System.ComponentModel.TypeConverter object that does conversions of values of FontFamilyInfo type.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.Utilities;
+using Telerik.Windows.Documents.Utils;
 
 namespace Telerik.Windows.Documents.Layout
 {

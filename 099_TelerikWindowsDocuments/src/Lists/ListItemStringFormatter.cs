@@ -5,7 +5,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Windows;
 using Telerik.Windows.Documents.Utils;
-using Telerik.Windows.Documents.Utilities;
 
 namespace Telerik.Windows.Documents.Lists
 {

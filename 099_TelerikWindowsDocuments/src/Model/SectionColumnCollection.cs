@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Telerik.Windows.Documents.Utilities;
+using Telerik.Windows.Documents.Utils;
 
 namespace Telerik.Windows.Documents.Model
 {

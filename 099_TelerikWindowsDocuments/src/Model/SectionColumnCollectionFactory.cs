@@ -1,4 +1,4 @@
-using Telerik.Windows.Documents.Utilities;
+using Telerik.Windows.Documents.Utils;
 
 namespace Telerik.Windows.Documents.Model
 {

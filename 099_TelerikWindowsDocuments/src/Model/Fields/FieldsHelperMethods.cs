@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using Telerik.Windows.Documents.DocumentStructure;
-using Telerik.Windows.Documents.Utilities;
 using Telerik.Windows.Documents.Utils;
 
 namespace Telerik.Windows.Documents.Model.Fields

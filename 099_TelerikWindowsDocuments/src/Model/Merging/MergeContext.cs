@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Telerik.Windows.Documents.Utilities;
+using Telerik.Windows.Documents.Utils;
 
 namespace Telerik.Windows.Documents.Model.Merging
 {
