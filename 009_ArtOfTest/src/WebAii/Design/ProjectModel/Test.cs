@@ -104,6 +104,46 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// <summary>
         /// True when the test changed since it was loaded or saved.
         /// </summary>
+        /// <summary>
+        /// The test has a code file (Name.tstest.cs or .vb) with its coded steps.
+        /// </summary>
+        [DataMember]
+        [Browsable(false)]
+        public bool HasCodeBehind { get; set; }
+
+        /// <summary>
+        /// The fully qualified name of the class in the code-behind file.
+        /// </summary>
+        [DataMember]
+        [Browsable(false)]
+        public string TestClass { get; set; }
+
+        /// <summary>
+        /// The file name of the assembly the project's code compiles to (AssemblyName.dll); empty without code behind.
+        /// </summary>
+        [DataMember]
+        [Browsable(false)]
+        public string TestAssembly { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The folder of TestAssembly (the project's output folder).
+        /// </summary>
+        [DataMember]
+        [Browsable(false)]
+        public string TestAssemblyPath { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The test's resource file (Name.resx), relative to the project folder.
+        /// </summary>
+        [Browsable(false)]
+        public string ResourceFilePath { get; set; }
+
+        /// <summary>
+        /// The test's element image store (Name.imgstore), relative to the project folder.
+        /// </summary>
+        [Browsable(false)]
+        public string ElementImageStoreFilePath { get; set; }
+
         [Browsable(false)]
         public bool IsDirty
         {
@@ -130,6 +170,23 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// <summary>
         /// A recorded test keeps its element images and data in its own file; nothing is held apart.
         /// </summary>
+        /// <summary>
+        /// The element branches (page, frame, region, element) of the elements the test's steps use and of its
+        /// independent elements, one per element.
+        /// </summary>
+        public ElementNode[] GetElementNodes()
+        {
+            var descriptors = new List<ElementDescriptor>();
+            foreach (AutomationStepBase step in _steps.DepthFirstRecursion())
+            {
+                if (step.AutoStep != null)
+                    descriptors.AddRange(step.AutoStep.ElementDescriptors.Values);
+            }
+            descriptors.AddRange(_independentDescriptors);
+
+            return descriptors.Distinct().Select(d => d.GetBranch()).Where(node => node != null).ToArray();
+        }
+
         public override void SaveResources(bool clearResources)
         {
         }
