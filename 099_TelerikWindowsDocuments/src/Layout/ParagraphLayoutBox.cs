@@ -1777,6 +1777,13 @@ namespace Telerik.Windows.Documents.Layout
             bool isLastWordInSegment)
         {
             SizeF elementSize = this.GetInlineSizeForArrange(element, additionalSpace, characterSpacing, isLastWordInSegment);
+            SpanLayoutBox spanBox = element as SpanLayoutBox;
+            if (spanBox != null)
+            {
+                spanBox.CharacterSpacing = characterSpacing;
+                spanBox.IsLastInSegment = isLastWordInSegment;
+            }
+
             float x = offsetX;
             if (this.IsRtl)
             {

@@ -129,6 +129,16 @@ namespace Telerik.Windows.Documents.Layout
         public bool IsDecimal { get; set; }
 
         /// <summary>
+        /// Gets the spacing the paragraph put after each character of this box when it last arranged the line.
+        /// </summary>
+        internal float CharacterSpacing { get; set; }
+
+        /// <summary>
+        /// Gets whether this box ended its line segment when last arranged (its last character has no spacing after it).
+        /// </summary>
+        internal bool IsLastInSegment { get; set; }
+
+        /// <summary>
         /// Gets a value indicating whether this is a paragraph symbol layout box.
         /// </summary>
         public bool IsParagraphSymbol
