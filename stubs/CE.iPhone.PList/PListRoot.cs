@@ -27,13 +27,18 @@ namespace CE.iPhone.PList
         public void Save(string fileName, PListFormat format)
         {
             NSObject native = PListConvert.ToNative(Root);
-            if (format == PListFormat.Binary)
+            // File.Create empties the file first: the writers' own file overloads leave the tail of
+            // a longer old file behind.
+            using (FileStream stream = File.Create(fileName))
             {
-                PropertyListParser.SaveAsBinary(native, new FileInfo(fileName));
-            }
-            else
-            {
-                PropertyListParser.SaveAsXml(native, new FileInfo(fileName));
+                if (format == PListFormat.Binary)
+                {
+                    PropertyListParser.SaveAsBinary(native, stream);
+                }
+                else
+                {
+                    PropertyListParser.SaveAsXml(native, stream);
+                }
             }
         }
     }
