@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom.Compiler;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
@@ -62,6 +63,20 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal(test.UniqueId, loaded.UniqueId);
             Assert.Equal(new[] { "open", "type" }, loaded.Steps.Cast<AutomationStep>().Select(s => ((NoteActionDescriptor)s.AutoStep).Note));
             Assert.All(loaded.Steps.Cast<AutomationStep>(), s => Assert.Same(loaded, s.OwnerTest));
+        }
+
+        [Theory]
+        [InlineData("namespace Coded { public class Login { public bool Step() { return ArtOfTest.WebAii.Core.Manager.Current == null; } } }", false)]
+        [InlineData("namespace Coded { public class Login { public bool Step() { return undefinedName; } } }", true)]
+        public void CodedStepsCompileThroughCodeDom(string code, bool hasErrors)
+        {
+            File.WriteAllText(Path.Combine(_folder, "Login.tstest.cs"), code);
+            Project project = new Project(_folder) { VsProjectLanguage = "CSharp", UserSettings = new UserSettings { AssemblyName = "Coded" } };
+
+            CompilerResults results = project.Compile();
+
+            Assert.Equal(hasErrors, results.Errors.HasErrors);
+            Assert.Equal(!hasErrors, File.Exists(Path.Combine(_folder, "bin", "Coded.dll")));
         }
 
         [Fact]

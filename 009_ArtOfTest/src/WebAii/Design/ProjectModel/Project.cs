@@ -227,11 +227,13 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 GenerateInMemory = false,
                 IncludeDebugInformation = true
             };
-            parameters.ReferencedAssemblies.AddRange(new[] { "System.dll", "System.Core.dll", "System.Data.dll", "System.Xml.dll",
-                typeof(ArtOfTest.WebAii.Core.Manager).Assembly.Location, typeof(Project).Assembly.Location });
-            foreach (string reference in UserSettings.ProjectReferences)
+            var references = new List<string> { "System.dll", "System.Core.dll", "System.Data.dll", "System.Xml.dll",
+                typeof(ArtOfTest.WebAii.Core.Manager).Assembly.Location, typeof(Project).Assembly.Location };
+            references.AddRange(UserSettings.ProjectReferences.Select(reference => ResolveReference(reference, outputFolder)));
+            // Each assembly once: the settings list the framework assemblies again by name.
+            foreach (string reference in references.GroupBy(r => Path.GetFileName(r), StringComparer.OrdinalIgnoreCase).Select(g => g.First()))
             {
-                parameters.ReferencedAssemblies.Add(ResolveReference(reference, outputFolder));
+                parameters.ReferencedAssemblies.Add(reference);
             }
 
             using (CodeDomProvider provider = CodeDomProvider.CreateProvider(ProjectLanguage == CodeGenerationLanguage.VisualBasic ? "VisualBasic" : "CSharp"))
@@ -241,8 +243,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
-        /// A reference is a file (relative to the project folder, or found in the output folder) or an assembly name
-        /// that the running program can load.
+        /// A reference is a file (relative to the project folder, or found in the output folder) or an assembly name:
+        /// one of the framework's (global assembly cache) by its file name, which the compiler finds, another by the
+        /// file the running program loads it from.
         /// </summary>
         private string ResolveReference(string reference, string outputFolder)
         {
@@ -255,13 +258,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 return File.Exists(inOutput) ? inOutput : reference;
             }
 
+            string fileName = new AssemblyName(reference).Name + ".dll";
             try
             {
-                return Assembly.Load(reference).Location;
+                Assembly assembly = Assembly.Load(reference);
+                return assembly.GlobalAssemblyCache ? fileName : assembly.Location;
             }
             catch (IOException)
             {
-                return new AssemblyName(reference).Name + ".dll";
+                return fileName;
             }
         }
     }
