@@ -692,7 +692,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                 {
                     var folder = (LightFolder)element;
                     var copyPath = NextAvailableFileName(Path.Combine(parentFolder.Path, Path.GetFileName(folder.Path.TrimEnd('\\', '/'))));
-                    var newFolder = _lightTestsProvider.CreateFolderItem(copyPath, SafeFileOperations.CreateFolder(ref copyPath));
+                    bool created = SafeFileOperations.CreateFolder(ref copyPath);
+                    var newFolder = _lightTestsProvider.CreateFolderItem(copyPath, created);
                     if (newFolder != null)
                     {
                         CopyElements(newFolder, folder.Children.ToArray());
