@@ -292,7 +292,7 @@ namespace Telerik.Windows.Documents.Model
                 // between the breaks.
                 this.documentEditor.Document.CaretPosition.MoveToPrevious();
 
-                ChangeParagraphStylePropertyCommandContext<ParagraphProperties> clearParagraphFormattingContext = new ChangeParagraphStylePropertyCommandContext<ParagraphProperties>(this.documentEditor.Document, null);
+                ChangeParagraphStylePropertyCommandContext<ParagraphProperties> clearParagraphFormattingContext = new ChangeParagraphStylePropertyCommandContext<ParagraphProperties>(this.documentEditor.Document, null, null);
                 DocumentCommands.ClearParagraphFormatting.Execute(clearParagraphFormattingContext);
 
                 using (DocumentPosition insertPosition = new DocumentPosition(this.documentEditor.Document.CaretPosition, trackDocumentChangeEvents: true))
