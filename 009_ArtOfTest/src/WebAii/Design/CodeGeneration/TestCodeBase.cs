@@ -4,9 +4,9 @@ using System.Text;
 
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.Common.TraceInfo;
+using ArtOfTest.Common;
 using System.Text.RegularExpressions;
-using Telerik.TestingFramework.Enums;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 
 namespace ArtOfTest.WebAii.Design.CodeGeneration
@@ -138,7 +138,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 			// The ConnectToPopup and RequiresSilverlight arguments below are appended without
 			// checking the existing tail, so a description that already holds one gets it twice.
 			var dialogStep = step.AutoStep as HtmlDialogHandlerDescriptor;
-			if (dialogStep != null && dialogStep.HandleState == HtmlDialogHandlerDescriptor.HandleType.Modal)
+			if (dialogStep != null && dialogStep.HandleState == HandleState.Popup)
 			{
 				newDescription.Append(", ");
 				newDescription.Append(EmitAttributeParam("ConnectToPopup", "true", language));

@@ -9,12 +9,16 @@ using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
 using System.ComponentModel;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
-namespace ArtOfTest.WebAii.Design.Extensibility.Descriptors
+namespace ArtOfTest.WebAii.Design.Extensibility
 {
     /// <summary>
     /// Base class for all action blocks that can be inserted in the test file by the developer
     /// or provided programmatically to the Orchestrator. 
+    /// The actions on a browser page (HTML): the execution engine hands every action its host,
+    /// here the active browser, which Execute(Browser) receives.
     /// </summary>
     /// <remarks>
     /// When inherting , you can set the Name of the action using the attribute ActionDescriptorAttribute
@@ -22,13 +26,14 @@ namespace ArtOfTest.WebAii.Design.Extensibility.Descriptors
     /// </remarks>
     [System.SerializableAttribute()]
     [System.Runtime.Serialization.DataContractAttribute()]
-    public abstract class ActionDescriptor : AutomationDescriptor
+    public abstract class HtmlActionDescriptor : ActionDescriptor, IInspectWebSettings
     {
         /// <summary>
         /// Backing field for ClosesBrowser. Starts false, which matches the DefaultValue(false)
         /// declared on the property.
         /// </summary>
         private bool _closesBrowser;
+        private int _ajaxTimeout;
 
         #region Abstract
 
@@ -45,7 +50,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility.Descriptors
         /// <summary>
         /// Default Constructor
         /// </summary>
-        public ActionDescriptor()
+        public HtmlActionDescriptor()
         {
 
         }
@@ -54,7 +59,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility.Descriptors
         /// </summary>
         /// <param name="name"></param>
         /// <param name="target"></param>
-        public ActionDescriptor(string name, Element target)
+        public HtmlActionDescriptor(string name, ITargetElement target)
             : base(name, target)
         {
         }
@@ -62,14 +67,29 @@ namespace ArtOfTest.WebAii.Design.Extensibility.Descriptors
         /// <summary>
         /// Creates a new ActionDescriptor
         /// </summary>
-        /// <param name="names"></param>
-        /// <param name="targets"></param>
-        public ActionDescriptor(string names, params Element[] targets)
-            : base(names, targets)
+        /// <param name="target"></param>
+        public HtmlActionDescriptor(ITargetElement target)
+            : base(target)
         {
          }
 
         #endregion
+
+        /// <summary>
+        /// The host of an HTML action is a browser.
+        /// </summary>
+        public override void Execute(IAutomationHost autoHost)
+        {
+            Execute((Browser)autoHost);
+        }
+
+        /// <summary>
+        /// Lets the action adjust itself to the project's settings when it is recorded (for example,
+        /// make its URL relative to the recorder's base URL). Nothing to adjust by default.
+        /// </summary>
+        public virtual void InspectWebSettings(UserSettings settings)
+        {
+        }
 
         #region  Properties
         /// <summary>
@@ -90,6 +110,30 @@ namespace ArtOfTest.WebAii.Design.Extensibility.Descriptors
             // unchanged. The string must match the property name so listeners can resolve the
             // property.
             set { _closesBrowser = value; OnPropertyChanged("ClosesBrowser"); }
+        }
+
+        /// <summary>
+        /// Milliseconds to wait for the page's pending AJAX calls before the action runs; 0 waits for none.
+        /// </summary>
+        [Category("Behavior")]
+        [DataMember(Name = "AjaxTimeout", IsRequired = false)]
+        [Description("Milliseconds to wait for the page's pending AJAX calls before the action runs (0: no wait).")]
+        public int AjaxTimeout
+        {
+            get { return _ajaxTimeout; }
+            set { _ajaxTimeout = value; OnPropertyChanged("AjaxTimeout"); }
+        }
+
+        /// <summary>
+        /// Whether the action also triggers the jQuery event of the change it makes; actions that
+        /// support it keep and show their own value.
+        /// </summary>
+        [Browsable(false)]
+        public virtual bool UsejQuery { get; set; }
+
+        public override TechnologyType TechnologyType
+        {
+            get { return TechnologyType.Html; }
         }
 
 

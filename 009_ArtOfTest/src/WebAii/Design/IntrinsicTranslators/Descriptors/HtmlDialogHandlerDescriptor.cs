@@ -20,7 +20,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 	/// </summary>
 	[Serializable]
 	[DataContract(Namespace="http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")]
-	internal class HtmlDialogHandlerDescriptor : HtmlActionDescriptor, IPreviousStepsInterceptTranslation, IInterceptTranslation
+	internal class HtmlDialogHandlerDescriptor : HtmlActionDescriptor, IPreviousStepsInterceptTranslation, ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
 	{
 		private bool _isPartial;
 		private string _url;

@@ -1,0 +1,51 @@
+using System;
+using System.Runtime.Serialization;
+
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Silverlight;
+
+namespace ArtOfTest.WebAii.Design.Extensibility
+{
+    /// <summary>
+    /// Base of the verifications of XAML elements: their data is extracted from the XAML
+    /// application (IApplication) that the execution engine passes as the host.
+    /// </summary>
+    [Serializable]
+    [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/2.0.0")]
+    public abstract class XamlVerificationDescriptor : VerificationDescriptor
+    {
+        public XamlVerificationDescriptor()
+        {
+        }
+
+        public XamlVerificationDescriptor(ITargetElement target)
+            : base(target)
+        {
+        }
+
+        public XamlVerificationDescriptor(string name, ITargetElement target)
+            : base(name, target)
+        {
+        }
+
+        /// <summary>
+        /// The host of a XAML verification is the application that holds its elements.
+        /// </summary>
+        public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
+        {
+            ExtractData((IApplication)targetHost, dataStore);
+        }
+
+        /// <summary>
+        /// Reads the values to verify from the application into the store.
+        /// </summary>
+        public abstract void ExtractData(IApplication hostApp, DescriptorValueStore dataStore);
+
+        public override TechnologyType TechnologyType
+        {
+            get { return TechnologyType.Xaml; }
+        }
+    }
+}
