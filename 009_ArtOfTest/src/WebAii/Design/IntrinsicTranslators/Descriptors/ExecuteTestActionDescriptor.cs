@@ -7,7 +7,6 @@ using System.Runtime.Serialization;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.CodeGeneration;
-using ArtOfTest.Common.Design.Execution;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
