@@ -120,6 +120,11 @@ namespace Telerik.Charting
         internal static readonly int PlotDirectionPropertyKey = PropertyKeys.Register(typeof(AxisModel), "PlotDirection", ChartAreaInvalidateFlags.All);
 
         internal ChartAreaModel chartArea;
+
+        /// <summary>
+        /// True for an axis of the chart itself (not of one of its series).
+        /// </summary>
+        internal bool isPrimary;
         internal readonly List<AxisTickModel> ticks = new List<AxisTickModel>();
         internal readonly List<AxisLabelModel> labels = new List<AxisLabelModel>();
         internal readonly AxisTitleModel title = new AxisTitleModel();
@@ -165,6 +170,23 @@ namespace Telerik.Charting
             {
                 return this.ticks.Count > 0 ? this.ticks[this.ticks.Count - 1] : null;
             }
+        }
+
+        /// <summary>
+        /// The value at a place along the axis (0 its start, 1 its end); null where the axis has none.
+        /// </summary>
+        internal abstract object GetValueAt(double normalizedPosition);
+
+        /// <summary>
+        /// The place of the value along the axis (0 its start, 1 its end); NaN for a value the axis does not hold.
+        /// </summary>
+        internal abstract double GetNormalizedPosition(object value);
+
+        /// <summary>
+        /// Tells the axis control the range its layout settled on; an axis without a range of values has none.
+        /// </summary>
+        internal virtual void UpdateActualRangeProperties()
+        {
         }
 
         internal double GetTickLength(AxisTickModel tick)
@@ -277,6 +299,29 @@ namespace Telerik.Charting
         }
 
         /// <summary>
+        /// The number at the place within the axis' range.
+        /// </summary>
+        internal override object GetValueAt(double normalizedPosition)
+        {
+            return this.actualRange.minimum + normalizedPosition * (this.actualRange.maximum - this.actualRange.minimum);
+        }
+
+        /// <summary>
+        /// The place of a number within the axis' range (outside 0..1 when the number lies outside it).
+        /// </summary>
+        internal override double GetNormalizedPosition(object value)
+        {
+            double number;
+            double length = this.actualRange.maximum - this.actualRange.minimum;
+            if (!NumericConverter.TryConvertToDouble(value, out number) || length == 0)
+            {
+                return double.NaN;
+            }
+
+            return (number - this.actualRange.minimum) / length;
+        }
+
+        /// <summary>
         /// Takes the range of the values plotted on the axis: rounds it out to whole steps and makes a tick and a
         /// label at each step.
         /// </summary>
@@ -349,6 +394,29 @@ namespace Telerik.Charting
             {
                 this.majorTickInterval = value;
             }
+        }
+
+        /// <summary>
+        /// The category whose slot holds the place; null outside the axis or when it has no categories.
+        /// </summary>
+        internal override object GetValueAt(double normalizedPosition)
+        {
+            int count = this.categories.Count;
+            if (count == 0 || normalizedPosition < 0 || normalizedPosition > 1)
+            {
+                return null;
+            }
+
+            return this.categories[System.Math.Min(count - 1, (int)(normalizedPosition * count))];
+        }
+
+        /// <summary>
+        /// The middle of the category's slot.
+        /// </summary>
+        internal override double GetNormalizedPosition(object value)
+        {
+            int index = this.categories.IndexOf(value);
+            return index < 0 ? double.NaN : (index + 0.5) / this.categories.Count;
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Windows;
 
 namespace Telerik.Charting
 {
@@ -18,6 +19,15 @@ namespace Telerik.Charting
     {
         None,
         Cluster
+    }
+
+    /// <summary>
+    /// The axis of a cartesian chart: the first (horizontal) or the second (vertical).
+    /// </summary>
+    public enum AxisType
+    {
+        First,
+        Second
     }
 
     /// <summary>
@@ -144,6 +154,7 @@ namespace Telerik.Charting
                 if (model.IsVisible)
                 {
                     model.Arrange(plotRect, true);
+                    model.ArrangeDataPoints(plotRect);
                 }
             }
 
@@ -169,6 +180,82 @@ namespace Telerik.Charting
         internal void OnPanOffsetChanged()
         {
             this.Invalidate(ChartAreaInvalidateFlags.InvalidateAxes);
+        }
+    }
+    /// <summary>
+    /// The values of a place in a cartesian chart: the value on the first (horizontal) axis and on the second
+    /// (vertical) axis.
+    /// </summary>
+    public class DataTuple
+    {
+        public DataTuple(object firstValue, object secondValue)
+        {
+            this.FirstValue = firstValue;
+            this.SecondValue = secondValue;
+        }
+
+        public object FirstValue { get; set; }
+
+        public object SecondValue { get; set; }
+    }
+
+    /// <summary>
+    /// A data point near a place of the chart: the point and its distance from the place.
+    /// </summary>
+    public class DataPointInfo
+    {
+        internal DataPointInfo(DataPoint dataPoint, double distanceToTouchLocation)
+        {
+            this.DataPoint = dataPoint;
+            this.DistanceToTouchLocation = distanceToTouchLocation;
+        }
+
+        public DataPoint DataPoint { get; private set; }
+
+        public double DistanceToTouchLocation { get; private set; }
+    }
+
+    /// <summary>
+    /// The area of a cartesian chart: converts between places of its plot area and the values of its axes.
+    /// </summary>
+    internal class CartesianChartAreaModel : ChartAreaModel
+    {
+        /// <summary>
+        /// The values of the axes at a place of the plot area: the first axis read across, the second upwards, over
+        /// the zoomed and panned extent of the plot area; a missing axis gives no value.
+        /// </summary>
+        internal DataTuple ConvertPointToData(RadPoint point, AxisModel firstAxis, AxisModel secondAxis)
+        {
+            RadRect plot = this.GetZoomedPlotRect(this.view);
+            object first = firstAxis == null || plot.Width == 0 ? null : firstAxis.GetValueAt((point.X - plot.X) / plot.Width);
+            object second = secondAxis == null || plot.Height == 0 ? null : secondAxis.GetValueAt((plot.Bottom - point.Y) / plot.Height);
+            return new DataTuple(first, second);
+        }
+
+        /// <summary>
+        /// The place of the plot area that the values of the axes stand for; NaN where an axis is missing or does not
+        /// hold the value.
+        /// </summary>
+        internal Point ConvertDataToPoint(IChartView view, DataTuple dataTuple, AxisModel firstAxis, AxisModel secondAxis)
+        {
+            RadRect plot = this.GetZoomedPlotRect(view);
+            double x = firstAxis == null ? double.NaN : plot.X + firstAxis.GetNormalizedPosition(dataTuple.FirstValue) * plot.Width;
+            double y = secondAxis == null ? double.NaN : plot.Bottom - secondAxis.GetNormalizedPosition(dataTuple.SecondValue) * plot.Height;
+            return new Point(x, y);
+        }
+
+        /// <summary>
+        /// The plot area as wide and high as the zoom makes it, moved by the pan offset.
+        /// </summary>
+        private RadRect GetZoomedPlotRect(IChartView view)
+        {
+            RadRect plot = this.plotArea.layoutSlot;
+            if (view == null)
+            {
+                return plot;
+            }
+
+            return new RadRect(plot.X + view.PanOffsetX, plot.Y + view.PanOffsetY, plot.Width * view.ZoomWidth, plot.Height * view.ZoomHeight);
         }
     }
 }

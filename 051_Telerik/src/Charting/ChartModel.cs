@@ -241,11 +241,18 @@ namespace Telerik.Charting
     /// <summary>
     /// The model of a series: its data points.
     /// </summary>
-    public abstract class ChartSeriesModel : ChartElement, ISeriesModel
+    public abstract partial class ChartSeriesModel : ChartElement, ISeriesModel
     {
         internal bool isDataBound;
 
         internal abstract IDataPointCollection DataPointsInternal { get; }
+
+        /// <summary>
+        /// Lays out the points of the series within the rectangle given to the series.
+        /// </summary>
+        internal virtual void ArrangeDataPoints(RadRect rect)
+        {
+        }
 
         IDataPointCollection ISeriesModel.DataPoints
         {

@@ -10,6 +10,7 @@ namespace Telerik.Charting
     public abstract class DataPoint : ChartNode, IDataPoint
     {
         internal static readonly int LabelPropertyKey = PropertyKeys.Register(typeof(DataPoint), "Label");
+        internal static readonly int IsSelectedPropertyKey = PropertyKeys.Register(typeof(DataPoint), "IsSelected");
 
         internal object label;
         internal bool isEmpty;
@@ -29,6 +30,45 @@ namespace Telerik.Charting
             set
             {
                 this.dataItem = value;
+            }
+        }
+
+        /// <summary>
+        /// True while the point is selected; the series control hears of each change.
+        /// </summary>
+        public bool IsSelected
+        {
+            get
+            {
+                return this.isSelected;
+            }
+            set
+            {
+                this.SetValue(IsSelectedPropertyKey, value);
+            }
+        }
+
+        /// <summary>
+        /// The area of the chart whose plot area holds the point's series.
+        /// </summary>
+        internal ChartAreaModel chartArea
+        {
+            get
+            {
+                ChartNode plotArea = this.parent == null ? null : this.parent.parent;
+                return plotArea == null ? null : plotArea.parent as ChartAreaModel;
+            }
+        }
+
+        /// <summary>
+        /// The control of the series the point belongs to.
+        /// </summary>
+        internal IChartElementPresenter Presenter
+        {
+            get
+            {
+                ChartElement series = this.parent as ChartElement;
+                return series == null ? null : series.presenter;
             }
         }
 
@@ -92,6 +132,15 @@ namespace Telerik.Charting
             if (e.Key == LabelPropertyKey)
             {
                 this.label = e.NewValue;
+            }
+            else if (e.Key == IsSelectedPropertyKey)
+            {
+                this.isSelected = (bool)e.NewValue;
+                ChartSeriesModel series = this.parent as ChartSeriesModel;
+                if (series != null && series.Presenter != null)
+                {
+                    series.Presenter.OnDataPointIsSelectedChanged(this);
+                }
             }
 
             base.OnPropertyChanged(e);

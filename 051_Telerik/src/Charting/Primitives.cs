@@ -200,6 +200,23 @@ namespace Telerik.Charting
         }
 
         /// <summary>
+        /// True when the segment from (x1, y1) to (x2, y2) touches the rectangle: an end inside it, or a crossing with
+        /// one of its sides.
+        /// </summary>
+        internal bool IntersectsLineOptimized(double x1, double y1, double x2, double y2)
+        {
+            if (this.Contains(x1, y1) || this.Contains(x2, y2))
+            {
+                return true;
+            }
+
+            return RadLine.LinesIntersect(x1, y1, x2, y2, this.X, this.Y, this.Right, this.Y) ||
+                   RadLine.LinesIntersect(x1, y1, x2, y2, this.Right, this.Y, this.Right, this.Bottom) ||
+                   RadLine.LinesIntersect(x1, y1, x2, y2, this.Right, this.Bottom, this.X, this.Bottom) ||
+                   RadLine.LinesIntersect(x1, y1, x2, y2, this.X, this.Bottom, this.X, this.Y);
+        }
+
+        /// <summary>
         /// The corners and the middles of the sides of the rectangle, clockwise from the top left corner.
         /// </summary>
         internal static List<Point> GenerateEightPositions(RadRect rect)
@@ -266,6 +283,128 @@ namespace Telerik.Charting
             this.Y1 = point1.Y;
             this.X2 = point2.X;
             this.Y2 = point2.Y;
+        }
+
+        /// <summary>
+        /// True when the segment from (x1, y1) to (x2, y2) meets the segment from (x3, y3) to (x4, y4).
+        /// </summary>
+        internal static bool LinesIntersect(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4)
+        {
+            double d1 = Cross(x3, y3, x4, y4, x1, y1);
+            double d2 = Cross(x3, y3, x4, y4, x2, y2);
+            double d3 = Cross(x1, y1, x2, y2, x3, y3);
+            double d4 = Cross(x1, y1, x2, y2, x4, y4);
+            if (((d1 > 0 && d2 < 0) || (d1 < 0 && d2 > 0)) && ((d3 > 0 && d4 < 0) || (d3 < 0 && d4 > 0)))
+            {
+                return true;
+            }
+
+            return (d1 == 0 && OnSegment(x3, y3, x4, y4, x1, y1)) || (d2 == 0 && OnSegment(x3, y3, x4, y4, x2, y2)) ||
+                   (d3 == 0 && OnSegment(x1, y1, x2, y2, x3, y3)) || (d4 == 0 && OnSegment(x1, y1, x2, y2, x4, y4));
+        }
+
+        /// <summary>
+        /// Where the line through the first two points meets the line through the other two; none for parallel lines.
+        /// </summary>
+        internal static Point? FindLinesIntersection(Point line1Start, Point line1End, Point line2Start, Point line2End)
+        {
+            double dx1 = line1End.X - line1Start.X;
+            double dy1 = line1End.Y - line1Start.Y;
+            double dx2 = line2End.X - line2Start.X;
+            double dy2 = line2End.Y - line2Start.Y;
+            double denominator = dx1 * dy2 - dy1 * dx2;
+            if (denominator == 0)
+            {
+                return null;
+            }
+
+            double t = ((line2Start.X - line1Start.X) * dy2 - (line2Start.Y - line1Start.Y) * dx2) / denominator;
+            return new Point(line1Start.X + t * dx1, line1Start.Y + t * dy1);
+        }
+
+        /// <summary>
+        /// Where the line through the two points, prolonged both ways, meets the sides of the rectangle.
+        /// </summary>
+        internal static List<Point> IntersectionPointsOnRectangle_ForLinesProlonged(Point point1, Point point2, RadRect rect)
+        {
+            List<Point> result = new List<Point>();
+            Point[] corners = { new Point(rect.X, rect.Y), new Point(rect.Right, rect.Y), new Point(rect.Right, rect.Bottom), new Point(rect.X, rect.Bottom) };
+            for (int i = 0; i < 4; i++)
+            {
+                Point sideStart = corners[i];
+                Point sideEnd = corners[(i + 1) % 4];
+                Point? crossing = FindLinesIntersection(point1, point2, sideStart, sideEnd);
+                if (crossing.HasValue &&
+                    crossing.Value.X >= Math.Min(sideStart.X, sideEnd.X) - Epsilon && crossing.Value.X <= Math.Max(sideStart.X, sideEnd.X) + Epsilon &&
+                    crossing.Value.Y >= Math.Min(sideStart.Y, sideEnd.Y) - Epsilon && crossing.Value.Y <= Math.Max(sideStart.Y, sideEnd.Y) + Epsilon &&
+                    !result.Contains(crossing.Value))
+                {
+                    result.Add(crossing.Value);
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Where the line through the two points meets the ellipse inscribed in the rectangle, the point with the
+        /// smaller X first; both NaN when the line misses the ellipse.
+        /// </summary>
+        internal static void IntersectionPointOnEllipse(Rect ellipseRect, Point point1, Point point2, out Point left, out Point right)
+        {
+            left = new Point(double.NaN, double.NaN);
+            right = new Point(double.NaN, double.NaN);
+
+            double a = ellipseRect.Width / 2;
+            double b = ellipseRect.Height / 2;
+            if (a <= 0 || b <= 0)
+            {
+                return;
+            }
+
+            double cx = ellipseRect.X + a;
+            double cy = ellipseRect.Y + b;
+            double x0 = (point1.X - cx) / a;
+            double y0 = (point1.Y - cy) / b;
+            double dx = (point2.X - point1.X) / a;
+            double dy = (point2.Y - point1.Y) / b;
+
+            double qa = dx * dx + dy * dy;
+            double qb = 2 * (x0 * dx + y0 * dy);
+            double qc = x0 * x0 + y0 * y0 - 1;
+            double discriminant = qb * qb - 4 * qa * qc;
+            if (qa == 0 || discriminant < 0)
+            {
+                return;
+            }
+
+            double root = Math.Sqrt(discriminant);
+            double t1 = (-qb - root) / (2 * qa);
+            double t2 = (-qb + root) / (2 * qa);
+            Point first = new Point(point1.X + t1 * (point2.X - point1.X), point1.Y + t1 * (point2.Y - point1.Y));
+            Point second = new Point(point1.X + t2 * (point2.X - point1.X), point1.Y + t2 * (point2.Y - point1.Y));
+            if (first.X <= second.X)
+            {
+                left = first;
+                right = second;
+            }
+            else
+            {
+                left = second;
+                right = first;
+            }
+        }
+
+        private const double Epsilon = 1e-9;
+
+        private static double Cross(double ax, double ay, double bx, double by, double px, double py)
+        {
+            return (bx - ax) * (py - ay) - (by - ay) * (px - ax);
+        }
+
+        private static bool OnSegment(double ax, double ay, double bx, double by, double px, double py)
+        {
+            return px >= Math.Min(ax, bx) && px <= Math.Max(ax, bx) && py >= Math.Min(ay, by) && py <= Math.Max(ay, by);
         }
     }
 

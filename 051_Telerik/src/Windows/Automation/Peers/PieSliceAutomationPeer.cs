@@ -4,7 +4,6 @@ using System.Windows.Automation.Provider;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Automation.Peers;
 using Telerik.Windows.Controls.ChartView;
 
 namespace Telerik.Windows.Automation.Peers

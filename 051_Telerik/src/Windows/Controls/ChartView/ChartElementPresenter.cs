@@ -13,6 +13,32 @@ namespace Telerik.Windows.Controls.ChartView
         internal RadChartBase chart;
 
         /// <summary>
+        /// The chart the presenter is on.
+        /// </summary>
+        public RadChartBase Chart
+        {
+            get
+            {
+                return this.chart;
+            }
+        }
+
+        /// <summary>
+        /// The z-index of the presenter on the chart's render surface.
+        /// </summary>
+        public int ZIndex
+        {
+            get
+            {
+                return Panel.GetZIndex(this);
+            }
+            set
+            {
+                Panel.SetZIndex(this, value);
+            }
+        }
+
+        /// <summary>
         /// The model element the presenter shows.
         /// </summary>
         internal abstract ChartElement Element { get; }

@@ -243,39 +243,6 @@ namespace Telerik.Windows.Controls.ChartView
     }
 
     /// <summary>
-    /// The values of a place in a cartesian chart: the value on the first (horizontal) axis and on the second
-    /// (vertical) axis.
-    /// </summary>
-    public class DataTuple
-    {
-        public DataTuple(object firstValue, object secondValue)
-        {
-            this.FirstValue = firstValue;
-            this.SecondValue = secondValue;
-        }
-
-        public object FirstValue { get; set; }
-
-        public object SecondValue { get; set; }
-    }
-
-    /// <summary>
-    /// A data point near a place of the chart: the point and its distance from the place.
-    /// </summary>
-    public class DataPointInfo
-    {
-        internal DataPointInfo(DataPoint dataPoint, double distanceToTouchLocation)
-        {
-            this.DataPoint = dataPoint;
-            this.DistanceToTouchLocation = distanceToTouchLocation;
-        }
-
-        public DataPoint DataPoint { get; private set; }
-
-        public double DistanceToTouchLocation { get; private set; }
-    }
-
-    /// <summary>
     /// The selected data points of a chart, read-only.
     /// </summary>
     public class ReadOnlyDataPointCollection : ReadOnlyCollection<DataPoint>

@@ -12,10 +12,8 @@ using System.Windows.Data;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using Telerik.Charting;
-using Telerik.Data;
 using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Chart;
 using Telerik.Windows.Controls.Legend;
 
 namespace Telerik.Windows.Controls.ChartView

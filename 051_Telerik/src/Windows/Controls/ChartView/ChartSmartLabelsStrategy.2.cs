@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using Telerik.Charting;
-using Telerik.Windows.Controls.Chart.Visualization.SmartLabels;
 namespace Telerik.Windows.Controls.ChartView
 {
 	public sealed partial class ChartSmartLabelsStrategy : ChartSmartLabelsStrategyBase

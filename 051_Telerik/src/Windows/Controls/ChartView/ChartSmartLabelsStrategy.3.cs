@@ -4,7 +4,6 @@ using System.Windows;
 
 using Telerik.Charting;
 
-using CR = Telerik.Windows.Controls.ChartView.ChartResources;
 
 namespace Telerik.Windows.Controls.ChartView
 {

@@ -6,6 +6,8 @@ using Telerik.Windows.Controls.Legend;
 
 namespace Telerik.Windows.Controls.ChartView
 {
+    using Charting = global::Telerik.Charting;
+
     /// <summary>
     /// One funnel slice: a closed, filled outline plus its legend entry.
     /// </summary>

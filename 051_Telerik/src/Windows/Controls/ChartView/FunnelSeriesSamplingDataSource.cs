@@ -5,6 +5,8 @@ using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls.ChartView
 {
+    using Charting = global::Telerik.Charting;
+
     /// <summary>
     /// Samples large funnel data sets into one point per group. The point's value is the aggregate
     /// of the group's bound values.

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using Telerik.Charting;
-using Telerik.Windows.Controls.Chart.Visualization.SmartLabels;
 
 namespace Telerik.Windows.Controls.ChartView
 {

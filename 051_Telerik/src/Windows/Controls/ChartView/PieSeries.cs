@@ -433,7 +433,7 @@ namespace Telerik.Windows.Controls.ChartView
             context.MarkerGeometry = (this.legendSettingsCache != null) ? this.legendSettingsCache.MarkerGeometry : null;
             context.SweepDirection = this.AngleRange.SweepDirection;
 
-            if (context.SweepDirection == SweepDirection.Counterclockwise)
+            if (context.SweepDirection == System.Windows.Media.SweepDirection.Counterclockwise)
             {
                 // Counterclockwise sweeps negate the start angle so angles keep one orientation
                 // when slices are laid out.

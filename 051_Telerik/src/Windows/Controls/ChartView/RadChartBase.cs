@@ -14,7 +14,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using Telerik.Charting;
 using Telerik.Windows.Automation.Peers;
-using Telerik.Windows.Controls.Chart;
 using Telerik.Windows.Controls.Legend;
 using Telerik.Windows.Data;
 

@@ -6,6 +6,8 @@ using Telerik.Windows.Controls.ChartView.AbstractShapes;
 
 namespace Telerik.Windows.Controls.ChartView
 {
+	using Charting = global::Telerik.Charting;
+
 	public class RangeBarSeries : RangeSeriesBase
 	{		
 		/// <summary>

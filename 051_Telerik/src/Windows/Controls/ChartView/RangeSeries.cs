@@ -5,6 +5,8 @@ using Telerik.Windows.Controls.ChartView.AbstractShapes;
 
 namespace Telerik.Windows.Controls.ChartView
 {       
+	using Charting = global::Telerik.Charting;
+
 	/// <summary>
 	/// Draws a filled band between each point's low and high values, outlined by a separate stroke
 	/// path. The band and the outline are two independent shapes, each with its own brush, style

@@ -9,6 +9,8 @@ using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls.ChartView
 {
+    using Charting = global::Telerik.Charting;
+
     /// <summary>
     /// Line or area path wrapper that converts the chart's RadPathGeometry into a WPF geometry of
     /// the configured kind.

@@ -12,6 +12,7 @@ namespace Telerik.Windows.Controls.Legend
         private Geometry markerGeometry;
         private Brush markerFill;
         private Brush markerStroke;
+        private object title;
         private object presenter;
         private bool isHovered;
 
@@ -33,6 +34,12 @@ namespace Telerik.Windows.Controls.Legend
         {
             get { return this.markerStroke; }
             set { this.Set(ref this.markerStroke, value, "MarkerStroke"); }
+        }
+
+        public object Title
+        {
+            get { return this.title; }
+            set { this.Set(ref this.title, value, "Title"); }
         }
 
         /// <summary>

@@ -93,11 +93,6 @@ namespace Telerik.Windows.Controls.ChartView.AbstractShapes
     /// <summary>
     /// A shape drawn by a WPF element.
     /// </summary>
-    internal interface IXamlShape
-    {
-        UIElement Shape { get; }
-    }
-
     internal interface ICandlestick : IOhlc
     {
         Brush UpFill { get; set; }
@@ -136,5 +131,18 @@ namespace Telerik.Charting
         {
             this.entries.Remove(key);
         }
+    }
+}
+
+namespace Telerik.Windows.Controls.ChartView
+{
+    using System.Windows;
+
+    /// <summary>
+    /// A shape drawn by a WPF element: the element.
+    /// </summary>
+    internal interface IXamlShape
+    {
+        UIElement Shape { get; }
     }
 }

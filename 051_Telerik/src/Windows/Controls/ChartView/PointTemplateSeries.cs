@@ -1,0 +1,245 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using Telerik.Charting;
+using Telerik.Windows.Controls.ChartView.AbstractShapes;
+
+namespace Telerik.Windows.Controls.ChartView
+{
+    /// <summary>
+    /// A series whose points get default visuals (markers, bars, sticks) drawn by a render target: the one its
+    /// render options make (XAML elements unless other options are set).
+    /// </summary>
+    public abstract class PointTemplateSeries : ChartSeries
+    {
+        public static readonly DependencyProperty RenderOptionsProperty =
+            DependencyProperty.Register("RenderOptions", typeof(ChartRenderOptions), typeof(PointTemplateSeries), new PropertyMetadata(null, OnRenderOptionsPropertyChanged));
+
+        /// <summary>
+        /// The options in use: RenderOptions when set, else the series' own.
+        /// </summary>
+        internal ChartRenderOptions renderOptions;
+
+        internal IRenderTarget sharedRenderTarget;
+
+        /// <summary>
+        /// The default visuals of the shown points, the first ones in the order of the points; the visuals not in use
+        /// are collapsed.
+        /// </summary>
+        internal readonly List<IShape> realizedDataPointDefaultVisuals = new List<IShape>();
+
+        /// <summary>
+        /// The content presenters that show points by a template.
+        /// </summary>
+        internal readonly List<ContentPresenter> realizedDataPointContentPresenters = new List<ContentPresenter>();
+
+        internal PointTemplateSeries()
+        {
+            this.renderOptions = new XamlRenderOptions();
+            this.renderOptions.AddListener(this);
+        }
+
+        /// <summary>
+        /// How the default visuals are drawn.
+        /// </summary>
+        public ChartRenderOptions RenderOptions
+        {
+            get { return (ChartRenderOptions)this.GetValue(RenderOptionsProperty); }
+            set { this.SetValue(RenderOptionsProperty, value); }
+        }
+
+        /// <summary>
+        /// True for a series whose points get a default visual each.
+        /// </summary>
+        internal virtual bool SupportsDefaultVisuals
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The size of a default visual of a point that has no size of its own (a point of a line or a scatter).
+        /// </summary>
+        internal virtual RadSize DefaultVisualSize
+        {
+            get
+            {
+                return RadSize.Empty;
+            }
+        }
+
+        internal virtual IShape CreateDefaultDataPointVisual()
+        {
+            return null;
+        }
+
+        internal virtual void ApplyPaletteToDefaultVisual(IShape visual, PaletteEntry entry)
+        {
+            visual.Fill = entry.Fill;
+            visual.Stroke = entry.Stroke;
+        }
+
+        internal virtual void ClearPaletteFromDefaultVisual(IShape visual)
+        {
+            visual.ClearValue(ShapePropertyKeys.FillPropertyKey);
+            visual.ClearValue(ShapePropertyKeys.StrokePropertyKey);
+        }
+
+        /// <summary>
+        /// Each shown point gets its default visual in its slot (a visual of the default size centred on a point
+        /// without a size).
+        /// </summary>
+        internal override void UpdateUICore(ChartLayoutContext context)
+        {
+            base.UpdateUICore(context);
+
+            if (!this.SupportsDefaultVisuals || this.sharedRenderTarget == null)
+            {
+                return;
+            }
+
+            int index = 0;
+            foreach (DataPoint point in this.Model.DataPointsInternal)
+            {
+                if (point.isEmpty || !point.IsInPlotRange)
+                {
+                    continue;
+                }
+
+                IShape visual;
+                if (index < this.realizedDataPointDefaultVisuals.Count)
+                {
+                    visual = this.realizedDataPointDefaultVisuals[index];
+                }
+                else
+                {
+                    visual = this.CreateDefaultDataPointVisual();
+                    this.realizedDataPointDefaultVisuals.Add(visual);
+                    this.sharedRenderTarget.AddChild(this, visual);
+                }
+
+                RadRect slot = point.layoutSlot;
+                RadSize size = this.DefaultVisualSize;
+                if (slot.Width == 0 && slot.Height == 0 && size != RadSize.Empty)
+                {
+                    slot = new RadRect(slot.X - size.Width / 2, slot.Y - size.Height / 2, size.Width, size.Height);
+                }
+
+                visual.DataPoint = point;
+                visual.LayoutSlot = slot;
+                visual.Visibility = Visibility.Visible;
+                visual.PrepareForArrange();
+                index++;
+            }
+
+            for (; index < this.realizedDataPointDefaultVisuals.Count; index++)
+            {
+                this.realizedDataPointDefaultVisuals[index].Visibility = Visibility.Collapsed;
+            }
+        }
+
+        /// <summary>
+        /// The default visuals take the palette entries of their points (the selection palette for selected points);
+        /// without an entry they keep their own brushes.
+        /// </summary>
+        internal override void ApplyPaletteCore()
+        {
+            base.ApplyPaletteCore();
+
+            foreach (IShape visual in this.realizedDataPointDefaultVisuals)
+            {
+                DataPoint point = visual.DataPoint;
+                if (point == null)
+                {
+                    continue;
+                }
+
+                ChartPalette palette = point.isSelected && this.chart.SelectionPalette != null ? this.chart.SelectionPalette : this.chart.Palette;
+                PaletteEntry? entry = palette == null ? null : palette.GetEntry(this, point.CollectionIndex);
+                if (entry.HasValue)
+                {
+                    this.ApplyPaletteToDefaultVisual(visual, entry.Value);
+                }
+                else
+                {
+                    this.ClearPaletteFromDefaultVisual(visual);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Other options are in use: the series moves to the render target they make.
+        /// </summary>
+        internal void OnRenderOptionsChanged(ChartRenderOptions oldValue, ChartRenderOptions newValue)
+        {
+            if (oldValue != null)
+            {
+                oldValue.RemoveListener(this);
+            }
+
+            if (newValue != null)
+            {
+                newValue.AddListener(this);
+            }
+
+            if (this.chart != null)
+            {
+                this.DetachRenderTarget();
+                this.AttachRenderTarget();
+            }
+
+            this.Invalidate();
+        }
+
+        /// <summary>
+        /// A property of the options in use changed: the render target follows it.
+        /// </summary>
+        internal void OnRenderOptionsPropertyChanged(string propertyName)
+        {
+            if (this.sharedRenderTarget != null)
+            {
+                this.sharedRenderTarget.RenderOptionsChanged(this, this.renderOptions);
+            }
+
+            this.Invalidate();
+        }
+
+        protected override void OnAttached()
+        {
+            base.OnAttached();
+            this.AttachRenderTarget();
+        }
+
+        protected override void OnDetached(RadChartBase oldChart)
+        {
+            this.DetachRenderTarget();
+            base.OnDetached(oldChart);
+        }
+
+        private static void OnRenderOptionsPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            PointTemplateSeries series = (PointTemplateSeries)d;
+            ChartRenderOptions oldValue = series.renderOptions;
+            series.renderOptions = (ChartRenderOptions)e.NewValue ?? new XamlRenderOptions();
+            series.OnRenderOptionsChanged(oldValue, series.renderOptions);
+        }
+
+        private void AttachRenderTarget()
+        {
+            this.sharedRenderTarget = this.renderOptions.CreateRenderTargetForSeries(this);
+            this.sharedRenderTarget.AttachToSeries(this);
+        }
+
+        private void DetachRenderTarget()
+        {
+            this.realizedDataPointDefaultVisuals.Clear();
+            if (this.sharedRenderTarget != null)
+            {
+                this.sharedRenderTarget.DetachFromSeries(this);
+                this.sharedRenderTarget = null;
+            }
+        }
+    }
+}
