@@ -1,14 +1,17 @@
 using System.Windows;
+using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Model.Notes;
 
 namespace Telerik.Windows.Documents.Model
 {
     /// <summary>
-    /// A view of a document in the container (web layout, print layout, a printed page): scrolling, the
+    /// A view of a document in the container (web layout, print layout, a printed page): its owner, scrolling, the
     /// caret, and the mapping between view points and document positions.
     /// </summary>
     public interface IDocumentEditorPresenter
     {
+        RadRichTextBox Owner { get; set; }
+
         bool IsFocused { get; }
 
         HorizontalAlignment HorizontalAlignment { get; set; }
