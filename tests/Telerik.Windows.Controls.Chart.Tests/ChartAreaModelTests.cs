@@ -5,32 +5,6 @@ namespace Telerik.Windows.Controls.Chart.Tests
 {
     public class ChartAreaModelTests
     {
-        private class View : IChartView
-        {
-            private readonly StackedAreaSeriesContext stackedContext = new StackedAreaSeriesContext();
-
-            public double ZoomWidth { get { return 1; } }
-
-            public double ZoomHeight { get { return 1; } }
-
-            public double PanOffsetX { get { return 0; } }
-
-            public double PanOffsetY { get { return 0; } }
-
-            public ValueRange<decimal> HorizontalZoomRange { get { return new ValueRange<decimal>(0, 1); } }
-
-            public ValueRange<decimal> VerticalZoomRange { get { return new ValueRange<decimal>(0, 1); } }
-
-            public double ViewportWidth { get { return 200; } }
-
-            public double ViewportHeight { get { return 100; } }
-
-            public StackedAreaSeriesContext GetStackedAreaSeriesContext()
-            {
-                return this.stackedContext;
-            }
-        }
-
         private static FunnelSeriesModel Series(params double[] values)
         {
             var series = new FunnelSeriesModel();
@@ -56,7 +30,7 @@ namespace Telerik.Windows.Controls.Chart.Tests
             Assert.False(area.IsTreeLoaded);
             Assert.Equal(0, area.plotArea.dataPointCount);
 
-            area.LoadElementTree(new View());
+            area.LoadElementTree(new TestChartView(200, 100));
             area.Arrange();
 
             Assert.Equal(new RadRect(0, 0, 200, 100), area.plotArea.layoutSlot);
