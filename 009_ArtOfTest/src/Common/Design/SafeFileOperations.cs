@@ -105,6 +105,24 @@ namespace ArtOfTest.Common.Design
             }
         }
 
+        /// <summary>
+        /// Clears the read-only flag of each of the files that exists and has it.
+        /// </summary>
+        public static void RemoveReadOnlyAttribute(string[] paths)
+        {
+            foreach (string path in paths)
+            {
+                if (File.Exists(path))
+                {
+                    FileAttributes attributes = File.GetAttributes(path);
+                    if ((attributes & FileAttributes.ReadOnly) == FileAttributes.ReadOnly)
+                    {
+                        File.SetAttributes(path, attributes & ~FileAttributes.ReadOnly);
+                    }
+                }
+            }
+        }
+
         public static bool SaveBitmapToDisk(System.Drawing.Bitmap image, string path, bool overwriteIfExists, System.Drawing.Imaging.ImageFormat format)
         {
             try

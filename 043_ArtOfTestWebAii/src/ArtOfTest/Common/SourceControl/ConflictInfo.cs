@@ -13,6 +13,7 @@ namespace ArtOfTest.Common.SourceControl
         private string _localPath;
         private string _remotePath;
         private ConflictReason _reason;
+        private string _reasonDescription;
 
         /// <summary>
         /// Gets the full local path of the item that is under conflict.
@@ -39,6 +40,15 @@ namespace ArtOfTest.Common.SourceControl
         {
             get { return _reason; }
             protected set { _reason = value; }
+        }
+
+        /// <summary>
+        /// Gets the description of the reason for the conflict, as the server gives it.
+        /// </summary>
+        public string ReasonDescription
+        {
+            get { return _reasonDescription; }
+            protected set { _reasonDescription = value; }
         }
     }
 }

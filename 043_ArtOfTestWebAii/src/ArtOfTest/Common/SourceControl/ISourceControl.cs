@@ -21,7 +21,11 @@ namespace ArtOfTest.Common.SourceControl
     /// <summary>
     /// An outstanding merge conflict exists that need to be resolved first.
     /// </summary>
-    UnresolvedMergeConflict
+    UnresolvedMergeConflict,
+    /// <summary>
+    /// The operation was canceled by the user
+    /// </summary>
+    CanceledManually
   }
 
   /// <summary>

@@ -74,6 +74,36 @@ namespace ArtOfTest.Common.SourceControl
             }
         }
 
+        /// <summary>
+        /// The server as the project's source control provider uses it: null with error set when the
+        /// plug-in can't be loaded or its server is not an ITestStudioSourceControl. The server takes the
+        /// credentials kept for the project. repositoryPath (the local repository of the project) is not needed by
+        /// the TFS server, the only one the factory loads.
+        /// </summary>
+        public static ITestStudioSourceControl GetServer(SourceControlType serverType, out string error, Guid projectId, string repositoryPath)
+        {
+            ISourceControl server = GetServer(serverType, out error);
+            if (server == null)
+            {
+                return null;
+            }
+
+            ITestStudioSourceControl tsServer = server as ITestStudioSourceControl;
+            if (tsServer == null)
+            {
+                TraceInfo.Framework.WriteLine(string.Format("{0} {1} does not support the project's source control.", ERROR_MSG, server.GetType().FullName));
+                error = ERROR_MSG;
+                return null;
+            }
+
+            if (projectId != Guid.Empty)
+            {
+                tsServer.UpdatePerProjectCredentialsSettings(projectId);
+            }
+
+            return tsServer;
+        }
+
         private static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
             try

@@ -55,7 +55,27 @@ namespace ArtOfTest.Common.SourceControl
     /// Offline
     /// </summary>
     Offline = 128,
-    Latest = 256
+    Latest = 256,
+    /// <summary>
+    /// Under source control (any state but not controlled)
+    /// </summary>
+    Included = 512,
+    /// <summary>
+    /// Not yet under source control
+    /// </summary>
+    NotControlled = 1024,
+    /// <summary>
+    /// Has to be checked out before it is changed
+    /// </summary>
+    ToCheckout = 2048,
+    /// <summary>
+    /// Checked out to be added
+    /// </summary>
+    CheckedOutForAdd = 4096,
+    /// <summary>
+    /// In conflict with the server copy
+    /// </summary>
+    Conflicted = 8192
   }
 
   /// <summary>

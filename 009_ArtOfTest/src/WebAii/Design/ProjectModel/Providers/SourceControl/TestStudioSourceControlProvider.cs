@@ -68,7 +68,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.SourceControl
 
                 // This must run before AttachToRepository, which reads the repository name from
                 // Info.
-                TFSRepositoryInfoBase.SetRepositoryNameAndComment(Info);
+                RepositoryInfo.SetRepositoryNameAndComment(Info);
 
                 if (!sc.AttachToRepository(Info))
                 {
