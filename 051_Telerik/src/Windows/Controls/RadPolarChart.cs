@@ -9,7 +9,6 @@ namespace Telerik.Windows.Controls
 
     using Telerik.Charting;
     using Telerik.Windows.Controls.ChartView;
-    using Telerik.Windows.Controls.ChartView.Annotations;
 
     /// <summary>
     /// Represents a polar coordinate chart capable of rendering series with polar coordinates(e.g. Angle and Radius) using Telerik Charting logic and visual data representations.

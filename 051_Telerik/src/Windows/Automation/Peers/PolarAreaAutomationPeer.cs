@@ -3,7 +3,6 @@ using System.Windows.Automation;
 using System.Windows.Automation.Peers;
 using System.Windows.Markup;
 using System.Windows.Shapes;
-using Telerik.Windows.Controls.Automation.Peers;
 using Telerik.Windows.Controls.ChartView;
 
 namespace Telerik.Windows.Automation.Peers

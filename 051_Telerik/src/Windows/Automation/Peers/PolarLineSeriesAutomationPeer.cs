@@ -5,7 +5,6 @@ using System.Windows.Automation.Peers;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Automation.Peers;
 using Telerik.Windows.Controls.ChartView;
 
 namespace Telerik.Windows.Automation.Peers

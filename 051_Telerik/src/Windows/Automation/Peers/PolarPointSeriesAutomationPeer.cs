@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Controls;
-using Telerik.Windows.Controls.Automation.Peers;
 using Telerik.Windows.Controls.ChartView;
 
 namespace Telerik.Windows.Automation.Peers

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Automation;
 using System.Windows.Automation.Peers;
 using System.Windows.Shapes;
-using Telerik.Windows.Controls.Automation.Peers;
 using Telerik.Windows.Controls.ChartView;
 
 namespace Telerik.Windows.Automation.Peers

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows.Shapes;
-using Telerik.Windows.Controls.Automation.Peers;
 using Telerik.Windows.Controls.ChartView;
 
 namespace Telerik.Windows.Automation.Peers

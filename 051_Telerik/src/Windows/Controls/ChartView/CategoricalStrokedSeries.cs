@@ -381,7 +381,7 @@ namespace Telerik.Windows.Controls.ChartView
             }
         }
 
-        internal override Telerik.Charting.ChartLegendSettings LegendSettingsInternal
+        internal override ChartLegendSettings LegendSettingsInternal
         {
             get { return this.legendSettingsCache; }
         }

@@ -10,7 +10,7 @@ namespace Telerik.Windows.Controls.ChartView
     using System.Windows.Shapes;
     using Telerik.Charting;
     using Telerik.Windows.Input.Touch;
-    using TouchEventArgs = Telerik.Windows.Input.Touch.TouchEventArgs;
+    using TouchEventArgs = System.Windows.Input.TouchEventArgs;
 
     /// <summary>
     /// Represents Chart TrackBallBehavior.

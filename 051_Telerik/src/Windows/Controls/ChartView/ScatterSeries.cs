@@ -3,7 +3,6 @@ using System.Windows.Automation.Peers;
 using Telerik.Charting;
 using Telerik.Windows.Automation.Peers;
 using Telerik.Windows.Controls.ChartView.AbstractShapes;
-using Telerik.Windows.Shapes;
 
 namespace Telerik.Windows.Controls.ChartView
 {
