@@ -49,7 +49,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility
             SilverlightApp app = hostApp as SilverlightApp;
             if (app == null)
             {
-                throw new NotSupportedException(string.Format("'{0}' runs only against a Silverlight application.", FriendlyDescription));
+                throw new NotSupportedException(string.Format("{0} runs only against a Silverlight application.", GetType().Name));
             }
 
             Execute(app);
@@ -60,7 +60,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         /// </summary>
         public virtual void Execute(SilverlightApp hostApp)
         {
-            throw new NotSupportedException(string.Format("'{0}' does not run against a Silverlight application.", FriendlyDescription));
+            throw new NotSupportedException(string.Format("{0} does not run against a Silverlight application.", GetType().Name));
         }
 
         /// <summary>
