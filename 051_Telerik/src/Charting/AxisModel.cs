@@ -125,6 +125,19 @@ namespace Telerik.Charting
         /// True for an axis of the chart itself (not of one of its series).
         /// </summary>
         internal bool isPrimary;
+
+        /// <summary>
+        /// True for an axis that runs from its end back to its start (the largest value first).
+        /// </summary>
+        internal bool isInverse;
+
+        internal bool IsInverse
+        {
+            get
+            {
+                return this.isInverse;
+            }
+        }
         internal readonly List<AxisTickModel> ticks = new List<AxisTickModel>();
         internal readonly List<AxisLabelModel> labels = new List<AxisLabelModel>();
         internal readonly AxisTitleModel title = new AxisTitleModel();

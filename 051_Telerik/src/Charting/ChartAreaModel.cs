@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 
 namespace Telerik.Charting
@@ -147,18 +148,36 @@ namespace Telerik.Charting
                 return;
             }
 
+            this.UpdateAxes();
+
             RadRect rect = this.Arrange(new RadRect(0, 0, this.view.ViewportWidth, this.view.ViewportHeight), true);
             RadRect plotRect = this.plotArea.Arrange(rect, true);
+            RadRect pointsRect = this.GetDataPointsRect(plotRect);
             foreach (ChartSeriesModel model in this.plotArea.series)
             {
                 if (model.IsVisible)
                 {
                     model.Arrange(plotRect, true);
-                    model.ArrangeDataPoints(plotRect);
+                    model.ArrangeDataPoints(pointsRect);
                 }
             }
 
             this.plotArea.UpdateDataPointCount();
+        }
+
+        /// <summary>
+        /// Takes the values of the series into the axes, before the layout; a plain area has no axes.
+        /// </summary>
+        internal virtual void UpdateAxes()
+        {
+        }
+
+        /// <summary>
+        /// The rectangle over which the series lay out their points: the plot area.
+        /// </summary>
+        internal virtual RadRect GetDataPointsRect(RadRect plotRect)
+        {
+            return plotRect;
         }
 
         /// <summary>
@@ -221,6 +240,87 @@ namespace Telerik.Charting
     internal class CartesianChartAreaModel : ChartAreaModel
     {
         /// <summary>
+        /// The chart's own first (horizontal) and second (vertical) axes; series without axes of their own use them.
+        /// </summary>
+        internal AxisModel primaryFirstAxis;
+        internal AxisModel primarySecondAxis;
+
+        /// <summary>
+        /// Each series takes its axes (its own, else the chart's); each axis takes the range of the values, or the
+        /// categories, of the points plotted on it; the series learn whether their points are plotted up (a
+        /// category axis across) or across (a category axis upwards).
+        /// </summary>
+        internal override void UpdateAxes()
+        {
+            Dictionary<AxisModel, List<object>> axisValues = new Dictionary<AxisModel, List<object>>();
+            foreach (ChartSeriesModel series in this.Series)
+            {
+                ISeriesModelWithAxes cartesian = series as ISeriesModelWithAxes;
+                if (cartesian == null || !series.IsVisible)
+                {
+                    continue;
+                }
+
+                SeriesAxes axes = cartesian.Axes;
+                axes.first = axes.ownFirst ?? this.primaryFirstAxis;
+                axes.second = axes.ownSecond ?? this.primarySecondAxis;
+                if (axes.first == null || axes.second == null)
+                {
+                    continue;
+                }
+
+                bool horizontal = axes.second is CategoricalAxisModel;
+                series.SetValue(AxisModel.PlotDirectionPropertyKey, horizontal ? AxisPlotDirection.Horizontal : AxisPlotDirection.Vertical);
+                AddValues(axisValues, axes.first, cartesian.GetAxisValues(AxisType.First));
+                AddValues(axisValues, axes.second, cartesian.GetAxisValues(AxisType.Second));
+            }
+
+            foreach (KeyValuePair<AxisModel, List<object>> pair in axisValues)
+            {
+                CategoricalAxisModel categoricalAxis = pair.Key as CategoricalAxisModel;
+                NumericalAxisModel numericalAxis = pair.Key as NumericalAxisModel;
+                if (categoricalAxis != null)
+                {
+                    categoricalAxis.Update(pair.Value);
+                }
+                else if (numericalAxis != null)
+                {
+                    List<double> numbers = new List<double>();
+                    foreach (object value in pair.Value)
+                    {
+                        double number;
+                        if (NumericConverter.TryConvertToDouble(value, out number))
+                        {
+                            numbers.Add(number);
+                        }
+                    }
+
+                    if (numbers.Count > 0)
+                    {
+                        numericalAxis.Update(numbers.Min(), numbers.Max());
+                    }
+                }
+            }
+        }
+
+        internal override RadRect GetDataPointsRect(RadRect plotRect)
+        {
+            return this.GetZoomedPlotRect(this.view);
+        }
+
+        private static void AddValues(Dictionary<AxisModel, List<object>> axisValues, AxisModel axis, IEnumerable<object> values)
+        {
+            List<object> list;
+            if (!axisValues.TryGetValue(axis, out list))
+            {
+                list = new List<object>();
+                axisValues.Add(axis, list);
+            }
+
+            list.AddRange(values);
+        }
+
+        /// <summary>
         /// The values of the axes at a place of the plot area: the first axis read across, the second upwards, over
         /// the zoomed and panned extent of the plot area; a missing axis gives no value.
         /// </summary>
@@ -247,7 +347,7 @@ namespace Telerik.Charting
         /// <summary>
         /// The plot area as wide and high as the zoom makes it, moved by the pan offset.
         /// </summary>
-        private RadRect GetZoomedPlotRect(IChartView view)
+        internal RadRect GetZoomedPlotRect(IChartView view)
         {
             RadRect plot = this.plotArea.layoutSlot;
             if (view == null)

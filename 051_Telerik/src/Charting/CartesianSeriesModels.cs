@@ -1,0 +1,314 @@
+using System;
+using System.Collections.Generic;
+
+namespace Telerik.Charting
+{
+    /// <summary>
+    /// The axes of a series of a cartesian chart: those of its own (if any) and those it is plotted against.
+    /// </summary>
+    internal class SeriesAxes
+    {
+        internal AxisModel ownFirst;
+        internal AxisModel ownSecond;
+        internal AxisModel first;
+        internal AxisModel second;
+    }
+
+    /// <summary>
+    /// A series plotted against a first (horizontal) and a second (vertical) axis.
+    /// </summary>
+    internal interface ISeriesModelWithAxes
+    {
+        AxisModel FirstAxis { get; }
+
+        AxisModel SecondAxis { get; }
+
+        SeriesAxes Axes { get; }
+
+        /// <summary>
+        /// The values of the points that the axis of the type shows.
+        /// </summary>
+        IEnumerable<object> GetAxisValues(AxisType type);
+    }
+
+    /// <summary>
+    /// The place of a value along an axis of a plot rectangle.
+    /// </summary>
+    internal static class CartesianPlot
+    {
+        /// <summary>
+        /// The place of the value along the axis (0 the start, 1 the end), turned round for an inverse axis.
+        /// </summary>
+        internal static double GetPosition(AxisModel axis, object value)
+        {
+            double position = axis.GetNormalizedPosition(value);
+            return axis.isInverse ? 1 - position : position;
+        }
+
+        /// <summary>
+        /// The X of a place along a horizontal axis, or the Y along a vertical one (upwards from the bottom).
+        /// </summary>
+        internal static double ToPhysical(RadRect plot, double position, bool horizontalAxis)
+        {
+            return horizontalAxis ? plot.X + position * plot.Width : plot.Bottom - position * plot.Height;
+        }
+    }
+
+    /// <summary>
+    /// A series of points with a category and a value: the categories lie along the categorical axis, each in a
+    /// slot of its own, the values along the numerical axis.
+    /// </summary>
+    public class CategoricalSeriesModel : ChartSeriesModel<CategoricalDataPoint>, ISeriesModelWithAxes
+    {
+        private readonly SeriesAxes axes = new SeriesAxes();
+
+        public CategoricalSeriesModel()
+        {
+            this.OriginValue = double.NaN;
+        }
+
+        /// <summary>
+        /// How series of the same kind share a category's slot.
+        /// </summary>
+        public ChartSeriesCombineMode CombineMode { get; set; }
+
+        /// <summary>
+        /// The key of the stack group of the series.
+        /// </summary>
+        public object StackGroupKey { get; set; }
+
+        /// <summary>
+        /// The value from which bars grow; NaN for zero, or the nearest end of the value range when zero lies outside it.
+        /// </summary>
+        public double OriginValue { get; set; }
+
+        AxisModel ISeriesModelWithAxes.FirstAxis
+        {
+            get { return this.axes.first; }
+        }
+
+        AxisModel ISeriesModelWithAxes.SecondAxis
+        {
+            get { return this.axes.second; }
+        }
+
+        SeriesAxes ISeriesModelWithAxes.Axes
+        {
+            get { return this.axes; }
+        }
+
+        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
+        {
+            AxisModel axis = type == AxisType.First ? this.axes.first : this.axes.second;
+            bool categorical = axis is CategoricalAxisModel;
+            foreach (CategoricalDataPoint point in this.DataPoints)
+            {
+                if (categorical)
+                {
+                    yield return point.Category;
+                }
+                else if (!point.isEmpty)
+                {
+                    yield return point.Value.Value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each point gets the place of its category (the middle of the category's slot) and of its value; a point
+        /// whose value lies outside the value range is out of the plot range.
+        /// </summary>
+        internal override void ArrangeDataPoints(RadRect rect)
+        {
+            AxisModel categoryAxis;
+            AxisModel valueAxis;
+            bool horizontal;
+            if (!this.GetAxes(out categoryAxis, out valueAxis, out horizontal))
+            {
+                return;
+            }
+
+            foreach (CategoricalDataPoint point in this.DataPoints)
+            {
+                if (point.isEmpty)
+                {
+                    continue;
+                }
+
+                double categoryPosition = CartesianPlot.GetPosition(categoryAxis, point.Category);
+                double valuePosition = CartesianPlot.GetPosition(valueAxis, point.Value.Value);
+                point.isInPlotRange = !double.IsNaN(categoryPosition) && valuePosition >= 0 && valuePosition <= 1;
+                this.ArrangePoint(point, rect, categoryPosition, valuePosition, horizontal);
+            }
+        }
+
+        /// <summary>
+        /// The slot of a point: the place itself (no size).
+        /// </summary>
+        internal virtual void ArrangePoint(CategoricalDataPoint point, RadRect rect, double categoryPosition, double valuePosition, bool horizontal)
+        {
+            double category = CartesianPlot.ToPhysical(rect, categoryPosition, !horizontal);
+            double value = CartesianPlot.ToPhysical(rect, valuePosition, horizontal);
+            point.Arrange(horizontal ? new RadRect(value, category, 0, 0) : new RadRect(category, value, 0, 0), false);
+        }
+
+        /// <summary>
+        /// The categorical and the numerical axis of the series, and whether the values run across (a categorical
+        /// second axis).
+        /// </summary>
+        internal bool GetAxes(out AxisModel categoryAxis, out AxisModel valueAxis, out bool horizontal)
+        {
+            horizontal = this.axes.second is CategoricalAxisModel;
+            categoryAxis = horizontal ? this.axes.second : this.axes.first;
+            valueAxis = horizontal ? this.axes.first : this.axes.second;
+            return categoryAxis is CategoricalAxisModel && valueAxis is NumericalAxisModel;
+        }
+    }
+
+    /// <summary>
+    /// A categorical series drawn as a line or an area through its points.
+    /// </summary>
+    public class CategoricalStrokedSeriesModel : CategoricalSeriesModel
+    {
+    }
+
+    /// <summary>
+    /// A categorical series drawn as a mark at each point.
+    /// </summary>
+    public class PointSeriesModel : CategoricalSeriesModel
+    {
+    }
+
+    /// <summary>
+    /// A categorical series drawn as bars: each grows from the origin to its value, within its category's slot
+    /// (shared with the other clustered bar series of the plot area).
+    /// </summary>
+    public class BarSeriesModel : CategoricalSeriesModel
+    {
+        /// <summary>
+        /// The part of a category's slot that its bars take.
+        /// </summary>
+        internal const double BarsWidthFactor = 0.8;
+
+        internal override void ArrangePoint(CategoricalDataPoint point, RadRect rect, double categoryPosition, double valuePosition, bool horizontal)
+        {
+            AxisModel categoryAxis;
+            AxisModel valueAxis;
+            this.GetAxes(out categoryAxis, out valueAxis, out horizontal);
+
+            int categoryCount = Math.Max(1, ((CategoricalAxisModel)categoryAxis).categories.Count);
+            double slotLength = (horizontal ? rect.Height : rect.Width) / categoryCount;
+
+            int clusterIndex;
+            int clusterCount;
+            this.GetCluster(out clusterIndex, out clusterCount);
+            double barLength = slotLength * BarsWidthFactor / clusterCount;
+            double slotStart = CartesianPlot.ToPhysical(rect, categoryPosition, !horizontal) + (horizontal ? 1 : -1) * slotLength * BarsWidthFactor / 2;
+            double barStart = horizontal ? slotStart - (clusterIndex + 1) * barLength : slotStart + clusterIndex * barLength;
+
+            double value = CartesianPlot.ToPhysical(rect, valuePosition, horizontal);
+            double origin = CartesianPlot.ToPhysical(rect, this.GetOriginPosition((NumericalAxisModel)valueAxis), horizontal);
+            RadRect slot = horizontal
+                ? new RadRect(Math.Min(origin, value), barStart, Math.Abs(value - origin), barLength)
+                : new RadRect(barStart, Math.Min(origin, value), barLength, Math.Abs(value - origin));
+            point.Arrange(slot, false);
+        }
+
+        /// <summary>
+        /// The place of the origin along the value axis, kept within the axis.
+        /// </summary>
+        private double GetOriginPosition(NumericalAxisModel valueAxis)
+        {
+            double origin = double.IsNaN(this.OriginValue) ? 0 : this.OriginValue;
+            double position = CartesianPlot.GetPosition(valueAxis, origin);
+            return Math.Max(0, Math.Min(1, position));
+        }
+
+        /// <summary>
+        /// The place of the series among the visible clustered bar series of its plot area, and their count.
+        /// </summary>
+        private void GetCluster(out int index, out int count)
+        {
+            index = 0;
+            count = 1;
+            ChartPlotAreaModel plotArea = this.parent as ChartPlotAreaModel;
+            if (plotArea == null || this.CombineMode != ChartSeriesCombineMode.Cluster)
+            {
+                return;
+            }
+
+            count = 0;
+            foreach (ChartSeriesModel series in plotArea.series)
+            {
+                BarSeriesModel bars = series as BarSeriesModel;
+                if (bars != null && bars.IsVisible && bars.CombineMode == ChartSeriesCombineMode.Cluster)
+                {
+                    if (bars == this)
+                    {
+                        index = count;
+                    }
+
+                    count++;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A series of points with an X and a Y value, plotted against two numerical axes.
+    /// </summary>
+    public class ScatterSeriesModel : ChartSeriesModel<ScatterDataPoint>, ISeriesModelWithAxes
+    {
+        private readonly SeriesAxes axes = new SeriesAxes();
+
+        AxisModel ISeriesModelWithAxes.FirstAxis
+        {
+            get { return this.axes.first; }
+        }
+
+        AxisModel ISeriesModelWithAxes.SecondAxis
+        {
+            get { return this.axes.second; }
+        }
+
+        SeriesAxes ISeriesModelWithAxes.Axes
+        {
+            get { return this.axes; }
+        }
+
+        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
+        {
+            foreach (ScatterDataPoint point in this.DataPoints)
+            {
+                if (!point.isEmpty)
+                {
+                    yield return type == AxisType.First ? point.XValue.Value : point.YValue.Value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each point gets the place of its X along the first axis and of its Y up the second.
+        /// </summary>
+        internal override void ArrangeDataPoints(RadRect rect)
+        {
+            if (!(this.axes.first is NumericalAxisModel) || !(this.axes.second is NumericalAxisModel))
+            {
+                return;
+            }
+
+            foreach (ScatterDataPoint point in this.DataPoints)
+            {
+                if (point.isEmpty)
+                {
+                    continue;
+                }
+
+                double x = CartesianPlot.GetPosition(this.axes.first, point.XValue.Value);
+                double y = CartesianPlot.GetPosition(this.axes.second, point.YValue.Value);
+                point.isInPlotRange = x >= 0 && x <= 1 && y >= 0 && y <= 1;
+                point.Arrange(new RadRect(CartesianPlot.ToPhysical(rect, x, true), CartesianPlot.ToPhysical(rect, y, false), 0, 0), false);
+            }
+        }
+    }
+}

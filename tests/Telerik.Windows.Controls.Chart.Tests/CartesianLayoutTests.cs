@@ -1,0 +1,102 @@
+using System.Linq;
+using Telerik.Charting;
+using Xunit;
+
+namespace Telerik.Windows.Controls.Chart.Tests
+{
+    public class CartesianLayoutTests
+    {
+        private static CartesianChartAreaModel Area(AxisModel first, AxisModel second, params ChartSeriesModel[] series)
+        {
+            var area = new CartesianChartAreaModel { primaryFirstAxis = first, primarySecondAxis = second };
+            foreach (ChartSeriesModel model in series)
+            {
+                area.Series.Add(model);
+            }
+
+            area.LoadElementTree(new TestChartView(300, 100));
+            area.Arrange();
+            return area;
+        }
+
+        private static T Categorical<T>(params object[] categoryValuePairs) where T : CategoricalSeriesModel, new()
+        {
+            var series = new T();
+            for (int i = 0; i < categoryValuePairs.Length; i += 2)
+            {
+                series.DataPoints.Add(new CategoricalDataPoint { Category = categoryValuePairs[i], Value = (double?)categoryValuePairs[i + 1] });
+            }
+
+            return series;
+        }
+
+        [Fact]
+        public void ALineSeriesSetsItsAxesAndPlacesItsPointsInTheMiddlesOfTheCategorySlots()
+        {
+            var categories = new CategoricalAxisModel();
+            var values = new LinearAxisModel();
+            var line = Categorical<CategoricalStrokedSeriesModel>("A", 0d, "B", 50d, "C", 100d);
+            Area(categories, values, line);
+
+            Assert.Equal(new object[] { "A", "B", "C" }, categories.categories.ToArray());
+            Assert.Equal(new ValueRange<double>(0, 100), values.actualRange);
+            Assert.Equal(AxisPlotDirection.Vertical, line.GetTypedValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Horizontal));
+            Assert.Equal(new[] { new RadPoint(50, 100), new RadPoint(150, 50), new RadPoint(250, 0) }, line.DataPoints.OfType<CategoricalDataPoint>().Select(p => p.layoutSlot.Center).ToArray());
+        }
+
+        [Fact]
+        public void ClusteredBarsShareTheirCategorySlotAndGrowFromTheOrigin()
+        {
+            var values = new LinearAxisModel();
+            var first = Categorical<BarSeriesModel>("A", 50d, "B", 100d);
+            var second = Categorical<BarSeriesModel>("A", 100d, "B", 0d);
+            first.CombineMode = ChartSeriesCombineMode.Cluster;
+            second.CombineMode = ChartSeriesCombineMode.Cluster;
+            Area(new CategoricalAxisModel(), values, first, second);
+
+            Assert.Equal(new RadRect(15, 50, 60, 50), first.DataPoints[0].layoutSlot);
+            Assert.Equal(new RadRect(75, 0, 60, 100), second.DataPoints[0].layoutSlot);
+            Assert.Equal(new RadRect(225, 100, 60, 0), second.DataPoints[1].layoutSlot);
+
+            first.CombineMode = ChartSeriesCombineMode.None;
+            Area(new CategoricalAxisModel(), new LinearAxisModel(), first, Categorical<BarSeriesModel>("A", 0d));
+            Assert.Equal(new RadRect(15, 50, 120, 50), first.DataPoints[0].layoutSlot);
+        }
+
+        [Fact]
+        public void ACategoricalSecondAxisLaysTheBarsAcross()
+        {
+            var bars = Categorical<BarSeriesModel>("A", 50d, "B", 0d);
+            Area(new LinearAxisModel(), new CategoricalAxisModel(), bars);
+
+            Assert.Equal(AxisPlotDirection.Horizontal, bars.GetTypedValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical));
+            Assert.Equal(new RadRect(0, 55, 300, 40), bars.DataPoints[0].layoutSlot);
+        }
+
+        [Fact]
+        public void ScatterPointsArePlacedByBothNumericalAxesAndInverseAxesRunBackwards()
+        {
+            var scatter = new ScatterSeriesModel();
+            scatter.DataPoints.Add(new ScatterDataPoint { XValue = 0, YValue = 100 });
+            scatter.DataPoints.Add(new ScatterDataPoint { XValue = 50, YValue = 0 });
+            var horizontal = new LinearAxisModel();
+            Area(horizontal, new LinearAxisModel(), scatter);
+
+            Assert.Equal(new RadPoint(0, 0), scatter.DataPoints[0].layoutSlot.Center);
+            Assert.Equal(new RadPoint(300, 100), scatter.DataPoints[1].layoutSlot.Center);
+
+            horizontal.isInverse = true;
+            Area(horizontal, new LinearAxisModel(), scatter);
+            Assert.Equal(new RadPoint(300, 0), scatter.DataPoints[0].layoutSlot.Center);
+        }
+
+        [Fact]
+        public void ASeriesWithoutAxesIsNotLaidOut()
+        {
+            var line = Categorical<CategoricalStrokedSeriesModel>("A", 1d);
+            Area(null, new LinearAxisModel(), line);
+
+            Assert.Equal(RadRect.Empty, line.DataPoints[0].layoutSlot);
+        }
+    }
+}
