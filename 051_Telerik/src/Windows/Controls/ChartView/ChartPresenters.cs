@@ -71,6 +71,51 @@ namespace Telerik.Windows.Controls.ChartView
         }
 
         internal abstract AxisModel CreateModel();
+
+        /// <summary>
+        /// A primary axis of a cartesian chart is the axis of the chart area that series without axes of their own
+        /// are plotted against.
+        /// </summary>
+        protected override void OnAttached()
+        {
+            base.OnAttached();
+
+            this.model.chartArea = this.chart.chartArea;
+            CartesianChartAreaModel area = this.chart.chartArea as CartesianChartAreaModel;
+            CartesianAxis cartesianAxis = this as CartesianAxis;
+            if (area != null && cartesianAxis != null && this.model.isPrimary)
+            {
+                if (cartesianAxis.type == AxisType.First)
+                {
+                    area.primaryFirstAxis = this.model;
+                }
+                else
+                {
+                    area.primarySecondAxis = this.model;
+                }
+            }
+        }
+
+        protected override void OnDetached(RadChartBase oldChart)
+        {
+            base.OnDetached(oldChart);
+
+            CartesianChartAreaModel area = oldChart.chartArea as CartesianChartAreaModel;
+            if (area != null)
+            {
+                if (area.primaryFirstAxis == this.model)
+                {
+                    area.primaryFirstAxis = null;
+                }
+
+                if (area.primarySecondAxis == this.model)
+                {
+                    area.primarySecondAxis = null;
+                }
+            }
+
+            this.model.chartArea = null;
+        }
     }
 
     /// <summary>
@@ -131,6 +176,7 @@ namespace Telerik.Windows.Controls.ChartView
         {
             base.OnAttached();
 
+            this.UpdateModelAxes();
             this.AttachOwnAxis(this.HorizontalAxis);
             this.AttachOwnAxis(this.VerticalAxis);
         }
@@ -138,6 +184,7 @@ namespace Telerik.Windows.Controls.ChartView
         private static void OnAxisChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             CartesianSeries series = (CartesianSeries)d;
+            series.UpdateModelAxes();
             if (series.chart == null)
             {
                 return;
@@ -151,6 +198,19 @@ namespace Telerik.Windows.Controls.ChartView
 
             series.AttachOwnAxis(e.NewValue as Axis);
             series.Invalidate();
+        }
+
+        /// <summary>
+        /// The model is plotted against the axes of the series' own, where it has them.
+        /// </summary>
+        private void UpdateModelAxes()
+        {
+            ISeriesModelWithAxes model = this.Model as ISeriesModelWithAxes;
+            if (model != null)
+            {
+                model.Axes.ownFirst = this.HorizontalAxis == null ? null : this.HorizontalAxis.model;
+                model.Axes.ownSecond = this.VerticalAxis == null ? null : this.VerticalAxis.model;
+            }
         }
 
         /// <summary>
