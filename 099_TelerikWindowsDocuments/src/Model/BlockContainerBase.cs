@@ -3,7 +3,7 @@ namespace Telerik.Windows.Documents.Model
     /// <summary>
     /// Base class for the elements whose children are blocks: sections and table cells.
     /// </summary>
-    public abstract class BlockContainerBase : DocumentElement
+    public abstract class BlockContainerBase : DocumentElement, IBlockContainer
     {
         private readonly BlockCollection blocks;
 

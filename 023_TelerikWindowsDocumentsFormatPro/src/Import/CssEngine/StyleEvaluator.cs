@@ -60,6 +60,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import.CssEngine
         {
             NodeFrame frame = this.FindFrame(bag.Node) ?? this.CurrentFrame;
             frame.Declarations.AddRange(bag.Declarations);
+            frame.BagDeclarations.AddRange(bag.Declarations);
         }
 
         public void PushNodeStyle(INode node)
@@ -74,11 +75,13 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import.CssEngine
             if (align != null)
             {
                 frame.Declarations.Add(new StyleClassPropertyDeclaration("align", align.ToLowerInvariant()));
+                frame.AttributeDeclarations.Add(new StyleClassPropertyDeclaration("align", align.ToLowerInvariant()));
             }
 
             List<SelectorEntry> matched = this.MatchSelectors(frame);
             foreach (SelectorEntry entry in matched.OrderBy(e => e.Specificity).ThenBy(e => e.Index))
             {
+                frame.MatchedEntries.Add(entry);
                 foreach (Declaration declaration in entry.RuleSet.Declarations)
                 {
                     frame.Declarations.Add(declaration);
@@ -91,6 +94,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import.CssEngine
                 foreach (Declaration declaration in Parser.ParseDeclarations(style))
                 {
                     frame.Declarations.Add(declaration);
+                    frame.StyleAttributeDeclarations.Add(declaration);
                 }
             }
         }
@@ -429,6 +433,10 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import.CssEngine
                 this.Depth = depth;
                 this.Declarations = new CssDeclarationCollection();
                 this.MatchedParts = new List<MatchedSelectorIndex>();
+                this.BagDeclarations = new CssDeclarationCollection();
+                this.AttributeDeclarations = new CssDeclarationCollection();
+                this.MatchedEntries = new List<SelectorEntry>();
+                this.StyleAttributeDeclarations = new List<Declaration>();
             }
 
             public INode Node { get; private set; }
@@ -438,6 +446,16 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import.CssEngine
             public CssDeclarationCollection Declarations { get; private set; }
 
             public List<MatchedSelectorIndex> MatchedParts { get; private set; }
+
+            // Where the declarations came from, in the order they were added: the importer's own properties for the
+            // tag, the align attribute, the rules that matched (by specificity, then order), the style attribute.
+            public CssDeclarationCollection BagDeclarations { get; private set; }
+
+            public CssDeclarationCollection AttributeDeclarations { get; private set; }
+
+            public List<SelectorEntry> MatchedEntries { get; private set; }
+
+            public List<Declaration> StyleAttributeDeclarations { get; private set; }
         }
 
         private class SelectorStep
@@ -459,6 +477,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import.CssEngine
             public SelectorEntry(RuleSet ruleSet, Selector selector, int index)
             {
                 this.RuleSet = ruleSet;
+                this.Selector = selector;
                 this.Index = index;
                 this.Steps = new List<SelectorStep>();
                 foreach (SelectorPart part in selector.SelectorParts)
@@ -477,6 +496,8 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import.CssEngine
             }
 
             public RuleSet RuleSet { get; private set; }
+
+            public Selector Selector { get; private set; }
 
             public int Index { get; private set; }
 
