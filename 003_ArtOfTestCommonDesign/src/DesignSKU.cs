@@ -22,6 +22,7 @@ namespace ArtOfTest.Common.Design
 		ExecutionTestStudio = 10,
 		IntegratedWithVS = 11,
 		TestStudioWithTeamEditions = 12,
-		VS = 13
+		VS = 13,
+		WebAii = 14
 	}
 }

@@ -34,6 +34,18 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         [DataMember]
         public string EntireUrl { get; private set; }
 
+        /// <summary>
+        /// How the address is compared with the browser's.
+        /// </summary>
+        [DataMember]
+        public PageUriCompareMode CompareMode { get; set; }
+
+        /// <summary>
+        /// The base URL the address is recorded against.
+        /// </summary>
+        [DataMember]
+        public string BaseUrl { get; set; }
+
         [DataMember]
         public string FriendlyName
         {
@@ -73,6 +85,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         {
             var clone = new PageUri(null, _friendlyName);
             clone.EntireUrl = EntireUrl;
+            clone.CompareMode = CompareMode;
+            clone.BaseUrl = BaseUrl;
             clone.VariableReference = _variableReference;
             return clone;
         }

@@ -22,6 +22,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         private bool _isManual;
         [NonSerialized]
         private bool _isDirty;
+        [NonSerialized]
+        private TestResources _resources;
+        [NonSerialized]
+        private TestElementImageStore _elementImageStore;
 
         public Test()
         {
@@ -102,9 +106,6 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
-        /// True when the test changed since it was loaded or saved.
-        /// </summary>
-        /// <summary>
         /// The test has a code file (Name.tstest.cs or .vb) with its coded steps.
         /// </summary>
         [DataMember]
@@ -144,6 +145,27 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         [Browsable(false)]
         public string ElementImageStoreFilePath { get; set; }
 
+        /// <summary>
+        /// The resources kept in ResourceFilePath.
+        /// </summary>
+        [Browsable(false)]
+        public TestResources Resources
+        {
+            get { return _resources ?? (_resources = new TestResources(this)); }
+        }
+
+        /// <summary>
+        /// The element images kept in ElementImageStoreFilePath.
+        /// </summary>
+        [Browsable(false)]
+        public TestElementImageStore ElementImageStore
+        {
+            get { return _elementImageStore ?? (_elementImageStore = new TestElementImageStore(this)); }
+        }
+
+        /// <summary>
+        /// True when the test changed since it was loaded or saved.
+        /// </summary>
         [Browsable(false)]
         public bool IsDirty
         {
@@ -168,9 +190,6 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
-        /// A recorded test keeps its element images and data in its own file; nothing is held apart.
-        /// </summary>
-        /// <summary>
         /// The element branches (page, frame, region, element) of the elements the test's steps use and of its
         /// independent elements, one per element.
         /// </summary>
@@ -187,6 +206,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             return descriptors.Distinct().Select(d => d.GetBranch()).Where(node => node != null).ToArray();
         }
 
+        /// <summary>
+        /// Resources are only read here (no step of this version adds any): nothing to write.
+        /// </summary>
         public override void SaveResources(bool clearResources)
         {
         }

@@ -1,4 +1,4 @@
-using ArtOfTest.Common.TraceInfo;
+using ArtOfTest.Common.Design;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -7,7 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Telerik.TestStudio.BaseUI.Common;
-using Telerik.TestStudio.BaseUI.UI;
+using ArtOfTest.Common.Design.UI;
 using Telerik.TestStudio.Core.Common;
 using Telerik.TestingFramework.Extensions;
 
@@ -31,7 +31,7 @@ namespace ArtOfTest.WebAii.Design.Repository
             return apiFilePaths;
         }
 
-        private static void GetFilteredFilePathsRecursive(string currentDir, IList<string> filePaths, IList<string> blacklistFolders)
+        private static void GetFilteredFilePathsRecursive(string currentDir, List<string> filePaths, IList<string> blacklistFolders)
         {
             if (Directory.Exists(currentDir))
             {

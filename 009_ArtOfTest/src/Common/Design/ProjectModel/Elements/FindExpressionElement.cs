@@ -59,7 +59,7 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
         public FindExpressionList FindExpressions { get; private set; }
 
         [DataMember]
-        public TechnologyType TechnologyType { get; private set; }
+        public TechnologyType TechnologyType { get; set; }
 
         [DataMember]
         [Browsable(false)]

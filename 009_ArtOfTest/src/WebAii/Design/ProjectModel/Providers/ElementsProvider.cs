@@ -323,7 +323,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                 return;
             // For the WebAii SKU the replacement is always queued, even when the caller asked to
             // wait.
-            if (wait && Orchestrator.Current != null && Orchestrator.Current.SKU == ArtOfTestSku.WebAii)
+            if (wait && Orchestrator.Current != null && Orchestrator.Current.SKU == ArtOfTest.Common.Design.DesignSKU.WebAii)
                 wait = false;
 
             OnElementsReplacementStarted();
@@ -422,7 +422,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
         private void FixBaseUri(ElementDescriptor d)
         {
             PageUri pageUri = d.PageUri as PageUri;
-            if (pageUri != null && pageUri.CompareMode == PageUriComparisonMode.Absolute)
+            if (pageUri != null && pageUri.CompareMode == PageUriCompareMode.Absolute)
                 if (string.IsNullOrEmpty(pageUri.BaseUrl))
                     pageUri.BaseUrl = Project.UserSettings.RecorderBaseUrl;
         }

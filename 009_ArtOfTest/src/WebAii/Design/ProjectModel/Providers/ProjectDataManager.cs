@@ -241,7 +241,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
             };
 
             this.SourceControlProvider.GetLatestCompleted += latestHandler;
-            this.SourceControlProvider.GetLatestAsync(includeLightTestsAndDataSources: true);    //preload all items
+            this.SourceControlProvider.GetLatestAsync(false, null);    //preload all items (null: the whole workspace, tests and data sources included)
 
         }
 
@@ -745,7 +745,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                         this.SourceControlProvider.QueryLightProjectElementsState(new LightProjectElement[] { lightProject });
                     }
 
-                    this.LightProject.SmartRefresh(skipFileSystem: true);
+                    this.LightProject.SmartRefresh();
                 }; 
             
             this.SourceControlProvider.GetLatestCompleted += latestHandler;
