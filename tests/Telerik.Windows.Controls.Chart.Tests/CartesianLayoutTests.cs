@@ -98,5 +98,34 @@ namespace Telerik.Windows.Controls.Chart.Tests
 
             Assert.Equal(RadRect.Empty, line.DataPoints[0].layoutSlot);
         }
+
+        [Fact]
+        public void RangePointsSpanTheirLowToTheirHighAndTheBandRunsBetweenThem()
+        {
+            var range = new RangeSeriesBaseModel();
+            range.DataPoints.Add(new RangeDataPoint { Category = "A", Low = 0, High = 50 });
+            range.DataPoints.Add(new RangeDataPoint { Category = "B", Low = 20, High = 100 });
+            range.DataPoints.Add(new RangeDataPoint { Category = "C", Low = 10 });
+            var values = new LinearAxisModel();
+            Area(new CategoricalAxisModel(), values, range);
+
+            Assert.Equal(new ValueRange<double>(0, 100), values.actualRange);
+            Assert.Equal(new RadRect(50, 50, 0, 50), range.DataPoints[0].layoutSlot);
+            Assert.Equal(new RadRect(150, 0, 0, 80), range.DataPoints[1].layoutSlot);
+            Assert.True(range.DataPoints[2].isEmpty);
+
+            var renderer = new RangeRenderer { model = range, rangeStrokeMode = RangeSeriesStrokeMode.HighPoints };
+            renderer.Update();
+            RadPathFigure band = renderer.filledAreaGeometry.Figures.Single();
+            Assert.Equal(new RadPoint(50, 50), band.StartPoint);
+            Assert.Equal(new[] { new RadPoint(150, 0), new RadPoint(150, 80), new RadPoint(50, 100) }, ((RadPolyLineSegment)band.Segments.Single()).Points.ToArray());
+            Assert.Equal(new RadPoint(50, 50), renderer.strokeShapeGeometry.Figures.Single().StartPoint);
+
+            var bars = new RangeBarSeriesModel();
+            bars.DataPoints.Add(new RangeDataPoint { Category = "A", Low = 0, High = 50 });
+            bars.DataPoints.Add(new RangeDataPoint { Category = "B", Low = 50, High = 100 });
+            Area(new CategoricalAxisModel(), new LinearAxisModel(), bars);
+            Assert.Equal(new RadRect(15, 50, 120, 50), bars.DataPoints[0].layoutSlot);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Telerik.Windows.Controls.Charting;
 
 namespace Telerik.Charting
 {
@@ -12,6 +13,18 @@ namespace Telerik.Charting
         internal AxisModel ownSecond;
         internal AxisModel first;
         internal AxisModel second;
+
+        /// <summary>
+        /// The categorical and the numerical axis, and whether the values run across (a categorical second axis);
+        /// false unless the series has one axis of each kind.
+        /// </summary>
+        internal bool GetCategoricalAxes(out AxisModel categoryAxis, out AxisModel valueAxis, out bool horizontal)
+        {
+            horizontal = this.second is CategoricalAxisModel;
+            categoryAxis = horizontal ? this.second : this.first;
+            valueAxis = horizontal ? this.first : this.second;
+            return categoryAxis is CategoricalAxisModel && valueAxis is NumericalAxisModel;
+        }
     }
 
     /// <summary>
@@ -152,16 +165,149 @@ namespace Telerik.Charting
             point.Arrange(horizontal ? new RadRect(value, category, 0, 0) : new RadRect(category, value, 0, 0), false);
         }
 
-        /// <summary>
-        /// The categorical and the numerical axis of the series, and whether the values run across (a categorical
-        /// second axis).
-        /// </summary>
         internal bool GetAxes(out AxisModel categoryAxis, out AxisModel valueAxis, out bool horizontal)
         {
-            horizontal = this.axes.second is CategoricalAxisModel;
-            categoryAxis = horizontal ? this.axes.second : this.axes.first;
-            valueAxis = horizontal ? this.axes.first : this.axes.second;
-            return categoryAxis is CategoricalAxisModel && valueAxis is NumericalAxisModel;
+            return this.axes.GetCategoricalAxes(out categoryAxis, out valueAxis, out horizontal);
+        }
+    }
+
+    /// <summary>
+    /// A point with a low and a high value against a category: a band or a bar from the low to the high.
+    /// </summary>
+    public class RangeDataPoint : CategoricalDataPointBase
+    {
+        internal static readonly int HighPropertyKey = PropertyKeys.Register(typeof(RangeDataPoint), "High", ChartAreaInvalidateFlags.All);
+        internal static readonly int LowPropertyKey = PropertyKeys.Register(typeof(RangeDataPoint), "Low", ChartAreaInvalidateFlags.All);
+
+        private double? high;
+        private double? low;
+
+        public RangeDataPoint()
+        {
+            this.isEmpty = true;
+        }
+
+        public double? High
+        {
+            get { return this.high; }
+            set { this.SetValue(HighPropertyKey, value); }
+        }
+
+        public double? Low
+        {
+            get { return this.low; }
+            set { this.SetValue(LowPropertyKey, value); }
+        }
+
+        internal override void OnPropertyChanged(RadPropertyEventArgs e)
+        {
+            if (e.Key == HighPropertyKey)
+            {
+                this.high = (double?)e.NewValue;
+            }
+            else if (e.Key == LowPropertyKey)
+            {
+                this.low = (double?)e.NewValue;
+            }
+
+            this.isEmpty = CheckIsEmpty(this.high) || CheckIsEmpty(this.low);
+            base.OnPropertyChanged(e);
+        }
+    }
+
+    /// <summary>
+    /// A series of range points: each spans its low to its high value in the middle of its category's slot.
+    /// </summary>
+    public class RangeSeriesBaseModel : ChartSeriesModel<RangeDataPoint>, ISeriesModelWithAxes
+    {
+        private readonly SeriesAxes axes = new SeriesAxes();
+
+        AxisModel ISeriesModelWithAxes.FirstAxis
+        {
+            get { return this.axes.first; }
+        }
+
+        AxisModel ISeriesModelWithAxes.SecondAxis
+        {
+            get { return this.axes.second; }
+        }
+
+        SeriesAxes ISeriesModelWithAxes.Axes
+        {
+            get { return this.axes; }
+        }
+
+        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
+        {
+            AxisModel axis = type == AxisType.First ? this.axes.first : this.axes.second;
+            bool categorical = axis is CategoricalAxisModel;
+            foreach (RangeDataPoint point in this.DataPoints)
+            {
+                if (categorical)
+                {
+                    yield return point.Category;
+                }
+                else if (!point.isEmpty)
+                {
+                    yield return point.Low.Value;
+                    yield return point.High.Value;
+                }
+            }
+        }
+
+        internal override void ArrangeDataPoints(RadRect rect)
+        {
+            AxisModel categoryAxis;
+            AxisModel valueAxis;
+            bool horizontal;
+            if (!this.axes.GetCategoricalAxes(out categoryAxis, out valueAxis, out horizontal))
+            {
+                return;
+            }
+
+            foreach (RangeDataPoint point in this.DataPoints)
+            {
+                if (point.isEmpty)
+                {
+                    continue;
+                }
+
+                double categoryPosition = CartesianPlot.GetPosition(categoryAxis, point.Category);
+                double low = CartesianPlot.ToPhysical(rect, CartesianPlot.GetPosition(valueAxis, point.Low.Value), horizontal);
+                double high = CartesianPlot.ToPhysical(rect, CartesianPlot.GetPosition(valueAxis, point.High.Value), horizontal);
+                point.isInPlotRange = !double.IsNaN(categoryPosition);
+
+                double start;
+                double length;
+                this.GetCategoryExtent(rect, categoryPosition, horizontal, (CategoricalAxisModel)categoryAxis, out start, out length);
+                point.Arrange(horizontal
+                    ? new RadRect(Math.Min(low, high), start, Math.Abs(high - low), length)
+                    : new RadRect(start, Math.Min(low, high), length, Math.Abs(high - low)), false);
+            }
+        }
+
+        /// <summary>
+        /// Where a point starts across its category and how wide it is: a line through the slot's middle.
+        /// </summary>
+        internal virtual void GetCategoryExtent(RadRect rect, double categoryPosition, bool horizontal, CategoricalAxisModel categoryAxis, out double start, out double length)
+        {
+            start = CartesianPlot.ToPhysical(rect, categoryPosition, !horizontal);
+            length = 0;
+        }
+    }
+
+    /// <summary>
+    /// Range points drawn as bars across the part of the category's slot that bars take.
+    /// </summary>
+    public class RangeBarSeriesModel : RangeSeriesBaseModel
+    {
+        public ChartSeriesCombineMode CombineMode { get; set; }
+
+        internal override void GetCategoryExtent(RadRect rect, double categoryPosition, bool horizontal, CategoricalAxisModel categoryAxis, out double start, out double length)
+        {
+            double slotLength = (horizontal ? rect.Height : rect.Width) / Math.Max(1, categoryAxis.categories.Count);
+            length = slotLength * BarSeriesModel.BarsWidthFactor;
+            start = CartesianPlot.ToPhysical(rect, categoryPosition, !horizontal) - length / 2;
         }
     }
 

@@ -22,6 +22,16 @@ namespace Telerik.Charting
     }
 
     /// <summary>
+    /// Which lines of a range band are stroked: along the low values, along the high values, or both.
+    /// </summary>
+    public enum RangeSeriesStrokeMode
+    {
+        LowAndHighPoints,
+        LowPoints,
+        HighPoints
+    }
+
+    /// <summary>
     /// Builds the line of a series through the middles of the slots of its points; an empty point breaks the line.
     /// </summary>
     internal class StrokedSeriesRenderer
@@ -232,6 +242,96 @@ namespace Telerik.Charting
             }
 
             return result;
+        }
+    }
+
+    /// <summary>
+    /// The band of a range series: the area between the line through the high values and the line through the low
+    /// values (the ends of the point slots), broken at empty points; the stroke mode picks the stroked lines.
+    /// </summary>
+    internal class RangeRenderer
+    {
+        internal ChartSeriesModel model;
+        internal RangeSeriesStrokeMode rangeStrokeMode = RangeSeriesStrokeMode.LowAndHighPoints;
+        internal RadPathGeometry strokeShapeGeometry = new RadPathGeometry();
+        internal RadPathGeometry filledAreaGeometry = new RadPathGeometry();
+
+        internal void Update()
+        {
+            this.strokeShapeGeometry = new RadPathGeometry();
+            this.filledAreaGeometry = new RadPathGeometry();
+            if (this.model == null)
+            {
+                return;
+            }
+
+            bool horizontal = this.model.GetTypedValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical) == AxisPlotDirection.Horizontal;
+            List<RadPoint> highs = new List<RadPoint>();
+            List<RadPoint> lows = new List<RadPoint>();
+            foreach (DataPoint point in this.model.DataPointsInternal)
+            {
+                if (point.isEmpty)
+                {
+                    this.AddRun(highs, lows);
+                    highs = new List<RadPoint>();
+                    lows = new List<RadPoint>();
+                    continue;
+                }
+
+                RadRect slot = point.layoutSlot;
+                RangeDataPoint range = point as RangeDataPoint;
+                bool highFirst = range == null || range.High.Value >= range.Low.Value;
+                RadPoint start = horizontal ? new RadPoint(slot.Right, slot.Center.Y) : new RadPoint(slot.Center.X, slot.Y);
+                RadPoint end = horizontal ? new RadPoint(slot.X, slot.Center.Y) : new RadPoint(slot.Center.X, slot.Bottom);
+                highs.Add(highFirst ? start : end);
+                lows.Add(highFirst ? end : start);
+            }
+
+            this.AddRun(highs, lows);
+        }
+
+        internal virtual List<RadPoint> GetLinePoints(List<RadPoint> run)
+        {
+            return run;
+        }
+
+        private void AddRun(List<RadPoint> highs, List<RadPoint> lows)
+        {
+            if (highs.Count < 2)
+            {
+                return;
+            }
+
+            List<RadPoint> highLine = this.GetLinePoints(highs);
+            List<RadPoint> lowLine = this.GetLinePoints(lows);
+
+            List<RadPoint> outline = new List<RadPoint>(highLine);
+            for (int i = lowLine.Count - 1; i >= 0; i--)
+            {
+                outline.Add(lowLine[i]);
+            }
+
+            this.filledAreaGeometry.Figures.Add(StrokedSeriesRenderer.CreateFigure(outline, true));
+            if (this.rangeStrokeMode != RangeSeriesStrokeMode.LowPoints)
+            {
+                this.strokeShapeGeometry.Figures.Add(StrokedSeriesRenderer.CreateFigure(highLine, false));
+            }
+
+            if (this.rangeStrokeMode != RangeSeriesStrokeMode.HighPoints)
+            {
+                this.strokeShapeGeometry.Figures.Add(StrokedSeriesRenderer.CreateFigure(lowLine, false));
+            }
+        }
+    }
+
+    /// <summary>
+    /// A range band between smooth lines.
+    /// </summary>
+    internal class RangeSplineRenderer : RangeRenderer
+    {
+        internal override List<RadPoint> GetLinePoints(List<RadPoint> run)
+        {
+            return SplineHelper.GetSplinePoints(run);
         }
     }
 }
