@@ -127,5 +127,21 @@ namespace Telerik.Windows.Controls.Chart.Tests
             Area(new CategoricalAxisModel(), new LinearAxisModel(), bars);
             Assert.Equal(new RadRect(15, 50, 120, 50), bars.DataPoints[0].layoutSlot);
         }
+
+        [Fact]
+        public void AnOhlcPointSpansItsLowToItsHighWithItsOpenAndCloseFromTheTop()
+        {
+            var ohlc = new OhlcSeriesModel();
+            int modifications = 0;
+            ohlc.DataPointsModified += (sender, e) => modifications++;
+            var point = new OhlcDataPoint { Category = "A", Low = 10, High = 90, Open = 30, Close = 70 };
+            ohlc.DataPoints.Add(point);
+            Area(new CategoricalAxisModel(), new LinearAxisModel(), ohlc);
+
+            Assert.Equal(1, modifications);
+            Assert.Equal(new RadRect(30, 10, 240, 80), point.layoutSlot);
+            Assert.Equal(60, point.numericalPlot.PhysicalOpen);
+            Assert.Equal(20, point.numericalPlot.PhysicalClose);
+        }
     }
 }

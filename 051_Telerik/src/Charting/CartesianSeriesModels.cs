@@ -312,6 +312,76 @@ namespace Telerik.Charting
     }
 
     /// <summary>
+    /// A series of financial points: each spans its low to its high across the bar part of its category's slot;
+    /// its open and close lie at distances from the top of its slot.
+    /// </summary>
+    public class OhlcSeriesModel : ChartSeriesModel<OhlcDataPoint>, ISeriesModelWithAxes
+    {
+        private readonly SeriesAxes axes = new SeriesAxes();
+
+        AxisModel ISeriesModelWithAxes.FirstAxis
+        {
+            get { return this.axes.first; }
+        }
+
+        AxisModel ISeriesModelWithAxes.SecondAxis
+        {
+            get { return this.axes.second; }
+        }
+
+        SeriesAxes ISeriesModelWithAxes.Axes
+        {
+            get { return this.axes; }
+        }
+
+        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
+        {
+            AxisModel axis = type == AxisType.First ? this.axes.first : this.axes.second;
+            bool categorical = axis is CategoricalAxisModel;
+            foreach (OhlcDataPoint point in this.DataPoints)
+            {
+                if (categorical)
+                {
+                    yield return point.Category;
+                }
+                else
+                {
+                    yield return point.Low;
+                    yield return point.High;
+                }
+            }
+        }
+
+        internal override void ArrangeDataPoints(RadRect rect)
+        {
+            AxisModel categoryAxis;
+            AxisModel valueAxis;
+            bool horizontal;
+            if (!this.axes.GetCategoricalAxes(out categoryAxis, out valueAxis, out horizontal) || horizontal)
+            {
+                return;
+            }
+
+            double slotLength = rect.Width / Math.Max(1, ((CategoricalAxisModel)categoryAxis).categories.Count);
+            double width = slotLength * BarSeriesModel.BarsWidthFactor;
+            foreach (OhlcDataPoint point in this.DataPoints)
+            {
+                double categoryPosition = CartesianPlot.GetPosition(categoryAxis, point.Category);
+                double high = CartesianPlot.ToPhysical(rect, CartesianPlot.GetPosition(valueAxis, point.High), false);
+                double low = CartesianPlot.ToPhysical(rect, CartesianPlot.GetPosition(valueAxis, point.Low), false);
+                double top = Math.Min(high, low);
+                point.isInPlotRange = !double.IsNaN(categoryPosition);
+                point.Arrange(new RadRect(CartesianPlot.ToPhysical(rect, categoryPosition, true) - width / 2, top, width, Math.Abs(low - high)), false);
+                point.numericalPlot = new NumericalAxisOhlcPlotInfo
+                {
+                    PhysicalOpen = CartesianPlot.ToPhysical(rect, CartesianPlot.GetPosition(valueAxis, point.Open), false) - top,
+                    PhysicalClose = CartesianPlot.ToPhysical(rect, CartesianPlot.GetPosition(valueAxis, point.Close), false) - top
+                };
+            }
+        }
+    }
+
+    /// <summary>
     /// A categorical series drawn as a line or an area through its points.
     /// </summary>
     public class CategoricalStrokedSeriesModel : CategoricalSeriesModel

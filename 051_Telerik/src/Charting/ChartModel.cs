@@ -180,6 +180,13 @@ namespace Telerik.Charting
         /// The visual element that shows the element.
         /// </summary>
         internal IChartElementPresenter presenter;
+
+        /// <summary>
+        /// Nodes were added to or removed from a collection the element owns.
+        /// </summary>
+        internal virtual void OnChildrenChanged()
+        {
+        }
     }
 
     /// <summary>
@@ -201,6 +208,8 @@ namespace Telerik.Charting
             {
                 item.parent = this.owner;
             }
+
+            this.owner.OnChildrenChanged();
         }
 
         protected override void SetItem(int index, T item)
@@ -211,12 +220,15 @@ namespace Telerik.Charting
             {
                 item.parent = this.owner;
             }
+
+            this.owner.OnChildrenChanged();
         }
 
         protected override void RemoveItem(int index)
         {
             this.Detach(this[index]);
             base.RemoveItem(index);
+            this.owner.OnChildrenChanged();
         }
 
         protected override void ClearItems()
@@ -227,6 +239,7 @@ namespace Telerik.Charting
             }
 
             base.ClearItems();
+            this.owner.OnChildrenChanged();
         }
 
         private void Detach(T item)
@@ -244,6 +257,20 @@ namespace Telerik.Charting
     public abstract partial class ChartSeriesModel : ChartElement, ISeriesModel
     {
         internal bool isDataBound;
+
+        /// <summary>
+        /// Occurs when points are added to or removed from the series.
+        /// </summary>
+        internal event EventHandler DataPointsModified;
+
+        internal override void OnChildrenChanged()
+        {
+            EventHandler handler = this.DataPointsModified;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
+        }
 
         internal abstract IDataPointCollection DataPointsInternal { get; }
 
