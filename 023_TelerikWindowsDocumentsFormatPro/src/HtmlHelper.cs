@@ -11,7 +11,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html
     /// <summary>
     /// Conversions between HTML and CSS text and the document's values.
     /// </summary>
-    internal static class HtmlHelper
+    internal static partial class HtmlHelper
     {
         /// <summary>
         /// Appends the text with &amp;, &lt;, &gt;, quotes and apostrophes encoded; nothing for null.

@@ -163,6 +163,18 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// Packs the project's files into a zip in its Backup folder (Backup\Name_Version_yyyyMMddHHmmss.zip)
+        /// before an upgrade.
+        /// </summary>
+        public void BackupProject()
+        {
+            string backupFolder = Path.Combine(ProjectFullPath, "Backup");
+            Directory.CreateDirectory(backupFolder);
+            string zipName = string.Format("{0}_{1}_{2:yyyyMMddHHmmss}.zip", Path.GetFileName(ProjectFullPath.TrimEnd('\\', '/')), Version, DateTime.Now);
+            ProjectUpgrader.BackupProjectToZip(ProjectFullPath, Path.Combine(backupFolder, zipName));
+        }
+
+        /// <summary>
         /// Raised when the element repository changed and the generated elements code is out of date.
         /// </summary>
         public event EventHandler ElementsCodeChanged;

@@ -1,5 +1,4 @@
 using System;
-using ArtOfTest.CommonXaml;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.Extensibility;
