@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Telerik.Charting;
 using Xunit;
@@ -50,6 +51,19 @@ namespace Telerik.Windows.Controls.Chart.Tests
             Assert.Equal(new[] { 0m, 2m / 3, 1m }, axis.ticks.Select(t => t.normalizedValue).ToArray());
             Assert.Equal(new object[] { "Jan", "Mar" }, axis.labels.Select(l => l.content).ToArray());
             Assert.Equal(new[] { 0.5m / 3, 2.5m / 3 }, axis.labels.Select(l => l.normalizedPosition).ToArray());
+        }
+
+        [Theory]
+        [InlineData(DateTimeComponent.Month, new object[] { 1, 3 })]
+        [InlineData(DateTimeComponent.Quarter, new object[] { 1 })]
+        [InlineData(DateTimeComponent.Year, new object[] { 2020, 2021 })]
+        public void DatesShareTheCategoryOfTheirComponentInAscendingOrder(DateTimeComponent component, object[] categories)
+        {
+            var axis = new DateTimeCategoricalAxisModel { DateTimeComponent = component };
+            axis.Update(new object[] { new DateTime(2021, 3, 5), new DateTime(2020, 1, 9), new DateTime(2021, 1, 2), null });
+
+            Assert.Equal(categories, axis.categories.ToArray());
+            Assert.Equal((axis.categories.IndexOf(axis.GetCategoryKey(new DateTime(2021, 1, 2))) + 0.5) / categories.Length, axis.GetNormalizedPosition(new DateTime(2021, 1, 2)));
         }
     }
 }

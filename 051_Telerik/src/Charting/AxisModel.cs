@@ -435,7 +435,7 @@ namespace Telerik.Charting
         /// <summary>
         /// Takes the categories of the points plotted on the axis and makes its ticks and labels.
         /// </summary>
-        internal void Update(IEnumerable<object> dataCategories)
+        internal virtual void Update(IEnumerable<object> dataCategories)
         {
             this.categories.Clear();
             foreach (object category in dataCategories)

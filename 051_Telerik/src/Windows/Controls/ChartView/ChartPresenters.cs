@@ -136,6 +136,24 @@ namespace Telerik.Windows.Controls.ChartView
     }
 
     /// <summary>
+    /// An axis of numbers: its range and ticks come from the values plotted on it.
+    /// </summary>
+    public abstract class NumericalAxis : CartesianAxis
+    {
+    }
+
+    /// <summary>
+    /// An axis of categories: a slot for each distinct category of the points plotted on it.
+    /// </summary>
+    public class CategoricalAxis : CartesianAxis
+    {
+        internal override AxisModel CreateModel()
+        {
+            return new CategoricalAxisModel();
+        }
+    }
+
+    /// <summary>
     /// A series of a cartesian chart: plotted against the chart's axes, or against axes of its own.
     /// </summary>
     public abstract class CartesianSeries : PointTemplateSeries
