@@ -24,7 +24,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import
 {
     public class HtmlDocumentImporter
     {
-        private const string FontFamilySeparator = ",";
+        private const char FontFamilySeparator = ',';
 
         private static readonly string INLINE_IMAGE_PREFIX = "data:image/";
         private static readonly NodeType[] NodeTypesToSkip = new NodeType[] { NodeType.PROCESSING_INSTRUCTION_NODE };

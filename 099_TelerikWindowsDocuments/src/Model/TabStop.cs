@@ -97,6 +97,14 @@ namespace Telerik.Windows.Documents.Model
 
         public event EventHandler Changed;
 
+        public TabStop this[int index]
+        {
+            get
+            {
+                return this.tabStops[index];
+            }
+        }
+
         public int Count
         {
             get

@@ -40,9 +40,9 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Parsing.Dom
             get { return this.attributes; }
         }
 
-        public bool HasAttributes
+        public bool HasAttributes()
         {
-            get { return this.attributes.Length > 0; }
+            return this.attributes.Length > 0;
         }
 
         internal DomNodeImpl LastChild

@@ -25,6 +25,6 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Parsing.Dom
 
         INamedNodeMap Attributes { get; }
 
-        bool HasAttributes { get; }
+        bool HasAttributes();
     }
 }

@@ -206,6 +206,18 @@ namespace Telerik.Windows.Documents.Model.Styles
         public int UIPriority { get; set; }
 
         /// <summary>
+        /// Gets whether the style is written out with the document: a custom style always, a built-in one when an
+        /// element uses it.
+        /// </summary>
+        public bool ShouldSerialize
+        {
+            get
+            {
+                return this.IsCustom || this.referencedElements.Count > 0;
+            }
+        }
+
+        /// <summary>
         /// Gets or sets the style name carried with the values when the style was taken out of an
         /// element's properties.
         /// </summary>
