@@ -317,7 +317,6 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
 			typeof(IXmlPersistable),
 			typeof(FindClause),
 			typeof(ArtOfTest.WebAii.Core.Find),
-			typeof(FindParamElement),
 			typeof(ArtOfTest.WebAii.Core.FramesCollection),
 			typeof(Frame),
 			typeof(ArtOfTest.WebAii.Core.FrameInfo),
