@@ -7,19 +7,6 @@ using System.ComponentModel;
 
 namespace Telerik.Windows.Data
 {
-    public class Pair<TFirst, TSecond>
-    {
-        public Pair(TFirst first, TSecond second)
-        {
-            this.First = first;
-            this.Second = second;
-        }
-
-        public TFirst First { get; set; }
-
-        public TSecond Second { get; set; }
-    }
-
     /// <summary>
     /// A parent column and the child column that holds its key.
     /// </summary>
