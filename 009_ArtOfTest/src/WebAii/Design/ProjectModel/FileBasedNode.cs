@@ -4,9 +4,8 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO;
 
-using ArtOfTest.WebAii.Design.Nodes;
 using Telerik.Windows.Controls;
-using Telerik.TestStudio.BaseUI.UI;
+using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.SourceControl;
 using ArtOfTest.Common.Design;
 

@@ -5,9 +5,8 @@ using System.IO;
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
 
-using ArtOfTest.WebAii.Design.Nodes;
 using ArtOfTest.WebAii.Design;
-using Telerik.TestStudio.BaseUI.UI;
+using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.SourceControl;
 using ArtOfTest.Common.Design;
 

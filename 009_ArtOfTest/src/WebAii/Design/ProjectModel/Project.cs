@@ -68,6 +68,11 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public ProjectDataManager DataManager { get; set; }
 
         /// <summary>
+        /// The project's node in the host's project tree (its test lists, results, data and settings); null outside a host.
+        /// </summary>
+        public ProjectNode RootNode { get; set; }
+
+        /// <summary>
         /// Set while the element repository is being loaded: the elements code is not regenerated meanwhile.
         /// </summary>
         public bool DisableProjectCodeGen { get; set; }

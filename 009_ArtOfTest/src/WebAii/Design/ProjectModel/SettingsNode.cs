@@ -2,7 +2,6 @@ using System;
 
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Data;
-using ArtOfTest.Common.Design.Project;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel {
     /// <summary>

@@ -11,7 +11,7 @@ using ArtOfTest.WebAii.Design.Execution;
 using Telerik.TestingFramework;
 using Telerik.TestingFramework.Extensions;
 using Telerik.TestingFramework.Interop.Win32;
-using Telerik.TestStudio.BaseUI.UI;
+using ArtOfTest.Common.Design.UI;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {

@@ -7,10 +7,7 @@ using Telerik.TestStudio.Shared.Communication.Transports;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.Common.Design.VisualStudio;
-using ArtOfTest.Common.Design.Extensibility.Modifier;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.Common.Design.ProjectModel.Extensibility;
 using ArtOfTest.WebAii.Design.UI;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel

@@ -1,0 +1,153 @@
+// Stands in for the IDE's host of the project tree (StandaloneHost, declared in no file of the first commit): a plain
+// host that lets the project nodes and the providers run without the IDE. It does on disk what the IDE does through
+// source control (a move, an edit, a delete), keeps the code service and the interaction service it is given, and
+// writes its status and log lines to the trace log instead of a status bar.
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.SourceControl;
+using ArtOfTest.WebAii.Design.CodeGeneration;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers.Reporting;
+using Telerik.TestStudio.Shared.Storage.Cloud;
+
+namespace ArtOfTest.WebAii.Design.ProjectModel
+{
+    /// <summary>
+    /// The host of the project tree: the nodes move, edit and delete their files through it.
+    /// </summary>
+    public class StandaloneHost
+    {
+        private readonly IUserInteractionService _interactionService = new GenericUserInteractionService();
+
+        /// <summary>
+        /// The code service of the open project's code files.
+        /// </summary>
+        public ICodeService CodeService { get; set; }
+
+        /// <summary>
+        /// Raises errors, prompts and notifications to whoever listens.
+        /// </summary>
+        public IUserInteractionService InteractionService
+        {
+            get { return _interactionService; }
+        }
+
+        /// <summary>
+        /// Moves a file; false (with an empty message) when the target already exists.
+        /// </summary>
+        public bool MoveControlledFile(IRepositoryInfo repository, string oldPath, string newPath, out string message)
+        {
+            message = string.Empty;
+            if (File.Exists(newPath))
+                return false;
+            try
+            {
+                File.Move(oldPath, newPath);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                message = ex.Message;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Moves a folder; false (with an empty message) when the target already exists.
+        /// </summary>
+        public bool MoveControlledDirectory(IRepositoryInfo repository, string oldPath, string newPath, out string message)
+        {
+            message = string.Empty;
+            if (Directory.Exists(newPath) || File.Exists(newPath))
+                return false;
+            try
+            {
+                Directory.Move(oldPath, newPath);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                message = ex.Message;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Makes a file ready for editing: a read-only file is made writable.
+        /// </summary>
+        public void EditControlledFile(IRepositoryInfo repository, string path, bool promptOnError)
+        {
+            EditControlledFiles(repository, new[] { path }, promptOnError, false);
+        }
+
+        public void EditControlledFiles(IRepositoryInfo repository, string[] paths, bool promptOnError, bool recursive)
+        {
+            foreach (string path in paths.Where(File.Exists))
+            {
+                FileInfo info = new FileInfo(path);
+                if (info.IsReadOnly)
+                    info.IsReadOnly = false;
+            }
+        }
+
+        /// <summary>
+        /// Makes all files of a node ready for editing.
+        /// </summary>
+        public void EditControlledNode(FileBasedNode node, bool promptOnError, bool recursive)
+        {
+            EditControlledFiles(node.Repository, node.GetAllFiles(recursive).ToArray(), promptOnError, recursive);
+        }
+
+        public bool DeleteControlledFile(IRepositoryInfo repository, string path, bool promptOnError)
+        {
+            return SafeFileOperations.DeleteFile(path, promptOnError);
+        }
+
+        public void SetHostStatus(string status)
+        {
+            TraceInfo.TestStudio.WriteLine(status);
+        }
+
+        public void LogMessage(string message, bool includeTimestamp)
+        {
+            TraceInfo.TestStudio.WriteLine(includeTimestamp ? string.Format("{0:G} {1}", DateTime.Now, message) : message);
+        }
+
+        /// <summary>
+        /// The scheduled jobs of the project's test lists live on a scheduling server; this host has none, so there
+        /// are none to update.
+        /// </summary>
+        public Task UpdateScheduledJobsToStorageAsync(Project project, CloudStorageCredentials credentials)
+        {
+            return Task.FromResult(0);
+        }
+
+        /// <summary>
+        /// Gives each node under the folder the source control status of its project element.
+        /// </summary>
+        public void UpdateSourceControlStatusRecursive(FileBasedNodeCollection folder)
+        {
+            var elements = folder.ContainingProject.Project.DataManager.LightProject.LightProjectElements;
+            foreach (FileBasedNode node in folder.Children)
+            {
+                var element = elements.FirstOrDefault(e => string.Equals(e.Path, node.FilePath, StringComparison.OrdinalIgnoreCase));
+                if (element != null)
+                    node.SourceControlStatus = element.SourceControlStatus;
+                if (node is FileBasedNodeCollection)
+                    UpdateSourceControlStatusRecursive((FileBasedNodeCollection)node);
+            }
+        }
+
+        /// <summary>
+        /// Works on the project without source control from now on.
+        /// </summary>
+        public void TakeProjectOffline(Project project)
+        {
+            project.UserSettings.IsOnline = false;
+        }
+    }
+}
