@@ -12,6 +12,7 @@ using ArtOfTest.WebAii.Wpf;
 using System.Windows.Controls.Primitives;
 using Button = System.Windows.Controls.Button;
 using UserControl = System.Windows.Controls.UserControl;
+using Window = System.Windows.Window;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using KeyEventHandler = System.Windows.Input.KeyEventHandler;
 

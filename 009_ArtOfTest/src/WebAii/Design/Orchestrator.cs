@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.ProjectModel;
 
 namespace ArtOfTest.WebAii.Design
@@ -27,6 +30,11 @@ namespace ArtOfTest.WebAii.Design
         /// The host's side of the project model (its services and the project scopes of the providers).
         /// </summary>
         public IUIProject UIProject { get; set; }
+
+        /// <summary>
+        /// The test packages the host loaded, by the type of test each creates and records.
+        /// </summary>
+        internal Dictionary<TestType, ITestStudioPkg> Packages { get; } = new Dictionary<TestType, ITestStudioPkg>();
 
         /// <summary>
         /// Raised with the path of a project file that has unsaved changes (the project's own path for its settings).

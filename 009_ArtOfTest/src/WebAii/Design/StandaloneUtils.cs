@@ -10,7 +10,7 @@ using ArtOfTest.WebAii.Design.BugTracking;
 using ArtOfTest.WebAii.Design.Extensibility.BugTracking;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.UI;
-using Telerik.TestStudio.BaseUI.UI;
+using ArtOfTest.Common.Design.UI;
 
 namespace ArtOfTest.WebAii.Design
 {

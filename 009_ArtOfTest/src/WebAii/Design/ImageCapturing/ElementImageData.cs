@@ -1,10 +1,8 @@
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Data;
 using System;
 using System.Drawing;
 using System.Linq;
-using ArtOfTest.WebAii.StorageProviders;
 
 namespace ArtOfTest.WebAii.Design.ImageCapturing
 {

@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -16,9 +17,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
     /// A test project: a folder holding its tests, test lists, data and results, its settings and its
     /// element repository.
     /// </summary>
-    public class Project
+    public class Project : INotifyPropertyChanged
     {
         private ElementsTree _elements;
+        private string _name;
+        private UserSettings _userSettings;
+
+        /// <summary>
+        /// Raised when the project's name or settings change (its tree node follows them).
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
         /// Raised with the progress messages of long tasks (loading, type resolution).
@@ -36,6 +44,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         {
             ProjectFullPath = projectFullPath;
             Id = Guid.NewGuid();
+            _name = Path.GetFileName(projectFullPath.TrimEnd('\\', '/'));
         }
 
         /// <summary>
@@ -60,7 +69,35 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// <summary>
         /// The project settings (Settings.aiis).
         /// </summary>
-        public UserSettings UserSettings { get; set; }
+        public UserSettings UserSettings
+        {
+            get { return _userSettings; }
+            set
+            {
+                _userSettings = value;
+                OnPropertyChanged("UserSettings");
+            }
+        }
+
+        /// <summary>
+        /// The project's name: its folder's name unless the host names it.
+        /// </summary>
+        public string Name
+        {
+            get { return _name; }
+            set
+            {
+                _name = value;
+                OnPropertyChanged("Name");
+            }
+        }
+
+        private void OnPropertyChanged(string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null)
+                handler(this, new PropertyChangedEventArgs(propertyName));
+        }
 
         /// <summary>
         /// The providers of the open project; null while no host has loaded it through them.

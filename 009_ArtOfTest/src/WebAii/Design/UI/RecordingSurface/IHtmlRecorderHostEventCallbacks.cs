@@ -6,7 +6,6 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.Utilites;
 using ArtOfTest.WebAii.Design.ImageCapturing;
 
 namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
