@@ -38,5 +38,13 @@ namespace Telerik.Licensing
             byte[] encrypted = Convert.FromBase64String(encryptedText);
             return Encoding.UTF8.GetString(ProtectedData.Unprotect(encrypted, Entropy, DataProtectionScope.CurrentUser));
         }
+
+        /// <summary>
+        /// Saves the user's choice of notifications about new builds, which the user settings call when they write the
+        /// per-user file. No such choice is held here (there is no build feed to notify of), so there is nothing to save.
+        /// </summary>
+        public static void SaveBuildNotificationSettings()
+        {
+        }
     }
 }

@@ -19,19 +19,15 @@ namespace ArtOfTest.WebAii.Design
     using ArtOfTest.Common.Design.CodeGeneration;
     using ArtOfTest.Common.Design.Translation;
     using ArtOfTest.Common.Design.ProjectModel;
-    using ArtOfTest.Common.Messaging;
 
     using ArtOfTest.WebAii.Design.EventArguments;
     using ArtOfTest.WebAii.Design.Translation;
-    using ArtOfTest.WebAii.Design.Cache;
     using ArtOfTest.WebAii.Design.IntrinsicTranslators;
+    using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
     using ArtOfTest.WebAii.Design.ProjectModel;
     using ArtOfTest.WebAii.Design.Execution.Scheduling;
-    using ArtOfTest.WebAii.Design.Execution.Scheduling.Logging.Transports;
     using ArtOfTest.WebAii.Design.Extensibility.BugTracking;
     using ArtOfTest.WebAii.Design.BugTracking;
-using ArtOfTest.WebAii.Design.WebDialogs.Common;
-    using ArtOfTest.WebAii.Design.GlobalSettings.Backwards;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility;

@@ -3,7 +3,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
     /// <summary>
     /// Defines how a drop down option is selected
     /// </summary>
-    enum SelectDropDownType
+    public enum SelectDropDownType
     {
         /// <summary>
         /// Picks which option property is matched when a drop down selection is replayed.

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using ArtOfTest.WebAii.Design.Extensibility.BugTracking;
+
+namespace ArtOfTest.WebAii.Design.BugTracking
+{
+    /// <summary>
+    /// The bug trackers the designer knows: every IBugTracker implementation (a public class with a parameterless
+    /// constructor) found in the assemblies loaded when Initialize first runs, each created once. The project's
+    /// UserSettings apply their saved settings to them and mark which of them a failure is submitted to.
+    /// </summary>
+    public class BugTrackersFactory
+    {
+        private static readonly BugTrackersFactory current = new BugTrackersFactory();
+
+        private readonly List<IBugTracker> loadedProviders = new List<IBugTracker>();
+        private readonly List<BugTrackerWrapper> providerCollection = new List<BugTrackerWrapper>();
+        private bool initialized;
+
+        public static BugTrackersFactory Current
+        {
+            get { return current; }
+        }
+
+        /// <summary>
+        /// The trackers created by Initialize.
+        /// </summary>
+        public IList<IBugTracker> LoadedProviders
+        {
+            get { return loadedProviders; }
+        }
+
+        /// <summary>
+        /// One wrapper a tracker, holding whether failures are submitted to it.
+        /// </summary>
+        public IList<BugTrackerWrapper> ProviderCollection
+        {
+            get { return providerCollection; }
+        }
+
+        /// <summary>
+        /// Finds and creates the trackers; later calls do nothing.
+        /// </summary>
+        public void Initialize()
+        {
+            if (initialized)
+            {
+                return;
+            }
+
+            initialized = true;
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try
+                {
+                    types = assembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException ex)
+                {
+                    types = ex.Types.Where(t => t != null).ToArray();
+                }
+
+                foreach (Type type in types.Where(t => t.IsClass && !t.IsAbstract && t.IsPublic
+                    && typeof(IBugTracker).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null))
+                {
+                    IBugTracker tracker = (IBugTracker)Activator.CreateInstance(type);
+                    loadedProviders.Add(tracker);
+                    providerCollection.Add(new BugTrackerWrapper(tracker));
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A bug tracker with the choice whether failures are submitted to it.
+    /// </summary>
+    public class BugTrackerWrapper
+    {
+        public BugTrackerWrapper(IBugTracker provider)
+        {
+            Provider = provider;
+        }
+
+        public IBugTracker Provider { get; private set; }
+
+        public string Name
+        {
+            get { return Provider.Name; }
+        }
+
+        public bool ShouldSubmit { get; set; }
+    }
+}
