@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using ArtOfTest.WebAii.Design.Extensibility.BugTracking;
@@ -63,13 +64,30 @@ namespace ArtOfTest.WebAii.Design.BugTracking
                     types = ex.Types.Where(t => t != null).ToArray();
                 }
 
-                foreach (Type type in types.Where(t => t.IsClass && !t.IsAbstract && t.IsPublic
-                    && typeof(IBugTracker).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null))
+                foreach (Type type in types.Where(IsTracker))
                 {
                     IBugTracker tracker = (IBugTracker)Activator.CreateInstance(type);
                     loadedProviders.Add(tracker);
                     providerCollection.Add(new BugTrackerWrapper(tracker));
                 }
+            }
+        }
+
+        private static bool IsTracker(Type type)
+        {
+            try
+            {
+                return type.IsClass && !type.IsAbstract && type.IsPublic
+                    && typeof(IBugTracker).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null;
+            }
+            catch (TypeLoadException)
+            {
+                // A type whose base or members need an assembly that is not here (a WPF type on Mono) is no tracker.
+                return false;
+            }
+            catch (FileNotFoundException)
+            {
+                return false;
             }
         }
     }

@@ -11,7 +11,6 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Exceptions;
 using ArtOfTest.Common.Serialization;
-using ArtOfTest.Common.Xml;
 using ArtOfTest.WebAii.Design.Execution.Interfaces;
 using ArtOfTest.WebAii.Design.Execution.Profiler;
 using ArtOfTest.WebAii.Design.ProjectModel;

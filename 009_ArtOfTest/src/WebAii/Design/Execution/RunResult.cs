@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using ArtOfTest.Common.Design;
+using Newtonsoft.Json;
+
+namespace ArtOfTest.WebAii.Design.Execution
+{
+    /// <summary>
+    /// The result of one run: a test, or the tests of a test list, each with its TestResult. GenerateResultSummary
+    /// counts the passed, failed and not run tests and words the summary; SaveToResultFile writes the run to the
+    /// Results folder as a .aiiresult file (JSON), which FileHandler&lt;RunResult&gt; reads back.
+    /// </summary>
+    [Serializable]
+    [JsonObject(MemberSerialization.OptIn)]
+    public class RunResult
+    {
+        public const string ResultsFolderName = "Results";
+        public const string ResultFileExtension = ".aiiresult";
+
+        private List<TestResult> testResults = new List<TestResult>();
+
+        public RunResult()
+        {
+            StartTime = DateTime.UtcNow;
+        }
+
+        public RunResult(string name)
+            : this()
+        {
+            Name = name;
+        }
+
+        /// <summary>
+        /// The name of the test or test list that ran.
+        /// </summary>
+        [JsonProperty]
+        public string Name { get; set; }
+
+        /// <summary>
+        /// The name of the result file, without the folder (the run's Name when not given).
+        /// </summary>
+        [JsonProperty]
+        public string FileName { get; set; }
+
+        [JsonProperty]
+        public Guid Id { get; set; }
+
+        [JsonProperty]
+        public DateTime StartTime { get; set; }
+
+        [JsonProperty]
+        public DateTime EndTime { get; set; }
+
+        [JsonProperty]
+        public List<TestResult> TestResults
+        {
+            get { return testResults; }
+            private set { testResults = value ?? new List<TestResult>(); }
+        }
+
+        [JsonProperty]
+        public int PassedCount { get; private set; }
+
+        [JsonProperty]
+        public int FailedCount { get; private set; }
+
+        [JsonProperty]
+        public int NotRunCount { get; private set; }
+
+        /// <summary>
+        /// Whether no test of the run failed (as GenerateResultSummary found).
+        /// </summary>
+        [JsonProperty]
+        public bool PassedResult { get; set; }
+
+        [JsonProperty]
+        public string Summary { get; private set; }
+
+        /// <summary>
+        /// Counts the tests by their result and words the summary, for example "3/4 passed, 1 failed, 0 not run".
+        /// </summary>
+        public void GenerateResultSummary()
+        {
+            PassedCount = testResults.Count(r => r.Result == ResultType.Pass);
+            FailedCount = testResults.Count(r => r.Result == ResultType.Fail);
+            NotRunCount = testResults.Count(r => r.Result == ResultType.NotRun);
+            PassedResult = FailedCount == 0;
+            Summary = string.Format("{0}/{1} passed, {2} failed, {3} not run", PassedCount, testResults.Count, FailedCount, NotRunCount);
+        }
+
+        /// <summary>
+        /// Replaces the generated summary, for a run whose summary must tell more (an error that stopped it).
+        /// </summary>
+        public void SetExplicitSummary(string summary)
+        {
+            Summary = summary;
+        }
+
+        /// <summary>
+        /// Writes the run to [path]\Results\[FileName].aiiresult (JSON) and returns the file written for each format.
+        /// With appendTime the end time is added to the file name, so runs saved to one folder do not overwrite each
+        /// other; the name then becomes the run's FileName.
+        /// </summary>
+        public Dictionary<FileFormat, string> SaveToResultFile(string path, bool appendTime)
+        {
+            string fileName = string.IsNullOrEmpty(FileName) ? Name : FileName;
+            if (fileName.EndsWith(ResultFileExtension, StringComparison.OrdinalIgnoreCase))
+            {
+                fileName = fileName.Substring(0, fileName.Length - ResultFileExtension.Length);
+            }
+
+            if (appendTime)
+            {
+                fileName = string.Format("{0} {1:yyyy-MM-dd HH-mm-ss}", fileName, EndTime.ToLocalTime());
+            }
+
+            FileName = fileName;
+            string folder = Path.Combine(path, ResultsFolderName);
+            Directory.CreateDirectory(folder);
+            string saved = new FileHandler<RunResult>().SaveToDisk(Path.Combine(folder, fileName + ResultFileExtension), this);
+            if (saved == null)
+            {
+                throw new IOException(string.Format("Unable to save the result file of '{0}' to '{1}'.", Name, folder));
+            }
+
+            return new Dictionary<FileFormat, string> { { FileFormat.Json, saved } };
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            // The tests' results do not keep their run; a read run gives it back to them.
+            foreach (TestResult result in testResults)
+            {
+                result.Parent = this;
+            }
+        }
+    }
+}
