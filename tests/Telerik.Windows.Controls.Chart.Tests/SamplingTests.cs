@@ -31,6 +31,26 @@ namespace Telerik.Windows.Controls.Chart.Tests
         }
 
         [Fact]
+        public void GroupsTakeTheFirstAndLastMembersWhateverTheirType()
+        {
+            var readings = new[] { 5.0, 1, 9, 4 }.Select((v, i) => new Reading { Date = new DateTime(2024, 1, i + 1), Value = v }).ToList();
+            var view = new QueryableCollectionView(readings);
+            var sampling = new ChartSamplingGroupDescriptor(3);
+            var first = new MemberFirstFunction { FunctionName = "first" };
+            first.SetDataPointBinding(new PropertyNameDataPointBinding("Date"));
+            var last = new MemberLastFunction { FunctionName = "last" };
+            last.SetDataPointBinding(new PropertyNameDataPointBinding("Value"));
+            sampling.AggregateFunctions.Add(first);
+            sampling.AggregateFunctions.Add(last);
+            view.GroupDescriptors.Add(sampling);
+
+            var results = view.Groups.Cast<AggregateFunctionsGroup>().Select(g => g.GetAggregateResults(sampling.AggregateFunctions)).ToList();
+
+            Assert.Equal(new object[] { new DateTime(2024, 1, 1), new DateTime(2024, 1, 4) }, results.Select(r => r["first"].Value).ToArray());
+            Assert.Equal(new object[] { 9.0, 4.0 }, results.Select(r => r["last"].Value).ToArray());
+        }
+
+        [Fact]
         public void ReadingsAreAveragedPerMonthWithinTheirYear()
         {
             var readings = new[]

@@ -70,6 +70,35 @@ namespace Telerik.Windows.Controls.ChartView
             }
         }
 
+        /// <summary>
+        /// True for a series whose default visuals a render target may draw together as one batch.
+        /// </summary>
+        internal virtual bool SupportsShapeBatching
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The legend settings in use by the series (none unless the series keeps them).
+        /// </summary>
+        internal virtual ChartLegendSettings LegendSettingsInternal
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The series has a render target: series that draw shapes of their own (lines, areas) make them here.
+        /// </summary>
+        internal virtual void OnRenderTargetAttached(IRenderTarget renderTarget)
+        {
+        }
+
         internal virtual IShape CreateDefaultDataPointVisual()
         {
             return null;
@@ -230,6 +259,7 @@ namespace Telerik.Windows.Controls.ChartView
         {
             this.sharedRenderTarget = this.renderOptions.CreateRenderTargetForSeries(this);
             this.sharedRenderTarget.AttachToSeries(this);
+            this.OnRenderTargetAttached(this.sharedRenderTarget);
         }
 
         private void DetachRenderTarget()

@@ -105,6 +105,22 @@ namespace Telerik.Windows.Controls.ChartView
             return values.Count > 0 ? values.Min() : (double?)null;
         }
 
+        /// <summary>
+        /// The member of the first item (a group's category or open), whatever its type.
+        /// </summary>
+        public static object First<TSource>(this IEnumerable<TSource> source, Func<TSource, object> selector)
+        {
+            return source.Select(selector).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The member of the last item (a group's close).
+        /// </summary>
+        public static object Last<TSource>(this IEnumerable<TSource> source, Func<TSource, object> selector)
+        {
+            return source.Select(selector).LastOrDefault();
+        }
+
         private static List<double> Values<TSource>(IEnumerable<TSource> source, Func<TSource, double?> selector)
         {
             return source.Select(selector).Where(value => value.HasValue).Select(value => value.Value).ToList();
@@ -164,7 +180,8 @@ namespace Telerik.Windows.Controls.ChartView
         }
 
         /// <summary>
-        /// The selector gives the value at the path as a number (null for a missing value).
+        /// The selector gives the value at the path as a number (null for a missing value); for the member
+        /// functions, the value itself.
         /// </summary>
         internal override EnumerableSelectorAggregateFunctionExpressionBuilderBase CreateExpressionBuilder(Expression enumerableExpression, EnumerableSelectorAggregateFunction function)
         {
@@ -172,7 +189,8 @@ namespace Telerik.Windows.Controls.ChartView
             ParameterExpression item = Expression.Parameter(itemType, "item");
             var builder = ExpressionBuilderFactory.MemberAccess(itemType, null, this.propertyName);
             builder.ParameterExpression = item;
-            Expression value = Expression.Call(typeof(PropertyNameDataPointBinding), "ToNumber", null, Expression.Convert(builder.CreateMemberAccessExpression(), typeof(object)));
+            Expression member = Expression.Convert(builder.CreateMemberAccessExpression(), typeof(object));
+            Expression value = function is MemberFirstFunction || function is MemberLastFunction ? member : Expression.Call(typeof(PropertyNameDataPointBinding), "ToNumber", null, member);
             return new LambdaEnumerableSelectorAggregateFunctionExpressionBuilder(enumerableExpression, function, Expression.Lambda(value, item));
         }
 
@@ -184,6 +202,51 @@ namespace Telerik.Windows.Controls.ChartView
         internal static double? ToNumber(object value)
         {
             return value == null ? (double?)null : Convert.ToDouble(value, CultureInfo.InvariantCulture);
+        }
+    }
+
+    /// <summary>
+    /// An aggregate function that takes the member of a group's first item (the category of a sampled
+    /// group, the open of a financial point).
+    /// </summary>
+    public class MemberFirstFunction : ChartAggregateFunction
+    {
+        protected internal override string AggregateMethodName
+        {
+            get
+            {
+                return "First";
+            }
+        }
+
+        protected internal override Type ExtensionMethodsType
+        {
+            get
+            {
+                return typeof(ChartSamplingFunctions);
+            }
+        }
+    }
+
+    /// <summary>
+    /// An aggregate function that takes the member of a group's last item (the close of a financial point).
+    /// </summary>
+    public class MemberLastFunction : ChartAggregateFunction
+    {
+        protected internal override string AggregateMethodName
+        {
+            get
+            {
+                return "Last";
+            }
+        }
+
+        protected internal override Type ExtensionMethodsType
+        {
+            get
+            {
+                return typeof(ChartSamplingFunctions);
+            }
         }
     }
 }

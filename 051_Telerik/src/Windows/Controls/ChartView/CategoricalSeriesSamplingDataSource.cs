@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using Telerik.Charting;
+using Telerik.Windows.Data;
+
+namespace Telerik.Windows.Controls.ChartView
+{
+    /// <summary>
+    /// Sampling source for categorical series of single values: each group's value is the aggregate of its
+    /// members' values (their average unless the function is replaced).
+    /// </summary>
+    internal class CategoricalSeriesSamplingDataSource : CategoricalSeriesSamplingDataSourceBase
+    {
+        private DataPointBinding valueBinding;
+
+        public CategoricalSeriesSamplingDataSource(ChartDataSource dataSource, ISeries series)
+            : base(dataSource, series)
+        {
+            this.ValueAggregateFunction = new ChartAverageFunction();
+        }
+
+        public ChartAggregateFunction ValueAggregateFunction { get; set; }
+
+        public DataPointBinding ValueBinding
+        {
+            get
+            {
+                return this.valueBinding;
+            }
+            set
+            {
+                if (this.valueBinding == value)
+                {
+                    return;
+                }
+
+                this.valueBinding = value;
+                if (this.ItemsSource != null)
+                {
+                    this.Rebind();
+                }
+            }
+        }
+
+        internal override IEnumerable<AggregateFunction> CreateAggregateFunctions()
+        {
+            foreach (AggregateFunction function in base.CreateAggregateFunctions())
+            {
+                yield return function;
+            }
+
+            if (this.ValueBinding != null)
+            {
+                this.ValueAggregateFunction.FunctionName = "ValueAggregateFunction";
+                this.ValueAggregateFunction.SetDataPointBinding(this.ValueBinding);
+                yield return this.ValueAggregateFunction;
+            }
+        }
+
+        internal override IDataPoint CreateDataPointFromSampling(AggregateResultCollection samplingResults)
+        {
+            CategoricalDataPoint point = (CategoricalDataPoint)base.CreateDataPointFromSampling(samplingResults);
+
+            AggregateResult valueResult = samplingResults["ValueAggregateFunction"];
+            if (valueResult != null && valueResult.Value != null)
+            {
+                point.Value = Convert.ToDouble(valueResult.Value);
+            }
+
+            return point;
+        }
+
+        protected override CategoricalDataPointBase CreateDataPoint()
+        {
+            return new CategoricalDataPoint();
+        }
+    }
+}
