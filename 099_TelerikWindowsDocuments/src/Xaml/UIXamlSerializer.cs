@@ -1,0 +1,61 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+using Telerik.Windows.Documents.Model;
+
+namespace Telerik.Windows.Documents.Xaml
+{
+    /// <summary>
+    /// Writes a UI container (inline or floating) as XAML and reads it back: the XAML is a content control of the
+    /// container's size holding its UI element, so only the element and the size travel.
+    /// </summary>
+    public static class UIXamlSerializer
+    {
+        public static string SerializeInlineUIContainer(InlineUIContainer container)
+        {
+            return Serialize(container.UiElement, container.Width, container.Height);
+        }
+
+        public static string SerializeFloatingUIContainer(FloatingUIContainer container)
+        {
+            return Serialize(container.UiElement, container.Width, container.Height);
+        }
+
+        /// <summary>
+        /// A container of the given kind (InlineUIContainer or FloatingUIContainer) from XAML written by this class.
+        /// </summary>
+        public static T Deserialize<T>(string xaml)
+        {
+            ContentControl holder = (ContentControl)XamlReader.Parse(xaml);
+            UIElement element = holder.Content as UIElement;
+            holder.Content = null;
+            Size size = new Size(holder.Width, holder.Height);
+
+            if (typeof(T) == typeof(InlineUIContainer))
+            {
+                return (T)(object)new InlineUIContainer(element, size);
+            }
+
+            if (typeof(T) == typeof(FloatingUIContainer))
+            {
+                return (T)(object)new FloatingUIContainer(element, size);
+            }
+
+            throw new NotSupportedException("Only UI containers are read from XAML: " + typeof(T).Name);
+        }
+
+        private static string Serialize(UIElement element, double width, double height)
+        {
+            ContentControl holder = new ContentControl { Width = width, Height = height, Content = element };
+            try
+            {
+                return XamlWriter.Save(holder);
+            }
+            finally
+            {
+                holder.Content = null;
+            }
+        }
+    }
+}
