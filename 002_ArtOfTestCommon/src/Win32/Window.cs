@@ -68,6 +68,31 @@ namespace ArtOfTest.Common.Win32
             get { return NativeMethods.User32.IsWindow(_handle); }
         }
 
+        /// <summary>
+        /// The process that created the window; null when the window (process id 0) or that process is
+        /// gone.
+        /// </summary>
+        public System.Diagnostics.Process OwnerProcess
+        {
+            get
+            {
+                uint processId = ((HWND)_handle).ProcessId;
+                if (processId == 0)
+                {
+                    return null;
+                }
+
+                try
+                {
+                    return System.Diagnostics.Process.GetProcessById((int)processId);
+                }
+                catch (ArgumentException)
+                {
+                    return null;
+                }
+            }
+        }
+
         public bool IsVisible
         {
             get { return NativeMethods.User32.IsWindowVisible(_handle) != 0; }

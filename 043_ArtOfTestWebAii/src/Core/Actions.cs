@@ -108,6 +108,14 @@ namespace ArtOfTest.WebAii.Core
         }
 
         /// <summary>
+        /// Raises the DOM event, with its options, on the element.
+        /// </summary>
+        public void InvokeEvent(Element targetElement, ArtOfTest.WebAii.Javascript.ScriptEvent scriptEvent)
+        {
+            ElementAction(BrowserActionType.InvokeEvent, scriptEvent.ToCommandData(), targetElement);
+        }
+
+        /// <summary>
         /// The pause between two checks of a wait, from the manager's settings.
         /// </summary>
         public int WaitCheckInterval

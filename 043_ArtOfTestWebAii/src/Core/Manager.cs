@@ -499,13 +499,22 @@ namespace ArtOfTest.WebAii.Core
         /// </summary>
         public void WaitForNewBrowserConnect(string url, bool partialMatch, int timeout)
         {
+            WaitForNewBrowserConnect(url, partialMatch, null, timeout);
+        }
+
+        /// <summary>
+        /// As above, for a modal pop-up: its window caption must also contain partialCaption (any caption
+        /// when it is null or empty).
+        /// </summary>
+        public void WaitForNewBrowserConnect(string url, bool partialMatch, string partialCaption, int timeout)
+        {
             Stopwatch watch = Stopwatch.StartNew();
             while (true)
             {
                 Browser match;
                 lock (_browsersLock)
                 {
-                    match = _trackedBrowsers.FirstOrDefault(b => UrlMatches(b, url, partialMatch));
+                    match = _trackedBrowsers.FirstOrDefault(b => UrlMatches(b, url, partialMatch) && CaptionMatches(b, partialCaption));
                     if (match != null)
                     {
                         _activeBrowser = match;
@@ -541,6 +550,12 @@ namespace ArtOfTest.WebAii.Core
             {
                 return new List<Browser>(_trackedBrowsers);
             }
+        }
+
+        private static bool CaptionMatches(Browser browser, string partialCaption)
+        {
+            return string.IsNullOrEmpty(partialCaption)
+                || (browser.Window != null && (browser.Window.Caption ?? string.Empty).IndexOf(partialCaption, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         private static bool UrlMatches(Browser browser, string url, bool partialMatch)

@@ -5,6 +5,8 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
 using ArtOfTest.Common.Win32;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Messaging.Process;
 
 namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
 {
@@ -12,12 +14,40 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
     /// Internet Explorer's side of the framework: what the add-on inside IE (ArtOfTest.InternetExplorer) asks of it,
     /// the document of an IE window and the code it loads into a new IE window.
     /// </summary>
-    public partial class InternetExplorerActions
+    public partial class InternetExplorerActions : Actions
     {
         /// <summary>IID of MSHTML's IHTMLDocument2.</summary>
         private static Guid IID_IHTMLDocument2 = new Guid("332C4425-26CB-11D0-B483-00C04FD90119");
 
         private const uint SMTO_ABORTIFHUNG = 0x0002;
+
+        public InternetExplorerActions(Browser browser)
+            : base(browser)
+        {
+        }
+
+        /// <summary>
+        /// Connects a modal dialog that the page opened (showModalDialog) as a new browser: after initializationTime
+        /// milliseconds it looks among the windows of the browser's process for the dialog frame (class ending in
+        /// TridentDlgFrame) whose caption contains partialCaption, and asks the add-on in the browser to connect it
+        /// (IEConnectDialog, with the dialog's handle); Manager.WaitForNewBrowserConnect then finds it.
+        /// </summary>
+        public void ConnectIEDialog(string partialCaption, int initializationTime)
+        {
+            Thread.Sleep(initializationTime);
+            WindowManager windows = new WindowManager();
+            windows.GetWindows(Browser.Window.OwnerProcess);
+            foreach (Window window in windows.Items)
+            {
+                if (window.ClassName.EndsWith("TridentDlgFrame") && window.Caption.IndexOf(partialCaption ?? string.Empty, StringComparison.OrdinalIgnoreCase) >= 0)
+                {
+                    Browser.Action(BrowserActionType.IEConnectDialog, window.Handle.ToInt32().ToString(System.Globalization.CultureInfo.InvariantCulture), null, false, false);
+                    return;
+                }
+            }
+
+            throw new InvalidOperationException(string.Format("No modal dialog with caption '{0}' is open in the browser.", partialCaption));
+        }
 
         /// <summary>
         /// The add-on's entry point as the injector takes it: the assembly file (next to this one), '?', the class.

@@ -449,6 +449,20 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             _browser.Actions.InvokeEvent(this.BaseElement, eventType);
         }
 
+        /// <summary>
+        /// Raises the script event, with its options, on the element; when it closes what shows it (a popup, a
+        /// window), the browser is neither waited for nor read again afterwards.
+        /// </summary>
+        public void InvokeEvent(ArtOfTest.WebAii.Javascript.ScriptEvent scriptEvent, bool isClosing)
+        {
+            if (!isClosing)
+            {
+                _browser.Actions.InvokeEvent(this.BaseElement, scriptEvent);
+                return;
+            }
+            _browser.Action(BrowserActionType.InvokeEvent, scriptEvent.ToCommandData(), ElementIdMessageFactory.Create(this.BaseElement), false, false);
+        }
+
         private static Point Center(Rectangle rectangle)
         {
             return new Point(rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
