@@ -66,10 +66,10 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             if (ClosesBrowser)
                 currentBrowserIndex = browser.Manager.Browsers.IndexOf(browser);
 
-            // File inputs on NS, FireFox and Chrome always take the real-mouse path, even when
+            // File inputs on FireFox and Chrome always take the real-mouse path, even when
             // SimulateRealClick is off.
             if ((_simulateRealClick ||
-                (element.TagName == "input" && element.Attributes.Any(attr => attr.Name == "type" && attr.Value == "file") && (browser.BrowserType == BrowserType.NS || browser.BrowserType == BrowserType.FireFox || browser.BrowserType == BrowserType.Chrome))))
+                (element.TagName == "input" && element.Attributes.Any(attr => attr.Name == "type" && attr.Value == "file") && (browser.BrowserType == BrowserType.FireFox || browser.BrowserType == BrowserType.Chrome))))
             {
                 // The window needs focus and the element must be on screen before desktop keyboard
                 // and mouse input can reach it.
@@ -123,7 +123,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             {
                 var currentBrowser = browser.Manager.Browsers[currentBrowserIndex - 1];
                 currentBrowser.Window.SetFocus();
-                browser.Manager.SetActiveBrowser(currentBrowser.UniqueId, -1);
+                browser.Manager.SetActiveBrowser(currentBrowser);
             }
         }
 

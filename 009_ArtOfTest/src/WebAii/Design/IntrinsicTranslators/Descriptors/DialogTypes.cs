@@ -3,6 +3,7 @@ using System.Windows.Threading;
 using ArtOfTest.Common;
 
 using ArtOfTest.Common.Win32;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 using System.Security;
 
 namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors

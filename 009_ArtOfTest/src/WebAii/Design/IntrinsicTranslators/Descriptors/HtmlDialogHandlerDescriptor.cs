@@ -264,7 +264,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 				{
 					((InternetExplorerActions)browser.Actions).ConnectIEDialog(this._ieDialogCaption, this.InitializationTimeIE);
 				}
-				if (browser.BrowserType == BrowserType.FireFox || browser.BrowserType == BrowserType.Chrome || browser.BrowserType == BrowserType.Edge)
+				if (browser.BrowserType == BrowserType.FireFox || browser.BrowserType == BrowserType.Chrome || browser.BrowserType == BrowserType.MicrosoftEdge)
 				{
 					// With these browsers an empty URL is filled in by refreshing the DOM tree
 					// before the wait starts.
