@@ -185,9 +185,10 @@ namespace ArtOfTest.Common.Design.UI
 
         /// <summary>
         /// The child must implement IModalUIContent. Otherwise this throws after the child has
-        /// already been placed in AppContent.
+        /// already been placed in AppContent. With measureToInfinity false the frame is not sized from the
+        /// content's unconstrained desired size.
         /// </summary>
-        internal void AddChild(UserControl child)
+        internal void AddChild(UserControl child, bool measureToInfinity = true)
         {
             // Called from another thread, the content assignment is marshalled to the window's
             // dispatcher.
@@ -225,7 +226,7 @@ namespace ArtOfTest.Common.Design.UI
 
             // Without auto-resize, the frame takes the content's unconstrained desired size plus
             // chrome. Example: content 400x200 gives a frame of 430x295.
-            if (!ModalWindow.GetIsAutoResizeEnabled(child))
+            if (measureToInfinity && !ModalWindow.GetIsAutoResizeEnabled(child))
             {
                 child.Measure(new Size(Double.PositiveInfinity, Double.PositiveInfinity));
 
