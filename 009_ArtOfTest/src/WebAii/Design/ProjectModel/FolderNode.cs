@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using ArtOfTest.Common;
 using Telerik.TestStudio.Core.Common;
+using ArtOfTest.WebAii.Design.Repository;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {
