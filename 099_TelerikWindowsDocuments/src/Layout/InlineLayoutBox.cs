@@ -111,6 +111,22 @@ namespace Telerik.Windows.Documents.Layout
         }
 
         /// <summary>
+        /// Gets the text of an inline box: a span's or formatting symbol's characters; with
+        /// <paramref name="countPositions"/> a box without text (an image, a marker) gives a space for each position it
+        /// takes, so that offsets into the text match the positions of the boxes.
+        /// </summary>
+        public static string GetInlineBoxText(InlineLayoutBox box, bool countPositions)
+        {
+            string text = box.Text ?? string.Empty;
+            if (countPositions && !(box is SpanLayoutBox) && text.Length < box.PositionsCountInBox)
+            {
+                return text.PadRight(box.PositionsCountInBox);
+            }
+
+            return text;
+        }
+
+        /// <summary>
         /// An inline box takes no room unless a kind of box says so.
         /// </summary>
         protected override SizeF MeasureOverride(SizeF availableSize)

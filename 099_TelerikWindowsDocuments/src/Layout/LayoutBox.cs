@@ -402,6 +402,32 @@ namespace Telerik.Windows.Documents.Layout
         }
 
         /// <summary>
+        /// Gets the box before this one in the structure, within <paramref name="owner"/> when one is given.
+        /// </summary>
+        public LayoutBox GetPreviousSiblingForDocumentElement(DocumentElement owner = null)
+        {
+            return DocumentStructureCollection.GetPreviousSiblingForDocumentElement(this, owner);
+        }
+
+        /// <summary>
+        /// Gets the box after this one in the structure, within <paramref name="owner"/> when one is given.
+        /// </summary>
+        public LayoutBox GetNextSiblingForDocumentElement(DocumentElement owner = null)
+        {
+            return DocumentStructureCollection.GetNextSiblingForDocumentElement(this, owner);
+        }
+
+        public LayoutBox GetPreviousSiblingForDocumentElementOnSamelevel(DocumentElement owner)
+        {
+            return DocumentStructureCollection.GetPreviousSiblingForDocumentElementOnSamelevel(this, owner);
+        }
+
+        public LayoutBox GetNextSiblingForDocumentElementOnSameLevel(DocumentElement owner)
+        {
+            return DocumentStructureCollection.GetNextSiblingForDocumentElementOnSameLevel(this, owner);
+        }
+
+        /// <summary>
         /// Gets the next box that shows the same element.
         /// </summary>
         public LayoutBox GetNextAssociatedLayoutBox()

@@ -23,29 +23,37 @@ namespace Telerik.Windows.Documents.Model
         {
             this.TabStopType = type;
             this.Position = position;
-            this.Leader = leader;
+            this.TabStopLeader = leader;
         }
 
         public TabStopType TabStopType { get; private set; }
 
         public double Position { get; private set; }
 
-        public TabStopLeader Leader { get; private set; }
+        public TabStopLeader TabStopLeader { get; private set; }
+
+        /// <summary>
+        /// Whether the two stops stand at nearly the same position (they overlap), whatever their type.
+        /// </summary>
+        public static bool AreClose(TabStop first, TabStop second)
+        {
+            return new TabStopOverlappingComparer().Equals(first, second);
+        }
 
         public override bool Equals(object obj)
         {
             TabStop other = obj as TabStop;
-            return other != null && this.TabStopType == other.TabStopType && this.Position == other.Position && this.Leader == other.Leader;
+            return other != null && this.TabStopType == other.TabStopType && this.Position == other.Position && this.TabStopLeader == other.TabStopLeader;
         }
 
         public override int GetHashCode()
         {
-            return TelerikHelper.GetCombinedHashCode(this.TabStopType, this.Position, this.Leader);
+            return TelerikHelper.GetCombinedHashCode(this.TabStopType, this.Position, this.TabStopLeader);
         }
 
         public override string ToString()
         {
-            return string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", this.TabStopType, this.Position, this.Leader);
+            return string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", this.TabStopType, this.Position, this.TabStopLeader);
         }
     }
 
@@ -139,7 +147,7 @@ namespace Telerik.Windows.Documents.Model
         {
             foreach (TabStop item in items.ToList())
             {
-                this.Insert(new TabStop(item.TabStopType, item.Position, item.Leader));
+                this.Insert(new TabStop(item.TabStopType, item.Position, item.TabStopLeader));
             }
 
             this.OnChanged();
@@ -201,6 +209,25 @@ namespace Telerik.Windows.Documents.Model
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// The stop a tab at <paramref name="position"/> goes to: the first stop after it, else the next default stop
+        /// (one every default tab width of the document, after the last stop).
+        /// </summary>
+        public TabStopLayoutInfo GetTabStopLayoutInfoByTabPosition(double position)
+        {
+            TabStop next = this.tabStops.FirstOrDefault(ts => ts.TabStopType != TabStopType.Clear && ts.Position > position);
+            if (next == null)
+            {
+                double defaultTabWidth = this.GetDefaultTabWidth();
+                double last = this.tabStops.Where(ts => ts.TabStopType != TabStopType.Clear).Select(ts => ts.Position).DefaultIfEmpty(0).Max();
+                double from = Math.Max(position, last);
+                double nextPosition = defaultTabWidth > 0 ? (Math.Floor(from / defaultTabWidth) + 1) * defaultTabWidth : from;
+                next = new TabStop(TabStopType.Left, nextPosition);
+            }
+
+            return new TabStopLayoutInfo(next);
         }
 
         public IEnumerator<TabStop> GetEnumerator()

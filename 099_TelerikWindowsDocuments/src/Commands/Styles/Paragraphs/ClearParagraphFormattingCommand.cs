@@ -44,7 +44,7 @@ namespace Telerik.Windows.Documents.Commands.Styles.Paragraphs
         private static void ClearProperties(Paragraph paragraph)
         {
             paragraph.Properties.ClearProperties();
-            paragraph.Properties.TabStops.Clear();
+            paragraph.TabStops.Clear();
         }
     }
 }
