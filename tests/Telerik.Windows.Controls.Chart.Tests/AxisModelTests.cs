@@ -65,5 +65,28 @@ namespace Telerik.Windows.Controls.Chart.Tests
             Assert.Equal(categories, axis.categories.ToArray());
             Assert.Equal((axis.categories.IndexOf(axis.GetCategoryKey(new DateTime(2021, 1, 2))) + 0.5) / categories.Length, axis.GetNormalizedPosition(new DateTime(2021, 1, 2)));
         }
+
+        [Fact]
+        public void ALinearAxisCountsItsStepsFromItsTickOrigin()
+        {
+            var axis = new LinearAxisModel { MajorStep = 4, TickOrigin = 1 };
+            axis.Update(3, 12);
+
+            Assert.Equal(new ValueRange<double>(1, 13), axis.actualRange);
+            Assert.Equal(new object[] { 1d, 5d, 9d, 13d }, axis.ticks.Select(t => t.value).ToArray());
+        }
+
+        [Fact]
+        public void ContinuousDatesStandByTheirTimeBetweenTheFirstAndTheLast()
+        {
+            var axis = new DateTimeContinuousAxisModel();
+            axis.Update(new object[] { new DateTime(2024, 1, 11), new DateTime(2024, 1, 1), null, new DateTime(2024, 1, 3) });
+
+            Assert.Equal(new object[] { new DateTime(2024, 1, 1), new DateTime(2024, 1, 3), new DateTime(2024, 1, 11) }, axis.categories.ToArray());
+            Assert.Equal(new[] { 0m, 0.2m, 1m }, axis.ticks.Select(t => t.normalizedValue).ToArray());
+            Assert.Equal(0.5, axis.GetNormalizedPosition(new DateTime(2024, 1, 6)));
+            Assert.Equal(new DateTime(2024, 1, 6), axis.GetValueAt(0.5));
+            Assert.True(double.IsNaN(axis.GetNormalizedPosition("not a date")));
+        }
     }
 }

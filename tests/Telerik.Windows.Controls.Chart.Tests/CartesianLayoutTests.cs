@@ -143,5 +143,33 @@ namespace Telerik.Windows.Controls.Chart.Tests
             Assert.Equal(60, point.numericalPlot.PhysicalOpen);
             Assert.Equal(20, point.numericalPlot.PhysicalClose);
         }
+
+        private class HalfSizeSelector : ChartBubbleSizeSelector
+        {
+            public override RadSize SelectBubbleSize(IBubbleDataPoint dataPoint)
+            {
+                return new RadSize(dataPoint.BubbleSize.Value / 2, dataPoint.BubbleSize.Value / 2);
+            }
+        }
+
+        [Fact]
+        public void BubblesAreCentredOnTheirPointsAndSizedByTheirSelector()
+        {
+            var bubbles = new BubbleSeriesModel();
+            bubbles.DataPoints.Add(new BubbleDataPoint { Category = "A", Value = 0, BubbleSize = 20 });
+            bubbles.DataPoints.Add(new BubbleDataPoint { Category = "B", Value = 100, BubbleSize = 10 });
+            Area(new CategoricalAxisModel(), new LinearAxisModel(), bubbles);
+
+            Assert.Equal(new RadRect(65, 90, 20, 20), bubbles.DataPoints[0].layoutSlot);
+            Assert.Equal(new RadRect(220, -5, 10, 10), bubbles.DataPoints[1].layoutSlot);
+
+            var scatter = new ScatterBubbleSeriesModel { BubbleSizeSelector = new HalfSizeSelector() };
+            scatter.DataPoints.Add(new ScatterBubbleDataPoint { XValue = 0, YValue = 0, BubbleSize = 40 });
+            scatter.DataPoints.Add(new ScatterBubbleDataPoint { XValue = 10, YValue = 10, BubbleSize = 8 });
+            Area(new LinearAxisModel(), new LinearAxisModel(), scatter);
+
+            Assert.Equal(new RadRect(-10, 90, 20, 20), scatter.DataPoints[0].layoutSlot);
+            Assert.Equal(new RadRect(298, -2, 4, 4), scatter.DataPoints[1].layoutSlot);
+        }
     }
 }

@@ -80,5 +80,22 @@ namespace Telerik.Windows.Controls.Chart.Tests
             // Half way along the first span the curve has left the straight line (y 20 there).
             Assert.Equal(21.875, spline[SplineHelper.PiecesPerSpan / 2].Y, 9);
         }
+
+        [Fact]
+        public void StepsRiseAtTheNextPointOrHalfWayToItAndRunAcrossForHorizontalPlots()
+        {
+            var renderer = new StepLineRenderer { model = Series(0, 10, 20, 30, 60, 20) };
+            renderer.Update();
+            Assert.Equal(new[] { new RadPoint(0, 10), new RadPoint(20, 10), new RadPoint(20, 30), new RadPoint(60, 30), new RadPoint(60, 20) }, Points(renderer.strokeShapeGeometry.Figures.Single()));
+
+            renderer.risersPosition = StepSeriesRisersPosition.OnTicks;
+            renderer.Update();
+            Assert.Equal(new[] { new RadPoint(0, 10), new RadPoint(10, 10), new RadPoint(10, 30), new RadPoint(20, 30), new RadPoint(40, 30), new RadPoint(40, 20), new RadPoint(60, 20) }, Points(renderer.strokeShapeGeometry.Figures.Single()));
+
+            var area = new StepAreaRenderer { model = Series(0, 10, 20, 30) };
+            area.model.SetValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Horizontal);
+            area.Update();
+            Assert.Equal(new[] { new RadPoint(0, 10), new RadPoint(0, 30), new RadPoint(20, 30), new RadPoint(0, 30), new RadPoint(0, 10) }, Points(area.filledAreaGeometry.Figures.Single()));
+        }
     }
 }

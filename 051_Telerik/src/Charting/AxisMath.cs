@@ -82,6 +82,16 @@ namespace Telerik.Charting
             }
         }
 
+        /// <summary>
+        /// The gap between two rectangles: the distance between their nearest points, 0 where they touch or overlap.
+        /// </summary>
+        internal static double GetDistance(RadRect rect1, RadRect rect2)
+        {
+            double dx = Math.Max(0, Math.Max(rect1.X - rect2.Right, rect2.X - rect1.Right));
+            double dy = Math.Max(0, Math.Max(rect1.Y - rect2.Bottom, rect2.Y - rect1.Bottom));
+            return Math.Sqrt(dx * dx + dy * dy);
+        }
+
         internal static double GetPointDistance(double x1, double x2, double y1, double y2)
         {
             double dx = x1 - x2;
@@ -142,6 +152,11 @@ namespace Telerik.Charting
     /// </summary>
     internal class LinearAxisModel : NumericalAxisModel
     {
+        /// <summary>
+        /// The value the ticks are counted from (one tick stands on it); null counts them from 0.
+        /// </summary>
+        internal decimal? TickOrigin { get; set; }
+
         internal static bool IsValidDouble(double value)
         {
             return !double.IsNaN(value) && !double.IsInfinity(value);

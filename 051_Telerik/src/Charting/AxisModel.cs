@@ -335,8 +335,8 @@ namespace Telerik.Charting
         }
 
         /// <summary>
-        /// Takes the range of the values plotted on the axis: rounds it out to whole steps and makes a tick and a
-        /// label at each step.
+        /// Takes the range of the values plotted on the axis: rounds it out to whole steps (counted from the tick
+        /// origin of a linear axis, else from 0) and makes a tick and a label at each step.
         /// </summary>
         internal void Update(double minimum, double maximum)
         {
@@ -347,8 +347,10 @@ namespace Telerik.Charting
             }
 
             double step = this.majorStep > 0 ? this.majorStep : NormalizeStep((maximum - minimum) / (this.desiredTickCount - 1), 0, stepBasis);
-            double rangeStart = Math.Floor(minimum / step) * step;
-            double rangeEnd = Math.Ceiling(maximum / step) * step;
+            LinearAxisModel linearAxis = this as LinearAxisModel;
+            double origin = linearAxis == null ? 0 : (double)linearAxis.TickOrigin.GetValueOrDefault();
+            double rangeStart = origin + Math.Floor((minimum - origin) / step) * step;
+            double rangeEnd = origin + Math.Ceiling((maximum - origin) / step) * step;
             this.actualRange = new ValueRange<double>(rangeStart, rangeEnd);
 
             if (step != this.actualMajorStep)

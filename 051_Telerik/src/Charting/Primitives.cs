@@ -151,6 +151,16 @@ namespace Telerik.Charting
             this.Height = Math.Abs(point2.Y - point1.Y);
         }
 
+        public double Left
+        {
+            get { return this.X; }
+        }
+
+        public double Top
+        {
+            get { return this.Y; }
+        }
+
         public double Right
         {
             get { return this.X + this.Width; }
@@ -232,6 +242,22 @@ namespace Telerik.Charting
                 new Point(rect.Right, rect.Bottom),
                 new Point(centerX, rect.Bottom),
                 new Point(rect.X, rect.Bottom),
+                new Point(rect.X, centerY)
+            };
+        }
+
+        /// <summary>
+        /// The middles of the sides of the rectangle, clockwise from the top.
+        /// </summary>
+        internal static List<Point> GenerateFourMiddlePositions(RadRect rect)
+        {
+            double centerX = rect.X + rect.Width / 2;
+            double centerY = rect.Y + rect.Height / 2;
+            return new List<Point>
+            {
+                new Point(centerX, rect.Y),
+                new Point(rect.Right, centerY),
+                new Point(centerX, rect.Bottom),
                 new Point(rect.X, centerY)
             };
         }

@@ -198,6 +198,79 @@ namespace Telerik.Charting
     }
 
     /// <summary>
+    /// Where the risers of a step line stand: at the points (a step runs from a point to the place of the next one,
+    /// then rises to it), or on the ticks halfway between the neighbouring points.
+    /// </summary>
+    public enum StepSeriesRisersPosition
+    {
+        Default,
+        OnTicks
+    }
+
+    /// <summary>
+    /// A line of steps through the points: flat along the categories, rising or falling at the risers.
+    /// </summary>
+    internal class StepLineRenderer : StrokedSeriesRenderer
+    {
+        internal StepSeriesRisersPosition risersPosition;
+
+        internal override List<RadPoint> GetLinePoints(List<RadPoint> run)
+        {
+            return StepHelper.GetStepPoints(run, this.model, this.risersPosition);
+        }
+    }
+
+    /// <summary>
+    /// An area under a line of steps.
+    /// </summary>
+    internal class StepAreaRenderer : AreaRenderer
+    {
+        internal StepSeriesRisersPosition risersPosition;
+
+        internal override List<RadPoint> GetLinePoints(List<RadPoint> run)
+        {
+            return StepHelper.GetStepPoints(run, this.model, this.risersPosition);
+        }
+    }
+
+    /// <summary>
+    /// The corners of a line of steps; the steps run along the categories (across when the points are plotted
+    /// horizontally).
+    /// </summary>
+    internal static class StepHelper
+    {
+        internal static List<RadPoint> GetStepPoints(List<RadPoint> points, ChartSeriesModel model, StepSeriesRisersPosition risersPosition)
+        {
+            bool horizontal = model != null && model.GetTypedValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical) == AxisPlotDirection.Horizontal;
+            List<RadPoint> result = new List<RadPoint>();
+            for (int i = 0; i < points.Count; i++)
+            {
+                RadPoint point = points[i];
+                result.Add(point);
+                if (i + 1 == points.Count)
+                {
+                    break;
+                }
+
+                RadPoint next = points[i + 1];
+                if (risersPosition == StepSeriesRisersPosition.OnTicks)
+                {
+                    // The riser stands halfway to the next point.
+                    double middle = horizontal ? (point.Y + next.Y) / 2 : (point.X + next.X) / 2;
+                    result.Add(horizontal ? new RadPoint(point.X, middle) : new RadPoint(middle, point.Y));
+                    result.Add(horizontal ? new RadPoint(next.X, middle) : new RadPoint(middle, next.Y));
+                }
+                else
+                {
+                    result.Add(horizontal ? new RadPoint(point.X, next.Y) : new RadPoint(next.X, point.Y));
+                }
+            }
+
+            return result;
+        }
+    }
+
+    /// <summary>
     /// The points of a cardinal spline (tension one half) through given points, each span cut into straight pieces.
     /// </summary>
     internal static class SplineHelper

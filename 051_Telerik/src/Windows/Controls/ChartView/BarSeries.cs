@@ -181,7 +181,7 @@ namespace Telerik.Windows.Controls.ChartView
                 if (visualPoint.Visibility == Visibility.Visible)
                 {
                     var dataPoint = visualPoint.DataPoint;
-                    if (dataPoint.Index >= 0)
+                    if (dataPoint.CollectionIndex >= 0)
                     {
                         PaletteEntry? entry = this.GetPaletteEntry(dataPoint);
                         if (entry != null)

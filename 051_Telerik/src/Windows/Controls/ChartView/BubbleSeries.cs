@@ -227,7 +227,7 @@ namespace Telerik.Windows.Controls.ChartView
                 DataPoint point = visual.DataPoint;
                 // A negative index marks a visual that is not tied to a point in the collection,
                 // so it gets no palette entry.
-                if (point.Index < 0)
+                if (point.CollectionIndex < 0)
                 {
                     continue;
                 }

@@ -26,7 +26,9 @@ namespace Telerik.Windows.Controls.ChartView
             Bottom,
             BottomLeft,
             Left,
-            TopLeft
+            TopLeft,
+            Smile,
+            Frown
         }
         #endregion
 

@@ -130,13 +130,13 @@ namespace Telerik.Windows.Controls.ChartView
             // the final connectors are rebuilt after all swaps.
             if (this.ShouldMinimizeConnectorConflicts)
             {
-                this.CalculateConnectors(labelPositionInfos);
-                this.SwapReversedLabels(labelPositionInfos);
-                this.SwapLabelsForConnectorsThatOverlapPointMarks(labelPositionInfos);
-                this.SwapLabelsForConnectorsThatOverlapLabels(labelPositionInfos);
-                this.SwapLabelsIfPointMarkLabelDistanceWillDecrease(labelPositionInfos);
-                this.SwapLabelsForIntersectingConnectors(labelPositionInfos);
-                this.CalculateFinalConnectors(labelPositionInfos);
+                CalculateConnectors(labelPositionInfos);
+                SwapReversedLabels(labelPositionInfos);
+                SwapLabelsForConnectorsThatOverlapPointMarks(labelPositionInfos);
+                SwapLabelsForConnectorsThatOverlapLabels(labelPositionInfos);
+                SwapLabelsIfPointMarkLabelDistanceWillDecrease(labelPositionInfos);
+                SwapLabelsForIntersectingConnectors(labelPositionInfos);
+                CalculateFinalConnectors(labelPositionInfos);
             }
         }
 
@@ -219,7 +219,7 @@ namespace Telerik.Windows.Controls.ChartView
             var context = new SmartLabelsStrategySeriesContext();
             context.Series = (ChartSeries)labelPositionInfo.DataPoint.Presenter;
             context.Chart = context.Series.chart;
-            context.DataPoints = context.Series.Model.DataPointsInternal;
+            context.DataPoints = (IList<DataPoint>)context.Series.Model.DataPointsInternal;
 
             // These series types draw filled marks where the label sits on the bar, so overlap
             // with marks is allowed.

@@ -127,7 +127,7 @@ namespace Telerik.Windows.Controls.ChartView
                 foreach (LegendItem item in this.legendItems)
                 {
                     Telerik.Charting.DataPoint dataPoint = item.Presenter as Telerik.Charting.DataPoint;
-                    if (dataPoint.Index >= 0)
+                    if (dataPoint.CollectionIndex >= 0)
                     {
                         IShape visual = this.ownerSeries.realizedDataPointDefaultVisuals.FirstOrDefault(shape => shape.DataPoint == dataPoint);
                         // In Series palette mode every item gets the series-wide palette entry;
@@ -163,7 +163,7 @@ namespace Telerik.Windows.Controls.ChartView
                 foreach (Telerik.Charting.DataPoint dataPoint in this.ownerSeries.Model.DataPointsInternal)
                 {
                     // Empty points and points with a negative index get no legend entry.
-                    if (!dataPoint.isEmpty && dataPoint.Index >= 0)
+                    if (!dataPoint.isEmpty && dataPoint.CollectionIndex >= 0)
                     {
                         var legendItem = GenerateLegendItem(dataPoint, legendTitleBinding, legendMarkerGeometry);
                         this.legendItems.Add(legendItem);

@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Shapes;
 using Telerik.Charting;
+using Telerik.Windows.Controls.Legend;
 using Telerik.Windows.Controls.ChartView.AbstractShapes;
 
 namespace Telerik.Windows.Controls.ChartView
@@ -14,6 +16,22 @@ namespace Telerik.Windows.Controls.ChartView
     {
         public static readonly DependencyProperty RenderOptionsProperty =
             DependencyProperty.Register("RenderOptions", typeof(ChartRenderOptions), typeof(PointTemplateSeries), new PropertyMetadata(null, OnRenderOptionsPropertyChanged));
+
+        public static readonly DependencyProperty DefaultVisualStyleProperty =
+            DependencyProperty.Register("DefaultVisualStyle", typeof(Style), typeof(PointTemplateSeries), new PropertyMetadata(null, OnDefaultVisualStyleChanged));
+
+        public static readonly DependencyProperty DefaultVisualStyleSelectorProperty =
+            DependencyProperty.Register("DefaultVisualStyleSelector", typeof(StyleSelector), typeof(PointTemplateSeries), new PropertyMetadata(null, OnDefaultVisualStyleSelectorChanged));
+
+        internal Style defaultVisualStyleCache;
+        internal StyleSelector defaultVisualStyleSelectorCache;
+
+        /// <summary>
+        /// The label connectors of the series, faded with its labels while another series is hovered.
+        /// </summary>
+        internal readonly Path labelConnectorsPath = new Path { Tag = LabelConnectorsTag };
+
+        private LegendItem legendItem;
 
         /// <summary>
         /// The options in use: RenderOptions when set, else the series' own.
@@ -46,6 +64,51 @@ namespace Telerik.Windows.Controls.ChartView
         {
             get { return (ChartRenderOptions)this.GetValue(RenderOptionsProperty); }
             set { this.SetValue(RenderOptionsProperty, value); }
+        }
+
+        /// <summary>
+        /// The style of the default visuals of the points.
+        /// </summary>
+        public Style DefaultVisualStyle
+        {
+            get { return (Style)this.GetValue(DefaultVisualStyleProperty); }
+            set { this.SetValue(DefaultVisualStyleProperty, value); }
+        }
+
+        /// <summary>
+        /// Picks the style of each point's default visual.
+        /// </summary>
+        public StyleSelector DefaultVisualStyleSelector
+        {
+            get { return (StyleSelector)this.GetValue(DefaultVisualStyleSelectorProperty); }
+            set { this.SetValue(DefaultVisualStyleSelectorProperty, value); }
+        }
+
+        /// <summary>
+        /// The legend item of the whole series.
+        /// </summary>
+        internal LegendItem LegendItem
+        {
+            get
+            {
+                if (this.legendItem == null)
+                {
+                    this.legendItem = new LegendItem();
+                }
+
+                return this.legendItem;
+            }
+        }
+
+        /// <summary>
+        /// The default visuals are drawn as one batch: the series supports it and its render options ask for it.
+        /// </summary>
+        internal bool UseShapeBatching
+        {
+            get
+            {
+                return this.SupportsShapeBatching && this.renderOptions.UseShapeBatchingIntern;
+            }
         }
 
         /// <summary>
@@ -185,8 +248,7 @@ namespace Telerik.Windows.Controls.ChartView
                     continue;
                 }
 
-                ChartPalette palette = point.isSelected && this.chart.SelectionPalette != null ? this.chart.SelectionPalette : this.chart.Palette;
-                PaletteEntry? entry = palette == null ? null : palette.GetEntry(this, point.CollectionIndex);
+                PaletteEntry? entry = this.GetPaletteEntry(point);
                 if (entry.HasValue)
                 {
                     this.ApplyPaletteToDefaultVisual(visual, entry.Value);
@@ -196,6 +258,65 @@ namespace Telerik.Windows.Controls.ChartView
                     this.ClearPaletteFromDefaultVisual(visual);
                 }
             }
+        }
+
+        /// <summary>
+        /// The palette the series takes its brushes from: the selection palette while the series is selected.
+        /// </summary>
+        internal ChartPalette GetPalette()
+        {
+            if (this.chart == null)
+            {
+                return null;
+            }
+
+            return this.IsSelected && this.chart.SelectionPalette != null ? this.chart.SelectionPalette : this.chart.Palette;
+        }
+
+        /// <summary>
+        /// The entry of the palette for the whole series, by the place of the series in its chart.
+        /// </summary>
+        internal PaletteEntry? GetPaletteEntry(ChartPalette palette)
+        {
+            return palette == null ? null : palette.GetEntry(this, this.Model.CollectionIndex);
+        }
+
+        /// <summary>
+        /// The entry for one point, by its place in the series: from the selection palette for a selected point.
+        /// </summary>
+        internal PaletteEntry? GetPaletteEntry(DataPoint point)
+        {
+            if (this.chart == null)
+            {
+                return null;
+            }
+
+            ChartPalette palette = point.isSelected && this.chart.SelectionPalette != null ? this.chart.SelectionPalette : this.chart.Palette;
+            return palette == null ? null : palette.GetEntry(this, point.CollectionIndex);
+        }
+
+        /// <summary>
+        /// The shown default visual whose brushes the legend marker of the series takes.
+        /// </summary>
+        internal IShape GetBestVisualForLegendMarkerBrushes()
+        {
+            foreach (IShape visual in this.realizedDataPointDefaultVisuals)
+            {
+                if (visual.Visibility == Visibility.Visible)
+                {
+                    return visual;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The size of the points without their own changed: the default visuals are laid out again.
+        /// </summary>
+        internal void InvalidatePointsSize()
+        {
+            this.Invalidate();
         }
 
         /// <summary>
@@ -253,6 +374,20 @@ namespace Telerik.Windows.Controls.ChartView
             ChartRenderOptions oldValue = series.renderOptions;
             series.renderOptions = (ChartRenderOptions)e.NewValue ?? new XamlRenderOptions();
             series.OnRenderOptionsChanged(oldValue, series.renderOptions);
+        }
+
+        private static void OnDefaultVisualStyleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            PointTemplateSeries series = (PointTemplateSeries)d;
+            series.defaultVisualStyleCache = (Style)e.NewValue;
+            series.Invalidate();
+        }
+
+        private static void OnDefaultVisualStyleSelectorChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            PointTemplateSeries series = (PointTemplateSeries)d;
+            series.defaultVisualStyleSelectorCache = (StyleSelector)e.NewValue;
+            series.Invalidate();
         }
 
         private void AttachRenderTarget()

@@ -15,6 +15,11 @@ namespace Telerik.Windows.Controls.ChartView
     {
         internal const string RenderSurfaceTemplatePartName = "renderSurface";
 
+        /// <summary>
+        /// The size a visual is measured in to take the size it wants.
+        /// </summary>
+        internal static readonly Size InfinitySize = new Size(double.PositiveInfinity, double.PositiveInfinity);
+
         internal Canvas renderSurface;
         internal bool isPaletteApplied;
         internal bool changePropertySilently;

@@ -108,7 +108,7 @@ namespace Telerik.Windows.Controls.ChartView
         /// <summary>
         /// The member of the first item (a group's category or open), whatever its type.
         /// </summary>
-        public static object First<TSource>(this IEnumerable<TSource> source, Func<TSource, object> selector)
+        public static object First<TSource>(IEnumerable<TSource> source, Func<TSource, object> selector)
         {
             return source.Select(selector).FirstOrDefault();
         }
@@ -116,7 +116,7 @@ namespace Telerik.Windows.Controls.ChartView
         /// <summary>
         /// The member of the last item (a group's close).
         /// </summary>
-        public static object Last<TSource>(this IEnumerable<TSource> source, Func<TSource, object> selector)
+        public static object Last<TSource>(IEnumerable<TSource> source, Func<TSource, object> selector)
         {
             return source.Select(selector).LastOrDefault();
         }

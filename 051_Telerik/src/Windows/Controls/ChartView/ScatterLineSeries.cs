@@ -163,7 +163,7 @@ namespace Telerik.Windows.Controls.ChartView
 			{
 				return;
 			}
-			PaletteEntry? paletteEntry = ChartSeries.GetPaletteEntry(base.GetPalette());
+			PaletteEntry? paletteEntry = this.GetPaletteEntry(base.GetPalette());
 			if (paletteEntry != null)
 			{
 				this.strokeShape.Stroke = paletteEntry.Value.Stroke;

@@ -47,7 +47,7 @@ namespace Telerik.Windows.Controls.ChartView
 		/// </summary>
 		internal override void UpdateLegendBrushes()
 		{
-			PaletteEntry? paletteEntry = ChartSeries.GetPaletteEntry(base.GetPalette());
+			PaletteEntry? paletteEntry = this.GetPaletteEntry(base.GetPalette());
 			if (paletteEntry != null)
 			{
 				LegendHelper.UpdateLegendMarkerFillAndStroke(this.LegendItem, paletteEntry.Value.Fill, paletteEntry.Value.Stroke);

@@ -106,6 +106,154 @@ namespace Telerik.Windows.Controls.ChartView
     }
 
     /// <summary>
+    /// Binds the items of a bar series to category-value points.
+    /// </summary>
+    internal class BarSeriesDataSource : CategoricalSeriesDataSource
+    {
+    }
+
+    /// <summary>
+    /// Binds the items of a range series to points spanning a low and a high value.
+    /// </summary>
+    internal class RangeSeriesBaseDataSource : CategoricalSeriesDataSourceBase
+    {
+        private DataPointBinding lowBinding;
+        private DataPointBinding highBinding;
+
+        public DataPointBinding LowBinding
+        {
+            get
+            {
+                return this.lowBinding;
+            }
+            set
+            {
+                if (this.lowBinding != value)
+                {
+                    this.lowBinding = value;
+                    this.OnBindingChanged();
+                }
+            }
+        }
+
+        public DataPointBinding HighBinding
+        {
+            get
+            {
+                return this.highBinding;
+            }
+            set
+            {
+                if (this.highBinding != value)
+                {
+                    this.highBinding = value;
+                    this.OnBindingChanged();
+                }
+            }
+        }
+
+        protected override IDataPoint CreateDataPoint()
+        {
+            return new RangeDataPoint();
+        }
+
+        protected override void InitializeBinding(DataPointBindingEntry binding)
+        {
+            RangeDataPoint point = (RangeDataPoint)binding.DataPoint;
+            double? value;
+            if (this.lowBinding != null)
+            {
+                NumericConverter.TryConvertToNullableDouble(this.lowBinding.GetValue(binding.DataItem), out value);
+                point.Low = value;
+            }
+
+            if (this.highBinding != null)
+            {
+                NumericConverter.TryConvertToNullableDouble(this.highBinding.GetValue(binding.DataItem), out value);
+                point.High = value;
+            }
+
+            base.InitializeBinding(binding);
+        }
+    }
+
+    /// <summary>
+    /// Binds the items of a financial series to points with a high, a low, an open and a close value.
+    /// </summary>
+    internal class OhlcSeriesDataSource : CategoricalSeriesDataSourceBase
+    {
+        private DataPointBinding highBinding;
+        private DataPointBinding lowBinding;
+        private DataPointBinding openBinding;
+        private DataPointBinding closeBinding;
+
+        public DataPointBinding HighBinding
+        {
+            get { return this.highBinding; }
+            set { this.SetBinding(ref this.highBinding, value); }
+        }
+
+        public DataPointBinding LowBinding
+        {
+            get { return this.lowBinding; }
+            set { this.SetBinding(ref this.lowBinding, value); }
+        }
+
+        public DataPointBinding OpenBinding
+        {
+            get { return this.openBinding; }
+            set { this.SetBinding(ref this.openBinding, value); }
+        }
+
+        public DataPointBinding CloseBinding
+        {
+            get { return this.closeBinding; }
+            set { this.SetBinding(ref this.closeBinding, value); }
+        }
+
+        protected override IDataPoint CreateDataPoint()
+        {
+            return new OhlcDataPoint();
+        }
+
+        protected override void InitializeBinding(DataPointBindingEntry binding)
+        {
+            OhlcDataPoint point = (OhlcDataPoint)binding.DataPoint;
+            double value;
+            if (this.highBinding != null && NumericConverter.TryConvertToDouble(this.highBinding.GetValue(binding.DataItem), out value))
+            {
+                point.High = value;
+            }
+
+            if (this.lowBinding != null && NumericConverter.TryConvertToDouble(this.lowBinding.GetValue(binding.DataItem), out value))
+            {
+                point.Low = value;
+            }
+
+            if (this.openBinding != null && NumericConverter.TryConvertToDouble(this.openBinding.GetValue(binding.DataItem), out value))
+            {
+                point.Open = value;
+            }
+
+            if (this.closeBinding != null && NumericConverter.TryConvertToDouble(this.closeBinding.GetValue(binding.DataItem), out value))
+            {
+                point.Close = value;
+            }
+
+            base.InitializeBinding(binding);
+        }
+
+        private void SetBinding(ref DataPointBinding field, DataPointBinding value)
+        {
+            if (field != value)
+            {
+                field = value;
+                this.OnBindingChanged();
+            }
+        }
+    }
+
+    /// <summary>
     /// Binds the items of a one-value series (funnel, pie) to points; a plain number is a point's value.
     /// </summary>
     internal abstract class SingleValuePointDataSource : ChartSeriesDataSource
