@@ -12,6 +12,7 @@ using ArtOfTest.WebAii.Wpf;
 using System.Windows.Controls.Primitives;
 using Button = System.Windows.Controls.Button;
 using UserControl = System.Windows.Controls.UserControl;
+using Window = System.Windows.Window;
 using KeyEventArgs = System.Windows.Input.KeyEventArgs;
 using KeyEventHandler = System.Windows.Input.KeyEventHandler;
 
@@ -184,9 +185,10 @@ namespace ArtOfTest.Common.Design.UI
 
         /// <summary>
         /// The child must implement IModalUIContent. Otherwise this throws after the child has
-        /// already been placed in AppContent.
+        /// already been placed in AppContent. With measureToInfinity false the frame is not sized from the
+        /// content's unconstrained desired size.
         /// </summary>
-        internal void AddChild(UserControl child)
+        internal void AddChild(UserControl child, bool measureToInfinity = true)
         {
             // Called from another thread, the content assignment is marshalled to the window's
             // dispatcher.
@@ -224,7 +226,7 @@ namespace ArtOfTest.Common.Design.UI
 
             // Without auto-resize, the frame takes the content's unconstrained desired size plus
             // chrome. Example: content 400x200 gives a frame of 430x295.
-            if (!ModalWindow.GetIsAutoResizeEnabled(child))
+            if (measureToInfinity && !ModalWindow.GetIsAutoResizeEnabled(child))
             {
                 child.Measure(new Size(Double.PositiveInfinity, Double.PositiveInfinity));
 
