@@ -18,6 +18,14 @@ namespace Telerik.Windows.Documents.Model
             return new Point(point.X, point.Y);
         }
 
+        /// <summary>
+        /// The point at whole device-independent pixels (halves away from zero).
+        /// </summary>
+        public static PointF Round(this PointF point)
+        {
+            return new PointF((float)System.Math.Round(point.X, System.MidpointRounding.AwayFromZero), (float)System.Math.Round(point.Y, System.MidpointRounding.AwayFromZero));
+        }
+
         public static SizeF ToSizeF(this Size size)
         {
             return new SizeF((float)size.Width, (float)size.Height);

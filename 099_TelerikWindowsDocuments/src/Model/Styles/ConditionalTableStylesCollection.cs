@@ -129,7 +129,7 @@ namespace Telerik.Windows.Documents.Model.Styles
         /// </summary>
         private void StylePropertyChanged(object sender, StylePropertyChangeEventArgs args)
         {
-            this.ownerStyle.OnPropertyValueChanged(args.PropertyDefinition, args.OldValue, args.NewValue);
+            this.ownerStyle.OnPropertyValueChanged(args.PropertyDefinition, args.OldValue, args.NewValue, this.dictionary.First(pair => pair.Value == sender).Key);
         }
 
         public void Clear()

@@ -377,11 +377,12 @@ namespace Telerik.Windows.Documents.Model.Styles
         }
 
         /// <summary>
-        /// Reports a changed value to the listeners of the style and to the elements that use it.
+        /// Reports a changed value to the listeners of the style and to the elements that use it; a table style passes
+        /// on the changes of its conditional styles with their kind.
         /// </summary>
-        internal void OnPropertyValueChanged(IStylePropertyDefinition propertyDefinition, object oldValue, object newValue)
+        internal void OnPropertyValueChanged(IStylePropertyDefinition propertyDefinition, object oldValue, object newValue, ConditionalTableStyleTypes? conditionalTableStyleType = null)
         {
-            StylePropertyChangeEventArgs args = new StylePropertyChangeEventArgs(propertyDefinition, oldValue, newValue);
+            StylePropertyChangeEventArgs args = new StylePropertyChangeEventArgs(propertyDefinition, oldValue, newValue, conditionalTableStyleType);
             if (this.StylePropertyChanged != null)
             {
                 this.StylePropertyChanged(this, args);
