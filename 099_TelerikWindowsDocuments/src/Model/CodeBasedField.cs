@@ -6,7 +6,7 @@ namespace Telerik.Windows.Documents.Model
 	/// A field whose properties are written in its code (field type, argument and switches) and read back
 	/// from it. The code is built again from the properties after each change of them.
 	/// </summary>
-	public abstract class CodeBasedField : Field
+	public abstract partial class CodeBasedField : Field
 	{
 		private readonly FieldCodeBuilder codeBuilder = new FieldCodeBuilder();
 
@@ -58,6 +58,7 @@ namespace Telerik.Windows.Documents.Model
 			this.codeBuilder.Clear();
 			this.codeBuilder.SetFieldType(this.FieldTypeName);
 			this.BuildCodeOverride();
+			this.AddFormattingSwitches();
 			return this.codeBuilder.ToFragment(this.FieldStart != null ? this.FieldStart.DefaultSpanStyle : null);
 		}
 
@@ -72,6 +73,7 @@ namespace Telerik.Windows.Documents.Model
 		internal void CopyPropertiesFromCode(FieldCodeExpression fieldCodeExpression)
 		{
 			this.CopyPropertiesFromCodeExpression(fieldCodeExpression);
+			this.CopyFormattingFromCodeExpression(fieldCodeExpression);
 			this.InvalidateCode();
 		}
 
@@ -79,6 +81,11 @@ namespace Telerik.Windows.Documents.Model
 		{
 			base.CopyPropertiesFrom(fromField);
 			CodeBasedField codeBasedField = fromField as CodeBasedField;
+			if (codeBasedField != null)
+			{
+				this.CopyFormattingFrom(codeBasedField);
+			}
+
 			if (codeBasedField != null && codeBasedField.codeFragment != null && codeBasedField.GetType() == this.GetType())
 			{
 				this.codeFragment = codeBasedField.codeFragment.CreateDeepCopy();
