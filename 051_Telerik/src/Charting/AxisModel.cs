@@ -477,5 +477,27 @@ namespace Telerik.Charting
     /// </summary>
     internal class CategoricalRadialAxisModel : CategoricalAxisModel
     {
+        /// <summary>
+        /// The spoke of the category: its share of the circle, the first category at the start.
+        /// </summary>
+        internal override double GetNormalizedPosition(object value)
+        {
+            int index = this.categories.IndexOf(value);
+            return index < 0 ? double.NaN : (double)index / this.categories.Count;
+        }
+
+        /// <summary>
+        /// The category of the nearest spoke.
+        /// </summary>
+        internal override object GetValueAt(double normalizedPosition)
+        {
+            int count = this.categories.Count;
+            if (count == 0 || normalizedPosition < 0 || normalizedPosition > 1)
+            {
+                return null;
+            }
+
+            return this.categories[(int)System.Math.Round(normalizedPosition * count) % count];
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Telerik.Charting
 {
@@ -194,6 +195,70 @@ namespace Telerik.Charting
         internal override List<RadPoint> GetLinePoints(List<RadPoint> run)
         {
             return SplineHelper.GetSplinePoints(run);
+        }
+    }
+
+    /// <summary>
+    /// The line of a polar series through its points (empty ones left out), in the order of the comparer when the
+    /// points are sorted, back to the first point when the line is closed.
+    /// </summary>
+    internal class RadialLineRenderer : StrokedSeriesRenderer
+    {
+        internal bool autoSortPoints;
+        internal bool isClosed;
+        internal IComparer<DataPoint> comparer;
+
+        protected virtual bool IsFilled
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        protected override void UpdateCore(List<List<RadPoint>> runs)
+        {
+            List<DataPoint> points = new List<DataPoint>();
+            foreach (DataPoint point in this.model.DataPointsInternal)
+            {
+                if (!point.isEmpty)
+                {
+                    points.Add(point);
+                }
+            }
+
+            if (this.autoSortPoints && this.comparer != null)
+            {
+                // A stable sort: points the comparer finds equal keep their order.
+                points = points.Select((point, index) => new KeyValuePair<int, DataPoint>(index, point))
+                    .OrderBy(pair => pair.Value, this.comparer).ThenBy(pair => pair.Key).Select(pair => pair.Value).ToList();
+            }
+
+            List<RadPoint> line = points.Select(point => point.layoutSlot.Center).ToList();
+            if ((this.isClosed || this.IsFilled) && line.Count > 2)
+            {
+                line.Add(line[0]);
+            }
+
+            RadPathFigure figure = CreateFigure(line, this.IsFilled);
+            if (figure != null)
+            {
+                this.strokeShapeGeometry.Figures.Add(figure);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The area of a polar series: the shape its line closes, filled.
+    /// </summary>
+    internal class RadialAreaRenderer : RadialLineRenderer
+    {
+        protected override bool IsFilled
+        {
+            get
+            {
+                return true;
+            }
         }
     }
 

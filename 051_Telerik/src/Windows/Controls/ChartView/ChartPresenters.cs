@@ -74,7 +74,7 @@ namespace Telerik.Windows.Controls.ChartView
 
         /// <summary>
         /// A primary axis of a cartesian chart is the axis of the chart area that series without axes of their own
-        /// are plotted against.
+        /// are plotted against; the primary polar and radial axes of a polar chart are the axes of its area.
         /// </summary>
         protected override void OnAttached()
         {
@@ -94,6 +94,19 @@ namespace Telerik.Windows.Controls.ChartView
                     area.primarySecondAxis = this.model;
                 }
             }
+
+            PolarChartAreaModel polarArea = this.chart.chartArea as PolarChartAreaModel;
+            if (polarArea != null && this.model.isPrimary)
+            {
+                if (this is PolarAxis)
+                {
+                    polarArea.polarAxis = this.model;
+                }
+                else if (this is RadialAxis)
+                {
+                    polarArea.radialAxis = this.model;
+                }
+            }
         }
 
         protected override void OnDetached(RadChartBase oldChart)
@@ -111,6 +124,20 @@ namespace Telerik.Windows.Controls.ChartView
                 if (area.primarySecondAxis == this.model)
                 {
                     area.primarySecondAxis = null;
+                }
+            }
+
+            PolarChartAreaModel polarArea = oldChart.chartArea as PolarChartAreaModel;
+            if (polarArea != null)
+            {
+                if (polarArea.polarAxis == this.model)
+                {
+                    polarArea.polarAxis = null;
+                }
+
+                if (polarArea.radialAxis == this.model)
+                {
+                    polarArea.radialAxis = null;
                 }
             }
 

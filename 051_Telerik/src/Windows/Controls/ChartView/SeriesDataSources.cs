@@ -106,6 +106,90 @@ namespace Telerik.Windows.Controls.ChartView
     }
 
     /// <summary>
+    /// Binds the items of a polar series to points with a value and an angle; a plain number is a point's value.
+    /// </summary>
+    internal class PolarSeriesDataSource : ChartSeriesDataSource
+    {
+        private DataPointBinding valueBinding;
+        private DataPointBinding angleBinding;
+
+        public DataPointBinding ValueBinding
+        {
+            get
+            {
+                return this.valueBinding;
+            }
+            set
+            {
+                if (this.valueBinding != value)
+                {
+                    this.valueBinding = value;
+                    this.OnBindingChanged();
+                }
+            }
+        }
+
+        public DataPointBinding AngleBinding
+        {
+            get
+            {
+                return this.angleBinding;
+            }
+            set
+            {
+                if (this.angleBinding != value)
+                {
+                    this.angleBinding = value;
+                    this.OnBindingChanged();
+                }
+            }
+        }
+
+        protected override IDataPoint CreateDataPoint()
+        {
+            return new PolarDataPoint();
+        }
+
+        protected override void InitializeBinding(DataPointBindingEntry binding)
+        {
+            PolarDataPoint point = (PolarDataPoint)binding.DataPoint;
+            if (this.valueBinding != null)
+            {
+                double? value;
+                NumericConverter.TryConvertToNullableDouble(this.valueBinding.GetValue(binding.DataItem), out value);
+                point.Value = value;
+            }
+
+            double angle;
+            if (this.angleBinding != null && NumericConverter.TryConvertToDouble(this.angleBinding.GetValue(binding.DataItem), out angle))
+            {
+                point.Angle = angle;
+            }
+        }
+
+        protected override void ProcessDouble(IDataPoint point, double? value)
+        {
+            ((PolarDataPoint)point).Value = value;
+        }
+
+        protected override void ProcessDoubleArray(IDataPoint point, double[] values)
+        {
+        }
+
+        protected override void ProcessNullableDoubleArray(IDataPoint point, double?[] values)
+        {
+        }
+
+        protected override void ProcessSize(IDataPoint point, Size size)
+        {
+        }
+
+        protected override void ProcessPoint(IDataPoint dataPoint, Point point)
+        {
+        }
+    }
+
+    /// <summary>
     /// Binds the items of a bar series to category-value points.
     /// </summary>
     internal class BarSeriesDataSource : CategoricalSeriesDataSource
