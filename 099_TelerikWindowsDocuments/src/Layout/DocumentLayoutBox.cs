@@ -169,15 +169,28 @@ namespace Telerik.Windows.Documents.Layout
 
             // Measuring can change the notes cache. If it reports a change, the whole document is
             // measured a second time with the updated notes, and the second result is returned.
-            var provisionalSize = this.MeasureOverrideInternal(availableSize);
-            bool needsUpdate = this.AssociatedDocument.UpdateNotesCacheAfterMeasure();
-            if (needsUpdate)
+            this.IsMeasureInProgress = true;
+            try
             {
-                provisionalSize = this.MeasureOverrideInternal(availableSize);
-            }
+                var provisionalSize = this.MeasureOverrideInternal(availableSize);
+                bool needsUpdate = this.AssociatedDocument.UpdateNotesCacheAfterMeasure();
+                if (needsUpdate)
+                {
+                    provisionalSize = this.MeasureOverrideInternal(availableSize);
+                }
 
-            return provisionalSize;
+                return provisionalSize;
+            }
+            finally
+            {
+                this.IsMeasureInProgress = false;
+            }
         }
+
+        /// <summary>
+        /// Gets whether the document is being measured now.
+        /// </summary>
+        internal bool IsMeasureInProgress { get; private set; }
 
         private SizeF MeasureOverrideInternal(SizeF availableSize)
         {

@@ -20,6 +20,11 @@ namespace Telerik.Windows.Documents.Layout
             this.IsSingleSymbolBox = true;
         }
 
+        /// <summary>
+        /// The text that ends a paragraph when text is inserted.
+        /// </summary>
+        public static readonly string ENTER = LayoutSpecialSymbols.NewLine;
+
         public FormattingSymbols FormattingSymbol { get; private set; }
 
         /// <summary>

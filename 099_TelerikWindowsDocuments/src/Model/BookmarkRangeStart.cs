@@ -15,6 +15,12 @@ namespace Telerik.Windows.Documents.Model
             this.Name = name;
         }
 
+        /// <summary>
+        /// Bookmarks whose names start with this are the document's own (for fields' targets) and are not shown to
+        /// the user.
+        /// </summary>
+        public const string HiddenPrefix = "_";
+
         [XamlSerializable]
         public string Name { get; set; }
 

@@ -51,6 +51,14 @@ namespace Telerik.Windows.Documents.Model
             set { this.height = value; }
         }
 
+        /// <summary>
+        /// Gets the point in the middle of the rectangle.
+        /// </summary>
+        public PointF Center
+        {
+            get { return new PointF(this.x + (this.width / 2), this.y + (this.height / 2)); }
+        }
+
         public PointF Location
         {
             get { return new PointF(this.x, this.y); }

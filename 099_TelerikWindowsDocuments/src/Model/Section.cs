@@ -373,6 +373,23 @@ namespace Telerik.Windows.Documents.Model
             }
         }
 
+        /// <summary>
+        /// Gets whether the section holds nothing: no blocks, or one empty paragraph.
+        /// </summary>
+        public bool IsEmpty
+        {
+            get
+            {
+                if (this.Blocks.Count == 0)
+                {
+                    return true;
+                }
+
+                Paragraph paragraph = this.Blocks.First as Paragraph;
+                return this.Blocks.Count == 1 && paragraph != null && paragraph.IsEmpty;
+            }
+        }
+
         public Headers Headers
         {
             get

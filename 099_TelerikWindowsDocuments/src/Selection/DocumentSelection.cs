@@ -14,7 +14,7 @@ namespace Telerik.Windows.Documents.Selection
 	/// <summary>
 	/// Represents the current selection in a <see cref="RadDocument"/> instance.
 	/// </summary>
-	public class DocumentSelection
+	public partial class DocumentSelection
 	{
 		private readonly SelectionRangeCollection ranges;
 		private readonly RadDocument document;

@@ -7,8 +7,8 @@ using System.Windows.Media.Imaging;
 namespace Telerik.Windows.Documents
 {
     /// <summary>
-    /// Small helpers of the document model: sequences taken as sequences of a base type, the bytes of a stream, a
-    /// bitmap read from bytes.
+    /// Small helpers of the document model: sequences taken as sequences of a base type, the top of a stack if any,
+    /// the bytes of a stream, a bitmap read from bytes.
     /// </summary>
     internal static class DocumentsExtensions
     {
@@ -21,6 +21,14 @@ namespace Telerik.Windows.Documents
         public static IEnumerable<TResult> CastCovariant<TResult>(this IEnumerable source)
         {
             return source.Cast<TResult>();
+        }
+
+        /// <summary>
+        /// The top of the stack, or the default value when the stack is empty.
+        /// </summary>
+        public static T ProbePeek<T>(this Stack<T> stack)
+        {
+            return stack.Count > 0 ? stack.Peek() : default(T);
         }
 
         /// <summary>

@@ -115,6 +115,17 @@ namespace Telerik.Windows.Documents.Model.Styles
         public StyleType Type { get; set; }
 
         /// <summary>
+        /// Removes every property value the style sets itself.
+        /// </summary>
+        public void Clear()
+        {
+            foreach (DocumentElementPropertiesBase properties in this.AllProperties)
+            {
+                properties.ClearProperties();
+            }
+        }
+
+        /// <summary>
         /// Gets or sets the name of the style this one is based on.
         /// </summary>
         public string BasedOnName
