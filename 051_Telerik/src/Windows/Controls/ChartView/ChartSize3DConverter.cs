@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Media.Media3D;
+using Telerik.Charting;
 
 namespace Telerik.Windows.Controls.ChartView
 {
