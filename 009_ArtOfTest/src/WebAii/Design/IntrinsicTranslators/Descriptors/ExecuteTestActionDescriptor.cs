@@ -53,7 +53,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         public override void ToCode()
         {
             // Code is emitted only in CodedStep mode. Other modes add nothing.
-            if (CodeGenMode == CodeGenMode.CodedStep)
+            if (CodeGenMode == ArtOfTest.Common.Design.CodeGenMode.CodedStep)
             {
                 TestMethod.Statements.Add(
                     new CodeCommentStatement(CustomOrFriendlyDescription));
