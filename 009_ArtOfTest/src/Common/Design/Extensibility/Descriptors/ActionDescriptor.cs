@@ -61,6 +61,12 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         /// <param name="autoHost">Host proxy for executing descriptors</param>
         public abstract void Execute(IAutomationHost autoHost);
 
+        /// <summary>
+        /// Whether the step has a value for this property that the step requires; steps with required properties
+        /// override it.
+        /// </summary>
+        public virtual bool HasRequiredValue(string propertyName) { return true; }
+
         #endregion Methods
 
         #region Properties (1)
