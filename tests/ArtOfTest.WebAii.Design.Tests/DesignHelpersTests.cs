@@ -1,4 +1,7 @@
 using System;
+using ArtOfTest.Common.Serialization;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.Execution.Scheduling;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.Design.UI.Scheduling;
 using Xunit;
@@ -7,7 +10,8 @@ namespace ArtOfTest.WebAii.Design.Tests
 {
     /// <summary>
     /// Helpers of the designer that joined the build on their own: the undo/redo history an editor keeps for an object,
-    /// and the parser through which the scheduling settings change the host or port of a service url.
+    /// the parser through which the scheduling settings change the host or port of a service url, and the browser of a
+    /// test machine as older results keep it.
     /// </summary>
     public class DesignHelpersTests
     {
@@ -62,6 +66,19 @@ namespace ArtOfTest.WebAii.Design.Tests
         public void ServiceUrl_RefusesAPortThatIsNoNumber_OrAUrlWithoutOne(string url, string port)
         {
             Assert.Throws<ArgumentException>(() => new ServiceUrlParser(url).UpdateHostPort(port));
+        }
+
+        [Fact]
+        public void BrowserOfATestMachine_ReadsBackFromTheResultsXml()
+        {
+#pragma warning disable 618
+            BrowserInformation saved = new BrowserInformation { Type = BrowserType.FireFox, Version = "115.0", IsConfigured = true };
+            BrowserInformation read = XmlStore.ReadFromString<BrowserInformation>(XmlStore.SaveToString(saved));
+#pragma warning restore 618
+
+            Assert.Equal(BrowserType.FireFox, read.Type);
+            Assert.Equal("115.0", read.Version);
+            Assert.True(read.IsConfigured);
         }
     }
 }
