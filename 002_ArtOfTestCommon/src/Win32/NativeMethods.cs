@@ -218,6 +218,13 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         [DllImport("user32.dll")]
         public static extern IntPtr GetParent(IntPtr hWnd);
 
+        /// <summary>
+        /// Sets a value of the window's data (-8, GWL_HWNDPARENT: the owner of a top-level window;
+        /// -21, GWL_USERDATA: the application's own value) and returns the value it had.
+        /// </summary>
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
+
         [DllImport("user32.dll", SetLastError = true)]
         public static extern int GetWindowRect(IntPtr hWnd, ref RECT lpRect);
 

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using ArtOfTest.Common;
 using System.Windows.Interop;
 using ArtOfTest.Common.Win32;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 using ArtOfTest.WebAii.Wpf;
 using System.Windows.Controls.Primitives;
 using Button = System.Windows.Controls.Button;

@@ -73,6 +73,36 @@ namespace ArtOfTest.WebAii.Design.BugTracking
             }
         }
 
+        /// <summary>
+        /// Applies saved settings to the trackers: each is reset, then given the settings saved under its name;
+        /// failures are submitted to the trackers named in activeTrackers only.
+        /// </summary>
+        public void ConfigureBugTrackers(Dictionary<string, BugTrackerPersistableSettings> settings, List<string> activeTrackers)
+        {
+            Initialize();
+            foreach (IBugTracker tracker in loadedProviders)
+            {
+                tracker.ResetSettings();
+                if (settings != null && settings.ContainsKey(tracker.Name))
+                {
+                    tracker.ApplyPersistableSettings(settings[tracker.Name]);
+                }
+            }
+
+            foreach (BugTrackerWrapper wrapper in providerCollection)
+            {
+                wrapper.ShouldSubmit = activeTrackers != null && activeTrackers.Contains(wrapper.Name);
+            }
+        }
+
+        /// <summary>
+        /// Clears every tracker's settings; failures are submitted to none of them.
+        /// </summary>
+        public void ResetProviders()
+        {
+            ConfigureBugTrackers(null, null);
+        }
+
         private static bool IsTracker(Type type)
         {
             try
