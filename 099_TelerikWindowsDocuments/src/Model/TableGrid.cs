@@ -24,6 +24,26 @@ namespace Telerik.Windows.Documents.Model
         /// The narrowest and widest the whole table can be, set by the last measure of the column widths.
         /// </summary>
         internal MinMaxWidths TableMinMaxWidths { get; set; }
+
+        /// <summary>
+        /// The cells of the table that cover the grid column, spanning cells included.
+        /// </summary>
+        public static List<TableCell> GetCellsInColumn(Table table, int gridColumnIndex)
+        {
+            List<TableCell> cells = new List<TableCell>();
+            foreach (TableRow row in table.Rows)
+            {
+                foreach (TableCell cell in row.Cells)
+                {
+                    if (cell.GridColumnIndex <= gridColumnIndex && gridColumnIndex < cell.GridColumnIndex + cell.ColumnSpan)
+                    {
+                        cells.Add(cell);
+                    }
+                }
+            }
+
+            return cells;
+        }
     }
 
     public class TableGridColumnCollection : List<TableGridColumn>
@@ -53,6 +73,17 @@ namespace Telerik.Windows.Documents.Model
         public float Width { get; internal set; }
 
         internal MinMaxWidths MinMaxWidths { get; set; }
+
+        /// <summary>
+        /// Gets the width the column's content takes without wrapping.
+        /// </summary>
+        internal float MaxContentWidth
+        {
+            get
+            {
+                return this.MinMaxWidths.MaxWidth;
+            }
+        }
 
         internal void ResetColumnMinMaxWidths()
         {

@@ -13,6 +13,11 @@ namespace Telerik.Windows.Documents.Model
     /// </summary>
     internal static class TableGridMeasurer
     {
+        /// <summary>
+        /// The narrowest a column may be made: room for the horizontal padding of a table cell.
+        /// </summary>
+        public static readonly MinMaxWidths DefaultCellMinMaxWidths = new MinMaxWidths(DocumentDefaultSettings.NORMAL_CELL_PADDING.Horizontal, DocumentDefaultSettings.NORMAL_CELL_PADDING.Horizontal);
+
         public static void MeasureAutoFit(Table table, float measureWidth)
         {
             table.EnsureProperTableGridColumnsCount();

@@ -13,5 +13,10 @@ namespace Telerik.Windows.Documents.Model
         public string StyleName { get; set; }
 
         public double TabStopPosition { get; set; }
+
+        public TableOfContentsEntryInfo Clone()
+        {
+            return (TableOfContentsEntryInfo)this.MemberwiseClone();
+        }
     }
 }
