@@ -292,6 +292,12 @@ namespace Telerik.Windows.Controls.ChartView
     /// </summary>
     internal abstract class ChartAnnotationModel : ChartElement
     {
+        /// <summary>
+        /// Places the annotation in the laid out chart area (nothing to place for a plain annotation).
+        /// </summary>
+        internal virtual void Update(ChartAreaModel area)
+        {
+        }
     }
 
     /// <summary>
@@ -299,7 +305,60 @@ namespace Telerik.Windows.Controls.ChartView
     /// </summary>
     public abstract class ChartAnnotation : ChartElementPresenter
     {
+        public static readonly DependencyProperty ClipToPlotAreaProperty =
+            DependencyProperty.Register("ClipToPlotArea", typeof(bool), typeof(ChartAnnotation), new PropertyMetadata(true, OnClipToPlotAreaChanged));
+
         internal abstract ChartAnnotationModel Model { get; }
+
+        /// <summary>
+        /// Whether the annotation is cut off at the edges of the plot area.
+        /// </summary>
+        public bool ClipToPlotArea
+        {
+            get { return (bool)this.GetValue(ClipToPlotAreaProperty); }
+            set { this.SetValue(ClipToPlotAreaProperty, value); }
+        }
+
+        /// <summary>
+        /// The model is placed in the laid out chart area, then the presenters follow it and show or hide.
+        /// </summary>
+        internal override void UpdateUICore(ChartLayoutContext context)
+        {
+            base.UpdateUICore(context);
+            this.UpdatePresenters(context);
+            this.UpdateVisibility(context);
+        }
+
+        internal virtual void UpdatePresenters(ChartLayoutContext context)
+        {
+            this.Model.Update(this.chart.chartArea);
+            if (this.renderSurface != null)
+            {
+                this.renderSurface.Clip = this.ClipToPlotArea ? new System.Windows.Media.RectangleGeometry(this.chart.chartArea.plotArea.layoutSlot.ToRect()) : null;
+            }
+        }
+
+        /// <summary>
+        /// The presenters take the visibility of the annotation.
+        /// </summary>
+        internal virtual void UpdateVisibility(ChartLayoutContext context)
+        {
+            this.SetPresentersVisibility(this.Visibility);
+        }
+
+        internal virtual void SetPresentersVisibility(Visibility annotationVisibility)
+        {
+        }
+
+        internal virtual Visibility GetPresentersVisibility()
+        {
+            return this.Visibility;
+        }
+
+        private static void OnClipToPlotAreaChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((ChartAnnotation)d).Invalidate();
+        }
 
         internal override ChartElement Element
         {

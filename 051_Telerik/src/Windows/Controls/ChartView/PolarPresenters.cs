@@ -542,9 +542,6 @@ namespace Telerik.Windows.Controls.ChartView
         public static readonly DependencyProperty DashArrayProperty =
             DependencyProperty.Register("DashArray", typeof(DoubleCollection), typeof(RadialAxisGridLineAnnotation), new PropertyMetadata(null, OnPropertyChanged));
 
-        public static readonly DependencyProperty ClipToPlotAreaProperty =
-            DependencyProperty.Register("ClipToPlotArea", typeof(bool), typeof(RadialAxisGridLineAnnotation), new PropertyMetadata(true, OnPropertyChanged));
-
         private readonly RadialAxisGridLineAnnotationModel model = new RadialAxisGridLineAnnotationModel();
 
         public object Value
@@ -569,12 +566,6 @@ namespace Telerik.Windows.Controls.ChartView
         {
             get { return (DoubleCollection)this.GetValue(DashArrayProperty); }
             set { this.SetValue(DashArrayProperty, value); }
-        }
-
-        public bool ClipToPlotArea
-        {
-            get { return (bool)this.GetValue(ClipToPlotAreaProperty); }
-            set { this.SetValue(ClipToPlotAreaProperty, value); }
         }
 
         internal override ChartAnnotationModel Model

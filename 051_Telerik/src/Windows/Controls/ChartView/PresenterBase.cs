@@ -142,6 +142,21 @@ namespace Telerik.Windows.Controls.ChartView
             this.UpdatePalette(false);
         }
 
+        /// <summary>
+        /// The shape takes a copy of the dashes (a frozen collection can't be shared); none clears its own.
+        /// </summary>
+        internal static void ApplyDashArray(System.Windows.Shapes.Shape shape, System.Windows.Media.DoubleCollection dashArray)
+        {
+            if (dashArray == null)
+            {
+                shape.ClearValue(System.Windows.Shapes.Shape.StrokeDashArrayProperty);
+            }
+            else
+            {
+                shape.StrokeDashArray = dashArray.Clone();
+            }
+        }
+
         internal virtual void UpdateUICore(ChartLayoutContext context)
         {
         }
