@@ -7,7 +7,7 @@ namespace Telerik.Windows.Controls.Chart.Tests
     {
         private static FunnelSeriesModel Series(params double[] values)
         {
-            var series = new FunnelSeriesModel();
+            var series = new FunnelSeriesModel(false);
             foreach (double value in values)
             {
                 series.DataPoints.Add(new FunnelDataPoint { Value = value });
@@ -66,6 +66,29 @@ namespace Telerik.Windows.Controls.Chart.Tests
             series.SetValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Horizontal);
             Assert.Equal(AxisPlotDirection.Horizontal, series.GetTypedValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical));
             Assert.Equal(5, series.GetTypedValue(AxisModel.PlotDirectionPropertyKey, 5));
+        }
+
+        [Fact]
+        public void FunnelSegmentsShareTheHeightByValueAndNarrowToTheNeck()
+        {
+            FunnelSeriesModel funnel = Series(50, 30, 20);
+            funnel.NeckRatio = 0.5f;
+            var area = new ChartAreaModel();
+            area.Series.Add(funnel);
+            area.LoadElementTree(new TestChartView(100, 100));
+            area.Arrange();
+
+            Assert.Equal(0.5, funnel.DataPoints[0].ValueToTotalRatio);
+            Assert.Equal(new[] { new System.Windows.Point(0, 0), new System.Windows.Point(100, 0), new System.Windows.Point(87.5, 50), new System.Windows.Point(12.5, 50) }, funnel.DataPoints[0].Points);
+            Assert.Equal(new System.Windows.Point(25, 100), funnel.DataPoints[2].Points[3]);
+
+            funnel.IsDynamicSlope = true;
+            funnel.DynamicHeight = false;
+            funnel.SegmentSpacing = 5;
+            area.Arrange();
+
+            Assert.Equal(new[] { new System.Windows.Point(20, 35), new System.Windows.Point(80, 35), new System.Windows.Point(70, 65), new System.Windows.Point(30, 65) }, funnel.DataPoints[1].Points);
+            Assert.Equal(new System.Windows.Point(25, 100), funnel.DataPoints[2].Points[3]);
         }
     }
 }

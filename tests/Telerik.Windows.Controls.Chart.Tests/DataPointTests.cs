@@ -8,7 +8,7 @@ namespace Telerik.Windows.Controls.Chart.Tests
         [Fact]
         public void FunnelPointsCompareTheirValueWithTheFirstPointOfTheirSeries()
         {
-            var series = new FunnelSeriesModel();
+            var series = new FunnelSeriesModel(false);
             series.DataPoints.Add(new FunnelDataPoint { Value = 120 });
             series.DataPoints.Add(new FunnelDataPoint { Value = 30 });
 

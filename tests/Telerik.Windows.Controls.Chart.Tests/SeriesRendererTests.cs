@@ -12,7 +12,7 @@ namespace Telerik.Windows.Controls.Chart.Tests
         /// </summary>
         private static FunnelSeriesModel Series(params double?[] xy)
         {
-            var series = new FunnelSeriesModel();
+            var series = new FunnelSeriesModel(false);
             series.Arrange(new RadRect(0, 0, 100, 50), false);
             for (int i = 0; i < xy.Length; i += 2)
             {

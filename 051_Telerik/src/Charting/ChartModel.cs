@@ -397,6 +397,115 @@ namespace Telerik.Charting
         /// The format of the points' default labels (their share of the total).
         /// </summary>
         internal string labelFormat = "p0";
+
+        public FunnelSeriesModel(bool isDynamicSlope)
+        {
+            this.IsDynamicSlope = isDynamicSlope;
+            this.NeckRatio = 0.3f;
+            this.DynamicHeight = true;
+        }
+
+        public string LabelFormat
+        {
+            get { return this.labelFormat; }
+            set { this.labelFormat = value; }
+        }
+
+        /// <summary>
+        /// The width of the funnel's bottom as a part of its top (a straight funnel narrows to it).
+        /// </summary>
+        public float NeckRatio { get; set; }
+
+        /// <summary>
+        /// True when each segment is as high as its value's share of the total; else the segments are equally high.
+        /// </summary>
+        public bool DynamicHeight { get; set; }
+
+        /// <summary>
+        /// True when each segment's top is as wide as its value against the greatest value (its bottom as wide as the
+        /// next segment's top, the last one's as the neck); else the funnel narrows evenly from its top to its neck.
+        /// </summary>
+        public bool IsDynamicSlope { get; set; }
+
+        /// <summary>
+        /// The gap in pixels between two segments.
+        /// </summary>
+        public int SegmentSpacing { get; set; }
+
+        /// <summary>
+        /// Each point with a value gets its share of the total and its segment: a trapezoid (top left, top right,
+        /// bottom right, bottom left) centred across the rectangle, the segments one below the other.
+        /// </summary>
+        internal override void ArrangeDataPoints(RadRect rect)
+        {
+            List<FunnelDataPoint> points = new List<FunnelDataPoint>();
+            double total = 0;
+            double greatest = 0;
+            foreach (FunnelDataPoint point in this.DataPoints)
+            {
+                point.normalizedValue = 0;
+                point.points = new System.Windows.Point[0];
+                if (point.isEmpty)
+                {
+                    continue;
+                }
+
+                double value = Math.Abs(point.Value.Value);
+                points.Add(point);
+                total += value;
+                greatest = Math.Max(greatest, value);
+            }
+
+            if (points.Count == 0)
+            {
+                return;
+            }
+
+            double height = Math.Max(0, rect.Height - this.SegmentSpacing * (points.Count - 1));
+            double neckWidth = rect.Width * this.NeckRatio;
+            double centerX = rect.X + rect.Width / 2;
+            double top = rect.Y;
+            for (int i = 0; i < points.Count; i++)
+            {
+                FunnelDataPoint point = points[i];
+                double value = Math.Abs(point.Value.Value);
+                point.normalizedValue = total == 0 ? 0 : value / total;
+                double segmentHeight = this.DynamicHeight && total != 0 ? height * point.normalizedValue : height / points.Count;
+
+                double topWidth;
+                double bottomWidth;
+                if (this.IsDynamicSlope)
+                {
+                    topWidth = greatest == 0 ? rect.Width : rect.Width * value / greatest;
+                    bottomWidth = i + 1 < points.Count
+                        ? (greatest == 0 ? rect.Width : rect.Width * Math.Abs(points[i + 1].Value.Value) / greatest)
+                        : neckWidth;
+                }
+                else
+                {
+                    // The sides run straight from the top's full width down to the neck.
+                    topWidth = GetStraightWidth(rect, neckWidth, top);
+                    bottomWidth = GetStraightWidth(rect, neckWidth, top + segmentHeight);
+                }
+
+                double bottom = top + segmentHeight;
+                point.points = new[]
+                {
+                    new System.Windows.Point(centerX - topWidth / 2, top),
+                    new System.Windows.Point(centerX + topWidth / 2, top),
+                    new System.Windows.Point(centerX + bottomWidth / 2, bottom),
+                    new System.Windows.Point(centerX - bottomWidth / 2, bottom)
+                };
+                point.Arrange(new RadRect(centerX - Math.Max(topWidth, bottomWidth) / 2, top, Math.Max(topWidth, bottomWidth), segmentHeight), false);
+                top = bottom + this.SegmentSpacing;
+            }
+        }
+
+        private static double GetStraightWidth(RadRect rect, double neckWidth, double y)
+        {
+            double share = rect.Height == 0 ? 0 : Math.Min(1, Math.Max(0, (y - rect.Y) / rect.Height));
+            return rect.Width - (rect.Width - neckWidth) * share;
+        }
     }
 
     /// <summary>

@@ -151,6 +151,11 @@ namespace Telerik.Charting
             this.Height = Math.Abs(point2.Y - point1.Y);
         }
 
+        public RadRect(RadPoint location, RadSize size)
+            : this(location.X, location.Y, size.Width, size.Height)
+        {
+        }
+
         public double Left
         {
             get { return this.X; }

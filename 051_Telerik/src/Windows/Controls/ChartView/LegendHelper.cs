@@ -37,6 +37,11 @@ namespace Telerik.Windows.Controls.ChartView
             return GetOpacity(legendItem, hoverMode == PieChartHoverMode.FadeOtherItems, isAtLeastOneSeriesHovered);
         }
 
+        internal static double GetOpacity(LegendItem legendItem, FunnelChartHoverMode hoverMode, bool isAtLeastOneSeriesHovered)
+        {
+            return GetOpacity(legendItem, hoverMode == FunnelChartHoverMode.FadeOtherItems, isAtLeastOneSeriesHovered);
+        }
+
         private static double GetOpacity(LegendItem legendItem, bool fadeOthers, bool isAtLeastOneSeriesHovered)
         {
             return fadeOthers && isAtLeastOneSeriesHovered && !legendItem.IsHovered ? FadedOpacity : 1;
