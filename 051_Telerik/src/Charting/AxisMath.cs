@@ -15,6 +15,14 @@ namespace Telerik.Charting
             return Math.Abs(value) < 1e-10;
         }
 
+        /// <summary>
+        /// The values lie no further apart than the tolerance.
+        /// </summary>
+        internal static bool AreClose(double value1, double value2, double tolerance)
+        {
+            return Math.Abs(value1 - value2) <= tolerance;
+        }
+
         internal static bool AreClose(double value1, double value2)
         {
             if (value1 == value2)

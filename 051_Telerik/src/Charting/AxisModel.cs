@@ -388,7 +388,7 @@ namespace Telerik.Charting
     /// An axis of categories: each distinct category, in the order met, gets an equal slot; ticks bound the slots and a
     /// label names every <see cref="MajorTickInterval"/>-th category at the middle of its slot.
     /// </summary>
-    internal class CategoricalAxisModel : AxisModel
+    internal class CategoricalAxisModel : AxisModel, IAxisSupportsCombinedSeriesPlot
     {
         internal readonly List<object> categories = new List<object>();
 
@@ -470,6 +470,13 @@ namespace Telerik.Charting
                 this.labels.Add(new AxisLabelModel(this.categories[i], (i + 0.5m) / count));
             }
         }
+    }
+
+    /// <summary>
+    /// An axis whose slots series of the same kind share (clustered or stacked), as categories do.
+    /// </summary>
+    internal interface IAxisSupportsCombinedSeriesPlot
+    {
     }
 
     /// <summary>

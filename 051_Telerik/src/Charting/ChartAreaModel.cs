@@ -221,7 +221,7 @@ namespace Telerik.Charting
     /// <summary>
     /// A data point near a place of the chart: the point and its distance from the place.
     /// </summary>
-    public class DataPointInfo
+    public partial class DataPointInfo
     {
         internal DataPointInfo(DataPoint dataPoint, double distanceToTouchLocation)
         {
@@ -306,6 +306,33 @@ namespace Telerik.Charting
         internal override RadRect GetDataPointsRect(RadRect plotRect)
         {
             return this.GetZoomedPlotRect(this.view);
+        }
+
+        /// <summary>
+        /// The second (vertical) axes that series of the area are plotted against: the chart's and their own.
+        /// </summary>
+        internal IEnumerable<AxisModel> SecondAxes
+        {
+            get
+            {
+                List<AxisModel> axes = new List<AxisModel>();
+                if (this.primarySecondAxis != null)
+                {
+                    axes.Add(this.primarySecondAxis);
+                }
+
+                foreach (ChartSeriesModel series in this.Series)
+                {
+                    ISeriesModelWithAxes cartesian = series as ISeriesModelWithAxes;
+                    AxisModel axis = cartesian == null ? null : cartesian.Axes.ownSecond;
+                    if (axis != null && !axes.Contains(axis))
+                    {
+                        axes.Add(axis);
+                    }
+                }
+
+                return axes;
+            }
         }
 
         private static void AddValues(Dictionary<AxisModel, List<object>> axisValues, AxisModel axis, IEnumerable<object> values)

@@ -84,6 +84,15 @@ namespace Telerik.Charting
         }
 
         /// <summary>
+        /// The middle of the point's slot.
+        /// </summary>
+        internal System.Windows.Point Center()
+        {
+            RadPoint center = this.layoutSlot.Center;
+            return new System.Windows.Point(center.X, center.Y);
+        }
+
+        /// <summary>
         /// The place of the point among the points of its series; -1 while it has no series.
         /// </summary>
         internal int CollectionIndex

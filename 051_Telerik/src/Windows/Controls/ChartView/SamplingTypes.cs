@@ -87,19 +87,19 @@ namespace Telerik.Windows.Controls.ChartView
     /// </summary>
     public static class ChartSamplingFunctions
     {
-        public static double? Average<TSource>(this IEnumerable<TSource> source, Func<TSource, double?> selector)
+        public static double? Average<TSource>(IEnumerable<TSource> source, Func<TSource, double?> selector)
         {
             List<double> values = Values(source, selector);
             return values.Count > 0 ? values.Average() : (double?)null;
         }
 
-        public static double? Max<TSource>(this IEnumerable<TSource> source, Func<TSource, double?> selector)
+        public static double? Max<TSource>(IEnumerable<TSource> source, Func<TSource, double?> selector)
         {
             List<double> values = Values(source, selector);
             return values.Count > 0 ? values.Max() : (double?)null;
         }
 
-        public static double? Min<TSource>(this IEnumerable<TSource> source, Func<TSource, double?> selector)
+        public static double? Min<TSource>(IEnumerable<TSource> source, Func<TSource, double?> selector)
         {
             List<double> values = Values(source, selector);
             return values.Count > 0 ? values.Min() : (double?)null;
