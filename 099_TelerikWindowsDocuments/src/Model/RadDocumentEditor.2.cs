@@ -367,7 +367,7 @@ namespace Telerik.Windows.Documents.Model
                     if (rangeEndLayoutBox != null && fieldRangePosition.GetCurrentPositionInSpan() == 0)
                     {
                         FieldRangeStart field = rangeEndLayoutBox.AssociatedInline as FieldRangeStart;
-                        if (field != null && field.Field.DisplayMode == Fields.FieldDisplayMode.Result)
+                        if (field != null && field.Field.DisplayMode == FieldDisplayMode.Result)
                         {
                             simpleField = field;
                         }
@@ -391,7 +391,7 @@ namespace Telerik.Windows.Documents.Model
                         FieldRangeEnd field = rangeEndLayoutBox.AssociatedInline as FieldRangeEnd;
                         // Field starts are cast to FieldRangeStart here; only fields displayed as
                         // results are selected as a unit.
-                        if (field != null && ((FieldRangeStart)field.Start).Field.DisplayMode == Fields.FieldDisplayMode.Result)
+                        if (field != null && ((FieldRangeStart)field.Start).Field.DisplayMode == FieldDisplayMode.Result)
                         {
                             simpleField = (FieldRangeStart)field.Start;
                         }

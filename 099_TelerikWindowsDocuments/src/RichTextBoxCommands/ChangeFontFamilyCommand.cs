@@ -68,7 +68,7 @@ namespace Telerik.Windows.Documents.RichTextBoxCommands
             FontFamily newValue = spanStyle.FontFamily;
             // A font that comes only from the default value is reported as null, so listeners can
             // tell an inherited default from an explicit font.
-            bool isFontFamilyAlteredByRadValueSource = spanStyle.GetPropertyValueSource(Span.FontFamilyProperty) == Styles.RadValueSource.Default;
+            bool isFontFamilyAlteredByRadValueSource = spanStyle.GetPropertyValueSource(Span.FontFamilyProperty) == Model.Styles.RadValueSource.Default;
             if (isFontFamilyAlteredByRadValueSource)
             {
                 newValue = null;

@@ -60,7 +60,7 @@ namespace Telerik.Windows.Documents.RichTextBoxCommands
             var spanStyle = this.GetCurrentSpanStyle();
 
             double newValue = spanStyle.FontSize;
-            bool isFontSizeAlteredByRadValueSource = spanStyle.GetPropertyValueSource(Span.FontSizeProperty) == Styles.RadValueSource.Default;
+            bool isFontSizeAlteredByRadValueSource = spanStyle.GetPropertyValueSource(Span.FontSizeProperty) == Model.Styles.RadValueSource.Default;
             if (isFontSizeAlteredByRadValueSource)
             {
                 // A default-sourced size is reported as double.MaxValue, which stands for "no

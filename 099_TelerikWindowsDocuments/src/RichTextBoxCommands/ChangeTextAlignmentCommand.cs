@@ -93,7 +93,7 @@ namespace Telerik.Windows.Documents.RichTextBoxCommands
             var paragraphStyle = this.GetCurrentParagraphStyle();
             RadTextAlignment? newValue = paragraphStyle.TextAlignment;
 
-            bool isTextAlignmentAlteredByRadValueSource = paragraphStyle.GetPropertyValueSource(Paragraph.TextAlignmentProperty) == Styles.RadValueSource.Default;
+            bool isTextAlignmentAlteredByRadValueSource = paragraphStyle.GetPropertyValueSource(Paragraph.TextAlignmentProperty) == Model.Styles.RadValueSource.Default;
             if (isTextAlignmentAlteredByRadValueSource)
             {
                 newValue = null;

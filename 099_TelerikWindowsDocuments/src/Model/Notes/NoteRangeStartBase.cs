@@ -146,7 +146,7 @@ namespace Telerik.Windows.Documents.Model.Notes
         internal Telerik.Windows.Documents.Model.Span CreateSpan()
         {
             Telerik.Windows.Documents.Model.Span stub = null;
-            Telerik.Windows.Documents.Model.Note note = this.Note;
+            Telerik.Windows.Documents.Model.Notes.Note note = this.Note;
             if (note != null && note.HasCustomMark)
             {
                 stub = new Telerik.Windows.Documents.Model.Span(note.CustomMark);
