@@ -26,7 +26,9 @@ namespace Telerik.Windows.Automation.Peers
         Raw,
         Enabled,
         Explicit,
-        AutomationPeersForAll
+        AutomationPeersForAll,
+        AutomationAndEye,
+        Embedded
     }
 
     /// <summary>

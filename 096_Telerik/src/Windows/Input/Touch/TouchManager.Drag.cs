@@ -43,6 +43,15 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(DragFinishedEvent, handler);
         }
 
+        /// <summary>
+        /// Makes a drag on the element start only after the touch has been held for TapHoldTime:
+        /// at once then (TapAndHold), or once it then moves beyond the drag distance (TapHoldAndMove).
+        /// </summary>
+        public static void SetDragStartTrigger(UIElement element, TouchDragStartTrigger trigger)
+        {
+            DragRecognizers.GetValue(element, e => new DragRecognizer(e)).Trigger = trigger;
+        }
+
         private static void AddDragHandler(UIElement element, RoutedEvent routedEvent, Delegate handler, bool handledEventsToo)
         {
             DragRecognizers.GetValue(element, e => new DragRecognizer(e));
@@ -59,6 +68,9 @@ namespace Telerik.Windows.Input.Touch
             private TouchDevice device;
             private Point start;
             private bool isDragging;
+            private int downTimestamp;
+
+            internal TouchDragStartTrigger? Trigger { get; set; }
 
             internal DragRecognizer(UIElement element)
             {
@@ -74,6 +86,7 @@ namespace Telerik.Windows.Input.Touch
                 {
                     this.device = e.TouchDevice;
                     this.start = e.GetTouchPoint(this.element).Position;
+                    this.downTimestamp = e.Timestamp;
                     this.isDragging = false;
                 }
             }
@@ -87,8 +100,13 @@ namespace Telerik.Windows.Input.Touch
 
                 if (!this.isDragging)
                 {
+                    if (this.Trigger.HasValue && TimeSpan.FromMilliseconds(e.Timestamp - this.downTimestamp) < TapHoldTime)
+                    {
+                        return;
+                    }
+
                     Point position = e.GetTouchPoint(this.element).Position;
-                    if (Math.Abs(position.X - this.start.X) < SystemParameters.MinimumHorizontalDragDistance && Math.Abs(position.Y - this.start.Y) < SystemParameters.MinimumVerticalDragDistance)
+                    if (this.Trigger != TouchDragStartTrigger.TapAndHold && Math.Abs(position.X - this.start.X) < SystemParameters.MinimumHorizontalDragDistance && Math.Abs(position.Y - this.start.Y) < SystemParameters.MinimumVerticalDragDistance)
                     {
                         return;
                     }
@@ -121,5 +139,14 @@ namespace Telerik.Windows.Input.Touch
                 this.element.RaiseEvent(new TouchEventArgs(this.device, e.Timestamp) { RoutedEvent = routedEvent, Source = this.element });
             }
         }
+    }
+
+    /// <summary>
+    /// What starts a touch drag on an element that sets one (TouchManager.SetDragStartTrigger).
+    /// </summary>
+    public enum TouchDragStartTrigger
+    {
+        TapAndHold,
+        TapHoldAndMove
     }
 }

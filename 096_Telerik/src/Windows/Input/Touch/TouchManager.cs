@@ -143,6 +143,16 @@ namespace Telerik.Windows.Input.Touch
             element.RemoveHandler(UIElement.TouchDownEvent, handler);
         }
 
+        public static void AddTouchUpEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler, bool handledEventsToo)
+        {
+            element.AddHandler(UIElement.TouchUpEvent, handler, handledEventsToo);
+        }
+
+        public static void RemoveTouchUpEventHandler(this UIElement element, EventHandler<TouchEventArgs> handler)
+        {
+            element.RemoveHandler(UIElement.TouchUpEvent, handler);
+        }
+
         public static void RemoveTapEventHandler(this UIElement element, TapEventHandler handler)
         {
             Dictionary<TapEventHandler, MouseButtonEventHandler> map;
