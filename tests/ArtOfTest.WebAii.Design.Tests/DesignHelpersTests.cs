@@ -10,8 +10,8 @@ namespace ArtOfTest.WebAii.Design.Tests
 {
     /// <summary>
     /// Helpers of the designer that joined the build on their own: the undo/redo history an editor keeps for an object,
-    /// the parser through which the scheduling settings change the host or port of a service url, and the browser of a
-    /// test machine as older results keep it.
+    /// the parser through which the scheduling settings change the host or port of a service url, and a test machine with
+    /// its browsers as older results keep it.
     /// </summary>
     public class DesignHelpersTests
     {
@@ -69,16 +69,30 @@ namespace ArtOfTest.WebAii.Design.Tests
         }
 
         [Fact]
-        public void BrowserOfATestMachine_ReadsBackFromTheResultsXml()
+        public void TestMachine_WithItsBrowsers_ReadsBackFromTheResultsXml()
         {
 #pragma warning disable 618
-            BrowserInformation saved = new BrowserInformation { Type = BrowserType.FireFox, Version = "115.0", IsConfigured = true };
-            BrowserInformation read = XmlStore.ReadFromString<BrowserInformation>(XmlStore.SaveToString(saved));
-#pragma warning restore 618
+            Machine saved = new Machine
+            {
+                Id = Guid.NewGuid(),
+                NetworkName = "box-7",
+                OperatingSystem = "Windows 10",
+                ServiceUri = "http://box-7:8009/",
+                InstalledBrowsers = new[]
+                {
+                    new BrowserInformation { Type = BrowserType.FireFox, Version = "115.0", IsConfigured = true },
+                    new BrowserInformation { Type = BrowserType.Chrome, Version = "120.0" },
+                },
+            };
+            Machine read = XmlStore.ReadFromString<Machine>(XmlStore.SaveToString(saved));
 
-            Assert.Equal(BrowserType.FireFox, read.Type);
-            Assert.Equal("115.0", read.Version);
-            Assert.True(read.IsConfigured);
+            Assert.Equal(saved.Id, read.Id);
+            Assert.Equal("box-7", read.NetworkName);
+            Assert.Equal("http://box-7:8009/", read.ServiceUri);
+            Assert.Equal(new[] { BrowserType.FireFox, BrowserType.Chrome }, Array.ConvertAll(read.InstalledBrowsers, b => b.Type));
+            Assert.Equal("115.0", read.InstalledBrowsers[0].Version);
+            Assert.True(read.InstalledBrowsers[0].IsConfigured);
+#pragma warning restore 618
         }
     }
 }
