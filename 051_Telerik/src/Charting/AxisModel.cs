@@ -388,7 +388,7 @@ namespace Telerik.Charting
     /// An axis of categories: each distinct category, in the order met, gets an equal slot; ticks bound the slots and a
     /// label names every <see cref="MajorTickInterval"/>-th category at the middle of its slot.
     /// </summary>
-    internal class CategoricalAxisModel : AxisModel
+    internal class CategoricalAxisModel : AxisModel, IAxisSupportsCombinedSeriesPlot
     {
         internal readonly List<object> categories = new List<object>();
 
@@ -473,9 +473,38 @@ namespace Telerik.Charting
     }
 
     /// <summary>
+    /// An axis whose slots series of the same kind share (clustered or stacked), as categories do.
+    /// </summary>
+    internal interface IAxisSupportsCombinedSeriesPlot
+    {
+    }
+
+    /// <summary>
     /// The categorical axis of a polar chart: its categories around the circle.
     /// </summary>
     internal class CategoricalRadialAxisModel : CategoricalAxisModel
     {
+        /// <summary>
+        /// The spoke of the category: its share of the circle, the first category at the start.
+        /// </summary>
+        internal override double GetNormalizedPosition(object value)
+        {
+            int index = this.categories.IndexOf(value);
+            return index < 0 ? double.NaN : (double)index / this.categories.Count;
+        }
+
+        /// <summary>
+        /// The category of the nearest spoke.
+        /// </summary>
+        internal override object GetValueAt(double normalizedPosition)
+        {
+            int count = this.categories.Count;
+            if (count == 0 || normalizedPosition < 0 || normalizedPosition > 1)
+            {
+                return null;
+            }
+
+            return this.categories[(int)System.Math.Round(normalizedPosition * count) % count];
+        }
     }
 }
