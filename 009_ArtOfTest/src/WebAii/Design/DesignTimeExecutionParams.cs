@@ -12,7 +12,6 @@ using ArtOfTest.WebAii.Messaging.Process;
 using ArtOfTest.WebAii.Design.Execution.Profiler;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility.BugTracking;
-using ArtOfTest.WebAii.Design.Utilities;
 using ArtOfTest.WebAii.Design.BugTracking;
 
 namespace ArtOfTest.WebAii.Design

@@ -64,18 +64,8 @@ namespace ArtOfTest.WebAii.Design
         NotSet
     }
 
-    /// <summary>
-    /// Defines the execution types
-    /// </summary>
-    public enum ExecutionType
-    {
-        /// <summary>
-        /// QuickExecution is the first member and so the default value of a new field.
-        /// </summary>
-        QuickExecution,
-        VisualStudioExecution,
-        MaintenancePrep
-    }
+    // ExecutionType (the execution types) and ResultType (the result types) are built from their fuller
+    // copies in ArtOfTest.Common.Design, which callers in this namespace use.
 
     /// <summary>
     /// Defines the log entry types
@@ -100,19 +90,6 @@ namespace ArtOfTest.WebAii.Design
         RightMouseClick,
         LeftMouseClick,
         HighlightElement
-    }
-
-    /// <summary>
-    /// Defines the result types
-    /// </summary>
-    public enum ResultType
-    {
-        /// <summary>
-        /// Pass is 0, so an uninitialized result reads as Pass rather than NotRun.
-        /// </summary>
-        Pass,
-        Fail,
-        NotRun
     }
 
     /// <summary>

@@ -20,7 +20,6 @@ namespace ArtOfTest.WebAii.Design.Execution
 	using System.Text.RegularExpressions;
 	using ArtOfTest.WebAii.Messaging.Process;
 	using System.Runtime.InteropServices;
-	using ArtOfTest.WebAii.Win32.Desktop;
 	using ArtOfTest.Common;
 	using ArtOfTest.Common.Win32;
 	using ArtOfTest.WebAii.Win32;
@@ -33,43 +32,27 @@ namespace ArtOfTest.WebAii.Design.Execution
 	using ArtOfTest.WebAii.TestTemplates;
 	using ArtOfTest.WebAii.Design.Execution.Profiler;
 	using ArtOfTest.WebAii.Win32.Dialogs;
-	using ArtOfTest.WebAii.Win32.Dialogs.IE;
 	using ArtOfTest.WebAii.EventsArgs;
 	using ArtOfTest.Common.Design.ProjectModel;
 	using ArtOfTest.Common.Design.Extensibility;
 	using ArtOfTest.Common.Design.Extensibility.Descriptors;
-	using ArtOfTest.Common.Design.Extensibility.Web;
 	using ArtOfTest.Common.Design.ProjectModel.Elements;
-	using ArtOfTest.WebAii.Design.IntrinsicTranslators.Verifications;
-	using ArtOfTest.WebAii.Design.IntrinsicTranslators.Waits;
-	using ArtOfTest.Common.Design.Extensibility.Extractions;
 	using ArtOfTest.Common.Design.Exceptions;
 	using ArtOfTest.WebAii.Silverlight;
 	using ArtOfTest.WebAii.Silverlight.UI;
 	using ArtOfTest.WebAii.Wpf;
-	using ArtOfTest.WebAii.Win32.AccessibilityProviders;
-	using ArtOfTest.WebAii.Interfaces;
-	using ArtOfTest.WebAii.Design.IntrinsicTranslators.Actions;
-	using ArtOfTest.Common.Design.Extensibility.Actions;
-	using ArtOfTest.Common.Design.Extensibility.Logical;
-	using ArtOfTest.Common.Design.Extensibility.Wait;
-	using ArtOfTest.Common.Design.Extensibility.Verifications;
-	using ArtOfTest.WebAii.Design.ProjectModelBuilder;
 	using ArtOfTest.WebAii.Exceptions;
+	using ArtOfTest.WebAii.Execution.Interfaces;
+	using ArtOfTest.Common.Design.BackwardsCompatibility;
 
 	using Telerik.TestingFramework;
 	using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 	using System.Windows.Media;
 	using ArtOfTest.WebAii.Design.UI;
-	using Telerik.TestStudio.BaseUI.UI;
 	using System.Windows;
 	using Telerik.TestingFramework.Extensions;
-	using ArtOfTest.WebAii.CustomExecutionCore;
 	using ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer;
-	using ArtOfTest.WebAii.Design.Execution.VisualDebugger;
-	using ArtOfTest.Common.Design.Extensibility.Extractions.Html;
 	using System.Runtime.Remoting;
-	using ArtOfTest.WebAii.Design.IntrinsicTranslators.CodedSteps;
 	using Telerik.TestStudio.Analytics;
 
 	#region ExecutionEngine class

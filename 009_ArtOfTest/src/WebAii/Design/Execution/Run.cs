@@ -5,7 +5,6 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using System.Diagnostics;
 using ArtOfTest.WebAii.TestTemplates;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.AutomationObjects;
 
 #pragma warning disable 1591, 657
 

@@ -7,7 +7,6 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using Xml = System.Xml;
 
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.TraceInfo;
 
 namespace ArtOfTest.WebAii.Design.Execution
 {

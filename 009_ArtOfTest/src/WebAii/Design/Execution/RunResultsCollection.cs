@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ArtOfTest.Common.Design.Reporting;
 
 namespace ArtOfTest.WebAii.Design.Execution
 {

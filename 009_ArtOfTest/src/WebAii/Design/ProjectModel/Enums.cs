@@ -1,16 +1,6 @@
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {
-    /// <summary>
-    /// Contains the Automation Step states
-    /// </summary>
-    public enum AutomationStepState
-    {
-        /// <summary>
-        /// The step state for one automation step, either plain or with code behind.
-        /// </summary>
-        NoCode,
-        Coded
-    }
+    // AutomationStepState is built from its copy in ArtOfTest.Common.Design.ProjectModel, which callers use.
 
     /// <summary>
     /// Used in options of - Delete all coded steps - function
