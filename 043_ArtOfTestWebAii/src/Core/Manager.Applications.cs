@@ -22,6 +22,7 @@ namespace ArtOfTest.WebAii.Core
         private readonly List<DesktopApplication> _desktopApplications = new List<DesktopApplication>();
         private readonly object _applicationsLock = new object();
         private WpfApplication _activeApplication;
+        private WpfWindow _activeWpfWindow;
         private Dispatcher _windowMonitoringDispatcher;
         private readonly Dictionary<Type, MappingsCollection> _globalMappings = new Dictionary<Type, MappingsCollection>();
 
@@ -76,6 +77,39 @@ namespace ArtOfTest.WebAii.Core
         public WpfApplication ActiveApplication
         {
             get { return _activeApplication; }
+        }
+
+        /// <summary>
+        /// The WPF window steps act on: the one set last (SetActiveWpfWindow) while it is connected,
+        /// else the main window of the active application.
+        /// </summary>
+        public WpfWindow ActiveWpfWindow
+        {
+            get
+            {
+                WpfWindow window = _activeWpfWindow;
+                if (window != null)
+                {
+                    return window;
+                }
+                WpfApplication application = _activeApplication;
+                return application == null ? null : application.MainWindow;
+            }
+        }
+
+        /// <summary>
+        /// Makes the window the one steps act on, and its application the active one.
+        /// </summary>
+        public void SetActiveWpfWindow(WpfWindow window)
+        {
+            lock (_applicationsLock)
+            {
+                _activeWpfWindow = window;
+                if (window != null && _applications.Contains(window.OwnerApplication))
+                {
+                    _activeApplication = window.OwnerApplication;
+                }
+            }
         }
 
         /// <summary>
@@ -213,6 +247,10 @@ namespace ArtOfTest.WebAii.Core
 
         internal void OnWpfWindowDisconnected(WpfWindow window)
         {
+            if (_activeWpfWindow == window)
+            {
+                _activeWpfWindow = null;
+            }
             WpfWindowDisconnected?.Invoke(this, new GenericEventArgs<WpfWindow>(window));
         }
 

@@ -192,6 +192,18 @@ namespace ArtOfTest.WebAii.Core
             }
         }
 
+        /// <summary>
+        /// Why the running test is to fail although no step failed (an unexpected dialog dismissed
+        /// under UnexpectedDialogAction.HandleAndFailTest); empty or null while nothing happened.
+        /// The execution engine fails the next step with it and clears it.
+        /// </summary>
+        public string ErrorStatus { get; set; }
+
+        /// <summary>
+        /// The browser's image when ErrorStatus was set (null when none could be taken).
+        /// </summary>
+        public System.Drawing.Bitmap ErrorSnapshot { get; set; }
+
         public Desktop Desktop
         {
             get

@@ -36,6 +36,18 @@ namespace ArtOfTest.WebAii.Win32
             /// </summary>
             [DllImport("user32.dll")]
             public static extern uint GetWindowLong(IntPtr hWnd, int nIndex);
+
+            /// <summary>
+            /// Gives the window the keyboard focus (the execution engine's active browser).
+            /// </summary>
+            [DllImport("user32.dll")]
+            public static extern IntPtr SetFocus(IntPtr hWnd);
+
+            /// <summary>
+            /// The thread that created the window, and its process (the application the engine attaches to).
+            /// </summary>
+            [DllImport("user32.dll")]
+            public static extern int GetWindowThreadProcessId(IntPtr hWnd, out int lpdwProcessId);
         }
     }
 

@@ -228,10 +228,22 @@ namespace ArtOfTest.WebAii.Wpf
         }
 
         /// <summary>
-        /// Disconnects the agents and leaves the application running.
+        /// Whether detaching closes the application (Quit) instead of leaving it running: set for
+        /// an application the execution engine attached to for a run.
+        /// </summary>
+        public bool QuitOnDetach { get; set; }
+
+        /// <summary>
+        /// Disconnects the agents and leaves the application running (unless QuitOnDetach is set:
+        /// then it is closed).
         /// </summary>
         public void Detach()
         {
+            if (QuitOnDetach)
+            {
+                Quit();
+                return;
+            }
             foreach (WpfWindow window in Windows)
             {
                 window.SendNativeCommand(WpfCommandType.DetachApp);

@@ -325,8 +325,13 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                 return;
             }
             new HeadlessConfirmHandlePerformer(browser, DialogButton.CANCEL, dialogType).Perform();
-            _manager.Log.WriteLine(action == UnexpectedDialogAction.HandleAndFailTest ? LogType.Error : LogType.Information,
-                string.Format("Unexpected dialog ({0}) in browser '{1}' was dismissed.", dialogType, browser.ClientId));
+            string message = string.Format("Unexpected dialog ({0}) in browser '{1}' was dismissed.", dialogType, browser.ClientId);
+            _manager.Log.WriteLine(action == UnexpectedDialogAction.HandleAndFailTest ? LogType.Error : LogType.Information, message);
+            if (action == UnexpectedDialogAction.HandleAndFailTest)
+            {
+                _manager.ErrorSnapshot = browser.Capture();
+                _manager.ErrorStatus = message;
+            }
         }
 
         /// <summary>

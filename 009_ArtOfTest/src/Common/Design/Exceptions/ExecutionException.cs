@@ -33,6 +33,13 @@ namespace ArtOfTest.Common.Design.Exceptions
             DataProvider[DataKeys.Message] = message;
         }
 
+        public ExecutionException(IAutomationHostState hostState, string message, Exception innerException)
+            : base(message, innerException)
+        {
+            DataProvider[DataKeys.HostState] = hostState;
+            DataProvider[DataKeys.Message] = message;
+        }
+
         public ExecutionException(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {

@@ -687,7 +687,7 @@ namespace ArtOfTest.WebAii.Design.Execution
         /// </summary>
         public bool SetNewBrowserTracking(ArtOfTest.WebAii.Design.ProjectModel.Test test, object codeBehind)
         {
-            if (test.TestType != ArtOfTest.Common.Design.Extensibility.TestType.Html)
+            if (test.TestType != ArtOfTest.Common.Design.Extensibility.TestType.Web)
             {
                 return false;
             }

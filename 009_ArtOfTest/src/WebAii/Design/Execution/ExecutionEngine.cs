@@ -13,6 +13,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 	using System.IO;
 	using System.Diagnostics;
 	using System.Xml;
+	using Path = System.IO.Path;
 	using System.Configuration;
 
 	using ArtOfTest.WebAii.Controls.HtmlControls;
@@ -35,6 +36,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 	using ArtOfTest.WebAii.EventsArgs;
 	using ArtOfTest.Common.Design.ProjectModel;
 	using ArtOfTest.Common.Design.Extensibility;
+	using ArtOfTest.Common.Design.UI;
 	using ArtOfTest.Common.Design.Extensibility.Descriptors;
 	using ArtOfTest.Common.Design.ProjectModel.Elements;
 	using ArtOfTest.Common.Design.Exceptions;
@@ -60,7 +62,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 	{
 		#region Fields
 
-		private static BrowserType defaultBrowserType = BrowserType.Default;
+		private static BrowserType defaultBrowserType = BrowserType.NotSet;
 
 		private ExecutionContext _executionContext;
 	    internal static TestAppLoader s_apploader;
@@ -944,7 +946,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 
 						_executionContext.SetCurrentStep(currentStep);
 
-						if (currentStep.StepState == AutomationStepState.Declarative)
+						if (currentStep.StepState == AutomationStepState.NoCode)
 						{
 							result = ExecuteStep(stepTracer.GetOrder(currentStep.RunTimeId));
 						}
@@ -1961,11 +1963,11 @@ namespace ArtOfTest.WebAii.Design.Execution
 			// A constraint matches only its own browser type. AllBrowsers matches every type.
 			if (bc != BrowserConstraints.AllBrowsers
 				&& !(bc == BrowserConstraints.InternetExplorerOnly && type == BrowserType.InternetExplorer)
-				&& !(bc == BrowserConstraints.FirefoxOnly && type == BrowserType.Firefox)
+				&& !(bc == BrowserConstraints.FirefoxOnly && type == BrowserType.FireFox)
 				&& !(bc == BrowserConstraints.SafariOnly && type == BrowserType.Safari)
                 && !(bc == BrowserConstraints.ChromeOnly && type == BrowserType.Chrome)
                 && !(bc == BrowserConstraints.EdgeChromiumOnly && type == BrowserType.EdgeChromium)
-                && !(bc == BrowserConstraints.MicrosoftEdgeOnly && type == BrowserType.Edge))
+                && !(bc == BrowserConstraints.MicrosoftEdgeOnly && type == BrowserType.MicrosoftEdge))
 			{
 				return false;
 			}
@@ -2442,7 +2444,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 
 				// The first run fixes the default browser type. Later runs are forced to use that
 				// browser.
-				if(defaultBrowserType == BrowserType.Default)
+				if(defaultBrowserType == BrowserType.NotSet)
 				{
                     defaultBrowserType = command.Settings.Web.DefaultBrowser;
                 }

@@ -48,7 +48,7 @@ namespace ArtOfTest.WebAii.Design.Execution
             //This is to preserve browser setting if multiple runs are executed in quick execution
             if (command.Settings.Web.UseMultiBrowserExecution)
             {
-                ExecutionEngine.DefaultBrowserType = BrowserType.Default;
+                ExecutionEngine.DefaultBrowserType = BrowserType.NotSet;
                 // For multi-browser runs the default browser type is reset and the browser is
                 // appended to the test name, giving "Name(Browser)" so that repeated runs of one
                 // test can be told apart.
@@ -150,7 +150,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                         ExecutionType.RunSelectedExecution))
                 {
                     BrowserType executionBrowserType = Settings.GetBrowserType(command.Test.BrowserType);
-                    cp.Settings.Web.DefaultBrowser = executionBrowserType == BrowserType.Default ? command.Settings.Web.DefaultBrowser : executionBrowserType;
+                    cp.Settings.Web.DefaultBrowser = executionBrowserType == BrowserType.NotSet ? command.Settings.Web.DefaultBrowser : executionBrowserType;
                 }
                 // Initialized before the engine is created because it takes the create params; it
                 // is started only once an execution context exists.

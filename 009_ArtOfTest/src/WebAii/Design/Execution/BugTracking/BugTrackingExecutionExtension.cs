@@ -76,7 +76,7 @@ namespace ArtOfTest.WebAii.Design.Execution.BugTracking
             return null;
         }
 
-        public void OnAfterTestCompleted(ExecutionContext executionContext, ProjectModel.TestResult result)
+        public void OnAfterTestCompleted(ExecutionContext executionContext, TestResult result)
         {
             /**
              * On fail, we want to submit the bug for the step that failed, for that reason we must look for the last

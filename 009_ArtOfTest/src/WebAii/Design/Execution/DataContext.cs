@@ -1,0 +1,58 @@
+using System.Data;
+using ArtOfTest.Common.Design.Data;
+
+namespace ArtOfTest.WebAii.Design.Execution
+{
+    /// <summary>
+    /// The data of one data-driven test in a run (ExecutionContext.DataContexts): the rows of its
+    /// data source, read from the test's data binding or given by an execution extension, and the
+    /// row the run is on.
+    /// </summary>
+    public class DataContext
+    {
+        private DataRow _currentDataRow;
+
+        /// <summary>
+        /// A context over data an execution extension gave.
+        /// </summary>
+        public DataContext(DataTable dataSource)
+        {
+            this.DataSource = dataSource;
+        }
+
+        /// <summary>
+        /// A context over the test's data binding, read from its source (files relative to the
+        /// deployment directory) for the kind of run the context's engine makes.
+        /// </summary>
+        public DataContext(ExecutionContext context, DataInfo dataInfo, string deploymentDirectory)
+        {
+            this.DataInfo = dataInfo;
+            this.DataSource = TestDataProvider.GetTestData(dataInfo, deploymentDirectory, context.ExecutionEngine.ExecutionType);
+        }
+
+        /// <summary>
+        /// The test's data binding; none for data an extension gave.
+        /// </summary>
+        public DataInfo DataInfo { get; private set; }
+
+        public DataTable DataSource { get; private set; }
+
+        public DataRow CurrentDataRow
+        {
+            get { return _currentDataRow; }
+        }
+
+        /// <summary>
+        /// The index of the current row in the data source; -1 before the first row is set.
+        /// </summary>
+        public int CurrentIterationIndex
+        {
+            get { return _currentDataRow == null ? -1 : this.DataSource.Rows.IndexOf(_currentDataRow); }
+        }
+
+        public void SetCurrentDataRow(DataRow row)
+        {
+            _currentDataRow = row;
+        }
+    }
+}
