@@ -26,6 +26,11 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
     {
         private readonly Manager _manager;
         private readonly List<IDialog> _dialogs = new List<IDialog>();
+        /// <summary>
+        /// The dialogs added through batches: those of the outermost test, then those of the tests
+        /// and logical steps it runs inside it (nested).
+        /// </summary>
+        private readonly List<IDialog> _batchDialogs = new List<IDialog>();
         private readonly object _sync = new object();
         private readonly Dictionary<Browser, BaseDialogListener> _listeners = new Dictionary<Browser, BaseDialogListener>();
         private ChromeDialogListener _chromeListener;
@@ -163,6 +168,45 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             lock (_sync)
             {
                 _dialogs.Remove(dialog);
+            }
+        }
+
+        /// <summary>
+        /// Adds the dialogs of the dialog handler steps of a test. The batches of the outermost test
+        /// replace the batch dialogs added before; nested ones (a test run as a step, a logical
+        /// step) are added to those of the test around them.
+        /// </summary>
+        public void AddDialogBatches(IEnumerable<DialogBatch> batches, bool nested)
+        {
+            if (!nested)
+            {
+                RemoveAllBatchDialogs();
+            }
+            foreach (DialogBatch batch in batches)
+            {
+                foreach (IDialog dialog in batch.Dialogs)
+                {
+                    AddDialog(dialog);
+                    lock (_sync)
+                    {
+                        _batchDialogs.Add(dialog);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Removes the dialogs added through batches; those added one by one (AddDialog) stay.
+        /// </summary>
+        public void RemoveAllBatchDialogs()
+        {
+            lock (_sync)
+            {
+                foreach (IDialog dialog in _batchDialogs)
+                {
+                    _dialogs.Remove(dialog);
+                }
+                _batchDialogs.Clear();
             }
         }
 

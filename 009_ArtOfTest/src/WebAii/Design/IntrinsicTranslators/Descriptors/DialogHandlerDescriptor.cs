@@ -81,6 +81,47 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         [Browsable(false)]
         public CodeVariableReferenceExpression VariableReference { get; set; }
 
+        [NonSerialized]
+        private DialogBatch _dialogBatch;
+
+        /// <summary>
+        /// The dialogs this step handles, made by InitializeDialogs for the browser or application of
+        /// a run; the execution context adds them to the dialog monitor before the test's steps run.
+        /// </summary>
+        [Browsable(false)]
+        public DialogBatch DialogBatch
+        {
+            get { return _dialogBatch ?? (_dialogBatch = new DialogBatch()); }
+        }
+
+        /// <summary>
+        /// Makes the dialogs of this step for the browser of a run: each kind fills DialogBatch with
+        /// its own, then calls this; the base makes none.
+        /// </summary>
+        public virtual void InitializeDialogs(ArtOfTest.WebAii.Core.Browser browser)
+        {
+        }
+
+        /// <summary>
+        /// Makes the dialogs of this step for the WPF application of a run (the kinds that handle
+        /// desktop dialogs); the base makes none.
+        /// </summary>
+        public virtual void InitializeDialogs(ArtOfTest.WebAii.Wpf.WpfApplication application)
+        {
+        }
+
+        /// <summary>
+        /// The step waits until each of its dialogs has been handled, for at most HandleTimeout (as
+        /// the generated code's WaitUntilHandled does).
+        /// </summary>
+        public override void Execute(ArtOfTest.WebAii.Core.Browser browser)
+        {
+            foreach (IDialog dialog in DialogBatch.Dialogs)
+            {
+                ((BaseDialog)dialog).WaitUntilHandled(HandleTimeout);
+            }
+        }
+
         /// <summary>
         /// Whether the kind of dialog can be dismissed with this button; error says why not.
         /// </summary>

@@ -19,7 +19,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
     /// </summary>
     [Serializable]
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")]
-    internal class FileUploadDialogHandlerDescriptor : DialogHandlerDescriptor, IGeneratePreTestInitCode, IInterceptTranslation
+    internal class FileUploadDialogHandlerDescriptor : DialogHandlerDescriptor, IGeneratePreTestInitCode, ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
     {
         /// <summary>
         /// Default for HandleTimeout. The generated code passes HandleTimeout to WaitUntilHandled.

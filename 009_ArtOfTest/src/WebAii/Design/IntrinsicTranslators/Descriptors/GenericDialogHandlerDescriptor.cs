@@ -7,7 +7,6 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Shared;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;

@@ -52,7 +52,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 
         public void ToCodeInit(CodeMemberMethod testMethod)
         {
-            TestMethod.Statements.Add(new CodeCommentStatement(Descriptor.HANDLE_PLACE_COMMENT));
+            TestMethod.Statements.Add(new CodeCommentStatement(HANDLE_PLACE_COMMENT));
             TestMethod.Statements.Add(new CodeCommentStatement(CustomOrFriendlyDescription));
 
             // OnBeforeUnloadDialog onBeforeUnloadDialog = OnBeforeUnloadDialog.CreateOnBeforeUnloadDialog...
