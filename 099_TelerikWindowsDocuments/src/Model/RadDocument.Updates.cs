@@ -260,6 +260,25 @@ namespace Telerik.Windows.Documents.Model
         }
 
         /// <summary>
+        /// As MergeSpansWithSameStyle(spanBox), starting, with <paramref name="includePrevious"/>, from the first of the
+        /// span boxes of the same style before it.
+        /// </summary>
+        internal void MergeSpansWithSameStyle(SpanLayoutBox spanBox, bool includePrevious)
+        {
+            if (includePrevious && spanBox != null && !spanBox.IsFormattingSymbol)
+            {
+                SpanLayoutBox previous = spanBox.GetPreviousSibling() as SpanLayoutBox;
+                while (previous != null && !previous.IsFormattingSymbol && previous.AssociatedSpan.HasSameStyle(spanBox.AssociatedSpan, true, false))
+                {
+                    spanBox = previous;
+                    previous = spanBox.GetPreviousSibling() as SpanLayoutBox;
+                }
+            }
+
+            this.MergeSpansWithSameStyle(spanBox);
+        }
+
+        /// <summary>
         /// Joins neighbouring spans of the same style in every paragraph (after the first measure of imported content).
         /// </summary>
         internal void MergeSpansWithSameStyles()
