@@ -10,6 +10,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.SourceControl;
 using ArtOfTest.WebAii.Design.CodeGeneration;
+using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Reporting;
 using Telerik.TestStudio.Shared.Storage.Cloud;
@@ -140,6 +141,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 if (node is FileBasedNodeCollection)
                     UpdateSourceControlStatusRecursive((FileBasedNodeCollection)node);
             }
+        }
+
+        /// <summary>
+        /// Raised when a run result node deleted its result.
+        /// </summary>
+        public event EventHandler<LightRunResultEventArgs> RunResultDeleted;
+
+        public void FireRunResultDeleted(LightRunResultEventArgs e)
+        {
+            RunResultDeleted?.Invoke(this, e);
         }
 
         /// <summary>
