@@ -1,4 +1,5 @@
 using System;
+using Telerik.TestStudio.Shared.Storage.Cloud;
 
 namespace Telerik.TestStudio.Shared.Communication.Transports
 {
@@ -17,5 +18,15 @@ namespace Telerik.TestStudio.Shared.Communication.Transports
         public string Path { get; set; }
 
         public PathType PathType { get; set; }
+
+        /// <summary>
+        /// The project the test list belongs to.
+        /// </summary>
+        public ProjectInfo ProjectInfo { get; set; }
+
+        /// <summary>
+        /// The cloud storage the run's results go to (a cloud or persistent path).
+        /// </summary>
+        public CloudStorageCredentials Credentials { get; set; }
     }
 }

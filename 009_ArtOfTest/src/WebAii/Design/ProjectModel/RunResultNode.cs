@@ -18,6 +18,8 @@ using Telerik.TestStudio.Interfaces.Serialization;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {
+    using Resources = ArtOfTest.WebAii.Design.Properties.Resources;
+
     /// <summary>
     /// Project-tree node for one stored run result. It keeps a full RunResult and a LightRunResult
     /// summary, and may also hold a combinator and credentials for results kept in remote storage.
@@ -67,7 +69,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// Only this overload sets the combinator. Without it, DeleteFile and DownloadResultAsync
         /// take their local-only paths.
         /// </summary>
-        internal RunResultNode(FileBasedNodeCollection parent, string path, RunResult result, ITestListResultCombinator combinator, CloudStorageCredentials creds)
+        internal RunResultNode(FileBasedNodeCollection parent, string path, RunResult result, ITestListResultCombinator combinator, CloudStorageCredentials creds = null)
             : this(parent, path, result)
         {
             _combinator = combinator;
