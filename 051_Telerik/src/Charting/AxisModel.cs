@@ -335,8 +335,8 @@ namespace Telerik.Charting
         }
 
         /// <summary>
-        /// Takes the range of the values plotted on the axis: rounds it out to whole steps and makes a tick and a
-        /// label at each step.
+        /// Takes the range of the values plotted on the axis: rounds it out to whole steps (counted from the tick
+        /// origin of a linear axis, else from 0) and makes a tick and a label at each step.
         /// </summary>
         internal void Update(double minimum, double maximum)
         {
@@ -347,8 +347,10 @@ namespace Telerik.Charting
             }
 
             double step = this.majorStep > 0 ? this.majorStep : NormalizeStep((maximum - minimum) / (this.desiredTickCount - 1), 0, stepBasis);
-            double rangeStart = Math.Floor(minimum / step) * step;
-            double rangeEnd = Math.Ceiling(maximum / step) * step;
+            LinearAxisModel linearAxis = this as LinearAxisModel;
+            double origin = linearAxis == null ? 0 : (double)linearAxis.TickOrigin.GetValueOrDefault();
+            double rangeStart = origin + Math.Floor((minimum - origin) / step) * step;
+            double rangeEnd = origin + Math.Ceiling((maximum - origin) / step) * step;
             this.actualRange = new ValueRange<double>(rangeStart, rangeEnd);
 
             if (step != this.actualMajorStep)
@@ -386,7 +388,7 @@ namespace Telerik.Charting
     /// An axis of categories: each distinct category, in the order met, gets an equal slot; ticks bound the slots and a
     /// label names every <see cref="MajorTickInterval"/>-th category at the middle of its slot.
     /// </summary>
-    internal class CategoricalAxisModel : AxisModel
+    internal class CategoricalAxisModel : AxisModel, IAxisSupportsCombinedSeriesPlot
     {
         internal readonly List<object> categories = new List<object>();
 
@@ -471,9 +473,38 @@ namespace Telerik.Charting
     }
 
     /// <summary>
+    /// An axis whose slots series of the same kind share (clustered or stacked), as categories do.
+    /// </summary>
+    internal interface IAxisSupportsCombinedSeriesPlot
+    {
+    }
+
+    /// <summary>
     /// The categorical axis of a polar chart: its categories around the circle.
     /// </summary>
     internal class CategoricalRadialAxisModel : CategoricalAxisModel
     {
+        /// <summary>
+        /// The spoke of the category: its share of the circle, the first category at the start.
+        /// </summary>
+        internal override double GetNormalizedPosition(object value)
+        {
+            int index = this.categories.IndexOf(value);
+            return index < 0 ? double.NaN : (double)index / this.categories.Count;
+        }
+
+        /// <summary>
+        /// The category of the nearest spoke.
+        /// </summary>
+        internal override object GetValueAt(double normalizedPosition)
+        {
+            int count = this.categories.Count;
+            if (count == 0 || normalizedPosition < 0 || normalizedPosition > 1)
+            {
+                return null;
+            }
+
+            return this.categories[(int)System.Math.Round(normalizedPosition * count) % count];
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Telerik.Charting
 {
@@ -194,6 +195,143 @@ namespace Telerik.Charting
         internal override List<RadPoint> GetLinePoints(List<RadPoint> run)
         {
             return SplineHelper.GetSplinePoints(run);
+        }
+    }
+
+    /// <summary>
+    /// The line of a polar series through its points (empty ones left out), in the order of the comparer when the
+    /// points are sorted, back to the first point when the line is closed.
+    /// </summary>
+    internal class RadialLineRenderer : StrokedSeriesRenderer
+    {
+        internal bool autoSortPoints;
+        internal bool isClosed;
+        internal IComparer<DataPoint> comparer;
+
+        protected virtual bool IsFilled
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        protected override void UpdateCore(List<List<RadPoint>> runs)
+        {
+            List<DataPoint> points = new List<DataPoint>();
+            foreach (DataPoint point in this.model.DataPointsInternal)
+            {
+                if (!point.isEmpty)
+                {
+                    points.Add(point);
+                }
+            }
+
+            if (this.autoSortPoints && this.comparer != null)
+            {
+                // A stable sort: points the comparer finds equal keep their order.
+                points = points.Select((point, index) => new KeyValuePair<int, DataPoint>(index, point))
+                    .OrderBy(pair => pair.Value, this.comparer).ThenBy(pair => pair.Key).Select(pair => pair.Value).ToList();
+            }
+
+            List<RadPoint> line = points.Select(point => point.layoutSlot.Center).ToList();
+            if ((this.isClosed || this.IsFilled) && line.Count > 2)
+            {
+                line.Add(line[0]);
+            }
+
+            RadPathFigure figure = CreateFigure(line, this.IsFilled);
+            if (figure != null)
+            {
+                this.strokeShapeGeometry.Figures.Add(figure);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The area of a polar series: the shape its line closes, filled.
+    /// </summary>
+    internal class RadialAreaRenderer : RadialLineRenderer
+    {
+        protected override bool IsFilled
+        {
+            get
+            {
+                return true;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Where the risers of a step line stand: at the points (a step runs from a point to the place of the next one,
+    /// then rises to it), or on the ticks halfway between the neighbouring points.
+    /// </summary>
+    public enum StepSeriesRisersPosition
+    {
+        Default,
+        OnTicks
+    }
+
+    /// <summary>
+    /// A line of steps through the points: flat along the categories, rising or falling at the risers.
+    /// </summary>
+    internal class StepLineRenderer : StrokedSeriesRenderer
+    {
+        internal StepSeriesRisersPosition risersPosition;
+
+        internal override List<RadPoint> GetLinePoints(List<RadPoint> run)
+        {
+            return StepHelper.GetStepPoints(run, this.model, this.risersPosition);
+        }
+    }
+
+    /// <summary>
+    /// An area under a line of steps.
+    /// </summary>
+    internal class StepAreaRenderer : AreaRenderer
+    {
+        internal StepSeriesRisersPosition risersPosition;
+
+        internal override List<RadPoint> GetLinePoints(List<RadPoint> run)
+        {
+            return StepHelper.GetStepPoints(run, this.model, this.risersPosition);
+        }
+    }
+
+    /// <summary>
+    /// The corners of a line of steps; the steps run along the categories (across when the points are plotted
+    /// horizontally).
+    /// </summary>
+    internal static class StepHelper
+    {
+        internal static List<RadPoint> GetStepPoints(List<RadPoint> points, ChartSeriesModel model, StepSeriesRisersPosition risersPosition)
+        {
+            bool horizontal = model != null && model.GetTypedValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical) == AxisPlotDirection.Horizontal;
+            List<RadPoint> result = new List<RadPoint>();
+            for (int i = 0; i < points.Count; i++)
+            {
+                RadPoint point = points[i];
+                result.Add(point);
+                if (i + 1 == points.Count)
+                {
+                    break;
+                }
+
+                RadPoint next = points[i + 1];
+                if (risersPosition == StepSeriesRisersPosition.OnTicks)
+                {
+                    // The riser stands halfway to the next point.
+                    double middle = horizontal ? (point.Y + next.Y) / 2 : (point.X + next.X) / 2;
+                    result.Add(horizontal ? new RadPoint(point.X, middle) : new RadPoint(middle, point.Y));
+                    result.Add(horizontal ? new RadPoint(next.X, middle) : new RadPoint(middle, next.Y));
+                }
+                else
+                {
+                    result.Add(horizontal ? new RadPoint(point.X, next.Y) : new RadPoint(next.X, point.Y));
+                }
+            }
+
+            return result;
         }
     }
 

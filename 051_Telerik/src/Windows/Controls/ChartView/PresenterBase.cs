@@ -15,6 +15,11 @@ namespace Telerik.Windows.Controls.ChartView
     {
         internal const string RenderSurfaceTemplatePartName = "renderSurface";
 
+        /// <summary>
+        /// The size a visual is measured in to take the size it wants.
+        /// </summary>
+        internal static readonly Size InfinitySize = new Size(double.PositiveInfinity, double.PositiveInfinity);
+
         internal Canvas renderSurface;
         internal bool isPaletteApplied;
         internal bool changePropertySilently;
@@ -135,6 +140,21 @@ namespace Telerik.Windows.Controls.ChartView
         {
             this.UpdateUICore(context);
             this.UpdatePalette(false);
+        }
+
+        /// <summary>
+        /// The shape takes a copy of the dashes (a frozen collection can't be shared); none clears its own.
+        /// </summary>
+        internal static void ApplyDashArray(System.Windows.Shapes.Shape shape, System.Windows.Media.DoubleCollection dashArray)
+        {
+            if (dashArray == null)
+            {
+                shape.ClearValue(System.Windows.Shapes.Shape.StrokeDashArrayProperty);
+            }
+            else
+            {
+                shape.StrokeDashArray = dashArray.Clone();
+            }
         }
 
         internal virtual void UpdateUICore(ChartLayoutContext context)
