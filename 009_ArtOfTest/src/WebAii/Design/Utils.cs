@@ -44,6 +44,15 @@ namespace ArtOfTest.WebAii.Design
 		internal const string OVERLAY_SURFACE_TITLE = "Telerik.TestStudio.OverlaySurface";
 
 		/// <summary>
+		/// Writes an error that the designer handles itself to the trace log's Error category, named by the part of
+		/// the designer and the function it comes from.
+		/// </summary>
+		public static void LogError(ComponentType component, string function, string message)
+		{
+			ArtOfTest.Common.Design.Logging.LogProvider.LogError(component.ToString(), function, message);
+		}
+
+		/// <summary>
 		/// reduceSizePercent drives both the new size and the JPEG quality. For example, 1920x1080
 		/// at 50 becomes 960x540, saved at quality 50.
 		/// </summary>

@@ -15,7 +15,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
     /// <summary>
     /// Builds find expressions for silverlight technology
     /// </summary>
-    internal class SilverlightFindExpressionGenerator : IFindExpressionGenerator
+    internal class XamlFindExpressionGenerator : IFindExpressionGenerator
     {
         private IdentificationOptionsScheme _scheme;
         /// <summary>
@@ -27,7 +27,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
         /// <summary>
         /// Default constructor: Initializes the basic node identification mechanism for silverlight.
         /// </summary>
-        public SilverlightFindExpressionGenerator()
+        public XamlFindExpressionGenerator()
         {
             // The scheme starts with only the default entry, so every tag falls back to
             // GetDefaultList until a tag-specific list is added or Scheme is replaced.
@@ -97,7 +97,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                 }
 
                 //adjust for scrolling
-                index = index - virtualStack.GetViewportOffset();
+                index = index - virtualStack.ViewportOffset;
 
                 XamlFindExpression datagridindex = new XamlFindExpression("VirtualizedIndex=" + index.ToString());
 
@@ -161,11 +161,11 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                 SilverlightIdentificationDescriptor silverlightIdDescriptor = item as SilverlightIdentificationDescriptor;
                 switch (silverlightIdDescriptor.SearchType)
                 {
-                    case XamlSearchType.AutomationID:
+                    case XamlSearchType.AutomationId:
                         if (!string.IsNullOrEmpty(target.AutomationId))
                         {
                             exp =
-                            GetExpression(XamlSearchType.AutomationID.ToString(), target.AutomationId);
+                            GetExpression(XamlSearchType.AutomationId.ToString(), target.AutomationId);
                         }
                         break;
 
@@ -178,19 +178,19 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                         break;
 
                     case XamlSearchType.TextContent:
-                        if (!string.IsNullOrEmpty(target.TextContent))
+                        if (!string.IsNullOrEmpty(target.TextLiteralContent))
                         {
                             // For example, with a limit of 15, a 40-character text becomes "^"
                             // followed by its first 15 characters.
-                            if (target.TextContent.Length > MAX_TEXTCONTENT_FIND)
+                            if (target.TextLiteralContent.Length > MAX_TEXTCONTENT_FIND)
                             {
                                 string text = "^";
-                                text += target.TextContent.Substring(0, MAX_TEXTCONTENT_FIND);
+                                text += target.TextLiteralContent.Substring(0, MAX_TEXTCONTENT_FIND);
                                 exp = GetExpression(XamlSearchType.TextContent.ToString(), text);
                             }
                             else
                             {
-                                exp = GetExpression(XamlSearchType.TextContent.ToString(), target.TextContent);
+                                exp = GetExpression(XamlSearchType.TextContent.ToString(), target.TextLiteralContent);
                             }
                         }
                         break;
@@ -229,7 +229,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                 if ((!string.IsNullOrEmpty(target.AutomationId)) && (!string.IsNullOrEmpty(target.Name)))
                 {
                     exp =  GetExpression(XamlSearchType.Name.ToString(), target.Name);
-                    exp.AddClause(XamlSearchType.AutomationID.ToString() + "=" + target.AutomationId);
+                    exp.AddClause(XamlSearchType.AutomationId.ToString() + "=" + target.AutomationId);
                     AddTagNameClause(exp, target);
                     if (!CheckForUniqueness(exp, containerApp.Find))
                     {
@@ -293,11 +293,11 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                 {
                     // The level-based path is appended to the ancestor's expression, giving a
                     // chain of ancestor, then path.
-                    headExp.AppendClauses(true, string.Format("{0}={1}", XamlSearchType.LevelBasedTagName.ToString(), path));
+                    headExp.AppendClauses(true, string.Format("{0}={1}", XamlSearchType.XamlPath.ToString(), path));
                 }
                 else
                 {
-                    headExp = new XamlFindExpression(string.Format("{0}={1}", XamlSearchType.LevelBasedTagName.ToString(), path));
+                    headExp = new XamlFindExpression(string.Format("{0}={1}", XamlSearchType.XamlPath.ToString(), path));
                 }
                 return headExp;
             }
@@ -383,9 +383,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
             {
                 res.Append(f.Name);
             }
-            else if(!string.IsNullOrEmpty(f.TextContent))
+            else if(!string.IsNullOrEmpty(f.TextLiteralContent))
             {
-                string textContent= f.TextContent;
+                string textContent= f.TextLiteralContent;
                 if(textContent.Length>MAX_TEXTCONTENT_FIND)
                 {
                     textContent = StringUtils.SmartTrim(textContent, MAX_TEXTCONTENT_FIND);
@@ -406,7 +406,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
         public IdentificationDescriptorList GetDefaultList()
         {
             IdentificationDescriptorList result = new IdentificationDescriptorList();
-            result.Add(new SilverlightIdentificationDescriptor(XamlSearchType.AutomationID, false));
+            result.Add(new SilverlightIdentificationDescriptor(XamlSearchType.AutomationId, false));
             result.Add(new SilverlightIdentificationDescriptor(XamlSearchType.Name, false));
             result.Add(new SilverlightIdentificationDescriptor(XamlSearchType.TextContent, false));
             result.Add(new SilverlightIdentificationDescriptor(XamlSearchType.TagIndex, true));
@@ -432,7 +432,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
         }
         private void AddTagNameClause(XamlFindExpression exp, FrameworkElement e)
         {
-            exp.AddClause(string.Format("{0}={1}", XamlSearchType.TagName.ToString(), e.XamlTag));
+            exp.AddClause(string.Format("{0}={1}", XamlSearchType.XamlTag.ToString(), e.XamlTag));
         }
     }
 }

@@ -16,13 +16,9 @@ using System.Reflection;
 
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.Common.Design.Data;
-using ArtOfTest.Common.Design.Scripting;
-using ArtOfTest.Common.Design.Properties;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel.TestLinks;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors.Html;
 using ArtOfTest.WebAii.Design.ProjectModel.Elements;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility
