@@ -5,6 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using ArtOfTest.Common.Design;
 using Newtonsoft.Json;
+using Telerik.TestStudio.Interfaces.Storage;
 
 namespace ArtOfTest.WebAii.Design.Execution
 {
@@ -15,7 +16,7 @@ namespace ArtOfTest.WebAii.Design.Execution
     /// </summary>
     [Serializable]
     [JsonObject(MemberSerialization.OptIn)]
-    public class RunResult
+    public class RunResult : IDataTransport
     {
         public const string ResultsFolderName = "Results";
         public const string ResultFileExtension = ".aiiresult";
@@ -80,6 +81,66 @@ namespace ArtOfTest.WebAii.Design.Execution
         public string Summary { get; private set; }
 
         /// <summary>
+        /// The test list that ran (empty for a single test).
+        /// </summary>
+        [JsonProperty]
+        public Guid TestListId { get; set; }
+
+        /// <summary>
+        /// The test list result this run belongs to, when a test list's run was dispatched to several machines or kept
+        /// in the results storage (empty otherwise).
+        /// </summary>
+        [JsonProperty]
+        public Guid DispatchGroupId { get; set; }
+
+        [JsonProperty]
+        public bool IsManual { get; set; }
+
+        /// <summary>
+        /// Whether the run re-ran the failed tests of an earlier run.
+        /// </summary>
+        [JsonProperty]
+        public bool IsRerun { get; set; }
+
+        [JsonProperty]
+        public bool HasWarnings { get; set; }
+
+        /// <summary>
+        /// Whether the run finished (a test list result still running on its machines is not complete).
+        /// </summary>
+        [JsonProperty]
+        public bool IsComplete { get; set; }
+
+        /// <summary>
+        /// The names of the machines the run was dispatched to.
+        /// </summary>
+        [JsonProperty]
+        public List<string> MachinesAssigned { get; set; }
+
+        /// <summary>
+        /// Where the results storage keeps the run (a cloud document's id, or the local result's id or folder); not saved.
+        /// </summary>
+        public string ResultsPath { get; set; }
+
+        /// <summary>
+        /// Whether the run was read from the cloud results storage; not saved.
+        /// </summary>
+        public bool IsCloudResult { get; set; }
+
+        /// <summary>
+        /// Whether the whole run (with its steps) was downloaded and is kept in memory; not saved.
+        /// </summary>
+        public bool IsCached { get; set; }
+
+        /// <summary>
+        /// The machines the run was dispatched to, as one comma-separated list (empty when none).
+        /// </summary>
+        public string GetCombinedMachineAssignmentList()
+        {
+            return MachinesAssigned == null ? string.Empty : string.Join(", ", MachinesAssigned);
+        }
+
+        /// <summary>
         /// Counts the tests by their result and words the summary, for example "3/4 passed, 1 failed, 0 not run".
         /// </summary>
         public void GenerateResultSummary()
@@ -127,6 +188,56 @@ namespace ArtOfTest.WebAii.Design.Execution
             }
 
             return new Dictionary<FileFormat, string> { { FileFormat.Json, saved } };
+        }
+
+        /// <summary>
+        /// Saves the run as SaveToResultFile(path, appendTime) does. The result is kept as JSON only: the HTML page, the
+        /// execution summary and other export formats are not written by this model (the returned map names the JSON
+        /// file alone).
+        /// </summary>
+        public Dictionary<FileFormat, string> SaveToResultFile(string path, bool appendTime, bool saveHtmlFile, bool saveExecutionSummary, params FileFormat[] exportFormat)
+        {
+            return SaveToResultFile(path, appendTime);
+        }
+
+        public Dictionary<FileFormat, string> SaveToResultFile(string path, bool appendTime, bool saveHtmlFile, bool saveExecutionSummary, IEnumerable<FileFormat> exportFormat)
+        {
+            return SaveToResultFile(path, appendTime);
+        }
+
+        /// <summary>
+        /// Deletes the failure resources of a result (the DOM and image files of its failed steps, kept in the folder
+        /// named after the result file, next to it). False, with the error, when they could not be deleted.
+        /// </summary>
+        public static bool DeleteResources(string resultFilePath, out string error)
+        {
+            error = string.Empty;
+            string resourceFolder = Path.Combine(Path.GetDirectoryName(resultFilePath), Path.GetFileNameWithoutExtension(resultFilePath));
+            try
+            {
+                if (Directory.Exists(resourceFolder))
+                {
+                    Directory.Delete(resourceFolder, true);
+                }
+
+                return true;
+            }
+            catch (Exception ex)
+            {
+                error = ex.Message;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Lets go of what the tests' step results hold of the stored document.
+        /// </summary>
+        internal void Release()
+        {
+            foreach (TestResult result in testResults)
+            {
+                result.Release();
+            }
         }
 
         [OnDeserialized]
