@@ -73,6 +73,35 @@ namespace ArtOfTest.WebAii.Design.BugTracking
             }
         }
 
+        /// <summary>
+        /// Applies saved settings to the trackers: each is reset, then given the settings saved under its name; failures
+        /// are submitted to the trackers named active, and to no other.
+        /// </summary>
+        public void ConfigureBugTrackers(IDictionary<string, BugTrackerPersistableSettings> settings, IList<string> activeTrackers)
+        {
+            foreach (IBugTracker tracker in loadedProviders)
+            {
+                tracker.ResetSettings();
+                if (settings != null && settings.ContainsKey(tracker.Name))
+                {
+                    tracker.ApplyPersistableSettings(settings[tracker.Name]);
+                }
+            }
+
+            foreach (BugTrackerWrapper wrapper in providerCollection)
+            {
+                wrapper.ShouldSubmit = activeTrackers != null && activeTrackers.Contains(wrapper.Name);
+            }
+        }
+
+        /// <summary>
+        /// Takes every tracker back to no settings, with no failures submitted to it.
+        /// </summary>
+        public void ResetProviders()
+        {
+            ConfigureBugTrackers(null, null);
+        }
+
         private static bool IsTracker(Type type)
         {
             try
