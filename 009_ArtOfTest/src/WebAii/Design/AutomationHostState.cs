@@ -63,6 +63,22 @@ namespace ArtOfTest.WebAii.Design
         public string ImageFilePath { get; set; }
 
         /// <summary>
+        /// The element's rectangle on screen, or an empty rectangle when its host cannot tell it (the element or its
+        /// window is gone).
+        /// </summary>
+        public static Rectangle SafeGetRectangle(ITargetElement element)
+        {
+            try
+            {
+                return element.GetRectangle();
+            }
+            catch (Exception)
+            {
+                return Rectangle.Empty;
+            }
+        }
+
+        /// <summary>
         /// Writes the DOM and the image to temporary files and lets go of them in memory.
         /// </summary>
         public void CacheDataToDisk()
