@@ -74,11 +74,12 @@ namespace ArtOfTest.WebAii.Design.BugTracking
         }
 
         /// <summary>
-        /// Applies saved settings to the trackers: each is reset, then given the settings saved under its name; failures
-        /// are submitted to the trackers named active, and to no other.
+        /// Applies saved settings to the trackers: each is reset, then given the settings saved under its name;
+        /// failures are submitted to the trackers named in activeTrackers only.
         /// </summary>
-        public void ConfigureBugTrackers(IDictionary<string, BugTrackerPersistableSettings> settings, IList<string> activeTrackers)
+        public void ConfigureBugTrackers(Dictionary<string, BugTrackerPersistableSettings> settings, List<string> activeTrackers)
         {
+            Initialize();
             foreach (IBugTracker tracker in loadedProviders)
             {
                 tracker.ResetSettings();
@@ -95,7 +96,7 @@ namespace ArtOfTest.WebAii.Design.BugTracking
         }
 
         /// <summary>
-        /// Takes every tracker back to no settings, with no failures submitted to it.
+        /// Clears every tracker's settings; failures are submitted to none of them.
         /// </summary>
         public void ResetProviders()
         {
