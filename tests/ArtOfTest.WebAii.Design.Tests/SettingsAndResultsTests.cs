@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Exceptions;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using Xunit;
@@ -51,7 +52,8 @@ namespace ArtOfTest.WebAii.Design.Tests
             passed.AddStepResult(new AutomationStepResult { TestId = testId, Order = 1, StepDescription = "Open", ResultType = ResultType.Pass });
             passed.AddStepResult(new TestAsStepResult(called) { TestId = testId, Order = 2, StepDescription = "Call", ResultType = ResultType.Pass });
             TestResult failed = new TestResult(test);
-            failed.AddStepResult(new AutomationStepResult { TestId = testId, Order = 1, StepDescription = "Type", ResultType = ResultType.Fail });
+            AutomationHostState state = new AutomationHostState("<html/>", null, BrowserStateCaptureMode.DomOnly, ArtOfTest.Common.TechnologyType.Html, "No input");
+            failed.AddStepResult(new AutomationStepResult { TestId = testId, Order = 1, StepDescription = "Type", ResultType = ResultType.Fail, Exception = new ExecutionException(state, "No input") });
             RunResult run = new RunResult("Smoke") { Id = Guid.NewGuid(), EndTime = DateTime.UtcNow };
             run.TestResults.Add(passed);
             run.TestResults.Add(failed);
@@ -69,6 +71,9 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.All(loaded.TestResults, r => Assert.Same(loaded, r.Parent));
             Assert.Equal(new[] { "Open", "Call" }, loaded.TestResults[0].StepResults.Select(s => s.StepDescription));
             Assert.Equal("Inner", ((TestAsStepResult)loaded.TestResults[0].StepResults[1]).TestResult.StepResults.Single().StepDescription);
+            ExecutionException error = loaded.TestResults[1].StepResults.Single().Exception;
+            Assert.Equal("No input", error.Message);
+            Assert.Equal("No input", ((AutomationHostState)error.HostState).Message);
         }
     }
 }

@@ -83,8 +83,8 @@ namespace ArtOfTest.Common.Design
         }
 
         /// <summary>
-        /// Known classes, and abstract classes and interfaces that some known type implements; never value
-        /// types, strings or collections.
+        /// Known classes, and abstract classes, interfaces and object (a value kept as object, as error data is) that
+        /// some known type derives from; never value types, strings or collections.
         /// </summary>
         public override bool CanConvert(Type objectType)
         {
@@ -102,7 +102,7 @@ namespace ArtOfTest.Common.Design
                 {
                     if (typeof(System.Collections.IEnumerable).IsAssignableFrom(objectType))
                         result = false;
-                    else if (objectType.IsInterface || objectType.IsAbstract)
+                    else if (objectType.IsInterface || objectType.IsAbstract || objectType == typeof(object))
                         result = _knownTypes.Values.Any(objectType.IsAssignableFrom);
                     else
                         result = _knownTypes.ContainsKey(objectType.ToString());
@@ -159,6 +159,10 @@ namespace ArtOfTest.Common.Design
             JToken token = JToken.Load(reader);
             if (token.Type != JTokenType.Object || token["__type"] == null)
             {
+                // A value kept as object that was written without this converter (a string, a number) is read
+                // as it stands; reading it as object again would come back here.
+                if (objectType == typeof(object))
+                    return token is JValue ? ((JValue)token).Value : token;
                 // Written without this converter: read as the declared type.
                 return token.ToObject(objectType, serializer);
             }
