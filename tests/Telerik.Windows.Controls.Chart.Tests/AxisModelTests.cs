@@ -41,6 +41,20 @@ namespace Telerik.Windows.Controls.Chart.Tests
             Assert.Equal(new ValueRange<double>(3, 6), axis.actualRange);
         }
 
+        [Theory]
+        [InlineData(true, 2, 0, new double[] { 0, 4, 8 })]
+        [InlineData(true, 2, 1, new double[] { 2, 6, 10 })]
+        [InlineData(false, 1, 0, new double[0])]
+        public void ALabelGoesToEveryLabelIntervalthTickFromTheLabelOffsetthWhileLabelsAreShown(bool showLabels, int interval, int offset, double[] labelled)
+        {
+            var axis = new LinearAxisModel { ShowLabels = showLabels, LabelInterval = interval, LabelOffset = offset };
+            axis.Update(0, 10);
+
+            Assert.Equal(new object[] { 0d, 2d, 4d, 6d, 8d, 10d }, axis.ticks.Select(t => t.value).ToArray());
+            Assert.Equal(labelled.Cast<object>().ToArray(), axis.labels.Select(l => l.content).ToArray());
+            Assert.Equal(labelled.Cast<object>().ToArray(), axis.ticks.Where(t => t.associatedLabel != null).Select(t => t.associatedLabel.content).ToArray());
+        }
+
         [Fact]
         public void ACategoricalAxisGivesEachDistinctCategoryASlotAndLabelsEveryIntervalth()
         {

@@ -149,6 +149,8 @@ namespace Telerik.Charting
             this.LineThickness = 1;
             this.MajorTickLength = 5;
             this.ActualPlotMode = AxisPlotMode.OnTicks;
+            this.ShowLabels = true;
+            this.LabelInterval = 1;
         }
 
         internal AxisPlotMode ActualPlotMode { get; set; }
@@ -162,6 +164,23 @@ namespace Telerik.Charting
         internal double LineThickness { get; set; }
 
         internal double MajorTickLength { get; set; }
+
+        internal bool ShowLabels { get; set; }
+
+        /// <summary>
+        /// Every how many ticks' values get a label.
+        /// </summary>
+        internal int LabelInterval { get; set; }
+
+        /// <summary>
+        /// The index of the first value that gets a label; the ones before get none.
+        /// </summary>
+        internal int LabelOffset { get; set; }
+
+        /// <summary>
+        /// The index of the first category at which a categorical axis puts a tick.
+        /// </summary>
+        internal int MajorTickOffset { get; set; }
 
         /// <summary>
         /// The tick at the start of the axis (the lowest place).
@@ -200,6 +219,40 @@ namespace Telerik.Charting
         /// </summary>
         internal virtual void UpdateActualRangeProperties()
         {
+        }
+
+        /// <summary>
+        /// The label settings changed: an axis that makes its labels once (not at each layout) makes them again.
+        /// </summary>
+        internal virtual void OnLabelSettingsChanged()
+        {
+        }
+
+        /// <summary>
+        /// Of the labels made for the values, keeps none when the labels are off, else every LabelInterval-th from
+        /// the LabelOffset-th on; a tick whose label goes keeps no label.
+        /// </summary>
+        internal void UpdateShownLabels()
+        {
+            int interval = Math.Max(1, this.LabelInterval);
+            List<AxisLabelModel> shown = new List<AxisLabelModel>();
+            for (int i = 0; i < this.labels.Count; i++)
+            {
+                if (this.ShowLabels && i >= this.LabelOffset && (i - this.LabelOffset) % interval == 0)
+                {
+                    shown.Add(this.labels[i]);
+                }
+            }
+
+            this.labels.Clear();
+            this.labels.AddRange(shown);
+            foreach (AxisTickModel tick in this.ticks)
+            {
+                if (tick.associatedLabel != null && !shown.Contains(tick.associatedLabel))
+                {
+                    tick.associatedLabel = null;
+                }
+            }
         }
 
         internal double GetTickLength(AxisTickModel tick)
@@ -376,6 +429,8 @@ namespace Telerik.Charting
                 this.ticks.Add(tick);
                 this.labels.Add(label);
             }
+
+            this.UpdateShownLabels();
         }
     }
 }
@@ -386,7 +441,8 @@ namespace Telerik.Charting
 
     /// <summary>
     /// An axis of categories: each distinct category, in the order met, gets an equal slot; ticks bound the slots and a
-    /// label names every <see cref="MajorTickInterval"/>-th category at the middle of its slot.
+    /// label names every <see cref="MajorTickInterval"/>-th category (from the <see cref="AxisModel.MajorTickOffset"/>-th)
+    /// at the middle of its slot.
     /// </summary>
     internal class CategoricalAxisModel : AxisModel, IAxisSupportsCombinedSeriesPlot
     {
@@ -457,18 +513,21 @@ namespace Telerik.Charting
             }
 
             int interval = System.Math.Max(1, this.majorTickInterval);
+            int offset = System.Math.Max(0, this.MajorTickOffset);
             for (int i = 0; i <= count; i++)
             {
-                if (i % interval == 0 || i == count)
+                if ((i >= offset && (i - offset) % interval == 0) || i == count)
                 {
                     this.ticks.Add(new AxisTickModel(i < count ? this.categories[i] : null, (decimal)i / count));
                 }
             }
 
-            for (int i = 0; i < count; i += interval)
+            for (int i = offset; i < count; i += interval)
             {
                 this.labels.Add(new AxisLabelModel(this.categories[i], (i + 0.5m) / count));
             }
+
+            this.UpdateShownLabels();
         }
     }
 

@@ -36,6 +36,8 @@ namespace Telerik.Charting
                 this.ticks.Add(new AxisTickModel(date, position));
                 this.labels.Add(new AxisLabelModel(date, position));
             }
+
+            this.UpdateShownLabels();
         }
 
         /// <summary>

@@ -127,6 +127,16 @@ namespace Telerik.Charting
                 this.ticks.Add(new AxisTickModel(angle, (decimal)(angle / 360)));
                 this.labels.Add(new AxisLabelModel(angle, (decimal)(angle / 360)));
             }
+
+            this.UpdateShownLabels();
+        }
+
+        /// <summary>
+        /// The ticks and labels are made once, so they are made again with the new label settings.
+        /// </summary>
+        internal override void OnLabelSettingsChanged()
+        {
+            this.UpdateTicks();
         }
     }
 

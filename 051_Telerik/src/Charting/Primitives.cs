@@ -588,4 +588,40 @@ namespace Telerik.Charting
         Hidden,
         Clip
     }
+
+    /// <summary>
+    /// How an axis fits labels that don't fit beside each other: not at all, on more lines, or turned by the
+    /// axis' label rotation angle.
+    /// </summary>
+    public enum AxisLabelFitMode
+    {
+        None,
+        MultiLine,
+        Rotate
+    }
+
+    /// <summary>
+    /// The lines of a cartesian chart's grid that are drawn: those across the horizontal axis' ticks (X), those
+    /// across the vertical axis' ticks (Y), both or none.
+    /// </summary>
+    [Flags]
+    public enum GridLineVisibility
+    {
+        None = 0,
+        X = 1,
+        Y = 2,
+        XY = X | Y
+    }
+
+    /// <summary>
+    /// Which of a cartesian chart's grid lines of one direction are drawn: the first, those between, the last.
+    /// </summary>
+    [Flags]
+    public enum GridLineRenderMode
+    {
+        First = 1,
+        Inner = 2,
+        Last = 4,
+        All = First | Inner | Last
+    }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
+using System.Windows.Media;
 using Telerik.Charting;
 
 namespace Telerik.Windows.Controls.ChartView
@@ -55,11 +56,179 @@ namespace Telerik.Windows.Controls.ChartView
     /// </summary>
     public abstract class Axis : ChartElementPresenter
     {
+        public static readonly DependencyProperty ElementBrushProperty =
+            DependencyProperty.Register("ElementBrush", typeof(Brush), typeof(Axis), new PropertyMetadata(null, OnPropertyChanged));
+
+        public static readonly DependencyProperty LabelFitModeProperty =
+            DependencyProperty.Register("LabelFitMode", typeof(AxisLabelFitMode), typeof(Axis), new PropertyMetadata(AxisLabelFitMode.None, OnPropertyChanged));
+
+        public static readonly DependencyProperty LabelFormatProperty =
+            DependencyProperty.Register("LabelFormat", typeof(string), typeof(Axis), new PropertyMetadata(null, OnPropertyChanged));
+
+        public static readonly DependencyProperty LabelIntervalProperty =
+            DependencyProperty.Register("LabelInterval", typeof(int), typeof(Axis), new PropertyMetadata(1, OnPropertyChanged));
+
+        public static readonly DependencyProperty LabelOffsetProperty =
+            DependencyProperty.Register("LabelOffset", typeof(int), typeof(Axis), new PropertyMetadata(0, OnPropertyChanged));
+
+        public static readonly DependencyProperty LabelRotationAngleProperty =
+            DependencyProperty.Register("LabelRotationAngle", typeof(double), typeof(Axis), new PropertyMetadata(0d, OnPropertyChanged));
+
+        public static readonly DependencyProperty LastLabelVisibilityProperty =
+            DependencyProperty.Register("LastLabelVisibility", typeof(AxisLastLabelVisibility), typeof(Axis), new PropertyMetadata(AxisLastLabelVisibility.Visible, OnPropertyChanged));
+
+        public static readonly DependencyProperty LineDashArrayProperty =
+            DependencyProperty.Register("LineDashArray", typeof(DoubleCollection), typeof(Axis), new PropertyMetadata(null, OnPropertyChanged));
+
+        public static readonly DependencyProperty LineStrokeProperty =
+            DependencyProperty.Register("LineStroke", typeof(Brush), typeof(Axis), new PropertyMetadata(null, OnPropertyChanged));
+
+        public static readonly DependencyProperty LineThicknessProperty =
+            DependencyProperty.Register("LineThickness", typeof(double), typeof(Axis), new PropertyMetadata(1d, OnPropertyChanged));
+
+        public static readonly DependencyProperty MajorTickOffsetProperty =
+            DependencyProperty.Register("MajorTickOffset", typeof(int), typeof(Axis), new PropertyMetadata(0, OnPropertyChanged));
+
+        public static readonly DependencyProperty ShowLabelsProperty =
+            DependencyProperty.Register("ShowLabels", typeof(bool), typeof(Axis), new PropertyMetadata(true, OnPropertyChanged));
+
+        public static readonly DependencyProperty TickThicknessProperty =
+            DependencyProperty.Register("TickThickness", typeof(double), typeof(Axis), new PropertyMetadata(1d, OnPropertyChanged));
+
+        public static readonly DependencyProperty TitleProperty =
+            DependencyProperty.Register("Title", typeof(object), typeof(Axis), new PropertyMetadata(null, OnPropertyChanged));
+
         internal AxisModel model;
 
         internal Axis()
         {
             this.model = this.CreateModel();
+        }
+
+        /// <summary>
+        /// The brush of the axis' line, ticks and labels together.
+        /// </summary>
+        public Brush ElementBrush
+        {
+            get { return (Brush)this.GetValue(ElementBrushProperty); }
+            set { this.SetValue(ElementBrushProperty, value); }
+        }
+
+        /// <summary>
+        /// How labels that don't fit beside each other are fitted.
+        /// </summary>
+        public AxisLabelFitMode LabelFitMode
+        {
+            get { return (AxisLabelFitMode)this.GetValue(LabelFitModeProperty); }
+            set { this.SetValue(LabelFitModeProperty, value); }
+        }
+
+        /// <summary>
+        /// The format of the values that the labels show.
+        /// </summary>
+        public string LabelFormat
+        {
+            get { return (string)this.GetValue(LabelFormatProperty); }
+            set { this.SetValue(LabelFormatProperty, value); }
+        }
+
+        /// <summary>
+        /// Every how many values get a label.
+        /// </summary>
+        public int LabelInterval
+        {
+            get { return (int)this.GetValue(LabelIntervalProperty); }
+            set { this.SetValue(LabelIntervalProperty, value); }
+        }
+
+        /// <summary>
+        /// The index of the first value that gets a label.
+        /// </summary>
+        public int LabelOffset
+        {
+            get { return (int)this.GetValue(LabelOffsetProperty); }
+            set { this.SetValue(LabelOffsetProperty, value); }
+        }
+
+        /// <summary>
+        /// The angle, in degrees, by which labels are turned when they are fitted by rotation.
+        /// </summary>
+        public double LabelRotationAngle
+        {
+            get { return (double)this.GetValue(LabelRotationAngleProperty); }
+            set { this.SetValue(LabelRotationAngleProperty, value); }
+        }
+
+        /// <summary>
+        /// Whether the labels at the ends of the axis are shown, hidden or clipped.
+        /// </summary>
+        public AxisLastLabelVisibility LastLabelVisibility
+        {
+            get { return (AxisLastLabelVisibility)this.GetValue(LastLabelVisibilityProperty); }
+            set { this.SetValue(LastLabelVisibilityProperty, value); }
+        }
+
+        /// <summary>
+        /// The dashes of the axis' line.
+        /// </summary>
+        public DoubleCollection LineDashArray
+        {
+            get { return (DoubleCollection)this.GetValue(LineDashArrayProperty); }
+            set { this.SetValue(LineDashArrayProperty, value); }
+        }
+
+        /// <summary>
+        /// The brush of the axis' line.
+        /// </summary>
+        public Brush LineStroke
+        {
+            get { return (Brush)this.GetValue(LineStrokeProperty); }
+            set { this.SetValue(LineStrokeProperty, value); }
+        }
+
+        /// <summary>
+        /// The thickness of the axis' line.
+        /// </summary>
+        public double LineThickness
+        {
+            get { return (double)this.GetValue(LineThicknessProperty); }
+            set { this.SetValue(LineThicknessProperty, value); }
+        }
+
+        /// <summary>
+        /// The index of the first category at which a categorical axis puts a tick.
+        /// </summary>
+        public int MajorTickOffset
+        {
+            get { return (int)this.GetValue(MajorTickOffsetProperty); }
+            set { this.SetValue(MajorTickOffsetProperty, value); }
+        }
+
+        /// <summary>
+        /// Whether the axis shows labels.
+        /// </summary>
+        public bool ShowLabels
+        {
+            get { return (bool)this.GetValue(ShowLabelsProperty); }
+            set { this.SetValue(ShowLabelsProperty, value); }
+        }
+
+        /// <summary>
+        /// The thickness of the ticks.
+        /// </summary>
+        public double TickThickness
+        {
+            get { return (double)this.GetValue(TickThicknessProperty); }
+            set { this.SetValue(TickThicknessProperty, value); }
+        }
+
+        /// <summary>
+        /// The title of the axis.
+        /// </summary>
+        public object Title
+        {
+            get { return this.GetValue(TitleProperty); }
+            set { this.SetValue(TitleProperty, value); }
         }
 
         internal override ChartElement Element
@@ -142,6 +311,23 @@ namespace Telerik.Windows.Controls.ChartView
             }
 
             this.model.chartArea = null;
+        }
+
+        /// <summary>
+        /// The model takes the settings it lays the axis out by (labels, ticks, line), and the axis is laid out again.
+        /// </summary>
+        private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            Axis axis = (Axis)d;
+            axis.model.ShowLabels = axis.ShowLabels;
+            axis.model.LabelInterval = axis.LabelInterval;
+            axis.model.LabelOffset = axis.LabelOffset;
+            axis.model.MajorTickOffset = axis.MajorTickOffset;
+            axis.model.LastLabelVisibility = axis.LastLabelVisibility;
+            axis.model.LineThickness = axis.LineThickness;
+            axis.model.TickThickness = axis.TickThickness;
+            axis.model.OnLabelSettingsChanged();
+            axis.Invalidate();
         }
     }
 
@@ -395,7 +581,79 @@ namespace Telerik.Windows.Controls.ChartView
     /// </summary>
     public class CartesianChartGrid : ChartElementPresenter
     {
+        public static readonly DependencyProperty MajorLinesVisibilityProperty =
+            DependencyProperty.Register("MajorLinesVisibility", typeof(GridLineVisibility), typeof(CartesianChartGrid), new PropertyMetadata(GridLineVisibility.None, OnPropertyChanged));
+
+        public static readonly DependencyProperty MajorXLineDashArrayProperty =
+            DependencyProperty.Register("MajorXLineDashArray", typeof(DoubleCollection), typeof(CartesianChartGrid), new PropertyMetadata(null, OnPropertyChanged));
+
+        public static readonly DependencyProperty MajorXLinesRenderModeProperty =
+            DependencyProperty.Register("MajorXLinesRenderMode", typeof(GridLineRenderMode), typeof(CartesianChartGrid), new PropertyMetadata(GridLineRenderMode.All, OnPropertyChanged));
+
+        public static readonly DependencyProperty MajorYLineDashArrayProperty =
+            DependencyProperty.Register("MajorYLineDashArray", typeof(DoubleCollection), typeof(CartesianChartGrid), new PropertyMetadata(null, OnPropertyChanged));
+
+        public static readonly DependencyProperty MajorYLinesRenderModeProperty =
+            DependencyProperty.Register("MajorYLinesRenderMode", typeof(GridLineRenderMode), typeof(CartesianChartGrid), new PropertyMetadata(GridLineRenderMode.All, OnPropertyChanged));
+
+        public static readonly DependencyProperty StripLinesVisibilityProperty =
+            DependencyProperty.Register("StripLinesVisibility", typeof(GridLineVisibility), typeof(CartesianChartGrid), new PropertyMetadata(GridLineVisibility.None, OnPropertyChanged));
+
         private readonly CartesianChartGridModel model = new CartesianChartGridModel();
+
+        /// <summary>
+        /// The grid lines drawn across the axes' major ticks.
+        /// </summary>
+        public GridLineVisibility MajorLinesVisibility
+        {
+            get { return (GridLineVisibility)this.GetValue(MajorLinesVisibilityProperty); }
+            set { this.SetValue(MajorLinesVisibilityProperty, value); }
+        }
+
+        /// <summary>
+        /// The dashes of the lines across the horizontal axis' ticks.
+        /// </summary>
+        public DoubleCollection MajorXLineDashArray
+        {
+            get { return (DoubleCollection)this.GetValue(MajorXLineDashArrayProperty); }
+            set { this.SetValue(MajorXLineDashArrayProperty, value); }
+        }
+
+        /// <summary>
+        /// Which of the lines across the horizontal axis' ticks are drawn.
+        /// </summary>
+        public GridLineRenderMode MajorXLinesRenderMode
+        {
+            get { return (GridLineRenderMode)this.GetValue(MajorXLinesRenderModeProperty); }
+            set { this.SetValue(MajorXLinesRenderModeProperty, value); }
+        }
+
+        /// <summary>
+        /// The dashes of the lines across the vertical axis' ticks.
+        /// </summary>
+        public DoubleCollection MajorYLineDashArray
+        {
+            get { return (DoubleCollection)this.GetValue(MajorYLineDashArrayProperty); }
+            set { this.SetValue(MajorYLineDashArrayProperty, value); }
+        }
+
+        /// <summary>
+        /// Which of the lines across the vertical axis' ticks are drawn.
+        /// </summary>
+        public GridLineRenderMode MajorYLinesRenderMode
+        {
+            get { return (GridLineRenderMode)this.GetValue(MajorYLinesRenderModeProperty); }
+            set { this.SetValue(MajorYLinesRenderModeProperty, value); }
+        }
+
+        /// <summary>
+        /// The strips between the grid lines that are filled.
+        /// </summary>
+        public GridLineVisibility StripLinesVisibility
+        {
+            get { return (GridLineVisibility)this.GetValue(StripLinesVisibilityProperty); }
+            set { this.SetValue(StripLinesVisibilityProperty, value); }
+        }
 
         internal override ChartElement Element
         {
@@ -403,6 +661,11 @@ namespace Telerik.Windows.Controls.ChartView
             {
                 return this.model;
             }
+        }
+
+        private static void OnPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((CartesianChartGrid)d).Invalidate();
         }
     }
 
