@@ -3079,9 +3079,10 @@ using Telerik.TestStudio.Shared.Communication.Transports;
             this.simulateRealTypingByDefault = store.GetValue<bool>("SimulateRealTypingByDefault");
             this.simulateRealSilverlightUserByDefault = store.GetValue<bool>("SimulateRealSilverlightUserByDefault");
             this.defaultDropDownSelection = store.GetValue<SelectDropDownType>("DefaultDropDownSelection");
-            // Old files hold the repository as TFSRepositoryInfoBase. It is read straight into the
+            // Old files hold the repository as a RepositoryInfo (the source-control plug-in's TFSRepositoryInfo;
+            // later versions name the base TFSRepositoryInfoBase). It is read straight into the
             // field, raising no notification.
-            this.sourceControlRepository = store.GetValue<TFSRepositoryInfoBase>("SourceControlRepository");
+            this.sourceControlRepository = store.GetValue<RepositoryInfo>("SourceControlRepository");
             this.sourceControlOnline = store.GetValue<bool>("IsOnline");
             this.codeGenLang = store.GetValue<CodeGenerationLanguage>("ProjectLanguage");
             this.projectVersion = store.GetValue<string>("ProjectVersion");
