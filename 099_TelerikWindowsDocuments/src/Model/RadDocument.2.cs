@@ -727,13 +727,13 @@ namespace Telerik.Windows.Documents.Model
         [XamlCompositePropertySerializable]
         [Browsable(false)]
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public Theme Theme
+        public Themes.Theme Theme
         {
             get
             {
                 if (this.theme == null)
                 {
-                    this.theme = new Theme("Office Theme");
+                    this.theme = new Themes.Theme("Office Theme");
                 }
 
                 return this.theme;
