@@ -18,7 +18,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
     /// </summary>
     [Serializable]
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")]
-    public class ExecuteTestActionDescriptor : ActionDescriptor
+    public partial class ExecuteTestActionDescriptor : ActionDescriptor
     {
         string _testName;
         string _testPath;
@@ -75,17 +75,6 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         public override void Execute(IAutomationHost autoHost)
         {
             // Executed by derived client.
-        }
-
-        /// <summary>
-        /// Used to execute the actions without generating code
-        /// </summary>
-        /// <param name="autoHost"></param>
-        public void Execute(IAutomationHost autoHost, TestAsStepResult result)
-        {
-            // Runs the referenced test in the current execution context and stores its result on
-            // the caller's result object. The single-argument Execute does nothing.
-            result.TestResult = ExecutionEngine.ExecuteTestInCurrentContext(_testPath);
         }
 
         #region Properties
