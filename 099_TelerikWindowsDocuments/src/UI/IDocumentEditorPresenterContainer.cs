@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Model.Notes;
-using Telerik.Windows.Documents.UI.ContextMenu;
 using Telerik.Windows.Documents.UI.Layers;
 
 namespace Telerik.Windows.Documents.UI

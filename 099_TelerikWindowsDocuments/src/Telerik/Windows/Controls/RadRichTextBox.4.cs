@@ -13,7 +13,6 @@ using Telerik.Windows.Documents.Model.Styles;
 using Telerik.Windows.Documents.Proofing;
 using Telerik.Windows.Documents.TextSearch;
 using Telerik.Windows.Documents.UI;
-using Telerik.Windows.Documents.UI.ContextMenu;
 
 namespace Telerik.Windows.Controls
 {

@@ -17,7 +17,6 @@ namespace Telerik.Windows.Controls
     using Telerik.Windows.Documents.Layout.FloatingElements;
     using Telerik.Windows.Documents.Model.Comments;
     using Telerik.Windows.Documents.UI.Comments;
-    using Telerik.Windows.Documents.UI.ContextMenu;
 
     public partial class RadRichTextBox : Control, IDocumentEditorPresenterContainer, IDocumentEditor, ITextInputCommandsHandler
     {
