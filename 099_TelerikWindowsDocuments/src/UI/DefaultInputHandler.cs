@@ -1,12 +1,14 @@
 using System.Linq;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
+using Telerik.Windows.Documents.RichTextBoxCommands;
 
 namespace Telerik.Windows.Documents.UI
 {
     /// <summary>
     /// The input handler the rich-text box uses when the composition gives none: a key runs the command that the box's
-    /// own input bindings, else the default ones, bind to its gesture.
+    /// own input bindings, else the default ones, bind to its gesture; a routed command of the box runs the box's
+    /// command it stands for.
     /// </summary>
     internal class DefaultInputHandler : IRichTextBoxInputHandler
     {
@@ -20,7 +22,21 @@ namespace Telerik.Windows.Documents.UI
                 return false;
             }
 
-            RoutedCommand routedCommand = binding.Command as RoutedCommand;
+            ICommand command = binding.Command;
+            RichTextBoxRoutedCommand richTextBoxCommand = command as RichTextBoxRoutedCommand;
+            if (richTextBoxCommand != null)
+            {
+                command = richTextBoxCommand.ResolveRichTextBoxCommand(radRichTextBox);
+                if (command == null || !command.CanExecute(binding.CommandParameter))
+                {
+                    return false;
+                }
+
+                command.Execute(binding.CommandParameter);
+                return true;
+            }
+
+            RoutedCommand routedCommand = command as RoutedCommand;
             if (routedCommand != null)
             {
                 if (!routedCommand.CanExecute(binding.CommandParameter, radRichTextBox))
