@@ -12,6 +12,20 @@ namespace Telerik.Windows.Documents.Model
     {
         RadRichTextBox Owner { get; set; }
 
+        bool IsFocusable { get; set; }
+
+        void UpdateCaretSize();
+
+        Point GetDocumentPointFromViewPoint(Point viewPoint);
+
+        void DoOnDocumentChanging();
+
+        void ShowDropMarker(DocumentPosition position);
+
+        void MoveDropMarker(DocumentPosition documentPosition);
+
+        void HideDropMarker();
+
         bool IsFocused { get; }
 
         HorizontalAlignment HorizontalAlignment { get; set; }

@@ -15,7 +15,17 @@ namespace Telerik.Windows.Documents.UI
     /// </summary>
     public interface IDocumentEditorPresenterContainer
     {
+        event EventHandler ProtectionStateChanged;
+
         RadDocument Document { get; set; }
+
+        FieldShadingType FieldShadingMode { get; set; }
+
+        Proofing.ISpellChecker SpellChecker { get; }
+
+        Proofing.IIgnoredWordDictionary IgnoredWords { get; }
+
+        Span GetCurrentSpanStyle();
 
         IDocumentEditor DocumentEditor { get; }
 
