@@ -785,7 +785,7 @@ namespace Telerik.Windows.Documents
             this.positionEventsCounter.Suspend();
         }
 
-        internal void ResumeChangeEvents(bool shouldRaiseChangeEvent)
+        internal void ResumeChangeEvents(bool shouldRaiseChangeEvent = true)
         {
             this.positionEventsCounter.Resume(shouldRaiseChangeEvent);
         }

@@ -154,13 +154,13 @@ namespace Telerik.Windows.Documents.DocumentStructure
 
         public void AddChild(LayoutBox parent, LayoutBox child)
         {
-            bool hasChildren = this.HasChildren(parent);
+            bool hasChildren = HasChildren(parent);
 
             if (child.IsContainerBox)
             {
                 // A container that already has children is moved in with its whole range, keeping
                 // its inner nodes. An empty one may still be without nodes.
-                if (this.HasChildren(child))
+                if (HasChildren(child))
                 {
                     this.AddContainerChildBefore(parent, child);
                 }

@@ -405,7 +405,7 @@ namespace Telerik.Windows.Documents.Model
 
         internal void PairAnnotationRanges()
         {
-            this.PairAnnotationRanges(this.cache.GetAnnotationMarkersOfType<AnnotationRangeMarkerBase>());
+            PairAnnotationRanges(this.cache.GetAnnotationMarkersOfType<AnnotationRangeMarkerBase>());
         }
 
         /// <summary>

@@ -719,7 +719,7 @@ namespace Telerik.Windows.Documents.Model
             {
                 int rowSpan;
                 int columnSpan;
-                List<TableCell> selectedCells = this.GetSelectionCellsAndSpan(this.Document.Selection, out rowSpan, out columnSpan);
+                List<TableCell> selectedCells = GetSelectionCellsAndSpan(this.Document.Selection, out rowSpan, out columnSpan);
 
                 // Cells are marked for deletion through a command, so that the marking is recorded
                 // in undo history. The layout is then updated so that the boxes match before

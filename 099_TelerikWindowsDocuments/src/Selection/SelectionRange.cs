@@ -298,7 +298,7 @@ namespace Telerik.Windows.Documents.Selection
 
             if( this.SelectedElement != null && this.SelectedElement.FirstLayoutBox != null )
             {
-                this.selectedElementIndex = HierarchicalIndex.GetHierarchicalIndexByBox( this.SelectedElement.FirstLayoutBox, startIndex: 0 );
+                this.selectedElementIndex = HierarchicalIndex.GetHierarchicalIndexByBox( this.SelectedElement.FirstLayoutBox, indexInInline: 0 );
             }
         }
 

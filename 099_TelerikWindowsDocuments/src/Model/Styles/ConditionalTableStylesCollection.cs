@@ -175,6 +175,14 @@ namespace Telerik.Windows.Documents.Model.Styles
             }
         }
 
+        public StyleDefinition this[ConditionalTableStyleTypes styleType]
+        {
+            get
+            {
+                return this.dictionary[styleType];
+            }
+        }
+
         public bool ContainsKey(ConditionalTableStyleTypes styleType)
         {
             return this.dictionary.ContainsKey(styleType);

@@ -24,20 +24,17 @@ namespace Telerik.Windows.Documents.Commands.Annotations.Revisions
                 }
 
                 s.Properties.ClearRevisionInfo();
-
-                return s;
             };
         }
 
         /// <summary>
-        /// Returns the span unchanged, so that an undo with an empty selection changes nothing but
+        /// Leaves the span unchanged, so that an undo with an empty selection changes nothing but
         /// the paragraph symbol and the revision info.
         /// </summary>
         protected override UpdateDocumentElementDelegate<Span> GetUndoWithEmptySelectionDelegate(SpanFormattingRevisionCommandContext context)
         {
             return (s) =>
                 {
-                    return s;
                 };
         }
     }
