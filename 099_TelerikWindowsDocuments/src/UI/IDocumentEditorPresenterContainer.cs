@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Model.Notes;
-using Telerik.Windows.Documents.UI.ContextMenu;
 using Telerik.Windows.Documents.UI.Layers;
 
 namespace Telerik.Windows.Documents.UI
@@ -16,7 +15,17 @@ namespace Telerik.Windows.Documents.UI
     /// </summary>
     public interface IDocumentEditorPresenterContainer
     {
+        event EventHandler ProtectionStateChanged;
+
         RadDocument Document { get; set; }
+
+        FieldShadingType FieldShadingMode { get; set; }
+
+        Proofing.ISpellChecker SpellChecker { get; }
+
+        Proofing.IIgnoredWordDictionary IgnoredWords { get; }
+
+        Span GetCurrentSpanStyle();
 
         IDocumentEditor DocumentEditor { get; }
 
