@@ -741,7 +741,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                     else
                     {
                         if (step.AutoStep is HtmlDialogHandlerDescriptor &&
-                            ((HtmlDialogHandlerDescriptor)step.AutoStep).HandleState == HandleDialog.On_Dialog_Open)
+                            ((HtmlDialogHandlerDescriptor)step.AutoStep).HandleState == HandleState.Popup)
                         {
                             _trackingPopups = true;
                             break;
