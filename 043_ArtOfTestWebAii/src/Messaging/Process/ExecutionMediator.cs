@@ -211,6 +211,16 @@ namespace ArtOfTest.WebAii.Messaging.Process
             }
         }
 
+        /// <summary>
+        /// Hands a browser that connected before (to the designer) to the registered manager, as if
+        /// it connected now; its messages reach this mediator from then on.
+        /// </summary>
+        public void ConnectExistingClient(ExistingBrowserInfo browserInfo)
+        {
+            var proxy = this.HostsProxy;
+            this.ClientConnected(browserInfo.SessionId, browserInfo.ConnectParams);
+        }
+
         private void ClientConnected(string sessionId, ClientConnectParams clientParams)
         {
             Manager owner = this.manager;

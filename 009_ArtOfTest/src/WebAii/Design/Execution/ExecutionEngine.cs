@@ -673,7 +673,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                     // built, which filters out nested sub-test runs.
                     if (overAllResult.TestId.Equals(_executionContext.Test.UniqueId.ToString()))
                     {
-                        overAllResult.AppendMessage("LOG: " + msg.MessageWithoutTimeStamp);
+                        overAllResult.AppendMessage("LOG: " + msg.FormattedMessage);
                     }
                 };
 

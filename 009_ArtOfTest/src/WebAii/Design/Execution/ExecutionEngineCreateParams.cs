@@ -4,6 +4,7 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.BugTracking;
 using ArtOfTest.WebAii.Design.Execution.Profiler;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Messaging.Process;
 using ArtOfTest.Common.Design;
 
 namespace ArtOfTest.WebAii.Design.Execution
