@@ -1,4 +1,5 @@
 using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Execution;

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Telerik.TestStudio.BaseUI.UI;
+using ArtOfTest.Common.Design.UI;
 using Telerik.TestStudio.Core.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Exceptions;
