@@ -123,10 +123,24 @@ namespace Telerik.Windows.Documents.Model
         }
 
         /// <summary>
-        /// After loading, every element that names a style is bound to it.
+        /// After loading, the styles read into <see cref="Styles"/> join the repository (a loaded style replaces the
+        /// built-in one of its name), and every element that names a style is bound to it.
         /// </summary>
         private void RebuildStyleRepository(RadDocument document)
         {
+            if (document.Styles != null)
+            {
+                foreach (StyleDefinition style in document.Styles)
+                {
+                    if (style != null && !string.IsNullOrEmpty(style.Name))
+                    {
+                        document.StyleRepository.Add(style);
+                    }
+                }
+
+                document.Styles.Clear();
+            }
+
             foreach (DocumentElement child in document.EnumerateChildrenOfType<DocumentElement>())
             {
                 document.CheckForNotRegisteredStyles(child);
