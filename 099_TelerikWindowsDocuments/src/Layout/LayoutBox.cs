@@ -435,6 +435,14 @@ namespace Telerik.Windows.Documents.Layout
             return DocumentStructureCollection.GetNextAssociatedLayoutBox(this, this.associatedDocumentElement);
         }
 
+        /// <summary>
+        /// Gets the next box that shows the given element (a section's continuation after a slice).
+        /// </summary>
+        public LayoutBox GetNextAssociatedLayoutBox(DocumentElement associatedDocumentElement)
+        {
+            return DocumentStructureCollection.GetNextAssociatedLayoutBox(this, associatedDocumentElement);
+        }
+
         internal override void SetParent(LayoutBox newParent)
         {
             if (newParent != null)
