@@ -389,6 +389,11 @@ namespace ArtOfTest.Common.Design
                 
                 foreach (var type in types)
                 {
+                    // A type that cannot be loaded or read under this runtime (it names an assembly the
+                    // runtime lacks, such as WPF's) is skipped like a type that failed to load; the
+                    // others are still indexed.
+                    try
+                    {
 					
                     //We don't want to go and index some select types 
 					if(_blacklistedNamespaces.Any(badNamespace => type.FullName.Contains(badNamespace)))
@@ -416,6 +421,13 @@ namespace ArtOfTest.Common.Design
                         }
                     }
 
+                    }
+                    catch (TypeLoadException)
+                    {
+                    }
+                    catch (System.IO.FileNotFoundException)
+                    {
+                    }
                 }
             }
             catch (Exception ex)
