@@ -426,7 +426,7 @@ namespace Telerik.Windows.Documents.Lists
             }
         }
 
-        private void InvalidateAllParagraphs()
+        internal void InvalidateAllParagraphs()
         {
             foreach (var p in this.paragraphs)
             {
