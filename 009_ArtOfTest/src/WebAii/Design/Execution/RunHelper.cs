@@ -7,6 +7,7 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using Xml = System.Xml;
 
 using ArtOfTest.Common.Design;
+using static ArtOfTest.Common.TraceInfo;
 
 namespace ArtOfTest.WebAii.Design.Execution
 {
