@@ -1,0 +1,200 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel.Elements;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.ProjectModel;
+
+namespace ArtOfTest.WebAii.Design.Execution
+{
+    /// <summary>
+    /// The execution engine's helpers: the elements of a step found in the host of a run, the state
+    /// of a host kept with a failure, the step a result belongs to and the message of a data
+    /// iteration. (Still to come, see the project file: the search of an element by its image,
+    /// the instance of a test's code-behind class and the check whether a test needs Silverlight.)
+    /// </summary>
+    internal static class ExecutionUtils
+    {
+        /// <summary>
+        /// How often the elements are looked for again while a step waits for them.
+        /// </summary>
+        private const int FindRetryInterval = 100;
+
+        /// <summary>
+        /// The line a data-driven run writes before an iteration: its number (from 1) and the values
+        /// of the row it runs with, e.g. "Iteration 2 (user = 'ann', pass = 'x')".
+        /// </summary>
+        internal static string GetDataIterationMessage(int dataRowIndex, DataRow row)
+        {
+            if (row == null)
+            {
+                return string.Format("Iteration {0}", dataRowIndex);
+            }
+            var values = row.Table.Columns.Cast<DataColumn>()
+                .Select(column => string.Format("{0} = '{1}'", column.ColumnName, row[column]));
+            return string.Format("Iteration {0} ({1})", dataRowIndex, string.Join(", ", values));
+        }
+
+        /// <summary>
+        /// The step of the test that gave the result: the one with the result's run-time id, else the
+        /// one at the result's index; null when the test has neither.
+        /// </summary>
+        internal static AutomationStep GetStepByAutomationStepResult(Test test, AutomationStepResult stepResult)
+        {
+            AutomationStep step = test.Steps.OfType<AutomationStep>().FirstOrDefault(s => s.RunTimeId == stepResult.RunTimeStepId);
+            if (step == null && stepResult.TestStepIndex >= 0 && stepResult.TestStepIndex < test.Steps.Count)
+            {
+                step = test.Steps[stepResult.TestStepIndex] as AutomationStep;
+            }
+            return step;
+        }
+
+        /// <summary>
+        /// The state of the host kept with a failure: the page's DOM (for a browser, unless only the
+        /// image is asked for) and the host's image (unless only the DOM is); null without a host.
+        /// </summary>
+        internal static AutomationHostState GetHostState(IAutomationHost host, BrowserStateCaptureMode mode)
+        {
+            if (host == null)
+            {
+                return null;
+            }
+
+            string dom = null;
+            Browser browser = host as Browser;
+            if (mode != BrowserStateCaptureMode.ImageOnly && browser != null)
+            {
+                dom = browser.ViewSourceString;
+            }
+
+            Image image = null;
+            if (mode != BrowserStateCaptureMode.DomOnly)
+            {
+                image = host.Capture();
+            }
+
+            return new AutomationHostState(dom, image, mode, host.TechnologyType, string.Empty);
+        }
+
+        /// <summary>
+        /// The state of the step's host, or of the run's active host when the step has none.
+        /// </summary>
+        internal static AutomationHostState GetHostState(IAutomationHost activeHost, IAutomationHost host, BrowserStateCaptureMode mode)
+        {
+            return GetHostState(host ?? activeHost, mode);
+        }
+
+        /// <summary>
+        /// Looks once for each element of the step by its find expression (the one of the host's
+        /// technology) in the host and then in its child hosts (frames, popups), and puts those found
+        /// in the step's Targets under their keys. The result tells whether all were found, the first
+        /// expression that was not, and the host the last element was found in.
+        /// </summary>
+        internal static ElementFindResult FindTargets(IAutomationHost host, AutomationDescriptor descriptor)
+        {
+            ElementFindResult result = new ElementFindResult(true, null, null);
+            result.TargetHost = host;
+
+            foreach (var pair in descriptor.ElementDescriptors)
+            {
+                FindExpressionElement expression = pair.Value.FindExpressionInfo;
+                IAutomationHost foundIn;
+                ITargetElement target = Locate(host, expression, out foundIn);
+                if (target == null)
+                {
+                    result.Found = false;
+                    result.Expression = expression;
+                    result.ErrorMessage = string.Format("Unable to locate the element '{0}' by its find expression '{1}'.",
+                        pair.Value.Name, expression);
+                    return result;
+                }
+
+                descriptor.Targets[pair.Key] = target;
+                result.TargetHost = foundIn;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Waits until all the elements of the step are found by their find expressions, for at most
+        /// timeout milliseconds (one look when the step does not wait on its elements). An element
+        /// that supports image capture is looked for by its image first when searchByImageFirst is
+        /// set, and by its image when its find expression finds nothing.
+        /// </summary>
+        internal static ElementFindResult WaitForAllElements(IAutomationHost host, AutomationDescriptor descriptor, int timeout,
+            int imageSearchTimeout, int imageSearchDelay, bool searchByImageFirst)
+        {
+            bool byImage = descriptor.TechnologyType.SupportsImageCapture();
+            ElementFindResult result;
+            if (byImage && searchByImageFirst)
+            {
+                result = new ElementFindResult();
+                FindByImageIfElementNotFound(result, host, descriptor, imageSearchTimeout, imageSearchDelay);
+                if (result.Found)
+                {
+                    return result;
+                }
+            }
+
+            Stopwatch watch = Stopwatch.StartNew();
+            result = FindTargets(host, descriptor);
+            while (!result.Found && descriptor.WaitOnElements && watch.ElapsedMilliseconds < timeout)
+            {
+                Thread.Sleep(FindRetryInterval);
+                if (host != null)
+                {
+                    host.EnsureStateIsCurrent();
+                }
+                result = FindTargets(host, descriptor);
+            }
+
+            if (!result.Found && byImage && !searchByImageFirst)
+            {
+                FindByImageIfElementNotFound(result, host, descriptor, imageSearchTimeout, imageSearchDelay);
+            }
+
+            return result;
+        }
+
+        private static ITargetElement Locate(IAutomationHost host, FindExpressionElement expression, out IAutomationHost foundIn)
+        {
+            foundIn = null;
+            if (host == null || expression == null)
+            {
+                return null;
+            }
+
+            foreach (var findExpression in expression.FindExpressions.Where(e => e.Key == host.TechnologyType))
+            {
+                ITargetElement target = host.LocateInHost(findExpression.Value.Clauses);
+                if (target != null)
+                {
+                    foundIn = host;
+                    return target;
+                }
+            }
+
+            IAutomationHost[] children = host.GetChildHosts();
+            if (children != null)
+            {
+                foreach (IAutomationHost child in children)
+                {
+                    ITargetElement target = Locate(child, expression, out foundIn);
+                    if (target != null)
+                    {
+                        return target;
+                    }
+                }
+            }
+
+            return null;
+        }
+    }
+}
