@@ -2,7 +2,9 @@ using System;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
@@ -16,8 +18,8 @@ namespace ArtOfTest.WebAii.Design.Execution
     /// <summary>
     /// The execution engine's helpers: the elements of a step found in the host of a run, the state
     /// of a host kept with a failure, the step a result belongs to and the message of a data
-    /// iteration. (Still to come, see the project file: the search of an element by its image,
-    /// the instance of a test's code-behind class and the check whether a test needs Silverlight.)
+    /// iteration, the instance of a test's code-behind class. (Still to come, see the project file:
+    /// the search of an element by its image and the check whether a test needs Silverlight.)
     /// </summary>
     internal static class ExecutionUtils
     {
@@ -25,6 +27,31 @@ namespace ArtOfTest.WebAii.Design.Execution
         /// How often the elements are looked for again while a step waits for them.
         /// </summary>
         private const int FindRetryInterval = 100;
+
+        /// <summary>
+        /// An instance of the test's code-behind class (Test.TestClass) from the project's assembly
+        /// (Test.TestAssembly) in the binaries folder; the class and its assembly go into the run's
+        /// prolog (the initialization result). Throws when the assembly or the class is missing.
+        /// </summary>
+        internal static object CreateCodedTestInstance(Test test, TestResult initializationResult, string binariesFolder)
+        {
+            string assemblyPath = Path.Combine(binariesFolder, test.TestAssembly);
+            if (!File.Exists(assemblyPath))
+            {
+                throw new FileNotFoundException(string.Format("The assembly '{0}' with the code behind of test '{1}' was not found. Build the project first.",
+                    assemblyPath, test.Name), assemblyPath);
+            }
+
+            Type type = Assembly.LoadFrom(assemblyPath).GetType(test.TestClass, false);
+            if (type == null)
+            {
+                throw new TypeLoadException(string.Format("The class '{0}' with the code behind of test '{1}' is not in '{2}'.",
+                    test.TestClass, test.Name, assemblyPath));
+            }
+
+            initializationResult.AppendMessage(string.Format("Code behind: '{0}' from '{1}'.", type.FullName, assemblyPath));
+            return Activator.CreateInstance(type);
+        }
 
         /// <summary>
         /// The line a data-driven run writes before an iteration: its number (from 1) and the values
