@@ -422,7 +422,7 @@ namespace Telerik.Windows.Documents.Layout
             return DocumentStructureCollection.GetPreviousSiblingForDocumentElementOnSamelevel(this, owner);
         }
 
-        public LayoutBox GetNextSiblingForDocumentElementOnSameLevel(DocumentElement owner)
+        public LayoutBox GetNextSiblingForDocumentElementOnSameLevel(DocumentElement owner = null)
         {
             return DocumentStructureCollection.GetNextSiblingForDocumentElementOnSameLevel(this, owner);
         }

@@ -798,7 +798,7 @@ namespace Telerik.Windows.Documents.Layout
 						if (canGrow != true)
 						{
 							SectionLayoutBox sectionBeforeSlice = this.GetPreviousSibling() as SectionLayoutBox;
-							sectionBeforeSlice.DesiredSize = new SizeF(sectionBeforeSlice.DesiredSize.Width, sectionBeforeSlice.DesiredSize.Height + this.SliceGrowHeight);
+							sectionBeforeSlice.SetDesiredSize(new SizeF(sectionBeforeSlice.DesiredSize.Width, sectionBeforeSlice.DesiredSize.Height + this.SliceGrowHeight), false);
 							sectionBeforeSlice.IsNextContinuousSection = false;
 
 							this.IsSlice = false;

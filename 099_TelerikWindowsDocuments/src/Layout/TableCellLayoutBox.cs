@@ -326,7 +326,7 @@ namespace Telerik.Windows.Documents.Layout
                 {
                     // The following fragment of the same cell is merged back so that the
                     // fixed-count pass lays the content out again in one box.
-                    this.DocumentCollection.MergeTwoLayoutBoxes(this, nextFragment, merged: true);
+                    this.DocumentCollection.MergeTwoLayoutBoxes(this, nextFragment, shouldFinalizeRemoval: false);
                 }
                 
                 this.layoutHelper.InvalidateAffectedChildren(this.measureContext.LastBoxes);

@@ -44,6 +44,11 @@ namespace Telerik.Windows.Documents.Layout
         /// </summary>
         internal TableLayoutBox SliceFromTableLayoutBox { get; private set; }
 
+        /// <summary>
+        /// The row whose cells this slice continues (the slices are merged back into it when the pages go).
+        /// </summary>
+        internal TableRowLayoutBox SliceFromRow { get; private set; }
+
         internal bool IsAssociatedToRepeatOnEveryPageRow
         {
             get
@@ -62,6 +67,7 @@ namespace Telerik.Windows.Documents.Layout
             TableRowLayoutBox slice = (TableRowLayoutBox)this.CreateLayoutElement();
             slice.IsSlice = true;
             slice.SliceFromTableLayoutBox = this.Parent as TableLayoutBox;
+            slice.SliceFromRow = this;
             return slice;
         }
 
@@ -225,6 +231,7 @@ namespace Telerik.Windows.Documents.Layout
             TableRowLayoutBox row = (TableRowLayoutBox)clone;
             row.IsSlice = this.IsSlice;
             row.SliceFromTableLayoutBox = this.SliceFromTableLayoutBox;
+            row.SliceFromRow = this.SliceFromRow;
             row.ShouldMoveToNextPage = this.ShouldMoveToNextPage;
         }
     }

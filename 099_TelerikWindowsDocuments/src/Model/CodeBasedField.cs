@@ -30,6 +30,10 @@ namespace Telerik.Windows.Documents.Model
 				}
 				return this.codeFragment;
 			}
+			protected internal set
+			{
+				this.codeFragment = value;
+			}
 		}
 
 		/// <summary>

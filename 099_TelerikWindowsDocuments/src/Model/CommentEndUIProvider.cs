@@ -289,7 +289,7 @@ namespace Telerik.Windows.Documents.Model
                 }
                 else
                 {
-                    float lineY = lineBox.GetLineY();
+                    float lineY = DocumentPositionLocationHelper.GetLineY(lineBox);
                     Canvas.SetTop(element, lineY - viewOffset.Y);
                     Canvas.SetLeft(element, markerRectangle.Right - viewOffset.X - 2);
                 }

@@ -136,7 +136,7 @@ namespace Telerik.Windows.Documents.Model
             this.CharactersCount += charactersCount;
             this.SpacesCount += text.Length - charactersCount;
 
-            int wordsCount = text.Split(c => char.IsWhiteSpace(c)).Count();
+            int wordsCount = text.Split((char[])null).Length;
             this.WordsCount += wordsCount;
         }
 

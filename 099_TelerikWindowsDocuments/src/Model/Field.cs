@@ -93,13 +93,23 @@ namespace Telerik.Windows.Documents.Model
 			}
 		}
 
+		/// <summary>
+		/// The field's code: its type name, unless a restyled copy was given (restyling the field's fragments gives
+		/// one).
+		/// </summary>
 		public virtual DocumentFragment CodeFragment
 		{
 			get
 			{
-				return this.CreateFragmentFromText(this.FieldTypeName);
+				return this.assignedCodeFragment ?? this.CreateFragmentFromText(this.FieldTypeName);
+			}
+			protected internal set
+			{
+				this.assignedCodeFragment = value;
 			}
 		}
+
+		private DocumentFragment assignedCodeFragment;
 
 		public virtual bool HasDisplayNameFragment
 		{

@@ -303,7 +303,7 @@ namespace Telerik.Windows.Documents.Model
 
                 if (hasBeenMeasured)
                 {
-                    this.CaretPosition.RestorePositionFromBoxIndex(isPreviousAnchored: true);
+                    this.CaretPosition.RestorePositionFromBoxIndex();
                 }
             }
         }
@@ -1362,7 +1362,7 @@ namespace Telerik.Windows.Documents.Model
                                 // Paragraphs in a list keep their paragraph symbol properties; for
                                 // the others the symbol follows the new span formatting so text
                                 // typed at the end picks it up.
-                                associatedParagraph.ParagraphProperties.CopyParagraphSymbolProperties(span.Properties);
+                                associatedParagraph.ParagraphProperties.CopyParagraphSymbolProperties(span.SpanProperties);
                             }
                         }
 
@@ -1455,7 +1455,7 @@ namespace Telerik.Windows.Documents.Model
                                 }
                                 else
                                 {
-                                    span.ParagraphProperties.CopyParagraphSymbolProperties(updatedProperties.Properties);
+                                    span.ParagraphProperties.CopyParagraphSymbolProperties(updatedProperties.SpanProperties);
                                 }
                             }
 
@@ -1509,7 +1509,7 @@ namespace Telerik.Windows.Documents.Model
         /// <returns></returns>
         public LayoutBox GetLayoutBoxByPosition(PointF position)
         {
-            return this.GetLayoutBoxByPosition(position, this.documentLayoutBox);
+            return DocumentPositionLocationHelper.GetLayoutBoxByPosition(position, this.documentLayoutBox);
         }
 
         /// <summary>

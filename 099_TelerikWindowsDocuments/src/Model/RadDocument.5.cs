@@ -3,6 +3,7 @@ namespace Telerik.Windows.Documents.Model
 {
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.ComponentModel;
     using Telerik.Windows.Documents.Commands;
     using Telerik.Windows.Documents.DocumentStructure;
@@ -48,7 +49,7 @@ namespace Telerik.Windows.Documents.Model
 
             inline.EnsureFirstLayoutBox();
 
-            IEnumerable<InlineLayoutBox> linkedLayoutBoxes = inline.GetAssociatedLayoutBoxes();
+            IEnumerable<InlineLayoutBox> linkedLayoutBoxes = inline.GetAssociatedLayoutBoxes().Cast<InlineLayoutBox>();
 
             foreach (InlineLayoutBox layoutBox in linkedLayoutBoxes)
             {
@@ -80,7 +81,7 @@ namespace Telerik.Windows.Documents.Model
 
         private void InsertInternal(string text, Span newSpanInstance, Span selectedSpanStyle, DocumentPosition positionToInsert)
         {
-            string[] splittedText = text.Split("\u000B");
+            string[] splittedText = text.Split('\u000B');
 
             for (int i = 0; i < splittedText.Length; i++)
             {
@@ -808,7 +809,7 @@ namespace Telerik.Windows.Documents.Model
             return result;
         }
 
-        internal static void CleanBlockFormEmptySpans(Block block)
+        internal static void CleanBlockFormEmptySpans(DocumentElement block)
         {
             foreach (Paragraph p in block.EnumerateChildrenOfType<Paragraph>())
             {

@@ -262,7 +262,7 @@ namespace Telerik.Windows.Documents.Model
                     // finished field results.
                     this.documentEditor.Document.EndUpdate();
 
-                    DocumentCommands.UpdateDocumentLayout.Execute(new UpdateDocumentLayoutCommandContext(this.documentEditor.Document, applyLastChanges: true, isPaginationFinal: true));
+                    DocumentCommands.UpdateDocumentLayout.Execute(new UpdateDocumentLayoutCommandContext(this.documentEditor.Document, true, true));
 
                     this.documentEditor.Document.CaretPosition.MoveToPosition(originalPosition);
 

@@ -62,7 +62,7 @@ namespace Telerik.Windows.Documents.Model
                     //Therefore when we execute GetPreviousInlineBox() we get the field end.
 
                     FieldRangeEnd fieldEnd = (FieldRangeEnd)this.Document.CaretPosition.GetPreviousInlineBox().AssociatedInline;
-                    tocEditor.UpdatePageReferenceFieldsInsideTableOfContents(fieldEnd.Start);
+                    tocEditor.UpdatePageReferenceFieldsInsideTableOfContents((FieldRangeStart)fieldEnd.Start);
                 }
                 this.ExecuteCommandsAfterInsert(positionBeforeInsert, positionAfterInsert);
             }
@@ -156,7 +156,7 @@ namespace Telerik.Windows.Documents.Model
         void SaveFragment(FieldRangeStart fieldStart, FieldDisplayMode mode)
         {
             this.SelectFieldContent(fieldStart);
-            DocumentFragment fragment = this.Document.Selection.CopySelectedDocumentElements(fullDocumentElementsOnly: false);
+            DocumentFragment fragment = this.Document.Selection.CopySelectedDocumentElements();
             fieldStart.Field.SetFragmentByDisplayMode(mode, fragment);
         }
 

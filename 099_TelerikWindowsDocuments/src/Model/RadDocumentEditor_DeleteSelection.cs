@@ -455,7 +455,7 @@ namespace Telerik.Windows.Documents.Model
 
             // If the position just before the table already lies inside a delete range, the table
             // is already covered and no new range is inserted.
-            bool isInAnnotationDeleteRange = this.Document.IsInAnnotationRange<DeleteRangeStart>(startPosition.GetCurrentInline(), throwExceptionForRevisionType: false);
+            bool isInAnnotationDeleteRange = this.Document.IsInAnnotationRange<DeleteRangeStart>(startPosition.GetCurrentInline());
             if (isInAnnotationDeleteRange)
             {
                 return;

@@ -232,7 +232,7 @@ namespace Telerik.Windows.Documents.RichTextBoxCommands
 
         private bool CanExecuteRespectingRanges()
         {
-            return PermissionChecker.CanExecuteRespectingRanges(this.associatedRichTextBox.Document, this.CanExecuteBehaviorInProtectedDocument, !CanExecuteInReadOnlyRange, covarageReachesStart: true, isDeletingCommand: this.IsDeletingCommand);
+            return PermissionChecker.CanExecuteRespectingRanges(this.associatedRichTextBox.Document, this.CanExecuteBehaviorInProtectedDocument, !CanExecuteInReadOnlyRange, this.IsDeletingCommand, this.IsDeletingCommand);
         }
 
         /// <summary>

@@ -1326,7 +1326,7 @@ namespace Telerik.Windows.Documents.Selection
 
 		public static DocumentFragment CopySelectedDocumentElements(SelectionRange range)
 		{
-			return new DocumentFragment(range);
+			return new DocumentFragment(range, false, false);
 		}
 
 		public IEnumerable<Paragraph> GetSelectedParagraphs()

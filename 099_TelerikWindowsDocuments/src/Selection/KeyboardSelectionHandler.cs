@@ -25,11 +25,11 @@ namespace Telerik.Windows.Documents.Selection
                 // With no selection yet, the anchor is the caret position saved before the move,
                 // so the range spans from there to the new caret.
                 this.document.Selection.AddSelectionStart( this.lastCaretPosition );
-                this.document.Selection.AddSelectionEndInternal( this.document.CaretPosition, unsubscribeCaretPositionEvents: true, mergePreviousRangeIfPossible: false );
+                this.document.Selection.AddSelectionEndInternal( this.document.CaretPosition, shouldExpandRanges: true, isLastParagraphSymbolSelected: false );
             }
             else
             {
-                this.document.Selection.AddSelectionEndInternal( this.document.CaretPosition, unsubscribeCaretPositionEvents: true, mergePreviousRangeIfPossible: false );
+                this.document.Selection.AddSelectionEndInternal( this.document.CaretPosition, shouldExpandRanges: true, isLastParagraphSymbolSelected: false );
             }
         }
 

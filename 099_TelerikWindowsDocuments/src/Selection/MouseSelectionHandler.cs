@@ -500,7 +500,7 @@ namespace Telerik.Windows.Documents.Selection
                     // follow.
                     this.document.CaretPosition.MoveToPosition( pos );
 
-                    pos = this.document.Selection.AddSelectionEndInternal( pos, unsubscribeCaretPositionEvents: true, mergePreviousRangeIfPossible: false );
+                    pos = this.document.Selection.AddSelectionEndInternal( pos, shouldExpandRanges: true, isLastParagraphSymbolSelected: false );
 
                     this.document.CaretPosition.MoveToPosition( pos );
                 }
@@ -591,7 +591,7 @@ namespace Telerik.Windows.Documents.Selection
 
             this.document.CaretPosition.MoveToPosition( endPosition );
             this.document.Selection.AddSelectionStart( startPosition );
-            this.document.Selection.AddSelectionEndInternal( endPosition, unsubscribeCaretPositionEvents: true, mergePreviousRangeIfPossible: false );
+            this.document.Selection.AddSelectionEndInternal( endPosition, shouldExpandRanges: true, isLastParagraphSymbolSelected: false );
         }
 
         void SelectWord( Point position )
@@ -642,7 +642,7 @@ namespace Telerik.Windows.Documents.Selection
 
                 this.document.CaretPosition.MoveToPosition( end );
                 this.document.Selection.AddSelectionStart( start );
-                this.document.Selection.AddSelectionEndInternal( end, unsubscribeCaretPositionEvents: true, mergePreviousRangeIfPossible: false );
+                this.document.Selection.AddSelectionEndInternal( end, shouldExpandRanges: true, isLastParagraphSymbolSelected: false );
             }
         }
 

@@ -27,9 +27,9 @@ namespace Telerik.Windows.Documents.Commands.Annotations.Revisions
             // The merge position must sit on a RevisionRangeStart directly preceded by a
             // RevisionRangeEnd; otherwise these casts yield null and the next lines throw.
             RevisionRangeStart start = context.MergePosition.GetCurrentInline() as RevisionRangeStart;
-            RevisionRangeEnd end = start.End;
+            RevisionRangeEnd end = (RevisionRangeEnd)start.End;
             RevisionRangeEnd previousEnd = context.MergePosition.GetPreviousInline() as RevisionRangeEnd;
-            RevisionRangeStart previousStart = previousEnd.Start;
+            RevisionRangeStart previousStart = (RevisionRangeStart)previousEnd.Start;
 
             // Recorded before deletion so that undo can return the caret to the join point once
             // the two markers are gone.
@@ -65,7 +65,7 @@ namespace Telerik.Windows.Documents.Commands.Annotations.Revisions
         protected override void UndoOverride(MergeRevisionRangesCommandContext context)
         {
             RevisionRangeStart start = context.MergedRangeStartIndex.GetElement<RevisionRangeStart>(context.Document);
-            RevisionRangeEnd end = start.End;
+            RevisionRangeEnd end = (RevisionRangeEnd)start.End;
 
             RevisionRangeStart nextStart = start.CreateElementCopy() as RevisionRangeStart;
             RevisionRangeEnd nextEnd = start.End.CreateElementCopy() as RevisionRangeEnd;

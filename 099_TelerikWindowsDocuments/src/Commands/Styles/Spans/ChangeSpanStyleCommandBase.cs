@@ -85,7 +85,7 @@ namespace Telerik.Windows.Documents.Commands.Styles.Spans
                 }
             }
 
-            this.ExecuteChangeStyleBase(context);
+            this.ExecuteChangeStyle(context);
 
             context.Document.UpdateLayout();
 
@@ -250,7 +250,7 @@ namespace Telerik.Windows.Documents.Commands.Styles.Spans
                     if (!paragraph.IsInList)
                     {
                         paragraph.ParagraphProperties.ParagraphSymbolProperties.ClearProperties();
-                        paragraph.ParagraphProperties.CopyParagraphSymbolProperties(currentSpan.Properties);
+                        paragraph.ParagraphProperties.CopyParagraphSymbolProperties(currentSpan.SpanProperties);
                     }
 
                     if (context.ShouldTrackChanges && currentSpan.Properties.ShouldClearRevisionInfo())
