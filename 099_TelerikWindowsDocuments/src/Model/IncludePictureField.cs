@@ -73,9 +73,10 @@ namespace Telerik.Windows.Documents.Model
 			ImageInline imageInline = null;
 			if (!string.IsNullOrEmpty(this.ImageUri))
 			{
-				if (base.Document != null)
+				Uri resolvingUri;
+				if (base.Document != null && Uri.TryCreate(this.ImageUri, UriKind.RelativeOrAbsolute, out resolvingUri))
 				{
-					StreamFromUriResolvingEventArgs arg = new StreamFromUriResolvingEventArgs(this.ImageUri);
+					StreamFromUriResolvingEventArgs arg = new StreamFromUriResolvingEventArgs(resolvingUri);
 					// The resolving event is raised on the main document when one exists, so that
 					// hosts can supply the image stream.
 					if (base.Document.MainDocument != null)

@@ -273,7 +273,7 @@ namespace Telerik.Windows.Documents.Model
 
                 // The IME composition underline is temporary, so it is not kept on the paragraph
                 // mark.
-                if (selectedSpanStyle.UnderlineDecoration == DecorationProviders.UnderlineTypes.ImeLine)
+                if (selectedSpanStyle.UnderlineDecoration == Telerik.Windows.Documents.UI.TextDecorations.DecorationProviders.UnderlineTypes.ImeLine)
                 {
                     par.ParagraphProperties.ParagraphSymbolProperties.underlineDecorationProperty.ClearValue();
                     par.ParagraphProperties.ParagraphSymbolProperties.underlineColorProperty.ClearValue();
