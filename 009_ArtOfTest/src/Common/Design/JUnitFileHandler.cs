@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Xml.Serialization;
-using ArtOfTest.Common.TraceInfo;
+using static ArtOfTest.Common.TraceInfo;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using System.Collections.Generic;

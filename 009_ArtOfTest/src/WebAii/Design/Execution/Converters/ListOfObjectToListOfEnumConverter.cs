@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Serialization;
-using ArtOfTest.Common.TraceInfo;
+using static ArtOfTest.Common.TraceInfo;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Windows.Input;
-using ArtOfTest.Common.TraceInfo;
+using static ArtOfTest.Common.TraceInfo;
 using ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.Models;
 using ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.Models.Interfaces;
 using ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.Services;
