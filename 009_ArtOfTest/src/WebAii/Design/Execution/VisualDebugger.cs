@@ -16,15 +16,15 @@ namespace ArtOfTest.WebAii.Design.Execution
     /// </summary>
     public class VisualDebugger
     {
-        private readonly ExecutionContext _context;
         private readonly DebuggerOptions _options;
-        private readonly TestType _testType;
 
+        /// <summary>
+        /// The debugger of the context's run with the run's options; the kind of test (web or WPF)
+        /// matters only to the designer's window.
+        /// </summary>
         internal VisualDebugger(ExecutionContext context, DebuggerOptions options, TestType testType)
         {
-            _context = context;
             _options = options ?? new DebuggerOptions();
-            _testType = testType;
         }
 
         public bool IsEnabled
