@@ -250,7 +250,7 @@ namespace Telerik.Windows.Documents.Model
             {
                 using (new CommandExecutionScope(this.Document))
                 {
-                    if (context.CurrentInputEvent == CompositionInputEvent.Start)
+                    if (context.CurrentInputEvent == InputEvents.OnTextInputStart)
                     {
                         this.ExecuteCommandsOnIMEInputStart();
                     }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
+using Telerik.Windows.Documents.Commands;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Lists;
 using Telerik.Windows.Documents.Model;
@@ -52,7 +53,7 @@ namespace Telerik.Windows.Documents.UI
     /// Receives the text the user types: plain text, text composed by an input method, and hyperlinks
     /// recognised while typing.
     /// </summary>
-    public interface ITextInputCommandsHandler
+    internal interface ITextInputCommandsHandler
     {
         bool InsertText(string text);
 
