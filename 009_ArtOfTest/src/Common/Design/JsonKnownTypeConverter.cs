@@ -157,14 +157,22 @@ namespace ArtOfTest.Common.Design
                 return null;
 
             JToken token = JToken.Load(reader);
+            Type type;
+            JToken value;
             if (token.Type != JTokenType.Object || token["__type"] == null)
             {
-                // Written without this converter: read as the declared type.
-                return token.ToObject(objectType, serializer);
+                // Written without this converter: read as the declared type (an object is filled in below, as
+                // reading it through the serializer again would come back to this converter).
+                if (token.Type != JTokenType.Object || objectType.IsInterface || objectType.IsAbstract)
+                    return token.ToObject(objectType, serializer);
+                type = objectType;
+                value = token;
             }
-
-            Type type = Resolve(token["__type"].ToString(), objectType);
-            JToken value = token["__value"];
+            else
+            {
+                type = Resolve(token["__type"].ToString(), objectType);
+                value = token["__value"];
+            }
             var converter = TypeDescriptor.GetConverter(type);
             if (value != null && value.Type == JTokenType.String && converter.CanConvertFrom(typeof(string)))
                 return converter.ConvertFrom(value.ToString());
