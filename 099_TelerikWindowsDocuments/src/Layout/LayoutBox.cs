@@ -422,7 +422,7 @@ namespace Telerik.Windows.Documents.Layout
             return DocumentStructureCollection.GetPreviousSiblingForDocumentElementOnSamelevel(this, owner);
         }
 
-        public LayoutBox GetNextSiblingForDocumentElementOnSameLevel(DocumentElement owner)
+        public LayoutBox GetNextSiblingForDocumentElementOnSameLevel(DocumentElement owner = null)
         {
             return DocumentStructureCollection.GetNextSiblingForDocumentElementOnSameLevel(this, owner);
         }
@@ -433,6 +433,14 @@ namespace Telerik.Windows.Documents.Layout
         public LayoutBox GetNextAssociatedLayoutBox()
         {
             return DocumentStructureCollection.GetNextAssociatedLayoutBox(this, this.associatedDocumentElement);
+        }
+
+        /// <summary>
+        /// Gets the next box that shows the given element (a section's continuation after a slice).
+        /// </summary>
+        public LayoutBox GetNextAssociatedLayoutBox(DocumentElement associatedDocumentElement)
+        {
+            return DocumentStructureCollection.GetNextAssociatedLayoutBox(this, associatedDocumentElement);
         }
 
         internal override void SetParent(LayoutBox newParent)
