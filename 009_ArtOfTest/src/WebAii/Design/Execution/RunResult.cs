@@ -118,6 +118,18 @@ namespace ArtOfTest.WebAii.Design.Execution
         public List<string> MachinesAssigned { get; set; }
 
         /// <summary>
+        /// The messages of the test list's run (what its machines reported beside the tests' results).
+        /// </summary>
+        [JsonProperty]
+        public List<string> Messages { get; set; }
+
+        /// <summary>
+        /// The machine the run ran on (for a run dispatched to several machines, one named after them all).
+        /// </summary>
+        [JsonProperty]
+        public Scheduling.Machine Machine { get; set; }
+
+        /// <summary>
         /// Where the results storage keeps the run (a cloud document's id, or the local result's id or folder); not saved.
         /// </summary>
         public string ResultsPath { get; set; }
