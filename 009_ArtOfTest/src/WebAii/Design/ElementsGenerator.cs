@@ -17,7 +17,6 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Providers;
 using System.Windows.Forms;
 using Telerik.TestStudio.BaseUI.UI;
 using ArtOfTest.Common.Win32;
