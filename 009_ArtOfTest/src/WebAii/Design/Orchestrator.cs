@@ -27,6 +27,14 @@ namespace ArtOfTest.WebAii.Design
         public Project Project { get; set; }
 
         /// <summary>
+        /// The settings of the project open in the host (null with no project open).
+        /// </summary>
+        public UserSettings ActiveSettings
+        {
+            get { return Project == null ? null : Project.UserSettings; }
+        }
+
+        /// <summary>
         /// The host's side of the project model (its services and the project scopes of the providers).
         /// </summary>
         public IUIProject UIProject { get; set; }
