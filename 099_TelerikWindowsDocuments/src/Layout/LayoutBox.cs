@@ -191,6 +191,17 @@ namespace Telerik.Windows.Documents.Layout
         }
 
         /// <summary>
+        /// Gets whether the box is the first child of its parent.
+        /// </summary>
+        public bool IsFirstChild
+        {
+            get
+            {
+                return DocumentStructureCollection.GetPreviousSibling(this) == null;
+            }
+        }
+
+        /// <summary>
         /// Gets whether the box is the last child of its parent.
         /// </summary>
         public bool IsLastChild

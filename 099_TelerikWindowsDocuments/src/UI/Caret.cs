@@ -210,10 +210,10 @@ namespace Telerik.Windows.Documents.UI
             this.rectangle = this.GetTemplateChild("Rectangle") as Rectangle;
 
             //needed for setting the caret height correctly
-            LayoutRoundingHelper.SetEnableLayoutRounding(this, true);
+            this.UseLayoutRounding = true;
             if (this.rectangle != null)
             {
-                LayoutRoundingHelper.SetEnableLayoutRounding(this.rectangle, true);
+                this.rectangle.UseLayoutRounding = true;
                 this.rectangle.Width = 1;
                 // Applies the IsBlinking value set before the template existed; true collapses the
                 // rectangle and false or unset shows it.
@@ -275,7 +275,7 @@ namespace Telerik.Windows.Documents.UI
                 return;
             }
 
-            BoxMeasurementInfo info = RadTextMeasurer.Measure("X", new Model.Span { FontSize = fontSize }, TextMeasurer.SubStringPosition.Start);
+            BoxMeasurementInfo info = RadTextMeasurer.Measure("X", new Model.Span { FontSize = fontSize }, Core.TextMeasurer.SubStringPosition.Start);
             float actualHeight = info.Size.Height;
             this.FontSize = fontSize;
             // Two extra pixels over the measured height of "X"; CaretHeight keeps the unpadded
@@ -349,7 +349,7 @@ namespace Telerik.Windows.Documents.UI
 
         internal static float CalculateCaretHeight(double fontSize)
         {
-            BoxMeasurementInfo info = RadTextMeasurer.Measure("X", new Model.Span { FontSize = fontSize }, TextMeasurer.SubStringPosition.Start);
+            BoxMeasurementInfo info = RadTextMeasurer.Measure("X", new Model.Span { FontSize = fontSize }, Core.TextMeasurer.SubStringPosition.Start);
             float actualHeight = info.Size.Height;
             return actualHeight;
         }

@@ -30,7 +30,22 @@ namespace Telerik.Windows.Documents.UI
             /// </summary>
             RunPool,
 
-            SpaceRunPool
+            SpaceRunPool,
+
+            /// <summary>
+            /// Where a Direct2D text block's runs go back: a transparent run (a space) to the space run pool, any
+            /// other to the run pool, the pools they are made from.
+            /// </summary>
+            RunPlacedWithCanvas = SpaceRunPool,
+
+            RunPlacedWithStackPanel = RunPool,
+
+            /// <summary>
+            /// The same for a property-caching text block's runs.
+            /// </summary>
+            WhiteTextBlockRun = SpaceRunPool,
+
+            GeneralRunToPool = RunPool
         }
 
         private readonly PoolItem generalPool = new PoolItem();

@@ -32,6 +32,25 @@ namespace Telerik.Windows.Documents.UI.TextBlocks
 
         double Top { get; set; }
 
+        /// <summary>
+        /// The height of the line the block shows, and the line's baseline from its top; NaN when not fixed.
+        /// </summary>
+        double LineHeight { get; set; }
+
+        double LineBaselineOffset { get; set; }
+
+        /// <summary>
+        /// The baseline of the block's text from its top.
+        /// </summary>
+        double GetBaselineOffset();
+
+        /// <summary>
+        /// How far the block moves down so that its text's baseline lies on the line's.
+        /// </summary>
+        double GetBaselineRenderingDifference(double lineBaselineOffset);
+
+        bool HasInlines();
+
         FrameworkElement GetUIElement();
 
         void SetClip(Rect? newClip);

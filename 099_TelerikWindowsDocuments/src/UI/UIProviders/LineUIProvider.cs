@@ -9,6 +9,7 @@ using Telerik.Windows.Documents.Model.Revisions;
 using Telerik.Windows.Documents.Model.Styles;
 using Telerik.Windows.Documents.UI.Layers;
 using Telerik.Windows.Documents.UI.TextBlocks;
+using BaselineAlignment = Telerik.Windows.Documents.Model.BaselineAlignment;
 
 namespace Telerik.Windows.Documents.UI.UIProviders
 {

@@ -184,17 +184,17 @@ namespace Telerik.Windows.Documents.UI.UIProviders
 
         protected override void AttachToThumbEvents( ResizeThumb thumb )
         {
-            thumb.DragStarted += new EventHandler<DragStartedEventArgs>( this.RowResizeThumb_DragStarted );
-            thumb.DragDelta += new EventHandler<DragDeltaEventArgs>( this.RowResizeThumb_DragDelta );
-            thumb.DragCompleted += new EventHandler<DragCompletedEventArgs>( this.RowResizeThumb_DragCompleted );
+            thumb.DragStarted += new DragStartedEventHandler( this.RowResizeThumb_DragStarted );
+            thumb.DragDelta += new DragDeltaEventHandler( this.RowResizeThumb_DragDelta );
+            thumb.DragCompleted += new DragCompletedEventHandler( this.RowResizeThumb_DragCompleted );
             thumb.CursorType = Cursors.SizeNS;
         }
 
         protected override void DetachFromThumbEvents( ResizeThumb thumb )
         {
-            thumb.DragStarted -= new EventHandler<DragStartedEventArgs>( this.RowResizeThumb_DragStarted );
-            thumb.DragDelta -= new EventHandler<DragDeltaEventArgs>( this.RowResizeThumb_DragDelta );
-            thumb.DragCompleted -= new EventHandler<DragCompletedEventArgs>( this.RowResizeThumb_DragCompleted );
+            thumb.DragStarted -= new DragStartedEventHandler( this.RowResizeThumb_DragStarted );
+            thumb.DragDelta -= new DragDeltaEventHandler( this.RowResizeThumb_DragDelta );
+            thumb.DragCompleted -= new DragCompletedEventHandler( this.RowResizeThumb_DragCompleted );
             thumb.CursorType = Cursors.Arrow;
         }
 

@@ -12,6 +12,7 @@ using Telerik.Windows.Documents.Model.Revisions;
 using Telerik.Windows.Documents.Model.Styles;
 using Telerik.Windows.Documents.UI.Layers;
 using Telerik.Windows.Documents.UI.TextBlocks;
+using RadTextMeasurer = Telerik.Windows.Documents.Layout.RadTextMeasurer;
 
 namespace Telerik.Windows.Documents.UI.UIProviders
 {
@@ -410,7 +411,7 @@ namespace Telerik.Windows.Documents.UI.UIProviders
         {
             // Source lines are joined with a space and then cut into pieces of ToolTipMaxRowLength
             // characters. The cuts fall at fixed points, not at word boundaries.
-            string[] messageRows = message.Split(Environment.NewLine);
+            string[] messageRows = message.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
             StringBuilder returnValue = new StringBuilder();
             StringBuilder tempRow = new StringBuilder();
             int currentRowIndex = 0;

@@ -152,7 +152,7 @@ namespace Telerik.Windows.Documents.UI.Layers.ParagraphDecorationLayers
             var firstBox = (InlineLayoutBox)paragraphBox.ChildLayoutBoxes.First;
             while (firstBox is AnnotationMarkerLayoutBox)
             {
-                firstBox = firstBox.NextSibling() as InlineLayoutBox;
+                firstBox = firstBox.GetNextSibling() as InlineLayoutBox;
             }
 
             if (firstBox == null)
@@ -181,7 +181,7 @@ namespace Telerik.Windows.Documents.UI.Layers.ParagraphDecorationLayers
                         }
                     }
 
-                    firstBox = firstBox.NextSibling() as InlineLayoutBox;
+                    firstBox = firstBox.GetNextSibling() as InlineLayoutBox;
                 }
             }
             else
@@ -198,7 +198,7 @@ namespace Telerik.Windows.Documents.UI.Layers.ParagraphDecorationLayers
                         }
                     }
 
-                    firstBox = firstBox.NextSibling() as InlineLayoutBox;
+                    firstBox = firstBox.GetNextSibling() as InlineLayoutBox;
                 }
             }
 
@@ -209,7 +209,7 @@ namespace Telerik.Windows.Documents.UI.Layers.ParagraphDecorationLayers
         private double GetLeftForBullet(ParagraphLayoutBox paragraphBox, double bulletWidth)
         {
             //if left to right
-            if (paragraphBox.AssociatedParagraph.FlowDirection == DocumentFlowDirection.LeftToRight)
+            if (paragraphBox.AssociatedParagraph.FlowDirection == System.Windows.FlowDirection.LeftToRight)
             {
                 // A negative first-line indent is clamped to zero, so the bullet never starts
                 // before the paragraph edge. Right to left mirrors this from the right edge, minus

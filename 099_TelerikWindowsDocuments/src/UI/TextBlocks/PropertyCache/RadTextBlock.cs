@@ -11,6 +11,8 @@ namespace Telerik.Windows.Documents.UI.TextBlocks.PropertyCache
     using Telerik.Windows.Documents.Layout.TextLayout;
     using Telerik.Windows.Documents.Model;
     using Run = System.Windows.Documents.Run;
+    using Inline = System.Windows.Documents.Inline;
+    using Span = Telerik.Windows.Documents.Model.Span;
 
     /// <summary>
     /// Represents a text element that can contain multiple lines of rich content that can be selected and copied by the end user.
