@@ -178,6 +178,19 @@ namespace Telerik.Windows.Documents.Model
             this.height += 2 * y;
         }
 
+        /// <summary>
+        /// A WPF rectangle as a rectangle of floats (an empty one as <see cref="Empty"/>).
+        /// </summary>
+        public static explicit operator RectangleF(System.Windows.Rect rect)
+        {
+            if (rect.IsEmpty)
+            {
+                return RectangleF.Empty;
+            }
+
+            return new RectangleF((float)rect.X, (float)rect.Y, (float)rect.Width, (float)rect.Height);
+        }
+
         public static bool operator ==(RectangleF left, RectangleF right)
         {
             return left.x == right.x && left.y == right.y && left.width == right.width && left.height == right.height;

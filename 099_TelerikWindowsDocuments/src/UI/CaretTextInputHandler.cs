@@ -121,7 +121,7 @@ namespace Telerik.Windows.Documents.UI
             RadDocument document = this.pagePresenter.Owner.Document;
 
             // Any state other than None is treated as IME input.
-            if (this.caretUI.InputState == CaretInputState.None)
+            if (this.caretUI.InputState == InputStates.Standard)
             {
                 this.HandleTextInsertedWithoutIme(document, e.Text);
             }

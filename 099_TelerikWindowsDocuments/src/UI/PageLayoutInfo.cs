@@ -113,6 +113,20 @@ namespace Telerik.Windows.Documents.UI
             return result;
         }
 
+        /// <summary>
+        /// The page of the section box; null when the box has no page in the layout.
+        /// </summary>
+        public PageLayoutInfo GetPageLayoutInfoFromSectionBox(SectionLayoutBox sectionBox)
+        {
+            PageLayoutInfo info;
+            if (sectionBox != null && this.sectionsToPageLayoutInfos.TryGetValue(sectionBox, out info))
+            {
+                return info;
+            }
+
+            return null;
+        }
+
         public IEnumerable<PageLayoutInfo> GetVisiblePageLayoutInfos(Rect viewPort, Size scaleFactor)
         {
             foreach (var row in this.rowInfos)

@@ -376,6 +376,36 @@ namespace Telerik.Windows.Documents.Model.Styles
             properties.StyleChangedCallback();
         }
 
+        /// <summary>
+        /// Takes the conditional table styles of another style (copies of them); those it has and the other does
+        /// not go.
+        /// </summary>
+        internal void CopyConditionalTableStyles(StyleDefinition other)
+        {
+            if (other == null || other == this)
+            {
+                return;
+            }
+
+            foreach (ConditionalTableStyleTypes key in this.ConditionalTableStylesCollection.Keys.ToList())
+            {
+                if (!other.ConditionalTableStylesCollection.ContainsKey(key))
+                {
+                    this.ConditionalTableStylesCollection.Remove(key);
+                }
+            }
+
+            foreach (ConditionalTableStyleTypes key in other.ConditionalTableStylesCollection.Keys.ToList())
+            {
+                if (this.ConditionalTableStylesCollection.ContainsKey(key))
+                {
+                    this.ConditionalTableStylesCollection.Remove(key);
+                }
+
+                this.ConditionalTableStylesCollection.Add(key, new StyleDefinition(other.ConditionalTableStylesCollection[key]));
+            }
+        }
+
         internal void InvalidateLocalPropertiesInConditionalTableStyles()
         {
             foreach (StyleDefinition style in this.conditionalTableStylesCollection)

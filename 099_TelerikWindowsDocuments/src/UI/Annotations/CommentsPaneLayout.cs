@@ -139,7 +139,7 @@ namespace Telerik.Windows.Documents.UI.Annotations
                         }
                         element.Measure(availableSize);
 
-                        float y = annotationMarker.GetLineY();
+                        float y = DocumentPositionLocationHelper.GetLineY(annotationMarker);
                         // Each balloon sits at its text line but never above the bottom of the one
                         // before plus the gap.
                         element.DesiredY = Math.Max(y - sectionViewOffset.Y, desiredBoxY);

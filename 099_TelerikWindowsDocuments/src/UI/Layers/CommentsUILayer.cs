@@ -342,7 +342,7 @@ namespace Telerik.Windows.Documents.UI.Layers
             // while enumerating it would break the enumeration.
             foreach (FrameworkElement child in this.container.Children)
             {
-                AnnotationMarkerLayoutBox commentBox = child.GetAssociatedAnnotationMarker();
+                AnnotationMarkerLayoutBox commentBox = CommentUIProviderBase.GetAssociatedLayoutBox(child);
                 bool shouldRemove = commentBox.IsRemoved || this.GetBoxSection(commentBox) != sectionBox;
                 if (hideComments || shouldRemove)
                 {
@@ -454,7 +454,7 @@ namespace Telerik.Windows.Documents.UI.Layers
             // created on earlier passes, so positions follow the current offset and pane layout.
             foreach (FrameworkElement element in this.container.Children)
             {
-                AnnotationMarkerLayoutBox commentBox = element.GetAssociatedAnnotationMarker();
+                AnnotationMarkerLayoutBox commentBox = CommentUIProviderBase.GetAssociatedLayoutBox(element);
                 CommentUIProviderBase provider = GetCommentUIProvider(commentBox);
                 provider.UpdateUIElement(
                     this.pagePresenter, 
@@ -473,7 +473,7 @@ namespace Telerik.Windows.Documents.UI.Layers
             {
                 // The web layout uses the taller of the viewport and the section. For example, a
                 // viewport of 800, a section of 600 and a vertical margin of 20 give 780.
-                availableCommentHeight = Math.Max(this.CurrentUpdateContext.ViewPort.Height, sectionBox.Size.Height);
+                availableCommentHeight = Math.Max(this.CurrentUpdateContext.ViewPort.Height, sectionBox.BoundingRectangle.Height);
                 availableCommentHeight -= sectionPageMargin.Vertical;
             }
             else
@@ -558,7 +558,7 @@ namespace Telerik.Windows.Documents.UI.Layers
                 // provider to arrange them.
                 foreach (FrameworkElement element in this.container.Children)
                 {
-                    AnnotationMarkerLayoutBox commentBox = element.GetAssociatedAnnotationMarker();
+                    AnnotationMarkerLayoutBox commentBox = CommentUIProviderBase.GetAssociatedLayoutBox(element);
                     if (commentBox != null)
                     {
                         CommentUIProviderBase provider = GetCommentUIProvider(commentBox);
@@ -647,7 +647,7 @@ namespace Telerik.Windows.Documents.UI.Layers
         /// <param name="existingElement">The existing element to be unregistered.</param>
         public void UnregisterChildUIElement(FrameworkElement existingElement)
         {
-            AnnotationMarkerLayoutBox box = existingElement.GetAssociatedAnnotationMarker();
+            AnnotationMarkerLayoutBox box = CommentUIProviderBase.GetAssociatedLayoutBox(existingElement);
             // An element whose marker is neither a comment start nor a comment end gets no
             // provider, and it is only removed.
             CommentUIProviderBase provider = GetCommentUIProvider(box);

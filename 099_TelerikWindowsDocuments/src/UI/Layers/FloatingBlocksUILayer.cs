@@ -99,11 +99,11 @@ namespace Telerik.Windows.Documents.UI.Layers
 
             if (provider is FloatingImageUIProvider)
             {
-                this.UIRegistry.ReleaseUIProvider(((FloatingImageUIProvider)provider).FloatingBox);
+                this.UIRegistry.ReleaseUIProvider<FloatingImageUIProvider>(((FloatingImageUIProvider)provider).FloatingBox);
             }
             else if (provider is UIContainerUIProvider)
             {
-                this.UIRegistry.ReleaseUIProvider(((UIContainerUIProvider)provider).UIElementBox);
+                this.UIRegistry.ReleaseUIProvider<UIContainerUIProvider>(((UIContainerUIProvider)provider).UIElementBox);
             }
             else
             {

@@ -78,7 +78,7 @@ namespace Telerik.Windows.Documents.UI.Layers
             // section box, is released. The next request for that box then builds a fresh
             // provider. The cast relies on this layer only registering PageUIProvider instances.
             this.RemoveUIProviderNoRecycle(provider);
-            this.UIRegistry.ReleaseUIProvider(((PageUIProvider)provider).SectionBox);
+            this.UIRegistry.ReleaseUIProvider<PageUIProvider>(((PageUIProvider)provider).SectionBox);
         }
     }
 }

@@ -142,7 +142,7 @@ namespace Telerik.Windows.Documents.UI.UIProviders
 				// placed inside it relative to that corner. For example, image at x 50 and box at
 				// x 40 gives an image left of 10.
 				Rect elementRectangle = this.ImageBox.ControlBoundingRectangle.ToRect();
-				SizeF imageSize = this.ImageBox.AssociatedInlineImage.GetImageBoxLayoutSize();
+				SizeF imageSize = ImageDocumentElementHelper.GetImageBoxLayoutSize(this.ImageBox.AssociatedInlineImage);
 				this.SetClipping(parentSection, elementRectangle, imageSize);
 				UIHelper.SetCanvasPosition(this.ClippingParent, elementRectangle.Left - uILayerUpdateContext.ViewOffset.X,
 					elementRectangle.Top - uILayerUpdateContext.ViewOffset.Y);

@@ -83,6 +83,44 @@ namespace Telerik.Windows.Documents.UI.UIProviders
             }
         }
 
+        /// <summary>
+        /// The table box's cell boxes by the grid column their right border closes (a spanning cell by its last
+        /// column), left to right, each column's cells top to bottom.
+        /// </summary>
+        private List<List<TableCellLayoutBox>> OrderByColumn()
+        {
+            SortedDictionary<int, List<TableCellLayoutBox>> columns = new SortedDictionary<int, List<TableCellLayoutBox>>();
+            foreach (LayoutBox rowBox in this.TableLayoutBox.ChildLayoutBoxes)
+            {
+                foreach (LayoutBox childBox in rowBox.ChildLayoutBoxes)
+                {
+                    TableCellLayoutBox cellBox = childBox as TableCellLayoutBox;
+                    if (cellBox == null || cellBox.AssociatedTableCell == null)
+                    {
+                        continue;
+                    }
+
+                    TableCell cell = cellBox.AssociatedTableCell;
+                    int column = cell.GridColumnIndex + Math.Max(1, cell.ColumnSpan) - 1;
+                    List<TableCellLayoutBox> cells;
+                    if (!columns.TryGetValue(column, out cells))
+                    {
+                        cells = new List<TableCellLayoutBox>();
+                        columns[column] = cells;
+                    }
+
+                    cells.Add(cellBox);
+                }
+            }
+
+            foreach (List<TableCellLayoutBox> cells in columns.Values)
+            {
+                cells.Sort((first, second) => first.BoundingRectangle.Top.CompareTo(second.BoundingRectangle.Top));
+            }
+
+            return columns.Values.ToList();
+        }
+
         private UIElement CreateColumnResizeThumb(TableCellLayoutBox cellLayoutBox, bool isLeft)
         {
             ResizeThumb thumb = this.CurrentUpdateContext.ObjectPool.CreateObject<ResizeThumb>();
