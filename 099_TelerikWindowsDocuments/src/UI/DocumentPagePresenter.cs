@@ -89,6 +89,15 @@ namespace Telerik.Windows.Documents.UI
             this.headerFooterEditModeOverlay = new HeaderFooterEditModeOverlay();
         }
 
+        /// <summary>
+        /// Places the page in the print layout presenter's canvas.
+        /// </summary>
+        internal void SetCanvasPosition(double left, double top)
+        {
+            Canvas.SetLeft(this, left);
+            Canvas.SetTop(this, top);
+        }
+
         internal HeaderFooterContainer HeaderFooterContainer
         {
             get

@@ -843,7 +843,7 @@ namespace Telerik.Windows.Documents.UI
             {
                 // Focus is inside another element. Key handling continues only if that element is
                 // this presenter's own Caret.
-                if (!(focusedElement is Caret) || focusedElement.GetVisualParent<DocumentPresenterBase>() != this)
+                if (!(focusedElement is Caret) || ((Caret)focusedElement).GetVisualParent<DocumentPresenterBase>() != this)
                 {
                     return;
                 }

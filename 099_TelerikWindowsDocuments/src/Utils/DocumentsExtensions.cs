@@ -64,5 +64,17 @@ namespace Telerik.Windows.Documents
             source.StreamSource = new MemoryStream(bytes);
             return bytes;
         }
+
+        /// <summary>
+        /// The same for an image's stream: the image reads a copy of it (so the stream can be read again from its
+        /// start), which is returned.
+        /// </summary>
+        public static Stream SetSourceEx(this BitmapImage source, Stream stream, ref string extension)
+        {
+            MemoryStream copy = stream.ToMemoryStream();
+            copy.Seek(0, SeekOrigin.Begin);
+            source.SetSourceEx(copy.ToArray(), ref extension);
+            return copy;
+        }
     }
 }

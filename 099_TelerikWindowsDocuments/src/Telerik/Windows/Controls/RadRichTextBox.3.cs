@@ -625,7 +625,6 @@ namespace Telerik.Windows.Controls
                 case AutomationMode.Basic:
                     return base.OnCreateAutomationPeer();
                 case AutomationMode.Advanced:
-                case AutomationMode.TestStudio:
                     return new RadRichTextBoxAutomationPeer(this);
                 default:
                     throw new NotSupportedException("Not supported AutomationMode.");

@@ -357,7 +357,7 @@ namespace Telerik.Windows.Controls
 					var bookmarks = document.GetAllBookmarks().ToList();
 
 					IOrderedEnumerable<BookmarkRangeStart> orderedBookmars;
-					if (sortingType == BookmarksSortingType.Name)
+					if (sortingType == BookmarksSortingType.Alphabetically)
 					{
 						orderedBookmars = bookmarks.OrderBy(b => b.Name);
 					}
