@@ -16,6 +16,10 @@ namespace ArtOfTest.Common.Design.Extensibility
         /// <remarks>Implementation may use 'Scheme' for expression generation.</remarks>
         IFindExpression BuildFindExpression(ITargetElement element, out string suggestedFriendlyName);
         /// <summary>
+        /// Build a FindExpression for specified ITargetElement, without its FriendlyName.
+        /// </summary>
+        IFindExpression BuildFindExpression(ITargetElement element);
+        /// <summary>
         /// The Descriptors list to use for identification of all Descriptors.
         /// </summary>
         /// <value>The Descriptors list to use for identification of all Descriptors.</value>
@@ -28,5 +32,9 @@ namespace ArtOfTest.Common.Design.Extensibility
         /// Generate a friendly name for a the given find expression
         /// </summary>
         string GenerateFriendlyName(IFindExpression expression, ITargetElement element);
+        /// <summary>
+        /// Generate a friendly name for the given element
+        /// </summary>
+        string GenerateFriendlyName(ITargetElement element);
     }
 }

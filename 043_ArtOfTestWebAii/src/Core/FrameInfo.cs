@@ -8,7 +8,7 @@ namespace ArtOfTest.WebAii.Core
     /// occurrence it was read from, and its location inside the parent browser.
     /// </summary>
     [Serializable]
-    public class FrameInfo
+    public class FrameInfo : ICloneable
     {
         public FrameInfo(string id, string name, string src, int index)
         {
@@ -34,6 +34,12 @@ namespace ArtOfTest.WebAii.Core
         public string TagName { get; set; }
 
         public int TagIndex { get; set; }
+
+        /// <summary>
+        /// Whether the query of Src counts when frames are matched (a frame recorded for an element
+        /// is matched without it).
+        /// </summary>
+        public bool UseQuery { get; set; } = true;
 
         /// <summary>
         /// The frame's bounds relative to its owner browser's content area.
@@ -64,13 +70,24 @@ namespace ArtOfTest.WebAii.Core
 
             return string.Equals(Id, other.Id, StringComparison.Ordinal)
                 && string.Equals(Name, other.Name, StringComparison.Ordinal)
-                && string.Equals(Src, other.Src, StringComparison.OrdinalIgnoreCase)
+                && string.Equals(SrcToMatch(UseQuery && other.UseQuery), other.SrcToMatch(UseQuery && other.UseQuery), StringComparison.OrdinalIgnoreCase)
                 && Index == other.Index;
         }
 
         public override int GetHashCode()
         {
-            return (Id + "|" + Name + "|" + Src.ToLowerInvariant() + "|" + Index).GetHashCode();
+            return (Id + "|" + Name + "|" + SrcToMatch(false).ToLowerInvariant() + "|" + Index).GetHashCode();
+        }
+
+        private string SrcToMatch(bool withQuery)
+        {
+            int query = Src.IndexOf('?');
+            return withQuery || query < 0 ? Src : Src.Substring(0, query);
+        }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
         }
 
         public override string ToString()

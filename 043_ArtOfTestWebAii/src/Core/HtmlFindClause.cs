@@ -186,6 +186,38 @@ namespace ArtOfTest.WebAii.Core
         }
 
         /// <summary>
+        /// The path of child positions from the top of the element's tree down to the element, as
+        /// "/tag[n]/tag[n]..." where n counts, from 0, the children of the same tag name before it;
+        /// the top element itself is not part of the path (it is where a walk of the path starts).
+        /// </summary>
+        public static string GenerateXPath(ITargetElement element)
+        {
+            string path = string.Empty;
+            ITargetElement current = element;
+            ITargetElement parent = current.GetParent();
+            while (parent != null)
+            {
+                string tagName = current.ParsedElement.TagName;
+                int index = 0;
+                foreach (ITargetElement sibling in parent.GetChildren())
+                {
+                    if (sibling == current)
+                    {
+                        break;
+                    }
+                    if (sibling.ParsedElement.TagName.Equals(tagName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        index++;
+                    }
+                }
+                path = string.Format(CultureInfo.InvariantCulture, "/{0}[{1}]", tagName, index) + path;
+                current = parent;
+                parent = current.GetParent();
+            }
+            return path;
+        }
+
+        /// <summary>
         /// Compares a value of the element against this clause's value by its compare type.
         /// Tag names compare without case; other values with it, as written in the page.
         /// </summary>

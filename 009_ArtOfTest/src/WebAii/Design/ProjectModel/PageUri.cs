@@ -25,6 +25,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public PageUri(Uri uri, string title)
         {
             EntireUrl = uri == null ? string.Empty : uri.ToString();
+            Path = uri == null ? string.Empty : uri.GetLeftPart(UriPartial.Path);
+            Query = uri == null ? string.Empty : uri.Query;
+            Fragment = uri == null ? string.Empty : uri.Fragment;
             _friendlyName = title;
         }
 
@@ -33,6 +36,25 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// </summary>
         [DataMember]
         public string EntireUrl { get; private set; }
+
+        /// <summary>
+        /// The address without its query and fragment; relative to BaseUrl where the page was
+        /// recorded under it.
+        /// </summary>
+        [DataMember]
+        public string Path { get; set; }
+
+        /// <summary>
+        /// The query of the address, "?" included (empty when it has none).
+        /// </summary>
+        [DataMember]
+        public string Query { get; private set; }
+
+        /// <summary>
+        /// The fragment of the address, "#" included (empty when it has none).
+        /// </summary>
+        [DataMember]
+        public string Fragment { get; private set; }
 
         /// <summary>
         /// How the address is compared with the browser's.
@@ -85,6 +107,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         {
             var clone = new PageUri(null, _friendlyName);
             clone.EntireUrl = EntireUrl;
+            clone.Path = Path;
+            clone.Query = Query;
+            clone.Fragment = Fragment;
             clone.CompareMode = CompareMode;
             clone.BaseUrl = BaseUrl;
             clone.VariableReference = _variableReference;

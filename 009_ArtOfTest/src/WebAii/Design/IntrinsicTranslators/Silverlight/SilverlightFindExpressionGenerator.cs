@@ -125,6 +125,12 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                 return BuildFindExpressionInt(element, element.Host.GetHostRoot(), out suggestedFriendlyName);
             }
         }
+        public ArtOfTest.Common.IFindExpression BuildFindExpression(ArtOfTest.Common.ITargetElement element)
+        {
+            string suggestedFriendlyName;
+            return BuildFindExpression(element, out suggestedFriendlyName);
+        }
+
         private ArtOfTest.Common.IFindExpression BuildFindExpressionInt(ArtOfTest.Common.ITargetElement element, ArtOfTest.Common.ITargetElement rootElement, out string suggestedFriendlyName)
         {
             System.Diagnostics.Stopwatch timer = new System.Diagnostics.Stopwatch();
@@ -401,6 +407,14 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
             res.Append(f.XamlTag);
 
             return StringUtils.SanitizeString(res.ToString());
+        }
+
+        /// <summary>
+        /// The friendly name depends on the element alone, not on the expression found for it.
+        /// </summary>
+        public string GenerateFriendlyName(ITargetElement element)
+        {
+            return GenerateFriendlyName(null, element);
         }
 
         public IdentificationDescriptorList GetDefaultList()

@@ -1,0 +1,23 @@
+using System.Windows;
+
+namespace Telerik.TestStudio.BaseUI.UI
+{
+    /// <summary>
+    /// Message boxes of the dialogs.
+    /// </summary>
+    public static class MessageBoxes
+    {
+        /// <summary>
+        /// The general title displayed on message boxes
+        /// </summary>
+        public const string MessageBoxTitle = "Contoso - Test Studio";
+
+        /// <summary>
+        /// Shows a message with an error icon and an OK button.
+        /// </summary>
+        public static MessageBoxResult ShowErrorDialog(string message)
+        {
+            return MessageBox.Show(message, MessageBoxTitle, MessageBoxButton.OK, MessageBoxImage.Error);
+        }
+    }
+}

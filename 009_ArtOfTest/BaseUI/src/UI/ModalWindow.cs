@@ -1,0 +1,156 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Forms;
+using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Media;
+using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
+using Button = System.Windows.Controls.Button;
+using Control = System.Windows.Forms.Control;
+using DockPanel = System.Windows.Controls.DockPanel;
+
+namespace Telerik.TestStudio.BaseUI.UI
+{
+    /// <summary>
+    /// Shows a dialog's content in a modal window with the content's title and buttons. A button
+    /// closes the window unless the content's OnPrePrompt keeps it open; Escape or closing the
+    /// window answers Cancel.
+    /// </summary>
+    public static class ModalWindow
+    {
+        // GWL_USERDATA: where a numeric owner tag is kept on the window.
+        private const int GWL_USERDATA = -21;
+
+        [DllImport("user32.dll")]
+        private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
+
+        /// <summary>
+        /// The window sizes to its content.
+        /// </summary>
+        public static ModalWindowResult Show(ModalDialogContentBase content, Control owner, string ownerTag = null, ImageSource icon = null, Rectangle? customRect = null, bool topMost = false)
+        {
+            return Show(content, owner, double.NaN, double.NaN, ownerTag, icon, customRect, topMost);
+        }
+
+        /// <summary>
+        /// A NaN width or height sizes the window to its content that way. The window is centred on
+        /// the owner, else on customRect, else on the screen.
+        /// </summary>
+        public static ModalWindowResult Show(ModalDialogContentBase content, Control owner, double width, double height, string ownerTag = null, ImageSource icon = null, Rectangle? customRect = null, bool topMost = false)
+        {
+            if (content == null)
+            {
+                throw new ArgumentNullException("content");
+            }
+
+            DialogResult clicked = DialogResult.Cancel;
+            bool answered = false;
+
+            Window window = new Window();
+            window.Title = content.Title;
+            window.ResizeMode = content.CanResize ? ResizeMode.CanResize : ResizeMode.NoResize;
+            window.Topmost = topMost;
+            window.ShowInTaskbar = owner == null;
+            if (icon != null)
+            {
+                window.Icon = icon;
+            }
+            window.SizeToContent = double.IsNaN(width)
+                ? (double.IsNaN(height) ? SizeToContent.WidthAndHeight : SizeToContent.Width)
+                : (double.IsNaN(height) ? SizeToContent.Height : SizeToContent.Manual);
+            if (!double.IsNaN(width))
+            {
+                window.Width = width;
+            }
+            if (!double.IsNaN(height))
+            {
+                window.Height = height;
+            }
+
+            // A button answers the content first; it stays open when the content says so.
+            Action<DialogResult> handleAction = action =>
+            {
+                if (!content.OnPrePrompt(action))
+                {
+                    content.OnPostPrompt(action, false);
+                    clicked = action;
+                    answered = true;
+                    window.Close();
+                }
+            };
+
+            // No buttons given means Cancel and OK; the first button sits rightmost.
+            DockPanel buttons = new DockPanel();
+            buttons.LastChildFill = false;
+            foreach (DialogResult item in content.GetButtons() ?? new[] { DialogResult.Cancel, DialogResult.OK })
+            {
+                DialogResult action = item;
+                Button button = new Button();
+                string text = content.OverrideButtonText(action);
+                button.Content = string.IsNullOrEmpty(text) ? action.ToString() : text;
+                button.IsDefault = action == DialogResult.OK;
+                button.MinWidth = 80;
+                button.Margin = new Thickness(4);
+                button.Click += (s, e) => handleAction(action);
+                DockPanel.SetDock(button, Dock.Right);
+                buttons.Children.Add(button);
+            }
+
+            DockPanel layout = new DockPanel();
+            DockPanel.SetDock(buttons, Dock.Bottom);
+            layout.Children.Add(buttons);
+            layout.Children.Add(content);
+            window.Content = layout;
+
+            window.PreviewKeyDown += (s, e) =>
+            {
+                if (e.Key == Key.Escape)
+                {
+                    window.Close();
+                }
+            };
+            window.Closed += (s, e) =>
+            {
+                if (!answered)
+                {
+                    answered = true;
+                    content.OnPostPrompt(DialogResult.Cancel, false);
+                }
+                // The content can be shown again in another window.
+                layout.Children.Remove(content);
+            };
+
+            WindowInteropHelper helper = new WindowInteropHelper(window);
+            int windowOwner;
+            if (int.TryParse(ownerTag, out windowOwner))
+            {
+                SetWindowLong(helper.EnsureHandle(), GWL_USERDATA, windowOwner);
+            }
+
+            if (owner != null)
+            {
+                helper.Owner = owner.Handle;
+                window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            }
+            else if (customRect.HasValue)
+            {
+                window.WindowStartupLocation = WindowStartupLocation.Manual;
+                window.Loaded += (s, e) =>
+                {
+                    window.Left = customRect.Value.X + (customRect.Value.Width - window.ActualWidth) / 2;
+                    window.Top = customRect.Value.Y + (customRect.Value.Height - window.ActualHeight) / 2;
+                };
+            }
+            else
+            {
+                window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            }
+
+            window.ShowDialog();
+            return (ModalWindowResult)clicked;
+        }
+    }
+}
