@@ -132,5 +132,21 @@ namespace ArtOfTest.WebAii.Tests
             Assert.Equal(0, script.TargetFrameIndex);
             Assert.Equal("ads", script.TargetFrameId);
         }
+
+        // A recorded element's frame is kept as a copy matched without its query, so the frame
+        // is found again when only the query of its address has changed.
+        [Fact]
+        public void A_frame_copy_that_ignores_the_query_matches_the_frame_under_another_query()
+        {
+            FrameInfo browserFrame = new FrameInfo("ads", "ad", "http://127.0.0.1:8080/shop/frames/ad.html?id=1", 0);
+            FrameInfo recorded = (FrameInfo)browserFrame.Clone();
+            recorded.UseQuery = false;
+            FrameInfo later = new FrameInfo("ads", "ad", "http://127.0.0.1:8080/shop/frames/ad.html?id=2", 0);
+
+            Assert.True(browserFrame.UseQuery);
+            Assert.NotEqual(browserFrame, later);
+            Assert.Equal(recorded, later);
+            Assert.Equal(recorded.GetHashCode(), later.GetHashCode());
+        }
     }
 }

@@ -138,6 +138,16 @@ namespace ArtOfTest.WebAii.Tests
             Assert.Throws<ArgumentException>(() => new HtmlFindClause(clause));
         }
 
+        // The backup path kept with a recorded element: from the top of its tree down, each step
+        // names the tag and counts the same-tag siblings before it.
+        [Fact]
+        public void An_elements_backup_path_counts_the_same_tag_siblings_before_each_step()
+        {
+            Element root = new HtmlTreeBuilder().BuildDomTree("<div><p>a</p><span>b</span><p>c<b>d</b></p></div>");
+
+            Assert.Equal("/p[1]/b[0]", HtmlFindClause.GenerateXPath(new Find(root).AllByTagName("b").Single()));
+        }
+
         [Fact]
         public void Markup_outside_a_browser_is_parsed_into_a_tree_that_find_searches()
         {
