@@ -13,6 +13,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 	using System.IO;
 	using System.Diagnostics;
 	using System.Xml;
+	using Path = System.IO.Path;
 	using System.Configuration;
 
 	using ArtOfTest.WebAii.Controls.HtmlControls;
@@ -20,7 +21,6 @@ namespace ArtOfTest.WebAii.Design.Execution
 	using System.Text.RegularExpressions;
 	using ArtOfTest.WebAii.Messaging.Process;
 	using System.Runtime.InteropServices;
-	using ArtOfTest.WebAii.Win32.Desktop;
 	using ArtOfTest.Common;
 	using ArtOfTest.Common.Win32;
 	using ArtOfTest.WebAii.Win32;
@@ -33,43 +33,28 @@ namespace ArtOfTest.WebAii.Design.Execution
 	using ArtOfTest.WebAii.TestTemplates;
 	using ArtOfTest.WebAii.Design.Execution.Profiler;
 	using ArtOfTest.WebAii.Win32.Dialogs;
-	using ArtOfTest.WebAii.Win32.Dialogs.IE;
 	using ArtOfTest.WebAii.EventsArgs;
 	using ArtOfTest.Common.Design.ProjectModel;
 	using ArtOfTest.Common.Design.Extensibility;
+	using ArtOfTest.Common.Design.UI;
 	using ArtOfTest.Common.Design.Extensibility.Descriptors;
-	using ArtOfTest.Common.Design.Extensibility.Web;
 	using ArtOfTest.Common.Design.ProjectModel.Elements;
-	using ArtOfTest.WebAii.Design.IntrinsicTranslators.Verifications;
-	using ArtOfTest.WebAii.Design.IntrinsicTranslators.Waits;
-	using ArtOfTest.Common.Design.Extensibility.Extractions;
 	using ArtOfTest.Common.Design.Exceptions;
 	using ArtOfTest.WebAii.Silverlight;
 	using ArtOfTest.WebAii.Silverlight.UI;
 	using ArtOfTest.WebAii.Wpf;
-	using ArtOfTest.WebAii.Win32.AccessibilityProviders;
-	using ArtOfTest.WebAii.Interfaces;
-	using ArtOfTest.WebAii.Design.IntrinsicTranslators.Actions;
-	using ArtOfTest.Common.Design.Extensibility.Actions;
-	using ArtOfTest.Common.Design.Extensibility.Logical;
-	using ArtOfTest.Common.Design.Extensibility.Wait;
-	using ArtOfTest.Common.Design.Extensibility.Verifications;
-	using ArtOfTest.WebAii.Design.ProjectModelBuilder;
 	using ArtOfTest.WebAii.Exceptions;
+	using ArtOfTest.WebAii.Execution.Interfaces;
+	using ArtOfTest.Common.Design.BackwardsCompatibility;
 
 	using Telerik.TestingFramework;
 	using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 	using System.Windows.Media;
 	using ArtOfTest.WebAii.Design.UI;
-	using Telerik.TestStudio.BaseUI.UI;
 	using System.Windows;
 	using Telerik.TestingFramework.Extensions;
-	using ArtOfTest.WebAii.CustomExecutionCore;
 	using ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer;
-	using ArtOfTest.WebAii.Design.Execution.VisualDebugger;
-	using ArtOfTest.Common.Design.Extensibility.Extractions.Html;
 	using System.Runtime.Remoting;
-	using ArtOfTest.WebAii.Design.IntrinsicTranslators.CodedSteps;
 	using Telerik.TestStudio.Analytics;
 
 	#region ExecutionEngine class
@@ -77,7 +62,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 	{
 		#region Fields
 
-		private static BrowserType defaultBrowserType = BrowserType.Default;
+		private static BrowserType defaultBrowserType = BrowserType.NotSet;
 
 		private ExecutionContext _executionContext;
 	    internal static TestAppLoader s_apploader;
@@ -688,7 +673,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                     // built, which filters out nested sub-test runs.
                     if (overAllResult.TestId.Equals(_executionContext.Test.UniqueId.ToString()))
                     {
-                        overAllResult.AppendMessage("LOG: " + msg.MessageWithoutTimeStamp);
+                        overAllResult.AppendMessage("LOG: " + msg.FormattedMessage);
                     }
                 };
 
@@ -961,7 +946,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 
 						_executionContext.SetCurrentStep(currentStep);
 
-						if (currentStep.StepState == AutomationStepState.Declarative)
+						if (currentStep.StepState == AutomationStepState.NoCode)
 						{
 							result = ExecuteStep(stepTracer.GetOrder(currentStep.RunTimeId));
 						}
@@ -1978,11 +1963,11 @@ namespace ArtOfTest.WebAii.Design.Execution
 			// A constraint matches only its own browser type. AllBrowsers matches every type.
 			if (bc != BrowserConstraints.AllBrowsers
 				&& !(bc == BrowserConstraints.InternetExplorerOnly && type == BrowserType.InternetExplorer)
-				&& !(bc == BrowserConstraints.FirefoxOnly && type == BrowserType.Firefox)
+				&& !(bc == BrowserConstraints.FirefoxOnly && type == BrowserType.FireFox)
 				&& !(bc == BrowserConstraints.SafariOnly && type == BrowserType.Safari)
                 && !(bc == BrowserConstraints.ChromeOnly && type == BrowserType.Chrome)
                 && !(bc == BrowserConstraints.EdgeChromiumOnly && type == BrowserType.EdgeChromium)
-                && !(bc == BrowserConstraints.MicrosoftEdgeOnly && type == BrowserType.Edge))
+                && !(bc == BrowserConstraints.MicrosoftEdgeOnly && type == BrowserType.MicrosoftEdge))
 			{
 				return false;
 			}
@@ -2459,7 +2444,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 
 				// The first run fixes the default browser type. Later runs are forced to use that
 				// browser.
-				if(defaultBrowserType == BrowserType.Default)
+				if(defaultBrowserType == BrowserType.NotSet)
 				{
                     defaultBrowserType = command.Settings.Web.DefaultBrowser;
                 }

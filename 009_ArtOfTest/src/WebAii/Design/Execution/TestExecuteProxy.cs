@@ -6,14 +6,9 @@ using System.Linq;
 using System.Runtime.Remoting.Lifetime;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.Execution;
-using ArtOfTest.Common.Design.Execution.Debugging;
-using ArtOfTest.Common.Design.Execution.Profiling;
-using ArtOfTest.Common.Design.Extensions;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.Execution.Debugging;
 using ArtOfTest.WebAii.Design.BugTracking;
 using ArtOfTest.WebAii.Design.Execution.Profiler;
 using ArtOfTest.WebAii.Design.Extensibility.BugTracking;
@@ -53,7 +48,7 @@ namespace ArtOfTest.WebAii.Design.Execution
             //This is to preserve browser setting if multiple runs are executed in quick execution
             if (command.Settings.Web.UseMultiBrowserExecution)
             {
-                ExecutionEngine.DefaultBrowserType = BrowserType.Default;
+                ExecutionEngine.DefaultBrowserType = BrowserType.NotSet;
                 // For multi-browser runs the default browser type is reset and the browser is
                 // appended to the test name, giving "Name(Browser)" so that repeated runs of one
                 // test can be told apart.
@@ -155,7 +150,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                         ExecutionType.RunSelectedExecution))
                 {
                     BrowserType executionBrowserType = Settings.GetBrowserType(command.Test.BrowserType);
-                    cp.Settings.Web.DefaultBrowser = executionBrowserType == BrowserType.Default ? command.Settings.Web.DefaultBrowser : executionBrowserType;
+                    cp.Settings.Web.DefaultBrowser = executionBrowserType == BrowserType.NotSet ? command.Settings.Web.DefaultBrowser : executionBrowserType;
                 }
                 // Initialized before the engine is created because it takes the create params; it
                 // is started only once an execution context exists.
