@@ -35,8 +35,9 @@ namespace Telerik.Windows.Controls
         {
             content = null;
 
-            string extension;
-            IDocumentFormatProvider formatProvider = DocumentExporter.GetFormatProviderByExtension(format, out extension);
+            // The format is an extension, with or without its dot ("html", ".rtf").
+            string extension = string.IsNullOrEmpty(format) ? string.Empty : (format.StartsWith(".", StringComparison.Ordinal) ? format : "." + format);
+            IDocumentFormatProvider formatProvider = string.IsNullOrEmpty(format) ? null : DocumentFormatProvidersManager.GetProviderByExtension(extension);
             if (formatProvider == null)
             {
                 if (throwException)
