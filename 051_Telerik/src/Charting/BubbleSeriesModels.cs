@@ -36,131 +36,48 @@ namespace Telerik.Charting
     /// <summary>
     /// A categorical series of bubbles: each point stands at its category and value, its bubble sized by its bubble size.
     /// </summary>
-    public class BubbleSeriesModel : ChartSeriesModel<BubbleDataPoint>, ISeriesModelWithAxes
+    public class BubbleSeriesModel : CartesianSeriesModel<BubbleDataPoint>
     {
-        private readonly SeriesAxes axes = new SeriesAxes();
-
         /// <summary>
         /// Turns the bubble sizes of the points into the sizes of their bubbles.
         /// </summary>
         public ChartBubbleSizeSelector BubbleSizeSelector { get; set; }
 
-        AxisModel ISeriesModelWithAxes.FirstAxis
+        internal override IEnumerable<object> GetAxisValues(AxisType type)
         {
-            get { return this.axes.first; }
-        }
-
-        AxisModel ISeriesModelWithAxes.SecondAxis
-        {
-            get { return this.axes.second; }
-        }
-
-        SeriesAxes ISeriesModelWithAxes.Axes
-        {
-            get { return this.axes; }
-        }
-
-        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
-        {
-            AxisModel axis = type == AxisType.First ? this.axes.first : this.axes.second;
-            bool categorical = axis is CategoricalAxisModel;
-            foreach (BubbleDataPoint point in this.DataPoints)
-            {
-                if (categorical)
-                {
-                    yield return point.Category;
-                }
-                else if (!point.isEmpty)
-                {
-                    yield return point.Value.Value;
-                }
-            }
+            return CartesianPlot.GetCategoricalAxisValues(type == AxisType.First ? this.axes.first : this.axes.second, this.DataPoints);
         }
 
         internal override void ArrangeDataPoints(RadRect rect)
         {
-            AxisModel categoryAxis;
-            AxisModel valueAxis;
-            bool horizontal;
-            if (!this.axes.GetCategoricalAxes(out categoryAxis, out valueAxis, out horizontal))
+            CartesianPlot.ArrangeCategorical(this.axes, this.DataPoints, rect, (point, plot, categoryPosition, valuePosition, horizontal) =>
             {
-                return;
-            }
-
-            foreach (BubbleDataPoint point in this.DataPoints)
-            {
-                if (point.isEmpty)
-                {
-                    continue;
-                }
-
-                double categoryPosition = CartesianPlot.GetPosition(categoryAxis, point.Category);
-                double valuePosition = CartesianPlot.GetPosition(valueAxis, point.Value.Value);
-                point.isInPlotRange = !double.IsNaN(categoryPosition) && valuePosition >= 0 && valuePosition <= 1;
-                double category = CartesianPlot.ToPhysical(rect, categoryPosition, !horizontal);
-                double value = CartesianPlot.ToPhysical(rect, valuePosition, horizontal);
-                point.Arrange(horizontal ? BubblePlot.GetBubbleSlot(this.BubbleSizeSelector, point, value, category) : BubblePlot.GetBubbleSlot(this.BubbleSizeSelector, point, category, value), false);
-            }
+                double category = CartesianPlot.ToPhysical(plot, categoryPosition, !horizontal);
+                double value = CartesianPlot.ToPhysical(plot, valuePosition, horizontal);
+                BubbleDataPoint bubble = (BubbleDataPoint)point;
+                point.Arrange(horizontal ? BubblePlot.GetBubbleSlot(this.BubbleSizeSelector, bubble, value, category) : BubblePlot.GetBubbleSlot(this.BubbleSizeSelector, bubble, category, value), false);
+            });
         }
     }
 
     /// <summary>
     /// A scatter series of bubbles: each point stands at its X and Y, its bubble sized by its bubble size.
     /// </summary>
-    public class ScatterBubbleSeriesModel : ChartSeriesModel<ScatterBubbleDataPoint>, ISeriesModelWithAxes
+    public class ScatterBubbleSeriesModel : CartesianSeriesModel<ScatterBubbleDataPoint>
     {
-        private readonly SeriesAxes axes = new SeriesAxes();
-
         /// <summary>
         /// Turns the bubble sizes of the points into the sizes of their bubbles.
         /// </summary>
         public ChartBubbleSizeSelector BubbleSizeSelector { get; set; }
 
-        AxisModel ISeriesModelWithAxes.FirstAxis
+        internal override IEnumerable<object> GetAxisValues(AxisType type)
         {
-            get { return this.axes.first; }
-        }
-
-        AxisModel ISeriesModelWithAxes.SecondAxis
-        {
-            get { return this.axes.second; }
-        }
-
-        SeriesAxes ISeriesModelWithAxes.Axes
-        {
-            get { return this.axes; }
-        }
-
-        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
-        {
-            foreach (ScatterBubbleDataPoint point in this.DataPoints)
-            {
-                if (!point.isEmpty)
-                {
-                    yield return type == AxisType.First ? point.XValue.Value : point.YValue.Value;
-                }
-            }
+            return CartesianPlot.GetScatterAxisValues(type, this.DataPoints);
         }
 
         internal override void ArrangeDataPoints(RadRect rect)
         {
-            if (!(this.axes.first is NumericalAxisModel) || !(this.axes.second is NumericalAxisModel))
-            {
-                return;
-            }
-
-            foreach (ScatterBubbleDataPoint point in this.DataPoints)
-            {
-                if (point.isEmpty)
-                {
-                    continue;
-                }
-
-                double x = CartesianPlot.GetPosition(this.axes.first, point.XValue.Value);
-                double y = CartesianPlot.GetPosition(this.axes.second, point.YValue.Value);
-                point.isInPlotRange = x >= 0 && x <= 1 && y >= 0 && y <= 1;
-                point.Arrange(BubblePlot.GetBubbleSlot(this.BubbleSizeSelector, point, CartesianPlot.ToPhysical(rect, x, true), CartesianPlot.ToPhysical(rect, y, false)), false);
-            }
+            CartesianPlot.ArrangeScatter(this.axes, this.DataPoints, rect, (point, x, y) => BubblePlot.GetBubbleSlot(this.BubbleSizeSelector, (ScatterBubbleDataPoint)point, x, y));
         }
     }
 }

@@ -65,16 +65,135 @@ namespace Telerik.Charting
         {
             return horizontalAxis ? plot.X + position * plot.Width : plot.Bottom - position * plot.Height;
         }
+
+        /// <summary>
+        /// The values of categorical points that the axis shows: their categories on a categorical axis, else the
+        /// values of those that have one.
+        /// </summary>
+        internal static IEnumerable<object> GetCategoricalAxisValues(AxisModel axis, IEnumerable<CategoricalDataPoint> points)
+        {
+            bool categorical = axis is CategoricalAxisModel;
+            foreach (CategoricalDataPoint point in points)
+            {
+                if (categorical)
+                {
+                    yield return point.Category;
+                }
+                else if (!point.isEmpty)
+                {
+                    yield return point.Value.Value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Places each categorical point that has a value at its category and value (arrange gives it its slot); a
+        /// point whose value lies outside the value range is out of the plot range. Nothing unless the series has one
+        /// axis of each kind.
+        /// </summary>
+        internal static void ArrangeCategorical(SeriesAxes axes, IEnumerable<CategoricalDataPoint> points, RadRect rect, Action<CategoricalDataPoint, RadRect, double, double, bool> arrange)
+        {
+            AxisModel categoryAxis;
+            AxisModel valueAxis;
+            bool horizontal;
+            if (!axes.GetCategoricalAxes(out categoryAxis, out valueAxis, out horizontal))
+            {
+                return;
+            }
+
+            foreach (CategoricalDataPoint point in points)
+            {
+                if (point.isEmpty)
+                {
+                    continue;
+                }
+
+                double categoryPosition = GetPosition(categoryAxis, point.Category);
+                double valuePosition = GetPosition(valueAxis, point.Value.Value);
+                point.isInPlotRange = !double.IsNaN(categoryPosition) && valuePosition >= 0 && valuePosition <= 1;
+                arrange(point, rect, categoryPosition, valuePosition, horizontal);
+            }
+        }
+
+        /// <summary>
+        /// The X (first axis) or Y (second axis) values of the scatter points that have them.
+        /// </summary>
+        internal static IEnumerable<object> GetScatterAxisValues(AxisType type, IEnumerable<ScatterDataPoint> points)
+        {
+            foreach (ScatterDataPoint point in points)
+            {
+                if (!point.isEmpty)
+                {
+                    yield return type == AxisType.First ? point.XValue.Value : point.YValue.Value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Places each scatter point at its X along the first axis and its Y up the second (slot gives its slot from
+        /// that place); nothing unless both axes are numerical.
+        /// </summary>
+        internal static void ArrangeScatter(SeriesAxes axes, IEnumerable<ScatterDataPoint> points, RadRect rect, Func<ScatterDataPoint, double, double, RadRect> slot)
+        {
+            if (!(axes.first is NumericalAxisModel) || !(axes.second is NumericalAxisModel))
+            {
+                return;
+            }
+
+            foreach (ScatterDataPoint point in points)
+            {
+                if (point.isEmpty)
+                {
+                    continue;
+                }
+
+                double x = GetPosition(axes.first, point.XValue.Value);
+                double y = GetPosition(axes.second, point.YValue.Value);
+                point.isInPlotRange = x >= 0 && x <= 1 && y >= 0 && y <= 1;
+                point.Arrange(slot(point, ToPhysical(rect, x, true), ToPhysical(rect, y, false)), false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Base of the series plotted against the two axes of a cartesian chart.
+    /// </summary>
+    public abstract class CartesianSeriesModel<T> : ChartSeriesModel<T>, ISeriesModelWithAxes where T : DataPoint
+    {
+        internal readonly SeriesAxes axes = new SeriesAxes();
+
+        AxisModel ISeriesModelWithAxes.FirstAxis
+        {
+            get { return this.axes.first; }
+        }
+
+        AxisModel ISeriesModelWithAxes.SecondAxis
+        {
+            get { return this.axes.second; }
+        }
+
+        SeriesAxes ISeriesModelWithAxes.Axes
+        {
+            get { return this.axes; }
+        }
+
+        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
+        {
+            return this.GetAxisValues(type);
+        }
+
+        /// <summary>
+        /// The values of the points that the axis of the type shows.
+        /// </summary>
+        internal abstract IEnumerable<object> GetAxisValues(AxisType type);
     }
 
     /// <summary>
     /// A series of points with a category and a value: the categories lie along the categorical axis, each in a
     /// slot of its own, the values along the numerical axis.
     /// </summary>
-    public class CategoricalSeriesModel : ChartSeriesModel<CategoricalDataPoint>, ISeriesModelWithAxes
+    public class CategoricalSeriesModel : CartesianSeriesModel<CategoricalDataPoint>
     {
-        private readonly SeriesAxes axes = new SeriesAxes();
-
         public CategoricalSeriesModel()
         {
             this.OriginValue = double.NaN;
@@ -95,36 +214,9 @@ namespace Telerik.Charting
         /// </summary>
         public double OriginValue { get; set; }
 
-        AxisModel ISeriesModelWithAxes.FirstAxis
+        internal override IEnumerable<object> GetAxisValues(AxisType type)
         {
-            get { return this.axes.first; }
-        }
-
-        AxisModel ISeriesModelWithAxes.SecondAxis
-        {
-            get { return this.axes.second; }
-        }
-
-        SeriesAxes ISeriesModelWithAxes.Axes
-        {
-            get { return this.axes; }
-        }
-
-        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
-        {
-            AxisModel axis = type == AxisType.First ? this.axes.first : this.axes.second;
-            bool categorical = axis is CategoricalAxisModel;
-            foreach (CategoricalDataPoint point in this.DataPoints)
-            {
-                if (categorical)
-                {
-                    yield return point.Category;
-                }
-                else if (!point.isEmpty)
-                {
-                    yield return point.Value.Value;
-                }
-            }
+            return CartesianPlot.GetCategoricalAxisValues(type == AxisType.First ? this.axes.first : this.axes.second, this.DataPoints);
         }
 
         /// <summary>
@@ -133,26 +225,7 @@ namespace Telerik.Charting
         /// </summary>
         internal override void ArrangeDataPoints(RadRect rect)
         {
-            AxisModel categoryAxis;
-            AxisModel valueAxis;
-            bool horizontal;
-            if (!this.GetAxes(out categoryAxis, out valueAxis, out horizontal))
-            {
-                return;
-            }
-
-            foreach (CategoricalDataPoint point in this.DataPoints)
-            {
-                if (point.isEmpty)
-                {
-                    continue;
-                }
-
-                double categoryPosition = CartesianPlot.GetPosition(categoryAxis, point.Category);
-                double valuePosition = CartesianPlot.GetPosition(valueAxis, point.Value.Value);
-                point.isInPlotRange = !double.IsNaN(categoryPosition) && valuePosition >= 0 && valuePosition <= 1;
-                this.ArrangePoint(point, rect, categoryPosition, valuePosition, horizontal);
-            }
+            CartesianPlot.ArrangeCategorical(this.axes, this.DataPoints, rect, this.ArrangePoint);
         }
 
         /// <summary>
@@ -218,26 +291,9 @@ namespace Telerik.Charting
     /// <summary>
     /// A series of range points: each spans its low to its high value in the middle of its category's slot.
     /// </summary>
-    public class RangeSeriesBaseModel : ChartSeriesModel<RangeDataPoint>, ISeriesModelWithAxes
+    public class RangeSeriesBaseModel : CartesianSeriesModel<RangeDataPoint>
     {
-        private readonly SeriesAxes axes = new SeriesAxes();
-
-        AxisModel ISeriesModelWithAxes.FirstAxis
-        {
-            get { return this.axes.first; }
-        }
-
-        AxisModel ISeriesModelWithAxes.SecondAxis
-        {
-            get { return this.axes.second; }
-        }
-
-        SeriesAxes ISeriesModelWithAxes.Axes
-        {
-            get { return this.axes; }
-        }
-
-        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
+        internal override IEnumerable<object> GetAxisValues(AxisType type)
         {
             AxisModel axis = type == AxisType.First ? this.axes.first : this.axes.second;
             bool categorical = axis is CategoricalAxisModel;
@@ -315,26 +371,9 @@ namespace Telerik.Charting
     /// A series of financial points: each spans its low to its high across the bar part of its category's slot;
     /// its open and close lie at distances from the top of its slot.
     /// </summary>
-    public class OhlcSeriesModel : ChartSeriesModel<OhlcDataPoint>, ISeriesModelWithAxes
+    public class OhlcSeriesModel : CartesianSeriesModel<OhlcDataPoint>
     {
-        private readonly SeriesAxes axes = new SeriesAxes();
-
-        AxisModel ISeriesModelWithAxes.FirstAxis
-        {
-            get { return this.axes.first; }
-        }
-
-        AxisModel ISeriesModelWithAxes.SecondAxis
-        {
-            get { return this.axes.second; }
-        }
-
-        SeriesAxes ISeriesModelWithAxes.Axes
-        {
-            get { return this.axes; }
-        }
-
-        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
+        internal override IEnumerable<object> GetAxisValues(AxisType type)
         {
             AxisModel axis = type == AxisType.First ? this.axes.first : this.axes.second;
             bool categorical = axis is CategoricalAxisModel;
@@ -473,34 +512,11 @@ namespace Telerik.Charting
     /// <summary>
     /// A series of points with an X and a Y value, plotted against two numerical axes.
     /// </summary>
-    public class ScatterSeriesModel : ChartSeriesModel<ScatterDataPoint>, ISeriesModelWithAxes
+    public class ScatterSeriesModel : CartesianSeriesModel<ScatterDataPoint>
     {
-        private readonly SeriesAxes axes = new SeriesAxes();
-
-        AxisModel ISeriesModelWithAxes.FirstAxis
+        internal override IEnumerable<object> GetAxisValues(AxisType type)
         {
-            get { return this.axes.first; }
-        }
-
-        AxisModel ISeriesModelWithAxes.SecondAxis
-        {
-            get { return this.axes.second; }
-        }
-
-        SeriesAxes ISeriesModelWithAxes.Axes
-        {
-            get { return this.axes; }
-        }
-
-        IEnumerable<object> ISeriesModelWithAxes.GetAxisValues(AxisType type)
-        {
-            foreach (ScatterDataPoint point in this.DataPoints)
-            {
-                if (!point.isEmpty)
-                {
-                    yield return type == AxisType.First ? point.XValue.Value : point.YValue.Value;
-                }
-            }
+            return CartesianPlot.GetScatterAxisValues(type, this.DataPoints);
         }
 
         /// <summary>
@@ -508,23 +524,7 @@ namespace Telerik.Charting
         /// </summary>
         internal override void ArrangeDataPoints(RadRect rect)
         {
-            if (!(this.axes.first is NumericalAxisModel) || !(this.axes.second is NumericalAxisModel))
-            {
-                return;
-            }
-
-            foreach (ScatterDataPoint point in this.DataPoints)
-            {
-                if (point.isEmpty)
-                {
-                    continue;
-                }
-
-                double x = CartesianPlot.GetPosition(this.axes.first, point.XValue.Value);
-                double y = CartesianPlot.GetPosition(this.axes.second, point.YValue.Value);
-                point.isInPlotRange = x >= 0 && x <= 1 && y >= 0 && y <= 1;
-                point.Arrange(new RadRect(CartesianPlot.ToPhysical(rect, x, true), CartesianPlot.ToPhysical(rect, y, false), 0, 0), false);
-            }
+            CartesianPlot.ArrangeScatter(this.axes, this.DataPoints, rect, (point, x, y) => new RadRect(x, y, 0, 0));
         }
     }
 }
