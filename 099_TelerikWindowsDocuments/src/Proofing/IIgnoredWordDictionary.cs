@@ -8,5 +8,10 @@ namespace Telerik.Windows.Documents.Proofing
         void AddWord(string word);
 
         bool ContainsWord(string word);
+
+        /// <summary>
+        /// Raised when words are ignored or no longer ignored, so the document is checked again.
+        /// </summary>
+        event System.Collections.Specialized.NotifyCollectionChangedEventHandler CollectionChanged;
     }
 }

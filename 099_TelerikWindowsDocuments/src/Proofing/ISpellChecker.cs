@@ -16,5 +16,10 @@ namespace Telerik.Windows.Documents.Proofing
         void AddWord(string word);
 
         ICustomWordDictionary GetCustomDictionary();
+
+        /// <summary>
+        /// Raised when the words it knows change (a dictionary or a word added), so the document is checked again.
+        /// </summary>
+        event System.EventHandler DataChanged;
     }
 }
