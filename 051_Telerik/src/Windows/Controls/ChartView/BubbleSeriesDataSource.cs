@@ -11,20 +11,8 @@ namespace Telerik.Windows.Controls.ChartView
 
         public DataPointBinding BubbleSizeBinding
         {
-            get
-            {
-                return this.bubbleSizeBinding;
-            }
-            set
-            {
-                if (this.bubbleSizeBinding == value)
-                {
-                    return;
-                }
-
-                this.bubbleSizeBinding = value;
-                this.OnBindingChanged();
-            }
+            get { return this.bubbleSizeBinding; }
+            set { this.SetBinding(ref this.bubbleSizeBinding, value); }
         }
 
         protected override IDataPoint CreateDataPoint()

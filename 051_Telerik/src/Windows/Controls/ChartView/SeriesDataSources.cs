@@ -4,38 +4,11 @@ using Telerik.Charting;
 namespace Telerik.Windows.Controls.ChartView
 {
     /// <summary>
-    /// Binds the items of a categorical series to points: each item's category through <see cref="CategoryBinding"/>.
+    /// Base of the series data sources here: a plain number, array, size or point gives a point nothing unless the
+    /// source takes it; a binding set anew binds the items again.
     /// </summary>
-    internal abstract class CategoricalSeriesDataSourceBase : ChartSeriesDataSource
+    internal abstract class SeriesDataSourceBase : ChartSeriesDataSource
     {
-        private DataPointBinding categoryBinding;
-
-        public DataPointBinding CategoryBinding
-        {
-            get
-            {
-                return this.categoryBinding;
-            }
-            set
-            {
-                if (this.categoryBinding == value)
-                {
-                    return;
-                }
-
-                this.categoryBinding = value;
-                this.OnBindingChanged();
-            }
-        }
-
-        protected override void InitializeBinding(DataPointBindingEntry binding)
-        {
-            if (this.categoryBinding != null)
-            {
-                ((CategoricalDataPointBase)binding.DataPoint).Category = this.categoryBinding.GetValue(binding.DataItem);
-            }
-        }
-
         protected override void ProcessDouble(IDataPoint point, double? value)
         {
         }
@@ -55,6 +28,37 @@ namespace Telerik.Windows.Controls.ChartView
         protected override void ProcessPoint(IDataPoint dataPoint, Point point)
         {
         }
+
+        protected void SetBinding(ref DataPointBinding field, DataPointBinding value)
+        {
+            if (field != value)
+            {
+                field = value;
+                this.OnBindingChanged();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Binds the items of a categorical series to points: each item's category through <see cref="CategoryBinding"/>.
+    /// </summary>
+    internal abstract class CategoricalSeriesDataSourceBase : SeriesDataSourceBase
+    {
+        private DataPointBinding categoryBinding;
+
+        public DataPointBinding CategoryBinding
+        {
+            get { return this.categoryBinding; }
+            set { this.SetBinding(ref this.categoryBinding, value); }
+        }
+
+        protected override void InitializeBinding(DataPointBindingEntry binding)
+        {
+            if (this.categoryBinding != null)
+            {
+                ((CategoricalDataPointBase)binding.DataPoint).Category = this.categoryBinding.GetValue(binding.DataItem);
+            }
+        }
     }
 
     /// <summary>
@@ -66,20 +70,8 @@ namespace Telerik.Windows.Controls.ChartView
 
         public DataPointBinding ValueBinding
         {
-            get
-            {
-                return this.valueBinding;
-            }
-            set
-            {
-                if (this.valueBinding == value)
-                {
-                    return;
-                }
-
-                this.valueBinding = value;
-                this.OnBindingChanged();
-            }
+            get { return this.valueBinding; }
+            set { this.SetBinding(ref this.valueBinding, value); }
         }
 
         protected override IDataPoint CreateDataPoint()
@@ -108,41 +100,21 @@ namespace Telerik.Windows.Controls.ChartView
     /// <summary>
     /// Binds the items of a polar series to points with a value and an angle; a plain number is a point's value.
     /// </summary>
-    internal class PolarSeriesDataSource : ChartSeriesDataSource
+    internal class PolarSeriesDataSource : SeriesDataSourceBase
     {
         private DataPointBinding valueBinding;
         private DataPointBinding angleBinding;
 
         public DataPointBinding ValueBinding
         {
-            get
-            {
-                return this.valueBinding;
-            }
-            set
-            {
-                if (this.valueBinding != value)
-                {
-                    this.valueBinding = value;
-                    this.OnBindingChanged();
-                }
-            }
+            get { return this.valueBinding; }
+            set { this.SetBinding(ref this.valueBinding, value); }
         }
 
         public DataPointBinding AngleBinding
         {
-            get
-            {
-                return this.angleBinding;
-            }
-            set
-            {
-                if (this.angleBinding != value)
-                {
-                    this.angleBinding = value;
-                    this.OnBindingChanged();
-                }
-            }
+            get { return this.angleBinding; }
+            set { this.SetBinding(ref this.angleBinding, value); }
         }
 
         protected override IDataPoint CreateDataPoint()
@@ -171,22 +143,6 @@ namespace Telerik.Windows.Controls.ChartView
         {
             ((PolarDataPoint)point).Value = value;
         }
-
-        protected override void ProcessDoubleArray(IDataPoint point, double[] values)
-        {
-        }
-
-        protected override void ProcessNullableDoubleArray(IDataPoint point, double?[] values)
-        {
-        }
-
-        protected override void ProcessSize(IDataPoint point, Size size)
-        {
-        }
-
-        protected override void ProcessPoint(IDataPoint dataPoint, Point point)
-        {
-        }
     }
 
     /// <summary>
@@ -206,34 +162,14 @@ namespace Telerik.Windows.Controls.ChartView
 
         public DataPointBinding LowBinding
         {
-            get
-            {
-                return this.lowBinding;
-            }
-            set
-            {
-                if (this.lowBinding != value)
-                {
-                    this.lowBinding = value;
-                    this.OnBindingChanged();
-                }
-            }
+            get { return this.lowBinding; }
+            set { this.SetBinding(ref this.lowBinding, value); }
         }
 
         public DataPointBinding HighBinding
         {
-            get
-            {
-                return this.highBinding;
-            }
-            set
-            {
-                if (this.highBinding != value)
-                {
-                    this.highBinding = value;
-                    this.OnBindingChanged();
-                }
-            }
+            get { return this.highBinding; }
+            set { this.SetBinding(ref this.highBinding, value); }
         }
 
         protected override IDataPoint CreateDataPoint()
@@ -326,40 +262,19 @@ namespace Telerik.Windows.Controls.ChartView
 
             base.InitializeBinding(binding);
         }
-
-        private void SetBinding(ref DataPointBinding field, DataPointBinding value)
-        {
-            if (field != value)
-            {
-                field = value;
-                this.OnBindingChanged();
-            }
-        }
     }
 
     /// <summary>
     /// Binds the items of a one-value series (funnel, pie) to points; a plain number is a point's value.
     /// </summary>
-    internal abstract class SingleValuePointDataSource : ChartSeriesDataSource
+    internal abstract class SingleValuePointDataSource : SeriesDataSourceBase
     {
         private DataPointBinding valueBinding;
 
         public DataPointBinding ValueBinding
         {
-            get
-            {
-                return this.valueBinding;
-            }
-            set
-            {
-                if (this.valueBinding == value)
-                {
-                    return;
-                }
-
-                this.valueBinding = value;
-                this.OnBindingChanged();
-            }
+            get { return this.valueBinding; }
+            set { this.SetBinding(ref this.valueBinding, value); }
         }
 
         protected override void InitializeBinding(DataPointBindingEntry binding)
@@ -376,66 +291,26 @@ namespace Telerik.Windows.Controls.ChartView
         {
             ((SingleValueDataPoint)point).Value = value;
         }
-
-        protected override void ProcessDoubleArray(IDataPoint point, double[] values)
-        {
-        }
-
-        protected override void ProcessNullableDoubleArray(IDataPoint point, double?[] values)
-        {
-        }
-
-        protected override void ProcessSize(IDataPoint point, Size size)
-        {
-        }
-
-        protected override void ProcessPoint(IDataPoint dataPoint, Point point)
-        {
-        }
     }
 
     /// <summary>
     /// Binds the items of a scatter series to X-Y points; a Point, or an array of X and Y, is taken as it is.
     /// </summary>
-    internal class ScatterSeriesDataSource : ChartSeriesDataSource
+    internal class ScatterSeriesDataSource : SeriesDataSourceBase
     {
         private DataPointBinding xValueBinding;
         private DataPointBinding yValueBinding;
 
         public DataPointBinding XValueBinding
         {
-            get
-            {
-                return this.xValueBinding;
-            }
-            set
-            {
-                if (this.xValueBinding == value)
-                {
-                    return;
-                }
-
-                this.xValueBinding = value;
-                this.OnBindingChanged();
-            }
+            get { return this.xValueBinding; }
+            set { this.SetBinding(ref this.xValueBinding, value); }
         }
 
         public DataPointBinding YValueBinding
         {
-            get
-            {
-                return this.yValueBinding;
-            }
-            set
-            {
-                if (this.yValueBinding == value)
-                {
-                    return;
-                }
-
-                this.yValueBinding = value;
-                this.OnBindingChanged();
-            }
+            get { return this.yValueBinding; }
+            set { this.SetBinding(ref this.yValueBinding, value); }
         }
 
         protected override IDataPoint CreateDataPoint()
@@ -460,10 +335,6 @@ namespace Telerik.Windows.Controls.ChartView
             }
         }
 
-        protected override void ProcessDouble(IDataPoint point, double? value)
-        {
-        }
-
         protected override void ProcessDoubleArray(IDataPoint point, double[] values)
         {
             ScatterDataPoint scatterPoint = (ScatterDataPoint)point;
@@ -482,10 +353,6 @@ namespace Telerik.Windows.Controls.ChartView
                 scatterPoint.XValue = values[0];
                 scatterPoint.YValue = values[1];
             }
-        }
-
-        protected override void ProcessSize(IDataPoint point, Size size)
-        {
         }
 
         protected override void ProcessPoint(IDataPoint dataPoint, Point point)
