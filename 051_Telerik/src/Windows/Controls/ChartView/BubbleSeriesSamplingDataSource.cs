@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Telerik.Charting;
 using Telerik.Windows.Data;
@@ -23,23 +22,8 @@ namespace Telerik.Windows.Controls.ChartView
 
         public DataPointBinding BubbleSizeBinding
         {
-            get
-            {
-                return this.bubbleSizeBinding;
-            }
-            set
-            {
-                if (this.bubbleSizeBinding == value)
-                {
-                    return;
-                }
-
-                this.bubbleSizeBinding = value;
-                if (this.ItemsSource != null)
-                {
-                    this.Rebind();
-                }
-            }
+            get { return this.bubbleSizeBinding; }
+            set { this.SetBinding(ref this.bubbleSizeBinding, value); }
         }
 
         internal override IEnumerable<AggregateFunction> CreateAggregateFunctions()
@@ -51,9 +35,7 @@ namespace Telerik.Windows.Controls.ChartView
 
             if (this.BubbleSizeBinding != null)
             {
-                this.BubbleSizeAggregateFunction.FunctionName = "BubbleSizeAggregateFunction";
-                this.BubbleSizeAggregateFunction.SetDataPointBinding(this.BubbleSizeBinding);
-                yield return this.BubbleSizeAggregateFunction;
+                yield return Prepare(this.BubbleSizeAggregateFunction, "BubbleSizeAggregateFunction", this.BubbleSizeBinding);
             }
         }
 
@@ -61,10 +43,10 @@ namespace Telerik.Windows.Controls.ChartView
         {
             BubbleDataPoint point = (BubbleDataPoint)base.CreateDataPointFromSampling(samplingResults);
 
-            AggregateResult bubbleSizeResult = samplingResults["BubbleSizeAggregateFunction"];
-            if (bubbleSizeResult != null && bubbleSizeResult.Value != null)
+            double? value;
+            if (TryGetValue(samplingResults, "BubbleSizeAggregateFunction", out value))
             {
-                point.BubbleSize = Convert.ToDouble(bubbleSizeResult.Value);
+                point.BubbleSize = value.Value;
             }
 
             return point;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Telerik.Charting;
 using Telerik.Windows.Data;
@@ -23,23 +22,8 @@ namespace Telerik.Windows.Controls.ChartView
 
         public DataPointBinding ValueBinding
         {
-            get
-            {
-                return this.valueBinding;
-            }
-            set
-            {
-                if (this.valueBinding == value)
-                {
-                    return;
-                }
-
-                this.valueBinding = value;
-                if (this.ItemsSource != null)
-                {
-                    this.Rebind();
-                }
-            }
+            get { return this.valueBinding; }
+            set { this.SetBinding(ref this.valueBinding, value); }
         }
 
         internal override IEnumerable<AggregateFunction> CreateAggregateFunctions()
@@ -51,9 +35,7 @@ namespace Telerik.Windows.Controls.ChartView
 
             if (this.ValueBinding != null)
             {
-                this.ValueAggregateFunction.FunctionName = "ValueAggregateFunction";
-                this.ValueAggregateFunction.SetDataPointBinding(this.ValueBinding);
-                yield return this.ValueAggregateFunction;
+                yield return Prepare(this.ValueAggregateFunction, "ValueAggregateFunction", this.ValueBinding);
             }
         }
 
@@ -61,10 +43,10 @@ namespace Telerik.Windows.Controls.ChartView
         {
             CategoricalDataPoint point = (CategoricalDataPoint)base.CreateDataPointFromSampling(samplingResults);
 
-            AggregateResult valueResult = samplingResults["ValueAggregateFunction"];
-            if (valueResult != null && valueResult.Value != null)
+            double? value;
+            if (TryGetValue(samplingResults, "ValueAggregateFunction", out value))
             {
-                point.Value = Convert.ToDouble(valueResult.Value);
+                point.Value = value.Value;
             }
 
             return point;

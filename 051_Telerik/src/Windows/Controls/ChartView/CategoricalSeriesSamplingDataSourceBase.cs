@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Telerik.Charting;
 using Telerik.Windows.Data;
@@ -23,23 +24,8 @@ namespace Telerik.Windows.Controls.ChartView
 
         public DataPointBinding CategoryBinding
         {
-            get
-            {
-                return this.categoryBinding;
-            }
-            set
-            {
-                if (this.categoryBinding == value)
-                {
-                    return;
-                }
-
-                this.categoryBinding = value;
-                if (this.ItemsSource != null)
-                {
-                    this.Rebind();
-                }
-            }
+            get { return this.categoryBinding; }
+            set { this.SetBinding(ref this.categoryBinding, value); }
         }
 
         internal override AggregatedGroupDescriptorBase CreateDateTimeGroupDescriptor()
@@ -51,9 +37,7 @@ namespace Telerik.Windows.Controls.ChartView
         {
             if (this.CategoryBinding != null)
             {
-                this.CategoryAggregateFunction.FunctionName = "CategoryAggregateFunction";
-                this.CategoryAggregateFunction.SetDataPointBinding(this.CategoryBinding);
-                yield return this.CategoryAggregateFunction;
+                yield return Prepare(this.CategoryAggregateFunction, "CategoryAggregateFunction", this.CategoryBinding);
             }
         }
 
@@ -71,5 +55,34 @@ namespace Telerik.Windows.Controls.ChartView
         }
 
         protected abstract CategoricalDataPointBase CreateDataPoint();
+
+        /// <summary>
+        /// The function, named and bound to take the binding's values of a group's members.
+        /// </summary>
+        protected static ChartAggregateFunction Prepare(ChartAggregateFunction function, string name, DataPointBinding binding)
+        {
+            function.FunctionName = name;
+            function.SetDataPointBinding(binding);
+            return function;
+        }
+
+        /// <summary>
+        /// The result of the function of the name as a number; false where the group has none.
+        /// </summary>
+        protected static bool TryGetValue(AggregateResultCollection samplingResults, string name, out double? value)
+        {
+            AggregateResult result = samplingResults[name];
+            value = result != null && result.Value != null ? Convert.ToDouble(result.Value) : (double?)null;
+            return value.HasValue;
+        }
+
+        protected void SetBinding(ref DataPointBinding field, DataPointBinding value)
+        {
+            if (field != value)
+            {
+                field = value;
+                this.OnBindingChanged();
+            }
+        }
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Telerik.Charting;
 using Telerik.Windows.Data;
@@ -116,34 +115,6 @@ namespace Telerik.Windows.Controls.ChartView
         protected override CategoricalDataPointBase CreateDataPoint()
         {
             return new OhlcDataPoint();
-        }
-
-        private static ChartAggregateFunction Prepare(ChartAggregateFunction function, string name, DataPointBinding binding)
-        {
-            function.FunctionName = name;
-            function.SetDataPointBinding(binding);
-            return function;
-        }
-
-        private static bool TryGetValue(AggregateResultCollection samplingResults, string name, out double? value)
-        {
-            AggregateResult result = samplingResults[name];
-            value = result != null && result.Value != null ? Convert.ToDouble(result.Value) : (double?)null;
-            return value.HasValue;
-        }
-
-        private void SetBinding(ref DataPointBinding field, DataPointBinding value)
-        {
-            if (field == value)
-            {
-                return;
-            }
-
-            field = value;
-            if (this.ItemsSource != null)
-            {
-                this.Rebind();
-            }
         }
     }
 }
