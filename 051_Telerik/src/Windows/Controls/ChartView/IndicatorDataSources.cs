@@ -37,16 +37,7 @@ namespace Telerik.Windows.Controls.ChartView
                 items.EnqueueItem(Convert.ToDouble(this.ValueBinding.GetValue(item)));
                 double value = CalculateCurrentValue(items);
 
-                if (this.Owner.Model.DataPoints.Count > currentIndex)
-                {
-                    ((CategoricalDataPoint)this.Owner.Model.DataPoints[currentIndex]).Value = value;
-                }
-                else
-                {
-                    CategoricalDataPoint dataPoint = (CategoricalDataPoint)this.GenerateDataPoint(item, -1);
-                    dataPoint.Value = value;
-                    this.Owner.Model.DataPoints.Add(dataPoint);
-                }
+                this.SetValueAt(currentIndex, item, value);
 
                 currentIndex++;
             }
@@ -114,16 +105,7 @@ namespace Telerik.Windows.Controls.ChartView
                     ? MovingAverageIndicatorDataSource.CalculateCurrentValue(items)
                     : CalculateCurrentValue(this.isModified, this.Period, itemValue, average);
 
-                if (this.Owner.Model.DataPoints.Count > currentIndex)
-                {
-                    ((CategoricalDataPoint)this.Owner.Model.DataPoints[currentIndex]).Value = average;
-                }
-                else
-                {
-                    CategoricalDataPoint dataPoint = (CategoricalDataPoint)this.GenerateDataPoint(item, -1);
-                    dataPoint.Value = average;
-                    this.Owner.Model.DataPoints.Add(dataPoint);
-                }
+                this.SetValueAt(currentIndex, item, average);
 
                 currentIndex++;
             }
@@ -167,16 +149,7 @@ namespace Telerik.Windows.Controls.ChartView
             {
                 double value = CalculateValue(this.HighBinding, this.LowBinding, this.CloseBinding, previousItem, item);
 
-                if (this.Owner.Model.DataPoints.Count > currentIndex)
-                {
-                    ((CategoricalDataPoint)this.Owner.Model.DataPoints[currentIndex]).Value = value;
-                }
-                else
-                {
-                    CategoricalDataPoint dataPoint = (CategoricalDataPoint)this.GenerateDataPoint(item, -1);
-                    dataPoint.Value = value;
-                    this.Owner.Model.DataPoints.Add(dataPoint);
-                }
+                this.SetValueAt(currentIndex, item, value);
 
                 currentIndex++;
                 previousItem = item;

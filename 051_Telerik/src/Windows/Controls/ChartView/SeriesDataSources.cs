@@ -95,6 +95,24 @@ namespace Telerik.Windows.Controls.ChartView
         {
             ((CategoricalDataPoint)point).Value = value;
         }
+
+        /// <summary>
+        /// Gives the owner's point at the index the value, or adds a new point of the item with it (the indicators
+        /// work out their points' values themselves).
+        /// </summary>
+        internal void SetValueAt(int index, object item, double value)
+        {
+            if (this.Owner.Model.DataPoints.Count > index)
+            {
+                ((CategoricalDataPoint)this.Owner.Model.DataPoints[index]).Value = value;
+            }
+            else
+            {
+                CategoricalDataPoint dataPoint = (CategoricalDataPoint)this.GenerateDataPoint(item, -1);
+                dataPoint.Value = value;
+                this.Owner.Model.DataPoints.Add(dataPoint);
+            }
+        }
     }
 
     /// <summary>
