@@ -144,6 +144,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The endings of the files in a project's folders that belong to one user and not to the project, so are
+        /// not uploaded with it: the user's own settings (UserSettings' per-user files) and Visual Studio's per-user
+        /// options.
+        /// </summary>
+        public static string[] GetKnownProjectFolderFileTypesToIgnore()
+        {
+            return new string[] { "PerUserSettings.xml", "PerUserSettings.json", ".suo", ".user" };
+        }
+
+        /// <summary>
         /// Raised when a run result node deleted its result.
         /// </summary>
         public event EventHandler<LightRunResultEventArgs> RunResultDeleted;

@@ -44,7 +44,7 @@ namespace ArtOfTest.WebAii.Design.Repository
             // Only types the mapper flags get the full loader settings; for the rest, null is
             // passed to the repository.
             var customSerializer = _mapper.IsSpecialSerializerRequired(type) ? _getSerializationDelegate : null;
-            IList<string> parts = null;
+            List<string> parts = null;
             // A null path array stays null rather than becoming an empty list, and the repository
             // receives that null.
             if (pathParts != null)
@@ -75,7 +75,7 @@ namespace ArtOfTest.WebAii.Design.Repository
             var type = typeof(U);
             var collectionName = _mapper.GetCollectionName(type);
             var customSerializer = _mapper.IsSpecialSerializerRequired(type) ? _getSerializationDelegate : null;
-            IList<string> parts = null;
+            List<string> parts = null;
             if (pathParts != null)
             {
                 parts = pathParts.ToList();

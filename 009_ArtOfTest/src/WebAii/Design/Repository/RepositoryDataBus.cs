@@ -1,6 +1,5 @@
 using ArtOfTest.Common.Design.Exceptions;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Created.ProjectModel;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Execution.Profiler;
 using ArtOfTest.WebAii.Design.ProjectModel;
@@ -714,7 +713,7 @@ namespace ArtOfTest.WebAii.Design.Repository
 
          // The sort string is passed through the fields argument. With the defaults of 0 for both
          // skip and take, the values go to the repository unchanged.
-         return await _testListResultRepo.All(cancellationToken: CancellationToken.None, skip: skip, take: take, fields: sort);
+         return await _testListResultRepo.All(criteria: null, token: CancellationToken.None, skip: skip, take: take, sort: sort);
       }
 
       /// <summary>
@@ -729,7 +728,7 @@ namespace ArtOfTest.WebAii.Design.Repository
          }
 
          // Only finished runs of the given test list are returned.
-         return await _testListResultRepo.All(criteria: (tl) => tl.Data.TestListId == testListId && tl.Data.IsFinished == true, cancellationToken: CancellationToken.None, skip: skip, take: take, fields: sort);
+         return await _testListResultRepo.All(criteria: (tl) => tl.Data.TestListId == testListId && tl.Data.IsFinished == true, token: CancellationToken.None, skip: skip, take: take, sort: sort);
       }
 
       public async Task<IStorageCollection<IStorageDocument<LightTestListResultTransport>>> DownloadTopLevelTestListResultsForTestListForPeriod(Guid testListId, DateTime fromStartDate, DateTime toStartDate, int skip = 0, int take = 0, string sort = null)
@@ -743,7 +742,7 @@ namespace ArtOfTest.WebAii.Design.Repository
 
          // Both date bounds are inclusive, so a run starting exactly at fromStartDate or
          // toStartDate is included.
-         return await _lightTestListResultRepo.All(criteria: (tl) => tl.Data.TestListId == testListId && tl.Data.IsFinished == true && tl.Data.StartTime >= fromStartDate && tl.Data.StartTime <= toStartDate, cancellationToken: CancellationToken.None, skip: skip, take: take, fields: sort);
+         return await _lightTestListResultRepo.All(criteria: (tl) => tl.Data.TestListId == testListId && tl.Data.IsFinished == true && tl.Data.StartTime >= fromStartDate && tl.Data.StartTime <= toStartDate, token: CancellationToken.None, skip: skip, take: take, sort: sort);
       }
 
       /// <summary>
@@ -773,7 +772,7 @@ namespace ArtOfTest.WebAii.Design.Repository
 
          // Run results belong to a test list run through DispatchGroupId, which holds the header's
          // data Id.
-         return await _lightRunResultRepo.All(criteria: (rr) => rr.Data.DispatchGroupId == testListRunId, cancellationToken: CancellationToken.None, skip: skip, take: take, fields: sort);
+         return await _lightRunResultRepo.All(criteria: (rr) => rr.Data.DispatchGroupId == testListRunId, token: CancellationToken.None, skip: skip, take: take, sort: sort);
       }
 
       public async Task<IStorageCollection<IStorageDocument<LightTestListResultTransport>>> DownloadLightTestListResultsForTestList(Guid testListId, int skip = 0, int take = 0, string sort = null)
@@ -783,7 +782,7 @@ namespace ArtOfTest.WebAii.Design.Repository
             _lightTestListResultRepo = RepositoryFactory.CreateLightweightRepository<LightTestListResultTransport, TestListResultTransport>(CreateDataFieldNames(LightTestListResultTransport.MinimalFields).ToArray());
          }
 
-         return await _lightTestListResultRepo.All(criteria: (tl) => tl.Data.TestListId == testListId && tl.Data.IsFinished == true, cancellationToken: CancellationToken.None, skip: skip, take: take, fields: sort);
+         return await _lightTestListResultRepo.All(criteria: (tl) => tl.Data.TestListId == testListId && tl.Data.IsFinished == true, token: CancellationToken.None, skip: skip, take: take, sort: sort);
       }
 
       /// <summary>
@@ -943,7 +942,7 @@ namespace ArtOfTest.WebAii.Design.Repository
          }
 
          // skip and take are both 0 here, and the results are sorted by test list name.
-         return await _lightTestListRepo.All(r => r.Data.ProjectId == projectId, cancellationToken: CancellationToken.None, skip: 0, take: 0, fields: "TestListName asc");
+         return await _lightTestListRepo.All(r => r.Data.ProjectId == projectId, token: CancellationToken.None, skip: 0, take: 0, sort: "TestListName asc");
       }
 
 
@@ -958,7 +957,7 @@ namespace ArtOfTest.WebAii.Design.Repository
             _lightTestListRepo = RepositoryFactory.CreateLightweightRepository<LightTestListTransport, TestList>(CreateValueFieldNames(LightTestListTransport.MinimalFields).ToArray());
          }
 
-         return await _lightTestListRepo.All(BuildLightTestListsForTestListIdsCriteriaLambdaExpression(testListIds), cancellationToken: CancellationToken.None, skip: 0, take: 0, fields: "TestListName asc");
+         return await _lightTestListRepo.All(BuildLightTestListsForTestListIdsCriteriaLambdaExpression(testListIds), token: CancellationToken.None, skip: 0, take: 0, sort: "TestListName asc");
       }
 
 
@@ -974,7 +973,7 @@ namespace ArtOfTest.WebAii.Design.Repository
          }
 
          // A null criteria returns every project, sorted by name.
-         return await _lightProjectRepo.All(null, cancellationToken: CancellationToken.None, skip: 0, take: 0, fields: "Name asc");
+         return await _lightProjectRepo.All(null, token: CancellationToken.None, skip: 0, take: 0, sort: "Name asc");
       }
 
       /// <summary>
@@ -989,7 +988,7 @@ namespace ArtOfTest.WebAii.Design.Repository
             _reportDefinitionRepo = RepositoryFactory.CreateRepository<ReportDefinition>();
          }
 
-         return await _reportDefinitionRepo.All(r => r.Data.ProjectId == projectId, cancellationToken: CancellationToken.None, skip: 0, take: 0);
+         return await _reportDefinitionRepo.All(r => r.Data.ProjectId == projectId, token: CancellationToken.None, skip: 0, take: 0);
       }
 
       /// <summary>
@@ -1019,7 +1018,7 @@ namespace ArtOfTest.WebAii.Design.Repository
             _runResultRepo = RepositoryFactory.CreateRepository<RunResult>();
          }
 
-         return await _runResultRepo.All(criteria: (rr) => rr.Data.DispatchGroupId == dispatchGroupId, cancellationToken: CancellationToken.None, skip: skip, take: take, fields: sort);
+         return await _runResultRepo.All(criteria: (rr) => rr.Data.DispatchGroupId == dispatchGroupId, token: CancellationToken.None, skip: skip, take: take, sort: sort);
       }
 
       /// <summary>
@@ -1036,7 +1035,7 @@ namespace ArtOfTest.WebAii.Design.Repository
 
          // Light documents with only the listed fields, plus the TestResults collection requested
          // through the included argument.
-         return await _lightTestResultRepo.All(criteria: (rr) => rr.Data.DispatchGroupId == dispatchGroupId, cancellationToken: CancellationToken.None, skip: skip, take: take, fields: sort, included: "TestResults");
+         return await _lightTestResultRepo.All(criteria: (rr) => rr.Data.DispatchGroupId == dispatchGroupId, token: CancellationToken.None, skip: skip, take: take, sort: sort, unwindField: "TestResults");
       }
 
 

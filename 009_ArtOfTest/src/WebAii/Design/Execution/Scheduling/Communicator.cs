@@ -9,7 +9,7 @@ using System.Windows;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Serialization;
-using ArtOfTest.Common.TraceInfo;
+using static ArtOfTest.Common.TraceInfo;
 using ArtOfTest.WebAii.Design.Repository;
 using Telerik.TestStudio.Interfaces;
 using Telerik.TestStudio.Interfaces.Communication;

@@ -4,7 +4,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
     using System.ComponentModel;
 
     using ArtOfTest.WebAii.Design.EventArguments;
-    using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
     /// <summary>
     /// Shared relay that lets element collections raise name and property change events through one

@@ -2,12 +2,13 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
 {
     using System;
     using System.Text;
+    using System.Collections.Generic;
     using System.ComponentModel;
     using System.Runtime.Serialization.Formatters.Binary;
     using System.Runtime.Serialization;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Design.ProjectModel;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Design.Interop;
@@ -127,7 +128,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
                     _name = value;
                     // Fails with NullReferenceException if the name is changed before a descriptor
                     // is set.
-                    _descriptor.FindParamName = this._name;
+                    _descriptor.Name = this._name;
                     // Raises "Name", not "FriendlyName"; OnPropertyChanged and the explorer nodes
                     // listen for "Name".
                     OnPropertyChanged("Name");
@@ -304,12 +305,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
             string error;
             Element elem;
             ElementDescriptor elemDesc = new ElementDescriptor();
-            elemDesc.UpdateKeyValueAndNames(page.PageUri
-                , frame, regionId
-                , string.Empty
-                , string.Empty
-                , string.Empty
-                , string.Empty);
+            elemDesc.PageUri = page.PageUri;
+            elemDesc.Frame = frame == null ? null : new Frame(frame);
+            elemDesc.Region = string.IsNullOrEmpty(regionId) ? null : new Region(regionId);
             // The validation flag is raised as the opposite of success: a found element reports
             // false with no error, and a failed find reports true with the error text.
             if (page.TryToFind(elemDesc, this._findParam, out elem, out error))
@@ -356,10 +354,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
                 case FindType.TagIndex:
                     sb.Append(findParam.TagIndex.ToString());
                     break;
-                case FindType.Tags:
+                case FindType.AttributesOnly:
                     sb.Append("_");
                     break;
-                case FindType.TagNameContainsText:
+                case FindType.Content:
                     sb.Append("_");
                     sb.Append(findParam.ContentType.ToString());
                     sb.Append(findParam.ContentValue);
@@ -385,6 +383,19 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
             }
 
             return sb.ToString().GetHashCode();
+        }
+
+        /// <summary>
+        /// The element as the current elements model keeps it (what an older test file's element
+        /// descriptors are read into): its FindParam as one HTML find expression, under its
+        /// friendly name, as an element node.
+        /// </summary>
+        internal ArtOfTest.Common.Design.ProjectModel.Elements.FindExpressionElement ToFindExpressionElement()
+        {
+            var expression = new KeyValuePair<ArtOfTest.Common.TechnologyType, ArtOfTest.Common.IFindExpression>(
+                ArtOfTest.Common.TechnologyType.Html, this._findParam.ToExpression());
+            return new ArtOfTest.Common.Design.ProjectModel.Elements.FindExpressionElement(new[] { expression },
+                this._name, ArtOfTest.Common.TechnologyType.Html, ArtOfTest.Common.Design.ProjectModel.ProjectModelNodeKind.ElementNode);
         }
 
         // ICustomNamedElement Members
