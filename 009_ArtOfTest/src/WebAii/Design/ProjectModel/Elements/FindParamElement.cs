@@ -11,7 +11,6 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Design.ProjectModel;
     using ArtOfTest.WebAii.ObjectModel;
-    using ArtOfTest.WebAii.Design.Interop;
     using ArtOfTest.WebAii.Design.EventArguments;
     using System.IO;
 
@@ -21,7 +20,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
     /// through custom ISerializable so that events and the dispatcher are not saved.
     /// </summary>
     [Serializable()]
-    internal class FindParamElement : ISerializable, IElementValidate, INotifyPropertyChanged, ICustomNamedElement
+    internal partial class FindParamElement : ISerializable, INotifyPropertyChanged, ICustomNamedElement
     {
         #region Fields (7) 
 
@@ -298,26 +297,6 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
             info.AddValue("refByCode", this._referencedByCode);
             info.AddValue("elementDescriptor", this._descriptor);
             info.AddValue("validateUrl", this._validatePageUrl);
-        }
-
-        public void ValidateElement(FrameInfo frame, string regionId, DesignerBrowser page)
-        {
-            string error;
-            Element elem;
-            ElementDescriptor elemDesc = new ElementDescriptor();
-            elemDesc.PageUri = page.PageUri;
-            elemDesc.Frame = frame == null ? null : new Frame(frame);
-            elemDesc.Region = string.IsNullOrEmpty(regionId) ? null : new Region(regionId);
-            // The validation flag is raised as the opposite of success: a found element reports
-            // false with no error, and a failed find reports true with the error text.
-            if (page.TryToFind(elemDesc, this._findParam, out elem, out error))
-            {
-                OnElementValidated(false, string.Empty, page.PageUri);
-            }
-            else
-            {
-                OnElementValidated(true, error, page.PageUri);
-            }
         }
 
         /// <summary>
