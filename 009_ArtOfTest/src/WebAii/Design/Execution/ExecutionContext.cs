@@ -687,7 +687,7 @@ namespace ArtOfTest.WebAii.Design.Execution
         /// </summary>
         public bool SetNewBrowserTracking(ArtOfTest.WebAii.Design.ProjectModel.Test test, object codeBehind)
         {
-            if (test.TestType != ArtOfTest.Common.Design.Extensibility.TestType.Html)
+            if (test.TestType != ArtOfTest.Common.Design.Extensibility.TestType.Web)
             {
                 return false;
             }
@@ -741,7 +741,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                     else
                     {
                         if (step.AutoStep is HtmlDialogHandlerDescriptor &&
-                            ((HtmlDialogHandlerDescriptor)step.AutoStep).HandleState == HandleDialog.On_Dialog_Open)
+                            ((HtmlDialogHandlerDescriptor)step.AutoStep).HandleState == HandleState.Popup)
                         {
                             _trackingPopups = true;
                             break;
