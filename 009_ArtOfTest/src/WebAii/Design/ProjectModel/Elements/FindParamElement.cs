@@ -2,15 +2,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
 {
     using System;
     using System.Text;
+    using System.Collections.Generic;
     using System.ComponentModel;
     using System.Runtime.Serialization.Formatters.Binary;
     using System.Runtime.Serialization;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Design.ProjectModel;
     using ArtOfTest.WebAii.ObjectModel;
-    using ArtOfTest.WebAii.Design.Interop;
     using ArtOfTest.WebAii.Design.EventArguments;
     using System.IO;
 
@@ -20,7 +20,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
     /// through custom ISerializable so that events and the dispatcher are not saved.
     /// </summary>
     [Serializable()]
-    internal class FindParamElement : ISerializable, IElementValidate, INotifyPropertyChanged, ICustomNamedElement
+    internal partial class FindParamElement : ISerializable, INotifyPropertyChanged, ICustomNamedElement
     {
         #region Fields (7) 
 
@@ -127,7 +127,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
                     _name = value;
                     // Fails with NullReferenceException if the name is changed before a descriptor
                     // is set.
-                    _descriptor.FindParamName = this._name;
+                    _descriptor.Name = this._name;
                     // Raises "Name", not "FriendlyName"; OnPropertyChanged and the explorer nodes
                     // listen for "Name".
                     OnPropertyChanged("Name");
@@ -299,29 +299,6 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
             info.AddValue("validateUrl", this._validatePageUrl);
         }
 
-        public void ValidateElement(FrameInfo frame, string regionId, DesignerBrowser page)
-        {
-            string error;
-            Element elem;
-            ElementDescriptor elemDesc = new ElementDescriptor();
-            elemDesc.UpdateKeyValueAndNames(page.PageUri
-                , frame, regionId
-                , string.Empty
-                , string.Empty
-                , string.Empty
-                , string.Empty);
-            // The validation flag is raised as the opposite of success: a found element reports
-            // false with no error, and a failed find reports true with the error text.
-            if (page.TryToFind(elemDesc, this._findParam, out elem, out error))
-            {
-                OnElementValidated(false, string.Empty, page.PageUri);
-            }
-            else
-            {
-                OnElementValidated(true, error, page.PageUri);
-            }
-        }
-
         /// <summary>
         /// Deep copy through binary serialization. The copy keeps the same Key but starts with no
         /// references, no event subscribers and no dispatcher.
@@ -356,10 +333,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
                 case FindType.TagIndex:
                     sb.Append(findParam.TagIndex.ToString());
                     break;
-                case FindType.Tags:
+                case FindType.AttributesOnly:
                     sb.Append("_");
                     break;
-                case FindType.TagNameContainsText:
+                case FindType.Content:
                     sb.Append("_");
                     sb.Append(findParam.ContentType.ToString());
                     sb.Append(findParam.ContentValue);
@@ -385,6 +362,19 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Elements
             }
 
             return sb.ToString().GetHashCode();
+        }
+
+        /// <summary>
+        /// The element as the current elements model keeps it (what an older test file's element
+        /// descriptors are read into): its FindParam as one HTML find expression, under its
+        /// friendly name, as an element node.
+        /// </summary>
+        internal ArtOfTest.Common.Design.ProjectModel.Elements.FindExpressionElement ToFindExpressionElement()
+        {
+            var expression = new KeyValuePair<ArtOfTest.Common.TechnologyType, ArtOfTest.Common.IFindExpression>(
+                ArtOfTest.Common.TechnologyType.Html, this._findParam.ToExpression());
+            return new ArtOfTest.Common.Design.ProjectModel.Elements.FindExpressionElement(new[] { expression },
+                this._name, ArtOfTest.Common.TechnologyType.Html, ArtOfTest.Common.Design.ProjectModel.ProjectModelNodeKind.ElementNode);
         }
 
         // ICustomNamedElement Members
