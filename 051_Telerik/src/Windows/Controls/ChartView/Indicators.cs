@@ -84,19 +84,9 @@ namespace Telerik.Windows.Controls.ChartView
         internal override void ApplyPaletteCore()
         {
             base.ApplyPaletteCore();
-            if (this.Stroke != null || this.strokeShape == null)
+            if (this.strokeShape != null)
             {
-                return;
-            }
-
-            PaletteEntry? entry = this.GetPaletteEntry(this.GetPalette());
-            if (entry.HasValue)
-            {
-                this.strokeShape.Stroke = entry.Value.Stroke;
-            }
-            else
-            {
-                this.strokeShape.ClearValue(ShapePropertyKeys.StrokePropertyKey);
+                this.ApplyPaletteBrush(this.strokeShape, this.Stroke, false);
             }
         }
 

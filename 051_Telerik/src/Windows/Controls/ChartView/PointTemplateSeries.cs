@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Media;
 using System.Windows.Shapes;
 using Telerik.Charting;
 using Telerik.Windows.Controls.Legend;
@@ -257,6 +258,62 @@ namespace Telerik.Windows.Controls.ChartView
                 {
                     this.ClearPaletteFromDefaultVisual(visual);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A shape of the series (its line or area) keeps the series' own brush; without one it takes the fill (or the
+        /// stroke) of the series' palette entry, else none.
+        /// </summary>
+        internal void ApplyPaletteBrush(IShape shape, Brush brush, bool fill)
+        {
+            if (brush != null)
+            {
+                return;
+            }
+
+            PaletteEntry? entry = this.GetPaletteEntry(this.GetPalette());
+            if (!entry.HasValue)
+            {
+                shape.ClearValue(fill ? ShapePropertyKeys.FillPropertyKey : ShapePropertyKeys.StrokePropertyKey);
+            }
+            else if (fill)
+            {
+                shape.Fill = entry.Value.Fill;
+            }
+            else
+            {
+                shape.Stroke = entry.Value.Stroke;
+            }
+        }
+
+        /// <summary>
+        /// The series' own fill (or stroke) of the shape changed: the shape, once made, takes it (none for null) and an
+        /// applied palette is applied again.
+        /// </summary>
+        internal void OnShapeBrushChanged(IShape shape, Brush brush, bool fill)
+        {
+            if (shape == null)
+            {
+                return;
+            }
+
+            if (brush == null)
+            {
+                shape.ClearValue(fill ? ShapePropertyKeys.FillPropertyKey : ShapePropertyKeys.StrokePropertyKey);
+            }
+            else if (fill)
+            {
+                shape.Fill = brush;
+            }
+            else
+            {
+                shape.Stroke = brush;
+            }
+
+            if (this.isPaletteApplied)
+            {
+                this.UpdatePalette(true);
             }
         }
 

@@ -369,20 +369,7 @@ namespace Telerik.Windows.Controls.ChartView
         internal override void ApplyPaletteCore()
         {
             base.ApplyPaletteCore();
-            if (this.Stroke != null)
-            {
-                return;
-            }
-
-            PaletteEntry? entry = this.GetPaletteEntry(this.GetPalette());
-            if (entry.HasValue)
-            {
-                this.strokeShape.Stroke = entry.Value.Stroke;
-            }
-            else
-            {
-                this.strokeShape.ClearValue(ShapePropertyKeys.StrokePropertyKey);
-            }
+            this.ApplyPaletteBrush(this.strokeShape, this.Stroke, false);
         }
 
         internal override void UpdateLegendBrushes()
@@ -403,24 +390,7 @@ namespace Telerik.Windows.Controls.ChartView
         private static void OnStrokeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             RadarLineSeries series = (RadarLineSeries)d;
-            if (series.strokeShape == null)
-            {
-                return;
-            }
-
-            if (e.NewValue != null)
-            {
-                series.strokeShape.Stroke = (Brush)e.NewValue;
-            }
-            else
-            {
-                series.strokeShape.ClearValue(ShapePropertyKeys.StrokePropertyKey);
-            }
-
-            if (series.isPaletteApplied)
-            {
-                series.UpdatePalette(true);
-            }
+            series.OnShapeBrushChanged(series.strokeShape, (Brush)e.NewValue, false);
         }
     }
 
@@ -462,20 +432,7 @@ namespace Telerik.Windows.Controls.ChartView
         internal override void ApplyPaletteCore()
         {
             base.ApplyPaletteCore();
-            if (this.Fill != null)
-            {
-                return;
-            }
-
-            PaletteEntry? entry = this.GetPaletteEntry(this.GetPalette());
-            if (entry.HasValue)
-            {
-                this.strokeShape.Fill = entry.Value.Fill;
-            }
-            else
-            {
-                this.strokeShape.ClearValue(ShapePropertyKeys.FillPropertyKey);
-            }
+            this.ApplyPaletteBrush(this.strokeShape, this.Fill, true);
         }
 
         internal override void UpdateLegendBrushes()
@@ -496,24 +453,7 @@ namespace Telerik.Windows.Controls.ChartView
         private static void OnFillChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             RadarAreaSeries series = (RadarAreaSeries)d;
-            if (series.strokeShape == null)
-            {
-                return;
-            }
-
-            if (e.NewValue != null)
-            {
-                series.strokeShape.Fill = (Brush)e.NewValue;
-            }
-            else
-            {
-                series.strokeShape.ClearValue(ShapePropertyKeys.FillPropertyKey);
-            }
-
-            if (series.isPaletteApplied)
-            {
-                series.UpdatePalette(true);
-            }
+            series.OnShapeBrushChanged(series.strokeShape, (Brush)e.NewValue, true);
         }
     }
 

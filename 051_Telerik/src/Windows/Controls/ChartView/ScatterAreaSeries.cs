@@ -45,17 +45,7 @@ namespace Telerik.Windows.Controls.ChartView
 		internal override void ApplyPaletteCore()
 		{
 			base.ApplyPaletteCore();
-			if (this.Fill != null)
-			{
-				return;
-			}
-			PaletteEntry? entry = this.GetPaletteEntry(this.GetPalette());
-			if (entry.HasValue)
-			{
-				this.areaShape.Fill = entry.Value.Fill;
-				return;
-			}
-			this.areaShape.ClearValue(ShapePropertyKeys.FillPropertyKey);
+			this.ApplyPaletteBrush(this.areaShape, this.Fill, true);
 		}
 
 		internal override void OnRenderTargetAttached(IRenderTarget renderTarget)
@@ -96,22 +86,7 @@ namespace Telerik.Windows.Controls.ChartView
 		private static void OnFillChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
 		{
 			ScatterAreaSeries series = (ScatterAreaSeries)d;
-			if (series.areaShape == null)
-			{
-				return;
-			}
-			if (e.NewValue != null)
-			{
-				series.areaShape.Fill = (Brush)e.NewValue;
-			}
-			else
-			{
-				series.areaShape.ClearValue(ShapePropertyKeys.FillPropertyKey);
-			}
-			if (series.isPaletteApplied)
-			{
-				series.UpdatePalette(true);
-			}
+			series.OnShapeBrushChanged(series.areaShape, (Brush)e.NewValue, true);
 		}
 	}
 }
