@@ -77,10 +77,31 @@ namespace Telerik.Windows.Controls.ChartView
     }
 
     /// <summary>
-    /// Base of the series of a polar chart, plotted against the chart's polar and radial axes.
+    /// Base of the series of a polar chart, plotted against the chart's polar and radial axes; a mark (an ellipse) at
+    /// each point unless a series draws otherwise.
     /// </summary>
     public abstract class PolarSeries : PointTemplateSeries
     {
+        internal override string Family
+        {
+            get { return "Point"; }
+        }
+
+        internal override bool SupportsDefaultVisuals
+        {
+            get { return true; }
+        }
+
+        internal override RadSize DefaultVisualSize
+        {
+            get { return new RadSize(10, 10); }
+        }
+
+        internal override IShape CreateDefaultDataPointVisual()
+        {
+            return this.sharedRenderTarget.CreateEllipse();
+        }
+
         /// <summary>
         /// The chart changed one of its axes: the series is laid out again against it.
         /// </summary>
@@ -123,26 +144,6 @@ namespace Telerik.Windows.Controls.ChartView
         internal override ChartSeriesModel Model
         {
             get { return this.model; }
-        }
-
-        internal override string Family
-        {
-            get { return "Point"; }
-        }
-
-        internal override bool SupportsDefaultVisuals
-        {
-            get { return true; }
-        }
-
-        internal override RadSize DefaultVisualSize
-        {
-            get { return new RadSize(10, 10); }
-        }
-
-        internal override IShape CreateDefaultDataPointVisual()
-        {
-            return this.sharedRenderTarget.CreateEllipse();
         }
 
         internal override ChartSeriesDataSource CreateDataSourceInstance()
@@ -239,26 +240,6 @@ namespace Telerik.Windows.Controls.ChartView
         internal override ChartSeriesModel Model
         {
             get { return this.model; }
-        }
-
-        internal override string Family
-        {
-            get { return "Point"; }
-        }
-
-        internal override bool SupportsDefaultVisuals
-        {
-            get { return true; }
-        }
-
-        internal override RadSize DefaultVisualSize
-        {
-            get { return new RadSize(10, 10); }
-        }
-
-        internal override IShape CreateDefaultDataPointVisual()
-        {
-            return this.sharedRenderTarget.CreateEllipse();
         }
 
         internal override ChartSeriesDataSource CreateDataSourceInstance()
