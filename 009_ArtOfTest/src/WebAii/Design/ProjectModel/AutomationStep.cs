@@ -27,5 +27,13 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             : base(autoStep, description, test, imageKey)
         {
         }
+
+        /// <summary>
+        /// A step read from an older (1.0.0) test file.
+        /// </summary>
+        internal AutomationStep(ArtOfTest.Common.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleAutomationStepData data)
+            : base(data)
+        {
+        }
     }
 }

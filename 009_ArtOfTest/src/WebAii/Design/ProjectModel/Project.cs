@@ -17,7 +17,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
     /// A test project: a folder holding its tests, test lists, data and results, its settings and its
     /// element repository.
     /// </summary>
-    public class Project : INotifyPropertyChanged
+    public class Project : INotifyPropertyChanged, Telerik.TestStudio.Interfaces.Storage.IDataTransport
     {
         private ElementsTree _elements;
         private string _name;

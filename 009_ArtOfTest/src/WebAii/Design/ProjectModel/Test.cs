@@ -43,6 +43,26 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             UniqueId = Guid.NewGuid();
         }
 
+        /// <summary>
+        /// A test read from an older (1.0.0) test file: what the test still keeps of it (its steps, elements, data
+        /// binding, code behind and resource file).
+        /// </summary>
+        internal Test(BackwardsCompatibility.BackwardsCompatibleTestData data)
+            : this(data.Name, data.Path)
+        {
+            Description = data.Description;
+            Steps = data.Steps;
+            IndependentDescriptors = data.IndependentDescriptors;
+            if (data.DataInfo != null)
+                DataInfo = data.DataInfo;
+            HasCodeBehind = data.HasCodeBehind;
+            TestClass = data.TestClass;
+            TestAssembly = data.TestAssembly ?? string.Empty;
+            TestAssemblyPath = data.TestAssemblyPath ?? string.Empty;
+            ResourceFilePath = data.ResourceFilePath;
+            OnDeserialized(new StreamingContext(StreamingContextStates.Other));
+        }
+
         [OnDeserializing]
         private void OnDeserializing(StreamingContext context)
         {
@@ -132,6 +152,22 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         [DataMember]
         [Browsable(false)]
         public string TestAssemblyPath { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The code-behind file (Name.tstest.cs, or .vb in a Visual Basic project), relative to the project folder.
+        /// </summary>
+        [Browsable(false)]
+        public string CodeBehindFilePath
+        {
+            get { return Path + (Project != null && Project.ProjectLanguage == ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage.VisualBasic ? ".vb" : ".cs"); }
+        }
+
+        /// <summary>
+        /// The profiler configuration the test runs with (a file path; empty without one).
+        /// </summary>
+        [DataMember]
+        [Browsable(false)]
+        public string ProfilerConfigurationFilePath { get; set; }
 
         /// <summary>
         /// The test's resource file (Name.resx), relative to the project folder.

@@ -14,7 +14,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
     /// </summary>
     [JsonObject(MemberSerialization.OptIn)]
     [Serializable]
-    public class TestList
+    public class TestList : Telerik.TestStudio.Interfaces.Storage.IDataTransport
     {
         private List<TestInfo> _tests = new List<TestInfo>();
         private Settings _settings = new Settings();
