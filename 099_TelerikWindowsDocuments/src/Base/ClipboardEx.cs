@@ -8,7 +8,6 @@ namespace Telerik.Windows.Documents.Base
     using System.Windows.Input;
     using System.Windows.Media.Imaging;
     using Telerik.Windows.Documents.FormatProviders;
-    using Telerik.Windows.Documents.FormatProviders.OpenXml.Utilities;
     using Telerik.Windows.Documents.Model;
 
     /// <summary>

@@ -3,7 +3,6 @@ using System.Windows.Media;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Commands;
-using Telerik.Windows.Documents.Commands.Paragraphs;
 using Telerik.Windows.Documents.Commands.Annotations.Bookmarks;
 using Telerik.Windows.Documents.Commands.Annotations.Comments;
 using Telerik.Windows.Documents.Commands.Annotations.Revisions;

@@ -3,11 +3,9 @@ using System.Linq;
 using System.Windows;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.Model.Copy;
 using Telerik.Windows.Documents.Model.Styles;
 using Telerik.Windows.Documents.Selection;
 using Telerik.Windows.Documents.History;
-using Telerik.Windows.Documents.Formatting;
 using Telerik.Windows.Documents.Model.Revisions;
 using Telerik.Windows.Documents.Utils;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Telerik.Windows.Documents.DocumentStructure;
-using Telerik.Windows.Documents.Extensibility;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Model.Notes;
 using Telerik.Windows.Documents.Model.Styles;

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using Telerik.Windows.Documents.DocumentStructure;
 using Telerik.Windows.Documents.Layout;
-using Telerik.Windows.Documents.Model.Drawing;
 
 namespace Telerik.Windows.Documents.Model
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Telerik.Windows.Documents.Common;
 using Telerik.Windows.Documents.Model.Fields.CodeExpressions;
 using Telerik.Windows.Documents.Model.Styles;
 using Telerik.Windows.Documents.Utils;

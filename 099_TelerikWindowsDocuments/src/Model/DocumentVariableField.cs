@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.Common;
 using Telerik.Windows.Documents.Model.Fields;
 using Telerik.Windows.Documents.Model.Fields.CodeExpressions;
 using Telerik.Windows.Documents.Utils;

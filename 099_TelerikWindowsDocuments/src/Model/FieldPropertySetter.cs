@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.Common;
 using Telerik.Windows.Documents.Model.Fields;
 
 namespace Telerik.Windows.Documents.Model

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Markup;
-using Telerik.Windows.Documents.Common;
 using Telerik.Windows.Documents.Model.Styles;
 
 namespace Telerik.Windows.Documents.Model

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Telerik.Windows.Documents.Common;
 using Telerik.Windows.Documents.Model.Fields;
 using Telerik.Windows.Documents.Model.Fields.CodeExpressions;
 

@@ -1,5 +1,4 @@
 using System;
-using Telerik.Windows.Documents.Common;
 using Telerik.Windows.Documents.Model.Fields;
 using Telerik.Windows.Documents.Model.Fields.CodeExpressions;
 

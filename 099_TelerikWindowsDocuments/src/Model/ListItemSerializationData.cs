@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.Extensibility;
 
 namespace Telerik.Windows.Documents.Model
 {

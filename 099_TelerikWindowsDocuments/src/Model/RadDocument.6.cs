@@ -4,10 +4,7 @@ using System.Windows;
 using System.Windows.Media;
 using Telerik.Windows.Documents.Cache;
 using Telerik.Windows.Documents.History;
-using Telerik.Windows.Documents.Model.Bookmarks;
-using Telerik.Windows.Documents.Model.Comments;
 using Telerik.Windows.Documents.Model.Fields;
-using Telerik.Windows.Documents.Model.Placeholders;
 using Telerik.Windows.Documents.Model.Revisions;
 using Telerik.Windows.Documents.Model.Styles;
 using Telerik.Windows.Documents.Utils;
@@ -15,13 +12,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Markup;
 using Telerik.Windows.Documents.Layout;
-using Telerik.Windows.Documents.Model.Document;
-using Telerik.Windows.Documents.Model.Fields.FormFields;
-using Telerik.Windows.Documents.Model.Styles.Borders;
-using Telerik.Windows.Documents.Model.Styles.Indentation;
-using Telerik.Windows.Documents.Model.Styles.Margins;
-using Telerik.Windows.Documents.Model.Styles.Shadings;
-using Telerik.Windows.Zip;
 
 namespace Telerik.Windows.Documents.Model
 {

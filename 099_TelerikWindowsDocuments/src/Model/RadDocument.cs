@@ -11,7 +11,6 @@ using Telerik.Windows.Documents.Layout;
 using System.ComponentModel;
 using Telerik.Windows.Documents.Lists;
 using Telerik.Windows.Documents.Model.Themes;
-using Telerik.Windows.Documents.Layout.Tables;
 using Telerik.Windows.Documents.History;
 using Telerik.Windows.Documents.Utils;
 using Telerik.Windows.Documents.Model.BibliographicReferences;

@@ -11,15 +11,10 @@ using Telerik.Windows.Documents.Model.Fields;
 using Telerik.Windows.Documents.Model.Styles;
 using Telerik.Windows.Documents.Selection;
 using Telerik.Windows.Documents.Model.Notes;
-using Telerik.Windows.Documents.Model.Tables;
 using Telerik.Windows.Documents.Commands.Styles.Paragraphs;
-using Telerik.Windows.Documents.Commands.Revisions;
-using Telerik.Windows.Documents.Extensibility;
-using Telerik.Windows.Documents.Commands.Layouts;
 using Telerik.Windows.Documents.Commands.Annotations.Bookmarks;
 using Telerik.Windows.Documents.UI;
 using Telerik.Windows.Documents.Commands.Tables;
-using Telerik.Windows.Documents.Commands.Annotations.CommentingAndReviewing;
 
 
 namespace Telerik.Windows.Documents.Model

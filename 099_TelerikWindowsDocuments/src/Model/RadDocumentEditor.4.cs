@@ -13,11 +13,8 @@ using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model.Fields;
 using Telerik.Windows.Documents.Model.Revisions;
 using Telerik.Windows.Documents.Model.Styles;
-using Telerik.Windows.Documents.Model.TextBreaking;
 using Telerik.Windows.Documents.Selection;
 using Telerik.Windows.Documents.UI;
-using Telerik.Windows.Documents.UI.Commands;
-using Telerik.Windows.Documents.UI.ContentControls;
 
 namespace Telerik.Windows.Documents.Model
 {

@@ -6,7 +6,6 @@ using System.Windows.Media;
 using Telerik.Windows;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.DocumentStructure;
-using Telerik.Windows.Documents.Extensibility;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Model.Revisions;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.Layout.Controls;
 using System.Windows;
 using Telerik.Windows.Controls;
 

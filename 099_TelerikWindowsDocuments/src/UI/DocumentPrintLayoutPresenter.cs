@@ -11,7 +11,6 @@ using Telerik.Windows.Documents.Model.Notes;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.RichTextBoxCommands;
 using Telerik.Windows.Documents.UI.UIProviders;
-using Telerik.Windows.Documents.UI.Primitives;
 
 namespace Telerik.Windows.Documents.UI
 {

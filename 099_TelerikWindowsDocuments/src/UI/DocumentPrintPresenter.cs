@@ -11,17 +11,11 @@ using System.Windows.Media.TextFormatting;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.Model.Comments;
 using Telerik.Windows.Documents.Model.Fields;
 using Telerik.Windows.Documents.Model.Notes;
 using Telerik.Windows.Documents.Selection;
 using Telerik.Windows.Documents.UI.Layers;
-using Telerik.Windows.Documents.UI.ProofingTools;
-using Telerik.Windows.Documents.UI.TrackedChanges;
-using Telerik.Windows.Documents.UI.UndoRedo;
-using Telerik.Windows.Documents.UI.UndoRedo.Commands;
 using Telerik.Windows.Documents.Utils;
-using Telerik.Windows.Documents.Verification;
 
 namespace Telerik.Windows.Documents.UI
 {

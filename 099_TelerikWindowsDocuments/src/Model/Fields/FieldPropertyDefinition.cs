@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.Common;
 
 namespace Telerik.Windows.Documents.Model.Fields
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Telerik.Windows.Documents.Highlighting.Revisions;
 using Telerik.Windows.Documents.Model.Styles;
 using Telerik.Windows.Documents.Selection;
 

@@ -1,4 +1,3 @@
-using Telerik.Windows.Documents.RangeProcessing;
 
 namespace Telerik.Windows.Documents.Model.Styles
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
-using Telerik.Windows.Documents.RangeProcessing;
 
 namespace Telerik.Windows.Documents.Model.Styles
 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using Telerik.Windows.Documents.Model.Fields;
 using Telerik.Windows.Documents.Utils;
 using Telerik.Windows.Documents.Model.Revisions;
-using Telerik.Windows.Documents.Model.Comments;
 using System.ComponentModel;
 
 namespace Telerik.Windows.Documents.Model.Styles

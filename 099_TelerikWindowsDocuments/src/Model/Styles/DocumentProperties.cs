@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Telerik.Windows.Documents.Flow.Model;
 using Telerik.Windows.Documents.Layout;
 using System.Xml.Serialization;
 using System.Windows.Controls;
 using Telerik.Windows.Documents.Utils;
 using System.Windows;
 using Telerik.Windows.Documents.Lists;
-using Telerik.Windows.Documents.Model.Tables;
-using Telerik.Windows.Documents.Model.ContextualSpacing;
 using Telerik.Windows.Documents.Model.Notes;
 
 namespace Telerik.Windows.Documents.Model.Styles

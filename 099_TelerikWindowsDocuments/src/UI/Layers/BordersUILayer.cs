@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.Primitives;
 using Telerik.Windows.Documents.UI.Layers.TableDecorationLayers.TableBorders;
 using Telerik.Windows.Documents.UI.UIProviders;
 

@@ -1,13 +1,11 @@
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.UI.Annotations;
-using Telerik.Windows.Documents.UI.Fields;
 using Telerik.Windows.Documents.UI.Layers.ParagraphDecorationLayers;
 using Telerik.Windows.Documents.UI.Layers.Revisions;
 using Telerik.Windows.Documents.UI.Layers.SectionDecorationLayers;
 using Telerik.Windows.Documents.UI.Layers.TableDecorationLayers.TableMovement;
 using Telerik.Windows.Documents.UI.Layers.TextDecorationLayers;
-using Telerik.Windows.Documents.UI.Search.Layers;
 using Telerik.Windows.Documents.UI.UIProviders;
 
 namespace Telerik.Windows.Documents.UI.Layers

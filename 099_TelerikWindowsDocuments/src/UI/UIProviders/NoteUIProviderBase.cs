@@ -8,8 +8,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Model.Notes;
 using Telerik.Windows.Documents.UI.Layers;
-using Telerik.Windows.Documents.UI.ObjectModel;
-using Telerik.Windows.Extensions.Private;
 
 namespace Telerik.Windows.Documents.UI.UIProviders
 {

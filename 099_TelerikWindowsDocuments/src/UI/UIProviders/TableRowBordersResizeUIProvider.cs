@@ -10,7 +10,6 @@ using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.UI.Layers;
 using Telerik.Windows.Documents.UI.Layers.TableDecorationLayers;
-using Telerik.Windows.Documents.UI.Resources;
 
 namespace Telerik.Windows.Documents.UI.UIProviders
 {

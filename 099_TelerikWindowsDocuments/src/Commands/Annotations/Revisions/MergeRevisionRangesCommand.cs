@@ -1,7 +1,6 @@
 using Telerik.Windows.Documents.Commands.Styles.Spans;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.Model.Highlighting;
 using Telerik.Windows.Documents.Model.Revisions;
 using Telerik.Windows.Documents.Model.Styles;
 

@@ -3,7 +3,6 @@ namespace Telerik.Windows.Documents.Commands.Styles.Paragraphs
     using System.Collections.Generic;
     using Telerik.Windows.Documents;
     using Telerik.Windows.Documents.Model;
-    using Telerik.Windows.Documents.Model.TableCellSelection;
 
     /// <summary>
     /// The constructors without a value pass a null box, so executing with them clears the property

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Telerik.Windows.Documents.Layout;
-using Telerik.Windows.Documents.Layout.Layers;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.Model.Styles;
 using Telerik.Windows.Documents.Selection;

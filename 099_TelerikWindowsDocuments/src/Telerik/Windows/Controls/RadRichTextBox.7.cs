@@ -12,11 +12,7 @@ namespace Telerik.Windows.Controls
     using System.Windows.Controls.Primitives;
     using System.Windows.Controls;
     using Telerik.Windows.Documents.Commands;
-    using Telerik.Windows.Documents.Media;
     using System.Windows;
-    using Telerik.Windows.Documents.Layout.FloatingElements;
-    using Telerik.Windows.Documents.Model.Comments;
-    using Telerik.Windows.Documents.UI.Comments;
 
     public partial class RadRichTextBox : Control, IDocumentEditorPresenterContainer, IDocumentEditor, ITextInputCommandsHandler
     {

@@ -6,11 +6,6 @@ using System.Windows.Shapes;
 using Telerik.Windows.Documents.Commands;
 using Telerik.Windows.Documents.Layout;
 using Telerik.Windows.Documents.Model;
-using Telerik.Windows.Documents.UI.Commands;
-using Telerik.Windows.Documents.UI.Layers.AdornerOverlayLayers;
-using Telerik.Windows.Documents.UI.Layers.SelectionDecorationLayers;
-using Telerik.Windows.Documents.UI.Layers.SelectionHighlights;
-using Telerik.Windows.Documents.UI.TextSelection.Types;
 using Telerik.Windows.Documents.UI.UIProviders;
 
 namespace Telerik.Windows.Documents.UI.Layers.ParagraphDecorationLayers

@@ -8,7 +8,6 @@ namespace Telerik.Windows.Documents.UI.TextBlocks.PropertyCache
     using System.Windows.Documents;
     using System.Windows.Media;
     using Telerik.Windows.Documents.Layout;
-    using Telerik.Windows.Documents.Layout.TextLayout;
     using Telerik.Windows.Documents.Model;
     using Run = System.Windows.Documents.Run;
     using Inline = System.Windows.Documents.Inline;

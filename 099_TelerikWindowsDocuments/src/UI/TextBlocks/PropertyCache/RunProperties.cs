@@ -3,7 +3,6 @@ namespace Telerik.Windows.Documents.UI.TextBlocks.PropertyCache
     using System.Windows;
     using System.Windows.Documents;
     using System.Windows.Media;
-    using Telerik.Windows.Documents.Layout.TextLayout;
     using Telerik.Windows.Documents.Model;
 
     /// <summary>

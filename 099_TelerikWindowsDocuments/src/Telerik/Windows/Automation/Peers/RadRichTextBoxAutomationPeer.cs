@@ -6,7 +6,6 @@ using System.Windows.Automation.Peers;
 using Telerik.Windows.Automation.RichTextBox;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Documents.FormatProviders.Txt;
-using Telerik.Windows.Documents.Print;
 
 namespace Telerik.Windows.Automation.Peers
 {
