@@ -112,9 +112,13 @@ namespace Telerik.Windows.Documents.UI.Adorner
             this.ArrangeThumbs(this.imageRect);
             this.Visibility = Visibility.Visible;
 
-            if (this.frame.IsHitTestVisible && this.LastMouseDownArgs != null && this.LastMouseDownArgs.ButtonState == MouseButtonState.Pressed)
+            // The press that selected a floating image goes on as a drag of it: the frame gets that press.
+            MouseButtonEventArgs press = this.LastMouseDownArgs;
+            if (this.frame.IsHitTestVisible && press != null && press.ChangedButton == MouseButton.Left && press.ButtonState == MouseButtonState.Pressed)
             {
-                this.frame.CaptureMouse();
+                MouseButtonEventArgs framePress = new MouseButtonEventArgs(press.MouseDevice, press.Timestamp, MouseButton.Left);
+                framePress.RoutedEvent = UIElement.MouseLeftButtonDownEvent;
+                this.frame.RaiseEvent(framePress);
             }
         }
 
