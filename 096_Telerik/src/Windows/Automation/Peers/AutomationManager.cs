@@ -28,7 +28,9 @@ namespace Telerik.Windows.Automation.Peers
         Explicit,
         AutomationPeersForAll,
         AutomationAndEye,
-        Embedded
+        Embedded,
+        ContentOnly,
+        TestStudio
     }
 
     /// <summary>

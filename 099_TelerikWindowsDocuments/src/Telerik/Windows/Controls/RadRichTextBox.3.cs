@@ -625,6 +625,7 @@ namespace Telerik.Windows.Controls
                 case AutomationMode.Basic:
                     return base.OnCreateAutomationPeer();
                 case AutomationMode.Advanced:
+                case AutomationMode.TestStudio:
                     return new RadRichTextBoxAutomationPeer(this);
                 default:
                     throw new NotSupportedException("Not supported AutomationMode.");

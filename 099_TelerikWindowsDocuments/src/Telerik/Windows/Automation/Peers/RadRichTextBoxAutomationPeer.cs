@@ -87,6 +87,7 @@ namespace Telerik.Windows.Automation.Peers
                     return this.SerializeProperties();
                 case AutomationMode.Disabled:
                 case AutomationMode.Peers:
+                case AutomationMode.ContentOnly:
                     return base.GetItemStatusCore();
                 default:
                     throw new NotSupportedException("Not supported Automation mode.");
