@@ -1,4 +1,4 @@
-namespace ArtOfTest.WebAii.Design
+namespace ArtOfTest.Common.Design.Extensibility.Descriptors
 {
     /// <summary>
     /// Whether a step searches for its element by image before the find expression: as the test's setting,

@@ -12,7 +12,7 @@ namespace ArtOfTest.WebAii.Design.BugTracking
     /// constructor) found in the assemblies loaded when Initialize first runs, each created once. The project's
     /// UserSettings apply their saved settings to them and mark which of them a failure is submitted to.
     /// </summary>
-    public class BugTrackersFactory
+    public partial class BugTrackersFactory
     {
         private static readonly BugTrackersFactory current = new BugTrackersFactory();
 

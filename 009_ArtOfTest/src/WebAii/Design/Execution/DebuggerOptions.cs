@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace ArtOfTest.WebAii.Design.Execution
 {
@@ -9,6 +10,11 @@ namespace ArtOfTest.WebAii.Design.Execution
     public class DebuggerOptions
     {
         public bool IsEnabled { get; set; }
+
+        /// <summary>
+        /// The steps (their run-time ids) a debugged run pauses before.
+        /// </summary>
+        public List<Guid> BreakPoints { get; set; }
 
         public DebuggerOptions Clone()
         {

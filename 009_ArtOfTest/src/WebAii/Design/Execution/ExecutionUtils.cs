@@ -1,25 +1,31 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.ImageProcessing;
+using ArtOfTest.WebAii.ImageProcessing.Structs;
 
 namespace ArtOfTest.WebAii.Design.Execution
 {
     /// <summary>
     /// The execution engine's helpers: the elements of a step found in the host of a run, the state
     /// of a host kept with a failure, the step a result belongs to and the message of a data
-    /// iteration, the instance of a test's code-behind class. (Still to come, see the project file:
-    /// the search of an element by its image and the check whether a test needs Silverlight.)
+    /// iteration, the instance of a test's code-behind class, the search of the elements by their
+    /// images and whether a test needs Silverlight.
     /// </summary>
     internal static class ExecutionUtils
     {
@@ -188,6 +194,139 @@ namespace ArtOfTest.WebAii.Design.Execution
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// When the step's elements were not found (result.Found is false), looks for them by their
+        /// images: each element's first image search clause whose image is in the test's image store
+        /// (Test.ElementImageStore) is matched, by the framework's image processor, against the host's
+        /// image, after waiting delay milliseconds and again until timeout milliseconds pass. All found
+        /// makes the result found by image (with the last clause and the host); an element without an
+        /// image leaves the result as it was.
+        /// </summary>
+        internal static void FindByImageIfElementNotFound(ElementFindResult result, IAutomationHost host, AutomationDescriptor descriptor,
+            int timeout, int delay)
+        {
+            if (result.Found || host == null || descriptor.OwnerTest == null || descriptor.ElementDescriptors.Count == 0)
+            {
+                return;
+            }
+
+            TestElementImageStore store = descriptor.OwnerTest.ElementImageStore;
+            if (!store.GetAllKeys().Any())
+            {
+                store.Init();
+            }
+
+            var clauses = new List<KeyValuePair<ImageSearchClause, byte[]>>();
+            foreach (var pair in descriptor.ElementDescriptors)
+            {
+                FindExpressionElement expression = pair.Value.FindExpressionInfo;
+                ImageSearchClause clause = expression == null || expression.ImageSearchClauses == null ? null
+                    : expression.ImageSearchClauses.FirstOrDefault(c => c != null && store.GetImageBytes(c.Image) != null);
+                if (clause == null)
+                {
+                    return;
+                }
+                clauses.Add(new KeyValuePair<ImageSearchClause, byte[]>(clause, store.GetImageBytes(clause.Image)));
+            }
+
+            if (delay > 0)
+            {
+                Thread.Sleep(delay);
+            }
+
+            Stopwatch watch = Stopwatch.StartNew();
+            while (true)
+            {
+                byte[] screen = CaptureHost(host);
+                if (screen != null && clauses.All(c => IsImageOnScreen(screen, c.Value, c.Key)))
+                {
+                    result.Found = true;
+                    result.FoundByImage = true;
+                    result.ErrorMessage = null;
+                    result.ImageCluase = clauses[clauses.Count - 1].Key;
+                    result.TargetHost = host;
+                    return;
+                }
+
+                if (watch.ElapsedMilliseconds >= timeout)
+                {
+                    return;
+                }
+                Thread.Sleep(FindRetryInterval);
+                host.EnsureStateIsCurrent();
+            }
+        }
+
+        /// <summary>
+        /// Whether the run needs Silverlight: the test is of a Silverlight application, one of its
+        /// steps has an element of Silverlight, or a test it runs as a step (read from the deployment
+        /// folder) needs it. The kind of run does not change the answer.
+        /// </summary>
+        internal static bool TestRequiresSilverlight(Test test, string deploymentFolder, ExecutionType exeType)
+        {
+            return TestRequiresSilverlight(test, deploymentFolder, new HashSet<string>(StringComparer.OrdinalIgnoreCase));
+        }
+
+        private static bool TestRequiresSilverlight(Test test, string deploymentFolder, HashSet<string> visited)
+        {
+            if (test == null)
+            {
+                return false;
+            }
+            if (test.IsSilverlightApp)
+            {
+                return true;
+            }
+
+            foreach (AutomationStep step in test.Steps.OfType<AutomationStep>())
+            {
+                AutomationDescriptor descriptor = step.AutoStep;
+                if (descriptor == null)
+                {
+                    continue;
+                }
+                if (descriptor.ElementDescriptors.Values.Any(e => e.TechnologyType == TechnologyType.Silverlight))
+                {
+                    return true;
+                }
+
+                ExecuteTestActionDescriptor testAsStep = descriptor as ExecuteTestActionDescriptor;
+                if (testAsStep != null && !string.IsNullOrEmpty(testAsStep.TestPath) && !string.IsNullOrEmpty(deploymentFolder))
+                {
+                    string path = Path.Combine(deploymentFolder, testAsStep.TestPath);
+                    if (visited.Add(path) && File.Exists(path)
+                        && TestRequiresSilverlight(Project.LoadTest(path), deploymentFolder, visited))
+                    {
+                        return true;
+                    }
+                }
+            }
+
+            return false;
+        }
+
+        private static byte[] CaptureHost(IAutomationHost host)
+        {
+            using (Bitmap image = host.Capture())
+            {
+                if (image == null)
+                {
+                    return null;
+                }
+                using (MemoryStream stream = new MemoryStream())
+                {
+                    image.Save(stream, ImageFormat.Png);
+                    return stream.ToArray();
+                }
+            }
+        }
+
+        private static bool IsImageOnScreen(byte[] screen, byte[] image, ImageSearchClause clause)
+        {
+            FindAllMatchesResult matches = ImageProcessorController.FindAllMatchesAsync(screen, image, clause.MatchThreshold).Result;
+            return matches.errorCode == 0 && matches.matches != null && matches.matches.Length > clause.Index;
         }
 
         private static ITargetElement Locate(IAutomationHost host, FindExpressionElement expression, out IAutomationHost foundIn)

@@ -109,11 +109,14 @@ namespace ArtOfTest.WebAii.Design.Execution
         }
 
         /// <summary>
-        /// Whether the run pauses before (or after) the step whose result is given.
+        /// Whether the run pauses before (or after) the step whose result is given: in step mode, or
+        /// before a step that has a break point (DebuggerOptions.BreakPoints).
         /// </summary>
         public bool CheckPause(AutomationStepResult stepResult, bool beforeStepExecution)
         {
-            return IsEnabled && !IsShutDown && IsStepMode;
+            return IsEnabled && !IsShutDown && (IsStepMode
+                || (beforeStepExecution && stepResult != null && _options.BreakPoints != null
+                    && _options.BreakPoints.Contains(stepResult.RunTimeStepId)));
         }
 
         public void ConfirmState(bool paused)
