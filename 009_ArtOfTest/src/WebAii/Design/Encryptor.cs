@@ -8,15 +8,15 @@ namespace ArtOfTest.WebAii.Design
     /// <summary>
     /// Keeps a step's password out of the test file in plain text (SetText and the logon dialog
     /// with "encrypt" on): the text is encrypted with AES under a key derived from a fixed phrase,
-    /// so any machine that runs the test can read it back; the cipher is Base64 of a fresh random
-    /// IV followed by the encrypted bytes.
+    /// so any machine that runs the test can read it back; the cipher is a fresh random IV followed
+    /// by the encrypted bytes.
     /// </summary>
     internal static class Encryptor
     {
         private const string Phrase = "ArtOfTest.WebAii.Design.Encryptor";
         private static readonly byte[] Salt = Encoding.UTF8.GetBytes("WebAii.Design.Steps");
 
-        public static string Encrypt(string text)
+        public static byte[] Encrypt(string text)
         {
             if (text == null)
             {
@@ -34,19 +34,18 @@ namespace ArtOfTest.WebAii.Design
                         byte[] bytes = Encoding.UTF8.GetBytes(text);
                         crypto.Write(bytes, 0, bytes.Length);
                     }
-                    return Convert.ToBase64String(stream.ToArray());
+                    return stream.ToArray();
                 }
             }
         }
 
-        public static string Decrypt(string cipher)
+        public static string Decrypt(byte[] data)
         {
-            if (cipher == null)
+            if (data == null)
             {
                 return null;
             }
 
-            byte[] data = Convert.FromBase64String(cipher);
             using (Aes aes = CreateAes())
             {
                 int ivLength = aes.BlockSize / 8;

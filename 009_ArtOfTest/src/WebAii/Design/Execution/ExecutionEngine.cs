@@ -2548,8 +2548,8 @@ namespace ArtOfTest.WebAii.Design.Execution
 			public TopMostDialog(string text, string caption)
 			{
 			  this.InitializeComponent();
-			  this.GroupForComment.Visibility = Visibility.Collapsed;
-			  this.FailureComment.Visibility = Visibility.Collapsed;
+			  this.GroupForComment.Visibility = System.Windows.Visibility.Collapsed;
+			  this.FailureComment.Visibility = System.Windows.Visibility.Collapsed;
 			  this.StepDescription.Text = text;
 			  this.GroupBoxContainer.Header = caption;
 			}
