@@ -82,8 +82,7 @@ namespace Telerik.Windows.Documents.Model.Styles
                     style.TableProperties.Borders = TableLines(null, Line(tint50), null, Line(tint50), null, null);
                     SetCellBorders(firstRow, null, null, null, Line(tint50));
                     SetCellBorders(lastRow, null, Line(tint50), null, null);
-                    SetCellBorders(AddConditionalStyle(style, ConditionalTableStyleTypes.OddRowBanding, false), null, Line(tint50), null, Line(tint50));
-                    SetCellBorders(AddConditionalStyle(style, ConditionalTableStyleTypes.OddColumnBanding, false), Line(tint50), null, Line(tint50), null);
+                    AddBandingLines(style, Line(tint50));
                     break;
                 case TableLook.PlainTable3:
                     SetCellBorders(firstRow, null, null, null, Line(tint50));
@@ -110,8 +109,7 @@ namespace Telerik.Windows.Documents.Model.Styles
                     break;
                 case TableLook.GridTable4:
                     style.TableProperties.Borders = AllTableLines(Line(tint60));
-                    SetFore(firstRow, white);
-                    SetFill(firstRow, solid);
+                    SetColors(white, solid, firstRow);
                     SetCellBorders(firstRow, Line(solid), Line(solid), Line(solid), Line(solid));
                     SetCellBorders(lastRow, null, DoubleLine(solid), null, null);
                     AddBanding(style, tint20);
@@ -119,12 +117,7 @@ namespace Telerik.Windows.Documents.Model.Styles
                 case TableLook.GridTable5Dark:
                     style.TableProperties.Borders = AllTableLines(Line(white));
                     SetFill(style, tint20);
-                    foreach (StyleDefinition edge in new StyleDefinition[] { firstRow, lastRow, firstColumn, lastColumn })
-                    {
-                        SetFore(edge, white);
-                        SetFill(edge, solid);
-                    }
-
+                    SetColors(white, solid, firstRow, lastRow, firstColumn, lastColumn);
                     AddBanding(style, tint40);
                     break;
                 case TableLook.GridTable6Colorful:
@@ -135,9 +128,7 @@ namespace Telerik.Windows.Documents.Model.Styles
                     SetCellBorders(lastRow, null, DoubleLine(tint60), null, null);
                     if (look == TableLook.GridTable7Colorful)
                     {
-                        firstRow.SpanProperties.FontStyle = FontStyles.Italic;
-                        firstColumn.SpanProperties.FontStyle = FontStyles.Italic;
-                        lastColumn.SpanProperties.FontStyle = FontStyles.Italic;
+                        SetItalic(firstRow, firstColumn, lastColumn);
                     }
 
                     AddBanding(style, tint20);
@@ -153,24 +144,20 @@ namespace Telerik.Windows.Documents.Model.Styles
                     break;
                 case TableLook.ListTable3:
                     style.TableProperties.Borders = TableLines(Line(solid), Line(solid), Line(solid), Line(solid), null, null);
-                    SetFore(firstRow, white);
-                    SetFill(firstRow, solid);
+                    SetColors(white, solid, firstRow);
                     SetCellBorders(lastRow, null, Line(solid), null, null);
-                    SetCellBorders(AddConditionalStyle(style, ConditionalTableStyleTypes.OddRowBanding, false), null, Line(solid), null, Line(solid));
-                    SetCellBorders(AddConditionalStyle(style, ConditionalTableStyleTypes.OddColumnBanding, false), Line(solid), null, Line(solid), null);
+                    AddBandingLines(style, Line(solid));
                     break;
                 case TableLook.ListTable4:
                     style.TableProperties.Borders = TableLines(Line(tint60), Line(tint60), Line(tint60), Line(tint60), Line(tint60), null);
-                    SetFore(firstRow, white);
-                    SetFill(firstRow, solid);
+                    SetColors(white, solid, firstRow);
                     SetCellBorders(firstRow, Line(solid), Line(solid), Line(solid), Line(solid));
                     SetCellBorders(lastRow, null, DoubleLine(solid), null, null);
                     AddBanding(style, tint20);
                     break;
                 case TableLook.ListTable5Dark:
                     style.TableProperties.Borders = TableLines(Line(solid, 1.3333333f), Line(solid, 1.3333333f), Line(solid, 1.3333333f), Line(solid, 1.3333333f), null, null);
-                    SetFore(style, white);
-                    SetFill(style, solid);
+                    SetColors(white, solid, style);
                     SetCellBorders(firstRow, null, null, null, Line(white, 2));
                     SetCellBorders(lastRow, null, DoubleLine(white), null, null);
                     SetCellBorders(firstColumn, null, null, Line(white), null);
@@ -191,9 +178,7 @@ namespace Telerik.Windows.Documents.Model.Styles
                     {
                         SetCellBorders(firstRow, null, null, null, Line(solid));
                         SetCellBorders(lastRow, null, Line(solid), null, null);
-                        firstRow.SpanProperties.FontStyle = FontStyles.Italic;
-                        firstColumn.SpanProperties.FontStyle = FontStyles.Italic;
-                        lastColumn.SpanProperties.FontStyle = FontStyles.Italic;
+                        SetItalic(firstRow, firstColumn, lastColumn);
                     }
 
                     AddBanding(style, tint20);
@@ -207,11 +192,9 @@ namespace Telerik.Windows.Documents.Model.Styles
                     break;
                 case TableLook.LightList:
                     style.TableProperties.Borders = TableLines(Line(solid), Line(solid), Line(solid), Line(solid), null, null);
-                    SetFore(firstRow, white);
-                    SetFill(firstRow, solid);
+                    SetColors(white, solid, firstRow);
                     SetCellBorders(lastRow, null, DoubleLine(solid), null, null);
-                    SetCellBorders(AddConditionalStyle(style, ConditionalTableStyleTypes.OddRowBanding, false), null, Line(solid), null, Line(solid));
-                    SetCellBorders(AddConditionalStyle(style, ConditionalTableStyleTypes.OddColumnBanding, false), Line(solid), null, Line(solid), null);
+                    AddBandingLines(style, Line(solid));
                     break;
                 case TableLook.LightGrid:
                     style.TableProperties.Borders = AllTableLines(Line(solid));
@@ -221,17 +204,13 @@ namespace Telerik.Windows.Documents.Model.Styles
                     break;
                 case TableLook.MediumShading1:
                     style.TableProperties.Borders = TableLines(Line(tint75), Line(tint75), Line(tint75), Line(tint75), Line(tint75), null);
-                    SetFore(firstRow, white);
-                    SetFill(firstRow, solid);
+                    SetColors(white, solid, firstRow);
                     SetCellBorders(lastRow, null, DoubleLine(tint75), null, null);
                     AddBanding(style, tint25);
                     break;
                 case TableLook.MediumShading2:
                     style.TableProperties.Borders = TableLines(null, Line(solid, 3), null, Line(solid, 3), null, null);
-                    SetFore(firstRow, white);
-                    SetFill(firstRow, solid);
-                    SetFore(firstColumn, white);
-                    SetFill(firstColumn, solid);
+                    SetColors(white, solid, firstRow, firstColumn);
                     SetFill(lastRow, white);
                     SetCellBorders(lastRow, null, DoubleLine(solid), null, null);
                     AddBanding(style, Tint(black, 0.15));
@@ -266,17 +245,11 @@ namespace Telerik.Windows.Documents.Model.Styles
                 case TableLook.MediumGrid3:
                     style.TableProperties.Borders = AllTableLines(Line(white));
                     SetFill(style, tint25);
-                    foreach (StyleDefinition edge in new StyleDefinition[] { firstRow, lastRow, firstColumn, lastColumn })
-                    {
-                        SetFore(edge, white);
-                        SetFill(edge, solid);
-                    }
-
+                    SetColors(white, solid, firstRow, lastRow, firstColumn, lastColumn);
                     AddBanding(style, tint50);
                     break;
                 case TableLook.DarkList:
-                    SetFore(style, white);
-                    SetFill(style, solid);
+                    SetColors(white, solid, style);
                     SetCellBorders(firstRow, null, null, null, Line(white, 4));
                     SetFill(lastRow, shade50);
                     SetCellBorders(lastRow, null, DoubleLine(white), null, null);
@@ -289,19 +262,14 @@ namespace Telerik.Windows.Documents.Model.Styles
                 case TableLook.ColorfulShading:
                     style.TableProperties.Borders = TableLines(null, Line(solid, 4), null, null, null, null);
                     SetFill(style, Tint(solid, 0.1));
-                    SetFore(firstRow, white);
-                    SetFill(firstRow, shade75);
+                    SetColors(white, shade75, firstRow);
                     SetFore(lastRow, shade75);
-                    SetFore(firstColumn, white);
-                    SetFill(firstColumn, shade75);
-                    SetFore(lastColumn, white);
-                    SetFill(lastColumn, shade75);
+                    SetColors(white, shade75, firstColumn, lastColumn);
                     AddBanding(style, tint25);
                     break;
                 case TableLook.ColorfulList:
                     SetFill(style, Tint(solid, 0.1));
-                    SetFore(firstRow, white);
-                    SetFill(firstRow, shade75);
+                    SetColors(white, shade75, firstRow);
                     SetFore(lastRow, shade75);
                     SetCellBorders(lastRow, null, Line(solid, 2), null, null);
                     AddBanding(style, tint25);
@@ -311,10 +279,7 @@ namespace Telerik.Windows.Documents.Model.Styles
                     SetFill(style, tint20);
                     SetFill(firstRow, tint40);
                     SetFill(lastRow, tint40);
-                    SetFore(firstColumn, white);
-                    SetFill(firstColumn, shade75);
-                    SetFore(lastColumn, white);
-                    SetFill(lastColumn, shade75);
+                    SetColors(white, shade75, firstColumn, lastColumn);
                     AddBanding(style, tint50);
                     break;
             }
@@ -411,6 +376,15 @@ namespace Telerik.Windows.Documents.Model.Styles
             SetFill(AddConditionalStyle(style, ConditionalTableStyleTypes.OddColumnBanding, false), fill);
         }
 
+        /// <summary>
+        /// Odd rows get the line above and below, odd columns left and right.
+        /// </summary>
+        private static void AddBandingLines(StyleDefinition style, Border line)
+        {
+            SetCellBorders(AddConditionalStyle(style, ConditionalTableStyleTypes.OddRowBanding, false), null, line, null, line);
+            SetCellBorders(AddConditionalStyle(style, ConditionalTableStyleTypes.OddColumnBanding, false), line, null, line, null);
+        }
+
         private static void SetFill(StyleDefinition style, TableColor fill)
         {
             style.TableCellProperties.Background = fill.Color;
@@ -430,6 +404,23 @@ namespace Telerik.Windows.Documents.Model.Styles
         {
             style.SpanProperties.ForeColor = fore.Color;
             style.SpanProperties.ThemeForeColor = fore.Slot;
+        }
+
+        private static void SetColors(TableColor fore, TableColor fill, params StyleDefinition[] styles)
+        {
+            foreach (StyleDefinition style in styles)
+            {
+                SetFore(style, fore);
+                SetFill(style, fill);
+            }
+        }
+
+        private static void SetItalic(params StyleDefinition[] styles)
+        {
+            foreach (StyleDefinition style in styles)
+            {
+                style.SpanProperties.FontStyle = FontStyles.Italic;
+            }
         }
 
         public static StyleDefinition ColorfulGridAccent1Style(StyleType type)
