@@ -56,11 +56,23 @@ namespace Telerik.Windows.Documents.Commands.Tables
                 container.Blocks.Add(block);
             }
         }
+
+        /// <summary>
+        /// Takes the block at the place out of its container.
+        /// </summary>
+        public void Remove(RadDocument document)
+        {
+            Block block = this.GetBlock(document);
+            ((BlockContainerBase)block.Parent).Blocks.Remove(block);
+        }
     }
 
-    internal class InsertParagraphBeforeTableCommandContext : DocumentCommandContextBase
+    /// <summary>
+    /// The table a table block command works on and the place it stands at.
+    /// </summary>
+    internal abstract class TableBlockCommandContext : DocumentCommandContextBase
     {
-        public InsertParagraphBeforeTableCommandContext(RadDocument document, Table table)
+        protected TableBlockCommandContext(RadDocument document, Table table)
             : base(document)
         {
             this.Table = table;
@@ -69,6 +81,14 @@ namespace Telerik.Windows.Documents.Commands.Tables
         public Table Table { get; private set; }
 
         public BlockPlace Place { get; set; }
+    }
+
+    internal class InsertParagraphBeforeTableCommandContext : TableBlockCommandContext
+    {
+        public InsertParagraphBeforeTableCommandContext(RadDocument document, Table table)
+            : base(document, table)
+        {
+        }
     }
 
     /// <summary>
@@ -98,28 +118,22 @@ namespace Telerik.Windows.Documents.Commands.Tables
         protected override void UndoOverride(InsertParagraphBeforeTableCommandContext context)
         {
             context.Document.BeginStructureChange();
-            Block paragraph = context.Place.GetBlock(context.Document);
-            ((BlockContainerBase)paragraph.Parent).Blocks.Remove(paragraph);
+            context.Place.Remove(context.Document);
             context.Document.EndStructureChange(true);
         }
     }
 
-    internal class InsertTableCommandContext : DocumentCommandContextBase
+    internal class InsertTableCommandContext : TableBlockCommandContext
     {
         public InsertTableCommandContext(RadDocument document, Table table)
-            : base(document)
+            : base(document, table)
         {
-            this.Table = table;
         }
-
-        public Table Table { get; private set; }
 
         /// <summary>
         /// Gets or sets whether the table goes before the caret's paragraph rather than after it.
         /// </summary>
         public bool ShouldAddTableBeforeCurrentParagraph { get; set; }
-
-        public BlockPlace Place { get; set; }
     }
 
     /// <summary>
@@ -162,23 +176,17 @@ namespace Telerik.Windows.Documents.Commands.Tables
         protected override void UndoOverride(InsertTableCommandContext context)
         {
             context.Document.BeginStructureChange();
-            Block table = context.Place.GetBlock(context.Document);
-            ((BlockContainerBase)table.Parent).Blocks.Remove(table);
+            context.Place.Remove(context.Document);
             context.Document.EndStructureChange(true);
         }
     }
 
-    internal class DeleteTableCommandContext : DocumentCommandContextBase
+    internal class DeleteTableCommandContext : TableBlockCommandContext
     {
         public DeleteTableCommandContext(RadDocument document, Table table)
-            : base(document)
+            : base(document, table)
         {
-            this.Table = table;
         }
-
-        public Table Table { get; private set; }
-
-        public BlockPlace Place { get; set; }
 
         public Table DeletedTable { get; set; }
     }
@@ -200,9 +208,7 @@ namespace Telerik.Windows.Documents.Commands.Tables
         protected override void ExecuteOverride(DeleteTableCommandContext context)
         {
             context.Document.BeginStructureChange();
-            Block table = context.Place.GetBlock(context.Document);
-            BlockContainerBase container = (BlockContainerBase)table.Parent;
-            container.Blocks.Remove(table);
+            context.Place.Remove(context.Document);
             context.Document.EndStructureChange(true);
         }
 
