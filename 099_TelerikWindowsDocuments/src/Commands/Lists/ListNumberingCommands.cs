@@ -122,21 +122,34 @@ namespace Telerik.Windows.Documents.Commands.Lists
     }
 
     /// <summary>
-    /// Starts the numbering anew at the caret's paragraph: it and the rest of its list go to a new list, with a copy
-    /// of the list's style (so its starting numbers can change alone). At a list's first paragraph nothing changes.
+    /// What the numbering commands at the caret's paragraph share: they run where that paragraph is in a list, keep the
+    /// paragraph, and (unless they say otherwise) are undone by moving the paragraphs back.
     /// </summary>
-    internal class RestartListNumberingCommand : UndoableDocumentCommandBase<ListNumberingCommandContext>
+    internal abstract class ListNumberingCommandBase<TContext> : UndoableDocumentCommandBase<TContext>
+        where TContext : ListNumberingCommandContext
     {
-        protected override bool CanExecuteOverride(ListNumberingCommandContext context)
+        protected override bool CanExecuteOverride(TContext context)
         {
             return ListNumberingHelper.GetList(context.Document, ListNumberingHelper.GetCaretParagraph(context.Document)) != null;
         }
 
-        protected override void PreserveStateBeforeExecute(ListNumberingCommandContext context)
+        protected override void PreserveStateBeforeExecute(TContext context)
         {
             context.Paragraph = ListNumberingHelper.GetCaretParagraph(context.Document);
         }
 
+        protected override void UndoOverride(TContext context)
+        {
+            ListNumberingHelper.MoveParagraphsBack(context);
+        }
+    }
+
+    /// <summary>
+    /// Starts the numbering anew at the caret's paragraph: it and the rest of its list go to a new list, with a copy
+    /// of the list's style (so its starting numbers can change alone). At a list's first paragraph nothing changes.
+    /// </summary>
+    internal class RestartListNumberingCommand : ListNumberingCommandBase<ListNumberingCommandContext>
+    {
         protected override void ExecuteOverride(ListNumberingCommandContext context)
         {
             DocumentList list = ListNumberingHelper.GetList(context.Document, context.Paragraph);
@@ -154,29 +167,14 @@ namespace Telerik.Windows.Documents.Commands.Lists
             context.CreatedList = new DocumentList(new ListStyle(list.Style), context.Document);
             ListNumberingHelper.MoveParagraphs(context, paragraphs, context.CreatedList.ID);
         }
-
-        protected override void UndoOverride(ListNumberingCommandContext context)
-        {
-            ListNumberingHelper.MoveParagraphsBack(context);
-        }
     }
 
     /// <summary>
     /// Continues the numbering of the list before: the caret's paragraph and the rest of its list join the list of
     /// the nearest earlier list paragraph that is in another list. Without one nothing changes.
     /// </summary>
-    internal class ContinueListNumberingCommand : UndoableDocumentCommandBase<ListNumberingCommandContext>
+    internal class ContinueListNumberingCommand : ListNumberingCommandBase<ListNumberingCommandContext>
     {
-        protected override bool CanExecuteOverride(ListNumberingCommandContext context)
-        {
-            return ListNumberingHelper.GetList(context.Document, ListNumberingHelper.GetCaretParagraph(context.Document)) != null;
-        }
-
-        protected override void PreserveStateBeforeExecute(ListNumberingCommandContext context)
-        {
-            context.Paragraph = ListNumberingHelper.GetCaretParagraph(context.Document);
-        }
-
         protected override void ExecuteOverride(ListNumberingCommandContext context)
         {
             DocumentList list = ListNumberingHelper.GetList(context.Document, context.Paragraph);
@@ -210,27 +208,17 @@ namespace Telerik.Windows.Documents.Commands.Lists
 
             ListNumberingHelper.MoveParagraphs(context, ListNumberingHelper.GetParagraphsFrom(list, context.Paragraph), previous.ID);
         }
-
-        protected override void UndoOverride(ListNumberingCommandContext context)
-        {
-            ListNumberingHelper.MoveParagraphsBack(context);
-        }
     }
 
     /// <summary>
     /// Skips numbers after the caret's paragraph (its list counts on from its number plus the skip; at the list's
     /// first paragraph the level starts later).
     /// </summary>
-    internal class SetListNumberingCommand : UndoableDocumentCommandBase<SetListNumberingCommandContext>
+    internal class SetListNumberingCommand : ListNumberingCommandBase<SetListNumberingCommandContext>
     {
-        protected override bool CanExecuteOverride(SetListNumberingCommandContext context)
-        {
-            return ListNumberingHelper.GetList(context.Document, ListNumberingHelper.GetCaretParagraph(context.Document)) != null;
-        }
-
         protected override void PreserveStateBeforeExecute(SetListNumberingCommandContext context)
         {
-            context.Paragraph = ListNumberingHelper.GetCaretParagraph(context.Document);
+            base.PreserveStateBeforeExecute(context);
             DocumentList list = ListNumberingHelper.GetList(context.Document, context.Paragraph);
             context.OldNumbersToSkip = list == null ? 0 : list.GetNumberSkip(context.Paragraph);
         }
