@@ -12,6 +12,7 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// The saved bug-tracker settings applied to the trackers the designer found (what importing a user's bug-tracker
     /// settings into a project, or cancelling it, does).
     /// </summary>
+    [Collection("Bug trackers")]
     public class BugTrackersConfigurationTests
     {
         [Fact]

@@ -14,6 +14,7 @@ using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Core;
 using System.Windows.Forms;
 using ArtOfTest.WebAii.Design.Execution;
+using ArtOfTest.WebAii.Design.Repository;
 
 namespace ArtOfTest.WebAii.Design.Execution.ApiTestingExecution
 {
