@@ -34,6 +34,16 @@ namespace ArtOfTest.WebAii.Tests
             _manager.Dispose();
         }
 
+        // The execution engine leaves Internet Explorer's modal dialogs out when it picks the browser to go on with.
+        [Theory]
+        [InlineData(BrowserType.InternetExplorer, true, true)]
+        [InlineData(BrowserType.InternetExplorer, false, false)]
+        [InlineData(BrowserType.Chrome, true, false)]
+        public void Only_a_dialog_of_internet_explorer_is_an_ie_dialog(BrowserType browserType, bool isDialog, bool isIEDialog)
+        {
+            Assert.Equal(isIEDialog, new PageBrowser("dialog", _manager, browserType, isDialog).IsIEDialog);
+        }
+
         [Fact]
         public void Navigating_sends_the_url_against_the_base_url_waits_and_reads_the_new_dom()
         {

@@ -160,6 +160,57 @@ namespace ArtOfTest.WebAii.Tests
             }
         }
 
+        // The engine runs a Silverlight application in the embedded client (a WebKit browser); the designer's run modes
+        // have no browser of their own, so setting one leaves the browser as it was.
+        [Theory]
+        [InlineData(BrowserExecutionType.EmbeddedClient, BrowserType.WebKit, BrowserExecutionType.EmbeddedClient)]
+        [InlineData(BrowserExecutionType.Manual, BrowserType.Chrome, BrowserExecutionType.Chrome)]
+        public void The_browser_setting_maps_the_embedded_client_to_webkit(BrowserExecutionType set, BrowserType defaultBrowser, BrowserExecutionType read)
+        {
+            Settings settings = new Settings();
+            settings.Reset();
+            settings.Web.DefaultBrowser = BrowserType.Chrome;
+
+            settings.Web.Browser = set;
+
+            Assert.Equal(defaultBrowser, settings.Web.DefaultBrowser);
+            Assert.Equal(read, settings.Web.Browser);
+        }
+
+        // Job: the execution engine launches a Silverlight application's page with the window style it wants.
+        [Fact]
+        public void A_browser_launched_with_a_path_opens_it()
+        {
+            using (Manager manager = StartedManager())
+            {
+                PageBrowserProcessor processor = new PageBrowserProcessor();
+                processor.Setup = b => b.AddPage("http://127.0.0.1/app.html", "<html><body/></html>");
+                manager.CommandProcessor = processor;
+
+                manager.LaunchNewBrowser(System.Diagnostics.ProcessWindowStyle.Normal, "http://127.0.0.1/app.html");
+
+                Assert.Contains(processor.Started[0].Sent, c => c.ActionType == BrowserActionType.NavigateTo && c.Data == "http://127.0.0.1/app.html");
+                Assert.Equal("http://127.0.0.1/app.html", manager.ActiveBrowser.Url);
+            }
+        }
+
+        // The engine attaches to a browser and waits until the browser count grows past the count before.
+        [Fact]
+        public void A_browser_attached_to_is_awaited_by_the_browser_count_and_the_wait_times_out_when_none_comes()
+        {
+            using (Manager manager = StartedManager())
+            {
+                manager.CommandProcessor = new PageBrowserProcessor();
+                int before = manager.Browsers.Count;
+                manager.LaunchNewBrowser(BrowserType.Chrome, false);
+
+                manager.WaitForBrowserToConnect(before);
+
+                manager.Settings.ClientReadyTimeout = 100;
+                Assert.Throws<TimeoutException>(() => manager.WaitForBrowserToConnect(manager.Browsers.Count));
+            }
+        }
+
         [Fact]
         public void Disposing_the_manager_closes_its_browsers()
         {

@@ -15,7 +15,12 @@ namespace ArtOfTest.WebAii.Tests
         private string _currentUrl = string.Empty;
 
         public PageBrowser(string clientId, Manager manager)
-            : base(clientId, BrowserType.Chrome, "1.0", manager, IntPtr.Zero, false, null, false, false, false)
+            : this(clientId, manager, BrowserType.Chrome, false)
+        {
+        }
+
+        public PageBrowser(string clientId, Manager manager, BrowserType browserType, bool isDialog)
+            : base(clientId, browserType, "1.0", manager, IntPtr.Zero, false, null, false, isDialog, false)
         {
         }
 

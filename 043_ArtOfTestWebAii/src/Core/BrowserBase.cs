@@ -135,6 +135,15 @@ namespace ArtOfTest.WebAii.Core
         }
 
         /// <summary>
+        /// True for a modal dialog of Internet Explorer (a page's showModalDialog) connected as a
+        /// browser.
+        /// </summary>
+        public bool IsIEDialog
+        {
+            get { return _isDialog && BrowserType == BrowserType.InternetExplorer; }
+        }
+
+        /// <summary>
         /// True when the browser is driven through the DevTools protocol.
         /// </summary>
         public bool IsCDPManaged

@@ -16,6 +16,13 @@ namespace ArtOfTest.WebAii.Core
         EdgeChromium = 10,
         ChromeHeadless = 11,
         EdgeChromiumHeadless = 12,
+        /// <summary>The designer's embedded client, a WebKit browser (BrowserType.WebKit).</summary>
+        EmbeddedClient = 13,
+        /// <summary>The designer's run modes in which the browser stays open for the user after the run.</summary>
+        Manual = 14,
+        Suspended = 15,
+        Diagnostic = 16,
+        Recording = 17,
     }
 
     /// <summary>

@@ -154,8 +154,17 @@ namespace ArtOfTest.WebAii.Core
         /// </summary>
         public WpfApplication ConnectToApplication(Process process)
         {
+            return ConnectToApplication(process, Process.GetCurrentProcess().Id.ToString());
+        }
+
+        /// <summary>
+        /// As ConnectToApplication(process); the agents are given startId as the id of the
+        /// process that started them (the runner's parent when a runner process attaches).
+        /// </summary>
+        public WpfApplication ConnectToApplication(Process process, string startId)
+        {
             EnsureStarted();
-            WpfApplication application = new WpfApplication(this, process);
+            WpfApplication application = new WpfApplication(this, process, startId);
             lock (_applicationsLock)
             {
                 _applications.Add(application);

@@ -204,6 +204,23 @@ namespace ArtOfTest.WebAii.Core
         /// </summary>
         public System.Drawing.Bitmap ErrorSnapshot { get; set; }
 
+        /// <summary>
+        /// Set by the execution engine when the run is one the designer started (a quick run,
+        /// run to or from a step) rather than a run of the whole test.
+        /// </summary>
+        public bool IsDesignTimeExecution { get; set; }
+
+        private readonly string _pipeName = "ArtOfTest.WebAii.Manager." + Process.GetCurrentProcess().Id + "." + Guid.NewGuid().ToString("N");
+
+        /// <summary>
+        /// The name of this manager's pipe, which the code loaded into a browser (the Internet
+        /// Explorer add-on) is given to connect back on; one for each manager.
+        /// </summary>
+        public string PipeName
+        {
+            get { return _pipeName; }
+        }
+
         public Desktop Desktop
         {
             get
@@ -401,6 +418,41 @@ namespace ArtOfTest.WebAii.Core
             if (waitForBrowserToConnect)
             {
                 WaitForBrowserToConnect(connected, _settings.ClientReadyTimeout);
+            }
+        }
+
+        /// <summary>
+        /// Launches the default browser with the window style and opens the path in it (a page's
+        /// address or a file: what the browser would be started with).
+        /// </summary>
+        public void LaunchNewBrowser(ProcessWindowStyle windowStyle, string path)
+        {
+            LaunchNewBrowser(_settings.Web.DefaultBrowser, true, windowStyle);
+            if (!string.IsNullOrEmpty(path))
+            {
+                ActiveBrowser.NavigateTo(path);
+            }
+        }
+
+        /// <summary>
+        /// Waits, up to Settings.ClientReadyTimeout, until more browsers than browserCount (the
+        /// count before a browser was attached to) are connected.
+        /// </summary>
+        public void WaitForBrowserToConnect(int browserCount)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            lock (_browsersLock)
+            {
+                while (_browsers.Count <= browserCount)
+                {
+                    int left = _settings.ClientReadyTimeout - (int)watch.ElapsedMilliseconds;
+                    if (left <= 0)
+                    {
+                        throw new TimeoutException(string.Format(CultureInfo.InvariantCulture,
+                            "No browser connected within {0} ms.", _settings.ClientReadyTimeout));
+                    }
+                    Monitor.Wait(_browsersLock, left);
+                }
             }
         }
 

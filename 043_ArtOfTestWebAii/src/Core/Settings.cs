@@ -742,6 +742,7 @@ namespace ArtOfTest.WebAii.Core
 						case BrowserType.EdgeChromiumHeadless: return BrowserExecutionType.EdgeChromiumHeadless;
 						case BrowserType.AspNetHost: return BrowserExecutionType.AspNetHost;
 						case BrowserType.SilverlightOutOfBrowser: return BrowserExecutionType.SilverlightOutOfBrowser;
+						case BrowserType.WebKit: return BrowserExecutionType.EmbeddedClient;
 						default: return BrowserExecutionType.NotSet;
 					}
 				}
@@ -784,6 +785,9 @@ namespace ArtOfTest.WebAii.Core
 							break;
 						case BrowserExecutionType.SilverlightOutOfBrowser:
 							this.DefaultBrowser = BrowserType.SilverlightOutOfBrowser;
+							break;
+						case BrowserExecutionType.EmbeddedClient:
+							this.DefaultBrowser = BrowserType.WebKit;
 							break;
 					}
 

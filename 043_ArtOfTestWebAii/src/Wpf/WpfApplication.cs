@@ -38,10 +38,13 @@ namespace ArtOfTest.WebAii.Wpf
         private volatile bool _listening;
         private Thread _listener;
 
-        internal WpfApplication(Manager manager, Process process)
+        private readonly string _startId;
+
+        internal WpfApplication(Manager manager, Process process, string startId)
         {
             _manager = manager;
             _process = process;
+            _startId = startId;
             _pipeName = "ArtOfTest.WpfApplication." + process.Id + "." + Guid.NewGuid().ToString("N");
             _listening = true;
             _listener = new Thread(Listen);
@@ -149,7 +152,7 @@ namespace ArtOfTest.WebAii.Wpf
                         continue;
                     }
                 }
-                string connectString = string.Format("{0}:{1}:{2}", window.Handle.ToInt64(), _pipeName, System.Diagnostics.Process.GetCurrentProcess().Id);
+                string connectString = string.Format("{0}:{1}:{2}", window.Handle.ToInt64(), _pipeName, _startId);
                 string agent = Path.Combine(Path.GetDirectoryName(typeof(WpfApplication).Assembly.Location), AgentAssemblyFileName);
                 TraceInfo.Framework.WriteLine("Loading the WPF agent into window {0} of process {1}.", window.Handle, _process.Id);
                 WindowManager.LoadAgent(window.Handle, agent, AgentEntryType, AgentEntryMethod, connectString);

@@ -44,11 +44,20 @@ namespace ArtOfTest.WebAii.Wpf
         {
             _application = application;
             _connection = connection;
+            InitializeCustomWpfTypes();
+            RefreshVisualTrees();
+        }
+
+        /// <summary>
+        /// Tells the window's agent the known WPF control types and has it load the assemblies of
+        /// custom control types registered so far (AddCustomAssembly).
+        /// </summary>
+        public void InitializeCustomWpfTypes()
+        {
             FrameworkElement.InitKnownWpfControlTypes();
             _proxy.PublishKnownControlTypes(FrameworkElement.GetKnownControlTypes(TechnologyType.Wpf));
             foreach (string folder in CustomAssemblyFolders())
                 _proxy.LoadAssembliesFromFolder(folder);
-            RefreshVisualTrees();
         }
 
         /// <summary>

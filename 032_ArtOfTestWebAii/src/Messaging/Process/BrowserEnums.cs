@@ -126,6 +126,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
         EdgeChromium,
         ChromeHeadless,
         EdgeChromiumHeadless,
+        WebKit,
     }
 
 #if !PROCESS_COMMANDS_IN_043

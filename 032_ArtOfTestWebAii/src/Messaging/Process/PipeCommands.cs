@@ -343,6 +343,7 @@ namespace ArtOfTest.WebAii.Core
         EdgeChromium = 10,
         ChromeHeadless = 11,
         EdgeChromiumHeadless = 12,
+        WebKit = 13,
     }
 
     public enum LogType

@@ -44,6 +44,12 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public Window Window { get; set; }
 
+        /// <summary>
+        /// The process of the application (not a browser) whose windows the dialog is looked for
+        /// among; 0 when the dialog belongs to ParentBrowser.
+        /// </summary>
+        public int ParentProcessId { get; set; }
+
         public DialogHandlerDelegate HandlerDelegate { get; set; }
 
         public DialogCurrentState CurrentState { get; set; }

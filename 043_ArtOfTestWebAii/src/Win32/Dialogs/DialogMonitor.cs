@@ -344,6 +344,38 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                     CheckDialogWindows(browser);
                 }
             }
+
+            CheckApplicationDialogWindows();
+        }
+
+        /// <summary>
+        /// Offers the top-level windows of an application's process to the dialogs of that
+        /// application (BaseDialog.ParentProcessId).
+        /// </summary>
+        private void CheckApplicationDialogWindows()
+        {
+            foreach (IDialog dialog in Dialogs)
+            {
+                BaseDialog baseDialog = dialog as BaseDialog;
+                if (baseDialog == null || baseDialog.ParentBrowser != null || baseDialog.ParentProcessId == 0)
+                {
+                    continue;
+                }
+                try
+                {
+                    WindowManager windows = new WindowManager();
+                    windows.GetWindows(System.Diagnostics.Process.GetProcessById(baseDialog.ParentProcessId));
+                    if (dialog.IsDialogActive(windows.Items))
+                    {
+                        HandleDialog(dialog);
+                        return;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    TraceInfo.Uncategorized.WriteException(ex, "Looking for dialog windows of process " + baseDialog.ParentProcessId);
+                }
+            }
         }
 
         /// <summary>

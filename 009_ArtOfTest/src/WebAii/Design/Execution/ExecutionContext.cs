@@ -622,7 +622,8 @@ namespace ArtOfTest.WebAii.Design.Execution
                 // When running nested or inside a logical step, the flag tells the monitor the
                 // batches belong to an inner scope and not the outermost test.
                 Manager.DialogMonitor.AddDialogBatches(batches, ExecutingTestAsStep || _executingLogicalStep);
-                Manager.DialogMonitor.SetupNotificationBarListener();
+                // IE's notification bars need no listener of their own: the monitor looks for them with
+                // the other dialogs in each browser's window (IE9NotificationBar.IsDialogActive).
             }
 
             // Monitoring starts even when no batches were added, so dialogs can still be tracked

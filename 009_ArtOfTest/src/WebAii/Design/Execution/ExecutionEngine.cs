@@ -260,15 +260,15 @@ namespace ArtOfTest.WebAii.Design.Execution
 					{
 						var browserHwnd = initParams.BrowserHwnd;
 
-						Connector.Attach(ref browserHwnd);
+						WindowManager.Attach(ref browserHwnd, true, true);
 
 						// The injected code is given the id of this process's parent process.
 						// startingIndex is the browser count before injection, so the wait ends
 						// when a new browser connects.
-						var startingProcessId = Process.GetProcessById(InternetExplorerActions.GetParentProcess(Process.GetCurrentProcess().Id)).Id.ToString();
+						var startingProcessId = ArtOfTest.Common.Extensions.ProcessExtensions.GetParentProcess(Process.GetCurrentProcess()).Id.ToString();
 
 						var startingIndex = Manager.Current.Browsers.Count;
-                        Connector.InjectCode(browserHwnd, InternetExplorerActions.ArtOfTestPlugin, Manager.Current.PipeName, startingProcessId, true, 10000);
+                        InternetExplorerActions.BeginAsyncInjection(new ArtOfTest.Common.Win32.Window(browserHwnd), InternetExplorerActions.ArtOfTestPlugin, Manager.Current.PipeName, startingProcessId, () => { });
 
 						Manager.Current.WaitForBrowserToConnect(startingIndex);
 					}
@@ -355,7 +355,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 					NativeMethods.User32.GetWindowThreadProcessId(initParams.BrowserHwnd, out pid);
 
 					// Connect to the application that owns the window
-					string startId = Process.GetProcessById(InternetExplorerActions.GetParentProcess(Process.GetCurrentProcess().Id)).Id.ToString();
+					string startId = ArtOfTest.Common.Extensions.ProcessExtensions.GetParentProcess(Process.GetCurrentProcess()).Id.ToString();
 					WpfApplication app = Manager.Current.ConnectToApplication(Process.GetProcessById(pid), startId);
 					if (app != null)
 					{

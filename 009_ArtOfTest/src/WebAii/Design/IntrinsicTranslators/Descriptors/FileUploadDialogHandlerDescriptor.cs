@@ -9,6 +9,7 @@ using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Win32;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Win32.Dialogs;
 
