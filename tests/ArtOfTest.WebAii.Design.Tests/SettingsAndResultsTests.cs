@@ -31,7 +31,8 @@ namespace ArtOfTest.WebAii.Design.Tests
         {
             UserSettings settings = new UserSettings { AssemblyName = "Coded", SelectedBrowserOption = PersistableBrowserOptions.Chrome };
             settings.ProjectReferences.Add("My.Library.dll");
-            File.WriteAllText(Path.Combine(_folder, UserSettings.SETTINGS_FILENAME), new SerializerService().SerializeToJSON(settings));
+            // As FileSystemProvider.CreateProject writes a new project's settings (its project load needs the WPF dispatcher).
+            new FileHandler<UserSettings>().SaveToDisk(Path.Combine(_folder, UserSettings.SETTINGS_FILENAME), settings);
 
             Project project = new Project(_folder);
             project.LoadSettings();
