@@ -126,10 +126,11 @@ namespace ArtOfTest.Runner
 						return 3; // Wrong parameters
 					}
 
-					CommandLineRunner runner = new CommandLineRunner(outFolder, rootFolder);
+					CommandLineRunner runner = new CommandLineRunner(outFolder, null, rootFolder);
 					if (publishArgs.Count > 0)
 					{
-						return runner.ExecuteTestList(list, publishArgs);
+						runner.TfsPublish.Load(publishArgs);
+						return runner.ExecuteTestList(list);
 					}
 					else
 					{
@@ -145,10 +146,11 @@ namespace ArtOfTest.Runner
 						return 3; // Wrong parameters
 					}
 
-					CommandLineRunner runner = new CommandLineRunner(outFolder, rootFolder);
+					CommandLineRunner runner = new CommandLineRunner(outFolder, null, rootFolder);
 					if (publishArgs.Count > 0)
 					{
-						return runner.ExecuteTest(aii, publishArgs);
+						runner.TfsPublish.Load(publishArgs);
+						return runner.ExecuteTest(aii);
 					}
 					else
 					{
