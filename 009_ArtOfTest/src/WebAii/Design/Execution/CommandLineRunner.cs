@@ -15,7 +15,6 @@ using ArtOfTest.WebAii.Design.Execution.Scheduling;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers;
-using ArtOfTest.WebAii.ExecutionProvider;
 using System.Text;
 
 namespace ArtOfTest.WebAii.Design.Execution
