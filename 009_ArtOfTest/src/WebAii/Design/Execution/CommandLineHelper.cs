@@ -1,4 +1,5 @@
 using System.IO;
+using Autofac;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers;
 
@@ -12,12 +13,14 @@ namespace ArtOfTest.WebAii.Design.Execution
     {
         /// <summary>
         /// Loads the project in projectPath (its Settings.aiis) the way the designer prepares it:
-        /// language, solution folder (the folder above the project) and name.
+        /// language, version (the current one when the settings name none), solution folder (the folder above
+        /// the project) and name.
         /// </summary>
         public static Project PrepareProject(string projectPath)
         {
             Project project = new Project(projectPath);
             project.LoadSettings();
+            project.Version = project.UserSettings.ProjectVersion ?? project.Version;
             project.VsProjectLanguage = project.UserSettings.ProjectLanguage.ToString();
             if (string.IsNullOrEmpty(project.SolutionPath))
                 project.SolutionPath = Path.GetDirectoryName(projectPath);
@@ -35,11 +38,17 @@ namespace ArtOfTest.WebAii.Design.Execution
         }
 
         /// <summary>
-        /// A tests provider loaded with the project's tests, knowing the project's compiled assembly.
+        /// A tests provider loaded with the project's tests, knowing the project's compiled assembly. Outside the
+        /// designer it gets a container of its own with what loading asks of it: a progress reporter (no one
+        /// watches it here) and the tests provider that the test upgrader uses.
         /// </summary>
         public static LightTestsProvider CreateTestProvider(string projectPath, Project project, string binaryFolder)
         {
+            ContainerBuilder builder = new ContainerBuilder();
+            builder.RegisterType<DataProgressReportingService>().Named<IDataProgressReportingService>(LightTestsProvider.PROGRESS_REPORTER_KEY).SingleInstance();
+            builder.RegisterType<TestsProvider>().SingleInstance();
             LightTestsProvider provider = new LightTestsProvider();
+            provider.AppContainer = builder.Build();
             provider.BinaryFilePath = Path.Combine(binaryFolder, project.UserSettings.AssemblyName + ".dll");
             provider.Load(project);
             return provider;
