@@ -67,7 +67,7 @@ namespace ArtOfTest.Runner
 				Console.WriteLine(ex.Message);
 				Console.Write(ex.StackTrace);
 				
-				ArtOfTest.Common.TraceInfo.TraceException(ex,
+				ArtOfTest.Common.TraceInfo.Error.ReportException(ex,
 					"Unexpected error on execution has been thrown!");
 
 				return 1;
