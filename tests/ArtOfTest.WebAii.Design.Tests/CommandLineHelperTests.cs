@@ -9,8 +9,8 @@ namespace ArtOfTest.WebAii.Design.Tests
 {
     /// <summary>
     /// The command-line runner's preparation of a project folder: its settings and its binary folder. (Whether its
-    /// coded steps need compiling is not tested yet: the tests provider finds the project's test files here but
-    /// caches no light test from them.)
+    /// coded steps need compiling is not tested yet: the tests provider reads ProfilerResultsDirectory and
+    /// IsSilverlightApp from each test file, which the test model does not write yet, so it caches no light test.)
     /// </summary>
     public class CommandLineHelperTests : IDisposable
     {
