@@ -2,16 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Widgets;
-using ArtOfTest.WebAii.Design.Design.UI;
-using ArtOfTest.WebAii.Design.Design.Translation;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Design.Qualifiers;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 using Telerik.TestingFramework.Controls.KendoUI;
 

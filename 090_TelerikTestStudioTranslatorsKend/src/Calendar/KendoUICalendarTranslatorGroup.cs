@@ -1,6 +1,5 @@
 using System.Drawing;
 using ArtOfTest.Common;
-using ArtOfTest.Common.Design.Files;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using Telerik.TestStudio.Translators.KendoUI.Common;

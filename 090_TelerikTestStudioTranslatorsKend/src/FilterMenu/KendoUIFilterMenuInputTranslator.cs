@@ -8,7 +8,6 @@ using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.Common.Design.Extensibility.Extensions;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.Controls.HtmlControls;

@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using ArtOfTest.Common;
-using ArtOfTest.Common.ObjectModel;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -15,13 +14,11 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.TypeConverters;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.ObjectModel;
 using HtmlTags = ArtOfTest.WebAii.Core.HtmlTags;
 using Telerik.TestingFramework;
 using Telerik.TestingFramework.Controls.KendoUI;
-using Telerik.TestingFramework.Controls.KendoUI.Input;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 
 

@@ -9,7 +9,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 using Telerik.TestingFramework.Controls.KendoUI;
-using Telerik.TestingFramework.Controls.KendoUI.Input;
 
 namespace Telerik.TestStudio.Translators.KendoUI.Input
 {

@@ -13,17 +13,14 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Svg;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.Common.Design.UI;
-using ArtOfTest.WebAii.Design.TypeConverters;
 using ArtOfTest.WebAii.Design.UI;
 using System.Runtime.Serialization;
 
 
 using Telerik.TestStudio.Translators.KendoUI.Common;
 using Telerik.TestingFramework.Controls.KendoUI;
-using Telerik.TestingFramework.Controls.KendoUI.Common;
 
 namespace Telerik.TestStudio.Translators.KendoUI.Input
 {

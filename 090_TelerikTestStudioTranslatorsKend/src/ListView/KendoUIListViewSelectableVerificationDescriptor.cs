@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 using ArtOfTest.WebAii.ObjectModel;
 using System.Runtime.Serialization;
-using ArtOfTest.Common.XmlSerialization;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;

@@ -10,7 +10,6 @@ using Telerik.TestingFramework.Controls.KendoUI;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.XmlSerialization;
 
 namespace Telerik.TestStudio.Translators.KendoUI.ListView
 {

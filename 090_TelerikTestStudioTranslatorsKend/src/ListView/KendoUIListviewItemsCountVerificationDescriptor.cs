@@ -11,7 +11,6 @@ using Telerik.TestStudio.Translators.KendoUI.Common;
 using Telerik.TestStudio.Translators.KendoUI.Properties;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.XmlSerialization;
 
 namespace Telerik.TestStudio.Translators.KendoUI.ListView
 {

@@ -11,7 +11,6 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.Reporting;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;

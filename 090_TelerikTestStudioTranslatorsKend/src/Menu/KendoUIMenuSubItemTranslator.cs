@@ -1,14 +1,9 @@
 using System;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Common;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.WidgetVisualizers;
-using ArtOfTest.WebAii.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.UIExpects.WebControlVerifications;
-using ArtOfTest.WebAii.UIExpects;
 using Telerik.TestingFramework.Controls.KendoUI;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;

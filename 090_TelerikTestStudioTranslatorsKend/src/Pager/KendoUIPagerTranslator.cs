@@ -15,7 +15,6 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Descriptors.Base;
 using Telerik.TestingFramework.Controls.KendoUI;
 
 using Telerik.TestStudio.Translators.KendoUI.Common;

@@ -3,7 +3,6 @@ using System.Drawing;
 using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.Descriptors.Base;
 using ArtOfTest.Common.Design.ProjectModel;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 using Telerik.TestingFramework.Controls.KendoUI;

@@ -15,7 +15,6 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using Telerik.TestStudio.Translators.KendoUI.Common.KendoUIDescriptors;
 
 
 namespace Telerik.TestStudio.Translators.KendoUI.PanelBar

@@ -1,7 +1,6 @@
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.Common.Drawing;
 using ArtOfTest.WebAii.Design.Execution;
 
 namespace Telerik.TestStudio.Translators.KendoUI.PanelBar

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Drawing;
 using ArtOfTest.WebAii.Design.Execution;
 
 namespace Telerik.TestStudio.Translators.KendoUI.TabStrip

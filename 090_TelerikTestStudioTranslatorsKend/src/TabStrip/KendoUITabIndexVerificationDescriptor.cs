@@ -5,7 +5,6 @@ using System.ComponentModel;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Drawing;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 
 

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Drawing;
 using ArtOfTest.Common;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 

@@ -6,7 +6,6 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Drawing;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 
 

@@ -9,7 +9,6 @@ using Telerik.TestingFramework.Controls.KendoUI;
 using ArtOfTest.WebAii;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Silverlight.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.TestStudio.Translators.KendoUI.Common;

@@ -7,10 +7,8 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.ObjectSpy;
 using Telerik.TestingFramework.Controls.KendoUI;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Silverlight.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 

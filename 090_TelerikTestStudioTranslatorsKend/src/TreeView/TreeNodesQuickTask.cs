@@ -10,7 +10,6 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.TestingFramework.Controls.KendoUI;
-    using Telerik.TestStudio.Translators.Common.Utilities;
     using Telerik.TestStudio.Translators.KendoUI.Common;
     using Telerik.TestStudio.Translators.KendoUI.Window;
     #endregion

@@ -10,7 +10,6 @@ namespace Telerik.Web.UI.Translators.Common
     using ArtOfTest.WebAii.Design.Extensibility;
     using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Design.Extensibility.Editors;
-    using ArtOfTest.WebAii.Design.Services;
     using ArtOfTest.WebAii.ObjectModel;
 
     /// <summary>

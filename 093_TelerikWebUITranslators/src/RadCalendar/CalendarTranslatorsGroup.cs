@@ -3,7 +3,6 @@ namespace Telerik.Web.UI.Translators.RadCalendar
     using ArtOfTest.WebAii.Design.Extensibility;
     using Telerik.Web.UI.Translators.Common;   
     using System.Drawing;
-    using Telerik.Web.UI.Translators.Properties;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.Design.Translation;

@@ -10,10 +10,8 @@ using ArtOfTest.WebAii.Win32.Dialogs;
 
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.WebControls;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Templates;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Extensibility;
 

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Design.Translation;
 using System.Globalization;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Templates;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.ComponentModel;
-using ArtOfTest.WebAii.Design.Attributes;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Extensibility;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using System.Collections;
-using ArtOfTest.WebAii.ExtendedMath;
 using ArtOfTest.WebAii.Core;
 
 using Telerik.Web.UI;

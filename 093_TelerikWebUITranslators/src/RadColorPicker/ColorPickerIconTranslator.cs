@@ -6,11 +6,9 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Generation;
 using ArtOfTest.WebAii.Design.Extensibility;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Exceptions;
-using ArtOfTest.WebAii.ObjectModel.Nodes;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 
 namespace Telerik.Web.UI.Translators.RadColorPicker

@@ -8,7 +8,6 @@ namespace Telerik.Web.UI.Translators.RadColorPicker
     using ArtOfTest.WebAii.Design.Extensibility;
     using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.ObjectModel;
-    using ArtOfTest.WebAii.ObjectModel.Enums;
     using Telerik.Web.UI.Translators.Common;
 
     /// <summary>

@@ -1,6 +1,5 @@
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
-using Telerik.Web.UI.Translators.Properties;
 using System.Drawing;
 using Telerik.Web.UI.Translators.Common;
 

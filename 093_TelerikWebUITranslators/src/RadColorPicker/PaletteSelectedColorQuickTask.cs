@@ -5,7 +5,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors.QuickTasks;
 
 using Telerik.Web.UI.Translators.Common;
 

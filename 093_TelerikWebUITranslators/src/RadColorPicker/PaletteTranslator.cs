@@ -2,8 +2,6 @@ using System;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Recording;
-using ArtOfTest.WebAii.Design.Recording.Translation;
 using ArtOfTest.WebAii.Design.Translation;
 using Telerik.Web.UI.Translators.Common;
 

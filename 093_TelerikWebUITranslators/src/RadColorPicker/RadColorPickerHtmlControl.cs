@@ -4,7 +4,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Extensions;
 using System.Xml.Serialization;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlWrappers;
 using Telerik.Web.UI.Translators.Common;
 
 namespace Telerik.Web.UI.Translators.RadColorPicker

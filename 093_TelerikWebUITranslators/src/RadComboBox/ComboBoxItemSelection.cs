@@ -1,4 +1,3 @@
-using ArtOfTest.WebAii.ActionDialogs;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.HtmlControls;
@@ -7,7 +6,6 @@ using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Drawing.Design;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Extensibility.Actions;
 using System;
 
 namespace Telerik.Web.UI.Translators.RadComboBox

@@ -7,7 +7,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.ExtensibilitySupport;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Exceptions;

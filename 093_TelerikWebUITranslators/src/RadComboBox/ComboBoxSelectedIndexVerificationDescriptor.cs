@@ -10,7 +10,6 @@ using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.ExtendedMath;
 using System.Runtime.Serialization;
 using Telerik.Web.UI.Translators.Common;
 

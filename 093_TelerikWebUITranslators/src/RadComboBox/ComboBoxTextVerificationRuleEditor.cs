@@ -3,11 +3,8 @@ using System;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Common;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
-using ArtOfTest.WebAii.Design.CodeSupport;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Project;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 

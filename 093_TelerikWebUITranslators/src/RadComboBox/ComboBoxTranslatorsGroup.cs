@@ -3,7 +3,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 using Telerik.Web.UI.Translators.Common;
-using Telerik.Web.UI.Translators.Properties;
 
 namespace Telerik.Web.UI.Translators.RadComboBox
 {

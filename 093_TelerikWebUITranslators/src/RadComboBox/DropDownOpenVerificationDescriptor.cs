@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using Telerik.Web.UI.Translators.Common;
-using ArtOfTest.WebAii.Design.Execution.Web;
 
 namespace Telerik.Web.UI.Translators.RadComboBox
 {

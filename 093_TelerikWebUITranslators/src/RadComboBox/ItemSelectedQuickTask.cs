@@ -1,7 +1,6 @@
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility.Providers;
 using ArtOfTest.WebAii.Design.Exceptions;
 using System.Globalization;
 using Telerik.Web.UI.Translators.Common;

@@ -1,7 +1,6 @@
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Attributes;
 using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;

@@ -10,7 +10,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.ExtensibilitySupport;
 using ArtOfTest.WebAii.ObjectModel;
 
 using Telerik.Web.UI.Translators.Common;

@@ -4,7 +4,6 @@ namespace Telerik.Web.UI.Translators.RadEditor {
     using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.Design.Extensibility;
     using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-    using ArtOfTest.WebAii.Design.Templates;
     using ArtOfTest.WebAii.Design.Translation;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.TestAttributes;

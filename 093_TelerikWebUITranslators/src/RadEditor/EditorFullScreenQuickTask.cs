@@ -3,7 +3,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.ExtensibilitySupport;
 using ArtOfTest.WebAii.ObjectModel;
 
 using Telerik.Web.UI.Translators.Common;

@@ -4,7 +4,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Controls;
 using Telerik.Web.UI.Translators.RadSlider;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;

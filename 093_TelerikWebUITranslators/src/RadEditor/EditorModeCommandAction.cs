@@ -2,7 +2,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Design.Recording;
 using System;
 using System.Runtime.Serialization;
 using System.ComponentModel;

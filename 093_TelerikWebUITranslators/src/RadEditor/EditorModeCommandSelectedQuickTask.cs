@@ -1,6 +1,5 @@
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility.Providers;
 using ArtOfTest.WebAii.Design.Exceptions;
 using Telerik.Web.UI.Translators.Common;
 

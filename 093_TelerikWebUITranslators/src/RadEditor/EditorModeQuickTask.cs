@@ -1,6 +1,5 @@
 namespace Telerik.Web.UI.Translators.RadEditor
 {
-using ArtOfTest.WebAii.Design.Extensibility.Designer;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls;

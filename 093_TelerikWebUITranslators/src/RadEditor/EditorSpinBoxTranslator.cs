@@ -8,7 +8,6 @@ using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.Web.UI.Translators.Common;
-using Telerik.Web.UI.Translators.Properties;
 
 namespace Telerik.Web.UI.Translators.RadEditor
 {

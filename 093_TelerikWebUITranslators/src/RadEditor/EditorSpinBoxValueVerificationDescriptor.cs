@@ -11,7 +11,6 @@ using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.ExtendedMath;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 using System.Runtime.Serialization;
 using Telerik.Web.UI.Translators.Common;

@@ -8,7 +8,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Generation;
 using ArtOfTest.WebAii.Design.Extensibility;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Exceptions;

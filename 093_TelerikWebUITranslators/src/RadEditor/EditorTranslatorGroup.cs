@@ -7,7 +7,6 @@ namespace Telerik.Web.UI.Translators.RadEditor
     using ArtOfTest.WebAii.Design.Translation;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.Web.UI.Translators.Common;
-    using Telerik.Web.UI.Translators.Properties;
     using System.Drawing;
                        
     /// <summary>

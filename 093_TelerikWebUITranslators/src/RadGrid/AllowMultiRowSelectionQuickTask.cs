@@ -2,7 +2,6 @@ using System;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Generation;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Execution;

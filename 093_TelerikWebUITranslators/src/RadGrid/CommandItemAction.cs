@@ -13,7 +13,6 @@ using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.ActionLogging;
 
 using Telerik.Web.UI.Translators.Common;
 

@@ -1,6 +1,5 @@
 using System;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution.Actions;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.Web.UI.Translators.Common;

@@ -11,11 +11,9 @@ using ArtOfTest.WebAii.Design.Exceptions; //Use VerificationException
 
 using Telerik.Web.UI.Translators.Common;
 
-using RadGridActions;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.GenericParsing;
 
 namespace Telerik.Web.UI.Translators.RadGrid
 {

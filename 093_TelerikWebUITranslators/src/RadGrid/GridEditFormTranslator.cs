@@ -3,7 +3,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution.Actions;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;

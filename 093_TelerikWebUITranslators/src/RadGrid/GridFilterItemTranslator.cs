@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.Web.UI.Translators.Common;
 using Telerik.Web.UI.Translators.RadMenu;
-using Telerik.Web.UI.Translators.RadGridBinaryImage;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 
 namespace Telerik.Web.UI.Translators.RadGrid

@@ -5,9 +5,7 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.ObjectModel.Nodes;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Common;
 
 using Telerik.Web.UI.Translators.Common;
 

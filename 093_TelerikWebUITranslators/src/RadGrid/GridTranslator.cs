@@ -6,11 +6,9 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Generation;
 
 using Telerik.Web.UI.Translators;
 using Telerik.Web.UI.Translators.Common;
-using ArtOfTest.WebAii.Controls.HtmlControls.Structure;
 
 namespace Telerik.Web.UI.Translators.RadGrid
 {

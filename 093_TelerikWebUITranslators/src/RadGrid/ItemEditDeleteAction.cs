@@ -5,13 +5,10 @@ using System.Runtime.Serialization;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.PopupHandlers;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Translators;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.DomainTranslation;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 
 using Telerik.Web.UI.Translators.Common;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
-using ArtOfTest.WebAii.Design.Extensibility.Verifications;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.TestTemplates;

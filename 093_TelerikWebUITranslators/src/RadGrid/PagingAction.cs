@@ -4,7 +4,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Core;
 using System.Runtime.Serialization;
-using ArtOfTest.WebAii.Design.CodeGen;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 

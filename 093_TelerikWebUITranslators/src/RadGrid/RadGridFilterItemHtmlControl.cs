@@ -3,7 +3,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.Common.Design.UITypeEditors;
 
 namespace Telerik.Web.UI.Translators.RadGrid
 {

@@ -9,8 +9,6 @@ using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.VerificationDesigners;
-using ArtOfTest.WebAii.Designers;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32;
 using Keys=ArtOfTest.WebAii.Win32.Input.Keys;

@@ -3,7 +3,6 @@ namespace Telerik.Web.UI.Translators.RadInput {
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Design.Extensibility.Editors;
-    using ArtOfTest.WebAii.Design.Templates;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.Web.UI.Translators.Common;
     

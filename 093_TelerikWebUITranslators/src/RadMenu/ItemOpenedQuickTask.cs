@@ -2,7 +2,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Design.CodeGen;
 namespace Telerik.Web.UI.Translators.RadMenu
 {
     /// <summary>

@@ -7,7 +7,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.ObjectModel.Nodes;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 
 using Telerik.Web.UI.Translators.Common;

@@ -11,7 +11,6 @@ using Telerik.Web.UI.Translators.Common;
 
 using System.Runtime.Serialization;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.AsyncOps;
 using ArtOfTest.WebAii.Design.Exceptions;
 
 namespace Telerik.Web.UI.Translators.RadMenu

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Generation;
 
 using Telerik.Web.UI.Translators;
 using Telerik.Web.UI.Translators.Common;

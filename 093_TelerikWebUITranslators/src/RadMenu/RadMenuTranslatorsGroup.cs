@@ -1,6 +1,5 @@
 using System.Drawing;
 using Telerik.Web.UI.Translators.Common;
-using Telerik.Web.UI.Translators.Properties;
 
 namespace Telerik.Web.UI.Translators.RadMenu
 {

@@ -10,7 +10,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Exceptions;
 using System.Runtime.Serialization;
-using ArtOfTest.WebAii.Design.CodeGen;
 
 
 namespace Telerik.Web.UI.Translators.RadPanelBar

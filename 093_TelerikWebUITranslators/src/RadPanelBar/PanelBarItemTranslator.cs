@@ -1,11 +1,9 @@
 using System;
 
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Extensibility;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Execution.Web;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 

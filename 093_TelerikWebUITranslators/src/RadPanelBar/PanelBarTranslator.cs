@@ -7,9 +7,7 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.ExtensibilitySupport;
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.Utility;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.TestTemplates;
 

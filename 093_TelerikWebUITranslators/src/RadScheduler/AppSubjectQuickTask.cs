@@ -3,12 +3,9 @@ using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.VSDesigner;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Providers;
-using ArtOfTest.WebAii.Design.Extensibility.Providers.CollectionViewProviders;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Core;
 

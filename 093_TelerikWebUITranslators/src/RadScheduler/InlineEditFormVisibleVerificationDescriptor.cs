@@ -14,7 +14,6 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Find;
 
 using Telerik.Web.UI.Translators.Common;
 

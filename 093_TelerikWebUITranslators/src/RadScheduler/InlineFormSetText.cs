@@ -5,12 +5,10 @@ using System.Runtime.Serialization;
 using System.ComponentModel;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
-using ArtOfTest.WebAii.Design.Attributes;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Time;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Design.ProjectModel;
 

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlEventArgs;
 using ArtOfTest.WebAii.ObjectModel;
 
 namespace Telerik.Web.UI.Translators.RadScheduler

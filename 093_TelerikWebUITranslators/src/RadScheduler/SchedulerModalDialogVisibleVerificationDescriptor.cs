@@ -5,7 +5,6 @@ using System.ComponentModel;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.DomainTranslation;
 using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.Core;
 

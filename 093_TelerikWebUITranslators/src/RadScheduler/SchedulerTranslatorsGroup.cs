@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using ArtOfTest.WebAii.Design.Extensibility;
 using Telerik.Web.UI.Translators.Common;
-using Telerik.Web.UI.Translators.Properties;
 
 
 namespace Telerik.Web.UI.Translators.RadScheduler

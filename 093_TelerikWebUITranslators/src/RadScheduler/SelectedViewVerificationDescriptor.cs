@@ -9,7 +9,6 @@ using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Exceptions;
 using System.Drawing.Design;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Generation;
 using Telerik.Web.UI.Translators.Common;
 
 namespace Telerik.Web.UI.Translators.RadScheduler

@@ -10,7 +10,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Generation;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.ObjectModel;

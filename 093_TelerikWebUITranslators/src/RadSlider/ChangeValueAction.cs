@@ -8,14 +8,10 @@ using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.VSDesigner;
-using ArtOfTest.WebAii.Design.VSDesigner.UI;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Providers;
-using ArtOfTest.WebAii.Design.Extensibility.Providers.CollectionViewProviders;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 
 using Telerik.Web.UI.Translators.Common;

@@ -1,6 +1,5 @@
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Encapsulation;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using Telerik.Web.UI.Translators.Common;
 

@@ -12,16 +12,13 @@ using ArtOfTest.WebAii.Design.Translation;
 
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility.Translators;
 
-using ArtOfTest.WebAii.Find;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.Common;
 using ArtOfTest.Common.UnitTesting;
 
 
 using Telerik.Web.UI.Translators.Common;
-using Telerik.Web.UI.Translators.Properties;
 
 namespace Telerik.Web.UI.Translators.RadSlider
 {

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Generation;
 using Telerik.Web.UI.Translators.Common;
 using System.Runtime.Serialization;
 using System.ComponentModel;

@@ -5,7 +5,6 @@ namespace Telerik.Web.UI.Translators.RadSplitter
     using ArtOfTest.Common;
     using ArtOfTest.Common.Extensibility;
     using ArtOfTest.Common.UnitTesting;
-    using ArtOfTest.WebAii.ActionDialogs;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Design.Translation;
@@ -14,7 +13,6 @@ namespace Telerik.Web.UI.Translators.RadSplitter
     using ArtOfTest.WebAii.Design.Exceptions;
 
     using ArtOfTest.WebAii.ObjectModel;
-    using ArtOfTest.WebAii.ObjectModel.Enums;
     using Telerik.Web.UI.Translators.Common;
 
     /// <summary>

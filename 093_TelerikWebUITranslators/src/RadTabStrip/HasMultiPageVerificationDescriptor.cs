@@ -13,9 +13,7 @@ using ArtOfTest.WebAii.Design.Translation;
 
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility.Translators;
 
-using ArtOfTest.WebAii.Find;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.Common;
 using ArtOfTest.Common.UnitTesting;

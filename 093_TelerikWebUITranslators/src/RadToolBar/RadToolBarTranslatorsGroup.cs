@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 
-using Telerik.Web.UI.Translators.Properties;
 
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;

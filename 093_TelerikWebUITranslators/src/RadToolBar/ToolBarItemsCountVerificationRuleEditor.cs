@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using ArtOfTest.WebAii.Design.Extensibility.Rules;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;

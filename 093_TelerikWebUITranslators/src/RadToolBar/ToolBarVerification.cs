@@ -10,21 +10,11 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Exceptions;
-using ArtOfTest.WebAii.Design.Enums;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.VsIntegration;
 
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsp;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlTypeControls;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlTable;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlForm;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlGeneric;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlImage;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlList;
 using Telerik.Web.UI.Translators.Common;
-using ArtOfTest.WebAii.Design.Generator;
 
 
 namespace Telerik.Web.UI.Translators.RadToolBar

@@ -8,7 +8,6 @@ using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.ObjectModel;
 using System.Runtime.Serialization;
 using System.ComponentModel;
-using ArtOfTest.WebAii.Design.Generation;
 using Telerik.Web.UI.Translators.Common;
 
 namespace Telerik.Web.UI.Translators.RadToolTip

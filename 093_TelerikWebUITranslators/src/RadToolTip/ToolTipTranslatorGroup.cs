@@ -1,6 +1,5 @@
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
-using Telerik.Web.UI.Translators.Properties;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;

@@ -9,7 +9,6 @@ using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.AsyncOps;
 using ArtOfTest.WebAii.Design.Exceptions;
 
 using Telerik.Web.UI.Translators.Common;

@@ -4,12 +4,9 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.VSDesigner;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Providers;
-using ArtOfTest.WebAii.Design.Extensibility.Providers.CollectionViewProviders;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 
 namespace Telerik.Web.UI.Translators.RadToolTip

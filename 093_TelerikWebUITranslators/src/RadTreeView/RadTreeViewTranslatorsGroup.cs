@@ -1,7 +1,6 @@
 using System.Drawing;
 
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Generation;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution.Web;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 using Telerik.Web.UI.Translators.Common;

@@ -1,7 +1,6 @@
 using System;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.TypeConverters;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using Telerik.Web.UI.Translators.Common;

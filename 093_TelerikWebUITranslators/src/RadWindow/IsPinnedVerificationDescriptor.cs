@@ -4,8 +4,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlDialog;
-using Telerik.Web.UI.Translators.Properties;
 using System.Runtime.Serialization;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;

@@ -10,7 +10,6 @@ using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Core;
 using Telerik.Web.UI.Translators.Common;
-using ArtOfTest.WebAii.Design.Extensibility.TypeConverters;
 using System.Security.Permissions;
 
 namespace Telerik.Web.UI.Translators.RadWindow

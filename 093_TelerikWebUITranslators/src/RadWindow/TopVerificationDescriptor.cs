@@ -8,7 +8,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.TypeConverters;
 using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;

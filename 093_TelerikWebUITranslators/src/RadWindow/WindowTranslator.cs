@@ -6,7 +6,6 @@ namespace Telerik.Web.UI.Translators.RadWindow
     using ArtOfTest.Common.Extensibility;
     using ArtOfTest.Common.UnitTesting;
 
-    using ArtOfTest.WebAii.ActionDialogs;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Design.Translation;
@@ -15,9 +14,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
     using ArtOfTest.WebAii.Design.Exceptions;
 
     using ArtOfTest.WebAii.ObjectModel;
-    using ArtOfTest.WebAii.ObjectModel.Enums;
 
-    using ArtOfTest.WebAii.Recording;
     using System.ComponentModel.Design;
     using System.Windows.Forms.Design;
     using Telerik.Web.UI.Translators.Common;

@@ -1,7 +1,6 @@
 using ArtOfTest.WebAii.Design.Extensibility;
 using Telerik.Web.UI.Translators.Common;
 using System.Drawing;
-using Telerik.Web.UI.Translators.Properties;
 
 namespace Telerik.Web.UI.Translators.RadWindow
 {

@@ -7,7 +7,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Extensibility;
 using System.ComponentModel;
 using Telerik.WebAii.Design.Translators.Html.Common;
-using Telerik.WebAii.Design.Translators.Html.Provider;
 using Telerik.WebAii.Controls.Html;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.QuickTasks;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;

@@ -13,7 +13,6 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
     using ArtOfTest.WebAii.Design.Translation;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.WebAii.Design.Translators.Html.Common;
-    using ArtOfTest.Common.Design.Reflection;
 
     /// <summary>
     /// Turns clicks inside a RadCalendar table into navigation or date selection steps, and lists

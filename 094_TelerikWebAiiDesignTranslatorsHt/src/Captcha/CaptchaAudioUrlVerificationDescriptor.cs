@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using ArtOfTest.Common;
-using ArtOfTest.Common.Design.Extensibility.Attributes;
-using ArtOfTest.Common.Design.Extensibility.DialogEditors;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.ActionDialogs;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.TestEvents;
 
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
@@ -19,7 +15,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
 using System.ComponentModel;
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.Common.Design.Extensibility.Events;
 using System.Runtime.Serialization;
 namespace Telerik.WebAii.Design.Translators.Html.Captcha
 {

@@ -1,17 +1,14 @@
 using System;
 using System.Windows.Forms;
 
-using ArtOfTest.WebAii.ActionDialogs;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.TestEvents;
 
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Design.Translators.Html.Properties;
 
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.Common.Design.Extensibility.Attributes;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using System.Runtime.Serialization;
 using ArtOfTest.WebAii.Design;

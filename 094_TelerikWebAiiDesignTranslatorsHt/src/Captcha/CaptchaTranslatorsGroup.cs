@@ -5,10 +5,8 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Recorder;
 
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.TestEvents;
 
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;

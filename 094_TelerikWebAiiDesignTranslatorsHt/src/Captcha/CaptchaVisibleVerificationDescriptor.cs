@@ -2,12 +2,9 @@ using System;
 using System.Windows.Forms;
 
 using ArtOfTest.Common;
-using ArtOfTest.Common.Design.Extensibility.Attributes;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.ActionDialogs;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.TestEvents;
 
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;

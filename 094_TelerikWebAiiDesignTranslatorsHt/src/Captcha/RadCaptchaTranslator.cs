@@ -2,9 +2,6 @@ using System;
 
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.DialogEditors;
-using ArtOfTest.Common.Design.Extensibility.Events;
-using ArtOfTest.Common.Design.Extensibility.GridExtensibility;
 using ArtOfTest.Common.Design.ProjectModel;
 
 using ArtOfTest.WebAii.Core;

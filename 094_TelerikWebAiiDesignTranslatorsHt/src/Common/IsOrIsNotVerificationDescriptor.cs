@@ -5,20 +5,12 @@ using System.Runtime.Serialization;
 
 using System.ComponentModel;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.Controls;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.ProjectModel.Controls;
-using ArtOfTest.Common.Design.TestModel;
-using ArtOfTest.Common.Design.TestModel.Descriptors;
-using ArtOfTest.Common.Design.UIElements;
-using ArtOfTest.Common.Design.Utilities;
 using ArtOfTest.WebAii;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Popups;
 using ArtOfTest.WebAii.TestTemplates;
 using ArtOfTest.Common;
-using ArtOfTest.Common.TestModel.Descriptors.Verifications;
 
 using Telerik.WebAii.Controls.Html;
 

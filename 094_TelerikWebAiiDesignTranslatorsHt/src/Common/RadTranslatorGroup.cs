@@ -16,7 +16,6 @@ using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Html;
 
 #endregion
 

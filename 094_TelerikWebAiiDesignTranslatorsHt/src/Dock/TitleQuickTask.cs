@@ -1,8 +1,6 @@
 using System;
 using Telerik.WebAii.Design.Translators.Html.Common;
-using Telerik.WebAii.Design.Translators.Html.Common.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.Common.TestData;
 using Telerik.WebAii.Controls.Html;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls;

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Core;
 using Telerik.WebAii.Controls.Html;
 using ArtOfTest.Common.Design;
-using Telerik.WebAii.Controls.Html.Design.Editor;
 using System.Runtime.Serialization;
 
 namespace Telerik.WebAii.Design.Translators.Html.Editor

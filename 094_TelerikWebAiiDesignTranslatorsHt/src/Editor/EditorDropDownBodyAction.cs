@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Core;
 using System.Runtime.Serialization;
 using System.Reflection;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsp;
 using System.CodeDom;
 using Telerik.WebAii.Controls.Html;
 using ArtOfTest.WebAii.Design.Extensibility;

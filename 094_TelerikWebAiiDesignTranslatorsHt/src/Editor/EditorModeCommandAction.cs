@@ -5,7 +5,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Core;
 using Telerik.WebAii.Controls.Html;
 using System.CodeDom;
-using Telerik.WebAii.Controls.Html.Design.Editor;
 using System.Runtime.Serialization;
 using ArtOfTest.Common.Design.Extensibility;
 

@@ -11,7 +11,6 @@ using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Design.Execution.Web;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Translation;

@@ -9,7 +9,6 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Design.Execution.Web;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Translation;

@@ -5,7 +5,6 @@ using ArtOfTest.WebAii;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.ProjectModel;
 using Telerik.WebAii.Design.Translators.Html.Common;
-using WebAii.Design.ActionTypeEditor;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;

@@ -12,8 +12,6 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsp;
-using ArtOfTest.WebAii.Attributes;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 

@@ -1,12 +1,9 @@
 using System;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Serialization;
-using ArtOfTest.Common.WindowsManagement;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Controls.Forms;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Controls.Html;
 using System.Runtime.Serialization;

@@ -2,7 +2,6 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.TreeGrid;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;

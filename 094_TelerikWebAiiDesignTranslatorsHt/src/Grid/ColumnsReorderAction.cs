@@ -15,7 +15,6 @@ using Telerik.WebAii.Design.Translators.Html.Common;
 using ArtOfTest.WebAii.Controls;
 using Telerik.WebAii.Controls.Html;
 using System.Windows.Forms;
-using ArtOfTest.Common.Design.Wizard;
 namespace Telerik.WebAii.Design.Translators.Html.Grid
 {
     /// <summary>

@@ -14,7 +14,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Translators.Html;
 using System.Runtime.Serialization;
 using ArtOfTest.WebAii.Design;
 using Telerik.WebAii.Design.Translators.Html.Common;

@@ -14,7 +14,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Translators.Html;
 using ArtOfTest.WebAii.Design;
 using System.Runtime.Serialization;
 using Telerik.WebAii.Design.Translators.Html.Common;

@@ -1,10 +1,7 @@
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.Toolbox;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Descriptors.Data;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Extensibility.ActionTranslation;
 
 using Telerik.WebAii.Controls;
 using Telerik.WebAii.Controls.Html;

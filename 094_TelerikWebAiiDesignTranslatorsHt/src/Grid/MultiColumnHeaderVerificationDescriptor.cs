@@ -12,8 +12,6 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.ObjectModel.Native;
-using ArtOfTest.WebAii.Attributes;
 using System.Runtime.Serialization;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;

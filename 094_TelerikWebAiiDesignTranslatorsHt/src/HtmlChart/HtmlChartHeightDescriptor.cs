@@ -4,16 +4,13 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.Toolbox;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Descriptors.Data;
 
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
 using Telerik.WebAii.Controls.Html;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.Common.Design.ActionTranslation;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 

@@ -3,7 +3,6 @@ using ArtOfTest.Common.Design.Extensibility;
 using System.Runtime.Serialization;
 using System.ComponentModel;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Reporting;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using Telerik.WebAii.Controls.Html;
 using ArtOfTest.Common;

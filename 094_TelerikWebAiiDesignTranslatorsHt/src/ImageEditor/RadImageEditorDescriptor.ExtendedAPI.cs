@@ -10,7 +10,6 @@ using ArtOfTest.Common;
 
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.Execution.Web;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.Extensibility;

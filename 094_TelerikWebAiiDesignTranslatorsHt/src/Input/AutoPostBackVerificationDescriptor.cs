@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Drawing.Design;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Providers;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common;

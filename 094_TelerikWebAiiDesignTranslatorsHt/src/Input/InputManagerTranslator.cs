@@ -10,7 +10,6 @@ using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.WebAii.Design.Translators.Html.Common;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsp;
 using Telerik.WebAii.Controls.Html.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 

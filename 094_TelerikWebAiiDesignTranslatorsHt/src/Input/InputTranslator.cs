@@ -10,10 +10,8 @@ using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.WebAii.Design.Translators.Html.Common;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsp;
 using Telerik.WebAii.Controls.Html.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Ext.SourceExpert;
 
 namespace Telerik.WebAii.Design.Translators.Html.Input
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using ArtOfTest.Common.Design.Extensibility.Providers;
-using ArtOfTest.WebAii.Ext.SourceExpert.Providers;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Design.Translators.Html.Properties;
 

@@ -1,6 +1,5 @@
 using System;
 using Telerik.WebAii.Design.Translators.Html.Common;
-using Telerik.WTF;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii;
 using ArtOfTest.Common.Design;

@@ -1,5 +1,4 @@
 using Telerik.WebAii.Design.Translators.Html.Common;
-using Telerik.WTF;
 using ArtOfTest.WebAii;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;

@@ -15,7 +15,6 @@ using ArtOfTest.Common;
 using Telerik.WebAii.Controls.Html.Design;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Const;
 
 namespace Telerik.WebAii.Design.Translators.Html.Input
 {

@@ -5,8 +5,6 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.ActionRecording;
-using ArtOfTest.WebAii.DragDrop;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
 using ArtOfTest.Common.Design.Extensibility;

@@ -6,8 +6,6 @@ using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Actions;
-using ArtOfTest.WebAii.Design.ActionTranslation;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;

@@ -6,7 +6,6 @@ using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
-using Telerik.WebAii.Design.QuickTasks;
 using Telerik.WebAii.Design.Translators.Html.Common;
 
 

@@ -7,7 +7,6 @@ using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
-using Telerik.WebAii.Design.QuickTasks;
 
 
 namespace Telerik.WebAii.Design.Translators.Html.Menu

@@ -7,7 +7,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
-using Telerik.WebAii.Design.QuickTasks;
 using Telerik.WebAii.Design.Translators.Html.Common;
 
 

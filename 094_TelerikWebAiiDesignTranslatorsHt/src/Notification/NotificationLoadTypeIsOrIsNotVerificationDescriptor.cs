@@ -16,7 +16,6 @@ using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Design;
 
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.Translators;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32.Dialogs;
 

@@ -6,7 +6,6 @@ using System.ComponentModel;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
 using System.Runtime.Serialization;
-using ArtOfTest.WebAii.Design.Controls;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Controls.Html;
 

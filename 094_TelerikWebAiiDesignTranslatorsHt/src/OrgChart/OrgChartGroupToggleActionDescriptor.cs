@@ -14,7 +14,6 @@ using ArtOfTest.WebAii.Controls;
 
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.Translators;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32.Dialogs;
 

@@ -4,7 +4,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design;
 
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.ObjectModel.BrowserSpecific;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Controls.Html;
 

@@ -12,7 +12,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Core;
 
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.Translators;
 using ArtOfTest.WebAii.ObjectModel;
 
 

@@ -7,7 +7,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.VSExtensibility.ProjectItems;
 using ArtOfTest.WebAii.ObjectModel;
 
 using System;

@@ -10,8 +10,6 @@ using Telerik.WebAii.Controls.Html;
 using System.ComponentModel;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using System.Runtime.Serialization;
-using Telerik.WebAii.Design.Common;
-using Telerik.WebAii.Controls.Html.Verifications;
 
 namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 {

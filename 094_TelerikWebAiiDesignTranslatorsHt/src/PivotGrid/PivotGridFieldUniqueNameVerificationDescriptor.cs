@@ -4,7 +4,6 @@ using System.ComponentModel;
 
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Controls.Denali.LiveObjectModel;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
 using Telerik.WebAii.Controls.Html;

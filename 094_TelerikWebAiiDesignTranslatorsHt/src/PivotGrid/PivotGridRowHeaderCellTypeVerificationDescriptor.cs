@@ -12,7 +12,6 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Controls.Denali.LiveObjectModel;
 
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;

@@ -9,15 +9,12 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.UiEditors.Editors;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.ShadowDom;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.TestTemplates;
 
 using Telerik.WebAii.Controls.Html;
-using Telerik.WebAii.Design.Common.UiEditors;
 using Telerik.WebAii.Design.Translators.Html.Common;
 
 namespace Telerik.WebAii.Design.Translators.Html.PivotGrid

@@ -8,7 +8,6 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
-using Telerik.WebAii.Translators.CSharp;
 
 namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 {

@@ -4,11 +4,8 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.Attributes;
-using ArtOfTest.Common.Design.Extensibility.Condition;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.ProjectModel.DataBound;
 
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;

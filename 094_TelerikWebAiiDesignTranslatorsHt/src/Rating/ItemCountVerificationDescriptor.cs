@@ -6,7 +6,6 @@ namespace Telerik.WebAii.Design.Translators.Html.Rating
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.Common.Design.ProjectModel;
-    using ArtOfTest.Common.TestResults;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.ObjectModel;

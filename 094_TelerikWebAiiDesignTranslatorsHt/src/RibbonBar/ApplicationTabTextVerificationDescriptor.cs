@@ -2,7 +2,6 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
 {
     using System;    
     using ArtOfTest.Common;
-    using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAbstracts;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using Utilities = ArtOfTest.WebAii.Design.Utilities;

@@ -6,10 +6,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Verification;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.Output;
-using ArtOfTest.Common.Design.Output.CodeDOM;
 
 using Telerik.WebAii.Design.Translators.Html.Common;
 using ArtOfTest.WebAii.ObjectModel;

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.WebAii.Design.RecorderHtml;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Controls.Html;
 

@@ -7,14 +7,10 @@ using System.ComponentModel;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.Condition;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Attributes;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.ProjectModel.DataBound;
 
 
-using ArtOfTest.WebAii.Design.Recording;
 
 using Telerik.WebAii.Controls;
 using Telerik.WebAii.Controls.Html;

@@ -3,9 +3,7 @@ using System;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.ObjectModel;
 
-using ArtOfTest.Common.Design.ComponentModel;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Runtime;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
 using Telerik.WebAii.Design.Translators.Html.Common;

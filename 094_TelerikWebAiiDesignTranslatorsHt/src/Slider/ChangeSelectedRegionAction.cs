@@ -4,17 +4,14 @@ using System.Drawing.Design;
 
 using ArtOfTest.Common;
 
-using ArtOfTest.WebAii.Shared;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Automation;
 
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.Design.Translation;
-using ArtOfTest.Common.Design.ComponentModel;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 

@@ -5,18 +5,15 @@ using System.Runtime.Serialization;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.UI;
-using ArtOfTest.Common.Design.ComponentModel;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
 
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Automation;
 
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Controls.Html;
-using ArtOfTest.Common.Design.Runtime;
 
 namespace Telerik.WebAii.Design.Translators.Html.Slider
 {

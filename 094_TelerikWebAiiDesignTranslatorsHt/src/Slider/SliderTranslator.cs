@@ -8,7 +8,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Translation;
 
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.ComponentModel;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 

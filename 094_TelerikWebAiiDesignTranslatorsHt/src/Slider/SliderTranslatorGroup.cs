@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
 
-using ArtOfTest.Common.Design.ComponentModel;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using Telerik.WebAii.Design.Translators.Html.Properties;

@@ -7,7 +7,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.PropertyGrids;
 
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Controls.Html;

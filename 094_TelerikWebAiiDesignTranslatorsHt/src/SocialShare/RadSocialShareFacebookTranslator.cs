@@ -1,6 +1,4 @@
 using System;
-using ArtOfTest.WebAii.Design.RecordActions;
-using ArtOfTest.WebAii.Design.Facilities;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;

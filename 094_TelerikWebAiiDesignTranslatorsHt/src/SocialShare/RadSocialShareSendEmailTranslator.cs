@@ -3,7 +3,6 @@ using System;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.Recorder;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common.Design.Extensibility;

@@ -1,6 +1,5 @@
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using Telerik.WebAii.Design.Extensibility.QuickTasks;
 
 namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 {

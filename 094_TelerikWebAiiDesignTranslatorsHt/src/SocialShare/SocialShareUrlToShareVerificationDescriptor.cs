@@ -6,7 +6,6 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using System.ComponentModel;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Controls.Editors;
 using System.Runtime.Serialization;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Controls.Html;

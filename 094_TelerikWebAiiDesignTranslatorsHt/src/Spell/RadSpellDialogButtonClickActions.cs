@@ -4,13 +4,11 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 
 using ArtOfTest.Common;
-using ArtOfTest.Common.Objects;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.PropertyGrids;
 using ArtOfTest.WebAii.Core;
 
 using Telerik.WebAii.Design.Translators.Html.Common;

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsp.RenderAdapters;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
-using ArtOfTest.Common.Design.Extensibility.PropertyGrids;
 
 namespace Telerik.WebAii.Design.Translators.Html.Spell
 {    

@@ -16,7 +16,6 @@ using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 
-using ArtOfTest.Drawing;
 
 namespace Telerik.WebAii.Design.Translators.Html.Spell
 {

@@ -1,7 +1,6 @@
 namespace Telerik.WebAii.Design.Translators.Html.TabStrip
 {
     using Common;
-    using Default;
     using System;
     using System.ComponentModel;
     using System.Collections.Generic;
@@ -12,8 +11,6 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.Common.Design.ProjectModel;
-    using ArtOfTest.Common.Design.Translators;
-    using ArtOfTest.Common.Diagnostics;
     using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.WebAii.Controls.Html;

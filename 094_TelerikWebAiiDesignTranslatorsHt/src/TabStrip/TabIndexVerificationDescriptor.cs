@@ -3,7 +3,6 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
     using System;
     using System.ComponentModel;
     using Common;
-    using Default;
     using System.Drawing.Design;
     using System.Runtime.Serialization;
     using ArtOfTest.Common;
@@ -11,8 +10,6 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.Common.Design.ProjectModel;
-    using ArtOfTest.Common.Design.Translators;
-    using ArtOfTest.Common.Diagnostics;
     using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.WebAii.Controls.Html;

@@ -1,7 +1,6 @@
 namespace Telerik.WebAii.Design.Translators.Html.TabStrip
 {
     using Common;
-    using Default;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -12,8 +11,6 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.Common.Design.ProjectModel;
-    using ArtOfTest.Common.Design.Translators;
-    using ArtOfTest.Common.Diagnostics;
     using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using ArtOfTest.WebAii.ObjectModel;

@@ -1,7 +1,6 @@
 namespace Telerik.WebAii.Design.Translators.Html.TabStrip
 {
     using Common;
-    using Default;
     using System;
     using System.ComponentModel;
     using System.Drawing.Design;
@@ -10,7 +9,6 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.Common.Design.ProjectModel;
-    using ArtOfTest.Common.Design.Translators;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.WebAii.Controls.Html;
 

@@ -10,8 +10,6 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
-using ArtOfTest.Common.ObjectModel;
-using ArtOfTest.Common.ObjectModel.DataSources;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 

@@ -4,7 +4,6 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Data;
 using ArtOfTest.WebAii.ObjectModel;
 using System.Runtime.Serialization;
 using Telerik.WebAii.Controls.Html;

@@ -15,7 +15,6 @@ using Telerik.WebAii.Design.Translators.Html.Common;
 using System.Drawing;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using Telerik.WebAii.Design.Translators.Html.Common.Misc;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Core;

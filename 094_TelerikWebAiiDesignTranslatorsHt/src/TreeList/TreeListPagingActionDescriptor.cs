@@ -49,7 +49,12 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         /// <summary>
         /// Loads a specific page.
         /// </summary>
-        PageNumber
+        PageNumber,
+
+        /// <summary>
+        /// No paging action.
+        /// </summary>
+        None
     }
 
     /// <summary>

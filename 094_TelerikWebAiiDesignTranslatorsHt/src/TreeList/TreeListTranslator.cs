@@ -7,7 +7,6 @@ using Telerik.WebAii.Design.Translators.Html.Common;
 using ArtOfTest.WebAii.ObjectModel;
 
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Drawing;
 
 namespace Telerik.WebAii.Design.Translators.Html.TreeList
 {
@@ -16,7 +15,6 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
     using ArtOfTest.Common;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.WebAii.Core;
-    using Telerik.WebAii.Design.Translators.Html.Common.Misc;
 
     /// <summary>
     /// A control locator provider that locates the RadTreeList control.

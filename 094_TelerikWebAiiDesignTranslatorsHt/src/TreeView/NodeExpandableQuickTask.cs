@@ -7,7 +7,6 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Controls;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;

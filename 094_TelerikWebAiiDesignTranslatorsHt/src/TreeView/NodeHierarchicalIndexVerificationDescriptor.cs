@@ -8,8 +8,6 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Controls;
-using ArtOfTest.Common.Design.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 

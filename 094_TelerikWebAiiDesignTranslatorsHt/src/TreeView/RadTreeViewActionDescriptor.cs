@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 
 using Telerik.WebAii.Design.Translators.Html.Common;
 
-using ArtOfTest.WebAii.Design.Execution.Web;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.Reporting;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Translation;
 using Telerik.WebAii.Design.Translators.Html.Common;

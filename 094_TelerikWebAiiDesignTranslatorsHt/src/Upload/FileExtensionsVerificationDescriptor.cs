@@ -8,7 +8,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using Microsoft.CSharp;
 using Telerik.WebAii.Controls.Html;
 using System.CodeDom;
-using ArtOfTest.Common.Design.Extensibility.LocatorConditions;
 using Telerik.WebAii.Design.Translators.Html.Common;
 
 namespace Telerik.WebAii.Design.Translators.Html.Upload

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using ArtOfTest.Common;
-using ArtOfTest.Common.Design.Feeders;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design;
 using Telerik.WebAii.Controls.Html;

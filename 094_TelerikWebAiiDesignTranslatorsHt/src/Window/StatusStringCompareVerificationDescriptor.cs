@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Descriptors.Actions;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;

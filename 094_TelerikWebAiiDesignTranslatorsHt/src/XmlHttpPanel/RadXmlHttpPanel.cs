@@ -13,11 +13,9 @@ using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.Execution.Web;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.Web.UI.Design.WebUI;
 
 using Telerik.WebAii.Controls.Html;
 

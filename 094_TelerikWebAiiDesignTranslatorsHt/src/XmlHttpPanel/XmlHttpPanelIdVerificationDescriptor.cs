@@ -6,9 +6,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.Extensibility.Symbols;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Execution.Controls;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 

@@ -4,9 +4,7 @@ using System.Runtime.Serialization;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Symbols;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Execution.Controls;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 
