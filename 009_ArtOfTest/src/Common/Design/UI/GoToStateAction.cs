@@ -2,6 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 
 using ArtOfTest.WebAii.Design.UI.WPFToolkit;
+using VisualState = ArtOfTest.WebAii.Design.UI.WPFToolkit.VisualState;
+using VisualStateManager = ArtOfTest.WebAii.Design.UI.WPFToolkit.VisualStateManager;
 
 namespace ArtOfTest.Common.Design.UI {
     /// <summary>
