@@ -1,6 +1,6 @@
 using System;
 
-namespace ArtOfTest.WebAii.Design.Extensibility
+namespace ArtOfTest.Common.Design.Extensibility
 {
     /// <summary>
     /// Indicates the decorated property is Data-Driven. 

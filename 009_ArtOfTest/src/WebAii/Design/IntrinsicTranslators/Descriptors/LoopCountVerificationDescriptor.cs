@@ -55,7 +55,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         /// </summary>
         [DataMember(Name = "LoopCount")]
         [Category("Loop")]
-        [ArtOfTest.WebAii.Design.Extensibility.DataDriven]
+        [ArtOfTest.Common.Design.Extensibility.DataDriven]
         [Description("Loop Count")]
         [Browsable(false)]
         public int Count

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility;
 using System.Reflection;
 using ArtOfTest.Common.Design.Data;
 using ArtOfTest.Common.Design.UI;
