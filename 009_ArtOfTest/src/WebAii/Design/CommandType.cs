@@ -2,6 +2,7 @@ using System;
 
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common;
+using ArtOfTest.WebAii.Messaging.Process;
 
 namespace ArtOfTest.WebAii.Design
 {
@@ -12,22 +13,22 @@ namespace ArtOfTest.WebAii.Design
     {
         ArtOfTest.Common.Design.CommandCategoryType _commandCategoryType;
         BrowserCommandType _browserCommandType;
-        DesktopCommandType _desktopCommandType;
+        ArtOfTest.Common.Design.DesktopCommandType _desktopCommandType;
 
-        internal CommandType(CommandCategoryType commandCategoryType, BrowserCommandType browserCommandType, DesktopCommandType desktopCommandType)
+        internal CommandType(ArtOfTest.Common.Design.CommandCategoryType commandCategoryType, BrowserCommandType browserCommandType, ArtOfTest.Common.Design.DesktopCommandType desktopCommandType)
         {
             // A browser command must carry a browser type and no desktop type, and a desktop
             // command the reverse; other categories pass with whatever types are given.
-            if (commandCategoryType == CommandCategoryType.BrowserCommand)
+            if (commandCategoryType == ArtOfTest.Common.Design.CommandCategoryType.BrowserCommand)
             {
-                if (browserCommandType == BrowserCommandType.NotSet || desktopCommandType != DesktopCommandType.NotSet)
+                if (browserCommandType == BrowserCommandType.NotSet || desktopCommandType != ArtOfTest.Common.Design.DesktopCommandType.NotSet)
                 {
                     throw new ArgumentException("BrowserCommand cannot be NotSet, or DesktopCommand cannot be set");
                 }
             }
-            else if (commandCategoryType == CommandCategoryType.DesktopCommand)
+            else if (commandCategoryType == ArtOfTest.Common.Design.CommandCategoryType.DesktopCommand)
             {
-                if (desktopCommandType == DesktopCommandType.NotSet || browserCommandType != BrowserCommandType.NotSet)
+                if (desktopCommandType == ArtOfTest.Common.Design.DesktopCommandType.NotSet || browserCommandType != BrowserCommandType.NotSet)
                 {
                     throw new ArgumentException("DesktopCommand cannot be NotSet, or BrowserCommand cannot be set");
                 }
@@ -40,7 +41,7 @@ namespace ArtOfTest.WebAii.Design
         /// <summary>
         /// The CommandType of the command
         /// </summary>
-        public CommandCategoryType CommandCategoryType
+        public ArtOfTest.Common.Design.CommandCategoryType CommandCategoryType
         {
             // The setters do not re-check the constructor rules, so assigning a property can leave
             // the parts inconsistent.
@@ -60,7 +61,7 @@ namespace ArtOfTest.WebAii.Design
         /// <summary>
         /// DesktopCommandType of the command if any
         /// </summary>
-        public DesktopCommandType DesktopCommandType
+        public ArtOfTest.Common.Design.DesktopCommandType DesktopCommandType
         {
             get { return _desktopCommandType; }
             set { _desktopCommandType = value; }

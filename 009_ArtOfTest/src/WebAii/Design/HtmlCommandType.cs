@@ -1,6 +1,7 @@
 using System;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common;
+using ArtOfTest.WebAii.Messaging.Process;
 
 namespace ArtOfTest.WebAii.Design
 {
@@ -16,7 +17,7 @@ namespace ArtOfTest.WebAii.Design
         /// <summary>
         /// Creates a command with no browser type set.
         /// </summary>
-        public HtmlCommandType(CommandCategoryType category)
+        public HtmlCommandType(ArtOfTest.Common.Design.CommandCategoryType category)
             : base(category)
         {
            
@@ -24,7 +25,7 @@ namespace ArtOfTest.WebAii.Design
 
        
         public HtmlCommandType(BrowserCommandType browserCommandType)
-            : base(CommandCategoryType.BrowserCommand)
+            : base(ArtOfTest.Common.Design.CommandCategoryType.BrowserCommand)
         {
             _browserCommandType = browserCommandType;
         }
@@ -32,25 +33,25 @@ namespace ArtOfTest.WebAii.Design
         /// <summary>
         /// The desktop constructor leaves the browser type NotSet.
         /// </summary>
-        public HtmlCommandType(DesktopCommandType desktopCommandType)
+        public HtmlCommandType(ArtOfTest.Common.Design.DesktopCommandType desktopCommandType)
             : base(desktopCommandType)
         {
         }
 
         public static HtmlCommandType New(CommandType commandType)
         {
-            if (commandType.CommandCategoryType == CommandCategoryType.BrowserCommand)
+            if (commandType.CommandCategoryType == ArtOfTest.Common.Design.CommandCategoryType.BrowserCommand)
             {
                 return new HtmlCommandType(commandType.BrowserCommandType);
             }
-            else if (commandType.CommandCategoryType == CommandCategoryType.DesktopCommand)
+            else if (commandType.CommandCategoryType == ArtOfTest.Common.Design.CommandCategoryType.DesktopCommand)
             {
                 return new HtmlCommandType(commandType.DesktopCommandType);
             }
-            else if (commandType.CommandCategoryType == CommandCategoryType.Verification)
+            else if (commandType.CommandCategoryType == ArtOfTest.Common.Design.CommandCategoryType.Verification)
             {
                 // Verification is passed as a bare category, so its browser type stays NotSet.
-                return new HtmlCommandType(CommandCategoryType.Verification);
+                return new HtmlCommandType(ArtOfTest.Common.Design.CommandCategoryType.Verification);
             }
             else
             {

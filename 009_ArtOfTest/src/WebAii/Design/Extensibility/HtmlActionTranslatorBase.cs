@@ -5,8 +5,6 @@ using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Win32.ControlActions;
-using ArtOfTest.WebAii.Design.Execution.Actions;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
