@@ -116,6 +116,19 @@ namespace ArtOfTest.WebAii.Design
         /// </summary>
         public TestResult ParentTestResult { get; set; }
 
+        /// <summary>
+        /// Keeps the host's state as the step starts (its DOM when the host is a browser, and its image), described
+        /// by the step's description, for a recapture run (the targets are found again from the DOM; they are not kept).
+        /// </summary>
+        public void StoreHostState(IAutomationHost host, List<ArtOfTest.WebAii.ObjectModel.Element> targets, string description)
+        {
+            if (host == null)
+                return;
+            ArtOfTest.WebAii.Core.Browser browser = host as ArtOfTest.WebAii.Core.Browser;
+            State = new AutomationHostState(browser != null ? browser.ViewSourceString : null, host.Capture(),
+                BrowserStateCaptureMode.DomAndImage, host.TechnologyType, description);
+        }
+
         public void AddWarning(Warning warning)
         {
             if (Warnings == null)

@@ -7,7 +7,7 @@ using static ArtOfTest.Common.Design.VersionConstants;
 namespace ArtOfTest.WebAii.Design.Execution
 {
     /// <summary>
-    /// The result of one iteration of a data-driven test: the iteration's number and the test's result for that row.
+    /// The result of one iteration of a data-driven test: the iteration's line (its number and the row's values) and the test's result for that row.
     /// </summary>
     [Serializable]
     [JsonObject(MemberSerialization.OptIn)]
@@ -17,7 +17,7 @@ namespace ArtOfTest.WebAii.Design.Execution
         {
         }
 
-        public DataIterationResult(TestResult result, int iteration)
+        public DataIterationResult(TestResult result, string iteration)
         {
             Result = result;
             Iteration = iteration;
@@ -27,7 +27,7 @@ namespace ArtOfTest.WebAii.Design.Execution
         public TestResult Result { get; set; }
 
         [JsonProperty]
-        public int Iteration { get; set; }
+        public string Iteration { get; set; }
 
         #region IXmlPersistable Members
 
@@ -49,7 +49,7 @@ namespace ArtOfTest.WebAii.Design.Execution
         public virtual void LoadFrom(XmlStoreNode store)
         {
             Result = store.GetValue<TestResult>("Result");
-            Iteration = store.GetValue<int>("Iteration");
+            Iteration = store.GetValue<string>("Iteration");
         }
 
         public XmlBlob XmlBlob { get; set; }

@@ -153,6 +153,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         {
             get
             {
+                // A path set by the caller (the command-line runner, a cloud project) stands over the computed one.
+                if (_projectRelativePath != null)
+                    return _projectRelativePath;
                 if (string.IsNullOrEmpty(SolutionPath))
                     return ProjectFullPath;
                 string solutionFolder = Path.GetDirectoryName(SolutionPath).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
@@ -160,6 +163,17 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                     ? ProjectFullPath.Substring(solutionFolder.Length)
                     : ProjectFullPath;
             }
+            set { _projectRelativePath = value; }
+        }
+        private string _projectRelativePath;
+
+        /// <summary>
+        /// Reads the test file at path (null when the file cannot be read as a test).
+        /// </summary>
+        public static Test LoadTest(string path)
+        {
+            FileOpenResult result;
+            return TestFileHandler.LoadFromDisk(path, out result) as Test;
         }
 
         /// <summary>

@@ -90,6 +90,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 _independentDescriptors = new List<ElementDescriptor>();
             if (_testLinks == null)
                 _testLinks = new System.Collections.ObjectModel.ObservableCollection<TestLinks.TestLinkBase>();
+            if (CurrentReferences == null)
+                CurrentReferences = new List<string>();
         }
 
         [DataMember(Name = "Steps")]
@@ -168,6 +170,85 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         [DataMember]
         [Browsable(false)]
         public string ProfilerConfigurationFilePath { get; set; }
+
+        /// <summary>
+        /// The folder the profiler writes the test's results to (a test list's run may point it elsewhere).
+        /// </summary>
+        [DataMember(Name = "ProfilerResultsDirectory", IsRequired = false)]
+        [Browsable(false)]
+        public string ProfilerResultsDirectory { get; set; }
+
+        /// <summary>
+        /// The assemblies the test's code references, loaded before a run when the test has no project.
+        /// </summary>
+        [DataMember(Name = "CurrentReferences", IsRequired = false)]
+        [Browsable(false)]
+        public List<string> CurrentReferences { get; set; }
+
+        /// <summary>
+        /// The test runs against a Silverlight application (its web page or its local folder).
+        /// </summary>
+        [DataMember(Name = "IsSilverlightApp", IsRequired = false)]
+        [Browsable(false)]
+        public bool IsSilverlightApp { get; set; }
+
+        [DataMember(Name = "SilverlightAppWebUrl", IsRequired = false)]
+        [Browsable(false)]
+        public string SilverlightAppWebUrl { get; set; }
+
+        [DataMember(Name = "SilverlightAppLocalDirectory", IsRequired = false)]
+        [Browsable(false)]
+        public string SilverlightAppLocalDirectory { get; set; }
+
+        /// <summary>
+        /// The WPF application the test launches; with UseDefaultWpfAppPath the run's settings give it instead.
+        /// </summary>
+        [DataMember(Name = "WpfAppPath", IsRequired = false)]
+        [Browsable(false)]
+        public string WpfAppPath { get; set; }
+
+        [DataMember(Name = "UseDefaultWpfAppPath", IsRequired = false)]
+        [Browsable(false)]
+        public bool UseDefaultWpfAppPath { get; set; }
+
+        /// <summary>
+        /// The test, run as a step, takes its data from the test that runs it.
+        /// </summary>
+        [DataMember(Name = "InheritParentDataSource", IsRequired = false)]
+        [Browsable(false)]
+        public bool InheritParentDataSource { get; set; }
+
+        [DataMember(Name = "DisableDialogMonitoring", IsRequired = false, EmitDefaultValue = false)]
+        [Browsable(false)]
+        public bool DisableDialogMonitoring { get; set; }
+
+        /// <summary>
+        /// A data-driven web test relaunches the browser after every ReuseAppWindow rows (0: never).
+        /// </summary>
+        [DataMember(Name = "ReuseAppWindow", IsRequired = false)]
+        [Browsable(false)]
+        public int ReuseAppWindow { get; set; }
+
+        /// <summary>
+        /// The browser the test runs in.
+        /// </summary>
+        [DataMember(Name = "BrowserType", IsRequired = false)]
+        [Browsable(false)]
+        public ArtOfTest.WebAii.Core.BrowserExecutionType BrowserType { get; set; }
+
+        /// <summary>
+        /// The delay (ms) the run waits between steps in a WebKit browser.
+        /// </summary>
+        [DataMember(Name = "WebKitExecutionDelay", IsRequired = false)]
+        [Browsable(false)]
+        public int WebKitExecutionDelay { get; set; }
+
+        /// <summary>
+        /// A failure of this test stops the test list it runs in.
+        /// </summary>
+        [DataMember(Name = "StopTestListOnFailure", IsRequired = false)]
+        [Browsable(false)]
+        public bool StopTestListOnFailure { get; set; }
 
         /// <summary>
         /// The test's resource file (Name.resx), relative to the project folder.

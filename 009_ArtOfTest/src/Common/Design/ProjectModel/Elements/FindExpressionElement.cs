@@ -78,6 +78,13 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
         public string BackupSearchClause { get; set; }
 
         /// <summary>
+        /// The element's images, one per resolution and browser, by which a run finds the element when its
+        /// find expressions find nothing.
+        /// </summary>
+        [DataMember(IsRequired = false)]
+        public ImageSearchClause[] ImageSearchClauses { get; set; }
+
+        /// <summary>
         /// When set, code refers to the element through VariableReference itself rather than
         /// through the path of its parents.
         /// </summary>
@@ -166,6 +173,7 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
             other.ControlType = ControlType;
             other.BackupSearchClause = BackupSearchClause;
             other.UseVarRefAsElementRef = UseVarRefAsElementRef;
+            other.ImageSearchClauses = ImageSearchClauses;
             other.VariableReference = _variableReference;
         }
 
