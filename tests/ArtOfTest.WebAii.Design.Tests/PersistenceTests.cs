@@ -65,6 +65,35 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.All(loaded.Steps.Cast<AutomationStep>(), s => Assert.Same(loaded, s.OwnerTest));
         }
 
+        [Fact]
+        public void RunOptionsAreKeptInTheTestFileAndLoadedBackThroughTheProject()
+        {
+            Test test = new Test("Data", "Data.tstest")
+            {
+                IsSilverlightApp = true,
+                SilverlightAppWebUrl = "http://127.0.0.1/app",
+                WpfAppPath = @"C:\apps\app.exe",
+                InheritParentDataSource = true,
+                DisableDialogMonitoring = true,
+                ReuseAppWindow = 3,
+                WebKitExecutionDelay = 250,
+                ProfilerResultsDirectory = "perf",
+                StopTestListOnFailure = true,
+            };
+            test.CurrentReferences.Add("Lib.dll");
+            string path = Path.Combine(_folder, "Data.tstest");
+
+            string savePath;
+            Assert.True(TestFileHandler.SaveToDisk(test, out savePath, path, false));
+            Test loaded = Project.LoadTest(path);
+
+            Assert.True(loaded.IsSilverlightApp && loaded.InheritParentDataSource && loaded.DisableDialogMonitoring && loaded.StopTestListOnFailure);
+            Assert.Equal(new object[] { "http://127.0.0.1/app", @"C:\apps\app.exe", 3, 250, "perf" },
+                new object[] { loaded.SilverlightAppWebUrl, loaded.WpfAppPath, loaded.ReuseAppWindow, loaded.WebKitExecutionDelay, loaded.ProfilerResultsDirectory });
+            Assert.Equal(new[] { "Lib.dll" }, loaded.CurrentReferences);
+            Assert.Null(Project.LoadTest(Path.Combine(_folder, "Missing.tstest")));
+        }
+
         [Theory]
         [InlineData("namespace Coded { public class Login { public bool Step() { return ArtOfTest.WebAii.Core.Manager.Current == null; } } }", false)]
         [InlineData("namespace Coded { public class Login { public bool Step() { return undefinedName; } } }", true)]
