@@ -1,4 +1,5 @@
 using System;
+using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -76,7 +77,7 @@ namespace ArtOfTest.WebAii.Design.Tests
                 return false;
             }
 
-            public override FindParam[] Locators { get { return new FindParam[0]; } }
+            public override IFindExpression[] Locators { get { return new IFindExpression[0]; } }
             public override string Name { get { return "test"; } }
             public override bool IdentifyAsContainer { get { return false; } }
         }

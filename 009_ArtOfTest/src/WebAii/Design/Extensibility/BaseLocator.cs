@@ -19,7 +19,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         }
 
         #region IElementLocator abstract methods
-        public abstract FindParam[] Locators
+        public abstract IFindExpression[] Locators
         {
             get;
         }
@@ -123,14 +123,6 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         #endregion
 
         #region IControlLocator members through the HTML ones
-        IFindExpression[] IControlLocator.Locators
-        {
-            get
-            {
-                return Array.ConvertAll(Locators, param => (IFindExpression)param.Expression);
-            }
-        }
-
         void IControlLocator.OnBeforeContextMenuShow(ITargetElement locatorElement, ITargetElement targetElement)
         {
             OnBeforeContextMenuShow(locatorElement as Element, targetElement as Element);
