@@ -1,5 +1,6 @@
 using System;
 using ArtOfTest.WebAii.Design;
+using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Translation;

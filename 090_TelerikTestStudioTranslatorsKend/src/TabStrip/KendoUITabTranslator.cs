@@ -4,6 +4,7 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design;
+using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using Telerik.TestStudio.Translators.KendoUI.Common;

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;

@@ -1,6 +1,7 @@
 namespace Telerik.WebAii.Design.Translators.Html.Rating
 {
     using System;
+    using ArtOfTest.Common;
     using System.Collections.Generic;
     using ArtOfTest.Common.Design;
     using ArtOfTest.Common.Design.Extensibility;
