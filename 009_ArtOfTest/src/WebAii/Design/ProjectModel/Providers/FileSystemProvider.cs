@@ -848,19 +848,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
         /// </summary>
         private void DiscoverCodeFiles()
         {
-            var extension = OwnerProject.ProjectLanguage == CodeGenerationLanguage.VisualBasic ? "*.vb" : "*.cs";
-            foreach (var file in Directory.GetFiles(ProjectFolder, extension, SearchOption.AllDirectories))
+            foreach (var file in OwnerProject.GetCodeFiles(false))
             {
-                var relative = file.Substring(ProjectFolder.Length).TrimStart('\\', '/');
-                var firstSegment = relative.Split('\\', '/')[0].ToLower();
-                if ((relative.Contains('\\') || relative.Contains('/')) && LightTestsProvider.HIDDEN_FOLDERS_LOWER.Contains(firstSegment))
-                {
-                    continue;
-                }
-                if (OwnerProject.UserSettings.ExcludedFiles.Any(ex => relative.StartsWith(ex, StringComparison.OrdinalIgnoreCase)))
-                {
-                    continue;
-                }
                 if (_lightProjectElements.OfType<LightCodeFile>().Any(c => string.Equals(c.Path, file, StringComparison.OrdinalIgnoreCase)))
                 {
                     continue;
