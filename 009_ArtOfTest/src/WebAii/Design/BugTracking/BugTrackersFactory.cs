@@ -16,7 +16,6 @@ namespace ArtOfTest.WebAii.Design.BugTracking
     {
         private static readonly BugTrackersFactory current = new BugTrackersFactory();
 
-        private readonly List<IBugTracker> loadedProviders = new List<IBugTracker>();
         private readonly List<BugTrackerWrapper> providerCollection = new List<BugTrackerWrapper>();
         private bool initialized;
 
@@ -30,7 +29,7 @@ namespace ArtOfTest.WebAii.Design.BugTracking
         /// </summary>
         public IList<IBugTracker> LoadedProviders
         {
-            get { return loadedProviders; }
+            get { return providerCollection.Select(w => w.Provider).ToList(); }
         }
 
         /// <summary>
@@ -66,9 +65,7 @@ namespace ArtOfTest.WebAii.Design.BugTracking
 
                 foreach (Type type in types.Where(IsTracker))
                 {
-                    IBugTracker tracker = (IBugTracker)Activator.CreateInstance(type);
-                    loadedProviders.Add(tracker);
-                    providerCollection.Add(new BugTrackerWrapper(tracker));
+                    providerCollection.Add(new BugTrackerWrapper((IBugTracker)Activator.CreateInstance(type)));
                 }
             }
         }
@@ -80,7 +77,7 @@ namespace ArtOfTest.WebAii.Design.BugTracking
         public void ConfigureBugTrackers(Dictionary<string, BugTrackerPersistableSettings> settings, List<string> activeTrackers)
         {
             Initialize();
-            foreach (IBugTracker tracker in loadedProviders)
+            foreach (IBugTracker tracker in providerCollection.Select(w => w.Provider))
             {
                 tracker.ResetSettings();
                 if (settings != null && settings.ContainsKey(tracker.Name))
