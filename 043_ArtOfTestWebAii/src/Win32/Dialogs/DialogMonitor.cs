@@ -354,6 +354,8 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         /// </summary>
         private void CheckApplicationDialogWindows()
         {
+            // Each process's windows are listed once a check, however many of its dialogs there are.
+            Dictionary<int, WindowCollection> windowsOfProcess = new Dictionary<int, WindowCollection>();
             foreach (IDialog dialog in Dialogs)
             {
                 BaseDialog baseDialog = dialog as BaseDialog;
@@ -363,9 +365,15 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                 }
                 try
                 {
-                    WindowManager windows = new WindowManager();
-                    windows.GetWindows(System.Diagnostics.Process.GetProcessById(baseDialog.ParentProcessId));
-                    if (dialog.IsDialogActive(windows.Items))
+                    WindowCollection windows;
+                    if (!windowsOfProcess.TryGetValue(baseDialog.ParentProcessId, out windows))
+                    {
+                        WindowManager manager = new WindowManager();
+                        manager.GetWindows(System.Diagnostics.Process.GetProcessById(baseDialog.ParentProcessId));
+                        windows = manager.Items;
+                        windowsOfProcess.Add(baseDialog.ParentProcessId, windows);
+                    }
+                    if (dialog.IsDialogActive(windows))
                     {
                         HandleDialog(dialog);
                         return;
