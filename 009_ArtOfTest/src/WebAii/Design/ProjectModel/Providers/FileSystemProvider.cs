@@ -251,8 +251,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
         /// </summary>
         public void OverrideProjectSettings()
         {
-            var settingsPath = Path.Combine(ProjectFolder, UserSettings.SETTINGS_FILENAME);
-            OwnerProject.UserSettings = new FileHandler<UserSettings>().LoadFromDisk(settingsPath, true);
+            OwnerProject.LoadSettings();
         }
 
         #endregion
