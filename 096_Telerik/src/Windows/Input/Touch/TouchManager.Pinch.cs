@@ -145,7 +145,7 @@ namespace Telerik.Windows.Input.Touch
             {
                 for (DependencyObject current = element; current != null; current = current.ParentOfType<DependencyObject>())
                 {
-                    if (GetTouchMode(current) == TouchMode.None || GetTouchMode(current) == TouchMode.Ignore || GetTouchMode(current) == TouchMode.OnlyManipulations)
+                    if (GetTouchMode(current) != TouchMode.Normal)
                     {
                         return true;
                     }
