@@ -417,7 +417,7 @@ namespace ArtOfTest.WebAii.Core
 
             if (waitForBrowserToConnect)
             {
-                WaitForBrowserToConnect(connected, _settings.ClientReadyTimeout);
+                WaitForBrowserToConnect(() => _connectCount != connected, _settings.ClientReadyTimeout);
             }
         }
 
@@ -440,30 +440,20 @@ namespace ArtOfTest.WebAii.Core
         /// </summary>
         public void WaitForBrowserToConnect(int browserCount)
         {
-            Stopwatch watch = Stopwatch.StartNew();
-            lock (_browsersLock)
-            {
-                while (_browsers.Count <= browserCount)
-                {
-                    int left = _settings.ClientReadyTimeout - (int)watch.ElapsedMilliseconds;
-                    if (left <= 0)
-                    {
-                        throw new TimeoutException(string.Format(CultureInfo.InvariantCulture,
-                            "No browser connected within {0} ms.", _settings.ClientReadyTimeout));
-                    }
-                    Monitor.Wait(_browsersLock, left);
-                }
-            }
+            WaitForBrowserToConnect(() => _browsers.Count > browserCount, _settings.ClientReadyTimeout);
         }
 
         private int _connectCount;
 
-        private void WaitForBrowserToConnect(int connectedBefore, int timeout)
+        /// <summary>
+        /// Waits under the browsers' lock, woken at each connect, until connected() holds.
+        /// </summary>
+        private void WaitForBrowserToConnect(Func<bool> connected, int timeout)
         {
             Stopwatch watch = Stopwatch.StartNew();
             lock (_browsersLock)
             {
-                while (_connectCount == connectedBefore)
+                while (!connected())
                 {
                     int left = timeout - (int)watch.ElapsedMilliseconds;
                     if (left <= 0)
