@@ -64,6 +64,18 @@ namespace ArtOfTest.Common
         }
 
         /// <summary>
+        /// The time that the span firstStart..firstEnd shares with the span secondStart..secondEnd.
+        /// Spans that do not meet give the (negative) gap between them, or zero with zeroIfDisjoint.
+        /// </summary>
+        public static TimeSpan GetDateTimeIntersection(DateTime firstStart, DateTime firstEnd, DateTime secondStart, DateTime secondEnd, bool zeroIfDisjoint)
+        {
+            DateTime start = firstStart > secondStart ? firstStart : secondStart;
+            DateTime end = firstEnd < secondEnd ? firstEnd : secondEnd;
+            TimeSpan intersection = end - start;
+            return (zeroIfDisjoint && intersection < TimeSpan.Zero) ? TimeSpan.Zero : intersection;
+        }
+
+        /// <summary>
         /// Returns a boolean value specifying whether
         /// the Operating System is Windows 7 or Later
         /// </summary>

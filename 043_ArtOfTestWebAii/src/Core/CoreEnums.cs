@@ -54,6 +54,12 @@ namespace ArtOfTest.WebAii.Core
         TempFilesCache = 0,
         Cookies = 1,
         History = 2,
+        /// <summary>
+        /// The typed URL history and the run-once state that a profiled run clears first (browsers whose actions
+        /// have no case for them leave them as they are).
+        /// </summary>
+        UrlHistory = 3,
+        RunOnce = 4,
     }
 
     /// <summary>

@@ -146,6 +146,11 @@ namespace ArtOfTest.WebAii.Core
                 _activeBrowser = null;
             }
 
+            if (_http != null)
+            {
+                _http.Stop();
+            }
+
             if (_log != null)
             {
                 _log.Dispose();

@@ -13,6 +13,12 @@ namespace ArtOfTest.WebAii.TestTemplates
         where TFindExpression : IFindExpression
     {
         /// <summary>
+        /// Makes the element that a find expression stands for; the execution engine sets it before
+        /// it runs a coded step.
+        /// </summary>
+        public static IFindExpressionFactory Factory { get; set; }
+
+        /// <summary>
         /// Gets the element, waiting for it with the container's default timeout.
         /// </summary>
         public abstract TElement Get(TFindExpression expr);

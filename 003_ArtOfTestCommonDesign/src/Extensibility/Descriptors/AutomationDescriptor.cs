@@ -38,6 +38,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         [CLSCompliant(false)]
         protected AutomationDescriptorType _type;
         private bool _useStepWaitOnElementsTimeout;
+        private SearchElementOrderType _searchByImageFirst;
         [CLSCompliant(false)]
         protected StepPauseType _pauseType;
 
@@ -1168,6 +1169,23 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
                 _useStepWaitOnElementsTimeout = value;
                 DynamicReadOnlyProperties["WaitOnElementsTimeout"] = !_useStepWaitOnElementsTimeout;
                 OnPropertyChanged("UseStepWaitOnElementsTimout");
+            }
+        }
+
+        [Category("Execution")]
+        [DefaultValue(SearchElementOrderType.ParentSetting)]
+        [Description("Whether the step searches its elements by their images before their find expressions (ParentSetting: as the project's settings say).")]
+        [DataMember(Name = "SearchByImageFirst", IsRequired = false)]
+        public virtual SearchElementOrderType SearchByImageFirst
+        {
+            get
+            {
+                return _searchByImageFirst;
+            }
+            set
+            {
+                _searchByImageFirst = value;
+                OnPropertyChanged("SearchByImageFirst");
             }
         }
 

@@ -28,6 +28,15 @@ namespace Telerik.TestStudio.BaseUI.UI
         private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 
         /// <summary>
+        /// The window sizes to its content and has no owner; the button that closed it is given as a WinForms
+        /// dialog result.
+        /// </summary>
+        public static DialogResult Show(ModalDialogContentBase content)
+        {
+            return (DialogResult)Show(content, null);
+        }
+
+        /// <summary>
         /// The window sizes to its content.
         /// </summary>
         public static ModalWindowResult Show(ModalDialogContentBase content, Control owner, string ownerTag = null, ImageSource icon = null, Rectangle? customRect = null, bool topMost = false)

@@ -120,7 +120,7 @@ namespace ArtOfTest.WebAii.Design
         /// Keeps the host's state as the step starts (its DOM when the host is a browser, and its image), described
         /// by the step's description, for a recapture run (the targets are found again from the DOM; they are not kept).
         /// </summary>
-        public void StoreHostState(IAutomationHost host, List<ArtOfTest.WebAii.ObjectModel.Element> targets, string description)
+        public void StoreHostState(IAutomationHost host, List<ArtOfTest.Common.ITargetElement> targets, string description)
         {
             if (host == null)
                 return;

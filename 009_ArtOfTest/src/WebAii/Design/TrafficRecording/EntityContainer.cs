@@ -1,6 +1,5 @@
 using ArtOfTest.WebAii.Design.ProjectModel;
 using System.Xml.Serialization;
-using Telerik.TestStudio.Shared.TrafficRecording.Model;
 
 namespace ArtOfTest.WebAii.Design.TrafficRecording
 {

@@ -841,6 +841,19 @@ namespace Telerik.TestingFramework.Extensions
             return result;
         }
 
+        /// <summary>
+        /// The sum of the time spans that the selector gives for each item (zero for none).
+        /// </summary>
+        public static TimeSpan Sum<T>(this IEnumerable<T> source, Func<T, TimeSpan> selector)
+        {
+            TimeSpan sum = TimeSpan.Zero;
+            foreach (T item in source)
+            {
+                sum += selector(item);
+            }
+            return sum;
+        }
+
         public static IOrderedEnumerable<T> ThenBy<T>(this IOrderedEnumerable<T> source)
         {
             return source.ThenBy((input) => input);

@@ -257,7 +257,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         private int _loopCurrent = 0;
 
         [Browsable(false)]
-        public SearchElementOrderType SearchByImageFirst
+        public override SearchElementOrderType SearchByImageFirst
         {
             get
             {

@@ -37,7 +37,7 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
     /// it (an HTML host page expression before a XAML one for Silverlight), its name and technology.
     /// </summary>
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")]
-    public class FindExpressionElement : INodeData, INotifyPropertyChanged
+    public class FindExpressionElement : INodeData, INotifyPropertyChanged, IFindExpressionElement
     {
         private string _friendlyName;
         private string _containerName;
@@ -60,6 +60,32 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
 
         [DataMember]
         public TechnologyType TechnologyType { get; set; }
+
+        /// <summary>
+        /// The element's own find expression (the last of the chain) as text.
+        /// </summary>
+        [Browsable(false)]
+        public string Expression
+        {
+            get
+            {
+                IFindExpression expression = FindExpressions.Select(pair => pair.Value).LastOrDefault();
+                return expression == null ? string.Empty : expression.StringRepresentation;
+            }
+        }
+
+        /// <summary>
+        /// Whether a find expression of the element takes values from the test's data ("$(column)").
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDataDriven
+        {
+            get
+            {
+                return FindExpressions.Any(pair => pair.Value != null
+                    && ArtOfTest.Common.Design.Data.DataResolver.GetMatches(pair.Value.StringRepresentation ?? string.Empty).Count > 0);
+            }
+        }
 
         [DataMember]
         [Browsable(false)]

@@ -4,7 +4,6 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler
     using System.Collections.Generic;
     using System.Windows.Media;
     using ArtOfTest.Common;
-    using WebAii.InternalAutomation;
     using ArtOfTest.WebAii.Messaging.Http;
     using ArtOfTest.WebAii.Design.Execution.Profiler.HttpTrafficProfiler;
     using System.Runtime.Serialization;

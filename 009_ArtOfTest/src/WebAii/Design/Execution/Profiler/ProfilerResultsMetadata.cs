@@ -5,7 +5,8 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler
 {
     /// <summary>
     /// The metadata a profiler results file keeps among its stored configurations: the file it was saved to and the
-    /// time its steps took. Public fields are its serialized shape.
+    /// time its steps took, the run it holds (its id, the test that owns it, its start and browser), the server whose
+    /// traffic it keeps and whether the servers' samples are collected. Public fields are its serialized shape.
     /// </summary>
     [Serializable]
     public class ProfilerResultsMetadata : IResultFileStoredConfiguration
@@ -13,5 +14,17 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler
         public string _strFilePath;
 
         public TimeSpan _totalTime = TimeSpan.Zero;
+
+        public Guid _resultsId;
+
+        public Guid _ownerTestId;
+
+        public DateTime _startTime;
+
+        public ArtOfTest.WebAii.Core.BrowserExecutionType _browserType;
+
+        public string _strServer;
+
+        public bool _bCollectProfilerSampleData = true;
     }
 }

@@ -77,7 +77,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler.Storage
             try
             {
                string json = File.ReadAllText(Path.GetFullPath(strFilePath));
-               resultsRoot = _serializer.DeserializeFromJSON<ResultsFileXmlRoot>(json, ignoreCase: true);
+               resultsRoot = _serializer.DeserializeFromJSON<ResultsFileXmlRoot>(json);
             }
             catch (JsonReaderException)
             {
@@ -152,7 +152,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler.Storage
          try
          {
             // Serialize the report and save it to the specified file
-            string json = _serializer.SerializeToJSON(profResAsXml, ignoreCase: true);
+            string json = _serializer.SerializeToJSON(profResAsXml);
             File.WriteAllText(strNewFilePath, json);
             TraceInfo.Performance.WriteLine("Profiler results saved to \"{0}\".", strNewFilePath);
          }
