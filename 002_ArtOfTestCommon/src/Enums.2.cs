@@ -111,6 +111,12 @@ namespace ArtOfTest.Common
         /// A Silverlight application hosted in a page.
         /// </summary>
         SilverlightApp = 512,
+
+        /// <summary>
+        /// A step of no automation technology of its own (a pause, an inspection point, an image
+        /// compare), which runs alike in every kind of test.
+        /// </summary>
+        Common = 1024,
     }
 
     /// <summary>

@@ -60,6 +60,11 @@ namespace ArtOfTest.WebAii.Core
 
         #endregion
 
+        /// <summary>
+        /// Set by a step while the text it enters is a password.
+        /// </summary>
+        public bool IsPassword { get; set; }
+
         #region Element actions
 
         public void SetText(Element targetElement, string text)

@@ -94,6 +94,11 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         internal const string WebClassName = "Pages";
         internal const string WpfClassName = "Applications";
 
+        /// <summary>
+        /// The key of the element a one-target step acts on or verifies.
+        /// </summary>
+        protected const string KEYACTIONTARGET = "target";
+
         #endregion
 
         #region Constructor
@@ -423,7 +428,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         /// element on page "Home" in frame "Main" and region "Nav" gives Pages.Home.Main.Nav.
         /// Without a frame it gives Pages.Home.Nav. Every name passes through GetValidVariableName.
         /// </summary>
-        private CodeExpression GetParentsReference(ElementDescriptor descriptor)
+        protected internal CodeExpression GetParentsReference(ElementDescriptor descriptor)
         {
             CodeExpression parentReference = new CodeSnippetExpression(descriptor.TechnologyType == TechnologyType.Wpf ? WpfClassName : WebClassName);
             string expected = CodeGenerator.GetValidVariableName(descriptor.PageUri.FriendlyName);
@@ -775,6 +780,20 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         protected internal CodeSnippetExpression GenerateLambdaExpression(CodeVariableReferenceExpression lambdaVarRef, CodeExpression lambdaValueExpr)
         {
             return GenerateLambdaExpression(new CodeVariableReferenceExpression[] { lambdaVarRef }, lambdaValueExpr);
+        }
+
+        /// <summary>
+        /// For steps whose generated call takes a delegate: the lambda is always written in the
+        /// language's lambda syntax (C# "=>", Visual Basic "Function"), which is what enforceRealLambda asks.
+        /// </summary>
+        protected internal CodeSnippetExpression GenerateLambdaExpression(CodeVariableReferenceExpression lambdaVarRef, CodeExpression lambdaValueExpr, bool enforceRealLambda)
+        {
+            return GenerateLambdaExpression(new CodeVariableReferenceExpression[] { lambdaVarRef }, lambdaValueExpr);
+        }
+
+        protected internal CodeSnippetExpression GenerateLambdaExpression(CodeVariableReferenceExpression[] lambdaVarRefs, CodeExpression lambdaValueExpr, bool enforceRealLambda)
+        {
+            return GenerateLambdaExpression(lambdaVarRefs, lambdaValueExpr);
         }
 
         protected internal CodeSnippetExpression GenerateLambdaExpression(CodeVariableReferenceExpression[] lambdaVarRefs, CodeExpression lambdaValueExpr)

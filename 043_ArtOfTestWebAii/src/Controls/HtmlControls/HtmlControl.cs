@@ -204,6 +204,14 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         }
 
         /// <summary>
+        /// Whether the element takes input: its script object's "disabled" is not set.
+        /// </summary>
+        public bool IsEnabled
+        {
+            get { return !this.GetValue<bool>("disabled", false); }
+        }
+
+        /// <summary>
         /// Sets a property of the element's script object.
         /// </summary>
         public void SetValue<T>(string propertyName, T value)

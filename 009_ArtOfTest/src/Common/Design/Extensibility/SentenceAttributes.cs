@@ -181,4 +181,13 @@ namespace ArtOfTest.Common.Design.Extensibility
 
 		public bool Supported { get; private set; }
 	}
+
+	/// <summary>
+	/// Marks a descriptor property whose value makes other properties editable or read-only, so an
+	/// editor shows them again when it changes.
+	/// </summary>
+	[AttributeUsage( AttributeTargets.Property, AllowMultiple = false )]
+	public sealed class HasDependentPropertiesAttribute : Attribute
+	{
+	}
 }

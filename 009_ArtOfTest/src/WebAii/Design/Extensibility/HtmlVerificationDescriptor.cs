@@ -28,6 +28,14 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         {
         }
 
+        /// <summary>
+        /// The page element the verification reads (its primary target).
+        /// </summary>
+        protected ArtOfTest.WebAii.ObjectModel.Element PrimaryHtmlTarget
+        {
+            get { return (ArtOfTest.WebAii.ObjectModel.Element)Targets[PrimaryTargetKey]; }
+        }
+
         public override TechnologyType TechnologyType
         {
             get { return TechnologyType.Html; }

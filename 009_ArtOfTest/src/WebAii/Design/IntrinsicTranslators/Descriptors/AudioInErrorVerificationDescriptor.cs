@@ -126,7 +126,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                        CD.CodeBinaryOperatorType.ValueEquality,
                        new CD.CodePrimitiveExpression( _expectedValue ) );
 
-                var lambda = GenerateLambdaExpression( x, condition, multiLineFormatted: true );
+                var lambda = GenerateLambdaExpression( x, condition, true );
 
                 // This emits Wait.For<HtmlAudio>(x => x.InError == expected, element, Timeout).
                 // The wait ends when InError reaches the expected state or Timeout runs out.

@@ -101,7 +101,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 var assert = new CD.CodeMethodReferenceExpression(
                    new CD.CodeVariableReferenceExpression( "Wait" ), "For", new CD.CodeTypeReference( typeof( HtmlAudio ) ) );
 
-                var lambda = GenerateLambdaExpression( x, condition, multiLineFormatted: true );
+                var lambda = GenerateLambdaExpression( x, condition, true );
                 var element = CreateElementReference( PrimaryTargetKey );
                 // This emits Wait.For<HtmlAudio>(lambda, element, Timeout), the same shape as the
                 // InError wait.

@@ -38,7 +38,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             // step runs, not when it is built.
             switch (element.InputElementType)
             {
-                case InputElementType.Checkbox:
+                case InputElementType.CheckBox:
                     element.As<HtmlInputCheckBox>()
                         .Check(BindData<bool>("CheckedState"));
                     break;

@@ -26,13 +26,13 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             // elements should reach this task.
             _element = (WebAii.ObjectModel.Element) currentElement;
 
-            if (_element.InputElementType == InputElementType.radio)
+            if (_element.InputElementType == InputElementType.Radio)
             {
                 _value = _element.As<HtmlInputRadioButton>().Checked;
                 return true;
             }
 
-            if (_element.InputElementType == InputElementType.checkbox)
+            if (_element.InputElementType == InputElementType.CheckBox)
             {
                 _value = _element.As<HtmlInputCheckBox>().Checked;
                 return true;

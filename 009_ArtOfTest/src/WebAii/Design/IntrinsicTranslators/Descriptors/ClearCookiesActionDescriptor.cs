@@ -115,7 +115,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             }
             if (ClearTempFiles)
             {
-                browser.ClearCache( ArtOfTest.WebAii.Core.BrowserCacheType.TempFiles );
+                browser.ClearCache( ArtOfTest.WebAii.Core.BrowserCacheType.TempFilesCache );
             }
             if (ClearHistory)
             {
@@ -136,7 +136,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             }
             if (ClearTempFiles)
             {
-                InvokeMethod("ActiveBrowser", "ClearCache", GetProjectLanguage(), BrowserCacheType.TempFiles);
+                InvokeMethod("ActiveBrowser", "ClearCache", GetProjectLanguage(), BrowserCacheType.TempFilesCache);
             }
             if (ClearHistory)
             {

@@ -4,13 +4,11 @@ using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.VerificationUI.Validator;
 using ArtOfTest.WebAii.ObjectModel;
 using System;
 using System.CodeDom;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using ArtOfTest.WebAii.Json.ObjectModel;
 using System.Net;
 
 namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
@@ -29,7 +27,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
     {
         #region Property Values
 
-        private StringCompareType _compare = StringCompareType.TextMatch;
+        private StringCompareType _compare = StringCompareType.Contains;
         private FindContentType _segmentType = FindContentType.TextContent;
         private string _expectedString = string.Empty;
 
@@ -440,27 +438,27 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             // value.
             valuesCollection.AddPairs(
                 nameof(TagSegmentType), FindContentType.InnerText,
-                nameof(CompareType), StringCompareType.TextMatch,
+                nameof(CompareType), StringCompareType.Contains,
                 nameof(ExpectedString), perfectEntry.InnerText);
 
             valuesCollection.AddPairs(
                nameof(TagSegmentType), FindContentType.TextContent,
-               nameof(CompareType), StringCompareType.TextMatch,
+               nameof(CompareType), StringCompareType.Contains,
                nameof(ExpectedString), perfectEntry.TextContent);
 
             valuesCollection.AddPairs(
                nameof(TagSegmentType), FindContentType.InnerMarkup,
-               nameof(CompareType), StringCompareType.TextMatch,
+               nameof(CompareType), StringCompareType.Contains,
                nameof(ExpectedString), perfectEntry.InnerMarkup);
 
             valuesCollection.AddPairs(
                nameof(TagSegmentType), FindContentType.OuterMarkup,
-               nameof(CompareType), StringCompareType.TextMatch,
+               nameof(CompareType), StringCompareType.Contains,
                nameof(ExpectedString), perfectEntry.OuterMarkup);
 
             valuesCollection.AddPairs(
                nameof(TagSegmentType), FindContentType.StartTagContent,
-               nameof(CompareType), StringCompareType.TextMatch,
+               nameof(CompareType), StringCompareType.Contains,
                nameof(ExpectedString), perfectEntry.Content);
         }
 
@@ -486,7 +484,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 
             public Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
             {
-                return new ContentVerificationDescriptor(_element, StringCompareType.TextMatch, FindContentType.TextContent, _textContent);
+                return new ContentVerificationDescriptor(_element, StringCompareType.Contains, FindContentType.TextContent, _textContent);
             }
 
             public string GetDisplayText()

@@ -1,4 +1,3 @@
-using ArtOfTest.Common.Design.Controls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common;

@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Model;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
@@ -140,9 +139,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 TestMethod.Statements.Add(rectStatement);
 
                 var invokeCropExpr =
-                    this.InvokeMethod("ArtOfTest.Common.Utils", isStatic: false, 
-                                      methodName: "CropBitmap",
-                                    args: new object[]{new CodeVariableReferenceExpression("bitmap"), new CodeVariableReferenceExpression("rect")});
+                    this.InvokeMethod("ArtOfTest.Common.Utils", false, 
+                                      "CropBitmap",
+                                    new object[]{new CodeVariableReferenceExpression("bitmap"), new CodeVariableReferenceExpression("rect")});
 
                 var cropBitmapStatement = new CodeVariableDeclarationStatement(
                     typeof (Bitmap), "cropped", invokeCropExpr);
@@ -152,9 +151,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 // Histogram histogram = Histogram.FromBitmap(bitmap);
                 var histogramCreateExpr =
                     this.InvokeMethod(
-                        "ArtOfTest.Common.Histogram", isStatic: false,
-                        methodName: "FromBitmap",
-                        args: new object[] {
+                        "ArtOfTest.Common.Histogram", false,
+                        "FromBitmap",
+                        new object[] {
                             new CodeVariableReferenceExpression("cropped")});
 
                 var histogramCreateStatement = new CodeVariableDeclarationStatement(
@@ -167,9 +166,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 // Histogram histogram = Histogram.FromBitmap(bitmap);
                 var histogramCreateExpr =
                     this.InvokeMethod(
-                        "ArtOfTest.Common.Histogram", isStatic: false,
-                        methodName: "FromBitmap",
-                        args: new object[] {
+                        "ArtOfTest.Common.Histogram", false,
+                        "FromBitmap",
+                        new object[] {
                             new CodeVariableReferenceExpression("bitmap")});
 
                 var histogramCreateStatement = new CodeVariableDeclarationStatement(
@@ -196,8 +195,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 new CodeMethodInvokeExpression(
                     new CodeMethodReferenceExpression(new CodeVariableReferenceExpression("histogram"), "Compare"),
                     InvokeMethod(
-                        "ArtOfTest.Common.Histogram", isStatic: false,
-                        methodName: "FromXmlFile", args: new object[] {deploymentFileAccessExpr})),
+                        "ArtOfTest.Common.Histogram", false,
+                        "FromXmlFile", new object[] {deploymentFileAccessExpr})),
                 CodeBinaryOperatorType.Multiply,
                 new CodePrimitiveExpression(100));
                                         
@@ -213,7 +212,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 CodeBinaryOperatorType.GreaterThanOrEqual,
                 new CodeVariableReferenceExpression("compareValue"));
 
-            this.InvokeMethod("ArtOfTest.Common.UnitTesting.Assert", isStatic: true, methodName: "IsTrue", args: new object[] { compareTest });
+            this.InvokeMethod("ArtOfTest.Common.UnitTesting.Assert", true, "IsTrue", new object[] { compareTest });
         }
 
         #region Overrides
@@ -262,7 +261,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 
                 if (VerificationArea != Rectangle.Empty)
                 {
-                    using (var cropped = Utils.CropBitmap(current, VerificationArea))
+                    using (var cropped = ArtOfTest.Common.Utils.CropBitmap(current, VerificationArea))
                     {
                         _histogram = Histogram.FromBitmap(cropped);
                     }

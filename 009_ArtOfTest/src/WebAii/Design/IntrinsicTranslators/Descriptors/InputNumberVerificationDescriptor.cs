@@ -29,7 +29,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         /// constructor.
         /// </summary>
         InputNumberVerificationType _verificationType = InputNumberVerificationType.MinValue;
-        NumberCompareType _compareType = NumberCompareType.EqualTo;
+        NumberCompareType _compareType = NumberCompareType.Equals;
         Int32 _expectedValue = 0;
 
         #region Constructors & Initialization
@@ -266,8 +266,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         public void GeneratePreviewValuesForTarget(DescriptorValueStoreCollection valuesCollection)
         {
             var input = this.PrimaryHtmlTarget.As<HtmlInputNumber>();
-            valuesCollection.AddPairs("NumberVerificationType", InputNumberVerificationType.MinValue, nameof(CompareType), NumberCompareType.EqualTo, nameof(ExpectedValue), (int)input.Min);
-            valuesCollection.AddPairs("NumberVerificationType", InputNumberVerificationType.MaxValue, nameof(CompareType), NumberCompareType.EqualTo, nameof(ExpectedValue), (int)input.Max);
+            valuesCollection.AddPairs("NumberVerificationType", InputNumberVerificationType.MinValue, nameof(CompareType), NumberCompareType.Equals, nameof(ExpectedValue), (int)input.Min);
+            valuesCollection.AddPairs("NumberVerificationType", InputNumberVerificationType.MaxValue, nameof(CompareType), NumberCompareType.Equals, nameof(ExpectedValue), (int)input.Max);
         }
         #endregion
 
@@ -314,7 +314,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 
         public AutomationDescriptor GetTask()
         {
-            return new InputNumberVerificationDescriptor(_element, InputNumberVerificationType.MinValue, NumberCompareType.EqualTo, _value);
+            return new InputNumberVerificationDescriptor(_element, InputNumberVerificationType.MinValue, NumberCompareType.Equals, _value);
         }
 
         public string GetDisplayText()
@@ -348,7 +348,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 
         public AutomationDescriptor GetTask()
         {
-            return new InputNumberVerificationDescriptor(_element, InputNumberVerificationType.MaxValue, NumberCompareType.EqualTo, _value);
+            return new InputNumberVerificationDescriptor(_element, InputNumberVerificationType.MaxValue, NumberCompareType.Equals, _value);
         }
 
         public string GetDisplayText()

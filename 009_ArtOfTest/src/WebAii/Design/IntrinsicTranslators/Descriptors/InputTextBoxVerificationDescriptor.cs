@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Model;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
@@ -47,8 +46,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             // Built for every step type, but used only by the Verification branch.
             CodeExpression compareExpr = this.InvokeMethod(
                 typeof(CompareUtils).FullName,
-                isStatic: false, methodName: "StringCompare",
-                args: new object[] 
+                false, "StringCompare",
+                new object[] 
                     { 
                         new CodePropertyReferenceExpression(
                                 elementRef,
@@ -72,8 +71,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 
                 CodeExpression compareExprWait = this.InvokeMethod(
                     typeof(CompareUtils).FullName,
-                    isStatic: false, methodName: "StringCompare",
-                    args: new object[] { propertyExpr, BindDataCode("ExpectedValue"), this._compareType });
+                    false, "StringCompare",
+                    new object[] { propertyExpr, BindDataCode("ExpectedValue"), this._compareType });
 
                 var lambdaExpr = base.GetLambdaExpression(GetProjectLanguage(), compareExprWait);
 

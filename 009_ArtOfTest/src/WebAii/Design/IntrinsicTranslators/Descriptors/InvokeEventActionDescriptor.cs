@@ -24,7 +24,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         /// <summary>
         /// Click is the default event when the step is created without an explicit event type.
         /// </summary>
-        private ScriptEventType _eventType = ScriptEventType.Click;
+        private ScriptEventType _eventType = ScriptEventType.OnClick;
 
         public InvokeEventActionDescriptor() : base() { }
 

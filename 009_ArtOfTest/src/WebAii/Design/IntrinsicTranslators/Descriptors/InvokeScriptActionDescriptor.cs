@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using ArtOfTest.WebAii.Core;
 using System.ComponentModel;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.Common;
 
 #pragma warning disable 1591
@@ -14,7 +14,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
     /// </summary>
     [Serializable]
     [DataContract(Namespace="http://schemas.example/WebAiiDesignCanvas/1.0.0")]
-    internal class InvokeScriptActionDescriptor : ActionDescriptor
+    internal class InvokeScriptActionDescriptor : HtmlActionDescriptor
     {
         /// <summary>
         /// Starts empty rather than null; the string constructor can still store null.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.CodeDom;
 using System.Linq;
 using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
@@ -20,7 +21,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
     [Serializable]
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/2010.2.0")]
     [SupportsImageCapture(true)]
-    class ListBoxSelectActionDescriptor : HtmlActionDescriptor, IInterceptTranslation
+    class ListBoxSelectActionDescriptor : HtmlActionDescriptor, ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
     {
         private SelectDropDownType _selectType;
         private bool _usejQuery;
@@ -183,7 +184,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         public override void Execute(Browser browser)
         {
             // The HtmlSelect wraps the element stored under the primary target key.
-            HtmlSelect selectControl = new HtmlSelect(Targets[PrimaryTargetKey]);
+            HtmlSelect selectControl = new HtmlSelect((Element)Targets[PrimaryTargetKey]);
             switch (SelectMode)
             {
                 case SelectDropDownType.ByIndex:

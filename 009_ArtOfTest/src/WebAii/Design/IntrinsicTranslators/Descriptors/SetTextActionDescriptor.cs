@@ -3,11 +3,9 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Descriptors.CodeBlocks;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Json;
 using ArtOfTest.WebAii.ObjectModel;
 using System;
 using System.CodeDom;
@@ -24,7 +22,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
     [Serializable]
     [DataContract(Namespace = DesignerInfo.NAMESPACE)]
     [SupportsImageCapture(true)]
-    internal class SetTextActionDescriptor : HtmlActionDescriptor, IInterceptTranslation
+    internal class SetTextActionDescriptor : HtmlActionDescriptor, ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
     {
         #region Data Members
 
@@ -83,7 +81,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         {
             _text = text;
             // Encrypt stays read-only for every input type except file upload.
-            _canEncrypt = target.InputElementType == InputElementType.FileUpload;
+            _canEncrypt = target.InputElementType == InputElementType.File;
             SetReadOnlyProperties();
         }
 

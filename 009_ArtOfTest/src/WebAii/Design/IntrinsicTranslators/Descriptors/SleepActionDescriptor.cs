@@ -7,7 +7,6 @@ using System.Threading;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Model;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 

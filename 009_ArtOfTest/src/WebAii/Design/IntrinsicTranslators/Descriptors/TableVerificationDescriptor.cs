@@ -331,7 +331,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 DescriptorConstants.TableVerificationType,
                 TableVerificationType.RowsCount,
                 DescriptorConstants.CompareType,
-                NumberCompareType.Equal,
+                NumberCompareType.Equals,
                 DescriptorConstants.ExpectedCount,
                 table.Rows.Count);
 
@@ -339,7 +339,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 DescriptorConstants.TableVerificationType,
                 TableVerificationType.ColumnsCount,
                 DescriptorConstants.CompareType,
-                NumberCompareType.Equal,
+                NumberCompareType.Equals,
                 DescriptorConstants.ExpectedCount,
                 table.ColumnCount);
         }
@@ -377,7 +377,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         {
             // A null table produces a descriptor with a null element, and the count stays at -1
             // when Initialize was not run.
-            return new TableVerificationDescriptor(_table == null ? null : _table.BaseElement, TableVerificationType.ColumnsCount, NumberCompareType.Equal, _colCount);
+            return new TableVerificationDescriptor(_table == null ? null : _table.BaseElement, TableVerificationType.ColumnsCount, NumberCompareType.Equals, _colCount);
         }
 
         public string GetDisplayText()
@@ -417,7 +417,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 
         public AutomationDescriptor GetTask()
         {
-            return new TableVerificationDescriptor(_table == null ? null : _table.BaseElement, TableVerificationType.RowsCount, NumberCompareType.Equal, _rows);
+            return new TableVerificationDescriptor(_table == null ? null : _table.BaseElement, TableVerificationType.RowsCount, NumberCompareType.Equals, _rows);
         }
 
         public string GetDisplayText()

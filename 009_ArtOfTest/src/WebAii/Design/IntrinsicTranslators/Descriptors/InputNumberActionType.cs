@@ -1,0 +1,11 @@
+namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
+{
+    /// <summary>
+    /// Which spin button of a number input a recorded click pressed (the recorder sends it as an integer).
+    /// </summary>
+    public enum InputNumberActionType
+    {
+        StepUp,
+        StepDown
+    }
+}
