@@ -754,6 +754,17 @@ namespace ArtOfTest.Common {
 		}
 		#endregion
 
+		#region Chrome and Edge Chromium Registry Keys
+		// The version each browser's updater records for the current user (null when not recorded).
+		public static string GetChromeVersion() {
+			return RegistryHelper.GetKeyValue(@"HKCU\SOFTWARE\Google\Chrome\BLBeacon", "version");
+		}
+
+		public static string GetEdgeChromiumVersion() {
+			return RegistryHelper.GetKeyValue(@"HKCU\SOFTWARE\Microsoft\Edge\BLBeacon", "version");
+		}
+		#endregion
+
 		#region Edge Registy Keys
 		public static string GetEdgeVersion() {
 			string result = string.Empty;

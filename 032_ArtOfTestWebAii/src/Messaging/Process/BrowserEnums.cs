@@ -60,6 +60,8 @@ namespace ArtOfTest.WebAii.Messaging.Process
         Drag,
         // Name of NotSet in the newer framework callers.
         None = NotSet,
+        // Name of NotSet in the Safari actions.
+        Default = NotSet,
         // Names of the real input actions in the newer framework callers (the headless input).
         SendMouse = RealMouseButtonAction,
         SendMouseHover = RealMouseMoveAction,
@@ -83,6 +85,8 @@ namespace ArtOfTest.WebAii.Messaging.Process
         GetInformation = Information,
         // Name of Action in the newer framework callers (input sent to the page).
         Page = Action,
+        // Name of Action in the Safari actions (a cookie set in the page, as the other browsers' actions send it).
+        Property = Action,
     }
 
     public enum BrowserInformationType

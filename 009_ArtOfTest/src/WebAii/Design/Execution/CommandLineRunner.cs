@@ -188,7 +188,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                 {
                     // Resetting the default browser type before each pass lets the engine take the
                     // browser from CurrentSettings.Web.Browser, which was just changed.
-                    ExecutionEngine.DefaultBrowserType = BrowserType.None;
+                    ExecutionEngine.DefaultBrowserType = BrowserType.NotSet;
                     CurrentSettings.Web.Browser = b;
                     resultName = string.Format("{0}({1})", initialResultName, CurrentSettings.Web.Browser);
                     returnCodes.Add(SendTestToExecutionEngine(testFullPath, test));
@@ -404,7 +404,7 @@ namespace ArtOfTest.WebAii.Design.Execution
             // own RunResult.
             foreach (BrowserExecutionType browser in CurrentSettings.Web.ExecutingBrowsers)
             {
-                ExecutionEngine.DefaultBrowserType = BrowserType.None;
+                ExecutionEngine.DefaultBrowserType = BrowserType.NotSet;
                 CurrentSettings.Web.Browser = browser;
                 returnCodes.Add(ExecuteListInternal(currentList, projectPath));
             }

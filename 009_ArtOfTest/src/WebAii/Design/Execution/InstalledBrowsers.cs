@@ -387,7 +387,8 @@ namespace ArtOfTest.WebAii.Design.Execution
         {
             isEdgeInstalled = false;
 
-            if (!IsEdgeChromiumInstalled && EdgeActions.IsWindows10OrLater)
+            // EdgeActions.IsWindows10OrLater's test (the legacy Edge actions are not in the framework's build)
+            if (!IsEdgeChromiumInstalled && Environment.OSVersion.Platform == PlatformID.Win32NT && RegistryConstants.WindowsMajorVersion >= 10)
             {
                 isEdgeInstalled = true;                
             }

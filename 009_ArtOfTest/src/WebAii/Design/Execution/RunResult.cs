@@ -145,6 +145,12 @@ namespace ArtOfTest.WebAii.Design.Execution
         public bool IsCached { get; set; }
 
         /// <summary>
+        /// The name the run is kept under (the root of its stored form; a published test result file names its
+        /// deployment root after it).
+        /// </summary>
+        public string RootName => "RunResult";
+
+        /// <summary>
         /// The machines the run was dispatched to, as one comma-separated list (empty when none).
         /// </summary>
         public string GetCombinedMachineAssignmentList()

@@ -9,7 +9,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using Microsoft.Win32;
-using Telerik.TestStudio.BaseUI.UI;
+using ArtOfTest.Common.Design.UI;
 
 namespace ArtOfTest.WebAii.Design.Extensibility
 {
@@ -364,9 +364,9 @@ namespace ArtOfTest.WebAii.Design.Extensibility
             this.showReport = showReport;
             try
             {
-                if(VisualStudioInfo.IsInstalled(VisualStudioInfo.Version.VS2012))
+                if(VisualStudioInfo.IsInstalled(VisualStudioInfo.Version.V2012))
                 {
-                    PublishToVS(VisualStudioInfo.Version.VS2012);
+                    PublishToVS(VisualStudioInfo.Version.V2012);
                 }
             }
             catch 
@@ -379,7 +379,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         {
             string envVar = string.Empty;
             string path = string.Empty;
-            if(version == VisualStudioInfo.Version.VS2012)
+            if(version == VisualStudioInfo.Version.V2012)
             {
                 envVar = Environment.GetEnvironmentVariable("VS110COMNTOOLS", EnvironmentVariableTarget.Machine);
             }
@@ -392,7 +392,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility
             }
             else
             {
-                string versionStr = version == VisualStudioInfo.Version.VS2012 ? "11.0" : "10.0";
+                string versionStr = version == VisualStudioInfo.Version.V2012 ? "11.0" : "10.0";
                 // Falls back to the install folder in the registry; a missing key or value throws
                 // here.
                 path = System.IO.Path.Combine(Registry.LocalMachine.OpenSubKey(VsTMKey).GetValue(versionStr).ToString(), @"Common7\IDE\MSTest.exe");

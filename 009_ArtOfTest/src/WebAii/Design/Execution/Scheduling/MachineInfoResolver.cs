@@ -46,7 +46,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling
                 info.Version = InstalledBrowsers.IEVersion;
                 // A browser is reported as configured only when its status is exactly On; any
                 // other status counts as not configured.
-                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.InternetExplorer) == BrowserConfigurationStatus.On;
+                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.InternetExplorer) == BrowserConfigurationStatus.OK;
                 browsersInformation.Add(info);
             }
 
@@ -55,7 +55,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling
                 var info = new BrowserInformationTransport();
                 info.Type = BrowserType.Firefox;
                 info.Version = InstalledBrowsers.FireFoxVersion;
-                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.FireFox) == BrowserConfigurationStatus.On;
+                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.FireFox) == BrowserConfigurationStatus.OK;
                 browsersInformation.Add(info);
             }
 
@@ -64,7 +64,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling
                 var info = new BrowserInformationTransport();
                 info.Type = BrowserType.Safari;
                 info.Version = InstalledBrowsers.SafariVersion;
-                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.Safari) == BrowserConfigurationStatus.On;
+                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.Safari) == BrowserConfigurationStatus.OK;
                 browsersInformation.Add(info);
             }
 
@@ -73,7 +73,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling
                 var info = new BrowserInformationTransport();
                 info.Type = BrowserType.GoogleChrome;
                 info.Version = InstalledBrowsers.ChromeVersion;
-                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.Chrome) == BrowserConfigurationStatus.On;
+                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.Chrome) == BrowserConfigurationStatus.OK;
                 browsersInformation.Add(info);
             }
 
@@ -82,7 +82,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling
                 var info = new BrowserInformationTransport();
                 info.Type = BrowserType.EdgeChromium;
                 info.Version = InstalledBrowsers.EdgeChromiumVersion;
-                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.EdgeChromium) == BrowserConfigurationStatus.On;
+                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.EdgeChromium) == BrowserConfigurationStatus.OK;
                 browsersInformation.Add(info);
             }
 
@@ -91,7 +91,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling
                 var info = new BrowserInformationTransport();
                 info.Type = BrowserType.Edge;
                 info.Version = InstalledBrowsers.EdgeVersion;
-                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.Edge) == BrowserConfigurationStatus.On;
+                info.IsConfigured = BrowserConfigurationUtils.GetBrowserConfigurationStatus(ArtOfTest.WebAii.Core.BrowserType.MicrosoftEdge) == BrowserConfigurationStatus.OK;
                 browsersInformation.Add(info);
             }
 
