@@ -65,7 +65,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors
             {
                 // Data verify steps name the variable the value is bound into, and no colon is
                 // added.
-                if (this.StepType == AutomationDescriptorType.DataVerify)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return this.ControlName + this.GetDescriptionPrefix() + " " + this.Description +
                            " into DataBindVariable $(" + this.DataBindVariableName + ")";
@@ -74,7 +74,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors
 
                 // Only element verify steps show the prefix in parentheses. For example: "Grid
                 // (Wait): rows equal 3".
-                var type = this.StepType == AutomationDescriptorType.ElementVerify ? " (" + this.GetDescriptionPrefix() + ")" : string.Empty;
+                var type = this.StepType == AutomationDescriptorType.Wait ? " (" + this.GetDescriptionPrefix() + ")" : string.Empty;
                 return ControlName + type + ": " + Description;
             }
         }
@@ -153,11 +153,11 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors
         /// </summary>
         protected void ToCodeProperty(string message, Type controlType)
         {
-            if (StepType == AutomationDescriptorType.StandardVerify)
+            if (StepType == AutomationDescriptorType.Verification)
             {
                 InvokeMethod("Assert", "IsTrue", GenControlCodeExpression(false), message);
             }
-            else if (StepType == AutomationDescriptorType.ElementVerify)
+            else if (StepType == AutomationDescriptorType.Wait)
             {
                 InvokeWaitMethod(ControlName, controlType, Timeout, CheckInterval, GenControlCodeExpression(true));
             }

@@ -55,7 +55,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.ExtractionStep)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "dateValue";
                 }

@@ -64,7 +64,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
             {
                 // In expression steps the description is a short label rather than the sentence
                 // shown in the step list.
-                if (StepType == AutomationDescriptorType.Expression)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Footer Present";
 
                 return string.Format("CalendarFooter {0} visible.", (IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not"));

@@ -61,7 +61,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Expression)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "footerText";
 
                 // Example: with CompareType Exact and text "Today" this reads "Footer text 'Exact'

@@ -58,7 +58,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.ExtractionStep)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "calendarFullDateValue";
                 }

@@ -84,14 +84,14 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
             CodeBinaryOperatorType operatorType = (this.IsOrIsNot == SimpleBooleanLogic.Is) ? CodeBinaryOperatorType.IdentityEquality : CodeBinaryOperatorType.IdentityInequality;
 
             CodeExpression validateExpression = null;
-            if (this.StepType == AutomationDescriptorType.VerificationStep)
+            if (this.StepType == AutomationDescriptorType.Verification)
             {
                 validateExpression = this.GenCodeBinaryOperatorExpression(false, propertyName, valueType, value, operatorType);
                 // Verification asserts the comparison is true, with FailureMessage as the assert
                 // message.
                 this.InvokeMethod("Assert", "IsTrue", new object[] { validateExpression, this.FailureMessage });
             }
-            else if (this.StepType == AutomationDescriptorType.WaitForStep)
+            else if (this.StepType == AutomationDescriptorType.Wait)
             {
                 validateExpression = this.GenCodeBinaryOperatorExpression(true, propertyName, valueType, value, operatorType);
                 // Wait steps pass the same comparison, built on "c", to the wait call along with
@@ -112,14 +112,14 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
             base.ToCode();
 
             CodeExpression validateExpression = null;
-            if (this.StepType == AutomationDescriptorType.VerificationStep)
+            if (this.StepType == AutomationDescriptorType.Verification)
             {
                 // Here negation comes from the assert method name, not from an operator.
                 string assertMethodName = (this.IsOrIsNot == SimpleBooleanLogic.Is) ? "IsTrue" : "IsFalse";
                 validateExpression = this.GenCodePropertyReferenceExpression(false, propertyName);
                 this.InvokeMethod("Assert", assertMethodName, new object[] { validateExpression, this.FailureMessage });
             }
-            else if (this.StepType == AutomationDescriptorType.WaitForStep)
+            else if (this.StepType == AutomationDescriptorType.Wait)
             {
                 validateExpression = this.GenCodePropertyReferenceExpression(true, propertyName);
                 this.InvokeWaitMethod(this.ControlName, controlType, Timeout, CheckInterval, validateExpression);
@@ -131,13 +131,13 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
             base.ToCode();
 
             CodeExpression validateExpression = null;
-            if (this.StepType == AutomationDescriptorType.VerificationStep)
+            if (this.StepType == AutomationDescriptorType.Verification)
             {
                 string assertMethodName = (this.IsOrIsNot == SimpleBooleanLogic.Is) ? "IsTrue" : "IsFalse";
                 validateExpression = this.GenCodeBoolMethodExpression(false, methodName, args);
                 this.InvokeMethod("Assert", assertMethodName, new object[] { validateExpression, this.FailureMessage });
             }
-            else if (this.StepType == AutomationDescriptorType.WaitForStep)
+            else if (this.StepType == AutomationDescriptorType.Wait)
             {
                 validateExpression = this.GenCodeBoolMethodExpression(true, methodName, args);
                 this.InvokeWaitMethod(this.ControlName, controlType, Timeout, CheckInterval, validateExpression);
@@ -149,13 +149,13 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
             base.ToCode();
 
             CodeExpression validateExpression = null;
-            if (this.StepType == AutomationDescriptorType.VerificationStep)
+            if (this.StepType == AutomationDescriptorType.Verification)
             {
                 string assertMethodName = (this.IsOrIsNot == SimpleBooleanLogic.Is) ? "IsTrue" : "IsFalse";
                 validateExpression = this.GenCodeBoolMethodExpression(false, propertyName, methodName, args);
                 this.InvokeMethod("Assert", assertMethodName, new object[] { validateExpression, this.FailureMessage });
             }
-            else if (this.StepType == AutomationDescriptorType.WaitForStep)
+            else if (this.StepType == AutomationDescriptorType.Wait)
             {
                 validateExpression = this.GenCodeBoolMethodExpression(true, propertyName, methodName, args);
                 this.InvokeWaitMethod(this.ControlName, controlType, Timeout, CheckInterval, validateExpression);

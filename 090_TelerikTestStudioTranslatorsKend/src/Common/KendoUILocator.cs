@@ -30,7 +30,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
 
         public override TechnologyType TechnologyType
         {
-            get { return TechnologyType.WebAii; }
+            get { return TechnologyType.Html; }
         }
 
         public static string GetControlNamespaceName(Type type)

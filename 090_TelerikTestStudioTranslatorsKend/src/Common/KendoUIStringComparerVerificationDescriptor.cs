@@ -47,14 +47,14 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
             // Adds the same description comment that the base ToCode writes.
             TestMethod.Statements.Add(new CodeCommentStatement(CustomOrFriendlyDescription));
             CodeExpression validateExpression = null;
-            if (this.StepType == AutomationDescriptorType.VerificationStep)
+            if (this.StepType == AutomationDescriptorType.Verification)
             {
                 validateExpression = GenControlCodeExpression(false);
                 // Verification calls MethodName on the element reference with args. Wait steps
                 // hand the method name and args to the wait call instead.
                 this.InvokeMethod(validateExpression, true, MethodName, args);
             }
-            else if (this.StepType == AutomationDescriptorType.WaitForStep)
+            else if (this.StepType == AutomationDescriptorType.Wait)
             {
                 this.InvokeWaitMethod(this.ControlName, controlType, Timeout, CheckInterval, MethodName, args);
             }

@@ -24,11 +24,11 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
         {
             get
             {
-                // A new dictionary is built on every read. Generated C# gets the Kendo controls
+                // A new dictionary is built on every read. Generated web test code gets the Kendo controls
                 // namespace imported.
                 return new Dictionary<TestType, string[]>
                     {
-                        {TestType.CSharp, new[] {"Telerik.TestingFramework.Controls.KendoUI"}}
+                        {TestType.Web, new[] {"Telerik.TestingFramework.Controls.KendoUI"}}
                     };
             }
         }
@@ -57,7 +57,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
 
         public override TechnologyType TechnologyType
         {
-            get { return TechnologyType.WebAii; }
+            get { return TechnologyType.Html; }
         }
 
         public Type[] GetVerifications()

@@ -64,7 +64,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
         {
             get
             {
-                if (StepType == AutomationDescriptorType.DataExtractionStep)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // Extraction reads "<prefix><description prefix> <description> into
                     // DataBindVariable $(<name>)".
@@ -73,7 +73,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
 
                 // Only wait steps show the description prefix, in parentheses. Other steps go
                 // straight to ": " and the description.
-                string conditionallKeyword = (StepType == AutomationDescriptorType.WaitForStep) ? " (" + GetDescriptionPrefix() + ")" : String.Empty;
+                string conditionallKeyword = (StepType == AutomationDescriptorType.Wait) ? " (" + GetDescriptionPrefix() + ")" : String.Empty;
 
                 return this.CustomPrefix + conditionallKeyword + ": " + this.Description;
             }
@@ -197,11 +197,11 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
 
         protected void ToCodeProperty(string message, System.Type controlType)
         {
-            if (this.StepType == AutomationDescriptorType.VerificationStep)
+            if (this.StepType == AutomationDescriptorType.Verification)
             {
                 this.InvokeMethod("Assert", "IsTrue", new object[] { GenControlCodeExpression(false), message });
             }
-            else if (this.StepType == AutomationDescriptorType.WaitForStep)
+            else if (this.StepType == AutomationDescriptorType.Wait)
             {
                 this.InvokeWaitMethod(this.ControlName, controlType, Timeout, CheckInterval, GenControlCodeExpression(true));
             }

@@ -77,7 +77,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
             get {
                 // Comparer steps show only a short label; the full sentence below is for ordinary
                 // verification steps.
-                if (StepType == AutomationDescriptorType.Comparer)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "text";
                 }
@@ -210,7 +210,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         protected override string Description
         {
             get {
-                if (this.StepType == AutomationDescriptorType.Comparer)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
 				  return "text";
                 }
@@ -307,7 +307,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Comparer)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "Grid state";
                 }
@@ -408,7 +408,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Comparer)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                    return "GridGroups state";
                 }
@@ -548,7 +548,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Comparer)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' item count", CountType.ToString());
                 }
@@ -731,7 +731,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Comparer)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "GridSelectable state";
                 }
@@ -833,7 +833,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Comparer)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "GridSortable state";
                 }

@@ -103,7 +103,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Assertion)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "text";
                 }

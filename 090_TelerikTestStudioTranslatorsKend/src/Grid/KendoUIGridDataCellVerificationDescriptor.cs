@@ -104,7 +104,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
             get
             {
                 // As an assertion the description shortens to "text".
-                if (this.StepType == AutomationDescriptorType.Assertion)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "text";
                 }

@@ -76,7 +76,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
             get
             {
                 string failWarningText = string.Empty;
-                if (this.StepType == AutomationDescriptorType.FailedVerification)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("{0}value", failWarningText);
                 else
                     return string.Format("{0} text '{1}' '{2}'.", failWarningText, this.CompareType, this.Text);

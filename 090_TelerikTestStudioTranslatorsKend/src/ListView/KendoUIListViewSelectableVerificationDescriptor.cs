@@ -65,7 +65,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.ListView
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Data)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Listview state";
                 else
                     return string.Format("Current ListView selection {0} '{1}' ", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", ListViewSelectable); 

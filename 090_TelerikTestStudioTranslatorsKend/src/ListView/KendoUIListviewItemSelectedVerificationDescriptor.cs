@@ -65,7 +65,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.ListView
         {
             get
             {
-            if (StepType == AutomationDescriptorType.Data)
+            if (StepType == AutomationDescriptorType.Extraction)
                 return "ListviewItem state";
             else
                 return string.Format("ListViewItem with index'{0}' {1} Selected", ListviewItemIndex, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not"); 

@@ -73,7 +73,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.ListView
             {
                 // Data steps show a short label; other steps show the comparison and expected
                 // count, e.g. "'Equals' '5'" for a count of 5.
-                if (StepType == AutomationDescriptorType.Data)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Items Count";
                 else
                     return string.Format("ListView items count (current page) '{0}' '{1}'",CompareType, ItemsCount); 

@@ -73,7 +73,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.ListView
             {
                 // Data steps show a short label; otherwise the text shows the expected count, e.g.
                 // "'2'" for two selected items.
-                if (StepType == AutomationDescriptorType.Data)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "SelectedItems Count";
                 else
                     return string.Format("ListView selected items count '{0}'", SelectedItemsCount);

@@ -26,7 +26,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
         {
             // The value captured at recording becomes the expectation: true gives "is", false
             // gives "is not".
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Is_Not;
+            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
             this.TargetsCustomControlTypes.Add(ControlName, typeof(KendoMenu));
         }
         #endregion //Constructor
@@ -39,7 +39,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
             {
                 // A query or assert step shows only the property name. Other steps show the
                 // expected outcome, for example "CloseOnClick property is not true."
-                if (StepType == AutomationDescriptorType.QueryOrAssert)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "CloseOnClick property";
                 else
                     return string.Format("CloseOnClick property {0} true.",

@@ -25,7 +25,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
         public KendoUIMenuItemDisabledVerificationDescriptor(Element menuItem, bool state, string title)
             : base(menuItem)
         {
-            IsOrIsNot = state ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Is_Not;
+            IsOrIsNot = state ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
             this.title = title;
             TargetsCustomControlTypes.Add(ControlName, typeof(KendoMenuItem));
         }
@@ -67,7 +67,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
             {
                 // For example, a recorded Is with title "File" reads "'File' menu item is
                 // Disabled".
-                if (StepType == AutomationDescriptorType.QueryOrAssert)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "MenuItem state";
                 else
                     return string.Format("'{0}' menu item {1} Disabled", Title, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");

@@ -84,7 +84,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
             {
                 // For example, a title of "Edit" with an index of 2 reads "'Edit'index '<compare>'
                 // '2' ".
-                if (StepType == AutomationDescriptorType.QueryOrAssert)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("'{0}' index", MenuItemTitle);
                 else
                     return String.Format("'{0}'index '{1}'  '{2}' ", MenuItemTitle, CompareType, MenuItemIndex);

@@ -64,7 +64,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
         {
             get
             {
-                if (StepType == AutomationDescriptorType.QueryOrAssert)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("'{0}' index", MenuItemTitle);
                 else
                     return String.Format("MenuItem title {0} '{1}'", CompareType, MenuItemTitle);

@@ -65,7 +65,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
 		{
 			get
 			{
-				if (StepType == AutomationDescriptorType.Selenium)
+				if (StepType == AutomationDescriptorType.Extraction)
 				{
 					return "MenuItems Count";
 				} 

@@ -25,7 +25,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
         public KendoUIMenuOptionDisabledVerificationDescriptor(Element menuOption, bool state, string title)
             : base(menuOption)
         {
-            IsOrIsNot = state ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Is_Not;
+            IsOrIsNot = state ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
             this.title = title;
             TargetsCustomControlTypes.Add(ControlName, typeof(KendoMenuOption));
         }
@@ -67,7 +67,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
             {
                 // For example, a recorded Is_Not with title "Copy" reads "'Copy' menu option is
                 // not Disabled".
-                if (StepType == AutomationDescriptorType.QueryOrAssert)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "MenuOption state";
                 else
                     return string.Format("'{0}' menu option {1} Disabled", Title, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");

@@ -84,7 +84,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
             {
                 // For example, a title of "Paste" with an index of 3 reads "'Paste'index
                 // '<compare>'  '3' ".
-                if (StepType == AutomationDescriptorType.QueryOrAssert)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("'{0}' index", MenuOptionTitle);
                 else
                     return String.Format("'{0}'index '{1}'  '{2}' ", MenuOptionTitle, CompareType, MenuOptionIndex);

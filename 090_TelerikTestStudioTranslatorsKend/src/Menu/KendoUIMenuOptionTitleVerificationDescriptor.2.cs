@@ -67,7 +67,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
 		{
 			get
 			{
-				if (StepType == AutomationDescriptorType.Selenium)
+				if (StepType == AutomationDescriptorType.Extraction)
 				{
 					return string.Format("'{0}' index", MenuOptionTitle);
 				}

@@ -64,7 +64,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
         {
             get
             {
-                if (StepType == AutomationDescriptorType.QueryOrAssert)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("'{0}' index", MenuOptionTitle);
                 else
                     return String.Format("MenuOption title {0} '{1}'", CompareType, MenuOptionTitle);

@@ -62,7 +62,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
             get
             {
                 // For example, an expected count of 4 reads "Menu options count '<compare>' '4'".
-                if (StepType == AutomationDescriptorType.QueryOrAssert)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("MenuOptions Count");
                 else
                     return String.Format("Menu options count '{0}' '{1}'", CompareType, MenuOptionsCount);

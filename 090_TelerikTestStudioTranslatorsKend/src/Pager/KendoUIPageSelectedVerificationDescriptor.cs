@@ -69,7 +69,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Pager
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Page state";
                 else
                     return string.Format("Page '{0}' {1} Selected", this.Page, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");

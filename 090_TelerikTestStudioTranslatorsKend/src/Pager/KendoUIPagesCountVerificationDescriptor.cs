@@ -63,7 +63,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Pager
 		{
 			get
 			{
-				if (StepType == AutomationDescriptorType.Selenium)
+				if (StepType == AutomationDescriptorType.Extraction)
 				{
 					return "Pages Count";
 				}

@@ -61,7 +61,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Panel Count";
                 else return string.Format("Panel count '{0}' '{1}'", this.CompareType, this.PanelCount);
 

@@ -62,7 +62,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Panel state";
                 else
                     return string.Format("'{0}' panel {1} Expanded", this.Title, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");

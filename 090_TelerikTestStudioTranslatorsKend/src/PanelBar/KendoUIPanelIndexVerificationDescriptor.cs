@@ -89,7 +89,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return string.Format("'{0}' index", this.PanelIndex);
 
                 else return string.Format("'{0}'index '{1}'  '{2}' ", this.PanelTitle, this.CompareType, this.PanelIndex);

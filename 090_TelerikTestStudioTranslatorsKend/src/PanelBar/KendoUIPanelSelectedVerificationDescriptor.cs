@@ -60,7 +60,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Panel state";
                 else
                     return string.Format("'{0}' panel {1} Selected", this.Title, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");

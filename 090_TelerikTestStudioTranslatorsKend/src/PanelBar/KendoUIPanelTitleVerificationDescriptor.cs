@@ -67,7 +67,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "name";
 
                 else return string.Format("Panel title '{0}' ''{1}''", this.CompareType, this.PanelTitle);

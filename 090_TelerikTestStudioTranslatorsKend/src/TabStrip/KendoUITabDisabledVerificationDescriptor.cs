@@ -55,7 +55,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.DataExtraction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "Tab state";
                 }

@@ -86,7 +86,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
             get
             {
                 // A data-extraction step makes no comparison, so its text names only the tab.
-                if (this.StepType == AutomationDescriptorType.DataExtraction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' index", TabTitle);
                 }

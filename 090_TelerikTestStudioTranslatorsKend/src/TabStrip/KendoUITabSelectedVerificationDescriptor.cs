@@ -55,7 +55,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.DataExtraction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     // A data-extraction step has no expected state to show.
                     return "Tab state";

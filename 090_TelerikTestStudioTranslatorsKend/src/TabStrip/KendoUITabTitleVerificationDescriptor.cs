@@ -58,7 +58,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.DataExtraction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "name";
                 }

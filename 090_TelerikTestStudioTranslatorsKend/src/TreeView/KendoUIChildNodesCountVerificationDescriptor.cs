@@ -87,7 +87,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
             get
             {
                 // For a data extraction step, only a short label is shown, without the comparison.
-                if (StepType == AutomationDescriptorType.UIElementData)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "ChildNodes Count";
 
                 // Example description: Nodes count in 'Item 1' group 'Equal' '3'.

@@ -83,7 +83,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
             get
             {
                 // A data extraction step shows only this label.
-                if (StepType == AutomationDescriptorType.UIElementData)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "TreeNodeIndex is";
 
                 // Example description: Index of node 'Item 1' 'Equal' '0'.

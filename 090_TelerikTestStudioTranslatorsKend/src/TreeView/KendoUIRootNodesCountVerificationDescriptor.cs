@@ -78,7 +78,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
             get
             {
                 // Return DDVD name only if adding DDVD via Data Binding
-                if (StepType == AutomationDescriptorType.DataDrivenVerification) return "RootNodes Count";
+                if (StepType == AutomationDescriptorType.Extraction) return "RootNodes Count";
 
                 // For 3 top-level nodes this gives "Treeview root nodes count '<CompareType>'
                 // '3'".

@@ -64,7 +64,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
             get
             {
                 // A data extraction step shows a short label without any expectation.
-                if (StepType == AutomationDescriptorType.UIElementData)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Node state";
 
                 // Example description: 'Item 1' node is not Disabled.

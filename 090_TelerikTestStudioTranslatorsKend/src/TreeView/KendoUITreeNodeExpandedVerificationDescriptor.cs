@@ -62,7 +62,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
             get
             {
                 // A data extraction step shows a short label instead of the expectation.
-                if (StepType == AutomationDescriptorType.UIElementData)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Node state";
 
                 // Example description: 'Item 1' node is Expanded.

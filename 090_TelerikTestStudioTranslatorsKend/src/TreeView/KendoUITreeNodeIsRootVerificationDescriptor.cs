@@ -61,7 +61,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
             get
             {
                 // A data extraction step gets a short label.
-                if (StepType == AutomationDescriptorType.UIElementData)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Node state";
 
                 // Example description: 'Item 1' node is RootNode.

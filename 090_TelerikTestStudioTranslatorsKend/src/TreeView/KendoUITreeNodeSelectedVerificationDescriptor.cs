@@ -75,7 +75,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
             get
             {
                 // Return DDVD name only if adding DDVD via Data Binding
-                if (StepType == AutomationDescriptorType.DataDrivenVerification) return "Node state";
+                if (StepType == AutomationDescriptorType.Extraction) return "Node state";
 
                 // For a node titled "Inbox" that is selected, this gives "'Inbox' node is
                 // Selected".

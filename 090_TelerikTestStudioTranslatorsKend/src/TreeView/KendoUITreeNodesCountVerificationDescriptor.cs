@@ -81,7 +81,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
             get
             {
                 // Return DDVD name only if adding DDVD via Data Binding
-                if (StepType == AutomationDescriptorType.DataDrivenVerification) return "TreeNodes Count";
+                if (StepType == AutomationDescriptorType.Extraction) return "TreeNodes Count";
 
                 // For a count of 12 this gives "Treeview nodes count '<CompareType>' '12'", with
                 // the compare type's text in the first quotes.

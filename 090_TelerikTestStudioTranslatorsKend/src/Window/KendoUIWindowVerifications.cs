@@ -46,7 +46,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Window
             get
             {
                 // Return DDVD name only if adding DDVD via Data Binding
-                if (StepType == AutomationDescriptorType.DataDrivenVerification) return "Window state";
+                if (StepType == AutomationDescriptorType.Extraction) return "Window state";
 
                 return
                     string.Format("Window {0} Maximixed",
@@ -136,7 +136,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Window
             get
             {
                 // Return DDVD name only if adding DDVD via Data Binding
-                if (StepType == AutomationDescriptorType.DataDrivenVerification) return "Window state";
+                if (StepType == AutomationDescriptorType.Extraction) return "Window state";
 
                 return
                     string.Format("Window {0} Minimized",
@@ -210,7 +210,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Window
             get
             {
                 // Return DDVD name only if adding DDVD via Data Binding
-                if (StepType == AutomationDescriptorType.DataDrivenVerification) return "Window state";
+                if (StepType == AutomationDescriptorType.Extraction) return "Window state";
 
                 return
                     string.Format("Window {0} Modal",

@@ -151,7 +151,7 @@ namespace Telerik.Web.UI.Translators.Common
                 expression = GetCodeExpression(false, controlType, propertyName, value, equality);
                 InvokeMethod("Assert", "IsTrue", new object[] { expression, message });
             }
-            else if (StepType == AutomationDescriptorType.Synchronization)
+            else if (StepType == AutomationDescriptorType.Wait)
             {
                 expression = GetCodeExpression(true, controlType, propertyName, value, equality);
                 InvokeWaitMethod(ControlName, controlType, Timeout, CheckInterval, expression);

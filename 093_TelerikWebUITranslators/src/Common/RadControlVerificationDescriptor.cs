@@ -81,7 +81,7 @@ namespace Telerik.Web.UI.Translators.Common
                 // Synchronization steps show the wait prefix in parentheses after the control
                 // prefix. Verifications read e.g. "RadUpload: The list of allowed extensions is
                 // .jpg".
-                string prefix = StepType == AutomationDescriptorType.Synchronization ? " (" + GetDescriptionPrefix() + ")" : string.Empty;
+                string prefix = StepType == AutomationDescriptorType.Wait ? " (" + GetDescriptionPrefix() + ")" : string.Empty;
                 return CustomPrefix + prefix + ": " + Description;
             }
         }

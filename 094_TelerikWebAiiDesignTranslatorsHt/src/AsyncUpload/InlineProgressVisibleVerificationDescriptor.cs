@@ -101,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
 		{
 			get
 			{
-				if (this.StepType == AutomationDescriptorType.Visibility)
+				if (this.StepType == AutomationDescriptorType.Extraction)
 				{
 					return "visibility";
 				}

@@ -83,7 +83,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
 			{
 				// For a Visibility step the description stays generic, because the progress area
 				// wording would not fit that step.
-				if (this.StepType == AutomationDescriptorType.Visibility)
+				if (this.StepType == AutomationDescriptorType.Extraction)
 				{
 					return "visibility";
 				}

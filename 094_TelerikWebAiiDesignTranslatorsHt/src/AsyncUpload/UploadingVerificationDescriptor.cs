@@ -56,7 +56,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
 			{
                 // For a Visibility step the description stays generic rather than using the
                 // uploading wording.
-                if (StepType == AutomationDescriptorType.Visibility)
+                if (StepType == AutomationDescriptorType.Extraction)
 				{
 					return "visibility";
 				}

@@ -73,7 +73,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
                 // expected text. Otherwise both values appear quoted. CompareType gets its quotes
                 // by concatenation and Text gets them from the format, giving text '<type>'
                 // 'Hello'.
-                if (StepType == AutomationDescriptorType.DataStore) { return "text"; }
+                if (StepType == AutomationDescriptorType.Extraction) { return "text"; }
                 else
                     return String.Format("text {0} '{1}'",
                          '\'' + CompareType.ToString() + '\'',
@@ -232,7 +232,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
             get
             {
                 // For Is-not mode and Text Hello this reads: text is not 'Hello'.
-                if (StepType == AutomationDescriptorType.DataStore) { return "text"; }
+                if (StepType == AutomationDescriptorType.Extraction) { return "text"; }
                 return String.Format("text {0} '{1}'.",
                     (IsOrIsNot == IsOrIsNot.Is) ? "is" : "is not",
                     Text);
@@ -341,7 +341,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
             {
                 // The field is read directly. For message Search this gives: empty message
                 // '<type>' 'Search'.
-                if (StepType == AutomationDescriptorType.DataStore) { return "empty message"; }
+                if (StepType == AutomationDescriptorType.Extraction) { return "empty message"; }
                 else
                     return String.Format("empty message {0} '{1}'",
                          '\'' + CompareType.ToString() + '\'',
@@ -451,7 +451,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
             {
                 // For count 5 this gives: drop down item count '<type>' '5'. Here the quotes come
                 // only from the format.
-                if (StepType == AutomationDescriptorType.DataStore) { return "drop down item count"; }
+                if (StepType == AutomationDescriptorType.Extraction) { return "drop down item count"; }
                 else
                     return String.Format("drop down item count '{0}' '{1}'.",
                         CompareType.ToString(),
@@ -572,7 +572,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
             get
             {
                 // For count 3 this gives: entry count '<type>' '3'.
-                if (StepType == AutomationDescriptorType.DataStore) { return "entry count"; }
+                if (StepType == AutomationDescriptorType.Extraction) { return "entry count"; }
                 else
                     return String.Format("entry count '{0}' '{1}'.",
                         CompareType.ToString(),

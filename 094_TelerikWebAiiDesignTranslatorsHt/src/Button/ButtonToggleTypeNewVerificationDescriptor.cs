@@ -67,7 +67,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Condition)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "toggleType";
 
                 return String.Format("toggleType is: {0}.",

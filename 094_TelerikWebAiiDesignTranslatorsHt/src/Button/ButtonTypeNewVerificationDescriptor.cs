@@ -69,7 +69,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
 			get
 			{
 
-				if (this.StepType == AutomationDescriptorType.Condition)
+				if (this.StepType == AutomationDescriptorType.Extraction)
 					return "type";
 					
 				return String.Format("type is: {0}.",

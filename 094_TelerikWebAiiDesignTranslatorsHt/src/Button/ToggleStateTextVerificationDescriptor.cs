@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Condition)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadButton toggle state text";
 
                 return String.Format("RadButton toggle state text {0} '{1}'.",

@@ -37,7 +37,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             {
                 // While the step is still a recorded verification, the description leaves out the
                 // expected state.
-                if (this.StepType == AutomationDescriptorType.RecordedVerification)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "auto postback enabled state";
                 }

@@ -248,7 +248,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
         /// The date to navigate to before selection. The default value is the date to be selected.
         /// </summary>
         [DataMember]
-        [DataDriven(AutomationDescriptorType.Code)]
+        [DataDriven]
         [Description("The date to navigate to before selection. The default value is the date to be selected.")]
         [Category("Behavior")]
         public DateTime DateToNavigate

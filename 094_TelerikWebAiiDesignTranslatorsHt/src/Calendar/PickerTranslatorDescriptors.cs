@@ -134,7 +134,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             get
             {
                 // Extract steps show only the property name, without a comparison or value.
-                if (this.StepType == AutomationDescriptorType.Extract)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     if (this.PickerType == RadPickerControlType.MonthYearPicker)
                     {
@@ -285,7 +285,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Extract)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("Range{0}Date property", this.DateType.ToString());
                 }
@@ -447,7 +447,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Extract)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "popup direction";
                 }
@@ -584,7 +584,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Extract)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("{0} popup visibility", this.PopupType.ToString());
                 }
@@ -891,7 +891,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                         break;
                 }
 
-                if (this.StepType == AutomationDescriptorType.Extract)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     // The picker type's enum name leads the text, for example "DatePicker selected
                     // date".

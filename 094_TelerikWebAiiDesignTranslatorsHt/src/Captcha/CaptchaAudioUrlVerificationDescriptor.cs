@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Captcha
         {
             get 
             {
-                if (this.StepType == AutomationDescriptorType.Condition)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadCaptcha url";
                 }

@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Captcha
         {
             get 
             {
-                if (this.StepType == AutomationDescriptorType.Condition)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "Captcha audio state";
                 }

@@ -41,7 +41,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Captcha
             get 
             {
                 // Condition steps get a neutral label without "is" or "is not".
-                if (this.StepType == AutomationDescriptorType.Condition)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "Captcha visible state";
                 }

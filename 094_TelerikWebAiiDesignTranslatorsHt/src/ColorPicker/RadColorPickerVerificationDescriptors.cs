@@ -45,7 +45,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ColorPicker
             {
                 // In OnResult steps the text names the checked property rather than the expected
                 // outcome.
-                if (StepType == AutomationDescriptorType.OnResult)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "palette displayed state";
                 }
@@ -149,7 +149,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ColorPicker
         {
             get
             {
-                if (StepType == AutomationDescriptorType.OnResult)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "selected color";
                 }
@@ -284,7 +284,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ColorPicker
         {
             get
             {
-                if (StepType == AutomationDescriptorType.OnResult)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "selected color";
                 }
@@ -392,7 +392,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ColorPicker
         {
             get
             {
-                if (StepType == AutomationDescriptorType.OnResult)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "icon shown state";
                 }

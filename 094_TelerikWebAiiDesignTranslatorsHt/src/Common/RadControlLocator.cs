@@ -41,7 +41,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
         {
             get
             {
-                return TechnologyType.AspNetAjax;
+                return TechnologyType.Html;
             }
         } 
 

@@ -238,7 +238,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
         protected void ToCodeProperty(string message, Type controlType)
         {
             // Only assert and wait steps generate code here; other step types add nothing.
-            if (StepType == AutomationDescriptorType.Assert)
+            if (StepType == AutomationDescriptorType.Verification)
             {
                 InvokeMethod("Assert", "IsTrue",
                     GenControlCodeExpression(false), message);

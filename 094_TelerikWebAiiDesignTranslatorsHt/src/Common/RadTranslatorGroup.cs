@@ -38,7 +38,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
                 // resolve.
                 return new Dictionary<TestType, string[]>()
 				{
-					{TestType.WebAii, new[] {"Telerik.WebAii.Controls.Html"}},
+					{TestType.Web, new[] {"Telerik.WebAii.Controls.Html"}},
 				};
             }
         }
@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
         {
             get
             {
-                return TechnologyType.AspNetAjax;
+                return TechnologyType.Html;
             }
         }
 

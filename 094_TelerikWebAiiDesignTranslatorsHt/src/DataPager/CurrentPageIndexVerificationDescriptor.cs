@@ -79,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Html.DataPager
             get
             {
                 // An Assert step is described without its comparison or expected value.
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "current page index";
 
                 return string.Format("current page index '{0}' '{1}'.", this.CompareType, this.PageIndex);

@@ -100,7 +100,7 @@ namespace Telerik.WebAii.Design.Translators.Html.DataPager
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     // An Assert step is described without its comparison or value. Only PageCount
                     // reads "count"; every other value reads "size".

@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Dock
 
                 // Assertion steps get a short noun phrase, other steps a full sentence; for
                 // example, IsNot gives "is not closed."
-                if (this.StepType == AutomationDescriptorType.Assertion)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "closed state";
                 }

@@ -40,7 +40,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Dock
 
                 // Assertion steps get a short noun phrase, other steps a full sentence; for
                 // example, Is gives "is collapsed."
-                if (this.StepType == AutomationDescriptorType.Assertion)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "collapsed state";
                 }

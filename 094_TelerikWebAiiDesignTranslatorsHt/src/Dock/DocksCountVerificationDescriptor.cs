@@ -59,7 +59,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Dock
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Assertion)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "docks count";
                 }

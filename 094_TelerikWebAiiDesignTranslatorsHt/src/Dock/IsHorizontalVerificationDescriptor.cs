@@ -42,7 +42,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Dock
             {
                 // Assertion steps get a short noun phrase, other steps a full sentence; for
                 // example, IsNot gives "orientation is not horizontal."
-                if (this.StepType == AutomationDescriptorType.Assertion)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "horizontal orientation state";
                 }

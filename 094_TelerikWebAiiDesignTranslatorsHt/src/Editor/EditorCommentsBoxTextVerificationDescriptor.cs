@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.State)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadEditor comment text";
                 }

@@ -42,7 +42,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
             get
             {
                 // State steps show a short label without the expected value.
-                if (this.StepType == AutomationDescriptorType.State)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadEditor comments enabled state";
                 }

@@ -88,7 +88,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
                 // A condition step shows only the subject. Other steps add the compare type and
                 // the expected value: compare type X with "<b>hi</b>" gives "selection html 'X'
                 // '<b>hi</b>'."
-                if (this.StepType == AutomationDescriptorType.Condition)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "selection html";
                 }

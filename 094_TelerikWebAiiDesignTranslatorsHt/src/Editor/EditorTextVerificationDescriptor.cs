@@ -87,7 +87,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
             {
                 // A condition step shows only "text". Other steps include the compare type and the
                 // expected text: compare type X with "Hello" gives "text 'X' 'Hello'."
-                if (this.StepType == AutomationDescriptorType.Condition)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "text";
                 }

@@ -82,7 +82,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Condition)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     // A condition step shows only the subject. Otherwise the expected mode is
                     // named, e.g. "toolbar mode is: X."

@@ -79,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Condition)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     // A condition step shows only "tool count". Otherwise the compare type and
                     // count are added: compare type X with 12 gives "tool count 'X' '12'."

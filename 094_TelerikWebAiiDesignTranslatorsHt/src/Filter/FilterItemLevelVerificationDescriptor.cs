@@ -53,7 +53,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Filter
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadFilterItem level";
                 }

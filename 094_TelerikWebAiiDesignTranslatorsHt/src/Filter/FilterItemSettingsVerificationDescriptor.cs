@@ -123,7 +123,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Filter
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("Item on level '{0}' with index '{1}' '{2}'", this.Level, this.Index, this.SettingsType);
                 }

@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Gauge
             {
                 // Refinement steps show a fixed label without the operator or number. That label
                 // says "value" even though this step checks the max value.
-                if (StepType == AutomationDescriptorType.Refinement)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadGauge value .";
                 else
                     return string.Format("RadGauge control max value  '{0}' '{1}'.", CompareType, GaugeMaxValue);
@@ -167,7 +167,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Gauge
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Refinement)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadGauge value .";
                 else
                     return string.Format("RadGauge control value  '{0}' '{1}'.", CompareType, GaugeValue);
@@ -249,7 +249,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Gauge
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Refinement)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadGauge width .";
                 else
                     return string.Format("RadGauge control width  '{0}' '{1}'.", CompareType, GaugeWidth);
@@ -329,7 +329,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Gauge
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Refinement)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadGauge height .";
                 else
                     return string.Format("RadGauge control height  '{0}' '{1}'.", CompareType, GaugeHeight);
@@ -418,7 +418,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Gauge
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Refinement)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadGauge type";
                 else
                     return string.Format("RadGauge type {0} '{1}'", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", GaugeType.ToString());
@@ -529,7 +529,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Gauge
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Refinement)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadGauge skin";
                 else
                     return string.Format("RadGauge skin {0} '{1}'.", '\'' + CompareType.ToString() + '\'', GaugeSkin);

@@ -96,7 +96,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
                 // Assert steps describe the setting as a state. Other steps state the expected
                 // value, such as "columns reorder is allowed.".
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     switch (this.ReorderType)
                     {

@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Refinement)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "group name";
                 else
                     return string.Format("group name '{0}' '{1}'.", CompareType.ToString(), GroupName);

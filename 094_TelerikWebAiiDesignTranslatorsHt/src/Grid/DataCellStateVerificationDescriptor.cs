@@ -124,7 +124,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             {
                 // A GetProperty step names only the value read. Row 2, cell 5 gives "cell [2,5]
                 // state", while a check gives "cell [2,5] text is Selected.".
-                if (StepType == AutomationDescriptorType.GetProperty)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("cell [{0},{1}] state",
                         RowIndex, CellIndex);

@@ -83,7 +83,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             {
                 // Assert steps show only the noun. Other steps include the comparison and the
                 // number, for example "detail table count 'GreaterThan' '2'.".
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return ("detail table count");
                 }

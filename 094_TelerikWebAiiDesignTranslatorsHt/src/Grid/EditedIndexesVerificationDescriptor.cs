@@ -74,7 +74,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 // Count 0 or 1 gives "edited index is".
                 string plural = EditedIndexes.Count > 1 ? "es are" : " is";
  
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
 
                     return String.Format("edited index{0} {1}", 
                                          plural, EditedIndexes.ConvertToString());

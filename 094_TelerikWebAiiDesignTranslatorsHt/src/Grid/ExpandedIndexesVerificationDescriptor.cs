@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 // "expanded indexes are".
                 string plural = ExpandedIndexes.Count > 1 ? "es are" : " is";
  
-				if (this.StepType == AutomationDescriptorType.Assert)
+				if (this.StepType == AutomationDescriptorType.Extraction)
 
 					return String.Format("expanded index{0} {1}", 
                                          plural, ExpandedIndexes.ConvertToString());

@@ -87,7 +87,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
 
                     return string.Format("'{0}' item count", CountType);
 

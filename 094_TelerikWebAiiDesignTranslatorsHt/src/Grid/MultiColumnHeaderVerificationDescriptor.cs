@@ -51,7 +51,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Refinement)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "multi column headers are enabled.";
                 else
                     return string.Format("multi column headers {0} enabled.", IsOrIsNot == SimpleBooleanLogic.Is ? "are" : "are not");

@@ -65,7 +65,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
 
                     return "page size";
 

@@ -68,7 +68,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 			{
 				// Assert steps show only the property name, because the expected value is supplied
 				// elsewhere in the sentence.
-				if (this.StepType == AutomationDescriptorType.Assert)
+				if (this.StepType == AutomationDescriptorType.Extraction)
 
 					return "mode";
 

@@ -98,7 +98,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
                 // Assert steps use a state noun phrase. Other steps use a statement, such as
                 // "column resizing is allowed.".
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     switch (this.ResizingType)
                     {

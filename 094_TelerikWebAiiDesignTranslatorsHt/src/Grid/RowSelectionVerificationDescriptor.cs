@@ -101,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
                 // Assert steps get a noun phrase, such as "row selection allowed state". Other
                 // step types get a full statement, such as "row selection is not allowed.".
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     switch (this.SelectionType)
                     {

@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             {
                 // A GetProperty step names only the value read. A check also shows CompareType and
                 // CellCount.
-                if (StepType == AutomationDescriptorType.GetProperty)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "selected cells count";
                 }

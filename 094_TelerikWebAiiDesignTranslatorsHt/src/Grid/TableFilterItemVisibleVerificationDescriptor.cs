@@ -50,7 +50,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 		{
 			get
 			{
-				if (this.StepType == AutomationDescriptorType.Assert)
+				if (this.StepType == AutomationDescriptorType.Extraction)
 
 					return "filter item visibility";
 

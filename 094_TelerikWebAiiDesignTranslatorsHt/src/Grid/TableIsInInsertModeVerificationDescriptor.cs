@@ -52,7 +52,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
 
                     return "table insert mode state";
 

@@ -99,7 +99,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             {
                // A quick task menu entry shows only the short label. The full sentence with the
                // compare type and value is used once the step exists.
-               if (StepType == AutomationDescriptorType.QuickTask)
+               if (StepType == AutomationDescriptorType.Extraction)
                {
                   return "name";
                }

@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.HtmlChart
             {
                 // In an extract-data step the description names only the value, since no expected
                 // value exists yet; otherwise it shows the operator and expected title.
-                if (StepType == AutomationDescriptorType.ExtractDataJustification)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadHtmlChart title";
                 else
                     return string.Format("RadHtmlChart title {0} '{1}'.", '\'' + CompareType.ToString() + '\'', HtmlChartTitle);

@@ -87,7 +87,7 @@ namespace Telerik.WebAii.Design.Translators.Html.HtmlChart
             {
                 // Extract-data steps carry no expected text, so the description names only the
                 // value.
-                if (StepType == AutomationDescriptorType.ExtractDataJustification)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadHtmlChart tooltip text";
                 else
                     return string.Format("RadHtmlChart tooltip text {0} '{1}'.", '\'' + CompareType.ToString() + '\'', TooltipTextDescriptor);

@@ -91,7 +91,7 @@ namespace Telerik.WebAii.Design.Translators.Html.HtmlChart
             // described.
             get 
             {
-                if (StepType == AutomationDescriptorType.ExtractDataJustification)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadHtmlChart type";
                 else
                     return string.Format("RadHtmlChart type {0} '{1}'", (IsOrIsNot == ComparerIsOrIsNot.Is) ? "is" : "is not", HtmlChartType.ToString()); 

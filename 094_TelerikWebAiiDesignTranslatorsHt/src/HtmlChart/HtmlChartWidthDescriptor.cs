@@ -67,7 +67,7 @@ namespace Telerik.WebAii.Design.Translators.Html.HtmlChart
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Assert)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadHtmlChart width .";
                 }

@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             {
                 // Typed steps get a fixed label; other step types show the operator and the
                 // expected height.
-                if (this.StepType == AutomationDescriptorType.Typed)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadImageEditor height .";
                 }

@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             {
                 // Typed steps get a fixed label; other step types show the quoted operator and the
                 // expected ID.
-                if (this.StepType == AutomationDescriptorType.Typed)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadImageEditor ID";
                 }

@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             {
                 // A find-expression step gets a generic label because no expected state applies to
                 // it.
-                if (StepType == AutomationDescriptorType.FindExpression)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "ImageEditor isRedoAvailable state";
                 }

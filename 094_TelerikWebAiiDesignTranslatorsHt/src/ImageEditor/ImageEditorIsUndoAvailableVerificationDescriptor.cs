@@ -37,7 +37,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
         {
             get
             {
-                if (StepType == AutomationDescriptorType.FindExpression)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "ImageEditor isUndoAvailable state";
                 }

@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             {
                 // Extract-data steps describe only the property, because no expected mode exists
                 // yet.
-                if (StepType == AutomationDescriptorType.ExtractDataJustification)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadImageEditor Mode";
                 else
                 return string.Format("mode is: {0}.", ImageEditorMode.ToString()); 
@@ -288,7 +288,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             get 
             {
                 // Extract-data steps describe only the property.
-                if (StepType == AutomationDescriptorType.ExtractDataJustification)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "RadImageEditor flipMode";
                 else
                     return string.Format("type is: {0}.", ImageEditorFlipMode.ToString()); 

@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             {
                 // Typed steps get a fixed label; all other step types include the operator and the
                 // expected opacity.
-                if (this.StepType == AutomationDescriptorType.Typed)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadImageEditor opacity .";
                 }

@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             {
                 // Typed steps show a fixed label with no operator or value; other step types show
                 // the compare operator and the expected angle.
-                if (this.StepType == AutomationDescriptorType.Typed)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadImageEditor rotationAngle .";
                 }

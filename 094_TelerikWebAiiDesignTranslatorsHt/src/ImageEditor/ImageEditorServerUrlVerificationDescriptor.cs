@@ -74,7 +74,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             {
                 // Typed steps get a fixed label; other step types show the quoted operator and the
                 // expected URL.
-                if (this.StepType == AutomationDescriptorType.Typed)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadImageEditor serverUrl";
                 }

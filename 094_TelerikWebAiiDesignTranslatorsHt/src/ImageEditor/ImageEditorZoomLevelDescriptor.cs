@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
         {
             get
             {
-                if (StepType == AutomationDescriptorType.FindExpression)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadImageEditor zoomLevel .";
                 }

@@ -63,7 +63,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             {
                 // Extracted steps show no expected value, because the value is read from the page
                 // at run time and not taken from the step.
-                if (StepType == AutomationDescriptorType.Extracted)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadImageEditor url";
                 }
@@ -216,7 +216,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Extracted)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadImageEditor flipMode";
                 }

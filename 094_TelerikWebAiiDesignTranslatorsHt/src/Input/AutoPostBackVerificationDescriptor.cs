@@ -55,7 +55,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
             {
                 // A get-state step only reads the value, so its text names the property without an
                 // expected outcome.
-                if (StepType == AutomationDescriptorType.GetStateStep)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "auto postback enabled state";
                 }

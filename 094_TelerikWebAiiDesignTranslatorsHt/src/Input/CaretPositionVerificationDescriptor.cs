@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                if (StepType == AutomationDescriptorType.GetStateStep)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // A get-state step only reads the position, so no comparison type or number is
                     // shown.

@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
             {
                 // Assert statements use only the short noun phrase, because the comparison wording
                 // is supplied elsewhere.
-                if (StepType == AutomationDescriptorType.AssertStatement)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "selected date";
                 }

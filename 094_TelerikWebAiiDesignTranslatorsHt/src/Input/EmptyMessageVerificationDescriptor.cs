@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                if (StepType == AutomationDescriptorType.GetStateStep)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // A get-state step only reads the message, so no expected text is shown.
                     return "empty message";

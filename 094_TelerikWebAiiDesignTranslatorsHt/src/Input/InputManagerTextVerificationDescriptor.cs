@@ -69,7 +69,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Query)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "text";
                 // The operator is wrapped in quotes by hand and the value by the format string.
                 // For example, Exact and "abc" give "text 'Exact' 'abc'".

@@ -67,7 +67,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Query)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "input state";
                 // Every "Is" in the state name is removed. For example, IsReadOnly with IsNot
                 // gives "input is not 'ReadOnly'.", and Enabled stays unchanged.

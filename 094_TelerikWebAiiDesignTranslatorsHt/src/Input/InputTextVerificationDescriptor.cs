@@ -69,7 +69,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Query)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "text";
                 // For example, Contains and "42" give "text 'Contains' '42'". The operator is
                 // quoted by hand.

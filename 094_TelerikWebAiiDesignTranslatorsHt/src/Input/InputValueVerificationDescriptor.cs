@@ -100,7 +100,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
                         type = "text box ";
                         break;
                 }
-                if (this.StepType == AutomationDescriptorType.Query)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("{0}value", type);
                 return string.Format("{0}value '{1}' '{2}'.", type, CompareType, Value);
             }

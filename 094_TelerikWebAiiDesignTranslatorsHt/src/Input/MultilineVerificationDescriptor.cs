@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Query)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "multi-line mode state";
                 // For example, Is gives "is in multi-line mode." and IsNot gives "is not in
                 // multi-line mode.".

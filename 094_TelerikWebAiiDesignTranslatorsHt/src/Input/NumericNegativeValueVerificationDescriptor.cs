@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Query)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "numeric value negative state";
                 // For example, IsNot gives "numeric value is not negative.".
                 return string.Format("numeric value {0} negative.", this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");

@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Query)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "password mode";
                 // For example, Is gives "is in password mode.".
                 return string.Format("{0} in password mode.", this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");

@@ -46,7 +46,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                if (StepType == AutomationDescriptorType.AssertStatement)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // Assert statements use only the short noun phrase.
                     return "built-in button enabled state";

@@ -78,7 +78,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                if (StepType == AutomationDescriptorType.AssertStatement)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // Assert statements use only the short noun phrase.
                     return "built-in label message";

@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
             {
                 // Inside a verification sentence only the noun phrase is shown; the full text
                 // includes is or is not and the value.
-                if (base.StepType == AutomationDescriptorType.VerificationPhrase)
+                if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "button position";
                 }

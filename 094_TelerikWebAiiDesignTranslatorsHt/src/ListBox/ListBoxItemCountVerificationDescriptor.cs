@@ -91,7 +91,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
         {
             get
             {
-                if (base.StepType == AutomationDescriptorType.VerificationPhrase)
+                if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' item count", ItemType);
                 }

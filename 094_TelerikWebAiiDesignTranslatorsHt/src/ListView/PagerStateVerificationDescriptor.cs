@@ -75,10 +75,10 @@ namespace Telerik.WebAii.Design.Translators.Html.ListView
         {
             get
             {
-                //if we are rendering the descriptor in the "Steps" tab with "AutomationDescriptorType.Step"
-                if (StepType == AutomationDescriptorType.Step)
+                //if we are rendering the descriptor as an extraction step ("AutomationDescriptorType.Extraction")
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
-                    // Step view leaves out the comparison and the expected value, so only the
+                    // The extraction step leaves out the comparison and the expected value, so only the
                     // property being checked is shown.
                     return String.Format("Current page {0} of the ListView",
                         (CountOrSize == PagerStateType.PageCount ? "count" : "size"));

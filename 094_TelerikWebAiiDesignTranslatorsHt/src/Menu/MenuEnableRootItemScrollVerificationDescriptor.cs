@@ -38,8 +38,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
         {
             get
             {
-                //if we are rendering the descriptor in the "Steps" tab with "AutomationDescriptorType.Step"
-                if (StepType == AutomationDescriptorType.Step)
+                //if we are rendering the descriptor as an extraction step ("AutomationDescriptorType.Extraction")
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "EnableRootItemScroll property";
                 }

@@ -124,7 +124,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
             {
                 // A data-extract step records a value instead of comparing it, so its description
                 // leaves out the comparison and the expected count.
-                if (this.StepType == AutomationDescriptorType.DataExtract)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' item count",this.ItemType.ToString());
                 }

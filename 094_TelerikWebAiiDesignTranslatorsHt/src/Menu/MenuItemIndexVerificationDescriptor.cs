@@ -100,7 +100,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Sentence)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("item '{0}' index", ItemText);
                 }

@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
             {
                 // In sentence form only the subject is returned. Otherwise, for "Home" and
                 // "/default.aspx" it reads: 'Home' navigate URL '<compare type>' '/default.aspx'.
-                if (StepType == AutomationDescriptorType.Sentence)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' navigate URL", MenuItemText);
                 }

@@ -108,7 +108,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
             {
                 // The Sentence attribute template "Verify Item{Text}{IsOrIsNot}{State}" supplies
                 // the polarity and state, so only the text is returned here.
-                if (StepType == AutomationDescriptorType.Sentence)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return Text;
                 }

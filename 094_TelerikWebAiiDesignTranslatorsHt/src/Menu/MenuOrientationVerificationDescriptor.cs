@@ -63,7 +63,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
         {
             get
             {
-                if (base.StepType == AutomationDescriptorType.Sentence)
+                if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "orientation";
                 }

@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
             {
                 // In sentence search only the caption is shown, so the expected value and operator
                 // are left out.
-                if (this.StepType == AutomationDescriptorType.SentenceInSearch)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification animation";
                 return string.Format("RadNotification animation {0} '{1}'",
                     this.IsOrIsNot == ValidationCompareOperator.Is ? "is" : "is not", NotificationAnimation);

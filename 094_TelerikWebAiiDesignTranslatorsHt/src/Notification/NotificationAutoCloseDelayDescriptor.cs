@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
             {
                 // Extract steps only read the value, so their text carries no operator and no
                 // expected number.
-                if (StepType == AutomationDescriptorType.Extract)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadNotification autoCloseDelay .";
                 }

@@ -71,7 +71,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         /// </summary>
         protected override string Description { get 
         {
-            if (this.StepType == AutomationDescriptorType.Uverify)
+            if (this.StepType == AutomationDescriptorType.Extraction)
                 return "RadNotification offsetX .";
             return string.Format("RadNotification offsetX  '{0}' '{1}'.",
                 CompareType, 
@@ -191,7 +191,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Uverify)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification top .";
                 return string.Format("RadNotification top  '{0}' '{1}'.",
                     CompareType, 
@@ -306,7 +306,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Uverify)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification left .";
                 return string.Format("RadNotification left  '{0}' '{1}'.",
                     CompareType, 
@@ -420,7 +420,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Uverify)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification height .";
                 return string.Format("RadNotification height  '{0}' '{1}'.",
                     CompareType, 
@@ -541,7 +541,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Uverify)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification animation";
                 // CompareType is wrapped in quotes by hand, so the text reads, for example,
                 // animation 'Equals' 'Fade'.
@@ -683,7 +683,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         /// Uverify steps show only the label. Other step types include the operator and the
         /// expected duration.
         /// </summary>
-        protected override string Description { get { if (this.StepType == AutomationDescriptorType.Uverify) return "RadNotification animation duration."; return string.Format("RadNotification animation duration '{0}' '{1}'.", CompareType, AnimationDuration); } }
+        protected override string Description { get { if (this.StepType == AutomationDescriptorType.Extraction) return "RadNotification animation duration."; return string.Format("RadNotification animation duration '{0}' '{1}'.", CompareType, AnimationDuration); } }
 
         protected override string FailureMessage { get { return string.Format("{0}: notification duration by operator '{1}' verification failed!", "RadNotification", CompareType); } }
 
@@ -798,7 +798,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Uverify)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification ID";
                 // Produces text such as ID 'Equals' 'abc'. The expected ID may be null, which
                 // formats as empty.

@@ -82,7 +82,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
             {
                 // In sentence search only the caption is shown, so the expected value and operator
                 // are left out.
-                if (this.StepType == AutomationDescriptorType.SentenceInSearch)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification load type";
                 return string.Format("RadNotification load type {0} '{1}'",
                     this.IsOrIsNot == ValidationCompareOperator.Is ? "is" : "is not", NotificationLoadType);

@@ -88,7 +88,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
             {
                 // Extract steps only capture the value, so no operator or expected number is
                 // shown.
-                if (StepType == AutomationDescriptorType.Extract)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadNotification offsetY .";
                 }

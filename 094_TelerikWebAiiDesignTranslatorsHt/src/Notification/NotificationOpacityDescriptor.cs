@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
             {
                 // Extract steps record the value without comparing it, so there is no operator or
                 // expected number to show.
-                if (StepType == AutomationDescriptorType.Extract)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadNotification opacity .";
                 }

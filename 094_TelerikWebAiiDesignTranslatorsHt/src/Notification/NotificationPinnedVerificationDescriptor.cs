@@ -43,7 +43,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
             {
                 // Live steps get a label without the expected state. Other steps spell out "is" or
                 // "is not" pinned.
-                if (this.StepType == AutomationDescriptorType.Live)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "Notification pinned state";
                 }

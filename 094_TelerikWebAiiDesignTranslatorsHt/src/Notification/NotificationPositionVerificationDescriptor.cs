@@ -67,7 +67,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Live)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadNotification position";
                 }

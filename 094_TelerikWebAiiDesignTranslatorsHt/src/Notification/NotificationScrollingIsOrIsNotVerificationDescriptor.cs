@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
             {
                 // In sentence search only the caption is shown, so value and operator are left
                 // out.
-                if (this.StepType == AutomationDescriptorType.SentenceInSearch)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification scrolling";
                 return string.Format("RadNotification scrolling {0} '{1}'",
                     this.IsOrIsNot == ValidationCompareOperator.Is ? "is" : "is not", NotificationScrolling);

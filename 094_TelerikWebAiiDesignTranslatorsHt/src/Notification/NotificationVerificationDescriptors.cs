@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
             {
                 // In assert mode only the subject is shown; otherwise the operator and expected
                 // value are added, for example "RadNotification text 'Contains' 'Saved'."
-                if (StepType == AutomationDescriptorType.Assert)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // Using friendly control type string
                     return string.Format("RadNotification text");
@@ -289,7 +289,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
             {
                 // Assert mode shows only the subject; otherwise operator and expected title are
                 // appended.
-                if (StepType == AutomationDescriptorType.Assert)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // Using friendly control type string
                     return string.Format("RadNotification title");
@@ -484,7 +484,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
             {
                 // Assert mode shows only the subject; otherwise the operator and expected width
                 // follow, as in "RadNotification width  'Equals' '300'."
-                if (this.StepType == AutomationDescriptorType.Assert)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("RadNotification width .");
                 }

@@ -111,7 +111,7 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
         {
             get
             {
-                if (StepType == AutomationDescriptorType.QuickTask)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("node '{0}' index", GroupItemText);
                 }

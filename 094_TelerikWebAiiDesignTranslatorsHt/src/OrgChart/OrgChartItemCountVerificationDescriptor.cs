@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
         {
             get
             {
-                if (StepType == AutomationDescriptorType.QuickTask)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("item count");
                 }

@@ -85,7 +85,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ExtractValue)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("'{0}' item count", Text);
 
                 return String.Format("'{0}' item count '{1}' '{2}'.", Text, CompareType, ItemCount);

@@ -91,7 +91,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ExtractValue)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("'{0}' item count", ItemType.ToString());
 
                 return String.Format("'{0}' item count '{1}' '{2}'.", ItemType.ToString(), CompareType, ItemCount);

@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ExtractValue)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("item '{0}' index", ItemText);
 
                 return String.Format("item '{0}' index '{1}' '{2}' ",

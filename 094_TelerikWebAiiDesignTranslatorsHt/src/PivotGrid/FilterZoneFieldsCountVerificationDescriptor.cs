@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.StepInstruction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("FilterZone fields count");
                 else
                     return string.Format("FilterZone fields count '{0}' '{1}'.", this.CompareType, this.FieldsCount);

@@ -80,7 +80,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.StepInstruction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "PivotGrid layout value.";
                 else
                     return string.Format("PivotGrid layout {0} '{1}'.", IsOrIsNot, Layout);

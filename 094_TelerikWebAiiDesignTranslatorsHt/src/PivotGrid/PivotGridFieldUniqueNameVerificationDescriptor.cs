@@ -67,7 +67,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.StepInstruction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "unique name";
                 else
                     return string.Format("unique name '{0}' '{1}'.", this.CompareType, this.UniqueName);

@@ -74,7 +74,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             {
                 // Quick steps show only a label. Other steps include the comparison and the index;
                 // for example, index 2 ends the text with "'2'."
-                if (this.StepType == AutomationDescriptorType.Quick)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "zone index";
                 }

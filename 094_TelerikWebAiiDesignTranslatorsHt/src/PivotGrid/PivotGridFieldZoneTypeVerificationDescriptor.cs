@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.StepInstruction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("field zone type");
                 else
                     return string.Format("field zone type '{0}' '{1}'.", IsOrIsNot, FieldZoneType);

@@ -98,7 +98,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.StepInstruction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("RowHeader cell [{0},{1}] expanded state.", RowIndex, CellIndex);
                 else
                     return string.Format("RowHeader cell [{0},{1}] {2} expanded.", RowIndex, CellIndex, this.IsOrIsNot);

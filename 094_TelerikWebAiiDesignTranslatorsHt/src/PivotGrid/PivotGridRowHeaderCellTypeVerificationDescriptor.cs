@@ -120,7 +120,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.StepInstruction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("RowHeader cell [{0},{1}] type", RowIndex, CellIndex);
                 else
                     return string.Format("RowHeader cell [{0},{1}] type '{2}' '{3}'.", RowIndex, CellIndex, IsOrIsNot, HeaderCellType);

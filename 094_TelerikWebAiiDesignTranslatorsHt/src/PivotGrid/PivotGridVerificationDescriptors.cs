@@ -107,7 +107,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             {
                 // Design steps get a short label without the expected value. Other step types
                 // include both the compare type and the text.
-                if (this.StepType == AutomationDescriptorType.Design)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("RowHeader cell [{0},{1}] text", this.RowIndex, this.CellIndex);
 
                 return string.Format("RowHeader cell [{0},{1}] text '{2}' '{3}'.", this.RowIndex, this.CellIndex, this.CompareType.ToString(), this.CellText);
@@ -261,7 +261,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Design)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("cell [{0},{1}] cell type", this.RowIndex, this.CellIndex);
 
                 return string.Format("cell [{0},{1}] cell type '{2}' '{3}'.", this.RowIndex, this.CellIndex, this.IsOrIsNot.ToString(), this.DataCellType.ToString());
@@ -411,7 +411,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Design)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("cell [{0},{1}] text", this.RowIndex, this.CellIndex);
 
                 return string.Format("cell [{0},{1}] text '{2}' '{3}'.", this.RowIndex, this.CellIndex, this.CompareType.ToString(), this.CellText);
@@ -509,7 +509,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             {
                 string desc = String.Empty;
                 string isOrIsNot = (this.IsOrIsNot == SimpleBooleanLogic.Is) ? "is" : "is not";
-                if (this.StepType == AutomationDescriptorType.Design)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     desc = "FieldsReordering enabled state";
                 else
                     desc = string.Format("FieldsReordering {0} allowed.", isOrIsNot);
@@ -630,7 +630,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Design)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("'{0}' fields count", this.FieldsType);
 
                 // The run-time description shows the field type, the comparison and the expected

@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             {
                 // Quick steps show only a label. Other steps include the comparison and the value;
                 // for example, a count of 3 ends the text with "'3'."
-                if (this.StepType == AutomationDescriptorType.Quick)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("RowsZone fields count");
                 }

@@ -51,7 +51,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 string enumValue = (SimpleBooleanLogic)this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not";
 
                 // Quick steps show a label without the expected state.
-                if (this.StepType == AutomationDescriptorType.Quick)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     description = "VerticalScroll enabled state";
                 }

@@ -43,7 +43,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rating
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.LiveVerification)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "tooltip enabled state";
                 }

@@ -62,7 +62,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rating
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.LiveVerification)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "items count";
                 }

@@ -44,7 +44,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rating
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.LiveVerification)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "readOnly state";
                 }

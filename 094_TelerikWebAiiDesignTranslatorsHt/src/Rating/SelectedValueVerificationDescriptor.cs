@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rating
             {
                 // Live verification steps show a generic label because the expected value is not
                 // yet fixed.
-                if (this.StepType == AutomationDescriptorType.LiveVerification)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "selected value";
                 }

@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Extract)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // For example, Text "File" gives " 'File'-> opened state" for an extract and "
                     // 'File' is opened" for Is.

@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
             {
                 // An extract step only names what is read. A verify step also shows the expected
                 // value, e.g. IsNot with Text "File" gives "text is not 'File'".
-                if (StepType == AutomationDescriptorType.Extract)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "text";
                 }

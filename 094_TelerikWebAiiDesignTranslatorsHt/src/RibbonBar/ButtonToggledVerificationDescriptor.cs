@@ -127,7 +127,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.PropertyGridDescription)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // The enum name is printed as is, not lowercased. Example: tab 0, group 2,
                     // Button 1 gives "tab '0'->group '2' Button '1' toggled state".

@@ -108,7 +108,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.PropertyGridDescription)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // Example: tab 0, group 1, count 5 gives "tab'0'->group'1''5' item count".
                     return String.Format("tab'{0}'->group'{1}''{2}' item count", TabIndex, GroupIndex, ItemCount);

@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.PropertyGridDescription)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // Example: tab 1, group 3 gives "tab '1'-> group '3' launcher enabled state".
                     return String.Format("tab '{0}'-> group '{1}' launcher enabled state", TabIndex, GroupIndex);

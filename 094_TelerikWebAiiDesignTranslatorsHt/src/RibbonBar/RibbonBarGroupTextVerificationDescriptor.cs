@@ -120,7 +120,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.PropertyGridDescription)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // The property grid labels the step with the fixed word "text".
                     return "text";

@@ -188,7 +188,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
             {
                 // In the property grid the step is labelled with the fixed word "index" instead of
                 // the full path.
-                if (StepType == AutomationDescriptorType.PropertyGridDescription)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "index";
                 }

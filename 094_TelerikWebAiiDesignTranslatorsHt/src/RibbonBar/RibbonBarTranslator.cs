@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
             {
                 // A State step describes the value it reads, and any other step type states the
                 // expectation. The same split is used by every descriptor in this file.
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("context group '{0}' avtive state", this.Index);
                 }
@@ -226,7 +226,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "ContextualTabGroup count";
                 }
@@ -478,7 +478,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'Customize Quick Access Toolbar' opened state");
                 }
@@ -603,7 +603,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("quick access toolbar item active state");
                 }
@@ -710,7 +710,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("QuickAccessToolBar enabled state");
                 }
@@ -826,7 +826,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "quick access button count";
                 }
@@ -934,7 +934,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("RibbonBar minimized state");
                 }

@@ -428,7 +428,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Parameter)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "ContextualTabGroups count";
                 }
@@ -575,7 +575,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Parameter)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("Contextual tabs enabled state");
                 }
@@ -675,7 +675,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Parameter)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "text";
                 }

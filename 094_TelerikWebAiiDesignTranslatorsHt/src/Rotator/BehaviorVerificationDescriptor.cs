@@ -80,7 +80,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
             {
                 // Property identification steps name the behavior without an expected on/off
                 // state.
-                if (this.StepType == AutomationDescriptorType.PropertyIdentification)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return String.Format("'{0}' state", BehaviorType.ToString());
                 }

@@ -96,7 +96,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
             get
             {
                 // Hint steps show only the dimension name, with no comparison or value.
-                if (StepType == AutomationDescriptorType.Hint)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return this.DimensionType.ToString();
 
                 // For example, Width 300 with Is gives "'Width' is '300'.".
@@ -267,7 +267,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Hint)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("'{0}' duration", this.DurationType.ToString());
 
                 // For example, Scroll with 500 gives "'Scroll' duration '…' '500' millis.", where
@@ -401,7 +401,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Hint)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "item count";
 
                 return string.Format("item count '{0}' '{1}'.", CompareType, this.ItemCount);
@@ -503,7 +503,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Hint)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("'{0}' item index", this.ItemType);
 
                 return string.Format("'{0}' item index '{1}' '{2}'.", ItemType, CompareType, ItemIndex);
@@ -642,7 +642,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Hint)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "rotator type";
 
                 return string.Format("type {0} '{1}'.", IsOrIsNot == VerificationType.Is ? "is" : "is not", this.RotatorType);
@@ -723,7 +723,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Hint)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return "scroll direction";
 
                 return string.Format("scroll direction {0} '{1}'.", IsOrIsNot == VerificationType.Is ? "is" : "is not", this.ScrollDirection);

@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         {
             get
             {
-                if (base.StepType == AutomationDescriptorType.Comparison)
+                if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("checkbox '{0}' checked state", checkBoxType);
                 }

@@ -74,7 +74,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
             {
                 // Extract-data steps describe only what is read, so no expected value or is/is-not
                 // wording appears.
-                if (this.StepType == AutomationDescriptorType.ExtractData)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "text";
                 }

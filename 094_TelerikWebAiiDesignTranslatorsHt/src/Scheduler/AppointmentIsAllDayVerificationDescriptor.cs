@@ -73,7 +73,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.ExtractData)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     // Even the extract description names the appointment by its text, because a
                     // scheduler can hold many appointments.

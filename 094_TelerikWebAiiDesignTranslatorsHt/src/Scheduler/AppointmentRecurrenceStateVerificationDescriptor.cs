@@ -92,7 +92,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.ExtractData)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     // The extract description names the appointment by its text, because the state
                     // alone would not show which appointment was read.

@@ -69,7 +69,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.ExtractData)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "first day start";
                 }

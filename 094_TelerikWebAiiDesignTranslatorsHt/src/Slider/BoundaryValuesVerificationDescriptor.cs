@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         {
             get
             {
-                if (StepType == AutomationDescriptorType.DataDriven)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("'{0}' value", BoundaryType);
 
                 return String.Format("'{0}' value '{1}' '{2}'.",

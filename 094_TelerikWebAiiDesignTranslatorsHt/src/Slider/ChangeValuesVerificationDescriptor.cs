@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         {
             get
             {
-                if(StepType == AutomationDescriptorType.DataDriven)
+                if(StepType == AutomationDescriptorType.Extraction)
                     return String.Format("'{0}' change", ChangeType);
                 
                 return String.Format("'{0}' change '{1}' '{2}'.", 

@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "orientation";
                 }

@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.State)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format(@"selection '{0}'", this.SelectionType);
                 }

@@ -55,7 +55,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "current value";
                 }

@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                if (StepType == ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.StateTask)
+                if (StepType == ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Extraction)
                     return "SocialShareMySpace visible state";
                 else
                 {

@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
             {
                 // A step shows a short label; otherwise the text includes the comparison and the
                 // expected title, e.g. RadSocialShare Title to share 'Exact' 'Home'.
-                if (StepType == AutomationDescriptorType.Step)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadSocialShare Title to share";
                 }

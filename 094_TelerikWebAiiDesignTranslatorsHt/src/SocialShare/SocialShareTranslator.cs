@@ -74,7 +74,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
             {
                 // Code-based steps get a fixed label because their expected value lives in the
                 // generated code, not in this descriptor.
-                if (this.StepType == AutomationDescriptorType.CodeBased)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadSocialShareDigg text";
                 }
@@ -246,7 +246,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.CodeBased)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadSocialShareDelicious text";
                 }
@@ -407,7 +407,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.CodeBased)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadSocialShareCompactButton text";
                 }
@@ -570,7 +570,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.CodeBased)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadSocialShareBlogger text";
                 }
@@ -733,7 +733,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.CodeBased)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadSocialShareFacebook text";
                 }
@@ -871,7 +871,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.CodeBased)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "SocialShareCompactButton visible state";
                 }
@@ -978,7 +978,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.CodeBased)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "SocialShareSendEmail visible state";
                 }
@@ -1081,7 +1081,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.CodeBased)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "SocialShareMailTo visible state";
                 }
@@ -1184,7 +1184,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.CodeBased)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "SocialShareTumblr visible state";
                 }

@@ -62,7 +62,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Step)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadSocialShareTumblr text";
                 }

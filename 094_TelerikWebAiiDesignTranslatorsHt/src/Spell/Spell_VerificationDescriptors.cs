@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
             get
             {
                 // For an Assert step the sentence omits the is or is not part and the value.
-                if (StepType == AutomationDescriptorType.Assert)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "control to check id";
                 }
@@ -154,7 +154,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Assert)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "dialog skin";
                 }
@@ -256,7 +256,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Assert)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("spell '{0}' language", this.LanguageType);
                 }
@@ -378,7 +378,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Assert)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("spell checked state");
                 }
@@ -484,7 +484,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Assert)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' text", TextType);
                 }

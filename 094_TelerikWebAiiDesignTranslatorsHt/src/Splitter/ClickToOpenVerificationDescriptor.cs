@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 			get
 			{
 				// Outline steps show only the property being checked, without the expected state.
-				if (StepType == AutomationDescriptorType.Outline)
+				if (StepType == AutomationDescriptorType.Extraction)
 				{
 					return "click to open state";
 				}

@@ -49,7 +49,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Verify)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     // For Verify steps the text leaves out is or is not. A null or empty URL shows
                     // as "empty".

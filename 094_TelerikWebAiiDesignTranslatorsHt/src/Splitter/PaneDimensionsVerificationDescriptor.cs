@@ -107,7 +107,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 		{
 			get
 			{
-				if (StepType == AutomationDescriptorType.Outline)
+				if (StepType == AutomationDescriptorType.Extraction)
 				{
 					return DimensionType.ToString();
 				}

@@ -88,7 +88,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 		{
 			get
 			{
-				if (StepType == AutomationDescriptorType.Outline)
+				if (StepType == AutomationDescriptorType.Extraction)
 				{
 					return "sliding pane count";
 				}

@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActionStep)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return String.Format("'{0}' tab count", TabType);
                 }

@@ -93,7 +93,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActionStep)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return String.Format("'{0}' index", TabText);
                 }

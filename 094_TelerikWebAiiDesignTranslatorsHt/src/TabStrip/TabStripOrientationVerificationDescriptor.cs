@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActionStep)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "orientation";
                 }

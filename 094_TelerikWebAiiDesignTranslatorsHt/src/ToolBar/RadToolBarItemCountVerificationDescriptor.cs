@@ -108,7 +108,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
                 // Assertion steps show only what is measured. Other step types add the comparison
                 // and the expected count; for example, Root with count 4 gives "'Root' item count
                 // '...' '4'."
-                if (StepType == AutomationDescriptorType.Assertion)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("'{0}' item count", ItemType.ToString());
                 else
                     return String.Format("'{0}' item count '{1}' '{2}'.", ItemType.ToString(), CompareType, ItemCount);

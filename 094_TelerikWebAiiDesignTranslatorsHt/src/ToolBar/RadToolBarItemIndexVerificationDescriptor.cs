@@ -102,7 +102,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
                 string name = String.IsNullOrEmpty(text) ? String.Empty : text;
                 // Assertion steps name only the item. Other step types add the comparison and the
                 // expected index, e.g. "index of item 'Save' '...' '2'."
-                if (StepType == AutomationDescriptorType.Assertion)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("index of item '{0}'", name);
                 else
                     return String.Format("index of item '{0}' '{1}' '{2}'.", name, CompareType, ItemIndex);

@@ -134,7 +134,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
                 // Empty or null text falls back to the index; for example, text "" with index 2
                 // gives "'2' is Enabled".
                 string name = String.IsNullOrEmpty(itemText) ? itemIndex.ToString() : ItemText;
-                if (StepType == AutomationDescriptorType.Assertion)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("'{0}'", name);
                 else
                     return String.Format("'{0}' {1} '{2}'", name, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", ItemState.ToString());

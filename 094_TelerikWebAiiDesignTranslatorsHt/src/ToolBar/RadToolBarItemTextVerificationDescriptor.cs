@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
             {
                 // Assertion steps show only "text". Other step types include the expected text,
                 // e.g. "text is not 'Save' ".
-                if (StepType == AutomationDescriptorType.Assertion)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "text";
                 else
                     return String.Format("text {0} '{1}' ", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", ItemText);

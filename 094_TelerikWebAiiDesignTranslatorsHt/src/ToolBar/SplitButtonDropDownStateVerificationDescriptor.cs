@@ -52,7 +52,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
             {
                 // Assertion steps show only the measured state. Other step types read as "drop
                 // down is opened" or "drop down is not opened".
-                if (StepType == AutomationDescriptorType.Assertion)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "drop down opened state";
                 else
                     return String.Format("drop down {0} opened", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");

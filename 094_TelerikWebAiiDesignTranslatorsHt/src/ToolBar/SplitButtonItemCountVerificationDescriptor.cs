@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
             {
                 // Assertion steps show only "button count". Other step types add the comparison
                 // and the expected count, e.g. "button count '...' '3'."
-                if (StepType == AutomationDescriptorType.Assertion)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "button count";
                 else
                     return String.Format("button count '{0}' '{1}'.", CompareType, ButtonCount);

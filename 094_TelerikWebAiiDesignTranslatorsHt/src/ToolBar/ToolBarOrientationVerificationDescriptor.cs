@@ -73,7 +73,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Assertion)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "orientation";
                 else
                     return String.Format("orientation {0} '{1}'.", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", Orientation);

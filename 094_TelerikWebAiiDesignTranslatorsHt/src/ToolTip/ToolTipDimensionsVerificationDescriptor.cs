@@ -106,7 +106,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
 		{
 			get
 			{
-				if (StepType == AutomationDescriptorType.Assert)
+				if (StepType == AutomationDescriptorType.Extraction)
 				{
 					return DimensionType.ToString();
 				}

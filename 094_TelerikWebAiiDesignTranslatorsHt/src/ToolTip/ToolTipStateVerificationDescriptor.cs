@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
 		{
 			get
 			{
-				if (this.StepType == AutomationDescriptorType.Assert)
+				if (this.StepType == AutomationDescriptorType.Extraction)
 				{
 					return "state";
 				}

@@ -79,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
 		protected override string Description
 		{
 			get {
-				if (StepType == AutomationDescriptorType.Assert)
+				if (StepType == AutomationDescriptorType.Extraction)
 				{
 					return "target control Id";
 				}

@@ -85,7 +85,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             {
                 // While the step is building expected results, only the noun is shown. Otherwise
                 // the comparison and value are included.
-                if (base.StepType == AutomationDescriptorType.BuildingExpectedResults)
+                if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "text";
                 }

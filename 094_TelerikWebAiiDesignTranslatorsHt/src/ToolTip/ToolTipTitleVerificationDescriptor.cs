@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             get
             {
                 // While the step is building expected results, only the noun is shown.
-                if (base.StepType == AutomationDescriptorType.BuildingExpectedResults)
+                if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "title";
                 }

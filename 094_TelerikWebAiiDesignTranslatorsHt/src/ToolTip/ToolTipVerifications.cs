@@ -60,7 +60,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             get
             {
                 // Data steps show only the behavior name.
-                if (base.StepType == AutomationDescriptorType.Data)
+                if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return this.BehaviorType.ToString();
                 }
@@ -216,7 +216,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             get
             {
                 // Data steps show only the delay type name.
-                if (base.StepType == AutomationDescriptorType.Data)
+                if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return this.DelayType.ToString();
                 }

@@ -73,7 +73,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
         {
             get
             {
-                if (base.StepType == AutomationDescriptorType.BuildingExpectedResults)
+                if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "z-index value";
                 }

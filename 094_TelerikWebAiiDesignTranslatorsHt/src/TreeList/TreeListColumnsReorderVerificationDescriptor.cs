@@ -37,7 +37,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             // The reorder type selects which grid flag is read, described and verified.
             this.type = type;
             // True records "is enabled" and false records "is not enabled".
-            IsOrIsNot = enabled ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Not;
+            IsOrIsNot = enabled ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
             TargetsCustomControlTypes.Add(ControlName, typeof(RadTreeList));
         }
 
@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
 
                 // If this verification descriptor is created during
                 // a verification action step...
-                if (StepType == ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.ClickWizard)
+                if (StepType == ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Extraction)
                 {
                     // An unlisted reorder type leaves the description empty.
                     switch (ReorderType)
@@ -246,10 +246,10 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
                     switch ((ColumnsReorderType)param.Value)
                     {
                         case ColumnsReorderType.AllowColumnsReorder:
-                            context.Params["IsOrIsNot"].Value = radGrid.AllowColumnsReorder ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Not;
+                            context.Params["IsOrIsNot"].Value = radGrid.AllowColumnsReorder ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
                             break;
                         case ColumnsReorderType.ReorderColumnsOnClient:
-                            context.Params["IsOrIsNot"].Value = radGrid.ReorderColumnsOnClient ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Not;
+                            context.Params["IsOrIsNot"].Value = radGrid.ReorderColumnsOnClient ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
                             break;
                     }
 

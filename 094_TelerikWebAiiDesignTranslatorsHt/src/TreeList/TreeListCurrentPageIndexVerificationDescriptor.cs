@@ -67,7 +67,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             get
             {
                 if (StepType ==
-                ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.ClickWizard)
+                ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Extraction)
                 {
                     return "current page index";
                 }

@@ -119,7 +119,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Content)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("cell [{0},{1}] text",
                         RowIndex, CellIndex);

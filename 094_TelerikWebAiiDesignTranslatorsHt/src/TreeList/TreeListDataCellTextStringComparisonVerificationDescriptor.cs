@@ -146,7 +146,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
                 // The click wizard shows only a short label, while a saved step shows the full
                 // sentence, e.g. "cell [2,3] text 'Exact' 'Total'.".
                 if (StepType ==
-                ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.ClickWizard)
+                ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Extraction)
                 {
                     return string.Format("cell [{0},{1}] text", RowIndex, CellIndex);
                 }

@@ -83,7 +83,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             get
             {
                 if (StepType ==
-                ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.ClickWizard)
+                ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Extraction)
                 {
                     // In the click wizard only a short label is shown; otherwise the compare type
                     // and the expected text are included.

@@ -88,7 +88,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         {
             get
             {
-                if (StepType == AutomationDescriptorType.Content)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' item count", CountType);
                 }

@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
 
                 // If this verification descriptor is created during
                 // a verification action step...
-                if (StepType == ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.ClickWizard)
+                if (StepType == ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Extraction)
                 {
                     resizeDescription = string.Format("TreeList resizing mode");
                 }
@@ -172,7 +172,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
                     RadTreeList radTreeList = ControlElement.As<RadTreeList>();
                     // IsOrIsNot becomes Is when the edited value equals the current ResizingMode,
                     // and Not otherwise. The live grid is not consulted here.
-                    context.Params["IsOrIsNot"].Value = Equals(ResizingMode, param.Value) ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Not;
+                    context.Params["IsOrIsNot"].Value = Equals(ResizingMode, param.Value) ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
                 }
             }
         }

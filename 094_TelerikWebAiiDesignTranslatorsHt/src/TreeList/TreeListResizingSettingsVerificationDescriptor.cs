@@ -80,7 +80,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
 
                 // A content step names only the setting, because the expected state is shown
                 // elsewhere; other steps include "is" or "is not".
-                if (StepType == AutomationDescriptorType.Content)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     switch (ResizingType)
                     {

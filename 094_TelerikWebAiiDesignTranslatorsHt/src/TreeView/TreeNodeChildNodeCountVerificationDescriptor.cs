@@ -96,7 +96,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
             {
                 // A bare Verify step shows only the subject. Other step types also show the
                 // comparison, for example "'Root' child node count 'Exact' '3'.".
-                if (StepType == AutomationDescriptorType.Verify)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' child node count", Text);
                 }

@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Upload
             get 
             {
                 // Pre-run steps show the subject without the comparison or the value.
-                if (StepType == AutomationDescriptorType.PreRunVerification)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "The list of allowed extensions";
                 }

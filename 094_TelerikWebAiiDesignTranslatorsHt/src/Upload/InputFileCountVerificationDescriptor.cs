@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Upload
         {
             get 
             {
-                if (StepType == AutomationDescriptorType.PreRunVerification)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' input file count", InputCountType);
                 }

@@ -80,7 +80,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActiveStepPreview)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "status";
                 }
@@ -211,7 +211,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActiveStepPreview)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "title";
                 }

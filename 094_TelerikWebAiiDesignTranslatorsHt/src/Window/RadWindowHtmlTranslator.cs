@@ -294,7 +294,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
             get
             {
                 // In sentence extraction mode only the word "state" is shown.
-                if (this.StepType == AutomationDescriptorType.SentenceExtraction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "state";
                 }

@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.SentenceExtraction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return this.OffsetType.ToString();
                 }

@@ -276,7 +276,7 @@ namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActiveStepPreview)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "XmlHttpPanel html";
                 }
@@ -435,7 +435,7 @@ namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActiveStepPreview)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "XmlHttpPanel style";
                 }
@@ -592,7 +592,7 @@ namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActiveStepPreview)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "XmlHttpPanel class";
                 }

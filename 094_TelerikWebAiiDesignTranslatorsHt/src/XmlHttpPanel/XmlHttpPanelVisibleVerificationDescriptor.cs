@@ -51,7 +51,7 @@ namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.assertion)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "XmlHttpPanel visible state";
                 }

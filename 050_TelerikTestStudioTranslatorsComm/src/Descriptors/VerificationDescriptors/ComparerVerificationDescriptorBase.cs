@@ -41,13 +41,13 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors.VerificationDescript
         {
             this.TestMethod.Statements.Add(new CodeCommentStatement(this.CustomOrFriendlyDescription));
             
-            if (this.StepType == AutomationDescriptorType.StandardVerify)
+            if (this.StepType == AutomationDescriptorType.Verification)
             {
                 var control = this.GenControlCodeExpression(false);
 
                 this.InvokeMethod(control, true, MethodName, args);
             }
-            else if (this.StepType == AutomationDescriptorType.ElementVerify)
+            else if (this.StepType == AutomationDescriptorType.Wait)
             {
                 this.InvokeWaitMethod(
                     this.ControlName,
