@@ -24,17 +24,17 @@ namespace ArtOfTest.WebAii.Design.Tests
         [Fact]
         public void A_captured_html_command_carries_its_browser_command_and_the_web_technology()
         {
-            CapturedCommand command = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Action));
+            CapturedCommand command = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Click));
 
             HtmlCapturedCommand html = command.AsHtmlCapturedCommand();
             Assert.NotNull(html);
-            Assert.Equal(BrowserCommandType.Action, html.BrowserCommandType);
+            Assert.Equal(BrowserCommandType.Click, html.BrowserCommandType);
             Assert.Equal(ArtOfTest.Common.TechnologyType.Web, html.TechnologyType);
             Assert.Null(html.PageUri);
         }
 
         [Theory]
-        [InlineData(CommandCategoryType.BrowserCommand, BrowserCommandType.Action, DesktopCommandType.NotSet)]
+        [InlineData(CommandCategoryType.BrowserCommand, BrowserCommandType.Click, DesktopCommandType.NotSet)]
         [InlineData(CommandCategoryType.DesktopCommand, BrowserCommandType.NotSet, DesktopCommandType.KeyPress)]
         [InlineData(CommandCategoryType.Verification, BrowserCommandType.NotSet, DesktopCommandType.NotSet)]
         public void A_composite_command_becomes_an_html_command_of_its_category(CommandCategoryType category, BrowserCommandType browser, DesktopCommandType desktop)
@@ -60,7 +60,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         {
             IActionTranslator translator = new RecordingTranslator();
             ActionDescriptor descriptor;
-            var command = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Action));
+            var command = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Click));
 
             Assert.Throws<NotSupportedException>(() => translator.TranslateCommand(null, command, out descriptor));
             Assert.False(((RecordingTranslator)translator).Called);

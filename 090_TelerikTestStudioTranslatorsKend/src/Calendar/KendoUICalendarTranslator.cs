@@ -51,7 +51,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
             // CSS class.
             HtmlTable parentCalendar = routerLocationElement.As<HtmlControl>().Parent<HtmlTable>();
 
-            if (command.BrowserCommandType == BrowserCommandType.Action)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
 
                 // Both spellings of the arrow icon classes are matched, so either icon markup is

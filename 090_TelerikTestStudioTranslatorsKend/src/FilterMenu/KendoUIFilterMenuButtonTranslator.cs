@@ -65,7 +65,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.FilterMenu
             recordedDescriptor = null;
             Element element = (Element)command.Element;
 
-            if (command.BrowserCommandType == BrowserCommandType.MouseClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The button name is read at record time and stored in the step.
                 KendoFilterMenuButton button = ((Element)element).As<KendoFilterMenuButton>();

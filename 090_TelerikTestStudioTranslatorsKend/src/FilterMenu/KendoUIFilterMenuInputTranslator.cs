@@ -63,7 +63,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.FilterMenu
             Element element = (Element)command.Element;
 
 
-            if (command.BrowserCommandType == BrowserCommandType.TextTyping)
+            if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
                 // Uses the locator element, not the raw command element, as the step target; the
                 // cast assumes typing commands carry TextTypingInfo.

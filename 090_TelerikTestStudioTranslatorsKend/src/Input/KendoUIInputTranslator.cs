@@ -69,7 +69,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
 
             Element element = (Element)command.Element;
 
-            if (command.BrowserCommandType == BrowserCommandType.AceTyping)
+            if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
                 // All typing inside the widget becomes one typing step. The text comes from the
                 // command's TextTypingInfo.
@@ -77,7 +77,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
                 return true;
             }
 
-            if (command.BrowserCommandType == BrowserCommandType.AceClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 KendoInput control = translatorLocatorElement.As<KendoInput>();
 

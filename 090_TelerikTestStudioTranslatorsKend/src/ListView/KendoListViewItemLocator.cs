@@ -71,7 +71,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.ListView
             string classValue = el.CssClassAttributeValue;
             // Only mouse commands are recorded; any other command type is declined and the
             // descriptor stays null.
-            if (command.BrowserCommandType == BrowserCommandType.MouseListen)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 KendoListViewItem candidateControl = translatorLocatorElement.As<KendoListViewItem>();
                 // The item index is captured at record time and stored for display and data

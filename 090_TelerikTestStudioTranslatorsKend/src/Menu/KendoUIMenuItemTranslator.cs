@@ -54,7 +54,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
             recordedDescriptor = null;
             Element el = command.Element as Element;
             string classValue = el.CssClassAttributeValue;
-            if (command.BrowserCommandType == BrowserCommandType.MouseListen)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 KendoMenuItem candidateControl = translatorLocatorElement.As<KendoMenuItem>();
                 KendoMenu menuItem = candidateControl.Menu;

@@ -69,7 +69,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
             // arrow icon.
             string cssClasses = eCommandSrc.CssClassAttributeValue;
 
-            if (command.BrowserCommandType == BrowserCommandType.HtmlClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
 
                 KendoPanel panelLocator = translatorLocatorElement.As<KendoPanel>();

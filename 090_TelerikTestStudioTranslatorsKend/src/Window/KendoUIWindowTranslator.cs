@@ -67,12 +67,12 @@ namespace Telerik.TestStudio.Translators.KendoUI.Window
 
             // Key presses inside a window are never translated here. Returning false leaves them
             // to other translators.
-            if (command.BrowserCommandType == BrowserCommandType.KeyboardEvent)
+            if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
                 return false;
             }
 
-            if (command.BrowserCommandType == BrowserCommandType.MouseEvent)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The checks below are substring tests on the clicked element's class list, so an
                 // icon carrying extra classes still matches.

@@ -196,9 +196,9 @@ namespace Telerik.Web.UI.Translators.RadCalendar
         {
             recordedDescriptor = null;
             Element el = command.Element;
-            // Only mouse or focus commands are translated; anything else falls through and returns
+            // Only clicks are translated; anything else falls through and returns
             // false with a null descriptor.
-            if(command.CommandType.BrowserCommandType == BrowserCommandType.MouseOrFocus)
+            if(command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
                 // First throws if the calendar has no cell with class exactly rcTitle, so a
                 // calendar without a title cell breaks translation.

@@ -67,7 +67,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             int parentElementIndex = commandElement.Parent.AbsoluteSiblingTagIndex;
             string selectedYears;
 
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.MouseClick)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
                 if (elementId == "rcMView_OK")
                 {

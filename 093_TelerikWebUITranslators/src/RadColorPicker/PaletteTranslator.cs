@@ -49,7 +49,7 @@ namespace Telerik.Web.UI.Translators.RadColorPicker
 			string recordedParentClass = recordedElement.Parent.GetAttributeValueOrEmpty("class");
 
 
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.LeftClick)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
 				string color = string.Empty;
 

@@ -68,7 +68,7 @@ namespace Telerik.Web.UI.Translators.RadComboBox
 
             // An arrow click is detected by id: the input must be named after the combo box id
             // plus "_Arrow".
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.Mouse
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click
                 && element.ElementType == ElementType.HtmlInput
                 && element.IdAttributeValue.Equals(translatorLocatorElement.IdAttributeValue + "_Arrow"))
             {

@@ -71,7 +71,7 @@ namespace Telerik.Web.UI.Translators.RadEditor
             
             // Only left clicks become steps; any other command returns false with a null
             // descriptor.
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.LeftClick)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
                 recordedDescriptor = new EditorCommandAction(translatorLocatorElement, RadEditorCommandAction.Click);
                 return true;

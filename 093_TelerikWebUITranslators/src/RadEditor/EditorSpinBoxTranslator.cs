@@ -60,7 +60,7 @@ namespace Telerik.Web.UI.Translators.RadEditor
         {
             recordedDescriptor = null;
 
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.Action)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
                 // Clicks count only on anchor elements whose class is exactly one of the two
                 // increase/decrease names; other clicks fall through and return false.
@@ -75,7 +75,7 @@ namespace Telerik.Web.UI.Translators.RadEditor
                     return true;
                 }
             }
-            else if ((command.CommandType.BrowserCommandType == BrowserCommandType.SpecialAction)) {
+            else if ((command.CommandType.BrowserCommandType == BrowserCommandType.SetText)) {
                 // Any special action on the spin box is recorded as setting its text from the
                 // command data, so Data must not be null.
                 recordedDescriptor = new EditorSpinBoxSetTextAction(translatorLocatorElement, command.Data.ToString());

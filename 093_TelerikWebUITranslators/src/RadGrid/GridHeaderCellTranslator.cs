@@ -137,7 +137,7 @@ namespace Telerik.Web.UI.Translators.RadGrid
                     return true;
                 }
             }
-            else if (cmdType.BrowserCommandType == BrowserCommandType.CheckboxToggling)
+            else if (cmdType.BrowserCommandType == BrowserCommandType.Check)
             {
                 HtmlInputCheckBox command_element = cmdProducerElement.As<HtmlInputCheckBox>();
                 Element parent = cmdProducerElement.Parent;

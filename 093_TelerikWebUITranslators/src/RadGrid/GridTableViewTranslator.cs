@@ -90,7 +90,7 @@ namespace Telerik.Web.UI.Translators.RadGrid
             Element element = command.Element;
 
             // Only interested when we have to take actions
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.Action)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
                 string gridId = translatorLocatorElement.IdAttributeValue;
                 // The grid name is the id up to the first underscore: "RadGrid1_ctl00" gives

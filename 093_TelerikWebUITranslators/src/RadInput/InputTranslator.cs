@@ -54,12 +54,12 @@ namespace Telerik.Web.UI.Translators.RadInput
 
             // Any keys sent inside the control become a SetInputValueAction on the whole control,
             // carrying the typed data, whichever inner element received them.
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.SendKeys)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.SetText)
             {
                 recordedDescriptor = new SetInputValueAction(translatorLocatorElement, command.Data.ToString());
                 return true;
             }
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.MouseClick)
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
                 // Only anchor clicks are translated. Clicks on other elements return false.
                 if (elementType == ElementType.HtmlAnchor)

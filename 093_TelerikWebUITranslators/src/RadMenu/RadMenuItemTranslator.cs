@@ -59,7 +59,7 @@ namespace Telerik.Web.UI.Translators.RadMenu
 
             // Mouse events arrive as MouseAt with the event name in command.Data; events other
             // than over, out and focus are left for other translators.
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.MouseAt)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The target may be the link, its text span or the li itself; class prefixes are
                 // compared ordinally and case-sensitively.

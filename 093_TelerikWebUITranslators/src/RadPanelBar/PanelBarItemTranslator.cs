@@ -71,7 +71,7 @@ namespace Telerik.Web.UI.Translators.RadPanelBar
                     type, item.Text);
                 return true;
             }
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.AttributeEvent && command.Data.ToString().Equals("OnFocus"))
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.InvokeEvent && command.Data.ToString().Equals("OnFocus"))
             {
                 recordedDescriptor = new RadPanelBarItemActionDescriptor(translatorLocatorElement,
                     PanelBarItemActionType.Focus, item.Text);

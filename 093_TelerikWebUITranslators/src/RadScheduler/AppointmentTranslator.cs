@@ -77,7 +77,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             }
 
             // From here on any left click on a Custom element is recorded, whatever its class.
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.LeftClick &&
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click &&
                 element.ElementType == ElementType.Custom)
             {
                 switch (elementClass)
@@ -111,7 +111,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             }
 
             // Typing is recorded with the element's inner text at the time of capture.
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.Type)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.SetText)
             {
                 recordedDescriptor = new InlineFormSetText(translatorLocatorElement, element.InnerText);
                 return true;

@@ -56,7 +56,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             string elementId = element.IdAttributeValue;
             #region TextChanged
             #region TextChanged Inline
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.setText)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.SetText)
             {
                 // The advanced form subject box gets its own action; the suffix match ignores
                 // case.
@@ -81,7 +81,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             #region LeftClick Scheduler Main
             // Left clicks on elements other than anchors or Other elements record nothing and end
             // at the final return false.
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.mouseLeftClick)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
                 if (element.ElementType == ElementType.Anchor || element.ElementType == ElementType.Other)
                 {
@@ -91,7 +91,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             #endregion
             #endregion
             #region Inline Forms
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.check)
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.Check)
             {
 
                 // command.Data holds the new checked state as "True" or "False".
@@ -140,7 +140,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             }
             #endregion
             #region Dropdown SelectIndex
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.selectElementByIndex)
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.SetDropDown)
             {
                 // Records the index the select holds now, after the change.
                 if (element.ElementType == ElementType.Select && elementId.Contains("_Form_"))

@@ -56,7 +56,7 @@ namespace Telerik.Web.UI.Translators.RadSlider
 
             // Only left clicks on the arrows, the track or the selected region are recorded as
             // clicks. Any other left click goes on to the drag check.
-            if (cmdType.BrowserCommandType == BrowserCommandType.LeftClick)
+            if (cmdType.BrowserCommandType == BrowserCommandType.Click)
             {
                 // for decrease arrow
                 if (elType == ElementType.Span && elClass.Contains("handle decrease")

@@ -33,12 +33,12 @@ namespace Telerik.Web.UI.Translators.RadSplitter
 
             // Clicks on the collapse and expand spans are matched before the drag check so they
             // become collapse or expand steps, not resize steps.
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.MouseClick && elementType == ElementType.Span && className.Contains("collapseBarCollapse"))
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click && elementType == ElementType.Span && className.Contains("collapseBarCollapse"))
             {
                 recordedDescriptor = new SplitBarAction(translatorLocatorElement, SplitBarActionType.Collapse);
                 return true;
             }
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.MouseClick && elementType == ElementType.Span && className.Contains("collapseBarExpand"))
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.Click && elementType == ElementType.Span && className.Contains("collapseBarExpand"))
             {
                 recordedDescriptor = new SplitBarAction(translatorLocatorElement, SplitBarActionType.Expand);
                 return true;

@@ -49,7 +49,7 @@ namespace Telerik.Web.UI.Translators.RadTabStrip
             recordedDescriptor = null;
             var mainElement = command.Element;
 
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.LeftClick)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The tab is identified by the clicked element's inner text, so clicks on nested
                 // markup record that element's text.

@@ -77,7 +77,7 @@ namespace Telerik.Web.UI.Translators.RadToolBar
                 return true;
             }
 
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.Focus
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.InvokeEvent
                 && command.Data.ToString().Equals("OnFocus"))
             {
                 recordedDescriptor = new ToolBarItemActionDescriptor(translatorLocatorElement, ToolBarItemActionType.Focus, index);

@@ -48,7 +48,7 @@ namespace Telerik.Web.UI.Translators.RadToolTip
             Element element = command.Element;
             ElementType elementType = element.ElementType;
             string elementClass = element.GetAttributeValueOrEmpty("class");
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.LeftClick &&
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click &&
                 elementType == ElementType.Custom && // Right now IE don't support div
                 elementClass == "CloseButton" &&
                 tooltip.HideEvent == ToolTipHideEvent.ManualClose)

@@ -62,7 +62,7 @@ namespace Telerik.Web.UI.Translators.RadTreeView
             #region Test Case #1 Click on the expand anchor
             // Image or Other elements are the expand/collapse toggle, the node image or the text
             // span of a node.
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.mouseLeftClick &&
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click &&
                 (elementType == ElementType.Image || elementType == ElementType.Other))
             {
                 #region Get Node Action (Expand, Collapse, Select, Click)
@@ -100,7 +100,7 @@ namespace Telerik.Web.UI.Translators.RadTreeView
             }
             #endregion
             #region Test Case #2 Click on the check box
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.check &&
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.Check &&
                       element.ElementType == ElementType.Input && element.GetAttributeValueOrEmpty("class").Equals("rtChk"))
             {
                 // command.Data holds the new checked state as "True" or "False".
@@ -115,7 +115,7 @@ namespace Telerik.Web.UI.Translators.RadTreeView
             }
             #endregion
             #region Test Case #3 Context Menu
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.mouseRightClick &&
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.RightClick &&
                      elementType == ElementType.Other)
             {
                 RadTreeNodeHtmlControl node = translatorLocatorElement.As<RadTreeNodeHtmlControl>();

@@ -99,7 +99,7 @@ namespace Telerik.Web.UI.Translators.RadUpload
                 return true;
             }
             
-            else if(command.CommandType.BrowserCommandType == BrowserCommandType.SetValue)
+            else if(command.CommandType.BrowserCommandType == BrowserCommandType.Check)
             {
                 // Case in which the checkbox is checked/unchecked
                 switch (activeClassName)

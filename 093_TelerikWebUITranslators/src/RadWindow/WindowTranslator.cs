@@ -51,17 +51,17 @@ namespace Telerik.Web.UI.Translators.RadWindow
 
             // Only the pin button is matched with Contains; the other buttons need an exact class
             // name, so an extra class on them stops the match.
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.MouseClick && elementType == ElementType.Input && className.Contains("pinbutton"))
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click && elementType == ElementType.Input && className.Contains("pinbutton"))
             {
                 recordedDescriptor = new WindowAction(translatorLocatorElement, RadWindowTypeCommand.TogglePin);
                 return true;
             }
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.MouseClick && elementType == ElementType.Input && className.Equals("reloadbutton"))
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.Click && elementType == ElementType.Input && className.Equals("reloadbutton"))
             {
                 recordedDescriptor = new WindowAction(translatorLocatorElement, RadWindowTypeCommand.Reload);
                 return true;
             }
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.MouseClick && elementType == ElementType.Input && className.Equals("maximizebutton"))
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.Click && elementType == ElementType.Input && className.Equals("maximizebutton"))
             {
                 // The state is read after the click, so a window that is now maximized means the
                 // click maximized it. Check the recorder's timing before changing this logic.
@@ -75,7 +75,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
                 }
                 return true;
             }
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.MouseClick && elementType == ElementType.Input && className.Equals("minimizebutton"))
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.Click && elementType == ElementType.Input && className.Equals("minimizebutton"))
             {
                 // Same reasoning as for maximize: an already minimized window maps to Restore.
                 if (window.IsMinimized)
@@ -88,7 +88,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
                 }
                 return true;
             }
-            else if (command.CommandType.BrowserCommandType == BrowserCommandType.MouseClick && elementType == ElementType.Input && className.Equals("closebutton"))
+            else if (command.CommandType.BrowserCommandType == BrowserCommandType.Click && elementType == ElementType.Input && className.Equals("closebutton"))
             {
                 recordedDescriptor = new WindowAction(translatorLocatorElement, RadWindowTypeCommand.Close);
                 return true;

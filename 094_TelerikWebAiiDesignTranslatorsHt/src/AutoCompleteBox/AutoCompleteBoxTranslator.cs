@@ -99,7 +99,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
             RadAutoCompleteBox rcb =
                 translatorLocatorElement.As<RadAutoCompleteBox>();
 
-            if (command.BrowserCommandType == BrowserCommandType.Keyboard)
+            if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
                 if (((TextTypingInfo)command.Data).TypedText == "\u007F")
                 {
@@ -178,7 +178,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
                     return true;
                 }
             }
-            else if (command.BrowserCommandType == BrowserCommandType.Mouse)
+            else if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // Only a click on the token's remove anchor is recorded. Other clicks inside the
                 // box return false and record nothing.

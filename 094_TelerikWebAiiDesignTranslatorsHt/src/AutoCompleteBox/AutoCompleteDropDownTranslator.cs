@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
 
             Element currentElement = (Element)command.Element;
 
-            if (command.BrowserCommandType == BrowserCommandType.Mouse)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // Only clicks on a div with the racItem class count as a pick; clicks elsewhere in
                 // the popup record nothing.

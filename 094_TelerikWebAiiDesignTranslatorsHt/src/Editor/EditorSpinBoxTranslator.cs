@@ -69,7 +69,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
                     return true;
                 }
             }
-            else if (command.BrowserCommandType == BrowserCommandType.TypeText)
+            else if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
                 // Each typing command becomes its own step here.
                 // EditorSpinBoxSetTextAction.InterceptTranslation then merges consecutive ones

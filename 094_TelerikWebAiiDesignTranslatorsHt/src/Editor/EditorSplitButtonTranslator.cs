@@ -78,7 +78,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
                 recordedDescriptor = new EditorSplitButtonAction(translatorLocatorElement, actionType, commandName);
                 return true;
             }
-            else if (command.BrowserCommandType == BrowserCommandType.MouseLeave)
+            else if (command.BrowserCommandType == BrowserCommandType.InvokeEvent)
             {
                 // Moving the mouse off the button records Hide, which closes the list on replay.
                 actionType = EditorSplitButtonActionType.Hide;

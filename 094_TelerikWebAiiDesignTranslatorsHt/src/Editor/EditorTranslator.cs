@@ -60,9 +60,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         {
             recordedDescriptor = null;
             
-            // Focus arrives as a blur-type command whose data is "OnFocus", and it is recorded as
+            // Focus arrives as an invoked script event whose data is "OnFocus", and it is recorded as
             // a Focus step.
-            if(command.BrowserCommandType == BrowserCommandType.Blur && command.Data.ToString().Equals("OnFocus"))
+            if(command.BrowserCommandType == BrowserCommandType.InvokeEvent && command.Data.ToString().Equals("OnFocus"))
             {
                 RadEditor rEditor = translatorLocatorElement.As<RadEditor>();
                 // Shows the toolbar on the live page as part of translating the focus.
@@ -71,9 +71,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
                 return true;
             }
             
-            if (command.BrowserCommandType == BrowserCommandType.TypeText)
+            if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
-                // TypeText data is expected to be TextTypingInfo. The cast throws if it is
+                // SetText data is expected to be TextTypingInfo. The cast throws if it is
                 // anything else.
                 String typedText = ((TextTypingInfo)command.Data).TypedText;
                 recordedDescriptor = new EditorAction(translatorLocatorElement, EditorActionType.InputText, typedText);

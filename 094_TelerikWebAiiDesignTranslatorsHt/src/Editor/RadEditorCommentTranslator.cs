@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
 
             // Only mouse clicks become steps. Other commands return false and leave the descriptor
             // null.
-            if (command.BrowserCommandType == BrowserCommandType.Mouse_Click)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 recordedDescriptor = new EditorCommentClickAction(translatorLocatorElement);
                 return true;

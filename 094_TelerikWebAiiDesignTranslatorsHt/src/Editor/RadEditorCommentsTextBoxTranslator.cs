@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
 
             // Only mouse clicks are recorded. Any other command returns false and leaves the
             // descriptor null.
-            if (command.BrowserCommandType == BrowserCommandType.Mouse_Click)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 recordedDescriptor = new EditorCommentsTextBoxClickAction(translatorLocatorElement);
                 return true;

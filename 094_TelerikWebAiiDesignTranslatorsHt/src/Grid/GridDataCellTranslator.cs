@@ -193,7 +193,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             else
             {
                 ////click on a checkbox to select an item
-                if (command.BrowserCommandType == BrowserCommandType.SetChecked && id.Contains("SelectCheckBox"))
+                if (command.BrowserCommandType == BrowserCommandType.Check && id.Contains("SelectCheckBox"))
                 {
                     GridDataItem item = translatorLocatorElement.Parent.As<GridDataItem>();
                     HtmlInputCheckBox checkBox = element.As<HtmlInputCheckBox>();

@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
       public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ActionDescriptor recordedDescriptor)
       {
          recordedDescriptor = null;
-         if (command.BrowserCommandType == BrowserCommandType.LeftMouseClick)
+         if (command.BrowserCommandType == BrowserCommandType.Click)
          {
             var commandElement = command.Element.As<Element>();
             GridGroupExpandCollapseActionType groupExpandCollapseActionType;

@@ -71,7 +71,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
          var commandElementType = commandElement.ElementType;
          // Despite the name this holds the CSS class, which the checks below compare against.
          var commandElementIdAttributeValue = commandElement.CssClassAttributeValue;
-         if (command.BrowserCommandType == BrowserCommandType.LeftMouseClick)
+         if (command.BrowserCommandType == BrowserCommandType.Click)
          {
             var groupPanelItem = translatorLocatorElement.As<GridGroupPanelItem>();
             var fieldName = groupPanelItem.Name;

@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
          recordedDescriptor = null;
 
          var commandElement = command.Element.As<Element>();
-         if (command.BrowserCommandType == BrowserCommandType.LeftMouseClick)
+         if (command.BrowserCommandType == BrowserCommandType.Click)
          {
             // The paging step names the table view that owns this pager.
             var tableViewName = GridTableViewTranslator.GridTableViewParent(translatorLocatorElement).Name;

@@ -80,7 +80,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
          bool isSortingCommand = false;
 
-         if (command.BrowserCommandType == BrowserCommandType.LeftMouseClick)
+         if (command.BrowserCommandType == BrowserCommandType.Click)
          {
             // DetermineColumnName also sets isSortingCommand, so the sort/select choice is known
             // only after this call.
@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                }
             }
          }
-         else if (command.BrowserCommandType == BrowserCommandType.Context)
+         else if (command.BrowserCommandType == BrowserCommandType.RightClick)
          {
             var radGrid = CommonHelper.GetControl(translatorLocatorElement).Parent<RadGrid>();
 
@@ -117,7 +117,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                return true;
             }
          }
-         else if (command.BrowserCommandType == BrowserCommandType.Clicked)
+         else if (command.BrowserCommandType == BrowserCommandType.Check)
          {
 
             var commandCheckBoxElement = commandElement.As<HtmlInputCheckBox>();

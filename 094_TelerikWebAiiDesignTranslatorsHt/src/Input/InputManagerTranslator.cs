@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
             recordedDescriptor = null;
 
             // Only typing is translated. Any other command returns false with a null descriptor.
-            if (command.BrowserCommandType == BrowserCommandType.Type)
+            if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
                 // Passing true marks the action as input-manager, so its code calls
                 // RadInputManagerTextBox.

@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
             // input type, rendering mode and client id.
             HtmlControl radInputControl = (HtmlControl) CommonHelper.GetControl(recordedElement);
 
-            if (command.BrowserCommandType == BrowserCommandType.Type)
+            if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
                 // Masked text boxes are recorded with ResetCursorOnFocus turned on.
                 bool isMaskedTextBox =

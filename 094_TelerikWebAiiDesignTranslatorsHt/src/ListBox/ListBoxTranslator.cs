@@ -82,7 +82,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
             ButtonActionType actionType = ButtonActionType.Delete; // Default Value
             /// We should only handle here the buttons action. If the action type is not one of the
             /// 7 buttons used by the ListBox, return false and let other translators handle the recorded action.
-            if (command.BrowserCommandType == BrowserCommandType.Mouse)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 /// Clicking on any of the buttons inside the ListBox will be targeted to the button inside the <a> tag. 
                 /// We need to check for the span, which is nested inside the <a> tag to locate the required <a> tag for the

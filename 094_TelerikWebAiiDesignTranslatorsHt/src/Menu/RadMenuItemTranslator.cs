@@ -68,7 +68,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
             MenuItemActionType actionType = MenuItemActionType.Open;
             // Mouse events count only on the link, text span or list item that make up an item;
             // events on other parts of the item fall through to the later checks.
-            if (command.BrowserCommandType == BrowserCommandType.MouseEvent
+            if (command.BrowserCommandType == BrowserCommandType.InvokeEvent
              && (elementType == ElementType.HyperLink && cssClass.StartsWith("rmLink") 
              || elementType == ElementType.Span && cssClass.StartsWith("rmText")
              || elementType == ElementType.ListItem && cssClass.StartsWith("rmItem")))
@@ -101,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
                 return true;
             }
 
-            else if (command.BrowserCommandType == BrowserCommandType.User)
+            else if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 if (elementType == ElementType.HyperLink && cssClass.StartsWith("rmLink") ||
                     elementType == ElementType.Span && cssClass.StartsWith("rmText") ||

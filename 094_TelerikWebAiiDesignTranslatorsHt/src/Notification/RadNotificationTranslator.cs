@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             recordedDescriptor = null;
 
-            if (command.BrowserCommandType == BrowserCommandType.ActElementMouseClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The step is bound to the element this translator located.
                 recordedDescriptor = new NotificationClickAction(translatorLocatorElement);

@@ -97,7 +97,7 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
         {
             recordedDescriptor = null;
 
-            if (command.BrowserCommandType == BrowserCommandType.Event &&
+            if (command.BrowserCommandType == BrowserCommandType.InvokeEvent &&
                 command.Data.ToString() == "OnMouseOver")
             {
                 Element targetHtmlElement =

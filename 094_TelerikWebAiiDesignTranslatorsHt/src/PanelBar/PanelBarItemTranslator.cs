@@ -132,7 +132,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PanelBar
                     }
                 }
             }
-            else if (command.BrowserCommandType == BrowserCommandType.RecordedEvent &&
+            else if (command.BrowserCommandType == BrowserCommandType.InvokeEvent &&
                      command.Data.ToString().Equals("OnFocus"))
             {
                 // Focus events are recorded for any item, without the template and navigate checks

@@ -249,7 +249,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 
                         return false;
                     }
-                    else if(command.BrowserCommandType == BrowserCommandType.Context)
+                    else if(command.BrowserCommandType == BrowserCommandType.RightClick)
                     {
                         // Right-clicks are gated by the panel's setting for panel fields, and by
                         // the grid's zone context menu setting for all other fields.

@@ -323,8 +323,8 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
             recordedDescriptor = null;
             var capturedElement = (ArtOfTest.WebAii.ObjectModel.Element)command.Element;
 
-            // Only plain and raw clicks are turned into steps; every other command returns false.
-            if (command.BrowserCommandType == BrowserCommandType.Click || command.BrowserCommandType == BrowserCommandType.RawClick)
+            // Only clicks are turned into steps; every other command returns false.
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The click can land on an element one or two levels below the menu item li, so
                 // both the parent and the grandparent are checked for the rrbMenuItem class.

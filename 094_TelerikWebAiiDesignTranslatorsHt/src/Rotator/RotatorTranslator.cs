@@ -80,7 +80,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
 
             // Button clicks on other rotator types are not recorded by the branch above; they
             // arrive here and, not being mouse events, end with false.
-            if (command.BrowserCommandType == BrowserCommandType.MouseEvent
+            if (command.BrowserCommandType == BrowserCommandType.InvokeEvent
                 && "OnMouseOver".Equals(command.Data.ToString()))
             {
                 //scroll on mouse over
@@ -101,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
                     return true;
                 }
             }
-            else if (command.BrowserCommandType == BrowserCommandType.MouseEvent
+            else if (command.BrowserCommandType == BrowserCommandType.InvokeEvent
                 && "OnMouseOut".Equals(command.Data.ToString()) && rotator.PauseOnMouseOver)
             {
                 //those are the cases where rotator is scrolling and we need to resume it

@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
 
             // An invoke on an image button without rsAptDelete in its class falls through to
             // false; the Type branch is not reached in that case.
-            if (command.BrowserCommandType == BrowserCommandType.Invoke && capturedElement.ElementType == ElementType.ImageButton)
+            if (command.BrowserCommandType == BrowserCommandType.Click && capturedElement.ElementType == ElementType.ImageButton)
             {
                 if (capturedClass.Contains("rsAptDelete"))
                 {
@@ -91,7 +91,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
                     return true;
                 }
             }
-            else if (command.BrowserCommandType == BrowserCommandType.Type)
+            else if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
                // Any typing captured inside the appointment is recorded as inline-form text,
                // whatever element received it.

@@ -52,7 +52,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
             string capturedId = capturedElement.IdAttributeValue;
             string capturedClass = capturedElement.CssClassAttributeValue;
 
-            if (command.BrowserCommandType == BrowserCommandType.Type)
+            if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
                 // The subject box is recognised by its id suffix, compared case-insensitively; the
                 // recorded text comes from the element's InnerText.
@@ -62,7 +62,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
                     return true;
                 }
             }
-            else if (command.BrowserCommandType == BrowserCommandType.Invoke)
+            else if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // Only image buttons and table cells go on to either mapping; any other invoked
                 // element returns false.

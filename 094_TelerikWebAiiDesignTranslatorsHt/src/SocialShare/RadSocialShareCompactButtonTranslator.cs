@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
             string propertyCssClass = element.CssClassAttributeValue;
 
             // Check for left clicks
-            if (command.BrowserCommandType == BrowserCommandType.MouseLeftButtonDown)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // Strips the "sshIcon ssh" prefix to get the enum name. For example, "sshIcon
                 // sshTwitter" becomes "Twitter". A null class value throws here.

@@ -75,9 +75,9 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
             ArtOfTest.WebAii.ObjectModel.Element element = (ArtOfTest.WebAii.ObjectModel.Element)command.Element;
             string cssclass = element.CssClassAttributeValue;
 
-            // Only navigations are recorded; any other captured command returns false with a null
+            // Only clicks are recorded; any other captured command returns false with a null
             // descriptor.
-            if (command.BrowserCommandType == BrowserCommandType.NavigateAction)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // Strips the shared prefix so the rest of the class name must match a
                 // SocialShareButton member; "sshIcon sshShareOnFacebook" gives "ShareOnFacebook".

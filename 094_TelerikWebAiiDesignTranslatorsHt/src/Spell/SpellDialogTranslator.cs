@@ -65,7 +65,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
                         clickedElement.IdAttributeValue;
 
             //SKIN: "_rfdSkinneddialogControl_";
-            if (command.BrowserCommandType == BrowserCommandType.LeftClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 DialogButtonType actionType = DialogButtonType.Ignore;
 

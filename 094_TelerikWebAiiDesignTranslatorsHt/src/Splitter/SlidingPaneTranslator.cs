@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
             // Only a mouse-down on a header div whose class names an icon qualifies. Icon classes
             // are built as "rspSlideHeader" + action name + "Icon", so enum names must stay in
             // step with the page's CSS.
-            if ((cmdType == BrowserCommandType.EventFired && command.Data.ToString().Contains("OnMouseDown")
+            if ((cmdType == BrowserCommandType.InvokeEvent && command.Data.ToString().Contains("OnMouseDown")
                 && capturedElement.ElementType == ElementType.Div && capturedCssClass.Contains("rspSlideHeader")
                 && capturedCssClass.Contains("Icon")))
             {

@@ -79,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
                 }
                                 
             }
-            else if(cmdType == BrowserCommandType.EventFired && command.Data.ToString().Contains("OnMouseOver"))
+            else if(cmdType == BrowserCommandType.InvokeEvent && command.Data.ToString().Contains("OnMouseOver"))
             {
                 // Hover counts only over the tab text span or the tab container div, not over
                 // other parts of the zone.

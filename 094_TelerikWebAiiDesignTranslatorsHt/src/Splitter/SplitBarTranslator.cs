@@ -51,7 +51,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
             Element capturedElement = (Element)command.Element;
 		    string capturedCssClass = capturedElement.CssClassAttributeValue;
 			// Exact match on "OnMouseDown", unlike the Contains checks in the sliding translators.
-			if(command.BrowserCommandType == BrowserCommandType.EventFired && 
+			if(command.BrowserCommandType == BrowserCommandType.InvokeEvent && 
 				command.Data.ToString().Equals("OnMouseDown") && capturedCssClass.Contains("rspCollapseBar"))
 			{
 				// create a collapse action

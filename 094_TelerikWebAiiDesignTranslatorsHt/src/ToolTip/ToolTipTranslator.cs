@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             string css = capturedElement.CssClassAttributeValue;
             // The class must equal "rtCloseButton" exactly, so an input carrying extra classes is
             // not translated. A click is recorded only when the tooltip's HideMode is Manual.
-            if (command.BrowserCommandType == BrowserCommandType.MouseClick &&
+            if (command.BrowserCommandType == BrowserCommandType.Click &&
                 ct == ElementType.Input && css == "rtCloseButton" &&
                 translatorLocatorElement.As<RadToolTip>().HideMode == ToolTipHideMode.Manual)
             {
@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
 
                 return true;
             }
-            else if (command.BrowserCommandType == BrowserCommandType.UserEvent &&
+            else if (command.BrowserCommandType == BrowserCommandType.InvokeEvent &&
                      "OnMouseOut".Equals(command.Data.ToString()) &&
                      translatorLocatorElement.As<RadToolTip>().HideMode == ToolTipHideMode.MouseOut)
             {

@@ -118,15 +118,15 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             }
             #endregion
 
-            if (command.BrowserCommandType == BrowserCommandType.WriteText || command.BrowserCommandType == BrowserCommandType.ButtonClick)
+            if (command.BrowserCommandType == BrowserCommandType.Check || command.BrowserCommandType == BrowserCommandType.Click)
             {
                 if (id.Contains("_columnSelectCheckBox"))
                 {
                     ArtOfTest.WebAii.Controls.HtmlControls.HtmlInputCheckBox checkBox =null;
                     // A click may land on an element beside the checkbox, so the checkbox is taken
-                    // as the first child of the clicked element's parent; typing targets the
+                    // as the first child of the clicked element's parent; a check targets the
                     // checkbox directly.
-                    if (command.BrowserCommandType == BrowserCommandType.ButtonClick)
+                    if (command.BrowserCommandType == BrowserCommandType.Click)
                     
                         checkBox = element.Parent.ChildNodes[0].As<HtmlInputCheckBox>();
                     

@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             recordedDescriptor = null;
             ArtOfTest.WebAii.ObjectModel.Element element = (ArtOfTest.WebAii.ObjectModel.Element)command.Element;
 
-            if (command.BrowserCommandType == BrowserCommandType.ButtonClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The initial value is only a placeholder because ValidateEditFormAction always
                 // assigns the out parameter.

@@ -151,7 +151,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
 
 
             //recording TreeListColumnSelectAction
-            if (command.BrowserCommandType == BrowserCommandType.Change || command.BrowserCommandType == BrowserCommandType.Click)
+            if (command.BrowserCommandType == BrowserCommandType.Check || command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // A Click also enters this block, but only when it was not already recorded as a
                 // sort above.

@@ -80,7 +80,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             recordedDescriptor = null;
             ArtOfTest.WebAii.ObjectModel.Element element = (ArtOfTest.WebAii.ObjectModel.Element)command.Element;
 
-            if (command.BrowserCommandType == BrowserCommandType.ButtonClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 
                 TreeListPagingActionType actionType = TreeListPagingActionType.None;

@@ -171,7 +171,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
                     return true;
                 }
             }
-            else if (command.BrowserCommandType == BrowserCommandType.ContextMenu)
+            else if (command.BrowserCommandType == BrowserCommandType.RightClick)
             {
                 // Records a context menu only if the node has one that is not already open, so a
                 // second right-click adds no duplicate step.

@@ -98,7 +98,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Upload
                     return true;
                 }
             }
-            else if (command.BrowserCommandType == BrowserCommandType.ItemChecked)
+            else if (command.BrowserCommandType == BrowserCommandType.Check)
             {
                 // Exact match here, unlike the Contains tests used for clicks.
                 if (css.Equals("ruCheck"))
@@ -111,7 +111,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Upload
                 }
             }
 
-           else if (command.BrowserCommandType == BrowserCommandType.UserInput)
+           else if (command.BrowserCommandType == BrowserCommandType.SetText)
             {
                 // Any typing inside the control becomes a SetText step with no class test.
                 // command.Data must be a TextTypingInfo, or the cast throws.

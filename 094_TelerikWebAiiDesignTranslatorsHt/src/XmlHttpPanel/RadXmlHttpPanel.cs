@@ -143,7 +143,7 @@ namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
             recordedDescriptor = null;
 
             // Here we check if the command was a mouse click, so we can use our action descriptor.
-            if (command.BrowserCommandType == BrowserCommandType.MouseClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 recordedDescriptor = new XmlHttpPanelClickAction(translatorLocatorElement);
                 return true;

@@ -3,7 +3,6 @@ namespace ArtOfTest.WebAii.Design.Translation
 	using System;
 	using System.Drawing;
 	using ArtOfTest.Common;
-	using ArtOfTest.WebAii.Messaging.Process;
 	using System.Drawing.Imaging;
 	using ArtOfTest.Common.Design;
 	using ArtOfTest.Common.Design.Translation;
