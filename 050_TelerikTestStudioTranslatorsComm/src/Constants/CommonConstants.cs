@@ -22,13 +22,12 @@ namespace Telerik.TestStudio.Translators.Common.Constants
     public static class QuickTaskConstants
     {
         /// <summary>
-        /// Both flags are set for comparer steps, because they offer a blank value and a comparison
-        /// operator.
+        /// Both flags are set for comparer steps, because their value can be verified and extracted.
         /// </summary>
-        public const QuickTaskRole BaseQuickTaskRole = QuickTaskRole.BlankValue | QuickTaskRole.ComparisonOperator;
+        public const QuickTaskRole BaseQuickTaskRole = QuickTaskRole.Verification | QuickTaskRole.Extraction;
         /// <summary>
-        /// Is/IsNot steps have no comparison operator, so only the blank-value flag is set.
+        /// Is/IsNot steps are verifications only, so only the verification flag is set.
         /// </summary>
-        public const QuickTaskRole IsOrIsNotQuickTaskRole = QuickTaskRole.BlankValue;
+        public const QuickTaskRole IsOrIsNotQuickTaskRole = QuickTaskRole.Verification;
     }
 }

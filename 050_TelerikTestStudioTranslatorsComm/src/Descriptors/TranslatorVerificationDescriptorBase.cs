@@ -169,7 +169,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors
 
             // When steps are inserted into existing code with WaitOnElements on, a wait-for-exists
             // call comes first, so the element is present before the condition is polled.
-            if (this.WaitOnElements && this.CodeGenMode == CodeGenMode.ActionInsert)
+            if (this.WaitOnElements && this.CodeGenMode == CodeGenMode.CodedStep)
             {
                 this.InvokeWaitForExistsMethod(reference);
             }
@@ -191,10 +191,10 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors
         {
             var isBindParameter = false;
 
-            var codeParametersArray = this.ParseParameters(parameters, ref isBindParameter, language);
+            var codeParametersArray = this.ParseParameters(parameters, out isBindParameter, language);
             var reference = this.CreateElementReference(elementKey);
 
-            if (this.WaitOnElements && this.CodeGenMode == CodeGenMode.ActionInsert)
+            if (this.WaitOnElements && this.CodeGenMode == CodeGenMode.CodedStep)
             {
                 this.InvokeWaitForExistsMethod(reference);
             }

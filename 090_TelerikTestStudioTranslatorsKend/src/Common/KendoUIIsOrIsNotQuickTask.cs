@@ -15,8 +15,8 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
         /// </summary>
         public override QuickTaskRole Role
         {
-            // Returns the plain Verification role and not VerificationData, so these tasks are not
-            // data-driven.
+            // Returns the plain Verification role without Extraction, so these tasks offer no
+            // extraction.
             get { return QuickTaskRole.Verification; }
         }
         #endregion

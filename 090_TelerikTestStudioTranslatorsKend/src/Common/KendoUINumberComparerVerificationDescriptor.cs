@@ -106,7 +106,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
         {
             // A nested property is bound as int by name; otherwise the type comes from reflecting
             // the control property, which assumes controlType has that property.
-            string dataBindCode = isNestedProperty ? BindDataCode(descriptorPropertyName, controlPropertyName, typeof(int)) : BindDataCode(descriptorPropertyName, controlType.GetProperty(controlPropertyName));
+            object dataBindCode = isNestedProperty ? BindDataCode(descriptorPropertyName, controlPropertyName, typeof(int)) : BindDataCode(descriptorPropertyName, controlType.GetProperty(controlPropertyName));
             ToCodeMethod(controlType, controlPropertyName, dataBindCode, CompareType);
         }
 

@@ -38,7 +38,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
         /// <summary>
         /// Quick Task kind. By default quick task is data-driven.
         /// </summary>
-        public virtual QuickTaskRole Role { get { return QuickTaskRole.VerificationData; } }
+        public virtual QuickTaskRole Role { get { return QuickTaskRole.Verification | QuickTaskRole.Extraction; } }
 
         /// <summary>
         /// A handle to current element.

@@ -42,7 +42,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
 
         protected abstract String MethodName { get; }
 
-        protected void ToCodeMethod(Type controlType, object[] args)
+        protected void ToCodeMethod(Type controlType, params object[] args)
         {
             // Adds the same description comment that the base ToCode writes.
             TestMethod.Statements.Add(new CodeCommentStatement(CustomOrFriendlyDescription));

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Runtime.Serialization;
 using ArtOfTest.Common;
+using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;

@@ -9,6 +9,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using System.ComponentModel.Design;
 using ArtOfTest.WebAii.Design;
 using Telerik.TestingFramework.Controls.KendoUI;
+using ArtOfTest.Common;
 
 namespace Telerik.TestStudio.Translators.KendoUI.Grid
 {

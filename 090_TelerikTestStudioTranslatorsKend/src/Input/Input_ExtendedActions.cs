@@ -16,7 +16,6 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.ObjectModel;
-using HtmlTags = ArtOfTest.WebAii.Core.HtmlTags;
 using Telerik.TestingFramework;
 using Telerik.TestingFramework.Controls.KendoUI;
 using Telerik.TestStudio.Translators.KendoUI.Common;

@@ -17,7 +17,6 @@ using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.TestStudio.Translators.KendoUI.Common;
-using HtmlTags = ArtOfTest.WebAii.Core.HtmlTags;
 using Telerik.TestingFramework.Controls.KendoUI;
 
 namespace Telerik.TestStudio.Translators.KendoUI.Input

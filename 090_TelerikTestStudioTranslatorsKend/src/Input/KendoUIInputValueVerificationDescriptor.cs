@@ -137,12 +137,12 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
         }
 
         /// <summary>
-        /// New sentences start with AreEqual. Only a live descriptor is pre-filled with the input's
+        /// New sentences start with Exact. Only a live descriptor is pre-filled with the input's
         /// current value.
         /// </summary>
         public void OnSentenceLoad(Sentence context)
         {
-            context.Params["CompareType"].Value = StringCompareType.AreEqual;
+            context.Params["CompareType"].Value = StringCompareType.Exact;
 
             if (context.HasLiveDescriptor)
             {

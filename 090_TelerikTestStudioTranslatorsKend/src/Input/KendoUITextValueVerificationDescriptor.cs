@@ -134,12 +134,12 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
         }
 
         /// <summary>
-        /// Sets AreEqual as the default and pre-fills the text only when a live element is
+        /// Sets Exact as the default and pre-fills the text only when a live element is
         /// attached.
         /// </summary>
         public void OnSentenceLoad(Sentence context)
         {
-            context.Params["CompareType"].Value = StringCompareType.AreEqual;
+            context.Params["CompareType"].Value = StringCompareType.Exact;
 
             if (context.HasLiveDescriptor)
             {

@@ -14,6 +14,7 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.Common;
 
 namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
 {

@@ -5,6 +5,7 @@ using System.ComponentModel;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Execution;
 
 namespace Telerik.TestStudio.Translators.KendoUI.TabStrip

@@ -7,6 +7,7 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design;
 using Telerik.TestStudio.Translators.KendoUI.Common;
+using ArtOfTest.Common;
 
 
 namespace Telerik.TestStudio.Translators.KendoUI.TabStrip

@@ -78,19 +78,19 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
                 // sibling, so this assumes the label element follows the icon.
                 if (element.CssClassAttributeValue.Contains("k-icon k-plus"))
                 {
-                    recordedDescriptor = new KendoTreeNodeExpand(translatorLocatorElement, element.GetNextSibling().GetPreservedInnerText().Trim());
+                    recordedDescriptor = new KendoTreeNodeExpand(translatorLocatorElement, element.GetNextSibling().GetPreservedInnerText(false).Trim());
                     return true;
                 }
                 else if (element.CssClassAttributeValue.Contains("k-icon k-minus"))
                 {
-                    recordedDescriptor = new KendoTreeNodeCollapse(translatorLocatorElement, element.GetNextSibling().GetPreservedInnerText().Trim());
+                    recordedDescriptor = new KendoTreeNodeCollapse(translatorLocatorElement, element.GetNextSibling().GetPreservedInnerText(false).Trim());
                     return true;
                 }
                 else if (element.CssClassAttributeValue.Contains("k-in"))
                 {
                     // The text comes from the clicked label itself, trimmed of surrounding
                     // whitespace.
-                    recordedDescriptor = new KendoTreeNodeSelect(translatorLocatorElement, element.GetPreservedInnerText().Trim());
+                    recordedDescriptor = new KendoTreeNodeSelect(translatorLocatorElement, element.GetPreservedInnerText(false).Trim());
                     return true;
                 }
             }

@@ -5,7 +5,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
     public abstract class RadControlIsOrIsNotQuickTask : RadControlQuickTask
     {
         /// <summary>
-        /// Marks subclasses as verifications rather than actions.
+        /// Marks subclasses as verifications only, without extraction.
         /// </summary>
         public override QuickTaskRole Role
         {

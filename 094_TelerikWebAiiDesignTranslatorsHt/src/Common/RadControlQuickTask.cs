@@ -16,7 +16,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
 
         public virtual QuickTaskRole Role
         {
-            get { return QuickTaskRole.Action; }
+            get { return QuickTaskRole.Verification | QuickTaskRole.Extraction; }
         }
 
         protected Element ControlElement

@@ -687,7 +687,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         /// now, so its current value is fixed into the generated code. An empty array produces a
         /// call with no arguments.
         /// </summary>
-        private CodeExpression[] ParseParameters(object[] parameters, out bool isDataBound, CodeGenerationLanguage language)
+        protected CodeExpression[] ParseParameters(object[] parameters, out bool isDataBound, CodeGenerationLanguage language)
         {
             isDataBound = false;
             CodeExpression[] parsedParameters = new CodeExpression[parameters.Length];
@@ -865,6 +865,20 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
                 wait = "Function(c) " + wait;
             }
             return wait;
+        }
+
+        /// <summary>
+        /// The lambda of a wait whose condition must be true or, when isTrue is false, false: the
+        /// condition is then negated (!(...) in C#, Not (...) in Visual Basic).
+        /// </summary>
+        protected virtual string GetLambdaExpression(CodeGenerationLanguage language, CodeExpression expression, bool isTrue)
+        {
+            string condition = CodeGenerator.GenerateCodeFromExpression(language, expression);
+            if (language == CodeGenerationLanguage.CSharp)
+            {
+                return "c => " + (isTrue ? condition : "!(" + condition + ")");
+            }
+            return "Function(c) " + (isTrue ? condition : "Not (" + condition + ")");
         }
 
         protected virtual CodeExpression InvokeWaitMethod(string elementKey, Type controlType, int timeOut, int checkInterval, string methodName, params object[] parameters)

@@ -37,7 +37,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors.VerificationDescript
         /// The comment always goes first. Standard verify calls the method directly, element verify
         /// wraps it in a wait, and any other step type leaves only the comment.
         /// </summary>
-        protected void ToCodeMethod(Type controlType, object[] args)
+        protected void ToCodeMethod(Type controlType, params object[] args)
         {
             this.TestMethod.Statements.Add(new CodeCommentStatement(this.CustomOrFriendlyDescription));
             

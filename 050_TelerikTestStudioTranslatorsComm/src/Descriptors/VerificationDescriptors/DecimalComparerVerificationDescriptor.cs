@@ -80,7 +80,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors.VerificationDescript
             // "Expected: '5', Comparison: 'GreaterThan', Actual: '3'."
             string messagePattern = FailureMessage + "\r\nExpected: '{0}', Comparison: '{1}', Actual: '{2}'.";
             string failureMessage = string.Format(messagePattern, expected, CompareType, actual);
-            return new VerificationResult(CompareUtils.NumberCompare(actual, expected, CompareType), failureMessage, null);
+            return new VerificationResult(CompareUtils.NumberCompare(actual, expected, CompareType), failureMessage);
         }
     }
 }

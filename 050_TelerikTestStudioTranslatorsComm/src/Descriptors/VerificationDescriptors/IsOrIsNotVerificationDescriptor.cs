@@ -216,7 +216,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors.VerificationDescript
                 passed = actualValue != expectedValue;
             }
 
-            return new VerificationResult(passed, failureMessage, null);
+            return new VerificationResult(passed, failureMessage);
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors.VerificationDescript
         {
             var failureMessage = string.Format(this.FailureMessage + "\r\nExpected: '{0}', Actual: '{1}'.", expectedValue.ToString(), actualValue.ToString());
 
-            return new VerificationResult(actualValue == expectedValue, failureMessage, null);
+            return new VerificationResult(actualValue == expectedValue, failureMessage);
         }
 
         protected VerificationResult GenerateVerificationResult(DateTime actualValue, DateTime expectedValue)
@@ -237,14 +237,14 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors.VerificationDescript
 
             if (IsOrIsNot == SimpleBooleanLogic.Is)
             {
-                return new VerificationResult(actualValue == expectedValue, failureMessage, null);
+                return new VerificationResult(actualValue == expectedValue, failureMessage);
             }
             else if (IsOrIsNot == SimpleBooleanLogic.IsNot)
             {
-                return new VerificationResult(actualValue != expectedValue, failureMessage, null);
+                return new VerificationResult(actualValue != expectedValue, failureMessage);
             }
             // Reached only if IsOrIsNot holds a value outside the enum; the result then passes.
-            return new VerificationResult(passed, failureMessage, null);
+            return new VerificationResult(passed, failureMessage);
         }
 
         protected override string GetLambdaExpression(CodeGenerationLanguage language, CodeExpression expression)

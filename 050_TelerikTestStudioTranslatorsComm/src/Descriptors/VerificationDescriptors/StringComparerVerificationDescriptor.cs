@@ -82,7 +82,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors.VerificationDescript
             var passed = CompareUtils.StringCompare(actualValue, expectedValue, CompareType);
             var failureMessage = string.Format(this.FailureMessage + "\r\nExpected: '{0}', Comparison: '{1}', Actual: '{2}'.", expectedValue, CompareType, actualValue);
 
-            return new VerificationResult(passed, failureMessage, null);
+            return new VerificationResult(passed, failureMessage);
         }
 
         #endregion Code Generation

@@ -76,6 +76,14 @@ namespace ArtOfTest.WebAii.Design.Translation
 		/// <summary>
 		/// Set only at construction, and null for commands built from the command type alone.
 		/// </summary>
+		/// <summary>
+		/// The HTML element the command was captured on (null when the target is no HTML element).
+		/// </summary>
+		public new ArtOfTest.WebAii.ObjectModel.Element Element
+		{
+			get { return base.Element as ArtOfTest.WebAii.ObjectModel.Element; }
+		}
+
 		public PageUri PageUri
 		{
 			get { return _pageUri; }

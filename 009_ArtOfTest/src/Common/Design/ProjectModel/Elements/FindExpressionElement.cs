@@ -61,6 +61,21 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
         [DataMember]
         public TechnologyType TechnologyType { get; set; }
 
+        /// <summary>
+        /// The find expression as text (for example "id=cal1,tagname=div"): the expression of the element's
+        /// technology, else the first one; null when it has none.
+        /// </summary>
+        [Browsable(false)]
+        public string Expression
+        {
+            get
+            {
+                IFindExpression expression = FindExpressions.Where(pair => pair.Key == TechnologyType).Select(pair => pair.Value).FirstOrDefault()
+                    ?? FindExpressions.Values.FirstOrDefault();
+                return expression == null ? null : expression.StringRepresentation;
+            }
+        }
+
         [DataMember]
         [Browsable(false)]
         public int Kind { get; private set; }
