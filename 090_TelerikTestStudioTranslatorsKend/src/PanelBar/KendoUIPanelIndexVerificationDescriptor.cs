@@ -15,6 +15,7 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.Common;
 
 
 namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
@@ -89,7 +90,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return string.Format("'{0}' index", this.PanelIndex);
 
                 else return string.Format("'{0}'index '{1}'  '{2}' ", this.PanelTitle, this.CompareType, this.PanelIndex);

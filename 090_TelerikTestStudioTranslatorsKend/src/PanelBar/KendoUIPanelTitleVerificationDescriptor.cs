@@ -15,6 +15,7 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.Common;
 
 
 namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
@@ -67,7 +68,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "name";
 
                 else return string.Format("Panel title '{0}' ''{1}''", this.CompareType, this.PanelTitle);

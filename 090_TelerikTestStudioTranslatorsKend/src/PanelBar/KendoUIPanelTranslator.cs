@@ -4,6 +4,7 @@ using Telerik.TestStudio.Translators.KendoUI.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
+using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.Common;
@@ -69,7 +70,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
             // arrow icon.
             string cssClasses = eCommandSrc.CssClassAttributeValue;
 
-            if (command.BrowserCommandType == BrowserCommandType.HtmlClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
 
                 KendoPanel panelLocator = translatorLocatorElement.As<KendoPanel>();
