@@ -1,0 +1,40 @@
+namespace ArtOfTest.WebAii.Design.UI.Scheduling
+{
+    /// <summary>
+    /// SQL Azure: the server is reached over TCP and the connection is encrypted.
+    /// </summary>
+    internal class AzureConnectionStringProvider : AdoConnectionStringProvider
+    {
+        #region Fields
+
+        private const string csIntegratedSecurity = @"Server=tcp:{0};Database={1};Trusted_Connection=True;Encrypt=True;{2}";
+
+        private const string csStandardSecurity = @"Server=tcp:{0};Database={1};User ID={2};Password={3};Trusted_Connection=False;Encrypt=True;{4}";
+
+        #endregion Fields
+
+        #region Methods
+
+        protected override string CreateConnectionString(string server, string database, string connectionParams)
+        {
+            return string.Format(csIntegratedSecurity,
+                                    server,
+                                    database,
+                                    connectionParams);
+
+        }
+
+        protected override string CreateConnectionString(string server, string database, string user, string password, string connectionParams)
+        {
+            return string.Format(csStandardSecurity,
+                                    server,
+                                    database,
+                                    user,
+                                    password,
+                                    connectionParams);
+
+        }
+
+        #endregion Methods
+    }
+}
