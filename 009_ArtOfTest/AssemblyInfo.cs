@@ -1,0 +1,8 @@
+using System.Runtime.CompilerServices;
+
+// The standalone code service (010) derives its test code from the internal TestCodeBase and names the code
+// model's internal ProjectLanguage and CodeGenerator.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.CodeGeneration")]
+
+// The remote recorder (011) loads the IDE's packages through the internal ITestStudioPkg.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.RemoteRecorder")]
