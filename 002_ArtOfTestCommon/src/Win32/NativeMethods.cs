@@ -222,8 +222,14 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         /// Sets a value of the window's data (-8, GWL_HWNDPARENT: the owner of a top-level window;
         /// -21, GWL_USERDATA: the application's own value) and returns the value it had.
         /// </summary>
+        public const int GWL_HWNDPARENT = -8;
+        public const int GWL_USERDATA = -21;
+
         [DllImport("user32.dll", SetLastError = true)]
         public static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
+
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern int GetWindowLong(IntPtr hWnd, int nIndex);
 
         [DllImport("user32.dll", SetLastError = true)]
         public static extern int GetWindowRect(IntPtr hWnd, ref RECT lpRect);

@@ -63,6 +63,14 @@ namespace ArtOfTest.Common.Win32
             get { return Rectangle.Location; }
         }
 
+        /// <summary>
+        /// The window's width and height.
+        /// </summary>
+        public Size Size
+        {
+            get { return Rectangle.Size; }
+        }
+
         public bool Exists
         {
             get { return NativeMethods.User32.IsWindow(_handle); }
