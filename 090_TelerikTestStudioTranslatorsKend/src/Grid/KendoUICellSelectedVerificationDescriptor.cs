@@ -9,6 +9,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using System.ComponentModel.Design;
 using ArtOfTest.WebAii.Design;
 using Telerik.TestingFramework.Controls.KendoUI;
+using ArtOfTest.Common;
 
 namespace Telerik.TestStudio.Translators.KendoUI.Grid
 {
@@ -103,7 +104,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.Assertion)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "text";
                 }

@@ -14,6 +14,7 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.Common;
 
 
 namespace Telerik.TestStudio.Translators.KendoUI.Pager
@@ -69,7 +70,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Pager
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Page state";
                 else
                     return string.Format("Page '{0}' {1} Selected", this.Page, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");

@@ -14,6 +14,7 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.Common;
 
 namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
 {
@@ -61,7 +62,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Panel Count";
                 else return string.Format("Panel count '{0}' '{1}'", this.CompareType, this.PanelCount);
 

@@ -6,6 +6,7 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.TestStudio.Translators.KendoUI.Common;
+using ArtOfTest.Common;
 
 
 namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
@@ -55,7 +56,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
         {
             get
             {
-                if (this.StepType == AutomationDescriptorType.DataExtraction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "Tab Count";
                 }

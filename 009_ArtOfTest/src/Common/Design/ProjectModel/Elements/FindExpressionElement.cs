@@ -62,15 +62,17 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
         public TechnologyType TechnologyType { get; set; }
 
         /// <summary>
-        /// The element's own find expression (the last of the chain) as text.
+        /// The find expression as text (for example "id=cal1,tagname=div"): the expression of the element's
+        /// technology, else the first one; null when it has none.
         /// </summary>
         [Browsable(false)]
         public string Expression
         {
             get
             {
-                IFindExpression expression = FindExpressions.Select(pair => pair.Value).LastOrDefault();
-                return expression == null ? string.Empty : expression.StringRepresentation;
+                IFindExpression expression = FindExpressions.Where(pair => pair.Key == TechnologyType).Select(pair => pair.Value).FirstOrDefault()
+                    ?? FindExpressions.Values.FirstOrDefault();
+                return expression == null ? null : expression.StringRepresentation;
             }
         }
 
