@@ -32,6 +32,12 @@ namespace ArtOfTest.WebAii.Messaging.Http
         }
 
         /// <summary>
+        /// The name of the program that sent the request when the proxy knows it; empty when it does not (the
+        /// proxy program takes requests from any client of its port and does not tell them apart).
+        /// </summary>
+        public string OriginatingProgram { get; set; }
+
+        /// <summary>
         /// Set once the server answered, or when the proxy answers itself with an error status.
         /// </summary>
         public HttpResponse Response

@@ -177,6 +177,14 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The full path of a test's file: path (relative to the project) under the folder of the test's project.
+        /// </summary>
+        public static string GetFullPath(string path, Test test)
+        {
+            return Path.Combine(test.Project.ProjectFullPath, path);
+        }
+
+        /// <summary>
         /// The language of the project's code files by name ("CSharp", "VisualBasic" or "VB"), as the project
         /// settings, the Visual Studio project or the first code-behind file found tell it.
         /// </summary>

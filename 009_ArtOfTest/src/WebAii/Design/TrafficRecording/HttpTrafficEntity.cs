@@ -57,7 +57,7 @@ namespace ArtOfTest.WebAii.Design.TrafficRecording
         {
             // Assumes a request is set, so calling this on a think-time entry with no request
             // fails.
-            return Request.Timestamp.ToUniversalTime().ToString("u") + " " + Request.HttpMethod + " " + Request.RequestUri;
+            return Request.Timestamp.ToUniversalTime().ToString("u") + " " + Request.HttpMethod + " " + Request.Uri;
         }
 
         private class DataKeys

@@ -62,9 +62,9 @@ namespace ArtOfTest.WebAii.Design.TrafficRecording
         }
         void _proxy_ResponseHandler(object sender, HttpResponseEventArgs e)
         {
-            // The response is matched to its request by FiddlerId; a response with no recorded
+            // The response is matched to its request by the request's ID; a response with no recorded
             // request is dropped.
-            HttpTrafficEntity entity = _traffic.FirstOrDefault(p => p.EntityType == HttpTrafficEntityType.RequestResponsePair && p.Request.FiddlerId == e.Response.Request.FiddlerId);
+            HttpTrafficEntity entity = _traffic.FirstOrDefault(p => p.EntityType == HttpTrafficEntityType.RequestResponsePair && p.Request.ID == e.Response.Request.ID);
             if(entity != null)
             {
                 entity.Response = e.Response;
