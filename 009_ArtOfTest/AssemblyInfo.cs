@@ -6,3 +6,6 @@ using System.Runtime.CompilerServices;
 
 // The remote recorder (011) loads the IDE's packages through the internal ITestStudioPkg.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.RemoteRecorder")]
+
+// The execution engine's tests build tests in memory from the internal intrinsic steps.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.Execution.Tests")]

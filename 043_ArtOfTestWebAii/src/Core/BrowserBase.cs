@@ -19,7 +19,7 @@ namespace ArtOfTest.WebAii.Core
     /// through ExecuteCommand, which each kind of browser answers over its own connection; the
     /// DOM markup the browser returns is parsed into the Element tree that Find searches.
     /// </summary>
-    public abstract class Browser : IAutomationHost
+    public abstract class Browser : IAutomationHost, IAnnotationHost
     {
         /// <summary>
         /// Separates the document url from its markup in the text UpdateDomTree reads
@@ -100,6 +100,24 @@ namespace ArtOfTest.WebAii.Core
             get { return _annotator ?? (_annotator = new ArtOfTest.WebAii.Win32.Annotator(_manager)); }
         }
         private ArtOfTest.WebAii.Win32.Annotator _annotator;
+
+        /// <summary>
+        /// A browser's annotations are always shown (the annotator checks the manager's settings).
+        /// </summary>
+        bool IAnnotationHost.ShouldDisplayAnnotation
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// Moves a screen area into the browser's content: the content's top left corner becomes the origin.
+        /// </summary>
+        Rectangle IAnnotationHost.FixAnnotationArea(Rectangle area)
+        {
+            Rectangle content = ContentRectangle;
+            area.Offset(-content.X, -content.Y);
+            return area;
+        }
 
         /// <summary>
         /// The desktop (mouse and keyboard) of this browser's manager.

@@ -255,8 +255,18 @@ namespace ArtOfTest.WebAii.Design
 		public static IEnumerable<Type> GetInterfaceImplementerTypes(IEnumerable<Assembly> assemblies, Type desiredInterface)
 		{
 			List<Type> foundTypes = new List<Type>();
+			string interfaceAssemblyName = desiredInterface.Assembly.GetName().Name;
 			foreach (var assembly in assemblies)
 			{
+				// Only the interface's own assembly and those that reference it can implement it; the others are
+				// not looked into (Mono fails natively on the types of some libraries, such as WebDriverBiDi of the
+				// DevTools client).
+				if (assembly != desiredInterface.Assembly
+					&& !assembly.GetReferencedAssemblies().Any(reference => reference.Name == interfaceAssemblyName))
+				{
+					continue;
+				}
+
 				try
 				{
 					// Only exported types are scanned for assemblies whose name contains

@@ -296,16 +296,23 @@ namespace ArtOfTest.WebAii.Design.Execution
 				{
 					mgr.LaunchNewBrowser(initParams.Settings.Web.DefaultBrowser, true);
 
+					// A headless browser has no window (its Window is null): nothing to focus or hand on.
 					ArtOfTest.Common.Win32.Window w = mgr.ActiveBrowser.Window;
-					w.SetFocus();
+					if (w != null)
+					{
+						w.SetFocus();
 
-					initParams.BrowserHwnd = w.Handle;
+						initParams.BrowserHwnd = w.Handle;
+					}
 				}
 			}
 
 			_executionContext = new ExecutionContext(initParams, mgr, this);
 
-			ExecutionContext.Manager.ActiveBrowser.Window.SetFocus();
+			if (ExecutionContext.Manager.ActiveBrowser.Window != null)
+			{
+				ExecutionContext.Manager.ActiveBrowser.Window.SetFocus();
+			}
 		}
 
 		/// <summary>
