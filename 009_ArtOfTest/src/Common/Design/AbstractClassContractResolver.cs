@@ -59,5 +59,20 @@ namespace ArtOfTest.Common.Design
             return base.ResolveContract(type);
         }
 
+        /// <summary>
+        /// A [DataContract] class that also enumerates (a find expression enumerates its clauses) is written as its data
+        /// contract says, an object of its data members, not as a list it could not be read back from.
+        /// </summary>
+        protected override JsonContract CreateContract(Type objectType)
+        {
+            if (typeof(System.Collections.IEnumerable).IsAssignableFrom(objectType)
+                && objectType.IsDefined(typeof(System.Runtime.Serialization.DataContractAttribute), false))
+            {
+                return CreateObjectContract(objectType);
+            }
+
+            return base.CreateContract(objectType);
+        }
+
     }
 }

@@ -84,7 +84,8 @@ namespace ArtOfTest.Common.Design
 
         /// <summary>
         /// Known classes, and abstract classes, interfaces and object (a value kept as object, as error data is) that
-        /// some known type derives from; never value types, strings or collections.
+        /// some known type derives from; never value types, strings or collections (a known [DataContract] class that
+        /// enumerates is no collection: it is written as an object).
         /// </summary>
         public override bool CanConvert(Type objectType)
         {
@@ -101,7 +102,7 @@ namespace ArtOfTest.Common.Design
                 if (!_canConvert.TryGetValue(objectType, out result))
                 {
                     if (typeof(System.Collections.IEnumerable).IsAssignableFrom(objectType))
-                        result = false;
+                        result = objectType.IsDefined(typeof(DataContractAttribute), false) && _knownTypes.ContainsKey(objectType.ToString());
                     else if (objectType.IsInterface || objectType.IsAbstract || objectType == typeof(object))
                         result = _knownTypes.Values.Any(objectType.IsAssignableFrom);
                     else

@@ -1,0 +1,181 @@
+using System;
+using System.CodeDom;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.CodeGeneration;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.ProjectModel.Elements;
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.ObjectModel;
+using Microsoft.CSharp;
+using Xunit;
+
+namespace ArtOfTest.WebAii.Design.Tests
+{
+    /// <summary>
+    /// The intrinsic steps' own rules, without a browser: the code each generates, the compare of a content
+    /// verification on a value, the navigate step's address, the set-text step's password and encryption; and the
+    /// command-line runner's example project (examples/RunnerProject), read back through the model.
+    /// </summary>
+    public class IntrinsicStepsTests
+    {
+        private static readonly PageUri Page = new PageUri(new Uri("http://127.0.0.1:18019/form.html"), "Greeting form");
+
+        private static ElementDescriptor Element(string id, string friendlyName, Type controlType)
+        {
+            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + id)) };
+            var find = new FindExpressionElement(expressions, friendlyName, TechnologyType.Html, ProjectModelNodeKind.ElementNode);
+            return new ElementDescriptor("target", Page, null, null, find, controlType, string.Empty);
+        }
+
+        private static string Code(AutomationDescriptor step)
+        {
+            step.CodeGenLang = CodeGenerationLanguage.CSharp;
+            step.TestMethod = new CodeMemberMethod();
+            step.ToCode();
+            StringWriter writer = new StringWriter();
+            using (CSharpCodeProvider provider = new CSharpCodeProvider())
+            {
+                foreach (CodeStatement statement in step.TestMethod.Statements)
+                {
+                    provider.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
+                }
+            }
+            return writer.ToString();
+        }
+
+        [Fact]
+        public void StepsOfTheExampleGenerateTheirCode()
+        {
+            var navigate = new NavigateToActionDescriptor("/form.html") { BaseUrl = "http://127.0.0.1:18019" };
+            var setText = new SetTextActionDescriptor { Text = "Ada" };
+            setText.ElementDescriptors.Add("target", Element("name", "NameText", typeof(HtmlInputText)));
+            var click = new ClickActionDescriptor();
+            click.ElementDescriptors.Add("target", Element("greet", "GreetButton", typeof(HtmlButton)));
+            var verify = new ContentVerificationDescriptor { TagSegmentType = FindContentType.TextContent, CompareType = StringCompareType.Exact, ExpectedString = "Hello, Ada!" };
+            verify.SetRole(VerificationDescriptorRole.Verification);
+            verify.ElementDescriptors.Add("target", Element("greeting", "GreetingText", typeof(HtmlControl)));
+
+            // the generated navigation uses the bound address only, without the step's own base URL
+            Assert.Contains("ActiveBrowser.NavigateTo(\"/form.html\", true);", Code(navigate));
+            Assert.Contains("Actions.SetText(Pages.Greeting_form.NameText, \"Ada\");", Code(setText));
+            Assert.Contains("Pages.Greeting_form.GreetButton.Click(false);", Code(click));
+            Assert.Contains("Pages.Greeting_form.GreetingText.AssertContent().TextContent(ArtOfTest.Common.StringCompareType.Exact, \"Hello, Ada!\");", Code(verify));
+        }
+
+        [Theory]
+        [InlineData(FindContentType.TextContent, StringCompareType.Exact, "Hello, Ada!", "Hello, Ada!", true)]
+        [InlineData(FindContentType.TextContent, StringCompareType.Exact, "Hello, Bob!", "Hello, Ada!", false)]
+        [InlineData(FindContentType.TextContent, StringCompareType.Contains, "ada", "Hello, Ada!", true)]
+        // text segments compare against the decoded expected text; markup segments as written
+        [InlineData(FindContentType.InnerText, StringCompareType.Exact, "a &amp; b", "a & b", true)]
+        [InlineData(FindContentType.InnerMarkup, StringCompareType.Exact, "a &amp; b", "a & b", false)]
+        public void ContentVerificationComparesTheValueAtRunTimeWithTheExpectedText(FindContentType segment, StringCompareType compare, string expected, string actual, bool passes)
+        {
+            var verify = new ContentVerificationDescriptor { TagSegmentType = segment, CompareType = compare, ExpectedString = expected };
+            DescriptorValueStore values = new DescriptorValueStore();
+            values.Add("ExpectedString", actual);
+
+            VerificationResult result = verify.Verify(values);
+
+            Assert.Equal(passes, result.Passed);
+            Assert.Contains("Value at time of failure: '" + actual + "'", result.ErrorMessage);
+        }
+
+        [Theory]
+        [InlineData("http://127.0.0.1:18019", "/form.html", "http://127.0.0.1:18019/form.html", true)]
+        [InlineData("", "http://127.0.0.1:18019/form.html", "http://127.0.0.1:18019/form.html", true)]
+        [InlineData("", "", "", false)]
+        public void NavigateStepJoinsItsBaseUrlAndAddress(string baseUrl, string url, string expected, bool complete)
+        {
+            var navigate = new NavigateToActionDescriptor(url) { BaseUrl = baseUrl };
+
+            Assert.Equal(expected, navigate.GetUrl());
+            Assert.Equal(complete, navigate.HasRequiredValue("NavigateUrl"));
+        }
+
+        [Fact]
+        public void PasswordTextIsMaskedAndEncryptedTextLeavesTheFile()
+        {
+            var setText = new SetTextActionDescriptor { Text = "secret", IsPassword = true };
+            setText.ElementDescriptors.Add("target", Element("pwd", "Password", typeof(HtmlInputPassword)));
+
+            Assert.Equal("*****", setText.Text);
+            Assert.Equal("secret", setText.RawText);
+            // the code binds the real text; the step's comment shows the mask
+            string code = Code(setText);
+            Assert.Contains("\"secret\"", code);
+            Assert.Contains("*****", code);
+
+            setText.Encrypt = true;
+
+            Assert.Equal(string.Empty, setText.RawText);
+            Assert.False(setText.SupportsConvertToCode);
+            Assert.True(setText.IsPassword);
+        }
+
+        private static string ExampleFolder()
+        {
+            // the types of the steps are known to the test files' reader once the loader has indexed them, as the
+            // command-line runner does when it starts
+            Loader.LoadTranslatorGroups(true);
+            for (string folder = AppDomain.CurrentDomain.BaseDirectory; folder != null; folder = Path.GetDirectoryName(folder))
+            {
+                string example = Path.Combine(folder, "examples", "RunnerProject");
+                if (Directory.Exists(example))
+                    return example;
+            }
+            throw new DirectoryNotFoundException("examples/RunnerProject");
+        }
+
+        [Theory]
+        [InlineData("Greeting.tstest", "Hello, Ada!")]
+        [InlineData("WrongGreeting.tstest", "Hello, Bob!")]
+        public void ExampleTestsLoadBackThroughTheProject(string file, string expected)
+        {
+            string folder = ExampleFolder();
+            Project project = new Project(folder);
+            project.LoadSettings();
+
+            Test test = Project.LoadTest(Path.Combine(folder, file));
+
+            AutomationDescriptor[] steps = test.Steps.Cast<AutomationStep>().Select(s => s.AutoStep).ToArray();
+            Assert.Equal(new[] { typeof(NavigateToActionDescriptor), typeof(SetTextActionDescriptor), typeof(ClickActionDescriptor), typeof(ContentVerificationDescriptor) },
+                steps.Select(s => s.GetType()));
+            Assert.Equal(BrowserExecutionType.ChromeHeadless, test.BrowserType);
+            NavigateToActionDescriptor navigate = (NavigateToActionDescriptor)steps[0];
+            Assert.Equal("/form.html", navigate.NavigateUrl);
+            Assert.Equal(project.UserSettings.RecorderBaseUrl, navigate.BaseUrl);
+            Assert.Equal("Ada", ((SetTextActionDescriptor)steps[1]).Text);
+            Assert.Equal(expected, ((ContentVerificationDescriptor)steps[3]).ExpectedString);
+            Assert.Equal(new[] { "[id 'Exact' name]", "[id 'Exact' greet]", "[id 'Exact' greeting]" },
+                steps.Skip(1).Select(s => s.ElementDescriptors["target"].FindExpressionInfo.FindExpressions.Single(e => e.Key == TechnologyType.Html).Value.ToString()));
+        }
+
+        [Fact]
+        public void ExampleListLoadsBackWithBothTestsAndTheProjectsBaseUrl()
+        {
+            string folder = ExampleFolder();
+            Project project = new Project(folder);
+            project.LoadSettings();
+            string path = Path.Combine(folder, "TestLists", "Both.aiilist");
+
+            TestList list = TestList.LoadFromFile(path);
+
+            Assert.Equal(new[] { "Greeting.tstest", "WrongGreeting.tstest" }, list.Tests.Select(t => t.Path));
+            Assert.Equal(new[] { Project.LoadTest(Path.Combine(folder, "Greeting.tstest")).UniqueId.ToString(), Project.LoadTest(Path.Combine(folder, "WrongGreeting.tstest")).UniqueId.ToString() },
+                list.Tests.Select(t => t.Id));
+            Assert.Equal(project.UserSettings.RecorderBaseUrl, list.Settings.Web.BaseUrl);
+            Assert.Equal(folder, TestList.GetProjectRootPath(path));
+        }
+    }
+}
