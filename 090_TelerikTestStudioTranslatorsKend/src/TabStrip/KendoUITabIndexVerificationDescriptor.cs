@@ -6,6 +6,7 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.TestStudio.Translators.KendoUI.Common;
+using ArtOfTest.Common;
 
 
 namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
@@ -86,7 +87,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
             get
             {
                 // A data-extraction step makes no comparison, so its text names only the tab.
-                if (this.StepType == AutomationDescriptorType.DataExtraction)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' index", TabTitle);
                 }
