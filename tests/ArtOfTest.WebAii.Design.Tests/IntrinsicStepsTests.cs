@@ -30,11 +30,11 @@ namespace ArtOfTest.WebAii.Design.Tests
     {
         private static readonly PageUri Page = new PageUri(new Uri("http://127.0.0.1:18019/form.html"), "Greeting form");
 
-        private static ElementDescriptor Element(string id, string friendlyName, Type controlType)
+        private static void AddElement(AutomationDescriptor step, string id, string friendlyName, Type controlType)
         {
             var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + id)) };
             var find = new FindExpressionElement(expressions, friendlyName, TechnologyType.Html, ProjectModelNodeKind.ElementNode);
-            return new ElementDescriptor("target", Page, null, null, find, controlType, string.Empty);
+            step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, Page, null, null, find, controlType, string.Empty));
         }
 
         private static string Code(AutomationDescriptor step)
@@ -58,12 +58,12 @@ namespace ArtOfTest.WebAii.Design.Tests
         {
             var navigate = new NavigateToActionDescriptor("/form.html") { BaseUrl = "http://127.0.0.1:18019" };
             var setText = new SetTextActionDescriptor { Text = "Ada" };
-            setText.ElementDescriptors.Add("target", Element("name", "NameText", typeof(HtmlInputText)));
+            AddElement(setText, "name", "NameText", typeof(HtmlInputText));
             var click = new ClickActionDescriptor();
-            click.ElementDescriptors.Add("target", Element("greet", "GreetButton", typeof(HtmlButton)));
+            AddElement(click, "greet", "GreetButton", typeof(HtmlButton));
             var verify = new ContentVerificationDescriptor { TagSegmentType = FindContentType.TextContent, CompareType = StringCompareType.Exact, ExpectedString = "Hello, Ada!" };
             verify.SetRole(VerificationDescriptorRole.Verification);
-            verify.ElementDescriptors.Add("target", Element("greeting", "GreetingText", typeof(HtmlControl)));
+            AddElement(verify, "greeting", "GreetingText", typeof(HtmlControl));
 
             // the generated navigation uses the bound address only, without the step's own base URL
             Assert.Contains("ActiveBrowser.NavigateTo(\"/form.html\", true);", Code(navigate));
@@ -92,6 +92,22 @@ namespace ArtOfTest.WebAii.Design.Tests
         }
 
         [Theory]
+        [InlineData(true, true, true)]
+        [InlineData(false, true, false)]
+        [InlineData(false, false, true)]
+        public void VisibleVerificationComparesTheElementsVisibilityWithTheExpectedOne(bool expected, bool actual, bool passes)
+        {
+            var verify = new VisibleVerificationDescriptor { IsVisible = expected };
+            verify.SetRole(VerificationDescriptorRole.Verification);
+            AddElement(verify, "greeting", "GreetingText", typeof(HtmlControl));
+            DescriptorValueStore values = new DescriptorValueStore();
+            values.Add("IsVisible", actual);
+
+            Assert.Equal(passes, verify.Verify(values).Passed);
+            Assert.Contains("Assert.AreEqual(" + expected.ToString().ToLower() + ", Pages.Greeting_form.GreetingText.IsVisible());", Code(verify));
+        }
+
+        [Theory]
         [InlineData("http://127.0.0.1:18019", "/form.html", "http://127.0.0.1:18019/form.html", true)]
         [InlineData("", "http://127.0.0.1:18019/form.html", "http://127.0.0.1:18019/form.html", true)]
         [InlineData("", "", "", false)]
@@ -107,7 +123,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         public void PasswordTextIsMaskedAndEncryptedTextLeavesTheFile()
         {
             var setText = new SetTextActionDescriptor { Text = "secret", IsPassword = true };
-            setText.ElementDescriptors.Add("target", Element("pwd", "Password", typeof(HtmlInputPassword)));
+            AddElement(setText, "pwd", "Password", typeof(HtmlInputPassword));
 
             Assert.Equal("*****", setText.Text);
             Assert.Equal("secret", setText.RawText);
@@ -158,7 +174,7 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal("Ada", ((SetTextActionDescriptor)steps[1]).Text);
             Assert.Equal(expected, ((ContentVerificationDescriptor)steps[3]).ExpectedString);
             Assert.Equal(new[] { "[id 'Exact' name]", "[id 'Exact' greet]", "[id 'Exact' greeting]" },
-                steps.Skip(1).Select(s => s.ElementDescriptors["target"].FindExpressionInfo.FindExpressions.Single(e => e.Key == TechnologyType.Html).Value.ToString()));
+                steps.Skip(1).Select(s => s.ElementDescriptors[s.PrimaryTargetKey].FindExpressionInfo.FindExpressions.Single(e => e.Key == TechnologyType.Html).Value.ToString()));
         }
 
         [Fact]

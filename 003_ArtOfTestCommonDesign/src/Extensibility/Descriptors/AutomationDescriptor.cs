@@ -95,9 +95,10 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         internal const string WpfClassName = "Applications";
 
         /// <summary>
-        /// The key of the element a one-target step acts on or verifies.
+        /// The key of the element a text step acts on or reads (set text, content verification; the content
+        /// verification's rule editor finds its element under the same key).
         /// </summary>
-        protected const string KEYACTIONTARGET = "target";
+        protected const string KEYACTIONTARGET = "textTarget";
 
         #endregion
 
