@@ -1,7 +1,6 @@
 using System;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Controls.HtmlControls.Native;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
@@ -38,7 +37,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
 
             // Only clicks carrying JSON data become number actions; other click data records
             // nothing.
-            if (command.BrowserCommandType == BrowserCommandType.LeftClick && command.Data is Newtonsoft.Json.Linq.JToken)
+            if (command.BrowserCommandType == BrowserCommandType.Click && command.Data is Newtonsoft.Json.Linq.JToken)
             {
                 var jsonValue = command.Data as Newtonsoft.Json.Linq.JToken; 
 

@@ -2,7 +2,6 @@ using System.Runtime.Serialization;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.CodeDom;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using System.ComponentModel;

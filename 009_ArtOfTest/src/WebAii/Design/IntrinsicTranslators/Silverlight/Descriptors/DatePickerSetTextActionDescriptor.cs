@@ -3,7 +3,6 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.CodeDom;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using System.CodeDom;
@@ -19,7 +18,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
    /// </summary>
    [System.Serializable]
    [DataContract(Namespace = "http://schemas.example/WebAiiDesignCanvas/2.0.0")]
-   public class DatePickerSetTextActionDescriptor : XamlActionDescriptor, IInterceptTranslation
+   public class DatePickerSetTextActionDescriptor : XamlActionDescriptor, ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
    {
       public DatePickerSetTextActionDescriptor()
       {

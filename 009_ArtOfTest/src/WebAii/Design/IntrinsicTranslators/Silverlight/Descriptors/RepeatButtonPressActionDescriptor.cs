@@ -1,7 +1,6 @@
 using System;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.Common.CodeGeneration;
 using System.CodeDom;
 using System.Runtime.Serialization;
 using System.ComponentModel;

@@ -9,24 +9,18 @@ using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Designers;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight;
-using ArtOfTest.WebAii.Design.Serialization;
 #if !STRICTLY_VS2010
-using ArtOfTest.WebAii.Design.SourceCodeControl;
 #endif
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Extensibility;
-using ArtOfTest.WebAii.Win32.Input;
-using ArtOfTest.Common.Design.Extensibility.Translation;
 
 namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
 {
     [Serializable]
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/2.0.0")]
-    public class GenericSetTextActionDescriptor : XamlActionDescriptor, IInterceptTranslation
+    public class GenericSetTextActionDescriptor : XamlActionDescriptor, ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
     {
         #region Member Data
 
@@ -186,7 +180,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
 
     [Serializable]
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/2.0.0")]
-    public class RichTextAreaSetTextDescriptor : XamlActionDescriptor, IInterceptTranslation
+    public class RichTextAreaSetTextDescriptor : XamlActionDescriptor, ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
     {
         #region Member Data
 

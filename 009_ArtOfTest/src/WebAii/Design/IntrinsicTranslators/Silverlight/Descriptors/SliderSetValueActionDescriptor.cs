@@ -2,7 +2,6 @@ using System;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Silverlight;
 using System.Runtime.Serialization;
-using ArtOfTest.WebAii.Design.Extensibility.TypeConverters;
 using ArtOfTest.Common;
 using System.CodeDom;
 using ArtOfTest.WebAii.Controls.Xaml;
@@ -21,7 +20,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
     [Serializable]
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/2.0.0")]
     public class SliderSetValueActionDescriptor : 
-        ArtOfTest.WebAii.Design.Extensibility.XamlActionDescriptor, IInterceptTranslation
+        ArtOfTest.WebAii.Design.Extensibility.XamlActionDescriptor, ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
             {
         private double _value;
 

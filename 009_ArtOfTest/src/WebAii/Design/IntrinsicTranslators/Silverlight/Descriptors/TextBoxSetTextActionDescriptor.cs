@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.Common.CodeGeneration;
 using System.CodeDom;
 using System.Runtime.Serialization;
 using ArtOfTest.Common;
@@ -23,7 +22,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/2.0.0")]
     public class TextBoxSetTextActionDescriptor : 
         ArtOfTest.WebAii.Design.Extensibility.XamlActionDescriptor,
-            IInterceptTranslation
+            ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
     {
         private string _typedText;
         private string _textContent;
