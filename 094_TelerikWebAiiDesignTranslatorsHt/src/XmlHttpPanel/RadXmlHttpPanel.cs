@@ -143,7 +143,7 @@ namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
             recordedDescriptor = null;
 
             // Here we check if the command was a mouse click, so we can use our action descriptor.
-            if (command.BrowserCommandType == BrowserCommandType.MouseClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 recordedDescriptor = new XmlHttpPanelClickAction(translatorLocatorElement);
                 return true;
@@ -276,7 +276,7 @@ namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActiveStepPreview)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "XmlHttpPanel html";
                 }
@@ -435,7 +435,7 @@ namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActiveStepPreview)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "XmlHttpPanel style";
                 }
@@ -592,7 +592,7 @@ namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActiveStepPreview)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "XmlHttpPanel class";
                 }
