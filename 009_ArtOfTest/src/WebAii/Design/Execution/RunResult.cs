@@ -22,6 +22,7 @@ namespace ArtOfTest.WebAii.Design.Execution
         public const string ResultFileExtension = ".aiiresult";
 
         private List<TestResult> testResults = new List<TestResult>();
+        private string fileName;
 
         public RunResult()
         {
@@ -44,7 +45,11 @@ namespace ArtOfTest.WebAii.Design.Execution
         /// The name of the result file, without the folder (the run's Name when not given).
         /// </summary>
         [JsonProperty]
-        public string FileName { get; set; }
+        public string FileName
+        {
+            get { return string.IsNullOrEmpty(fileName) ? Name : fileName; }
+            set { fileName = value; }
+        }
 
         [JsonProperty]
         public Guid Id { get; set; }
