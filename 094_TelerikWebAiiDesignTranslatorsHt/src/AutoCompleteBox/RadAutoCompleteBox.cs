@@ -234,7 +234,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
                 // For Is-not mode and Text Hello this reads: text is not 'Hello'.
                 if (StepType == AutomationDescriptorType.Extraction) { return "text"; }
                 return String.Format("text {0} '{1}'.",
-                    (IsOrIsNot == IsOrIsNot.Is) ? "is" : "is not",
+                    (IsOrIsNot == SimpleBooleanLogic.Is) ? "is" : "is not",
                     Text);
             }
         }
@@ -265,7 +265,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             // Get correct expected value.            
-            string expected = (IsOrIsNot == IsOrIsNot.Is) ? BindData<string>("Text").ToString() :
+            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? BindData<string>("Text").ToString() :
                                                            "not " + BindData<string>("Text");
 
             // Get actual value.

@@ -302,6 +302,31 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
         }
         
         /// <summary>
+        /// Performs the selection on the calendar: the same calls, in the same order, that ToCode writes.
+        /// </summary>
+        public override void Execute(Browser browser)
+        {
+            RadCalendar calendar = ControlElement.As<RadCalendar>();
+            switch (this.SelectionType)
+            {
+                case CalendarSelectionType.SelectDate:
+                    if (NavigateBeforeSelection)
+                        calendar.NavigateToDate(DateToNavigate.Year, DateToNavigate.Month, DateToNavigate.Day);
+                    calendar.SelectDate(this.SelectedDate, this.CurrentCulture, this.IsRangeSelectionWithKey);
+                    break;
+                case CalendarSelectionType.ColumnHeaderClick:
+                    calendar.ColumnHeaderClick(dayOfWeek);
+                    break;
+                case CalendarSelectionType.RowHeaderClick:
+                    calendar.RowHeaderClick(weekNumber);
+                    break;
+                case CalendarSelectionType.ViewSelectorClick:
+                    calendar.ViewSelectorClick();
+                    break;
+            }
+        }
+
+        /// <summary>
         /// Generates the automation code for the current descriptor.
         /// </summary>
         public override void ToCode()

@@ -16,6 +16,7 @@ using ArtOfTest.WebAii.Design;
 using System.ComponentModel;
 using ArtOfTest.WebAii.Design.Translation;
 using System.Runtime.Serialization;
+using ArtOfTest.Common.Design.Extensibility;
 namespace Telerik.WebAii.Design.Translators.Html.Captcha
 {
     /// <summary>

@@ -14,6 +14,7 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility;
 
 namespace Telerik.WebAii.Design.Translators.Html.Editor
 {

@@ -18,6 +18,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
     using Telerik.WebAii.Controls.Html;
     using Telerik.WebAii.Design.Translators.Html.Common;
+    using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
     /// <summary>
     /// Translator for the GridDataCell.
@@ -204,7 +205,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 }
 
                 // A mouse-up outside a click is treated as the end of a drag within the grid.
-                if (command.DesktopCommandType == DesktopCommandType.MouseUp)
+                if (command.DesktopCommandType == DesktopCommandType.LeftMouseUp)
                 {
                     // drag and drop to select multiple items
                     GridDataItem item = translatorLocatorElement.Parent.As<GridDataItem>();

@@ -12,6 +12,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
     using Telerik.WebAii.Controls.Html;
     using Telerik.WebAii.Design.Translators.Html.Common;
+    using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
     /// <summary>
     /// Translator for the GridDataItem.

@@ -14,6 +14,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
    using Telerik.WebAii.Controls.Html;
    using Telerik.WebAii.Design.Translators.Html.Common;
+   using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
    /// <summary>
    /// Locates one field item in the grouping panel and records sorting, ungrouping and drag-out.
    /// </summary>
@@ -96,7 +97,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                return true;
             }
          }
-         else if (command.CommandType.DesktopCommandType == DesktopCommandType.MouseDragCommit)
+         else if (command.CommandType.DesktopCommandType == DesktopCommandType.DragDrop)
          {
             // MouseDragCommit
 

@@ -15,6 +15,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
    using ArtOfTest.WebAii.ObjectModel;
    using Telerik.WebAii.Controls.Html;
    using Telerik.WebAii.Design.Translators.Html.Common;
+   using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
    /// <summary>
    /// Locates a grid column header and records sorting, column selection, context menu, select-all,
@@ -133,7 +134,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                return true;
             }
          }
-         else if (command.CommandType.DesktopCommandType == DesktopCommandType.MouseDragCommit)
+         else if (command.CommandType.DesktopCommandType == DesktopCommandType.DragDrop)
          {
             if (IsGridTableHeader(commandElement) || IsGridTableHeader(commandElement.Parent))
             {

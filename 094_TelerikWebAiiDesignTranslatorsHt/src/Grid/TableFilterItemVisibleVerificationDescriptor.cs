@@ -5,6 +5,7 @@ using ArtOfTest.Common.Design.Extensibility;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common;
 
 namespace Telerik.WebAii.Design.Translators.Html.Grid
 {

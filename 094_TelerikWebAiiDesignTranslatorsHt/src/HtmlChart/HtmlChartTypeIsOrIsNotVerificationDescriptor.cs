@@ -94,7 +94,7 @@ namespace Telerik.WebAii.Design.Translators.Html.HtmlChart
                 if (StepType == AutomationDescriptorType.Extraction)
                     return "RadHtmlChart type";
                 else
-                    return string.Format("RadHtmlChart type {0} '{1}'", (IsOrIsNot == ComparerIsOrIsNot.Is) ? "is" : "is not", HtmlChartType.ToString()); 
+                    return string.Format("RadHtmlChart type {0} '{1}'", (IsOrIsNot == SimpleBooleanLogic.Is) ? "is" : "is not", HtmlChartType.ToString()); 
             }
         }
 

@@ -9,6 +9,7 @@ using ArtOfTest.Common.Design.ProjectModel;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Controls.Html;
 using System.Runtime.Serialization;
+using ArtOfTest.Common;
 
 namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
 {

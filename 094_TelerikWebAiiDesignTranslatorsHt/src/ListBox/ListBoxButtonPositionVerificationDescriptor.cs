@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
                 }
                 else
                 {
-                    return string.Format("button position {0} '{1}'.", (IsOrIsNot == IsOrIsNot.Is ? "is" : "is not"), ButtonPosition);
+                    return string.Format("button position {0} '{1}'.", (IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not"), ButtonPosition);
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
         public override VerificationResult Verify(ArtOfTest.Common.Design.Extensibility.DescriptorValueStore dataStore)
         {
             // Set the expected value
-            string expected = (IsOrIsNot == IsOrIsNot.Is) ? ButtonPosition.ToString() : "not " + ButtonPosition;
+            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? ButtonPosition.ToString() : "not " + ButtonPosition;
 
             // Get the current ListBox button position
             ListBoxButtonPosition buttonPosition = dataStore.GetValue<ListBoxButtonPosition>("ButtonPosition");

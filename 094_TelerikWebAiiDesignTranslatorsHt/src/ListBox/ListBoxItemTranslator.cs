@@ -11,6 +11,7 @@ using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using System.Drawing;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 namespace Telerik.WebAii.Design.Translators.Html.ListBox
 {
@@ -161,7 +162,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
             }
             /// -------------------------
             /// if action is drag and drop
-            else if (command.DesktopCommandType == DesktopCommandType.DragDropWindow)
+            else if (command.DesktopCommandType == DesktopCommandType.DragDrop)
             {
 
                 /// <li> element -> We need to drag/drop the whole item

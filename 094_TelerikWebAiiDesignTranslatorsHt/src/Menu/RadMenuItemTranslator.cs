@@ -10,6 +10,7 @@ using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 
 namespace Telerik.WebAii.Design.Translators.Html.Menu
@@ -94,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
                 return true;
             }
             
-            else if (command.DesktopCommandType == DesktopCommandType.MouseHover)
+            else if (command.DesktopCommandType == DesktopCommandType.HoverOver)
             {
                 string itemText = translatorLocatorElement.As<RadMenuItem>().Text;
                 recordedDescriptor = new MenuItemActionDescriptor(translatorLocatorElement, MenuItemActionType.Open, itemText);

@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
                 if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification animation";
                 return string.Format("RadNotification animation {0} '{1}'",
-                    this.IsOrIsNot == ValidationCompareOperator.Is ? "is" : "is not", NotificationAnimation);
+                    this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", NotificationAnimation);
             }
         }
 

@@ -85,7 +85,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
                 if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification load type";
                 return string.Format("RadNotification load type {0} '{1}'",
-                    this.IsOrIsNot == ValidationCompareOperator.Is ? "is" : "is not", NotificationLoadType);
+                    this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", NotificationLoadType);
             }
         }
 

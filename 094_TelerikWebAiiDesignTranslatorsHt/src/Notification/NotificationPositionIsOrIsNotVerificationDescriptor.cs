@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
                 if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification position";
                 return string.Format("RadNotification position {0} '{1}'",
-                    this.IsOrIsNot == ValidationCompareOperator.Is ? "is" : "is not", NotificationPosition);
+                    this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", NotificationPosition);
             }
         }
 

@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
                 if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification scrolling";
                 return string.Format("RadNotification scrolling {0} '{1}'",
-                    this.IsOrIsNot == ValidationCompareOperator.Is ? "is" : "is not", NotificationScrolling);
+                    this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", NotificationScrolling);
             }
         }
 

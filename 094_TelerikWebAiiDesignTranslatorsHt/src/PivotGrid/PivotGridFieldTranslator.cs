@@ -13,6 +13,7 @@ using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using System.Collections.Generic;
 using System.Linq;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 {
@@ -122,7 +123,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                             return true;
                         }
                     }
-                    else if (command.DesktopCommandType == DesktopCommandType.Drag)
+                    else if (command.DesktopCommandType == DesktopCommandType.DragDrop)
                     {
                         // Drop coordinates are relative to the browser content window. Every
                         // rectangle below is converted with MakeRelative so both use the same

@@ -12,7 +12,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
 
-using WinFormResources = ArtOfTest.Common.Design.Resources;
 
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;

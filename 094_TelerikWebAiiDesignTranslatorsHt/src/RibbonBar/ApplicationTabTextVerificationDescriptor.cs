@@ -4,8 +4,6 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
     using ArtOfTest.Common;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Controls.HtmlControls;
-    using Utilities = ArtOfTest.WebAii.Design.Utilities;
-    using EditDescriptorControl = ArtOfTest.WebAii.Design.EditDescriptorControl;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design;

@@ -49,7 +49,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             // True maps to Is and false to Isnot, so Verify passes only when the live state equals
             // the recorded one.
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Isnot;
+            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
 
             this.index = index;
 
@@ -468,7 +468,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         public CustomizeQATMenuOpenedVerificationDescriptor(Element ribbon, bool value)
             : base("RadRibbonBar", ribbon)
         {
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Isnot;
+            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
 
             TargetsCustomControlTypes.Add(ControlName,
                 typeof(Telerik.WebAii.Controls.Html.RadRibbonBar));
@@ -579,7 +579,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         public QATItemActive(Element item, bool value, string text)
             : base("RibbonBarQATMenuItem", item)
         {
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Isnot;
+            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
 
             this.text = text;
 
@@ -700,7 +700,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
             bool value)
             : base("RadRibbonBar", ribbonBar)
         {
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Isnot;
+            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
 
             this.TargetsCustomControlTypes.Add(this.ControlName,
                 typeof(Telerik.WebAii.Controls.Html.RadRibbonBar));
@@ -924,7 +924,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
             bool value)
             : base("RadRibbonBar", ribbonBar)
         {
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Isnot;
+            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
 
             this.TargetsCustomControlTypes.Add(this.ControlName,
                 typeof(Telerik.WebAii.Controls.Html.RadRibbonBar));

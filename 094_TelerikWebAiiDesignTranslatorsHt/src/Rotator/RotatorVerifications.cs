@@ -100,7 +100,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
                     return this.DimensionType.ToString();
 
                 // For example, Width 300 with Is gives "'Width' is '300'.".
-                return string.Format("'{0}' {1} '{2}'.", this.DimensionType, IsOrIsNot == VerificationType.Is ? "is" : "is not", this.Value);
+                return string.Format("'{0}' {1} '{2}'.", this.DimensionType, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", this.Value);
             }
         }
 
@@ -645,7 +645,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
                 if (this.StepType == AutomationDescriptorType.Extraction)
                     return "rotator type";
 
-                return string.Format("type {0} '{1}'.", IsOrIsNot == VerificationType.Is ? "is" : "is not", this.RotatorType);
+                return string.Format("type {0} '{1}'.", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", this.RotatorType);
             }
         }
 
@@ -726,7 +726,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
                 if (this.StepType == AutomationDescriptorType.Extraction)
                     return "scroll direction";
 
-                return string.Format("scroll direction {0} '{1}'.", IsOrIsNot == VerificationType.Is ? "is" : "is not", this.ScrollDirection);
+                return string.Format("scroll direction {0} '{1}'.", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", this.ScrollDirection);
             }
         }
 

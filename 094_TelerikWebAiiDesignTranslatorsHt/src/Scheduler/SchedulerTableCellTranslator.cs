@@ -8,6 +8,7 @@ using ArtOfTest.Common.Design.Extensibility;
 using Telerik.WebAii.Controls.Html;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.WebAii.Design.Translators.Html.Common;
+using ArtOfTest.WebAii.Design;
 
 namespace Telerik.WebAii.Design.Translators.Html.Scheduler
 {

@@ -68,7 +68,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
 
                 // Example: a LeftToRight expectation with IsOrIsNot set to Is reads "direction is
                 // 'LeftToRight'.".
-                return string.Format("direction {0} '{1}'.", IsOrIsNot == Being.Is ? "is" : "is not", IsDirectionReversed.ToString());
+                return string.Format("direction {0} '{1}'.", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", IsDirectionReversed.ToString());
             }
         }
 

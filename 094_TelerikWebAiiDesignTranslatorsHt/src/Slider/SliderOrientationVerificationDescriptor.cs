@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
 
                 // Example: Vertical with IsOrIsNot set to IsNot reads "orientation is not
                 // 'Vertical'.".
-                return string.Format("orientation {0} '{1}'.", IsOrIsNot == Being.Is ? "is" : "is not", Orientation.ToString());
+                return string.Format("orientation {0} '{1}'.", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", Orientation.ToString());
             }
         }
 

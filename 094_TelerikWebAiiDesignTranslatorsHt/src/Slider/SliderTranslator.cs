@@ -13,6 +13,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Controls.Html;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 namespace Telerik.WebAii.Design.Translators.Html.Slider
 {

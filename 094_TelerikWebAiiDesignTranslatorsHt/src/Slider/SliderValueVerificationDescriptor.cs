@@ -62,7 +62,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
 
                 // Example: an expected value of 25.5 with IsOrIsNot set to Is reads "current value
                 // is '25.5'.". The text comes from decimal.ToString under the current culture.
-                return string.Format("current value {0} '{1}'.", IsOrIsNot == Being.Is ? "is" : "is not", this.expectedValue.ToString());
+                return string.Format("current value {0} '{1}'.", IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", this.expectedValue.ToString());
             }
         }
 

@@ -5,6 +5,7 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
+using ArtOfTest.Common;
 
 namespace Telerik.WebAii.Design.Translators.Html.Splitter
 {

@@ -121,7 +121,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 
             // A finished drag on a bar records a resize using the pane sizes read after the drop,
             // not the drag distance.
-            if (command.DesktopCommandType == DesktopCommandType.DragDropFinished)
+            if (command.DesktopCommandType == DesktopCommandType.DragDrop)
             {
                 // Create a resize descriptor
                 var splitBar = translatorLocatorElement.As<RadSplitBar>();

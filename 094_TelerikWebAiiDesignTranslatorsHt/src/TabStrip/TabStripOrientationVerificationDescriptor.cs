@@ -11,6 +11,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
     using ArtOfTest.Common.Design.ProjectModel;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.WebAii.Controls.Html;
+    using ArtOfTest.Common;
 
     /// <summary>
     /// Contract name and namespace identify saved steps, so changing them stops existing ones from

@@ -19,6 +19,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 namespace Telerik.WebAii.Design.Translators.Html.TreeList
 {
@@ -186,7 +187,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             }
 
             //recording TreeListColumnsReorderAction
-            if ((command.CommandType.DesktopCommandType == DesktopCommandType.DragAndDropMouseAction))
+            if ((command.CommandType.DesktopCommandType == DesktopCommandType.DragDrop))
             {
                 // The drag may start on the cell itself or on an element directly inside it.
                 if (IsTreeListTableHeader(recordedElement) || IsTreeListTableHeader(recordedElement.Parent))

@@ -11,6 +11,7 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using ArtOfTest.WebAii.Design.Translation;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 namespace Telerik.WebAii.Design.Translators.Html.TreeView
 {
@@ -183,7 +184,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
                     return true;
                 }
             }
-            else if (command.DesktopCommandType == DesktopCommandType.MouseDragAndDrop)
+            else if (command.DesktopCommandType == DesktopCommandType.DragDrop)
             {
                 // If drag start from span or img element
                 if ((elementTag == ElementType.Span && cssClass.StartsWith("rtIn", StringComparison.Ordinal))

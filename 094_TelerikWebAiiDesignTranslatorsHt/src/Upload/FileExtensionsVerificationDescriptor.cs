@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Upload
                 {
                     return "The list of allowed extensions";
                 }
-                return string.Format("The list of allowed extensions {0} {1}", (IsOrIsNot == IsOrIsNot.Is) ? "is" : "is not", Extensions);
+                return string.Format("The list of allowed extensions {0} {1}", (IsOrIsNot == SimpleBooleanLogic.Is) ? "is" : "is not", Extensions);
             }
         }
 
@@ -111,7 +111,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Upload
             // Ordinal whole-string equality, so the same extensions in another order, case or
             // spacing count as different. For example, "jpg,png" against "png,jpg" fails an "is"
             // check and passes an "is not" check. Two nulls compare equal.
-            bool passed = (IsOrIsNot == IsOrIsNot.Is) ? actualValue == Extensions : actualValue != Extensions;
+            bool passed = (IsOrIsNot == SimpleBooleanLogic.Is) ? actualValue == Extensions : actualValue != Extensions;
 
             return new VerificationResult(passed, FailureMessage);
         }

@@ -17,6 +17,7 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 
 using Telerik.WebAii.Controls.Html;
+using Telerik.WebAii.Design.Translators.Html.Common;
 
 namespace Telerik.WebAii.Design.Translators.Html.Window
 {
@@ -87,7 +88,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
                 else
                 {
                     return string.Format("status {0} '{1}'.",
-                        ((IsOrIsNot == IsOrIsNot.Is) ? "is" : "is not"),
+                        ((IsOrIsNot == SimpleBooleanLogic.Is) ? "is" : "is not"),
                         string.IsNullOrEmpty(Status) ? "empty" : Status);
                 }
             }
@@ -218,7 +219,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
                 else
                 {
                     return string.Format("title {0} '{1}'.",
-                        ((IsOrIsNot == IsOrIsNot.Is) ? "is" : "is not"),
+                        ((IsOrIsNot == SimpleBooleanLogic.Is) ? "is" : "is not"),
                         string.IsNullOrEmpty(Title) ? "empty" : Title);
                 }
             }

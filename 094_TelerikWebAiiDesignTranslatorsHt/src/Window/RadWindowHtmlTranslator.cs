@@ -21,6 +21,7 @@ using System.Runtime.Serialization;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using System.Xml.Serialization;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 namespace Telerik.WebAii.Design.Translators.Html.Window
 {
@@ -155,7 +156,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
                     return true;
                 }
             }
-            else if (command.DesktopCommandType == DesktopCommandType.DragToOffset)
+            else if (command.DesktopCommandType == DesktopCommandType.DragDrop)
             {
                 // Every drag on the window is recorded. The handles tested below become Resize,
                 // and everything else becomes MoveTo.

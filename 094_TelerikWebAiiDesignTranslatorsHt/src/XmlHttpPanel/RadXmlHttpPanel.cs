@@ -18,6 +18,7 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 
 using Telerik.WebAii.Controls.Html;
+using Telerik.WebAii.Design.Translators.Html.Common;
 
 namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
 {
