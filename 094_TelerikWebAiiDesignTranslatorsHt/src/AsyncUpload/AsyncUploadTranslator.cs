@@ -85,7 +85,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
                 // Throws if the element has no name attribute, since Value is read from its
                 // result.
                 var name = element.GetAttribute("name").Value;
-                if (element.ElementType == ElementType.HtmlInputButton && name.Equals("RowRemove"))
+                if (element.ElementType == ElementType.Input && name.Equals("RowRemove"))
                 {
                     var fileIndex = element.Parent.AbsoluteSiblingTagIndex;
                     var value = element.As<HtmlInputButton>().Value;

@@ -3,6 +3,7 @@ using ArtOfTest.Common.Design.Extensibility;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 
 namespace Telerik.WebAii.Design.Translators.Html.Button
 {

@@ -6,6 +6,7 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 
 namespace Telerik.WebAii.Design.Translators.Html.Button
 {

@@ -118,7 +118,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
 
             // Only toggle buttons have a toggle state text; any other type stores a placeholder,
             // so the comparison then runs against that placeholder.
-            if (b.ButtonType == RadButtonControlType.Toggle)
+            if (b.ButtonType == RadButtonControlType.ToggleButton)
             {
                 string _toggleStateText = b.ButtonToggleStateText;
                 dataStore.Add("DescriptorToggleStateText", _toggleStateText);
@@ -172,7 +172,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
 
                 // Same toggle check and placeholder as ExtractData, so the preloaded value matches
                 // what verification will extract.
-                if (b.ButtonType == RadButtonControlType.Toggle)
+                if (b.ButtonType == RadButtonControlType.ToggleButton)
 
                     context.Params["DescriptorToggleStateText"].Value = ControlElement.As<RadButton>().ButtonToggleStateText;
                 else

@@ -120,7 +120,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                         return true;
                     }
                 }
-                else if (commandElement.ElementType == ElementType.AnchorLink
+                else if (commandElement.ElementType == ElementType.Anchor
                     && presentationType == Telerik.WebAii.Controls.Html.CalendarPresentationType.Interactive)
                 {
                     // Ids containing "_cs_" are column header links. Their title attribute is

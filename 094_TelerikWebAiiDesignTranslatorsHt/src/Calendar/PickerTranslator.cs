@@ -56,7 +56,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             var picker=translatorLocatorElement.As<Telerik.WebAii.Controls.Html.RadPicker>();
             // The default action follows the picker type. A time picker opens the time view, and
             // any other picker opens the calendar popup.
-            pickerActionType = picker.PickerType==Telerik.WebAii.Controls.Html.RadPickerControlType.TimePicker? PickerActionType.OpenTimeView: PickerActionType.OpenCalendarPopup;
+            pickerActionType = picker.PickerType==Telerik.WebAii.Controls.Html.RadPickerControlType.TimePicker? PickerActionType.OpenTimeView: PickerActionType.OpenCalendar;
             if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The calendar button needs an exact class match of "rcCalPopup". On a time picker

@@ -710,7 +710,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                 {
                     this.PopupType = PopupType.FastNavigation;
                 }
-                else if (textBoxIns.PickerType == RadPickerControlType.TimeView)
+                else if (textBoxIns.PickerType == RadPickerControlType.TimePicker)
                 {
                     this.PopupType = PopupType.TimeView;
                 }
@@ -875,7 +875,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                         // own format and culture, captured when the descriptor was built.
                         dateOnly = this.SelectedDate.ToString(this.CurrentTimeFormat, System.Globalization.CultureInfo.GetCultureInfo(this.CurrentCulture));
                         break;
-                    case RadPickerControlType.TimeView:
+                    case RadPickerControlType.TimePicker:
                         retVal = "time";
                         dateOnly = this.SelectedDate.ToString(this.CurrentTimeFormat, System.Globalization.CultureInfo.GetCultureInfo(this.CurrentCulture));
                         break;
@@ -916,7 +916,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                         return "RadMonthYearPicker selected date/time verification failed";
                      case RadPickerControlType.DateTimePicker:
                         return "RadDateTimePicker selected date/time verification failed";
-                     case RadPickerControlType.TimeView:
+                     case RadPickerControlType.TimePicker:
                         return "RadTimePicker selected date/time verification failed";
                      // Picker types not listed give an empty failure message.
                      default:
@@ -954,7 +954,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                  case RadPickerControlType.DateTimePicker:
                     // A DateTimePicker compares the full DateTime values, including the time.
                     return GenerateVerificationResult(actualValue, expectedValue);
-                 case RadPickerControlType.TimeView:
+                 case RadPickerControlType.TimePicker:
                  case RadPickerControlType.MonthYearPicker:
                     // Compares only the parts of the date that CurrentTimeFormat shows. With a
                     // format of "MMMM yyyy", 3 March 2020 and 20 March 2020 both become "March

@@ -126,7 +126,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Dock
                 {
                     // Equal, together with the current live count below, makes a fresh step match
                     // the page as it stands.
-                    context.Params["CompareType"].Value = NumberCompareType.Equal;
+                    context.Params["CompareType"].Value = NumberCompareType.Equals;
                 }
 
                 if (!context.Params["DocksCount"].IsSet)

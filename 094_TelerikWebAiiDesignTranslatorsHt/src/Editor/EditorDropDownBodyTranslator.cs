@@ -69,11 +69,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
             // A click counts as a selection only when the clicked element sits directly inside an
             // anchor, a button or an image anchor.
             if (command.BrowserCommandType == BrowserCommandType.Click && 
-                (type == ElementType.HtmlAnchor || type == ElementType.HtmlButton || type == ElementType.HtmlImageAnchor))
+                (type == ElementType.Anchor || type == ElementType.Other || type == ElementType.Anchor))
             {
                 // The step records no item name or index, only the Select type on the body
                 // element.
-                recordedDescriptor = new EditorDropDownBodyAction(translatorLocatorElement, EditorSplitButtonActionType.Select);
+                recordedDescriptor = new EditorDropDownBodyAction(translatorLocatorElement, EditorSplitButtonActionType.SelectItem);
                 return true;
             }
             return false;

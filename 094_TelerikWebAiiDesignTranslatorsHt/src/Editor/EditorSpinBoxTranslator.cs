@@ -54,7 +54,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
             // Clicks on anchors other than the increase and decrease arrows fall through and are
             // not recorded.
             if (command.BrowserCommandType == BrowserCommandType.Click && 
-                capturedEl.ElementType == ElementType.HtmlAnchor)
+                capturedEl.ElementType == ElementType.Anchor)
             {
                 // Compared against the whole class value, so an arrow with an additional class is
                 // not recognized.

@@ -68,7 +68,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
                 {
                     // A click on the "split_arrow" div keeps Show, which opens the list. Any other
                     // click on a button tool is recorded as Click.
-                    if (capturedEl.ElementType != ElementType.HtmlDiv || !capturedEl.CssClassAttributeValue.Equals("split_arrow"))
+                    if (capturedEl.ElementType != ElementType.Div || !capturedEl.CssClassAttributeValue.Equals("split_arrow"))
                     {
                         // bug#300571: the tool was recorded incorrectly, as a dropdown container, instead of a button
                         actionType = EditorSplitButtonActionType.Click;

@@ -44,7 +44,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
             // Inline mode acts on an edit form; every other mode acts on a data cell, and ToCode
             // uses the same choice of type.
-            TargetsCustomControlTypes.Add(ControlName, (editMode == GridEditModeType.Inline ? typeof(GridEditForm) : typeof(GridDataCell)));
+            TargetsCustomControlTypes.Add(ControlName, (editMode == GridEditModeType.InLine ? typeof(GridEditForm) : typeof(GridDataCell)));
         }
 
         public EditFormAction() :
@@ -140,7 +140,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             // Edit modes other than Inline and InPlace fall through and do nothing at replay.
             switch (this.EditMode)
             {
-                case GridEditModeType.Inline:
+                case GridEditModeType.InLine:
                     GridEditForm form = ControlElement.As<GridEditForm>();
                     switch (this.ActionType)
                     {
@@ -159,7 +159,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                     break;
                 // A data cell has no Insert, so an Insert action in InPlace mode does nothing
                 // here.
-                case GridEditModeType.InPlace:
+                case GridEditModeType.InLine:
                     GridDataCell cell = ControlElement.As<GridDataCell>();
 
                     switch (this.ActionType)
@@ -207,7 +207,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
             // Any mode other than Inline maps to GridDataCell here, even modes that Execute
             // ignores, so generated code can act where replay does not.
-            Type typ = (this.EditMode == GridEditModeType.Inline) ? typeof(GridEditForm) : typeof(GridDataCell);
+            Type typ = (this.EditMode == GridEditModeType.InLine) ? typeof(GridEditForm) : typeof(GridDataCell);
             InvokeMethod(ControlName, typ, true, type);
         }
     }

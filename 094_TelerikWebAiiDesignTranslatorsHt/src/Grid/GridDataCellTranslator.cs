@@ -160,7 +160,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                     recordedDescriptor =
                         new EditFormAction(
                             translatorLocatorElement,
-                            GridEditModeType.InPlace,
+                            GridEditModeType.InLine,
                             editActionType,
                             itemIndex,
                             tableViewName);
@@ -170,7 +170,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 // Edit and delete buttons are recognised only when their id begins with the grid
                 // id prefix taken above, and only on button or input elements.
                 if (id.StartsWith(itemId, StringComparison.Ordinal) &&
-                    (elementType == ElementType.Button || elementType == ElementType.Input))
+                    (elementType == ElementType.Anchor || elementType == ElementType.Input))
                 {
                     string tableViewName = di.Parent<GridTableView>().Name;
 

@@ -125,7 +125,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
                     recordedDescriptor = new EditFormAction(
                         translatorLocatorElement,
-                        GridEditModeType.EditForms,
+                        GridEditModeType.InForms,
                         actiontype,
                         index,
                         tableObj.Name);

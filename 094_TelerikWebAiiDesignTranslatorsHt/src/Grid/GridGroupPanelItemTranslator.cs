@@ -79,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
             // The sort button's class is rgSort plus a direction suffix; stripping the prefix
             // leaves the suffix as the order text.
-            if (commandElementType == ElementType.InputButton && commandElementIdAttributeValue.Contains("rgSort"))
+            if (commandElementType == ElementType.Input && commandElementIdAttributeValue.Contains("rgSort"))
             {
                // Sorting
                var fieldOrderStr = commandElement.CssClassAttributeValue.Replace("rgSort", string.Empty);
@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
             // The ungroup button is matched on an exact class, unlike the sort button's Contains
             // match.
-            if (commandElementType == ElementType.InputButton && commandElementIdAttributeValue == "rgUngroup")
+            if (commandElementType == ElementType.Input && commandElementIdAttributeValue == "rgUngroup")
             {
                // ungroup 
                recordedDescriptor = new UngroupButtonAction(translatorLocatorElement, fieldName);

@@ -112,7 +112,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             if (radGrid.EnableHeaderContextMenu)
             {
                // find if the menu is present
-               var columnIndex = commandElement.ElementType == ElementType.DescendentChild ? commandElement.Parent.As<HtmlTableCell>().CellIndex : commandElement.As<HtmlTableCell>().CellIndex;
+               var columnIndex = commandElement.ElementType == ElementType.Anchor ? commandElement.Parent.As<HtmlTableCell>().CellIndex : commandElement.As<HtmlTableCell>().CellIndex;
                var gridTableHeaderText = commandElement.InnerText;
                recordedDescriptor = new HeaderContextMenuPopupAction(translatorLocatorElement, gridTableHeaderText, columnIndex);
                return true;
@@ -277,7 +277,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
          var commandElementClass = commandElement.CssClassAttributeValue;
 
          // sorting commands
-         if (commandElementType == ElementType.Span || commandElementType == ElementType.DescendentChild)
+         if (commandElementType == ElementType.Span || commandElementType == ElementType.Anchor)
          {
             sortingCommand = true;
             return translatorElement.InnerText.Replace("&nbsp;", " ");
@@ -291,7 +291,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             }
             else
             {
-               if (commandElementType == ElementType.InputButton && (commandElement.InputElementType == InputElementType.Button || commandElement.InputElementType == InputElementType.Image))
+               if (commandElementType == ElementType.Input && (commandElement.InputElementType == InputElementType.Button || commandElement.InputElementType == InputElementType.Image))
                {
                   // sorting
                   if (commandElementClass.StartsWith("rgSort", StringComparison.Ordinal))
@@ -301,7 +301,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                      commandElement = commandElement.Parent.ChildNodes[0];
                   }
 
-                  if (commandElement.ElementType == ElementType.InputButton)
+                  if (commandElement.ElementType == ElementType.Input)
                   {
                      // Button headers carry the column name in the button value.
                      return CommonHelper.GetInputControl(commandElement).Value;

@@ -127,8 +127,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                     // counts as the bottom one.
                     GridCommandItemLocation commandLocation =
                         parentRow.BaseElement.Parent.TagName.Equals("thead")
-                            ? GridCommandItemLocation.TopTableView
-                            : GridCommandItemLocation.BottomTableView;
+                            ? GridCommandItemLocation.Top
+                            : GridCommandItemLocation.Bottom;
                     recordedDescriptor = new CommandItemAction(translatorLocatorElement, commandType, commandLocation);
                     return true;
                 }
@@ -166,7 +166,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         /// </summary>
         private static bool IsGridCommandItemAnchorOrInput(Element element, string gridId, out GridCommandItemType commandType)
         {
-            commandType = GridCommandItemType.AddRecordButton;
+            commandType = GridCommandItemType.AddNew;
             if ((element.ElementType != ElementType.Anchor && element.ElementType != ElementType.Input) ||
                 !element.IdAttributeValue.StartsWith(gridId, StringComparison.CurrentCulture))
             {
@@ -182,11 +182,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             // first.
             if (idValue.EndsWith("InitInsertButton", StringComparison.CurrentCulture) || "rgAdd".Equals(cssClass))
             {
-                commandType = GridCommandItemType.AddRecordButton;
+                commandType = GridCommandItemType.AddNew;
             }
             else if (idValue.EndsWith("RebindGridButton", StringComparison.CurrentCulture) || "rgRefresh".Equals(cssClass))
             {
-                commandType = GridCommandItemType.RefreshDataButton;
+                commandType = GridCommandItemType.Refresh;
             }
             else if (cssClass.Contains("rgExp"))
             {
@@ -195,16 +195,16 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 switch (cssClass)
                 {
                     case "rgExpCSV":
-                        commandType = GridCommandItemType.CSVExportButton;
+                        commandType = GridCommandItemType.ExportCsv;
                         break;
                     case "rgExpXLS":
-                        commandType = GridCommandItemType.XLSExportButton;
+                        commandType = GridCommandItemType.ExportExcel;
                         break;
                     case "rgExpPDF":
-                        commandType = GridCommandItemType.PDFExportButton;
+                        commandType = GridCommandItemType.ExportPdf;
                         break;
                     case "rgExpDOC":
-                        commandType = GridCommandItemType.DOCExportButton;
+                        commandType = GridCommandItemType.ExportWord;
                         break;
                 }
             }

@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
                 // Masked text boxes are recorded with ResetCursorOnFocus turned on.
                 bool isMaskedTextBox =
                     ((RadInput)radInputControl.Parent<RadInput>()).InputType ==
-                    RadInputControlType.RadMaskedTextBox;
+                    RadInputControlType.MaskedTextBox;
 
                 recordedDescriptor = new TypeInputTextAction(translatorLocatorElement,
                     ((TextTypingInfo)command.Data).TypedText, false, isMaskedTextBox);
@@ -144,13 +144,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
                 // A click on an element of type None is checked against its parent anchor instead.
                 return "riBtn".Equals(parentCellClass) &&
                     (IsButtonAnchor(element, inputId)
-                    || (element.ElementType == ElementType.None &&
+                    || (element.ElementType == ElementType.Span &&
                         IsButtonAnchor(element.Parent, inputId)));
             }
             else
             {
                 return IsButtonAnchor(element, inputId)
-                    || (element.ElementType == ElementType.None &&
+                    || (element.ElementType == ElementType.Span &&
                         IsButtonAnchor(element.Parent, inputId));
             }
         }
@@ -170,13 +170,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
                 // exactly riSpin.
                 return "riSpin".Equals(parentCellClass) &&
                     (IsSpinButtonAnchor(element)
-                    || (element.ElementType == ElementType.None &&
+                    || (element.ElementType == ElementType.Span &&
                         IsSpinButtonAnchor(element.Parent)));
             }
             else
             {
                 return IsSpinButtonAnchor(element)
-                                || (element.ElementType == ElementType.None && IsSpinButtonAnchor(element.Parent));
+                                || (element.ElementType == ElementType.Span && IsSpinButtonAnchor(element.Parent));
             }
         }
 

@@ -135,8 +135,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
                 /// </li>
 
                 /// Handle clicking on items
-                if (type == ElementType.Span || type == ElementType.ImageButton ||
-                    type == ElementType.ImageMap)
+                if (type == ElementType.Span || type == ElementType.Image ||
+                    type == ElementType.ListItem)
                 {
                     // The recorded text is the item's text at record time and is only used in the
                     // step description.
@@ -150,7 +150,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
             {
                 // An exact class match, so a checkbox with extra classes besides rlbCheck is not
                 // treated as an item check.
-                if (type == ElementType.Checkbox && targetElement.CssClassAttributeValue.Equals("rlbCheck"))
+                if (type == ElementType.Input && targetElement.CssClassAttributeValue.Equals("rlbCheck"))
                 {
                     // command.Data is expected to print as "True" or "False"; any other value
                     // makes bool.Parse throw.
@@ -172,8 +172,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
                 /// <span id="listBoxAgentsRemaining_i0_Text" class="rlbText rlbImage">Item 1</span></span>
                 /// </li>
                 if (type == ElementType.Span && cssClass.Contains("rlbText") ||
-                    type == ElementType.ImageButton && cssClass.Contains("rlbImage") ||
-                    type == ElementType.ImageMap && cssClass.Contains("rlbItem"))
+                    type == ElementType.Image && cssClass.Contains("rlbImage") ||
+                    type == ElementType.ListItem && cssClass.Contains("rlbItem"))
                 {
                     // Only drags starting on the item text, image or item map are taken; drags
                     // from other child nodes return false.
@@ -198,7 +198,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
            ref ActionDescriptor recordedDescriptor, Element element, Element element2)
         {
             /// 1. If there is a drop Element, use DragAndDropTo() 
-            if (element2 != null && element2.ElementType == ElementType.ImageMap)
+            if (element2 != null && element2.ElementType == ElementType.ListItem)
             {
                 // Preferred whenever the drop lands on an item map, because it replays without the
                 // recorded coordinates.

@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
             // Mouse events count only on the link, text span or list item that make up an item;
             // events on other parts of the item fall through to the later checks.
             if (command.BrowserCommandType == BrowserCommandType.InvokeEvent
-             && (elementType == ElementType.HyperLink && cssClass.StartsWith("rmLink") 
+             && (elementType == ElementType.Anchor && cssClass.StartsWith("rmLink") 
              || elementType == ElementType.Span && cssClass.StartsWith("rmText")
              || elementType == ElementType.ListItem && cssClass.StartsWith("rmItem")))
             {
@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
 
             else if (command.BrowserCommandType == BrowserCommandType.Click)
             {
-                if (elementType == ElementType.HyperLink && cssClass.StartsWith("rmLink") ||
+                if (elementType == ElementType.Anchor && cssClass.StartsWith("rmLink") ||
                     elementType == ElementType.Span && cssClass.StartsWith("rmText") ||
                     elementType == ElementType.ListItem && cssClass.StartsWith("rmItem"))
                 {

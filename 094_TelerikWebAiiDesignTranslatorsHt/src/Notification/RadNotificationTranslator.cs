@@ -9,6 +9,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design;
 using Telerik.WebAii.Design.Translators.Html.Common;
+using Telerik.WebAii.Controls.Html;
 
 namespace Telerik.WebAii.Design.Translators.Html.Notification
 {

@@ -122,7 +122,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PanelBar
                     else if (!item.Expandable)
                         actionType = PanelBarItemActionType.Select;
                     else
-                        actionType = item.Expanded ? PanelBarItemActionType.Expanded : PanelBarItemActionType.Collapsed;
+                        actionType = item.Expanded ? PanelBarItemActionType.Expand : PanelBarItemActionType.Collapse;
 
                     if (!(element.As<HtmlControl>().Parent<HtmlDiv>().CssClass.Equals("rpTemplate") ||
                         element.As<HtmlControl>().CssClass.Equals("rpTemplate")))

@@ -59,13 +59,13 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 
                 switch (this.CommandName)
                 {
-                    case PivotGridConfigurationPanelCommands.Defer:
+                    case PivotGridConfigurationPanelCommands.DeferLayoutCheck:
                         notSupportedCommand = "Defer Layout Update state changed";
                         break;
-                    case PivotGridConfigurationPanelCommands.ChangeLayout:
+                    case PivotGridConfigurationPanelCommands.ShowChangeLayoutContextMenu:
                         notSupportedCommand = "Change Layout context menu shown";
                         break;
-                    case PivotGridConfigurationPanelCommands.Update:
+                    case PivotGridConfigurationPanelCommands.UpdateButtonClick:
                         notSupportedCommand = "Update Button clicked";
                         break;
                 }
@@ -82,13 +82,13 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             element.OwnerBrowser.WaitForAjax(10000);
             switch (this.CommandName)
             {
-                case PivotGridConfigurationPanelCommands.Defer:
+                case PivotGridConfigurationPanelCommands.DeferLayoutCheck:
                     element.Defer();
                     break;
-                case PivotGridConfigurationPanelCommands.ChangeLayout:
+                case PivotGridConfigurationPanelCommands.ShowChangeLayoutContextMenu:
                     element.ChangeLayout();
                     break;
-                case PivotGridConfigurationPanelCommands.Update:
+                case PivotGridConfigurationPanelCommands.UpdateButtonClick:
                     element.Update();
                     break;
             }
@@ -105,13 +105,13 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 
             switch (this.CommandName)
             {
-                case PivotGridConfigurationPanelCommands.Defer:
+                case PivotGridConfigurationPanelCommands.DeferLayoutCheck:
                     methodName = "Defer";
                     break;
-                case PivotGridConfigurationPanelCommands.ChangeLayout:
+                case PivotGridConfigurationPanelCommands.ShowChangeLayoutContextMenu:
                     methodName = "ChangeLayout";
                     break;
-                case PivotGridConfigurationPanelCommands.Update:
+                case PivotGridConfigurationPanelCommands.UpdateButtonClick:
                     methodName = "Update";
                     break;
             }

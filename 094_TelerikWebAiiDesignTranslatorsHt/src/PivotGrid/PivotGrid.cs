@@ -216,7 +216,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 if (fieldsContainer != null && fieldsContainer.IsVisible())
                 {
                     // The drop point is five pixels inside the container's top-left corner.
-                    uiField.DragDrop(fieldsContainer, OffsetReference.TopLeft, new System.Drawing.Point(5, 5));
+                    uiField.DragDrop(fieldsContainer, OffsetReference.TopLeftCorner, new System.Drawing.Point(5, 5));
                 }
             }
             else
@@ -225,7 +225,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 // TopRight as the default reference so the field lands after the anchor. Some
                 // branches below override both values.
                 System.Drawing.Point dropOffset = new System.Drawing.Point(3, 3);
-                OffsetReference zoneOffsetReference = OffsetReference.TopRight;
+                OffsetReference zoneOffsetReference = OffsetReference.TopRightCorner;
                 HtmlTableCell rowsCell = null;
 
                 // The zones are searched inside the grid that owns the field, not the whole page,
@@ -234,14 +234,14 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 PivotGridZone destinationZone;
                 switch (ZoneType)
                 {
-                    case PivotGridFieldZoneType.Data:
+                    case PivotGridFieldZoneType.Aggregate:
                         destinationZone = grid.Find.ByExpression<PivotGridAggregatesZone>(new HtmlFindExpression("tagname=td", "class=~rpgDataZone"));
                         break;
-                    case PivotGridFieldZoneType.Rows:
+                    case PivotGridFieldZoneType.Row:
                         destinationZone = grid.Find.ByExpression<PivotGridRowsZone>(new HtmlFindExpression("tagname=td", "class=~rpgRowsZone"));
                         rowsCell = grid.Find.ByExpression<HtmlTableCell>(new HtmlFindExpression("id=~_DropFieldHereCell"));
                         break;
-                    case PivotGridFieldZoneType.Columns:
+                    case PivotGridFieldZoneType.Column:
                         destinationZone = grid.Find.ByExpression<PivotGridColumnsZone>(new HtmlFindExpression("tagname=td", "class=~rpgColumnsZone"));
                         break;
                     case PivotGridFieldZoneType.Filter:
@@ -257,9 +257,9 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 // This applies only to the Rows zone: if its td is not found but the
                 // "_DropFieldHereCell" placeholder is, the field is dropped onto that placeholder
                 // instead.
-                if (destinationZone == null && ZoneType == PivotGridFieldZoneType.Rows && rowsCell != null)
+                if (destinationZone == null && ZoneType == PivotGridFieldZoneType.Row && rowsCell != null)
                 {
-                    uiField.DragDrop(rowsCell, OffsetReference.TopLeft, dropOffset);
+                    uiField.DragDrop(rowsCell, OffsetReference.TopLeftCorner, dropOffset);
                 }
 
                 if (destinationZone != null)
@@ -291,7 +291,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                                 // If Index is below the smallest ZoneIndex, the drop goes to the
                                 // zone's own top-left corner so the field becomes first.
                                 base_element = destinationZone;
-                                zoneOffsetReference = OffsetReference.TopLeft;
+                                zoneOffsetReference = OffsetReference.TopLeftCorner;
                             }
                             else if (uiField.ZoneIndex < Index)
                             {
@@ -310,7 +310,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                                 // of the target field, so the dragged field is inserted before it.
                                 // Example: moving from 3 to 1 drops just left of the field at 1.
                                 dropOffset = new System.Drawing.Point(-3, 3);
-                                zoneOffsetReference = OffsetReference.TopLeft;
+                                zoneOffsetReference = OffsetReference.TopLeftCorner;
                             }
                         }
                         else
@@ -322,7 +322,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                             else if (Index < fields.OrderBy(f => f.ZoneIndex).First().ZoneIndex)
                             {
                                 base_element = destinationZone;
-                                zoneOffsetReference = OffsetReference.TopLeft;
+                                zoneOffsetReference = OffsetReference.TopLeftCorner;
                             }
                             else
                             {
@@ -342,7 +342,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                     {
                         // An empty zone has no field to anchor to, so the field is dropped just
                         // inside the zone's top-left corner.
-                        uiField.DragDrop(destinationZone, OffsetReference.TopLeft, dropOffset);
+                        uiField.DragDrop(destinationZone, OffsetReference.TopLeftCorner, dropOffset);
                     }
                 }
             }
@@ -607,25 +607,25 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 string desc = string.Empty;
                 switch (this.ActionType)
                 {
-                    case PivotGridPagingActionType.First:
-                        // Previous and Next load groups of pages, while PrevPage and NextPage move
+                    case PivotGridPagingActionType.FirstPage:
+                        // PreviousPages and NextPages load groups of pages, while PreviousPage and NextPage move
                         // by a single page; the descriptions keep that plural/singular
                         // distinction.
                         desc = "load first page.";
                         break;
-                    case PivotGridPagingActionType.Previous:
+                    case PivotGridPagingActionType.PreviousPages:
                         desc = "load previous pages.";
                         break;
-                    case PivotGridPagingActionType.PrevPage:
+                    case PivotGridPagingActionType.PreviousPage:
                         desc = "load previous page.";
                         break;
                     case PivotGridPagingActionType.NextPage:
                         desc = "load next page.";
                         break;
-                    case PivotGridPagingActionType.Last:
+                    case PivotGridPagingActionType.LastPage:
                         desc = "load last page.";
                         break;
-                    case PivotGridPagingActionType.Next:
+                    case PivotGridPagingActionType.NextPages:
                         desc = "load next pages.";
                         break;
                     case PivotGridPagingActionType.PageNumber:
@@ -652,22 +652,22 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 
             switch (this.ActionType)
             {
-                case PivotGridPagingActionType.First:
+                case PivotGridPagingActionType.FirstPage:
                     uiPivotGridPager.LoadFirstPage();
                     break;
-                case PivotGridPagingActionType.Previous:
+                case PivotGridPagingActionType.PreviousPages:
                     uiPivotGridPager.LoadPreviousPages();
                     break;
-                case PivotGridPagingActionType.PrevPage:
+                case PivotGridPagingActionType.PreviousPage:
                     uiPivotGridPager.LoadPreviousPage();
                     break;
                 case PivotGridPagingActionType.NextPage:
                     uiPivotGridPager.LoadNextPage();
                     break;
-                case PivotGridPagingActionType.Next:
+                case PivotGridPagingActionType.NextPages:
                     uiPivotGridPager.LoadNextPages();
                     break;
-                case PivotGridPagingActionType.Last:
+                case PivotGridPagingActionType.LastPage:
                     uiPivotGridPager.LoadLastPage();
                     break;
                 case PivotGridPagingActionType.PageNumber:
@@ -688,21 +688,21 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             base.ToCode();
             switch (this.ActionType)
             {
-                case PivotGridPagingActionType.First:
+                case PivotGridPagingActionType.FirstPage:
                     this.InvokeMethod(
                         ControlName,
                         typeof(PivotGridPager),
                         true,
                         "LoadFirstPage");
                     break;
-                case PivotGridPagingActionType.Previous:
+                case PivotGridPagingActionType.PreviousPages:
                     this.InvokeMethod(
                         ControlName,
                         typeof(PivotGridPager),
                         true,
                         "LoadPreviousPages");
                     break;
-                case PivotGridPagingActionType.PrevPage:
+                case PivotGridPagingActionType.PreviousPage:
                     this.InvokeMethod(
                         ControlName,
                         typeof(PivotGridPager),
@@ -716,14 +716,14 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                         true,
                         "LoadNextPage");
                     break;
-                case PivotGridPagingActionType.Next:
+                case PivotGridPagingActionType.NextPages:
                     this.InvokeMethod(
                         ControlName,
                         typeof(PivotGridPager),
                         true,
                         "LoadNextPages");
                     break;
-                case PivotGridPagingActionType.Last:
+                case PivotGridPagingActionType.LastPage:
                     this.InvokeMethod(
                         ControlName,
                         typeof(PivotGridPager),
@@ -871,10 +871,10 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             // replay.
             switch (this.ActionType)
             {
-                case PivotGridHeaderExpandStateType.Expanded:
+                case PivotGridHeaderExpandStateType.Expand:
                     uiPivotGridRowHeader.Expand();
                     break;
-                case PivotGridHeaderExpandStateType.Collapsed:
+                case PivotGridHeaderExpandStateType.Collapse:
                     uiPivotGridRowHeader.Collapse();
                     break;
                 default:
@@ -892,10 +892,10 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             string methodName = string.Empty;
             switch (this.ActionType)
             {
-                case PivotGridHeaderExpandStateType.Expanded:
+                case PivotGridHeaderExpandStateType.Expand:
                     methodName = "Expand";
                     break;
-                case PivotGridHeaderExpandStateType.Collapsed:
+                case PivotGridHeaderExpandStateType.Collapse:
                     methodName = "Collapse";
                     break;
                 default:

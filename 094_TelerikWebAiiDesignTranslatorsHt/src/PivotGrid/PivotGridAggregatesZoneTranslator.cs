@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                  PivotGridControl.EnableZoneContextMenu)
             {
                 recordedDescriptor = new ShowZoneContextMenu(translatorLocatorElement,
-                                                PivotGridFieldZoneType.DataZone);
+                                                PivotGridFieldZoneType.Aggregate);
                 return true;
             }
 

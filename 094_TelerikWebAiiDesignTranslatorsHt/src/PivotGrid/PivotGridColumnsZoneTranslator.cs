@@ -96,7 +96,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                  PivotGridControl.EnableZoneContextMenu)
             {
                 recordedDescriptor = new ShowZoneContextMenu(translatorLocatorElement,
-                                                PivotGridFieldZoneType.ColumnsZone);
+                                                PivotGridFieldZoneType.Column);
                 return true;
             }
 

@@ -86,14 +86,14 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 					// shares the class is not recorded.
 					if (commandElement.CssClassAttributeValue.Equals("rpgChangeLayoutButton") && commandElement.IdAttributeValue.EndsWith("_ChangeLayoutButton"))
 					{
-						recordedDescriptor = new ConfigurationPanelCommand(translatorLocatorElement, PivotGridConfigurationPanelCommands.ChangeLayout);
+						recordedDescriptor = new ConfigurationPanelCommand(translatorLocatorElement, PivotGridConfigurationPanelCommands.ShowChangeLayoutContextMenu);
 						return true;
 					}
 					// The id suffix includes _ConfigurationPanel, so only the update button
 					// belonging to this panel is recorded as Update.
 					if (commandElement.CssClassAttributeValue.Equals("rpgUpdateButton") && commandElement.IdAttributeValue.EndsWith("_ConfigurationPanel_UpdateButton"))
 					{
-						recordedDescriptor = new ConfigurationPanelCommand(translatorLocatorElement, PivotGridConfigurationPanelCommands.Update);
+						recordedDescriptor = new ConfigurationPanelCommand(translatorLocatorElement, PivotGridConfigurationPanelCommands.UpdateButtonClick);
 						return true;
 					}
 				}
@@ -102,7 +102,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 				if (commandElement.ElementType == ElementType.Input && commandElement.InputElementType == InputElementType.CheckBox &&
 					commandElement.IdAttributeValue.EndsWith("_DeferLayoutUpdateCheckBox"))
 				{
-					recordedDescriptor = new ConfigurationPanelCommand(translatorLocatorElement, PivotGridConfigurationPanelCommands.ToggleDeferLayoutUpdate);
+					recordedDescriptor = new ConfigurationPanelCommand(translatorLocatorElement, PivotGridConfigurationPanelCommands.DeferLayoutCheck);
 					return true;
 				}
 				// A click on the label bound to the checkbox toggles it in the browser, so it
@@ -110,7 +110,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 				if (commandElement.TagName.Equals("label") && commandElement.ContainsAttribute("for") &&
 					commandElement.GetAttribute("for").Value.EndsWith("_DeferLayoutUpdateCheckBox"))
 				{
-					recordedDescriptor = new ConfigurationPanelCommand(translatorLocatorElement, PivotGridConfigurationPanelCommands.ToggleDeferLayoutUpdate);
+					recordedDescriptor = new ConfigurationPanelCommand(translatorLocatorElement, PivotGridConfigurationPanelCommands.DeferLayoutCheck);
 					return true;
 				}
 			}

@@ -38,7 +38,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             order = field.SortOrder;
 
             // Returns false for NotApplicable and true for any other sort order.
-            return order != PivotGridFieldSortOrderType.NotApplicable;
+            return order != PivotGridFieldSortOrderType.None;
         }
 
         public override AutomationDescriptor GetTask()

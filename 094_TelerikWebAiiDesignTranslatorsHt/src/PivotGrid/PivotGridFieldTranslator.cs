@@ -94,7 +94,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             {
                 // A click can land on a child of the field span, such as its title or a button. In
                 // that case the field is read from the parent span.
-                var pgField = elementType == ElementType.HtmlSpan ? element.As<PivotGridField>() : element.Parent.As<PivotGridField>();
+                var pgField = elementType == ElementType.Span ? element.As<PivotGridField>() : element.Parent.As<PivotGridField>();
                 // The grid is looked up by the field's owner id across the whole page, not under
                 // the located element.
                 var pg = translatorLocatorElement.OwnerBrowser.Find.ById<RadPivotGrid>(pgField.OwnerPivotGridId);
@@ -147,7 +147,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 
                                     if (emptyZoneRect.Contains(dropPoint))
                                     {
-                                        recordedDescriptor = new DragDropFieldAction(translatorLocatorElement, pgField.UniqueName, 0, PivotGridFieldZoneType.Rows);
+                                        recordedDescriptor = new DragDropFieldAction(translatorLocatorElement, pgField.UniqueName, 0, PivotGridFieldZoneType.Row);
                                         return true;
                                     }
                                 }
@@ -160,7 +160,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 
                                 if (aggregatesZoneRect.Contains(dropPoint))
                                 {
-                                    return CommandTranslate(translatorLocatorElement, command.Element, data, pgField, PivotGridFieldZoneType.Data, aggregatesZone, out recordedDescriptor);
+                                    return CommandTranslate(translatorLocatorElement, command.Element, data, pgField, PivotGridFieldZoneType.Aggregate, aggregatesZone, out recordedDescriptor);
                                 }
 
                                 var columnsZone = pg.Find.AllControls<PivotGridColumnsZone>().First();
@@ -168,7 +168,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 
                                 if (columnsZoneRect.Contains(dropPoint))
                                 {
-                                    return CommandTranslate(translatorLocatorElement, command.Element, data, pgField, PivotGridFieldZoneType.Columns, columnsZone, out recordedDescriptor);
+                                    return CommandTranslate(translatorLocatorElement, command.Element, data, pgField, PivotGridFieldZoneType.Column, columnsZone, out recordedDescriptor);
                                 }
 
                                 var filterZone = pg.Find.AllControls<PivotGridFilterZone>().First();
@@ -187,7 +187,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 
                                     if (rowsZoneRect.Contains(dropPoint))
                                     {
-                                        return CommandTranslate(translatorLocatorElement, command.Element, data, pgField, PivotGridFieldZoneType.Rows, rowsZone, out recordedDescriptor);
+                                        return CommandTranslate(translatorLocatorElement, command.Element, data, pgField, PivotGridFieldZoneType.Row, rowsZone, out recordedDescriptor);
                                     }
                                 }
                             }
@@ -597,7 +597,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             {
                 return "Sort";
             }
-            else if (type == ElementType.HtmlInput)
+            else if (type == ElementType.Input)
             {
                 if (commandElement.InputElementType == InputElementType.Image || commandElement.InputElementType == InputElementType.Ellipsis)
                 {
@@ -628,8 +628,8 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             var parent = element.Parent;
 
-            return (element.ElementType == ElementType.HtmlSpan && element.CssClassAttributeValue.Equals("rpgFieldItem", StringComparison.Ordinal)) ||
-                (parent.ElementType == ElementType.HtmlSpan && parent.CssClassAttributeValue.Equals("rpgFieldItem", StringComparison.Ordinal));
+            return (element.ElementType == ElementType.Span && element.CssClassAttributeValue.Equals("rpgFieldItem", StringComparison.Ordinal)) ||
+                (parent.ElementType == ElementType.Span && parent.CssClassAttributeValue.Equals("rpgFieldItem", StringComparison.Ordinal));
         }
 
         #endregion

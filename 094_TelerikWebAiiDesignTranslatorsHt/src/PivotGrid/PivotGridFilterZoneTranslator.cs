@@ -96,7 +96,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             {
                 // The zone type tells the recorded step which zone's menu to open on playback.
                 recordedDescriptor = new ShowZoneContextMenu(translatorLocatorElement,
-                                                PivotGridFieldZoneType.FilterZone);
+                                                PivotGridFieldZoneType.Filter);
                 return true;
             }
 

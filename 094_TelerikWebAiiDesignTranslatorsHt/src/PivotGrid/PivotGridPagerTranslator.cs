@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 				switch (translatorActionType)
 				{
 					case PivotGridPagerTranslatorActionType.NextPrev:
-						actionType = PivotGridPagingActionType.Unknown;
+						actionType = PivotGridPagingActionType.None;
 						// The class must match exactly; an element with extra classes stays
 						// Unknown and nothing is recorded.
 						switch (commandElement.CssClassAttributeValue)
@@ -103,7 +103,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 								break;
 						}
 
-						if (actionType != PivotGridPagingActionType.Unknown)
+						if (actionType != PivotGridPagingActionType.None)
 						{
 							recordedDescriptor = new PivotGridPagingAction(translatorLocatorElement, actionType);
 							return true;

@@ -665,7 +665,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 case FieldType.Hidden:
                     dataStore.Add("FieldsCount", elem.HiddenFieldsCount);
                     break;
-                case FieldType.All:
+                case FieldType.AllVisible:
                     // The All count excludes hidden fields: with 7 fields of which 2 are hidden,
                     // the extracted value is 5. OnParameterChanged uses the same formula, so the
                     // editor's proposed count and the verified count agree.
@@ -706,7 +706,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 case FieldType.Hidden:
                     propertyName = "HiddenFieldsCount";
                     break;
-                case FieldType.All:
+                case FieldType.AllVisible:
                     // For All, the generated code reads FieldsCount, the raw total that still
                     // includes hidden fields. ExtractData subtracts HiddenFieldsCount for All, so
                     // the two can differ: with 7 fields of which 2 are hidden, the step verifies 5
@@ -752,7 +752,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                             break;
                         // This mirrors ExtractData: for All, the proposed count is the total minus
                         // the hidden fields.
-                        case FieldType.All:
+                        case FieldType.AllVisible:
                             context.Params["FieldsCount"].Value = elem.FieldsCount - elem.HiddenFieldsCount;
                             break;
                         case FieldType.Filter:

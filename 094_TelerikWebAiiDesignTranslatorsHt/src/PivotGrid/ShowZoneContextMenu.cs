@@ -42,13 +42,13 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             // two must be kept in sync.
             switch (zoneType)
             {
-                case PivotGridFieldZoneType.Aggregates:
+                case PivotGridFieldZoneType.Aggregate:
                     zoneTypeType = typeof(PivotGridAggregatesZone);
                     break;
-                case PivotGridFieldZoneType.Columns:
+                case PivotGridFieldZoneType.Column:
                     zoneTypeType = typeof(PivotGridColumnsZone);
                     break;
-                case PivotGridFieldZoneType.Rows:
+                case PivotGridFieldZoneType.Row:
                     zoneTypeType = typeof(PivotGridRowsZone);
                     break;
                 case PivotGridFieldZoneType.Filter:
@@ -126,13 +126,13 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 
             switch (this.ZoneType)
             {
-                case PivotGridFieldZoneType.Aggregates:
+                case PivotGridFieldZoneType.Aggregate:
                     zoneTypeType = typeof(PivotGridAggregatesZone);
                     break;
-                case PivotGridFieldZoneType.Columns:
+                case PivotGridFieldZoneType.Column:
                     zoneTypeType = typeof(PivotGridColumnsZone);
                     break;
-                case PivotGridFieldZoneType.Rows:
+                case PivotGridFieldZoneType.Row:
                     zoneTypeType = typeof(PivotGridRowsZone);
                     break;
                 case PivotGridFieldZoneType.Filter:

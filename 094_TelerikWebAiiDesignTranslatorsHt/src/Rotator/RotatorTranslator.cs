@@ -73,7 +73,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
                     // "rrButton rrButtonLeft" minus the prefix gives "Left". Any remainder other
                     // than exactly Left, Right, Up or Down makes GetDirection throw.
                     RotatorScrollDirection direction = GetDirection(classAttribute.Replace("rrButton rrButton", String.Empty));
-                    recordedDescriptor = new ScrollActionDescriptor(translatorLocatorElement, RotatorScrollType.ButtonClick, direction);
+                    recordedDescriptor = new ScrollActionDescriptor(translatorLocatorElement, RotatorScrollType.Click, direction);
                     return true;
                 }
             }
@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
                 {
                     // Only ButtonsOver rotators scroll on button mouse-over.
                     RotatorScrollDirection direction = GetDirection(classAttribute.Replace("rrButton rrButton", String.Empty));
-                    recordedDescriptor = new ScrollActionDescriptor(translatorLocatorElement, RotatorScrollType.MouseOverScroll, direction);
+                    recordedDescriptor = new ScrollActionDescriptor(translatorLocatorElement, RotatorScrollType.HoverOver, direction);
                     return true;
                 }
 

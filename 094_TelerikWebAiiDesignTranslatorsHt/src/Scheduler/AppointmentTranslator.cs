@@ -82,7 +82,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
 
             // An invoke on an image button without rsAptDelete in its class falls through to
             // false; the Type branch is not reached in that case.
-            if (command.BrowserCommandType == BrowserCommandType.Click && capturedElement.ElementType == ElementType.ImageButton)
+            if (command.BrowserCommandType == BrowserCommandType.Click && capturedElement.ElementType == ElementType.Anchor)
             {
                 if (capturedClass.Contains("rsAptDelete"))
                 {

@@ -67,7 +67,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
             {
                 // Only image buttons and table cells go on to either mapping; any other invoked
                 // element returns false.
-                if (capturedElement.ElementType == ElementType.ImageButton || capturedElement.ElementType == ElementType.TableCell)
+                if (capturedElement.ElementType == ElementType.Anchor || capturedElement.ElementType == ElementType.TableCell)
                 {
                     // A class containing rsApt marks an inline-form button; every other class is
                     // handed to the main navigation mapping.
@@ -140,7 +140,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
                     recordedDescriptor = new RecurrencePanelActions(capturedElement, RecurrencePanelActionType.RadioButtonCheck, capturedElement.IdAttributeValue);
                     return true;
                 }
-                else if ((capturedElement.InputElementType == InputElementType.Checkbox) && (capturedId.Contains("_Form_")))
+                else if ((capturedElement.InputElementType == InputElementType.CheckBox) && (capturedId.Contains("_Form_")))
                 {
                     recordedDescriptor = new RecurrencePanelActions(capturedElement, RecurrencePanelActionType.CheckBoxCheck, elementState, capturedId);
                     return true;

@@ -24,7 +24,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
 
             // The bool is mapped to an enum the same way as in
             // SliderDirectionVerificationDescriptor.Verify: true gives RightToLeft.
-            this.direction = this.ControlElement.As<RadSlider>().IsDirectionReversed ? SliderDirection.RightToLeft : SliderDirection.LeftToRight;
+            this.direction = this.ControlElement.As<RadSlider>().IsDirectionReversed ? SliderDirection.Reversed : SliderDirection.Standard;
             // Always offered, because every slider has a direction.
             return true;
         }

@@ -95,8 +95,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
             // true maps to RightToLeft and false maps to LeftToRight. This must match the mapping
             // in ToCode and SliderDirectionQuickTask.
             SliderDirection foundValue = dataStore.GetValue<bool>("IsDirectionReversed") ?
-                                        SliderDirection.RightToLeft :
-                                        SliderDirection.LeftToRight;
+                                        SliderDirection.Reversed :
+                                        SliderDirection.Standard;
             // The result is plain equality. The Is/IsNot choice is presumably applied by the base
             // class, since it is not used here.
             return new VerificationResult(foundValue == expectedValue, FailureMessage);
@@ -114,7 +114,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
             base.ToCode(
                 typeof(RadSlider),
                 "IsDirectionReversed",
-                this.IsDirectionReversed == SliderDirection.RightToLeft);
+                this.IsDirectionReversed == SliderDirection.Reversed);
         }
     }
 }

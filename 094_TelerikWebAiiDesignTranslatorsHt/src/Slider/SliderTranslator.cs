@@ -121,24 +121,24 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
             {
                 // A click may land on the handle div itself or on the span inside it, so both the
                 // element and parent class are checked.
-                if (type == ElementType.div && "rslHandle rslDecrease".Equals(elementClass)
+                if (type == ElementType.Div && "rslHandle rslDecrease".Equals(elementClass)
                     ||
-                   type == ElementType.span && "rslHandle rslDecrease".Equals(parentClass))
+                   type == ElementType.Span && "rslHandle rslDecrease".Equals(parentClass))
                 {
                     actionType = ChangeValueType.Decrease;
                     return true;
                 }
-                else if (type == ElementType.div && "rslHandle rslIncrease".Equals(elementClass)
-                    || type == ElementType.span && "rslHandle rslIncrease".Equals(parentClass))
+                else if (type == ElementType.Div && "rslHandle rslIncrease".Equals(elementClass)
+                    || type == ElementType.Span && "rslHandle rslIncrease".Equals(parentClass))
                 {
                     actionType = ChangeValueType.Increase;
                     return true;
                 }
                 else if (          
-                    type == ElementType.img &&
+                    type == ElementType.Image &&
                     ("rslTrack".Equals(elementClass) || "rslSelectedregion".Equals(elementClass))
-                    || (type == ElementType.a && ("rslItem".Equals(elementClass) || "rslSmallTick".Equals(elementClass) || "rslSmallTick".Contains(elementClass)))
-                    || (type == ElementType.span && (
+                    || (type == ElementType.Anchor && ("rslItem".Equals(elementClass) || "rslSmallTick".Equals(elementClass) || "rslSmallTick".Contains(elementClass)))
+                    || (type == ElementType.Span && (
                     "rslItem".Equals(parentClass) ||
                     "rslLargeTick".Equals(parentClass))
                     )
@@ -151,10 +151,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
             else if (command.CommandType.DesktopCommandType == DesktopCommandType.DragDrop)
             {
                 if (
-                    type == ElementType.div && 
+                    type == ElementType.Div && 
                     elementClass.Contains("rslDraghandle")
                     || 
-                    type == ElementType.span && 
+                    type == ElementType.Span && 
                     parentClass.Contains("rslDraghandle")
                    )
                 {

@@ -40,7 +40,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
             RadToolBarButton button = base.ControlElement.As<RadToolBarButton>();
             // Only push buttons get this task. Returning false keeps it out of the list for every
             // other button type.
-            if (button.ButtonType != ToolBarButtonType.PushButton)
+            if (button.ButtonType != ToolBarButtonType.ToolBarButton)
             {
                 return false;
             }

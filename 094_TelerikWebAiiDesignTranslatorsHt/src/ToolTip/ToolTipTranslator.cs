@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             // not translated. A click is recorded only when the tooltip's HideMode is Manual.
             if (command.BrowserCommandType == BrowserCommandType.Click &&
                 ct == ElementType.Input && css == "rtCloseButton" &&
-                translatorLocatorElement.As<RadToolTip>().HideMode == ToolTipHideMode.Manual)
+                translatorLocatorElement.As<RadToolTip>().HideMode == ToolTipHideMode.ManualClose)
             {
                 recordedDescriptor = new ToolTipHideAction(translatorLocatorElement, ToolTipHideType.Close);
 
@@ -74,7 +74,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             }
             else if (command.BrowserCommandType == BrowserCommandType.InvokeEvent &&
                      "OnMouseOut".Equals(command.Data.ToString()) &&
-                     translatorLocatorElement.As<RadToolTip>().HideMode == ToolTipHideMode.MouseOut)
+                     translatorLocatorElement.As<RadToolTip>().HideMode == ToolTipHideMode.LeaveTarget)
             {
                 recordedDescriptor = new ToolTipHideAction(translatorLocatorElement, ToolTipHideType.Hide);
 

@@ -7,6 +7,7 @@ using Telerik.WebAii.Controls.Html;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Design.Translators.Html.Common;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
  
 
 namespace Telerik.WebAii.Design.Translators.Html.TreeList

@@ -9,6 +9,7 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using Telerik.WebAii.Design.Translators.Html.Common;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
  
 
 namespace Telerik.WebAii.Design.Translators.Html.TreeList

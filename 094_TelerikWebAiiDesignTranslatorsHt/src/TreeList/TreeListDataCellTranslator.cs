@@ -182,9 +182,9 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             var cssClass = element.CssClassAttributeValue;
             actionType = ExpandCollapseActionType.Collapse;
             ArtOfTest.WebAii.ObjectModel.InputElementType inputType = element.InputElementType;
-            if (element.ElementType == ElementType.InputControl)
+            if (element.ElementType == ElementType.Input)
             {
-                if (inputType == ArtOfTest.WebAii.ObjectModel.InputElementType.InputImageButton || inputType == ArtOfTest.WebAii.ObjectModel.InputElementType.InputSubmitButton)
+                if (inputType == ArtOfTest.WebAii.ObjectModel.InputElementType.Image || inputType == ArtOfTest.WebAii.ObjectModel.InputElementType.Submit)
                 {
                     if (cssClass.Equals("rtlExpand") || cssClass.Equals("rtlCollapse"))
                     {

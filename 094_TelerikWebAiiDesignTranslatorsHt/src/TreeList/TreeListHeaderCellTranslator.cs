@@ -293,7 +293,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             string cssClass = commandElement.CssClassAttributeValue;
 
             //for Th element
-            if (elementType == ElementType.Th || elementType == ElementType.TableHeader)
+            if (elementType == ElementType.TableHeader)
             {
                 //return name of column sorted
                 //innerText of the column button
@@ -331,7 +331,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         /// </summary>
         private static bool IsTreeListTableHeader(Element element)
         {
-            return element.ElementType == ElementType.TableDataCell && element.Parent != null &&
+            return element.ElementType == ElementType.TableCell && element.Parent != null &&
                 element.Parent.ElementType == ElementType.TableRow && element.Parent.CssClassAttributeValue.Contains("rtlHeader");
         }
 

@@ -115,7 +115,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
             {
                 // Clicks on the li or its div padding are ignored. Only the text span, the image
                 // or the link become steps.
-                if ((elementTag == ElementType.Span || elementTag == ElementType.Img || elementTag == ElementType.A) == false)
+                if ((elementTag == ElementType.Span || elementTag == ElementType.Image || elementTag == ElementType.Anchor) == false)
                 {
                     // click actions occurs only when you click on the icon, rtin or img.
                     return false;
@@ -188,7 +188,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
             {
                 // If drag start from span or img element
                 if ((elementTag == ElementType.Span && cssClass.StartsWith("rtIn", StringComparison.Ordinal))
-                    || (elementTag == ElementType.Img && cssClass.StartsWith("rtImg", StringComparison.Ordinal)))
+                    || (elementTag == ElementType.Image && cssClass.StartsWith("rtImg", StringComparison.Ordinal)))
                 {
                     return DragAndDropVariants(translatorLocatorElement, command, ref recordedDescriptor, element, element2);
                 }
@@ -281,7 +281,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
 
             // Navigate is checked first, so a link click on a navigable node records Navigate even
             // if its class also contains rtIn.
-            if (testNode.ShouldNavigate == true && element.ElementType == ElementType.A)
+            if (testNode.ShouldNavigate == true && element.ElementType == ElementType.Anchor)
             {
                 actionType = TreeNodeActionType.Navigate;
             }

@@ -115,7 +115,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Upload
             // checkbox, so Checked does not decide the resulting state.
             switch (ControlElement.InputElementType) 
             {
-                case InputElementType.Checkbox:
+                case InputElementType.CheckBox:
                    var checkbox = ControlElement.As<HtmlInputCheckBox>();
                    checkbox.Click();
                    break;

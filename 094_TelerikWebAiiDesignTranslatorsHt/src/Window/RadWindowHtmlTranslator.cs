@@ -110,17 +110,17 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
             {
                 // Only the pin button is matched by substring. The other buttons must have a class
                 // attribute equal to one exact name.
-                if (elementType == ElementType.Button && css.Contains("rwPinButton"))
+                if (elementType == ElementType.Input && css.Contains("rwPinButton"))
                 {
                     recordedDescriptor = new WindowAction(translatorLocatorElement, WindowActionType.TogglePin);
                     return true;
                 }
-                else if (elementType == ElementType.Button && css.Equals("rwReloadButton"))
+                else if (elementType == ElementType.Input && css.Equals("rwReloadButton"))
                 {
                     recordedDescriptor = new WindowAction(translatorLocatorElement, WindowActionType.Reload);
                     return true;
                 }
-                else if (elementType == ElementType.Button && css.Equals("rwMaximizeButton"))
+                else if (elementType == ElementType.Input && css.Equals("rwMaximizeButton"))
                 {
                     // One button toggles both ways, so the state read when the command is
                     // translated decides between Restore and Maximize.
@@ -135,7 +135,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
                     }
                     return true;
                 }
-                else if (elementType == ElementType.Button && css.Equals("rwMinimizeButton"))
+                else if (elementType == ElementType.Input && css.Equals("rwMinimizeButton"))
                 {
                     // Same toggle rule as maximize: an already minimized window turns the click
                     // into Restore.
@@ -150,7 +150,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
                     }
                     return true;
                 }
-                else if (elementType == ElementType.Button && css.Equals("rwCloseButton"))
+                else if (elementType == ElementType.Input && css.Equals("rwCloseButton"))
                 {
                     recordedDescriptor = new WindowAction(translatorLocatorElement, WindowActionType.Close);
                     return true;
