@@ -19,6 +19,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 namespace Telerik.WebAii.Design.Translators.Html.TreeList
 {
@@ -186,7 +187,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             }
 
             //recording TreeListColumnsReorderAction
-            if ((command.CommandType.DesktopCommandType == DesktopCommandType.DragAndDropMouseAction))
+            if ((command.CommandType.DesktopCommandType == DesktopCommandType.DragDrop))
             {
                 // The drag may start on the cell itself or on an element directly inside it.
                 if (IsTreeListTableHeader(recordedElement) || IsTreeListTableHeader(recordedElement.Parent))
@@ -292,7 +293,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             string cssClass = commandElement.CssClassAttributeValue;
 
             //for Th element
-            if (elementType == ElementType.Th || elementType == ElementType.TableHeader)
+            if (elementType == ElementType.TableHeader)
             {
                 //return name of column sorted
                 //innerText of the column button
@@ -330,7 +331,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         /// </summary>
         private static bool IsTreeListTableHeader(Element element)
         {
-            return element.ElementType == ElementType.TableDataCell && element.Parent != null &&
+            return element.ElementType == ElementType.TableCell && element.Parent != null &&
                 element.Parent.ElementType == ElementType.TableRow && element.Parent.CssClassAttributeValue.Contains("rtlHeader");
         }
 
