@@ -40,6 +40,14 @@ namespace Telerik.Licensing
         }
 
         /// <summary>
+        /// The edition manager (in the base UI, whose view models register with it).
+        /// </summary>
+        public static SkuLicenseManager SkuManager
+        {
+            get { return SkuLicenseManager.Instnace; }
+        }
+
+        /// <summary>
         /// Saves the user's choice of notifications about new builds, which the user settings call when they write the
         /// per-user file. No such choice is held here (there is no build feed to notify of), so there is nothing to save.
         /// </summary>

@@ -21,10 +21,29 @@ namespace ArtOfTest.WebAii.Design
         /// </summary>
         public DesignSKU SKU { get; set; }
 
+        private Project project;
+
         /// <summary>
-        /// The project open in the host.
+        /// The project open in the host; setting another raises ActiveProjectChanged.
         /// </summary>
-        public Project Project { get; set; }
+        public Project Project
+        {
+            get { return project; }
+            set
+            {
+                if (project == value)
+                    return;
+                project = value;
+                var handler = ActiveProjectChanged;
+                if (handler != null)
+                    handler(this, new GenericEventArgs<string>(value != null ? value.ProjectFileFullPath : null));
+            }
+        }
+
+        /// <summary>
+        /// Raised with the project file's path when the host opens another project (null when it closes the project).
+        /// </summary>
+        public event EventHandler<GenericEventArgs<string>> ActiveProjectChanged;
 
         /// <summary>
         /// The settings of the project open in the host (null with no project open).

@@ -182,23 +182,12 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
-        /// Whether a name (with its extension) can be a file's name: its name part is not blank and it has none of
-        /// the characters that file names may not hold.
+        /// Whether a name (with its extension) can be a file's name (the rule of the base UI's FileHelper, which the
+        /// newer dialogs call).
         /// </summary>
         public static bool IsValidFileName(string fileName, out string error)
         {
-            error = null;
-            if (string.IsNullOrWhiteSpace(Path.GetFileNameWithoutExtension(fileName ?? string.Empty)))
-            {
-                error = "Please specify a name.";
-                return false;
-            }
-            if (fileName.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
-            {
-                error = string.Format("The name '{0}' holds characters that a file name may not hold.", fileName);
-                return false;
-            }
-            return true;
+            return Telerik.TestStudio.BaseUI.Base.FileHelper.IsValidFileName(fileName, out error);
         }
     }
 }

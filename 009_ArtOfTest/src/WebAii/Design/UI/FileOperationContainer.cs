@@ -2,10 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using ArtOfTest.Common.Design.ProjectSystem;
 using ArtOfTest.Common.SourceControl;
-using ArtOfTest.Common.UI;
-using ArtOfTest.WebAii.Design.ProjectProvider.Proxy;
 using Telerik.Windows.Controls;
 using ArtOfTest.Common.Design;
 

@@ -13,7 +13,6 @@ using ArtOfTest.Common;
 using Telerik.TestStudio.BaseUI.Common;
 using ArtOfTest.WebAii.Design.UI;
 using System.Windows.Media.Imaging;
-using Telerik.TestStudio.Theme;
 using ArtOfTest.Common.Design.Extensibility;
 using Telerik.Licensing;
 

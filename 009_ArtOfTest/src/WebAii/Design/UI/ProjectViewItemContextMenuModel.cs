@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows.Media;
-using ArtOfTest.WebAii.Design.WebIDEShell.Commands;
 using Telerik.TestStudio.BaseUI.Common;
 
 namespace ArtOfTest.WebAii.Design.UI

@@ -1,9 +1,5 @@
 using ArtOfTest.Common.Design.Data;
-using ArtOfTest.Common.Design.ProjectSystem.ExecutionEngine;
 using ArtOfTest.Common.SourceControl;
-using ArtOfTest.Common.TestServices;
-using ArtOfTest.Common.TestServices.SourceControl;
-using ArtOfTest.Common.UI;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.UI;
 using System.Windows.Controls;
@@ -11,12 +7,8 @@ using Telerik.Windows.Controls.TreeView;
 using System.Windows;
 using System.Windows.Markup;
 using Telerik.Windows.Controls;
-using Telerik.TestingFramework.Utilities;
-using Telerik.TestingFramework.Utilities.Extensions;
 using Telerik.TestingFramework.Wpf;
-using ArtOfTest.WebAii.Design.ProjectProvider;
 using ArtOfTest.WebAii.TestTemplates;
-using Telerik.TestStudio.Shared.Utilities;
 using System.Windows.Shapes;
 
 namespace ArtOfTest.WebAii.Design.UI

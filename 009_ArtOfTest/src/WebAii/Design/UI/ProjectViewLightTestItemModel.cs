@@ -8,29 +8,18 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.UI;
 using System.Windows.Threading;
-using ArtOfTest.WebAii.Design.Extensibility.Advanced;
-using ArtOfTest.WebAii.Design.Recording;
-using ArtOfTest.WebAii.Design.UI.Advanced;
-using ArtOfTest.Common.Design.UI.SourceControl;
-using ArtOfTest.WebAii.Design.DataGeneric;
 using System.ComponentModel;
 using ArtOfTest.WebAii.Design.CodeGeneration;
 using System.IO;
-using ArtOfTest.Design.WebAii.Exceptions;
-using ArtOfTest.WebAii.Design.TemplateLanguage;
 using ArtOfTest.Common.Design.Extensibility;
 using Telerik.Licensing;
 using Telerik.Windows.Data;
 using ArtOfTest.WebAii.Design.UI;
-using ArtOfTest.Common.Plugins.WebAii;
-using ArtOfTest.Common.Design.GlobalIntegrationPoints;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using ArtOfTest.WebAii.BrowserUtility;
 using System.Windows.Controls;
-using Telerik.TestStudio.Theme;
 
 
 namespace ArtOfTest.WebAii.Design.UI

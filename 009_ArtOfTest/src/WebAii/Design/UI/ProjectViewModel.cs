@@ -7,7 +7,6 @@ using System.Windows;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.UI;
-using ArtOfTest.Common.Design.UI.Ribbon;
 using ArtOfTest.Common.SourceControl;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel;

@@ -6,15 +6,12 @@ using System.Linq;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using System.Windows.Media.Imaging;
-using ArtOfTest.WebAii.Design.ProjectModel.ProjectTypes;
-using ArtOfTest.Common.Design.UI.UIModels.AttachProcess;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.SourceControl;
 using Telerik.Licensing;
 using System.IO;
 using System.Windows.Media.Imaging;
-using ArtOfTest.WebAii.Design.ProjectModel.ProjectTypes;
 using System.ComponentModel;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
@@ -24,12 +21,10 @@ using ArtOfTest.Common.Design.UI;
 using System.IO;
 using System.Windows.Media.Imaging;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers;
-using ArtOfTest.WebAii.Design.ProjectModel.ProjectTypes;
 using System.ComponentModel;
 using ArtOfTest.Common.SourceControl;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using ArtOfTest.WebAii.Design.Providers;
 using ArtOfTest.Common.Design.UI;
 
 namespace ArtOfTest.WebAii.Design.UI

@@ -49,7 +49,7 @@ namespace ArtOfTest.WebAii.Design.UI
         }
 
 
-        void ActiveProjectChanged(object sender, GenericEventArgs<string> e)
+        void ActiveProjectChanged(object sender, ArtOfTest.Common.GenericEventArgs<string> e)
         {
             // Subscribes to the close event of the newly active project. Each handler unsubscribes
             // itself, so at most one close is handled per activation.
