@@ -76,7 +76,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
             get
             {
                 string failWarningText = string.Empty;
-                if (this.StepType == AutomationDescriptorType.FailedVerification)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("{0}value", failWarningText);
                 else
                     return string.Format("{0} text '{1}' '{2}'.", failWarningText, this.CompareType, this.Text);
@@ -134,12 +134,12 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
         }
 
         /// <summary>
-        /// Sets AreEqual as the default and pre-fills the text only when a live element is
+        /// Sets Exact as the default and pre-fills the text only when a live element is
         /// attached.
         /// </summary>
         public void OnSentenceLoad(Sentence context)
         {
-            context.Params["CompareType"].Value = StringCompareType.AreEqual;
+            context.Params["CompareType"].Value = StringCompareType.Exact;
 
             if (context.HasLiveDescriptor)
             {

@@ -14,6 +14,7 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.Common;
 
 namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
 {
@@ -60,7 +61,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.PanelBar
         {
             get
             {
-                if (StepType == AutomationDescriptorType.State)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "Panel state";
                 else
                     return string.Format("'{0}' panel {1} Selected", this.Title, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");

@@ -37,17 +37,17 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors.VerificationDescript
         /// The comment always goes first. Standard verify calls the method directly, element verify
         /// wraps it in a wait, and any other step type leaves only the comment.
         /// </summary>
-        protected void ToCodeMethod(Type controlType, object[] args)
+        protected void ToCodeMethod(Type controlType, params object[] args)
         {
             this.TestMethod.Statements.Add(new CodeCommentStatement(this.CustomOrFriendlyDescription));
             
-            if (this.StepType == AutomationDescriptorType.StandardVerify)
+            if (this.StepType == AutomationDescriptorType.Verification)
             {
                 var control = this.GenControlCodeExpression(false);
 
                 this.InvokeMethod(control, true, MethodName, args);
             }
-            else if (this.StepType == AutomationDescriptorType.ElementVerify)
+            else if (this.StepType == AutomationDescriptorType.Wait)
             {
                 this.InvokeWaitMethod(
                     this.ControlName,
