@@ -61,6 +61,10 @@ namespace ArtOfTest.Common.Design.UI
 
             TeamPulseOpen,
 
+            //source control (Git)
+            SourceControlGitPull,
+            SourceControlGitPush,
+
             //test lists
             AddNewList = 200,
             AddNewFilteredList,
@@ -71,6 +75,7 @@ namespace ArtOfTest.Common.Design.UI
             ExecuteRunList,
             ExecuteAbortExecution,
             ScheduleTestList,
+            RunSelectedTests,
 
             //results
             AnalyzeSelectedRun = 300, //0.
@@ -395,6 +400,21 @@ namespace ArtOfTest.Common.Design.UI
                     command.ImageSource = "/Resources/Results/32/ConfigureServer.png";
                     command.Description = "Connect this project to scheduling server";
                     break;
+                case CommandId.RunSelectedTests:
+
+                    command.Text = "Run Selected";
+                    command.Description = "Execute the selected test";
+                    break;
+                case CommandId.SourceControlGitPull:
+
+                    command.Text = "Pull";
+                    command.Description = "Pull the latest changes of the project from the remote repository";
+                    break;
+                case CommandId.SourceControlGitPush:
+
+                    command.Text = "Push";
+                    command.Description = "Push the committed changes of the project to the remote repository";
+                    break;
                 case CommandId.ScheduleTestList:
 
                     command.Text = "Schedule TestList";
@@ -642,6 +662,21 @@ namespace ArtOfTest.Common.Design.UI
         /// <summary>
         /// Check the project in to source control
         /// </summary>
+        public static RibbonUICommand SourceControlGitPull
+        {
+            get { return EnsureCommand(CommandId.SourceControlGitPull); }
+        }
+
+        public static RibbonUICommand SourceControlGitPush
+        {
+            get { return EnsureCommand(CommandId.SourceControlGitPush); }
+        }
+
+        public static RibbonUICommand RunSelectedTests
+        {
+            get { return EnsureCommand(CommandId.RunSelectedTests); }
+        }
+
         public static RibbonUICommand SourceControlCheckIn
         {
             get { return EnsureCommand(CommandId.SourceControlCheckIn); }

@@ -18,5 +18,13 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         internal DataSourceItem DataSourceItem { get; private set; }
+
+        /// <summary>
+        /// The path the data list shows: the file's path within the project.
+        /// </summary>
+        public string VisualPath
+        {
+            get { return this.RelativePath; }
+        }
     }
 }

@@ -21,5 +21,28 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         {
             get { return System.IO.Path.Combine(this.Path, "Settings.aiis"); }
         }
+
+        private bool isDirty;
+
+        /// <summary>
+        /// Raised with the new state when the project gets or loses unsaved changes.
+        /// </summary>
+        public event System.Action<bool> DirtyStateChanged;
+
+        /// <summary>
+        /// Whether the project has unsaved changes (its settings); setting the same value again raises nothing.
+        /// </summary>
+        public bool IsDirty
+        {
+            get { return isDirty; }
+            set
+            {
+                if (isDirty != value)
+                {
+                    isDirty = value;
+                    DirtyStateChanged?.Invoke(value);
+                }
+            }
+        }
     }
 }

@@ -169,6 +169,51 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public void TakeProjectOffline(Project project)
         {
             project.UserSettings.IsOnline = false;
+            OnlineChanged?.Invoke(this, new ArtOfTest.Common.GenericEventArgs<bool>(false));
         }
+
+        /// <summary>
+        /// The design host's root object (the orchestrator the host set as current).
+        /// </summary>
+        public Orchestrator Orchestrator
+        {
+            get { return Orchestrator.Current; }
+        }
+
+        /// <summary>
+        /// The project open in the host.
+        /// </summary>
+        public Project SelectedProject
+        {
+            get { return Orchestrator.Current == null ? null : Orchestrator.Current.Project; }
+        }
+
+        /// <summary>
+        /// Whether the open project works with its source control (not taken offline).
+        /// </summary>
+        public bool IsOnline
+        {
+            get { return SelectedProject != null && SelectedProject.UserSettings.IsOnline; }
+        }
+
+        /// <summary>
+        /// Raised with the new state when the open project goes offline.
+        /// </summary>
+        public event EventHandler<ArtOfTest.Common.GenericEventArgs<bool>> OnlineChanged;
+
+        /// <summary>
+        /// Raised by the host before it loads a project's files (the project explorer sets itself up for them).
+        /// </summary>
+        public event Action BeforeLightProjectLoad;
+
+        /// <summary>
+        /// The application's container (the services registered once for the host).
+        /// </summary>
+        public Autofac.ILifetimeScope AppContainer { get; set; }
+
+        /// <summary>
+        /// The open project's scope of the container (its providers).
+        /// </summary>
+        public Autofac.ILifetimeScope ScopedContainer { get; set; }
     }
 }

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using ArtOfTest.WebAii.Design.Settings;
 using Telerik.TestStudio.Analytics;
 
 namespace ArtOfTest.WebAii.Design.UI

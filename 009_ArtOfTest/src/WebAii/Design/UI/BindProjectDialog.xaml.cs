@@ -13,7 +13,6 @@ namespace ArtOfTest.WebAii.Design.UI
     using System.Windows.Controls;
     using System.Windows.Forms;
     using Telerik.Windows.Controls;
-    using Telerik.Licensing.Log;
 
     internal partial class BindProjectDialog : System.Windows.Controls.UserControl, IModalUIContent
     {

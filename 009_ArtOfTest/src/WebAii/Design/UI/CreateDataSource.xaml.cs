@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
 using System.Windows.Forms;
-using ArtOfTest.WebAii.Design.UI.DataSources.ViewModels;
 using ArtOfTest.Common.Design.Data;
 
 namespace ArtOfTest.WebAii.Design.UI

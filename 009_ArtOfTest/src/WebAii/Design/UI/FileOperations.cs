@@ -8,6 +8,7 @@ namespace ArtOfTest.WebAii.Design.UI
     {
         Cut,
         Copy,
-        Paste
+        Paste,
+        Rename
     }
 }

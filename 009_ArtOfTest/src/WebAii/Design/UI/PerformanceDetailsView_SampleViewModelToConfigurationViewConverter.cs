@@ -6,7 +6,6 @@ using System.Windows.Ink;
 using System.Windows.Media;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.UI.Controls.ActionConfigurationViews.Runtime.Perf;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Telerik.TestStudio.Interfaces.Profiler;

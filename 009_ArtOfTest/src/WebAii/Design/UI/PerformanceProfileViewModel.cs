@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using ArtOfTest.Common.TraceInfo;
 using ArtOfTest.WebAii.Design.Execution.Profiler;
 using ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler;
 using ArtOfTest.WebAii.Design.Execution.Profiler.Storage;

@@ -9,7 +9,8 @@ namespace ArtOfTest.WebAii.Design.UI
         Folder,
         LightTest,
         CodeBehind,
-        TestList
+        TestList,
+        SolutionFolder
     }
 
 }

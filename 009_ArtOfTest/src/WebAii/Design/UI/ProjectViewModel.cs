@@ -174,7 +174,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     // A light test shows the browser drop-down only when it is a Wpf test. Any
                     // other test type hides it.
-                    return (this.LastSelectedItem as ProjectViewLightTestItemModel).TestType != LightTestType.Wpf;
+                    return (this.LastSelectedItem as ProjectViewLightTestItemModel).TestType != ArtOfTest.Common.Design.Extensibility.TestType.Wpf;
                 }
 
                 return false;
@@ -445,7 +445,7 @@ namespace ArtOfTest.WebAii.Design.UI
             this.ProjectItems.Add(item);
 
             //// If we created the project item, let's expand it.
-            if (item.ItemKind == ProjectViewItemKind.LightProject)
+            if (item.ItemKind == ProjectViewItemKind.Project)
             {
                 item.IsExpanded = true;
 

@@ -8,11 +8,9 @@ using System.Windows.Threading;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.WebAiiTestingFramework.TestLists;
 using Telerik.TestStudio.Analytics;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
 using ArtOfTest.WebAii.Design.UI.TestLists;
-using ArtOfTest.WebAii.Design.UI.ViewModels;
 using Telerik.Windows.Controls;
 using ArtOfTest.Common.Design;
 

@@ -1,4 +1,3 @@
-using ArtOfTest.WebAii.Design.Reporting;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.ProjectModel;
 

@@ -1,20 +1,13 @@
 using System.Linq.Expressions;
 using System.Windows;
 using ArtOfTest.Common.Design;
-using ArtOfTest.WebAii.Design.Execution.Results;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.TestingFramework;
 using Test = ArtOfTest.WebAii.Design.ProjectModel.Test;
-using ArtOfTest.WebAii.Design.Dialogs;
-using ArtOfTest.WebAii.Design.Execution.DataSource.TabularData;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.Common.TestStudio.ProjectRetriever.Design;
-using ArtOfTest.WebAii.Design.Execution.DataSource;
-using ArtOfTest.WebAii.Design.Execution.DataSource.TabularData.Design;
 using ArtOfTest.WebAii.Design.Execution.Profiler;
 using ArtOfTest.WebAii.Design.Execution.Profiler.Storage;
-using ArtOfTest.WebAii.Design.Tools;
 using Telerik.TestingFramework.Extensions;
 
 namespace ArtOfTest.WebAii.Design.UI

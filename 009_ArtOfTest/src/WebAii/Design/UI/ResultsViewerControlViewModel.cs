@@ -1,4 +1,3 @@
-using ArtOfTest.WebAii.Design.Execution.Scheduling.Communicator;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.Repository.Commands;
 using System;

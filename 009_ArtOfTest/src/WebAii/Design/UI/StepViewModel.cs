@@ -10,7 +10,6 @@ using System.Windows.Data;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.TestVisualizer;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.Properties;
-using ArtOfTest.WebAii.Forms;
 using ArtOfTest.WebAii.Synchronization;
 using System;
 using System.Collections.Generic;

@@ -3,10 +3,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.UI.TestExplorerCommand;
 using ArtOfTest.WebAii.Design.UI.TestLists;
-using ArtOfTest.WebAii.Design.UI.TestSteps.Descriptors;
-using ArtOfTest.WebAii.Design.UI.ViewModels;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

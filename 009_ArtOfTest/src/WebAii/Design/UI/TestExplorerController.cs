@@ -37,17 +37,13 @@ namespace ArtOfTest.WebAii.Design.UI
     using Telerik.Windows.Documents;
     using Telerik.Windows.Controls.GridView;
     using ArtOfTest.WebAii.Design.Tracking;
-    using Telerik.TestStudio.Licensing;
     using System.Windows;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.Common.Surface;
     using ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer;
-    using ArtOfTest.Common.Startup;
-    using ArtOfTest.WebAii.Design.IntrinsicTranslators.UI;
     using ArtOfTest.Common.Design.UI;
     using System.Threading;
     using System.Xml;
-    using ArtOfTest.WebAii.Design.ProjectModel.Resources;
     using AutomationStepState = ArtOfTest.Common.Design.ProjectModel.AutomationStepState;
     using LogicalBranchData = ArtOfTest.Common.Design.ProjectModel.LogicalBranchData;
     using UnitTestType = ArtOfTest.Common.Design.ProjectModel.UnitTestType;

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Extensibility.Translators.Properties;
 using ArtOfTest.WebAii.Design.Properties;
 using ArtOfTest.WebAii.Design.ProjectModel;
 

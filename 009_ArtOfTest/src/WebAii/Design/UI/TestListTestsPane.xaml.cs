@@ -7,12 +7,10 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using ArtOfTest.WebAii.Design.Code;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.OM;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Navigation;
-using Telerik.Licensing.Controls;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
 using Telerik.Windows.Controls;

@@ -1,6 +1,5 @@
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Executor;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 using ArtOfTest.WebAii.Design.UI.FindExpressionBuilder;

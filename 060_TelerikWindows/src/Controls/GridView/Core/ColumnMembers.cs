@@ -58,6 +58,23 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class GridViewColumnCollection : ObservableCollection<GridViewColumn>
     {
+        /// <summary>
+        /// The column of the unique name, or null.
+        /// </summary>
+        public GridViewColumn this[string uniqueName]
+        {
+            get
+            {
+                foreach (GridViewColumn column in this)
+                {
+                    if (column.UniqueName == uniqueName)
+                    {
+                        return column;
+                    }
+                }
+                return null;
+            }
+        }
     }
 
     public abstract partial class GridViewColumn

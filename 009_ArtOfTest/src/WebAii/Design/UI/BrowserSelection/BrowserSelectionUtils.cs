@@ -4,18 +4,12 @@ using Microsoft.Win32;
 using ArtOfTest.Common;
 
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.WebDriver;
 
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Designer;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.UnitTesting;
 using System.Windows.Controls.Primitives;
-using ArtOfTest.Common.Debugging;
-using ArtOfTest.Common.CLI;
-using ArtOfTest.Common.Compilation;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
 using ArtOfTest.WebAii.Design.UI.Controls;

@@ -1,7 +1,6 @@
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.UI.BrowserSelection;
-using ArtOfTest.WebAii.Design.UI.Console.Recorder;
 using ArtOfTest.WebAii.Win32;
 using System;
 using System.Collections.Generic;
@@ -11,7 +10,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Shapes;
-using Telerik.TestingFramework.Recorder.Common.Controls;
 using Telerik.TestStudio.BaseUI.Base;
 using Telerik.TestStudio.BaseUI.Common;
 using Telerik.TestStudio.BaseUI.UI;

@@ -3,10 +3,7 @@ using System.Windows.Forms;
 using System.Windows.Controls;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.ProjectDom;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Design.HostProcessIpcMessages;
-using ArtOfTest.WebAii.Design.ProjectDom;
 
 namespace ArtOfTest.WebAii.Design.UI.DocumentUIHost
 {

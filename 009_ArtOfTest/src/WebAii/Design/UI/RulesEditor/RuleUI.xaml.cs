@@ -5,7 +5,6 @@ using System.Windows.Input;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
-using ArtOfTest.WebAii.Design.Extensibility.Translators;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;

@@ -6,8 +6,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using ArtOfTest.WebAii.Design.Common;
-using ArtOfTest.WebAii.Design.Execution.Scheduling.Communicator;
 using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace ArtOfTest.WebAii.Design.UI.Scheduling

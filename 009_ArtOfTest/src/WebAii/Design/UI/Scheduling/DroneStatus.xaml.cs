@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using ArtOfTest.WebAii.Design.UI.Scheduling.Models;
 using ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Persistence.Decoupling;
 
 namespace ArtOfTest.WebAii.Design.UI.Scheduling
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using ArtOfTest.WebAii.Network;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Collections.ObjectModel;

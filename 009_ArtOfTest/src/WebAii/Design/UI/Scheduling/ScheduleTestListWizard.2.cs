@@ -1,12 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ArtOfTest.Common.Design.Controls;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels;
 using ArtOfTest.WebAii.Design.UI.TestLists;
-using Telerik.TestingFramework.Controls.WPF;
-using Telerik.TestingFramework.Controls.WPF.KnownBrushes;
 using TelerikTestingFrameworkControls;
 
 namespace ArtOfTest.WebAii.Design.UI.Scheduling

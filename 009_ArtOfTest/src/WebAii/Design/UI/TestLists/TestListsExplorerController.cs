@@ -20,7 +20,6 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
     using ArtOfTest.WebAii.Design.Execution.LocalExecution;
     using ArtOfTest.WebAii.Design.ProjectModel;
     using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
-    using ArtOfTest.WebAii.Design.UI.ViewModels;
     using Extensions;
 
     using Autofac;

@@ -1,7 +1,6 @@
 using System;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.TestList;
 
 namespace ArtOfTest.WebAii.Design.UI.TestLists
 {

@@ -7,8 +7,6 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.Common;
-using ArtOfTest.Common.Win32.GDI;
-using ArtOfTest.Common.Win32.User32;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.WebAii.Design.Properties;

@@ -12,7 +12,6 @@ using System.Reflection;
 using ArtOfTest.Common.Design.UI;
 using System.Globalization;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.Common.TraceInfo;
 
 namespace ArtOfTest.WebAii.Design.UI.TestVisualizer
 {

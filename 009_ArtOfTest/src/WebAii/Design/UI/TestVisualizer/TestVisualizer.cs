@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.Logicals;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.EventArguments;

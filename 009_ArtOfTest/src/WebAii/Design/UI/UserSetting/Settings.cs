@@ -1,11 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using ArtOfTest.WebAii.DesignObjectModel;
-using ArtOfTest.WebAii.Win32.Dialogs.BrowserSecurity;
-using ArtOfTest.WebAii.Win32.Dialogs.Internet_Explorer;
-using ArtOfTest.WebAii.Win32.Dialogs.FirefoxBrowserDialogs;
-using ArtOfTest.WebAii.Win32.Dialogs.ChromeBrowserDialogs;
 using ArtOfTest.Common.Win32;
 
 namespace ArtOfTest.WebAii.Design.UI.UserSetting

@@ -197,7 +197,7 @@ namespace ArtOfTest.WebAii.Design.UI.Filtering.Tests
         /// With every value null or empty, returns constant true so the grid skips evaluating the
         /// composite entirely.
         /// </summary>
-        protected override Expression CreateFilterExpression(ParameterExpression parameterExpression)
+        public override Expression CreateFilterExpression(Expression parameterExpression)
         {
             if (string.IsNullOrEmpty(NameFilterValue) &&
                 string.IsNullOrEmpty(TestAsStepFilterValue) &&

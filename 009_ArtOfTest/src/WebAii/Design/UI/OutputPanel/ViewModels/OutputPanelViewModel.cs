@@ -2,8 +2,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Linq;
 using System.ServiceModel;
-using ArtOfTest.TestManager.Services.Contracts;
-using ArtOfTest.WebAii.Compilation;
 using Telerik.Windows.Controls;
 
 namespace ArtOfTest.WebAii.Design.UI.OutputPanel.ViewModels

@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels.Commands.Interfaces;
 using ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels.Interfaces;
 using Telerik.TestingFramework.Wpf;
 using Telerik.TestStudio.Interfaces.Communication;
