@@ -6,7 +6,6 @@ using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestingFramework;
 using System.IO;
 using ArtOfTest.WebAii.Design.Execution;
-using Telerik.TestStudio.Theme.Infrastructure;
 using System.Diagnostics;
 using System.Windows.Forms;
 
@@ -23,7 +22,7 @@ namespace ArtOfTest.WebAii.Design.UI
         /// Caches the last checked path with its result so the file-system check runs only when the
         /// path changes.
         /// </summary>
-        private Tuple<string, bool> validatedPath = null;
+        private System.Tuple<string, bool> validatedPath = null;
         private bool isValidWebDriverPathTextBlock;
 
         public string WebDriverExePath
@@ -132,7 +131,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     // the name comparison is case-sensitive.
                     var isNewPathValid = !string.IsNullOrEmpty(webDriverExePath) && File.Exists(webDriverExePath)
                     && Path.GetFileName(webDriverExePath).Equals("MicrosoftWebDriver.exe");
-                    validatedPath = new Tuple<string, bool>(webDriverExePath, isNewPathValid);
+                    validatedPath = new System.Tuple<string, bool>(webDriverExePath, isNewPathValid);
                 }
 
                 return validatedPath.Item2;

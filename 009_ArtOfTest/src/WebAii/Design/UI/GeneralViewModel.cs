@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using Telerik.Windows.Controls;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.Interfaces;
-using Telerik.TestStudio.BaseUI.UI.Projects.DesignResources.Models;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

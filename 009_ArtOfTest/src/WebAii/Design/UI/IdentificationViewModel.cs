@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Telerik.Windows.Controls;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.Interfaces;
-using Telerik.TestStudio.BaseUI.UI.Schemed;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

@@ -7,7 +7,6 @@ using ArtOfTest.WebAii.Core;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
 using Telerik.TestingFramework;
 using Telerik.TestingFramework.Controls.KendoUI;
-using Telerik.TestStudio.Theme;
 using Telerik.TestingFramework.Wpf;
 using System.Windows.Shell;
 using System.Windows.Interop;

@@ -13,7 +13,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.TreeListView;
 using Telerik.Windows.DragDrop;
-using ArtOfTest.Common.Design.UI.MVVM;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

@@ -16,7 +16,6 @@ using Telerik.Windows.DragDrop.Behaviors;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using ArtOfTest.Common;
-using Telerik.TestStudio.Theme.Behavior;
 using Telerik.Windows.Controls.DragDrop;
 
 namespace ArtOfTest.WebAii.Design.UI

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Telerik.TestStudio.BaseUI.Base;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
-using Telerik.TestStudio.BaseUI.UI.Styles;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

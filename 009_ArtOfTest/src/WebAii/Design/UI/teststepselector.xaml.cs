@@ -15,7 +15,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
-using Telerik.TestStudio.Theme.Interop;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 

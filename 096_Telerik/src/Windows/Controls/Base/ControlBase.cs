@@ -179,11 +179,22 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
-    /// Base of the view models: raises PropertyChanged by name or by a property expression.
+    /// Base of the view models: raises PropertyChanged by name or by a property expression; a view model that holds
+    /// resources releases them in Dispose(bool).
     /// </summary>
-    public abstract class ViewModelBase : INotifyPropertyChanged
+    public abstract class ViewModelBase : INotifyPropertyChanged, IDisposable
     {
         public event PropertyChangedEventHandler PropertyChanged;
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
 
         protected virtual void OnPropertyChanged(string propertyName)
         {

@@ -13,7 +13,6 @@ using System.Windows.Controls.Primitives;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
 using ArtOfTest.WebAii.Design.UI.Controls;
-using Telerik.TestStudio.BaseUI.UI.Controls.Guidance;
 using System.Windows.Media.Imaging;
 
 namespace ArtOfTest.WebAii.Design.UI.BrowserSelection
