@@ -4,7 +4,7 @@ namespace ArtOfTest.WebAii.Design.Properties
 
     /// <summary>
     /// The images of ArtOfTest.WebAii.Design that the design-time code reads (step results, translator group icons,
-    /// the data-binding editor, the browser intro page). The image files are not in the repository: each one is a
+    /// the data-binding editor, the browser intro page, the recorder's navigation bar). The image files are not in the repository: each one is a
     /// blank 16x16 placeholder, made once on first read.
     /// </summary>
     internal static class Resources
@@ -34,11 +34,19 @@ namespace ArtOfTest.WebAii.Design.Properties
 
         internal static Bitmap flash { get { return Placeholder("flash"); } }
 
+        internal static Bitmap formicon { get { return Placeholder("formicon"); } }
+
         internal static Bitmap IntrinsicQT { get { return Placeholder("IntrinsicQT"); } }
+
+        internal static Bitmap NewIEInstance { get { return Placeholder("NewIEInstance"); } }
 
         internal static Bitmap notRun_16 { get { return Placeholder("notRun_16"); } }
 
+        internal static Bitmap OverlaySurface { get { return Placeholder("OverlaySurface"); } }
+
         internal static Bitmap Pass { get { return Placeholder("Pass"); } }
+
+        internal static Bitmap Record { get { return Placeholder("Record"); } }
 
         internal static Bitmap testFailed_16 { get { return Placeholder("testFailed_16"); } }
 

@@ -1,5 +1,3 @@
-using ArtOfTest.Common;
-using ArtOfTest.Common.Design.EventArguments;
 using ArtOfTest.WebAii.Design.EventArguments;
 using System;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;

@@ -77,6 +77,11 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
         public event EventHandler<GenericEventArgs<bool>> ToggleConnectToAllPopups;
 
+        /// <summary>
+        /// IBrowserNavigation's request to reconfigure the recorder; this tool strip has no control that asks it.
+        /// </summary>
+        public event EventHandler<EventArgs> ReconfigureRecorderRequested;
+
         private void OnToggleRecording(bool turnOn)
         {
             if (ToggleRecording != null)
