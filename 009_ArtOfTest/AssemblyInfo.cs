@@ -9,3 +9,7 @@ using System.Runtime.CompilerServices;
 
 // The execution engine's tests build tests in memory from the internal intrinsic steps.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.Execution.Tests")]
+
+// The tests of ArtOfTest.WebAii.Design build the intrinsic steps (internal classes: navigate, set text,
+// click, ...) to check their rules and to write the command-line runner's example tests.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.Tests")]

@@ -18,6 +18,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
     using Telerik.WebAii.Controls.Html;
     using Telerik.WebAii.Design.Translators.Html.Common;
+    using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
     /// <summary>
     /// Translator for the GridDataCell.
@@ -159,7 +160,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                     recordedDescriptor =
                         new EditFormAction(
                             translatorLocatorElement,
-                            GridEditModeType.InPlace,
+                            GridEditModeType.InLine,
                             editActionType,
                             itemIndex,
                             tableViewName);
@@ -169,7 +170,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 // Edit and delete buttons are recognised only when their id begins with the grid
                 // id prefix taken above, and only on button or input elements.
                 if (id.StartsWith(itemId, StringComparison.Ordinal) &&
-                    (elementType == ElementType.Button || elementType == ElementType.Input))
+                    (elementType == ElementType.Anchor || elementType == ElementType.Input))
                 {
                     string tableViewName = di.Parent<GridTableView>().Name;
 
@@ -204,7 +205,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 }
 
                 // A mouse-up outside a click is treated as the end of a drag within the grid.
-                if (command.DesktopCommandType == DesktopCommandType.MouseUp)
+                if (command.DesktopCommandType == DesktopCommandType.LeftMouseUp)
                 {
                     // drag and drop to select multiple items
                     GridDataItem item = translatorLocatorElement.Parent.As<GridDataItem>();

@@ -15,6 +15,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
    using ArtOfTest.WebAii.ObjectModel;
    using Telerik.WebAii.Controls.Html;
    using Telerik.WebAii.Design.Translators.Html.Common;
+   using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
    /// <summary>
    /// Locates a grid column header and records sorting, column selection, context menu, select-all,
@@ -111,7 +112,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             if (radGrid.EnableHeaderContextMenu)
             {
                // find if the menu is present
-               var columnIndex = commandElement.ElementType == ElementType.DescendentChild ? commandElement.Parent.As<HtmlTableCell>().CellIndex : commandElement.As<HtmlTableCell>().CellIndex;
+               var columnIndex = commandElement.ElementType == ElementType.Anchor ? commandElement.Parent.As<HtmlTableCell>().CellIndex : commandElement.As<HtmlTableCell>().CellIndex;
                var gridTableHeaderText = commandElement.InnerText;
                recordedDescriptor = new HeaderContextMenuPopupAction(translatorLocatorElement, gridTableHeaderText, columnIndex);
                return true;
@@ -133,7 +134,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                return true;
             }
          }
-         else if (command.CommandType.DesktopCommandType == DesktopCommandType.MouseDragCommit)
+         else if (command.CommandType.DesktopCommandType == DesktopCommandType.DragDrop)
          {
             if (IsGridTableHeader(commandElement) || IsGridTableHeader(commandElement.Parent))
             {
@@ -276,7 +277,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
          var commandElementClass = commandElement.CssClassAttributeValue;
 
          // sorting commands
-         if (commandElementType == ElementType.Span || commandElementType == ElementType.DescendentChild)
+         if (commandElementType == ElementType.Span || commandElementType == ElementType.Anchor)
          {
             sortingCommand = true;
             return translatorElement.InnerText.Replace("&nbsp;", " ");
@@ -290,7 +291,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             }
             else
             {
-               if (commandElementType == ElementType.InputButton && (commandElement.InputElementType == InputElementType.Button || commandElement.InputElementType == InputElementType.Image))
+               if (commandElementType == ElementType.Input && (commandElement.InputElementType == InputElementType.Button || commandElement.InputElementType == InputElementType.Image))
                {
                   // sorting
                   if (commandElementClass.StartsWith("rgSort", StringComparison.Ordinal))
@@ -300,7 +301,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                      commandElement = commandElement.Parent.ChildNodes[0];
                   }
 
-                  if (commandElement.ElementType == ElementType.InputButton)
+                  if (commandElement.ElementType == ElementType.Input)
                   {
                      // Button headers carry the column name in the button value.
                      return CommonHelper.GetInputControl(commandElement).Value;

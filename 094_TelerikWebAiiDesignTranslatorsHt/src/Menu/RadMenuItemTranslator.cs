@@ -10,6 +10,7 @@ using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 
 namespace Telerik.WebAii.Design.Translators.Html.Menu
@@ -69,7 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
             // Mouse events count only on the link, text span or list item that make up an item;
             // events on other parts of the item fall through to the later checks.
             if (command.BrowserCommandType == BrowserCommandType.InvokeEvent
-             && (elementType == ElementType.HyperLink && cssClass.StartsWith("rmLink") 
+             && (elementType == ElementType.Anchor && cssClass.StartsWith("rmLink") 
              || elementType == ElementType.Span && cssClass.StartsWith("rmText")
              || elementType == ElementType.ListItem && cssClass.StartsWith("rmItem")))
             {
@@ -94,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
                 return true;
             }
             
-            else if (command.DesktopCommandType == DesktopCommandType.MouseHover)
+            else if (command.DesktopCommandType == DesktopCommandType.HoverOver)
             {
                 string itemText = translatorLocatorElement.As<RadMenuItem>().Text;
                 recordedDescriptor = new MenuItemActionDescriptor(translatorLocatorElement, MenuItemActionType.Open, itemText);
@@ -103,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
 
             else if (command.BrowserCommandType == BrowserCommandType.Click)
             {
-                if (elementType == ElementType.HyperLink && cssClass.StartsWith("rmLink") ||
+                if (elementType == ElementType.Anchor && cssClass.StartsWith("rmLink") ||
                     elementType == ElementType.Span && cssClass.StartsWith("rmText") ||
                     elementType == ElementType.ListItem && cssClass.StartsWith("rmItem"))
                 {

@@ -1,6 +1,5 @@
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Executor;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 using ArtOfTest.WebAii.Design.UI.FindExpressionBuilder;
@@ -16,7 +15,6 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
-using Telerik.TestStudio.Theme.Interop;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 
