@@ -1,8 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.ProjectModel.Elements;
+using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using Xunit;
@@ -44,11 +51,72 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
             Assert.Equal(ResultType.Fail, result.StepResults[1].ResultType);
         }
 
+        // A failing step that may fail lets the test go on (the test still fails); a disabled step is not run.
+        [Fact]
+        public void AStepThatMayFailLetsTheRunGoOnAndADisabledStepIsNotRun()
+        {
+            string url = _fixture.AddPage("steps.html", "<html><body>Steps</body></html>");
+
+            TestResult result = Run("Steps", test =>
+            {
+                test.Steps[1].ContinueOnFailure = true;
+                test.Steps[2].Enabled = false;
+            }, new NavigateToActionDescriptor(url), new UrlVerificationDescriptor(url + "?other"), new UrlVerificationDescriptor(url + "?disabled"),
+                new UrlVerificationDescriptor(url));
+
+            Assert.Equal(ResultType.Fail, result.Result);
+            Assert.Equal(new[] { ResultType.Pass, ResultType.Fail, ResultType.NotRun, ResultType.Pass }, result.StepResults.Select(s => s.ResultType).ToArray());
+        }
+
+        [Fact]
+        public void TheStepsFindTheirElementsTypeClickAndVerifyTheContent()
+        {
+            string url = _fixture.AddPage("form.html", "<html><body><input id=\"name\" type=\"text\"/>"
+                + "<button id=\"greet\" onclick=\"document.getElementById('greeting').textContent = 'Hello, ' + document.getElementById('name').value + '!'\">Greet</button>"
+                + "<p id=\"greeting\"></p></body></html>");
+            PageUri page = new PageUri(new Uri(url), "Greeting form");
+
+            var setText = new SetTextActionDescriptor { Text = "Ada" };
+            AddElement(setText, page, "name", "NameText", typeof(HtmlInputText));
+            var click = new ClickActionDescriptor();
+            AddElement(click, page, "greet", "GreetButton", typeof(HtmlButton));
+            var verify = new ContentVerificationDescriptor { TagSegmentType = FindContentType.TextContent, CompareType = StringCompareType.Exact, ExpectedString = "Hello, Ada!" };
+            verify.SetRole(VerificationDescriptorRole.Verification);
+            AddElement(verify, page, "greeting", "GreetingText", typeof(HtmlControl));
+
+            TestResult result = Run("Form", new NavigateToActionDescriptor(url), setText, click, verify);
+
+            Assert.Equal(ResultType.Pass, result.Result);
+            Assert.Equal(4, result.StepResults.Count(s => s.ResultType == ResultType.Pass));
+        }
+
+        private static void AddElement(AutomationDescriptor step, PageUri page, string id, string friendlyName, Type controlType)
+        {
+            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + id)) };
+            var find = new FindExpressionElement(expressions, friendlyName, TechnologyType.Html, ProjectModelNodeKind.ElementNode);
+            step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, page, null, null, find, controlType, string.Empty));
+        }
+
         private TestResult Run(string name, string navigateUrl, string expectedUrl)
         {
+            return Run(name, new NavigateToActionDescriptor(navigateUrl), new UrlVerificationDescriptor(expectedUrl));
+        }
+
+        private TestResult Run(string name, params AutomationDescriptor[] steps)
+        {
+            return Run(name, test => { }, steps);
+        }
+
+        private TestResult Run(string name, Action<Test> setUp, params AutomationDescriptor[] steps)
+        {
             Test test = new Test(name, name + ".tstest");
-            test.Steps.Add(new AutomationStep(new NavigateToActionDescriptor(navigateUrl), "Navigate to the page", test));
-            test.Steps.Add(new AutomationStep(new UrlVerificationDescriptor(expectedUrl), "Verify the URL", test));
+            // the project keeps the elements that the steps use, as the command-line runner's project does
+            test.Project = new Project(_fixture.ProjectFolder) { UserSettings = new UserSettings() };
+            foreach (AutomationDescriptor step in steps)
+            {
+                test.Steps.Add(new AutomationStep(step, step.GetType().Name, test));
+            }
+            setUp(test);
 
             Settings settings = new Settings();
             settings.Web.DefaultBrowser = BrowserType.ChromeHeadless;
