@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Messaging.Http;
 using Xunit;
@@ -44,6 +45,52 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
             }
             finally
             {
+                Directory.Delete(install, true);
+            }
+        }
+
+        /// <summary>
+        /// A manager's proxy manager runs the proxy program found under the install folder on its port until it is stopped
+        /// (the traffic recorder and profiled runs start it so).
+        /// </summary>
+        [Fact]
+        public void ProxyManagerRunsTheProxyProgramUntilStopped()
+        {
+            string install = Path.Combine(Path.GetTempPath(), "proxy-install-" + Guid.NewGuid().ToString("N"));
+            string bin = Path.Combine(install, "bin");
+            Directory.CreateDirectory(bin);
+            try
+            {
+                foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.*"))
+                {
+                    if (file.EndsWith(".dll") || file.EndsWith(".exe"))
+                    {
+                        File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
+                    }
+                }
+                TestRegistry.Set(FrameworkKey, "InstallPath", install);
+
+                ArtOfTest.WebAii.Core.Settings settings = new ArtOfTest.WebAii.Core.Settings();
+                settings.CreateLogFile = false;
+                int port = Net.FreePort();
+                HttpProxyManager proxy = new HttpProxyManager(new ArtOfTest.WebAii.Core.Manager(settings), port);
+                using (LocalServer server = new LocalServer(head => LocalServer.Text("200 OK", "text/plain", "through")))
+                {
+                    proxy.Start(true);
+                    try
+                    {
+                        Assert.StartsWith("HTTP/1.1 200 OK", Net.Get(port, server.Port, "/page", ""));
+                    }
+                    finally
+                    {
+                        proxy.Stop();
+                    }
+                }
+                Assert.Throws<SocketException>(() => new System.Net.Sockets.TcpClient().Connect(System.Net.IPAddress.Loopback, port));
+            }
+            finally
+            {
+                TestRegistry.Set(FrameworkKey, "InstallPath", " ");
                 Directory.Delete(install, true);
             }
         }
