@@ -90,6 +90,66 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
             Assert.Equal(4, result.StepResults.Count(s => s.ResultType == ResultType.Pass));
         }
 
+        private const string CodeBehind = @"namespace Coded
+{
+    public class Greeting : ArtOfTest.WebAii.Design.BaseWebAiiTest
+    {
+        [ArtOfTest.WebAii.Design.CodedStep(@""Check the greeting"")]
+        public void Greeting_CodedStep()
+        {
+            string text = ActiveBrowser.Find.ById(""greeting"").InnerText;
+            if (text != ""Hello"")
+            {
+                throw new System.InvalidOperationException(""The greeting is '"" + text + ""'."");
+            }
+        }
+    }
+}";
+
+        // The test's code-behind class (Test.TestClass in Test.TestAssembly, in the project's bin folder) runs its coded
+        // step's method on the page; an exception thrown there fails the step with its message.
+        [Theory]
+        [InlineData("Hello", ResultType.Pass)]
+        [InlineData("Goodbye", ResultType.Fail)]
+        public void ACodedStepRunsItsMethodOfTheCodeBehindClass(string greeting, ResultType expected)
+        {
+            CompileCodeBehind();
+            string url = _fixture.AddPage("coded-" + greeting + ".html", "<html><body><p id=\"greeting\">" + greeting + "</p></body></html>");
+
+            TestResult result = Run("Coded", test =>
+            {
+                test.HasCodeBehind = true;
+                test.TestClass = "Coded.Greeting";
+                test.TestAssembly = "Coded.dll";
+                test.Steps[1].StepState = AutomationStepState.Coded;
+                test.Steps[1].Id = "Greeting_CodedStep";
+            }, new NavigateToActionDescriptor(url), new CodedStepDescriptor());
+
+            Assert.Equal(expected, result.Result);
+            Assert.Equal(expected, result.StepResults[1].ResultType);
+            if (expected == ResultType.Fail)
+            {
+                Assert.Contains("The greeting is 'Goodbye'.", result.StepResults[1].Exception.InnerException.Message);
+            }
+        }
+
+        private void CompileCodeBehind()
+        {
+            string assembly = System.IO.Path.Combine(_fixture.ProjectFolder, "bin", "Coded.dll");
+            if (System.IO.File.Exists(assembly))
+            {
+                return;
+            }
+            System.CodeDom.Compiler.CompilerParameters parameters = new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = assembly };
+            parameters.ReferencedAssemblies.Add(typeof(BaseWebAiiTest).Assembly.Location);
+            parameters.ReferencedAssemblies.Add(typeof(Browser).Assembly.Location);
+            using (Microsoft.CSharp.CSharpCodeProvider provider = new Microsoft.CSharp.CSharpCodeProvider())
+            {
+                System.CodeDom.Compiler.CompilerResults results = provider.CompileAssemblyFromSource(parameters, CodeBehind);
+                Assert.False(results.Errors.HasErrors, results.Errors.Count > 0 ? results.Errors[0].ToString() : null);
+            }
+        }
+
         private static void AddElement(AutomationDescriptor step, PageUri page, string id, string friendlyName, Type controlType)
         {
             var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + id)) };
