@@ -637,7 +637,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 DomTreeNode newRoot = new DomTreeNode(child, root);
                 root.Items.Add(newRoot);
-                if (child.ParsedElement.ParsingType == ParsedElementType.HTML)
+                if (child.ParsedElement.ParsingType == ParsedElementType.Markup)
                 {
                     HashNode(newRoot);
 
@@ -691,7 +691,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             foreach (var child in start.GetChildren())
             {
-                if (child.ParsedElement.ParsingType == ParsedElementType.Text)
+                if (child.ParsedElement.ParsingType == ParsedElementType.TextLiteral)
                 {
                     _textNodes.Add(new DomTreeNode(start, root));
                     continue;
