@@ -38,6 +38,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         [CLSCompliant(false)]
         protected AutomationDescriptorType _type;
         private bool _useStepWaitOnElementsTimeout;
+        private SearchElementOrderType _searchByImageFirst;
         [CLSCompliant(false)]
         protected StepPauseType _pauseType;
 
@@ -95,9 +96,10 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
         internal const string WpfClassName = "Applications";
 
         /// <summary>
-        /// The key of the element a one-target step acts on or verifies.
+        /// The key of the element a text step acts on or reads (set text, content verification; the content
+        /// verification's rule editor finds its element under the same key).
         /// </summary>
-        protected const string KEYACTIONTARGET = "target";
+        protected const string KEYACTIONTARGET = "textTarget";
 
         #endregion
 
@@ -1201,6 +1203,23 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
                 _useStepWaitOnElementsTimeout = value;
                 DynamicReadOnlyProperties["WaitOnElementsTimeout"] = !_useStepWaitOnElementsTimeout;
                 OnPropertyChanged("UseStepWaitOnElementsTimout");
+            }
+        }
+
+        [Category("Execution")]
+        [DefaultValue(SearchElementOrderType.ParentSetting)]
+        [Description("Whether the step searches its elements by their images before their find expressions (ParentSetting: as the project's settings say).")]
+        [DataMember(Name = "SearchByImageFirst", IsRequired = false)]
+        public virtual SearchElementOrderType SearchByImageFirst
+        {
+            get
+            {
+                return _searchByImageFirst;
+            }
+            set
+            {
+                _searchByImageFirst = value;
+                OnPropertyChanged("SearchByImageFirst");
             }
         }
 

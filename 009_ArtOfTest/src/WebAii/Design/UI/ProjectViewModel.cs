@@ -7,7 +7,6 @@ using System.Windows;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.UI;
-using ArtOfTest.Common.Design.UI.Ribbon;
 using ArtOfTest.Common.SourceControl;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel;
@@ -175,7 +174,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     // A light test shows the browser drop-down only when it is a Wpf test. Any
                     // other test type hides it.
-                    return (this.LastSelectedItem as ProjectViewLightTestItemModel).TestType != LightTestType.Wpf;
+                    return (this.LastSelectedItem as ProjectViewLightTestItemModel).TestType != ArtOfTest.Common.Design.Extensibility.TestType.Wpf;
                 }
 
                 return false;
@@ -446,7 +445,7 @@ namespace ArtOfTest.WebAii.Design.UI
             this.ProjectItems.Add(item);
 
             //// If we created the project item, let's expand it.
-            if (item.ItemKind == ProjectViewItemKind.LightProject)
+            if (item.ItemKind == ProjectViewItemKind.Project)
             {
                 item.IsExpanded = true;
 
