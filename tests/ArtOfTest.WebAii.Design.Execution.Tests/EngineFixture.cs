@@ -11,7 +11,7 @@ using Microsoft.Win32;
 namespace ArtOfTest.WebAii.Design.Execution.Tests
 {
     // A project folder for the engine's runs, a page server on 127.0.0.1 and the framework's settings for headless
-    // Chromium and the installation's bin folder (the registry, which Mono keeps in files, and the browser profile live in a temporary folder); every
+    // Chromium (the registry, which Mono keeps in files, and the browser profile live in a temporary folder); every
     // chromium process started from that folder is ended when the fixture is disposed.
     public sealed class EngineFixture : IDisposable
     {
@@ -28,10 +28,6 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
             string chromium = Environment.GetEnvironmentVariable("CHROMIUM") ?? "/usr/bin/chromium";
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeExePath", chromium);
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeArguments", "--no-sandbox --disable-gpu");
-            // The installation's bin folder, where the engine looks for plugins (none here).
-            string bin = Path.Combine(Root, "install", "bin");
-            Directory.CreateDirectory(Path.Combine(bin, "Plugins"));
-            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "BinPath", bin);
 
             BaseUrl = "http://127.0.0.1:" + FreePort() + "/";
             _server = new HttpListener();

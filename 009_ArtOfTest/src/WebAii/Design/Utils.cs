@@ -238,6 +238,7 @@ namespace ArtOfTest.WebAii.Design
 			if (string.IsNullOrWhiteSpace(RegistryConstants.BinPath))
 			{
 				TraceInfo.Error.WriteLine("Unable to get registry value for BinPath.");
+				return null;
 			}
 
 			string pluginsPath = Path.Combine(RegistryConstants.BinPath, "Plugins");
