@@ -30,6 +30,15 @@ namespace ArtOfTest.WebAii.Design.Execution
     internal static class ExecutionUtils
     {
         /// <summary>
+        /// The clauses of a find expression written as text the way FindExpression.StringRepresentation writes it:
+        /// separated by commas, with "|" between the chains of a chained expression; blanks around a clause go.
+        /// </summary>
+        internal static string[] SplitFindExpression(string expression)
+        {
+            return expression.Split(',').Select(clause => clause.Trim()).Where(clause => clause.Length > 0).ToArray();
+        }
+
+        /// <summary>
         /// How often the elements are looked for again while a step waits for them.
         /// </summary>
         private const int FindRetryInterval = 100;
