@@ -139,6 +139,26 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.True(setText.IsPassword);
         }
 
+        [Fact]
+        public void DownloadHandlerDeclaresTheDownloadsDialogsAndWaitsForThem()
+        {
+            var download = new DownloadDialogHandlerDescriptor { DownloadPath = "/tmp/report.pdf" };
+
+            string code = Code(download);
+
+            Assert.Contains("new ArtOfTest.WebAii.Win32.Dialogs.DownloadDialogsHandler(ActiveBrowser, ArtOfTest.WebAii.Win32.Dialogs.DialogButton.", code);
+            Assert.Contains(", \"/tmp/report.pdf\", Manager.Desktop);", code);
+            Assert.Contains("downloadDialog.WaitUntilHandled(" + download.HandleTimeout + ");", code);
+            string error;
+            Assert.True(download.ButtonAllowed(ArtOfTest.WebAii.Win32.Dialogs.DialogButton.SAVE, out error));
+            Assert.False(download.ButtonAllowed(ArtOfTest.WebAii.Win32.Dialogs.DialogButton.OK, out error));
+            // a saved file needs a path; one opened or run does not
+            download.DownloadPath = string.Empty;
+            Assert.False(download.HasRequiredValue("DownloadPath"));
+            download.HandleButton = ArtOfTest.WebAii.Win32.Dialogs.DialogButton.OPEN;
+            Assert.True(download.HasRequiredValue("DownloadPath"));
+        }
+
         private static string ExampleFolder()
         {
             // the types of the steps are known to the test files' reader once the loader has indexed them, as the

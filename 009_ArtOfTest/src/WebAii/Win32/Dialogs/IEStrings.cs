@@ -55,6 +55,12 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             613, "Downloading from site: %s").Replace("%s", ".+");
 
         /// <summary>
+        /// The start of the notification bar's text while a file downloads: the message without its site.
+        /// </summary>
+        public static readonly string DownloadingFromSiteStripped = ArtOfTest.Common.MUI.GetString(IeFrameMuiPath,
+            613, "Downloading from site: %s").Replace("%s", string.Empty);
+
+        /// <summary>
         /// The percentage, the size and the tab-separated suffix are replaced with wildcards or
         /// dropped, so the pattern matches any progress value.
         /// </summary>

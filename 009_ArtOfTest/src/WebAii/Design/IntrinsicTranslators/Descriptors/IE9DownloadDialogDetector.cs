@@ -209,7 +209,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                             return;
 
                         saveAsButton = element.GetControlFirstChild(ch => ch.Current.ControlType == ControlType.Button
-                            && ch.Current.Name == IEStrings.SaveAsNoAmps);
+                            && ch.Current.Name == IEStrings.SaveAs);
                         if (saveAsButton == null)
                             return;
 
@@ -231,7 +231,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 {
                     //Get save as directory
                     if (element.Current.ControlType == ControlType.Window
-                        && element.Current.Name.ToLower() == IEStrings.SaveAsNoAmps.ToLower())
+                        && element.Current.Name.ToLower() == IEStrings.SaveAs.ToLower())
                     {
                         child = element.GetControlChild(ch => ch.Current.Name.StartsWith("Address"));
                         // The element's name is expected as "Address: " followed by the folder;

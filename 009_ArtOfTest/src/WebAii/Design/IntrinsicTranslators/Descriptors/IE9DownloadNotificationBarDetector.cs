@@ -200,7 +200,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 {
                     // Get save as directory
                     if (element.Current.ControlType == ControlType.Window
-                        && element.Current.Name.ToLower() == IEStrings.SaveAsNoAmps.ToLower())
+                        && element.Current.Name.ToLower() == IEStrings.SaveAs.ToLower())
                     {
                         AutomationElement child = element.GetControlChild(ch => ch.Current.Name.StartsWith("Address"));
                         if (child == null || !child.Current.Name.StartsWith("Address: "))
