@@ -21,6 +21,7 @@ using System.Runtime.Serialization;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using System.Xml.Serialization;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 namespace Telerik.WebAii.Design.Translators.Html.Window
 {
@@ -109,17 +110,17 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
             {
                 // Only the pin button is matched by substring. The other buttons must have a class
                 // attribute equal to one exact name.
-                if (elementType == ElementType.Button && css.Contains("rwPinButton"))
+                if (elementType == ElementType.Input && css.Contains("rwPinButton"))
                 {
                     recordedDescriptor = new WindowAction(translatorLocatorElement, WindowActionType.TogglePin);
                     return true;
                 }
-                else if (elementType == ElementType.Button && css.Equals("rwReloadButton"))
+                else if (elementType == ElementType.Input && css.Equals("rwReloadButton"))
                 {
                     recordedDescriptor = new WindowAction(translatorLocatorElement, WindowActionType.Reload);
                     return true;
                 }
-                else if (elementType == ElementType.Button && css.Equals("rwMaximizeButton"))
+                else if (elementType == ElementType.Input && css.Equals("rwMaximizeButton"))
                 {
                     // One button toggles both ways, so the state read when the command is
                     // translated decides between Restore and Maximize.
@@ -134,7 +135,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
                     }
                     return true;
                 }
-                else if (elementType == ElementType.Button && css.Equals("rwMinimizeButton"))
+                else if (elementType == ElementType.Input && css.Equals("rwMinimizeButton"))
                 {
                     // Same toggle rule as maximize: an already minimized window turns the click
                     // into Restore.
@@ -149,13 +150,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
                     }
                     return true;
                 }
-                else if (elementType == ElementType.Button && css.Equals("rwCloseButton"))
+                else if (elementType == ElementType.Input && css.Equals("rwCloseButton"))
                 {
                     recordedDescriptor = new WindowAction(translatorLocatorElement, WindowActionType.Close);
                     return true;
                 }
             }
-            else if (command.DesktopCommandType == DesktopCommandType.DragToOffset)
+            else if (command.DesktopCommandType == DesktopCommandType.DragDrop)
             {
                 // Every drag on the window is recorded. The handles tested below become Resize,
                 // and everything else becomes MoveTo.

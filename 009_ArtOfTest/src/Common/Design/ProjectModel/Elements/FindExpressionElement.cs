@@ -37,7 +37,7 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
     /// it (an HTML host page expression before a XAML one for Silverlight), its name and technology.
     /// </summary>
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")]
-    public class FindExpressionElement : INodeData, INotifyPropertyChanged
+    public class FindExpressionElement : INodeData, INotifyPropertyChanged, IFindExpressionElement
     {
         private string _friendlyName;
         private string _containerName;
@@ -73,6 +73,19 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
                 IFindExpression expression = FindExpressions.Where(pair => pair.Key == TechnologyType).Select(pair => pair.Value).FirstOrDefault()
                     ?? FindExpressions.Values.FirstOrDefault();
                 return expression == null ? null : expression.StringRepresentation;
+            }
+        }
+
+        /// <summary>
+        /// Whether a find expression of the element takes values from the test's data ("$(column)").
+        /// </summary>
+        [Browsable(false)]
+        public bool IsDataDriven
+        {
+            get
+            {
+                return FindExpressions.Any(pair => pair.Value != null
+                    && ArtOfTest.Common.Design.Data.DataResolver.GetMatches(pair.Value.StringRepresentation ?? string.Empty).Count > 0);
             }
         }
 
