@@ -114,7 +114,7 @@ namespace ArtOfTest.Common
 
         /// <summary>
         /// A step of no automation technology of its own (a pause, an inspection point, an image
-        /// compare), which runs alike in every kind of test.
+        /// compare, an API test run), which runs alike in every kind of test.
         /// </summary>
         Common = 1024,
     }
