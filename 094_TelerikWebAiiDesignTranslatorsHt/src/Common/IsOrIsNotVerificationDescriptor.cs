@@ -235,7 +235,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
 		/// <param name="propertyName">Upload property for which to verify.</param>
 		/// <param name="methodName">Method name for the method to targets.</param>
 		/// <param name="args">Arguments used to invoke the specified method.</param>
-		protected void ToCodeBoolMethod(Type controlType, string propertyName, string methodName, CodeExpression[] args)
+		protected void ToCodeBoolMethod(Type controlType, string propertyName, string methodName, params CodeExpression[] args)
 		{
 			base.ToCode();
 

@@ -42,9 +42,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             this.index = itemIndex;
             this.tableName = tableName;
 
-            // Inline mode acts on an edit form; every other mode acts on a data cell, and ToCode
+            // InForms mode acts on an edit form; every other mode acts on a data cell, and ToCode
             // uses the same choice of type.
-            TargetsCustomControlTypes.Add(ControlName, (editMode == GridEditModeType.InLine ? typeof(GridEditForm) : typeof(GridDataCell)));
+            TargetsCustomControlTypes.Add(ControlName, (editMode == GridEditModeType.InForms ? typeof(GridEditForm) : typeof(GridDataCell)));
         }
 
         public EditFormAction() :
@@ -137,10 +137,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         /// <param name="browser">The browser.</param>
         public override void Execute(Browser browser)
         {
-            // Edit modes other than Inline and InPlace fall through and do nothing at replay.
+            // Edit modes other than InForms and InLine fall through and do nothing at replay.
             switch (this.EditMode)
             {
-                case GridEditModeType.InLine:
+                case GridEditModeType.InForms:
                     GridEditForm form = ControlElement.As<GridEditForm>();
                     switch (this.ActionType)
                     {
@@ -157,7 +157,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                             break;
                     }
                     break;
-                // A data cell has no Insert, so an Insert action in InPlace mode does nothing
+                // A data cell has no Insert, so an Insert action in InLine mode does nothing
                 // here.
                 case GridEditModeType.InLine:
                     GridDataCell cell = ControlElement.As<GridDataCell>();
@@ -205,9 +205,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             }
 
 
-            // Any mode other than Inline maps to GridDataCell here, even modes that Execute
+            // Any mode other than InForms maps to GridDataCell here, even modes that Execute
             // ignores, so generated code can act where replay does not.
-            Type typ = (this.EditMode == GridEditModeType.InLine) ? typeof(GridEditForm) : typeof(GridDataCell);
+            Type typ = (this.EditMode == GridEditModeType.InForms) ? typeof(GridEditForm) : typeof(GridDataCell);
             InvokeMethod(ControlName, typ, true, type);
         }
     }

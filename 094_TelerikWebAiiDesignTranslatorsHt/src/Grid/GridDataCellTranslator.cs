@@ -19,6 +19,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
     using Telerik.WebAii.Controls.Html;
     using Telerik.WebAii.Design.Translators.Html.Common;
     using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
+    using CommandCategoryType = ArtOfTest.Common.Design.CommandCategoryType;
 
     /// <summary>
     /// Translator for the GridDataCell.
@@ -100,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             string id = element.IdAttributeValue;
             ElementType elementType = element.ElementType;
 
-            if (command.CommandType.CommandCategoryType == CommandCategoryType.DomEvent
+            if (command.CommandType.CommandCategoryType == CommandCategoryType.BrowserCommand
                 && command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The cell's parent row supplies the index and id prefix used by every branch

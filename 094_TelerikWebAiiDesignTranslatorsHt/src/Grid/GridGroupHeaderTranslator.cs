@@ -68,7 +68,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
          recordedDescriptor = null;
          if (command.BrowserCommandType == BrowserCommandType.Click)
          {
-            var commandElement = command.Element.As<Element>();
+            var commandElement = command.Element;
             GridGroupExpandCollapseActionType groupExpandCollapseActionType;
             // Only left clicks on the expand/collapse button record a step; any other click in the
             // header is left for other translators.

@@ -68,7 +68,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
       public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ActionDescriptor recordedDescriptor)
       {
          recordedDescriptor = null;
-         var commandElement = command.Element.As<Element>();
+         var commandElement = command.Element;
          var commandElementType = commandElement.ElementType;
          // Despite the name this holds the CSS class, which the checks below compare against.
          var commandElementIdAttributeValue = commandElement.CssClassAttributeValue;

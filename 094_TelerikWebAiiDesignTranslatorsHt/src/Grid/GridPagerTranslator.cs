@@ -56,7 +56,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
       {
          recordedDescriptor = null;
 
-         var commandElement = command.Element.As<Element>();
+         var commandElement = command.Element;
          if (command.BrowserCommandType == BrowserCommandType.Click)
          {
             // The paging step names the table view that owns this pager.

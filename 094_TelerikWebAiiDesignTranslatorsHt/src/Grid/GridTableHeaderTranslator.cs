@@ -60,7 +60,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
       {
          recordedDescriptor = null;
 
-         var commandElement = command.Element.As<Element>();
+         var commandElement = command.Element;
          var commandElementType = commandElement.ElementType;
          var commandElementIdAttributeValue = commandElement.IdAttributeValue;
          var gridHeaderControl = translatorLocatorElement.As<GridTableHeader>();
@@ -170,7 +170,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
                   // When the recorder captured the drop target element, that header is used
                   // directly; otherwise the drop point is mapped onto a cell.
-                  var dragDropCommandElement = command.Element2 != null ? command.Element2.As<Element>() : null;
+                  var dragDropCommandElement = command.Element2;
                   if (dragDropCommandElement != null && IsGridTableHeader(dragDropCommandElement) && dragDropCommandElement.As<GridTableHeader>().Reorderable)
                   {
                      recordedDescriptor = new ColumnsReorderAction(translatorLocatorElement, dragDropCommandElement.InnerText);

@@ -107,7 +107,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             int fieldsCount = this.BindData<int>("FieldsCount");
 
             // return results
-            return this.GenerateVerificationResult<int>(extractedFieldsCount, fieldsCount);
+            return this.GenerateVerificationResult(extractedFieldsCount, fieldsCount);
         }
 
         public override IQuickTask[] GetQuickTasks()

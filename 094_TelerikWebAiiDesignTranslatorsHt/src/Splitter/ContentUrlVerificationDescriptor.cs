@@ -60,7 +60,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 
                 // Placeholders are swapped, so {1} is the is/is not word and {0} is the URL. For
                 // example, "contentUrl is 'page.aspx'."
-                return string.Format("contentUrl {1} '{0}'.", string.IsNullOrEmpty(ContentUrl) ? "empty" : ContentUrl, IsOrIsNot == Is.Is ? "is" : "is not");
+                return string.Format("contentUrl {1} '{0}'.", string.IsNullOrEmpty(ContentUrl) ? "empty" : ContentUrl, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not");
             }
         }
 

@@ -10,6 +10,7 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Execution;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
+using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
 
 
 namespace Telerik.WebAii.Design.Translators.Html.Splitter

@@ -180,7 +180,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
         {
             RadTab tab = ControlElement.As<RadTab>();
             RadTabStrip tabStrip = tab.Parent<RadTabStrip>();
-            RadTab internalTab = tab.Level == 0 ? tabStrip.FindTabByText(newText) : tab.Parent<RadTab>().FindTabByText(newText);
+            RadTab internalTab = tab.Level == 0 ? tabStrip.FindTabByText(newText) : (RadTab)tab.Parent<RadTab>().FindTabByText(newText);
             
             ControlElement = internalTab.BaseElement;
         }

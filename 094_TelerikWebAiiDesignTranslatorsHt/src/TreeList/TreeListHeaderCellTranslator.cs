@@ -342,7 +342,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         private static HtmlTableCell FindTableCellByDropPoint(HtmlTableRow tableRow, Point dropPoint)
         {
 
-            Window gridWin = tableRow.OwnerBrowser.ContentWindow;
+            ArtOfTest.Common.Win32.Window gridWin = tableRow.OwnerBrowser.ContentWindow;
 
             HtmlTableCell droppedOverCell = null;
             Rectangle cellRect;

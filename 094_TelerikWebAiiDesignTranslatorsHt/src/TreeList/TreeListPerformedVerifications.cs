@@ -267,7 +267,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
                 {
                     return "column '" + ColumnName + "' is not sorted.";
                 }
-                return "column '" + ColumnName + "' sort order " + (IsOrIsNot == CompareType.Is ? "is" : "is not") + " '" + SortOrder.ToString() + "'.";
+                return "column '" + ColumnName + "' sort order " + (IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not") + " '" + SortOrder.ToString() + "'.";
             }
         }
 

@@ -84,6 +84,14 @@ namespace ArtOfTest.WebAii.Design.Translation
 			get { return base.Element as ArtOfTest.WebAii.ObjectModel.Element; }
 		}
 
+		/// <summary>
+		/// The second HTML element of the command (a drag's drop target), or null.
+		/// </summary>
+		public new ArtOfTest.WebAii.ObjectModel.Element Element2
+		{
+			get { return base.Element2 as ArtOfTest.WebAii.ObjectModel.Element; }
+		}
+
 		public PageUri PageUri
 		{
 			get { return _pageUri; }
