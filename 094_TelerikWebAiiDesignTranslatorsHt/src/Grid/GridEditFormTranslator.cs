@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The initial value is replaced by ValidateEditFormAction before use.
-                GridEditFormActionType actiontype = GridEditFormActionType.InsertInSequence;
+                GridEditFormActionType actiontype = GridEditFormActionType.Insert;
 
                 if (ValidateEditFormAction(element, out actiontype))
                 {
@@ -159,7 +159,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             }
             else if (id.EndsWith("_PerformInsertButton", StringComparison.Ordinal))
             {
-                actionType = GridEditFormActionType.InsertInSequence;
+                actionType = GridEditFormActionType.Insert;
                 return true;
             }
 

@@ -67,9 +67,9 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             : base("RadPivotField", fieldElement)
         {
             this.uniqueName = uniqueName;
-            // A hide action has no destination zone; FieldType.None also matches the container
+            // A hide action has no destination zone; FieldType.Hidden also matches the container
             // that Execute uses as the drop target for hiding.
-            this.containerType = FieldType.None;
+            this.containerType = FieldType.Hidden;
             this.isHideAction = isHideAction;
 
             // Add custom controls if any.
@@ -193,7 +193,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 {
                     // Hiding means dropping the field into the container whose type is None; if no
                     // such container exists, nothing happens.
-                    var availableFieldsCont = parentPanel.Find.ByCustom<ConfigurationPanelFieldsContainer>(c => c.ContainerType == FieldType.None);
+                    var availableFieldsCont = parentPanel.Find.ByCustom<ConfigurationPanelFieldsContainer>(c => c.ContainerType == FieldType.Hidden);
 
                     if (availableFieldsCont != null)
                     {

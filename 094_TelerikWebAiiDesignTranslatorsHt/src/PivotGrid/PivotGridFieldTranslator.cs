@@ -305,7 +305,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             {
                 // A drop onto the field's own slot is not a move. The NotSet list has no order, so
                 // nothing is recorded for moves inside it.
-                if (field.ZoneIndex == newIndex || container.ContainerType == FieldType.NotSet) //NotSet Section - no reorder
+                if (field.ZoneIndex == newIndex || container.ContainerType == FieldType.Hidden) //Hidden (available fields) section - no reorder
                 {
                     return false;
                 }
@@ -341,7 +341,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             {
                 // Dragging into the NotSet list takes the field out of use instead of placing it
                 // at an index.
-                if (container.ContainerType == FieldType.NotSet) //NotSet Section - no reorder
+                if (container.ContainerType == FieldType.Hidden) //Hidden (available fields) section - no reorder
                 {
                     recordedDescriptor = new ConfigPanelDragDropFieldAction(translatorLocatorElement, field.UniqueName, unselectField: true);
                     return true;

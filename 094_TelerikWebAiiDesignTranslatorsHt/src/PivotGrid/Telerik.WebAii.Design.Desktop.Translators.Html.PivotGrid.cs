@@ -186,7 +186,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             // The visible count is checked as the AvailableField count, so both must mean the same
             // set.
-            return new FieldsCountVerificationDescriptor(this.ControlElement, FieldType.AvailableField, this.count);
+            return new FieldsCountVerificationDescriptor(this.ControlElement, FieldType.Hidden, this.count);
         }
     }
 

@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 				{
                     // In this mode the bar acts on the previous pane. A class naming Collapse
                     // records a collapse; any other class records an expand.
-                    case SplitBarCollapseDirection.LeftExpandRightExpand:
+                    case SplitBarCollapseDirection.Forward:
                         cmdType = capturedCssClass.Contains("rspCollapseBarCollapse") ||capturedCssClass.Contains("rspCollapseBarHorizontalCollapse") ? SplitBarActionType.Collapse : SplitBarActionType.Expand;
                         recordedDescriptor = new SplitBarAction(translatorLocatorElement, cmdType,SplitterPaneType.Previous);
 					    // The live bar is updated too, so later clicks read the state that results
@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 
                     // This mode acts on the next pane with the meaning inverted: a class naming
                     // Collapse records an expand.
-                    case SplitBarCollapseDirection.LeftCollapseRightCollapse:
+                    case SplitBarCollapseDirection.Backward:
                         cmdType = capturedCssClass.Contains("rspCollapseBarCollapse") || capturedCssClass.Contains("rspCollapseBarHorizontalCollapse") ? SplitBarActionType.Expand : SplitBarActionType.Collapse;
                         recordedDescriptor = new SplitBarAction(translatorLocatorElement, cmdType, SplitterPaneType.Next);
 					    if(cmdType == SplitBarActionType.Collapse)
