@@ -111,7 +111,7 @@ namespace ArtOfTest.Common.Design.UI
             // compare types put their special character before the value.
             return string.Format("{0}={1}{2}",
                 ClauseName.Text, //name
-                compareType == FindCompareType.Equals
+                compareType == FindCompareType.Exact
                     ? string.Empty
                     : FindClause.GetSpecialCharForCompareType(compareType).ToString(),//operator
                 ClauseValue.Text//value

@@ -19,5 +19,14 @@ namespace Telerik.TestStudio.BaseUI.UI
         {
             return MessageBox.Show(message, MessageBoxTitle, MessageBoxButton.OK, MessageBoxImage.Error);
         }
+
+        /// <summary>
+        /// Shows a message with an error icon and the given buttons (a WinForms message box, as the settings pages
+        /// that pass WinForms buttons expect).
+        /// </summary>
+        public static System.Windows.Forms.DialogResult ShowErrorDialog(string message, System.Windows.Forms.MessageBoxButtons buttons)
+        {
+            return System.Windows.Forms.MessageBox.Show(message, MessageBoxTitle, buttons, System.Windows.Forms.MessageBoxIcon.Error);
+        }
     }
 }

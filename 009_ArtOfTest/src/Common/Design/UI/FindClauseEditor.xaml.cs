@@ -74,7 +74,7 @@ namespace ArtOfTest.Common.Design.UI
             
             return String.Format("{0}={1}{2}",
                 this.ClauseName.Text,
-                compareType == ArtOfTest.Common.FindCompareType.Equals ? String.Empty : FindClause.GetSpecialCharForCompareType(compareType).ToString(),
+                compareType == ArtOfTest.Common.FindCompareType.Exact ? String.Empty : FindClause.GetSpecialCharForCompareType(compareType).ToString(),
                 this.ClauseValue.Text);
         }
 

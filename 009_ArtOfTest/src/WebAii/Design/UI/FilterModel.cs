@@ -382,7 +382,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
         private string GetCharCompare()
         {
-            if (SelectedCompare == FindCompareType.Equals)
+            if (SelectedCompare == FindCompareType.Exact)
             {
                 return "=";
             }

@@ -248,20 +248,20 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             switch (compareType)
             {
-                case FindCompareType.ExactMatch:
+                case FindCompareType.Exact:
                     return "is exactly";
                 case FindCompareType.Contains:
                     return "contains";
-                case FindCompareType.DoesNotContain:
+                case FindCompareType.NotContain:
                     return "does not contain";
                 case FindCompareType.StartsWith:
                     return "starts with";
                 case FindCompareType.EndsWith:
                     return "ends with";
-                case FindCompareType.RegularExpression:
+                case FindCompareType.RegEx:
                     return "matches this regular expression";
 
-                case FindCompareType.IsMissing:
+                case FindCompareType.Missing:
                     return "is missing";
                 case FindCompareType.Exists:
                     return "exists";
@@ -280,25 +280,25 @@ namespace ArtOfTest.WebAii.Design.UI
             switch (compareTypeText)
             {
                 case "is exactly":
-                    return FindCompareType.ExactMatch;
+                    return FindCompareType.Exact;
                 case "contains":
                     return FindCompareType.Contains;
                 case "does not contain":
-                    return FindCompareType.DoesNotContain;
+                    return FindCompareType.NotContain;
                 case "starts with":
                     return FindCompareType.StartsWith;
                 case "ends with":
                     return FindCompareType.EndsWith;
                 case "matches this regular expression":
-                    return FindCompareType.RegularExpression;
+                    return FindCompareType.RegEx;
 
                 case "is missing":
-                    return FindCompareType.IsMissing;
+                    return FindCompareType.Missing;
                 case "exists":
                     return FindCompareType.Exists;
 
                 default:
-                    return FindCompareType.ExactMatch;
+                    return FindCompareType.Exact;
             }
         }
 

@@ -9,12 +9,12 @@ namespace ArtOfTest.WebAii.Design.UI
     /// </summary>
     public class PackageModel
     {
-        public PackageModel(ITestStudioPkg package)
+        internal PackageModel(ITestStudioPkg package)
         {
             Package = package;
         }
 
-        public ITestStudioPkg Package { get; private set; }
+        internal ITestStudioPkg Package { get; private set; }
 
         public bool IsAllowedBySku { get; set; }
 

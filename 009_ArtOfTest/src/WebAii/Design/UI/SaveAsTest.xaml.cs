@@ -66,7 +66,7 @@ namespace ArtOfTest.WebAii.Design.UI
             string error = string.Empty;
             // The name is checked with its extension added, the same form in which it is written
             // to disk.
-            if (!FileHelper.IsValidFileName(ProjectModel.StandaloneUtils.GetFileNameWithExtension(this.textBoxNewName.Text), out error))
+            if (!FileHelper.IsValidFileName(ArtOfTest.WebAii.Design.StandaloneUtils.GetFileNameWithExtension(this.textBoxNewName.Text), out error))
             {
                 MessageBoxes.ShowErrorDialog(error);
                 return true;

@@ -44,13 +44,13 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             switch ((FindCompareType)Enum.Parse(typeof(FindCompareType), value.ToString()))
             {
-                case FindCompareType.Is:
+                case FindCompareType.Exact:
                     return "is exactly";
 
                 case FindCompareType.Contains:
                     return "contains";
 
-                case FindCompareType.DoesNotContain:
+                case FindCompareType.NotContain:
                     return "does not contain";
 
                 case FindCompareType.StartsWith:
@@ -59,7 +59,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 case FindCompareType.EndsWith:
                     return "ends with";
 
-                case FindCompareType.RegularExpression:
+                case FindCompareType.RegEx:
                     return "matches this regular expression";
 
                 case FindCompareType.Missing:
@@ -73,7 +73,7 @@ namespace ArtOfTest.WebAii.Design.UI
         }
 
         /// <summary>
-        /// An unknown phrase maps to Is rather than failing. A null value returns null.
+        /// An unknown phrase maps to Exact rather than failing. A null value returns null.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
@@ -83,7 +83,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 case "is exactly":
                     {
-                        return FindCompareType.Is;
+                        return FindCompareType.Exact;
                     }
                 case "contains":
                     {
@@ -91,7 +91,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     }
                 case "does not contain":
                     {
-                        return FindCompareType.DoesNotContain;
+                        return FindCompareType.NotContain;
                     }
                 case "starts with":
                     {
@@ -103,7 +103,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     }
                 case "matches this regular expression":
                     {
-                        return FindCompareType.RegularExpression;
+                        return FindCompareType.RegEx;
                     }
                 case "is missing":
                     {
@@ -115,7 +115,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     }
             }
 
-            return FindCompareType.Is;
+            return FindCompareType.Exact;
         }
 
         /// <summary>
