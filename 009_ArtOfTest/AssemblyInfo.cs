@@ -6,3 +6,7 @@ using System.Runtime.CompilerServices;
 
 // The remote recorder (011) loads the IDE's packages through the internal ITestStudioPkg.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.RemoteRecorder")]
+
+// The tests of ArtOfTest.WebAii.Design build the intrinsic steps (internal classes: navigate, set text,
+// click, ...) to check their rules and to write the command-line runner's example tests.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.Tests")]

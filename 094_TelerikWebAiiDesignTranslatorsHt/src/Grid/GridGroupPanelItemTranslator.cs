@@ -14,6 +14,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
    using Telerik.WebAii.Controls.Html;
    using Telerik.WebAii.Design.Translators.Html.Common;
+   using DesktopCommandType = ArtOfTest.Common.Design.DesktopCommandType;
    /// <summary>
    /// Locates one field item in the grouping panel and records sorting, ungrouping and drag-out.
    /// </summary>
@@ -78,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
             // The sort button's class is rgSort plus a direction suffix; stripping the prefix
             // leaves the suffix as the order text.
-            if (commandElementType == ElementType.InputButton && commandElementIdAttributeValue.Contains("rgSort"))
+            if (commandElementType == ElementType.Input && commandElementIdAttributeValue.Contains("rgSort"))
             {
                // Sorting
                var fieldOrderStr = commandElement.CssClassAttributeValue.Replace("rgSort", string.Empty);
@@ -89,14 +90,14 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
             // The ungroup button is matched on an exact class, unlike the sort button's Contains
             // match.
-            if (commandElementType == ElementType.InputButton && commandElementIdAttributeValue == "rgUngroup")
+            if (commandElementType == ElementType.Input && commandElementIdAttributeValue == "rgUngroup")
             {
                // ungroup 
                recordedDescriptor = new UngroupButtonAction(translatorLocatorElement, fieldName);
                return true;
             }
          }
-         else if (command.CommandType.DesktopCommandType == DesktopCommandType.MouseDragCommit)
+         else if (command.CommandType.DesktopCommandType == DesktopCommandType.DragDrop)
          {
             // MouseDragCommit
 
