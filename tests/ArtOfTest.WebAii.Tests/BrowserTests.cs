@@ -143,6 +143,26 @@ namespace ArtOfTest.WebAii.Tests
             Assert.Equal("ads", script.TargetFrameId);
         }
 
+        // The DOM explorer finds the browser of a frame element by the element's frame information: by its
+        // name or id, else by its address; a frame with none of them has only its position (an int indexer)
+        // and is not taken for a host.
+        [Fact]
+        public void A_frame_element_finds_its_frame_by_name_or_by_address_and_a_bare_frame_has_only_its_position()
+        {
+            _browser.AddPage("http://127.0.0.1:8080/shop/frames.html",
+                "<html><body><iframe id='ads' name='ads' src='frames/ad.html'></iframe><iframe src='frames/news.html'></iframe><iframe></iframe></body></html>");
+            _browser.NavigateTo("frames.html");
+            var iframes = _browser.Find.AllByTagName("iframe");
+            string key;
+
+            Assert.Same(_browser.Frames[0], _browser.Frames[iframes[0].IsFrame(true, false)]);
+            Assert.Same(_browser.Frames[1], _browser.Frames[iframes[1].IsFrame(true, false)]);
+            Assert.Equal("ads", iframes[0].IsFrame(true, false).GetIndexer(out key));
+            Assert.Equal("Name", key);
+            Assert.IsType<int>(iframes[2].IsFrame(true, false).GetIndexer(out key));
+            Assert.Equal("Index", key);
+        }
+
         // A recorded element's frame is kept as a copy matched without its query, so the frame
         // is found again when only the query of its address has changed.
         [Fact]

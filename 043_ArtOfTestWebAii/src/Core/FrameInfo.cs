@@ -85,6 +85,32 @@ namespace ArtOfTest.WebAii.Core
             return withQuery || query < 0 ? Src : Src.Substring(0, query);
         }
 
+        /// <summary>
+        /// What finds the frame among a browser's frames (FramesCollection[FrameInfo]): its name, else its id, else
+        /// its src (keyName "Name", "Id" or "Src", a string), else its position (keyName "Index", an int: a frame
+        /// that only its position tells apart).
+        /// </summary>
+        public object GetIndexer(out string keyName)
+        {
+            if (!string.IsNullOrEmpty(Name))
+            {
+                keyName = "Name";
+                return Name;
+            }
+            if (!string.IsNullOrEmpty(Id))
+            {
+                keyName = "Id";
+                return Id;
+            }
+            if (!string.IsNullOrEmpty(Src))
+            {
+                keyName = "Src";
+                return Src;
+            }
+            keyName = "Index";
+            return Index;
+        }
+
         public object Clone()
         {
             return MemberwiseClone();

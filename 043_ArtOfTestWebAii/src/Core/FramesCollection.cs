@@ -39,5 +39,35 @@ namespace ArtOfTest.WebAii.Core
                 return null;
             }
         }
+
+        /// <summary>
+        /// The frame that the frame information's indexer (FrameInfo.GetIndexer) names: by name, id, src (the
+        /// case of a URL aside) or index; null when no frame has it.
+        /// </summary>
+        public Browser this[FrameInfo info]
+        {
+            get
+            {
+                string keyName;
+                object indexer = info.GetIndexer(out keyName);
+                foreach (Browser frame in this)
+                {
+                    FrameInfo candidate = frame.FrameInfo;
+                    if (candidate == null)
+                    {
+                        continue;
+                    }
+                    object value = keyName == "Index" ? (object)candidate.Index
+                        : keyName == "Src" ? candidate.Src
+                        : keyName == "Id" ? candidate.Id
+                        : candidate.Name;
+                    if (keyName == "Src" ? string.Equals((string)value, (string)indexer, StringComparison.OrdinalIgnoreCase) : Equals(value, indexer))
+                    {
+                        return frame;
+                    }
+                }
+                return null;
+            }
+        }
     }
 }

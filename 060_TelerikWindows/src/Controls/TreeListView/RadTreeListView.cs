@@ -29,5 +29,10 @@ namespace Telerik.Windows.Controls.TreeListView
         /// The view of the parent's children that holds the row's item (none for a root item).
         /// </summary>
         public System.Collections.IEnumerable ParentView { get; internal set; }
+
+        /// <summary>
+        /// The row's depth in the tree: 0 for a root item, one more for each parent above it.
+        /// </summary>
+        public int Level { get; internal set; }
     }
 }
