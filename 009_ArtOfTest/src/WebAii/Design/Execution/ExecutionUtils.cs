@@ -371,15 +371,5 @@ namespace ArtOfTest.WebAii.Design.Execution
 
             return null;
         }
-
-        /// <summary>
-        /// The clauses of a find expression typed as text (the DOM explorer's search box), in the form the
-        /// expressions write themselves (FindExpression.StringRepresentation): clauses separated by commas, a
-        /// chain's "|" a clause of its own; "tagname=div, id=~main" gives "tagname=div" and "id=~main".
-        /// </summary>
-        internal static string[] SplitFindExpression(string expression)
-        {
-            return expression.Split(',').Select(c => c.Trim()).Where(c => c.Length > 0).ToArray();
-        }
     }
 }
