@@ -139,6 +139,24 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.True(setText.IsPassword);
         }
 
+        [Theory]
+        [InlineData(NumberCompareType.Equals, 3, 3, true)]
+        [InlineData(NumberCompareType.Equals, 3, 4, false)]
+        // the count read is compared with the expected one: "actual is greater than expected"
+        [InlineData(NumberCompareType.GreaterThan, 3, 4, true)]
+        [InlineData(NumberCompareType.GreaterThan, 4, 3, false)]
+        public void TableVerificationComparesTheCountReadWithTheExpectedOne(NumberCompareType compare, int expected, int actual, bool passes)
+        {
+            var verify = new TableVerificationDescriptor { CompareType = compare, ExpectedCount = expected };
+            DescriptorValueStore values = new DescriptorValueStore();
+            values.Add("ExpectedCount", actual);
+
+            VerificationResult result = verify.Verify(values);
+
+            Assert.Equal(passes, result.Passed);
+            Assert.Equal("Expected row count '" + expected + "' does not match actual count '" + actual + "'!", result.ErrorMessage);
+        }
+
         [Fact]
         public void DownloadHandlerDeclaresTheDownloadsDialogsAndWaitsForThem()
         {

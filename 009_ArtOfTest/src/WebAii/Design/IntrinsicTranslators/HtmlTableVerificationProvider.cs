@@ -2,7 +2,7 @@ using System;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Design.Translators.Descriptors;
+using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Core;
 
 namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
@@ -63,7 +63,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
         {
             get
             {
-                return ArtOfTest.Common.TechnologyType.WebAutomation;
+                return ArtOfTest.Common.TechnologyType.Html;
             }
         }
 

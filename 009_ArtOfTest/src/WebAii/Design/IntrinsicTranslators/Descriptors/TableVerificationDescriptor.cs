@@ -212,9 +212,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         /// <param name="dataStore">The data store to save the extracted value on.</param>
         public override void ExtractData(IAutomationHost targetBrowser, DescriptorValueStore dataStore)
         {
-            // Resolves the live table control from the "table" target before reading its counts;
-            // the 5 is passed through unchanged.
-            HtmlTable table = CreateControlFromTarget<HtmlTable>("table", 5);
+            // Resolves the live table control from the "table" target before reading its counts.
+            HtmlTable table = PrimaryHtmlTarget.As<HtmlTable>();
 
             switch (_verificationType)
             {
