@@ -29,7 +29,6 @@ namespace ArtOfTest.WebAii.Messaging.Http
         private readonly List<RequestListenerInfo> _requestListeners = new List<RequestListenerInfo>();
         private readonly List<ResponseListenerInfo> _responseListeners = new List<ResponseListenerInfo>();
         private readonly Queue<HttpTrafficEvent> _profilingData = new Queue<HttpTrafficEvent>();
-        private bool _isProfiling;
         private System.Diagnostics.Process _proxy;
 
         public HttpProxyManager(Manager manager, int port)
@@ -150,7 +149,6 @@ namespace ArtOfTest.WebAii.Messaging.Http
             lock (_lock)
             {
                 _profilingData.Clear();
-                _isProfiling = true;
             }
         }
 
@@ -161,7 +159,6 @@ namespace ArtOfTest.WebAii.Messaging.Http
         {
             lock (_lock)
             {
-                _isProfiling = false;
                 Queue<HttpTrafficEvent> data = new Queue<HttpTrafficEvent>(_profilingData);
                 _profilingData.Clear();
                 return data;
