@@ -292,13 +292,14 @@ namespace ArtOfTest.WebAii.Core
         }
 
         /// <summary>
-        /// Navigates to the url; a relative url is taken against Settings.Web.BaseUrl.
+        /// Navigates to the url; a relative url (also one from the site's root, "/page.html", which Mono's Uri reads
+        /// as an absolute file path) is taken against Settings.Web.BaseUrl.
         /// </summary>
         public void NavigateTo(string url, bool useDecodeUri)
         {
             Uri uri;
             string baseUrl = _manager == null ? null : _manager.Settings.Web.BaseUrl;
-            if (!Uri.TryCreate(url, UriKind.Absolute, out uri))
+            if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || (uri.IsFile && url.StartsWith("/", StringComparison.Ordinal)))
             {
                 if (!string.IsNullOrEmpty(baseUrl) && !url.StartsWith("~", StringComparison.Ordinal))
                 {

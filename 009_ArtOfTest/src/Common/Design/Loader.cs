@@ -76,6 +76,15 @@ namespace ArtOfTest.Common.Design
             "Telerik.Windows.Controls.Map"
         };
         /// <summary>
+        /// Assemblies whose types are not read for serialization names: WebDriverBiDi, the BiDi protocol library that
+        /// the DevTools browser manager (PuppeteerSharp) loads, holds none of the project's serializable types, and
+        /// reading its types aborts Mono's runtime.
+        /// </summary>
+        private static readonly IList<string> _unreadAssemblies = new List<string>()
+        {
+            "WebDriverBiDi"
+        };
+        /// <summary>
         ///  Same idea as _blacklistedNamespaces but for types that inherit from a certain type.
         /// </summary>
         private static readonly IList<Type> _blacklistedDerivedTypes = new List<Type>()
@@ -370,6 +379,9 @@ namespace ArtOfTest.Common.Design
 			// itself.
 			if (_loadedTypes == null)
                 _loadedTypes = new HashSet<Type>();
+
+            if (_unreadAssemblies.Contains(assembly.GetName().Name))
+                return;
 
             try
             {

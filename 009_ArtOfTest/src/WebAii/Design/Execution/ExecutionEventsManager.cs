@@ -4,8 +4,8 @@ namespace ArtOfTest.WebAii.Design.Execution
 {
     /// <summary>
     /// Tells listeners (the command-line runner) of each test result the execution engine creates and of each
-    /// step result a test result takes in. Step events are raised only while FireEvents is set: the runner sets it
-    /// when it saves the run after every step.
+    /// step result a test result takes in. The events are raised only while FireEvents is set: the runner sets it
+    /// when it saves the run after every step (otherwise it adds each test's result itself, once the test ran).
     /// </summary>
     public static class ExecutionEventsManager
     {
@@ -14,14 +14,14 @@ namespace ArtOfTest.WebAii.Design.Execution
         public static event Action<AutomationStepResult> StepCompleted;
 
         /// <summary>
-        /// Whether StepCompleted is raised.
+        /// Whether TestResultCreated and StepCompleted are raised.
         /// </summary>
         public static bool FireEvents { get; set; }
 
         public static void FireTestResultCreated(TestResult result)
         {
             Action<TestResult> handler = TestResultCreated;
-            if (handler != null)
+            if (FireEvents && handler != null)
             {
                 handler(result);
             }

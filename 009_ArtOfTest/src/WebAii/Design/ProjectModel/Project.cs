@@ -208,9 +208,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
-        /// The version of the designer that wrote the project; a new project has the running one.
+        /// The version of the project's files; a new project has the one this build stamps into a test project
+        /// (VersionConstants.ProjectVersion: the running assembly's version is no project version).
         /// </summary>
-        public string Version { get; set; } = ArtOfTest.Common.Design.VersionConstants.DesignerVersion;
+        public string Version { get; set; } = ArtOfTest.Common.Design.VersionConstants.ProjectVersion;
 
         /// <summary>
         /// The element repository of the project, created on first use.

@@ -172,6 +172,24 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public string ProfilerConfigurationFilePath { get; set; }
 
         /// <summary>
+        /// The profiler configuration the test runs with, read from ProfilerConfigurationFilePath; a new one (the
+        /// defaults) when the test has none or it cannot be read.
+        /// </summary>
+        public ArtOfTest.WebAii.Design.Execution.Profiler.ProfilerMetadataConfigurationSet LoadProfilerConfiguration()
+        {
+            if (!string.IsNullOrEmpty(ProfilerConfigurationFilePath) && System.IO.File.Exists(ProfilerConfigurationFilePath))
+            {
+                var configuration = new ArtOfTest.Common.Design.FileHandler<ArtOfTest.WebAii.Design.Execution.Profiler.ProfilerMetadataConfigurationSet>()
+                    .LoadFromDisk(ProfilerConfigurationFilePath);
+                if (configuration != null)
+                {
+                    return configuration;
+                }
+            }
+            return new ArtOfTest.WebAii.Design.Execution.Profiler.ProfilerMetadataConfigurationSet();
+        }
+
+        /// <summary>
         /// The folder the profiler writes the test's results to (a test list's run may point it elsewhere).
         /// </summary>
         [DataMember(Name = "ProfilerResultsDirectory", IsRequired = false)]
