@@ -1,0 +1,154 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using ArtOfTest.Common.Design;
+using ArtOfTest.WebAii.Design.Execution;
+using Xunit;
+
+namespace ArtOfTest.Runner.Tests
+{
+    /// <summary>
+    /// The command-line runner as a user runs it: help, bad arguments, missing files and the example project's list
+    /// through ArtOfTest.Runner.exe, and the example's tests through its CommandLineRunner (a single test runs with the
+    /// settings given to the runner: the program's defaults name Internet Explorer), each in headless chromium with its
+    /// exit code and the result file written into out=.
+    /// </summary>
+    public class RunnerTests : IClassFixture<RunnerFixture>
+    {
+        private readonly RunnerFixture _fixture;
+
+        public RunnerTests(RunnerFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        [Fact]
+        public void HelpIsShown()
+        {
+            string output;
+            Assert.Equal(2, _fixture.Run(out output, "/?"));
+            Assert.Contains("USAGE:", output);
+        }
+
+        [Theory]
+        [InlineData("Unsupported argument 'colour=red'!", "colour=red")]
+        [InlineData("Pass either the .tstest or the .aiilist", "test=a.tstest", "list=b.aiilist")]
+        [InlineData("Expected either a .tstest or .aiilist", "out=results")]
+        public void BadArgumentsAreRefused(string message, params string[] args)
+        {
+            string output;
+            Assert.Equal(3, _fixture.Run(out output, args));
+            Assert.Contains(message, output);
+        }
+
+        [Theory]
+        [InlineData("test=None.tstest", (int)ExitCode.MissingTestOrList, "Unable to find test at")]
+        [InlineData("list=None.aiilist", (int)ExitCode.ListMissing, "Incorrect test list path")]
+        public void MissingFileIsReported(string argument, int exitCode, string message)
+        {
+            string output;
+            Assert.Equal(exitCode, _fixture.Run(out output, argument.Replace("=", "=" + _fixture.Root + "/")));
+            Assert.Contains(message, output);
+        }
+
+        [Fact]
+        public void PassingTest()
+        {
+            RunResult run = RunTest((int)ExitCode.AllPassed, "Greeting.tstest");
+
+            Assert.True(run.PassedResult);
+            Assert.Equal(ResultType.Pass, Assert.Single(run.TestResults).Result);
+            Assert.Equal(Environment.MachineName, run.Machine.NetworkName);
+        }
+
+        [Fact]
+        public void FailingVerification()
+        {
+            RunResult run = RunTest((int)ExitCode.HasFails, "WrongGreeting.tstest");
+
+            Assert.False(run.PassedResult);
+            TestResult test = Assert.Single(run.TestResults);
+            Assert.Equal(ResultType.Fail, test.Result);
+            Assert.Contains("Expected Result: 'Hello, Bob!'", test.Message);
+        }
+
+        [Fact]
+        public void TestList()
+        {
+            string outFolder;
+            RunResult run = RunList(out outFolder);
+
+            Assert.Equal(2, run.TestResults.Count);
+            Assert.Equal(ResultType.Pass, run.TestResults[0].Result);
+            Assert.Equal(ResultType.Fail, run.TestResults[1].Result);
+            Assert.Equal("1/2 passed, 1 failed, 0 not run", run.Summary);
+        }
+
+        // With a build server named, the run is also written as the server's test result file (sending it needs
+        // Visual Studio's MSTest, which is not here: nothing is sent).
+        [Fact]
+        public void PublishArgumentsWriteTheBuildServersResultFile()
+        {
+            string outFolder;
+            RunList(out outFolder, "server=tfs.example", "build=B1", "project=P", "platform=x86", "flavor=Debug");
+
+            Assert.Single(Directory.GetFiles(Path.Combine(outFolder, "Temp"), "*.trx"));
+        }
+
+        // Controller mode: the runner offers its pipe, a controller attaches, and the runner ends with 0 when told
+        // that the run is complete.
+        [Fact]
+        public void ControllerModeEndsWhenTheRunIsComplete()
+        {
+            using (Process runner = _fixture.Start("controller"))
+            {
+                runner.BeginOutputReadLine();
+                runner.BeginErrorReadLine();
+                RunnerController controller = new RunnerController();
+                ManualResetEvent exited = new ManualResetEvent(false);
+                controller.Exited += (s, e) => exited.Set();
+
+                Assert.True(controller.Attach(runner, "ArtOfTest.Runner.{0}"));
+                controller.RaiseRunCompleted();
+
+                Assert.True(exited.WaitOne(30000));
+                Assert.True(runner.WaitForExit(30000));
+                Assert.Equal(0, runner.ExitCode);
+                controller.Disconnect();
+            }
+        }
+
+        // Runs a test of the example project through the runner, with the list's settings, into a new out folder.
+        private RunResult RunTest(int exitCode, string test)
+        {
+            string outFolder = NewOutFolder();
+            CommandLineRunner runner = new CommandLineRunner(outFolder, null, _fixture.Project) { CurrentSettings = _fixture.ReadSettings() };
+            Assert.Equal(exitCode, runner.ExecuteTest(Path.Combine(_fixture.Project, test)));
+            return ReadResult(outFolder);
+        }
+
+        // Runs the example project's list with ArtOfTest.Runner.exe into a new out folder; one of its tests fails.
+        private RunResult RunList(out string outFolder, params string[] more)
+        {
+            outFolder = NewOutFolder();
+            string output;
+            int exitCode = _fixture.Run(out output, new[] { "list=" + _fixture.ListPath, "out=" + outFolder }.Concat(more).ToArray());
+            Assert.True(exitCode == (int)ExitCode.HasFails, output);
+            return ReadResult(outFolder);
+        }
+
+        private string NewOutFolder()
+        {
+            return Path.Combine(_fixture.Root, "out-" + Guid.NewGuid().ToString("N"));
+        }
+
+        // The one result file the run wrote into the out folder.
+        private static RunResult ReadResult(string outFolder)
+        {
+            string resultFile = Assert.Single(Directory.GetFiles(Path.Combine(outFolder, RunResult.ResultsFolderName), "*" + RunResult.ResultFileExtension));
+            return new FileHandler<RunResult>().LoadFromDisk(resultFile);
+        }
+    }
+}
