@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Execution;
+using ArtOfTest.WebAii.Design.ProjectModel;
 using Xunit;
 
 namespace ArtOfTest.Runner.Tests
@@ -97,22 +98,34 @@ namespace ArtOfTest.Runner.Tests
             Assert.Single(Directory.GetFiles(Path.Combine(outFolder, "Temp"), "*.trx"));
         }
 
-        // Controller mode: the runner offers its pipe, a controller attaches, and the runner ends with 0 when told
-        // that the run is complete.
+        // Controller mode: the runner offers its pipe, a controller attaches and sends it a test, the runner runs it and
+        // answers with the result, and it ends with 0 when told that the run is complete.
         [Fact]
-        public void ControllerModeEndsWhenTheRunIsComplete()
+        public void ControllerModeRunsTheTestsItIsSent()
         {
             using (Process runner = _fixture.Start("controller"))
             {
                 runner.BeginOutputReadLine();
                 runner.BeginErrorReadLine();
                 RunnerController controller = new RunnerController();
+                TestResult result = null;
+                string error = null;
+                ManualResetEvent answered = new ManualResetEvent(false);
                 ManualResetEvent exited = new ManualResetEvent(false);
+                controller.TestCompleted += (s, e) => { result = e.Result.TestResult; answered.Set(); };
+                controller.ExecutionError += (s, e) => { error = e.Error; answered.Set(); };
                 controller.Exited += (s, e) => exited.Set();
-
                 Assert.True(controller.Attach(runner, "ArtOfTest.Runner.{0}"));
-                controller.RaiseRunCompleted();
 
+                FileOpenResult opened;
+                Test test = (Test)TestFileHandler.LoadFromDisk(Path.Combine(_fixture.Project, "Greeting.tstest"), out opened);
+                controller.Run(test, _fixture.ReadSettings(), Path.Combine(_fixture.Project, "bin"), _fixture.Project, ExecutionType.ManualExecution,
+                    Guid.Empty, Guid.Empty, IntPtr.Zero, new DebuggerOptions());
+
+                Assert.True(answered.WaitOne(120000));
+                Assert.Null(error);
+                Assert.True(result.Result == ResultType.Pass, result.Message);
+                controller.RaiseRunCompleted();
                 Assert.True(exited.WaitOne(30000));
                 Assert.True(runner.WaitForExit(30000));
                 Assert.Equal(0, runner.ExitCode);

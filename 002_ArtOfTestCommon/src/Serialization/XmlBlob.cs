@@ -21,6 +21,7 @@ namespace ArtOfTest.Common.Serialization
     /// This way if there is ever anything in A's store that Load doesn't know what to do with, the data is
     /// still preserved.
     /// </remarks>
+    [Serializable]
     public class XmlBlob
     {
         /// <summary>

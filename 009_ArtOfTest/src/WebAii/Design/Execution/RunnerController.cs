@@ -59,7 +59,7 @@ namespace ArtOfTest.WebAii.Design.Execution
         public void Run(Test test, Settings settings, string binaryFolder, string deploymentFolder, ExecutionType exeType,
             Guid firstStepGuid, Guid lastStepGuid, IntPtr existingBrowserHandle, DebuggerOptions debuggerOptions)
         {
-            Send(new RunTestArgs(new ExecuteTestCommand(test, settings, null, binaryFolder, deploymentFolder, exeType,
+            Send(new RunTestArgs(new ExecuteTestCommand(test, settings, new DesignTimeExecutionParams(), binaryFolder, deploymentFolder, exeType,
                 firstStepGuid, lastStepGuid, existingBrowserHandle, debuggerOptions, wasHtmlFile: false, vsOptions: null)));
         }
 

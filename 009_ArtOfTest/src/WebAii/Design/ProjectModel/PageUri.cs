@@ -10,6 +10,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
     /// The page node of the elements tree: the address of a page and its title.
     /// </summary>
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")]
+    [Serializable]
     public class PageUri : INodeData, INotifyPropertyChanged
     {
         /// <summary>

@@ -37,6 +37,7 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
     /// it (an HTML host page expression before a XAML one for Silverlight), its name and technology.
     /// </summary>
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")]
+    [Serializable]
     public class FindExpressionElement : INodeData, INotifyPropertyChanged, IFindExpressionElement
     {
         private string _friendlyName;
