@@ -5,6 +5,7 @@ using System.Linq;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.WebAii.Chromium.Tests;
 using Microsoft.Win32;
 using Telerik.TestStudio.Translators.KendoUI.Grid;
 using Telerik.WebAii.Design.Translators.Html.SocialShare;
@@ -17,6 +18,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     /// translators folder the settings name, creates each translator group and each group's
     /// locators fill.
     /// </summary>
+    [Collection("Chromium")]
     public class LoaderTests : IDisposable
     {
         private static readonly string[] TranslatorAssemblies =
@@ -28,13 +30,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
 
         private readonly string _root = Path.Combine(Path.GetTempPath(), "translators-tests-" + Guid.NewGuid().ToString("N"));
 
-        public LoaderTests()
+        // The fixture keeps the settings (the registry, which Mono keeps in files) in its temporary folder.
+        public LoaderTests(ChromiumFixture chromium)
         {
             Directory.CreateDirectory(_root);
-            if (Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") == null)
-            {
-                Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(_root, "registry"));
-            }
         }
 
         [Fact]

@@ -11,7 +11,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     /// The social share translator on a page whose control is a div of class RadSocialShare with a
     /// client object that $find answers (the page stands in for the control's client library).
     /// </summary>
-    public class SocialShareTranslatorTests : IClassFixture<ChromiumFixture>
+    [Collection("Chromium")]
+    public class SocialShareTranslatorTests
     {
         private const string Page =
             "<html><body>" +
