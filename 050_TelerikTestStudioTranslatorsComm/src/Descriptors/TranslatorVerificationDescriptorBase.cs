@@ -63,7 +63,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors
         {
             get
             {
-                // Data verify steps name the variable the value is bound into, and no colon is
+                // Extraction steps name the variable the value is bound into, and no colon is
                 // added.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

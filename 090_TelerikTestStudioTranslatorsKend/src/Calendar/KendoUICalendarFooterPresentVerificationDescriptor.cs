@@ -62,7 +62,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
         {
             get
             {
-                // In expression steps the description is a short label rather than the sentence
+                // In extraction steps the description is a short label rather than the sentence
                 // shown in the step list.
                 if (StepType == AutomationDescriptorType.Extraction)
                     return "Footer Present";

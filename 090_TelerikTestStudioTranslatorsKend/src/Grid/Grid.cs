@@ -75,7 +75,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         protected override string Description
         {
             get {
-                // Comparer steps show only a short label; the full sentence below is for ordinary
+                // Extraction steps show only a short label; the full sentence below is for ordinary
                 // verification steps.
                 if (StepType == AutomationDescriptorType.Extraction)
                 {

@@ -103,7 +103,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         {
             get
             {
-                // As an assertion the description shortens to "text".
+                // As an extraction the description shortens to "text".
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "text";

@@ -71,7 +71,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.ListView
         {
             get 
             {
-                // Data steps show a short label; other steps show the comparison and expected
+                // Extraction steps show a short label; other steps show the comparison and expected
                 // count, e.g. "'Equals' '5'" for a count of 5.
                 if (StepType == AutomationDescriptorType.Extraction)
                     return "Items Count";

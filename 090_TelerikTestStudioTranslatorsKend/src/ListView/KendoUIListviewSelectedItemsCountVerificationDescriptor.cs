@@ -71,7 +71,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.ListView
         {
             get
             {
-                // Data steps show a short label; otherwise the text shows the expected count, e.g.
+                // Extraction steps show a short label; otherwise the text shows the expected count, e.g.
                 // "'2'" for two selected items.
                 if (StepType == AutomationDescriptorType.Extraction)
                     return "SelectedItems Count";

@@ -37,7 +37,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
         {
             get
             {
-                // A query or assert step shows only the property name. Other steps show the
+                // An extraction step shows only the property name. Other steps show the
                 // expected outcome, for example "CloseOnClick property is not true."
                 if (StepType == AutomationDescriptorType.Extraction)
                     return "CloseOnClick property";

@@ -77,7 +77,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
         {
             get
             {
-                // Return DDVD name only if adding DDVD via Data Binding
+                // Return only the name when the step extracts the value into a data-bind variable
                 if (StepType == AutomationDescriptorType.Extraction) return "RootNodes Count";
 
                 // For 3 top-level nodes this gives "Treeview root nodes count '<CompareType>'

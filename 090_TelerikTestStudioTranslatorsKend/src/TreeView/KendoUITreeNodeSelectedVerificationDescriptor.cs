@@ -74,7 +74,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
         {
             get
             {
-                // Return DDVD name only if adding DDVD via Data Binding
+                // Return only the name when the step extracts the value into a data-bind variable
                 if (StepType == AutomationDescriptorType.Extraction) return "Node state";
 
                 // For a node titled "Inbox" that is selected, this gives "'Inbox' node is

@@ -80,7 +80,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
         {
             get
             {
-                // Return DDVD name only if adding DDVD via Data Binding
+                // Return only the name when the step extracts the value into a data-bind variable
                 if (StepType == AutomationDescriptorType.Extraction) return "TreeNodes Count";
 
                 // For a count of 12 this gives "Treeview nodes count '<CompareType>' '12'", with

@@ -45,7 +45,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Window
         {
             get
             {
-                // Return DDVD name only if adding DDVD via Data Binding
+                // Return only the name when the step extracts the value into a data-bind variable
                 if (StepType == AutomationDescriptorType.Extraction) return "Window state";
 
                 return
@@ -135,7 +135,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Window
         {
             get
             {
-                // Return DDVD name only if adding DDVD via Data Binding
+                // Return only the name when the step extracts the value into a data-bind variable
                 if (StepType == AutomationDescriptorType.Extraction) return "Window state";
 
                 return
@@ -209,7 +209,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Window
         {
             get
             {
-                // Return DDVD name only if adding DDVD via Data Binding
+                // Return only the name when the step extracts the value into a data-bind variable
                 if (StepType == AutomationDescriptorType.Extraction) return "Window state";
 
                 return

@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
 		{
 			get
 			{
-				// For a Visibility step the description stays generic, because the progress area
+				// For an extraction step the description stays generic, because the progress area
 				// wording would not fit that step.
 				if (this.StepType == AutomationDescriptorType.Extraction)
 				{

@@ -71,7 +71,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
         {
             get
             {
-                // Action-only steps show a fixed short description instead of the file sentence.
+                // Extraction steps show a fixed short description instead of the file sentence.
                 if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "visibility";

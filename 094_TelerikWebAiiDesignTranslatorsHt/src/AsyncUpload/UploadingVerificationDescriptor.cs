@@ -54,7 +54,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
 		{
 			get
 			{
-                // For a Visibility step the description stays generic rather than using the
+                // For an extraction step the description stays generic rather than using the
                 // uploading wording.
                 if (StepType == AutomationDescriptorType.Extraction)
 				{

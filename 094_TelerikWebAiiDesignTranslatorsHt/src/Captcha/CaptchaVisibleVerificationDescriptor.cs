@@ -40,7 +40,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Captcha
         {
             get 
             {
-                // Condition steps get a neutral label without "is" or "is not".
+                // Extraction steps get a neutral label without "is" or "is not".
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "Captcha visible state";

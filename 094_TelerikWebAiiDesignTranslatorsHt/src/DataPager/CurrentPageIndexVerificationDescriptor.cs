@@ -78,7 +78,7 @@ namespace Telerik.WebAii.Design.Translators.Html.DataPager
         {
             get
             {
-                // An Assert step is described without its comparison or expected value.
+                // An extraction step is described without its comparison or expected value.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                     return "current page index";
 

@@ -102,7 +102,7 @@ namespace Telerik.WebAii.Design.Translators.Html.DataPager
             {
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {
-                    // An Assert step is described without its comparison or value. Only PageCount
+                    // An extraction step is described without its comparison or value. Only PageCount
                     // reads "count"; every other value reads "size".
                     return string.Format("current page {0} of the DataPager", this.CountOrSize == PagerStateType.PageCount ? "count" : "size");
                 }

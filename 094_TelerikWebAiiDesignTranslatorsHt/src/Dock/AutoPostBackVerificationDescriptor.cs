@@ -37,7 +37,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Dock
             get
             {
 
-                // Assertion steps get a short noun phrase, other steps a full sentence; for
+                // Extraction steps get a short noun phrase, other steps a full sentence; for
                 // example, IsNot gives "AutoPostBack is not on."
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -37,7 +37,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Dock
             get
             {
 
-                // Assertion steps get a short noun phrase, other steps a full sentence; for
+                // Extraction steps get a short noun phrase, other steps a full sentence; for
                 // example, Is gives "FitDocks is on."
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

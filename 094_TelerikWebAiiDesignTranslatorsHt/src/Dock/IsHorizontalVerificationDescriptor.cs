@@ -40,7 +40,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Dock
         {
             get
             {
-                // Assertion steps get a short noun phrase, other steps a full sentence; for
+                // Extraction steps get a short noun phrase, other steps a full sentence; for
                 // example, IsNot gives "orientation is not horizontal."
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

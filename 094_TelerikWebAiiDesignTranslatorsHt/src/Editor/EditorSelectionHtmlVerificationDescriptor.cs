@@ -85,7 +85,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         {
             get
             {
-                // A condition step shows only the subject. Other steps add the compare type and
+                // An extraction step shows only the subject. Other steps add the compare type and
                 // the expected value: compare type X with "<b>hi</b>" gives "selection html 'X'
                 // '<b>hi</b>'."
                 if (this.StepType == AutomationDescriptorType.Extraction)

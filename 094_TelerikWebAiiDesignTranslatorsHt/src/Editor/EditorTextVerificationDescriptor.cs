@@ -85,7 +85,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         {
             get
             {
-                // A condition step shows only "text". Other steps include the compare type and the
+                // An extraction step shows only "text". Other steps include the compare type and the
                 // expected text: compare type X with "Hello" gives "text 'X' 'Hello'."
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
             {
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {
-                    // A condition step shows only the subject. Otherwise the expected mode is
+                    // An extraction step shows only the subject. Otherwise the expected mode is
                     // named, e.g. "toolbar mode is: X."
                     return "toolbar mode";
                 }

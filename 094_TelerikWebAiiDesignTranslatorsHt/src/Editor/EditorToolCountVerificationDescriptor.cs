@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
             {
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {
-                    // A condition step shows only "tool count". Otherwise the compare type and
+                    // An extraction step shows only "tool count". Otherwise the compare type and
                     // count are added: compare type X with 12 gives "tool count 'X' '12'."
                     return "tool count";
                 }

@@ -74,7 +74,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Gauge
         {
             get
             {
-                // Refinement steps show a fixed label without the operator or number. That label
+                // Extraction steps show a fixed label without the operator or number. That label
                 // says "value" even though this step checks the max value.
                 if (StepType == AutomationDescriptorType.Extraction)
                     return "RadGauge value .";

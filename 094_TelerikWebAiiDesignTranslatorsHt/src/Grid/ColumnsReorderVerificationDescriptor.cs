@@ -94,7 +94,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 // Only non-assert wording includes is/is not.
                 string statement = this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not";
 
-                // Assert steps describe the setting as a state. Other steps state the expected
+                // Extraction steps describe the setting as a state. Other steps state the expected
                 // value, such as "columns reorder is allowed.".
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

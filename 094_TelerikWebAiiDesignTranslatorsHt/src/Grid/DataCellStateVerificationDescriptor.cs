@@ -122,7 +122,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         {
             get
             {
-                // A GetProperty step names only the value read. Row 2, cell 5 gives "cell [2,5]
+                // An extraction step names only the value read. Row 2, cell 5 gives "cell [2,5]
                 // state", while a check gives "cell [2,5] text is Selected.".
                 if (StepType == AutomationDescriptorType.Extraction)
                 {

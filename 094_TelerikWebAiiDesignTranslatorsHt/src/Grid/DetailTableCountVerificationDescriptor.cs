@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         {
             get
             {
-                // Assert steps show only the noun. Other steps include the comparison and the
+                // Extraction steps show only the noun. Other steps include the comparison and the
                 // number, for example "detail table count 'GreaterThan' '2'.".
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 		{
 			get
 			{
-				// Assert steps show only the property name, because the expected value is supplied
+				// Extraction steps show only the property name, because the expected value is supplied
 				// elsewhere in the sentence.
 				if (this.StepType == AutomationDescriptorType.Extraction)
 

@@ -96,7 +96,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 // Only the non-assert wording uses is/is not.
                 string statement = this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not";
 
-                // Assert steps use a state noun phrase. Other steps use a statement, such as
+                // Extraction steps use a state noun phrase. Other steps use a statement, such as
                 // "column resizing is allowed.".
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -99,7 +99,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 // is/is not.
                 string statement = this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not";
 
-                // Assert steps get a noun phrase, such as "row selection allowed state". Other
+                // Extraction steps get a noun phrase, such as "row selection allowed state". Other
                 // step types get a full statement, such as "row selection is not allowed.".
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -73,7 +73,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         {
             get
             {
-                // A GetProperty step names only the value read. A check also shows CompareType and
+                // An extraction step names only the value read. A check also shows CompareType and
                 // CellCount.
                 if (StepType == AutomationDescriptorType.Extraction)
                 {

@@ -97,7 +97,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
          {
             get 
             {
-               // A quick task menu entry shows only the short label. The full sentence with the
+               // An extraction step shows only the short label. The full sentence with the
                // compare type and value is used once the step exists.
                if (StepType == AutomationDescriptorType.Extraction)
                {

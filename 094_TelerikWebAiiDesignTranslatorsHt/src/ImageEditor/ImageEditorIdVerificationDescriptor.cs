@@ -73,7 +73,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
         {
             get 
             {
-                // Typed steps get a fixed label; other step types show the quoted operator and the
+                // Extraction steps get a fixed label; other step types show the quoted operator and the
                 // expected ID.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
         {
             get
             {
-                // Typed steps get a fixed label; other step types show the operator and the
+                // Extraction steps get a fixed label; other step types show the operator and the
                 // expected image height.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

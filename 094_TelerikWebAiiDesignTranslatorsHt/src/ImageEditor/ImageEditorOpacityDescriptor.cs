@@ -68,7 +68,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
         {
             get
             {
-                // Typed steps get a fixed label; all other step types include the operator and the
+                // Extraction steps get a fixed label; all other step types include the operator and the
                 // expected opacity.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
         {
             get
             {
-                // Typed steps show a fixed label with no operator or value; other step types show
+                // Extraction steps show a fixed label with no operator or value; other step types show
                 // the compare operator and the expected angle.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -69,7 +69,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
         {
             get
             {
-                // Typed steps get a fixed label; other step types show the operator and the
+                // Extraction steps get a fixed label; other step types show the operator and the
                 // expected top.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

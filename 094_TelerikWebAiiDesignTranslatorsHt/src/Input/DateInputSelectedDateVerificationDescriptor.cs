@@ -87,7 +87,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         {
             get
             {
-                // Assert statements use only the short noun phrase, because the comparison wording
+                // Extraction steps use only the short noun phrase, because the comparison wording
                 // is supplied elsewhere.
                 if (StepType == AutomationDescriptorType.Extraction)
                 {

@@ -80,7 +80,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
             {
                 if (StepType == AutomationDescriptorType.Extraction)
                 {
-                    // Assert statements use only the short noun phrase.
+                    // Extraction steps use only the short noun phrase.
                     return "built-in label message";
                 }
 

@@ -68,7 +68,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
         {
             get
             {
-                // Inside a verification sentence only the noun phrase is shown; the full text
+                // An extraction step shows only the noun phrase; the full text
                 // includes is or is not and the value.
                 if (base.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -93,7 +93,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
         {
             get
             {
-                // In sentence form only the subject is returned. Otherwise, for "Home" and
+                // In an extraction step only the subject is returned. Otherwise, for "Home" and
                 // "/default.aspx" it reads: 'Home' navigate URL '<compare type>' '/default.aspx'.
                 if (StepType == AutomationDescriptorType.Extraction)
                 {

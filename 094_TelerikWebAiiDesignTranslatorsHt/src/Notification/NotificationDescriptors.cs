@@ -680,7 +680,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         }
 
         /// <summary>
-        /// Uverify steps show only the label. Other step types include the operator and the
+        /// Extraction steps show only the label. Other step types include the operator and the
         /// expected duration.
         /// </summary>
         protected override string Description { get { if (this.StepType == AutomationDescriptorType.Extraction) return "RadNotification animation duration."; return string.Format("RadNotification animation duration '{0}' '{1}'.", CompareType, AnimationDuration); } }

@@ -41,7 +41,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                // Live steps get a label without the expected state. Other steps say "is enabled"
+                // Extraction steps get a label without the expected state. Other steps say "is enabled"
                 // or "is not enabled".
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

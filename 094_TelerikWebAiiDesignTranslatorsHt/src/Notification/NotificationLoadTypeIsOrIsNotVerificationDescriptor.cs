@@ -80,7 +80,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                // In sentence search only the caption is shown, so the expected value and operator
+                // In an extraction step only the caption is shown, so the expected value and operator
                 // are left out.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification load type";

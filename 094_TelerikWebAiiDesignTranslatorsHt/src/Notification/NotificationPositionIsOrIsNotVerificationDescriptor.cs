@@ -79,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                // In sentence search only the caption is shown, so value and operator are left
+                // In an extraction step only the caption is shown, so value and operator are left
                 // out.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                     return "RadNotification position";

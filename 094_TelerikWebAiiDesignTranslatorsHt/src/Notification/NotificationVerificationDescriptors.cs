@@ -82,7 +82,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                // In assert mode only the subject is shown; otherwise the operator and expected
+                // In an extraction step only the subject is shown; otherwise the operator and expected
                 // value are added, for example "RadNotification text 'Contains' 'Saved'."
                 if (StepType == AutomationDescriptorType.Extraction)
                 {
@@ -287,7 +287,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                // Assert mode shows only the subject; otherwise operator and expected title are
+                // An extraction step shows only the subject; otherwise operator and expected title are
                 // appended.
                 if (StepType == AutomationDescriptorType.Extraction)
                 {
@@ -482,7 +482,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                // Assert mode shows only the subject; otherwise the operator and expected width
+                // An extraction step shows only the subject; otherwise the operator and expected width
                 // follow, as in "RadNotification width  'Equals' '300'."
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

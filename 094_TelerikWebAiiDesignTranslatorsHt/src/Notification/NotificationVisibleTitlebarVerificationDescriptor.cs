@@ -41,7 +41,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         {
             get
             {
-                // Live steps get a label without the expected state. Other steps spell out "is" or
+                // Extraction steps get a label without the expected state. Other steps spell out "is" or
                 // "is not".
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                // Quick steps show only a label. Other steps include the comparison and the index;
+                // Extraction steps show only a label. Other steps include the comparison and the index;
                 // for example, index 2 ends the text with "'2'."
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

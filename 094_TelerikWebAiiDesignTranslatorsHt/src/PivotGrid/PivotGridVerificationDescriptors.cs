@@ -105,7 +105,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                // Design steps get a short label without the expected value. Other step types
+                // Extraction steps get a short label without the expected value. Other step types
                 // include both the compare type and the text.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                     return string.Format("RowHeader cell [{0},{1}] text", this.RowIndex, this.CellIndex);

@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         {
             get
             {
-                // Quick steps show only a label. Other steps include the comparison and the value;
+                // Extraction steps show only a label. Other steps include the comparison and the value;
                 // for example, a count of 3 ends the text with "'3'."
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

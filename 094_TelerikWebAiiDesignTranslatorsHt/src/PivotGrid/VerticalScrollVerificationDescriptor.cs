@@ -50,7 +50,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 // "VerticalScroll is not enabled."
                 string enumValue = (SimpleBooleanLogic)this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not";
 
-                // Quick steps show a label without the expected state.
+                // Extraction steps show a label without the expected state.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     description = "VerticalScroll enabled state";

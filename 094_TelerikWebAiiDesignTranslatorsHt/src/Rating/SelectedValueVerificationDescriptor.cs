@@ -62,7 +62,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rating
         {
             get
             {
-                // Live verification steps show a generic label because the expected value is not
+                // Extraction steps show a generic label because the expected value is not
                 // yet fixed.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -78,7 +78,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             get
             {
-                // Property identification steps name the behavior without an expected on/off
+                // Extraction steps name the behavior without an expected on/off
                 // state.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {

@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             get
             {
-                // Hint steps show only the dimension name, with no comparison or value.
+                // Extraction steps show only the dimension name, with no comparison or value.
                 if (StepType == AutomationDescriptorType.Extraction)
                     return this.DimensionType.ToString();
 

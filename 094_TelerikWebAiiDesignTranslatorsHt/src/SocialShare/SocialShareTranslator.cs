@@ -72,8 +72,8 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             get
             {
-                // Code-based steps get a fixed label because their expected value lives in the
-                // generated code, not in this descriptor.
+                // Extraction steps get a fixed label: they store the value into a variable and have
+                // no expected value.
                 if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "RadSocialShareDigg text";

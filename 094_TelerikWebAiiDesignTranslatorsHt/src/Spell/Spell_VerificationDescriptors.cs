@@ -65,7 +65,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
         {
             get
             {
-                // For an Assert step the sentence omits the is or is not part and the value.
+                // For an extraction step the sentence omits the is or is not part and the value.
                 if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "control to check id";

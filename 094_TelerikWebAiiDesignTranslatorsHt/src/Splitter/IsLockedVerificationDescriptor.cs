@@ -54,7 +54,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 		{
 			get
 			{
-				// Outline steps show only the property being checked, without the expected state.
+				// Extraction steps show only the property being checked, without the expected state.
 				if (StepType == AutomationDescriptorType.Extraction)
 				{
 					return "locked state";

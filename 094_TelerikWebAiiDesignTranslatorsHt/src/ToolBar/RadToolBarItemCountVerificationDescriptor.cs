@@ -105,7 +105,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
         {
             get
             {
-                // Assertion steps show only what is measured. Other step types add the comparison
+                // Extraction steps show only what is measured. Other step types add the comparison
                 // and the expected count; for example, Root with count 4 gives "'Root' item count
                 // '...' '4'."
                 if (StepType == AutomationDescriptorType.Extraction)

@@ -100,7 +100,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
             {
                 // Null and empty text both label the item as ''.
                 string name = String.IsNullOrEmpty(text) ? String.Empty : text;
-                // Assertion steps name only the item. Other step types add the comparison and the
+                // Extraction steps name only the item. Other step types add the comparison and the
                 // expected index, e.g. "index of item 'Save' '...' '2'."
                 if (StepType == AutomationDescriptorType.Extraction)
                     return String.Format("index of item '{0}'", name);

@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
         {
             get
             {
-                // Assertion steps show only "text". Other step types include the expected text,
+                // Extraction steps show only "text". Other step types include the expected text,
                 // e.g. "text is not 'Save' ".
                 if (StepType == AutomationDescriptorType.Extraction)
                     return "text";

@@ -50,7 +50,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
         {
             get
             {
-                // Assertion steps show only the measured state. Other step types read as "drop
+                // Extraction steps show only the measured state. Other step types read as "drop
                 // down is opened" or "drop down is not opened".
                 if (StepType == AutomationDescriptorType.Extraction)
                     return "drop down opened state";

@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
         {
             get
             {
-                // Assertion steps show only "button count". Other step types add the comparison
+                // Extraction steps show only "button count". Other step types add the comparison
                 // and the expected count, e.g. "button count '...' '3'."
                 if (StepType == AutomationDescriptorType.Extraction)
                     return "button count";

@@ -59,7 +59,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
         {
             get
             {
-                // Data steps show only the behavior name.
+                // Extraction steps show only the behavior name.
                 if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return this.BehaviorType.ToString();
@@ -215,7 +215,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
         {
             get
             {
-                // Data steps show only the delay type name.
+                // Extraction steps show only the delay type name.
                 if (base.StepType == AutomationDescriptorType.Extraction)
                 {
                     return this.DelayType.ToString();

@@ -144,7 +144,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         {
             get
             {
-                // The click wizard shows only a short label, while a saved step shows the full
+                // An extraction step shows only a short label, while another step shows the full
                 // sentence, e.g. "cell [2,3] text 'Exact' 'Total'.".
                 if (StepType ==
                 ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Extraction)

@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
 		{
 			get
 			{
-				// A bare Verify step shows only the subject, without the Is or IsNot wording.
+				// An extraction step shows only the subject, without the Is or IsNot wording.
 				if (this.StepType == AutomationDescriptorType.Extraction)
 				{
 					return string.Format("node '{0}' context menu shown state", this.NodeText);	

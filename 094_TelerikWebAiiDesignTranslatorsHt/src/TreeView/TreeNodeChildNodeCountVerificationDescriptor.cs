@@ -94,7 +94,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
         {
             get
             {
-                // A bare Verify step shows only the subject. Other step types also show the
+                // An extraction step shows only the subject. Other step types also show the
                 // comparison, for example "'Root' child node count 'Exact' '3'.".
                 if (StepType == AutomationDescriptorType.Extraction)
                 {
