@@ -14,7 +14,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     [Collection("Chromium")]
     public class SocialShareTranslatorTests
     {
-        private const string Page =
+        internal const string Page =
             "<html><body>" +
             "<div id='other'>not a control</div>" +
             "<div id='RadSocialShare1' class='RadSocialShare RadSocialShare_Default'><ul><li><span class='sshIcon sshShareOnTwitter'></span></li></ul></div>" +
