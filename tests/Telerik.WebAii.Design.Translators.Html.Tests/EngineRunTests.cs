@@ -1,58 +1,44 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.ProjectModel.Elements;
-using ArtOfTest.WebAii.Chromium.Tests;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.SocialShare;
 using Xunit;
 
 namespace Telerik.WebAii.Design.Translators.Html.Tests
 {
     /// <summary>
-    /// A test whose step is a translator's verification runs through the execution engine as the
-    /// command-line runner hands it over (ExecuteTestCommand, manual execution), in headless Chromium.
+    /// A test whose step is a translator's verification, read back from its file after the translators were
+    /// loaded, runs through the execution engine as the command-line runner hands it over (ExecuteTestCommand,
+    /// manual execution), in headless Chromium.
     /// </summary>
     [Collection("Chromium")]
-    public class EngineRunTests : IDisposable
+    public class EngineRunTests
     {
-        private readonly ChromiumFixture _chromium;
-        private readonly string _project = Path.Combine(Path.GetTempPath(), "translators-engine-" + Guid.NewGuid().ToString("N"));
+        private readonly TranslatorsFixture _fixture;
 
-        public EngineRunTests(ChromiumFixture chromium)
+        public EngineRunTests(TranslatorsFixture fixture)
         {
-            _chromium = chromium;
-            Directory.CreateDirectory(Path.Combine(_project, "bin"));
+            _fixture = fixture;
         }
 
         [Theory]
         [InlineData(3, ResultType.Pass)]
         [InlineData(5, ResultType.Fail)]
-        public void A_translator_verification_step_passes_or_fails_in_the_engine(int expected, ResultType result)
+        public void A_translator_verification_step_read_from_its_file_passes_or_fails_in_the_engine(int expected, ResultType result)
         {
-            string url = _chromium.AddPage("engine-socialshare.html", SocialShareTranslatorTests.Page);
-            var verification = new SocialShareMainButtonsCountDescriptor { SocialShareMainButtonsCount = expected, CompareType = NumberCompareType.Equals };
-            verification.SetRole(VerificationDescriptorRole.Verification);
-            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=RadSocialShare1")) };
-            var find = new FindExpressionElement(expressions, "SocialShare", TechnologyType.Html, ProjectModelNodeKind.ElementNode);
-            verification.ElementDescriptors.Add(verification.PrimaryTargetKey,
-                new ElementDescriptor(verification.PrimaryTargetKey, new PageUri(new Uri(url), "Social share"), null, null, find, typeof(RadSocialShare), string.Empty));
-
-            Test test = new Test("SocialShare", "SocialShare.tstest");
-            test.Project = new Project(_project) { UserSettings = new UserSettings() };
-            test.Steps.Add(new AutomationStep(new NavigateToActionDescriptor(url), "Navigate", test));
-            test.Steps.Add(new AutomationStep(verification, "Verify", test));
+            _fixture.Chromium.AddPage("socialshare.html", SocialShareTranslatorTests.Page);
+            Test test = _fixture.SocialShareTests[expected];
+            Assert.IsType<SocialShareMainButtonsCountDescriptor>(((AutomationStep)test.Steps[1]).AutoStep);
+            test.Project = new Project(_fixture.ProjectFolder) { UserSettings = new UserSettings() };
+            // the navigation's address is relative to the base URL of the project's settings, here the page server's
+            ((NavigateToActionDescriptor)((AutomationStep)test.Steps[0]).AutoStep).BaseUrl = _fixture.Chromium.BaseUrl.TrimEnd('/');
 
             Settings settings = new Settings();
             settings.Web.DefaultBrowser = BrowserType.ChromeHeadless;
@@ -61,24 +47,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             settings.ClientReadyTimeout = 30000;
             settings.ExecuteCommandTimeout = 30000;
             ExecuteTestCommand command = new ExecuteTestCommand(test, settings, new DesignTimeExecutionParams(),
-                Path.Combine(_project, "bin"), _project, ExecutionType.ManualExecution, Guid.Empty, Guid.Empty, IntPtr.Zero,
-                new DebuggerOptions(), wasHtmlFile: false, vsOptions: null);
+                Path.Combine(_fixture.ProjectFolder, "bin"), _fixture.ProjectFolder, ExecutionType.ManualExecution, Guid.Empty, Guid.Empty,
+                IntPtr.Zero, new DebuggerOptions(), wasHtmlFile: false, vsOptions: null);
 
             TestResult run = ExecutionEngine.ExecuteTest(command).TestResult;
 
             Assert.Equal(result, run.Result);
             Assert.Equal(new[] { ResultType.Pass, result }, run.StepResults.Select(step => step.ResultType).ToArray());
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                Directory.Delete(_project, true);
-            }
-            catch (Exception)
-            {
-            }
         }
     }
 }

@@ -1,12 +1,7 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using ArtOfTest.Common;
-using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.WebAii.Chromium.Tests;
-using Microsoft.Win32;
 using Telerik.TestStudio.Translators.KendoUI.Grid;
 using Telerik.WebAii.Design.Translators.Html.SocialShare;
 using Xunit;
@@ -19,34 +14,19 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     /// locators fill.
     /// </summary>
     [Collection("Chromium")]
-    public class LoaderTests : IDisposable
+    public class LoaderTests
     {
-        private static readonly string[] TranslatorAssemblies =
-        {
-            "Telerik.TestStudio.Translators.Common.dll",
-            "Telerik.TestStudio.Translators.KendoUI.dll",
-            "Telerik.WebAii.Design.Translators.Html.dll",
-        };
+        private readonly TranslatorsFixture _fixture;
 
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "translators-tests-" + Guid.NewGuid().ToString("N"));
-
-        // The fixture keeps the settings (the registry, which Mono keeps in files) in its temporary folder.
-        public LoaderTests(ChromiumFixture chromium)
+        public LoaderTests(TranslatorsFixture fixture)
         {
-            Directory.CreateDirectory(_root);
+            _fixture = fixture;
         }
 
         [Fact]
         public void The_loader_creates_the_groups_of_the_translators_folder_and_their_locators_fill()
         {
-            string folder = Directory.CreateDirectory(Path.Combine(_root, "Translators")).FullName;
-            foreach (string assembly in TranslatorAssemblies)
-            {
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, assembly), Path.Combine(folder, assembly));
-            }
-            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio\Translators", "PhysicalLocation", folder);
-
-            Dictionary<TechnologyType, List<TranslatorGroup>> groups = Loader.LoadTranslatorGroups(false);
+            Dictionary<TechnologyType, List<TranslatorGroup>> groups = _fixture.Groups;
 
             List<TranslatorGroup> html = groups[TechnologyType.Html];
             TranslatorGroup socialShare = html.Single(group => group is SocialShareTranslatorsGroup);
@@ -57,17 +37,6 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
                 || group.GetType().Assembly == typeof(KendoUIGridTranslatorGroup).Assembly).ToList();
             Assert.True(translatorGroups.Count > 10);
             Assert.All(translatorGroups, group => Assert.NotEmpty(group.Translators));
-        }
-
-        public void Dispose()
-        {
-            try
-            {
-                Directory.Delete(_root, true);
-            }
-            catch (Exception)
-            {
-            }
         }
     }
 }

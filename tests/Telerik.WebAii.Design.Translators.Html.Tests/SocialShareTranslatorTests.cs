@@ -26,9 +26,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
 
         private readonly ChromiumFixture _chromium;
 
-        public SocialShareTranslatorTests(ChromiumFixture chromium)
+        public SocialShareTranslatorTests(TranslatorsFixture fixture)
         {
-            _chromium = chromium;
+            _chromium = fixture.Chromium;
             _chromium.Browser.NavigateTo(_chromium.AddPage("socialshare.html", Page));
         }
 
