@@ -1,7 +1,9 @@
 namespace Telerik.TestingFramework
 {
     using System;
+    using System.Collections.Generic;
     using System.ComponentModel;
+    using System.Linq;
     using System.Linq.Expressions;
     using System.Windows;
     using System.Windows.Data;
@@ -183,6 +185,61 @@ namespace Telerik.TestingFramework
         protected virtual void OnPropertyChanged(string strPropertyName)
         {
             this.TrySendPropertyChangedEvent(strPropertyName);
+            this.RaiseDependentProperties(strPropertyName);
+        }
+
+        // For each view model type: the properties to notify as changed when a property changes.
+        private static readonly Dictionary<Type, Dictionary<string, List<string>>> propertyDependencies = new Dictionary<Type, Dictionary<string, List<string>>>();
+
+        /// <summary>
+        /// Registers properties that read through another one: whenever the source property of a view model of that type
+        /// is notified as changed, the dependent ones are notified too (and theirs in turn).
+        /// Example: AddPropertyDependencies&lt;ViewModel&gt;(vm => vm.Step, vm => vm.StepText, vm => vm.StepNumber).
+        /// </summary>
+        public static void AddPropertyDependencies<TViewModel>(Expression<Func<TViewModel, object>> source, params Expression<Func<TViewModel, object>>[] dependents)
+        {
+            lock (propertyDependencies)
+            {
+                Dictionary<string, List<string>> ofType;
+                if (!propertyDependencies.TryGetValue(typeof(TViewModel), out ofType))
+                {
+                    propertyDependencies[typeof(TViewModel)] = ofType = new Dictionary<string, List<string>>();
+                }
+
+                string sourceName = WpfUtilities.GeneratePropertyPathString(source);
+                List<string> names;
+                if (!ofType.TryGetValue(sourceName, out names))
+                {
+                    ofType[sourceName] = names = new List<string>();
+                }
+
+                names.AddRange(dependents.Select(d => WpfUtilities.GeneratePropertyPathString(d)).Where(n => !names.Contains(n)));
+            }
+        }
+
+        private void RaiseDependentProperties(string strPropertyName)
+        {
+            var dependents = new List<string>();
+            lock (propertyDependencies)
+            {
+                for (Type type = this.GetType(); type != null; type = type.BaseType)
+                {
+                    Dictionary<string, List<string>> ofType;
+                    List<string> names;
+                    if (propertyDependencies.TryGetValue(type, out ofType) && ofType.TryGetValue(strPropertyName ?? string.Empty, out names))
+                    {
+                        dependents.AddRange(names);
+                    }
+                }
+            }
+
+            foreach (string dependent in dependents.Distinct())
+            {
+                if (dependent != strPropertyName)
+                {
+                    this.OnPropertyChanged(dependent);
+                }
+            }
         }
 
         /// <summary>

@@ -9,5 +9,13 @@ namespace Telerik.TestingFramework
         protected ViewModelBase()
         {
         }
+
+        /// <summary>
+        /// Registers properties of TViewModel that read through the source property (see ViewModelBase.AddPropertyDependencies).
+        /// </summary>
+        public static void AddPropertyDependencies(System.Linq.Expressions.Expression<System.Func<TViewModel, object>> source, params System.Linq.Expressions.Expression<System.Func<TViewModel, object>>[] dependents)
+        {
+            ViewModelBase.AddPropertyDependencies<TViewModel>(source, dependents);
+        }
     }
 }

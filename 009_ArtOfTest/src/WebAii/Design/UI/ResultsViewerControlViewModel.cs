@@ -1,3 +1,4 @@
+using static ArtOfTest.WebAii.Design.Execution.Scheduling.Communicator;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.Repository.Commands;
 using System;

@@ -210,8 +210,18 @@ namespace Telerik.Windows.Controls
         {
         }
 
+        /// <summary>
+        /// Raised when the selection of the control changes.
+        /// </summary>
+        public event EventHandler<SelectionChangeEventArgs> SelectionChanged;
+
         protected virtual void RaiseSelectionChangedEvent(SelectionChangeEventArgs args)
         {
+            EventHandler<SelectionChangeEventArgs> handler = this.SelectionChanged;
+            if (handler != null)
+            {
+                handler(this, args);
+            }
         }
 
         private static void OnItemsSourcePropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -415,6 +415,14 @@ namespace Telerik.TestingFramework.Extensions
         }
 
         /// <summary>
+        /// The items in an observable collection (a new one; null gives an empty one).
+        /// </summary>
+        public static ObservableCollection<T> AsObservableCollection<T>(this IEnumerable<T> items)
+        {
+            return items == null ? new ObservableCollection<T>() : new ObservableCollection<T>(items);
+        }
+
+        /// <summary>
         /// Returns true if null or Count == 0, otherwise false.
         /// </summary>
         public static bool IsNullOrEmpty<TKey, TValue>(this IDictionary<TKey, TValue> dict)

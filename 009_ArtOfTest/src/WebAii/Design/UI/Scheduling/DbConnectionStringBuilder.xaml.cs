@@ -1,3 +1,4 @@
+using static ArtOfTest.WebAii.Design.Execution.Scheduling.Communicator;
 using System;
 using System.Data;
 using System.Data.Sql;

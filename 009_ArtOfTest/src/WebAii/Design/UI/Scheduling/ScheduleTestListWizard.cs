@@ -9,6 +9,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Execution.Scheduling;
+using static ArtOfTest.WebAii.Design.Execution.Scheduling.Communicator;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.Repository.Commands;
 using ArtOfTest.WebAii.Design.UI.Scheduling.Models;

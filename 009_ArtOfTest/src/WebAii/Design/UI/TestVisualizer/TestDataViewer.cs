@@ -12,6 +12,7 @@ using System.Reflection;
 using ArtOfTest.Common.Design.UI;
 using System.Globalization;
 using ArtOfTest.WebAii.Design.Execution;
+using static ArtOfTest.Common.TraceInfo;
 
 namespace ArtOfTest.WebAii.Design.UI.TestVisualizer
 {
