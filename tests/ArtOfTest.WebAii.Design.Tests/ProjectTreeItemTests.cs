@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using ArtOfTest.Common.SourceControl;
 using ArtOfTest.WebAii.Design.ProjectModel;
@@ -46,6 +47,25 @@ namespace ArtOfTest.WebAii.Design.Tests
 
             item.InDevelopment = true;
             Assert.True(file.InDevelopment);
+        }
+
+        [Fact]
+        public void The_details_overview_shows_the_panel_of_the_selection_and_keeps_it_for_an_empty_one()
+        {
+            LightCodeFile file;
+            var codeItem = CodeFileItem(out file);
+            var overview = new TestDetailsOverviewModel();
+
+            overview.Update(new List<ProjectViewItemModelBase> { codeItem });
+            Assert.True(overview.CodeModel.IsVisible);
+            Assert.False(overview.MultiItemsModel.IsVisible);
+
+            overview.Update(new List<ProjectViewItemModelBase>());
+            Assert.True(overview.CodeModel.IsVisible);
+
+            overview.Update(new List<ProjectViewItemModelBase> { codeItem, CodeFileItem(out file) });
+            Assert.True(overview.MultiItemsModel.IsVisible);
+            Assert.False(overview.CodeModel.IsVisible);
         }
     }
 }
