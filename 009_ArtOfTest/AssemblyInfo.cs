@@ -7,6 +7,12 @@ using System.Runtime.CompilerServices;
 // The remote recorder (011) loads the IDE's packages through the internal ITestStudioPkg.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.RemoteRecorder")]
 
+// The execution engine's tests build tests in memory from the internal intrinsic steps.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.Execution.Tests")]
+
 // The tests of ArtOfTest.WebAii.Design build the intrinsic steps (internal classes: navigate, set text,
 // click, ...) to check their rules and to write the command-line runner's example tests.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.Tests")]
+
+// The tests of the web-control translators load them through the internal Loader, as the runner does.
+[assembly: InternalsVisibleTo("Telerik.WebAii.Design.Translators.Html.Tests")]
