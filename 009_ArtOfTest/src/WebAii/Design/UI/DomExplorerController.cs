@@ -215,7 +215,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 if (SilverlightAppFinder.IsSilverlightPlugin(htmlElement))
                 {
                     // Waits up to 60000 ms for the app.
-                    var app = SilverlightApp.GetApp(htmlElement.As<Controls.HtmlControls.HtmlControl>(), 60000, false);
+                    var app = SilverlightApp.GetApp(htmlElement.As<ArtOfTest.WebAii.Controls.HtmlControls.HtmlControl>(), 60000, false);
 
                     if(app != null && app.IsConnected)
                     {
