@@ -39,6 +39,7 @@ namespace Telerik.Windows.Controls
             StyleManager.SetDefaultStyleKey(this, typeof(RadPropertyGrid));
             this.propertyDefinitions.SetParentPropertyGrid(this);
             this.SelectedPropertyDefinitions = new ObservableCollection<PropertyDefinition>();
+            this.SelectedPropertyDefinitions.CollectionChanged += (sender, e) => this.OnSelectionChanged();
             this.GroupsSourceCollection = new ObservableItemCollection<GroupDefinition>();
             this.CommandProvider = new PropertyGridCommandProvider();
             this.CollectionChangedSubscriptions = new Dictionary<PropertyDefinitionCollection, WeakEvent.WeakEventToken<NotifyCollectionChangedEventArgs>>();
@@ -53,6 +54,32 @@ namespace Telerik.Windows.Controls
         public event EventHandler<PropertyGridFilteringEventArgs> FilteringProperties;
 
         public event EventHandler<EventArgs> PropertiesFiltered;
+
+        /// <summary>
+        /// Raised when the selected property definitions change.
+        /// </summary>
+        public event EventHandler<SelectionChangeEventArgs> SelectionChanged;
+
+        public static readonly RoutedEvent GroupedEvent =
+            EventManager.RegisterRoutedEvent("Grouped", RoutingStrategy.Bubble, typeof(RadRoutedEventHandler), typeof(RadPropertyGrid));
+
+        /// <summary>
+        /// Raised when the properties were grouped anew (the groups shown were replaced).
+        /// </summary>
+        public event RadRoutedEventHandler Grouped
+        {
+            add { this.AddHandler(GroupedEvent, value); }
+            remove { this.RemoveHandler(GroupedEvent, value); }
+        }
+
+        private void OnSelectionChanged()
+        {
+            EventHandler<SelectionChangeEventArgs> handler = this.SelectionChanged;
+            if (handler != null)
+            {
+                handler(this, new SelectionChangeEventArgs());
+            }
+        }
 
         public object Item { get { return this.GetValue(ItemProperty); } set { this.SetValue(ItemProperty, value); } }
         public bool AutoGeneratePropertyDefinitions { get { return (bool)this.GetValue(AutoGeneratePropertyDefinitionsProperty); } set { this.SetValue(AutoGeneratePropertyDefinitionsProperty, value); } }
@@ -176,6 +203,8 @@ namespace Telerik.Windows.Controls
             {
                 this.GroupsSourceCollection.Add(group);
             }
+
+            this.RaiseEvent(new RadRoutedEventArgs(GroupedEvent, this));
         }
 
         internal Style CloneStyleSetters(Style style)

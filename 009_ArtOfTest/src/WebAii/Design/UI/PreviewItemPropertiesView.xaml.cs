@@ -2,12 +2,10 @@ using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows;
 
-using Telerik.TestStudio.BaseUI.Converters;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
 using System.Windows.Forms;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using Telerik.TestStudio.BaseUI.UI.Converters;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

@@ -677,13 +677,5 @@ namespace Telerik.Windows.Controls.GridView
                 && this.VerticalStart < other.VerticalStart + other.Height && other.VerticalStart < this.VerticalStart + this.Height;
         }
     }
-}
-
-namespace Telerik.Windows.Controls
-{
-    // the selection change of the grids (Telerik.Windows.Controls.SelectionChangeEventArgs, as the grid's callers name it)
-    public partial class SelectionChangeEventArgs : EventArgs
-    {
-    }
 
 }
