@@ -28,5 +28,21 @@ namespace Telerik.TestStudio.BaseUI.UI
         {
             return System.Windows.Forms.MessageBox.Show(message, MessageBoxTitle, buttons, System.Windows.Forms.MessageBoxIcon.Error);
         }
+
+        /// <summary>
+        /// Shows a message with a warning icon and an OK button.
+        /// </summary>
+        public static MessageBoxResult ShowWarningDialog(string message)
+        {
+            return MessageBox.Show(message, MessageBoxTitle, MessageBoxButton.OK, MessageBoxImage.Warning);
+        }
+
+        /// <summary>
+        /// Shows a message with the given buttons and icon (a WinForms message box).
+        /// </summary>
+        public static System.Windows.Forms.DialogResult ShowDialog(string message, System.Windows.Forms.MessageBoxButtons buttons, System.Windows.Forms.MessageBoxIcon icon)
+        {
+            return System.Windows.Forms.MessageBox.Show(message, MessageBoxTitle, buttons, icon);
+        }
     }
 }

@@ -95,7 +95,7 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
             // only when the browser returns a true DialogResult.
             control1.portTB.Text = portTB.Text;
             parentWindow.Content = control1;
-            var currentWindow = Telerik.Windows.Controls.ParentOfTypeExtensions.ParentOfType<Window>(this);
+            var currentWindow = Telerik.Windows.Controls.ElementExtensions.ParentOfType<Window>(this);
             parentWindow.Title = "Locate server";
             parentWindow.Height = 595d;
             parentWindow.Width = 418d;
