@@ -206,6 +206,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// </summary>
         public event Action BeforeLightProjectLoad;
 
+        private SchedulingManager schedulingManager;
+
+        /// <summary>
+        /// The host's view of the scheduling server (made on first use).
+        /// </summary>
+        public SchedulingManager SchedulingManager
+        {
+            get { return schedulingManager ?? (schedulingManager = new SchedulingManager()); }
+        }
+
         /// <summary>
         /// The application's container (the services registered once for the host).
         /// </summary>

@@ -431,6 +431,14 @@ namespace Telerik.TestingFramework.Extensions
         }
 
         /// <summary>
+        /// Returns true if the sequence is null or has no item.
+        /// </summary>
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> items)
+        {
+            return items == null || !items.Any();
+        }
+
+        /// <summary>
         /// Only the first item is read, and the result depends on whether it equals default(T).
         /// </summary>
         public static bool IsNullOrEmpty<T>(this IEnumerable enumerable)
