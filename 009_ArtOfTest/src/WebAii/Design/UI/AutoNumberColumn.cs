@@ -1,4 +1,5 @@
 using System;
+using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 
 namespace ArtOfTest.WebAii.Design.UI
