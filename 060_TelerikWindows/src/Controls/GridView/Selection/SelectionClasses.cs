@@ -678,8 +678,4 @@ namespace Telerik.Windows.Controls.GridView
         }
     }
 
-    public partial class SelectionChangeEventArgs : EventArgs
-    {
-    }
-
 }
