@@ -30,6 +30,15 @@ namespace ArtOfTest.WebAii.Design.Execution
     internal static class ExecutionUtils
     {
         /// <summary>
+        /// The clauses of a find expression written as text the way FindExpression.StringRepresentation writes it:
+        /// separated by commas, with "|" between the chains of a chained expression; blanks around a clause go.
+        /// </summary>
+        internal static string[] SplitFindExpression(string expression)
+        {
+            return expression.Split(',').Select(clause => clause.Trim()).Where(clause => clause.Length > 0).ToArray();
+        }
+
+        /// <summary>
         /// How often the elements are looked for again while a step waits for them.
         /// </summary>
         private const int FindRetryInterval = 100;
@@ -361,16 +370,6 @@ namespace ArtOfTest.WebAii.Design.Execution
             }
 
             return null;
-        }
-
-        /// <summary>
-        /// The clauses of a find expression typed as text (the DOM explorer's search box), in the form the
-        /// expressions write themselves (FindExpression.StringRepresentation): clauses separated by commas, a
-        /// chain's "|" a clause of its own; "tagname=div, id=~main" gives "tagname=div" and "id=~main".
-        /// </summary>
-        internal static string[] SplitFindExpression(string expression)
-        {
-            return expression.Split(',').Select(c => c.Trim()).Where(c => c.Length > 0).ToArray();
         }
     }
 }
