@@ -3,7 +3,6 @@ using System;
 namespace ArtOfTest.WebAii.Design.EventArguments
 {
     using ArtOfTest.WebAii.Controls.Xaml;
-    using ArtOfTest.WebAii.Design.Execution.Actions;
 
     class XamlCommandEventArgs : EventArgs
     {
@@ -20,7 +19,7 @@ namespace ArtOfTest.WebAii.Design.EventArguments
         /// <summary>
         /// Every other constructor chains to this one, so type and target are always set.
         /// </summary>
-        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.XamlCommandType type, IFrameworkElement target)
+        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.CommandKind type, IFrameworkElement target)
         {
             _type = type;
             _target = target;
@@ -29,7 +28,7 @@ namespace ArtOfTest.WebAii.Design.EventArguments
         /// The concrete element is upcast so this overload can share the core constructor; Target2
         /// is not filled in here.
         /// </summary>
-        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.XamlCommandType type, ArtOfTest.WebAii.Silverlight.FrameworkElement target, System.Windows.Forms.Keys keys)
+        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.CommandKind type, ArtOfTest.WebAii.Silverlight.FrameworkElement target, System.Windows.Forms.Keys keys)
             : this(type, (IFrameworkElement)target)
         {
             _keys = keys;
@@ -37,7 +36,7 @@ namespace ArtOfTest.WebAii.Design.EventArguments
         /// <summary>
         /// Keeps the character typed, separate from the virtual Keys value.
         /// </summary>
-        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.XamlCommandType type, ArtOfTest.WebAii.Silverlight.FrameworkElement target, char keyChar)
+        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.CommandKind type, ArtOfTest.WebAii.Silverlight.FrameworkElement target, char keyChar)
             : this(type, (IFrameworkElement)target)
         {
             _keyChar = keyChar;
@@ -45,7 +44,7 @@ namespace ArtOfTest.WebAii.Design.EventArguments
         /// <summary>
         /// Holds both the text box contents and the string typed into it, for text entry commands.
         /// </summary>
-        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.XamlCommandType type, IFrameworkElement target, 
+        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.CommandKind type, IFrameworkElement target, 
             string textContent, string typed): this(type, target)
         {
             _textContent = textContent;
@@ -54,7 +53,7 @@ namespace ArtOfTest.WebAii.Design.EventArguments
         /// <summary>
         /// Keeps the mouse button for click and double-click commands.
         /// </summary>
-        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.XamlCommandType type, IFrameworkElement target,
+        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.CommandKind type, IFrameworkElement target,
             System.Windows.Forms.MouseButtons button)
             : this(type, target)
         {
@@ -64,7 +63,7 @@ namespace ArtOfTest.WebAii.Design.EventArguments
         /// Chains through the button overload so type, target and button are set before the
         /// rectangle.
         /// </summary>
-        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.XamlCommandType type, IFrameworkElement target,
+        public XamlCommandEventArgs(Translation.Silverlight.XamlCapturedCommand.CommandKind type, IFrameworkElement target,
            System.Windows.Forms.MouseButtons button, System.Drawing.Rectangle elementScreenRect)
             : this(type, target, button)
         {
@@ -84,7 +83,7 @@ namespace ArtOfTest.WebAii.Design.EventArguments
             get { return _target2; }
             set { _target2 = value; }
         }
-        public Translation.Silverlight.XamlCapturedCommand.XamlCommandType Type
+        public Translation.Silverlight.XamlCapturedCommand.CommandKind Type
         {
             get { return _type; }
         }
@@ -205,7 +204,7 @@ namespace ArtOfTest.WebAii.Design.EventArguments
         /// not set by a constructor.
         /// </summary>
         IFrameworkElement _target;
-        Translation.Silverlight.XamlCapturedCommand.XamlCommandType _type;
+        Translation.Silverlight.XamlCapturedCommand.CommandKind _type;
         System.Windows.Forms.Keys _keys;
         char _keyChar;
         string _typedString;

@@ -351,6 +351,13 @@ namespace Telerik.Windows.Controls
     {
     }
 
+    /// <summary>
+    /// A header over bordered content (the framework's group box).
+    /// </summary>
+    public class GroupBox : System.Windows.Controls.GroupBox
+    {
+    }
+
     public class RadListBox : ListBox
     {
         /// <summary>

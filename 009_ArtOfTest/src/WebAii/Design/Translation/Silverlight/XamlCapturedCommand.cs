@@ -11,6 +11,7 @@ namespace ArtOfTest.WebAii.Design.Translation.Silverlight
 {
     using Keys = System.Windows.Forms.Keys;
     using MouseButtons = System.Windows.Forms.MouseButtons;
+    using CommandCategoryType = ArtOfTest.Common.Design.CommandCategoryType;
 
     /// <summary>
     /// A recorded user action on a Silverlight element, holding the text, keys, drag points and
@@ -157,6 +158,11 @@ namespace ArtOfTest.WebAii.Design.Translation.Silverlight
         {
             get { return _button; }
         }
+
+        /// <summary>
+        /// The screen rectangle of the element the command was captured on (empty when the recorder gave none).
+        /// </summary>
+        public Rectangle ElementScreenRect { get; private set; }
 
 
 
