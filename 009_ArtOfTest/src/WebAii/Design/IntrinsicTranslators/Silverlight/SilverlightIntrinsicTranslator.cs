@@ -4,7 +4,6 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
-using ArtOfTest.WebAii.Design.Translation.WPF;
 using ArtOfTest.WebAii.Silverlight;
 using WebAii = ArtOfTest.WebAii;
 using designTranslation = ArtOfTest.WebAii.Design.Translation;
@@ -17,7 +16,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
     /// <summary>
     /// Intrinsic action translator for all silverlight controls.
     /// </summary>
-    internal class SilverlightIntrinsicTranslator : XamlActionTranslatorBase
+    internal class XamlIntrinsicTranslator : XamlActionTranslatorBase
     {
         private IFindExpression[] _findExpressions;
 
@@ -26,13 +25,13 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
         /// </summary>
         public override bool TranslateCommand(
             FrameworkElement translatorLocatorElement, 
-            designTranslation.Silverlight.SilverlightCapturedCommand command, 
+            designTranslation.Silverlight.XamlCapturedCommand command, 
             out ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
             switch (command.Type)
             {
-                case designTranslation.Silverlight.SilverlightCapturedCommand.CommandType.Click:
+                case designTranslation.Silverlight.XamlCapturedCommand.CommandKind.Click:
                     // WAI-173067, convert the captured action to a percentage based action at recording
                     // so that it resizes according to the element size
                     System.Drawing.RectangleF rect = translatorLocatorElement.GetRectangle();
@@ -95,7 +94,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                     return true;
                 // Drag-drop offsets are recorded as captured, in their original units, and the
                 // drop always targets the window.
-                case designTranslation.Silverlight.SilverlightCapturedCommand.CommandType.DragDrop:
+                case designTranslation.Silverlight.XamlCapturedCommand.CommandKind.DragDrop:
                     recordedDescriptor = new SimpleDragDropActionDescriptor(translatorLocatorElement, 
                         command.XYOffset, 
                         command.Element2 as FrameworkElement, 
@@ -106,9 +105,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                     return true;
                 // Key presses produce no step here; typed characters are left to be recorded as
                 // text.
-                case designTranslation.Silverlight.SilverlightCapturedCommand.CommandType.KeyPress:
+                case designTranslation.Silverlight.XamlCapturedCommand.CommandKind.KeyPress:
                     return false;
-                case designTranslation.Silverlight.SilverlightCapturedCommand.CommandType.KeyDown:
+                case designTranslation.Silverlight.XamlCapturedCommand.CommandKind.KeyDown:
                     // Only non-character, non-modifier keys such as Enter, Tab or arrows become
                     // key-press steps; letters and modifiers alone return false.
                     if (IsCharacterKey(command.Key) == false && IsModifierKey(command.Key) == false)
@@ -118,7 +117,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                     }
                     return false;
                 // A key-up produces no step; the matching key-down already recorded it.
-                case designTranslation.Silverlight.SilverlightCapturedCommand.CommandType.KeyUp:
+                case designTranslation.Silverlight.XamlCapturedCommand.CommandKind.KeyUp:
                     return false;
                 default:
                     return false;

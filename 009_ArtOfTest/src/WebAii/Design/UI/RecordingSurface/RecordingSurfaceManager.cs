@@ -1521,7 +1521,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
             var actionTranslators = new Dictionary<TechnologyType, IActionTranslator>();
             actionTranslators.Add(TechnologyType.Html, new IntrinsicTranslators.HtmlIntrinsicTranslator());
-            actionTranslators.Add(TechnologyType.Silverlight, new SilverlightIntrinsicTranslator());
+            actionTranslators.Add(TechnologyType.Silverlight, new XamlIntrinsicTranslator());
 
             return new TranslationManager(translatorGroups, actionTranslators, strategies);
         }
