@@ -4,7 +4,9 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.Translation;
@@ -70,6 +72,101 @@ namespace ArtOfTest.WebAii.Design.Tests
 
             Assert.False(new HtmlIntrinsicTranslator().TranslateCommand(gift, Command(type, gift, data), out step));
             Assert.Null(step);
+        }
+
+        // Job: the recorder matches a recorded element to a translator (the match strategy the translation
+        // manager runs per technology): the highest order group that knows the element wins; an action climbs to
+        // the nearest ancestor that a container translator knows, and the match keeps both elements; nothing
+        // known gives the default translator and group on the element itself.
+        [Fact]
+        public void The_highest_order_group_that_knows_the_element_or_an_ancestor_wins_else_the_default()
+        {
+            Element form = new HtmlTreeBuilder().BuildDomTree("<form><ul id='menu'><li><span id='home'>Home</span></li></ul><input type='number' id='qty'/><p id='note'>x</p></form>") as Element;
+            Element home = ById(form, "home");
+            Element qty = ById(form, "qty");
+            Element note = ById(form, "note");
+            HtmlTranslatorGroup intrinsic = new HtmlTranslatorGroup();
+            ListGroup lists = new ListGroup();
+            var byOrder = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<TranslatorGroup>>
+            {
+                { intrinsic.Order, new System.Collections.Generic.List<TranslatorGroup> { intrinsic } },
+                { lists.Order, new System.Collections.Generic.List<TranslatorGroup> { lists } },
+            };
+            HtmlIntrinsicTranslator generic = new HtmlIntrinsicTranslator();
+
+            TranslatorMatch climbed = Match(home, TranslatorSupportTypes.Action, byOrder, intrinsic, generic);
+            TranslatorMatch number = Match(qty, TranslatorSupportTypes.Action, byOrder, intrinsic, generic);
+            TranslatorMatch none = Match(note, TranslatorSupportTypes.Action, byOrder, intrinsic, generic);
+            TranslatorMatch notClimbed = Match(home, TranslatorSupportTypes.Verification, byOrder, intrinsic, generic);
+
+            Assert.Same(lists, climbed.Group);
+            Assert.Same(home, climbed.TargetElement);
+            Assert.Equal("menu", ((Element)climbed.LocatorElement).IdAttributeValue);
+            Assert.Equal("Html Input Number", number.Translator.Name);
+            Assert.Same(intrinsic, number.Group);
+            Assert.Same(generic, none.Translator);
+            Assert.Same(note, none.LocatorElement);
+            Assert.Same(generic, notClimbed.Translator);
+        }
+
+        // Rule: the order a match was found at carries to the next call, which tries only lower orders.
+        [Fact]
+        public void A_later_match_tries_only_orders_below_the_last_one()
+        {
+            Element list = Parse("<ul id='menu'><li>Home</li></ul>");
+            HtmlTranslatorGroup intrinsic = new HtmlTranslatorGroup();
+            ListGroup lists = new ListGroup();
+            var byOrder = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<TranslatorGroup>>
+            {
+                { intrinsic.Order, new System.Collections.Generic.List<TranslatorGroup> { intrinsic } },
+                { lists.Order, new System.Collections.Generic.List<TranslatorGroup> { lists } },
+            };
+            int prevKey = int.MaxValue;
+            MatchTranslatorStrategy strategy = new MatchTranslatorStrategy();
+
+            Assert.Same(lists, strategy.MatchTranslator(list, TranslatorSupportTypes.Highlight, byOrder, intrinsic, new HtmlIntrinsicTranslator(), ref prevKey).Group);
+            Assert.Equal(lists.Order, prevKey);
+            Assert.Same(intrinsic, strategy.MatchTranslator(list, TranslatorSupportTypes.Highlight, byOrder, intrinsic, new HtmlIntrinsicTranslator(), ref prevKey).Group);
+            Assert.Equal(intrinsic.Order, prevKey);
+        }
+
+        private static Element ById(Element root, string id)
+        {
+            if (root.IdAttributeValue == id)
+            {
+                return root;
+            }
+            return root.GetChildren().Cast<Element>().Select(c => ById(c, id)).FirstOrDefault(e => e != null);
+        }
+
+        private static TranslatorMatch Match(Element element, TranslatorSupportTypes support,
+            System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<TranslatorGroup>> byOrder, TranslatorGroup defaultGroup, IActionTranslator defaultTranslator)
+        {
+            int prevKey = int.MaxValue;
+            return new MatchTranslatorStrategy().MatchTranslator(element, support, byOrder, defaultGroup, defaultTranslator, ref prevKey);
+        }
+
+        // A translator group of a list control (order 5): its translator knows a ul and the elements in it.
+        private class ListGroup : TranslatorGroup
+        {
+            public override void LoadLocators() { Translators.Add(new ListTranslator()); }
+            public override string Name { get { return "Lists"; } }
+            public override int Order { get { return 5; } }
+            public override string Version { get { return "1.0"; } }
+            public override TechnologyType TechnologyType { get { return TechnologyType.Html; } }
+        }
+
+        private class ListTranslator : HtmlActionTranslatorBase
+        {
+            public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ActionDescriptor recordedDescriptor)
+            {
+                recordedDescriptor = null;
+                return false;
+            }
+
+            public override IFindExpression[] Locators { get { return new IFindExpression[] { new HtmlFindExpression("TagName=ul") }; } }
+            public override string Name { get { return "List"; } }
+            public override bool IdentifyAsContainer { get { return true; } }
         }
 
         private static HtmlCapturedCommand Command(BrowserCommandType type, Element element, object data)
