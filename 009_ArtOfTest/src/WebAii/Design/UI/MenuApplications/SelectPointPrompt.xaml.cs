@@ -5,8 +5,6 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using ArtOfTest.Common.Surface;
-using ArtOfTest.WebAii.Design.Menus;
-using ArtOfTest.WebAii.Design.CommandBars;
 
 namespace ArtOfTest.WebAii.Design.UI.MenuApplications
 {
