@@ -1,0 +1,47 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ArtOfTest.Common.Design.Data;
+using Xunit;
+
+namespace ArtOfTest.WebAii.Design.Tests
+{
+    /// <summary>
+    /// The new data source dialog's model (CreateDataSourceViewModel, internal to the design assembly, reached by
+    /// reflection) editing an existing database source: it takes the source's provider, connection string and name.
+    /// </summary>
+    public class CreateDataSourceTests
+    {
+        [Fact]
+        public void Editing_a_database_source_fills_its_provider_connection_string_and_name()
+        {
+            Type modelType = typeof(ArtOfTest.WebAii.Design.ProjectModel.FileBasedNode).Assembly
+                .GetType("ArtOfTest.WebAii.Design.UI.CreateDataSourceViewModel", true);
+            object model = Activator.CreateInstance(modelType, true);
+            object firstProvider = ((IEnumerable)modelType.GetProperty("DbProviders").GetValue(model)).Cast<object>().FirstOrDefault();
+            Assert.NotNull(firstProvider);
+            string invariantName = (string)firstProvider.GetType().GetProperty("InvariantName").GetValue(firstProvider);
+
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string file = Path.Combine(folder, "Orders.tsdb");
+                File.WriteAllText(file, invariantName + Environment.NewLine + "Data Source=orders.db" + Environment.NewLine);
+
+                modelType.GetProperty("DbDataSource").SetValue(model, new DbDataSource(file));
+
+                Assert.Equal(TestDataType.DataBaseSource, (TestDataType)modelType.GetProperty("SelectedDataType").GetValue(model));
+                Assert.Equal("Data Source=orders.db", modelType.GetProperty("ConnectionString").GetValue(model));
+                Assert.Equal("Orders", modelType.GetProperty("DbConnectionName").GetValue(model));
+                Assert.Same(firstProvider, modelType.GetProperty("DbProvidersSelectedItem").GetValue(model));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
