@@ -50,5 +50,34 @@ namespace Telerik.TestStudio.BaseUI.UI
                 CurrentStep++;
             }
         }
+
+        private readonly System.Collections.Generic.Dictionary<string, System.Action> stepActions = new System.Collections.Generic.Dictionary<string, System.Action>();
+
+        /// <summary>
+        /// The views give the tours what to do at a step they serve, by the step's name (a later view's action for
+        /// a name replaces the earlier one).
+        /// </summary>
+        public void UpdateAllFlowsSteps(System.Collections.Generic.IEnumerable<System.Tuple<string, System.Action>> steps)
+        {
+            foreach (var step in steps)
+            {
+                stepActions[step.Item1] = step.Item2;
+            }
+        }
+
+        /// <summary>
+        /// Runs what a view gave for the named step of the running tour; false when no tour runs or no view serves it.
+        /// </summary>
+        public bool RunStep(string stepName)
+        {
+            System.Action action;
+            if (!HasActiveFlow || !stepActions.TryGetValue(stepName, out action))
+            {
+                return false;
+            }
+
+            action();
+            return true;
+        }
     }
 }

@@ -90,9 +90,15 @@ namespace Telerik.Windows.Data
             get { return this.collectionView != null ? this.collectionView.ElementType : typeof(object); }
         }
 
+        private Type itemType;
+
+        /// <summary>
+        /// The type of the items the collection creates (the element type of its source unless it is set).
+        /// </summary>
         public Type ItemType
         {
-            get { return this.ElementType; }
+            get { return this.itemType ?? this.ElementType; }
+            set { this.itemType = value; }
         }
 
         public ReadOnlyCollection<ItemPropertyInfo> ItemProperties
@@ -183,7 +189,7 @@ namespace Telerik.Windows.Data
             get
             {
                 IList list = this.sourceCollection as IList;
-                return list != null && !list.IsFixedSize && !list.IsReadOnly && !this.ElementType.IsAbstract && this.ElementType.GetConstructor(Type.EmptyTypes) != null;
+                return list != null && !list.IsFixedSize && !list.IsReadOnly && !this.ItemType.IsAbstract && this.ItemType.GetConstructor(Type.EmptyTypes) != null;
             }
         }
 
@@ -340,7 +346,7 @@ namespace Telerik.Windows.Data
                 return null;
             }
 
-            object item = Activator.CreateInstance(this.ElementType);
+            object item = Activator.CreateInstance(this.ItemType);
             return this.AddNew(item) ? item : null;
         }
 

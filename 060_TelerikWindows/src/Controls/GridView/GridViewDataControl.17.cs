@@ -26,6 +26,24 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         /// <summary>
+        /// Occurs before the user's input changes the selected items; a handler that sets Cancel keeps the selection.
+        /// </summary>
+        public event EventHandler<SelectionChangingEventArgs> SelectionChanging;
+
+        internal bool RaiseSelectionChanging()
+        {
+            var handler = this.SelectionChanging;
+            if (handler == null)
+            {
+                return true;
+            }
+
+            var args = new SelectionChangingEventArgs();
+            handler(this, args);
+            return !args.Cancel;
+        }
+
+        /// <summary>
         /// Gets or sets <see cref="RadGridView" /> selection unit.
         /// </summary>
         public GridViewSelectionUnit SelectionUnit

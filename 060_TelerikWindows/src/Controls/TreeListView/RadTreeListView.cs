@@ -10,6 +10,29 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public partial class RadTreeListView : GridViewDataControl
     {
+        /// <summary>
+        /// The binding of an item's expanded state: each row shows its item expanded as the binding tells, and
+        /// (two-way) sets it when the row is expanded or collapsed.
+        /// </summary>
+        public System.Windows.Data.Binding IsExpandedBinding { get; set; }
+
+        protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
+        {
+            base.PrepareContainerForItemOverride(element, item);
+            var row = element as GridViewRow;
+            if (row != null && this.IsExpandedBinding != null)
+            {
+                row.SetBinding(GridViewRow.IsExpandedProperty, this.IsExpandedBinding);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The level of a tree list: the binding that gives each item's children.
+    /// </summary>
+    public class TreeListViewTableDefinition : GridViewTableDefinition
+    {
+        public System.Windows.Data.Binding ItemsSource { get; set; }
     }
 }
 

@@ -376,6 +376,11 @@ namespace Telerik.Windows.Controls.GridView.Selection
                 return;
             }
 
+            if (!this.owner.RaiseSelectionChanging())
+            {
+                return;
+            }
+
             object item = row.Item;
             switch (this.owner.SelectionMode)
             {

@@ -1,0 +1,10 @@
+namespace Telerik.TestStudio.BaseUI.UI
+{
+    /// <summary>
+    /// The names of the tours' steps that views serve (GuidanceHelper.UpdateAllFlowsSteps).
+    /// </summary>
+    public static class GuidanceConstants
+    {
+        public const string OpenFailingTestAgain = "Open Failing Test Again";
+    }
+}
