@@ -58,7 +58,7 @@ namespace Telerik.TestStudio.BaseUI.UI
             DialogResult clicked = DialogResult.Cancel;
             bool answered = false;
 
-            Window window = new Window();
+            ModalWindowFrame window = new ModalWindowFrame();
             window.Title = content.Title;
             window.ResizeMode = content.CanResize ? ResizeMode.CanResize : ResizeMode.NoResize;
             window.Topmost = topMost;
@@ -92,8 +92,7 @@ namespace Telerik.TestStudio.BaseUI.UI
             };
 
             // No buttons given means Cancel and OK; the first button sits rightmost.
-            DockPanel buttons = new DockPanel();
-            buttons.LastChildFill = false;
+            DockPanel buttons = window.ButtonsPanel;
             foreach (DialogResult item in content.GetButtons() ?? new[] { DialogResult.Cancel, DialogResult.OK })
             {
                 DialogResult action = item;
@@ -108,11 +107,7 @@ namespace Telerik.TestStudio.BaseUI.UI
                 buttons.Children.Add(button);
             }
 
-            DockPanel layout = new DockPanel();
-            DockPanel.SetDock(buttons, Dock.Bottom);
-            layout.Children.Add(buttons);
-            layout.Children.Add(content);
-            window.Content = layout;
+            window.DialogContent = content;
 
             window.PreviewKeyDown += (s, e) =>
             {
@@ -129,7 +124,7 @@ namespace Telerik.TestStudio.BaseUI.UI
                     content.OnPostPrompt(DialogResult.Cancel, false);
                 }
                 // The content can be shown again in another window.
-                layout.Children.Remove(content);
+                window.DialogContent = null;
             };
 
             WindowInteropHelper helper = new WindowInteropHelper(window);
