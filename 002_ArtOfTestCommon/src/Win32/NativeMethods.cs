@@ -72,16 +72,26 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         WM_SYSDEADCHAR = 0x0107,
         WM_KEYLAST = 0x0108,
         WM_MOUSEFIRST = 0x0200,
+        WM_MOUSEMOVE = 0x0200,
         WM_LBUTTONDOWN = 0x0201,
         WM_LBUTTONUP = 0x0202,
         WM_LBUTTONDBLCLK = 0x0203,
         WM_RBUTTONDOWN = 0x0204,
         WM_RBUTTONUP = 0x0205,
+        WM_RBUTTONDBLCLK = 0x0206,
         WM_MBUTTONDOWN = 0x0207,
         WM_MBUTTONUP = 0x0208,
         WM_MBUTTONDBLCLK = 0x0209,
         WM_SIZING = 0x0214,
         WM_MOVING = 0x0216,
+        // The mouse messages under the names the recording surface's overlay window uses.
+        MOUSEMOVE = WM_MOUSEMOVE,
+        LBUTTONDOWN = WM_LBUTTONDOWN,
+        LBUTTONUP = WM_LBUTTONUP,
+        LBUTTONDBLCLK = WM_LBUTTONDBLCLK,
+        RBUTTONDOWN = WM_RBUTTONDOWN,
+        RBUTTONUP = WM_RBUTTONUP,
+        RBUTTONDBCLK = WM_RBUTTONDBLCLK,
     }
 
     [StructLayout(LayoutKind.Sequential)]
