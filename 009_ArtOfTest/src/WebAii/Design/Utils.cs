@@ -44,6 +44,34 @@ namespace ArtOfTest.WebAii.Design
 		internal const string OVERLAY_SURFACE_TITLE = "Telerik.TestStudio.OverlaySurface";
 
 		/// <summary>
+		/// Device pixels to WPF units across: 96 over the screen's horizontal DPI (0.8 at 120 DPI).
+		/// </summary>
+		internal static double ScalingFactorX
+		{
+			get
+			{
+				using (Graphics screen = Graphics.FromHwnd(IntPtr.Zero))
+				{
+					return 96.0 / screen.DpiX;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Device pixels to WPF units down: 96 over the screen's vertical DPI.
+		/// </summary>
+		internal static double ScalingFactorY
+		{
+			get
+			{
+				using (Graphics screen = Graphics.FromHwnd(IntPtr.Zero))
+				{
+					return 96.0 / screen.DpiY;
+				}
+			}
+		}
+
+		/// <summary>
 		/// Writes an error that the designer handles itself to the trace log's Error category, named by the part of
 		/// the designer and the function it comes from.
 		/// </summary>

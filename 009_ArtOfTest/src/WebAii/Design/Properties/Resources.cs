@@ -4,7 +4,7 @@ namespace ArtOfTest.WebAii.Design.Properties
 
     /// <summary>
     /// The images of ArtOfTest.WebAii.Design that the design-time code reads (step results, translator group icons,
-    /// the data-binding editor, the browser intro page, the recorder's navigation bar). The image files are not in the repository: each one is a
+    /// the data-binding editor, the browser intro page, the recorder's navigation bar and connecting wheel). The image files are not in the repository: each one is a
     /// blank 16x16 placeholder, made once on first read.
     /// </summary>
     internal static class Resources
@@ -37,6 +37,8 @@ namespace ArtOfTest.WebAii.Design.Properties
         internal static Bitmap formicon { get { return Placeholder("formicon"); } }
 
         internal static Bitmap IntrinsicQT { get { return Placeholder("IntrinsicQT"); } }
+
+        internal static Bitmap loader { get { return Placeholder("loader"); } }
 
         internal static Bitmap NewIEInstance { get { return Placeholder("NewIEInstance"); } }
 

@@ -7,7 +7,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.Surface;
 using ArtOfTest.Common.Win32;
-using ArtOfTest.WebAii.Design.Nodes;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 using ArtOfTest.WebAii.Design.Properties;
 using Image = System.Windows.Controls.Image;
 using Window = ArtOfTest.Common.Win32.Window;
