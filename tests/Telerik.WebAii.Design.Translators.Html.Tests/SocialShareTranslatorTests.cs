@@ -11,9 +11,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     /// The social share translator on a page whose control is a div of class RadSocialShare with a
     /// client object that $find answers (the page stands in for the control's client library).
     /// </summary>
-    public class SocialShareTranslatorTests : IClassFixture<ChromiumFixture>
+    [Collection("Chromium")]
+    public class SocialShareTranslatorTests
     {
-        private const string Page =
+        internal const string Page =
             "<html><body>" +
             "<div id='other'>not a control</div>" +
             "<div id='RadSocialShare1' class='RadSocialShare RadSocialShare_Default'><ul><li><span class='sshIcon sshShareOnTwitter'></span></li></ul></div>" +
@@ -25,9 +26,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
 
         private readonly ChromiumFixture _chromium;
 
-        public SocialShareTranslatorTests(ChromiumFixture chromium)
+        public SocialShareTranslatorTests(TranslatorsFixture fixture)
         {
-            _chromium = chromium;
+            _chromium = fixture.Chromium;
             _chromium.Browser.NavigateTo(_chromium.AddPage("socialshare.html", Page));
         }
 
