@@ -13,5 +13,15 @@ namespace Telerik.TestStudio.Shared.Communication.Transports
         public MachineDetail Details { get; set; }
 
         public Uri HostAddress { get; set; }
+
+        /// <summary>
+        /// The machine's operating system, as the scheduling views show it.
+        /// </summary>
+        public string OperatingSystem { get; set; }
+
+        /// <summary>
+        /// How many test processes run on the machine.
+        /// </summary>
+        public int RunningProcesses { get; set; }
     }
 }

@@ -10,6 +10,11 @@ namespace Telerik.TestStudio.Shared.Communication.Transports
         Unreachable,
         Dead,
         NotReported,
-        Removed
+        Removed,
+        // the states the scheduling views tell apart besides (a machine that runs tests, one that failed, one whose
+        // version differs from the server's)
+        Busy,
+        Faulted,
+        OutOfSync
     }
 }

@@ -11,5 +11,15 @@ namespace Telerik.TestStudio.Shared.Communication.Transports
         public bool IsRunning { get; set; }
 
         public Dictionary<string, int> MachineProcessesUsed { get; set; }
+
+        /// <summary>
+        /// The name of the test list the run executes.
+        /// </summary>
+        public string TestListName { get; set; }
+
+        /// <summary>
+        /// The state of each test of the run.
+        /// </summary>
+        public List<TestExecutionStatus> Tests { get; set; }
     }
 }

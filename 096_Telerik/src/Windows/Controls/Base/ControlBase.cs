@@ -209,6 +209,23 @@ namespace Telerik.Windows.Controls
         {
             this.OnPropertyChanged(((MemberExpression)propertyExpression.Body).Member.Name);
         }
+
+        /// <summary>
+        /// Runs the action on the application's UI thread and waits for it (inline when there is no application or
+        /// the caller is on that thread).
+        /// </summary>
+        protected internal static void InvokeOnUIThread(Action action)
+        {
+            Application application = Application.Current;
+            if (application == null || application.Dispatcher.CheckAccess())
+            {
+                action();
+            }
+            else
+            {
+                application.Dispatcher.Invoke(action);
+            }
+        }
     }
 
     /// <summary>

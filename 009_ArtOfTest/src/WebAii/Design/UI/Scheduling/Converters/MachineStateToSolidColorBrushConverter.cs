@@ -11,8 +11,8 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.Converters
     {
         private static readonly IDictionary<MachineState, SolidColorBrush> MachineStateColors = new Dictionary<MachineState, SolidColorBrush>
         {
-            { MachineState.Online, new SolidColorBrush(Colors.Green) },
-            { MachineState.Offline, new SolidColorBrush(Colors.Red) }
+            { MachineState.Alive, new SolidColorBrush(Colors.Green) },
+            { MachineState.Dead, new SolidColorBrush(Colors.Red) }
         };
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
@@ -23,11 +23,11 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.Converters
             }
             
             var stateValue = (MachineState) value;
-            // Faulted is deliberately shown in the Online colour; every other state, including any
-            // new enum member, gets the Offline brush, so the dictionary lookup never misses.
-            return stateValue == MachineState.Online || stateValue == MachineState.Faulted
-                ? MachineStateColors[MachineState.Online]
-                : MachineStateColors[MachineState.Offline];
+            // Faulted is deliberately shown in the Alive colour; every other state, including any
+            // new enum member, gets the Dead brush, so the dictionary lookup never misses.
+            return stateValue == MachineState.Alive || stateValue == MachineState.Faulted
+                ? MachineStateColors[MachineState.Alive]
+                : MachineStateColors[MachineState.Dead];
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -76,13 +76,13 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.Models
 
         public ConnectionState ConnectionState
         {
-            // Details reported by a machine that is not READY are not trusted, so the connection
+            // Details reported by a machine that is not Alive are not trusted, so the connection
             // state is shown as Unknown.
             get
             {
                 if (!IsAlive)
                 {
-                    // If the machine state is not READY, the connection is not established
+                    // If the machine state is not Alive, the connection is not established
                     return ConnectionState.Unknown;
                 }
 
@@ -94,7 +94,7 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.Models
         {
             get
             {
-                return (Status == MachineState.READY);
+                return (Status == MachineState.Alive);
             }
         }
 

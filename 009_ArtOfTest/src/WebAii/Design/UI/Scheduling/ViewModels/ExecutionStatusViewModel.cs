@@ -176,13 +176,13 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels
                     {
                         if (Communicator.IsSchedulingServiceChannelOpen)
                         {
-                            SchedulingServerStatus = MachineState.Online;
+                            SchedulingServerStatus = MachineState.Alive;
                             return;
                         }
 
-                        SchedulingServerStatus = MachineState.Disconnected;
-                        StorageServerStatus.Status = MachineState.Offline;
-                        StorageServerStatus.DatabaseStatus = DatabaseStatus.Unavailable;
+                        SchedulingServerStatus = MachineState.Unreachable;
+                        StorageServerStatus.Status = MachineState.Dead;
+                        StorageServerStatus.DatabaseStatus = DatabaseStatus.Offline;
                         OnPropertyChanged(() => StorageServerStatus);
 
                         DroneStatuses.Clear();
@@ -225,8 +225,8 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels
                             }
                             else
                             {
-                                StorageServerStatus.Status = MachineState.Offline;
-                                StorageServerStatus.DatabaseStatus = DatabaseStatus.Unavailable;
+                                StorageServerStatus.Status = MachineState.Dead;
+                                StorageServerStatus.DatabaseStatus = DatabaseStatus.Offline;
                                 // Properties are mutated on the existing instance, so change
                                 // notification is raised by hand; assigning through the setter is
                                 // used only when a fresh status object arrives.
@@ -272,12 +272,12 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels
         }
 
         /// <summary>
-        /// Browsers are refreshed only for Online or Busy drones; other states keep whatever
+        /// Browsers are refreshed only for Alive or Busy drones; other states keep whatever
         /// browser list the details already carry.
         /// </summary>
         private async Task GetDroneStatusAsync(DroneStatus drone, IDictionary<Guid, TestListExecutionStatus> jobRuns, CancellationToken iterationToken)
         {
-            if (drone.State == MachineState.Online || drone.State == MachineState.Busy)
+            if (drone.State == MachineState.Alive || drone.State == MachineState.Busy)
             {
                 var details = drone.Details;
                 details.InstalledBrowsers = await Communicator.SchedulingServer.GetRefreshedMachineBrowsersStatusAsync(drone.Details.MachineName);

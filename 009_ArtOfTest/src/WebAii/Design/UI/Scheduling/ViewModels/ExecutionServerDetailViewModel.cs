@@ -1,0 +1,82 @@
+using System;
+using System.ComponentModel;
+using ArtOfTest.WebAii.Design.UI.Scheduling.Models;
+using ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels.Interfaces;
+using Telerik.Windows.Controls;
+
+namespace ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels
+{
+    /// <summary>
+    /// The detail of one execution server (declared nowhere, written from its view ExecutionServerDetail): the
+    /// server's status as the execution status view polls it, and the server's logging state its logging control
+    /// shows. It follows the server's status until it is disposed.
+    /// </summary>
+    public class ExecutionServerDetailViewModel : ViewModelBase, IExecutionServerLoggingStatusViewModel, IDisposable
+    {
+        private DroneStatusViewModel drone;
+        private bool logEnabled;
+        private bool isBusy;
+        private string communicationFailureMessage;
+
+        public ExecutionServerDetailViewModel(DroneStatusViewModel droneStatus)
+        {
+            drone = droneStatus;
+            if (drone != null)
+            {
+                drone.PropertyChanged += Drone_PropertyChanged;
+            }
+        }
+
+        public DroneStatusViewModel Drone
+        {
+            get { return drone; }
+        }
+
+        public bool LogEnabled
+        {
+            get { return logEnabled; }
+            set
+            {
+                logEnabled = value;
+                OnPropertyChanged("LogEnabled");
+            }
+        }
+
+        public bool IsBusy
+        {
+            get { return isBusy; }
+            set
+            {
+                isBusy = value;
+                OnPropertyChanged("IsBusy");
+            }
+        }
+
+        public string CommunicationFailureMessage
+        {
+            get { return communicationFailureMessage; }
+            set
+            {
+                communicationFailureMessage = value;
+                OnPropertyChanged("CommunicationFailureMessage");
+            }
+        }
+
+        private void Drone_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            OnPropertyChanged("Drone");
+        }
+
+        /// <summary>
+        /// Can run more than once (the view disposes it on Back and when its window closes).
+        /// </summary>
+        public void Dispose()
+        {
+            if (drone != null)
+            {
+                drone.PropertyChanged -= Drone_PropertyChanged;
+                drone = null;
+            }
+        }
+    }
+}
