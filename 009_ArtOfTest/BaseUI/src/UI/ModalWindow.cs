@@ -93,6 +93,7 @@ namespace Telerik.TestStudio.BaseUI.UI
 
             // No buttons given means Cancel and OK; the first button sits rightmost.
             DockPanel buttons = window.ButtonsPanel;
+            var buttonsByResult = new System.Collections.Generic.Dictionary<DialogResult, Button>();
             foreach (DialogResult item in content.GetButtons() ?? new[] { DialogResult.Cancel, DialogResult.OK })
             {
                 DialogResult action = item;
@@ -105,7 +106,19 @@ namespace Telerik.TestStudio.BaseUI.UI
                 button.Click += (s, e) => handleAction(action);
                 DockPanel.SetDock(button, Dock.Right);
                 buttons.Children.Add(button);
+                buttonsByResult[action] = button;
             }
+
+            // The content shows or hides its buttons as its views change.
+            Action<DialogResult, bool> showButton = (result, visible) =>
+            {
+                Button button;
+                if (buttonsByResult.TryGetValue(result, out button))
+                {
+                    button.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
+                }
+            };
+            content.ButtonVisibilityStateChanged += showButton;
 
             window.DialogContent = content;
 
@@ -124,6 +137,7 @@ namespace Telerik.TestStudio.BaseUI.UI
                     content.OnPostPrompt(DialogResult.Cancel, false);
                 }
                 // The content can be shown again in another window.
+                content.ButtonVisibilityStateChanged -= showButton;
                 window.DialogContent = null;
             };
 

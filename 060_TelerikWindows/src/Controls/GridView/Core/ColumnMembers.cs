@@ -77,7 +77,7 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    public abstract partial class GridViewColumn
+    public partial class GridViewColumn
     {
         public static readonly DependencyProperty IsReadOnlyProperty =
             DependencyProperty.Register("IsReadOnly", typeof(bool), typeof(GridViewColumn), new PropertyMetadata(false, OnColumnPropertyChanged));

@@ -17,9 +17,10 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>
-    /// A column of the grid: its header, width, order, visibility and the cells it makes.
+    /// A column of the grid: its header, width, order, visibility and the cells it makes (a plain column makes them
+    /// from its cell template).
     /// </summary>
-    public abstract partial class GridViewColumn : FrameworkContentElement, INotifyPropertyChanged, IExportableColumn, IColumnElement
+    public partial class GridViewColumn : FrameworkContentElement, INotifyPropertyChanged, IExportableColumn, IColumnElement
     {
         public static readonly DependencyProperty HeaderProperty =
             DependencyProperty.Register("Header", typeof(object), typeof(GridViewColumn), new PropertyMetadata(null, OnColumnPropertyChanged));
@@ -588,7 +589,7 @@ namespace Telerik.Windows.Controls
     using System.Linq;
     using System.Linq.Expressions;
 
-    public abstract partial class GridViewColumn
+    public partial class GridViewColumn
     {
         /// <summary>
         /// Orders the distinct values by themselves, ascending.

@@ -12,7 +12,7 @@ using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls
 {
-    public abstract partial class GridViewColumn
+    public partial class GridViewColumn
     {
         /// <summary>
         /// An export gives the column its shown width (none before it is laid out).

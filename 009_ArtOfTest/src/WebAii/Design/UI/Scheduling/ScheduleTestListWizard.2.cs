@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels;
 using ArtOfTest.WebAii.Design.UI.TestLists;
-using TelerikTestingFrameworkControls;
 
 namespace ArtOfTest.WebAii.Design.UI.Scheduling
 {
