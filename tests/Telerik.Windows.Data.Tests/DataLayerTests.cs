@@ -186,6 +186,30 @@ namespace Telerik.Windows.Data.Tests
             Assert.Single(source);
         }
 
+        public abstract class Shape
+        {
+        }
+
+        public class Circle : Shape
+        {
+        }
+
+        // A control's new rows are made as the item type it names, when its source holds an abstract type.
+        [Fact]
+        public void NewItemsAreMadeAsTheNamedItemType()
+        {
+            var source = new List<Shape>();
+            var items = new DataItemCollection();
+            items.SetItemsSource(source);
+            Assert.False(items.CanAddNew);
+
+            items.ItemType = typeof(Circle);
+
+            Assert.True(items.CanAddNew);
+            Assert.IsType<Circle>(items.AddNew());
+            Assert.IsType<Circle>(Assert.Single(source));
+        }
+
         [Fact]
         public void CurrencyStaysWithinTheItems()
         {
