@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using ArtOfTest.Common.Design;
@@ -16,13 +17,10 @@ namespace ArtOfTest.Runner.Tests
     // Runs the command-line runner (ArtOfTest.Runner.exe under Mono, or its CommandLineRunner in this process) with its
     // own settings: the framework's registry (Mono keeps it in files under MONO_REGISTRY_PATH) names the chromium to
     // launch, the browser profile goes under XDG_DATA_HOME, and the example project is copied to a temporary folder; its
-    // page is served on 127.0.0.1 at the port its tests name. Every process left running from the temporary folder (the
-    // runs' chromium) is ended when the fixture is disposed.
+    // page is served on 127.0.0.1. Every process left running from the temporary folder (the runs' chromium) is ended
+    // when the fixture is disposed.
     public sealed class RunnerFixture : IDisposable
     {
-        // The base URL of the example project's tests (examples/RunnerProject).
-        public const string PagePrefix = "http://127.0.0.1:18019/";
-
         private readonly HttpListener _server;
         private readonly string _pages;
 
@@ -41,23 +39,25 @@ namespace ArtOfTest.Runner.Tests
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeExePath", chromium);
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeArguments", "--no-sandbox --disable-gpu");
 
-            // The list's run settings, as a run here needs them: no dialog monitoring (Mono's processes are not
-            // interactive, and the engine refuses to monitor dialogs then) and no log file (its default folder is
-            // a Windows one). The list is read once the model's types are indexed, as a runner's construction does.
+            // The pages are served at a free port; the list's settings name it as the base URL, against which the
+            // tests' steps navigate (the model's files are read here once their types are indexed, as a runner's
+            // construction does).
+            BaseUrl = "http://127.0.0.1:" + FreePort() + "/";
             new CommandLineRunner();
             ListPath = Path.Combine(Project, "TestLists", "Both.aiilist");
             TestList list = TestList.LoadFromFile(ListPath);
-            list.Settings.DisableDialogMonitoring = true;
-            list.Settings.CreateLogFile = false;
+            list.Settings.Web.BaseUrl = BaseUrl.TrimEnd('/');
             new FileHandler<TestList>().SaveToDisk(ListPath, list);
 
             _server = new HttpListener();
-            _server.Prefixes.Add(PagePrefix);
+            _server.Prefixes.Add(BaseUrl);
             _server.Start();
             _server.BeginGetContext(Answer, null);
         }
 
         public string Root { get; }
+
+        public string BaseUrl { get; }
 
         // The copy of the example project.
         public string Project { get; }
@@ -105,6 +105,15 @@ namespace ArtOfTest.Runner.Tests
                 }
                 return runner.ExitCode;
             }
+        }
+
+        private static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
         }
 
         private static string FindExample()
