@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Text;
 using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Chromium.Tests;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using Telerik.TestStudio.Shared.Communication.Transports;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.SocialShare;
 using Xunit;
@@ -27,13 +32,14 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
 
     /// <summary>
     /// Sets things up in the command-line runner's order: the settings (the registry, which Mono keeps in
-    /// files, in a temporary folder), the translators (the Loader loads the translators folder), the test files
-    /// (written and read back through the test model), and only then the browser (one headless Chromium with a
-    /// page server on 127.0.0.1).
+    /// files, in a temporary folder), the translators (the Loader loads the translators folder), a project
+    /// whose test files and test list are written and read back through the test model, and only then the
+    /// browser (one headless Chromium). A page server on 127.0.0.1 serves the project's page.
     /// </summary>
     public sealed class TranslatorsFixture : IDisposable
     {
         private readonly string _root = Path.Combine(Path.GetTempPath(), "translators-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly HttpListener _server;
 
         public TranslatorsFixture()
         {
@@ -42,52 +48,128 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             ProjectFolder = Directory.CreateDirectory(Path.Combine(_root, "Project")).FullName;
             Directory.CreateDirectory(Path.Combine(ProjectFolder, "bin"));
 
+            PageUrl = "http://127.0.0.1:" + ChromiumFixture.FreePort() + "/socialshare.html";
+            _server = new HttpListener();
+            _server.Prefixes.Add(PageUrl.Substring(0, PageUrl.LastIndexOf('/') + 1));
+            _server.Start();
+            _server.BeginGetContext(Answer, null);
+
             Groups = TranslatorsFolder.Load(Path.Combine(_root, "Translators"));
+            new FileHandler<UserSettings>().SaveToDisk(Path.Combine(ProjectFolder, UserSettings.SETTINGS_FILENAME), new UserSettings());
             SocialShareTests = new Dictionary<int, Test>();
+            TestList list = new TestList("SocialShare") { Settings = RunSettings() };
             foreach (int count in new[] { 3, 5 })
             {
-                SocialShareTests[count] = WriteAndReadSocialShareTest(count);
+                string file = WriteSocialShareTest(count);
+                SocialShareTests[count] = Project.LoadTest(Path.Combine(ProjectFolder, file));
+                list.Tests.Add(new TestInfo(SocialShareTests[count].UniqueId.ToString(), file, PathType.File));
             }
+            ListPath = Path.Combine(Directory.CreateDirectory(Path.Combine(ProjectFolder, "TestLists")).FullName, "SocialShare.aiilist");
+            new FileHandler<TestList>().SaveToDisk(ListPath, list);
 
             Chromium = new ChromiumFixture();
         }
 
         public Dictionary<TechnologyType, List<ArtOfTest.Common.Design.Extensibility.TranslatorGroup>> Groups { get; }
 
+        public string Root
+        {
+            get { return _root; }
+        }
+
         public string ProjectFolder { get; }
 
         /// <summary>
-        /// By expected count, a test read back from its file: it navigates to /socialshare.html (under the
-        /// settings' base URL) and verifies the social share's main buttons count there.
+        /// The project's page: a social share control whose client object $find answers with three main buttons.
+        /// </summary>
+        public string PageUrl { get; }
+
+        /// <summary>
+        /// By expected count, a test read back from its file: it navigates to the page and verifies the social
+        /// share's main buttons count there (the test expecting 3 passes, the one expecting 5 fails).
         /// </summary>
         public Dictionary<int, Test> SocialShareTests { get; }
 
+        /// <summary>
+        /// The project's test list of both tests, with the run's settings (headless Chromium).
+        /// </summary>
+        public string ListPath { get; }
+
         public ChromiumFixture Chromium { get; }
 
-        private Test WriteAndReadSocialShareTest(int expectedCount)
+        /// <summary>
+        /// The settings of a run here: headless Chromium, no log file, no dialogs to watch (there is no desktop).
+        /// </summary>
+        public static Settings RunSettings()
+        {
+            Settings settings = new Settings();
+            settings.Web.DefaultBrowser = BrowserType.ChromeHeadless;
+            settings.CreateLogFile = false;
+            settings.DisableDialogMonitoring = true;
+            settings.ClientReadyTimeout = 30000;
+            settings.ExecuteCommandTimeout = 30000;
+            return settings;
+        }
+
+        private string WriteSocialShareTest(int expectedCount)
         {
             var verification = new SocialShareMainButtonsCountDescriptor { SocialShareMainButtonsCount = expectedCount, CompareType = NumberCompareType.Equals };
             verification.SetRole(VerificationDescriptorRole.Verification);
             var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=RadSocialShare1")) };
             var find = new FindExpressionElement(expressions, "SocialShare", TechnologyType.Html, ProjectModelNodeKind.ElementNode);
             verification.ElementDescriptors.Add(verification.PrimaryTargetKey,
-                new ElementDescriptor(verification.PrimaryTargetKey, new PageUri(new Uri("http://127.0.0.1/socialshare.html"), "Social share"), null, null, find, typeof(RadSocialShare), string.Empty));
+                new ElementDescriptor(verification.PrimaryTargetKey, new PageUri(new Uri(PageUrl), "Social share"), null, null, find, typeof(RadSocialShare), string.Empty));
 
-            string name = "SocialShare" + expectedCount;
-            Test test = new Test(name, name + ".tstest");
+            string file = "SocialShare" + expectedCount + ".tstest";
+            Test test = new Test("SocialShare" + expectedCount, file);
             // the project keeps the elements that the steps use
             test.Project = new Project(ProjectFolder) { UserSettings = new UserSettings() };
-            test.Steps.Add(new AutomationStep(new NavigateToActionDescriptor("/socialshare.html"), "Navigate", test));
+            test.Steps.Add(new AutomationStep(new NavigateToActionDescriptor(PageUrl), "Navigate", test));
             test.Steps.Add(new AutomationStep(verification, "Verify", test));
-            string path = Path.Combine(ProjectFolder, name + ".tstest");
             string savePath;
-            Assert.True(TestFileHandler.SaveToDisk(test, out savePath, path, false));
-            return Project.LoadTest(path);
+            Assert.True(TestFileHandler.SaveToDisk(test, out savePath, Path.Combine(ProjectFolder, file), false));
+            return file;
+        }
+
+        // Answers one request with the page and waits for the next; no thread is left waiting on the closed server.
+        private void Answer(IAsyncResult result)
+        {
+            try
+            {
+                HttpListenerContext context = _server.EndGetContext(result);
+                _server.BeginGetContext(Answer, null);
+                bool found = context.Request.Url.AbsolutePath == "/socialshare.html";
+                byte[] body = Encoding.UTF8.GetBytes(found ? SocialShareTranslatorTests.Page : "<html><body>Not found</body></html>");
+                context.Response.StatusCode = found ? 200 : 404;
+                context.Response.ContentType = "text/html; charset=utf-8";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+                // The server stopped.
+            }
         }
 
         public void Dispose()
         {
             Chromium.Dispose();
+            _server.Close();
+            // the runner's browser, started from this fixture's folder, is ended if it is still there
+            foreach (string dir in Directory.GetDirectories("/proc"))
+            {
+                int pid;
+                try
+                {
+                    if (int.TryParse(Path.GetFileName(dir), out pid) && File.ReadAllText(Path.Combine(dir, "cmdline")).Contains(_root))
+                    {
+                        System.Diagnostics.Process.GetProcessById(pid).Kill();
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
             try
             {
                 Directory.Delete(_root, true);
