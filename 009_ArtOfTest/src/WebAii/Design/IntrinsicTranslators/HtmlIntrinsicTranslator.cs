@@ -45,21 +45,22 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
                     break;
                 case BrowserCommandType.SetDropDown:
                     HtmlSelect dropDown = translatorLocatorElement.As<HtmlSelect>();
-                    HtmlOption selected = dropDown.SelectedOption;
-                    if (selected != null)
+                    int selectedIndex = dropDown.SelectedIndex;
+                    if (selectedIndex >= 0)
                     {
+                        HtmlOption selected = dropDown[selectedIndex];
                         recordedDescriptor = new SelectDropDownActionDescriptor(translatorLocatorElement, SelectDropDownType.ByIndex,
-                            new SelectionValues(dropDown.SelectedIndex, selected.Text, selected.Value));
+                            new SelectionValues(selectedIndex, selected.Text, selected.Value));
                     }
                     break;
                 case BrowserCommandType.ListBoxSelect:
-                    HtmlSelect listBox = translatorLocatorElement.As<HtmlSelect>();
+                    IList<HtmlOption> options = translatorLocatorElement.As<HtmlSelect>().Options;
                     List<SelectionValues> values = new List<SelectionValues>();
-                    for (int i = 0; i < listBox.Options.Count; i++)
+                    for (int i = 0; i < options.Count; i++)
                     {
-                        if (listBox.Options[i].Selected)
+                        if (options[i].Selected)
                         {
-                            values.Add(new SelectionValues(i, listBox.Options[i].Text, listBox.Options[i].Value));
+                            values.Add(new SelectionValues(i, options[i].Text, options[i].Value));
                         }
                     }
                     recordedDescriptor = new ListBoxSelectActionDescriptor(translatorLocatorElement, SelectDropDownType.ByIndex, values);
