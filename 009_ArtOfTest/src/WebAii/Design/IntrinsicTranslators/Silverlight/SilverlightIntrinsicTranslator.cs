@@ -39,7 +39,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
 
                     // An empty rectangle would divide by zero below, so the pixel offset is kept
                     // unchanged in that case.
-                    if (!rect.IsEmpty && command.XYOffset.ClickUnitType == ActionPointUnitType.Pixels)
+                    if (!rect.IsEmpty && command.XYOffset.ClickUnitType == tc.ActionPointUnitType.Pixel)
                     {
                         int x = command.XYOffset.X;
                         int y = command.XYOffset.Y;
@@ -48,7 +48,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                         // corner by half or all of the width and height.
                         switch (command.XYOffset.OffsetReference)
                         {
-                            case OffsetReference.Center:
+                            case OffsetReference.AbsoluteCenter:
                                 x = (int)Math.Round(x - (rect.Width / 2));
                                 y = (int)Math.Round(y - (rect.Height / 2));
                                 break;
@@ -56,27 +56,27 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                                 x = (int)Math.Round(x - (rect.Width / 2));
                                 y = (int)Math.Round(y - (rect.Height));
                                 break;
-                            case OffsetReference.BottomLeft:
+                            case OffsetReference.BottomLeftCorner:
                                 y = (int)Math.Round(y - (rect.Height));
                                 break;
-                            case OffsetReference.BottomRight:
+                            case OffsetReference.BottomRightCorner:
                                 x = (int)Math.Round(x - (rect.Width));
                                 y = (int)Math.Round(y - (rect.Height));
                                 break;
-                            case OffsetReference.Left:
+                            case OffsetReference.LeftCenter:
                                 y = (int)Math.Round(y - (rect.Height / 2));
                                 break;
-                            case OffsetReference.Right:
+                            case OffsetReference.RightCenter:
                                 x = (int)Math.Round(x - (rect.Width));
                                 y = (int)Math.Round(y - (rect.Height / 2));
                                 break;
                             case OffsetReference.TopCenter:
                                 x = (int)Math.Round(x - (rect.Width / 2));
                                 break;
-                            case OffsetReference.TopRight:
+                            case OffsetReference.TopRightCorner:
                                 x = (int)Math.Round(x - (rect.Width));
                                 break;
-                            case OffsetReference.UpperLeft:
+                            case OffsetReference.TopLeftCorner:
                                 break;
                         }
 
@@ -87,7 +87,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
 
                         // The stored point is always upper-left based and in percent once
                         // converted.
-                        xyOffset = new ActionPoint(percentC, percentR, OffsetReference.UpperLeft, ActionPointUnitType.Percent);
+                        xyOffset = new ActionPoint(percentC, percentR, OffsetReference.TopLeftCorner, tc.ActionPointUnitType.Percentage);
                     }
 
                     recordedDescriptor = new SilverlightClickActionDescriptor(translatorLocatorElement, xyOffset, command.Key, command.Button);

@@ -95,7 +95,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility
             int heightChange    = destRect.Y - sourceRect.Y;
 
             //if the point is absolute
-            if (point.ClickUnitType == ActionPointUnitType.Absolute)
+            if (point.ClickUnitType == ArtOfTest.Common.ActionPointUnitType.Pixel)
             {
                 destPoint.X -= widthChange;
                 destPoint.Y -= heightChange;
