@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using ArtOfTest.WebAii.Design.UI;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
-using Orchestrator = ArtOfTest.WebAii.Design.UI.Orchestrator;
+using Orchestrator = ArtOfTest.WebAii.Design.Orchestrator;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

@@ -6,6 +6,8 @@ using System.Windows.Ink;
 using System.Windows.Media;
 using ArtOfTest.Common.UnitTesting;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
+using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.UI;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.Interfaces;
