@@ -45,6 +45,40 @@ namespace Telerik.TestStudio.BaseUI.UI
         }
 
         /// <summary>
+        /// Shows a plain view (not a dialog's content: no buttons) in a modal window of the given size, or of its
+        /// content's size with sizeToContent; the window is centred on the owner, else on the screen. Closing the
+        /// window answers Cancel.
+        /// </summary>
+        public static DialogResult Show(System.Windows.Controls.UserControl content, Control owner, double width, double height, bool sizeToContent = false)
+        {
+            if (content == null)
+            {
+                throw new ArgumentNullException("content");
+            }
+
+            Window window = new Window();
+            window.Content = content;
+            window.Width = width;
+            window.Height = height;
+            window.SizeToContent = sizeToContent ? SizeToContent.WidthAndHeight : SizeToContent.Manual;
+            window.ShowInTaskbar = owner == null;
+            if (owner != null)
+            {
+                new WindowInteropHelper(window).Owner = owner.Handle;
+                window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            }
+            else
+            {
+                window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            }
+
+            window.ShowDialog();
+            // The content can be shown again in another window.
+            window.Content = null;
+            return window.DialogResult == true ? DialogResult.OK : DialogResult.Cancel;
+        }
+
+        /// <summary>
         /// A NaN width or height sizes the window to its content that way. The window is centred on
         /// the owner, else on customRect, else on the screen.
         /// </summary>
