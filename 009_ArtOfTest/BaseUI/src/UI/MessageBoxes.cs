@@ -38,6 +38,15 @@ namespace Telerik.TestStudio.BaseUI.UI
         }
 
         /// <summary>
+        /// Shows a message with a warning icon and the given buttons (a WinForms message box, as the settings pages
+        /// that pass WinForms buttons expect).
+        /// </summary>
+        public static System.Windows.Forms.DialogResult ShowWarningDialog(string message, System.Windows.Forms.MessageBoxButtons buttons)
+        {
+            return System.Windows.Forms.MessageBox.Show(message, MessageBoxTitle, buttons, System.Windows.Forms.MessageBoxIcon.Warning);
+        }
+
+        /// <summary>
         /// Shows a message with the given buttons and icon (a WinForms message box).
         /// </summary>
         public static System.Windows.Forms.DialogResult ShowDialog(string message, System.Windows.Forms.MessageBoxButtons buttons, System.Windows.Forms.MessageBoxIcon icon)

@@ -2,7 +2,6 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
-using ArtOfTest.Common.Design.ProjectModel.Test;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 
