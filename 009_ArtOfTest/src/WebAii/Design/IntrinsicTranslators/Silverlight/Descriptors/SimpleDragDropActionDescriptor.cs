@@ -39,7 +39,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
             _windowData = windowData;
             _dropTarget = dropTarget;
             _validateMouseLocation = validateMouseLocation;
-            if (finalTarget != null && dropTarget == DropTarget.Element)
+            // the element under the drop is kept with a window drop too, so that the drop can be switched to it
+            if (finalTarget != null)
             {
                 Targets.Add(DropTargetKey, finalTarget);
             }
