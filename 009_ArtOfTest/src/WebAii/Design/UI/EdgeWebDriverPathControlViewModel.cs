@@ -33,7 +33,8 @@ namespace ArtOfTest.WebAii.Design.UI
                 // again on the next read.
                 if (webDriverExePath == null)
                 {
-                    webDriverExePath = EdgeActions.GetWebDriverExePath();
+                    // The stored setting, as the legacy Edge actions (not in the framework's build) read it
+                    webDriverExePath = RegistryConstants.GetWebDriverExePath();
                 }
 
                 return webDriverExePath;
@@ -52,7 +53,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     // replacing the saved value.
                     if (IsWebDriverPathValid)
                     {
-                        EdgeActions.SetWebDriverExePath(webDriverExePath);
+                        RegistryConstants.SetWebDriverExePath(webDriverExePath);
                     }
                 }
             }
@@ -80,7 +81,8 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 // A separate WebDriver is only asked for on Windows 10 or later when Chromium Edge
                 // is not installed.
-                return !InstalledBrowsers.IsEdgeChromiumInstalled && EdgeActions.IsWindows10OrLater;
+                // (the legacy Edge actions' Windows 10 test, as InstalledBrowsers makes it)
+                return !InstalledBrowsers.IsEdgeChromiumInstalled && Environment.OSVersion.Platform == PlatformID.Win32NT && RegistryConstants.WindowsMajorVersion >= 10;
             }
         }
 
@@ -88,7 +90,10 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             get
             {
-                return EdgeActions.CheckIsWebDriverInstalled();
+                // The WebDriver's installer keys (the legacy Edge actions, not in the framework's build, also tie the keys of
+                // the first two WebDriver versions to their Windows builds)
+                string[] keys = RegistryConstants.GetWebDriverKeyValues64();
+                return keys != null && keys.Length > 0;
             }
         }
 
