@@ -23,6 +23,10 @@ namespace ArtOfTest.Common.Design
 		IntegratedWithVS = 11,
 		TestStudioWithTeamEditions = 12,
 		VS = 13,
-		WebAii = 14
+		WebAii = 14,
+		/// <summary>
+		/// The Visual Studio 2010 integration.
+		/// </summary>
+		VS2010 = 15
 	}
 }

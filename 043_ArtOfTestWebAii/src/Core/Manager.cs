@@ -384,6 +384,24 @@ namespace ArtOfTest.WebAii.Core
             return configured;
         }
 
+        /// <summary>
+        /// Whether the browser of this type is installed and set up for automated tests (see
+        /// BrowserConfigurationUtils).
+        /// </summary>
+        public BrowserConfigurationStatus GetBrowserConfigurationStatus(BrowserType browserType)
+        {
+            return BrowserConfigurationUtils.GetBrowserConfigurationStatus(browserType);
+        }
+
+        /// <summary>
+        /// Restores the browser's own settings that ConfigureBrowser changed; false, with the reason
+        /// in error, when that fails.
+        /// </summary>
+        public bool UndoBrowserConfiguration(BrowserType browserType, out string error)
+        {
+            return BrowserConfigurationUtils.UndoBrowserConfiguration(browserType, out error);
+        }
+
         public void LaunchNewBrowser()
         {
             LaunchNewBrowser(_settings.Web.DefaultBrowser, true);

@@ -38,6 +38,21 @@ namespace Telerik.TestStudio.BaseUI.UI
             get { return CurrentFlow != GuidanceFlows.None; }
         }
 
+        /// <summary>
+        /// Whether the running tour is at its last step (the view that shows that step says so).
+        /// </summary>
+        public bool IsFinal { get; set; }
+
+        /// <summary>
+        /// Ends the running tour.
+        /// </summary>
+        public void ResetCurrentFlow()
+        {
+            CurrentFlow = GuidanceFlows.None;
+            CurrentStep = 0;
+            IsFinal = false;
+        }
+
         public bool IsActiveFlow(GuidanceFlows flow)
         {
             return CurrentFlow == flow;

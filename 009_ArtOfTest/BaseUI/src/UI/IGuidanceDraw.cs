@@ -8,5 +8,10 @@ namespace Telerik.TestStudio.BaseUI.UI
     public interface IGuidanceDraw
     {
         void Draw(Rect area);
+
+        /// <summary>
+        /// Takes the tour's mark away when the tour ends.
+        /// </summary>
+        void HideGuidance();
     }
 }

@@ -61,5 +61,10 @@ namespace Telerik.TestStudio.BaseUI.UI
             Canvas.SetTop(mark, area.Y);
             guidanceLayer.Children.Add(mark);
         }
+
+        public void HideGuidance()
+        {
+            guidanceLayer.Children.Clear();
+        }
     }
 }

@@ -59,6 +59,23 @@ namespace ArtOfTest.WebAii.Design
         public IUIProject UIProject { get; set; }
 
         /// <summary>
+        /// The web recorder's window the host opened: the framework manager of the browsers it records in and
+        /// calibrates (null while the host has none).
+        /// </summary>
+        public UI.IRecorderWindowManager Recorder { get; set; }
+
+        /// <summary>
+        /// Shows the settings window of the open project (the IDE's Edit Settings command of the Project tab, the Visual
+        /// Studio package's settings command): its pages edit a copy of the project's settings, which OK writes back.
+        /// </summary>
+        public void ShowUserSettingsConfigUI()
+        {
+            var settingsWindow = new UI.UserSettingsLayout(Project.UserSettings,
+                ArtOfTest.Common.Design.Translation.TranslationManager.CreateTranslationManager(), UIProject);
+            Telerik.TestStudio.BaseUI.UI.ModalWindow.Show(settingsWindow);
+        }
+
+        /// <summary>
         /// The test packages the host loaded, by the type of test each creates and records.
         /// </summary>
         internal Dictionary<TestType, ITestStudioPkg> Packages { get; } = new Dictionary<TestType, ITestStudioPkg>();

@@ -10,8 +10,6 @@ using Telerik.Windows.Controls;
 
 using Telerik.TestStudio.BaseUI.UI.WelcomeView.ViewModels;
 using System.Collections.ObjectModel;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Xaml.Wpf.UI;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Htmlv2.UI;
 
 namespace ArtOfTest.WebAii.Design
 {

@@ -157,8 +157,8 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             get
             {
-                // BrowserConfigurationStatus.Successful
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.IE) == BrowserConfigurationStatus.Successful)
+                // BrowserConfigurationStatus.OK
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.InternetExplorer) == BrowserConfigurationStatus.OK)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -170,7 +170,7 @@ namespace ArtOfTest.WebAii.Design.UI
             get
             {
                 // BrowserConfigurationStatus.NotInstalled
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.IE) == BrowserConfigurationStatus.NotInstalled)
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.InternetExplorer) == BrowserConfigurationStatus.NotInstalled)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -182,7 +182,7 @@ namespace ArtOfTest.WebAii.Design.UI
             get
             {
                 // BrowserConfigurationStatus.NotConfigured
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.IE) == BrowserConfigurationStatus.NotConfigured)
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.InternetExplorer) == BrowserConfigurationStatus.NotConfigured)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -193,8 +193,8 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             get
             {
-                // BrowserConfigurationStatus.Successful
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Edge) == BrowserConfigurationStatus.Successful)
+                // BrowserConfigurationStatus.OK
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.MicrosoftEdge) == BrowserConfigurationStatus.OK)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -206,7 +206,7 @@ namespace ArtOfTest.WebAii.Design.UI
             get
             {
                 // BrowserConfigurationStatus.NotInstalled
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Edge) == BrowserConfigurationStatus.NotInstalled)
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.MicrosoftEdge) == BrowserConfigurationStatus.NotInstalled)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -234,7 +234,7 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         public bool CanInstallEdge
         {
-            get { return EdgeActions.IsWindows10OrLater; }
+            get { return Environment.OSVersion.Platform == PlatformID.Win32NT && RegistryConstants.WindowsMajorVersion >= 10; }
         }
 
         public string InstallEdgeTooltip
@@ -253,7 +253,7 @@ namespace ArtOfTest.WebAii.Design.UI
             get
             {
                 // BrowserConfigurationStatus.NotConfigured
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Edge) == BrowserConfigurationStatus.NotConfigured)
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.MicrosoftEdge) == BrowserConfigurationStatus.NotConfigured)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -264,8 +264,8 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             get
             {
-                // BrowserConfigurationStatus.Successful
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Chrome) == BrowserConfigurationStatus.Successful)
+                // BrowserConfigurationStatus.OK
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Chrome) == BrowserConfigurationStatus.OK)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -300,8 +300,8 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             get
             {
-                // BrowserConfigurationStatus.Successful
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Safari) == BrowserConfigurationStatus.Successful)
+                // BrowserConfigurationStatus.OK
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Safari) == BrowserConfigurationStatus.OK)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -324,8 +324,8 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             get
             {
-                // BrowserConfigurationStatus.Successful
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Firefox) == BrowserConfigurationStatus.Successful)
+                // BrowserConfigurationStatus.OK
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.FireFox) == BrowserConfigurationStatus.OK)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -337,7 +337,7 @@ namespace ArtOfTest.WebAii.Design.UI
             get
             {
                 // BrowserConfigurationStatus.NotInstalled
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Firefox) == BrowserConfigurationStatus.NotInstalled)
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.FireFox) == BrowserConfigurationStatus.NotInstalled)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -349,7 +349,7 @@ namespace ArtOfTest.WebAii.Design.UI
             get
             {
                 // BrowserConfigurationStatus.NotConfigured
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Firefox) == BrowserConfigurationStatus.NotConfigured)
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.FireFox) == BrowserConfigurationStatus.NotConfigured)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -360,8 +360,8 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             get
             {
-                // BrowserConfigurationStatus.Successful
-                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.EdgeChromium) == BrowserConfigurationStatus.Successful)
+                // BrowserConfigurationStatus.OK
+                if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.EdgeChromium) == BrowserConfigurationStatus.OK)
                     return Visibility.Visible;
 
                 return Visibility.Collapsed;
@@ -424,7 +424,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
         public string IEConfigStatus
         {
-            get { return GetConfigStatus(BrowserType.IE); }
+            get { return GetConfigStatus(BrowserType.InternetExplorer); }
         }
 
         public string ChromeConfigStatus
@@ -434,7 +434,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
         public string FirefoxConfigStatus
         {
-            get { return GetConfigStatus(BrowserType.Firefox); }
+            get { return GetConfigStatus(BrowserType.FireFox); }
         }
 
         public string EdgeChromiumConfigStatus
@@ -449,7 +449,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
         public string EdgeConfigStatus
         {
-            get { return GetConfigStatus(BrowserType.Edge); }
+            get { return GetConfigStatus(BrowserType.MicrosoftEdge); }
         }
 
         /// <summary>
@@ -462,7 +462,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 case BrowserConfigurationStatus.NotConfigured: return "NOT CALIBRATED";
                 case BrowserConfigurationStatus.NotInstalled: return "NOT INSTALLED";
-                case BrowserConfigurationStatus.Successful:
+                case BrowserConfigurationStatus.OK:
                 default: return "CALIBRATED";
             }
         }
@@ -472,37 +472,37 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         public bool IERestoreButtonEnabled
         {
-            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.IE) != BrowserConfigurationStatus.Successful 
+            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.InternetExplorer) != BrowserConfigurationStatus.OK 
                         || File.Exists(BrowserConfiguration.GetBrowsersSettingsJsonFilename("ie_user_settings.json")); }
         }
 
         public bool EdgeRestoreButtonEnabled
         {
-            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Edge)  != BrowserConfigurationStatus.Successful 
+            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.MicrosoftEdge)  != BrowserConfigurationStatus.OK 
                         || File.Exists(BrowserConfiguration.GetBrowsersSettingsJsonFilename("edge_user_settings.json")); }
         }
 
         public bool ChromeRestoreButtonEnabled
         {
-            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Chrome) != BrowserConfigurationStatus.Successful 
+            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Chrome) != BrowserConfigurationStatus.OK 
                         || File.Exists(BrowserConfiguration.GetBrowsersSettingsJsonFilename("chrome_user_settings.json")); }
         }
 
         public bool FirefoxRestoreButtonEnabled
         {
-            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Firefox) != BrowserConfigurationStatus.Successful 
+            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.FireFox) != BrowserConfigurationStatus.OK 
                         || File.Exists(BrowserConfiguration.GetBrowsersSettingsJsonFilename("firefox_user_settings.json")); }
         }
 
         public bool EdgeChromiumRestoreButtonEnabled
         {
-            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.EdgeChromium) != BrowserConfigurationStatus.Successful 
+            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.EdgeChromium) != BrowserConfigurationStatus.OK 
                         || File.Exists(BrowserConfiguration.GetBrowsersSettingsJsonFilename("edge_chromium_user_settings.json")); }
         }
 
         public bool SafariRestoreButtonEnabled
         {
-            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Safari) != BrowserConfigurationStatus.Successful 
+            get { return Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(BrowserType.Safari) != BrowserConfigurationStatus.OK 
                         || File.Exists(BrowserConfiguration.GetBrowsersSettingsJsonFilename("safari_user_settings.json")); }
         }
 
@@ -598,7 +598,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             switch (browser)
             {
-                case BrowserType.IE:
+                case BrowserType.InternetExplorer:
                     OnPropertyChanged(() => IESuccessVisibility);
                     OnPropertyChanged(() => IEMissingVisibility);
                     OnPropertyChanged(() => IEFailedVisibility);
@@ -612,7 +612,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     OnPropertyChanged(() => ChromeConfigStatus);
                     OnPropertyChanged(() => ChromeRestoreButtonEnabled);
                     break;
-                case BrowserType.Firefox:
+                case BrowserType.FireFox:
                     OnPropertyChanged(() => FirefoxSuccessVisibility);
                     OnPropertyChanged(() => FirefoxMissingVisibility);
                     OnPropertyChanged(() => FirefoxFailedVisibility);
@@ -631,7 +631,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     OnPropertyChanged(() => SafariConfigStatus);
                     OnPropertyChanged(() => SafariRestoreButtonEnabled);
                     break;
-                case BrowserType.Edge:
+                case BrowserType.MicrosoftEdge:
                     OnPropertyChanged(() => EdgeSuccessVisibility);
                     OnPropertyChanged(() => EdgeMissingVisibility);
                     OnPropertyChanged(() => EdgeFailedVisibility);

@@ -116,12 +116,12 @@ namespace ArtOfTest.WebAii.Design.UI.BrowserSelection
         public static BitmapImage GetRecorderImage()
         {
             // Safari and the old Edge have no recorder image and fall through to the default
-            // image, as does Unknown ("ask every time").
+            // image, as does NotSet ("ask every time").
             switch (GetPersistedOption())
             {
                 case BrowserType.InternetExplorer:
                     return InternetExplorerRecorderImage;
-                case BrowserType.Firefox:
+                case BrowserType.FireFox:
                     return FireFoxRecorderImage;
                 case BrowserType.Chrome:
                     return ChromeRecorderImage;
@@ -217,7 +217,7 @@ namespace ArtOfTest.WebAii.Design.UI.BrowserSelection
             {
                 case BrowserType.InternetExplorer:
                     return InternetExplorerExecutionImage;
-                case BrowserType.Firefox:
+                case BrowserType.FireFox:
                     return FireFoxExecutionImage;
                 case BrowserType.Chrome:
                     return ChromeExecutionImage;
@@ -229,18 +229,18 @@ namespace ArtOfTest.WebAii.Design.UI.BrowserSelection
         }
 
         /// <summary>
-        /// Unknown maps to the general browsers page; InternetExplorer and any value not listed
+        /// NotSet maps to the general browsers page; InternetExplorer and any value not listed
         /// share the IE setup link.
         /// </summary>
         public static string GetBrowserCalibrationDocumentationLink(BrowserType browserType)
         {
             switch (browserType)
             {
-                case BrowserType.Unknown:
+                case BrowserType.NotSet:
                     return BrowsersCalibrationUrl;
                 case BrowserType.Chrome:
                     return ConfigureChromeUrl;
-                case BrowserType.Firefox:
+                case BrowserType.FireFox:
                     return ConfigureFirefoxUrl;
                 case BrowserType.Safari:
                     return ConfigureSafariUrl;
@@ -271,14 +271,14 @@ namespace ArtOfTest.WebAii.Design.UI.BrowserSelection
         {
             // An explicit browserType from the caller takes precedence over the persisted project
             // option.
-            if (browserType == BrowserType.Unknown)
+            if (browserType == BrowserType.NotSet)
             {
                 browserType = GetPersistedOption();
             }
 
             // Recording always needs a start URL, so the dialog appears whenever none was given,
             // even if a browser is already known.
-            if ((mode == BrowserSelectionView.DialogModes.Recording && string.IsNullOrEmpty(navigateUrl)) || browserType == BrowserType.Unknown)
+            if ((mode == BrowserSelectionView.DialogModes.Recording && string.IsNullOrEmpty(navigateUrl)) || browserType == BrowserType.NotSet)
             {
                 BrowserSelectionView selectionView = new BrowserSelectionView(mode, isExecutionMode, navigateUrl);
                 var result = ModalWindow.Show(selectionView);
@@ -299,7 +299,7 @@ namespace ArtOfTest.WebAii.Design.UI.BrowserSelection
                     // Configuration is attempted only for browsers reported as Unregistered, so
                     // already configured browsers are not touched again.
                     if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(browserType) ==
-                            BrowserConfigurationStatus.Unregistered)
+                            BrowserConfigurationStatus.NotConfigured)
                     {
                         try
                         {
@@ -346,39 +346,39 @@ namespace ArtOfTest.WebAii.Design.UI.BrowserSelection
         }
 
         /// <summary>
-        /// Unknown means the user must be asked; it is also returned when no project is loaded.
+        /// NotSet means the user must be asked; it is also returned when no project is loaded.
         /// </summary>
         public static BrowserType GetPersistedOption()
         {
-            if (Orchestrator.Current == null || Orchestrator.Current.Project == null) return BrowserType.Unknown;
+            if (Orchestrator.Current == null || Orchestrator.Current.Project == null) return BrowserType.NotSet;
             var browserOption = Orchestrator.Current.Project.UserSettings.SelectedBrowserOption;
 
             switch (browserOption)
             {
                 case PersistableBrowserOptions.AskEverytime:
-                    return BrowserType.Unknown;
+                    return BrowserType.NotSet;
                 case PersistableBrowserOptions.InternetExplorer:
                     return BrowserType.InternetExplorer;
                 case PersistableBrowserOptions.FireFox:
-                    return BrowserType.Firefox;
+                    return BrowserType.FireFox;
                 case PersistableBrowserOptions.Chrome:
                     return BrowserType.Chrome;
                 case PersistableBrowserOptions.EdgeChromium:
                     return BrowserType.EdgeChromium;
                 // The OS default browser is used only if it is supported here; Safari and the old
-                // Edge map to Unknown, which forces the dialog.
+                // Edge map to NotSet, which forces the dialog.
                 case PersistableBrowserOptions.UserDefaultBrowser:
                     var defaultBrowser = OSInformation.UserDefaultBrowser;
                     switch (defaultBrowser)
                     {
                         case BrowserType.Safari:
                         case BrowserType.MicrosoftEdge:
-                            return BrowserType.Unknown;
+                            return BrowserType.NotSet;
                         default:
                             return defaultBrowser;
                     }
                 default:
-                    return BrowserType.Unknown;
+                    return BrowserType.NotSet;
             }
         }
 
@@ -433,7 +433,7 @@ namespace ArtOfTest.WebAii.Design.UI.BrowserSelection
                 });
 
             if (Design.Execution.InstalledBrowsers.IsFireFoxInstalled)
-                browserSelectionOptions.Add(new BrowserSelectionOption(BrowserType.Firefox)
+                browserSelectionOptions.Add(new BrowserSelectionOption(BrowserType.FireFox)
                 {
                     Tag = PersistableBrowserOptions.FireFox
                 });

@@ -146,12 +146,12 @@ namespace ArtOfTest.WebAii.Design.UI.Controls
         {
             get
             {
-                if (Preferred != BrowserType.None)
+                if (Preferred != BrowserType.NotSet)
                     return Visibility.Hidden;
 
                 if (SelectedBrowser != null)
                 {
-                    if (SelectedBrowser.BrowserType == BrowserType.EdgeLegacyHost || SelectedBrowser.BrowserType == BrowserType.Safari)
+                    if (SelectedBrowser.BrowserType == BrowserType.MicrosoftEdge || SelectedBrowser.BrowserType == BrowserType.Safari)
                         return Visibility.Hidden;
                 }
 
@@ -167,7 +167,7 @@ namespace ArtOfTest.WebAii.Design.UI.Controls
         {
             get
             {
-                if (SelectedBrowser == null || Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(SelectedBrowser.BrowserType) == BrowserConfigurationStatus.Calibrated)
+                if (SelectedBrowser == null || Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(SelectedBrowser.BrowserType) == BrowserConfigurationStatus.OK)
                     return Visibility.Hidden;
                 return Visibility.Visible;
             }
@@ -220,7 +220,7 @@ namespace ArtOfTest.WebAii.Design.UI.Controls
 
         public bool HasNoPreferredBrowser
         {
-            get { return Preferred == BrowserType.None; }
+            get { return Preferred == BrowserType.NotSet; }
         }
 
         public bool ShouldEnterNavigateUrl
@@ -308,7 +308,7 @@ namespace ArtOfTest.WebAii.Design.UI.Controls
                 RecentUrls.Remove(existingItem);
             }
 
-            RecentUrls.Insert(0, new RecentItemViewModel(navigateURL, checkFileExists: false));
+            RecentUrls.Insert(0, new RecentItemViewModel(navigateURL));
 
             // Only one item is added per call, so trimming a single entry from the end is enough
             // to keep the list at MaxRecentUrls (10). The oldest entry is the one dropped.
@@ -338,13 +338,13 @@ namespace ArtOfTest.WebAii.Design.UI.Controls
             Browsers.Add(new BrowserSelectionOption(BrowserType.InternetExplorer) { IsEnabled = true });
             Browsers.Add(new BrowserSelectionOption(BrowserType.FireFox) { IsEnabled = InstalledBrowsers.IsFireFoxInstalled });
             Browsers.Add(new BrowserSelectionOption(BrowserType.Chrome) { IsEnabled = InstalledBrowsers.IsChromeInstalled });
-            Browsers.Add(new BrowserSelectionOption(BrowserType.EdgeChromiumHost) { IsEnabled = InstalledBrowsers.IsEdgeChromiumInstalled });
+            Browsers.Add(new BrowserSelectionOption(BrowserType.EdgeChromium) { IsEnabled = InstalledBrowsers.IsEdgeChromiumInstalled });
 
             // The legacy Edge host is offered only for execution, and only when the Chromium-based
             // Edge is not installed. Safari is likewise offered only for execution.
             if (isExecutionMode && !InstalledBrowsers.IsEdgeChromiumInstalled)
             {
-                Browsers.Add(new BrowserSelectionOption(BrowserType.EdgeLegacyHost) { IsEnabled = InstalledBrowsers.IsEdgeInstalled });
+                Browsers.Add(new BrowserSelectionOption(BrowserType.MicrosoftEdge) { IsEnabled = InstalledBrowsers.IsEdgeInstalled });
             }
 
             if (isExecutionMode)
@@ -378,7 +378,7 @@ namespace ArtOfTest.WebAii.Design.UI.Controls
             Preferred = persistedType;
             OnPropertyChanged(() => HasNoPreferredBrowser);
 
-            if (persistedType == BrowserType.None)
+            if (persistedType == BrowserType.NotSet)
             {
                 if (!GuidanceHelper.Current.HasActiveFlow)
                 {
@@ -393,14 +393,14 @@ namespace ArtOfTest.WebAii.Design.UI.Controls
         }
 
         /// <summary>
-        /// A cleared selection still sets a link, using BrowserType.None, rather than leaving the
+        /// A cleared selection still sets a link, using BrowserType.NotSet, rather than leaving the
         /// previous browser's link in place.
         /// </summary>
         private void SetDocumentationLink(BrowserSelectionOption browser)
         {
             if (browser == null)
             {
-                this.DocumentationLink = BrowserSelectionUtils.GetBrowserCalibrationDocumentationLink(BrowserType.None);
+                this.DocumentationLink = BrowserSelectionUtils.GetBrowserCalibrationDocumentationLink(BrowserType.NotSet);
             }
             else
             {
