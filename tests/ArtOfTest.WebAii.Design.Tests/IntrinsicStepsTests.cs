@@ -17,6 +17,7 @@ using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.ObjectModel;
 using Microsoft.CSharp;
+using Tests.Shared;
 using Xunit;
 
 namespace ArtOfTest.WebAii.Design.Tests
@@ -182,13 +183,7 @@ namespace ArtOfTest.WebAii.Design.Tests
             // the types of the steps are known to the test files' reader once the loader has indexed them, as the
             // command-line runner does when it starts
             Loader.LoadTranslatorGroups(true);
-            for (string folder = AppDomain.CurrentDomain.BaseDirectory; folder != null; folder = Path.GetDirectoryName(folder))
-            {
-                string example = Path.Combine(folder, "examples", "RunnerProject");
-                if (Directory.Exists(example))
-                    return example;
-            }
-            throw new DirectoryNotFoundException("examples/RunnerProject");
+            return ChromiumHost.ExampleFolder();
         }
 
         [Theory]
