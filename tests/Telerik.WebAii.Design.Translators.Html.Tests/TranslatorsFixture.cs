@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Text;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -17,6 +15,7 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.TestStudio.Shared.Communication.Transports;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.SocialShare;
+using Tests.Shared;
 using Xunit;
 
 namespace Telerik.WebAii.Design.Translators.Html.Tests
@@ -34,27 +33,20 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     /// Sets things up in the command-line runner's order: the settings (the registry, which Mono keeps in
     /// files, in a temporary folder), the translators (the Loader loads the translators folder), a project
     /// whose test files and test list are written and read back through the test model, and only then the
-    /// browser (one headless Chromium). A page server on 127.0.0.1 serves the project's page.
+    /// browser (one headless Chromium). The page server of its ChromiumHost (tests/Shared/ChromiumHost.cs) on
+    /// 127.0.0.1 serves the project's page.
     /// </summary>
-    public sealed class TranslatorsFixture : IDisposable
+    public sealed class TranslatorsFixture : ChromiumHost
     {
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "translators-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly HttpListener _server;
-
         public TranslatorsFixture()
+            : base("translators-tests")
         {
-            Directory.CreateDirectory(_root);
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(_root, "registry"));
-            ProjectFolder = Directory.CreateDirectory(Path.Combine(_root, "Project")).FullName;
+            ProjectFolder = Directory.CreateDirectory(Path.Combine(Root, "Project")).FullName;
             Directory.CreateDirectory(Path.Combine(ProjectFolder, "bin"));
 
-            PageUrl = "http://127.0.0.1:" + ChromiumFixture.FreePort() + "/socialshare.html";
-            _server = new HttpListener();
-            _server.Prefixes.Add(PageUrl.Substring(0, PageUrl.LastIndexOf('/') + 1));
-            _server.Start();
-            _server.BeginGetContext(Answer, null);
+            PageUrl = AddPage("socialshare.html", SocialShareTranslatorTests.Page);
 
-            Groups = TranslatorsFolder.Load(Path.Combine(_root, "Translators"));
+            Groups = TranslatorsFolder.Load(Path.Combine(Root, "Translators"));
             new FileHandler<UserSettings>().SaveToDisk(Path.Combine(ProjectFolder, UserSettings.SETTINGS_FILENAME), new UserSettings());
             SocialShareTests = new Dictionary<int, Test>();
             TestList list = new TestList("SocialShare") { Settings = RunSettings() };
@@ -71,11 +63,6 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         }
 
         public Dictionary<TechnologyType, List<ArtOfTest.Common.Design.Extensibility.TranslatorGroup>> Groups { get; }
-
-        public string Root
-        {
-            get { return _root; }
-        }
 
         public string ProjectFolder { get; }
 
@@ -131,52 +118,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             return file;
         }
 
-        // Answers one request with the page and waits for the next; no thread is left waiting on the closed server.
-        private void Answer(IAsyncResult result)
-        {
-            try
-            {
-                HttpListenerContext context = _server.EndGetContext(result);
-                _server.BeginGetContext(Answer, null);
-                bool found = context.Request.Url.AbsolutePath == "/socialshare.html";
-                byte[] body = Encoding.UTF8.GetBytes(found ? SocialShareTranslatorTests.Page : "<html><body>Not found</body></html>");
-                context.Response.StatusCode = found ? 200 : 404;
-                context.Response.ContentType = "text/html; charset=utf-8";
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
-            }
-            catch (Exception)
-            {
-                // The server stopped.
-            }
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             Chromium.Dispose();
-            _server.Close();
-            // the runner's browser, started from this fixture's folder, is ended if it is still there
-            foreach (string dir in Directory.GetDirectories("/proc"))
-            {
-                int pid;
-                try
-                {
-                    if (int.TryParse(Path.GetFileName(dir), out pid) && File.ReadAllText(Path.Combine(dir, "cmdline")).Contains(_root))
-                    {
-                        System.Diagnostics.Process.GetProcessById(pid).Kill();
-                    }
-                }
-                catch (Exception)
-                {
-                }
-            }
-            try
-            {
-                Directory.Delete(_root, true);
-            }
-            catch (Exception)
-            {
-            }
+            // the runner's processes, started from this fixture's folder, are ended if they are still there
+            base.Dispose();
         }
     }
 }
