@@ -71,7 +71,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         private void Publish(string release, string key, string content)
         {
             var manifest = new DialogMatchManifest { ReleaseDialogMatchAssemblies = new Dictionary<string, string> { { release, key } } };
-            storage.Objects["updates/" + DialogMatchUpdater.ManifestKey] = JsonConvert.SerializeObject(manifest);
+            storage.Objects["updates/" + Constants.DialogMatchesManifestKey] = JsonConvert.SerializeObject(manifest);
             storage.Objects["updates/" + key] = content;
         }
 

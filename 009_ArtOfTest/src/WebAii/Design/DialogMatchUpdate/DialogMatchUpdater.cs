@@ -10,13 +10,13 @@ namespace ArtOfTest.WebAii.Design.DialogMatchUpdate
 {
     /// <summary>
     /// Updates the dialog-match plug-in (the assembly the framework's dialog monitor loads from its own folder) from the
-    /// cloud storage: the storage's manifest (DialogMatchManifest) names, for each release of the product, the object of
+    /// cloud storage: the storage's dialog-match manifest (DialogMatchManifest, under the storage's
+    /// DialogMatchesManifestKey) names, for each release of the product, the object of
     /// the plug-in built for it. An update keeps the replaced plug-in as a backup beside it until it can be deleted:
     /// while the running product still holds it, the product must restart to use the new one.
     /// </summary>
     public class DialogMatchUpdater : IDialogMatchUpdater
     {
-        internal const string ManifestKey = "DialogMatchManifest.json";
         private const string BackupExtension = ".bak";
         private const string SourceExtension = ".source";
 
@@ -112,7 +112,7 @@ namespace ArtOfTest.WebAii.Design.DialogMatchUpdate
         {
             try
             {
-                string text = await connector.GetObjectAsync(ManifestKey, bucketName);
+                string text = await connector.GetObjectAsync(Constants.DialogMatchesManifestKey, bucketName);
                 var manifest = JsonConvert.DeserializeObject<DialogMatchManifest>(text);
                 string key;
                 if (manifest != null && manifest.ReleaseDialogMatchAssemblies != null
