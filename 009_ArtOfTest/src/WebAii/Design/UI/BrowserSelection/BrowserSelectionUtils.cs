@@ -296,7 +296,7 @@ namespace ArtOfTest.WebAii.Design.UI.BrowserSelection
                 }
                 if (selectionView.Model.CalibrateBrowserOption)
                 {
-                    // Configuration is attempted only for browsers reported as Unregistered, so
+                    // Configuration is attempted only for browsers reported as NotConfigured, so
                     // already configured browsers are not touched again.
                     if (Orchestrator.Current.Recorder.Manager.GetBrowserConfigurationStatus(browserType) ==
                             BrowserConfigurationStatus.NotConfigured)
