@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 
@@ -5,6 +6,14 @@ namespace Telerik.TestingFramework.Wpf
 {
     public static class WpfExtensions
     {
+        /// <summary>
+        /// A new FreezableCollection holding the items, in order.
+        /// </summary>
+        public static FreezableCollection<T> AsFreezableCollection<T>(this IEnumerable<T> items) where T : DependencyObject
+        {
+            return new FreezableCollection<T>(items);
+        }
+
         /// <summary>
         /// The nearest ancestor of type T, walking the logical tree (and the visual tree where an
         /// element has no logical parent); the element itself counts when bIncludeSelf is set.

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
+using ArtOfTest.Common;
 using static ArtOfTest.Common.TraceInfo;
 using ArtOfTest.WebAii.Design.Execution.Profiler;
 using ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler;

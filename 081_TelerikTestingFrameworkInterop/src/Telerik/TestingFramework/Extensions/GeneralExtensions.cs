@@ -17,6 +17,14 @@ namespace Telerik.TestingFramework.Extensions
     public static class GeneralExtensions
     {
         /// <summary>
+        /// A random integer from iMinValue (inclusive) up to iMaxValue (exclusive), as Random.Next.
+        /// </summary>
+        public static int NextInt32(this Random random, int iMinValue, int iMaxValue)
+        {
+            return random.Next(iMinValue, iMaxValue);
+        }
+
+        /// <summary>
         /// Caches each queried type's bases, interfaces and generic definitions; entries are added
         /// and never removed.
         /// </summary>

@@ -39,11 +39,30 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler
     }
 
     /// <summary>
-    /// A sampled performance counter of an object instance.
+    /// A sampled performance counter of an object instance: its samples in the order taken.
     /// </summary>
     [Serializable]
     public class SampledPerformanceCounter
     {
+        private List<PerformanceCounterSample> _samples = new List<PerformanceCounterSample>();
+
         public string Name { get; set; }
+
+        public IList<PerformanceCounterSample> Samples
+        {
+            get { return _samples; }
+            set { _samples = new List<PerformanceCounterSample>(value ?? new PerformanceCounterSample[0]); }
+        }
+    }
+
+    /// <summary>
+    /// One value of a sampled performance counter and the time it was taken.
+    /// </summary>
+    [Serializable]
+    public class PerformanceCounterSample
+    {
+        public DateTime Timestamp { get; set; }
+
+        public double Value { get; set; }
     }
 }

@@ -1,0 +1,243 @@
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ArtOfTest.Common;
+using Telerik.TestingFramework.Extensions;
+using ArtOfTest.WebAii.Design.Execution.Profiler;
+using ArtOfTest.WebAii.Design.Execution.Profiler.Storage;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using Telerik.TestingFramework;
+
+namespace ArtOfTest.WebAii.Design.UI
+{
+    /// <summary>
+    /// View model of the performance tab: the test whose profiles are shown, the profiles stored in
+    /// its results directory (the .tsperf files the profiler writes), the profile being viewed, the
+    /// benchmark profile that the others are compared with, and the profiler components.
+    /// </summary>
+    public class PerformanceMainViewModel : ViewModelBase<PerformanceMainViewModel>
+    {
+        #region Fields
+
+        private Test _test;
+        private ObservableCollection<PerformanceProfileMetadataViewModel> _allProfiles;
+        private PerformanceProfileViewModel _activeProfile;
+        private PerformanceProfileMetadataViewModel _benchmarkProfile;
+        private ObservableCollection<ProfilerComponentWrapperViewModel> _profilerComponentViewModels;
+        private bool _isBusy;
+        private string _busyContent;
+        private string _lastProfileLog;
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// The test whose profiles are shown. Another test drops the loaded profiles, the active
+        /// one and the benchmark.
+        /// </summary>
+        public Test Test
+        {
+            get { return _test; }
+            set
+            {
+                if (SetProperty(ref _test, value, () => Test))
+                {
+                    AllProfiles = null;
+                    ActiveProfile = null;
+                    BenchmarkProfile = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The profiles of the test, filled by EnumProfilesAsync; null until then.
+        /// </summary>
+        public ObservableCollection<PerformanceProfileMetadataViewModel> AllProfiles
+        {
+            get { return _allProfiles; }
+            set { SetProperty(ref _allProfiles, value, () => AllProfiles); }
+        }
+
+        public PerformanceProfileViewModel ActiveProfile
+        {
+            get { return _activeProfile; }
+            set { SetProperty(ref _activeProfile, value, () => ActiveProfile); }
+        }
+
+        /// <summary>
+        /// The profile the others are compared with. The old and the new benchmark are told, so
+        /// their IsBenchmark check boxes follow.
+        /// </summary>
+        public PerformanceProfileMetadataViewModel BenchmarkProfile
+        {
+            get { return _benchmarkProfile; }
+            set
+            {
+                var old = _benchmarkProfile;
+                if (SetProperty(ref _benchmarkProfile, value, () => BenchmarkProfile))
+                {
+                    if (old != null)
+                    {
+                        old.ExternallyNotifyIsBenchmarkChanged();
+                    }
+                    if (value != null)
+                    {
+                        value.ExternallyNotifyIsBenchmarkChanged();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// One wrapper for each profiler component found (ProfilerComponents).
+        /// </summary>
+        public ObservableCollection<ProfilerComponentWrapperViewModel> ProfilerComponentViewModels
+        {
+            get
+            {
+                if (_profilerComponentViewModels == null)
+                {
+                    _profilerComponentViewModels = new ObservableCollection<ProfilerComponentWrapperViewModel>(
+                        ProfilerComponents.AllProfilerComponents.Select(c => new ProfilerComponentWrapperViewModel(this, c)));
+                }
+                return _profilerComponentViewModels;
+            }
+        }
+
+        public bool IsBusy
+        {
+            get { return _isBusy; }
+            set { SetProperty(ref _isBusy, value, () => IsBusy); }
+        }
+
+        public string BusyContent
+        {
+            get { return _busyContent; }
+            set { SetProperty(ref _busyContent, value, () => BusyContent); }
+        }
+
+        /// <summary>
+        /// The log of the last profiler run, shown by the history view's "Test Log" link.
+        /// </summary>
+        public string LastProfileLog
+        {
+            get { return _lastProfileLog; }
+            set { SetProperty(ref _lastProfileLog, value, () => LastProfileLog); }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Reads the metadata of every profile (.tsperf) in the test's results directory, off the
+        /// UI thread, and sets AllProfiles to them, oldest first. Files of another test or that
+        /// can't be read are skipped.
+        /// </summary>
+        public async Task EnumProfilesAsync()
+        {
+            var test = Test;
+            if (test == null)
+            {
+                AllProfiles = null;
+                return;
+            }
+
+            string directory = test.ProfilerResultsDirectory.TrimToEmpty();
+            if (directory.Length == 0)
+            {
+                directory = Directory.GetCurrentDirectory();
+            }
+
+            var files = await Task.Run(() =>
+            {
+                if (!Directory.Exists(directory))
+                {
+                    return new ProfilerResultsFile[0];
+                }
+                return Directory.GetFiles(directory, "*.tsperf")
+                    .Select(path =>
+                    {
+                        try
+                        {
+                            return ProfilerResultsFile.Load(test.UniqueId, path, null);
+                        }
+                        catch (Exception exc)
+                        {
+                            TraceInfo.Error.ReportException(exc);
+                            return null;
+                        }
+                    })
+                    .Where(f => f != null)
+                    .ToArray();
+            });
+
+            // The test may have changed while the files were read.
+            if (test != Test)
+            {
+                return;
+            }
+
+            var profiles = new ObservableCollection<PerformanceProfileMetadataViewModel>(
+                files.OrderBy(f => f.Metadata._startTime)
+                     .Select(f => new PerformanceProfileMetadataViewModel(this, null, f.Metadata)));
+            for (int i = 0; i < profiles.Count; i++)
+            {
+                profiles[i].Index = i + 1;
+            }
+            AllProfiles = profiles;
+        }
+
+        /// <summary>
+        /// Deletes a profile's file and takes it out of the list; a deleted benchmark or active
+        /// profile is dropped too.
+        /// </summary>
+        public void DeleteProfile(PerformanceProfileMetadataViewModel profile)
+        {
+            if (profile == null)
+            {
+                return;
+            }
+
+            if (File.Exists(profile.FilePath))
+            {
+                File.Delete(profile.FilePath);
+            }
+
+            if (AllProfiles != null)
+            {
+                AllProfiles.Remove(profile);
+            }
+            if (BenchmarkProfile == profile)
+            {
+                BenchmarkProfile = null;
+            }
+            if (ActiveProfile != null && ActiveProfile.ResultsFile != null &&
+                ActiveProfile.ResultsFile.Metadata._resultsId == profile.Metadata._resultsId)
+            {
+                ActiveProfile = null;
+            }
+        }
+
+        /// <summary>
+        /// The test is being saved: the metadata of the loaded profiles (a description saves itself
+        /// when edited, the choice to collect sample data does not) is saved with it.
+        /// </summary>
+        public void OnTestSaving()
+        {
+            if (AllProfiles == null || Test == null)
+            {
+                return;
+            }
+            foreach (var profile in AllProfiles)
+            {
+                profile.Save();
+            }
+        }
+
+        #endregion
+    }
+}
