@@ -16,6 +16,11 @@ namespace ArtOfTest.Common.Design
         Help = 4,
         Welcome = 5,
 		Shared = 6,
-		Reports = 7
+		Reports = 7,
+		Performance = 8,
+		/// <summary>
+		/// The Tests tab, where a test is recorded and edited: the Record context.
+		/// </summary>
+		Tests = Record
     }
 }

@@ -301,7 +301,7 @@ namespace Telerik.TestingFramework
         // DoWait on entry and subsequently perform a blocking wait on this custom waitcursor call. This ensures that anything we do will
         // be synchronous without having to wait to return to the caleler via a call to... Idle.
         //
-        public static void DoWaitUntilIdle(System.Windows.Controls.Control control)
+        public static void DoWaitUntilIdle(this System.Windows.Controls.Control control)
         {
             if (control != null && control.CheckAccess())
             {

@@ -120,16 +120,26 @@ namespace ArtOfTest.Common.Design.UI
             ReportsReloadFromServer = 700,
             ReportsReloadFromDisk,
             ReportsPngExport,
-            ReportsHtmlExport
+            ReportsHtmlExport,
+
+            /// <summary>
+            /// The 800 band maps to the Performance tab; these are now the highest values.
+            /// </summary>
+            PerformanceRunProfiler = 800,
+            PerformanceCreateNewProfile,
+            PerformanceShowMainProfile,
+            PerformanceShowHistory,
+            PerformanceCompareProfiles,
+            PerformanceShowOptions
         }
 
         /// <summary>
         /// Slots are indexed directly by the numeric CommandId value, so the array length must stay
-        /// above the largest enum value. Reports currently end at 703, so 800 leaves room for one
-        /// full band of one hundred; a band at 800 or higher would overrun the array and would also
+        /// above the largest enum value. Performance currently ends at 805, so 900 leaves room for one
+        /// full band of one hundred; a band at 900 or higher would overrun the array and would also
         /// miss every range in SetCommandView.
         /// </summary>
-        private static readonly RibbonUICommand[] InternalCommands = new RibbonUICommand[800];
+        private static readonly RibbonUICommand[] InternalCommands = new RibbonUICommand[900];
 
         private static RibbonUICommand GetUICommand(CommandId commandId)
         {
@@ -600,6 +610,54 @@ namespace ArtOfTest.Common.Design.UI
 
         #region Command properties
         /// <summary>
+        /// Run the selected test with the profiler
+        /// </summary>
+        public static RibbonUICommand PerformanceRunProfiler
+        {
+            get { return EnsureCommand(CommandId.PerformanceRunProfiler); }
+        }
+
+        /// <summary>
+        /// Configure the performance settings of the selected test
+        /// </summary>
+        public static RibbonUICommand PerformanceCreateNewProfile
+        {
+            get { return EnsureCommand(CommandId.PerformanceCreateNewProfile); }
+        }
+
+        /// <summary>
+        /// Show the profile being viewed
+        /// </summary>
+        public static RibbonUICommand PerformanceShowMainProfile
+        {
+            get { return EnsureCommand(CommandId.PerformanceShowMainProfile); }
+        }
+
+        /// <summary>
+        /// Show the test's profile history
+        /// </summary>
+        public static RibbonUICommand PerformanceShowHistory
+        {
+            get { return EnsureCommand(CommandId.PerformanceShowHistory); }
+        }
+
+        /// <summary>
+        /// Compare a profile with the benchmark
+        /// </summary>
+        public static RibbonUICommand PerformanceCompareProfiles
+        {
+            get { return EnsureCommand(CommandId.PerformanceCompareProfiles); }
+        }
+
+        /// <summary>
+        /// Show the performance options
+        /// </summary>
+        public static RibbonUICommand PerformanceShowOptions
+        {
+            get { return EnsureCommand(CommandId.PerformanceShowOptions); }
+        }
+
+        /// <summary>
         /// Open an existing test project
         /// </summary>
         public static RibbonUICommand ProjectOpenProject
@@ -1039,7 +1097,7 @@ namespace ArtOfTest.Common.Design.UI
         {
 
             // Ranges follow the enum's numbering bands: below 100 is Project, below 200 is Record,
-            // and so on up to below 800 for Reports. For example, ExecuteRunList is 206, which is
+            // and so on up to below 800 for Reports and below 900 for Performance. For example, ExecuteRunList is 206, which is
             // at least 200 and below 300, so it maps to TestLists. Explicit values such as
             // AddNewList = 200 pin each band, so new members must go after the right band start.
             if ((int)command < 100)
@@ -1061,8 +1119,10 @@ namespace ArtOfTest.Common.Design.UI
                 return UIWindowsContext.Shared;
             if ((int)command < 800)
                 return UIWindowsContext.Reports;
+            if ((int)command < 900)
+                return UIWindowsContext.Performance;
 
-            // Only values of 800 or more reach this line. EnsureCommand would already have failed
+            // Only values of 900 or more reach this line. EnsureCommand would already have failed
             // on the array index for those, so from that path this throw is not reached.
             throw new Exception("Unrecognized command range: " + command.ToString());
 

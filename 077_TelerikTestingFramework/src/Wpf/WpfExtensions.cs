@@ -33,6 +33,24 @@ namespace Telerik.TestingFramework.Wpf
             return null;
         }
 
+        /// <summary>
+        /// The nearest ancestor of type T in the visual tree; the element itself counts when
+        /// bIncludeSelf is set. Null when there is none.
+        /// </summary>
+        public static T FindVisualParent<T>(this DependencyObject element, bool bIncludeSelf) where T : DependencyObject
+        {
+            DependencyObject current = bIncludeSelf ? element : (element == null ? null : VisualTreeHelper.GetParent(element));
+            while (current != null)
+            {
+                if (current is T)
+                {
+                    return (T)current;
+                }
+                current = VisualTreeHelper.GetParent(current);
+            }
+            return null;
+        }
+
         private static DependencyObject GetParent(DependencyObject element)
         {
             if (element == null)

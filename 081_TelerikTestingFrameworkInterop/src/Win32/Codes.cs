@@ -141,6 +141,8 @@ namespace Telerik.TestingFramework.Interop.Win32
         WM_MOUSEWHEEL = 0x020A,
         WM_MOUSEHWHEEL = 0x020E,
         WM_USER = 0x0400,
+        /// <summary>WM_USER: the first message a window class defines for itself.</summary>
+        User = WM_USER,
         WM_APP = 0x8000,
     }
 

@@ -63,6 +63,7 @@ namespace Telerik.TestingFramework.Interop.Win32
         public static implicit operator INT_PTR(IntPtr value) { return new INT_PTR { _value = value }; }
         public static explicit operator INT_PTR(long value) { return new INT_PTR { _value = (IntPtr)value }; }
         public static explicit operator long(INT_PTR value) { return value._value.ToInt64(); }
+        public static explicit operator INT_PTR(UINT_PTR value) { return new INT_PTR { _value = value }; }
         public static bool operator ==(INT_PTR a, INT_PTR b) { return a._value == b._value; }
         public static bool operator !=(INT_PTR a, INT_PTR b) { return a._value != b._value; }
         public override bool Equals(object obj) { return obj is INT_PTR && ((INT_PTR)obj)._value == _value; }

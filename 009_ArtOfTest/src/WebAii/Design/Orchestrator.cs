@@ -54,6 +54,11 @@ namespace ArtOfTest.WebAii.Design
         }
 
         /// <summary>
+        /// The test open in the host's designer (null with none).
+        /// </summary>
+        public ArtOfTest.Common.Design.ProjectModel.TestBase ActiveTest { get; set; }
+
+        /// <summary>
         /// The host's side of the project model (its services and the project scopes of the providers).
         /// </summary>
         public IUIProject UIProject { get; set; }

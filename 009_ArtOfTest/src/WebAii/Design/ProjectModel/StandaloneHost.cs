@@ -1,7 +1,8 @@
 // Stands in for the IDE's host of the project tree (StandaloneHost, declared in no file of the first commit): a plain
 // host that lets the project nodes and the providers run without the IDE. It does on disk what the IDE does through
 // source control (a move, an edit, a delete), keeps the code service and the interaction service it is given, and
-// writes its status and log lines to the trace log instead of a status bar.
+// writes its status and log lines to the trace log instead of a status bar; it raises the events of tests (deleted,
+// selected, saving) that its views follow, and hands on the window (UIInteraction) the IDE gives it.
 using System;
 using System.IO;
 using System.Linq;
@@ -151,6 +152,59 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public static string[] GetKnownProjectFolderFileTypesToIgnore()
         {
             return new string[] { "PerUserSettings.xml", "PerUserSettings.json", ".suo", ".user" };
+        }
+
+        /// <summary>
+        /// The host's window (the IDE): switches its views and shows its status. Null when no window hosts the
+        /// project.
+        /// </summary>
+        public IHostInteraction UIInteraction { get; set; }
+
+        /// <summary>
+        /// Raised when a test is deleted from the project.
+        /// </summary>
+        public event EventHandler<DeleteTestEventArg> TestDeleted;
+
+        /// <summary>
+        /// Raised when the user selects a test.
+        /// </summary>
+        public event EventHandler<TestEventArg> TestSelected;
+
+        /// <summary>
+        /// Raised before a test is saved.
+        /// </summary>
+        public event EventHandler<TestEventArg> TestSaving;
+
+        public void FireTestDeleted(DeleteTestEventArg e)
+        {
+            TestDeleted?.Invoke(this, e);
+        }
+
+        public void FireTestSelected(TestEventArg e)
+        {
+            TestSelected?.Invoke(this, e);
+        }
+
+        public void FireTestSaving(TestEventArg e)
+        {
+            TestSaving?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// Gets a test ready to run. This host keeps no unsaved editors and builds no code, so a test is ready when
+        /// it is given; without one, the error is raised (when doDisplayErrors is set) and false returned.
+        /// </summary>
+        public bool PrepareToExecuteTest(Test test, bool doDisplayErrors = true)
+        {
+            if (test == null)
+            {
+                if (doDisplayErrors)
+                {
+                    InteractionService.TriggerErrorRequest(new Error { Message = "No test is selected to run." });
+                }
+                return false;
+            }
+            return true;
         }
 
         /// <summary>

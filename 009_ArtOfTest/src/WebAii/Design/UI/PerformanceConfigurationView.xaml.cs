@@ -6,14 +6,12 @@ using System.Windows.Media.Animation;
 using ArtOfTest.WebAii.Core;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
 using Telerik.TestingFramework;
-using Telerik.TestingFramework.Controls.KendoUI;
 using Telerik.TestingFramework.Wpf;
 using System.Windows.Shell;
 using System.Windows.Interop;
 using Telerik.TestingFramework.Interop;
 using Telerik.TestingFramework.Interop.Win32;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Design.UI.WPFToolkit;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

@@ -11,6 +11,8 @@ using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestingFramework.Wpf;
 using Telerik.Windows.Data;
 using Telerik.TestingFramework.Extensions;
+using ArtOfTest.Common.Design.UI;
+using ModalWindow = ArtOfTest.Common.Design.UI.ModalWindow;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.Execution;
 using Telerik.TestingFramework.Extensions;
 using ArtOfTest.WebAii.Design.Execution.Profiler;
 using ArtOfTest.WebAii.Design.Execution.Profiler.Storage;
@@ -29,6 +32,12 @@ namespace ArtOfTest.WebAii.Design.UI
         private bool _isBusy;
         private string _busyContent;
         private string _lastProfileLog;
+        private StandaloneHost _uiProject;
+        private PerformanceConfigurationViewModel _configurationViewModel;
+        private bool _isProfilerRunning;
+        private BrowserType _profilerRunBrowserType;
+        private ExecutionReturnValues _lastProfilerRunResult;
+        private bool _testSwitchedAndNeedsAttention;
 
         #endregion
 
@@ -45,6 +54,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 if (SetProperty(ref _test, value, () => Test))
                 {
+                    TestSwitchedAndNeedsAttention = value != null;
                     AllProfiles = null;
                     ActiveProfile = null;
                     BenchmarkProfile = null;
@@ -128,9 +138,115 @@ namespace ArtOfTest.WebAii.Design.UI
             set { SetProperty(ref _lastProfileLog, value, () => LastProfileLog); }
         }
 
+        /// <summary>
+        /// The host of the project (the view's host), whose test events the tab follows.
+        /// </summary>
+        public StandaloneHost UIProject
+        {
+            get { return _uiProject; }
+            set { SetProperty(ref _uiProject, value, () => UIProject); }
+        }
+
+        public PerformanceConfigurationViewModel ConfigurationViewModel
+        {
+            get
+            {
+                if (_configurationViewModel == null)
+                {
+                    _configurationViewModel = new PerformanceConfigurationViewModel(this);
+                }
+                return _configurationViewModel;
+            }
+        }
+
+        /// <summary>
+        /// True while another test was chosen and the welcome view asks for the user's attention;
+        /// the welcome view's close button clears it.
+        /// </summary>
+        public bool TestSwitchedAndNeedsAttention
+        {
+            get { return _testSwitchedAndNeedsAttention; }
+            set { SetProperty(ref _testSwitchedAndNeedsAttention, value, () => TestSwitchedAndNeedsAttention); }
+        }
+
+        /// <summary>
+        /// The browser the next profiler run uses.
+        /// </summary>
+        public BrowserType ProfilerRunBrowserType
+        {
+            get { return _profilerRunBrowserType; }
+            set { SetProperty(ref _profilerRunBrowserType, value, () => ProfilerRunBrowserType); }
+        }
+
+        public bool IsProfilerRunning
+        {
+            get { return _isProfilerRunning; }
+            private set { SetProperty(ref _isProfilerRunning, value, () => IsProfilerRunning); }
+        }
+
+        /// <summary>
+        /// What the engine returned for the last profiler run; null while a run goes on and after a
+        /// run that failed to start or was aborted.
+        /// </summary>
+        public ExecutionReturnValues LastProfilerRunResult
+        {
+            get { return _lastProfilerRunResult; }
+            private set { SetProperty(ref _lastProfilerRunResult, value, () => LastProfilerRunResult); }
+        }
+
         #endregion
 
         #region Methods
+
+        /// <summary>
+        /// Starts a profiling run of the test (a quick execution with the profiler on, its results
+        /// written to the test's results directory) in the browser ProfilerRunBrowserType names.
+        /// IsProfilerRunning is true until it ends; then LastProfilerRunResult holds what the engine
+        /// returned (or LastProfileLog why it did not run) and the profile list is read again.
+        /// </summary>
+        public void RunProfiler()
+        {
+            if (IsProfilerRunning || Test == null)
+            {
+                return;
+            }
+
+            var settings = new Settings();
+            settings.Web.DefaultBrowser = ProfilerRunBrowserType;
+            settings.Web.IsProfilingExecution = true;
+
+            DesignTimeExecutionParams qp = DesignTimeExecutionParams.CreateNew(Test, settings, new DebuggerOptions(), ExecutionType.QuickExecution);
+            qp.ProfilerConfiguration = Test.LoadProfilerConfiguration();
+            settings.Web.CollectServerProfilingSampleData = qp.ProfilerConfiguration.Metadata._bCollectProfilerSampleData;
+
+            LastProfilerRunResult = null;
+            IsProfilerRunning = true;
+
+            var dispatcher = Dispatcher;
+            DesignTimeExecution.Execute(qp,
+                completed => dispatcher.BeginInvoke(new Action(() => OnProfilerRunEnded(completed.Result, null))),
+                error => dispatcher.BeginInvoke(new Action(() => OnProfilerRunEnded(null, error.Error))),
+                null);
+        }
+
+        /// <summary>
+        /// Stops the profiling run going on.
+        /// </summary>
+        public void AbortProfiler()
+        {
+            if (IsProfilerRunning)
+            {
+                DesignTimeExecution.Abort();
+            }
+        }
+
+        private async void OnProfilerRunEnded(ExecutionReturnValues result, string error)
+        {
+            LastProfilerRunResult = result;
+            LastProfileLog = error ?? (result != null && result.TestResult != null ? result.TestResult.Message : null);
+            IsProfilerRunning = false;
+            await EnumProfilesAsync();
+        }
 
         /// <summary>
         /// Reads the metadata of every profile (.tsperf) in the test's results directory, off the

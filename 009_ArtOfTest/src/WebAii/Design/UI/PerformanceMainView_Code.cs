@@ -18,6 +18,7 @@ using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.Execution.Profiler.Storage;
 using System.ComponentModel;
 using System.IO;
+using ModalWindow = ArtOfTest.Common.Design.UI.ModalWindow;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

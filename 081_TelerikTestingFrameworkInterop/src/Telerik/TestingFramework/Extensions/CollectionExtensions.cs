@@ -23,6 +23,17 @@ namespace Telerik.TestingFramework.Extensions
         }
 
         /// <summary>
+        /// Adds the items to the collection, in order.
+        /// </summary>
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> newItems)
+        {
+            foreach (T item in newItems)
+            {
+                collection.Add(item);
+            }
+        }
+
+        /// <summary>
         /// This method adds the given items to the HashSet.
         /// </summary>
         public static void AddRange<T>(this HashSet<T> set, params T[] newItemArray)
