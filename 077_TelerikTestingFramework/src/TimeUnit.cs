@@ -11,6 +11,8 @@ namespace Telerik.TestingFramework
         Microseconds,
         Milliseconds,
         Seconds,
+        /// <summary>Seconds, by its symbol.</summary>
+        s = Seconds,
         Minutes,
         Hours,
         Days

@@ -17,5 +17,13 @@ namespace Telerik.TestingFramework
         {
             ViewModelBase.AddPropertyDependencies<TViewModel>(source, dependents);
         }
+
+        /// <summary>
+        /// SetProperty with the property named by a selector of TViewModel (vm => vm.Property).
+        /// </summary>
+        protected bool SetProperty<TProperty>(ref TProperty backingValue, TProperty newValue, System.Linq.Expressions.Expression<System.Func<TViewModel, TProperty>> propertySelector)
+        {
+            return SetProperty(ref backingValue, newValue, Wpf.WpfUtilities.GeneratePropertyPathString(propertySelector));
+        }
     }
 }

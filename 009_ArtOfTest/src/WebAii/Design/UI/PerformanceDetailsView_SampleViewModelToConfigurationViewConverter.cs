@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Telerik.TestStudio.Interfaces.Profiler;
 using Telerik.TestingFramework.Wpf;
-using ProfileState = Telerik.TestStudio.Interfaces.Profiler.ProfileState;
 
 namespace ArtOfTest.WebAii.Design.UI
 {
