@@ -7,7 +7,6 @@ using System.Windows.Ink;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using ArtOfTest.WebAii.DomAbstraction.Application.Ui;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ArtOfTest.WebAii.DomAbstraction.Application.Ui;
 using System.Collections.ObjectModel;
 
 namespace ArtOfTest.WebAii.Design.UI
