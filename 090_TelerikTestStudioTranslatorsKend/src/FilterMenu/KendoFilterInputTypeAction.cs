@@ -22,7 +22,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.FilterMenu
     /// </summary>
     [Serializable]
     [DataContract(Name = "KendoFilterMenuInputTypeAction")]
-    public class KendoFilterInputTypeAction : KendoUIAction, IInterceptTranslation
+    public class KendoFilterInputTypeAction : KendoUIAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         #region Members
 
@@ -141,15 +141,15 @@ namespace Telerik.TestStudio.Translators.KendoUI.FilterMenu
         /// Merges repeated typing on the same input into the current step, so each keystroke burst
         /// does not become its own step.
         /// </summary>
-        public void InterceptTranslation(ArtOfTest.WebAii.Design.UI.ITestExplorerView explorer, AutomationDescriptor currentDescriptor, out bool stopTranslation)
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps, AutomationDescriptor currentDescriptor, out bool stopTranslation)
         {
-            ArtOfTest.WebAii.Design.UI.StepViewModel stepView = explorer.Controller.GetCurrentItem() as ArtOfTest.WebAii.Design.UI.StepViewModel;
+            var stepView = steps.Count > 0 ? steps[steps.Count - 1] : null;
 
             if (stepView != null)
             {
-                AutomationDescriptor descriptor = stepView.AutomationStep.AutoStep;
+                AutomationDescriptor descriptor = stepView.AutoStep;
 
-                // Merges only when the selected step is the same kind of action on the same
+                // Merges only when the last step is the same kind of action on the same
                 // element.
                 if (AutomationDescriptor.AreSameIncludingElements(descriptor, currentDescriptor))
                 {

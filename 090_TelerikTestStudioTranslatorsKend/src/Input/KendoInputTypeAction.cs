@@ -27,7 +27,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
     /// </summary>
     [Serializable]
     [DataContract(Name = "KendoInputTypeAction")]
-    public class KendoInputTypeAction : KendoUIAction, IInterceptTranslation
+    public class KendoInputTypeAction : KendoUIAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         string inputValue;
         bool clearBeforeTyping;
@@ -209,19 +209,19 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
         }
 
         /// <summary>
-        /// Called while recording. When the selected step is typing on the same element, the new
+        /// Called while recording. When the last step is typing on the same element, the new
         /// text is merged into it instead of adding a new step; for example "ab" followed by "c"
         /// becomes one step.
         /// </summary>
-        public void InterceptTranslation(ITestExplorerView explorer, AutomationDescriptor currentDescriptor, out bool stopTranslation)
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps, AutomationDescriptor currentDescriptor, out bool stopTranslation)
         {
-            StepViewModel wrapper = explorer.Controller.GetCurrentItem() as StepViewModel;
+            var wrapper = steps.Count > 0 ? steps[steps.Count - 1] : null;
 
-            // With no step selected, or a selected item that is not a step, recording goes on as
+            // With no step yet, recording goes on as
             // usual.
             if (wrapper != null)
             {
-                AutomationDescriptor previous = wrapper.AutomationStep.AutoStep;
+                AutomationDescriptor previous = wrapper.AutoStep;
 
                 if (AutomationDescriptor.AreSameIncludingElements(previous, currentDescriptor))
                 {

@@ -19,7 +19,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
 {
     [DataContract(Name = "AutoCompleteBoxEntryActions", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadAutoCompleteBox")]
     [Serializable]
-    public class AutoCompleteBoxEntryActions : RadControlAction, IInterceptTranslation
+    public class AutoCompleteBoxEntryActions : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         private string tokenText;
         private bool isSelected;
@@ -99,8 +99,8 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
         {
             get
             {
-                // Every action type other than DeleteLastEntry is described as a select.
-                if (EntryAction == EntryActionType.DeleteLastEntry)
+                // Every action type other than Delete is described as a select.
+                if (EntryAction == EntryActionType.Delete)
                 {
                     return string.Format("delete last entry action");
                 }
@@ -115,26 +115,24 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
             // emits no call.
             switch (EntryAction)
             {
-                case EntryActionType.SelectEntry:
+                case EntryActionType.Select:
                     {
                         // SelectEntry takes no argument, so EntryText does not pick which entry is
                         // selected.
                         box.SelectEntry();
                     }
                     break;
-                case EntryActionType.DeleteLastEntry:
+                case EntryActionType.Delete:
                     {
-                        box.DeleteEntry();
+                        box.DeleteLastEntry();
                     }
                     break;   
             }
         }
 
-        public void InterceptTranslation(ITestExplorerView explorer, AutomationDescriptor currentDescriptor, out bool stopTranslation)
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps, AutomationDescriptor currentDescriptor, out bool stopTranslation)
         {
-            // The current item is fetched but not used; translation always continues, so
-            // consecutive entry actions stay separate steps.
-            explorer.Controller.GetCurrentItem();
+            // Translation always continues, so consecutive entry actions stay separate steps.
             stopTranslation = false;
         }
 
@@ -146,14 +144,14 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
 
             switch (EntryAction)
             {
-                case EntryActionType.SelectEntry:
+                case EntryActionType.Select:
                     {
                          this.InvokeMethod(ControlName, typeof(RadAutoCompleteBox), false, "SelectEntry");
                     }
                     break;
-                case EntryActionType.DeleteLastEntry:
+                case EntryActionType.Delete:
                     {
-                         this.InvokeMethod(ControlName, typeof(RadAutoCompleteBox), false, "DeleteEntry");
+                         this.InvokeMethod(ControlName, typeof(RadAutoCompleteBox), false, "DeleteLastEntry");
                     }
                     break;   
             }

@@ -15,7 +15,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
 {
     [DataContract(Name = "AutoCompleteBoxSetTextAction", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadAutoCompleteBox")]
     [Serializable]
-    public class AutoCompleteBoxSetTextAction : RadControlAction, IInterceptTranslation
+    public class AutoCompleteBoxSetTextAction : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         string AutoCompleteText;
         /// <summary>
@@ -80,12 +80,12 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
                 Box.SetText(BindData<string>("Text"), typeSpeed);
         }
 
-        public void InterceptTranslation(ITestExplorerView explorer, AutomationDescriptor currentDescriptor, out bool stopTranslation)
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps, AutomationDescriptor currentDescriptor, out bool stopTranslation)
         {
-            StepViewModel currentStep = explorer.Controller.GetCurrentItem() as StepViewModel;
+            var currentStep = steps.Count > 0 ? steps[steps.Count - 1] : null;
             if (currentStep != null)
             {
-                AutomationDescriptor savedStep = currentStep.AutomationStep.AutoStep;
+                AutomationDescriptor savedStep = currentStep.AutoStep;
 
                 // Only the same action on the same element is merged; anything else becomes a new
                 // step.

@@ -17,13 +17,13 @@ using ArtOfTest.Common.Design.ProjectModel;
 namespace Telerik.WebAii.Design.Translators.Html.Editor
 {
     /// <summary>
-    /// A recorded step on the editor itself: setting its HTML or showing its toolbar. Only SetText
-    /// and ShowToolBar have effects in Execute, ToCode and the description; other command types do
+    /// A recorded step on the editor itself: setting its HTML or showing its toolbar. Only SetHtml
+    /// and OnFocus (showing the toolbar) have effects in Execute, ToCode and the description; other command types do
     /// nothing.
     /// </summary>
     [Serializable()]
     [DataContract(Name = "EditorAction", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadEditor")]
-    public class EditorAction : RadControlAction, IInterceptTranslation
+    public class EditorAction : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
 
         private EditorActionType commandType;
@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         }
 
         /// <summary>
-        /// When it runs, SetText takes its text from data binding on ChangedText, so a bound data
+        /// When it runs, SetHtml takes its text from data binding on ChangedText, so a bound data
         /// column replaces the recorded text.
         /// </summary>
         public override void Execute(Browser browser)
@@ -104,10 +104,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
 
             switch (commandType)
             {
-                case EditorActionType.SetText:
+                case EditorActionType.SetHtml:
                     editor.Html = this.BindData<string>("ChangedText");
                     break;
-                case EditorActionType.ShowToolBar:
+                case EditorActionType.OnFocus:
                     editor.ShowToolBar();
                     break;
 
@@ -115,17 +115,17 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         }
 
         /// <summary>
-        /// Merges typing into one step. If the step now selected matches this descriptor, elements
+        /// Merges typing into one step. If the last step matches this descriptor, elements
         /// included, the new text is folded into that step's ChangedText. Translation then stops,
         /// so no second step is added.
         /// </summary>
-        public void InterceptTranslation(ITestExplorerView explorer,
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps,
                   AutomationDescriptor currentDescriptor, out bool stopTranslation)
         {
-            StepViewModel currentStep = explorer.Controller.GetCurrentItem() as StepViewModel;
+            var currentStep = steps.Count > 0 ? steps[steps.Count - 1] : null;
             if (currentStep != null)
             {
-                AutomationDescriptor previousDescriptor = currentStep.AutomationStep.AutoStep;
+                AutomationDescriptor previousDescriptor = currentStep.AutoStep;
                 if (AutomationDescriptor.AreSameIncludingElements(previousDescriptor, currentDescriptor))
                 {
                     EditorAction previousAction = previousDescriptor as EditorAction;
@@ -147,7 +147,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
             base.ToCode();
             switch (commandType)
             {
-                case EditorActionType.SetText:
+                case EditorActionType.SetHtml:
                     Type editorType = typeof(RadEditor);
                     PropertyInfo editorProperty = editorType.GetProperty("Html");
                     // Generates an assignment to the editor's Html property that keeps ChangedText
@@ -155,7 +155,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
                     SetProperty(ControlName, editorType, this.BindDataCode("ChangedText", editorProperty));
                     break;
 
-                case EditorActionType.ShowToolBar:
+                case EditorActionType.OnFocus:
                     InvokeMethod(ControlName, typeof(RadEditor), true, "ShowToolBar");
                     break;
 
@@ -174,14 +174,14 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
 
             switch (commandType)
             {                
-                case EditorActionType.SetText:
+                case EditorActionType.SetHtml:
                     if (!string.IsNullOrEmpty(text) && text.Length>20)
                     {
                         actionType = text.Remove(20) + "...";
                     }
                     description=string.Format("Set text: '{0}'.",actionType);
                     break;
-                case EditorActionType.ShowToolBar:
+                case EditorActionType.OnFocus:
                     description=string.Format("Action: '{0}'.",commandType.ToString());
                     break;
             }

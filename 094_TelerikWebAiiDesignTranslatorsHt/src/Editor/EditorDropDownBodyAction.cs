@@ -24,7 +24,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
     /// </summary>
     [Serializable()]
     [DataContract(Name = "EditorDropDownBodyAction", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadEditor")]
-    public class EditorDropDownBodyAction : RadControlAction, IInterceptTranslation
+    public class EditorDropDownBodyAction : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         private EditorSplitButtonActionType currentAction;
         private int index;
@@ -203,17 +203,17 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         /// RadEditorSplitButton, stopping before index 0. It then reads the index, color or value
         /// from the live tool. This step is still recorded.
         /// </summary>
-        public void InterceptTranslation(ITestExplorerView explorer,
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps,
             AutomationDescriptor currentDescriptor, out bool stopTranslation)
         {
             AutomationStepBase showingDropDownStep = null;
-            StepViewModel currentStep = explorer.Controller.GetCurrentItem() as StepViewModel;
+            var currentStep = steps.Count > 0 ? steps[steps.Count - 1] : null;
             if (currentStep != null)
             {
-                var currentSteps = explorer.Controller.GetStepList(currentStep);
+                var currentSteps = steps;
                 for (int i = currentSteps.Count - 1; i > 0; i--)
                 {
-                    showingDropDownStep = (currentSteps[i] as StepViewModel).AutomationStep;
+                    showingDropDownStep = currentSteps[i];
                     string text = showingDropDownStep.Description;
                     if ((text.Contains("RadEditorDropDown") || text.Contains("RadEditorSplitButton")) && text.Contains("Show"))
                     {

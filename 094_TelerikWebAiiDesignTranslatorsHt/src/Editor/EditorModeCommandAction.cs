@@ -11,7 +11,7 @@ using ArtOfTest.Common.Design.Extensibility;
 namespace Telerik.WebAii.Design.Translators.Html.Editor
 {
     /// <summary>
-    /// A recorded switch of the editor's mode, for example "'Toggle' to 'Html'." Replay and code
+    /// A recorded switch of the editor's mode, for example "'ChangeMode' to 'Html'." Replay and code
     /// both click the mode command.
     /// </summary>
     [Serializable()]
@@ -88,7 +88,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         }
 
         /// <summary>
-        /// Only Toggle has an effect, and it is a plain click. Any other action does nothing.
+        /// Only ChangeMode has an effect, and it is a plain click. Any other action does nothing.
         /// </summary>
         public override void Execute(Browser browser)
         {
@@ -96,7 +96,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
 
             switch (currentAction)
             {
-                case EditorActionType.Toggle:
+                case EditorActionType.ChangeMode:
                     editorModeCommand.Click();
                     break;
 
@@ -104,14 +104,14 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         }
 
         /// <summary>
-        /// Generates code only for Toggle, mirroring Execute, so other actions produce no call.
+        /// Generates code only for ChangeMode, mirroring Execute, so other actions produce no call.
         /// </summary>
         public override void ToCode()
         {
             base.ToCode();
             switch (currentAction)
             {
-                case EditorActionType.Toggle:
+                case EditorActionType.ChangeMode:
                     InvokeMethod(ControlName, typeof(EditorModeCommand), true, "Click");
                     break;
             }

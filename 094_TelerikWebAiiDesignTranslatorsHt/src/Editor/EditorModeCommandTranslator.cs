@@ -14,7 +14,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
 {
     /// <summary>
     /// Translates clicks on the editor mode tabs, found as anchors whose class contains "reMode_",
-    /// into SelectMode steps.
+    /// into ChangeMode steps.
     /// </summary>
     public class EditorModeCommandTranslator : RadControlLocator, IActionTranslator, IVerificationProvider
     {
@@ -58,7 +58,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
                 String commandName = modeTool.CommandName;
                 // Every click is recorded with the tab's command name, even a click on the mode
                 // that is already selected.
-                recordedDescriptor = new EditorModeCommandAction(translatorLocatorElement, EditorActionType.SelectMode, commandName);
+                recordedDescriptor = new EditorModeCommandAction(translatorLocatorElement, EditorActionType.ChangeMode, commandName);
                 return true;
             }
             return false;

@@ -110,7 +110,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
     /// </summary>
     [Serializable]
     [DataContract(Name = "EditorSpinBoxSetTextAction", Namespace="http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadEditor")]
-    public class EditorSpinBoxSetTextAction : RadControlAction, IInterceptTranslation
+    public class EditorSpinBoxSetTextAction : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         #region Private Fields
         private String spinBoxText;
@@ -168,20 +168,20 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
 
         #region IInterceptTranslation Implementation
         /// <summary>
-        /// Runs before a new typing step is added. If the step currently selected in the explorer
+        /// Runs before a new typing step is added. If the last step in the list
         /// targets the same elements, the new text is merged into that step and the new one is
         /// dropped. Otherwise the step is recorded as usual.
         /// </summary>
-        public void InterceptTranslation(ITestExplorerView explorer, AutomationDescriptor currentDescriptor, out bool stopTranslation) 
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps, AutomationDescriptor currentDescriptor, out bool stopTranslation) 
         {
             // Check for null (ex: starting in the middle of the test item)
-            StepViewModel stepVM = explorer.Controller.GetCurrentItem() as StepViewModel;
-            // With no current item, or a current item that is not a step, there is nothing to
+            var stepVM = steps.Count > 0 ? steps[steps.Count - 1] : null;
+            // With no step yet, there is nothing to
             // merge with.
             if (stepVM != null)
             {
                 // Get the step and verify the descriptors' type
-                AutomationDescriptor previousDescriptor = stepVM.AutomationStep.AutoStep;
+                AutomationDescriptor previousDescriptor = stepVM.AutoStep;
                 if (AutomationDescriptor.AreSameIncludingElements(previousDescriptor, currentDescriptor))
                 {
                     EditorSpinBoxSetTextAction previousStep = previousDescriptor as EditorSpinBoxSetTextAction;

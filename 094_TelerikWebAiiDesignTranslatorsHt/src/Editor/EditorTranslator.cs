@@ -61,13 +61,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
             recordedDescriptor = null;
             
             // Focus arrives as an invoked script event whose data is "OnFocus", and it is recorded as
-            // a Focus step.
+            // an OnFocus step.
             if(command.BrowserCommandType == BrowserCommandType.InvokeEvent && command.Data.ToString().Equals("OnFocus"))
             {
                 RadEditor rEditor = translatorLocatorElement.As<RadEditor>();
                 // Shows the toolbar on the live page as part of translating the focus.
                 rEditor.ShowToolBar();
-                recordedDescriptor = new EditorAction(translatorLocatorElement, EditorActionType.Focus);
+                recordedDescriptor = new EditorAction(translatorLocatorElement, EditorActionType.OnFocus);
                 return true;
             }
             
@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
                 // SetText data is expected to be TextTypingInfo. The cast throws if it is
                 // anything else.
                 String typedText = ((TextTypingInfo)command.Data).TypedText;
-                recordedDescriptor = new EditorAction(translatorLocatorElement, EditorActionType.InputText, typedText);
+                recordedDescriptor = new EditorAction(translatorLocatorElement, EditorActionType.SetHtml, typedText);
                 return true;
             }
             // Any other command is not translated by this locator.

@@ -27,7 +27,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
     /// </summary>
     [DataContract(Name = "SetInputValueAction", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadInput")]
     [Serializable]
-    public class SetInputValueAction : RadControlAction, IInterceptTranslation
+    public class SetInputValueAction : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         #region Private fields
 
@@ -137,13 +137,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         /// Joins repeated typing into one step. When the current step targets the same element with
         /// the same descriptor kind, the new text goes into that step and no new step is recorded.
         /// </summary>
-        public void InterceptTranslation(ITestExplorerView explorer, AutomationDescriptor currentDescriptor, out bool stopTranslation)
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps, AutomationDescriptor currentDescriptor, out bool stopTranslation)
         {
-            StepViewModel currentStep = explorer.Controller.GetCurrentItem() as StepViewModel;
+            var currentStep = steps.Count > 0 ? steps[steps.Count - 1] : null;
 
             if (currentStep != null)
             {
-                AutomationDescriptor prevAutoStep = currentStep.AutomationStep.AutoStep;
+                AutomationDescriptor prevAutoStep = currentStep.AutoStep;
 
                 if (AutomationDescriptor.AreSameIncludingElements(prevAutoStep, currentDescriptor))
                 {
@@ -160,7 +160,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
             }
             else
             {
-                // With no current step selected, translation goes on as usual.
+                // With no step yet, translation goes on as usual.
                 stopTranslation = false;
             }
         }

@@ -23,7 +23,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
     /// </summary>
     [Serializable]
     [DataContract(Name = "TypeInputTextAction", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadInput")]
-    public class TypeInputTextAction : RadControlAction, IInterceptTranslation
+    public class TypeInputTextAction : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         /// <summary>
         /// Typing step for RadInput or input-manager textboxes. It replays either as simulated
@@ -375,19 +375,19 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
 
         /// <summary>
         /// Called when a new descriptor is recorded. Typing repeated on the same element is merged
-        /// into the selected step instead of adding a step.
+        /// into the last step instead of adding a step.
         /// </summary>
-        public void InterceptTranslation(ITestExplorerView explorer, AutomationDescriptor currentDescriptor,
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps, AutomationDescriptor currentDescriptor,
                 out bool stopTranslation)
         {
-            var selectedStep = explorer.Controller.GetCurrentItem() as StepViewModel;
+            var selectedStep = steps.Count > 0 ? steps[steps.Count - 1] : null;
 
-            // With no step selected there is nothing to merge into, and translation proceeds
+            // With no step yet there is nothing to merge into, and translation proceeds
             // normally.
             if (selectedStep != null)
             {
-                var lastAction = selectedStep.AutomationStep.AutoStep;
-                // Merging happens only when the selected step matches the new descriptor,
+                var lastAction = selectedStep.AutoStep;
+                // Merging happens only when the last step matches the new descriptor,
                 // including its element.
                 if (AutomationDescriptor.AreSameIncludingElements(lastAction, currentDescriptor))
                 {

@@ -143,7 +143,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
 
     [Serializable]
     [DataContract(Name = "AppointmentActionsDescriptor", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadScheduler")]
-    public class AppointmentActionsDescriptor : RadControlAction, IInterceptTranslation
+    public class AppointmentActionsDescriptor : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         /// <summary>
         /// Only Edit and Delete have replay and code paths. Any other value produces a step that
@@ -221,22 +221,22 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         }
 
         /// <summary>
-        /// Double-clicking an appointment first records a plain click. The current step in the
-        /// explorer is that most recent step. If its descriptor type name starts with "Click"
+        /// Double-clicking an appointment first records a plain click. That click is the last step in the
+        /// step list. If its descriptor type name starts with "Click"
         /// (ignoring case), it is removed so that only the Edit/Delete step remains.
         /// </summary>
-        public void InterceptTranslation(ArtOfTest.WebAii.Design.UI.ITestExplorerView explorer, AutomationDescriptor currentDescriptor, out bool stopTranslation)
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps, AutomationDescriptor currentDescriptor, out bool stopTranslation)
         {
             // remove the previous Click step before Edit/Delete
-            StepViewModel currentStep = explorer.Controller.GetCurrentItem() as StepViewModel;
+            var currentStep = steps.Count > 0 ? steps[steps.Count - 1] : null;
             // Only this descriptor type triggers the removal. No step exists yet at the start of a
-            // test, so a null current item leaves everything as it is.
+            // test, so an empty list leaves everything as it is.
             if (currentStep != null && currentDescriptor is AppointmentActionsDescriptor)
             {
-                AutomationDescriptor previousDescriptor = currentStep.AutomationStep.AutoStep;
+                AutomationDescriptor previousDescriptor = currentStep.AutoStep;
                 if (previousDescriptor.GetType().Name.StartsWith("Click", StringComparison.OrdinalIgnoreCase))
                 {
-                    explorer.Controller.RemoveStep(currentStep);
+                    steps.Remove(currentStep);
                 }
             }
             // Always false, so the Edit/Delete step is still added after any removal.
@@ -483,7 +483,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
 
     [Serializable]
     [DataContract(Name = "InlineFormSetText", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadScheduler")]
-    public class InlineFormSetText : RadControlAction, IInterceptTranslation
+    public class InlineFormSetText : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         private string appText;
 
@@ -531,18 +531,18 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         /// Handles two cases. An appointment action removes the click that precedes it. A repeated
         /// text entry on the same element is merged into the previous step.
         /// </summary>
-        public void InterceptTranslation(ITestExplorerView explorer, AutomationDescriptor currentDescriptor, out bool stopTranslation)
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps, AutomationDescriptor currentDescriptor, out bool stopTranslation)
         {
-            StepViewModel currentStep = explorer.Controller.GetCurrentItem() as StepViewModel;
+            var currentStep = steps.Count > 0 ? steps[steps.Count - 1] : null;
             if (currentStep != null)
             {
-                AutomationDescriptor previousDescriptor = currentStep.AutomationStep.AutoStep;
+                AutomationDescriptor previousDescriptor = currentStep.AutoStep;
                 // remove the click before start edit(double click on the appointment)
                 if (currentDescriptor is AppointmentActionsDescriptor)
                 {
                     if (previousDescriptor.GetType().Name.StartsWith("Click", StringComparison.OrdinalIgnoreCase))
                     {
-                        explorer.Controller.RemoveStep(currentStep);
+                        steps.Remove(currentStep);
                     }
                     stopTranslation = false;
                 }
@@ -859,7 +859,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
                     HtmlInputCheckBox _rPACheckbox = this.ControlElement.As<HtmlInputCheckBox>();
                         _rPACheckbox.Click();
                         break;
-                case InputElementType.RadioButton:
+                case InputElementType.Radio:
                     HtmlInputRadioButton _rPAradio = this.ControlElement.As<HtmlInputRadioButton>();
                     _rPAradio.Click();
                     break;
@@ -882,7 +882,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
     /// </summary>
     [Serializable]
     [DataContract(Name = "TimeSlotAction", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadScheduler")]
-    public class TimeSlotAction : RadControlAction, IInterceptTranslation
+    public class TimeSlotAction : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         private string startTime;
         private string resourceText;
@@ -960,15 +960,15 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         /// used to replace the translation of the click that opens the appointment
         /// when the timeslot click was translated as a click for appointment creation/inline form opening
         /// </summary>
-        public void InterceptTranslation(ITestExplorerView explorer, AutomationDescriptor currentDescriptor, out bool stopTranslation)
+        public void InterceptTranslation(ArtOfTest.Common.Design.ProjectModel.AutomationStepList steps, AutomationDescriptor currentDescriptor, out bool stopTranslation)
         {
-            StepViewModel currentStep = explorer.Controller.GetCurrentItem() as StepViewModel;
+            var currentStep = steps.Count > 0 ? steps[steps.Count - 1] : null;
             if (currentStep != null && currentDescriptor is TimeSlotAction)
             {
-                AutomationDescriptor previousDescriptor = currentStep.AutomationStep.AutoStep;
+                AutomationDescriptor previousDescriptor = currentStep.AutoStep;
                 if (previousDescriptor.GetType().Name.StartsWith("Click", StringComparison.OrdinalIgnoreCase))
                 {
-                    explorer.Controller.RemoveStep(currentStep);
+                    steps.Remove(currentStep);
                 }
             }
             // Always false, so the TimeSlotAction is still added after any removal.

@@ -57,7 +57,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
         {
             recordedDescriptor = null;
 
-            if (command.BrowserCommandType == BrowserCommandType.LeftClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // created created an desktop action descriptor.
 

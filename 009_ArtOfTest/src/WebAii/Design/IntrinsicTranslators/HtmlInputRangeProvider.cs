@@ -39,7 +39,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
             recordedDescriptor = null;
 
             // Every left click becomes a range action, whatever the click data is.
-            if (command.BrowserCommandType == BrowserCommandType.LeftClick)
+            if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 recordedDescriptor = new Descriptors.InputRangeActionDescriptor(translatorLocatorElement);
                 return true;

@@ -13,7 +13,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
     /// </summary>
     [Serializable]
     [DataContract(Namespace = "http://designcanvas.example/schemas/WebAiiDesignCanvas/1.0.0")]
-    internal class UrlVerificationDescriptor : VerificationDescriptor
+    public class UrlVerificationDescriptor : VerificationDescriptor
     {
         private string _url;
 
