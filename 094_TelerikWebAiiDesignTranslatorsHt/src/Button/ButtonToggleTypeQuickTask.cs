@@ -35,7 +35,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
         /// </summary>
         public override ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
         {
-            return new ButtonToggleTypeVerificationDescriptor(this.ControlElement, this.currentButtonToggleType);
+            return new ButtonToggleTypeNewVerificationDescriptor(this.ControlElement, this.currentButtonToggleType);
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
         /// </summary>
         public override ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
         {
-            return new ButtonTypeVerificationDescriptor(this.ControlElement, this.currentButtonType);
+            return new ButtonTypeNewVerificationDescriptor(this.ControlElement, this.currentButtonType);
         }
     }
 }
