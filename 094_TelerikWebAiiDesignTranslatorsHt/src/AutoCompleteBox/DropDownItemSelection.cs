@@ -23,7 +23,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
         public DropDownItemSelection(Element item, int index): base("RadAutoCompleteBoxDropDownItem", item)
         {
             this.index = index;
-            this.TargetsCustomControlTypes.Add(ControlName, typeof(RadAutoCompleteBox));
+            this.TargetsCustomControlTypes.Add(ControlName, typeof(RadAutoCompleteBoxDropDown));
         }
 
         public DropDownItemSelection()
@@ -55,7 +55,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
 
         public override void Execute(ArtOfTest.WebAii.Core.Browser browser)
         {
-            RadAutoCompleteBox box = ControlElement.As<RadAutoCompleteBox>();
+            RadAutoCompleteBoxDropDown box = ControlElement.As<RadAutoCompleteBoxDropDown>();
             box.SelectItem(ItemIndex);
         }
 
@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
             base.ToCode();
             // The index is bound through BindDataCode so generated tests can take it from data;
             // the call passes true where entry actions pass false.
-            this.InvokeMethod(ControlName, typeof(RadAutoCompleteBox), true, "SelectItem", this.BindDataCode("ItemIndex"));
+            this.InvokeMethod(ControlName, typeof(RadAutoCompleteBoxDropDown), true, "SelectItem", this.BindDataCode("ItemIndex"));
         }
     }
 }
