@@ -54,9 +54,31 @@ namespace ArtOfTest.WebAii.Design
         }
 
         /// <summary>
+        /// The test open in the host's designer (null with none).
+        /// </summary>
+        public ArtOfTest.Common.Design.ProjectModel.TestBase ActiveTest { get; set; }
+
+        /// <summary>
         /// The host's side of the project model (its services and the project scopes of the providers).
         /// </summary>
         public IUIProject UIProject { get; set; }
+
+        /// <summary>
+        /// The web recorder's window the host opened: the framework manager of the browsers it records in and
+        /// calibrates (null while the host has none).
+        /// </summary>
+        public UI.IRecorderWindowManager Recorder { get; set; }
+
+        /// <summary>
+        /// Shows the settings window of the open project (the IDE's Edit Settings command of the Project tab, the Visual
+        /// Studio package's settings command): its pages edit a copy of the project's settings, which OK writes back.
+        /// </summary>
+        public void ShowUserSettingsConfigUI()
+        {
+            var settingsWindow = new UI.UserSettingsLayout(Project.UserSettings,
+                ArtOfTest.Common.Design.Translation.TranslationManager.CreateTranslationManager(), UIProject);
+            Telerik.TestStudio.BaseUI.UI.ModalWindow.Show(settingsWindow);
+        }
 
         /// <summary>
         /// The test packages the host loaded, by the type of test each creates and records.
