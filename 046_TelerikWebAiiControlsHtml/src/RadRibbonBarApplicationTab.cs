@@ -43,6 +43,18 @@ namespace Telerik.WebAii.Controls.Html
                 return this.tabText;
             }
         }
+
+        /// <summary>
+        /// Gets whether the tab is opened: like the ribbon's menus and split buttons, an opened tab carries the
+        /// expanded class.
+        /// </summary>
+        public bool Opened
+        {
+            get
+            {
+                return this.BaseElement.CssClassAttributeValue.Contains(RibbonBarConstants.CssItemExpanded);
+            }
+        }
         #endregion
 
         #region Basic Overrides
