@@ -270,7 +270,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                     {
                         var fields = destinationZone.Fields;
 
-                        Element base_element;
+                        HtmlControl base_element;
 
                         // Reordering inside the field's own zone and moving it in from another
                         // zone need different drop targets. Inside its own zone, the dragged field
