@@ -2,7 +2,7 @@
 // host that lets the project nodes and the providers run without the IDE. It does on disk what the IDE does through
 // source control (a move, an edit, a delete), keeps the code service and the interaction service it is given, and
 // writes its status and log lines to the trace log instead of a status bar; it raises the events of tests (deleted,
-// selected, saving) that its views follow, and hands on the window (UIInteraction) the IDE gives it.
+// selected, saving), of test lists (selected, deleted) and of the project's closing that its views follow, and hands on the window (UIInteraction) the IDE gives it.
 using System;
 using System.IO;
 using System.Linq;
@@ -205,6 +205,36 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 return false;
             }
             return true;
+        }
+
+        /// <summary>
+        /// Raised when the user selects test lists, and when the lists manager selects the lists it made.
+        /// </summary>
+        public event EventHandler<TestListNodeEventArg> TestListSelectionChanged;
+
+        /// <summary>
+        /// Raised after test lists were deleted.
+        /// </summary>
+        public event EventHandler<TestListNodeEventArg> TestListDeleted;
+
+        /// <summary>
+        /// Raised after the open project was closed.
+        /// </summary>
+        public event EventHandler<ProjectClosedEventArg> ProjectClosed;
+
+        public void FireTestListSelectionChanged(System.Collections.Generic.List<TestListNode> nodes)
+        {
+            TestListSelectionChanged?.Invoke(this, new TestListNodeEventArg(nodes));
+        }
+
+        public void FireTestListDeleted(System.Collections.Generic.List<TestListNode> nodes)
+        {
+            TestListDeleted?.Invoke(this, new TestListNodeEventArg(nodes));
+        }
+
+        public void FireProjectClosed(ProjectClosedEventArg e)
+        {
+            ProjectClosed?.Invoke(this, e);
         }
 
         /// <summary>
