@@ -11,7 +11,8 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// Splits its Source into pages of PageSize items: PagedSource holds the items of the current page (an items
     /// control binds to it), and the pager's buttons move to the previous or next page. A new Source starts at the
-    /// first page.
+    /// first page. Over a data control's items collection (DataItemCollection) the pager pages by the collection's
+    /// PageSize.
     /// </summary>
     public class RadDataPager : Control
     {
@@ -72,9 +73,34 @@ namespace Telerik.Windows.Controls
             }
         }
 
+        public void MoveToPreviousPage()
+        {
+            this.MovePage(-1);
+        }
+
+        public void MoveToNextPage()
+        {
+            this.MovePage(1);
+        }
+
         private static void OnPagingChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var pager = (RadDataPager)d;
+            // A data control's items collection sets the page size of the pager over it.
+            if (e.Property == SourceProperty)
+            {
+                var oldItems = e.OldValue as Telerik.Windows.Data.DataItemCollection;
+                if (oldItems != null)
+                {
+                    oldItems.PropertyChanged -= pager.OnSourcePropertyChanged;
+                }
+                var items = e.NewValue as Telerik.Windows.Data.DataItemCollection;
+                if (items != null)
+                {
+                    items.PropertyChanged += pager.OnSourcePropertyChanged;
+                    pager.PageSize = items.PageSize;
+                }
+            }
             if (pager.PageIndex != 0)
             {
                 pager.PageIndex = 0;
@@ -88,6 +114,14 @@ namespace Telerik.Windows.Controls
         private static void OnPageIndexChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ((RadDataPager)d).UpdatePagedSource();
+        }
+
+        private void OnSourcePropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "PageSize")
+            {
+                this.PageSize = ((Telerik.Windows.Data.DataItemCollection)sender).PageSize;
+            }
         }
 
         private void UpdatePagedSource()

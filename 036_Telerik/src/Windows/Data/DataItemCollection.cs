@@ -27,6 +27,7 @@ namespace Telerik.Windows.Data
         private IEditableObject editedItem;
         private int currentPosition = -1;
         private object currentItem;
+        private int pageSize;
 
         public DataItemCollection()
         {
@@ -57,6 +58,22 @@ namespace Telerik.Windows.Data
         public IEnumerable SourceCollection
         {
             get { return this.sourceCollection; }
+        }
+
+        /// <summary>
+        /// Items a page holds when a pager pages this collection (RadDataPager takes it up); 0 puts every item on one page.
+        /// </summary>
+        public int PageSize
+        {
+            get { return this.pageSize; }
+            set
+            {
+                if (this.pageSize != value)
+                {
+                    this.pageSize = value;
+                    this.OnPropertyChanged("PageSize");
+                }
+            }
         }
 
         public CompositeFilterDescriptorCollection FilterDescriptors

@@ -113,24 +113,15 @@ namespace ArtOfTest.WebAii.Design.UI
       {
         if (tl != null)
         {
-          foreach (TestNode test in tl.Tests)
+          foreach (LightTest test in tl.Tests)
           {
             if (test != null)
             {
-              // A test that appears in several selected lists gets a separate TestNode for each
-              // later occurrence. This way each row can show its own list name without overwriting
-              // the TestList name on the shared node.
+              // The lists hold the project's tests (LightTest), one object a test, so a test
+              // that appears in several selected lists is shown once.
               if (!this.ViewModel.Tests.Contains(test))
               {
-                test.TestList = tl.FriendlyName;
                 this.ViewModel.Tests.Add(test);
-              }
-              else
-              {
-                TestNode tn = new TestNode(test.Parent, test.FilePath, test.Test);
-                tn.TestList = tl.FriendlyName;
-
-                this.ViewModel.Tests.Add(tn);
               }
             }
           }
@@ -160,7 +151,7 @@ namespace ArtOfTest.WebAii.Design.UI
       }
 
       int indexToSwapTo = moveUp ? indexToSwapFrom - 1 : indexToSwapFrom + 1;
-      TestNode testToMove = this.ViewModel.Tests[indexToSwapFrom];
+      LightTest testToMove = this.ViewModel.Tests[indexToSwapFrom];
 
       // Removing the item and then inserting it at the neighbouring index swaps the two adjacent
       // tests.
@@ -237,7 +228,7 @@ namespace ArtOfTest.WebAii.Design.UI
     {
       // IndexOf returns -1 when nothing is selected, and with that value both buttons end up
       // disabled.
-      selectedTestIndex = this.ViewModel.Tests.IndexOf(testsGridView.SelectedItem as TestNode);
+      selectedTestIndex = this.ViewModel.Tests.IndexOf(testsGridView.SelectedItem as LightTest);
 
       // The buttons are only re-enabled while the view is neither filtered nor sorted. That is
       // because swaps use indexes into the unfiltered, unsorted list.
@@ -277,12 +268,17 @@ namespace ArtOfTest.WebAii.Design.UI
         GridViewRow row = element.ParentOfType<GridViewRow>();
 
         if (row != null
-          && row.DataContext is TestNode
+          && row.DataContext is LightTest
           && host != null
           && host.UIInteraction != null)
         {
-          TestNode test = row.DataContext as TestNode;
-          host.UIInteraction.SetTestContext(test.Test);
+          // The rows are the project's tests (LightTest): the project opens the test, when the
+          // licence covers its test type.
+          LightTest test = row.DataContext as LightTest;
+          if (Telerik.Licensing.LicenseManager.SkuManager.IsTestTypeAllowedByActiveSku(test.TestType.ToString()))
+          {
+            host.SelectedProject.DataManager.ProjectModule.OpenTestAsync(test.Id);
+          }
         }
       }
     }

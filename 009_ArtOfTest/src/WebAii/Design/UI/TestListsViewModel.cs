@@ -28,9 +28,9 @@ namespace ArtOfTest.WebAii.Design.UI
             }
         }
 
-        private ObservableCollection<TestNode> _tests = new ObservableCollection<TestNode>();
+        private ObservableCollection<LightTest> _tests = new ObservableCollection<LightTest>();
        
-        public ObservableCollection<TestNode> Tests
+        public ObservableCollection<LightTest> Tests
         {
             get { return _tests; }
             set
