@@ -311,21 +311,21 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     return VisualSourceControlStatus.Unmodified;
                 }
-                else if((this.SourceControlStatus & SourceControlStatus.Adding) == SourceControlStatus.Adding)
+                else if((this.SourceControlStatus & SourceControlStatus.CheckedOutForAdd) == SourceControlStatus.CheckedOutForAdd)
                 {
                     return VisualSourceControlStatus.LocallyAdded;
                 }
-                else if ((this.SourceControlStatus & (SourceControlStatus.CheckedOut | SourceControlStatus.RemotelyModified)) ==
-                    (SourceControlStatus.CheckedOut | SourceControlStatus.RemotelyModified))
+                else if ((this.SourceControlStatus & (SourceControlStatus.LocallyModified | SourceControlStatus.RemotelyModified)) ==
+                    (SourceControlStatus.LocallyModified | SourceControlStatus.RemotelyModified))
                 {
                     return VisualSourceControlStatus.CheckedOutAndRemotelyModified;
                 }
-                else if ((this.SourceControlStatus & (SourceControlStatus.CheckedOut | SourceControlStatus.RemotelyDeleted)) ==
-                    (SourceControlStatus.CheckedOut | SourceControlStatus.RemotelyDeleted))
+                else if ((this.SourceControlStatus & (SourceControlStatus.LocallyModified | SourceControlStatus.RemotelyDeleted)) ==
+                    (SourceControlStatus.LocallyModified | SourceControlStatus.RemotelyDeleted))
                 {
                     return VisualSourceControlStatus.CheckedOutAndRemotelyDeleted;
                 }
-                else if((this.SourceControlStatus & SourceControlStatus.CheckedOut) == SourceControlStatus.CheckedOut)
+                else if((this.SourceControlStatus & SourceControlStatus.LocallyModified) == SourceControlStatus.LocallyModified)
                 {
                     return VisualSourceControlStatus.CheckedOut;
                 }

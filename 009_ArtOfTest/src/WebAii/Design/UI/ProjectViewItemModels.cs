@@ -48,24 +48,24 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     return VisualSourceControlStatus.Offline;
                 }
-                else if (this.SourceControlStatus == SourceControlStatus.Control)
+                else if (this.SourceControlStatus == SourceControlStatus.Included)
                 {
                     // Control alone, with no other flags, means tracked and unchanged.
                     return VisualSourceControlStatus.Unmodified;
                 }
-                else if ((this.SourceControlStatus & SourceControlStatus.LocallyAdded) == SourceControlStatus.LocallyAdded)
+                else if ((this.SourceControlStatus & SourceControlStatus.Added) == SourceControlStatus.Added)
                 {
                     return VisualSourceControlStatus.LocallyAdded;
                 }
-                else if ((this.SourceControlStatus & SourceControlStatus.RemotelyModifiedAndCheckedOut) == SourceControlStatus.RemotelyModifiedAndCheckedOut)
+                else if ((this.SourceControlStatus & (SourceControlStatus.LocallyModified | SourceControlStatus.RemotelyModified)) == (SourceControlStatus.LocallyModified | SourceControlStatus.RemotelyModified))
                 {
                     return VisualSourceControlStatus.CheckedOutAndRemotelyModified;
                 }
-                else if ((this.SourceControlStatus & SourceControlStatus.RemotelyDeletedAndCheckedOut) == SourceControlStatus.RemotelyDeletedAndCheckedOut)
+                else if ((this.SourceControlStatus & (SourceControlStatus.LocallyModified | SourceControlStatus.RemotelyDeleted)) == (SourceControlStatus.LocallyModified | SourceControlStatus.RemotelyDeleted))
                 {
                     return VisualSourceControlStatus.CheckedOutAndRemotelyDeleted;
                 }
-                else if ((this.SourceControlStatus & SourceControlStatus.CheckedOut) == SourceControlStatus.CheckedOut)
+                else if ((this.SourceControlStatus & SourceControlStatus.LocallyModified) == SourceControlStatus.LocallyModified)
                 {
                     return VisualSourceControlStatus.CheckedOut;
                 }

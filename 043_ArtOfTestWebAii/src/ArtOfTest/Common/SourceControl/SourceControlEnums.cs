@@ -76,35 +76,10 @@ namespace ArtOfTest.Common.SourceControl
     /// In conflict with the server copy
     /// </summary>
     Conflicted = 8192,
-    // The names the IDE's project tree reads the same states by (its item view models):
     /// <summary>
-    /// No state known
+    /// No state known (the project tree reads it as not under source control)
     /// </summary>
-    None = 0,
-    /// <summary>
-    /// Under source control
-    /// </summary>
-    Control = Included,
-    /// <summary>
-    /// Checked out (a pending local change)
-    /// </summary>
-    CheckedOut = LocallyModified,
-    /// <summary>
-    /// Added locally, not yet checked in
-    /// </summary>
-    LocallyAdded = Added,
-    /// <summary>
-    /// Checked out to be added
-    /// </summary>
-    Adding = CheckedOutForAdd,
-    /// <summary>
-    /// Checked out and modified on the server
-    /// </summary>
-    RemotelyModifiedAndCheckedOut = CheckedOut | RemotelyModified,
-    /// <summary>
-    /// Checked out and deleted on the server
-    /// </summary>
-    RemotelyDeletedAndCheckedOut = CheckedOut | RemotelyDeleted
+    None = 0
   }
 
   /// <summary>
