@@ -760,6 +760,13 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			result.OpenAccessEnhancedReplaceFlags();
 			return result;
 		}
+
+		[global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
+		protected virtual object OpenAccessEnhancedMemberwiseClone()
+		{
+			// Derived classes take this copy and cast it to their own type.
+			return this.MemberwiseClone();
+		}
 		#endregion
 	}
 }

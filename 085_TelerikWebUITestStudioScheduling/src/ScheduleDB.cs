@@ -1,8 +1,6 @@
 using System;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.Metadata;
-using Telerik.OpenAccess.Data.Common;
-using Telerik.OpenAccess.Metadata.Fluent;
 namespace Telerik.WebUITestStudio.Scheduling.Data
 {
    /// <summary>

@@ -5,8 +5,6 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 {
     using Telerik.OpenAccess;
     using Telerik.OpenAccess.Metadata;
-    using Telerik.OpenAccess.Metadata.Fluent;
-    using Telerik.OpenAccess.Query;
     using System.Linq.Expressions;
 
     public class WebUIDBConnection: OpenAccessContext
