@@ -193,7 +193,7 @@ namespace Telerik.OpenAccess
 
             foreach (MetaMember member in meta.Members)
             {
-                if (member.Property == meta.KeyProperty)
+                if (meta.KeyProperty != null && member.Name == meta.KeyProperty.Name)
                 {
                     continue;
                 }

@@ -209,7 +209,8 @@ namespace Telerik.OpenAccess.Metadata
 
             foreach (MetaPersistentType meta in model.PersistentTypes)
             {
-                meta.KeyProperty = FindKey(meta.Root.ClrType);
+                PropertyInfo rootKey = FindKey(meta.Root.ClrType);
+                meta.KeyProperty = rootKey == null ? null : meta.ClrType.GetProperty(rootKey.Name);
                 foreach (PropertyInfo p in meta.ClrType.GetProperties(BindingFlags.Public | BindingFlags.Instance))
                 {
                     Type t = p.PropertyType;

@@ -126,7 +126,7 @@ namespace Telerik.OpenAccess
             for (int i = 0; i < meta.Members.Count; i++)
             {
                 MetaNavigationMember navigation = meta.Members[i] as MetaNavigationMember;
-                if (meta.Members[i].Property != meta.KeyProperty && (navigation == null || !navigation.IsCollection))
+                if ((meta.KeyProperty == null || meta.Members[i].Name != meta.KeyProperty.Name) && (navigation == null || !navigation.IsCollection))
                 {
                     columns.Add(meta.Members[i].Name);
                     values.Add(snapshot.Row[i]);
