@@ -17,10 +17,6 @@ namespace ArtOfTest.Common.Design
         Welcome = 5,
 		Shared = 6,
 		Reports = 7,
-		Performance = 8,
-		/// <summary>
-		/// The Tests tab, where a test is recorded and edited: the Record context.
-		/// </summary>
-		Tests = Record
+		Performance = 8
     }
 }

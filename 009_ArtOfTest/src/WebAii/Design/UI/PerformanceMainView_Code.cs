@@ -227,7 +227,7 @@ namespace ArtOfTest.WebAii.Design.UI
             // If the test cannot be prepared, go back to the Tests view without starting a run.
             if (!Host.PrepareToExecuteTest(ViewModel.Test, true))
             {
-                Host.UIInteraction.SwitchUIContext(UIWindowsContext.Tests);
+                Host.UIInteraction.SwitchUIContext(UIWindowsContext.Record);
                 return;
             }
 
