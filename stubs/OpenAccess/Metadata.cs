@@ -2,9 +2,9 @@
 // associations, and the source a context takes its model from. The model file that part 085 names is not in
 // the first commit, so XmlMetadataSource builds the model from the classes themselves: each class that a
 // context's IQueryable<T> property names is persistent; its key is the field that the class registered as key,
-// else its property "ID", else a hidden "voa_id" column the stand-in fills; value properties become columns,
+// else its property "ID", else a hidden "row_id" column the stand-in fills; value properties become columns,
 // properties of a persistent type become key columns, list properties become join tables. A class derived from
-// another persistent class shares its base class's table, told apart by the "voa_class" column.
+// another persistent class shares its base class's table, told apart by the "class_name" column.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,7 +59,7 @@ namespace Telerik.OpenAccess.Metadata
             get { return this.Root.Name; }
         }
 
-        /// <summary>The key property, or null where the hidden voa_id column holds the key.</summary>
+        /// <summary>The key property, or null where the hidden row_id column holds the key.</summary>
         internal PropertyInfo KeyProperty { get; set; }
 
         internal string KeyColumn
@@ -83,9 +83,9 @@ namespace Telerik.OpenAccess.Metadata
     }
 
     /// <summary>A property kept in a column of its own type.</summary>
-    public class MetaPrimitiveMember : MetaMember
+    internal class MetaValueMember : MetaMember
     {
-        internal MetaPrimitiveMember(PropertyInfo property, string sqlType)
+        internal MetaValueMember(PropertyInfo property, string sqlType)
             : base(property)
         {
             this.SqlType = sqlType;
@@ -119,7 +119,7 @@ namespace Telerik.OpenAccess.Metadata
     }
 
     /// <summary>A reference kept as the key of the other object in a column of the owner's table.</summary>
-    public class MetaForeignKeyAssociation : MetaAssociation
+    internal class MetaReferenceAssociation : MetaAssociation
     {
     }
 
@@ -168,8 +168,8 @@ namespace Telerik.OpenAccess.Metadata
     /// <summary>Builds a model by reflection over the classes a context's IQueryable&lt;T&gt; properties name.</summary>
     internal static class MetadataBuilder
     {
-        internal const string HiddenKeyColumn = "voa_id";
-        internal const string ClassColumn = "voa_class";
+        internal const string HiddenKeyColumn = "row_id";
+        internal const string ClassColumn = "class_name";
 
         private static readonly Dictionary<Type, string> sqlTypes = new Dictionary<Type, string>
         {
@@ -222,11 +222,11 @@ namespace Telerik.OpenAccess.Metadata
                     }
                     else if (persistent.Contains(t) && p.CanWrite)
                     {
-                        meta.Members.Add(new MetaNavigationMember(p, t, new MetaForeignKeyAssociation()));
+                        meta.Members.Add(new MetaNavigationMember(p, t, new MetaReferenceAssociation()));
                     }
                     else if (p.CanWrite && SqlTypeOf(t) != null)
                     {
-                        meta.Members.Add(new MetaPrimitiveMember(p, SqlTypeOf(t)));
+                        meta.Members.Add(new MetaValueMember(p, SqlTypeOf(t)));
                     }
                 }
             }

@@ -17,15 +17,15 @@ namespace Telerik.OpenAccess
     {
         public BackendConfiguration()
         {
-            this.Runtime = new RuntimeConfiguration();
+            this.Runtime = new RuntimeSettings();
         }
 
         /// <summary>The backend's name ("mssql", "mysql"...); all are served by PostgreSQL here.</summary>
         public string Backend { get; set; }
 
-        public RuntimeConfiguration Runtime { get; private set; }
+        public RuntimeSettings Runtime { get; private set; }
 
-        public class RuntimeConfiguration
+        public class RuntimeSettings
         {
             /// <summary>Lets one context be used from several threads: its calls are then taken one at a time.</summary>
             public bool SupportConcurrentThreadsInScope { get; set; }
@@ -36,7 +36,7 @@ namespace Telerik.OpenAccess
     }
 
     /// <summary>Settings of a schema update script; none are needed here.</summary>
-    public class SchemaUpdateProperties
+    public class SchemaUpdateSettings
     {
     }
 
@@ -72,7 +72,7 @@ namespace Telerik.OpenAccess
         void CreateDatabase();
 
         /// <summary>The DDL that brings the database's tables up to the model's flagged types; empty when none is needed.</summary>
-        string CreateUpdateDDLScript(SchemaUpdateProperties properties);
+        string CreateUpdateDDLScript(SchemaUpdateSettings properties);
 
         void ExecuteDDLScript(string script);
     }
@@ -106,7 +106,7 @@ namespace Telerik.OpenAccess
             }
         }
 
-        public string CreateUpdateDDLScript(SchemaUpdateProperties properties)
+        public string CreateUpdateDDLScript(SchemaUpdateSettings properties)
         {
             Dictionary<string, HashSet<string>> existing = this.ReadColumns();
             StringBuilder script = new StringBuilder();
@@ -122,7 +122,7 @@ namespace Telerik.OpenAccess
                 columns.Add(new KeyValuePair<string, string>(MetadataBuilder.ClassColumn, "text"));
                 foreach (MetaMember member in table.SelectMany(t => t.Members))
                 {
-                    string sqlType = member is MetaPrimitiveMember ? ((MetaPrimitiveMember)member).SqlType
+                    string sqlType = member is MetaValueMember ? ((MetaValueMember)member).SqlType
                         : ((MetaNavigationMember)member).IsCollection ? null : "uuid";
                     if (sqlType != null && !columns.Any(c => c.Key == member.Name))
                     {

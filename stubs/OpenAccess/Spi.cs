@@ -125,7 +125,7 @@ namespace Telerik.OpenAccess.RT
         /// <summary>One persistent field of a registered class.</summary>
         public class RegistryFieldInfo
         {
-            public RegistryFieldInfo(FieldInfo field, bool isPrimaryKey, bool isDefaultFetchGroup, bool isEmbedded, object extension)
+            public RegistryFieldInfo(FieldInfo field, bool isPrimaryKey, bool isPlainValue, bool flag, object extra)
             {
                 this.Field = field;
                 this.IsPrimaryKey = isPrimaryKey;

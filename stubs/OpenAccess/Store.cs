@@ -1,7 +1,7 @@
 // Stands in for the ORM's storage layer: the SQL that a context (Context.cs) and the schema handler
 // (Schema.cs) run on PostgreSQL through Npgsql. Every value goes in as a parameter; only table and column
 // names, which come from the model, are written into the SQL, as quoted identifiers. A class's table holds its
-// key, its class name ("voa_class") and one column for each value or reference; a list is kept in a join table
+// key, its class name ("class_name") and one column for each value or reference; a list is kept in a join table
 // of owner key, item key and position.
 using System;
 using System.Collections.Generic;
