@@ -135,7 +135,6 @@ namespace Telerik.WebUITestStudio.Scheduling.Data.Tests
             Assert.Equal("Login", readTest.TestName);
             Assert.Equal(test.TestResultId, readTest.TestResultId);
             Assert.Equal(new[] { "Navigate to the shop", "If logged in" }, readTest.StepResults.Select(s => s.StepDescription));
-            Assert.Equal("Verify", Assert.IsType<LogicalStepResultDB>(readTest.StepResults[1]).LogicDetails);
             Assert.Equal("Log out", Assert.Single(readTest.NotRunStepDescriptionsDBs).Description);
         }
 

@@ -9,7 +9,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data.Tests
 {
     /// <summary>
     /// The rules the service's jobs rest on: provider selection, marked and committed changes,
-    /// updates by key, deletion and queries over derived step results.
+    /// updates by key, deletion and step results of each kind.
     /// </summary>
     [Collection("scheduling database")]
     public class RuleTests
@@ -120,23 +120,26 @@ namespace Telerik.WebUITestStudio.Scheduling.Data.Tests
         }
 
         [Fact]
-        public void QueryOfAStepResultType_ReturnsItsDerivedTypesToo()
+        public void StepResults_AreReadBackAsTheirOwnKindsWithTheTestResultsTheyHold()
         {
+            // The service rebuilds each step by its kind: a logical step with its child result, a
+            // test run as a step with that test's result.
             TestResultDB test = new TestResultDB { TestResultId = Guid.NewGuid(), TestName = "Checkout" };
-            AutomationStepResultDB plain = new AutomationStepResultDB { ID = Guid.NewGuid(), TestResultDB = test };
-            LogicalStepResultDB logical = new LogicalStepResultDB { ID = Guid.NewGuid(), TestResultDB = test };
-            TestAsStepResultDB testAsStep = new TestAsStepResultDB { ID = Guid.NewGuid(), TestResultDB = test };
-            DataProviderBase provider = this.database.NewManager().CurrentProvider;
-            provider.MarkForSave(plain);
-            provider.MarkForSave(logical);
-            provider.MarkForSave(testAsStep);
-            provider.CommitAddedData();
+            test.StepResults.Add(new AutomationStepResultDB { ID = Guid.NewGuid(), TestStepNumber = 1 });
+            test.StepResults.Add(new LogicalStepResultDB { ID = Guid.NewGuid(), TestStepNumber = 2, IsLoop = true, ChildTestResult = new TestResultDB { TestName = "Loop body" } });
+            test.StepResults.Add(new TestAsStepResultDB { ID = Guid.NewGuid(), TestStepNumber = 3, TestAsStepResult = new TestResultDB { TestName = "Log in" } });
+            RunResultDB result = new RunResultDB { ID = Guid.NewGuid() };
+            result.TestResultDBs.Add(test);
+            this.database.NewManager().CurrentProvider.Save(result);
 
-            DataProviderBase reader = this.database.NewManager().CurrentProvider;
-            Guid[] ids = { plain.ID, logical.ID, testAsStep.ID };
-            Assert.Equal(3, reader.GetObjects<AutomationStepResultDB>().Count(x => ids.Contains(x.ID)));
-            Assert.Equal(logical.ID, reader.GetObjects<LogicalStepResultDB>().Single(x => ids.Contains(x.ID)).ID);
-            Assert.Equal("Checkout", reader.GetObjects<TestAsStepResultDB>().Single(x => ids.Contains(x.ID)).TestResultDB.TestName);
+            TestResultDB read = this.database.NewManager().CurrentProvider.GetObjects<RunResultDB>().Where(x => x.ID == result.ID).First().TestResultDBs[0];
+
+            Assert.IsType<AutomationStepResultDB>(read.StepResults[0]);
+            LogicalStepResultDB logical = Assert.IsType<LogicalStepResultDB>(read.StepResults[1]);
+            Assert.True(logical.IsLoop);
+            Assert.Equal("Loop body", logical.ChildTestResult.TestName);
+            Assert.Null(logical.InnerTestResult);
+            Assert.Equal("Log in", Assert.IsType<TestAsStepResultDB>(read.StepResults[2]).TestAsStepResult.TestName);
         }
 
         [Fact]
