@@ -32,9 +32,14 @@ namespace Telerik.OpenAccess
 
         internal MetadataContainer Model { get; private set; }
 
+        /// <summary>The database the connection string names; without one, PostgreSQL takes the user's name.</summary>
         internal string DatabaseName
         {
-            get { return new NpgsqlConnectionStringBuilder(this.connectionString).Database; }
+            get
+            {
+                NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(this.connectionString);
+                return builder.Database ?? builder.Username;
+            }
         }
 
         internal static string Quote(string identifier)
