@@ -40,12 +40,12 @@ namespace ArtOfTest.Common.Design
         public LogEntry(LogEntryType type, ComponentType component, string message)
             : this()
         {
-            Type = type;
+            EntryType = type;
             Component = component;
             Message = message;
         }
 
-        public LogEntryType Type { get; set; }
+        public LogEntryType EntryType { get; set; }
 
         public ComponentType Component { get; set; }
 

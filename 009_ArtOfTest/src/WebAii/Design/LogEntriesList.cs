@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using Microsoft.Win32;
+using ArtOfTest.Common.Design;
 
 namespace ArtOfTest.WebAii.Design
 {

@@ -1,6 +1,4 @@
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Attributes;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 
 namespace ArtOfTest.WebAii.Design.CodeGeneration
 {

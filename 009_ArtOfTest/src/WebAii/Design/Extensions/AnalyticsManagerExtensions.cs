@@ -14,10 +14,10 @@ namespace ArtOfTest.WebAii.Design.Extensions
 			   (designSKU == DesignSKU.Standalone) ? "ProjectView" :  "SolutionExp";
 			
 			manager.TrackEvent(
-				eventCategory: category, 
-				eventAction: action, 
-				eventLabel: (label != null) ? label.ToString() : null, 
-				eventValue: value);
+				category: category, 
+				action: action, 
+				label: (label != null) ? label.ToString() : null, 
+				value: value);
 		}
 	}
 }

@@ -2,7 +2,7 @@ namespace ArtOfTest.WebAii.Design.Repository
 {
     using ArtOfTest.Common.Design;
     using ArtOfTest.Common.Design.ProjectModel;
-    using ArtOfTest.Common.TraceInfo;
+    using ArtOfTest.Common;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;

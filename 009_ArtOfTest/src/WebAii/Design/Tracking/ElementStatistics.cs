@@ -1,4 +1,3 @@
-using ArtOfTest.Common.Design.Extensibility.Controls.HtmlControls;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel;
