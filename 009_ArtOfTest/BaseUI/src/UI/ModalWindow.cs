@@ -45,6 +45,15 @@ namespace Telerik.TestStudio.BaseUI.UI
         }
 
         /// <summary>
+        /// The window has no owner and the given size; the button that closed it is given as a WinForms dialog result
+        /// (the performance counter templates' dialogs).
+        /// </summary>
+        public static DialogResult Show(ModalDialogContentBase content, double width, double height, string ownerTag, ImageSource icon)
+        {
+            return (DialogResult)Show(content, null, width, height, ownerTag, icon);
+        }
+
+        /// <summary>
         /// Shows a plain view (not a dialog's content: no buttons) in a modal window of the given size, or of its
         /// content's size with sizeToContent; the window is centred on the owner, else on the screen. Closing the
         /// window answers Cancel.

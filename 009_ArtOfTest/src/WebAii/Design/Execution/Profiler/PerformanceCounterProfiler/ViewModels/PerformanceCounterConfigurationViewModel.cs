@@ -1,5 +1,4 @@
 using ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.Commands;
-using ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.Dialogs.SelectCounterTemplates;
 using ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.Models;
 using ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.ViewModels.Interfaces;
 using System;
