@@ -5,8 +5,8 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel;
 
 namespace Telerik.Web.UI.Translators.Common
 {
@@ -16,7 +16,7 @@ namespace Telerik.Web.UI.Translators.Common
     /// </summary>
     [Serializable]
     [DataContract(Name = "RadControlAction")]
-    public abstract class RadControlAction : ActionDescriptor
+    public abstract class RadControlAction : HtmlActionDescriptor
     {
         #region Fields (1)
 
@@ -99,7 +99,7 @@ namespace Telerik.Web.UI.Translators.Common
                 string actionPrefix = string.IsNullOrEmpty(CustomPrefix) ? ControlName : CustomPrefix;
                 if (!string.IsNullOrEmpty(actionPrefix))
                 {
-                    return Targets[actionPrefix];
+                    return (Element)Targets[actionPrefix];
                 }
                 return null;
             }

@@ -6,9 +6,9 @@ using System.Windows.Forms;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Translation;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 

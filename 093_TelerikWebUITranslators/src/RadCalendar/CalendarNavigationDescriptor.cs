@@ -1,9 +1,9 @@
 using System;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using System.Drawing.Design;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Exceptions;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Exceptions;
 using ArtOfTest.WebAii.Core;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.ObjectModel;

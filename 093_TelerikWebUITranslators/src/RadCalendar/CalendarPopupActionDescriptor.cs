@@ -1,7 +1,7 @@
 using System.Runtime.Serialization;
 using System.ComponentModel;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.Web.UI.Translators.Common;
 

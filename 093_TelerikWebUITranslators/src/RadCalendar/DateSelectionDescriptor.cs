@@ -15,10 +15,10 @@ using ArtOfTest.WebAii.Win32.Dialogs;
 
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Translation;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility;
 
 namespace Telerik.Web.UI.Translators.RadCalendar
 {

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;            
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;

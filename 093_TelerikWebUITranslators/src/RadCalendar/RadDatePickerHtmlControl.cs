@@ -1,11 +1,11 @@
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.Design.Translation;
+using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Exceptions;
 

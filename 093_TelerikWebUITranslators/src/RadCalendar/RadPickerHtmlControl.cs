@@ -1,13 +1,13 @@
 using System;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Translation;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Translation;
 using System.Globalization;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.Common.Design.ProjectModel;
 using Telerik.Web.UI.Translators.Common;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 
 namespace Telerik.Web.UI.Translators.RadCalendar

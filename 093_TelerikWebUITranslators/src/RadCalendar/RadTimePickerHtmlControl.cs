@@ -4,7 +4,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.Web.UI.Translators.Common;
-    using ArtOfTest.WebAii.Design.Extensibility;
+    using ArtOfTest.Common.Design.Extensibility;
 
     /// <summary>
     /// Time picker wrapper; all of its behaviour comes from RadPickerHtmlControl.

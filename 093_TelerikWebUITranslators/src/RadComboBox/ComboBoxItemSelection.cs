@@ -1,5 +1,5 @@
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using Telerik.Web.UI.Translators.Common;
 using System.Runtime.Serialization;

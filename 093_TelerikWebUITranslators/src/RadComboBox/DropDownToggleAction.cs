@@ -1,6 +1,6 @@
 using System;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.Serialization;

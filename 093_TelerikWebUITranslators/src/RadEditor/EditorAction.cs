@@ -1,5 +1,5 @@
 using System;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Core;
 using System.CodeDom;
 using ArtOfTest.WebAii.ObjectModel;
@@ -55,7 +55,7 @@ namespace Telerik.Web.UI.Translators.RadEditor
         {
             // The target is looked up by the key "editor", so this needs a target registered under
             // that name.
-            RadEditorHtmlControl radEditorHtmlControl = Targets["editor"].As<RadEditorHtmlControl>();
+            RadEditorHtmlControl radEditorHtmlControl = ((Element)Targets["editor"]).As<RadEditorHtmlControl>();
 
             switch (commandType)
             {

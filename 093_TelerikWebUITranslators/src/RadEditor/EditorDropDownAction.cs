@@ -8,8 +8,8 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 
 using Telerik.Web.UI.Translators.Common;

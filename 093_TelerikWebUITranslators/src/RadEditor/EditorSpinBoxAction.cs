@@ -7,7 +7,7 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.Exceptions;
 

@@ -14,10 +14,10 @@ using ArtOfTest.WebAii.Win32.Dialogs;
 
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Translation;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility;
 
 using Telerik.Web.UI.Translators;
 using Telerik.Web.UI.Translators.Common;
@@ -91,7 +91,7 @@ namespace Telerik.Web.UI.Translators.RadEditor
             {
                 // Only the last step is compared, so typing into another control in between starts
                 // a new step.
-                AutomationDescriptor last = steps.Last<AutomationStep>().AutoStep;
+                AutomationDescriptor last = steps.Last().AutoStep;
                 if (AutomationDescriptor.AreSameIncludingElements(last, currentDescriptor))
                 {
                     // The cast assumes AreSameIncludingElements only matches descriptors of this

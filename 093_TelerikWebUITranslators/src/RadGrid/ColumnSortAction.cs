@@ -4,8 +4,8 @@ namespace Telerik.Web.UI.Translators.RadGrid
     using System.Drawing.Design;
     using System.Runtime.Serialization;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design.Extensibility;
-    using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+    using ArtOfTest.Common.Design.Extensibility;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.Web.UI.Translators.Common;
 

@@ -1,9 +1,9 @@
 using System;
 using System.CodeDom;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 using System.Runtime.Serialization;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using System.ComponentModel;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.Web.UI.Translators.Common;
 
 namespace Telerik.Web.UI.Translators.RadGrid
@@ -41,7 +41,7 @@ namespace Telerik.Web.UI.Translators.RadGrid
         [DataMember]
         [Category("Behavior")]
         [Description("The name of the column/field that is dragged to be ungrouped.")]
-        [ArtOfTest.WebAii.Design.Extensibility.DataDriven]
+        [ArtOfTest.Common.Design.Extensibility.DataDriven]
         public string FieldName
         {
             get

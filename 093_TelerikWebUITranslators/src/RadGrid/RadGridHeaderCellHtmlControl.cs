@@ -5,7 +5,7 @@ using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 using HtmlControl = ArtOfTest.WebAii.Controls.HtmlControls.HtmlControl;
-using ArtOfTest.WebAii.Design.Exceptions;
+using ArtOfTest.Common.Design.Exceptions;
 
 namespace Telerik.Web.UI.Translators.RadGrid
 {

@@ -4,8 +4,8 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.ObjectModel;
 
@@ -13,7 +13,7 @@ namespace Telerik.Web.UI.Translators.RadInput
 {
     [DataContract(Name = "SetInputValueAction")]
     [Serializable]
-    public class SetInputValueAction : RadControlAction, ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
+    public class SetInputValueAction : RadControlAction, ArtOfTest.Common.Design.Extensibility.IInterceptTranslation
     {
         private string inputValue;
         public SetInputValueAction(Element input, string value) : base (input)
@@ -28,7 +28,7 @@ namespace Telerik.Web.UI.Translators.RadInput
 
         [Category("Behavior"), Description("Get or set the value of the input.")]
         [DataMember]
-        [ArtOfTest.WebAii.Design.Extensibility.DataDrivenAttribute]
+        [ArtOfTest.Common.Design.Extensibility.DataDrivenAttribute]
         public string InputValue 
         {
 

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.Web.UI.Translators.Common;
 
 namespace Telerik.Web.UI.Translators.RadInput

@@ -7,10 +7,10 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.Web.UI.Translators.Common;
-using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.Common.Design.ProjectModel;
 
 namespace Telerik.Web.UI.Translators.RadScheduler
 {

@@ -128,7 +128,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         [Category("Behavior")]
         [DataMember()]
         [Description("Gets or sets the checked value to verify.")]
-        [ArtOfTest.WebAii.Design.Extensibility.DataDriven]
+        [ArtOfTest.Common.Design.Extensibility.DataDriven]
         public bool Checked
         {
             get { return checkedValue; }
@@ -142,7 +142,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         /// <summary>
         /// Gets or sets the Text of the textarea.
         /// </summary>
-        [ArtOfTest.WebAii.Design.Extensibility.DataDrivenAttribute()]
+        [ArtOfTest.Common.Design.Extensibility.DataDrivenAttribute()]
         [Description("Gets or sets the text of the textarea.")]
         [Category("Behavior")]
         [DataMember]
@@ -205,7 +205,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             {
                 switch (ControlElement.InputElementType)
                 {
-                    case InputElementType.Checkbox:
+                    case InputElementType.CheckBox:
                         HtmlInputCheckBox checkBox = ControlElement.As<HtmlInputCheckBox>();
                         // Click toggles the box, so the result depends on its state at replay, not
                         // on checkedValue.
@@ -243,7 +243,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             {
                 switch (ControlElement.InputElementType)
                 {
-                    case InputElementType.Checkbox:
+                    case InputElementType.CheckBox:
                         InvokeMethod(ControlName, typeof(HtmlInputCheckBox), true, "Click");
                         break;
                     case InputElementType.Radio:

@@ -1,13 +1,13 @@
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using Telerik.Web.UI.Translators.Common;
 using System.Drawing.Design;
-using ArtOfTest.WebAii.Design.Exceptions;
+using ArtOfTest.Common.Design.Exceptions;
 using System.Runtime.Serialization;
 using System.ComponentModel;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using System;
 
 namespace Telerik.Web.UI.Translators.RadScheduler{

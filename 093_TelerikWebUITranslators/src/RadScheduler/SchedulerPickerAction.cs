@@ -6,9 +6,9 @@ namespace Telerik.Web.UI.Translators.RadScheduler
     using System.Runtime.Serialization;
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design.Extensibility;
-    using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-    using ArtOfTest.WebAii.Design.Translation;
+    using ArtOfTest.Common.Design.Extensibility;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
+    using ArtOfTest.Common.Design.Translation;
     using ArtOfTest.WebAii.ObjectModel;
     using Telerik.Web.UI.Translators.Common;
 

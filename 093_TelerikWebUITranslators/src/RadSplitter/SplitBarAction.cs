@@ -8,7 +8,8 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.Design.Exceptions; //Use VerificationException
+using ArtOfTest.Common.Design.Exceptions; //Use VerificationException
+using ArtOfTest.Common.Design.Extensibility;
 
 using System.Windows.Forms.Design;
 using System.Runtime.Serialization;

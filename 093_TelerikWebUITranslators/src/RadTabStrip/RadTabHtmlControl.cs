@@ -8,12 +8,12 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.WebAii.Design.Exceptions; //Use VerificationException
+using ArtOfTest.Common.Design.Exceptions; //Use VerificationException
 
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
 using Telerik.Web.UI.Translators.Common;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 
 namespace Telerik.Web.UI.Translators.RadTabStrip
 {   

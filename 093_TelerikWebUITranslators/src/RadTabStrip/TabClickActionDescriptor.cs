@@ -7,7 +7,7 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design;
 using System.ComponentModel;
 using Telerik.Web.UI.Translators.Common;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Exceptions;
 
 namespace Telerik.Web.UI.Translators.RadTabStrip

@@ -7,7 +7,7 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using System.Runtime.Serialization;
 using Telerik.Web.UI.Translators.Common;
 using System.ComponentModel;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 
 namespace Telerik.Web.UI.Translators.RadTreeView
 {

@@ -1,10 +1,10 @@
 using System;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.Web.UI.Translators.Common;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Core;
 using System.CodeDom;
 using System.Runtime.Serialization;
