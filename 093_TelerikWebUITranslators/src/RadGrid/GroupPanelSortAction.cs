@@ -4,7 +4,7 @@ using System.ComponentModel;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.Web.UI.Translators.Common;
 
 namespace Telerik.Web.UI.Translators.RadGrid
@@ -29,8 +29,8 @@ namespace Telerik.Web.UI.Translators.RadGrid
             index = groupIndex;
             field = groupField;
             // Only the exact, case-sensitive text "Desc" gives descending order; anything else,
-            // including "desc" or empty, falls back to Asc. A null sortType throws here.
-            order =  (GroupPanelSortOrderType)((sortType.Equals("Desc")) ? GroupPanelSortOrderType.Desc : GroupPanelSortOrderType.Asc);
+            // including "desc" or empty, falls back to Ascending. A null sortType throws here.
+            order =  (GroupPanelSortOrderType)((sortType.Equals("Desc")) ? GroupPanelSortOrderType.Descending : GroupPanelSortOrderType.Ascending);
             // Registers the panel control type under ControlName so replay and generated code can
             // wrap the element as RadGridGroupPanelHtmlControl.
             TargetsCustomControlTypes.Add(ControlName, typeof(RadGridGroupPanelHtmlControl));
@@ -47,7 +47,7 @@ namespace Telerik.Web.UI.Translators.RadGrid
         /// Index of the group to sort
         /// </summary>
         [Category("Behavior")]
-        [ArtOfTest.WebAii.Design.Extensibility.DataDriven]
+        [ArtOfTest.Common.Design.Extensibility.DataDriven]
         [DataMember(Name="GroupIndex")]
         [Description("The index of the group that is to be sorted.")]
         public int GroupIndex
@@ -61,7 +61,7 @@ namespace Telerik.Web.UI.Translators.RadGrid
         /// </summary>
         [Category("Behavior")]
         [ReadOnly(true)]
-        [ArtOfTest.WebAii.Design.Extensibility.DataDriven]
+        [ArtOfTest.Common.Design.Extensibility.DataDriven]
         [DataMember(Name = "GroupField")]
         [Description("The field name of the group that is to be sorted.")]
         public string GroupField 

@@ -4,8 +4,8 @@ namespace Telerik.Web.UI.Translators.RadInput {
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using ArtOfTest.WebAii.ObjectModel;
     using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-    using ArtOfTest.WebAii.Design.Exceptions;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
+    using ArtOfTest.Common.Design.Exceptions;
     using System.Runtime.Serialization;
     using System.ComponentModel;
     using Telerik.Web.UI.Translators.Common;

@@ -95,8 +95,8 @@ namespace Telerik.Web.UI.Translators.RadInput
 
             // A mousedown followed by a mouseup is sent, not a click, so the pair must stay in
             // this order.
-            this.OwnerBrowser.Actions.InvokeEvent(spinButton.BaseElement, ScriptEventType.Mousedown);
-            this.OwnerBrowser.Actions.InvokeEvent(spinButton.BaseElement, ScriptEventType.Mouseup);
+            this.OwnerBrowser.Actions.InvokeEvent(spinButton.BaseElement, ScriptEventType.OnMouseDown);
+            this.OwnerBrowser.Actions.InvokeEvent(spinButton.BaseElement, ScriptEventType.OnMouseUp);
         }
     }
 }
