@@ -59,7 +59,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
         {
             // The URL is compared as captured at Initialize; a later change on the page is not
             // picked up here.
-            return new UrlVerificationDescriptor(this.ControlElement, this.buttonUrl);
+            return new UrlVerificationDescriptor(this.buttonUrl);
         }
     }
 }

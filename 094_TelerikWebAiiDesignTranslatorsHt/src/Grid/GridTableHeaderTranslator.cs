@@ -252,7 +252,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
          }
 
          // child element is WebAiiElementType.Text
-         if (result == null || result.BaseElement.ChildNodes.Count == 0 || result.BaseElement.ChildNodes[0].ElementType == ElementType.Text)
+         if (result == null || result.BaseElement.ChildNodes.Count == 0 || result.BaseElement.ChildNodes[0].ElementType == ElementType.Other)
          {
             return result;
          }

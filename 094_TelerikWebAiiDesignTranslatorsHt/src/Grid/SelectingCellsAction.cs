@@ -280,9 +280,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                     // both together.
                     ControlElement.OwnerBrowser.Manager.Desktop.Mouse.Click(
                         MouseClickType.LeftClick,
-                        header.GetRectangle(),
+                        ArtOfTest.WebAii.Win32.Mouse.CalculateOffset(header.GetRectangle(),
                         new Point(-10, 10),
-                        OffsetReference.TopRightCorner);
+                        OffsetReference.TopRightCorner));
                     break;
             }
 

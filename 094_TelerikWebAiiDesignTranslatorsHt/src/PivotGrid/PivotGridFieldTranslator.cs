@@ -197,7 +197,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                             // index.
                             if (pg.EnableZoneContextMenu) //no select fields under the PivotGrid
                             {
-                                var fieldsListContainer = ((ArtOfTest.WebAii.Controls.Control)pg).OwnerBrowser.Find.ByExpression<HtmlDiv>(
+                                var fieldsListContainer = pg.OwnerBrowser.Find.ByExpression<HtmlDiv>(
                                 new string[] {
                                       "class=~rpgFieldsContainer",
                                           });
@@ -208,7 +208,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
 
                                     if (fieldsListContainerRect.Contains(dropPoint))
                                     {
-                                        recordedDescriptor = new DragDropFieldAction(translatorLocatorElement, pgField.UniqueName, unselectField:true);
+                                        recordedDescriptor = new DragDropFieldAction(translatorLocatorElement, pgField.UniqueName, isHideAction:true);
                                         return true;
                                     }
                                 }
@@ -343,7 +343,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 // at an index.
                 if (container.ContainerType == FieldType.Hidden) //Hidden (available fields) section - no reorder
                 {
-                    recordedDescriptor = new ConfigPanelDragDropFieldAction(translatorLocatorElement, field.UniqueName, unselectField: true);
+                    recordedDescriptor = new ConfigPanelDragDropFieldAction(translatorLocatorElement, field.UniqueName, isHideAction: true);
                     return true;
                 }
                 else if (newIndex == (lastInZone.ZoneIndex + 1))
@@ -593,13 +593,13 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
             var type = commandElement.ElementType;
             var elementClass = commandElement.CssClassAttributeValue;
 
-            if (type == ElementType.HtmlTitleTag) //title of field item - sort
+            if (type == ElementType.Span) //title of field item - sort
             {
                 return "Sort";
             }
             else if (type == ElementType.Input)
             {
-                if (commandElement.InputElementType == InputElementType.Image || commandElement.InputElementType == InputElementType.Ellipsis)
+                if (commandElement.InputElementType == InputElementType.Image || commandElement.InputElementType == InputElementType.Button)
                 {
                     if (elementClass.StartsWith("rpgSort", StringComparison.Ordinal))
                     {

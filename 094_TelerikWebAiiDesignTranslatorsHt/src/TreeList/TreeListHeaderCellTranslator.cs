@@ -360,7 +360,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             }
             // A cell that is empty or starts with text has no inner control to exclude, so the
             // cell is returned as is.
-            if (droppedOverCell == null || droppedOverCell.BaseElement.ChildNodes.Count == 0 || droppedOverCell.BaseElement.ChildNodes[0].ElementType == ElementType.Text)
+            if (droppedOverCell == null || droppedOverCell.BaseElement.ChildNodes.Count == 0 || droppedOverCell.BaseElement.ChildNodes[0].ElementType == ElementType.Other)
             {
                 return droppedOverCell;
             }
