@@ -16,6 +16,14 @@ namespace Telerik.WebAii.Controls.Html
         /// <summary>
         /// Specifies that the rows will be generated from the specified custom template.
         /// </summary>
-        Template
+        Template,
+        /// <summary>
+        /// The edit modes that the tree list's edit form steps record: the item is edited in an edit form.
+        /// </summary>
+        EditForms,
+        /// <summary>
+        /// The item is edited in its own row.
+        /// </summary>
+        EditItem
     }
 }
