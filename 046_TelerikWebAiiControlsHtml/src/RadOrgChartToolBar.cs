@@ -107,6 +107,14 @@ namespace Telerik.WebAii.Controls.Html
     }
  
     /// <summary>
+    /// Gets the button at the given index (0 GoToParent, 1 GoToRoot, 2 DrillHere).
+    /// </summary>
+    public HtmlAnchor DrilledButtonByIndex(int index)
+    {
+      return this.allButtons[index];
+    }
+
+    /// <summary>
     /// ControlAssert
     /// </summary>
     public RadControlAssert ControlAssert()

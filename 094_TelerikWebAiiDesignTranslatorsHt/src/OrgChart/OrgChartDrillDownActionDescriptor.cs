@@ -122,7 +122,7 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
 
             // Changing AnchorIndex, including through data binding, clicks a different button even
             // if AnchorText still shows the recorded title.
-            HtmlControl drillDownControl = new[] { orgChartToolBarControl.GoToParent, orgChartToolBarControl.GoToRoot, orgChartToolBarControl.DrillHere }[AnchorIndex];
+            HtmlControl drillDownControl = orgChartToolBarControl.DrilledButtonByIndex(AnchorIndex);
             drillDownControl.Click();
 
         }
