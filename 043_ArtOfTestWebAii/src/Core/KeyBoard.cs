@@ -50,6 +50,17 @@ namespace ArtOfTest.WebAii.Win32
         }
 
         /// <summary>
+        /// Presses the key repeatCount times, each time held for holdTime.
+        /// </summary>
+        public void KeyPress(Keys key, int holdTime, int repeatCount)
+        {
+            for (int i = 0; i < repeatCount; i++)
+            {
+                KeyPress(key, holdTime);
+            }
+        }
+
+        /// <summary>
         /// Presses the key (with its Shift/Control/Alt modifiers) and releases it after holdTime.
         /// </summary>
         public void KeyPress(Keys key, int holdTime)

@@ -49,6 +49,15 @@ namespace ArtOfTest.WebAii.Win32
             ClickImpl(clickType, rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
         }
 
+        /// <summary>
+        /// Clicks the point at offset from the reference point of the rectangle (as HoverOver does).
+        /// </summary>
+        public void Click(MouseClickType clickType, Rectangle rectangle, Point offset, ArtOfTest.Common.OffsetReference reference)
+        {
+            Point point = CalculateOffset(rectangle, offset, reference);
+            ClickImpl(clickType, point.X, point.Y);
+        }
+
         public void TurnWheel(int delta, int x, int y)
         {
             ClickImpl(MouseClickType.Wheel, x, y, delta);

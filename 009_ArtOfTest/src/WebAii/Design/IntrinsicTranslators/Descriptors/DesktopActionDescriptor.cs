@@ -9,9 +9,7 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.UI.TypeEditors;
-using ArtOfTest.WebAii.Design.UI.Utils;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.WebAii.Silverlight.Design;
 using Point = System.Drawing.Point;
 using Rectangle = System.Drawing.Rectangle;
 
@@ -157,7 +155,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 
             // The wait-for-exists call is emitted only for coded steps, and only when
             // WaitOnElements is set.
-            if (WaitOnElements && CodeGenMode == CodeGenMode.CodedStep)
+            if (WaitOnElements && CodeGenMode == ArtOfTest.Common.Design.CodeGenMode.CodedStep)
             {
                 InvokeWaitForExistsMethod(target);
             }
@@ -211,7 +209,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             // In percentage mode, X and Y are read as percentages of the element's width and
             // height. Integer division truncates toward zero: with width 200 and X 25 the result
             // is 50; with width 33 and X 50 it is 16.
-            if (offset.ClickUnitType == ActionPointUnitType.Percentage)
+            if (offset.ClickUnitType == ArtOfTest.Common.ActionPointUnitType.Percentage)
             {
                 int xOffset = (targetRect.Width * offset.X) / 100;
                 int yOffset = (targetRect.Height * offset.Y) / 100;

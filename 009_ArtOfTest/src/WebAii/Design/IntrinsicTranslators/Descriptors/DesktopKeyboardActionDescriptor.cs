@@ -7,7 +7,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Design.UI.Utils;
 using System.Windows.Forms;
 using ArtOfTest.Common.Design.Extensibility;
 using System.ComponentModel;
@@ -21,7 +20,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
     [Serializable]
     [DataContract(Namespace = "http://schemas.example/WebAiiDesignCanvas/1.0.0")]
     [SupportsImageCapture(true)]
-    internal class DesktopKeyboardActionDescriptor : HtmlActionDescriptor, IInterceptTranslation
+    internal class DesktopKeyboardActionDescriptor : HtmlActionDescriptor, ArtOfTest.WebAii.Design.Extensibility.IInterceptTranslation
     {
         /// <summary>
         /// Only decides whether the element's Focus call runs. The content window is focused and
