@@ -16,3 +16,7 @@ using System.Runtime.CompilerServices;
 
 // The tests of the web-control translators load them through the internal Loader, as the runner does.
 [assembly: InternalsVisibleTo("Telerik.WebAii.Design.Translators.Html.Tests")]
+
+// The scheduling service (088) opens its WCF channels through the communicator's internal InitializeTemp and
+// Dispose.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Scheduling.WindowsService")]

@@ -15,9 +15,11 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
     using ArtOfTest.WebAii.Design.ProjectModel;
     using ArtOfTest.WebAii.Core;
 
-    using Telerik.TestStudio.Scheduling.WindowsService.Properties;
     using Telerik.TestStudio.Scheduling.WindowsService.Services;
     using Telerik.TestStudio.Scheduling.WindowsService.Mail;
+    using Run = Telerik.TestStudio.Shared.Communication.Transports.Job;
+    using ExecutionType = ArtOfTest.Common.Design.ExecutionType;
+    using NotificationSettings = Telerik.TestStudio.Shared.Communication.Transports.NotificationSettings;
 
     /// <summary>
     /// Class is responsible for performing runs on a client machine.
@@ -227,7 +229,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                         if (!isRunnerBusy)
                         {
                             isRunnerBusy = true;
-                            rc.Run(itemFromTest, set, binFolder, workingFolder, ExecutionType.RunAll, Guid.Empty, Guid.Empty, IntPtr.Zero, options);
+                            rc.Run(itemFromTest, set, binFolder, workingFolder, ExecutionType.QuickExecution, Guid.Empty, Guid.Empty, IntPtr.Zero, options);
                         }
                         else
                         {
@@ -235,7 +237,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                             // isRunnerBusy, and there is no timeout if the client never reports.
                             Wait();
                             isRunnerBusy = true;
-                            rc.Run(itemFromTest, set, binFolder, workingFolder, ExecutionType.RunAll, Guid.Empty, Guid.Empty, IntPtr.Zero, options);
+                            rc.Run(itemFromTest, set, binFolder, workingFolder, ExecutionType.QuickExecution, Guid.Empty, Guid.Empty, IntPtr.Zero, options);
                         }
                     }
                 }
@@ -265,13 +267,13 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                         if (!isRunnerBusy)
                         {
                             isRunnerBusy = true;
-                            rc.Run(t, set, binFolder, workingFolder, ExecutionType.RunAll, Guid.Empty, Guid.Empty, IntPtr.Zero, options);
+                            rc.Run(t, set, binFolder, workingFolder, ExecutionType.QuickExecution, Guid.Empty, Guid.Empty, IntPtr.Zero, options);
                         }
                         else
                         {
                             Wait();
                             isRunnerBusy = true;
-                            rc.Run(t, set, binFolder, workingFolder, ExecutionType.RunAll, Guid.Empty, Guid.Empty, IntPtr.Zero, options);
+                            rc.Run(t, set, binFolder, workingFolder, ExecutionType.QuickExecution, Guid.Empty, Guid.Empty, IntPtr.Zero, options);
                         }
                     }
                 }
@@ -344,7 +346,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
         internal static RunResult GenerateFakeRunResult(string errorMessage, RunResult runResult)
         {
             var tr = new TestResult();
-            tr.Result = ArtOfTest.Common.Design.ResultType.Failed;
+            tr.Result = ArtOfTest.Common.Design.ResultType.Fail;
             tr.Message = errorMessage;
             tr.EndTime = DateTime.Now;
             tr.TestId = Guid.NewGuid().ToString();
@@ -387,9 +389,9 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                     {
                         mailer.SetRunResultAttachment(runResult);
                     }
-                    // FirstOrDefault returns null if this machine id is not in MachinesToUse, and
-                    // reading NetworkName would then throw.
-                    mailer.SetSubject(smtp.Subject, runResult, this.run.MachinesToUse.Where(x => x.Id == id).FirstOrDefault().NetworkName);
+                    // The run names its machines; the subject carries this machine's name as the
+                    // run lists it, or no machine when the run does not list it.
+                    mailer.SetSubject(smtp.Subject, runResult, this.run.MachinesToUse.Where(x => string.Equals(x, MachineInfoResolver.MachineInstance.NetworkName, StringComparison.OrdinalIgnoreCase)).FirstOrDefault());
                     mailer.SendMail();
                 }
                 else
@@ -435,16 +437,16 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                 runResult.GenerateResultSummary();
                 // The result file is saved into the work folder before publishing; SaveFiles uses
                 // its path to find the folder of files next to it.
-                string fileName = runResult.SaveToResultFile(currentProjectPath, false);
+                string fileName = runResult.SaveToResultFile(currentProjectPath, false)[ArtOfTest.Common.Design.FileFormat.Json];
                 ExtensionsManager.Current.OnAfterTestListCompleted(this.runResult);
                 Guid returnValue = PublishToServer();
                 //Publish FAILED tests attachments
-                if (runResult.TestResults.Where(x => x.Result == ArtOfTest.Common.Design.ResultType.Failed).Count() > 0)
+                if (runResult.TestResults.Where(x => x.Result == ArtOfTest.Common.Design.ResultType.Fail).Count() > 0)
                 {
                     SaveFiles(fileName, returnValue);
                 }
 
-                runResult.Machine = run.MachinesToUse.Where(x => x.NetworkName == MachineInfoResolver.MachineInstance.NetworkName).FirstOrDefault();
+                runResult.Machine = run.MachinesToUse.Contains(MachineInfoResolver.MachineInstance.NetworkName, StringComparer.OrdinalIgnoreCase) ? MachineInfoResolver.MachineInstance : null;
                 SendMail(runResult, this.run.Notification);
             }
             catch (Exception exc)
@@ -507,7 +509,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
             {
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Publish Request to server! Server address: " + run.ProjectInfo.SchedulingServerUri, EventLogEntryType.Information);
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Publish: MachineId: " + this.id + " ProjectId: " + this.run.ProjectInfo.ProjectId, EventLogEntryType.Information);
-                var service = Communicator.OpenChannel(this.run.ProjectInfo.SchedulingServerUri);
+                var service = ScheduleManager.OpenSchedulingChannel(this.run.ProjectInfo.SchedulingServerUri);
                 returnValue = service.PublishResults(runResult, this.id, this.run.ProjectInfo.ProjectId);
             }
             catch (Exception exc)
@@ -594,10 +596,10 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
             string resultsFilesFolder = mainRunFileInfo.Name.Replace(mainRunFileInfo.Extension, string.Empty) + "_files";
             string resultsFilesFolderPath = Path.Combine(mainRunFileInfo.DirectoryName, resultsFilesFolder);
             DirectoryInfo resultsFilesDirectoryInfo = new DirectoryInfo(resultsFilesFolderPath);
-            var service = Communicator.OpenChannel(this.run.ProjectInfo.SchedulingServerUri);
+            var service = ScheduleManager.OpenSchedulingChannel(this.run.ProjectInfo.SchedulingServerUri);
             // Files are uploaded only when the channel is open; otherwise none are sent and no
             // error is raised.
-            if (Communicator.IsSchedulingServiceChannelOpen)
+            if (service != null)
             {
                 foreach (FileInfo fi in resultsFilesDirectoryInfo.GetFiles())
                 {

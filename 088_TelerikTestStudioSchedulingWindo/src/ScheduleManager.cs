@@ -8,11 +8,15 @@ using System.ServiceModel;
 using System.ServiceModel.Configuration;
 using Telerik.TestStudio.Scheduling.WindowsService.Mail;
 using Telerik.WebUITestStudio.Scheduling.Data;
-using Telerik.Windows.Controls.Scheduler;
+using Telerik.Windows.Controls.ScheduleView;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Execution.Scheduling;
 using Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing;
 using Telerik.TestStudio.Scheduling.WindowsService.Services;
+using Run = Telerik.TestStudio.Shared.Communication.Transports.Job;
+using ProjectInfo = Telerik.TestStudio.Shared.Communication.Transports.ProjectInfo;
+using NotificationSettings = Telerik.TestStudio.Shared.Communication.Transports.NotificationSettings;
+using NotifyCondition = Telerik.TestStudio.Shared.Communication.Transports.NotifyCondition;
 
 namespace Telerik.TestStudio.Scheduling.WindowsService
 {
@@ -96,18 +100,18 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
 
             switch (settings.Notify)
             {
-                case NotifyCondition.Always:
+                case NotifyCondition.OnCompleteOrFailure:
                     mailNotReady = true;
                     break;
-                case NotifyCondition.Never:
+                case NotifyCondition.NeverNotify:
                     mailNotReady = false;
                     break;
-                case NotifyCondition.OnErrors:
+                case NotifyCondition.OnExecutionFailure:
                     // OnErrors follows only the runner-error flag. A run that finished with
                     // failing tests does not trigger it.
                     mailNotReady = unexpectedRunnerErrorOccurred;
                     break;
-                case NotifyCondition.OnFailures:
+                case NotifyCondition.OnTestFailure:
                     // OnFailures follows only the result's pass flag. The result must be non-null
                     // here, even though the other branches never read it.
                     mailNotReady = !result.PassedResult;
@@ -162,11 +166,11 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                     var leftPoint = x.Schedule;
                     RecurrencePattern rec = new RecurrencePattern()
                     {
-                        DayOfMonth = leftPoint.DayOfMonth,
+                        DaysOfMonth = leftPoint.DayOfMonth == null ? null : new[] { leftPoint.DayOfMonth.Value },
                         DayOrdinal = leftPoint.DayOrdinal,
-                        DaysOfWeekMask = leftPoint.DaysOfWeekMask,
+                        DaysOfWeekMask = (RecurrenceDays)leftPoint.DaysOfWeekMask,
                         FirstDayOfWeek = leftPoint.FirstDayOfWeek,
-                        Frequency = leftPoint.Frequency,
+                        Frequency = (RecurrenceFrequency)leftPoint.Frequency,
                         Interval = leftPoint.Interval,
                         MaxOccurrences = leftPoint.MaxOccurrences,
                         MonthOfYear = leftPoint.MonthOfYear,
@@ -515,9 +519,9 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
             ScheduleDB s = run.ScheduleDBs[0];
             // This builds the pattern without RecursUntil or MaxOccurrences, so an ended series
             // can still match. BeginRunOnTimer removes such runs after they execute.
-            RecurrencePattern recurrence = new RecurrencePattern(s.DayOfMonth, (RecurrenceDays)s.DaysOfWeekMask,
-                                       (RecurrenceFrequency)s.Frequency, s.Interval, s.MonthOfYear,
-                                       s.DayOrdinal);
+            RecurrencePattern recurrence = new RecurrencePattern { DaysOfMonth = s.DayOfMonth == null ? null : new[] { s.DayOfMonth.Value }, DaysOfWeekMask = (RecurrenceDays)s.DaysOfWeekMask,
+                                       Frequency = (RecurrenceFrequency)s.Frequency, Interval = s.Interval, MonthOfYear = s.MonthOfYear,
+                                       DayOrdinal = s.DayOrdinal };
 
             // Occurrences are generated starting from the schedule's TimeToRun, so a run with a
             // start time in the future produces no occurrence in the window.
@@ -752,15 +756,14 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                 foreach (var item in run.MachinesToUse)
                 {
                     MachineDB m = DataHandler.GetDataManager.CurrentProvider.GetObjects<MachineDB>()
-                                                             .Where(x => x.ID == item.Id).FirstOrDefault();
+                                                             .Where(x => x.NetworkName == item).FirstOrDefault();
 
-                    // A client's stored machine id can differ from the server row, for example
-                    // after the machine was re-registered. So the lookup falls back to network
-                    // name.
-                    if (m == null) //retry by network name and ignore the ID
+                    // The run names its machines by network name, which the scheduling wizard
+                    // sends in lower case. So the lookup falls back to a match that ignores case.
+                    if (m == null) //retry by network name, ignoring case
                     {
-                        m = DataHandler.GetDataManager.CurrentProvider.GetObjects<MachineDB>()
-                                                            .Where(x => x.NetworkName == item.NetworkName).FirstOrDefault();
+                        m = DataHandler.GetDataManager.CurrentProvider.GetObjects<MachineDB>().ToList()
+                                                            .Where(x => string.Equals(x.NetworkName, item, StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
                     }
 
                     // If neither lookup finds the machine, m is null and the call below throws.
@@ -1006,7 +1009,9 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                 TestStudioSchedulingService.ServiceLog.WriteEntry(String.Format("Sending Run to '{0}' Machines starting..",
                                                                                                 run.MachinesToUse.Count()), EventLogEntryType.Information);
 
-                foreach (Machine clientMachine in run.MachinesToUse)
+                // The run names its machines; their service addresses come from the stored machines.
+                string machinesError;
+                foreach (Machine clientMachine in GetAllMachines(out machinesError).Where(x => run.MachinesToUse.Contains(x.NetworkName, StringComparer.OrdinalIgnoreCase)))
                 {
                     try
                     {
@@ -1023,7 +1028,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                                 TestStudioSchedulingService.ServiceLog.WriteEntry("Machine is ready, executing tests..", EventLogEntryType.Information);
                                 client.ExecuteRun(run, clientMachine.Id);
                                 break;
-                            case MachineStatus.Busy:
+                            case MachineStatus.ExecutingTests:
                                 TestStudioSchedulingService.ServiceLog.WriteEntry("Machine is busy executing other tests!", EventLogEntryType.Information);
                                 // Busy and hung machines skip this run and do not queue it. They
                                 // only trigger a notification.
@@ -1088,6 +1093,22 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Open Channel to " + machine.ServiceUri + " failed: " + ex.Message, EventLogEntryType.Error);
                 return null;
             }
+        }
+
+        /// <summary>
+        /// Opens a channel to the scheduling service at the given url, or returns null (the error is logged) when
+        /// the service does not answer.
+        /// </summary>
+        internal static ISchedulingService OpenSchedulingChannel(string url)
+        {
+            string err;
+            ISchedulingService iSch;
+            if (!Communicator.InitializeTemp(url, out err, out iSch))
+            {
+                TestStudioSchedulingService.ServiceLog.WriteEntry("Open Channel to " + url + " failed: " + err, EventLogEntryType.Error);
+                return null;
+            }
+            return iSch;
         }
 
         /// <summary>
@@ -1462,10 +1483,8 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
         {
             try
             {
-                // Success is reported through the channel state, not through a return value of
-                // OpenChannel.
-                Communicator.OpenChannel(ScheduleManager.GetSchedulingServerUrl());
-                return Communicator.IsSchedulingServiceChannelOpen;
+                // Connected means the server answered the heartbeat of a new channel.
+                return OpenSchedulingChannel(ScheduleManager.GetSchedulingServerUrl()) != null;
             }
             catch (Exception ex)
             {
@@ -1746,7 +1765,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
         /// </summary>
         /// <param name="id">The run result id located within the run result instance.</param>
         /// <returns>True if the run result already exists.</returns>
-        private bool CheckIfResultExists(Guid id)
+        internal bool CheckIfResultExists(Guid id)
         {
             if (id == Guid.Empty)
             {
@@ -1796,7 +1815,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
             {
                 if (ExecutionEngineRunner.Engine.PingRunner())
                 {
-                    returnStatus.Status = MachineStatus.Busy;
+                    returnStatus.Status = MachineStatus.ExecutingTests;
                 }
                 else
                 {
@@ -1830,7 +1849,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
 
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Machine service URL: " + machine.ServiceUri, EventLogEntryType.Information);
                 
-                ISchedulingService schedulingService = Communicator.OpenChannel(ScheduleManager.GetSchedulingServerUrl());
+                ISchedulingService schedulingService = OpenSchedulingChannel(ScheduleManager.GetSchedulingServerUrl());
 
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Communication channel is opened. Registering..", EventLogEntryType.Information);
                 if (schedulingService.RegisterMachine(machine, out error))
@@ -1869,7 +1888,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
 
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Machine service URL: " + machine.ServiceUri, EventLogEntryType.Information);
 
-                ISchedulingService schedulingService = Communicator.OpenChannel(ScheduleManager.GetSchedulingServerUrl());
+                ISchedulingService schedulingService = OpenSchedulingChannel(ScheduleManager.GetSchedulingServerUrl());
 
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Communication channel is opened. UnRegistering..", EventLogEntryType.Information);
 
@@ -1908,7 +1927,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
             try
             {
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Remote Registering the machine as client..", EventLogEntryType.Information);
-                var remote = Communicator.OpenChannel(serverUrl);
+                var remote = OpenSchedulingChannel(serverUrl);
 
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Communication channel is opened. Registering..", EventLogEntryType.Information);
 
@@ -1980,7 +1999,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
         {
             // Only runs set to notify OnErrors get this mail. A run set to Always gets no busy or
             // hung notice.
-            if (run.Notification.Notify == NotifyCondition.OnErrors)
+            if (run.Notification.Notify == NotifyCondition.OnExecutionFailure)
             {
                 SmtpSettings smtpSettings = ScheduleManager.GetSMTPSettings();
                 if (smtpSettings == null)
@@ -2027,7 +2046,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
             {
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Get Smtp Settings Client started", EventLogEntryType.Information);
 
-                var schedulingServer = ArtOfTest.WebAii.Design.Execution.Scheduling.Communicator.OpenChannel(serverURL);
+                var schedulingServer = OpenSchedulingChannel(serverURL);
 
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Get Smtp Settings Client started.", EventLogEntryType.Information);
 

@@ -168,12 +168,12 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Mail
         /// <param name="runResult">The run result to attach.</param>
         public virtual void SetRunResultAttachment(RunResult runResult)
         {
-            string xml = XmlStore.SaveToString(runResult);
+            string xml = new ArtOfTest.Common.Design.SerializerService().SerializeToJSON(runResult);
 
             byte[] buffer = Encoding.UTF8.GetBytes(xml);
             MemoryStream stream = new MemoryStream(buffer);
 
-            // The whole run result travels as UTF-8 XML in a file named after the run.
+            // The whole run result travels as UTF-8 JSON (the .aiiresult format) in a file named after the run.
             Attachment attachment = new Attachment(stream, runResult.Name + ".aiiresult");
             Message.Attachments.Add(attachment);
         }

@@ -5,7 +5,12 @@ using System.Collections.Generic;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Execution.Scheduling;
 using Telerik.WebUITestStudio.Scheduling.Data;
-using EnumParser = ArtOfTest.WebAii.Design.Execution.Scheduling.EnumParser;
+using EnumParser = Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing.EnumParser;
+using Run = Telerik.TestStudio.Shared.Communication.Transports.Job;
+using Schedule = Telerik.TestStudio.Shared.Communication.Transports.Schedule;
+using ProjectInfo = Telerik.TestStudio.Shared.Communication.Transports.ProjectInfo;
+using NotificationSettings = Telerik.TestStudio.Shared.Communication.Transports.NotificationSettings;
+using NotifyCondition = Telerik.TestStudio.Shared.Communication.Transports.NotifyCondition;
 using AutomationStepResult = ArtOfTest.WebAii.Design.AutomationStepResult;
 using Test = ArtOfTest.WebAii.Design.ProjectModel.Test;
 using ExecutionException = ArtOfTest.Common.Design.Exceptions.ExecutionException;
@@ -87,7 +92,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing
             }
         }
 
-        private static void ParseToDB(List<TestResult> testResults, IList<TestResultDB> addCollection)
+        internal static void ParseToDB(List<TestResult> testResults, IList<TestResultDB> addCollection)
         {
             if (testResults == null)
             {
@@ -300,12 +305,12 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing
         }
        
         /// <summary>
-        /// Converts a <see cref="ArtOfTest.WebAii.Design.Execution.Scheduling.ProjectInfo"/> instance from the Test Studio Scheduling object model to a <see cref="ProjectInfoDB"/>
+        /// Converts a <see cref="ProjectInfo"/> instance from the Test Studio Scheduling object model to a <see cref="ProjectInfoDB"/>
         /// object model instance needed for SQL server persistency.
         /// </summary>
          /// <param name="projectInfo"></param>
         /// <returns></returns>
-        internal static ProjectInfoDB ParseToDB(ArtOfTest.WebAii.Design.Execution.Scheduling.ProjectInfo projectInfo)
+        internal static ProjectInfoDB ParseToDB(ProjectInfo projectInfo)
         {
             var projInfoDB = new ProjectInfoDB
             {
@@ -404,8 +409,8 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing
             NotificationSettingsDB not = new NotificationSettingsDB();
             not.NotifyState = (short)settings.Notify;
             // E-mail addresses are stored only when some notification is wanted. A run saved with
-            // None reads back with an empty EmailsList, whatever addresses it had before.
-            if (settings.Notify != NotifyCondition.None)
+            // NeverNotify reads back with an empty EmailsList, whatever addresses it had before.
+            if (settings.Notify != NotifyCondition.NeverNotify)
             {
                 foreach (string email in settings.EmailsList)
                 {
@@ -753,7 +758,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing
                     machines.Add(ParseFromDB(machDB));
                 }
             }
-            run.MachinesToUse = machines.ToArray();
+            run.MachinesToUse = machines.Select(m => m.NetworkName).ToList();
 
             return run;
         }
@@ -774,14 +779,14 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing
         }
 
         /// <summary>
-        /// Converts a <see cref="ProjectInfoDB"/> instance from the SQL server persistency object model to a <see cref="ArtOfTest.WebAii.Design.Execution.Scheduling.ProjectInfo"/>
+        /// Converts a <see cref="ProjectInfoDB"/> instance from the SQL server persistency object model to a <see cref="ProjectInfo"/>
         /// object instance needed for use by Test Studio.
         /// </summary>
         /// <param name="projectInfoDB"></param>
         /// <returns></returns>
-        internal static ArtOfTest.WebAii.Design.Execution.Scheduling.ProjectInfo ParseFromDB(ProjectInfoDB projectInfoDB)
+        internal static ProjectInfo ParseFromDB(ProjectInfoDB projectInfoDB)
         {
-            var projInfo = new ArtOfTest.WebAii.Design.Execution.Scheduling.ProjectInfo
+            var projInfo = new ProjectInfo
             {
                 ProjectId = projectInfoDB.ID,
                 ProjectSourceLocation = projectInfoDB.ProjectLocation,
@@ -805,9 +810,9 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing
                 TimeToRun = schDB.TimeToRun,
                 DayOfMonth = schDB.DayOfMonth,
                 DayOrdinal = schDB.DayOrdinal,
-                DaysOfWeekMask = EnumParser.ParseEnum<ArtOfTest.WebAii.Design.Execution.Scheduling.TelerikTypes.RecurrenceDays>(schDB.DaysOfWeekMask),
+                DaysOfWeekMask = schDB.DaysOfWeekMask,
                 FirstDayOfWeek = schDB.FirstDayOfWeek,
-                Frequency = EnumParser.ParseEnum<ArtOfTest.WebAii.Design.Execution.Scheduling.TelerikTypes.RecurrenceFrequency>(schDB.Frequency),
+                Frequency = schDB.Frequency,
                 Interval = schDB.Interval,
                 MaxOccurrences = schDB.MaxOccurrences,
                 MonthOfYear = schDB.MonthOfYear,

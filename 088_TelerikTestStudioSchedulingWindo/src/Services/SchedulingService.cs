@@ -4,6 +4,11 @@ using System.Linq;
 using System.ServiceModel;
 using ArtOfTest.WebAii.Design.Execution.Scheduling;
 using ArtOfTest.WebAii.Design.Execution;
+using Telerik.WebUITestStudio.Scheduling.Data;
+using Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing;
+using Run = Telerik.TestStudio.Shared.Communication.Transports.Job;
+using ProjectInfo = Telerik.TestStudio.Shared.Communication.Transports.ProjectInfo;
+using NotificationSettings = Telerik.TestStudio.Shared.Communication.Transports.NotificationSettings;
 
 namespace Telerik.TestStudio.Scheduling.WindowsService.Services
 {
@@ -175,5 +180,94 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Services
         {
             ScheduleManager.Manager.SendMail(settings, result, runError, machineName);
         }
+
+        #region Operations of the contract's later version
+
+        // The contract (ISchedulingService) has operations that this service's data model answers only in part:
+        // the database keeps one version of each result and no test list ids.
+
+        public void SendMail(NotificationSettings settings, RunResult result, string machineName)
+        {
+            ScheduleManager.Manager.SendMail(settings, result, false, machineName);
+        }
+
+        public List<RunResult> GetLatestResultByTestListId(Guid testListId)
+        {
+            throw new NotSupportedException("The scheduling database keeps no test list ids.");
+        }
+
+        public bool CheckDBForResult(Guid resultId)
+        {
+            return ScheduleManager.Manager.CheckIfResultExists(resultId);
+        }
+
+        public List<Guid> GetResultsIds(DateTime fromDate, DateTime toDate)
+        {
+            return DataHandler.GetDataManager.CurrentProvider.GetObjects<RunResultDB>()
+                                                             .Where(x => x.StartTime >= fromDate && x.StartTime <= toDate)
+                                                             .Select(x => x.ID).ToList();
+        }
+
+        public RunResultLight GetRunResultLight(Guid id, out string error)
+        {
+            error = string.Empty;
+            RunResultDB resultDB = DataHandler.GetDataManager.CurrentProvider.GetObjects<RunResultDB>().Where(x => x.ID == id).FirstOrDefault();
+            if (resultDB == null)
+            {
+                error = "RunResult Not found!";
+                return null;
+            }
+
+            RunResult result = resultDB.ParseFromDB();
+            return new RunResultLight
+            {
+                Id = result.Id,
+                Name = result.Name,
+                Passed = result.PassedResult,
+                StartTime = result.StartTime,
+                EndTime = result.EndTime,
+                ExpectedTestCount = result.TestResults.Count,
+                ProjectId = resultDB.ProjectId.ToString()
+            };
+        }
+
+        public RunResult GetLatestVersion(Guid runResultId, out string error)
+        {
+            return GetSpecificVersion(runResultId, DateTime.MaxValue, out error);
+        }
+
+        public RunResult GetSpecificVersion(Guid runResultId, DateTime tillDate, out string error)
+        {
+            // The one stored version counts from the run's start.
+            error = string.Empty;
+            RunResult result = ScheduleManager.Manager.GetRunResult(runResultId);
+            if (result == null || result.StartTime > tillDate)
+            {
+                error = "RunResult Not found!";
+                return null;
+            }
+            return result;
+        }
+
+        public bool AssignTestResult(Guid runResultId, TestResult testResult, string machineName, out string error)
+        {
+            error = string.Empty;
+            RunResultDB resultDB = DataHandler.GetDataManager.CurrentProvider.GetObjects<RunResultDB>().Where(x => x.ID == runResultId).FirstOrDefault();
+            if (resultDB == null)
+            {
+                error = "RunResult Not found!";
+                return false;
+            }
+
+            ObjectParser.ParseToDB(new List<TestResult> { testResult }, resultDB.TestResultDBs);
+            if (resultDB.MachineDB == null)
+            {
+                resultDB.MachineDB = DataHandler.GetDataManager.CurrentProvider.GetObjects<MachineDB>().Where(x => x.NetworkName == machineName).FirstOrDefault();
+            }
+            DataHandler.GetDataManager.CurrentProvider.Save(resultDB);
+            return true;
+        }
+
+        #endregion
     }
 }

@@ -6,9 +6,9 @@ namespace Telerik.Licensing
 {
     /// <summary>
     /// The product's licence manager: here, the encryption of the secrets the user settings keep (passwords of
-    /// the connected services), bound to the current user.
+    /// the connected services), bound to the current user, and the scheduling service's licence check.
     /// </summary>
-    public static class LicenseManager
+    public class LicenseManager
     {
         private static readonly byte[] Entropy = Encoding.UTF8.GetBytes("Telerik.Licensing.LicenseManager");
 
@@ -53,6 +53,16 @@ namespace Telerik.Licensing
         /// </summary>
         public static void SaveBuildNotificationSettings()
         {
+        }
+
+        /// <summary>
+        /// The scheduling service's licence check. The product's licence file and licence server can't be had here, so
+        /// no licence is found (fileNotFound) and the check refuses, as every licence stand-in of this repository does.
+        /// </summary>
+        public bool SchedulingCheckForLicense(out bool fileNotFound)
+        {
+            fileNotFound = true;
+            return false;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Telerik.TestStudio.Shared.Storage.Cloud;
 
 namespace Telerik.TestStudio.Shared.Communication.Transports
@@ -28,5 +29,20 @@ namespace Telerik.TestStudio.Shared.Communication.Transports
         /// The cloud storage the run's results go to (a cloud or persistent path).
         /// </summary>
         public CloudStorageCredentials Credentials { get; set; }
+
+        /// <summary>
+        /// When the job runs.
+        /// </summary>
+        public Schedule Schedule { get; set; }
+
+        /// <summary>
+        /// Who is mailed about the run, and when.
+        /// </summary>
+        public NotificationSettings Notification { get; set; }
+
+        /// <summary>
+        /// The network names of the machines the job runs on.
+        /// </summary>
+        public List<string> MachinesToUse { get; set; }
     }
 }

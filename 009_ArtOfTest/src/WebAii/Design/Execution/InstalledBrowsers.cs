@@ -337,6 +337,14 @@ namespace ArtOfTest.WebAii.Design.Execution
         /// Chrome counts as installed whenever an executable path comes back, even an empty one;
         /// only null or an exception gives false.
         /// </summary>
+        /// <summary>
+        /// Counts Chrome as installed from now on, without looking for it (the scheduling service calls it on start).
+        /// </summary>
+        public static void OverrideChromeCheck()
+        {
+            isChromeInstalled = true;
+        }
+
         static void CheckForChrome()
         {
             try

@@ -36,6 +36,23 @@ namespace ArtOfTest.WebAii.Design.Execution
         }
 
         /// <summary>
+        /// A run as the scheduling database gives it back: its name, times, data collectors' values and test results.
+        /// </summary>
+        public RunResult(string name, DateTime startTime, DateTime endTime, Dictionary<string, string> dataCollectors, List<TestResult> testResults)
+            : this(name)
+        {
+            StartTime = startTime;
+            EndTime = endTime;
+            DataCollectors = dataCollectors;
+            TestResults = testResults;
+        }
+
+        /// <summary>
+        /// The values the run's data collectors gave, by key (the scheduling database keeps them with the run).
+        /// </summary>
+        public Dictionary<string, string> DataCollectors { get; set; } = new Dictionary<string, string>();
+
+        /// <summary>
         /// The name of the test or test list that ran.
         /// </summary>
         [JsonProperty]

@@ -28,6 +28,18 @@ namespace ArtOfTest.WebAii.Design.Execution
         public Process RunnerProc { get; private set; }
 
         /// <summary>
+        /// True while the runner is attached: its pipe is connected and its process has not exited.
+        /// </summary>
+        public bool IsRunnerResponding
+        {
+            get
+            {
+                NamedPipeClientStream p = pipe;
+                return p != null && p.IsConnected && RunnerProc != null && !RunnerProc.HasExited;
+            }
+        }
+
+        /// <summary>
         /// Connects to the runner that runnerProcess offers, on the pipe named by pipeNameFormat
         /// with the process id. False when there is no process or it does not answer in time.
         /// </summary>

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Collections.ObjectModel;
 using ArtOfTest.Common;
 using Telerik.TestStudio.Core.Common;
@@ -54,6 +56,25 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 files.AddRange(n.GetAllFiles());
             }
             return files;
+        }
+
+        /// <summary>
+        /// The tests of this folder and its subfolders, read from their files (those that can't be read as tests are
+        /// left out), each with the folder's project.
+        /// </summary>
+        public TestCollection GetTests()
+        {
+            TestCollection tests = new TestCollection();
+            foreach (string file in GetAllFiles(true).Where(f => f.EndsWith(".tstest", StringComparison.OrdinalIgnoreCase)))
+            {
+                Test test = Project.LoadTest(file);
+                if (test != null)
+                {
+                    test.Project = ContainingProject == null ? null : ContainingProject.Project;
+                    tests.Add(test);
+                }
+            }
+            return tests;
         }
 
         /// <summary>

@@ -262,6 +262,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// Opens the project outside the IDE (the scheduling service's runs): its settings and the tree of its folder.
+        /// </summary>
+        public void Load()
+        {
+            LoadSettings();
+            RootNode = new ProjectNode(ProjectFullPath, this);
+        }
+
+        /// <summary>
         /// The project's code files (code-behind of tests and other code files, of the project's language), outside the
         /// hidden and excluded folders; with skipInDevelopment, those of tests and files marked in development are left
         /// out.

@@ -135,6 +135,27 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public bool HasCodeBehind { get; set; }
 
         /// <summary>
+        /// The name a scheduled run gives the test's results (the scheduling service sets the test list's name).
+        /// </summary>
+        [Browsable(false)]
+        public string ProjectName { get; set; }
+
+        /// <summary>
+        /// Whether the project's assembly must be built before the test runs: the test has code behind and a code file of
+        /// its project is as new as the assembly (AssemblyName.dll in the output folder, bin by default) or newer.
+        /// </summary>
+        public bool NeedToCompile()
+        {
+            if (!HasCodeBehind || Project == null)
+            {
+                return false;
+            }
+            string binPath = System.IO.Path.Combine(Project.GetProjectFolder(), Project.UserSettings.OutputFolder ?? "bin", Project.UserSettings.AssemblyName + ".dll");
+            DateTime binDate = System.IO.File.GetLastWriteTime(binPath);
+            return Project.GetCodeFiles(true).Any(file => System.IO.File.GetLastWriteTime(file) >= binDate);
+        }
+
+        /// <summary>
         /// The fully qualified name of the class in the code-behind file.
         /// </summary>
         [DataMember]
