@@ -110,8 +110,9 @@ namespace Telerik.TestStudio.Scheduling.Setup
         {
             try
             {
+                // The control creates the database through the communicator's configuration proxy, which is
+                // _controller.
                 DbConnectionStringBuilder control = new DbConnectionStringBuilder();
-                control.InitializeController(_controller);
                 control.IsEnabled = !inErrorState;
                 // Once the database exists, the flow moves on to the mail settings step.
                 control.DatabaseCreated += new EventHandler<EventArgs>(control_DatabaseCreated);
@@ -131,7 +132,7 @@ namespace Telerik.TestStudio.Scheduling.Setup
             try
             {
                 var smtpControl = new SMTPSettingsControl();
-                smtpControl.InitializeController(_controller);
+                smtpControl.InitializeController();
                 smtpControl.SettingsConfigured += new EventHandler<EventArgs>(control_SettingsConfigured);
 
                 this.host.Content = smtpControl;
@@ -175,7 +176,7 @@ namespace Telerik.TestStudio.Scheduling.Setup
         {
             try
             {
-                InstalledBrowsers.SetChromeFlag();
+                InstalledBrowsers.OverrideChromeCheck();
             }
             catch
             {

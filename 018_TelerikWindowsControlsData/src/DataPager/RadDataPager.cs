@@ -30,6 +30,9 @@ namespace Telerik.Windows.Controls
 
         public static readonly DependencyProperty PagedSourceProperty = PagedSourcePropertyKey.DependencyProperty;
 
+        public static readonly DependencyProperty DisplayModeProperty =
+            DependencyProperty.Register("DisplayMode", typeof(PagerDisplayModes), typeof(RadDataPager), new PropertyMetadata(PagerDisplayModes.All));
+
         public RadDataPager()
         {
             this.Template = CreateTemplate();
@@ -57,6 +60,15 @@ namespace Telerik.Windows.Controls
         {
             get { return (int)this.GetValue(PageIndexProperty); }
             set { this.SetValue(PageIndexProperty, value); }
+        }
+
+        /// <summary>
+        /// The parts of the pager shown (the previous page button, the page text, the next page button).
+        /// </summary>
+        public PagerDisplayModes DisplayMode
+        {
+            get { return (PagerDisplayModes)this.GetValue(DisplayModeProperty); }
+            set { this.SetValue(DisplayModeProperty, value); }
         }
 
         public IEnumerable PagedSource
@@ -148,15 +160,18 @@ namespace Telerik.Windows.Controls
             var previous = new FrameworkElementFactory(typeof(Button));
             previous.SetValue(ContentControl.ContentProperty, "<");
             previous.AddHandler(Button.ClickEvent, new RoutedEventHandler((s, e) => this.MovePage(-1)));
+            previous.SetBinding(UIElement.VisibilityProperty, DisplayModeBinding(PagerDisplayModes.PreviousPage));
 
             var page = new FrameworkElementFactory(typeof(TextBlock));
             page.SetValue(FrameworkElement.MarginProperty, new Thickness(6, 0, 6, 0));
             page.SetValue(FrameworkElement.VerticalAlignmentProperty, VerticalAlignment.Center);
             page.SetBinding(TextBlock.TextProperty, new Binding("PageIndex") { RelativeSource = RelativeSource.TemplatedParent, StringFormat = "Page {0}", Converter = new OneBasedConverter() });
+            page.SetBinding(UIElement.VisibilityProperty, DisplayModeBinding(PagerDisplayModes.Text));
 
             var next = new FrameworkElementFactory(typeof(Button));
             next.SetValue(ContentControl.ContentProperty, ">");
             next.AddHandler(Button.ClickEvent, new RoutedEventHandler((s, e) => this.MovePage(1)));
+            next.SetBinding(UIElement.VisibilityProperty, DisplayModeBinding(PagerDisplayModes.NextPage));
 
             var root = new FrameworkElementFactory(typeof(StackPanel));
             root.SetValue(StackPanel.OrientationProperty, Orientation.Horizontal);
@@ -166,6 +181,27 @@ namespace Telerik.Windows.Controls
             root.AppendChild(next);
 
             return new ControlTemplate(typeof(RadDataPager)) { VisualTree = root };
+        }
+
+        private static Binding DisplayModeBinding(PagerDisplayModes part)
+        {
+            return new Binding("DisplayMode") { RelativeSource = RelativeSource.TemplatedParent, Converter = new DisplayModeConverter(), ConverterParameter = part };
+        }
+
+        /// <summary>
+        /// Visible when the pager's DisplayMode holds the part given as the parameter.
+        /// </summary>
+        private sealed class DisplayModeConverter : IValueConverter
+        {
+            public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                return ((PagerDisplayModes)value & (PagerDisplayModes)parameter) != 0 ? Visibility.Visible : Visibility.Collapsed;
+            }
+
+            public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+            {
+                throw new NotSupportedException();
+            }
         }
 
         private sealed class OneBasedConverter : IValueConverter
@@ -180,5 +216,18 @@ namespace Telerik.Windows.Controls
                 return (int)value - 1;
             }
         }
+    }
+
+    /// <summary>
+    /// The parts of a RadDataPager that show.
+    /// </summary>
+    [Flags]
+    public enum PagerDisplayModes
+    {
+        None = 0,
+        PreviousPage = 1,
+        Text = 2,
+        NextPage = 4,
+        All = PreviousPage | Text | NextPage
     }
 }

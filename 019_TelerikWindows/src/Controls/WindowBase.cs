@@ -405,6 +405,14 @@ namespace Telerik.Windows.Controls
             }
 
             this.ChangeVisualState(true);
+            this.OnActivated(EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Called each time the window becomes the active window.
+        /// </summary>
+        protected virtual void OnActivated(EventArgs args)
+        {
         }
 
         internal void NotifyDeactivated()

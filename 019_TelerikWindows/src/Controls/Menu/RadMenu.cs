@@ -30,6 +30,18 @@ namespace Telerik.Windows.Controls
 
         private static readonly ControlTemplate SeparatorTemplate = new ControlTemplate(typeof(RadMenuItem)) { VisualTree = new FrameworkElementFactory(typeof(Separator)) };
 
+        /// <summary>
+        /// Raised after the item is clicked, with the suite's routed event data (its handlers take RadRoutedEventArgs).
+        /// </summary>
+        public static new readonly RoutedEvent ClickEvent =
+            EventManager.RegisterRoutedEvent("Click", RoutingStrategy.Bubble, typeof(RadRoutedEventHandler), typeof(RadMenuItem));
+
+        public new event RadRoutedEventHandler Click
+        {
+            add { this.AddHandler(ClickEvent, value); }
+            remove { this.RemoveHandler(ClickEvent, value); }
+        }
+
         public bool IsSeparator
         {
             get { return (bool)this.GetValue(IsSeparatorProperty); }
@@ -42,6 +54,12 @@ namespace Telerik.Windows.Controls
         internal void OnClickImpl()
         {
             this.OnClick();
+        }
+
+        protected override void OnClick()
+        {
+            base.OnClick();
+            this.RaiseEvent(new RadRoutedEventArgs(ClickEvent, this));
         }
 
         protected override DependencyObject GetContainerForItemOverride()
