@@ -20,3 +20,6 @@ using System.Runtime.CompilerServices;
 // The scheduling service (088) opens its WCF channels through the communicator's internal InitializeTemp and
 // Dispose.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Scheduling.WindowsService")]
+
+// The scheduling client (083) serves the service's runner controller through the internal RemoteRunner.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Scheduling.Client")]

@@ -62,7 +62,7 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine
             // Closing the main window ends the whole process, so this host window, which has no
             // visible content, never outlives it.
             mainWindow.Closed += new EventHandler<Telerik.Windows.Controls.WindowClosedEventArgs>(mw_Closed);
-            mainWindow.WindowStateChanged += new RoutedEventHandler(mw_WindowStateChanged);
+            mainWindow.WindowStateChanged += new EventHandler(mw_WindowStateChanged);
             mainWindow.Show();
         }
 
@@ -90,7 +90,7 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine
         /// The host window's taskbar button follows the main window. It is hidden while the main
         /// window is minimized and shown again otherwise.
         /// </summary>
-        private void mw_WindowStateChanged(object sender, RoutedEventArgs e)
+        private void mw_WindowStateChanged(object sender, EventArgs e)
         {
             if(((RadWindow)sender).WindowState == WindowState.Minimized)
                 this.ShowInTaskbar = false;

@@ -34,14 +34,14 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine
         {
             try
             {
-                InstalledBrowsers.SetChromeFlag();
+                InstalledBrowsers.OverrideChromeCheck();
             }
             catch
             { 
             }
         }
 
-        protected override void OnWindowStateChanged(RoutedEventArgs args)
+        protected override void OnWindowStateChanged(EventArgs args)
         {
             try
             {

@@ -29,7 +29,7 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls
 
             this.InitializeComponent();
 
-            this.ccs.ServerUrl = this.controller.GetSchedulingServerUrl();
+            this.ccs.ViewModel.ServerUrl = this.controller.GetSchedulingServerUrl();
             this.ofs.FolderPath = this.controller.GetRootFolder();
 
             string url = this.controller.GetServiceUrl();
@@ -70,7 +70,7 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls
         private void registerButton_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             // If SetSchedulingServerUrl returns false, the dialog stays open with no message.
-            if (controller.SetSchedulingServerUrl(this.ccs.ServerUrl))
+            if (controller.SetSchedulingServerUrl(this.ccs.ViewModel.ServerUrl))
             {
                 if (controller.IsClientConnectedToServer())
                 {

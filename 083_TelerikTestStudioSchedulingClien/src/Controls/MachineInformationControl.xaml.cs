@@ -9,15 +9,12 @@ using Microsoft.Win32;
 using System.ComponentModel;
 using Telerik.TestStudio.Scheduling.WindowsService.Services;
 using System.Diagnostics;
-using Telerik.WebTestStudio.Ide;
 using ArtOfTest.WebAii.Design.Execution.Scheduling;
 using System.Configuration;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.Design;
 using System.Timers;
 using ArtOfTest.Common.Design.UI;
-using Telerik.WebTestStudio.ExecutionServices;
-using Telerik.WebTestStudio.Design;
 
 
 namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls

@@ -3,17 +3,13 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
-using Telerik.TestStudio.Scheduling.ClientMachine.Utilities;
 using ArtOfTest.WebAii.Design;
 using System.ComponentModel;
 using System.Windows.Threading;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.WebAii.Design.UI;
 using System.Diagnostics;
-using Telerik.WebTestStudio.Ide;
 using ArtOfTest.WebAii.Design.Execution;
-using Telerik.WebTestStudio.ExecutionServices;
-using Telerik.WebTestStudio.Design;
 using Telerik.Windows.Controls;
 
 namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using ArtOfTest.WebAii.Core;
 using System.Windows.Automation.Peers;
 using Telerik.Windows.Controls;
-using Telerik.TestStudio.Client.Scheduling.MessageData;
 
 namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls
 {

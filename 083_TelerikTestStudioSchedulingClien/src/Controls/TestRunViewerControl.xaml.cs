@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using Telerik.TestStudio.Scheduling.ClientMachine.Utilities;
 using System.ComponentModel;
 using System.Windows.Threading;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using System.Diagnostics;
-using Telerik.WebTestStudio.Ide;
-using Telerik.WebTestStudio.ExecutionServices;
-using Telerik.WebTestStudio.Design;
 
 namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls
 {
@@ -70,13 +66,13 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls
                 {
                     return;
                 }
-                projectNameTB.Text = args.Test.ProjectName;
-                testNameTB.Text = args.Test.Name;
+                projectNameTB.Text = args.TestCommand.Test.ProjectName;
+                testNameTB.Text = args.TestCommand.Test.Name;
                 // Only the default browser from the run settings is shown, even though the label
                 // reads "Browser".
-                browsersTB.Text = args.Settings.DefaultBrowser.ToString();
-                dataDrivenTB.Text = args.Test.IsDataDriven.ToString();
-                baseUrlTB.Text = args.Settings.BaseUrl;
+                browsersTB.Text = args.TestCommand.Settings.Web.DefaultBrowser.ToString();
+                dataDrivenTB.Text = args.TestCommand.Test.IsDataDriven.ToString();
+                baseUrlTB.Text = args.TestCommand.Settings.Web.BaseUrl;
             }
             catch (Exception ex)
             {
