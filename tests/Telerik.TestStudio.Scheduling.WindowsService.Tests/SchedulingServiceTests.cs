@@ -165,6 +165,23 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Tests
         }
 
         [Fact]
+        public void ResultFilesStayInsideTheResultsFolder()
+        {
+            ISchedulingService scheduling = service.Scheduling();
+            string resultsFolder = System.IO.Path.Combine(service.Folder, "results");
+            Assert.True(service.Configuration().SetRunResultsFolder(resultsFolder));
+            ServiceFileInfo file = new ServiceFileInfo { ProjectId = Guid.NewGuid(), RunResultId = Guid.NewGuid(), ParentFolder = "Checkout_files", FileName = "step1.png", FileExtension = ".png", FileBytes = new byte[] { 1, 2, 3 } };
+            ServiceFileInfo escaping = new ServiceFileInfo { ProjectId = file.ProjectId, RunResultId = file.RunResultId, ParentFolder = "../..", FileName = "escaped.png", FileExtension = ".png", FileBytes = new byte[] { 4 } };
+
+            Assert.True(scheduling.SaveResultFile(file));
+            Assert.False(scheduling.SaveResultFile(escaping));
+
+            string runFolder = System.IO.Path.Combine(resultsFolder, file.ProjectId.ToString(), file.RunResultId.ToString());
+            Assert.Equal(new byte[] { 1, 2, 3 }, System.IO.File.ReadAllBytes(System.IO.Path.Combine(runFolder, "Checkout_files", "step1.png")));
+            Assert.False(System.IO.File.Exists(System.IO.Path.Combine(resultsFolder, "escaped.png")));
+        }
+
+        [Fact]
         public void CallsWithAMissingRunFindNothing()
         {
             ISchedulingService scheduling = service.Scheduling();
