@@ -94,7 +94,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
         /// <returns>Returns true or false based on the condition match</returns>
         internal static bool CheckNotifyCondition(NotificationSettings settings, RunResult result, bool unexpectedRunnerErrorOccurred)
         {
-            // Despite its name, true means a mail should be sent. The value stays false for Never
+            // Despite its name, true means a mail should be sent. The value stays false for NeverNotify
             // and for any condition not listed in the switch.
             bool mailNotReady = false;
 
@@ -107,12 +107,12 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                     mailNotReady = false;
                     break;
                 case NotifyCondition.OnExecutionFailure:
-                    // OnErrors follows only the runner-error flag. A run that finished with
+                    // OnExecutionFailure follows only the runner-error flag. A run that finished with
                     // failing tests does not trigger it.
                     mailNotReady = unexpectedRunnerErrorOccurred;
                     break;
                 case NotifyCondition.OnTestFailure:
-                    // OnFailures follows only the result's pass flag. The result must be non-null
+                    // OnTestFailure follows only the result's pass flag. The result must be non-null
                     // here, even though the other branches never read it.
                     mailNotReady = !result.PassedResult;
                     break;
@@ -1997,7 +1997,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
         /// <param name="isHung">Specifies whether the machine has hung.</param>
         private void SendMachineBusyMail(Machine machine, Run run, bool isHung)
         {
-            // Only runs set to notify OnErrors get this mail. A run set to Always gets no busy or
+            // Only runs set to notify OnExecutionFailure get this mail. A run set to OnCompleteOrFailure gets no busy or
             // hung notice.
             if (run.Notification.Notify == NotifyCondition.OnExecutionFailure)
             {
