@@ -303,6 +303,7 @@ namespace Telerik.OpenAccess
                 {
                     foreach (object item in (IEnumerable)value)
                     {
+                        this.SetBackReference(item, entity);
                         this.Visit(item, seen, reachable);
                     }
                 }
@@ -310,6 +311,25 @@ namespace Telerik.OpenAccess
                 {
                     this.Visit(value, seen, reachable);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A list and the reference back from its items are one association, as the ORM manages it: an item of an
+        /// owner's list whose only reference to the owner's class is empty gets the owner (ScheduleDB.RunDB of a
+        /// schedule in RunDB.ScheduleDBs).
+        /// </summary>
+        private void SetBackReference(object item, object owner)
+        {
+            if (item == null)
+            {
+                return;
+            }
+            MetaNavigationMember[] back = this.store.MetaFor(item.GetType()).Members.OfType<MetaNavigationMember>()
+                .Where(n => !n.IsCollection && n.Target.IsAssignableFrom(owner.GetType())).ToArray();
+            if (back.Length == 1 && back[0].Property.GetValue(item, null) == null)
+            {
+                back[0].Property.SetValue(item, owner, null);
             }
         }
 

@@ -104,6 +104,8 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Tests
             Assert.Equal(new[] { "qa@example.test" }, back.Notification.EmailsList);
             Assert.Equal(new[] { "agent-run" }, back.MachinesToUse);
             Assert.Contains(run.Id, scheduling.GetAllRuns(out error).Select(r => r.Id));
+            Assert.Equal(new[] { run.Id }, scheduling.GetAllRuns(timeToRun.AddDays(-1), timeToRun.AddDays(1), project.ProjectId, out error).Select(r => r.Id));
+            Assert.Empty(scheduling.GetAllRuns(timeToRun.AddDays(1), timeToRun.AddDays(2), project.ProjectId, out error));
         }
 
         [Fact]
