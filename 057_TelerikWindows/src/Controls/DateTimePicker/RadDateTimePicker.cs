@@ -4,6 +4,7 @@ namespace Telerik.Windows.Controls
     using System.Globalization;
     using System.Windows;
     using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
     using System.Windows.Input;
 
     /// <summary>
@@ -50,6 +51,9 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty SelectedDateProperty =
             DependencyProperty.Register("SelectedDate", typeof(DateTime?), typeof(RadDateTimePicker), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnSelectedDateChanged));
 
+        public static readonly DependencyProperty IsDropDownOpenProperty =
+            DependencyProperty.Register("IsDropDownOpen", typeof(bool), typeof(RadDateTimePicker), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
         public static readonly DependencyProperty InputModeProperty =
             DependencyProperty.Register("InputMode", typeof(InputMode), typeof(RadDateTimePicker), new PropertyMetadata(InputMode.DateTimePicker, OnFormatChanged));
 
@@ -68,6 +72,28 @@ namespace Telerik.Windows.Controls
         public delegate void ParseDateTimeEventHandler(object sender, ParseDateTimeEventArgs args);
 
         public event ParseDateTimeEventHandler ParseDateTimeValue;
+
+        /// <summary>
+        /// Raised when <see cref="SelectedValue"/> changes, with the old value removed and the new one added.
+        /// </summary>
+        public event SelectionChangedEventHandler SelectionChanged;
+
+        /// <summary>
+        /// Whether the picker's drop-down (its calendar and clock) is open.
+        /// </summary>
+        public bool IsDropDownOpen
+        {
+            get { return (bool)this.GetValue(IsDropDownOpenProperty); }
+            set { this.SetValue(IsDropDownOpenProperty, value); }
+        }
+
+        /// <summary>
+        /// The time of day of <see cref="SelectedValue"/>.
+        /// </summary>
+        public TimeSpan? SelectedTime
+        {
+            get { return this.SelectedValue.HasValue ? this.SelectedValue.Value.TimeOfDay : (TimeSpan?)null; }
+        }
 
         public DateTime? SelectedValue
         {
@@ -187,6 +213,11 @@ namespace Telerik.Windows.Controls
             DateTime? value = (DateTime?)e.NewValue;
             picker.SelectedDate = value.HasValue ? value.Value.Date : (DateTime?)null;
             picker.UpdateText();
+            SelectionChangedEventHandler handler = picker.SelectionChanged;
+            if (handler != null)
+            {
+                handler(picker, new SelectionChangedEventArgs(Selector.SelectionChangedEvent, e.OldValue == null ? new object[0] : new[] { e.OldValue }, e.NewValue == null ? new object[0] : new[] { e.NewValue }));
+            }
         }
 
         private static void OnSelectedDateChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -3,15 +3,11 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
     using System.Windows.Forms;
     using ArtOfTest.Common;
     using ArtOfTest.WebAii.Controls.HtmlControls;
-    using ArtOfTest.WebAii.Controls.HtmlControls.Shared.FormComponents;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design.CodeGeneration;
     using ArtOfTest.WebAii.Design.EventArguments;
     using ArtOfTest.WebAii.Design.Execution;
     using ArtOfTest.WebAii.Design.Extensibility;
-    using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-    using ArtOfTest.WebAii.Design.Interop;
-    using ArtOfTest.WebAii.Design.ProjectModel.Steps_Operations;
     using ArtOfTest.WebAii.Design.UI;
     using ArtOfTest.WebAii.Design.UI.ElementExplorer;
     using ArtOfTest.WebAii.ObjectModel;

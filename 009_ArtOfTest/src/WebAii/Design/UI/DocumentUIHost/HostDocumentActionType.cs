@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 

@@ -32,7 +32,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling.ReportingData
                 // downloaded in the background and added once it completes.
                 if (resultNode.LightRunResult.AllCount == 0)
                 {
-                    loadingTasks.Add(Task.Run(async () => await resultNode.DownloadResultAsync()).ContinueWith(task =>
+                    loadingTasks.Add(Task.Run(async () => await resultNode.DownloadResultAsync(false)).ContinueWith(task =>
                     {
                         // task.Result rethrows any download failure, so a failed download surfaces
                         // in Task.WaitAll as an AggregateException.

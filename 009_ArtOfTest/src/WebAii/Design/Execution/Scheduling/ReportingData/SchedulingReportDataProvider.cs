@@ -34,7 +34,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling.ReportingData
                 // again rather than initialized without data.
                 if (resultNode.LightRunResult.AllCount == 0 || !resultNode.LightRunResult.IsTestResultsDataLoaded)
                 {
-                    loadingTasks.Add(Task.Run(async () => await resultNode.DownloadResultAsync()).ContinueWith(t =>
+                    loadingTasks.Add(Task.Run(async () => await resultNode.DownloadResultAsync(false)).ContinueWith(t =>
                     {
                         resultNode.LightRunResult.Initialize(true, t.Result);
                         resultBag.Add(resultNode.LightRunResult);
