@@ -3,7 +3,15 @@
 // source control (a move, an edit, a delete), keeps the code service and the interaction service it is given, and
 // writes its status and log lines to the trace log instead of a status bar; it raises the events of tests (deleted,
 // selected, saving), of test lists (selected, deleted) and of the project's closing that its views follow, and hands on the window (UIInteraction) the IDE gives it.
+// It is the IDE's IUIProject (the project explorer's controller finds it as Orchestrator.Current.UIProject): it opens,
+// creates, saves and closes projects through the project's data manager (ProjectDataManager, resolved from the
+// project's scope of the container), builds them through Project.Compile, hands code work to its code service, and
+// raises the project, test, code file and folder events the views follow. It has no source control client: binding a
+// project to a repository writes the binding into the project settings, and a project is taken from a server folder
+// only when it is already in the local folder.
 using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -15,13 +23,14 @@ using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Reporting;
 using Telerik.TestStudio.Shared.Storage.Cloud;
+using CodeGenerationLanguage = ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {
     /// <summary>
     /// The host of the project tree: the nodes move, edit and delete their files through it.
     /// </summary>
-    public class StandaloneHost
+    public class StandaloneHost : IUIProject
     {
         private readonly IUserInteractionService _interactionService = new GenericUserInteractionService();
 
@@ -309,5 +318,587 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// The open project's scope of the container (its providers).
         /// </summary>
         public Autofac.ILifetimeScope ScopedContainer { get; set; }
+
+        #region IUIProject: services, status and code
+
+        /// <summary>
+        /// The host's window hands itself to the host.
+        /// </summary>
+        public void AssignHostInteraction(IHostInteraction hostInteraction)
+        {
+            UIInteraction = hostInteraction;
+        }
+
+        public void AssignCodeService(ICodeService codeService)
+        {
+            CodeService = codeService;
+        }
+
+        /// <summary>
+        /// The project's language: known already, or chosen through the code service (false when no language is chosen).
+        /// </summary>
+        public bool DisplayLanguageSelector(Project project)
+        {
+            if (project.ProjectLanguage != CodeGenerationLanguage.NotSet)
+                return true;
+            return CodeService != null && CodeService.DisplayLanguageSelector(project);
+        }
+
+        public void SetHostStatus(string text, bool showProgressBar)
+        {
+            if (UIInteraction != null)
+                UIInteraction.SetHostStatus(text, showProgressBar);
+            else
+                SetHostStatus(text);
+        }
+
+        /// <summary>
+        /// The light test of a test of the open project (by its id), or null.
+        /// </summary>
+        private LightTest FindLightTest(ArtOfTest.Common.Design.ProjectModel.TestBase test)
+        {
+            if (test == null || SelectedProject == null || SelectedProject.DataManager == null)
+                return null;
+            return SelectedProject.DataManager.LightProject.LightProjectElements.OfType<LightTest>().FirstOrDefault(t => t.Id == test.UniqueId);
+        }
+
+        public void ShowTestCodeFile(Test test, ArtOfTest.Common.Design.Extensibility.IStepViewModel step)
+        {
+            LightTest lightTest = FindLightTest(test);
+            if (lightTest == null || lightTest.LightCodeFile == null || CodeService == null)
+                return;
+            CodeService.ShowTestCodeFile(lightTest.LightCodeFile, step == null || step.AutomationStep == null ? null : step.AutomationStep.Id);
+        }
+
+        public void AddCodedFunction(Test test, AutomationStep step, string functionContent, bool positionCodedStep)
+        {
+            LightTest lightTest = FindLightTest(test);
+            if (lightTest == null || CodeService == null)
+                return;
+            if (lightTest.LightCodeFile == null)
+                CodeService.CreateCodeBehindFile(lightTest);
+            CodeService.AddCodedFunction(lightTest, lightTest.LightCodeFile, step, functionContent, positionCodedStep);
+        }
+
+        public void UpdateCodedStepContent(AutomationStep automationStep)
+        {
+            LightTest lightTest = FindLightTest(automationStep.OwnerTest);
+            if (lightTest != null && lightTest.LightCodeFile != null && CodeService != null)
+                CodeService.UpdateScriptStepContent(lightTest.LightCodeFile, automationStep);
+        }
+
+        public List<string> GetCodedFunctions(Test test, out string parsingError)
+        {
+            parsingError = null;
+            LightTest lightTest = FindLightTest(test);
+            if (lightTest == null || lightTest.LightCodeFile == null || CodeService == null)
+                return new List<string>();
+            return CodeService.GetCodedFunctions(lightTest.LightCodeFile, out parsingError);
+        }
+
+        /// <summary>
+        /// A reference of the project's code: kept in the project settings, and given to the code service.
+        /// </summary>
+        public void AddProjectReference(Project project, string assemblyFullName)
+        {
+            if (!project.UserSettings.ProjectReferences.Contains(assemblyFullName))
+            {
+                project.UserSettings.ProjectReferences.Add(assemblyFullName);
+                OnProjectDirtied(project.ProjectFileFullPath);
+            }
+            if (CodeService != null)
+                CodeService.SetProjectReference(project, assemblyFullName);
+        }
+
+        public void RemoveProjectReference(Project project, string assemblyFullName)
+        {
+            if (project.UserSettings.ProjectReferences.Remove(assemblyFullName))
+                OnProjectDirtied(project.ProjectFileFullPath);
+            if (CodeService != null)
+                CodeService.RemoveProjectReference(project, assemblyFullName);
+        }
+
+        /// <summary>
+        /// The folder the open project's code is built into (the settings' output folder, else bin), as Project.Compile
+        /// writes it; a test of the project runs from there.
+        /// </summary>
+        public string GetOutputFolder(string testPath)
+        {
+            Project project = SelectedProject;
+            return project == null ? Path.GetDirectoryName(testPath) : Path.Combine(project.ProjectFullPath, project.UserSettings.OutputFolder ?? "bin");
+        }
+
+        public string GetOutputFileName(string testPath)
+        {
+            Project project = SelectedProject;
+            return project == null ? null : project.UserSettings.AssemblyName + ".dll";
+        }
+
+        /// <summary>
+        /// The names of the project's tests (its loaded light tests; the test files in its folder when it is not loaded).
+        /// </summary>
+        public List<string> GetTestNames(Project proj)
+        {
+            if (proj.DataManager != null)
+                return proj.DataManager.LightProject.LightProjectElements.OfType<LightTest>().Select(t => t.Name).ToList();
+            return Directory.GetFiles(proj.ProjectFullPath, "*.tstest", SearchOption.AllDirectories).Select(Path.GetFileNameWithoutExtension).ToList();
+        }
+
+        /// <summary>
+        /// Adds an existing file to the open project: it is copied into the project folder unless it is there already,
+        /// and the project's files are read again.
+        /// </summary>
+        public void AddFile(string location)
+        {
+            Project project = SelectedProject;
+            if (project == null || !File.Exists(location))
+                return;
+            string target = Path.Combine(project.ProjectFullPath, Path.GetFileName(location));
+            if (!Path.GetFullPath(location).StartsWith(Path.GetFullPath(project.ProjectFullPath), StringComparison.OrdinalIgnoreCase) && !File.Exists(target))
+                File.Copy(location, target);
+            if (project.DataManager != null)
+                project.DataManager.LightProject.SmartRefresh();
+        }
+
+        public CompilerResults BuildProject(Project project, bool skipInDevelopment)
+        {
+            SetHostStatus("Building project...", true);
+            CompilerResults results = project.Compile(skipInDevelopment);
+            foreach (CompilerError error in results.Errors)
+                LogMessage(error.ToString(), true);
+            SetHostStatus(results.Errors.HasErrors ? "Build failed." : "Build succeeded.", false);
+            return results;
+        }
+
+        /// <summary>
+        /// The open project's (or the given project's) data sources, test lists or run results folder.
+        /// </summary>
+        public string GetSpecialFolder(Project project, SpecialFolders folder)
+        {
+            project = project ?? SelectedProject;
+            if (project == null)
+                return null;
+            switch (folder)
+            {
+                case SpecialFolders.Data:
+                    return Path.Combine(project.ProjectFullPath, "Data");
+                case SpecialFolders.TestLists:
+                    return Path.Combine(project.ProjectFullPath, "TestLists");
+                default:
+                    return Path.Combine(project.ProjectFullPath, ArtOfTest.WebAii.Design.Execution.RunResult.ResultsFolderName);
+            }
+        }
+
+        public void OnProjectDirtied(string projectPath)
+        {
+            if (SelectedProject != null && string.Equals(projectPath, SelectedProject.ProjectFileFullPath, StringComparison.OrdinalIgnoreCase))
+                SelectedProject.IsDirty = true;
+            if (Orchestrator != null)
+                Orchestrator.OnProjectDirtied(projectPath);
+        }
+
+        /// <summary>
+        /// A new test at path (its folder and name) of the source test's kind, saved in the open project.
+        /// </summary>
+        public Test CreateTest(string path, Test sourceTest)
+        {
+            Project project = SelectedProject;
+            if (project == null)
+                return null;
+            string fullPath = Path.ChangeExtension(path, ".tstest");
+            string relative = fullPath.StartsWith(project.ProjectFullPath, StringComparison.OrdinalIgnoreCase)
+                ? fullPath.Substring(project.ProjectFullPath.Length).TrimStart('\\', '/') : fullPath;
+            var test = new Test(Path.GetFileNameWithoutExtension(fullPath), relative);
+            if (sourceTest != null)
+                test.TestType = sourceTest.TestType;
+            string warning;
+            if (!TestFileHandler.SaveToDisk(test, out warning, project))
+            {
+                InteractionService.TriggerErrorRequest(new Error { Message = warning ?? string.Format("Unable to save the test '{0}'.", fullPath) });
+                return null;
+            }
+            if (project.DataManager != null)
+                project.DataManager.LightProject.SmartRefresh();
+            return test;
+        }
+
+        /// <summary>
+        /// The element explorer the host shows (set by the host).
+        /// </summary>
+        public ArtOfTest.WebAii.Design.UI.IElementsExplorer ElementsExplorer { get; set; }
+
+        /// <summary>
+        /// The scope of the project at projectPath: the open project's, or none.
+        /// </summary>
+        public Autofac.ILifetimeScope GetProjectScope(string projectPath)
+        {
+            Project project = SelectedProject;
+            if (project != null && string.Equals(Path.GetFullPath(projectPath).TrimEnd('\\', '/'), Path.GetFullPath(project.ProjectFullPath).TrimEnd('\\', '/'), StringComparison.OrdinalIgnoreCase))
+                return ScopedContainer;
+            return null;
+        }
+
+        #endregion
+
+        #region Projects: open, create, save, close
+
+        public event EventHandler<TestEventArg> TestSaved;
+        public event EventHandler<TestEventArg> TestClosed;
+        public event EventHandler<ProjectEventArgs> ProjectCreated;
+        public event EventHandler<ProjectEventArgs> ProjectOpened;
+        public event EventHandler<RenameEventArg> ProjectRenamed;
+        public event EventHandler<ProjectClosedEventArg> ProjectClosing;
+        public event EventHandler<ProjectEventArgs> ProjectSelected;
+        public event EventHandler<ProjectEventArgs> ProjectSaved;
+
+        /// <summary>
+        /// Loads the project in the folder through a data manager of a new project scope of the application's container
+        /// (the project explorer sets itself up for it on BeforeLightProjectLoad) and makes it the open project.
+        /// </summary>
+        public Project OpenProject(string projectFolder, string vsProjectPath, bool isNew)
+        {
+            return OpenProject(projectFolder, vsProjectPath, isNew, CodeGenerationLanguage.NotSet);
+        }
+
+        private Project OpenProject(string projectFolder, string vsProjectPath, bool isNew, CodeGenerationLanguage language)
+        {
+            if (SelectedProject != null)
+                CloseProject(SelectedProject, true);
+
+            if (AppContainer != null)
+                ScopedContainer = AppContainer.BeginLifetimeScope();
+            ProjectDataManager manager = ScopedContainer != null && Autofac.ResolutionExtensions.IsRegistered<ProjectDataManager>(ScopedContainer)
+                ? Autofac.ResolutionExtensions.Resolve<ProjectDataManager>(ScopedContainer) : new ProjectDataManager { AppContainer = AppContainer };
+            BeforeLightProjectLoad?.Invoke();
+
+            if (isNew)
+                manager.CreateProject(projectFolder, string.Empty, vsProjectPath ?? string.Empty, language);
+            else
+                manager.LoadProject(projectFolder, string.Empty, vsProjectPath ?? string.Empty);
+            Project project = manager.OwnerProject;
+            if (project == null)
+            {
+                InteractionService.TriggerErrorRequest(new Error { Message = string.Format("Unable to open the project in '{0}'.", projectFolder) });
+                return null;
+            }
+            project.DataManager = manager;
+            if (Orchestrator != null)
+                Orchestrator.Project = project;
+
+            var args = new ProjectEventArgs(project);
+            if (isNew)
+                ProjectCreated?.Invoke(this, args);
+            ProjectOpened?.Invoke(this, args);
+            FireProjectSelected(args);
+            return project;
+        }
+
+        /// <summary>
+        /// Creates a project (its folder and settings, in the language given unless NotSet) and opens it.
+        /// </summary>
+        public Project CreateNewProject(string projectFolder, CodeGenerationLanguage language)
+        {
+            return OpenProject(projectFolder, null, true, language);
+        }
+
+        /// <summary>
+        /// Closes the project: its data manager lets go of its files, the project scope ends and no project is open.
+        /// </summary>
+        public void CloseProject(Project project, bool closeTests)
+        {
+            if (project == null)
+                return;
+            ProjectClosing?.Invoke(this, new ProjectClosedEventArg());
+            if (closeTests && Orchestrator != null && Orchestrator.ActiveTest is Test)
+            {
+                FireTestClosed(new TestEventArg((Test)Orchestrator.ActiveTest));
+                Orchestrator.ActiveTest = null;
+            }
+            if (project.DataManager != null)
+            {
+                project.DataManager.CloseProject();
+                project.DataManager = null;
+            }
+            if (CodeService != null)
+                CodeService.UnloadProject(project);
+            if (Orchestrator != null && Orchestrator.Project == project)
+                Orchestrator.Project = null;
+            if (ScopedContainer != null)
+            {
+                ScopedContainer.Dispose();
+                ScopedContainer = null;
+            }
+            FireProjectClosed(new ProjectClosedEventArg());
+        }
+
+        /// <summary>
+        /// Saves the open project's settings and its dirty tests and code files.
+        /// </summary>
+        public Task SaveAllFilesAsync(bool includeProjectSettings)
+        {
+            Project project = SelectedProject;
+            if (project == null || project.DataManager == null)
+                return Task.FromResult(0);
+            List<LightProjectElement> dirty = GetDirtyElements(project.DataManager.LightProject.LightProjectElements);
+            if (!includeProjectSettings)
+                dirty.RemoveAll(e => e is LightProject);
+            return project.DataManager.LightProject.SaveProjectElementsAsync(dirty).ContinueWith(t =>
+            {
+                if (t.Exception == null)
+                    ProjectSaved?.Invoke(this, new ProjectEventArgs(project));
+            });
+        }
+
+        /// <summary>
+        /// Copies the open project's folder to a new folder and opens the copy.
+        /// </summary>
+        public void SaveAsProject(string newProjectFolder)
+        {
+            Project project = SelectedProject;
+            if (project == null)
+                return;
+            string source = Path.GetFullPath(project.ProjectFullPath);
+            foreach (string dir in Directory.GetDirectories(source, "*", SearchOption.AllDirectories))
+                Directory.CreateDirectory(Path.Combine(newProjectFolder, dir.Substring(source.Length).TrimStart('\\', '/')));
+            Directory.CreateDirectory(newProjectFolder);
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+                File.Copy(file, Path.Combine(newProjectFolder, file.Substring(source.Length).TrimStart('\\', '/')), true);
+            string oldPath = project.ProjectFileFullPath;
+            Project copy = OpenProject(newProjectFolder, null, false);
+            if (copy != null)
+                ProjectRenamed?.Invoke(this, new RenameEventArg(oldPath, copy.ProjectFileFullPath));
+        }
+
+        /// <summary>
+        /// The folder a new project goes in: beside the open project, else the user's documents.
+        /// </summary>
+        public string GetDefaultProjectLocation()
+        {
+            if (SelectedProject != null)
+                return Path.GetDirectoryName(Path.GetFullPath(SelectedProject.ProjectFullPath).TrimEnd('\\', '/'));
+            return Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+        }
+
+        /// <summary>
+        /// The path of a new project's folder in the default location: TestProject1, or the first number not taken.
+        /// </summary>
+        public string GetDefaultNewProjectName()
+        {
+            string location = GetDefaultProjectLocation();
+            int number = 1;
+            while (Directory.Exists(Path.Combine(location, "TestProject" + number)))
+                number++;
+            return Path.Combine(location, "TestProject" + number);
+        }
+
+        /// <summary>
+        /// The tests and code files with unsaved changes, and the project itself when its settings have them.
+        /// </summary>
+        public List<LightProjectElement> GetDirtyElements(IEnumerable<LightProjectElement> elements)
+        {
+            return elements.Where(e => (e is LightTest && ((LightTest)e).IsDirty) || (e is LightCodeFile && ((LightCodeFile)e).IsDirty)
+                                       || (e is LightProject && ((LightProject)e).IsDirty)).ToList();
+        }
+
+        /// <summary>
+        /// Asks whether to save the dirty files (without asking when saveWithoutPrompt is set): Yes puts them in
+        /// itemsToBeSaved, No leaves them; Cancel (when the project is not closing) stops the caller (false).
+        /// </summary>
+        public bool PromptForDirtyFiles(IList<LightProjectElement> dirtyElements, List<LightProjectElement> itemsToBeSaved, bool saveWithoutPrompt, bool closingProject)
+        {
+            if (dirtyElements == null || dirtyElements.Count == 0)
+                return true;
+            if (!saveWithoutPrompt)
+            {
+                var prompt = new Prompt { Message = string.Format("Save changes to the following files?{0}{1}", Environment.NewLine,
+                    string.Join(Environment.NewLine, dirtyElements.Select(e => e.FriendlyName))) };
+                InteractionService.TriggerPromptRequest(prompt);
+                if (prompt.Option == InteractionOptions.Cancel)
+                    return closingProject;
+                if (prompt.Option == InteractionOptions.No)
+                    return true;
+            }
+            itemsToBeSaved.AddRange(dirtyElements);
+            return true;
+        }
+
+        public bool PromptAndSaveFiles(object files)
+        {
+            return PromptAndSaveFiles(files, true);
+        }
+
+        /// <summary>
+        /// Saves the given project elements, asking first when prompt is set; false when the user cancels or a save
+        /// fails.
+        /// </summary>
+        public bool PromptAndSaveFiles(object files, bool prompt)
+        {
+            var elements = (files as IEnumerable<LightProjectElement> ?? Enumerable.Empty<LightProjectElement>()).ToList();
+            Project project = SelectedProject;
+            if (elements.Count == 0 || project == null || project.DataManager == null)
+                return true;
+            var toSave = new List<LightProjectElement>();
+            if (!PromptForDirtyFiles(elements, toSave, !prompt, false))
+                return false;
+            try
+            {
+                project.DataManager.LightProject.SaveProjectElements(toSave);
+                return true;
+            }
+            catch (Exception ex)
+            {
+                InteractionService.TriggerErrorRequest(new Error { Message = ex.Message });
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Makes the test the one the designer shows.
+        /// </summary>
+        public void OpenTest(Test test)
+        {
+            if (Orchestrator != null)
+                Orchestrator.ActiveTest = test;
+            FireTestSelected(new TestEventArg(test));
+        }
+
+        #endregion
+
+        #region Source control
+
+        /// <summary>
+        /// The open project is no longer bound to a repository.
+        /// </summary>
+        public void RemoveSourceControlBinding()
+        {
+            Project project = SelectedProject;
+            if (project == null)
+                return;
+            project.UserSettings.SourceControlRepository = null;
+            project.UserSettings.IsOnline = false;
+            SaveProjectSettings(project);
+            OnlineChanged?.Invoke(this, new ArtOfTest.Common.GenericEventArgs<bool>(false));
+        }
+
+        /// <summary>
+        /// Binds the open project to the repository's folder: the binding is kept in the project settings.
+        /// </summary>
+        public void AddProjectToSourceControl(IRepositoryInfo repository, string serverPath)
+        {
+            Project project = SelectedProject;
+            if (project == null)
+                return;
+            project.UserSettings.SourceControlRepository = repository;
+            project.UserSettings.IsOnline = true;
+            SaveProjectSettings(project);
+            OnlineChanged?.Invoke(this, new ArtOfTest.Common.GenericEventArgs<bool>(true));
+        }
+
+        /// <summary>
+        /// Works with the project's repository again and reads its files' states anew.
+        /// </summary>
+        public void ReconnectToSourceControl(ProjectNode rootNode)
+        {
+            Project project = SelectedProject;
+            if (project == null)
+                return;
+            project.UserSettings.IsOnline = true;
+            OnlineChanged?.Invoke(this, new ArtOfTest.Common.GenericEventArgs<bool>(true));
+            if (rootNode != null)
+                UpdateSourceControlStatusRecursive(rootNode);
+        }
+
+        /// <summary>
+        /// Opens the project of a server folder from its local folder; this host has no source control client to get
+        /// it, so a local folder without the project is reported.
+        /// </summary>
+        internal void OpenProjectFromSourceControl(ArtOfTest.WebAii.Design.UI.SourceControl.ServerItem serverFolder, string localPath)
+        {
+            if (!File.Exists(Path.Combine(localPath, UserSettings.SETTINGS_FILENAME)))
+            {
+                InteractionService.TriggerErrorRequest(new Error { Message = string.Format("No project of '{0}' is found in '{1}'.", serverFolder.Path, localPath) });
+                return;
+            }
+            OpenProject(localPath, null, false);
+        }
+
+        private static void SaveProjectSettings(Project project)
+        {
+            new FileHandler<UserSettings>().SaveToDisk(Path.Combine(project.ProjectFullPath, UserSettings.SETTINGS_FILENAME), project.UserSettings);
+        }
+
+        /// <summary>
+        /// Raised with the branch the project's repository works on after it changed.
+        /// </summary>
+        public event EventHandler<ArtOfTest.Common.GenericEventArgs<string>> BranchChanged;
+
+        public void FireBranchChanged(string branch)
+        {
+            BranchChanged?.Invoke(this, new ArtOfTest.Common.GenericEventArgs<string>(branch));
+        }
+
+        #endregion
+
+        #region Events of tests, code files and folders
+
+        public event EventHandler<TestPropertyChangedEventArgs> TestPropertyChanged;
+        public event EventHandler<ArtOfTest.Common.GenericEventArgs<LightTest>> TestReloaded;
+        public event EventHandler<ArtOfTest.Common.GenericEventArgs<LightTest>> TestExcluded;
+        public event EventHandler<ArtOfTest.Common.GenericEventArgs<LightCodeFile>> CodeFileExcluded;
+        public event EventHandler<ArtOfTest.Common.GenericEventArgs<LightCodeFile>> CodeFileDeleted;
+        public event EventHandler<ArtOfTest.Common.GenericEventArgs<LightFolder>> FolderExcluded;
+        public event EventHandler CodeFilesReverted;
+
+        public void FireTestPropertyChanged(TestPropertyChangedEventArgs e)
+        {
+            TestPropertyChanged?.Invoke(this, e);
+        }
+
+        public void FireTestReloaded(LightTest test)
+        {
+            TestReloaded?.Invoke(this, new ArtOfTest.Common.GenericEventArgs<LightTest>(test));
+        }
+
+        public void FireTestExcluded(LightTest test)
+        {
+            TestExcluded?.Invoke(this, new ArtOfTest.Common.GenericEventArgs<LightTest>(test));
+        }
+
+        public void FireCodeFileExcluded(LightCodeFile codeFile)
+        {
+            CodeFileExcluded?.Invoke(this, new ArtOfTest.Common.GenericEventArgs<LightCodeFile>(codeFile));
+        }
+
+        public void FireCodeFileDeleted(LightCodeFile codeFile)
+        {
+            CodeFileDeleted?.Invoke(this, new ArtOfTest.Common.GenericEventArgs<LightCodeFile>(codeFile));
+        }
+
+        public void FireFolderExcluded(LightFolder folder)
+        {
+            FolderExcluded?.Invoke(this, new ArtOfTest.Common.GenericEventArgs<LightFolder>(folder));
+        }
+
+        public void FireCodeFilesReverted()
+        {
+            CodeFilesReverted?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void FireTestClosed(TestEventArg e)
+        {
+            TestClosed?.Invoke(this, e);
+        }
+
+        public void FireTestSaved(TestEventArg e)
+        {
+            TestSaved?.Invoke(this, e);
+        }
+
+        public void FireProjectSelected(ProjectEventArgs e)
+        {
+            ProjectSelected?.Invoke(this, e);
+        }
+
+        #endregion
     }
 }
