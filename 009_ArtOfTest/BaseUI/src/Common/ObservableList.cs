@@ -26,5 +26,13 @@ namespace Telerik.TestStudio.BaseUI.Common
 
             base.OnCollectionChanged(e);
         }
+
+        /// <summary>
+        /// Tells the list's views to read all of it again (after its items changed in a way they do not follow, e.g. sorting).
+        /// </summary>
+        public void Reset()
+        {
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+        }
     }
 }

@@ -68,6 +68,18 @@ namespace Telerik.TestStudio.BaseUI.UI
 
         private readonly System.Collections.Generic.Dictionary<string, System.Action> stepActions = new System.Collections.Generic.Dictionary<string, System.Action>();
 
+        // The steps' names in the order the views first gave them: a tour's steps in turn.
+        private readonly System.Collections.Generic.List<string> stepNames = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// Whether the running tour is at the named step (the step CurrentStep counts to, in the order the views gave the
+        /// steps).
+        /// </summary>
+        public bool IsCurrentGuidanceFlowItem(string stepName)
+        {
+            return HasActiveFlow && CurrentStep < stepNames.Count && stepNames[CurrentStep] == stepName;
+        }
+
         /// <summary>
         /// The views give the tours what to do at a step they serve, by the step's name (a later view's action for
         /// a name replaces the earlier one).
@@ -76,6 +88,10 @@ namespace Telerik.TestStudio.BaseUI.UI
         {
             foreach (var step in steps)
             {
+                if (!stepActions.ContainsKey(step.Item1))
+                {
+                    stepNames.Add(step.Item1);
+                }
                 stepActions[step.Item1] = step.Item2;
             }
         }

@@ -119,7 +119,7 @@ namespace ArtOfTest.WebAii.Design
 
             CreateDataSource cds = new CreateDataSource(node.DataSourceItem as DbDataSource);
 
-            if (ModalWindow.Show(cds, null, null) == System.Windows.Forms.DialogResult.OK)
+            if (ModalWindow.Show(cds, null, null) == ModalWindowResult.OK)
             {
                 // Check if the name was changed
                 if (selectedNode.FriendlyName != cds.ViewModel.DbConnectionName.Trim())
@@ -156,7 +156,7 @@ namespace ArtOfTest.WebAii.Design
                     project.GetSpecialFolder(project.SelectedProject, SpecialFolders.Data));
 
                 ((UI.DataSources.ViewModels.BindTestViewModel)bindTestWindow.DataContext).Init(test, dataSourceList);
-                if (ModalWindow.Show(bindTestWindow, null, null) == System.Windows.Forms.DialogResult.OK)
+                if (ModalWindow.Show(bindTestWindow, null, null) == ModalWindowResult.OK)
                 {
                     // The property editor is rebound only when the dialog returns OK.
                     ArtOfTest.WebAii.Design.UI.PropertyEditor.Commands.RebindPropertyEditor.Execute(null, null);

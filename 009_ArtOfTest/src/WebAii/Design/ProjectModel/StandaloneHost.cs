@@ -755,11 +755,12 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// <summary>
         /// Makes the test the one the designer shows.
         /// </summary>
-        public void OpenTest(Test test)
+        public void OpenTest(ArtOfTest.Common.Design.ProjectModel.TestBase test)
         {
             if (Orchestrator != null)
                 Orchestrator.ActiveTest = test;
-            FireTestSelected(new TestEventArg(test));
+            if (test is Test)
+                FireTestSelected(new TestEventArg((Test)test));
         }
 
         #endregion

@@ -135,6 +135,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public bool HasCodeBehind { get; set; }
 
         /// <summary>
+        /// Whether the test's data comes from its own grid when it binds to no other source (its data binding's
+        /// DefaultToGrid, whose changes the test reports under this name).
+        /// </summary>
+        public bool DefaultToGrid
+        {
+            get { return DataInfo.DefaultToGrid; }
+            set { DataInfo.DefaultToGrid = value; }
+        }
+
+        /// <summary>
         /// The fully qualified name of the class in the code-behind file.
         /// </summary>
         [DataMember]

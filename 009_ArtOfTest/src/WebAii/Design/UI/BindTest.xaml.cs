@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows.Forms;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
+using ArtOfTest.WebAii.Design.UI.DataSources.ViewModels;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

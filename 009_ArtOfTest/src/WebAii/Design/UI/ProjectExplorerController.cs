@@ -25,6 +25,8 @@ using ArtOfTest.WebAii.Design.ProjectModel.Providers.SourceControl;
 using ArtOfTest.WebAii.Design.UI.Filtering.Tests;
 using ArtOfTest.WebAii.Design.UI.OutputPanel;
 using RibbonCommands = ArtOfTest.Common.Design.UI.RibbonCommands;
+using ModalWindow = ArtOfTest.Common.Design.UI.ModalWindow;
+using Window = System.Windows.Window;
 using Telerik.TestingFramework.Interop.Win32.NativeDialogs;
 using Telerik.TestStudio.BaseUI.Common;
 using Telerik.TestStudio.BaseUI.UI;
@@ -479,7 +481,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             Host.SelectedProject.DataManager.BootstrapApiProject();
 
-            var folder = Path.Combine(Orchestrator.Current.Project.GetProjectFolder(), ApiTestingConstants.ApiTestsFolder);
+            var folder = Path.Combine(Orchestrator.Current.Project.GetProjectFolder(), ArtOfTest.WebAii.Design.Repository.ApiTestingConstants.ApiTestsFolder);
 
             if (!ApplicationHelper.StartApp(ApplicationHelper.BuildArguments(folder, false, projectType: ProjectType.ApiProject), ProjectType.ApiProject))
             {
@@ -836,7 +838,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     bool hasChildWithSameName = parentItem.ItemKind == ProjectViewItemKind.Folder &&
                                                 parentItem.Children.Any(c => c.DisplayName == i.DisplayName);
                     bool validForTfsCheckIn = !(isParentTest || hasChildWithSameName);
-                    return i.SourceControlStatus == SourceControlStatus.New && validForTfsCheckIn;
+                    return i.SourceControlStatus == SourceControlStatus.NotControlled && validForTfsCheckIn;
                 }))
                 {
                     return true;
@@ -867,7 +869,7 @@ namespace ArtOfTest.WebAii.Design.UI
             }
             if (isDataSourcesViewOpened)
             {
-                if (ProjectModel.SelectedDataItem == null || ProjectModel.SelectedDataItem.SourceControlStatus == SourceControlStatus.NoChange)
+                if (ProjectModel.SelectedDataItem == null || ProjectModel.SelectedDataItem.SourceControlStatus == SourceControlStatus.Unmodified)
                 {
                     return false;
                 }
@@ -1167,7 +1169,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 }
                 var prompt = new Prompt { Message = string.Format("Are you sure you want to delete '{0}' ?", model.FriendlyName) };
                 InteractionService.TriggerPromptRequest(prompt);
-                if (prompt.Option == DialogResult.Yes)
+                if (prompt.Option == InteractionOptions.Yes)
                 {
                     this.ProjectModel.DataManager.Data.DeleteDataSourceItem(model.DataItem);
                     this.ProjectModel.DataItems.Remove(model);
@@ -1303,7 +1305,7 @@ namespace ArtOfTest.WebAii.Design.UI
                             return;
                         }
                     }
-                    else if (!SafeFileOperations.CreateFolder(ref tmpPath))
+                    else if (!ArtOfTest.Common.Design.SafeFileOperations.CreateFolder(ref tmpPath))
                     {
                         //Folder does not exist and is unable to create one
                         return;
@@ -1518,7 +1520,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 tests = elements.OfType<ProjectViewLightTestItemModel>().ToList();
             }
 
-            IList<ProjectViewLightCodeFileItemModel> codeFiles = null;
+            List<ProjectViewLightCodeFileItemModel> codeFiles = null;
             if (elements == null)
             {
                 codeFiles = this.ProjectModel.SelectedItems.OfType<ProjectViewLightCodeFileItemModel>().ToList();
@@ -1557,7 +1559,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 var prompt = new Prompt { Message = "Are you sure you want to delete this item(s)?" };
                 InteractionService.TriggerPromptRequest(prompt);
-                if (prompt.Option != DialogResult.Yes)
+                if (prompt.Option != InteractionOptions.Yes)
                 {
                     return;
                 }
@@ -1672,7 +1674,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
             if (test != null)
             {
-                if (test.DataInfo.DataType == DataBindingType.BuiltInGrid)
+                if (test.DataInfo.DataType == TestDataType.BuiltInGrid)
                 {
                     Host.AppContainer.Resolve<IUserInteractionService>().TriggerErrorRequest(new Error
                     {
@@ -2395,7 +2397,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     return;
                 }
 
-                if (modifiedItems.Any(item => item.SourceControlStatus == SourceControlStatus.Update))
+                if (modifiedItems.Any(item => item.SourceControlStatus == SourceControlStatus.RemotelyModified))
                 {
                     InteractionService.TriggerNotificationRequest(new Notification { Message = "Some of the items where modified outside of TestStudio!" + Environment.NewLine + "Please 'Get Latest' before checking-in" });
                 }
@@ -2405,10 +2407,10 @@ namespace ArtOfTest.WebAii.Design.UI
                 // moved.
                 modifiedItems = modifiedItems.Where(item => 
                 item is LightFolder ||
-                item.SourceControlStatus == SourceControlStatus.Modified ||
-                item.SourceControlStatus == SourceControlStatus.New ||
-                item.SourceControlStatus == SourceControlStatus.Delete ||
-                item.SourceControlStatus == SourceControlStatus.Move).ToList();
+                item.SourceControlStatus == SourceControlStatus.LocallyModified ||
+                item.SourceControlStatus == SourceControlStatus.NotControlled ||
+                item.SourceControlStatus == SourceControlStatus.LocallyDeleted ||
+                item.SourceControlStatus == SourceControlStatus.CheckedOutForAdd).ToList();
 
                 // When the project folder is selected, changed data sources are also included,
                 // because they are not part of the tree.
@@ -2417,10 +2419,10 @@ namespace ArtOfTest.WebAii.Design.UI
                     foreach (LightDataSourceElement item in this.ProjectModel.DataManager.Data.DataSourceItems)
                     {
 
-                        if (item.SourceControlStatus == SourceControlStatus.Modified ||
-                            item.SourceControlStatus == SourceControlStatus.New ||
-                            item.SourceControlStatus == SourceControlStatus.Delete ||
-                            item.SourceControlStatus == SourceControlStatus.Move)
+                        if (item.SourceControlStatus == SourceControlStatus.LocallyModified ||
+                            item.SourceControlStatus == SourceControlStatus.NotControlled ||
+                            item.SourceControlStatus == SourceControlStatus.LocallyDeleted ||
+                            item.SourceControlStatus == SourceControlStatus.CheckedOutForAdd)
                         {
                             modifiedItems.Add(item);
                         }
@@ -2577,14 +2579,14 @@ namespace ArtOfTest.WebAii.Design.UI
                             "{0} files have been successfully committed to source control.",
                             commentDialog.SelectedFilePathsToCheckIn.Count);
 
-                    OutputPanelCommands.SetInfoOutput.Execute(new Tuple<string, OutputCategory>(message, OutputCategory.SourceControl), null);
+                    OutputPanelCommands.SetInfoOutput.Execute(new System.Tuple<string, OutputCategory>(message, OutputCategory.SourceControl), null);
                 }
                 else
                 {
                     message =
                         "Operation failed! Please resolve any conflicts out of Test Studio and try again. Error: " +
                         provider.SourceControl.ErrorMessage;
-                    OutputPanelCommands.SetInfoOutput.Execute(new Tuple<string, OutputCategory>(message, OutputCategory.SourceControl), null);
+                    OutputPanelCommands.SetInfoOutput.Execute(new System.Tuple<string, OutputCategory>(message, OutputCategory.SourceControl), null);
                 }
 
                 LightProjectElement[] commitedItems =
@@ -2634,12 +2636,12 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 message = string.Format("{0} files have been successfully committed to source control.", checkinPaths.Count);
 
-                OutputPanelCommands.SetInfoOutput.Execute(new Tuple<string, OutputCategory>(message, OutputCategory.SourceControl), null);
+                OutputPanelCommands.SetInfoOutput.Execute(new System.Tuple<string, OutputCategory>(message, OutputCategory.SourceControl), null);
             }
             else
             {
                 message = "Operation failed! Please resolve any conflicts out of Test Studio and try again. Error: " + provider.SourceControl.ErrorMessage;
-                OutputPanelCommands.SetInfoOutput.Execute(new Tuple<string, OutputCategory>(message, OutputCategory.SourceControl), null);
+                OutputPanelCommands.SetInfoOutput.Execute(new System.Tuple<string, OutputCategory>(message, OutputCategory.SourceControl), null);
             }
 
             provider.QueryLightProjectElementsState(elementsToCheckin.ToArray());
@@ -2658,7 +2660,7 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         private void TfsAddSelectedItems()
         {
-            List<LightProjectElement> items = GetLightProjectElementsFromModels(this.ProjectModel.SelectedItems.Where(i => i.SourceControlStatus == SourceControlStatus.New).ToList());
+            List<LightProjectElement> items = GetLightProjectElementsFromModels(this.ProjectModel.SelectedItems.Where(i => i.SourceControlStatus == SourceControlStatus.NotControlled).ToList());
             var filePaths = items.Select(i => i.Path).ToArray();
             this.ProjectModel.DataManager.AddFilesToSourceControl(filePaths);
             this.ProjectModel.DataManager.SourceControlProvider.QueryLightProjectElementsState(items.ToArray());
@@ -2672,17 +2674,17 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             var revertedDeletesPaths = ProjectModel.DataManager.UndoPendingDeletes();
             var itemsToRevert = GetAllSelectedElementsAsFlatList()
-                .Where(item => item.SourceControlStatus == SourceControlStatus.Modified ||
-                               item.SourceControlStatus == SourceControlStatus.Delete ||
-                               item.SourceControlStatus == SourceControlStatus.Move ||
-                               (item.SourceControlStatus == SourceControlStatus.New && revertedDeletesPaths.Contains(item.Path))
-                               || (item.SourceControlStatus == SourceControlStatus.NoChange && revertedDeletesPaths.Contains(item.Path))
+                .Where(item => item.SourceControlStatus == SourceControlStatus.LocallyModified ||
+                               item.SourceControlStatus == SourceControlStatus.LocallyDeleted ||
+                               item.SourceControlStatus == SourceControlStatus.CheckedOutForAdd ||
+                               (item.SourceControlStatus == SourceControlStatus.NotControlled && revertedDeletesPaths.Contains(item.Path))
+                               || (item.SourceControlStatus == SourceControlStatus.Unmodified && revertedDeletesPaths.Contains(item.Path))
                 ).ToList();
 
             ProjectModel.DataManager.RevertElements(itemsToRevert, itemsToRevert.Any());
 
             string message = string.Format("{0} files have been successfully reverted.", itemsToRevert.Count);
-            OutputPanelCommands.SetInfoOutput.Execute(new Tuple<string, OutputCategory>(message, OutputCategory.SourceControl), null);
+            OutputPanelCommands.SetInfoOutput.Execute(new System.Tuple<string, OutputCategory>(message, OutputCategory.SourceControl), null);
 
             // Any reverted item makes the project reopen from the root of the first item, so the
             // per-item reload below this point is reached only when the list is empty.
@@ -2813,7 +2815,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 var interactionService = Host.ScopedContainer.Resolve<IUserInteractionService>();
                 var prompt = new Prompt { Message = "Save files first?" };
                 interactionService.TriggerPromptRequest(prompt);
-                if (prompt.Option == DialogResult.Yes)
+                if (prompt.Option == InteractionOptions.Yes)
                 {
                     save = true;
                 }
@@ -3039,7 +3041,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 controlView.Dispatcher.BeginInvoke((Action)(() =>
                 {
                     Host.FireTestDeleted(new DeleteTestEventArg(testToDelete));
-                    Host.FireTestClosed(new TestEventArg(testToDelete));
+                    Host.FireTestClosed(new TestEventArg(testToDelete as ArtOfTest.WebAii.Design.ProjectModel.Test));
                     if ((testToDelete as ArtOfTest.WebAii.Design.ProjectModel.Test) != null && (testToDelete as ArtOfTest.WebAii.Design.ProjectModel.Test).HasCodeBehind)
                     {
                         var cf = ltModel.Test.LightCodeFile;
