@@ -65,6 +65,11 @@ namespace ArtOfTest.Common.Design.UI
             SourceControlGitPull,
             SourceControlGitPush,
 
+            //data sources view, scheduling setup and the panes' save (the project explorer's)
+            DataViewDataSources,
+            SchedulingSetup,
+            SavePane,
+
             //test lists
             AddNewList = 200,
             AddNewFilteredList,
@@ -420,6 +425,21 @@ namespace ArtOfTest.Common.Design.UI
                     command.Text = "Pull";
                     command.Description = "Pull the latest changes of the project from the remote repository";
                     break;
+                case CommandId.DataViewDataSources:
+
+                    command.Text = "View Data Sources";
+                    command.Description = "Show the project's data sources";
+                    break;
+                case CommandId.SchedulingSetup:
+
+                    command.Text = "Setup";
+                    command.Description = "Set up the scheduling server and its execution machines";
+                    break;
+                case CommandId.SavePane:
+
+                    command.Text = "Save";
+                    command.Description = "Save the changes of the selected pane";
+                    break;
                 case CommandId.SourceControlGitPush:
 
                     command.Text = "Push";
@@ -706,6 +726,21 @@ namespace ArtOfTest.Common.Design.UI
             get { return EnsureCommand(CommandId.ApplicationExit); }
         }
         
+        public static RibbonUICommand DataViewDataSources
+        {
+            get { return EnsureCommand(CommandId.DataViewDataSources); }
+        }
+
+        public static RibbonUICommand SchedulingSetup
+        {
+            get { return EnsureCommand(CommandId.SchedulingSetup); }
+        }
+
+        public static RibbonUICommand SavePane
+        {
+            get { return EnsureCommand(CommandId.SavePane); }
+        }
+
         public static RibbonUICommand ConnectProjectForScheduling
         {
             get { return EnsureCommand(CommandId.ConnectProjectForScheduling); }

@@ -54,5 +54,14 @@ namespace Telerik.Licensing
         public static void SaveBuildNotificationSettings()
         {
         }
+
+        /// <summary>
+        /// Reports an error the views did not handle, with what the user told of it (the views give none). There is no
+        /// error report service here (no host but this machine is reached), so the report goes to the trace log.
+        /// </summary>
+        public static void SendUnhandledException(Exception ex, string contact = "", string description = "")
+        {
+            ArtOfTest.Common.TraceInfo.TestStudio.ReportException(ex, string.IsNullOrEmpty(description) ? "Unhandled exception" : description);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
@@ -84,6 +85,20 @@ namespace ArtOfTest.WebAii.Design
         /// The test packages the host loaded, by the type of test each creates and records.
         /// </summary>
         internal Dictionary<TestType, ITestStudioPkg> Packages { get; } = new Dictionary<TestType, ITestStudioPkg>();
+
+        /// <summary>
+        /// The package of the test open in the designer (by its type), else the first package loaded; null with none.
+        /// </summary>
+        internal ITestStudioPkg ActivePackage
+        {
+            get
+            {
+                ITestStudioPkg package;
+                if (ActiveTest != null && Packages.TryGetValue(ActiveTest.TestType, out package))
+                    return package;
+                return Packages.Values.FirstOrDefault();
+            }
+        }
 
         /// <summary>
         /// Raised with the path of a project file that has unsaved changes (the project's own path for its settings).

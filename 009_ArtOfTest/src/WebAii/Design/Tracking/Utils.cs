@@ -31,5 +31,14 @@ namespace ArtOfTest.WebAii.Design.Tracking
                 AnalyticsManager.Instance.TrackEvent(category, "BrowserSelectionCalibrate", model.SelectedBrowser.BrowserType.ToString(), 1);
             }
         }
+
+        /// <summary>
+        /// Reports a browser chosen from a drop-down (the project tab's run drop-down): where, which drop-down and the
+        /// browser.
+        /// </summary>
+        internal static void TrackBrowserSelection(string category, string action, string browser)
+        {
+            AnalyticsManager.Instance.TrackEvent(category, action, browser, 1);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
@@ -22,6 +23,49 @@ namespace ArtOfTest.WebAii.Design.UI
 		public GetCommentDialog()
 		{
 			this.InitializeComponent();
+		}
+
+		/// <summary>
+		/// The files to check in, all checked; the command's text (check-in, commit) titles the dialog.
+		/// </summary>
+		public GetCommentDialog(string commandText, List<string> files)
+			: this()
+		{
+			_commandText = commandText;
+			InitializeFiles(files);
+		}
+
+		/// <summary>
+		/// The pending changes to check in: each change's local file, checked as the dictionary says.
+		/// </summary>
+		public GetCommentDialog(string commandText, Dictionary<ArtOfTest.Common.SourceControl.PendingChangeInfo, bool> pendingChanges)
+			: this()
+		{
+			_commandText = commandText;
+			_files.Clear();
+			foreach (var change in pendingChanges)
+			{
+				_files.Add(new CheckinItem(change.Value, change.Key.LocalPath));
+			}
+			lbCheckinFiles.ItemsSource = _files;
+		}
+
+		string _commandText = null;
+
+		/// <summary>
+		/// All the files the dialog lists, checked or not.
+		/// </summary>
+		public ObservableCollection<CheckinItem> AllItemsToCheckIn
+		{
+			get { return _files; }
+		}
+
+		/// <summary>
+		/// The paths of the files the user left checked.
+		/// </summary>
+		public List<string> SelectedFilePathsToCheckIn
+		{
+			get { return _files.Where(f => f.ShouldCheckIn).Select(f => f.FilePath).ToList(); }
 		}
 
 		public bool Cancelled
@@ -75,7 +119,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
 		public string Title
 		{
-			get { return "Check-in Comment"; }
+			get { return string.IsNullOrEmpty(_commandText) ? "Check-in Comment" : _commandText + " Comment"; }
 		}
 
 		public bool CanResize

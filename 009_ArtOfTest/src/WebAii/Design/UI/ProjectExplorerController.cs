@@ -2153,7 +2153,7 @@ namespace ArtOfTest.WebAii.Design.UI
                                     string.Format("The '{0}' was not found!", lTest.DisplayName)
                             });
                             // let it get refreshed
-                            ProjectModel.DataManager.LightProject.SmartRefresh(exactRefresh: true);
+                            ProjectModel.DataManager.LightProject.SmartRefresh(true);
                         }));
                         return;
                     }

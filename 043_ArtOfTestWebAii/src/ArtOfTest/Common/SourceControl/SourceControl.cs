@@ -104,6 +104,17 @@ namespace ArtOfTest.Common.SourceControl
             return tsServer;
         }
 
+        /// <summary>
+        /// The control that manages a repository's branches (the IDE's branch management dialog; title is its
+        /// title). It would come from the source control's plug-in; the only plug-in the factory loads (TFS) has
+        /// no branches to manage, so there is none (null) and the caller reports the dialog can't be loaded.
+        /// </summary>
+        public static object GetBranchManagementControl(SourceControlType serverType, string title)
+        {
+            TraceInfo.Framework.WriteLine(string.Format("No source control plug-in provides the branch management of {0}.", serverType));
+            return null;
+        }
+
         private static Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
             try

@@ -26,7 +26,7 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.Models
     /// View model for the connect-to-server step; it tracks remote/local server choice, connection
     /// state, local versus source-controlled files and the server's logging status.
     /// </summary>
-    public class ConnectToServerViewModel : ViewModelBase<ProvidersViewModel>
+    public class ConnectToServerViewModel : ViewModelBase<ConnectToServerViewModel>
     {
         private const string CONNECTED_TEXT = "Newest versions from {0} will be automatically pushed.";
         private readonly ConnectClientToServerViewModel _connectClientToServerViewModel = null;
