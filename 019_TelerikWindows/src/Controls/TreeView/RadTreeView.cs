@@ -44,6 +44,9 @@ namespace Telerik.Windows.Controls
         public static readonly RoutedEvent SelectionChangedEvent =
             EventManager.RegisterRoutedEvent("SelectionChanged", RoutingStrategy.Bubble, typeof(SelectionChangedEventHandler), typeof(RadTreeView));
 
+        public static readonly RoutedEvent PreviewSelectionChangedEvent =
+            EventManager.RegisterRoutedEvent("PreviewSelectionChanged", RoutingStrategy.Bubble, typeof(SelectionChangedEventHandler), typeof(RadTreeView));
+
         public static readonly RoutedEvent EditStartedEvent =
             EventManager.RegisterRoutedEvent("EditStarted", RoutingStrategy.Bubble, typeof(EventHandler<RadTreeViewItemEditedEventArgs>), typeof(RadTreeView));
 
@@ -90,6 +93,16 @@ namespace Telerik.Windows.Controls
         {
             add { this.AddHandler(SelectionChangedEvent, value); }
             remove { this.RemoveHandler(SelectionChangedEvent, value); }
+        }
+
+        /// <summary>
+        /// Raised when the user selects a node, before the selection changes; a handler that marks it handled keeps the
+        /// selection as it is.
+        /// </summary>
+        public event SelectionChangedEventHandler PreviewSelectionChanged
+        {
+            add { this.AddHandler(PreviewSelectionChangedEvent, value); }
+            remove { this.RemoveHandler(PreviewSelectionChangedEvent, value); }
         }
 
         public event EventHandler<RadTreeViewItemEditedEventArgs> EditStarted
@@ -436,6 +449,19 @@ namespace Telerik.Windows.Controls
             }
 
             object item = container.Item;
+            List<object> unselected = IsExtending(tree) ? new List<object>() : tree.selectedItems.Where(i => i != item).ToList();
+            SelectionChangedEventArgs preview = new SelectionChangedEventArgs(PreviewSelectionChangedEvent, unselected, new List<object> { item });
+            tree.RaiseEvent(preview);
+            if (preview.Handled)
+            {
+                using (new SyncScope(tree))
+                {
+                    container.IsSelected = false;
+                }
+
+                return;
+            }
+
             using (new SyncScope(tree))
             {
                 if (!IsExtending(tree))
