@@ -575,6 +575,31 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadTreeViewItem : TreeViewItem
     {
+        private readonly Dictionary<EventHandler<Telerik.Windows.RadRoutedEventArgs>, RoutedEventHandler> expandedHandlers =
+            new Dictionary<EventHandler<Telerik.Windows.RadRoutedEventArgs>, RoutedEventHandler>();
+
+        /// <summary>
+        /// Raised when the node expands (the tree item's own Expanded event), with the suite's routed event data.
+        /// </summary>
+        public new event EventHandler<Telerik.Windows.RadRoutedEventArgs> Expanded
+        {
+            add
+            {
+                RoutedEventHandler handler = (sender, e) => value(sender, e as Telerik.Windows.RadRoutedEventArgs ?? new Telerik.Windows.RadRoutedEventArgs(e.RoutedEvent, e.OriginalSource));
+                this.expandedHandlers[value] = handler;
+                this.AddHandler(ExpandedEvent, handler);
+            }
+            remove
+            {
+                RoutedEventHandler handler;
+                if (this.expandedHandlers.TryGetValue(value, out handler))
+                {
+                    this.RemoveHandler(ExpandedEvent, handler);
+                    this.expandedHandlers.Remove(value);
+                }
+            }
+        }
+
         public static readonly DependencyProperty IsInEditModeProperty =
             DependencyProperty.Register("IsInEditMode", typeof(bool), typeof(RadTreeViewItem), new PropertyMetadata(false));
 

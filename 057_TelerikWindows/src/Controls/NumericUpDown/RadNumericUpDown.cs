@@ -17,6 +17,9 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty IsIntegerProperty =
             DependencyProperty.Register("IsInteger", typeof(bool), typeof(RadNumericUpDown), new PropertyMetadata(false, OnIsIntegerChanged));
 
+        public static readonly DependencyProperty NumberFormatInfoProperty =
+            DependencyProperty.Register("NumberFormatInfo", typeof(System.Globalization.NumberFormatInfo), typeof(RadNumericUpDown), new PropertyMetadata(null));
+
         static RadNumericUpDown()
         {
             ValueProperty.OverrideMetadata(typeof(RadNumericUpDown), new FrameworkPropertyMetadata(0.0, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, null, CoerceValue));
@@ -36,6 +39,15 @@ namespace Telerik.Windows.Controls
         {
             get { return (bool)this.GetValue(IsIntegerProperty); }
             set { this.SetValue(IsIntegerProperty, value); }
+        }
+
+        /// <summary>
+        /// The format the number is shown in (group and decimal separators); the current culture's when null.
+        /// </summary>
+        public System.Globalization.NumberFormatInfo NumberFormatInfo
+        {
+            get { return (System.Globalization.NumberFormatInfo)this.GetValue(NumberFormatInfoProperty); }
+            set { this.SetValue(NumberFormatInfoProperty, value); }
         }
 
         protected override void OnKeyDown(KeyEventArgs e)

@@ -1,5 +1,12 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Execution.Scheduling;
+using ArtOfTest.WebAii.Design.UI;
+using ArtOfTest.WebAii.Design.UI.Scheduling;
+using ArtOfTest.WebAii.Design.UI.Scheduling.Models;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {
@@ -23,6 +30,56 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public bool IsConnectedToServer
         {
             get { return Communicator.IsSchedulingServiceChannelOpen; }
+        }
+
+        /// <summary>
+        /// Shows the open project's scheduling server settings (the project explorer's Connect command); OK keeps them
+        /// (RegisterProjectSettings).
+        /// </summary>
+        public void ConnectProjectForScheduling(ProjectExplorerController controller)
+        {
+            var control = new ConnectProjectToServerControl();
+            control.Initialize(controller.Host, controller);
+            Telerik.TestStudio.BaseUI.UI.ModalWindow.Show(control);
+        }
+
+        /// <summary>
+        /// Keeps the chosen scheduling server in the open project's settings (its address, whether it is remote, and
+        /// whether the server runs the project's source-controlled version), writes them and connects to the server.
+        /// </summary>
+        public void RegisterProjectSettings(ConnectToServerViewModel viewModel)
+        {
+            Project project = Orchestrator.Current.Project;
+            UserSettings settings = project.UserSettings;
+            settings.ScheduleServerUrl = viewModel.IsServerLocal ? Communicator.DefaultServiceUrl : viewModel.ConnectClientToServerViewModel.ServerUrl;
+            settings.IsScheduleServerRemote = viewModel.IsServerRemote;
+            settings.ScheduledUseTFSVersion = viewModel.Settings.ScheduledUseTFSVersion;
+            new FileHandler<UserSettings>().SaveToDisk(Path.Combine(project.ProjectFullPath, UserSettings.SETTINGS_FILENAME), settings);
+            Communicator.RefreshSchedulingServerAsync().ContinueWith(t => OnConnectionStateChanged());
+        }
+
+        /// <summary>
+        /// The scheduled runs of a test list on the scheduling server take the list as it is now (after a check-in):
+        /// each of its jobs is sent to the server again. Nothing is sent when no server is connected.
+        /// </summary>
+        public async Task UpdateScheduledRunsForTestListAsync(TestList testList)
+        {
+            if (!IsConnectedToServer || Orchestrator.Current == null || Orchestrator.Current.ActiveSettings == null)
+            {
+                return;
+            }
+
+            var channel = await Communicator.OpenChannelAsync(Orchestrator.Current.ActiveSettings.ScheduleServerUrl);
+            if (channel == null)
+            {
+                return;
+            }
+
+            foreach (var job in (await channel.GetJobsAsync()).Where(j => j.TestListId == testList.Id).ToList())
+            {
+                job.TestList = testList.TestListName;
+                await channel.UpdateJobRun(job);
+            }
         }
 
         private void OnConnectionStateChanged()

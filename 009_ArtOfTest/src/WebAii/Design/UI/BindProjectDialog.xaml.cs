@@ -13,6 +13,7 @@ namespace ArtOfTest.WebAii.Design.UI
     using System.Windows.Controls;
     using System.Windows.Forms;
     using Telerik.Windows.Controls;
+    using Telerik.TestStudio.Analytics.Metrics;
 
     internal partial class BindProjectDialog : System.Windows.Controls.UserControl, IModalUIContent
     {
@@ -55,6 +56,42 @@ namespace ArtOfTest.WebAii.Design.UI
 
             _ownerHandle = uiHost.MainWindowHandle;
         }
+
+        /// <summary>
+        /// What the dialog is for: opening a project from a server folder, or binding the open project to one.
+        /// </summary>
+        internal enum DialogType
+        {
+            Open,
+            Bind
+        }
+
+        private DialogType _dialogType;
+        private SourceControlType _sourceControlType;
+        private Guid _projectId;
+
+        /// <summary>
+        /// The project explorer's dialog: over the main window (its handle), for the kind of source control, to open a
+        /// project or to bind the open project (by its id).
+        /// </summary>
+        public BindProjectDialog(IntPtr ownerHandle, SourceControlType sourceControlType, DialogType dialogType, Guid projectId = default(Guid))
+        {
+            InitializeComponent();
+
+            portBox.NumberFormatInfo = new NumberFormatInfo() { NumberGroupSeparator = string.Empty };
+            portBox.Value = 8080;
+
+            _ownerHandle = ownerHandle;
+            _sourceControlType = sourceControlType;
+            _dialogType = dialogType;
+            _projectId = projectId;
+            _title = dialogType == DialogType.Open ? "Open from Source Control" : "Bind to Source Control";
+        }
+
+        /// <summary>
+        /// The folder of the project being bound.
+        /// </summary>
+        internal string ProjectFullPath { get; set; }
 
         internal ServerItem SelectedItem
         {

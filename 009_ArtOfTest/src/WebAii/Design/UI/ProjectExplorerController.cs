@@ -26,6 +26,7 @@ using ArtOfTest.WebAii.Design.UI.Filtering.Tests;
 using ArtOfTest.WebAii.Design.UI.OutputPanel;
 using RibbonCommands = ArtOfTest.Common.Design.UI.RibbonCommands;
 using ModalWindow = ArtOfTest.Common.Design.UI.ModalWindow;
+using ServerFolder = ArtOfTest.WebAii.Design.UI.SourceControl.ServerFolder;
 using Window = System.Windows.Window;
 using Telerik.TestingFramework.Interop.Win32.NativeDialogs;
 using Telerik.TestStudio.BaseUI.Common;

@@ -17,7 +17,7 @@ namespace ArtOfTest.WebAii.Design.UI.SourceControl
 		RadTreeViewItem _uiItem = null;
 		bool _populated = false;
 
-		public ServerFolder(RepositoryInfo repo, string path)
+		public ServerFolder(IRepositoryInfo repo, string path)
 			: base(repo, path)
 		{
 		}

@@ -9,17 +9,17 @@ namespace ArtOfTest.WebAii.Design.UI.SourceControl
     /// </summary>
     internal class ServerItem
     {
-        private RepositoryInfo _repo;
+        private IRepositoryInfo _repo;
         private string _serverPath;
         private string _localPath;
 
-        public ServerItem(RepositoryInfo repo, string path)
+        public ServerItem(IRepositoryInfo repo, string path)
         {
             _repo = repo;
             _serverPath = path;
         }
 
-        public RepositoryInfo Repository
+        public IRepositoryInfo Repository
         {
             get { return _repo; }
         }
