@@ -65,6 +65,9 @@ namespace ArtOfTest.Common.Design.UI
             SourceControlGitPull,
             SourceControlGitPush,
 
+            //elements explorer
+            RebindOpenedElements = 100,
+
             //test lists
             AddNewList = 200,
             AddNewFilteredList,
@@ -730,6 +733,14 @@ namespace ArtOfTest.Common.Design.UI
             get { return EnsureCommand(CommandId.SourceControlGitPush); }
         }
 
+        /// <summary>
+        /// Rebinds the elements of the opened tests after the element explorer adds a root of elements.
+        /// </summary>
+        public static RibbonUICommand RebindOpenedElements
+        {
+            get { return EnsureCommand(CommandId.RebindOpenedElements); }
+        }
+
         public static RibbonUICommand RunSelectedTests
         {
             get { return EnsureCommand(CommandId.RunSelectedTests); }
@@ -1102,9 +1113,7 @@ namespace ArtOfTest.Common.Design.UI
             // AddNewList = 200 pin each band, so new members must go after the right band start.
             if ((int)command < 100)
                 return UIWindowsContext.Project;
-            // No CommandId member currently falls between 100 and 199, so the Record context is
-            // never returned for the present enum. It stays reachable for values added in that
-            // band.
+            // RebindOpenedElements (100) is the one CommandId member between 100 and 199.
             if ((int)command < 200)
                 return UIWindowsContext.Record;
             if ((int)command < 300)

@@ -12,7 +12,7 @@ namespace ArtOfTest.WebAii.Design
     /// The design host's root object: the running host (the IDE, the Visual Studio package, the HTTP agent) sets
     /// Current to itself; with none set, design-time code runs without a host.
     /// </summary>
-    public class Orchestrator
+    public partial class Orchestrator
     {
         public static Orchestrator Current { get; set; }
 

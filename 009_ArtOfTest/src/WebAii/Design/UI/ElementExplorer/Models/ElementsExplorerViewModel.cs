@@ -33,7 +33,7 @@ namespace ArtOfTest.WebAii.Design.UI.ElementExplorer.Models
       private IDataProgressReportingService ProgressReporterService { get; set; }
       internal bool CanSetBusy { get; set; }
 
-      ElementsLoadProgressViewModel _progressReporter;
+      ProgressReporterViewModel _progressReporter;
       private readonly Telerik.Windows.Data.SortDescriptorCollection _sortDescriptors = new Telerik.Windows.Data.SortDescriptorCollection();
       static BitmapImage _ascendingImage = new BitmapImage(new Uri("/ArtOfTest.WebAii.Design;component/Resources/SortAscending.png", UriKind.Relative));
       static BitmapImage _descendingImage = new BitmapImage(new Uri("/ArtOfTest.WebAii.Design;component/Resources/SortDescending.png", UriKind.Relative));
@@ -265,13 +265,13 @@ namespace ArtOfTest.WebAii.Design.UI.ElementExplorer.Models
          }
       }
 
-      public ElementsLoadProgressViewModel ProgressReporter
+      public ProgressReporterViewModel ProgressReporter
       {
          get
          {
             if (_progressReporter == null)
             {
-               _progressReporter = new ElementsLoadProgressViewModel();
+               _progressReporter = new ProgressReporterViewModel();
             }
 
             return _progressReporter;
