@@ -23,6 +23,18 @@ namespace ArtOfTest.WebAii.Core
         {
         }
 
+        /// <summary>
+        /// The frame as the generated elements code (ElementCodeGenerator) names it: its address given as base URL
+        /// and query.
+        /// </summary>
+        public FrameInfo(string id, string name, string baseUrl, string query, int index, bool useQuery, bool usesBaseUrlHost, string testStudioTag)
+            : this(id, name, baseUrl + query, index)
+        {
+            UseQuery = useQuery;
+            UsesBaseUrlHost = usesBaseUrlHost;
+            TestStudioTag = testStudioTag;
+        }
+
         public string Id { get; set; }
 
         public string Name { get; set; }
@@ -40,6 +52,40 @@ namespace ArtOfTest.WebAii.Core
         /// is matched without it).
         /// </summary>
         public bool UseQuery { get; set; } = true;
+
+        /// <summary>
+        /// The address of the frame's page without its query (Src up to its '?').
+        /// </summary>
+        public string BaseURL
+        {
+            get
+            {
+                int query = Src.IndexOf('?');
+                return query < 0 ? Src : Src.Substring(0, query);
+            }
+        }
+
+        /// <summary>
+        /// The query of Src, from its '?' (empty without one).
+        /// </summary>
+        public string Query
+        {
+            get
+            {
+                int query = Src.IndexOf('?');
+                return query < 0 ? string.Empty : Src.Substring(query);
+            }
+        }
+
+        /// <summary>
+        /// Whether the frame's address is taken on the host of its page's address.
+        /// </summary>
+        public bool UsesBaseUrlHost { get; set; }
+
+        /// <summary>
+        /// The tag the recorder put on the frame's element (its testStudioTag attribute).
+        /// </summary>
+        public string TestStudioTag { get; set; }
 
         /// <summary>
         /// The frame's bounds relative to its owner browser's content area.

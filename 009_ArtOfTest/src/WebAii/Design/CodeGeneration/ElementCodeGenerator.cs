@@ -675,7 +675,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             // never matched.
             var chainStops = element.FindExpressions[0].Value.ChainStops;
             var nextChainStop = 0;
-            var clauses = element.FindExpressions[0].Value.GetClauses();
+            var clauses = element.FindExpressions[0].Value.GetClauses(-1);
             for (int i = 0; i < clauses.Count; i++)
             {
                 if (nextChainStop < chainStops.Count && chainStops[nextChainStop] == i)

@@ -519,7 +519,7 @@ namespace ArtOfTest.WebAii.Design.UI
             // When no light node is passed, it is searched from the first root. If the node is not
             // found, the search returns null, and the next line dereferences it.
             var currentLightNode = lightNode ?? GetLightElement(_viewModel.LightNodes.FirstOrDefault(), node);
-            var relatedTests = currentLightNode.RelatedTestsPaths;
+            var relatedTests = currentLightNode.GetTestsPathsForLightNode();
             if (relatedTests.Any())
             {
                 try

@@ -10,6 +10,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 using ArtOfTest.WebAii.Design.UI.ElementExplorer.Models;
 using ArtOfTest.WebAii.Design.UI.Helpers;
 using Telerik.Windows.Controls;
@@ -51,7 +52,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
             // Nodes with no NodeData still go on; only nodes known to be of another kind than
             // Element are skipped.
-            if (node.NodeData != null && node.NodeData.Kind != NodeKind.Element)
+            if (node.NodeData != null && node.NodeData.Kind != LightNodeKind.Element)
                 return;
 
             // Only the first shadow that has a non-empty image clause is used, and its first such
@@ -103,7 +104,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     // only stores not yet loaded are opened from disk.
                     var shadowTests = storedShadows.Select(s => s.OwnerTest.Path);
 
-                    foreach (string testPath in model.ElementNode.RelatedTestsPaths.Except(shadowTests))
+                    foreach (string testPath in model.ElementNode.GetTestsPathsForLightNode().Except(shadowTests))
                     {
                         // The store file sits beside the test with the extension swapped, e.g.
                         // "Login.tstest" gives "Login.imgstore".

@@ -477,7 +477,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 // The tests that use the chosen element are loaded first. The node is then looked
                 // up again by its branch, so the instance held by the project's element list is
                 // the one edited.
-                selectedNode.GetLightElementFromNode().RelatedTestsPaths.ForEach(path => Orchestrator.Current.Project.DataManager.ProjectModule.GetTest(path, true));
+                selectedNode.GetLightElementFromNode().GetTestsPathsForLightNode().ForEach(path => Orchestrator.Current.Project.DataManager.ProjectModule.GetTest(path, true));
                 selectedNode = Orchestrator.Current.Project.Elements.Find(selectedNode.AssociatedDescriptor.GetBranch());
 
                 // The chosen element is searched on the host already connected, without
