@@ -4,6 +4,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
@@ -26,8 +28,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
             get { return "verifyTarget"; }
         }
 
-        public override IRuleParameter[] InitParams(Element element, bool readOnly)
+        public override IRuleParameter[] InitParams(ITargetElement target, bool readOnly)
         {
+            Element element = target as Element;
             List<string> attrNames = new List<string>();
             List<string> attrValues = new List<string>();
 
@@ -72,7 +75,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
         {
             // Picking an attribute name prefills the value with the element's current value, or
             // empty when the attribute is missing.
-            _attributeValue.SelectedValue = TargetElement.GetAttributeValueOrEmpty(e.NewWord);
+            _attributeValue.SelectedValue = ((Element)TargetElement).GetAttributeValueOrEmpty(e.NewWord);
         }
 
         public override void InitDescriptor(AttributeVerificationDescriptor descriptor)

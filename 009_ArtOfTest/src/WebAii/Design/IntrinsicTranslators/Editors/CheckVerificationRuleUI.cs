@@ -1,3 +1,5 @@
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
@@ -21,8 +23,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
         /// Any input type other than CheckBox is labelled "RadioButton". Assumes a non-null
         /// element; a null one throws, which Initialize reports as an error.
         /// </summary>
-        public override ArtOfTest.WebAii.Design.Extensibility.Editors.IRuleParameter[] InitParams(Element element, bool readOnly)
+        public override IRuleParameter[] InitParams(ITargetElement target, bool readOnly)
         {
+            Element element = target as Element;
             string elementMessage = 
                 element.InputElementType == InputElementType.CheckBox ? 
                 "CheckBox" : "RadioButton";

@@ -1,5 +1,7 @@
 using System;
 
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
@@ -29,8 +31,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
         /// Creates fresh parameter editors every call, so the handler is hooked to the new left
         /// parameter each time; InitDescriptor and SaveDescriptor need this to have run first.
         /// </summary>
-        public override IRuleParameter[] InitParams(Element element, bool readOnly)
+        public override IRuleParameter[] InitParams(ITargetElement target, bool readOnly)
         {
+            Element element = target as Element;
             
             _leftParam = new RuleParameterEditor<FindContentType>("content?");
             _operator = new StringCompareParameter();
@@ -49,20 +52,20 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
         {
             switch (e.NewWord)
             {
-                case FindContentType.InnerContent:
-                    _rightParam.SelectedValue = TargetElement.InnerText;
+                case FindContentType.InnerText:
+                    _rightParam.SelectedValue = ((Element)TargetElement).InnerText;
                     break;
                 case FindContentType.InnerMarkup:
-                    _rightParam.SelectedValue = TargetElement.InnerMarkup;
+                    _rightParam.SelectedValue = ((Element)TargetElement).InnerMarkup;
                     break;
                 case FindContentType.OuterMarkup:
-                    _rightParam.SelectedValue = TargetElement.OuterMarkup;
+                    _rightParam.SelectedValue = ((Element)TargetElement).OuterMarkup;
                     break;
-                case FindContentType.OuterContent:
-                    _rightParam.SelectedValue = TargetElement.Content;
+                case FindContentType.StartTagContent:
+                    _rightParam.SelectedValue = ((Element)TargetElement).Content;
                     break;
                 case FindContentType.TextContent:
-                    _rightParam.SelectedValue = TargetElement.TextContent;
+                    _rightParam.SelectedValue = ((Element)TargetElement).TextContent;
                     break;
                 // Any other content kind keeps the expected value as it is.
                 default:

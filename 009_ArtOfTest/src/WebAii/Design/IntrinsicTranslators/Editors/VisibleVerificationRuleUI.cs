@@ -1,5 +1,7 @@
 using ArtOfTest.WebAii.Controls;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
@@ -30,8 +32,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
         /// selector. InitDescriptor and SaveDescriptor rely on the fields set here, so this must
         /// run first.
         /// </summary>
-        public override IRuleParameter[] InitParams(Element element, bool readOnly)
+        public override IRuleParameter[] InitParams(ITargetElement target, bool readOnly)
         {
+            Element element = target as Element;
             _parameter = new StaticStringParameter("Verify element ");
             _visibleOrNot = new RuleParameterEditor<Visibility>("visible?");
 
