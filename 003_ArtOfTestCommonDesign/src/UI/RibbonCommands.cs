@@ -65,9 +65,6 @@ namespace ArtOfTest.Common.Design.UI
             SourceControlGitPull,
             SourceControlGitPush,
 
-            //elements explorer
-            RebindOpenedElements = 100,
-
             //test lists
             AddNewList = 200,
             AddNewFilteredList,
@@ -133,7 +130,10 @@ namespace ArtOfTest.Common.Design.UI
             PerformanceShowMainProfile,
             PerformanceShowHistory,
             PerformanceCompareProfiles,
-            PerformanceShowOptions
+            PerformanceShowOptions,
+
+            //elements explorer (the Record band)
+            RebindOpenedElements = 100
         }
 
         /// <summary>
