@@ -1,13 +1,9 @@
 using System;
-using ArtOfTest.Common.Design.Project.TestProjectFolders;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-using ArtOfTest.Common.Design.ProjectModel_Specialized;
-using ArtOfTest.Common.Design.Project;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.HtmlControls;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

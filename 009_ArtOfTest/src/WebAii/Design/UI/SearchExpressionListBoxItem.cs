@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows;
-using ArtOfTest.WebAii.DomAbstraction.Application.Ui;
 
 namespace ArtOfTest.WebAii.Design.UI
 {
