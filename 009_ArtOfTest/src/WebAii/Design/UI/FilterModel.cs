@@ -103,11 +103,11 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             get
             {
-                // A clause is created lazily only for WebDom and Silverlight; for other technology
+                // A clause is created lazily only for Html and Silverlight; for other technology
                 // types it stays null unless it is set.
                 if (clause == null)
                 {
-                    if (TechType == TechnologyType.WebDom)
+                    if (TechType == TechnologyType.Html)
                     {
                         clause = new HtmlFindClause();
                     }
@@ -356,7 +356,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     if (Clause is HtmlFindClause)
                     {
-                        TechType = TechnologyType.WebDom;
+                        TechType = TechnologyType.Html;
                     }
                     else if (Clause is XamlFindClause)
                     {
@@ -365,7 +365,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 }
             }
 
-            if (TechType == TechnologyType.WebDom)
+            if (TechType == TechnologyType.Html)
             {
                 // The text is name, compare marker and value; for Equals, Name "id" and Value "x"
                 // give "id=x".

@@ -1,5 +1,7 @@
 using System;
 using ArtOfTest.WebAii.ObjectModel;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 using System.Drawing.Design;
 using ArtOfTest.WebAii.Core;
@@ -26,8 +28,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
             get { return "selectElement"; }
         }
 
-        public override IRuleParameter[] InitParams(Element element, bool readOnly)
+        public override IRuleParameter[] InitParams(ITargetElement target, bool readOnly)
         {
+            Element element = target as Element;
             _staticPrefix = new StaticStringParameter("Select");
             _selectByType = new RuleParameterEditor<SelectDropDownType>("type?");
             _stringCompareType = new StringCompareParameter();
@@ -143,7 +146,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
                     _numCompareType.Visible = true;
                     _stringCompareType.Visible = false;
                     // The index comes back as a string so it fits the shared string value box.
-                    _selectionValue.SelectedValue = base.TargetElement.As<ArtOfTest.WebAii.Controls.HtmlControls.HtmlSelect>().GetValue<string>("selectedIndex");
+                    _selectionValue.SelectedValue = ((Element)base.TargetElement).As<ArtOfTest.WebAii.Controls.HtmlControls.HtmlSelect>().GetValue<string>("selectedIndex");
                 }
                 else
                 {
@@ -152,11 +155,11 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
 
                     if (type == SelectDropDownType.ByText)
                     {
-                        _selectionValue.SelectedValue = base.TargetElement.As<ArtOfTest.WebAii.Controls.HtmlControls.HtmlSelect>().SelectedOption.Text;
+                        _selectionValue.SelectedValue = ((Element)base.TargetElement).As<ArtOfTest.WebAii.Controls.HtmlControls.HtmlSelect>().SelectedOption.Text;
                     }
                     else
                     {
-                        _selectionValue.SelectedValue = base.TargetElement.As<ArtOfTest.WebAii.Controls.HtmlControls.HtmlSelect>().SelectedOption.Value;
+                        _selectionValue.SelectedValue = ((Element)base.TargetElement).As<ArtOfTest.WebAii.Controls.HtmlControls.HtmlSelect>().SelectedOption.Value;
                     }
                 }
             }

@@ -1,4 +1,6 @@
 using System;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.Extensibility.Editors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
@@ -30,8 +32,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
         /// The parameter order builds the sentence shown to the user: "Number of" rows/columns,
         /// comparison, value.
         /// </summary>
-        public override IRuleParameter[] InitParams(Element element, bool readOnly)
+        public override IRuleParameter[] InitParams(ITargetElement target, bool readOnly)
         {
+            Element element = target as Element;
             _prefix = new StaticStringParameter("Number of");
             _type = new RuleParameterEditor<TableVerificationType>("rows/columns?");
             _numCompare = new NumberCompareParameter();
@@ -48,11 +51,11 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
         {
             if (e.NewWord == TableVerificationType.ColumnsCount)
             {
-                _value.SelectedValue = (int)TargetElement.As<HtmlTable>().ColumnCount;
+                _value.SelectedValue = (int)((Element)TargetElement).As<HtmlTable>().ColumnCount;
             }
             else
             {
-                _value.SelectedValue = (int)TargetElement.As<HtmlTable>().Rows.Count;
+                _value.SelectedValue = (int)((Element)TargetElement).As<HtmlTable>().Rows.Count;
             }
         }
 
