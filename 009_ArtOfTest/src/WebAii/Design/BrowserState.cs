@@ -57,7 +57,7 @@ namespace ArtOfTest.WebAii.Design
             {
                 _dom = DOM;
                 // Generate a unique key for this dom
-                _key = Utils.GenerateHash(_dom);
+                _key = ArtOfTest.Common.Utils.GenerateHash(_dom);
             }
 
             // A DomOnly state never holds a bitmap, even when one is passed in.

@@ -1,5 +1,4 @@
 using System;
-using ArtOfTest.Common.Design.RecorderCommunication;
 using ArtOfTest.Common.Design.Translation;
 
 namespace ArtOfTest.Common.Design.EventArguments

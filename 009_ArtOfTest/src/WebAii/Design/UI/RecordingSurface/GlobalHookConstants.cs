@@ -9,17 +9,10 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.TestTemplates;
-using ArtOfTest.WebAii.DomainAccess.InternetExplorer.Extensions;
 
-using ArtOfTest.WebAii.Design.Execution.Providers;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Providers;
-using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Providers;
 
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Providers.UpgradedActionTranslations;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Providers.Desktop;
 
 namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 {
