@@ -156,6 +156,20 @@ namespace ArtOfTest.Common
         /// <summary>
         /// The image encoded in the given format.
         /// </summary>
+        /// <summary>
+        /// The bounds of all the monitors together (the virtual screen), in screen pixels: the area a surface covers
+        /// when it spans every screen.
+        /// </summary>
+        internal static Rectangle GetMultiMonitorBounds()
+        {
+            Rectangle bounds = Rectangle.Empty;
+            foreach (System.Windows.Forms.Screen screen in System.Windows.Forms.Screen.AllScreens)
+            {
+                bounds = bounds.IsEmpty ? screen.Bounds : Rectangle.Union(bounds, screen.Bounds);
+            }
+            return bounds;
+        }
+
         internal static Byte[] ImageToByteArray(System.Drawing.Image image, ImageFormat format)
         {
             using (MemoryStream ms = new MemoryStream())

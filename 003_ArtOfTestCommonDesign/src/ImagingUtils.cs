@@ -9,6 +9,7 @@ namespace ArtOfTest.Common.Design
 
    using ArtOfTest.Common.Design.Extensibility;
    using ArtOfTest.Common.Win32;
+   using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 
    internal static class ImagingUtils
    {

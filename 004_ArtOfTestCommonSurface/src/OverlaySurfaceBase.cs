@@ -1,6 +1,7 @@
 using ArtOfTest.Common.Design.UI.RecordingSurface;
 using ArtOfTest.Common.Surface.Adorners;
 using ArtOfTest.Common.Win32;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 using ArtOfTest.WebAii.Wpf;
 using System;
 using System.Collections.Generic;
@@ -111,7 +112,7 @@ namespace ArtOfTest.Common.Surface
             {
                 // Stores the host id in the overlay window's user data. If HostId does not parse,
                 // 0 is stored.
-                NativeMethods.User32.SetWindowLong(handle, NativeMethods.GWL_USERDATA, intHostId);
+                NativeMethods.User32.SetWindowLong(handle, NativeMethods.User32.GWL_USERDATA, intHostId);
             }
 
             _ownerWindow = new Win32.Window(_manager.ParentHandle);

@@ -156,6 +156,15 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         public static extern int CreateAssemblyCache(out IAssemblyCache ppAsmCache, uint dwReserved);
     }
 
+    public static class Gdi32
+    {
+        /// <summary>
+        /// Frees a GDI object (a bitmap handle made by Bitmap.GetHbitmap, for example).
+        /// </summary>
+        [DllImport("gdi32.dll")]
+        public static extern bool DeleteObject(IntPtr hObject);
+    }
+
     public static class User32
     {
         /// <summary>
@@ -227,6 +236,18 @@ namespace ArtOfTest.Common.Win32.NativeMethods
 
         [DllImport("user32.dll")]
         public static extern IntPtr GetParent(IntPtr hWnd);
+
+        /// <summary>
+        /// Converts a point of the window's client area to screen coordinates, in place.
+        /// </summary>
+        [DllImport("user32.dll")]
+        public static extern bool ClientToScreen(IntPtr hWnd, ref System.Drawing.Point lpPoint);
+
+        /// <summary>
+        /// Reads the window's client area (its left and top are 0).
+        /// </summary>
+        [DllImport("user32.dll")]
+        public static extern bool GetClientRect(IntPtr hWnd, ref RECT lpRect);
 
         /// <summary>
         /// Sets a value of the window's data (-8, GWL_HWNDPARENT: the owner of a top-level window;

@@ -31,6 +31,17 @@ namespace ArtOfTest.WebAii.Win32
         /// </summary>
         public bool ShouldSkipActionAnnotation { get; set; }
 
+        /// <summary>
+        /// True while the recorder's freeze mode holds the highlight where it is: the recording surface then takes
+        /// the mouse as standing at FreezeModeClientX/FreezeModeClientY (client coordinates of the recorded window,
+        /// set by the recorder's window when the mode starts) instead of following the pointer.
+        /// </summary>
+        public static bool FreezeMode { get; set; }
+
+        public static int FreezeModeClientX { get; set; }
+
+        public static int FreezeModeClientY { get; set; }
+
         public void Click(MouseClickType clickType, int x, int y, int wheelDelta = 120)
         {
             ClickImpl(clickType, x, y, wheelDelta);

@@ -153,7 +153,7 @@ namespace ArtOfTest.Common.Design.UI.RecordingSurface
 
             if (_element == null)
             {
-                TraceInfo.Trace("HighlightInfo::Initialize, ELEMENT IS NULL!");
+                TraceInfo.Uncategorized.WriteLine("HighlightInfo::Initialize, ELEMENT IS NULL!");
                 return;
             }
 

@@ -9,7 +9,6 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Translation;
-using ArtOfTest.Common.Design.UI.Design;
 using ArtOfTest.Common.Design.UI.RecordingSurface;
 
 namespace ArtOfTest.Common.Surface

@@ -7,7 +7,6 @@ namespace ArtOfTest.Common.Surface
     using System.Windows.Media.Animation;
     using System.Windows.Navigation;
     using ArtOfTest.Common.Design.Extensibility;
-    using ArtOfTest.Common.Design.Extensibility.Actions;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using System.Windows.Input;
     using System.Windows.Media.Imaging;

@@ -5,6 +5,7 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows;
 using ArtOfTest.Common.Win32;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 using ArtOfTest.Common.Design.UI.RecordingSurface;
 
 namespace ArtOfTest.Common.Surface
@@ -159,8 +160,8 @@ namespace ArtOfTest.Common.Surface
                 yPos = yPos < 0 ? 0 : yPos;
 
                 // Positions are in pixels and are scaled into canvas units.
-                Canvas.SetLeft(this, xPos * Utils.ScalingFactorX);
-                Canvas.SetTop(this, yPos * Utils.ScalingFactorY);
+                Canvas.SetLeft(this, xPos * ArtOfTest.WebAii.Design.Utils.ScalingFactorX);
+                Canvas.SetTop(this, yPos * ArtOfTest.WebAii.Design.Utils.ScalingFactorY);
             }
 
             this.BeginStoryboard(this._showAnimation);

@@ -10,7 +10,6 @@ using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.Design.UI.RecordingSurface;
-using ArtOfTest.Common.Design.Elements;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using System.Windows.Media.Imaging;
 

@@ -10,7 +10,6 @@ using System.IO;
 using System.Drawing.Imaging;
 using System.Windows;
 using ArtOfTest.Common.Design.UI.RecordingSurface;
-using ArtOfTest.Common.Design.Elements;
 using ArtOfTest.Common.Design.Extensibility;
 
 namespace ArtOfTest.Common.Surface
@@ -237,7 +236,7 @@ namespace ArtOfTest.Common.Surface
 
         public TechnologyType Technology
         {
-            get { return TechnologyType.HTML; }
+            get { return TechnologyType.Html; }
         }
         #endregion
 

@@ -111,6 +111,15 @@ namespace ArtOfTest.Common.Design.Extensibility
 		public PropertyInfo Property { get; set; }
 
 		/// <summary>
+		/// The converter of the descriptor property's type, which turns a value typed into the sentence into a value
+		/// of that type (a NullableConverter for a nullable property).
+		/// </summary>
+		public TypeConverter Converter
+		{
+			get { return TypeDescriptor.GetConverter( Property.PropertyType ); }
+		}
+
+		/// <summary>
 		/// The DataMember name the sentence definition uses when it differs from the property name.
 		/// </summary>
 		public string AlternatePropertyName { get; set; }

@@ -133,6 +133,15 @@ namespace ArtOfTest.Common.Design.Translation
         }
 
         /// <summary>
+        /// Raises the RecordDescriptors event for the given descriptors, with no element location (the surface's
+        /// menus record the descriptors of the element they show).
+        /// </summary>
+        public void InvokeRecordDescriptors(params AutomationDescriptor[] descriptors)
+        {
+            InvokeRecordDescriptors(Rectangle.Empty, descriptors);
+        }
+
+        /// <summary>
         /// Raises the RecordDescriptors event for the given descriptors.
         /// </summary>
         /// <param name="elementLocation"></param>

@@ -48,14 +48,3 @@ namespace ArtOfTest.Common.Design.UI.RecordingSurface
     
     }
 }
-
-namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
-{
-    /// <summary>
-    /// Web recording manager. It adds the web-specific recording surface.
-    /// </summary>
-    internal interface IWebRecordingManager : ArtOfTest.Common.Design.UI.RecordingSurface.IRecordingManager
-    {
-        IWebRecordingSurface Recorder { get; }
-    }
-}

@@ -5,7 +5,6 @@ using System.Windows;
 
 using ArtOfTest.Common.Design.UI.RecordingSurface;
 using ArtOfTest.Common.Surface;
-using ArtOfTest.WebAii.Design.Descriptors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Wpf.Descriptors;
 using ArtOfTest.WebAii.Design.UI.MenuApplications;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
@@ -61,7 +60,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         private void SetTimer()
         {
             // DEFECT#115578: converting to timespan in order to get accurate result
-            Timer.Interval = TimeSpan.FromSeconds(_settings.MenuHoldTime);
+            Timer.Interval = System.TimeSpan.FromSeconds(_settings.MenuHoldTime);
         }
         private void SetBorderWidth()
         {
