@@ -97,7 +97,7 @@ namespace ArtOfTest.WebAii.Design.UI.MenuApplications
                         // the full capture; otherwise only the cropped region counts.
                         if (main.SelectionArea != System.Drawing.Rectangle.Empty)
                         {
-                            using (var croppedBitmap = Utils.CropBitmap(image, main.SelectionArea))
+                            using (var croppedBitmap = ArtOfTest.Common.Utils.CropBitmap(image, main.SelectionArea))
                             {
                                 hist = Histogram.FromBitmap(croppedBitmap);
                             }

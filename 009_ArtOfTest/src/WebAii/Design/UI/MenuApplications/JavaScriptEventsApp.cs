@@ -2,14 +2,12 @@ using System;
 using ArtOfTest.Common.Surface;
 using System.Windows.Media.Imaging;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Design.CommandBars;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Win32.Dialogs;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.TranslationService;
 
 namespace ArtOfTest.WebAii.Design.UI.MenuApplications
 {

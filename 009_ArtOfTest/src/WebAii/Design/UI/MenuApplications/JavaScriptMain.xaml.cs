@@ -114,93 +114,93 @@ namespace ArtOfTest.WebAii.Design.UI.MenuApplications
             // Each handler reads the host's current element at the moment of the double-click, so
             // the step targets whatever is selected then, not when the menu opened. A null host or
             // null CurrentElement throws here.
-            PushCommand(ScriptEventType.Unload, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnUnload, _menuHost.CurrentElement.Element);            
         }
 
         private void OnSubmit_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.Submit, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnSubmit, _menuHost.CurrentElement.Element);            
         }
 
         private void OnSelect_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.Select, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnSelect, _menuHost.CurrentElement.Element);            
         }
 
         private void OnReset_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.Reset, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnReset, _menuHost.CurrentElement.Element);            
         }
 
         private void OnMouseUp_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.MouseUp, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnMouseUp, _menuHost.CurrentElement.Element);            
         }
 
         private void OnMouseOver_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.MouseOver, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnMouseOver, _menuHost.CurrentElement.Element);            
         }
 
         private void OnMouseOut_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.MouseOut, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnMouseOut, _menuHost.CurrentElement.Element);            
         }
 
         private void OnMouseMove_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.MouseMove, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnMouseMove, _menuHost.CurrentElement.Element);            
         }
 
         private void OnMouseDown_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.MouseDown, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnMouseDown, _menuHost.CurrentElement.Element);            
         }
 
         private void OnLoad_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.Load, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnLoad, _menuHost.CurrentElement.Element);            
         }
 
 
         private void OnKeyUp_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.KeyUp, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnKeyUp, _menuHost.CurrentElement.Element);            
         }
 
         private void OnKeyPress_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.KeyPress, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnKeyPress, _menuHost.CurrentElement.Element);            
         }
 
         private void OnKeyDown_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.KeyDown, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnKeyDown, _menuHost.CurrentElement.Element);            
         }
 
         private void OnFocus_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.Focus, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnFocus, _menuHost.CurrentElement.Element);            
         }
 
         private void OnDblClick_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.DblClick, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnDoubleClick, _menuHost.CurrentElement.Element);            
         }
 
         private void OnClick_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.Click, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnClick, _menuHost.CurrentElement.Element);            
         }
 
         private void OnChange_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.Change, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnChange, _menuHost.CurrentElement.Element);            
         }
 
         private void OnBlur_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
-            PushCommand(ScriptEventType.Blur, _menuHost.CurrentElement.Element);            
+            PushCommand(ScriptEventType.OnFocusLost, _menuHost.CurrentElement.Element);            
         }
 
         /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using ArtOfTest.WebAii.Design.UI.GlobalCommands;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
