@@ -8,13 +8,9 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.UI.ElementExplorer.Models;
-using ArtOfTest.WebAii.UIAutomation;
-using ArtOfTest.WebAii.UIAutomation.Wpf;
-using Telerik.Windows.Controls.AutoCompleteBox;
 using Telerik.Windows.Controls.Navigation;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
-using Telerik.TestStudio.BaseUI.UI.MappingDialog;
 using WinForms = System.Windows.Forms;
 
 namespace ArtOfTest.WebAii.Design.UI
