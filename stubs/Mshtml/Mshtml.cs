@@ -1,5 +1,5 @@
 // Stands in for the MSHTML type library's interop declarations (Microsoft.mshtml.dll, shipped with
-// Internet Explorer on Windows). Only the interfaces part 026 names, with only the members it calls;
+// Internet Explorer on Windows). Only the interfaces part 026 (and the designer, 009) names, with only the members it calls;
 // the real objects come from IE's DOM through COM, so nothing here has an implementation. Values that
 // the type library gives as VARIANT/IDispatch are dynamic, as an embedded interop type gives them.
 namespace mshtml
