@@ -568,7 +568,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             if (AppContainer != null)
                 ScopedContainer = AppContainer.BeginLifetimeScope();
             ProjectDataManager manager = ScopedContainer != null && Autofac.ResolutionExtensions.IsRegistered<ProjectDataManager>(ScopedContainer)
-                ? Autofac.ResolutionExtensions.Resolve<ProjectDataManager>(ScopedContainer) : new ProjectDataManager { AppContainer = AppContainer };
+                ? Autofac.ResolutionExtensions.Resolve<ProjectDataManager>(ScopedContainer) : new ProjectDataManager();
+            // The manager's providers come from the project's scope (the application's container without one).
+            if (manager.AppContainer == null)
+                manager.AppContainer = ScopedContainer ?? AppContainer;
             BeforeLightProjectLoad?.Invoke();
 
             if (isNew)
