@@ -5,10 +5,18 @@ using Telerik.TestingFramework.Extensions;
 namespace Telerik.TestingFramework
 {
     /// <summary>
-    /// Converts a numeric amount in a given TimeUnit to a TimeSpan.
+    /// Converts a numeric amount in a given TimeUnit to a TimeSpan, and back.
     /// </summary>
     public static class TimeUnitUtilities
     {
+        /// <summary>
+        /// The span as an amount of the unit (the inverse of TimeUnitsToTimeSpan): 90 s in minutes is 1.5.
+        /// </summary>
+        public static double ToTimeUnits(this TimeSpan span, TimeUnit timeUnit)
+        {
+            return span.TotalMilliseconds / TimeUnitsToTimeSpan(1, timeUnit).TotalMilliseconds;
+        }
+
         public static TimeSpan TimeUnitsToTimeSpan(double units, TimeUnit timeUnit)
         {
             switch (timeUnit)

@@ -105,6 +105,24 @@ namespace ArtOfTest.WebAii.Design
         /// </summary>
         public event EventHandler<GenericEventArgs<string>> ProjectDirtied;
 
+        /// <summary>
+        /// Raised with the id of the help topic to show (the help view shows it).
+        /// </summary>
+        public event EventHandler<GenericEventArgs<string>> HelpTopicRequested;
+
+        /// <summary>
+        /// Shows a help topic (by its id, the first part of a HelpTopicsTable entry): the host switches to its help view,
+        /// which is asked for the topic.
+        /// </summary>
+        public void LoadHelpTopic(string topicId)
+        {
+            if (UIProject != null && UIProject.UIInteraction != null)
+                UIProject.UIInteraction.SwitchUIContext(UIWindowsContext.Help);
+            var handler = HelpTopicRequested;
+            if (handler != null)
+                handler(this, new GenericEventArgs<string>(topicId));
+        }
+
         public void OnProjectDirtied(string path)
         {
             var handler = ProjectDirtied;

@@ -8,12 +8,12 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
     {
 
         /// <summary>
-        /// Falls back to Default when user settings are missing, when the user is asked every time,
+        /// Falls back to NotSet (no browser chosen) when user settings are missing, when the user is asked every time,
         /// or when the OS default browser is used.
         /// </summary>
         public static BrowserExecutionType SelectedDefaultBrowser(Project project)
         {
-            var defaultBrowserType = BrowserExecutionType.Default;
+            var defaultBrowserType = BrowserExecutionType.NotSet;
             try
             {
                 if (project.UserSettings == null) return defaultBrowserType;
@@ -22,7 +22,7 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
                     return defaultBrowserType;
 
                 // Relies on BrowserExecutionType having a member with the same name as the
-                // persisted option; if not, the exception is traced and Default is returned.
+                // persisted option; if not, the exception is traced and NotSet is returned.
                 defaultBrowserType = (BrowserExecutionType)Enum.Parse(typeof(BrowserExecutionType), project.UserSettings.SelectedBrowserOption.ToString());
             }
             catch (Exception ex)
