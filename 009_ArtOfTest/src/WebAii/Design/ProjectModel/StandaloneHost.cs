@@ -551,6 +551,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public event EventHandler<ProjectEventArgs> ProjectSelected;
         public event EventHandler<ProjectEventArgs> ProjectSaved;
 
+        // The project's scope was begun by this host (OpenProject), so closing the project ends it.
+        private bool ownsProjectScope;
+
         /// <summary>
         /// Loads the project in the folder through a data manager of a new project scope of the application's container
         /// (the project explorer sets itself up for it on BeforeLightProjectLoad) and makes it the open project.
@@ -566,7 +569,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 CloseProject(SelectedProject, true);
 
             if (AppContainer != null)
+            {
                 ScopedContainer = AppContainer.BeginLifetimeScope();
+                ownsProjectScope = true;
+            }
             ProjectDataManager manager = ScopedContainer != null && Autofac.ResolutionExtensions.IsRegistered<ProjectDataManager>(ScopedContainer)
                 ? Autofac.ResolutionExtensions.Resolve<ProjectDataManager>(ScopedContainer) : new ProjectDataManager();
             // The manager's providers come from the project's scope (the application's container without one).
@@ -605,7 +611,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
-        /// Closes the project: its data manager lets go of its files, the project scope ends and no project is open.
+        /// Closes the project: its data manager lets go of its files, the project scope this host began ends and no
+        /// project is open.
         /// </summary>
         public void CloseProject(Project project, bool closeTests)
         {
@@ -626,10 +633,11 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 CodeService.UnloadProject(project);
             if (Orchestrator != null && Orchestrator.Project == project)
                 Orchestrator.Project = null;
-            if (ScopedContainer != null)
+            if (ownsProjectScope && ScopedContainer != null)
             {
                 ScopedContainer.Dispose();
                 ScopedContainer = null;
+                ownsProjectScope = false;
             }
             FireProjectClosed(new ProjectClosedEventArg());
         }
