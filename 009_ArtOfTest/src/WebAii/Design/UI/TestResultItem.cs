@@ -38,9 +38,9 @@ namespace ArtOfTest.WebAii.Design.UI
                     return null;
                 }
                 
-                // BrowserType.None yields null rather than the text "None", so no browser is
+                // BrowserType.NotSet yields null rather than the text "NotSet", so no browser is
                 // shown.
-                if (result.Browser == ArtOfTest.Common.Design.BrowserType.None)
+                if (result.Browser == ArtOfTest.WebAii.Core.BrowserType.NotSet)
                 {
                     return null;
                 }
@@ -87,8 +87,8 @@ namespace ArtOfTest.WebAii.Design.UI
                         return RunResultNode.TestPassImageBytes;
                     case ArtOfTest.Common.Design.ResultType.Fail:
                         return RunResultNode.TestFailImageBytes;
-                    // None and any unlisted result type both show the not-run image.
-                    case ArtOfTest.Common.Design.ResultType.None:
+                    // NotRun and any unlisted result type both show the not-run image.
+                    case ArtOfTest.Common.Design.ResultType.NotRun:
                     default:
                         return RunResultNode.TestNotRunImageBytes;
                 }
