@@ -31,6 +31,17 @@ namespace ArtOfTest.WebAii.Win32
         /// </summary>
         public bool ShouldSkipActionAnnotation { get; set; }
 
+        /// <summary>
+        /// True while the recorder's freeze mode holds the highlight where it is: the recording surface then takes
+        /// the mouse as standing at FreezeModeClientX/FreezeModeClientY (client coordinates of the recorded window,
+        /// set by the recorder's window when the mode starts) instead of following the pointer.
+        /// </summary>
+        public static bool FreezeMode { get; set; }
+
+        public static int FreezeModeClientX { get; set; }
+
+        public static int FreezeModeClientY { get; set; }
+
         public void Click(MouseClickType clickType, int x, int y, int wheelDelta = 120)
         {
             ClickImpl(clickType, x, y, wheelDelta);
@@ -47,6 +58,15 @@ namespace ArtOfTest.WebAii.Win32
         public void Click(MouseClickType clickType, Rectangle rectangle)
         {
             ClickImpl(clickType, rectangle.X + rectangle.Width / 2, rectangle.Y + rectangle.Height / 2);
+        }
+
+        /// <summary>
+        /// Clicks the point at offset from the reference point of the rectangle (as HoverOver does).
+        /// </summary>
+        public void Click(MouseClickType clickType, Rectangle rectangle, Point offset, ArtOfTest.Common.OffsetReference reference)
+        {
+            Point point = CalculateOffset(rectangle, offset, reference);
+            ClickImpl(clickType, point.X, point.Y);
         }
 
         public void TurnWheel(int delta, int x, int y)
