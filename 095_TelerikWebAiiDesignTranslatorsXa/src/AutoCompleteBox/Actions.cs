@@ -5,15 +5,12 @@ using System.Windows.Forms;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Translation_Interfaces;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Design.Translators.Xaml.Properties;
-using ArtOfTest.WebAii.Design.Execution.Silverlight;
-using ArtOfTest.WebAii.Controls.Xaml.Nesting;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.AutoCompleteBox
 {

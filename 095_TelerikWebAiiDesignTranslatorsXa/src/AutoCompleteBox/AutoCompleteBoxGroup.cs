@@ -1,7 +1,5 @@
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Controls.Xaml;
-using Telerik.WebAii.Design.Translators.Xaml.Common.WatermarkedTextBox;
-using ArtOfTest.WebAii.PlugIn.RunTime;
 using System.Drawing;
 using Telerik.WebAii.Design.Translators.Xaml.Properties;
 using System.Windows.Forms;

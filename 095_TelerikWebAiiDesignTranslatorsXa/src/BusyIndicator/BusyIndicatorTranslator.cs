@@ -4,7 +4,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.BusyIndicator
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using ArtOfTest.WebAii.Design.Translation.Silverlight.Commands;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.Common.Design.Extensibility;
     using Telerik.WebAii.Design.Translators.Xaml.Common;

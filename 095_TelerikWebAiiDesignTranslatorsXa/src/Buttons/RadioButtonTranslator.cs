@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Verifications;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Design;

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.Common.Design;
 using Telerik.WebAii.Design.Translators.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Design.Windows.Controls.Xaml;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
 {

@@ -3,15 +3,11 @@ using System.Runtime.Serialization;
 
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.CodeGeneration;
-using ArtOfTest.WebAii.Design.Extensibility.Tools;
-using ArtOfTest.WebAii.Design.Extensibility.PlugIn;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Design.Execution;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Design.UI.ControlLibrary;
 using Telerik.WebAii.Controls.Xaml;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ColorPicker

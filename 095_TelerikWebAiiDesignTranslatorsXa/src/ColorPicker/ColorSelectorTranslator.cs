@@ -5,7 +5,6 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Utilities;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
 using System.Windows.Forms;

@@ -1,13 +1,9 @@
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.CodeGeneration;
-using ArtOfTest.WebAii.Design.Extensibility.Tools;
-using ArtOfTest.WebAii.Design.Extensibility.PlugIn;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Design.Execution;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Design.UI.ControlLibrary;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight.UI;
 

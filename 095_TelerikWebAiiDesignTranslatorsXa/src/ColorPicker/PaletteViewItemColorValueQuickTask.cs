@@ -3,13 +3,9 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.CodeGeneration;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.Extensibility.PlugIn;
-using ArtOfTest.WebAii.Design.Extensibility.Tools;
 using ArtOfTest.WebAii.Design.Translation;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Design.UI.ControlLibrary;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Design.UI.MethodReturnValueControls;
 using Telerik.WebAii.Controls.Xaml;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ColorPicker

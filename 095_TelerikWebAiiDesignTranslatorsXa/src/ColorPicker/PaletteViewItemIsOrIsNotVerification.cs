@@ -9,18 +9,11 @@ using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Design.CodeGeneration;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Extensibility.CodeGenerators;
-using ArtOfTest.WebAii.Design.Extensibility.Controls;
-using ArtOfTest.WebAii.Design.Extensibility.Data;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility.PlugIn;
-using ArtOfTest.WebAii.Design.Extensibility.Tools;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Design.Extensibility.Verification;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
 using Controls = Telerik.WebAii.Controls;

@@ -1,15 +1,9 @@
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.PlugIn;
-using ArtOfTest.WebAii.Design.Tools;
-using ArtOfTest.WebAii.Design.Extensibility.PlugIn;
-using ArtOfTest.WebAii.Design.Extensibility.Tools;
 using ArtOfTest.WebAii.Design.Translation;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Design.UI.ControlLibrary;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Design.UI.MethodReturnValueControls;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.Common.Design;
 

@@ -6,7 +6,6 @@ using System.CodeDom;
 
 using ArtOfTest.WebAii.Design.Execution;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Design.UI.ControlLibrary;
 
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Controls.Xaml;

@@ -5,16 +5,11 @@ using System.CodeDom;
 
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.CodeGeneration;
-using ArtOfTest.WebAii.Design.Extensibility.Tools;
-using ArtOfTest.WebAii.Design.Extensibility.PlugIn;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Design.Execution;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Design.UI.ControlLibrary;
-using ArtOfTest.WebAii.Design.Translation.Silverlight.Methods;
 
 using ArtOfTest.WebAii.Controls.Xaml;
 using Controls = Telerik.WebAii.Controls;

@@ -5,20 +5,13 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.CodeDom;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.WebAii.Design.CodeGeneration;
 
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.Extensibility.Controls;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility.Execution;
-using ArtOfTest.WebAii.Design.Extensibility.PlugIn;
-using ArtOfTest.WebAii.Design.Extensibility.Tools;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.Translation.Silverlight.Methods;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 
 using Telerik.WebAii.Design.Translators.Xaml.Input.ComboBox;

@@ -5,7 +5,6 @@ using System.CodeDom;
 
 using ArtOfTest.WebAii.Design.Execution;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Design.UI.ControlLibrary;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 

@@ -8,7 +8,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
     using ArtOfTest.WebAii.Silverlight;
-    using ArtOfTest.WebAii.Silverlight.ControlObjects;
     using ArtOfTest.WebAii.Silverlight.UI;
     using Telerik.WebAii.Controls.Xaml;
 

@@ -7,8 +7,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
-    using ArtOfTest.WebAii.Design.WinControls.Controls;
-    using ArtOfTest.WebAii.ShellObjects;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Controls.Xaml;

@@ -8,7 +8,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.Automators;
 using System.CodeDom;
 using ArtOfTest.Common.Design.CodeGeneration;
 

@@ -1,6 +1,5 @@
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.WPF;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 

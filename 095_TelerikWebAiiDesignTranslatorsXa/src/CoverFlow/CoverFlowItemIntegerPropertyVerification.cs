@@ -7,7 +7,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.Common.Drawing;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 

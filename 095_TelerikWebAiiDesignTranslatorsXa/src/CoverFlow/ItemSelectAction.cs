@@ -12,7 +12,6 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Actions;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;

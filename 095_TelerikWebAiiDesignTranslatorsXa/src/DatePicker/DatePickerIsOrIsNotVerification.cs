@@ -3,13 +3,9 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Designers;
-using ArtOfTest.WebAii.Design.Execution.Actions;
-using ArtOfTest.WebAii.Design.ProjectManagement;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Controls;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Controls.Xaml;

@@ -4,7 +4,6 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Extensibility.Translator;
 using ArtOfTest.WebAii.Silverlight;
 
 using Telerik.WebAii.Controls.Xaml;

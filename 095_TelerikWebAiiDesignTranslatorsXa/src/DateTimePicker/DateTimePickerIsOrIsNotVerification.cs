@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Controls.Xaml;
-using Telerik.WebAii.Design.Translators.Xaml.Common.RadControlPropertyTasks;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Silverlight;
 

@@ -6,8 +6,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.DateTimePicker
     using ArtOfTest.Common;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Controls.Xaml;
-    using ArtOfTest.WebAii.Design.WinControls.Controls;
-    using ArtOfTest.WebAii.ShellObjects;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Controls.Xaml;

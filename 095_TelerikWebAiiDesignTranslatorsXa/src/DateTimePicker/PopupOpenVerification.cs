@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Controls.Xaml;
-using Telerik.WebAii.Design.Translators.Xaml.Common.RadControlPropertyTasks;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.DateTimePicker
 {

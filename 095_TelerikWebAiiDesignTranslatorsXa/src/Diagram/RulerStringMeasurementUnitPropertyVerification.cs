@@ -1,5 +1,4 @@
 using System;
-using Telerik.WebAii.Control;
 using ArtOfTest.WebAii.Core;
 using System.Windows;
 using ArtOfTest.WebAii.ObjectModel;
@@ -7,22 +6,11 @@ using System.Windows.Forms;
 using ArtOfTest.Common;
 
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsp;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlTelerik;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlEnum;
-using ArtOfTest.WebAii.Controls.HtmlControls.HtmlKendo;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Controls.Xaml.Telerik;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Extensions.OpenCvSharp;
-using ArtOfTest.WebAii.Find;
-using ArtOfTest.WebAii.Logging;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Win32.Dialogs;
-using ArtOfTest.WebAii.Win32.Input;
-using ArtOfTest.WebAii.Win32.Popup;
-using ArtOfTest.WebAii.Core.Properties;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 

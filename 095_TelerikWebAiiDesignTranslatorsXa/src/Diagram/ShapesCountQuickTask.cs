@@ -4,7 +4,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Core;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
-using Telerik.WebAii.Controls.Xaml.Telerik;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Diagram

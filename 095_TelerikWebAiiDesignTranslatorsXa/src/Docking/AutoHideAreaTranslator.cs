@@ -1,7 +1,6 @@
 using System;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.WebAii.Design.WatiN.WebControls;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
@@ -12,10 +11,7 @@ using AotFrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
 using ArtOfTest.Common.Design.Translation;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.TreeFind;
-using ArtOfTest.WebAii.Design.Translation.Silverlight.Expressions;
 using ArtOfTest.WebAii.ObjectModel;
-using ArtOfTest.Common.Design.Extensibility.Not_Used;
 using ArtOfTest.Common;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Docking

@@ -12,8 +12,6 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Design.UI;
-using ArtOfTest.WebAii.Design.UI.EditorTypes;
-using ArtOfTest.WebAii.Design.Actions;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Silverlight;

@@ -7,11 +7,9 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.UI;
-using ArtOfTest.Common.Design.UI.EditorTypes;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Design.UI;
-using ArtOfTest.WebAii.Design.UI.EditorTypes;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 

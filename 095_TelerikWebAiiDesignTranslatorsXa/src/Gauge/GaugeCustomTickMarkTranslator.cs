@@ -3,8 +3,6 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.ProjectManagement;
-using ArtOfTest.Common.Design.WinControls;
 using ArtOfTest.WebAii;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;

@@ -8,7 +8,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Gauge
     using ArtOfTest.WebAii.Silverlight;
     using Telerik.WebAii.Design.Translators.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
-    using Telerik.WebAii.Design.Translators.Xaml.Chart;
 
     #endregion
 

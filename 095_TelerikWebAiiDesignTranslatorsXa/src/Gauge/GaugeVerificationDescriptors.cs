@@ -13,7 +13,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Gauge
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
-    using Telerik.WebAii.Design.Translators.Xaml.Chart;
 
     #endregion
 

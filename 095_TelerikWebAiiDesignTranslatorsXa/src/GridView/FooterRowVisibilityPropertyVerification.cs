@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.Common.Design.Extensibility.Attributes;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
 using Telerik.WebAii.Controls.Xaml;

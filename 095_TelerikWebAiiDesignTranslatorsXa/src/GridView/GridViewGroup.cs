@@ -6,7 +6,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.GridView
   using ArtOfTest.Common;
   using ArtOfTest.Common.Design.Extensibility.Descriptors;
   using ArtOfTest.WebAii.Design.Translation.Silverlight;
-  using ArtOfTest.WebAii.Design.Execution.Silverlight;
   using ArtOfTest.WebAii.Design.Execution;
   using ArtOfTest.WebAii.Silverlight;
   using ArtOfTest.Common.Design.Extensibility;

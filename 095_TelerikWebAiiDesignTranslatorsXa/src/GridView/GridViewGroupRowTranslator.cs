@@ -6,7 +6,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.GridView
   using ArtOfTest.Common.Design.Extensibility;
   using ArtOfTest.Common.Design.Extensibility.Descriptors;
   using ArtOfTest.WebAii.Controls.Xaml.Silverlight;
-  using ArtOfTest.WebAii.Design.ObjectModel.Silverlight;
   using ArtOfTest.WebAii.Design.Translation.Silverlight;
   using ArtOfTest.WebAii.Silverlight;
 

@@ -5,7 +5,6 @@ using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Xaml.Descriptors;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.GridView

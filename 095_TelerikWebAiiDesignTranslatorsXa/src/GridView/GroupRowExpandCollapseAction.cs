@@ -6,7 +6,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.GridView
 	using System.Runtime.Serialization;
 
 	using ArtOfTest.Common.Design;
-	using ArtOfTest.Common.Design.UITypeEditors;
 
 	using ArtOfTest.Common;
 	using ArtOfTest.WebAii.Core;

@@ -6,7 +6,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.GridView
 	using System.Runtime.Serialization;
 
 	using ArtOfTest.Common.Design;
-	using ArtOfTest.Common.Design.UITypeEditors;
 
 	using ArtOfTest.Common;
 	using ArtOfTest.WebAii.Core;
@@ -14,7 +13,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.GridView
 	using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.Common.Design.Extensibility;
-	using ArtOfTest.WebAii.Search;
 using Telerik.WebAii.Controls.Xaml;
 
 	using Telerik.WebAii.Design.Translators.Xaml.Common;

@@ -5,11 +5,8 @@ using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Xaml.Descriptors;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using System;
-using ArtOfTest.WebAii.Design.Translators.Xaml;
-using ArtOfTest.Common.Design.Extensibility.Attributes;
 using Telerik.WebAii.Design.Translators.Xaml.TreeListView;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.GridView

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Controls.Xaml.GridView.GroupPanel;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.Common.Design.Extensibility.Attributes;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.GridView
 {

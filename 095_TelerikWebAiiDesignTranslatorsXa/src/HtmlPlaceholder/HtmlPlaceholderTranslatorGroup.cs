@@ -7,9 +7,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.Execution.Silverlight;
-using ArtOfTest.WebAii.Design.Generation;
-using ArtOfTest.WebAii.Design.Generation.Silverlight;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Silverlight;
 

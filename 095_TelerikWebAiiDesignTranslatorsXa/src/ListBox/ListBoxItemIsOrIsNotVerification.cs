@@ -10,18 +10,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.Common.Extensibility;
-    using ArtOfTest.Common.UserInterface;
-    using ArtOfTest.Common.Xml;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Design.Translators.Xaml;
-    using ArtOfTest.WebAii.Design.WinControls;
-    using ArtOfTest.WebAii.Design.WinControls.Silverlight;
-    using ArtOfTest.WebAii.ObjectModel.Xaml;
-    using ArtOfTest.WebAii.ObjectModel.Xaml.HtmlControls;
-    using ArtOfTest.WebAii.PageArea.Xaml;
-    using ArtOfTest.WebAii.ShellObjects;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Controls.Xaml;

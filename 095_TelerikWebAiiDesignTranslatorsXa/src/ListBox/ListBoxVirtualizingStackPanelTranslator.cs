@@ -1,5 +1,4 @@
 using System;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Xaml;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
 {

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Silverlight;
 using System.Runtime.Serialization;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.ComponentModel;
-using ArtOfTest.WebAii.Design.Silverlight.ProjectSystem;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
 {

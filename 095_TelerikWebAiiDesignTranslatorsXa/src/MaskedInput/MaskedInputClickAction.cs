@@ -8,8 +8,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design.WinControls.Controls;
-    using ArtOfTest.WebAii.ShellObjects;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Controls.Xaml;

@@ -7,8 +7,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
     using ArtOfTest.Common;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Controls.Xaml;
-    using ArtOfTest.WebAii.Design.WinControls.Controls;
-    using ArtOfTest.WebAii.ShellObjects;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Controls.Xaml;

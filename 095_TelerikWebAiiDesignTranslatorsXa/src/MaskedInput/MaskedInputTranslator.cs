@@ -7,8 +7,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Design.WinControls.Silverlight;
-    using ArtOfTest.WebAii.ObjectModel.Xaml;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Controls.Xaml;

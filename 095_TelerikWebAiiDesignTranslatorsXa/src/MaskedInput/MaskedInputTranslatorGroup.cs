@@ -6,7 +6,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Design.WinControls;
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using Telerik.WebAii.Design.Translators.Xaml.Properties;

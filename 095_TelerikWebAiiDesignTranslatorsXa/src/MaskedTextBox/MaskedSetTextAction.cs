@@ -3,19 +3,13 @@ using System.Runtime.Serialization;
 using System.ComponentModel;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Design.Silverlight;
-using ArtOfTest.WebAii.Design.Execution.Actions;
-using ArtOfTest.WebAii.Design.RecordingConversion.Serializer;
 using System.ComponentModel.Design;
 using ArtOfTest.WebAii;
 using ArtOfTest.Common.Design.Extensibility;
 using WindowsForms = System.Windows.Forms;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Designers;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.ProjectManagement;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Win32.Controls;
 
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;

@@ -5,7 +5,6 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.Workspace;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;

@@ -5,7 +5,6 @@ namespace  Telerik.WebAii.Design.Translators.Xaml.Menu
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Silverlight;
-    using ArtOfTest.WebAii.Configuration;
 
     using Telerik.WebAii.Controls;
     using Telerik.WebAii.Controls.Xaml;

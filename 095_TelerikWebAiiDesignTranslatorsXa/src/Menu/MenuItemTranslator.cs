@@ -11,7 +11,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Menu
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Configuration;
 
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;

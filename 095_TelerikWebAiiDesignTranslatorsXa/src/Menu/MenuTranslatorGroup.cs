@@ -1,7 +1,6 @@
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.TypeConverters;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;

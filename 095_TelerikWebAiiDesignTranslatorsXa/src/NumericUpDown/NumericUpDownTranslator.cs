@@ -1,12 +1,8 @@
 using System;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Design.Execution.Actions;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Designers;
-using ArtOfTest.WebAii.Design.Silverlight;
-using ArtOfTest.WebAii.Design.ProjectManagement;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 

@@ -6,7 +6,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Silverlight.UI.Xaml;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 

@@ -6,9 +6,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.Execution.Silverlight;
-using ArtOfTest.WebAii.Design.Generation;
-using ArtOfTest.WebAii.Design.Generation.Silverlight;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Silverlight;
 

@@ -3,12 +3,7 @@ using System.Windows.Forms;
 
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Extensibility.Designer;
-using ArtOfTest.Common.Design.Extensibility.Designer.Translators;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Recorder.Silverlight;
-using ArtOfTest.WebAii.Design.Recorder.Silverlight.Capturing;
-using ArtOfTest.WebAii.Design.Recorder.Silverlight.Translators;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;

@@ -4,7 +4,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 
     using ArtOfTest.Common;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Design.Translation.Silverlight.CapturingEngines.GenericHandlers;
 
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using Telerik.WebAii.Design.Translators.Xaml.Properties;

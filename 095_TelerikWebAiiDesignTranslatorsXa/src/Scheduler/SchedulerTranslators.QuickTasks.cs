@@ -3,7 +3,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.QuickTasks;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 

@@ -1,5 +1,4 @@
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Design.RuntimeLibrary;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Telerik.WebAii.Design.Translators.Xaml.Common;

@@ -4,7 +4,6 @@ using ArtOfTest.Common.Design.Extensibility;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Identifiers.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Telerik.WebAii.Design.Translators.Xaml.Common;

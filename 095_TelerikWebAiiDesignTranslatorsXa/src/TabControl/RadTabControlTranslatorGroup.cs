@@ -5,12 +5,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
     using ArtOfTest.Common;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Controls.Xaml;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
     using ArtOfTest.Common.Design.Extensibility;
-    using ArtOfTest.WebAii.Design.Execution.Silverlight;
-    using Telerik.WebAii.Design.Silverlight;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.ObjectModel;

@@ -2,14 +2,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
 {
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Silverlight;
-    using ArtOfTest.WebAii.Design.Controls.Xaml;
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
     using ArtOfTest.Common;
     using ArtOfTest.Common.Design.Extensibility;
-    using ArtOfTest.WebAii.Design.Execution.Silverlight;
-    using Telerik.WebAii.Design.Silverlight;
 
     /// <summary>
     /// Offers an is/is-not check of a tab item's mouse-over state. The item's text is kept only to

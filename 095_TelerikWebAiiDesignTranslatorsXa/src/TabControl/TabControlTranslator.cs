@@ -9,7 +9,6 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.Windows.Forms;
-using ArtOfTest.WebAii.Controls.Xaml.Media;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
 {

@@ -9,8 +9,6 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Design.Translators.Xaml.PanelBar;
 using System.Windows.Forms;
 using Telerik.WebAii.Controls.Xaml;
-using Telerik.WebAii.Design.Translators.Xaml.RadComboBox;
-using ArtOfTest.WebAii.Controls.Xaml.Media;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
 {

@@ -6,23 +6,12 @@ using System.ComponentModel;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.DescriptionBuilding;
-using ArtOfTest.WebAii.Design.Translation.Design2;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.Common.Design.DescriptionBuilding;
 using ArtOfTest.Common.Design.Translation;
-using ArtOfTest.Common.Interception;
-using ArtOfTest.Common.Util;
 using ArtOfTest.Common;
 
-using Telerik.WebAii.Design.Translation.Design2;
-using Telerik.WebAii.Design.Translation.Silverlight;
-using Telerik.WebAii.Design.Execution;
-using Telerik.WebAii.Design.Execution.Extensibility;
 
-using Telerik.WebAii.Design.Translators.Xaml.Controls;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
 using ArtOfTest.WebAii.Silverlight;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Runtime.Serialization;
 
-using Telerik.WebAii.Design.Execution;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;

@@ -8,8 +8,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-    using ArtOfTest.WebAii.Design.DescriptionBuilding;
-    using ArtOfTest.WebAii.Design.Translation.Design2;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
@@ -17,13 +15,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
     using ArtOfTest.WebAii.Design.Translation;
     using ArtOfTest.WebAii.Exceptions;
     using ArtOfTest.WebAii.ObjectModel;
-    using ArtOfTest.WebAii.Design.Execution.Design2;
 
-    using Telerik.WebAii.Design.Execution;
-    using Telerik.WebAii.Design.Translation.Design2;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using Telerik.WebAii.Controls.Xaml;
-    using Telerik.WebAii.Design.Translators.Xaml.Controls;
 
     /// <summary>
     /// Double-valued checks on a tile view's minimized column width and minimized row height.

@@ -11,12 +11,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
     using global::Telerik.WebAii.Controls.Xaml;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using ArtOfTest.Common.Design.Translation.Silverlight;
-    using ArtOfTest.Common.Design.DescriptionBuilding;
     using ArtOfTest.WebAii.Controls.HtmlControls;
     using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
-    using ArtOfTest.WebAii.Design.DescriptionBuilding;
-    using ArtOfTest.WebAii.Design.Translation.Design2;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
@@ -24,16 +20,10 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
     using ArtOfTest.WebAii.Design.Translation;
     using ArtOfTest.WebAii.Exceptions;
     using ArtOfTest.WebAii.ObjectModel;
-    using ArtOfTest.WebAii.Design.Execution.Design2;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Design.Translators.Xaml.Common;
 
-    using Telerik.WebAii.Design.Translation.Design2;
-    using Telerik.WebAii.Design.Translation.Silverlight;
-    using Telerik.WebAii.Design.Execution;
-    using Telerik.WebAii.Design.Execution.Extensibility;
-    using Telerik.WebAii.Design.Translators.Xaml.Controls;
     using Telerik.WebAii.Controls.Xaml;
   
     /// <summary>

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Validation;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;

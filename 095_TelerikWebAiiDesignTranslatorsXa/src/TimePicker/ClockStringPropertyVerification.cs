@@ -7,14 +7,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TimePicker
     using ArtOfTest.Common.Design;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using ArtOfTest.Common.Design.PropertyEditors;
     using ArtOfTest.WebAii;
     using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Design.Translators.Xaml.Common;
-    using Telerik.WebAii.Design.UI;
     using Telerik.WebAii.Design.Translators.Xaml.Properties;
     using Telerik.WebAii.Controls.Xaml;
 

@@ -3,12 +3,10 @@ using System.Runtime.Serialization;
 
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.TypeEditors;
 using ArtOfTest.WebAii.Silverlight;
 
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using Telerik.WebAii.Design.Translators.Xaml.Common.RadControlPropertyTasks;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TimePicker
 {

@@ -1,6 +1,5 @@
 using System;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Verifications;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Design;

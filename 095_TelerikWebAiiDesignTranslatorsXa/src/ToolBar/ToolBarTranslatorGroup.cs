@@ -1,9 +1,7 @@
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.TypeConverters;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.TypeConverters;
 using System.Drawing.Design;
 using System.Resources;
 using Telerik.WebAii.Controls.Xaml;

@@ -4,7 +4,6 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.TypeConverters;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;

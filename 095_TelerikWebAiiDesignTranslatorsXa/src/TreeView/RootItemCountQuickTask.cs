@@ -5,11 +5,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
 
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
-    using ArtOfTest.WebAii.Design.Controls.Xaml;
-    using ArtOfTest.WebAii.Design.Controls.Telerik;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
-    using Telerik.WebAii.Design.Controls.Xaml;
 
     /// <summary>
     /// Offers an integer check of the tree view's root node count, seeded with the count at the

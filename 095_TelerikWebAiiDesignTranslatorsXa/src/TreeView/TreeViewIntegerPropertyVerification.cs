@@ -5,20 +5,15 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Presentation;
 using ArtOfTest.WebAii;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Presentation;
-using ArtOfTest.WebAii.Design.Presentation;
-using ArtOfTest.WebAii.Design.Presentation.ActionView;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Calendar;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using Telerik.WebAii.Design.Translators.Xaml.RadGridDescriptors;
 using Telerik.WebAii.Design.Translators.Xaml.Properties;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TreeView

@@ -10,10 +10,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
     using ArtOfTest.Common.Design;
     using ArtOfTest.WebAii.Controls.Xaml;
     using Telerik.WebAii.Controls.Xaml;
-    using Telerik.WebAii.Design.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using ArtOfTest.WebAii.Core;
-    using ArtOfTest.WebAii.Design.Execution.Silverlight;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using Telerik.WebAii.Design;

@@ -7,16 +7,10 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
 
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
-    using ArtOfTest.WebAii.Design.Controls.Xaml;
-    using ArtOfTest.WebAii.Design.Controls.Telerik;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using ArtOfTest.Common.Design.OM;
 
-    using Telerik.WebAii.Design.Controls.Xaml;
-    using Telerik.WebAii.Design.Silverlight;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
-    using ArtOfTest.WebAii.Design.Execution.Silverlight;
     using Telerik.WebAii.Controls.Xaml;
     using ArtOfTest.Common.Design.Extensibility;
 

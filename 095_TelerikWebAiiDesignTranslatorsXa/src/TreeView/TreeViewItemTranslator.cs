@@ -2,7 +2,6 @@ using System;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
 {
-    using Telerik.WebAii.Design.Silverlight;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -10,15 +9,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
     using ArtOfTest.Common;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Controls.Xaml;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Design.Controls;
-    using ArtOfTest.WebAii.Design.Execution.Silverlight;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using Telerik.WebAii.Controls.Xaml;
-    using Telerik.WebAii.Design.Controls.Telerik;
 
     /// <summary>
     /// Turns left clicks on a RadTreeViewItem into expand/collapse or select steps, and lists the

@@ -5,13 +5,8 @@ using ArtOfTest.Common;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.Common.Design.Common;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Xaml.Descriptors;
-using Telerik.WebAii.Design.Common.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Xaml.Common;
-using ArtOfTest.Common.Design.Extensibility.Translation;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
 {

@@ -4,7 +4,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
 {
     using ArtOfTest.WebAii.Controls.Xaml;
     using Telerik.WebAii.Controls.Xaml;
-    using Telerik.WebAii.Design.Silverlight;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;
@@ -12,14 +11,10 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
     using ArtOfTest.Common;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Controls.Xaml;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Design.Controls;
-    using ArtOfTest.WebAii.Design.Execution.Silverlight;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using Telerik.WebAii.Design.Controls.Telerik;
 
     /// <summary>
     /// Locates the RadTreeView itself and exposes its root count verification.

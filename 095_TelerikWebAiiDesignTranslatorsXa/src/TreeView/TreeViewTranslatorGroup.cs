@@ -2,23 +2,17 @@ using System.Drawing;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
 {
-    using Telerik.WebAii.Design.Silverlight;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using ArtOfTest.WebAii.Silverlight.UI;
     using System.Windows;
     using ArtOfTest.Common;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design;
-    using ArtOfTest.WebAii.Design.Controls.Xaml;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Design.Controls;
-    using ArtOfTest.WebAii.Design.Execution.Silverlight;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using Telerik.WebAii.Controls.Xaml;
-    using Telerik.WebAii.Design.Controls.Telerik;
-    using ArtOfTest.Common.Design.OM;
 
     /// <summary>
     /// Groups the three RadTreeView translators under one control name and icon.

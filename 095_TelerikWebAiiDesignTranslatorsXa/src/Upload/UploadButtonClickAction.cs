@@ -9,8 +9,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Upload
 
     using ArtOfTest.Common.Design;
     using ArtOfTest.Common.Design.Extensibility;
-    using ArtOfTest.Common.Design.PropertyEditors;
-    using ArtOfTest.Common.Design.PropertyGridSupport;
     using ArtOfTest.WebAii;
     using ArtOfTest.WebAii.Controls;
     using ArtOfTest.WebAii.Design;

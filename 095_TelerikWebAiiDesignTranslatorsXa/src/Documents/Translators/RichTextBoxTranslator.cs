@@ -1,16 +1,13 @@
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.Common;
-using ArtOfTest.Common.Configuration;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.Actions;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Design.UI;
-using ArtOfTest.WebAii.Design.UI.EditorTypes;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Telerik.WebAii.Controls.Xaml;

@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom;
 using System.Runtime.Serialization;
 
 using ArtOfTest.Common;
@@ -46,6 +47,18 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         public override TechnologyType TechnologyType
         {
             get { return TechnologyType.Xaml; }
+        }
+
+        /// <summary>
+        /// The wait of a XAML step in the generated test: Wait.For(lambda, element, invert, Timeout), the
+        /// framework's wait for a predicate on the element (WaitSync.For), the lambda's result inverted
+        /// when invert is true.
+        /// </summary>
+        public CodeExpression GenerateWaitFor(CodeExpression target, CodeExpression lambda, CodeExpression invert)
+        {
+            return new CodeMethodInvokeExpression(
+                new CodeMethodReferenceExpression(new CodeSnippetExpression("Wait"), "For"),
+                lambda, target, invert, new CodePrimitiveExpression(Timeout));
         }
     }
 }

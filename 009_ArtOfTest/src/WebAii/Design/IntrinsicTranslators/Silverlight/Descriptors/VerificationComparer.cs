@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 using System.Reflection;
 using System.Globalization;
-using ArtOfTest.WebAii.Design.Descriptors;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -119,7 +118,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
       {
          if (comparison == Equal)
          {
-            return NumberCompareType.Equal;
+            return NumberCompareType.Equals;
          }
          else if (comparison == NotEqual)
          {
@@ -152,7 +151,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
       {
          switch (compareType)
          {
-            case NumberCompareType.Equal:
+            case NumberCompareType.Equals:
                return Equal;
             case NumberCompareType.GreaterThan:
                return GreaterThan;
@@ -384,12 +383,12 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
          if (comparison == Equal)
          {
             invert = false;
-            return StringCompareType.Equal;
+            return StringCompareType.Exact;
          }
          else if (comparison == NotEqual)
          {
             invert = true;
-            return StringCompareType.Equal;
+            return StringCompareType.Exact;
          }
          else if (comparison == Same)
          {
