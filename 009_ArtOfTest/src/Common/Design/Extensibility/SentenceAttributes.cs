@@ -103,7 +103,7 @@ namespace ArtOfTest.Common.Design.Extensibility
 
 		public string DefaultText { get; private set; }
 
-		public bool IsReadOnly { get; private set; }
+		public bool IsReadOnly { get; set; }
 
 		/// <summary>
 		/// The descriptor property behind the parameter; null for static text.

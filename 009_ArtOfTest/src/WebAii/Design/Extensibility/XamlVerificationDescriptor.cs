@@ -1,5 +1,6 @@
 using System;
 using System.CodeDom;
+using System.ComponentModel;
 using System.Runtime.Serialization;
 
 using ArtOfTest.Common;
@@ -17,6 +18,8 @@ namespace ArtOfTest.WebAii.Design.Extensibility
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/2.0.0")]
     public abstract class XamlVerificationDescriptor : VerificationDescriptor
     {
+        private bool _waitForNoMotion;
+
         public XamlVerificationDescriptor()
         {
         }
@@ -47,6 +50,22 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         public override TechnologyType TechnologyType
         {
             get { return TechnologyType.Xaml; }
+        }
+
+        /// <summary>
+        /// Whether the step waits for its element to stop moving (a no-motion wait sets it and locks it).
+        /// </summary>
+        [Category("Execution")]
+        [DataMember(Name = "WaitForNoMotion")]
+        [Description("When set, the step waits for its element to stop moving.")]
+        public virtual bool WaitForNoMotion
+        {
+            get { return _waitForNoMotion; }
+            set
+            {
+                _waitForNoMotion = value;
+                OnPropertyChanged("WaitForNoMotion");
+            }
         }
 
         /// <summary>

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Project;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.CodeDom;
 using ArtOfTest.WebAii.Controls.Xaml;
 using Attribute = System.Attribute;
 

@@ -9,14 +9,11 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
-using ArtOfTest.Common.Design.ProjectModel.Settings;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.TestTemplates;
 using ArtOfTest.WebAii.Design.CodeGeneration;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Localization;
 using ArtOfTest.WebAii.Design.UI.TypeEditors;
-using ArtOfTest.WebAii.Design.Xaml.Descriptors;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.TestStudio.BaseUI.UI;
 

@@ -8,7 +8,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.TestTemplates;
 using ArtOfTest.WebAii.Design.Extensibility;
-using ArtOfTest.WebAii.Design.Xaml.Descriptors;
 using ArtOfTest.WebAii.Silverlight;
 
 namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
@@ -123,13 +122,13 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
                 // 250 is passed to ForNoMotion with the step's Timeout. Generated code uses the
                 // same 250, so recorded and exported runs behave alike.
                 element.Wait.ForNoMotion(250, Timeout);
-                return new VerificationWaitResult(new WaitResult(WaitResultType.Success, "Success"), new VerificationResult(true, "Success"), new DescriptorValueStore());
+                return new VerificationWaitResult(new WaitResult(WaitResultType.ConditionMet, "Success"), new VerificationResult(true, "Success"), new DescriptorValueStore());
             }
             catch (TimeoutException)
             {
                 // A timeout becomes a failed result instead of an exception, and both results
                 // carry an empty value store because nothing is extracted.
-                return new VerificationWaitResult(new WaitResult(WaitResultType.Timeout, "Element not stationary"), new VerificationResult(false, "Element not stationary"), new DescriptorValueStore());
+                return new VerificationWaitResult(new WaitResult(WaitResultType.TimedOut, "Element not stationary"), new VerificationResult(false, "Element not stationary"), new DescriptorValueStore());
             }
         }
 

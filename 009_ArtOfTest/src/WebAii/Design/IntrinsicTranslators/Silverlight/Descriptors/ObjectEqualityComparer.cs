@@ -5,7 +5,6 @@ using System.CodeDom;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 using System.Globalization;
-using ArtOfTest.WebAii.Design.Descriptors;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;

@@ -7,7 +7,6 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Designers;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
