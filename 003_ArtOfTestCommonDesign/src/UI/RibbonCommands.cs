@@ -65,6 +65,11 @@ namespace ArtOfTest.Common.Design.UI
             SourceControlGitPull,
             SourceControlGitPush,
 
+            //data sources view, scheduling setup and the panes' save (the project explorer's)
+            DataViewDataSources,
+            SchedulingSetup,
+            SavePane,
+
             //test lists
             AddNewList = 200,
             AddNewFilteredList,
@@ -130,7 +135,10 @@ namespace ArtOfTest.Common.Design.UI
             PerformanceShowMainProfile,
             PerformanceShowHistory,
             PerformanceCompareProfiles,
-            PerformanceShowOptions
+            PerformanceShowOptions,
+
+            //elements explorer (the Record band)
+            RebindOpenedElements = 100
         }
 
         /// <summary>
@@ -420,6 +428,21 @@ namespace ArtOfTest.Common.Design.UI
                     command.Text = "Pull";
                     command.Description = "Pull the latest changes of the project from the remote repository";
                     break;
+                case CommandId.DataViewDataSources:
+
+                    command.Text = "View Data Sources";
+                    command.Description = "Show the project's data sources";
+                    break;
+                case CommandId.SchedulingSetup:
+
+                    command.Text = "Setup";
+                    command.Description = "Set up the scheduling server and its execution machines";
+                    break;
+                case CommandId.SavePane:
+
+                    command.Text = "Save";
+                    command.Description = "Save the changes of the selected pane";
+                    break;
                 case CommandId.SourceControlGitPush:
 
                     command.Text = "Push";
@@ -706,6 +729,21 @@ namespace ArtOfTest.Common.Design.UI
             get { return EnsureCommand(CommandId.ApplicationExit); }
         }
         
+        public static RibbonUICommand DataViewDataSources
+        {
+            get { return EnsureCommand(CommandId.DataViewDataSources); }
+        }
+
+        public static RibbonUICommand SchedulingSetup
+        {
+            get { return EnsureCommand(CommandId.SchedulingSetup); }
+        }
+
+        public static RibbonUICommand SavePane
+        {
+            get { return EnsureCommand(CommandId.SavePane); }
+        }
+
         public static RibbonUICommand ConnectProjectForScheduling
         {
             get { return EnsureCommand(CommandId.ConnectProjectForScheduling); }
@@ -728,6 +766,14 @@ namespace ArtOfTest.Common.Design.UI
         public static RibbonUICommand SourceControlGitPush
         {
             get { return EnsureCommand(CommandId.SourceControlGitPush); }
+        }
+
+        /// <summary>
+        /// Rebinds the elements of the opened tests after the element explorer adds a root of elements.
+        /// </summary>
+        public static RibbonUICommand RebindOpenedElements
+        {
+            get { return EnsureCommand(CommandId.RebindOpenedElements); }
         }
 
         public static RibbonUICommand RunSelectedTests
@@ -1102,9 +1148,7 @@ namespace ArtOfTest.Common.Design.UI
             // AddNewList = 200 pin each band, so new members must go after the right band start.
             if ((int)command < 100)
                 return UIWindowsContext.Project;
-            // No CommandId member currently falls between 100 and 199, so the Record context is
-            // never returned for the present enum. It stays reachable for values added in that
-            // band.
+            // RebindOpenedElements (100) is the one CommandId member between 100 and 199.
             if ((int)command < 200)
                 return UIWindowsContext.Record;
             if ((int)command < 300)
