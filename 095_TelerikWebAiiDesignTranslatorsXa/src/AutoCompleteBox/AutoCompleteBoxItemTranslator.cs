@@ -85,7 +85,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.AutoCompleteBox
 
             // Only left clicks can become a delete; any other command returns false and nothing is
             // recorded.
-            if (command.Type == XamlCapturedCommand.CommandType.Click && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 IRadAutoCompleteBoxItem item = translatorLocatorElement.CastAs<IRadAutoCompleteBoxItem>();
                 // The click counts only when it lands inside the button named "RemoveItemButton";

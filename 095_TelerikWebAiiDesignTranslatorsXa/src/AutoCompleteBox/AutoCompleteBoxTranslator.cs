@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.AutoCompleteBox
 
             // Only text changes from the inner watermark text box are recorded; other commands
             // return false.
-            if (command.Type == XamlCapturedCommand.CommandType.TextChagned && element.XamlTag.Equals("radwatermarktextbox"))
+            if (command.Type == XamlCapturedCommand.CommandKind.SetText && element.XamlTag.Equals("radwatermarktextbox"))
             {
                 IRadAutoCompleteBox autocompletebox = translatorLocatorElement.CastAs<IRadAutoCompleteBox>();
                 // SearchText is read from the whole box, so each text change records all text

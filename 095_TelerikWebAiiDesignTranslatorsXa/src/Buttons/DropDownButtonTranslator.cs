@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
         /// </summary>
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            if (command.Type == XamlCapturedCommand.CommandType.Mouse)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click)
             {
                 if (command.Button == System.Windows.Forms.MouseButtons.Left)
                 {

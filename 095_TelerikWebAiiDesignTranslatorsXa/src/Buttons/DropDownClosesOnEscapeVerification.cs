@@ -48,7 +48,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
                 // IsOrIsNot picks the wording, for example "doesn't close on escape." when set to
                 // Is not.
                 string positiveDescription =
-                    (IsOrIsNot == IsOrIsNotOptions.Is) ?
+                    (IsOrIsNot == IsOrIsNot.Is) ?
                     "closes" :
                     "doesn't close";
 

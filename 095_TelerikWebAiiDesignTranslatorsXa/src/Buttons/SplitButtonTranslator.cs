@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
         {
             // Only left-button clicks are turned into actions; every other command falls through
             // and returns false.
-            if(command.Type == XamlCapturedCommand.CommandType.Click
+            if(command.Type == XamlCapturedCommand.CommandKind.Click
                 && command.Button == MouseButtons.Left)
             {
                 FrameworkElement element = command.Element as FrameworkElement;

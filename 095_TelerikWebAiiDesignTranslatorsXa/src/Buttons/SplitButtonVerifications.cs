@@ -108,7 +108,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
         {
             get
             {
-                string action = IsOrIsNot == VerificationIsOrIsNot.Is ? "closes" : "doesn't close";
+                string action = IsOrIsNot == IsOrIsNot.Is ? "closes" : "doesn't close";
                 return string.Format("{0} on escape.", action);
             }
         }

@@ -62,7 +62,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
 
         public override TechnologyType TechnologyType
         {
-            get { return TechnologyType.SilverlightXaml; }
+            get { return TechnologyType.Xaml; }
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
             get { return true; }
         }
 
-        public override Image IdentifyIcon
+        public override System.Drawing.Image IdentifyIcon
         {
             get { return Resources.Buttons; }
         }

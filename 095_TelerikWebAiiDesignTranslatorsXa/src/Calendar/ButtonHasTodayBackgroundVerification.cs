@@ -91,7 +91,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
                 {
                     // Is maps to "has" and every other value maps to "has no", for example "'15'
                     // has no today background."
-                    string has = IsOrIsNot == RadControlIsOrIsNot.Is ? "has" : "has no";
+                    string has = IsOrIsNot == IsOrIsNot.Is ? "has" : "has no";
                     return string.Format("'{0}' {1} today background.", ButtonText, has);
                     
                 }

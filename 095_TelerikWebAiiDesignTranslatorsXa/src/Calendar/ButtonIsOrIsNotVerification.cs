@@ -8,6 +8,7 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 
 using Telerik.WebAii.Controls.Xaml;
+using ICalendarButton = Telerik.WebAii.Controls.Xaml.ICalendarButton;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
 {

@@ -13,6 +13,7 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Controls.Xaml;
+using ICalendarButton = Telerik.WebAii.Controls.Xaml.ICalendarButton;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
 {
@@ -137,7 +138,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
 
             // Only left clicks are recorded as button selections; other mouse buttons fall through
             // to the drag check.
-            if (command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandType.MouseClick
+            if (command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandKind.Click
                 && command.Button == MouseButtons.Left)
             {
                 ICalendarButton targetCalendarButton = translatorLocatorElement.CastAs<ICalendarButton>();
@@ -155,9 +156,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
                 return true;
             }
 
-            else if ((command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandType.DragDrop) 
+            else if ((command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandKind.DragDrop) 
                 && translatorLocatorElement.Parent<ICalendarView>() != null
-                && (translatorLocatorElement.Parent<ICalendarView>().DisplayMode == CalendarDisplayMode.Days))
+                && (translatorLocatorElement.Parent<ICalendarView>().DisplayMode == CalendarDisplayMode.Month))
             {
                 //make sure we are recording a range
                 if (command.Element2 != command.Element)

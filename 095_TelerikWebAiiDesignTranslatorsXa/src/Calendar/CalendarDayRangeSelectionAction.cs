@@ -12,6 +12,7 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Controls.Xaml;
+using ICalendarButton = Telerik.WebAii.Controls.Xaml.ICalendarButton;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
 {

@@ -10,6 +10,8 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.Windows;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml;
+using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
+using ICalendarButton = Telerik.WebAii.Controls.Xaml.ICalendarButton;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
 {

@@ -123,7 +123,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
             out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
         {
             // Only left clicks are translated; drags are handled by the button translator.
-            if (command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandType.MouseClick
+            if (command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandKind.Click
                 && command.Button == MouseButtons.Left)
             {
                 // The clicked element is the innermost hit, usually a child inside the button's

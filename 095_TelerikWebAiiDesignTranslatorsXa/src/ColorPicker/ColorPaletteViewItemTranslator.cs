@@ -101,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ColorPicker
         {
             // Only a left mouse click is recorded; other buttons and other command types give no
             // step.
-            if ((command.Type == XamlCapturedCommand.CommandType.MouseClick)
+            if ((command.Type == XamlCapturedCommand.CommandKind.Click)
                     && (command.Button == MouseButtons.Left))
             {
                 IRadColorPaletteViewItem colorPaletteViewItem = translatorLocatorElement.CastAs<IRadColorPaletteViewItem>();

@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Design.Translators.Xaml.Properties;
+using ArtOfTest.WebAii.Controls.Xaml;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ColorPicker
 {
@@ -139,7 +140,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ColorPicker
 
             // Only left clicks on a focused element can record a toggle; every other command
             // yields false and no descriptor.
-            if (command.Type == XamlCapturedCommand.CommandType.FocusedClicking && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                     // check if the command was applied on the toggle buttons showing the popup view
                     var capButton = translateFocused.Parent<IToggleButton>();

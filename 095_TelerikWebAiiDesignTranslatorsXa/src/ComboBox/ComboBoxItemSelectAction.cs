@@ -10,6 +10,7 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Controls.Xaml;
 using Controls = Telerik.WebAii.Controls;
+using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
 {

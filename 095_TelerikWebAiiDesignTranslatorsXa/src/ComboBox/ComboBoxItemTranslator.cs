@@ -19,7 +19,7 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 
 using Controls = Telerik.WebAii.Controls;
 using Telerik.WebAii.Design.Translators.Xaml.Input.ComboBox;
-using Telerik.WebAii.Design.Translators.Xaml.Input.ComboBox.ActionDescriptors.SelectItemNew;
+using static Telerik.WebAii.Design.Translators.Xaml.Input.ComboBox.ActionDescriptors.SelectItemNew;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
 {
@@ -82,7 +82,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
             recordedDescriptor = null;
 
             // Only left mouse clicks are recorded; every other command yields no descriptor.
-            if (command.Type == XamlCapturedCommand.CommandType.MouseClick && command.Button == System.Windows.Forms.MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 Controls.Xaml.IRadComboBoxItem radComboBoxItem = translatorLocatorElement.CastAs<Controls.Xaml.IRadComboBoxItem>();
                 // Without an owning RadComboBox nothing is recorded, because the select step
@@ -97,7 +97,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
                 // Records both the item index and its text, so the step is stored as a select on
                 // the parent combo box.
                 SelectValues selectValues = new SelectValues(radComboBoxItem.Index, ((IFrameworkElement)radComboBoxItem).Text);
-                recordedDescriptor = new ComboBoxSelectAction((IFrameworkElement)radComboBox, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.ComboBoxSelectionMode.ByMouse, selectValues);
+                recordedDescriptor = new ComboBoxSelectAction((IFrameworkElement)radComboBox, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.ComboBoxSelectionMode.ByText, selectValues);
                 return true;
             }
             return false;

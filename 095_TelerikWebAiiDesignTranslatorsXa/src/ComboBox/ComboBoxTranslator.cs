@@ -78,7 +78,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
             // combo template rather than the combo itself.
             FrameworkElement xe = (FrameworkElement)command.Element;
 
-            if (command.Type == XamlCapturedCommand.CommandType.Click &&
+            if (command.Type == XamlCapturedCommand.CommandKind.Click &&
                 command.Button == MouseButtons.Left)
             {
                 IRadComboBox rcb = translatorLocatorElement.CastAs<IRadComboBox>();
@@ -101,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
                     return true;
                 }
             }
-            else if (command.Type == XamlCapturedCommand.CommandType.KeyboardInput)
+            else if (command.Type == XamlCapturedCommand.CommandKind.SetText)
             {
                 // Typing is recorded only from the inner text boxes ("pickertextbox" or
                 // "textbox"), and only when the combo is editable; keys sent to a non-editable
@@ -112,7 +112,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
                     if (combo.IsEditable)
                     {
                         recordedDescriptor = new ComboBoxSetTextAction(
-                            combo.Shim<FrameworkElement>(), command.TypedText, command.TextContent);
+                            combo.CastAs<FrameworkElement>(), command.TypedText, command.TextContent);
                         return true;
                     }
                 }

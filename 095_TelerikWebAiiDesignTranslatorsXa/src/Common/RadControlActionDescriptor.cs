@@ -108,7 +108,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         {
             ToCodeTargetInvokeMethod(methodName, new object[] { });
         }
-        protected void ToCodeTargetInvokeMethod(string methodName, object[] args)
+        protected void ToCodeTargetInvokeMethod(string methodName, params object[] args)
         {
             TestMethod.Statements.Add(new CodeCommentStatement(CustomOrFriendlyDescription));
             CodeExpression targetReference = CreateElementReference(ControlKey);

@@ -58,6 +58,17 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         #region Methods
 
         /// <summary>
+        /// Records nothing: a command a subclass does not translate is left to the other translators.
+        /// </summary>
+        public override bool TranslateCommand(ArtOfTest.WebAii.Silverlight.FrameworkElement translatorLocatorElement,
+            ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand command,
+            out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
+        {
+            recordedDescriptor = null;
+            return false;
+        }
+
+        /// <summary>
         /// Neither argument may be null. The result keeps order: all of oldTypes first, then
         /// newTypes.
         /// </summary>

@@ -112,9 +112,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         {
             get
             {
-                // Quick steps show only the control description; full steps read as a sentence,
+                // Extraction steps show only the control description; full steps read as a sentence,
                 // e.g. "BusyIndicator is not busy."
-                if (StepType == ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Quick)
+                if (StepType == ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Extraction)
                 {
                     return this.ControlDescription;
                 }

@@ -36,7 +36,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         /// <summary>
         /// Gets the role for this quick task
         /// </summary>
-        public QuickTaskRole Role { get { return QuickTaskRole.AfterAttachOnElement; } }
+        public QuickTaskRole Role { get { return QuickTaskRole.Verification | QuickTaskRole.Extraction; } }
 
         /// <summary>
         /// Gets the control element

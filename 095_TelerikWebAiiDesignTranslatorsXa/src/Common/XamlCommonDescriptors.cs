@@ -98,20 +98,20 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         #region Public Overrides
 
         /// <summary>
-        /// Text shown for the step. VerificationSet, WaitFor and plain verification each produce a
+        /// Text shown for the step. Extraction, Wait and plain verification each produce a
         /// different shape.
         /// </summary>
         public override string FriendlyDescription
         {
             get
             {
-                if (StepType == AutomationDescriptorType.VerificationSet)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return ControlKey + " " + GetDescriptionPrefix() + " " + Description + " into DataBindVariable $(" + this.DataBindVariableName + ")";
                 }
 
                 string prefix = 
-                    (StepType == AutomationDescriptorType.WaitFor) ?
+                    (StepType == AutomationDescriptorType.Wait) ?
                         " (" + GetDescriptionPrefix() + ")" :
                         string.Empty;
 
@@ -231,7 +231,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         {
             get
             {
-				if (StepType == AutomationDescriptorType.VerificationSet)
+				if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return PropertyDescription;
                 }
@@ -492,7 +492,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
                 this.TestMethod.Statements.Add(expression);
 
             }
-            else if (StepType == AutomationDescriptorType.WaitFor)
+            else if (StepType == AutomationDescriptorType.Wait)
             {
                 CodeVariableReferenceExpression varRef = this.GenerateLambdaVariableRef();
                 CodeExpression propExpr = new CodePropertyReferenceExpression(varRef, PropertyName);

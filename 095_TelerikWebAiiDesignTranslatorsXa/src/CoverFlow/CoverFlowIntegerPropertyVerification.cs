@@ -61,7 +61,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
             {
                 case "Items.Count":
                     // The count is read through the control's ListBox cast.
-                    return ((ListBox)coverflow).Items.Count;
+                    return ((ArtOfTest.WebAii.Silverlight.UI.ListBox)coverflow).Items.Count;
 
                 default:
                     throw new InvalidOperationException("Unhandled property verification scenario! Property: [" + name + "].");

@@ -68,7 +68,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
         {
             // Only a left button press is recorded; every other command is left to other
             // translators.
-            if ((command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandType.MouseButtonDown) &&
+            if ((command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandKind.MouseDown) &&
                 (command.Button == MouseButtons.Left))
             {
                 // The element's position among siblings with the same tag is stored as the item

@@ -10,6 +10,7 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Design;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Silverlight;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.DatePicker
 {

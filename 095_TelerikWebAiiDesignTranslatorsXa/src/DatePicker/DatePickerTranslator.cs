@@ -144,7 +144,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.DatePicker
             // The direct cast throws if the captured element is not a FrameworkElement.
             var translateFocused = (FrameworkElement)command.Element;
 
-            if (command.Type == XamlCapturedCommand.CommandType.FocusedClicking && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 // check if the command was applied on the toggle buttons showing the popup view
                 var capDropdownButton = translateFocused.Parent<RadDropDownButton>();
@@ -161,7 +161,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.DatePicker
                     return true;
                 }
             }
-            else if (command.Type == XamlCapturedCommand.CommandType.TextChange && translateFocused.XamlTag.Equals("radwatermarktextbox"))
+            else if (command.Type == XamlCapturedCommand.CommandKind.SetText && translateFocused.XamlTag.Equals("radwatermarktextbox"))
             {
                 var capDatePicker = translatorLocatorElement.CastAs<IRadDatePicker>();
 

@@ -62,7 +62,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.DateTimePicker
         {
             recordedDescriptor = null;
             FrameworkElement elementUnderCursor = (FrameworkElement)command.Element;
-            if (command.Type == XamlCapturedCommand.CommandType.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 // The click may land on any inner element of the button, so the nearest drop-down
                 // button ancestor is searched for.
@@ -83,7 +83,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.DateTimePicker
                     return true;
                 }
             }
-            else if (command.Type == XamlCapturedCommand.CommandType.DoType)
+            else if (command.Type == XamlCapturedCommand.CommandKind.SetText)
             {
                 // Only typing into the picker's watermark text box is recorded; typing into any
                 // other inner element is ignored.

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Design;
-using AotUIElement = ArtOfTest.WebAii.Silverlight.UIElement;
 using AotFrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
 using ArtOfTest.Common.Design.Translation;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
@@ -117,7 +116,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Docking
         {
             // Only mouse drags become steps; a click on a resizer records nothing and is left to
             // other translators.
-            if ( command.Type == XamlCapturedCommand.CommandType.MouseDragged )
+            if ( command.Type == XamlCapturedCommand.CommandKind.DragDrop )
             {
                 System.Drawing.Point originPoint = command.OriginPoint;
                 System.Drawing.Point destinationPoint = command.DestinationPoint;
@@ -190,7 +189,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Docking
         public override bool TranslateCommand( AotFrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor )
         {
             // Only left-button clicks are considered; anything else records nothing.
-            if ( command.Type == XamlCapturedCommand.CommandType.MouseClick && 
+            if ( command.Type == XamlCapturedCommand.CommandKind.Click && 
                 command.Button == System.Windows.Forms.MouseButtons.Left )
             {
                 AotFrameworkElement clickedElem = command.Element as AotFrameworkElement;
@@ -296,7 +295,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Docking
         public override bool TranslateCommand( AotFrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor )
         {
             recordedDescriptor = null;
-            if ( command.Type == XamlCapturedCommand.CommandType.MouseClick &&  command.Button == System.Windows.Forms.MouseButtons.Left )
+            if ( command.Type == XamlCapturedCommand.CommandKind.Click &&  command.Button == System.Windows.Forms.MouseButtons.Left )
             {
                 IRadPane pane = translatorLocatorElement.CastAs<IRadPane>();
                 recordedDescriptor = new SelectPaneAction( translatorLocatorElement, pane.ItemText );
@@ -446,7 +445,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Docking
 
         public override bool TranslateCommand(AotFrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            if ( command.Type == XamlCapturedCommand.CommandType.MouseClick &&
+            if ( command.Type == XamlCapturedCommand.CommandKind.Click &&
                 command.Button == System.Windows.Forms.MouseButtons.Left )
             {
                 AotFrameworkElement clickedElem = command.Element as AotFrameworkElement;
@@ -467,7 +466,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Docking
             // This block repeats the click test because the close-button branch above may fall
             // through; the close button is checked first, so a click on it inside the header
             // records a close, not a select.
-            if ( command.Type == XamlCapturedCommand.CommandType.MouseClick &&
+            if ( command.Type == XamlCapturedCommand.CommandKind.Click &&
                 command.Button == System.Windows.Forms.MouseButtons.Left )
             {
                 AotFrameworkElement clickedElem = command.Element as AotFrameworkElement;
@@ -557,7 +556,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Docking
                 if ( StepType == AutomationDescriptorType.Action )
                     return "shows preview state";
                 else
-                    return string.Format("{0} preview.", IsOrIsNot == RadControlIsOrIsNotOperator.Is ? "shows" : "doesn't show");
+                    return string.Format("{0} preview.", IsOrIsNot == IsOrIsNot.Is ? "shows" : "doesn't show");
             }
         }
 
@@ -642,7 +641,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Docking
                 }
                 else
                 {
-                    string actionType = IsOrIsNot == RadControlIsOrIsNotOperator.Is ? "can" : "cannot";
+                    string actionType = IsOrIsNot == IsOrIsNot.Is ? "can" : "cannot";
                     return string.Format("{0} {1} {2}.", ControlDescription, actionType, PropertyDescription);
                 }
             }

@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Docking
         {
             get
             {
-                string offset = string.Format("({0},{1})", ElementDropOffset.X, ElementDropOffset.Y);
+                string offset = string.Format("({0},{1})", DropOffset.X, DropOffset.Y);
                 // Example: offset 40,15 with no DockType gives "pane 'Tools' undock by dragging
                 // with offset '(40,15)'." With DockType "Left", the same pane gives "pane 'Tools'
                 // Left docking."

@@ -16,6 +16,7 @@ using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Point = System.Drawing.Point;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Documents
 {

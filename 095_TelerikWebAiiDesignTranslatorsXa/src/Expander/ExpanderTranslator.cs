@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Expander
             // translator does not turn into a step.
             recordedDescriptor = null;
             // Mouse Click
-            if (command.Type == XamlCapturedCommand.CommandType.MouseClick &&
+            if (command.Type == XamlCapturedCommand.CommandKind.Click &&
                 command.Button == MouseButtons.Left)
             {
                 FrameworkElement element = (FrameworkElement)command.Element;

@@ -108,7 +108,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.GridView
 
       // Only left-button clicks count as sorting; right clicks and other command types fall
       // through and record nothing.
-      if (command.Type == XamlCapturedCommand.CommandType.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
+      if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
       {
         // The sort step is recorded against the owning grid rather than the cell, so it can be
         // replayed by column index.

@@ -183,14 +183,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                             // replayed index can differ from SelectionIndex.
                             tc.SelectItem(
                                 BindData<int>("SelectionIndex"),
-                                ListBoxSelectionModifierKey.Control);
+                                ListBoxSelectionModifierKey.Ctrl);
                         }
                         break;
                     case ListBoxSelectionMode.ByText:
                         {
                             tc.SelectItem(
                                 BindData<string>("SelectionText"),
-                                ListBoxSelectionModifierKey.Control);
+                                ListBoxSelectionModifierKey.Ctrl);
                         }
                         break;
                 }
@@ -215,14 +215,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                             // current value as the literal fallback.
                             ToCodeTargetInvokeMethod("SelectItem",
                                 BindDataExpression("SelectionIndex", SelectionIndex),
-                                ListBoxSelectionModifierKey.Control);
+                                ListBoxSelectionModifierKey.Ctrl);
                         }
                         break;
                     case ListBoxSelectionMode.ByText:
                         {
                             ToCodeTargetInvokeMethod("SelectItem",
                               BindDataExpression("SelectionText", SelectionText),
-                              ListBoxSelectionModifierKey.Control);
+                              ListBoxSelectionModifierKey.Ctrl);
                         }
                         break;
                 }

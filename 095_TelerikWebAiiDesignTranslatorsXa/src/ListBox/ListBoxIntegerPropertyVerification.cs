@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using ArtOfTest.Common.Design.Extensibility;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using Telerik.WebAii.Controls.Xaml;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
 {

@@ -130,7 +130,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                     case "IsSelected":
                         return listBoxItem.IsSelected;
                     case "IsMouseOvered":
-                        return listBoxItem.IsMouseOvered;
+                        return listBoxItem.IsMouseOver;
                     case "IsFocused":
                         return listBoxItem.IsFocused;
                 }
@@ -344,7 +344,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                 FrameworkElement control = (FrameworkElement)currentElement;
                 IRadListBoxItem listBoxItem = control.CastAs<IRadListBoxItem>();
                 itemText = listBoxItem.Text;
-                bool isMouseOvedred = listBoxItem.IsMouseOvered;
+                bool isMouseOvedred = listBoxItem.IsMouseOver;
                 Initialize("radlistboxitem", control, isMouseOvedred);
                 return true;
             }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
 {
@@ -73,7 +74,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
             // The out parameter has to be assigned on every path, including the path that returns
             // false.
             recordedDescriptor = null;
-            if (command.Type == XamlCapturedCommand.CommandType.LeftClick &&
+            if (command.Type == XamlCapturedCommand.CommandKind.Click &&
                 command.Button == MouseButtons.Left &&
                 command.Key == Keys.Shift)
             {
@@ -90,7 +91,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
 
                 return true;
             }
-            else if (command.Type == XamlCapturedCommand.CommandType.LeftClick &&
+            else if (command.Type == XamlCapturedCommand.CommandKind.Click &&
                 command.Button == MouseButtons.Left &&
                 command.Key == Keys.Control)
             {
@@ -105,7 +106,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
 
                 return true;
             }
-            else if (command.Type == XamlCapturedCommand.CommandType.LeftClick && command.Button == MouseButtons.Left &&
+            else if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left &&
                 command.Key == Keys.None)
             {
                 // The unmodified click is recorded as a plain selection by text.

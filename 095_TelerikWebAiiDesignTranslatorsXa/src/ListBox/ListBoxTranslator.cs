@@ -3,6 +3,7 @@ using ArtOfTest.Common.Design.Extensibility;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
+using ArtOfTest.Common;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
 {

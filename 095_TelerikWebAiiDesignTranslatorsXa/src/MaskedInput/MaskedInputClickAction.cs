@@ -93,14 +93,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
 
             // A left button click is always used; only the offset and the edge come from this
             // step.
-            control.CastAs<IRadMaskedInput>().MouseClick(MouseClickType.LeftButton, Offset, OffsetFromLeft);
+            control.CastAs<IRadMaskedInput>().MouseClick(MouseClickType.LeftClick, Offset, OffsetFromLeft);
         }
 
         public override void ToCode()
         {
             // Generated code calls the same MouseClick with the same arguments, so coded and
             // replayed steps behave alike.
-            ToCodeTargetInvokeMethod("MouseClick", new object[] { MouseClickType.LeftButton, Offset, OffsetFromLeft });
+            ToCodeTargetInvokeMethod("MouseClick", new object[] { MouseClickType.LeftClick, Offset, OffsetFromLeft });
         }
 
     }

@@ -11,6 +11,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
 
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
     using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
 
@@ -92,7 +93,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
             // Typed text is recorded as a typing step with a key press time of 10.
-            if (command.Type == XamlCapturedCommand.CommandType.TypeText)
+            if (command.Type == XamlCapturedCommand.CommandKind.SetText)
             {
                 recordedDescriptor = new MaskedInputSetTextAction(translatorLocatorElement, command.TypedText, 10);
                 return true;
@@ -100,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
 
             // Only left clicks are turned into click steps, recorded 5 pixels from the left edge
             // rather than at the real click point; other commands go to the base translator.
-            if (command.Type == XamlCapturedCommand.CommandType.MouseDownUp && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 recordedDescriptor = new MaskedInputClickAction(translatorLocatorElement, 5, true);
                 return true;

@@ -88,13 +88,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedTextBox
         {
             FrameworkElement control = ControlElement;
             // A left button click is always used; only the offset and the edge vary.
-            control.CastAs<IRadMaskedTextBox>().MouseClick(MouseClickType.LeftButton, Offset, OffsetFromLeft);
+            control.CastAs<IRadMaskedTextBox>().MouseClick(MouseClickType.LeftClick, Offset, OffsetFromLeft);
         }
 
         public override void ToCode()
         {
             // Generated code repeats the same MouseClick call as Execute.
-            ToCodeTargetInvokeMethod("MouseClick", new object[] { MouseClickType.LeftButton, Offset, OffsetFromLeft });
+            ToCodeTargetInvokeMethod("MouseClick", new object[] { MouseClickType.LeftClick, Offset, OffsetFromLeft });
         }
 
     }

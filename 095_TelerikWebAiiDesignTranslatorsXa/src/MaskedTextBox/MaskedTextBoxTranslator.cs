@@ -24,7 +24,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedTextBox
          get { return "RadMaskedTextBox"; }
       }
 
-      public override Image IdentifyIcon
+      public override System.Drawing.Image IdentifyIcon
       {
          get { return Properties.Resources.MaskedTextBox; }
       }
@@ -95,13 +95,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedTextBox
                                             ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand command,
                                             out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
       {
-         if (command.Type == XamlCapturedCommand.CommandType.TYPE)
+         if (command.Type == XamlCapturedCommand.CommandKind.SetText)
          {
             // Typing is recorded with a fixed key delay of 10.
             recordedDescriptor = new MaskedSetTextAction(translatorLocatorElement, command.TypedText, 10);
             return true;
          }
-         else if (command.Type == XamlCapturedCommand.CommandType.CLICK &&
+         else if (command.Type == XamlCapturedCommand.CommandKind.Click &&
                  command.Button == WindowsForms.MouseButtons.Left)
          {
             // Only left-button clicks are recorded. Right and middle clicks fall through to return

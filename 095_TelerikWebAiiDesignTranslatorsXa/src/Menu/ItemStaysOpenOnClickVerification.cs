@@ -67,7 +67,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Menu
             get
             {
                 // In flag mode the text leaves out the stays or does not stay wording.
-                if (this.StepType == AutomationDescriptorType.Flag)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' open on click state.", ItemText);
                 }

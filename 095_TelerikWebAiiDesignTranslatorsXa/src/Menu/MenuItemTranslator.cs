@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Menu
         {
             recordedDescriptor = null;
 
-            if (command.Type == XamlCapturedCommand.CommandType.MouseDown &&
+            if (command.Type == XamlCapturedCommand.CommandKind.MouseDown &&
                 command.Button == MouseButtons.Left)
             {
                 IRadMenuItem menuItem = translatorLocatorElement.CastAs<IRadMenuItem>();

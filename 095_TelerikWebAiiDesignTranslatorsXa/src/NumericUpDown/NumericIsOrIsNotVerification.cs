@@ -10,6 +10,7 @@ using ArtOfTest.WebAii.Win32;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Controls.Xaml;
 using System.Runtime.Serialization;
+using ArtOfTest.Common.Design.Extensibility;
 
 
 namespace Telerik.WebAii.Design.Translators.Xaml.NumericUpDown

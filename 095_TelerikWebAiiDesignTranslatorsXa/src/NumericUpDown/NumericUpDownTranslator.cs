@@ -24,7 +24,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.NumericUpDown
             get { return "RadNumericUpDown"; }
         }
 
-        public override Image IdentifyIcon
+        public override System.Drawing.Image IdentifyIcon
         {
             get { return Properties.Resources.UpDown; }
         }
@@ -101,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.NumericUpDown
             ArtOfTest.WebAii.Controls.Xaml.IRepeatButton commandRepeatButton = commandXamlElement.Parent<ArtOfTest.WebAii.Controls.Xaml.IRepeatButton>();
 
             // Handle clicking on increase/decrease buttons.
-            if (command.Type == XamlCapturedCommand.CommandType.CLICK &&
+            if (command.Type == XamlCapturedCommand.CommandKind.Click &&
                 command.Button == WindowsForms.MouseButtons.Left &&
                 commandRepeatButton != null &&
                 commandRepeatButton.Parent<IRadNumericUpDown>().Equals(translatorLocatorElement))
@@ -110,7 +110,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.NumericUpDown
                 // "increase" or "decrease".
                 recordedDescriptor = new IncreaseDecreaseAction(translatorLocatorElement, commandRepeatButton.Name);
             }
-            else if (command.Type == XamlCapturedCommand.CommandType.TYPE)
+            else if (command.Type == XamlCapturedCommand.CommandKind.SetText)
             {
                 // Typing counts only when it lands in the inner text box. Typing elsewhere inside
                 // the control is declined.

@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.OutlookBar
            
             // Only left clicks are recorded; right clicks and other mouse commands return false
             // with a null descriptor.
-            if (command.Type == XamlCapturedCommand.CommandType.MouseClick && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 IMinimizedOutlookBarItem button = translatorLocatorElement.CastAs<IMinimizedOutlookBarItem>();
 

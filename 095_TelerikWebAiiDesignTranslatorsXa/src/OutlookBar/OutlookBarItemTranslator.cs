@@ -52,7 +52,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.OutlookBar
            
             // Only left clicks are recorded; any other command returns false with a null
             // descriptor.
-            if (command.Type == XamlCapturedCommand.CommandType.MouseClick && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 IRadOutlookBarItem button = translatorLocatorElement.CastAs<IRadOutlookBarItem>();
 

@@ -49,7 +49,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.OutlookBar
         {
             // Only drags are considered; every other command ends with a null descriptor and
             // false.
-            if (command.Type == XamlCapturedCommand.CommandType.DragMouse)
+            if (command.Type == XamlCapturedCommand.CommandKind.DragDrop)
             {
                 FrameworkElement ce = command.Element as FrameworkElement;
                 FrameworkElement hs = translatorLocatorElement.Find.ByName("HorizontalSplitter");

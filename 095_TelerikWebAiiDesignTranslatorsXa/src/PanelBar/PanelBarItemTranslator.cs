@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.PanelBar
             // Starts as null so that every path that declines a command leaves no descriptor.
             recordedDescriptor = null;
 
-            if ((command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandType.MouseButtonDown) &&
+            if ((command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandKind.MouseDown) &&
                 (command.Button == MouseButtons.Left))
             {
                 IRadPanelBarItem panelBarItem = translatorLocatorElement.CastAs<IRadPanelBarItem>(); 

@@ -99,7 +99,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
     {
       // Only a left mouse down is considered here. Anything else returns false with a null
       // descriptor.
-      if (command.Type == XamlCapturedCommand.CommandType.MouseDown)
+      if (command.Type == XamlCapturedCommand.CommandKind.MouseDown)
       {
         // We want to know when the button was clicked (e.g. mouse down on the button)
         if (command.Button == MouseButtons.Left)

@@ -47,7 +47,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
             {
               // The "-1" argument ties a group to a tabpanel element in its hierarchy. Without it,
               // every radribbongroup would match regardless of where it sits.
-              HierarchyConstraints =
+              Constraints =
               {
                 new HierarchyConstraint(new XamlFindExpression(new[] { "XamlTagBase=tabpanel" }),"-1")
               }

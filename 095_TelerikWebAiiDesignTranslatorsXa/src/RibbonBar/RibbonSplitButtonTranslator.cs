@@ -47,7 +47,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
             {
               // The "-1" argument ties the split button to a strippanel element in its hierarchy.
               // Without this constraint, any radribbonsplitbutton would match, wherever it sits.
-              HierarchyConstraints =
+              Constraints =
               {
                 new HierarchyConstraint(new XamlFindExpression(new[] { "XamlTagBase=strippanel" }),"-1")
               }

@@ -46,7 +46,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
               // The "-4" argument ties the window title to a radribbonbar element in its
               // hierarchy, using a different value from the "-1" in the group and split button
               // translators.
-              HierarchyConstraints =
+              Constraints =
               {
                 new HierarchyConstraint(new XamlFindExpression(new[] { "XamlTagBase=radribbonbar" }),"-4")
               }

@@ -79,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonView
 		{
 			// Right clicks, other buttons and non-click commands skip to the end and record
 			// nothing.
-			if (command.Type == XamlCapturedCommand.CommandType.Click && command.Button == MouseButtons.Left)
+			if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
 			{
 				//find the parent element for the click
 				FrameworkElement element = (FrameworkElement)command.Element;
@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonView
 				{
 					// The header text is captured now, so the recorded step names the tab as it
 					// read at recording time.
-					recordedDescriptor = new RibbonViewTabSelectAction(translatorLocatorElement, ribbonTab.TabHeaderText);
+					recordedDescriptor = new RibbonViewTabSelectAction(translatorLocatorElement, ribbonTab.TabText);
 					return true;
 				}
 			}

@@ -362,7 +362,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ScheduleView
         /// </summary>
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            if (command.Type == XamlCapturedCommand.CommandType.Click && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 FrameworkElement clickedAppointmentItemElement = command.Element as FrameworkElement;
 
@@ -481,7 +481,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ScheduleView
         /// </summary>
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            if (command.Type == XamlCapturedCommand.CommandType.Click && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 FrameworkElement clickedElement = command.Element as FrameworkElement;
 

@@ -8,6 +8,8 @@ using System.Runtime.Serialization;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.ComponentModel;
+using AppointmentItem = Telerik.WebAii.Controls.Xaml.Scheduler.AppointmentItem;
+using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 {

@@ -10,6 +10,10 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using ArtOfTest.Common.Design.Extensibility;
+    using AppointmentItem = Telerik.WebAii.Controls.Xaml.Scheduler.AppointmentItem;
+    using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
+    using TimeSlotItem = Telerik.WebAii.Controls.Xaml.Scheduler.TimeSlotItem;
 
     /// <summary>
     /// Translator for registering actions for Telerik RadScheduler appointment item.
@@ -96,7 +100,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
         {            
             // Only left clicks count as clicks here; a click with any other button falls through
             // and is not translated.
-            if (command.Type == XamlCapturedCommand.CommandType.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 FrameworkElement el = command.Element as FrameworkElement;
 
@@ -115,7 +119,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
                 recordedDescriptor = new AppointmentItemClickAction(translatorLocatorElement, action, appointmentSubject);
                 return true;
             }
-            else if (command.Type == XamlCapturedCommand.CommandType.DragDrop)
+            else if (command.Type == XamlCapturedCommand.CommandKind.DragDrop)
             {
                 //// Logic will be as follows:
                 //// The actual captured control in which the appointment is dropped is Border, but we chek for the timeslotitem which is it's parent, and get it's name, because the control locator is not avaliable.

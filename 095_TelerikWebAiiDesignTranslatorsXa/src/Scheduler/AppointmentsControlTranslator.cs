@@ -10,6 +10,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using ArtOfTest.Common.Design.Extensibility;
+    using AppointmentsControl = Telerik.WebAii.Controls.Xaml.Scheduler.AppointmentsControl;
+    using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
 
     /// <summary>
     /// Translator for registering actions for Telerik RadScheduler's SchedulerAppointmentsControl.

@@ -8,6 +8,8 @@ using System.Runtime.Serialization;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.ComponentModel;
+using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
+using SchedulerViewType = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerViewType;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 {

@@ -10,6 +10,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using ArtOfTest.Common.Design.Extensibility;
+    using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
+    using SchedulerDayPresenter = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerDayPresenter;
 
     /// <summary>
     /// Translator for registering actions for Telerik RadScheduler's SchedulerDayPresenter.

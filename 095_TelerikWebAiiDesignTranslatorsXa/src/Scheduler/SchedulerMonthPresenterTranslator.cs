@@ -11,6 +11,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
+    using SchedulerMonthPresenter = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerMonthPresenter;
 
     /// <summary>
     /// Translator for registering actions for Telerik RadScheduler's SchedulerMonthPresenter.
@@ -64,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
         /// <returns>A action descriptor.</returns>
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            if (command.Type == XamlCapturedCommand.CommandType.Click && 
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && 
                 command.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 FrameworkElement el = command.Element as FrameworkElement;

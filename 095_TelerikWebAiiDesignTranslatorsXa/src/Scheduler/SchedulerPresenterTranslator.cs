@@ -9,6 +9,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
     using ArtOfTest.WebAii.Silverlight;
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using ArtOfTest.Common.Design.Extensibility;
+    using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
+    using SchedulerPresenter = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerPresenter;
 
     /// <summary>
     /// Translator for registering actions for Telerik RadScheduler's RadSchedulerPresenter.

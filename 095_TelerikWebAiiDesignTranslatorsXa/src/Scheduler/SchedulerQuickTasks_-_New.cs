@@ -6,6 +6,12 @@ using ArtOfTest.WebAii.Silverlight.UI;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.Common.Design.Extensibility;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
+using AppointmentItem = Telerik.WebAii.Controls.Xaml.Scheduler.AppointmentItem;
+using AppointmentsControl = Telerik.WebAii.Controls.Xaml.Scheduler.AppointmentsControl;
+using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
+using SchedulerPresenter = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerPresenter;
+using SchedulerViewType = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerViewType;
+using TimeSlotItem = Telerik.WebAii.Controls.Xaml.Scheduler.TimeSlotItem;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 {
@@ -80,7 +86,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
             FrameworkElement element = (FrameworkElement)currentElement;
 
             // is in month view?
-            if (element.Parent<SchedulerPresenter>().PresenterType != SchedulerViewType.MonthView)
+            if (element.Parent<SchedulerPresenter>().PresenterType != SchedulerViewType.Month)
             {
                 return false;
             }
@@ -198,7 +204,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
             FrameworkElement element = (FrameworkElement)currentElement;
 
             // make sure we are in month view
-            if (element.Parent<SchedulerPresenter>().PresenterType != SchedulerViewType.MonthView)
+            if (element.Parent<SchedulerPresenter>().PresenterType != SchedulerViewType.Month)
             {
                 return false;
             }
@@ -543,7 +549,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
             FrameworkElement element = (FrameworkElement)currentElement;
 
             SchedulerViewType presenterType = element.Parent<SchedulerPresenter>().PresenterType;
-            if (presenterType == SchedulerViewType.WeekView || presenterType == SchedulerViewType.DayView)
+            if (presenterType == SchedulerViewType.Week || presenterType == SchedulerViewType.Day)
             {
                 return false;
             }

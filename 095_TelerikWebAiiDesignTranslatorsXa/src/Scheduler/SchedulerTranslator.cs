@@ -11,6 +11,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using ArtOfTest.Common.Design.Extensibility;
+    using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
+    using SchedulerViewType = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerViewType;
 
     /// <summary>
     /// Translator for registering actions for Telerik RadScheduler.
@@ -76,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
         /// <returns>A action descriptor.</returns>
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            if (command.Type == XamlCapturedCommand.CommandType.Click && 
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && 
                 command.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 FrameworkElement el = command.Element as FrameworkElement;

@@ -7,6 +7,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using Telerik.WebAii.Design.Translators.Xaml.Properties;
+    using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
 
     /// <summary>
     /// Translator for registering actions for Telerik RadScheduler.

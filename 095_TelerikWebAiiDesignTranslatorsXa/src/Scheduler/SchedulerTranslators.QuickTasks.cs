@@ -5,6 +5,9 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
+using AppointmentItem = Telerik.WebAii.Controls.Xaml.Scheduler.AppointmentItem;
+using SchedulerPresenter = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerPresenter;
+using SchedulerViewType = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerViewType;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 {
@@ -30,7 +33,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 
             // Assumes the appointment has a SchedulerPresenter ancestor.
             SchedulerPresenter presenter = currentElementContext.Parent<SchedulerPresenter>();
-            if (presenter.PresenterType != SchedulerViewType.MonthView)
+            if (presenter.PresenterType != SchedulerViewType.Month)
             {
                 return false;
             }

@@ -7,7 +7,6 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Silverlight.UI.Grid;
 
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -16,6 +15,13 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
+using AppointmentItem = Telerik.WebAii.Controls.Xaml.Scheduler.AppointmentItem;
+using AppointmentsControl = Telerik.WebAii.Controls.Xaml.Scheduler.AppointmentsControl;
+using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
+using SchedulerPresenter = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerPresenter;
+using SchedulerViewType = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerViewType;
+using SchedulerWeekPresenter = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerWeekPresenter;
+using TimeSlotItem = Telerik.WebAii.Controls.Xaml.Scheduler.TimeSlotItem;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 {
@@ -62,7 +68,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
             XamlCapturedCommand command, 
             out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
         {
-            if (command.Type == XamlCapturedCommand.CommandType.MouseClick && command.Button == System.Windows.Forms.MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 FrameworkElement xamlElement = command.Element as FrameworkElement;
                 // The locator element is the week presenter itself, so its DayHeaderGrid bounds

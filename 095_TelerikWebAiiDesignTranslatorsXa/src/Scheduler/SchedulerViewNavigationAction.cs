@@ -9,6 +9,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
 
     /// <summary>
     /// Navigate through scheduler timeline.

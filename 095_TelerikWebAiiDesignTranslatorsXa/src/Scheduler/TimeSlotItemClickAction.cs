@@ -8,6 +8,9 @@ using System.Runtime.Serialization;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.ComponentModel;
+using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
+using SchedulerWeekPresenter = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerWeekPresenter;
+using TimeSlotItem = Telerik.WebAii.Controls.Xaml.Scheduler.TimeSlotItem;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 {

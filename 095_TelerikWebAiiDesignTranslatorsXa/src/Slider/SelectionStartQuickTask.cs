@@ -4,6 +4,7 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.Xaml;
 using Telerik.WebAii.Controls.Xaml;
+using ArtOfTest.Common;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Slider
 {

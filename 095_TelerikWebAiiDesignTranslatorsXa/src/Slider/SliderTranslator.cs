@@ -9,6 +9,7 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using System.Windows.Forms;
 using Telerik.WebAii.Controls.Xaml;
+using Orientation = ArtOfTest.WebAii.Silverlight.UI.Orientation;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Slider
 {
@@ -75,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Slider
             // every path.
             recordedDescriptor = null;
             //Click command
-            if (command.Type == XamlCapturedCommand.CommandType.Click && ((MouseButtons)command.Button) == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && ((MouseButtons)command.Button) == MouseButtons.Left)
             {
                 FrameworkElement commandElement = ((FrameworkElement)((ArtOfTest.Common.Design.Translation.CapturedCommand)command).Element);
                 // The clicked element may be nested inside the button, so the nearest

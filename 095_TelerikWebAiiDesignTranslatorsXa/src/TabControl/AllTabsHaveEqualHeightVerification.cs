@@ -48,12 +48,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
             // A recording snippet has no Is or Is Not chosen yet, so it gets a neutral wording.
             get
             {
-                if (StepType == AutomationDescriptorType.RecordingSnippet)
+                if (StepType == AutomationDescriptorType.Extraction)
                     return "all tabs have equal height state.";
                 // For example, Is gives "all tabs have equal height." and Is Not gives "all tabs
                 // do not have equal height."
                 return "all tabs "
-                    + ((IsOrIsNot == Is.Is) ? "have" : "do not have")
+                    + ((IsOrIsNot == IsOrIsNot.Is) ? "have" : "do not have")
                     + " equal height.";
             }
         }

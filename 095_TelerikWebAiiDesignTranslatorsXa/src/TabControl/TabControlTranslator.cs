@@ -9,6 +9,8 @@ using ArtOfTest.WebAii.Controls.Xaml;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.Windows.Forms;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
 {
@@ -130,7 +132,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
         {
             // Only a left-button "Left" command is considered. Everything else is left to the
             // general logic.
-            if (command.Type == XamlCapturedCommand.CommandType.Left 
+            if (command.Type == XamlCapturedCommand.CommandKind.Click 
                 && command.Button == MouseButtons.Left)
             {
                 // This is the element that was actually under the mouse. It may be a nested part

@@ -12,6 +12,8 @@ using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.TabControl;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.Windows.Forms;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
 {
@@ -134,7 +136,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
         {
             // Only a left-button "Left" command is translated. Every other command falls through
             // and is recorded by the general logic.
-            if (command.Type == XamlCapturedCommand.CommandType.Left && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 // The cast happens only inside the branch, so other commands never touch the tab
                 // item.

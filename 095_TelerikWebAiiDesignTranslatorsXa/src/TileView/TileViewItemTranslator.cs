@@ -7,7 +7,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
     using global::System.Windows.Media.Imaging;
     using global::System.Windows.Media;
 
-    using global::Telerik.WebAii.Design.Execution;
     using global::Telerik.WebAii.Controls.Xaml;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -26,6 +25,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
 
     using Telerik.WebAii.Controls.Xaml;
     using System.Windows.Forms;
+    using ArtOfTest.Common;
 
     /// <summary>
     /// Provides automation translations and GetVeriations overrides for the
@@ -110,7 +110,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
         {
             // Only left-button action commands are considered. Everything else falls through and
             // records nothing.
-            if (command.Type == XamlCapturedCommand.CommandType.Action && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 // The clicked element can be a child of the toggle button, so the search climbs to
                 // the nearest parent of type RadToggleButton.

@@ -7,7 +7,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
     using global::System.Windows.Media.Imaging;
     using global::System.Windows.Media;
 
-    using global::Telerik.WebAii.Design.Execution;
     using global::Telerik.WebAii.Controls.Xaml;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -25,6 +24,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
     using Telerik.WebAii.Design.Translators.Xaml.Common;
 
     using Telerik.WebAii.Controls.Xaml;
+    using ArtOfTest.Common;
   
     /// <summary>
     /// Provides automation translations and GetVeriations overrides for the

@@ -4,7 +4,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
     using global::System.Linq;
     using global::System.Windows.Media.Imaging;
 
-    using global::Telerik.WebAii.Design.Translators.Xaml.Controls;
     using global::Telerik.WebAii.Design.Translators.Xaml.Common;
 
     /// <summary>

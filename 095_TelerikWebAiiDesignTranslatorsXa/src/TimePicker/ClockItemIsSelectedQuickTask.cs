@@ -6,6 +6,7 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.Windows;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml;
+using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TimePicker
 {

@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TimePicker
 
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            if (command.Type == XamlCapturedCommand.CommandType.Click &&
+            if (command.Type == XamlCapturedCommand.CommandKind.Click &&
                 command.Button == MouseButtons.Left)
             {
                 IRadClockItem item = translatorLocatorElement.CastAs<IRadClockItem>();

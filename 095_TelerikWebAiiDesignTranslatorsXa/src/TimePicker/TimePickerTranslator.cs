@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Design.Translators.Xaml.Properties;
+using System.Runtime.Serialization;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TimePicker
 {
@@ -143,7 +144,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TimePicker
 
             // A left click on a focused element can record a toggle, and a text change can record
             // set text; any other command returns false.
-            if (command.Type == XamlCapturedCommand.CommandType.FocusedClicking && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                     // check if the command was applied on the toggle buttons showing the popup view
                     var capDropdownButton = translateFocused.Parent<RadDropDownButton>();
@@ -161,7 +162,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TimePicker
                         return true;
                     }
             }
-            else if (command.Type == XamlCapturedCommand.CommandType.TextChange && translateFocused.XamlTag.Equals("radwatermarktextbox"))
+            else if (command.Type == XamlCapturedCommand.CommandKind.SetText && translateFocused.XamlTag.Equals("radwatermarktextbox"))
             {
                 var capTimePicker = translatorLocatorElement.CastAs<IRadTimePicker>();
 

@@ -31,14 +31,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ToolBar
             {
                 // A value-verify step reads as a state description; otherwise the text depends on
                 // the is or is-not choice.
-                if (this.StepType == AutomationDescriptorType.VERIFY_VALUE)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return "overflow items state";
                 }
 
                 // For example, Is gives "has overflow items." and IsNot gives "has no overflow
                 // items.".
-                string action = IsOrIsNot == IsOrIsNotOperationType.Is ? "has" : "has no";
+                string action = IsOrIsNot == IsOrIsNot.Is ? "has" : "has no";
                 return string.Format("{0} overflow items.", action);
             }
         }

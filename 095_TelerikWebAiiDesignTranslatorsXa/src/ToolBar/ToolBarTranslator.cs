@@ -78,7 +78,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ToolBar
         {
             // Assigned first so that every path that falls through to the end returns null.
             recordedDescriptor = null;
-            if (command.Type == XamlCapturedCommand.CommandType.Mouse)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click)
             {
                 if (command.Button == System.Windows.Forms.MouseButtons.Left)
                 {

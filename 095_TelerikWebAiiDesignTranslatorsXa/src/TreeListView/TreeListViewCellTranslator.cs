@@ -79,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeListView
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
             // Only a plain left click is recorded.
-            if (command.Type == XamlCapturedCommand.CommandType.LeftClick && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 // A cell click is recorded as selecting its row, so the action targets the parent
                 // item and stores the item's index, not the cell's.

@@ -7,6 +7,7 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using Point = System.Drawing.Point;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.TreeListView
 {
@@ -80,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeListView
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
             // Only a left-click release is examined, which is when a resize drag ends.
-            if (command.Type == XamlCapturedCommand.CommandType.LeftClickUp)
+            if (command.Type == XamlCapturedCommand.CommandKind.DragDrop)
             {
                 RadColumn column = translatorLocatorElement.CastAs<RadColumn>();
                 FrameworkElement element = command.Element as FrameworkElement;

@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeListView
         /// <returns>A value indicating whether the control was translated by this translator or not</returns>
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            if (command.Type == XamlCapturedCommand.CommandType.LeftClick && command.Button == System.Windows.Forms.MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 RadTreeListViewItem item = translatorLocatorElement.CastAs<RadTreeListViewItem>(); ;
                 FrameworkElement element = (FrameworkElement)command.Element;

@@ -26,7 +26,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeListView
         /// <summary>
         /// Gets the identify icon for the group.
         /// </summary>
-        public override Image IdentifyIcon
+        public override System.Drawing.Image IdentifyIcon
         {
             get { return Resources.TreeListView; }
         }

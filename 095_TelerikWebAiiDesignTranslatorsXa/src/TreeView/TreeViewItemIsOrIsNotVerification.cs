@@ -13,6 +13,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using Telerik.WebAii.Controls.Xaml;
     using ArtOfTest.Common.Design.Extensibility;
+    using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
 
 
     /// <summary>

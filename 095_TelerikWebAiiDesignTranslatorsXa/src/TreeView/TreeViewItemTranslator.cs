@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
             recordedDescriptor = null;
             ArtOfTest.WebAii.Silverlight.FrameworkElement commandElem = (ArtOfTest.WebAii.Silverlight.FrameworkElement)command.Element;
 
-            if (command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandType.MouseClick)
+            if (command.Type == ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandKind.Click)
             {
                 if (command.Button == System.Windows.Forms.MouseButtons.Left)
                 {

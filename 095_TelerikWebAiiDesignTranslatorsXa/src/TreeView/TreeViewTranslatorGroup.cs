@@ -26,7 +26,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
                 return "RadTreeView";
             }
         }
-        public override Image IdentifyIcon
+        public override System.Drawing.Image IdentifyIcon
         {
             get
             {

@@ -13,6 +13,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Upload
     using Telerik.WebAii.Design.Translators.Xaml.Properties;
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
     /// <summary>
     /// Recognises items inside an upload control and records clicks on their delete icon.
@@ -76,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Upload
         {
             // Only a left click with the left mouse button is translated; every other command
             // falls through to returning false.
-            if (command.Type == XamlCapturedCommand.CommandType.LeftClick 
+            if (command.Type == XamlCapturedCommand.CommandKind.Click 
                 && command.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 FrameworkElement element = command.Element as FrameworkElement;

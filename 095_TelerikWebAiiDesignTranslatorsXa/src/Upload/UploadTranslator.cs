@@ -14,6 +14,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Upload
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using ArtOfTest.WebAii.Silverlight.UI;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
     /// <summary>
     /// Recognises the upload control and records clicks on its named buttons.
@@ -75,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Upload
             XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
             // Only a left click with the left mouse button is translated.
-            if (command.Type == XamlCapturedCommand.CommandType.LeftClick && command.Button == System.Windows.Forms.MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 FrameworkElement element = (FrameworkElement)command.Element;
 

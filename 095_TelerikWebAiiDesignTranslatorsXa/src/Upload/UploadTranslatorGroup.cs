@@ -41,7 +41,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Upload
         public override ArtOfTest.Common.TechnologyType TechnologyType
         {
             // Marks these translators as working on XAML controls.
-            get { return TechnologyType.XamlControl; }
+            get { return TechnologyType.Xaml; }
         }
 
         #endregion

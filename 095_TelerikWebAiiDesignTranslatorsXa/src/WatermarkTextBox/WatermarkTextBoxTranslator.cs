@@ -117,7 +117,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.WatermarkTextBox
             // Typing inside an auto-complete box is recorded against the box itself, so the step
             // replays on the outer control. This check must stay ahead of the plain text box case.
             if (parentElement != null
-                && command.Type == XamlCapturedCommand.CommandType.ChangeText)
+                && command.Type == XamlCapturedCommand.CommandKind.SetText)
             {
                 recordedDescriptor = new AutoCompleteBoxInputTextAction
                         (
@@ -130,7 +130,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.WatermarkTextBox
             #endregion
             // Only a text box whose own tag matches is handled here; a text box inside a date-time
             // picker falls through to false.
-            if (command.Type == XamlCapturedCommand.CommandType.ChangeText
+            if (command.Type == XamlCapturedCommand.CommandKind.SetText
                 && element.XamlTag.Equals("radwatermarktextbox"))
             {
                 recordedDescriptor = new WatermarkTextBoxSetTextAction

@@ -8,6 +8,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Design.Translators.Xaml.Properties;
 using Telerik.WebAii.Controls.Xaml;
+using ArtOfTest.Common;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Window
 {
@@ -33,11 +34,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Window
             {
                 // As an action property, the description is a bare noun phrase instead of a
                 // can/cannot sentence.
-                if (StepType == AutomationDescriptorType.ActionProperty)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "movability.";
                 }
-                string qualifier = (this.IsOrIsNot == RadControlIsOrIsNot.Is) ? "can" : "cannot";
+                string qualifier = (this.IsOrIsNot == IsOrIsNot.Is) ? "can" : "cannot";
                 return string.Format("{0} be moved.", qualifier);
             }
         }
@@ -84,11 +85,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Window
         {
             get
             {
-                if (StepType == AutomationDescriptorType.ActionProperty)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return "can be closed state";
                 }
-                string qualifier = (this.IsOrIsNot == RadControlIsOrIsNot.Is) ? "can" : "cannot";
+                string qualifier = (this.IsOrIsNot == IsOrIsNot.Is) ? "can" : "cannot";
                 return string.Format("{0} be closed.", qualifier);
             }
         }

@@ -108,7 +108,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Window
             FrameworkElement element = command.Element as FrameworkElement;
             switch (command.Type)
             {
-                case ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandType.ButtonClick:
+                case ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandKind.Click:
                     // Only left-button clicks are recorded. Other buttons fall through and return
                     // false.
                     if (command.Button == System.Windows.Forms.MouseButtons.Left)
@@ -144,7 +144,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Window
                         return true;
                     }
                     break;
-                case ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandType.DragDrop:
+                case ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand.CommandKind.DragDrop:
                     WindowDragDropActionType dragActionType = WindowDragDropActionType.Move;
                     // Only drags that start on a thumb are recorded. The thumb's name tells
                     // whether the title bar, an edge or a corner was dragged.

@@ -14,6 +14,8 @@ using Telerik.WebAii.Controls.Xaml;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Point = System.Drawing.Point;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Documents.Translators
 {
@@ -87,7 +89,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Documents.Translators
             // The out value stays null on every path that returns false.
             recordedDescriptor = null;
 
-            if (command.Type == XamlCapturedCommand.CommandType.TypeText)
+            if (command.Type == XamlCapturedCommand.CommandKind.SetText)
             {
                 // Typing is always recorded with a key press time of 10. Users can change it
                 // afterwards in the KeyPressTime property.
@@ -95,7 +97,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Documents.Translators
                 return true;
             }
 
-            if (command.Type == XamlCapturedCommand.CommandType.Click)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click)
             {
                 // Clicks on a scroll bar inside the editor are not recorded as editor clicks.
                 // Returning false leaves them for other translators.
@@ -128,7 +130,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Documents.Translators
                 return true;
             }
 
-            if (command.Type == XamlCapturedCommand.CommandType.MouseSelection)
+            if (command.Type == XamlCapturedCommand.CommandKind.DragDrop)
             {
                 // Each end of the drag can lie on a different inner element, so each point is
                 // converted using its own element.
