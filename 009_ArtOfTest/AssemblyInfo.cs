@@ -17,6 +17,10 @@ using System.Runtime.CompilerServices;
 // The tests of the web-control translators load them through the internal Loader, as the runner does.
 [assembly: InternalsVisibleTo("Telerik.WebAii.Design.Translators.Html.Tests")]
 
+// The tests of the XAML controls' translators load them through the internal Loader and generate their steps'
+// code in the language they set (CodeGenLang).
+[assembly: InternalsVisibleTo("Telerik.WebAii.Design.Translators.Xaml.Tests")]
+
 // The scheduling service (088) opens its WCF channels through the communicator's internal InitializeTemp and
 // Dispose.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Scheduling.WindowsService")]

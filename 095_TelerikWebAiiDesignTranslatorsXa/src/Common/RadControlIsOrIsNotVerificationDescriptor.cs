@@ -40,6 +40,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
             // OnPropertyChanged keeps them in sync afterwards.
             this.Comparison = this.Value ? ObjectEqualityComparer.Equal : ObjectEqualityComparer.NotEqual;
             this.isOrIsNot = this.Value ? IsOrIsNot.Is : IsOrIsNot.IsNot;
+            // The comparison now holds the state, as Verify reads it: the generated code compares the
+            // flag with true under it ("is not" asserts that it is not true).
+            this.Value = true;
         }
         #endregion
 
