@@ -496,13 +496,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ScheduleView
                     // Back and forward are picked by the button's sibling position in the
                     // navigation panel, 1 and 3. A template that moves those buttons would change
                     // what gets recorded.
-                    if (button != null && button._siblingIndex == 1)
+                    if (button != null && button.AbsoluteSiblingTagIndex == 1)
                     {
                         recordedDescriptor = new ScheduleViewNavigationAction(translatorLocatorElement, 
                             "Back");
                         return true;
                     }
-                    else if (button != null && button._siblingIndex == 3)
+                    else if (button != null && button.AbsoluteSiblingTagIndex == 3)
                     {
                         recordedDescriptor = new ScheduleViewNavigationAction(translatorLocatorElement,
                             "Forward");
@@ -516,7 +516,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ScheduleView
                     {
                         // The list item's sibling position is stored as the view index, which
                         // ScheduleviewChangeViewAction passes to ChangeView at replay.
-                        recordedDescriptor = new ScheduleviewChangeViewAction(translatorLocatorElement, listItem._siblingIndex);
+                        recordedDescriptor = new ScheduleviewChangeViewAction(translatorLocatorElement, listItem.AbsoluteSiblingTagIndex);
                         return true;
                     }
                 }
