@@ -5,12 +5,9 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Presentation;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight;
-using ArtOfTest.WebAii.Design.Presentation;
-using ArtOfTest.WebAii.Design.Presentation.ActionView;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
@@ -65,7 +62,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
 
         public override TechnologyType TechnologyType
         {
-            get { return TechnologyType.SilverlightXaml; }
+            get { return TechnologyType.Xaml; }
         }
 
         /// <summary>
@@ -76,7 +73,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
             get { return true; }
         }
 
-        public override Image IdentifyIcon
+        public override System.Drawing.Image IdentifyIcon
         {
             get { return Resources.Buttons; }
         }

@@ -6,9 +6,6 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.Execution.Silverlight;
-using ArtOfTest.WebAii.Design.Generation;
-using ArtOfTest.WebAii.Design.Generation.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Silverlight;
@@ -69,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Expander
             // translator does not turn into a step.
             recordedDescriptor = null;
             // Mouse Click
-            if (command.Type == XamlCapturedCommand.CommandType.MouseClick &&
+            if (command.Type == XamlCapturedCommand.CommandKind.Click &&
                 command.Button == MouseButtons.Left)
             {
                 FrameworkElement element = (FrameworkElement)command.Element;

@@ -9,7 +9,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Menu
     using ArtOfTest.Common.Design;
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using ArtOfTest.WebAii.Configuration;
 
     using Telerik.WebAii.Controls;
     using Telerik.WebAii.Controls.Xaml;
@@ -68,7 +67,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Menu
             get
             {
                 // In flag mode the text leaves out the stays or does not stay wording.
-                if (this.StepType == AutomationDescriptorType.Flag)
+                if (this.StepType == AutomationDescriptorType.Extraction)
                 {
                     return string.Format("'{0}' open on click state.", ItemText);
                 }

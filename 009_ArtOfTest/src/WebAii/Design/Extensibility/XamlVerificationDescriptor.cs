@@ -1,4 +1,6 @@
 using System;
+using System.CodeDom;
+using System.ComponentModel;
 using System.Runtime.Serialization;
 
 using ArtOfTest.Common;
@@ -16,6 +18,8 @@ namespace ArtOfTest.WebAii.Design.Extensibility
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/2.0.0")]
     public abstract class XamlVerificationDescriptor : VerificationDescriptor
     {
+        private bool _waitForNoMotion;
+
         public XamlVerificationDescriptor()
         {
         }
@@ -46,6 +50,34 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         public override TechnologyType TechnologyType
         {
             get { return TechnologyType.Xaml; }
+        }
+
+        /// <summary>
+        /// Whether the step waits for its element to stop moving (a no-motion wait sets it and locks it).
+        /// </summary>
+        [Category("Execution")]
+        [DataMember(Name = "WaitForNoMotion")]
+        [Description("When set, the step waits for its element to stop moving.")]
+        public virtual bool WaitForNoMotion
+        {
+            get { return _waitForNoMotion; }
+            set
+            {
+                _waitForNoMotion = value;
+                OnPropertyChanged("WaitForNoMotion");
+            }
+        }
+
+        /// <summary>
+        /// The wait of a XAML step in the generated test: Wait.For(lambda, element, invert, Timeout), the
+        /// framework's wait for a predicate on the element (WaitSync.For), the lambda's result inverted
+        /// when invert is true.
+        /// </summary>
+        public CodeExpression GenerateWaitFor(CodeExpression target, CodeExpression lambda, CodeExpression invert)
+        {
+            return new CodeMethodInvokeExpression(
+                new CodeMethodReferenceExpression(new CodeSnippetExpression("Wait"), "For"),
+                lambda, target, invert, new CodePrimitiveExpression(Timeout));
         }
     }
 }
