@@ -2,14 +2,8 @@ using System;
 
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Descriptors.Silverlight;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.Execution;
-using ArtOfTest.WebAii.Design.Extensibility.Translators;
-using ArtOfTest.WebAii.Design.Extensibility.Translators.Utilities;
-using ArtOfTest.WebAii.Design.Silverlight.Translation.Capture;
-using ArtOfTest.WebAii.Design.Silverlight.Translators.Descriptors.Locating;
-using ArtOfTest.WebAii.Design.Silverlight.Translators.Descriptors.Verification;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.Common.Design.Extensibility;

@@ -4,7 +4,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using Telerik.WebAii.Design.Translators.Xaml.Resources;
 using System.Drawing;
 using Telerik.WebAii.Design.Translators.Xaml;
 

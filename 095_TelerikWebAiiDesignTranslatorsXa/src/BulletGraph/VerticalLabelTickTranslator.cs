@@ -7,10 +7,8 @@ using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii;
-using ArtOfTest.WebAii.ExtendedControls.SilverlightControls;
 using Telerik.WebAii.Design.Translators.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using Telerik.WebAii.Design.Translators.Xaml.Resources;
 
 
 

@@ -5,7 +5,6 @@ using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
-using ArtOfTest.WebAii.Silverlight.Extensibility.Automators;
 
 using Telerik.WebAii.Controls.Xaml;
 

@@ -7,16 +7,9 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.ProjectSystem;
 using ArtOfTest.Common.Design.UI;
-using ArtOfTest.Common.Design.WebUI.Extension.Silverlight;
-using ArtOfTest.Common.Design.WebUI.Extension.Silverlight.Translators;
-using ArtOfTest.Common.Design.WebUI.Extension.Silverlight.UI;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Silverlight.Collections;
-using ArtOfTest.WebAii.Silverlight.Dom;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ElementType = ArtOfTest.WebAii.Silverlight.UI.ElementType;
 using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
 
 using Telerik.WebAii.Controls.Xaml;

@@ -5,9 +5,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
     using ArtOfTest.Common.Design;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.Common.Design.ProjectModel;
-    using ArtOfTest.WebAii.Design.Execution.Capturing;
-    using ArtOfTest.WebAii.Design.Execution.Translations;
-    using ArtOfTest.WebAii.Design.Layering;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Silverlight.UI;

@@ -10,7 +10,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Core;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 using Telerik.WebAii.Controls.Xaml.Charting.Series;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;

@@ -8,7 +8,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
     using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
     using ArtOfTest.WebAii.Silverlight;
-    using ArtOfTest.WebAii.Silverlight.ControlObjects;
     using ArtOfTest.WebAii.Silverlight.UI;
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;

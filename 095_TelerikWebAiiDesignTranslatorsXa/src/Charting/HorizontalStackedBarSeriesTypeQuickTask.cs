@@ -5,9 +5,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
     using ArtOfTest.WebAii.Controls;
 
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using ArtOfTest.Common.Design.Extensibility.Descriptors.Constraints;
-    using ArtOfTest.Common.Design.Extensibility.Exceptions;
-    using ArtOfTest.Common.Design.Extensibility.SmartTags;
 
     using Telerik.WebAii.Controls.Xaml.Charting.Series;
     using Telerik.WebAii.Design.Translators.Xaml.Common;

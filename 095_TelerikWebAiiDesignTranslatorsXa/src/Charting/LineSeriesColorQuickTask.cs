@@ -3,9 +3,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
     using ArtOfTest.WebAii.Core;
 
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using ArtOfTest.Common.Design.Extensibility.Descriptors.Constraints;
-    using ArtOfTest.Common.Design.Extensibility.Exceptions;
-    using ArtOfTest.Common.Design.Extensibility.SmartTags;
     using ArtOfTest.WebAii.Silverlight;
     using Telerik.WebAii.Controls.Xaml.Charting.Series;
     using Telerik.WebAii.Design.Translators.Xaml.Common;

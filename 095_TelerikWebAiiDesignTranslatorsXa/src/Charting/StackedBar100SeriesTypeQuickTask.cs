@@ -1,12 +1,10 @@
 using System;
 
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.QuickTasks;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using Telerik.WebAii.Controls.Xaml.Charting.Series;
 using Telerik.WebAii.Design.Translators.Xaml;
 using System.Windows.Forms;

@@ -1,10 +1,8 @@
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.QuickTasks;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using Telerik.WebAii.Controls.Xaml.Charting;
 using Telerik.WebAii.Design.Translators.Xaml;
 using Telerik.WebAii.Controls.Xaml.Charting.Series;

@@ -8,7 +8,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Design.Execution;
-    using ArtOfTest.WebAii.Design.Execution.Web;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Design.Translators.Xaml.Common;

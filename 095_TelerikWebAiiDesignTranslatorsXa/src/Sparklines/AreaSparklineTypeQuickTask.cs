@@ -1,17 +1,14 @@
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Common.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Controls.Xaml.Telerik;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Silverlight.UI.Xaml;
 using System;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines {

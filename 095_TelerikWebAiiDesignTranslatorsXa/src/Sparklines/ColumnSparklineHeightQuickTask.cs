@@ -3,8 +3,6 @@ using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Common;
-using ArtOfTest.WebAii.Common.Silverlight;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines

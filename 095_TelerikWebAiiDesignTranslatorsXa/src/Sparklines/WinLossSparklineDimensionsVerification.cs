@@ -5,23 +5,15 @@ using System.Drawing.Design;
 using ArtOfTest.WebAii;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.Xaml;
-using ArtOfTest.WebAii.Controls.Xaml.Telerik;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Translators;
-using ArtOfTest.WebAii.Design.HtmlDialog;
-using ArtOfTest.WebAii.Silverlight.UI.Xaml;
 
 
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Descriptors.Util;
-using ArtOfTest.Common.Design.ComponentModel;
-using ArtOfTest.Common.Design.ComponentModel.Editors;
-using ArtOfTest.Common.Design.ComponentModel.TypeConverters;
 using System.Runtime.Serialization;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml;
