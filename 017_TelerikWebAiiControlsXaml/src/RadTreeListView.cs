@@ -44,5 +44,23 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get { return this.Rows.Select(r => (ITreeListViewRow)r).ToList(); }
         }
+
+        /// <summary>
+        /// The columns of a tree list view built on tree view items (RadColumn headers), as the design-time
+        /// translators count them.
+        /// </summary>
+        public IList<RadColumn> Columns
+        {
+            get { return this.Find.AllByType<RadColumn>(); }
+        }
+
+        /// <summary>
+        /// The root items of a tree list view built on tree view items: the RadTreeListViewItems that no other
+        /// item holds (each item's children are its own TreeListItems).
+        /// </summary>
+        public IList<RadTreeListViewItem> TreeListItems
+        {
+            get { return this.Find.AllByType<RadTreeListViewItem>().Where(item => item.Parent<RadTreeListViewItem>() == null).ToList(); }
+        }
     }
 }
