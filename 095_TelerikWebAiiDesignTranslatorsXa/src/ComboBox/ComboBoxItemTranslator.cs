@@ -97,7 +97,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
                 // Records both the item index and its text, so the step is stored as a select on
                 // the parent combo box.
                 SelectValues selectValues = new SelectValues(radComboBoxItem.Index, ((IFrameworkElement)radComboBoxItem).Text);
-                recordedDescriptor = new ComboBoxSelectAction((IFrameworkElement)radComboBox, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.ComboBoxSelectionMode.ByText, selectValues);
+                recordedDescriptor = new ComboBoxSelectAction((IFrameworkElement)radComboBox, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.ComboBoxSelectionMode.ByMouse, selectValues);
                 return true;
             }
             return false;

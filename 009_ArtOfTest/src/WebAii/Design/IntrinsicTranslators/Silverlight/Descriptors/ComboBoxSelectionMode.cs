@@ -11,6 +11,12 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
         ByIndex = 0,
 
         [EnumMember]
-        ByText = 1
+        ByText = 1,
+
+        /// <summary>
+        /// The item clicked with the mouse, as the RadComboBox item translator records it.
+        /// </summary>
+        [EnumMember]
+        ByMouse = 2
     }
 }
