@@ -748,7 +748,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing
                 // returned.
                 if (OmitUnactiveMachines)
                 {
-                    if (machDB.DBState != (short)ModelState.Deleted)
+                    if (machDB.DBState != (short)MachineState.Unregistered)
                     {
                         machines.Add(ParseFromDB(machDB));
                     }
