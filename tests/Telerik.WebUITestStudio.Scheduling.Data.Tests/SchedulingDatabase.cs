@@ -31,11 +31,6 @@ namespace Telerik.WebUITestStudio.Scheduling.Data.Tests
 
         public string ConnectionString { get; private set; }
 
-        public string DatabaseName
-        {
-            get { return new NpgsqlConnectionStringBuilder(this.ConnectionString).Database; }
-        }
-
         /// <summary>A new manager, as the service makes after creating the database.</summary>
         public DataManager NewManager()
         {
