@@ -1,4 +1,3 @@
-using ArtOfTest.Common.Reflection;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 
