@@ -4,11 +4,8 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution.Silverlight;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.DOM;
 using ArtOfTest.WebAii.Exceptions;
-using ArtOfTest.WebAii.PlugIn.RunTime;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
@@ -84,7 +81,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.AutoCompleteBox
 
             // Only text changes from the inner watermark text box are recorded; other commands
             // return false.
-            if (command.Type == XamlCapturedCommand.CommandType.TextChagned && element.XamlTag.Equals("radwatermarktextbox"))
+            if (command.Type == XamlCapturedCommand.CommandKind.SetText && element.XamlTag.Equals("radwatermarktextbox"))
             {
                 IRadAutoCompleteBox autocompletebox = translatorLocatorElement.CastAs<IRadAutoCompleteBox>();
                 // SearchText is read from the whole box, so each text change records all text

@@ -10,18 +10,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.Common.Extensibility;
-    using ArtOfTest.Common.UserInterface;
-    using ArtOfTest.Common.Xml;
     using ArtOfTest.WebAii.Controls.Xaml;
     using ArtOfTest.WebAii.Design;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Design.Translators.Xaml;
-    using ArtOfTest.WebAii.Design.WinControls;
-    using ArtOfTest.WebAii.Design.WinControls.Silverlight;
-    using ArtOfTest.WebAii.ObjectModel.Xaml;
-    using ArtOfTest.WebAii.ObjectModel.Xaml.HtmlControls;
-    using ArtOfTest.WebAii.PageArea.Xaml;
-    using ArtOfTest.WebAii.ShellObjects;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Controls.Xaml;
@@ -139,7 +130,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                     case "IsSelected":
                         return listBoxItem.IsSelected;
                     case "IsMouseOvered":
-                        return listBoxItem.IsMouseOvered;
+                        return listBoxItem.IsMouseOver;
                     case "IsFocused":
                         return listBoxItem.IsFocused;
                 }
@@ -353,7 +344,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                 FrameworkElement control = (FrameworkElement)currentElement;
                 IRadListBoxItem listBoxItem = control.CastAs<IRadListBoxItem>();
                 itemText = listBoxItem.Text;
-                bool isMouseOvedred = listBoxItem.IsMouseOvered;
+                bool isMouseOvedred = listBoxItem.IsMouseOver;
                 Initialize("radlistboxitem", control, isMouseOvedred);
                 return true;
             }

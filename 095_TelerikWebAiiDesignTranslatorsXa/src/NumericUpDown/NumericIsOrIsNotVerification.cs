@@ -3,17 +3,14 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Designers;
-using ArtOfTest.WebAii.Design.Execution.Actions;
-using ArtOfTest.WebAii.Design.ProjectManagement;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Win32.Controls;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Controls.Xaml;
 using System.Runtime.Serialization;
+using ArtOfTest.Common.Design.Extensibility;
 
 
 namespace Telerik.WebAii.Design.Translators.Xaml.NumericUpDown

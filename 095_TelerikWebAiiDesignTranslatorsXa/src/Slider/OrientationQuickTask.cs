@@ -1,11 +1,11 @@
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Design.RuntimeLibrary;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Controls.Xaml;
 using Telerik.WebAii.Controls.Xaml;
+using ArtOfTest.Common;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Slider
 {

@@ -1,6 +1,5 @@
 using System;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Verifications;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Design;
@@ -79,7 +78,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ToolBar
         {
             // Assigned first so that every path that falls through to the end returns null.
             recordedDescriptor = null;
-            if (command.Type == XamlCapturedCommand.CommandType.Mouse)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click)
             {
                 if (command.Button == System.Windows.Forms.MouseButtons.Left)
                 {
