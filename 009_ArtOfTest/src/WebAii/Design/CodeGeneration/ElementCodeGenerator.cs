@@ -167,6 +167,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                         GenerateSubElementNode(node, classDeclaration);
                         break;
                     case NodeKind.Element:
+                    case NodeKind.TargetElement:
                         // Single Element
                         if (node.Children.Count == 0)
                             GenerateElementNode(node, classDeclaration);
@@ -177,6 +178,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                         currentDeclaration = GenerateFrameNode(node, classDeclaration);
                         break;
                     case NodeKind.Page:
+                    case NodeKind.PageUri:
                         currentDeclaration = GeneratePageNode(node, pageNameList);
                         tech |= TechnologyType.Web;
                         break;
@@ -916,6 +918,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                         GenerateSubElementNode(node.Node, classDeclaration);
                         break;
                     case NodeKind.Element:
+                    case NodeKind.TargetElement:
                         // Single Element
                         if (node.Children.Count == 0)
                             GenerateElementNode(node.Node, classDeclaration);
@@ -926,6 +929,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                         currentDeclaration = GenerateFrameNode(node.Node, classDeclaration);
                         break;
                     case NodeKind.Page:
+                    case NodeKind.PageUri:
                         currentDeclaration = GeneratePageNode(node.Node, pageNameList);
                         tech |= TechnologyType.Web;
                         break;

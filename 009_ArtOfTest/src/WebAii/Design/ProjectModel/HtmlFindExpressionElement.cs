@@ -14,7 +14,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
     {
         public HtmlFindExpressionElement(IFindExpression expression, string friendlyName)
             : base(new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Web, expression) },
-                friendlyName, TechnologyType.Web, (int)NodeKind.Element)
+                friendlyName, TechnologyType.Web, ProjectModelNodeKind.ElementNode)
         {
         }
     }
