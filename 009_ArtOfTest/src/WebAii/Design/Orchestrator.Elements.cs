@@ -64,6 +64,21 @@ namespace ArtOfTest.WebAii.Design
                 handler(this, new GenericEventArgs<object>(types));
         }
 
+        /// <summary>
+        /// Merges the elements of the step (its descriptors' branches) into its project's elements tree, matching each
+        /// branch against the tree's nodes from both sides unless told otherwise, so that an element the tree already
+        /// holds is taken rather than added again.
+        /// </summary>
+        public void SmartMergeElements(AutomationStep step, bool compareBothSides = true)
+        {
+            if (step == null || step.OwnerTest == null || step.OwnerTest.Project == null || step.AutoStep == null)
+                return;
+            foreach (ElementDescriptor descriptor in step.AutoStep.ElementDescriptors.Values)
+            {
+                step.OwnerTest.Project.Elements.Merge(descriptor.GetBranch(), compareBothSides);
+            }
+        }
+
         public void HighlightElementOnSurface(ElementDescriptor descriptor)
         {
             var handler = ElementHighlightRequested;

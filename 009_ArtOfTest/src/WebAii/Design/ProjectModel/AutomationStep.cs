@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Runtime.Serialization;
 
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -34,6 +35,52 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         internal AutomationStep(ArtOfTest.Common.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleAutomationStepData data)
             : base(data)
         {
+        }
+
+        [NonSerialized]
+        private byte[] _image;
+
+        /// <summary>
+        /// The image of the host captured for this step (the storyboard's and the step list's picture of it), or null.
+        /// </summary>
+        public Stream GetImage()
+        {
+            return _image == null ? null : new MemoryStream(_image, false);
+        }
+
+        /// <summary>
+        /// Keeps the image in the stream (from its start) as the step's image.
+        /// </summary>
+        public void AddImageState(Stream image)
+        {
+            if (image == null)
+                return;
+            using (var copy = new MemoryStream())
+            {
+                image.Position = 0;
+                image.CopyTo(copy);
+                _image = copy.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Keeps the image of a captured host state (a run's or a recapture's) as the step's image.
+        /// </summary>
+        public void AddImageState(ArtOfTest.Common.IAutomationHostState state)
+        {
+            var hostState = state as AutomationHostState;
+            if (hostState == null || hostState.Image == null)
+                return;
+            using (var copy = new MemoryStream())
+            {
+                hostState.Image.Save(copy, System.Drawing.Imaging.ImageFormat.Png);
+                _image = copy.ToArray();
+            }
+        }
+
+        public void RemoveImageState()
+        {
+            _image = null;
         }
     }
 }

@@ -4,7 +4,7 @@ namespace ArtOfTest.WebAii.Design.Properties
 
     /// <summary>
     /// The images of ArtOfTest.WebAii.Design that the design-time code reads (step results, translator group icons,
-    /// the data-binding editor, the browser intro page, the recorder's navigation bar and connecting wheel). The image files are not in the repository: each one is a
+    /// the data-binding editor, the browser intro page, the recorder's navigation bar and connecting wheel, the step glyphs of the step list). The image files are not in the repository: each one is a
     /// blank 16x16 placeholder, made once on first read.
     /// </summary>
     internal static class Resources
@@ -55,5 +55,31 @@ namespace ArtOfTest.WebAii.Design.Properties
         internal static Bitmap testNotRun_16 { get { return Placeholder("testNotRun_16"); } }
 
         internal static Bitmap testPassed_16 { get { return Placeholder("testPassed_16"); } }
+
+        internal static Bitmap VerifyStep { get { return Placeholder("VerifyStep"); } }
+
+        internal static Bitmap actionimage { get { return Placeholder("actionimage"); } }
+
+        internal static Bitmap WaitStep { get { return Placeholder("WaitStep"); } }
+
+        internal static Bitmap ScriptStep { get { return Placeholder("ScriptStep"); } }
+
+        internal static Bitmap ExtractStep { get { return Placeholder("ExtractStep"); } }
+
+        internal static Bitmap LogicalStep { get { return Placeholder("LogicalStep"); } }
+
+        internal static Bitmap whileloop { get { return Placeholder("whileloop"); } }
+
+        internal static Bitmap forloop { get { return Placeholder("forloop"); } }
+
+        internal static Bitmap stop { get { return Placeholder("stop"); } }
+
+        internal static Bitmap resultset_next { get { return Placeholder("resultset_next"); } }
+
+        internal static Bitmap change_verification { get { return Placeholder("change_verification"); } }
+
+        internal static Bitmap comment { get { return Placeholder("comment"); } }
+
+        internal static Bitmap AddManualStep { get { return Placeholder("AddManualStep"); } }
     }
 }

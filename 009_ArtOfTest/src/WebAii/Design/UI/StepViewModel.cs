@@ -403,7 +403,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     // Usage is recorded only when the option is turned on, never when it is turned
                     // off.
                     if (value)
-                        MetricsMap.SetFeatureUse("GeneralUsesBP");
+                        Telerik.TestStudio.Analytics.MetricsMap.SetFeatureUseOption("GeneralUsesBP");
                 }
             }
         }
@@ -424,7 +424,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     OnPropertyChanged("Enabled");
 
                     if (value)
-                        MetricsMap.SetFeatureUse("GeneralUsesEnableStep");
+                        Telerik.TestStudio.Analytics.MetricsMap.SetFeatureUseOption("GeneralUsesEnableStep");
                 }
             }
         }
@@ -445,7 +445,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     OnPropertyChanged("ContinueOnFailure");
 
                     if (value)
-                        MetricsMap.SetFeatureUse("GeneralUsesContinueOnFailure");
+                        Telerik.TestStudio.Analytics.MetricsMap.SetFeatureUseOption("GeneralUsesContinueOnFailure");
                 }
             }
         }
