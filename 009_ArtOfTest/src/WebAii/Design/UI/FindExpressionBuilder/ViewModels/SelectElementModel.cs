@@ -3,10 +3,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.TechnologyExtenders;
+using ArtOfTest.Common;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
-using ArtOfTest.WebAii.Design.UI.FindExpressionBuilder.Commands;
 
 namespace ArtOfTest.WebAii.Design.UI.FindExpressionBuilder.ViewModels
 {
