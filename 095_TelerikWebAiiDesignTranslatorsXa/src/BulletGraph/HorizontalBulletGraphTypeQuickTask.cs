@@ -20,8 +20,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.BulletGraph
 
         public override AutomationDescriptor GetTask()
         {
-            // The name contains a space and must match the type verification's case exactly.
-            return new HorizontalBulletGraphTypeVerification(ControlElement, Value, "BulletGraph Type");
+            // The name must match the type verification's case exactly.
+            return new HorizontalBulletGraphTypeVerification(ControlElement, Value, "BulletGraphType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

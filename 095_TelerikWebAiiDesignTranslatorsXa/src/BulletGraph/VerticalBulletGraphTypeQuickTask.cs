@@ -19,8 +19,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.BulletGraph
 
         public override AutomationDescriptor GetTask()
         {
-            // The name must match the vertical type verification exactly, including the space.
-            return new VerticalBulletGraphTypeVerification(ControlElement, Value, "BulletGraph Type");
+            // The name must match the vertical type verification exactly.
+            return new VerticalBulletGraphTypeVerification(ControlElement, Value, "BulletGraphType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

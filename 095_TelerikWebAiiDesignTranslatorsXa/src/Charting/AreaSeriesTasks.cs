@@ -135,9 +135,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 
         public override AutomationDescriptor GetTask()
         {
-            // "Series Type" carries a space, unlike the property names passed by the other tasks,
-            // so it is not a member name.
-            return new AreaSeriesTypeVerification(ControlElement, Value, "Series Type");
+            return new AreaSeriesTypeVerification(ControlElement, Value, "ChartType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

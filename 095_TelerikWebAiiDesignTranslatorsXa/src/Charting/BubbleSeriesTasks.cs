@@ -94,7 +94,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 
         public override AutomationDescriptor GetTask()
         {
-            return new BubbleSeriesTypeVerification(ControlElement, Value, "Series Type");
+            return new BubbleSeriesTypeVerification(ControlElement, Value, "ChartType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

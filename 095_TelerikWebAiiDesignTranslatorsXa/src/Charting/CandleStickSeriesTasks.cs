@@ -128,7 +128,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 
         public override AutomationDescriptor GetTask()
         {
-            return new CandleStickSeriesTypeVerification(ControlElement, Value, "Series Type");
+            return new CandleStickSeriesTypeVerification(ControlElement, Value, "ChartType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

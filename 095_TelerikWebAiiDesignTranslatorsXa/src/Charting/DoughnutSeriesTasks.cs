@@ -159,7 +159,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 
         public override AutomationDescriptor GetTask()
         {
-            return new DoughnutSeriesTypeVerification(ControlElement, Value, "Series Type");
+            return new DoughnutSeriesTypeVerification(ControlElement, Value, "ChartType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

@@ -160,7 +160,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 
         public override AutomationDescriptor GetTask()
         {
-            return new HorizontalBarSeriesTypeVerification(ControlElement, Value, "Series Type");
+            return new HorizontalBarSeriesTypeVerification(ControlElement, Value, "ChartType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

@@ -160,7 +160,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 
         public override AutomationDescriptor GetTask()
         {
-            return new HorizontalRangeBarSeriesTypeVerification(ControlElement, Value, "Series Type");
+            return new HorizontalRangeBarSeriesTypeVerification(ControlElement, Value, "ChartType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

@@ -34,8 +34,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override AutomationDescriptor GetTask()
         {
-            // Every type task passes the same "Series Type" label here rather than a member name.
-            return new HorizontalStackedBar100SeriesTypeVerification(this.ControlElement, this.Value, "Series Type");
+            return new HorizontalStackedBar100SeriesTypeVerification(this.ControlElement, this.Value, "ChartType");
         }
 
         /// <summary>

@@ -33,9 +33,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override AutomationDescriptor GetTask()
         {
-            // "Series Type" is the common label passed by every type task, not the ChartType
-            // member name.
-            return new HorizontalStackedBarSeriesTypeVerification(this.ControlElement, this.Value, "Series Type");
+            return new HorizontalStackedBarSeriesTypeVerification(this.ControlElement, this.Value, "ChartType");
         }
 
         /// <summary>

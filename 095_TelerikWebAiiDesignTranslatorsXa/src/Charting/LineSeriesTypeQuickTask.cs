@@ -32,8 +32,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override AutomationDescriptor GetTask()
         {
-            // "Series Type" is a shared label, not the ChartType member name.
-            return new LineSeriesTypeVerification(this.ControlElement, this.Value, "Series Type");
+            return new LineSeriesTypeVerification(this.ControlElement, this.Value, "ChartType");
         }
 
         /// <summary>

@@ -32,8 +32,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override AutomationDescriptor GetTask()
         {
-            // "Series Type" is the common label passed by all type tasks, not a member name.
-            return new PieSeriesTypeVerification(this.ControlElement, this.Value, "Series Type");
+            return new PieSeriesTypeVerification(this.ControlElement, this.Value, "ChartType");
         }
 
         /// <summary>

@@ -31,9 +31,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override AutomationDescriptor GetTask()
         {
-            // "Series Type" is the common label for all type tasks, not the ChartType member name.
             return new RangeBarSeriesTypeVerification(
-                this.ControlElement, this.Value, "Series Type");
+                this.ControlElement, this.Value, "ChartType");
         }
 
         /// <summary>

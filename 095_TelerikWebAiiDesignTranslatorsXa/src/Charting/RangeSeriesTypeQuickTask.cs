@@ -31,9 +31,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override AutomationDescriptor GetTask()
         {
-            // "Series Type" is the shared label passed by all type tasks, not a member name.
             return new RangeSeriesTypeVerification(
-                this.ControlElement, this.Value, "Series Type");
+                this.ControlElement, this.Value, "ChartType");
         }
 
         /// <summary>

@@ -26,13 +26,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
         {
-            // Unlike the point tasks, this passes "Series Type" rather than the member name
-            // ChartType, and no PropertyDescription.
+            // Unlike the point tasks, this passes no PropertyDescription.
             SplineAreaSeriesTypeVerification verification = 
                 new Telerik.WebAii.Design.Translators.Xaml.Charting.SplineAreaSeriesTypeVerification(
                     ControlElement,
                     Value,
-                    "Series Type");
+                    "ChartType");
             return verification;
         }
 

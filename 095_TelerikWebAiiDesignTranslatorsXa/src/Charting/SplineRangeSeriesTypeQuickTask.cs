@@ -26,12 +26,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
         {
-            // Gets "Series Type" rather than the member name ChartType.
             SplineRangeSeriesTypeVerification verification = 
                 new Telerik.WebAii.Design.Translators.Xaml.Charting.SplineRangeSeriesTypeVerification(
                     ControlElement,
                     Value,
-                    "Series Type");
+                    "ChartType");
             return verification;
         }
 

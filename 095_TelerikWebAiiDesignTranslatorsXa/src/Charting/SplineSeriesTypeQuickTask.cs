@@ -27,12 +27,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
         {
-            // Passes "Series Type", not the member name ChartType.
             SplineSeriesTypeVerification verification = 
                 new Telerik.WebAii.Design.Translators.Xaml.Charting.SplineSeriesTypeVerification(
                     ControlElement,
                     Value,
-                    "Series Type");
+                    "ChartType");
             return verification;
         }
 

@@ -27,12 +27,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
         {
-            // Passes "Series Type" rather than the member name ChartType.
             StackedArea100SeriesTypeVerification verification = 
                 new Telerik.WebAii.Design.Translators.Xaml.Charting.StackedArea100SeriesTypeVerification(
                     ControlElement,
                     Value,
-                    "Series Type");
+                    "ChartType");
             return verification;
         }
 

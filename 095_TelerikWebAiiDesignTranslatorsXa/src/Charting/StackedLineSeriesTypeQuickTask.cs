@@ -29,7 +29,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         {
             // The value handed on is the ToString text of ChartType, so the verification compares
             // strings rather than typed values.
-            return new StackedLineSeriesTypeVerification(this.ControlElement, this.Value,"Series Type");
+            return new StackedLineSeriesTypeVerification(this.ControlElement, this.Value,"ChartType");
         }
 
         public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)

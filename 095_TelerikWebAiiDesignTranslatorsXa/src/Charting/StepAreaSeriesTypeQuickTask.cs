@@ -27,7 +27,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// <returns>An AutomationDescriptor.</returns>
         public override AutomationDescriptor GetTask()
         {
-            return new StepAreaSeriesTypeVerification(ControlElement, Value, "Series Type");
+            return new StepAreaSeriesTypeVerification(ControlElement, Value, "ChartType");
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// <returns>An AutomationDescriptor.</returns>
         public override AutomationDescriptor GetTask()
         {
-            return new StickSeriesTypeVerification(ControlElement, Value, "Series Type");
+            return new StickSeriesTypeVerification(ControlElement, Value, "ChartType");
         }
 
         /// <summary>

@@ -32,9 +32,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines {
 		/// </summary>
 		/// <returns>The Quick Task AutomationDescriptor.</returns>
 		public override AutomationDescriptor GetTask() {
-			// "Sparkline Type" is the property name handed to the verification and must match a
+			// "SparklineType" is the property name handed to the verification and must match a
 			// name it handles.
-			return new AreaSparklineTypeVerification(this.ControlElement, this.Value, "Sparkline Type");
+			return new AreaSparklineTypeVerification(this.ControlElement, this.Value, "SparklineType");
 		}
         
 		/// <summary>

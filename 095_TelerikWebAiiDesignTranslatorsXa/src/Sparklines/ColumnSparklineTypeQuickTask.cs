@@ -20,7 +20,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
 
         public override AutomationDescriptor GetTask()
         {
-            return new ColumnSparklineTypeVerification(this.ControlElement, this.Value, "Sparkline Type");
+            return new ColumnSparklineTypeVerification(this.ControlElement, this.Value, "SparklineType");
         }
 
         public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)

@@ -20,13 +20,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
 
         public override AutomationDescriptor GetTask()
         {
-            return new LinearSparklineTypeVerification(this.ControlElement, this.Value, "Sparkline Type");
+            return new LinearSparklineTypeVerification(this.ControlElement, this.Value, "SparklineType");
         }
 
         public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)
         {
             FrameworkElement element = (FrameworkElement)currentElement;
-            // ToString makes the expected value a string; the "Sparkline Type" label is shared
+            // ToString makes the expected value a string; the "SparklineType" name is shared
             // with the column and scatter type tasks.
             string sparklineType = element.As<RadLinearSparkline>().SparklineType.ToString();
             this.Initialize("radlinearsparkline", element, sparklineType);

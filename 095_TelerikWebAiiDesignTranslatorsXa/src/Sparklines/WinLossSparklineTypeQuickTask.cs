@@ -24,9 +24,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
 
         public override AutomationDescriptor GetTask()
         {
-            // "Sparkline Type" must match a case in WinLossSparklineTypeVerification, spaces
-            // included.
-            return new WinLossSparklineTypeVerification(this.ControlElement, this.Value, "Sparkline Type");
+            // "SparklineType" must match a case in WinLossSparklineTypeVerification.
+            return new WinLossSparklineTypeVerification(this.ControlElement, this.Value, "SparklineType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

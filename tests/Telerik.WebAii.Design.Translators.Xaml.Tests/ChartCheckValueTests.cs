@@ -1,0 +1,84 @@
+using System;
+using System.CodeDom;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.IO;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.CodeGeneration;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.ProjectModel.Elements;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Silverlight;
+using Microsoft.CSharp;
+using Telerik.WebAii.Controls.Xaml;
+using Telerik.WebAii.Controls.Xaml.Charting.Series;
+using Telerik.WebAii.Design.Translators.Xaml.BulletGraph;
+using Telerik.WebAii.Design.Translators.Xaml.Charting;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+using Telerik.WebAii.Design.Translators.Xaml.Sparklines;
+using Xunit;
+
+namespace Telerik.WebAii.Design.Translators.Xaml.Tests
+{
+    /// <summary>
+    /// The steps that the chart's, the sparklines' and the bullet graph's quick tasks make: the value they check is
+    /// read under the name it was recorded under, and the code they generate compares text with text. Offline, as in
+    /// StepCodeTests: the element is described by its find expression only.
+    /// </summary>
+    public class ChartCheckValueTests
+    {
+        private static readonly PageUri Page = new PageUri(new Uri("http://127.0.0.1:18024/app.html"), "Sales");
+
+        private static void AddElement(AutomationDescriptor step, string name, Type controlType)
+        {
+            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Silverlight, new XamlFindExpression("Name=" + name)) };
+            var find = new FindExpressionElement(expressions, name, TechnologyType.Silverlight, ProjectModelNodeKind.ElementNode);
+            step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, Page, null, null, find, controlType, string.Empty));
+            new AutomationStep(step, string.Empty, null);
+        }
+
+        private static string Code(AutomationDescriptor step)
+        {
+            step.CodeGenLang = CodeGenerationLanguage.CSharp;
+            step.TestMethod = new CodeMemberMethod();
+            step.ToCode();
+            StringWriter writer = new StringWriter();
+            using (CSharpCodeProvider provider = new CSharpCodeProvider())
+            {
+                foreach (CodeStatement statement in step.TestMethod.Statements)
+                {
+                    provider.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
+                }
+            }
+            return writer.ToString();
+        }
+
+        private static RadControlStringPropertyVerificationDescriptor Step(RadControlPropertyQuickTask task, object recorded, string name, Type controlType)
+        {
+            task.Initialize("recorded", new FrameworkElement(), recorded);
+            var step = (RadControlStringPropertyVerificationDescriptor)task.GetTask();
+            AddElement(step, name, controlType);
+            return step;
+        }
+
+        public static IEnumerable<object[]> TypeTasks()
+        {
+            yield return new object[] { new PieSeriesTypeQuickTask(), "pie", "Revenue", typeof(ChartSeriesPie), "ChartType" };
+            yield return new object[] { new LinearSparklineTypeQuickTask(), "radlinearsparkline", "Trend", typeof(RadLinearSparkline), "SparklineType" };
+            yield return new object[] { new VerticalBulletGraphTypeQuickTask(), "radverticalbulletgraph", "Target", typeof(RadVerticalBulletGraph), "BulletGraphType" };
+        }
+
+        [Theory]
+        [MemberData(nameof(TypeTasks))]
+        public void A_type_quick_tasks_step_reads_the_wrappers_type_member(RadControlPropertyQuickTask task, string recorded, string name, Type controlType, string member)
+        {
+            var step = Step(task, recorded, name, controlType);
+
+            string code = Code(step);
+
+            Assert.Equal(member, step.PropertyName);
+            Assert.Contains("StringCompare(Pages.Sales." + name + "." + member + ".ToString(), \"" + recorded + "\", ArtOfTest.Common.StringCompareType.Same) == false)", code);
+        }
+    }
+}
