@@ -80,5 +80,18 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
             Assert.Equal(member, step.PropertyName);
             Assert.Contains("StringCompare(Pages.Sales." + name + "." + member + ".ToString(), \"" + recorded + "\", ArtOfTest.Common.StringCompareType.Same) == false)", code);
         }
+
+        [Fact]
+        public void A_wait_on_a_count_path_reads_it_through_the_automation_property()
+        {
+            var step = Step(new FeaturedBarItemsCountQuickTask(), 3D, "Featured", typeof(FeaturedMeasurePresenter));
+            step.SetRole(VerificationDescriptorRole.Wait);
+
+            string code = Code(step);
+
+            Assert.Equal("BarItems.Count", step.PropertyName);
+            Assert.Contains("StringCompare(((string)(a_.GetProperty(new ArtOfTest.WebAii.Silverlight.AutomationProperty(\"BarItems.Count\", typeof(string))))), ", code);
+            Assert.Contains("Featured, false, " + step.Timeout + ");", code);
+        }
     }
 }

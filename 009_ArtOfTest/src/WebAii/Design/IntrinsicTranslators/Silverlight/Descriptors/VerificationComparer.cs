@@ -567,9 +567,15 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
             CodeVariableReferenceExpression lambdaVarRef = desc.GenerateLambdaVariableRef();
             
             CodeExpression actualValueExpr;
-            // This calls GetProperty directly, so a property name the element type lacks throws
-            // here rather than falling back to AutomationProperty as verification does.
-            if (desc.ElementDescriptors[desc.PrimaryTargetKey].HtmlControlType.GetProperty(propertyName).PropertyType == typeof(string))
+            // As in verification, a property name the element type lacks (a path such as
+            // Items.Count) is read through a string-typed AutomationProperty lookup.
+            PropertyInfo propInfo = desc.ElementDescriptors[desc.PrimaryTargetKey].HtmlControlType.GetProperty(propertyName);
+            if (propInfo == null)
+            {
+               actualValueExpr = new CodeCastExpression(typeof(string), (CodeExpression) new CodeMethodInvokeExpression(lambdaVarRef, "GetProperty",
+                 new CodeObjectCreateExpression(typeof(ArtOfTest.WebAii.Silverlight.AutomationProperty), new CodePrimitiveExpression(propertyName), new CodeTypeOfExpression(typeof(string)))));
+            }
+            else if (propInfo.PropertyType == typeof(string))
             {
                actualValueExpr = new CodePropertyReferenceExpression(lambdaVarRef, propertyName);
             }
