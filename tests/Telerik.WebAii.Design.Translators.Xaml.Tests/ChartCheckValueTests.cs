@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.CodeGeneration;
+using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
@@ -92,6 +93,32 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
             Assert.Equal("BarItems.Count", step.PropertyName);
             Assert.Contains("StringCompare(((string)(a_.GetProperty(new ArtOfTest.WebAii.Silverlight.AutomationProperty(\"BarItems.Count\", typeof(string))))), ", code);
             Assert.Contains("Featured, false, " + step.Timeout + ");", code);
+        }
+        [Theory]
+        [InlineData("pie", true)]
+        [InlineData("bar", false)]
+        public void A_type_check_compares_the_stored_type_as_text(string recorded, bool passes)
+        {
+            var step = Step(new PieSeriesTypeQuickTask(), recorded, "Revenue", typeof(ChartSeriesPie));
+            var store = new DescriptorValueStore();
+            // what ExtractData stores under the step's name: the wrapper's ChartType member
+            store.Add(step.PropertyName, ChartTypes.pie);
+
+            Assert.Equal(passes, step.Verify(store).Passed);
+        }
+
+        [Fact]
+        public void A_count_check_records_and_compares_the_count_as_text()
+        {
+            // the count quick task records the count as a double, the verification reads it as an int
+            var step = Step(new FeaturedBarItemsCountQuickTask(), 3D, "Featured", typeof(FeaturedMeasurePresenter));
+            var store = new DescriptorValueStore();
+            store.Add(step.PropertyName, 3);
+
+            string code = Code(step);
+
+            Assert.True(step.Verify(store).Passed);
+            Assert.Contains("typeof(string))))), \"3\", ArtOfTest.Common.StringCompareType.Same) == false)", code);
         }
     }
 }

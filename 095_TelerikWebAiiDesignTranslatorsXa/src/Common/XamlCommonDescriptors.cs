@@ -610,7 +610,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         /// <param name="propertyDescription">The property description.</param>
         protected RadControlStringPropertyVerificationDescriptor(string key, ArtOfTest.WebAii.Silverlight.FrameworkElement element, object value,
               Type controlType, string propertyName, string propertyDescription)
-            : base(key, element, value, controlType, propertyName, propertyDescription, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.StringComparer.Instance, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.StringComparer.Same)
+            : base(key, element, value == null ? null : value.ToString(), controlType, propertyName, propertyDescription, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.StringComparer.Instance, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.StringComparer.Same)
         {
             
         }
@@ -646,12 +646,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         #region Abstract Descriptor Overrides
 
         /// <summary>
-        /// The actual value is read as a string from the store filled in by ExtractData. Data-bound
-        /// values override the literal.
+        /// The actual value is read as text from the store filled in by ExtractData (a type, count or
+        /// size as its ToString text). Data-bound values override the literal.
         /// </summary>
         public override ArtOfTest.Common.Design.Extensibility.VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            string actualPropertyValue = dataStore.GetValue<string>(PropertyName);
+            string actualPropertyValue = Convert.ToString(dataStore.GetValue<object>(PropertyName));
             string expectedValue = string.Empty;
 
             if (this.IsDataBound("Value"))
