@@ -154,9 +154,6 @@ namespace ArtOfTest.Common
         }
 
         /// <summary>
-        /// The image encoded in the given format.
-        /// </summary>
-        /// <summary>
         /// The bounds of all the monitors together (the virtual screen), in screen pixels: the area a surface covers
         /// when it spans every screen.
         /// </summary>
@@ -170,6 +167,9 @@ namespace ArtOfTest.Common
             return bounds;
         }
 
+        /// <summary>
+        /// The image encoded in the given format.
+        /// </summary>
         internal static Byte[] ImageToByteArray(System.Drawing.Image image, ImageFormat format)
         {
             using (MemoryStream ms = new MemoryStream())
