@@ -1,16 +1,8 @@
 using System;
-using System.CodeDom;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
-using System.IO;
-using ArtOfTest.Common;
-using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Silverlight;
-using Microsoft.CSharp;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Controls.Xaml.Charting.Series;
 using Telerik.WebAii.Design.Translators.Xaml.BulletGraph;
@@ -29,38 +21,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
     {
         private static readonly PageUri Page = new PageUri(new Uri("http://127.0.0.1:18024/app.html"), "Sales");
 
-        private static void AddElement(AutomationDescriptor step, string name, Type controlType)
-        {
-            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Silverlight, new XamlFindExpression("Name=" + name)) };
-            var find = new FindExpressionElement(expressions, name, TechnologyType.Silverlight, ProjectModelNodeKind.ElementNode);
-            step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, Page, null, null, find, controlType, string.Empty));
-            new AutomationStep(step, string.Empty, null);
-        }
-
-        private static string Code(AutomationDescriptor step)
-        {
-            step.CodeGenLang = CodeGenerationLanguage.CSharp;
-            step.TestMethod = new CodeMemberMethod();
-            step.ToCode();
-            StringWriter writer = new StringWriter();
-            using (CSharpCodeProvider provider = new CSharpCodeProvider())
-            {
-                foreach (CodeStatement statement in step.TestMethod.Statements)
-                {
-                    provider.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
-                }
-            }
-            return writer.ToString();
-        }
-
         [Fact]
         public void A_bar_series_height_is_compared_as_a_number()
         {
             // the step the bar height quick task makes
             var height = new BarSeriesDimensionsVerification(new FrameworkElement(), 12.5, "BarHeight", "bar height");
-            AddElement(height, "Revenue", typeof(ChartSeriesBar));
+            StepCodeTests.AddElement(height, "Revenue", typeof(ChartSeriesBar), Page);
 
-            string code = Code(height);
+            string code = StepCodeTests.Code(height);
 
             Assert.Contains("// bar(Revenue): bar height 'Equal' '12.5'.", code);
             Assert.Contains("Assert.IsTrue(ArtOfTest.Common.CompareUtils.NumberCompare(Pages.Sales.Revenue.BarHeight, 12.5D, ArtOfTest.Common.NumberCompareType.Equals)", code);
@@ -83,9 +51,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
         [MemberData(nameof(TextChecks))]
         public void A_text_check_reads_the_live_value_as_text(AutomationDescriptor check, string name, Type controlType, string compare)
         {
-            AddElement(check, name, controlType);
+            StepCodeTests.AddElement(check, name, controlType, Page);
 
-            string code = Code(check);
+            string code = StepCodeTests.Code(check);
 
             Assert.Contains("Assert.IsFalse((ArtOfTest.Common.CompareUtils." + compare, code);
         }

@@ -28,16 +28,16 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
     {
         private static readonly PageUri Page = new PageUri(new Uri("http://127.0.0.1:18024/app.html"), "Shop");
 
-        private static void AddElement(AutomationDescriptor step, string name, Type controlType)
+        internal static void AddElement(AutomationDescriptor step, string name, Type controlType, PageUri page = null)
         {
             var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Silverlight, new XamlFindExpression("Name=" + name)) };
             var find = new FindExpressionElement(expressions, name, TechnologyType.Silverlight, ProjectModelNodeKind.ElementNode);
-            step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, Page, null, null, find, controlType, string.Empty));
+            step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, page ?? Page, null, null, find, controlType, string.Empty));
             // the step belongs to a test step, as a recorded one does (its failure message comes from there)
             new AutomationStep(step, string.Empty, null);
         }
 
-        private static string Code(AutomationDescriptor step)
+        internal static string Code(AutomationDescriptor step)
         {
             step.CodeGenLang = CodeGenerationLanguage.CSharp;
             step.TestMethod = new CodeMemberMethod();
