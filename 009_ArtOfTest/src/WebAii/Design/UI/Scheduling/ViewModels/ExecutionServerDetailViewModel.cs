@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using ArtOfTest.WebAii.Design.UI.Scheduling.Models;
-using ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels.Interfaces;
-using Telerik.Windows.Controls;
 
 namespace ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels
 {
@@ -11,12 +9,9 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels
     /// server's status as the execution status view polls it, and the server's logging state its logging control
     /// shows. It follows the server's status until it is disposed.
     /// </summary>
-    public class ExecutionServerDetailViewModel : ViewModelBase, IExecutionServerLoggingStatusViewModel, IDisposable
+    public class ExecutionServerDetailViewModel : ExecutionServerLoggingStatusViewModel, IDisposable
     {
         private DroneStatusViewModel drone;
-        private bool logEnabled;
-        private bool isBusy;
-        private string communicationFailureMessage;
 
         public ExecutionServerDetailViewModel(DroneStatusViewModel droneStatus)
         {
@@ -30,36 +25,6 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels
         public DroneStatusViewModel Drone
         {
             get { return drone; }
-        }
-
-        public bool LogEnabled
-        {
-            get { return logEnabled; }
-            set
-            {
-                logEnabled = value;
-                OnPropertyChanged("LogEnabled");
-            }
-        }
-
-        public bool IsBusy
-        {
-            get { return isBusy; }
-            set
-            {
-                isBusy = value;
-                OnPropertyChanged("IsBusy");
-            }
-        }
-
-        public string CommunicationFailureMessage
-        {
-            get { return communicationFailureMessage; }
-            set
-            {
-                communicationFailureMessage = value;
-                OnPropertyChanged("CommunicationFailureMessage");
-            }
         }
 
         private void Drone_PropertyChanged(object sender, PropertyChangedEventArgs e)
