@@ -334,10 +334,6 @@ namespace ArtOfTest.WebAii.Design.Execution
         }
 
         /// <summary>
-        /// Chrome counts as installed whenever an executable path comes back, even an empty one;
-        /// only null or an exception gives false.
-        /// </summary>
-        /// <summary>
         /// Counts Chrome as installed from now on, without looking for it (the scheduling service calls it on start).
         /// </summary>
         public static void OverrideChromeCheck()
@@ -345,6 +341,10 @@ namespace ArtOfTest.WebAii.Design.Execution
             isChromeInstalled = true;
         }
 
+        /// <summary>
+        /// Chrome counts as installed whenever an executable path comes back, even an empty one;
+        /// only null or an exception gives false.
+        /// </summary>
         static void CheckForChrome()
         {
             try
