@@ -33,26 +33,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
 
         private static void AddElement(AutomationDescriptor step, string name, Type controlType)
         {
-            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Silverlight, new XamlFindExpression("Name=" + name)) };
-            var find = new FindExpressionElement(expressions, name, TechnologyType.Silverlight, ProjectModelNodeKind.ElementNode);
-            step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, Page, null, null, find, controlType, string.Empty));
-            new AutomationStep(step, string.Empty, null);
+            StepCodeTests.AddElement(step, name, controlType, Page);
         }
 
         private static string Code(AutomationDescriptor step)
         {
-            step.CodeGenLang = CodeGenerationLanguage.CSharp;
-            step.TestMethod = new CodeMemberMethod();
-            step.ToCode();
-            StringWriter writer = new StringWriter();
-            using (CSharpCodeProvider provider = new CSharpCodeProvider())
-            {
-                foreach (CodeStatement statement in step.TestMethod.Statements)
-                {
-                    provider.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
-                }
-            }
-            return writer.ToString();
+            return StepCodeTests.Code(step);
         }
 
         private static RadControlStringPropertyVerificationDescriptor Step(RadControlPropertyQuickTask task, object recorded, string name, Type controlType)
