@@ -55,9 +55,21 @@ namespace ArtOfTest.WebAii.Design
         }
 
         /// <summary>
-        /// The test open in the host's designer (null with none).
+        /// The test open in the host's designer (null with none); setting another raises ActiveTestChanged.
         /// </summary>
-        public ArtOfTest.Common.Design.ProjectModel.TestBase ActiveTest { get; set; }
+        public ArtOfTest.Common.Design.ProjectModel.TestBase ActiveTest
+        {
+            get { return activeTest; }
+            set
+            {
+                if (activeTest == value)
+                    return;
+                activeTest = value;
+                OnActiveTestChanged(value);
+            }
+        }
+
+        private ArtOfTest.Common.Design.ProjectModel.TestBase activeTest;
 
         /// <summary>
         /// The host's side of the project model (its services and the project scopes of the providers).
