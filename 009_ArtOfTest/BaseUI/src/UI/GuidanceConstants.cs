@@ -6,5 +6,7 @@ namespace Telerik.TestStudio.BaseUI.UI
     public static class GuidanceConstants
     {
         public const string OpenFailingTestAgain = "Open Failing Test Again";
+
+        public const string OpenElementForEdit = "Open Element For Edit";
     }
 }

@@ -147,14 +147,14 @@ namespace ArtOfTest.Common.Design.UI
         }
 
         /// <summary>
-        /// showInTaskBar is applied to the parent window, not to the dialog frame.
+        /// showInTaskBar (off unless given) is applied to the parent window, not to the dialog frame.
         /// </summary>
         public static System.Windows.Forms.DialogResult Show( 
             System.Windows.Controls.UserControl content, 
             System.Windows.Window parent,
             double width,
             double height,
-            bool showInTaskBar,
+            bool showInTaskBar = false,
             string ownerTag = null, ImageSource icon = null)
         {
             return Show(content, parent, width, height, showInTaskBar, false, ownerTag, icon);

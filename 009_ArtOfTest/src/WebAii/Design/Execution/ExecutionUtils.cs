@@ -338,6 +338,24 @@ namespace ArtOfTest.WebAii.Design.Execution
             return matches.errorCode == 0 && matches.matches != null && matches.matches.Length > clause.Index;
         }
 
+        /// <summary>
+        /// The element of the descriptor in the host or its child hosts, looked for once by its find expression (the
+        /// element explorer's validation of a recorded element against the live host); null, with the reason in
+        /// errorDetails, when none is found.
+        /// </summary>
+        internal static ITargetElement GetITargetElementFromDescriptor(IAutomationHost host, ElementDescriptor descriptor, out string errorDetails)
+        {
+            errorDetails = null;
+            IAutomationHost foundIn;
+            ITargetElement target = descriptor == null ? null : Locate(host, descriptor.FindExpressionInfo, out foundIn);
+            if (target == null)
+            {
+                errorDetails = descriptor == null ? "No element to locate." : string.Format("Unable to locate the element '{0}' by its find expression '{1}'.",
+                    descriptor.Name, descriptor.FindExpressionInfo);
+            }
+            return target;
+        }
+
         private static ITargetElement Locate(IAutomationHost host, FindExpressionElement expression, out IAutomationHost foundIn)
         {
             foundIn = null;

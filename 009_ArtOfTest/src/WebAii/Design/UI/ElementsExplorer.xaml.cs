@@ -213,8 +213,8 @@ namespace ArtOfTest.WebAii.Design.UI
 
                  // Each time the tree loads, the guidance step named OpenElementForEdit is
                  // re-bound to this instance's OpenElementForEdit.
-                 var actions = new List<Tuple<string, Action>>();
-                 actions.Add(new Tuple<string, Action>(GuidanceConstants.OpenElementForEdit, OpenElementForEdit));
+                 var actions = new List<System.Tuple<string, Action>>();
+                 actions.Add(new System.Tuple<string, Action>(GuidanceConstants.OpenElementForEdit, OpenElementForEdit));
                  GuidanceHelper.Current.UpdateAllFlowsSteps(actions);
              };
         }
@@ -364,7 +364,7 @@ namespace ArtOfTest.WebAii.Design.UI
             }
 
             // Defaults to HTML. WPF tests switch both the technology and the control type.
-            TechnologyType technology = TechnologyType.HTML;
+            TechnologyType technology = TechnologyType.Html;
             Type controlType = typeof(HtmlControl);
             if (activeTest.TestType == TestType.Wpf)
             {

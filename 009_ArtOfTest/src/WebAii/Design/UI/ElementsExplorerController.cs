@@ -26,6 +26,8 @@ namespace ArtOfTest.WebAii.Design.UI
     using Telerik.Windows.Controls.GridView;
 
     using Application = System.Windows.Application;
+    using MessageBoxes = ArtOfTest.Common.Design.UI.MessageBoxes;
+    using ModalWindow = ArtOfTest.Common.Design.UI.ModalWindow;
 
     public class ElementsExplorerController
     {

@@ -777,6 +777,15 @@ namespace Telerik.Windows.Controls.GridView
             return this.BeginEditByColumn(column);
         }
 
+        /// <summary>
+        /// Commits the edit of the grid's current cell (the row's cell being edited); false when the grid keeps it.
+        /// </summary>
+        public bool CommitEdit()
+        {
+            GridViewDataControl grid = this.GridViewDataControl;
+            return grid != null && grid.CommitEdit();
+        }
+
         internal bool BeginEditByColumn(GridViewColumn column)
         {
             GridViewDataControl grid = this.GridViewDataControl;

@@ -47,6 +47,14 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
         [NonSerialized]
         private CodeExpression _variableReference;
 
+        /// <summary>
+        /// An element with no find expressions yet (the element explorer's placeholder, whose expression is added next).
+        /// </summary>
+        public FindExpressionElement()
+            : this(new KeyValuePair<TechnologyType, IFindExpression>[0], string.Empty, TechnologyType.Unknown, 0)
+        {
+        }
+
         public FindExpressionElement(IEnumerable<KeyValuePair<TechnologyType, IFindExpression>> findExpressions,
             string friendlyName, TechnologyType technologyType, int kind)
         {
@@ -92,7 +100,7 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
 
         [DataMember]
         [Browsable(false)]
-        public int Kind { get; private set; }
+        public int Kind { get; set; }
 
         /// <summary>
         /// The control type the element is wrapped in.
