@@ -277,7 +277,7 @@ namespace ArtOfTest.WebAii.Design.UI
             // throws if no test is active, which the CanExecute check guards only for the command
             // path.
             Orchestrator.Current.ActiveTest.TestView.Controller.ExecuteCommand(TestExplorerCommands.AddEmptyDescriptorStep,
-                descriptorList, TreeListViewDropPosition.Inside, null);
+                new object[] { descriptorList, TreeListViewDropPosition.Inside, null });
         }
 
         private void StepsListBox_MouseDoubleClick(object sender, MouseButtonEventArgs e)
