@@ -3,7 +3,6 @@ namespace Telerik.Windows.Controls
     using System;
     using System.Collections;
     using System.Collections.Generic;
-    using System.Collections.ObjectModel;
     using System.Reflection;
     using System.Windows;
     using System.Windows.Controls;
@@ -12,20 +11,18 @@ namespace Telerik.Windows.Controls
     using System.Windows.Media;
 
     /// <summary>
-    /// How many items an auto-complete box takes: one (its text becomes the item's text) or several.
+    /// How many items an auto-complete box takes: one (its text becomes the item's text).
     /// </summary>
     public enum AutoCompleteSelectionMode
     {
-        Single,
-        Multiple
+        Single
     }
 
     /// <summary>
     /// A text box that suggests, in a drop-down under it, the items of ItemsSource whose text (the TextSearchPath
-    /// property of the item, or the item itself) matches what is typed, as TextSearchMode says. The typed text is
-    /// SearchText (two-way by default); choosing a suggestion selects it: with a single selection the text becomes
-    /// the item's text, with a multiple one the item is added to SelectedItems and the text is cleared. The drop-down
-    /// shows each item with DropDownItemTemplate.
+    /// property of the item, or the item itself) starts with what is typed, whatever the case. The typed text is
+    /// SearchText (two-way by default); choosing a suggestion makes the text the item's text. The drop-down shows each
+    /// item with DropDownItemTemplate.
     /// </summary>
     public class RadAutoCompleteBox : Control
     {
@@ -39,14 +36,8 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty TextSearchPathProperty = DependencyProperty.Register(
             "TextSearchPath", typeof(string), typeof(RadAutoCompleteBox), new PropertyMetadata(null));
 
-        public static readonly DependencyProperty TextSearchModeProperty = DependencyProperty.Register(
-            "TextSearchMode", typeof(TextSearchMode), typeof(RadAutoCompleteBox), new PropertyMetadata(TextSearchMode.StartsWith));
-
         public static readonly DependencyProperty SelectionModeProperty = DependencyProperty.Register(
-            "SelectionMode", typeof(AutoCompleteSelectionMode), typeof(RadAutoCompleteBox), new PropertyMetadata(AutoCompleteSelectionMode.Multiple));
-
-        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
-            "SelectedItem", typeof(object), typeof(RadAutoCompleteBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            "SelectionMode", typeof(AutoCompleteSelectionMode), typeof(RadAutoCompleteBox), new PropertyMetadata(AutoCompleteSelectionMode.Single));
 
         public static readonly DependencyProperty DropDownItemTemplateProperty = DependencyProperty.Register(
             "DropDownItemTemplate", typeof(DataTemplate), typeof(RadAutoCompleteBox), new PropertyMetadata(null, OnDropDownItemTemplateChanged));
@@ -54,7 +45,6 @@ namespace Telerik.Windows.Controls
         private readonly TextBox textBox = new TextBox();
         private readonly ListBox dropDown = new ListBox();
         private readonly Popup popup = new Popup();
-        private readonly ObservableCollection<object> selectedItems = new ObservableCollection<object>();
         private readonly Grid root = new Grid();
         private bool updatingText;
 
@@ -106,30 +96,10 @@ namespace Telerik.Windows.Controls
             set { this.SetValue(TextSearchPathProperty, value); }
         }
 
-        public TextSearchMode TextSearchMode
-        {
-            get { return (TextSearchMode)this.GetValue(TextSearchModeProperty); }
-            set { this.SetValue(TextSearchModeProperty, value); }
-        }
-
         public AutoCompleteSelectionMode SelectionMode
         {
             get { return (AutoCompleteSelectionMode)this.GetValue(SelectionModeProperty); }
             set { this.SetValue(SelectionModeProperty, value); }
-        }
-
-        public object SelectedItem
-        {
-            get { return this.GetValue(SelectedItemProperty); }
-            set { this.SetValue(SelectedItemProperty, value); }
-        }
-
-        /// <summary>
-        /// The items chosen so far with a multiple selection (with a single one, the chosen item alone).
-        /// </summary>
-        public IList SelectedItems
-        {
-            get { return this.selectedItems; }
         }
 
         public DataTemplate DropDownItemTemplate
@@ -161,7 +131,7 @@ namespace Telerik.Windows.Controls
         }
 
         /// <summary>
-        /// The items of ItemsSource whose text matches the search text as TextSearchMode says; none for an empty text.
+        /// The items of ItemsSource whose text starts with the search text, whatever the case; none for an empty text.
         /// </summary>
         public IList<object> FindMatchingItems(string searchText)
         {
@@ -171,17 +141,9 @@ namespace Telerik.Windows.Controls
                 return matches;
             }
 
-            TextSearchMode mode = this.TextSearchMode;
-            StringComparison comparison = mode == TextSearchMode.StartsWithCaseSensitive || mode == TextSearchMode.ContainsCaseSensitive
-                ? StringComparison.Ordinal
-                : StringComparison.OrdinalIgnoreCase;
             foreach (object item in this.ItemsSource)
             {
-                string text = this.GetItemText(item);
-                bool match = mode.IsContains()
-                    ? text.IndexOf(searchText, comparison) >= 0
-                    : text.StartsWith(searchText, comparison);
-                if (match)
+                if (this.GetItemText(item).StartsWith(searchText, StringComparison.OrdinalIgnoreCase))
                 {
                     matches.Add(item);
                 }
@@ -288,18 +250,7 @@ namespace Telerik.Windows.Controls
             }
 
             this.popup.IsOpen = false;
-            this.SelectedItem = item;
-            if (this.SelectionMode == AutoCompleteSelectionMode.Single)
-            {
-                this.selectedItems.Clear();
-                this.selectedItems.Add(item);
-                this.SearchText = this.GetItemText(item);
-            }
-            else
-            {
-                this.selectedItems.Add(item);
-                this.SearchText = string.Empty;
-            }
+            this.SearchText = this.GetItemText(item);
             this.textBox.CaretIndex = this.textBox.Text.Length;
         }
     }
