@@ -1,4 +1,5 @@
 using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel;
 
 namespace ArtOfTest.WebAii.Design.UI
 {
@@ -7,7 +8,7 @@ namespace ArtOfTest.WebAii.Design.UI
     /// </summary>
     internal interface IDevToolbar
     {
-        ArtOfTest.Common.Design.UI.Tools.TestStudio.VsToolStrip VsToolStrip { get; }
+        VsToolStrip VsToolStrip { get; }
 
         void InitData();
 

@@ -209,9 +209,9 @@ namespace ArtOfTest.WebAii.Design.UI
             if (Orchestrator.Current != null)
             {
                 TestType t = test.TestType;
-                // Manual tests may report Wpf or Unknown as their type, so they are mapped to
+                // Manual tests may report Wpf or Web (the default type of a test whose type is unknown) as their type, so they are mapped to
                 // Manual before the package icon lookup.
-                if (t == TestType.Wpf || t == TestType.Unknown)
+                if (t == TestType.Wpf || t == TestType.Web)
                 {
                     if (test.IsManual)
                     {
