@@ -128,9 +128,8 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
         {
             ComboBox cb = (ComboBox)sender;
             List<string> browserExcecutionTypes = Enum.GetNames(typeof(BrowserExecutionType)).ToList();
-            // None and Current are not real browser choices, so they are removed from the list.
-            browserExcecutionTypes.Remove(BrowserExecutionType.None.ToString());
-            browserExcecutionTypes.Remove(BrowserExecutionType.Current.ToString());
+            // NotSet (the older None) is not a real browser choice, so it is removed from the list.
+            browserExcecutionTypes.Remove(BrowserExecutionType.NotSet.ToString());
             cb.ItemsSource = browserExcecutionTypes;
             cb.SelectedItem = Enum.GetName(typeof(BrowserExecutionType), settings.Web.Browser);
             cb.SelectionChanged += (s, a) =>
