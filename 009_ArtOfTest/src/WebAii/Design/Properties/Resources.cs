@@ -55,5 +55,7 @@ namespace ArtOfTest.WebAii.Design.Properties
         internal static Bitmap testNotRun_16 { get { return Placeholder("testNotRun_16"); } }
 
         internal static Bitmap testPassed_16 { get { return Placeholder("testPassed_16"); } }
+
+        internal static Bitmap stop { get { return Placeholder("stop"); } }
     }
 }

@@ -49,7 +49,7 @@ namespace ArtOfTest.WebAii.Design.UI.SourceControl.Build.ClientUI
         /// The project tree must be filled before SelectCurrentProject can search it. The "as" cast
         /// gives null srvInfo when info is not a ServerInfo.
         /// </summary>
-        internal BuildClientContainer(Telerik.TestStudio.SourceControl.IServerInfo info, string remotePath)
+        internal BuildClientContainer(IServerInfo info, string remotePath)
         {
             InitializeComponent();
             srvInfo = info as ServerInfo;

@@ -85,7 +85,7 @@ namespace ArtOfTest.WebAii.Design.UI.SourceControl.Build.ClientUI
                 case "stopped":
                     // The stop icon is a System.Drawing resource, so it is re-encoded as PNG bytes
                     // on each call before conversion.
-                    byte[] r = ImageToByte(Resources.stop);
+                    byte[] r = ImageToByte(Properties.Resources.stop);
                     bitMap = converter.Convert(r, typeof(BitmapImage), null, CultureInfo.InvariantCulture) as BitmapImage;
                     image.ToolTip = status;
                     break;
