@@ -10,6 +10,14 @@ namespace Telerik.TestStudio.Shared.Communication.Transports
     {
         public bool IsRunning { get; set; }
 
+        /// <summary>
+        /// Whether the run has ended (it no longer runs); the local scheduling server's pending-jobs check reads it.
+        /// </summary>
+        public bool IsTestlistFinished
+        {
+            get { return !IsRunning; }
+        }
+
         public Dictionary<string, int> MachineProcessesUsed { get; set; }
 
         /// <summary>
