@@ -4,11 +4,8 @@ using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Execution.Silverlight;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.DOM;
 using ArtOfTest.WebAii.Exceptions;
-using ArtOfTest.WebAii.PlugIn.RunTime;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
@@ -88,7 +85,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.AutoCompleteBox
 
             // Only left clicks can become a delete; any other command returns false and nothing is
             // recorded.
-            if (command.Type == XamlCapturedCommand.CommandType.Click && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 IRadAutoCompleteBoxItem item = translatorLocatorElement.CastAs<IRadAutoCompleteBoxItem>();
                 // The click counts only when it lands inside the button named "RemoveItemButton";

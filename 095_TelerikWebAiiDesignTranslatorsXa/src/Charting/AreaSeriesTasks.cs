@@ -9,9 +9,7 @@ using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.QueryBuilder;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.WebAii.Controls.HtmlControls;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Controls.Xaml.Charting.Series;
@@ -137,9 +135,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 
         public override AutomationDescriptor GetTask()
         {
-            // "Series Type" carries a space, unlike the property names passed by the other tasks,
-            // so it is not a member name.
-            return new AreaSeriesTypeVerification(ControlElement, Value, "Series Type");
+            return new AreaSeriesTypeVerification(ControlElement, Value, "ChartType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

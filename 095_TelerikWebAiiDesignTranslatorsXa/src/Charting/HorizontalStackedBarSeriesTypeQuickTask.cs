@@ -5,9 +5,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
     using ArtOfTest.WebAii.Controls;
 
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using ArtOfTest.Common.Design.Extensibility.Descriptors.Constraints;
-    using ArtOfTest.Common.Design.Extensibility.Exceptions;
-    using ArtOfTest.Common.Design.Extensibility.SmartTags;
 
     using Telerik.WebAii.Controls.Xaml.Charting.Series;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
@@ -36,9 +33,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override AutomationDescriptor GetTask()
         {
-            // "Series Type" is the common label passed by every type task, not the ChartType
-            // member name.
-            return new HorizontalStackedBarSeriesTypeVerification(this.ControlElement, this.Value, "Series Type");
+            return new HorizontalStackedBarSeriesTypeVerification(this.ControlElement, this.Value, "ChartType");
         }
 
         /// <summary>

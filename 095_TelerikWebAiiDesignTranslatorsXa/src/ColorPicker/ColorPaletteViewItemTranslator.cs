@@ -5,7 +5,6 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Utilities;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Controls.Xaml;
@@ -102,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ColorPicker
         {
             // Only a left mouse click is recorded; other buttons and other command types give no
             // step.
-            if ((command.Type == XamlCapturedCommand.CommandType.MouseClick)
+            if ((command.Type == XamlCapturedCommand.CommandKind.Click)
                     && (command.Button == MouseButtons.Left))
             {
                 IRadColorPaletteViewItem colorPaletteViewItem = translatorLocatorElement.CastAs<IRadColorPaletteViewItem>();

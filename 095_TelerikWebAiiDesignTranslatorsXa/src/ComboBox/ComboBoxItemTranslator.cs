@@ -7,26 +7,19 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.CodeDom;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.WebAii.Design.CodeGeneration;
 
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Translation;
-using ArtOfTest.WebAii.Design.Extensibility.Controls;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility.Execution;
-using ArtOfTest.WebAii.Design.Extensibility.PlugIn;
-using ArtOfTest.WebAii.Design.Extensibility.Tools;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
-using ArtOfTest.WebAii.Design.Translation.Silverlight.Methods;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 
 using Controls = Telerik.WebAii.Controls;
 using Telerik.WebAii.Design.Translators.Xaml.Input.ComboBox;
-using Telerik.WebAii.Design.Translators.Xaml.Input.ComboBox.ActionDescriptors.SelectItemNew;
+using static Telerik.WebAii.Design.Translators.Xaml.Input.ComboBox.ActionDescriptors.SelectItemNew;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
 {
@@ -89,7 +82,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
             recordedDescriptor = null;
 
             // Only left mouse clicks are recorded; every other command yields no descriptor.
-            if (command.Type == XamlCapturedCommand.CommandType.MouseClick && command.Button == System.Windows.Forms.MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 Controls.Xaml.IRadComboBoxItem radComboBoxItem = translatorLocatorElement.CastAs<Controls.Xaml.IRadComboBoxItem>();
                 // Without an owning RadComboBox nothing is recorded, because the select step

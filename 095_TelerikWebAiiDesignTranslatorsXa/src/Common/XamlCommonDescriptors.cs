@@ -8,7 +8,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.Automators;
 using System.CodeDom;
 using ArtOfTest.Common.Design.CodeGeneration;
 
@@ -99,20 +98,20 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         #region Public Overrides
 
         /// <summary>
-        /// Text shown for the step. VerificationSet, WaitFor and plain verification each produce a
+        /// Text shown for the step. Extraction, Wait and plain verification each produce a
         /// different shape.
         /// </summary>
         public override string FriendlyDescription
         {
             get
             {
-                if (StepType == AutomationDescriptorType.VerificationSet)
+                if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return ControlKey + " " + GetDescriptionPrefix() + " " + Description + " into DataBindVariable $(" + this.DataBindVariableName + ")";
                 }
 
                 string prefix = 
-                    (StepType == AutomationDescriptorType.WaitFor) ?
+                    (StepType == AutomationDescriptorType.Wait) ?
                         " (" + GetDescriptionPrefix() + ")" :
                         string.Empty;
 
@@ -232,7 +231,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         {
             get
             {
-				if (StepType == AutomationDescriptorType.VerificationSet)
+				if (StepType == AutomationDescriptorType.Extraction)
                 {
                     return PropertyDescription;
                 }
@@ -493,7 +492,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
                 this.TestMethod.Statements.Add(expression);
 
             }
-            else if (StepType == AutomationDescriptorType.WaitFor)
+            else if (StepType == AutomationDescriptorType.Wait)
             {
                 CodeVariableReferenceExpression varRef = this.GenerateLambdaVariableRef();
                 CodeExpression propExpr = new CodePropertyReferenceExpression(varRef, PropertyName);
@@ -611,7 +610,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         /// <param name="propertyDescription">The property description.</param>
         protected RadControlStringPropertyVerificationDescriptor(string key, ArtOfTest.WebAii.Silverlight.FrameworkElement element, object value,
               Type controlType, string propertyName, string propertyDescription)
-            : base(key, element, value, controlType, propertyName, propertyDescription, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.StringComparer.Instance, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.StringComparer.Same)
+            : base(key, element, value == null ? null : value.ToString(), controlType, propertyName, propertyDescription, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.StringComparer.Instance, ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.StringComparer.Same)
         {
             
         }
@@ -647,12 +646,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         #region Abstract Descriptor Overrides
 
         /// <summary>
-        /// The actual value is read as a string from the store filled in by ExtractData. Data-bound
-        /// values override the literal.
+        /// The actual value is read as text from the store filled in by ExtractData (a type, count or
+        /// size as its ToString text). Data-bound values override the literal.
         /// </summary>
         public override ArtOfTest.Common.Design.Extensibility.VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            string actualPropertyValue = dataStore.GetValue<string>(PropertyName);
+            string actualPropertyValue = Convert.ToString(dataStore.GetValue<object>(PropertyName));
             string expectedValue = string.Empty;
 
             if (this.IsDataBound("Value"))

@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Silverlight;
 using System.Runtime.Serialization;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.ComponentModel;
-using ArtOfTest.WebAii.Design.Silverlight.ProjectSystem;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
 {
@@ -184,14 +183,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                             // replayed index can differ from SelectionIndex.
                             tc.SelectItem(
                                 BindData<int>("SelectionIndex"),
-                                ListBoxSelectionModifierKey.Control);
+                                ListBoxSelectionModifierKey.Ctrl);
                         }
                         break;
                     case ListBoxSelectionMode.ByText:
                         {
                             tc.SelectItem(
                                 BindData<string>("SelectionText"),
-                                ListBoxSelectionModifierKey.Control);
+                                ListBoxSelectionModifierKey.Ctrl);
                         }
                         break;
                 }
@@ -216,14 +215,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                             // current value as the literal fallback.
                             ToCodeTargetInvokeMethod("SelectItem",
                                 BindDataExpression("SelectionIndex", SelectionIndex),
-                                ListBoxSelectionModifierKey.Control);
+                                ListBoxSelectionModifierKey.Ctrl);
                         }
                         break;
                     case ListBoxSelectionMode.ByText:
                         {
                             ToCodeTargetInvokeMethod("SelectItem",
                               BindDataExpression("SelectionText", SelectionText),
-                              ListBoxSelectionModifierKey.Control);
+                              ListBoxSelectionModifierKey.Ctrl);
                         }
                         break;
                 }

@@ -7,12 +7,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
     using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Design.WinControls.Silverlight;
-    using ArtOfTest.WebAii.ObjectModel.Xaml;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Controls.Xaml;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
+    using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
     using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
 
@@ -94,7 +93,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
             // Typed text is recorded as a typing step with a key press time of 10.
-            if (command.Type == XamlCapturedCommand.CommandType.TypeText)
+            if (command.Type == XamlCapturedCommand.CommandKind.SetText)
             {
                 recordedDescriptor = new MaskedInputSetTextAction(translatorLocatorElement, command.TypedText, 10);
                 return true;
@@ -102,7 +101,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedInput
 
             // Only left clicks are turned into click steps, recorded 5 pixels from the left edge
             // rather than at the real click point; other commands go to the base translator.
-            if (command.Type == XamlCapturedCommand.CommandType.MouseDownUp && command.Button == MouseButtons.Left)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
             {
                 recordedDescriptor = new MaskedInputClickAction(translatorLocatorElement, 5, true);
                 return true;

@@ -4,10 +4,10 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
 
     using ArtOfTest.Common;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
-    using ArtOfTest.WebAii.Design.Translation.Silverlight.CapturingEngines.GenericHandlers;
 
     using Telerik.WebAii.Design.Translators.Xaml.Common;
     using Telerik.WebAii.Design.Translators.Xaml.Properties;
+    using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
 
     /// <summary>
     /// Translator for registering actions for Telerik RadScheduler.

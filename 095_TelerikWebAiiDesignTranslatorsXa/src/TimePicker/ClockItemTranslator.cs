@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Validation;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
@@ -78,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TimePicker
 
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            if (command.Type == XamlCapturedCommand.CommandType.Click &&
+            if (command.Type == XamlCapturedCommand.CommandKind.Click &&
                 command.Button == MouseButtons.Left)
             {
                 IRadClockItem item = translatorLocatorElement.CastAs<IRadClockItem>();
