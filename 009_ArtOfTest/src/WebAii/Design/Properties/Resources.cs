@@ -36,6 +36,8 @@ namespace ArtOfTest.WebAii.Design.Properties
 
         internal static Bitmap formicon { get { return Placeholder("formicon"); } }
 
+        internal static Bitmap help2 { get { return Placeholder("help2"); } }
+
         internal static Bitmap IntrinsicQT { get { return Placeholder("IntrinsicQT"); } }
 
         internal static Bitmap loader { get { return Placeholder("loader"); } }

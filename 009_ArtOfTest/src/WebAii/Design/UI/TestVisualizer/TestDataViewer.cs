@@ -12,6 +12,7 @@ using System.Reflection;
 using ArtOfTest.Common.Design.UI;
 using System.Globalization;
 using ArtOfTest.WebAii.Design.Execution;
+using ArtOfTest.Common;
 using static ArtOfTest.Common.TraceInfo;
 
 namespace ArtOfTest.WebAii.Design.UI.TestVisualizer
@@ -430,7 +431,7 @@ namespace ArtOfTest.WebAii.Design.UI.TestVisualizer
                 _dataTable = null; // To erase old columns
                 // A new table starts with the arguments 5 and 1 and becomes the test's built-in
                 // document.
-                _dataTable = new CustomizableDataTable(5, 1);
+                _dataTable = new ArtOfTest.Common.Design.Data.CustomizableDataTable(5, 1);
                 _test.DataInfo.BuiltInDocument = _dataTable;
                 _test.DataInfo.DataType = TestDataType.BuiltInGrid;
 
@@ -621,7 +622,7 @@ namespace ArtOfTest.WebAii.Design.UI.TestVisualizer
         #region Member Variables
 
         private Test _test;
-        private CustomizableDataTable _dataTable;
+        private ArtOfTest.Common.Design.Data.CustomizableDataTable _dataTable;
         private RenameColumnForm _renameForm;
 
         #endregion Member Variables
