@@ -28,6 +28,16 @@ namespace ArtOfTest.WebAii.Design.Properties
 
         internal static Bitmap BrowerIntro { get { return Placeholder("BrowerIntro"); } }
 
+        internal static Bitmap actionimage { get { return Placeholder("actionimage"); } }
+
+        internal static Bitmap codedStep { get { return Placeholder("codedStep"); } }
+
+        internal static Bitmap continueOnFailure { get { return Placeholder("continueOnFailure"); } }
+
+        internal static Bitmap NotRun { get { return Placeholder("NotRun"); } }
+
+        internal static Bitmap verificationimage { get { return Placeholder("verificationimage"); } }
+
         internal static Bitmap datadriveneditor { get { return Placeholder("datadriveneditor"); } }
 
         internal static Bitmap Fail { get { return Placeholder("Fail"); } }

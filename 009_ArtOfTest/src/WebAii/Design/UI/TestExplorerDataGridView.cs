@@ -348,7 +348,7 @@ namespace ArtOfTest.WebAii.Design.UI
             // A new cell gets the enum's zero value as its step type, which may match none of the
             // cases below and so show no image until StepType is set.
             _stepType = default(AutomationDescriptorType);
-            _stepState = AutomationStepState.Recorded;
+            _stepState = AutomationStepState.NoCode;
             this.ValueType = typeof(string);
         }
 
@@ -367,7 +367,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             // The coded-step state takes precedence over the step type, so a coded step always
             // shows the coded image.
-            if (_stepState == AutomationStepState.CodedSteps)
+            if (_stepState == AutomationStepState.Coded)
             {
                 return coded;
             }
