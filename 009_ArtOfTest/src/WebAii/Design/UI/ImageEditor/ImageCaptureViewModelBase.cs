@@ -1,8 +1,5 @@
 using System.Drawing;
 using System.IO;
-using ArtOfTest.WebAii.Design.Imaging;
-using ArtOfTest.WebAii.Design.Utilities;
-using ArtOfTest.WebAii.Design.UI.Commands;
 
 
 namespace ArtOfTest.WebAii.Design.UI.ImageEditor
