@@ -28,6 +28,16 @@ namespace ArtOfTest.WebAii.Design.Properties
 
         internal static Bitmap BrowerIntro { get { return Placeholder("BrowerIntro"); } }
 
+        internal static Bitmap actionimage { get { return Placeholder("actionimage"); } }
+
+        internal static Bitmap codedStep { get { return Placeholder("codedStep"); } }
+
+        internal static Bitmap continueOnFailure { get { return Placeholder("continueOnFailure"); } }
+
+        internal static Bitmap NotRun { get { return Placeholder("NotRun"); } }
+
+        internal static Bitmap verificationimage { get { return Placeholder("verificationimage"); } }
+
         internal static Bitmap datadriveneditor { get { return Placeholder("datadriveneditor"); } }
 
         internal static Bitmap Fail { get { return Placeholder("Fail"); } }
@@ -35,6 +45,8 @@ namespace ArtOfTest.WebAii.Design.Properties
         internal static Bitmap flash { get { return Placeholder("flash"); } }
 
         internal static Bitmap formicon { get { return Placeholder("formicon"); } }
+
+        internal static Bitmap help2 { get { return Placeholder("help2"); } }
 
         internal static Bitmap IntrinsicQT { get { return Placeholder("IntrinsicQT"); } }
 
@@ -55,5 +67,7 @@ namespace ArtOfTest.WebAii.Design.Properties
         internal static Bitmap testNotRun_16 { get { return Placeholder("testNotRun_16"); } }
 
         internal static Bitmap testPassed_16 { get { return Placeholder("testPassed_16"); } }
+
+        internal static Bitmap stop { get { return Placeholder("stop"); } }
     }
 }
