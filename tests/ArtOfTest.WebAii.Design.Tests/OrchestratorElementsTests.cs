@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using Xunit;
+
+namespace ArtOfTest.WebAii.Design.Tests
+{
+    /// <summary>
+    /// The host's element members that the element explorer calls (Orchestrator.Elements.cs), without a window.
+    /// </summary>
+    public class OrchestratorElementsTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "OrchestratorElements" + Guid.NewGuid().ToString("N"));
+
+        public OrchestratorElementsTests()
+        {
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        private static ElementDescriptor UserName()
+        {
+            return new ElementDescriptor("UserName", new PageUri(new Uri("http://127.0.0.1/login"), "Login"), null, null,
+                new HtmlFindExpressionElement(new HtmlFindExpression("id=user"), "UserName"), typeof(HtmlInputText), string.Empty);
+        }
+
+        // Job: the explorer's "add element" keeps an element no step owns in the active test (which the host reports
+        // when it opens the test) and in the project's elements tree.
+        [Fact]
+        public void An_element_added_without_a_step_joins_the_active_test_and_the_projects_tree()
+        {
+            var project = new Project(_folder);
+            var test = new Test("Login", "Login.tstest") { Project = project };
+            var host = new Orchestrator { Project = project };
+            object opened = null;
+            host.ActiveTestChanged += (s, e) => opened = e.NewTest;
+            host.ActiveTest = test;
+
+            var descriptor = UserName();
+            host.AddIndependentElement(descriptor, Rectangle.Empty);
+
+            Assert.Same(test, opened);
+            Assert.Contains(descriptor, test.IndependentDescriptors);
+            Assert.True(descriptor.IsIndependent);
+            Assert.NotNull(project.Elements.Find(descriptor.GetBranch()));
+        }
+
+        // Highlighting turned off for a technology shows none of its elements until it is turned on again.
+        [Fact]
+        public void An_element_is_highlighted_only_while_its_technologys_highlighting_is_on()
+        {
+            var host = new Orchestrator();
+            var highlighted = new List<ElementDescriptor>();
+            host.ElementHighlightRequested += (s, e) => highlighted.Add(e.Value);
+            var descriptor = UserName();
+
+            host.EnableHighlighting(TechnologyType.Web, false);
+            host.HighlightElementOnSurface(descriptor);
+            host.EnableHighlighting(TechnologyType.Html, false);
+            host.EnableHighlighting(TechnologyType.Web, true);
+            host.HighlightElementOnSurface(descriptor);
+
+            Assert.Equal(new[] { descriptor }, highlighted);
+        }
+    }
+}
