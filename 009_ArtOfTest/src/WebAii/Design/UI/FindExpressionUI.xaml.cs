@@ -97,14 +97,14 @@ namespace ArtOfTest.WebAii.Design.UI
 
             // If this is a Wpf application, attempt to attach to it
             if (Model.CurrentNodeType == TechnologyType.Wpf 
-                && Orchestrator.Current.Recorders.ContainsKey(TestType.WpfTest)
-                && Orchestrator.Current.Recorders[TestType.WpfTest].Manager.ActiveApplication != null)
+                && Orchestrator.Current.Recorders.ContainsKey(TestType.Wpf)
+                && Orchestrator.Current.Recorders[TestType.Wpf].Manager.ActiveApplication != null)
             {
                 //note that we should really be calling EnsureActiveRecorder here,
                 //but that brings up a new instance of the WPF App if the user has closed
                 //the app (while the ExpressionBuilder is open).  Since we are attached.
-                Orchestrator.Current.Recorders[TestType.WpfTest].AttachRecorderToApplication
-                              (Orchestrator.Current.Recorders[TestType.WpfTest].Manager.ActiveApplication.Pid,
+                Orchestrator.Current.Recorders[TestType.Wpf].AttachRecorderToApplication
+                              (Orchestrator.Current.Recorders[TestType.Wpf].Manager.ActiveApplication.Pid,
                                 new Action<IAutomationHost, string>(Model.ApplicationConnected));
             }
         }
@@ -349,7 +349,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     return "Uid";
                 case XamlSearchType.UnKnown:
                     return "UnKnown";
-                case XamlSearchType.VirtualIndex:
+                case XamlSearchType.VirtualizedIndex:
                     return "Virtual Index";
                 case XamlSearchType.XamlPath:
                     return "Xaml Path";
@@ -394,7 +394,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     //closed when the ExpressionBuilder is already up
                    try
                    {
-                       Orchestrator.Current.Recorders[TestType.WpfTest].EnsureActiveRecorder(
+                       Orchestrator.Current.Recorders[TestType.Wpf].EnsureActiveRecorder(
                            new Action<IAutomationHost, string>(Model.ApplicationConnected), 
                            Model.PageUrl);
                    }
@@ -427,7 +427,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 return;
             }
 
-            Test test = (Test)selector.SelectedDecriptor.OwnerTest;
+            Test test = (Test)selector.SelectedDescriptor.OwnerTest;
 
             if (test == null)
             {
@@ -442,7 +442,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 this.Dispatcher.Invoke(new Action(delegate()
                 { 
                     BrowserController.RunToStep(
-                        selector.SelectedDecriptor.OwnerStep as AutomationStep,
+                        selector.SelectedDescriptor.OwnerStep as AutomationStep,
                        new Action<IAutomationHost, string>(Model.BrowserConnected));
                 }));
 
@@ -454,7 +454,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 this.Dispatcher.Invoke(new Action(delegate()
                 {
                     BrowserController.RunToStep(
-                        selector.SelectedDecriptor.OwnerStep as AutomationStep,
+                        selector.SelectedDescriptor.OwnerStep as AutomationStep,
                        new Action<IAutomationHost, string>(Model.ApplicationConnected));
                 }));
             }
@@ -610,7 +610,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
             if (Model.CurrentNodeType == TechnologyType.Wpf)
             {
-                Orchestrator.Current.Recorders[TestType.WpfTest].AttachRecorderToApplication(
+                Orchestrator.Current.Recorders[TestType.Wpf].AttachRecorderToApplication(
                     (int)(item.Tag),
                     new Action<IAutomationHost,string>(Model.ApplicationConnected)
                 );
