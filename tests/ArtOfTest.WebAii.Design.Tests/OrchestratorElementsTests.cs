@@ -4,6 +4,8 @@ using System.Drawing;
 using System.IO;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel;
@@ -53,6 +55,24 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Contains(descriptor, test.IndependentDescriptors);
             Assert.True(descriptor.IsIndependent);
             Assert.NotNull(project.Elements.Find(descriptor.GetBranch()));
+        }
+
+        // The explorer's placeholder element (no page yet, to be mapped later) goes under the tree's placeholders.
+        [Fact]
+        public void A_placeholder_element_joins_the_projects_placeholders()
+        {
+            var project = new Project(_folder);
+            var test = new Test("Login", "Login.tstest") { Project = project };
+            var host = new Orchestrator { Project = project, ActiveTest = test };
+            var placeholder = new FindExpressionElement { TechnologyType = TechnologyType.Html, FriendlyName = "Element", Kind = (int)NodeKindSpecial.DummyElements };
+            placeholder.FindExpressions.Add(new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new DummyFindExpression(new[] { "Name=" + Guid.NewGuid() })));
+            var descriptor = new ElementDescriptor("$$Independent$$", null, null, null, placeholder, null, true, string.Empty);
+
+            host.AddIndependentElement(descriptor, Rectangle.Empty);
+
+            Assert.Same(placeholder, descriptor.GetBranch().NodeData);
+            Assert.True(project.Elements.HasDummyElements);
+            Assert.Contains(descriptor, test.IndependentDescriptors);
         }
 
         // Highlighting turned off for a technology shows none of its elements until it is turned on again.

@@ -376,7 +376,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 TechnologyType = technology,
                 FriendlyName = "Element",
-                Kind = (int)NodeKind.Element,
+                Kind = (int)NodeKindSpecial.DummyElements,
                 ControlType = controlType
             };
             // The find expression holds a new Guid, so each placeholder element is unique until it

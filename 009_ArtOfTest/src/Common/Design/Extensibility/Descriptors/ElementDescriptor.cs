@@ -166,9 +166,9 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
                 if (_region != null)
                     lastNode = lastNode.AddChild(new ElementNode(_region, this));
 
-                // A visual test model node replaces the whole page/frame/region chain with a
-                // single node built from the expression.
-                if (_expressionNode.Kind == ProjectModelNodeKind.VisualTestModelNode)
+                // A visual test model node, and a placeholder element (of no page yet), replace the
+                // whole page/frame/region chain with a single node built from the expression.
+                if (_expressionNode.Kind == ProjectModelNodeKind.VisualTestModelNode || _expressionNode.Kind == (int)NodeKindSpecial.DummyElements)
                 {
                     firstNode = new ElementNode(_expressionNode, this);
                 }
