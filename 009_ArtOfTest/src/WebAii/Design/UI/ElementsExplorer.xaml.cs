@@ -430,6 +430,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 switch (nodeKind)
                 {
                     case NodeKind.Element:
+                    case NodeKind.TargetElement:
                     case NodeKind.SubElement:
                         if (Controller.CanExecute(ElementsExplorerCommands.EditElement))
                         {
