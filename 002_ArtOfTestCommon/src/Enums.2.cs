@@ -117,6 +117,17 @@ namespace ArtOfTest.Common
         /// compare, an API test run), which runs alike in every kind of test.
         /// </summary>
         Common = 1024,
+
+        /// <summary>
+        /// Every kind of XAML content (Silverlight, XAML, WPF, a hosted Silverlight application): callers test an
+        /// element's technology against it with a bitwise and.
+        /// </summary>
+        SilverlightAll = Silverlight | Xaml | Wpf | SilverlightApp,
+
+        /// <summary>
+        /// Any technology (a menu application or step bound to none).
+        /// </summary>
+        Any = Html | SilverlightAll | Desktop | Web | Hybrid | Aut | InternalSystem | Common,
     }
 
     /// <summary>

@@ -921,6 +921,14 @@ namespace ArtOfTest.Common.Surface
             }
         }
 
+        /// <summary>
+        /// Called as the element menu opens on an element, so that a surface can show or hide menu entries that
+        /// only fit some elements. The base leaves the menu as it is.
+        /// </summary>
+        public virtual void UpdateElementMenu()
+        {
+        }
+
         public void ClearHighlights()
         {
             _menuShowing = false;

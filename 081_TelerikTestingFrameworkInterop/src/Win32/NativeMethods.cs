@@ -282,6 +282,9 @@ namespace Telerik.TestingFramework.Interop.Win32
     /// <summary>user32.dll.</summary>
     public static class USER32
     {
+        [DllImport(Constants.ModuleNames.USER32)]
+        public static extern HWND GetActiveWindow();
+
         [DllImport(Constants.ModuleNames.USER32, CharSet = CharSet.Unicode, EntryPoint = "SendMessageW")]
         public static extern INT_PTR SendMessage(HWND hWnd, WindowMessageId Msg, UINT_PTR wParam, INT_PTR lParam);
 

@@ -5,7 +5,7 @@ using Microsoft.Win32.SafeHandles;
 
 namespace Telerik.TestingFramework.Interop.Win32
 {
-    /// <summary>shell32.dll: the folder browser (SHBrowseForFolder) and the path of the item it returns.</summary>
+    /// <summary>shell32.dll: the folder browser (SHBrowseForFolder), the path of the item it returns, and the file operations (SHFileOperation).</summary>
     public static class SHELL32
     {
         [DllImport(Constants.ModuleNames.SHELL32, CharSet = CharSet.Unicode, EntryPoint = "SHBrowseForFolderW")]
@@ -14,6 +14,37 @@ namespace Telerik.TestingFramework.Interop.Win32
         [DllImport(Constants.ModuleNames.SHELL32, CharSet = CharSet.Unicode, EntryPoint = "SHGetPathFromIDListW")]
         [return: MarshalAs(UnmanagedType.Bool)]
         public static extern bool SHGetPathFromIDList(LPITEMIDLIST pidl, StringBuilder pszPath);
+
+        /// <summary>Copies, moves, renames or deletes the files of pFrom; 0 on success, else an error code.</summary>
+        [DllImport(Constants.ModuleNames.SHELL32, CharSet = CharSet.Unicode, EntryPoint = "SHFileOperationW")]
+        public static extern int SHFileOperation(ref SHFILEOPSTRUCT lpFileOp);
+    }
+
+    /// <summary>The parameters of SHFileOperation (SHFILEOPSTRUCTW); pFrom and pTo are double-null-terminated lists.</summary>
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+    public struct SHFILEOPSTRUCT
+    {
+        public HWND hwnd;
+        public ShellFileOperationCode wFunc;
+        public string pFrom;
+        public string pTo;
+        public FILEOP_FLAGS fFlags;
+        [MarshalAs(UnmanagedType.Bool)]
+        public bool fAnyOperationsAborted;
+        public IntPtr hNameMappings;
+        public string lpszProgressTitle;
+    }
+
+    /// <summary>The FOF_ flags of SHFILEOPSTRUCT.fFlags.</summary>
+    [Flags]
+    public enum FILEOP_FLAGS : ushort
+    {
+        FOF_SILENT = 0x0004,
+        FOF_NOCONFIRMATION = 0x0010,
+        FOF_ALLOWUNDO = 0x0040,
+        FOF_NOCONFIRMMKDIR = 0x0200,
+        FOF_NOERRORUI = 0x0400,
+        FOF_WANTNUKEWARNING = 0x4000,
     }
 
     /// <summary>

@@ -564,6 +564,7 @@ namespace ArtOfTest.Common.Surface
                 Canvas.SetTop(this, (Math.Round(p.Y, 0) + (32)));
                 Canvas.SetLeft(this, (Math.Round(p.X, 0) + (32)));
             }
+            _surface.UpdateElementMenu();
             // This and DisableFreezeModeApps both reset every icon first, so state left over from
             // an earlier element or mode does not carry over.
             HideTechnologySpecificApps(_currentElement);

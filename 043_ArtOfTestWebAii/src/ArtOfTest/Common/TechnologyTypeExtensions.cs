@@ -11,5 +11,13 @@ namespace ArtOfTest.Common
         {
             return techType == TechnologyType.Html;
         }
+
+        /// <summary>
+        /// Whether the technology is one of the XAML kinds of SilverlightAll.
+        /// </summary>
+        public static bool IsSilverlight(this TechnologyType techType)
+        {
+            return (techType & TechnologyType.SilverlightAll) != 0;
+        }
     }
 }

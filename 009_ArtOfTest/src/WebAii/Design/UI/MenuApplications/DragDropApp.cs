@@ -3,22 +3,18 @@ using ArtOfTest.Common.Surface;
 using ArtOfTest.Common.Design.UI.RecordingSurface;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
+using BitmapSource = System.Windows.Media.Imaging.BitmapSource;
+using BitmapImage = System.Windows.Media.Imaging.BitmapImage;
 using System.Windows.Controls.Primitives;
-using ArtOfTest.WebAii.ObjectModel.Browsers;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Plugins.RecordingSurface;
 using ArtOfTest.WebAii;
 using ArtOfTest.Common.Win32;
 using System.Windows.Media.Effects;
-using ArtOfTest.WebAii.Design.Rhino.RhinoRecordingPackage;
-using ArtOfTest.Common.Design.UI.Rhino;
 using System.Windows;
-using ArtOfTest.WebAii.Rhino.RhinoSocketLibrary;
-using ArtOfTest.Common.Design.SocketClientLib;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
@@ -27,7 +23,6 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Silverlight.UI;
 using System.ComponentModel;
-using ArtOfTest.Common.RectangleEquation;
 using System.Windows.Input;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
@@ -37,6 +32,8 @@ using ArtOfTest.WebAii.Silverlight;
 
 namespace ArtOfTest.WebAii.Design.UI.MenuApplications
 {
+    using ActionPointUnitType = ArtOfTest.Common.ActionPointUnitType;
+
     /// <summary>
     /// Wizard that picks a drag element, then either a drop element or a window point, with an
     /// action point for each, and records a drag-and-drop step.

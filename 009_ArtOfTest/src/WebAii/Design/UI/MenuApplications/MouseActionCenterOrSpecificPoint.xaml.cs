@@ -6,11 +6,12 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.WebAii.Design.CommandBars;
 using ArtOfTest.Common.Surface;
 
 namespace ArtOfTest.WebAii.Design.UI.MenuApplications
 {
+    using ActionPointUnitType = ArtOfTest.Common.ActionPointUnitType;
+
     partial class MouseActionCenterOrSpecificPoint : UserControl, IWizzardScreen
     {
         #region Fields
@@ -67,7 +68,7 @@ namespace ArtOfTest.WebAii.Design.UI.MenuApplications
             if ((_menuHost.CurrentElement.Element.TechnologyType & TechnologyType.SilverlightAll) != 0)
             {
                 var sd = new ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.SilverlightDesktopActionDescriptor(
-                    _menuHost.CurrentElement.Element as ArtOfTest.WebAii.Silverlight.FrameworkElement, _selectedAction, ap);
+                    _menuHost.CurrentElement.Element as ArtOfTest.WebAii.Silverlight.FrameworkElement, (ArtOfTest.Common.Design.DesktopCommandType)_selectedAction, ap);
                 _menuHost.Manager.TranslationManager.InvokeRecordDescriptors(sd);
             }
             else
@@ -105,7 +106,7 @@ namespace ArtOfTest.WebAii.Design.UI.MenuApplications
             if ((_menuHost.CurrentElement.Element.TechnologyType & TechnologyType.SilverlightAll) != 0)
             {
                 var sd = new ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors.SilverlightDesktopActionDescriptor(
-                    _menuHost.CurrentElement.Element as ArtOfTest.WebAii.Silverlight.FrameworkElement, _selectedAction, ap);
+                    _menuHost.CurrentElement.Element as ArtOfTest.WebAii.Silverlight.FrameworkElement, (ArtOfTest.Common.Design.DesktopCommandType)_selectedAction, ap);
                 _menuHost.Manager.TranslationManager.InvokeRecordDescriptors(sd);
             }
             else

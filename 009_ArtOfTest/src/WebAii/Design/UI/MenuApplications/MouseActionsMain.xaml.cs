@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using ArtOfTest.Common.Design;
 using System.Windows.Controls.Primitives;
-using ArtOfTest.WebAii.Design.Content.MenuApplications;
 
 namespace ArtOfTest.WebAii.Design.UI.MenuApplications
 {

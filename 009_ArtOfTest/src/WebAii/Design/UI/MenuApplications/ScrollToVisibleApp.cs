@@ -93,7 +93,7 @@ namespace ArtOfTest.WebAii.Design.UI.MenuApplications
             {
                 // Reports HTML, but TechnologySpecific returns false, so the entry is not
                 // restricted to that technology.
-                return ArtOfTest.Common.TechnologyType.HTML;
+                return ArtOfTest.Common.TechnologyType.Html;
             }
         }
 

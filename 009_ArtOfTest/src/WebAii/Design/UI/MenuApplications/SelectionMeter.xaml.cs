@@ -1,6 +1,5 @@
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.WebAii.Design.UI.TestSuites;
 using System;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -15,6 +14,8 @@ using ArtOfTest.Common.Win32;
 
 namespace ArtOfTest.WebAii.Design.UI.MenuApplications
 {
+    using ActionPointUnitType = ArtOfTest.Common.ActionPointUnitType;
+
     internal partial class SelectionMeter : System.Windows.Controls.UserControl, ArtOfTest.Common.Surface.IStandaloneApp
     {
         BitmapSource _offSetHover;

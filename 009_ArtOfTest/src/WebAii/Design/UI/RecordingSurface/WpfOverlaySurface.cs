@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using ArtOfTest.Common.Design.UI.RecordingSurface;
 using ArtOfTest.Common.Surface;
-using ArtOfTest.Common.XmlPerist;
 
 using ArtOfTest.WebAii.Design.UI.MenuApplications;
 

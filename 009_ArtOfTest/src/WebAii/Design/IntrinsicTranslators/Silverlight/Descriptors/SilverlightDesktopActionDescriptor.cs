@@ -14,6 +14,8 @@ using Telerik.TestStudio.BaseUI.UI;
 
 namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
 {
+    using ActionPointUnitType = ArtOfTest.Common.ActionPointUnitType;
+
     /// <summary>
     /// SilverlightDesktopActionDescriptor
     /// </summary>
@@ -194,7 +196,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
             int offset_x = 0;
             int offset_y = 0;
             // Not used without an offset
-            ActionPointUnitType clickUnitType = ActionPointUnitType.WindowPXorPercent;
+            ActionPointUnitType clickUnitType = ActionPointUnitType.Pixel;
 
             if (_offset != null)
             {
@@ -305,7 +307,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
                 // current enum member even if its numeric value changes.
                 unittype = new CodeFieldReferenceExpression(
                   new CodeTypeReferenceExpression(typeof(ActionPointUnitType)),
-                  ActionPointUnitType.WindowPXorPercent.ToString());
+                  ActionPointUnitType.Pixel.ToString());
             }
             else
             {
