@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Verifications;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Design;
@@ -76,7 +75,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
         /// </summary>
         public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            if (command.Type == XamlCapturedCommand.CommandType.Mouse)
+            if (command.Type == XamlCapturedCommand.CommandKind.Click)
             {
                 if (command.Button == System.Windows.Forms.MouseButtons.Left)
                 {

@@ -9,9 +9,7 @@ using ArtOfTest.WebAii.Exceptions;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.QueryBuilder;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.WebAii.Controls.HtmlControls;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Controls.Xaml.Charting.Series;
@@ -161,7 +159,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 
         public override AutomationDescriptor GetTask()
         {
-            return new DoughnutSeriesTypeVerification(ControlElement, Value, "Series Type");
+            return new DoughnutSeriesTypeVerification(ControlElement, Value, "ChartType");
         }
 
         public override bool Initialize(ITargetElement currentElement)

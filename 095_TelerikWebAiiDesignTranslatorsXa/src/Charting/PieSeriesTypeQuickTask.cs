@@ -5,9 +5,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
     using ArtOfTest.WebAii.Core;
 
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using ArtOfTest.Common.Design.Extensibility.Descriptors.Constraints;
-    using ArtOfTest.Common.Design.Extensibility.Exceptions;
-    using ArtOfTest.Common.Design.Extensibility.SmartTags;
     using ArtOfTest.WebAii.Silverlight;
     using Telerik.WebAii.Controls.Xaml.Charting.Series;
     using Telerik.WebAii.Design.Translators.Xaml.Common;
@@ -35,8 +32,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override AutomationDescriptor GetTask()
         {
-            // "Series Type" is the common label passed by all type tasks, not a member name.
-            return new PieSeriesTypeVerification(this.ControlElement, this.Value, "Series Type");
+            return new PieSeriesTypeVerification(this.ControlElement, this.Value, "ChartType");
         }
 
         /// <summary>

@@ -3,9 +3,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
     using System;
 
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
-    using ArtOfTest.Common.Design.Extensibility.Descriptors.Constraints;
-    using ArtOfTest.Common.Design.Extensibility.Exceptions;
-    using ArtOfTest.Common.Design.Extensibility.SmartTags;
     using ArtOfTest.WebAii.Silverlight;
 
     using Telerik.WebAii.Controls.Xaml.Charting.Series;
@@ -34,9 +31,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         public override AutomationDescriptor GetTask()
         {
-            // "Series Type" is the shared label passed by all type tasks, not a member name.
             return new RangeSeriesTypeVerification(
-                this.ControlElement, this.Value, "Series Type");
+                this.ControlElement, this.Value, "ChartType");
         }
 
         /// <summary>

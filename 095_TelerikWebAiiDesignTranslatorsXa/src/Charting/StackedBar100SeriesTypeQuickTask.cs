@@ -1,12 +1,10 @@
 using System;
 
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.QuickTasks;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using Telerik.WebAii.Controls.Xaml.Charting.Series;
 using Telerik.WebAii.Design.Translators.Xaml;
 using System.Windows.Forms;
@@ -30,7 +28,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         {
             // The value handed on is the ToString text of ChartType, so the verification compares
             // strings rather than typed values.
-            return new StackedBar100SeriesTypeVerification(this.ControlElement, this.Value,"Series Type");
+            return new StackedBar100SeriesTypeVerification(this.ControlElement, this.Value,"ChartType");
         }
 
         public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)

@@ -1,12 +1,10 @@
 using System;
 
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.QuickTasks;
 
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.Design.Extensibility.Descriptors;
 using Telerik.WebAii.Controls.Xaml.Charting;
 using Telerik.WebAii.Controls.Xaml.Charting.Series;
 using Telerik.WebAii.Design.Translators.Xaml;
@@ -31,7 +29,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         {
             // The value handed on is the ToString text of ChartType, so the verification compares
             // strings rather than typed values.
-            return new StackedSplineAreaSeriesTypeVerification(this.ControlElement, this.Value,"Series Type");
+            return new StackedSplineAreaSeriesTypeVerification(this.ControlElement, this.Value,"ChartType");
         }
 
         public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)

@@ -6,11 +6,11 @@ using System.CodeDom;
 
 using ArtOfTest.WebAii.Design.Execution;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Design.UI.ControlLibrary;
 
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Controls.Xaml;
 using Controls = Telerik.WebAii.Controls;
+using FrameworkElement = ArtOfTest.WebAii.Silverlight.FrameworkElement;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.ComboBox
 {

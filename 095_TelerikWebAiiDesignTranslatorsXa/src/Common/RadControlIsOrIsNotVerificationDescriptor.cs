@@ -40,6 +40,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
             // OnPropertyChanged keeps them in sync afterwards.
             this.Comparison = this.Value ? ObjectEqualityComparer.Equal : ObjectEqualityComparer.NotEqual;
             this.isOrIsNot = this.Value ? IsOrIsNot.Is : IsOrIsNot.IsNot;
+            // The comparison now holds the state, as Verify reads it: the generated code compares the
+            // flag with true under it ("is not" asserts that it is not true).
+            this.Value = true;
         }
         #endregion
 
@@ -112,9 +115,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         {
             get
             {
-                // Quick steps show only the control description; full steps read as a sentence,
+                // Extraction steps show only the control description; full steps read as a sentence,
                 // e.g. "BusyIndicator is not busy."
-                if (StepType == ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Quick)
+                if (StepType == ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptorType.Extraction)
                 {
                     return this.ControlDescription;
                 }

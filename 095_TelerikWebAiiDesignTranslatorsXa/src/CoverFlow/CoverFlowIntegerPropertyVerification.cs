@@ -7,7 +7,6 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.Common.Drawing;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
@@ -62,7 +61,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
             {
                 case "Items.Count":
                     // The count is read through the control's ListBox cast.
-                    return ((ListBox)coverflow).Items.Count;
+                    return ((ArtOfTest.WebAii.Silverlight.UI.ListBox)coverflow).Items.Count;
 
                 default:
                     throw new InvalidOperationException("Unhandled property verification scenario! Property: [" + name + "].");

@@ -1,12 +1,8 @@
 using System;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Design.Execution.Actions;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Designers;
-using ArtOfTest.WebAii.Design.Silverlight;
-using ArtOfTest.WebAii.Design.ProjectManagement;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 
@@ -28,7 +24,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedTextBox
          get { return "RadMaskedTextBox"; }
       }
 
-      public override Image IdentifyIcon
+      public override System.Drawing.Image IdentifyIcon
       {
          get { return Properties.Resources.MaskedTextBox; }
       }
@@ -99,13 +95,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedTextBox
                                             ArtOfTest.WebAii.Design.Translation.Silverlight.XamlCapturedCommand command,
                                             out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
       {
-         if (command.Type == XamlCapturedCommand.CommandType.TYPE)
+         if (command.Type == XamlCapturedCommand.CommandKind.SetText)
          {
             // Typing is recorded with a fixed key delay of 10.
             recordedDescriptor = new MaskedSetTextAction(translatorLocatorElement, command.TypedText, 10);
             return true;
          }
-         else if (command.Type == XamlCapturedCommand.CommandType.CLICK &&
+         else if (command.Type == XamlCapturedCommand.CommandKind.Click &&
                  command.Button == WindowsForms.MouseButtons.Left)
          {
             // Only left-button clicks are recorded. Right and middle clicks fall through to return

@@ -4,12 +4,7 @@ using System.Windows.Forms;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.Extensibility.Designer;
-using ArtOfTest.Common.Design.Extensibility.Designer.Translators;
 using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Recorder.Silverlight;
-using ArtOfTest.WebAii.Design.Recorder.Silverlight.Capturing;
-using ArtOfTest.WebAii.Design.Recorder.Silverlight.Translators;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
@@ -84,7 +79,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonView
 		{
 			// Right clicks, other buttons and non-click commands skip to the end and record
 			// nothing.
-			if (command.Type == XamlCapturedCommand.CommandType.Click && command.Button == MouseButtons.Left)
+			if (command.Type == XamlCapturedCommand.CommandKind.Click && command.Button == MouseButtons.Left)
 			{
 				//find the parent element for the click
 				FrameworkElement element = (FrameworkElement)command.Element;
@@ -109,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonView
 				{
 					// The header text is captured now, so the recorded step names the tab as it
 					// read at recording time.
-					recordedDescriptor = new RibbonViewTabSelectAction(translatorLocatorElement, ribbonTab.TabHeaderText);
+					recordedDescriptor = new RibbonViewTabSelectAction(translatorLocatorElement, ribbonTab.TabText);
 					return true;
 				}
 			}

@@ -1,17 +1,14 @@
 using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Common.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
-using ArtOfTest.WebAii.Controls.Xaml.Telerik;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common;
-using ArtOfTest.WebAii.Silverlight.UI.Xaml;
 using System;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines {
@@ -35,9 +32,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines {
 		/// </summary>
 		/// <returns>The Quick Task AutomationDescriptor.</returns>
 		public override AutomationDescriptor GetTask() {
-			// "Sparkline Type" is the property name handed to the verification and must match a
+			// "SparklineType" is the property name handed to the verification and must match a
 			// name it handles.
-			return new AreaSparklineTypeVerification(this.ControlElement, this.Value, "Sparkline Type");
+			return new AreaSparklineTypeVerification(this.ControlElement, this.Value, "SparklineType");
 		}
         
 		/// <summary>

@@ -4,8 +4,6 @@ using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Common;
-using ArtOfTest.WebAii.Common.Silverlight;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
@@ -22,13 +20,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
 
         public override AutomationDescriptor GetTask()
         {
-            return new LinearSparklineTypeVerification(this.ControlElement, this.Value, "Sparkline Type");
+            return new LinearSparklineTypeVerification(this.ControlElement, this.Value, "SparklineType");
         }
 
         public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)
         {
             FrameworkElement element = (FrameworkElement)currentElement;
-            // ToString makes the expected value a string; the "Sparkline Type" label is shared
+            // ToString makes the expected value a string; the "SparklineType" name is shared
             // with the column and scatter type tasks.
             string sparklineType = element.As<RadLinearSparkline>().SparklineType.ToString();
             this.Initialize("radlinearsparkline", element, sparklineType);

@@ -4,8 +4,6 @@ using Telerik.WebAii.Controls.Xaml;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Common;
-using ArtOfTest.WebAii.Common.Silverlight;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
@@ -22,7 +20,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
 
         public override AutomationDescriptor GetTask()
         {
-            return new ScatterSparklineTypeVerification(this.ControlElement, this.Value, "Sparkline Type");
+            return new ScatterSparklineTypeVerification(this.ControlElement, this.Value, "SparklineType");
         }
 
         public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)
