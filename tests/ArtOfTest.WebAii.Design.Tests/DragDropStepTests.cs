@@ -1,0 +1,73 @@
+using System;
+using System.CodeDom;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.IO;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.CodeGeneration;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.ProjectModel.Elements;
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using Microsoft.CSharp;
+using Xunit;
+using UnitType = ArtOfTest.Common.ActionPointUnitType;
+
+namespace ArtOfTest.WebAii.Design.Tests
+{
+    /// <summary>
+    /// The drag step the recording surface's drag-and-drop menu records on a page (DragDropActionDescriptor): its
+    /// description and the code it generates, a mouse drag from the dragged element to the drop element; a drop into
+    /// the window or at a point in percent depends on sizes at run time, so the generated code only says so.
+    /// </summary>
+    public class DragDropStepTests
+    {
+        private static readonly PageUri Page = new PageUri(new Uri("http://127.0.0.1:18019/list.html"), "List page");
+
+        private static void AddElement(AutomationDescriptor step, string key, string id, string friendlyName)
+        {
+            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + id)) };
+            var find = new FindExpressionElement(expressions, friendlyName, TechnologyType.Html, ProjectModelNodeKind.ElementNode);
+            step.ElementDescriptors.Add(key, new ElementDescriptor(key, Page, null, null, find, typeof(HtmlDiv), string.Empty));
+        }
+
+        private static string Code(AutomationDescriptor step)
+        {
+            step.CodeGenLang = CodeGenerationLanguage.CSharp;
+            step.TestMethod = new CodeMemberMethod();
+            step.ToCode();
+            StringWriter writer = new StringWriter();
+            using (CSharpCodeProvider provider = new CSharpCodeProvider())
+            {
+                foreach (CodeStatement statement in step.TestMethod.Statements)
+                {
+                    provider.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
+                }
+            }
+            return writer.ToString();
+        }
+
+        [Theory]
+        [InlineData(true, UnitType.Pixel, "Drag Item to Basket",
+            "ActiveBrowser.Manager.Desktop.Mouse.DragDrop(Pages.List_page.Item.GetRectangle(), 5, 6, ArtOfTest.Common.OffsetReference.TopLeftCorner, Pages.List_page.Basket.GetRectangle(), 0, 0, ArtOfTest.Common.OffsetReference.AbsoluteCenter);")]
+        [InlineData(false, UnitType.Pixel, "Drag Item to the window", "// Drop into the window or at a point in percent")]
+        [InlineData(true, UnitType.Percentage, "Drag Item to Basket", "// Drop into the window or at a point in percent")]
+        public void A_drag_step_generates_the_mouse_drag_between_the_two_elements(bool onElement, UnitType unit, string description, string code)
+        {
+            var step = new DragDropActionDescriptor(null, new ActionPoint(5, 6, OffsetReference.TopLeftCorner, unit), null,
+                new ActionPoint(0, 0, OffsetReference.AbsoluteCenter, UnitType.Pixel), new DragDropWindowData(), DesktopCommandType.DragDrop, false);
+            AddElement(step, "target", "item", "Item");
+            if (onElement)
+            {
+                AddElement(step, DragDropActionDescriptor.DropTargetKey, "basket", "Basket");
+            }
+
+            Assert.Equal(description, step.FriendlyDescription);
+            Assert.Contains(code, Code(step));
+        }
+    }
+}
