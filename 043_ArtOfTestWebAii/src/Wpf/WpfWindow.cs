@@ -239,9 +239,13 @@ namespace ArtOfTest.WebAii.Wpf
             _window.Move(new Rectangle(x, y, width, height), true);
         }
 
+        /// <summary>
+        /// Brings the element into view inside the application (the agent's BringIntoView); a window has no page to
+        /// scroll. (FrameworkElement.ScrollToVisible comes back here, so calling it would not return.)
+        /// </summary>
         public void ScrollElementVisible(FrameworkElement element, ScrollToVisibleType scrollType)
         {
-            element.ScrollToVisible();
+            _proxy.ScrollToVisible(element);
         }
 
         /// <summary>
