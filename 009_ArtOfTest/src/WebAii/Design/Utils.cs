@@ -685,6 +685,16 @@ namespace ArtOfTest.WebAii.Design
 			return ServiceController.GetServices().FirstOrDefault(s => s.ServiceName == serviceName);
 		}
 
+		/// <summary>
+		/// The browsers a test list runs in: with multi-browser execution on, each of its executing browsers, else its
+		/// one browser; a browser left unset (each test runs in its own) is no requirement.
+		/// </summary>
+		internal static IEnumerable<BrowserType> GetExecutionBrowsersFromTestlistSettings(Core.Settings settings)
+		{
+			IEnumerable<BrowserExecutionType> browsers = settings.Web.UseMultiBrowserExecution ? settings.Web.ExecutingBrowsers : new List<BrowserExecutionType> { settings.Web.Browser };
+			return browsers.Select(b => Core.Settings.GetBrowserType(b)).Where(b => b != BrowserType.NotSet).Distinct().ToList();
+		}
+
 		internal static bool AreRequiredBrowsersInstalledOnMachine(IEnumerable<BrowserInformation> installedBrowsers, IEnumerable<BrowserType> requiredBrowsers)
 		{
 			List<BrowserType> installed = new List<BrowserType>();

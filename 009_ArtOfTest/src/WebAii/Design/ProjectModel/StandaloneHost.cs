@@ -170,6 +170,12 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public IHostInteraction UIInteraction { get; set; }
 
         /// <summary>
+        /// Whether the results view holds the project's latest results; a run started from a dialog clears it so that
+        /// the results are read again.
+        /// </summary>
+        public bool AreResultsInitialized { get; set; }
+
+        /// <summary>
         /// Raised when a test is deleted from the project.
         /// </summary>
         public event EventHandler<DeleteTestEventArg> TestDeleted;
