@@ -53,5 +53,23 @@ namespace Telerik.TestStudio.BaseUI.UI
         {
             return System.Windows.Forms.MessageBox.Show(message, MessageBoxTitle, buttons, icon);
         }
+
+        /// <summary>
+        /// Shows the message above other windows (as from a worker thread, which owns no window): the box is owned by
+        /// a topmost 1x1 form placed off the screen.
+        /// </summary>
+        public static System.Windows.Forms.DialogResult ShowTopDialog(string message, System.Windows.Forms.MessageBoxButtons buttons, System.Windows.Forms.MessageBoxIcon icon)
+        {
+            using (System.Windows.Forms.Form topContainer = new System.Windows.Forms.Form())
+            {
+                var bounds = System.Windows.Forms.SystemInformation.VirtualScreen;
+                topContainer.Size = new System.Drawing.Size(1, 1);
+                topContainer.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+                topContainer.Location = new System.Drawing.Point(bounds.Right + 10, bounds.Bottom + 10);
+                topContainer.Show();
+                topContainer.TopMost = true;
+                return System.Windows.Forms.MessageBox.Show(topContainer, message, MessageBoxTitle, buttons, icon);
+            }
+        }
     }
 }

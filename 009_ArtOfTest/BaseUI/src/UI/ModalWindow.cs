@@ -93,6 +93,29 @@ namespace Telerik.TestStudio.BaseUI.UI
         /// </summary>
         public static ModalWindowResult Show(ModalDialogContentBase content, Control owner, double width, double height, string ownerTag = null, ImageSource icon = null, Rectangle? customRect = null, bool topMost = false)
         {
+            return Show(content, owner != null ? owner.Handle : IntPtr.Zero, width, height, ownerTag, icon, customRect, topMost, owner == null, true);
+        }
+
+        /// <summary>
+        /// A dialog opened from another dialog's window: centred on that window, which owns it.
+        /// </summary>
+        public static DialogResult Show(ModalDialogContentBase content, Window parent, double width, double height, bool showInTaskBar, string ownerTag = null, ImageSource icon = null)
+        {
+            return Show(content, parent, width, height, showInTaskBar, false, true, true, ownerTag, icon);
+        }
+
+        /// <summary>
+        /// A dialog opened from another dialog's window; a window that is not modal is shown without waiting and
+        /// answers Cancel. The frame lays its content out by WPF's measure either way (measureToInfinity).
+        /// </summary>
+        public static DialogResult Show(ModalDialogContentBase content, Window parent, double width, double height, bool showInTaskBar, bool topMost, bool isModal, bool measureToInfinity, string ownerTag = null, ImageSource icon = null)
+        {
+            IntPtr owner = parent != null ? new WindowInteropHelper(parent).Handle : IntPtr.Zero;
+            return (DialogResult)Show(content, owner, width, height, ownerTag, icon, null, topMost, showInTaskBar, isModal);
+        }
+
+        private static ModalWindowResult Show(ModalDialogContentBase content, IntPtr owner, double width, double height, string ownerTag, ImageSource icon, Rectangle? customRect, bool topMost, bool showInTaskBar, bool isModal)
+        {
             if (content == null)
             {
                 throw new ArgumentNullException("content");
@@ -105,7 +128,7 @@ namespace Telerik.TestStudio.BaseUI.UI
             window.Title = content.Title;
             window.ResizeMode = content.CanResize ? ResizeMode.CanResize : ResizeMode.NoResize;
             window.Topmost = topMost;
-            window.ShowInTaskbar = owner == null;
+            window.ShowInTaskbar = showInTaskBar;
             if (icon != null)
             {
                 window.Icon = icon;
@@ -191,9 +214,9 @@ namespace Telerik.TestStudio.BaseUI.UI
                 SetWindowLong(helper.EnsureHandle(), GWL_USERDATA, windowOwner);
             }
 
-            if (owner != null)
+            if (owner != IntPtr.Zero)
             {
-                helper.Owner = owner.Handle;
+                helper.Owner = owner;
                 window.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             }
             else if (customRect.HasValue)
@@ -208,6 +231,12 @@ namespace Telerik.TestStudio.BaseUI.UI
             else
             {
                 window.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+            }
+
+            if (!isModal)
+            {
+                window.Show();
+                return ModalWindowResult.Cancel;
             }
 
             window.ShowDialog();

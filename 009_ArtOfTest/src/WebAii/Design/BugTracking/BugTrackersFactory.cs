@@ -33,6 +33,14 @@ namespace ArtOfTest.WebAii.Design.BugTracking
         }
 
         /// <summary>
+        /// The trackers whose connection is set up (IsConfigured), which a bug can be submitted to.
+        /// </summary>
+        public IList<IBugTracker> ConnectedProviders
+        {
+            get { return providerCollection.Select(w => w.Provider).Where(p => p.IsConfigured).ToList(); }
+        }
+
+        /// <summary>
         /// One wrapper a tracker, holding whether failures are submitted to it.
         /// </summary>
         public IList<BugTrackerWrapper> ProviderCollection

@@ -98,6 +98,44 @@ namespace ArtOfTest.WebAii.Design.Execution
         }
 
         /// <summary>
+        /// Writes the details of a test's failure (the test, the failed step, the message shown to the user and the
+        /// full exception) to a new text file in the folder, for a bug's attachment.
+        /// </summary>
+        internal static void ExportFailureDetailsToFile(TestResult testResult, ArtOfTest.Common.Design.Exceptions.ExecutionException exception,
+            AutomationStep step, string folder, out string filePath)
+        {
+            WriteFailureDetails(testResult.TestName, step != null ? step.Description : null, exception, folder, out filePath);
+        }
+
+        /// <summary>
+        /// Writes the details of a step's failure; without the step, the result's step description stands in.
+        /// </summary>
+        internal static void ExportFailureDetailsToFile(AutomationStepResult stepResult, ArtOfTest.Common.Design.Exceptions.ExecutionException exception,
+            AutomationStep step, string folder, out string filePath)
+        {
+            WriteFailureDetails(stepResult.TestName, step != null ? step.Description : stepResult.StepDescription, exception, folder, out filePath);
+        }
+
+        private static void WriteFailureDetails(string testName, string stepDescription, ArtOfTest.Common.Design.Exceptions.ExecutionException exception,
+            string folder, out string filePath)
+        {
+            filePath = Path.Combine(folder, "FailureDetails_" + Path.GetFileNameWithoutExtension(Path.GetRandomFileName()) + ".txt");
+            var details = new System.Text.StringBuilder();
+            details.AppendLine("Test: " + testName);
+            if (!string.IsNullOrEmpty(stepDescription))
+            {
+                details.AppendLine("Failed step: " + stepDescription);
+            }
+            if (exception != null)
+            {
+                details.AppendLine("Failure: " + exception.FriendlyMessage());
+                details.AppendLine();
+                details.AppendLine(exception.ToString());
+            }
+            File.WriteAllText(filePath, details.ToString());
+        }
+
+        /// <summary>
         /// The state of the host kept with a failure: the page's DOM (for a browser, unless only the
         /// image is asked for) and the host's image (unless only the DOM is); null without a host.
         /// </summary>
