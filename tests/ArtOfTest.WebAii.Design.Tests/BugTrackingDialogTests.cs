@@ -24,7 +24,12 @@ namespace ArtOfTest.WebAii.Design.Tests
                 BugActiveProviders = new List<string> { "Alpha" },
                 BugTitleMask = "{0} failed"
             };
-            factory.ConfigureBugTrackers(set.BugTrackerSettings, set.BugActiveProviders);
+            // The trackers' settings are applied and taken off directly (not through the factory, which would reset
+            // them: the factory's own test counts the resets).
+            factory.Initialize();
+            var alpha = factory.LoadedProviders.OfType<AlphaTestTracker>().Single();
+            var beta = factory.LoadedProviders.OfType<BetaTestTracker>().Single();
+            alpha.ApplyPersistableSettings(alphaSettings);
             try
             {
                 var model = new BugTrackersMainViewModel(set);
@@ -32,7 +37,6 @@ namespace ArtOfTest.WebAii.Design.Tests
                 Assert.False(model.TrackersModels.Single(m => m.Name == "Beta").IsActive);
 
                 // The beta tracker's connection is set up in its settings window, then Save.
-                var beta = factory.LoadedProviders.OfType<BetaTestTracker>().Single();
                 var betaSettings = new TestTrackerSettings { ServerName = "beta.local" };
                 beta.ApplyPersistableSettings(betaSettings);
                 Assert.Contains(beta, factory.ConnectedProviders);
@@ -51,7 +55,8 @@ namespace ArtOfTest.WebAii.Design.Tests
             }
             finally
             {
-                factory.ResetProviders();
+                alpha.ApplyPersistableSettings(null);
+                beta.ApplyPersistableSettings(null);
             }
         }
     }
