@@ -15,7 +15,7 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
     public class SchedulingRecurrenceViewModel : RecurrenceDialogViewModel
     {
         private SchedulingRecurrenceViewModel(IAppointment appointment, CultureInfo culture)
-            : base(appointment, AppointmentViewMode.Edit, null, culture, null)
+            : base(appointment, AppointmentViewMode.Edit, new WizardPageHost(), culture, null)
         {
         }
 
@@ -92,6 +92,33 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
         public RecurrenceRule CreateRecurrenceRule()
         {
             return this.SaveRecurrence() ? this.Appointment.RecurrenceRule as RecurrenceRule : null;
+        }
+
+        /// <summary>
+        /// The dialog host of the model: the wizard's page, which the wizard shows and closes itself, so the host has no
+        /// window of its own to show, close or report closed.
+        /// </summary>
+        private class WizardPageHost : IScheduleViewDialogHost
+        {
+            public event EventHandler<WindowClosedEventArgs> Closed
+            {
+                add { }
+                remove { }
+            }
+
+            public object DataContext { get; set; }
+
+            public System.Windows.Style Style { get; set; }
+
+            public object Content { get; set; }
+
+            public void Show(bool isModal)
+            {
+            }
+
+            public void Close()
+            {
+            }
         }
 
         private static CultureInfo CreateCulture(DayOfWeek firstDayOfWeek)
