@@ -113,15 +113,10 @@ namespace ArtOfTest.Common
         SilverlightApp = 512,
 
         /// <summary>
-        /// No technology of its own: the find element dialog opened for it lists the elements of every technology.
-        /// </summary>
-        Generic = 2048,
-
-        /// <summary>
         /// Web content shown inside an application rather than a browser: the find element dialog opened for it
         /// lists the web elements too.
         /// </summary>
-        WebCE = 4096,
+        WebCE = 2048,
 
         /// <summary>
         /// A step of no automation technology of its own (a pause, an inspection point, an image

@@ -19,12 +19,12 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// </summary>
     public class SelectElementModelTests
     {
-        // A web page's elements are offered for web and WPF elements (and to an element of no technology of its
-        // own); a WPF application's only for WPF elements and for no technology.
+        // A web page's elements are offered for web and WPF elements (and for any technology); a WPF application's
+        // only for WPF elements and for any technology.
         [Theory]
         [InlineData(TechnologyType.Web, new[] { "Login" })]
         [InlineData(TechnologyType.Wpf, new[] { "Login", "app" })]
-        [InlineData(TechnologyType.Generic, new[] { "Login", "app" })]
+        [InlineData(TechnologyType.Any, new[] { "Login", "app" })]
         [InlineData(TechnologyType.Html, new string[0])]
         public void The_selector_offers_the_hosts_whose_elements_fit_the_technology(TechnologyType technology, string[] hosts)
         {

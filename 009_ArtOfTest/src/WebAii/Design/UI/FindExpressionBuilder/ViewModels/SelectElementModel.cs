@@ -106,7 +106,7 @@ namespace ArtOfTest.WebAii.Design.UI.FindExpressionBuilder.ViewModels
                 {
                     // Generic accepts every descriptor; otherwise a match is decided by
                     // MatchesTechnologyType.
-                    if (techType == TechnologyType.Generic || this.MatchesTechnologyType(techType, node.AssociatedDescriptor.TechnologyType))
+                    if (techType == TechnologyType.Any || this.MatchesTechnologyType(techType, node.AssociatedDescriptor.TechnologyType))
                     {
                         // Passes null as parent, so the matched children become top-level nodes
                         // and the root itself is never shown.
