@@ -15,7 +15,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
     /// </summary>
     [DataContract(Name = "WebAiiTest", Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/3.0.0")]
     [Serializable]
-    public class Test : TestBase
+    public partial class Test : TestBase
     {
         private AutomationStepList _steps;
         private List<ElementDescriptor> _independentDescriptors;

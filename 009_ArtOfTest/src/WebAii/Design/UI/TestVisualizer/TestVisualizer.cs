@@ -14,6 +14,7 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using TraceInfo = ArtOfTest.Common.TraceInfo;
+using AutomationStepState = ArtOfTest.Common.Design.ProjectModel.AutomationStepState;
 
 namespace ArtOfTest.WebAii.Design.UI.TestVisualizer
 {
@@ -698,7 +699,7 @@ namespace ArtOfTest.WebAii.Design.UI.TestVisualizer
             {
                 // The export metric is recorded as soon as a folder is chosen, before the export
                 // is attempted.
-                ArtOfTest.WebAii.Design.Tracking.MetricsMap.SetGeneralValue("General.NumOfStoryBoardExports", 1);
+                Telerik.TestStudio.Analytics.MetricsMap.IncrementGeneralValue("General.NumOfStoryBoardExports", 1);
 
                 // Failed merges a false result from GeneratePlan and a thrown exception, so the
                 // user sees exactly one error dialog either way.
