@@ -65,10 +65,20 @@ namespace ArtOfTest.WebAii.Design
         public IUIProject UIProject { get; set; }
 
         /// <summary>
-        /// The web recorder's window the host opened: the framework manager of the browsers it records in and
-        /// calibrates (null while the host has none).
+        /// The web recorder's window the host opened (its Recorders entry of TestType.Web): the framework manager of the
+        /// browsers it records in and calibrates (null while the host has none).
         /// </summary>
-        public UI.IRecorderWindowManager Recorder { get; set; }
+        public UI.IRecorderWindowManager Recorder
+        {
+            get { return GetRecorderWindowManagerFromTechnology(TechnologyType.Web); }
+            set
+            {
+                if (value == null)
+                    Recorders.Remove(TestType.Web);
+                else
+                    Recorders[TestType.Web] = value;
+            }
+        }
 
         /// <summary>
         /// Shows the settings window of the open project (the IDE's Edit Settings command of the Project tab, the Visual

@@ -1,4 +1,7 @@
+using System;
+using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 
 namespace ArtOfTest.WebAii.Design.UI
 {
@@ -8,5 +11,22 @@ namespace ArtOfTest.WebAii.Design.UI
     public interface IRecorderWindowManager
     {
         Manager Manager { get; }
+
+        /// <summary>
+        /// Attaches a recorder to a running browser window (the parameters' handles) or application (their process id);
+        /// the parameters' callback receives the connected host, or null and the error.
+        /// </summary>
+        void AttachRecorder(RecorderParameters parameters);
+
+        /// <summary>
+        /// Starts a new browser or application (the arguments: the address or the executable's path) and connects a
+        /// recorder to it; the callback receives the connected host, or null and the error.
+        /// </summary>
+        void LaunchNewRecorder(Action<IAutomationHost, string> callback, FloatingUIMode mode, BrowserType browserType, string arguments);
+
+        /// <summary>
+        /// The host the recorder is connected to now (null with none).
+        /// </summary>
+        IAutomationHost GetActiveRecorderOrNull();
     }
 }

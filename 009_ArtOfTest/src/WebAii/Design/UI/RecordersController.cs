@@ -47,7 +47,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             // Starts as IE, but EnsureActiveRecordingBrowser takes it by ref and the user's
             // browser choice may replace it before launch.
-            BrowserType browserType = BrowserType.IE;
+            BrowserType browserType = BrowserType.InternetExplorer;
             // The url is passed by ref as the launch arguments, so the browser selection dialog
             // may change it and the navigation below uses the updated value.
             EnsureActiveRecordingBrowser(
@@ -91,7 +91,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 IRecorderWindowManager recordManager = Orchestrator.Current.Recorders[TestType.Web];
                 RecordingSurface.RecorderParameters para = new RecordingSurface.RecorderParameters();
                 para.Callback = connectedCallback;
-                para.BrowserType = BrowserType.IE;
+                para.BrowserType = BrowserType.InternetExplorer;
                 // Attaching always targets this one window handle, with the browser type fixed to
                 // IE.
                 para.RecorderHandles = new[] { browserHandle };
@@ -115,7 +115,7 @@ namespace ArtOfTest.WebAii.Design.UI
             // The Wpf recorder entry is expected to implement IWpfRecorderWindowManager; if it
             // does not, the cast yields null and the next call throws.
             IWpfRecorderWindowManager recorder = Orchestrator.Current.Recorders[TestType.Wpf] as IWpfRecorderWindowManager;
-            recorder.LaunchNewRecorder(callback, FloatingUIMode.Normal, BrowserType.Wpf, appPath);
+            recorder.LaunchNewRecorder(callback, FloatingUIMode.Normal, BrowserType.NativeApp, appPath);
         }
         public static void EnsureActiveRecordingApplication(Action<IAutomationHost, string> callback, string appPath)
         {
@@ -133,7 +133,7 @@ namespace ArtOfTest.WebAii.Design.UI
             }
             else
             {
-                recorder.LaunchNewRecorder(callback, FloatingUIMode.Normal, BrowserType.Wpf, appPath);
+                recorder.LaunchNewRecorder(callback, FloatingUIMode.Normal, BrowserType.NativeApp, appPath);
             }
         }
 
@@ -194,7 +194,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
             // Cancelling the selection dialog reports null host and null error, meaning no error
             // text reaches the caller.
-            if (BrowserSelectionUtils.GetUserSelectedBrowserType(BrowserSelectionView.DialogModes.Record, ref browserType, ref arguments) == false)
+            if (BrowserSelectionUtils.GetUserSelectedBrowserType(BrowserSelectionView.DialogModes.Recording, ref browserType, ref arguments) == false)
             {
                 browserLaunched(null, null);
                 return;
@@ -213,8 +213,8 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 // For these browser types, running instances of the browser process must be closed
                 // before a recorder can launch; declining the prompt aborts with a null host.
-                if (browserType == BrowserType.IE8
-                    || browserType == BrowserType.Edge
+                if (browserType == BrowserType.InternetExplorer
+                    || browserType == BrowserType.MicrosoftEdge
                     || browserType == BrowserType.EdgeChromium)
                 {
                     if (BrowserConfiguration.AreThereRunningProcessInstances(BrowserConfigurationUtils.GetBrowserProcessNameByBrowserType(browserType))
