@@ -6,6 +6,8 @@ using System.IO;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.Properties;
+using ArtOfTest.Common.Design;
+using AutomationStepState = ArtOfTest.Common.Design.ProjectModel.AutomationStepState;
 
 namespace ArtOfTest.WebAii.Design
 {
@@ -43,23 +45,23 @@ namespace ArtOfTest.WebAii.Design
     /// </summary>
     class StepImageThumbnail : ListViewItem
     {
-        static Bitmap GENERIC_NAVIGATE = Resources.navigateStep2;
-        static Bitmap GENERIC_NAVIGATEBACK = Resources.navigateBack;
-        static Bitmap GENERIC_NAVIGATEFOWARD = Resources.navigateFoward;
-        static Bitmap GENERIC_NAVIGATEREFRESH = Resources.navigateRefresh;
-        static Bitmap GENERIC_NAVIGATESTOP = Resources.navigateStop;
-        static Bitmap GENERIC_CODED = Resources.codedStepText;
-        static Bitmap GENERIC_CaptureBrowser = Resources.captureBrowser;
-        static Bitmap GENERIC_CaptureDesktop = Resources.captureDesktop;
-        static Bitmap GENERIC_CustomAnnotation = Resources.customAnnotation;
-        static Bitmap GENERIC_AlertDialog = Resources.alertDialog;
-        static Bitmap GENERIC_GenericDialog = Resources.genericDialog;
-        static Bitmap GENERIC_LogonDialog = Resources.logonDialog;
-        static Bitmap GENERIC_FileUploadDialog = Resources.fileUploadDialog;
-        static Bitmap GENERIC_DownloadDialog = Resources.downloadDialog;
-        static Bitmap GENERIC_HTMLDialog = Resources.htmlDialog;
-        static Bitmap GENERIC_TESTASSTEP = Resources.testAsStep;
-        static Bitmap GENERIC_INERROR = Resources.missingImage;
+        static Bitmap GENERIC_NAVIGATE = Properties.Resources.navigateStep2;
+        static Bitmap GENERIC_NAVIGATEBACK = Properties.Resources.navigateBack;
+        static Bitmap GENERIC_NAVIGATEFOWARD = Properties.Resources.navigateFoward;
+        static Bitmap GENERIC_NAVIGATEREFRESH = Properties.Resources.navigateRefresh;
+        static Bitmap GENERIC_NAVIGATESTOP = Properties.Resources.navigateStop;
+        static Bitmap GENERIC_CODED = Properties.Resources.codedStepText;
+        static Bitmap GENERIC_CaptureBrowser = Properties.Resources.captureBrowser;
+        static Bitmap GENERIC_CaptureDesktop = Properties.Resources.captureDesktop;
+        static Bitmap GENERIC_CustomAnnotation = Properties.Resources.customAnnotation;
+        static Bitmap GENERIC_AlertDialog = Properties.Resources.alertDialog;
+        static Bitmap GENERIC_GenericDialog = Properties.Resources.genericDialog;
+        static Bitmap GENERIC_LogonDialog = Properties.Resources.logonDialog;
+        static Bitmap GENERIC_FileUploadDialog = Properties.Resources.fileUploadDialog;
+        static Bitmap GENERIC_DownloadDialog = Properties.Resources.downloadDialog;
+        static Bitmap GENERIC_HTMLDialog = Properties.Resources.htmlDialog;
+        static Bitmap GENERIC_TESTASSTEP = Properties.Resources.testAsStep;
+        static Bitmap GENERIC_INERROR = Properties.Resources.missingImage;
 
         private bool _isGeneric = false;
         private AutomationStep _step = null;

@@ -46,5 +46,14 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             }
             IsLoaded = true;
         }
+
+        /// <summary>
+        /// Lets go of the resources read (until they are read again).
+        /// </summary>
+        public void CleanResources()
+        {
+            _resources.Clear();
+            IsLoaded = false;
+        }
     }
 }

@@ -4,7 +4,7 @@ namespace ArtOfTest.WebAii.Design.Properties
 
     /// <summary>
     /// The images of ArtOfTest.WebAii.Design that the design-time code reads (step results, translator group icons,
-    /// the data-binding editor, the browser intro page, the recorder's navigation bar and connecting wheel, the step glyphs of the step list). The image files are not in the repository: each one is a
+    /// the data-binding editor, the browser intro page, the recorder's navigation bar and connecting wheel, the step glyphs of the step list, the older storyboard's step thumbnails). The image files are not in the repository: each one is a
     /// blank 16x16 placeholder, made once on first read.
     /// </summary>
     internal static class Resources
@@ -91,5 +91,41 @@ namespace ArtOfTest.WebAii.Design.Properties
         internal static Bitmap comment { get { return Placeholder("comment"); } }
 
         internal static Bitmap AddManualStep { get { return Placeholder("AddManualStep"); } }
+
+        internal static Bitmap alertDialog { get { return Placeholder("alertDialog"); } }
+
+        internal static Bitmap captureBrowser { get { return Placeholder("captureBrowser"); } }
+
+        internal static Bitmap captureDesktop { get { return Placeholder("captureDesktop"); } }
+
+        internal static Bitmap codedStepText { get { return Placeholder("codedStepText"); } }
+
+        internal static Bitmap customAnnotation { get { return Placeholder("customAnnotation"); } }
+
+        internal static Bitmap downloadDialog { get { return Placeholder("downloadDialog"); } }
+
+        internal static Bitmap fileUploadDialog { get { return Placeholder("fileUploadDialog"); } }
+
+        internal static Bitmap genericDialog { get { return Placeholder("genericDialog"); } }
+
+        internal static Bitmap htmlDialog { get { return Placeholder("htmlDialog"); } }
+
+        internal static Bitmap logonDialog { get { return Placeholder("logonDialog"); } }
+
+        internal static Bitmap missingImage { get { return Placeholder("missingImage"); } }
+
+        internal static Bitmap navigateBack { get { return Placeholder("navigateBack"); } }
+
+        internal static Bitmap navigateFoward { get { return Placeholder("navigateFoward"); } }
+
+        internal static Bitmap navigateRefresh { get { return Placeholder("navigateRefresh"); } }
+
+        internal static Bitmap navigateStep2 { get { return Placeholder("navigateStep2"); } }
+
+        internal static Bitmap navigateStop { get { return Placeholder("navigateStop"); } }
+
+        internal static Bitmap testAsStep { get { return Placeholder("testAsStep"); } }
+
+        internal static Bitmap EmptyRecorderBW { get { return Placeholder("EmptyRecorderBW"); } }
     }
 }

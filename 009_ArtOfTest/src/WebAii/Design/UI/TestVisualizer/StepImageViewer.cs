@@ -83,7 +83,7 @@ namespace ArtOfTest.WebAii.Design.UI.TestVisualizer
 
         private void AddStep(int index)
         {
-            AutomationStep step = _test.Steps[index];
+            AutomationStep step = (AutomationStep)_test.Steps[index];
 
             StepImageThumbnail newStepItem = new StepImageThumbnail(step);
             this.storyboardImagesList.BeginUpdate();
