@@ -116,7 +116,7 @@ namespace ArtOfTest.Common.Design.UI
 				// element.
 				descriptor.Targets.Add(descriptor.PrimaryTargetKey, _target);
 
-				Sentence previewer = Sentence.CreateNew(descriptor, false);
+				Sentence previewer = Sentence.CreateNew(descriptor, false, false);
 
 				// A descriptor for which no sentence is created is skipped.
 				if (previewer != null)

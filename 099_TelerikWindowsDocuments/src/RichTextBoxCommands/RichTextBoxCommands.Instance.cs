@@ -71,9 +71,9 @@ namespace Telerik.Windows.Documents.RichTextBoxCommands
             this.PrintCommand = new DelegateRichTextBoxCommand(box, p => box.Print(p as string ?? "Document", PrintMode.Native), null, true);
             this.InsertTextCommand = new DelegateRichTextBoxCommand(box, p => box.Insert(p as string ?? string.Empty), p => p is string, false);
 
-            this.ToggleBoldCommand = new DelegateRichTextBoxCommand(box, p => box.ToggleBold());
-            this.ToggleItalicCommand = new DelegateRichTextBoxCommand(box, p => box.ToggleItalic());
-            this.ToggleUnderlineCommand = new DelegateRichTextBoxCommand(box, p => box.ToggleUnderline());
+            this.ToggleBoldCommand = new ToggleBoldCommand(box);
+            this.ToggleItalicCommand = new ToggleItalicCommand(box);
+            this.ToggleUnderlineCommand = new ToggleUnderlineCommand(box);
             this.ToggleSubscriptCommand = new DelegateRichTextBoxCommand(box, p => box.ToggleSubscript());
             this.ToggleSuperscriptCommand = new DelegateRichTextBoxCommand(box, p => box.ToggleSuperscript());
             this.IncrementFontSizeCommand = new DelegateRichTextBoxCommand(box, p => box.IncrementFontSize());
@@ -180,11 +180,11 @@ namespace Telerik.Windows.Documents.RichTextBoxCommands
 
         public RichTextBoxCommandBase UpdateFieldCommand { get; private set; }
 
-        public RichTextBoxCommandBase ToggleBoldCommand { get; private set; }
+        public ToggleBoldCommand ToggleBoldCommand { get; private set; }
 
-        public RichTextBoxCommandBase ToggleItalicCommand { get; private set; }
+        public ToggleItalicCommand ToggleItalicCommand { get; private set; }
 
-        public RichTextBoxCommandBase ToggleUnderlineCommand { get; private set; }
+        public ToggleUnderlineCommand ToggleUnderlineCommand { get; private set; }
 
         public RichTextBoxCommandBase ToggleSubscriptCommand { get; private set; }
 

@@ -1533,6 +1533,18 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
             get { return _dynamicReadOnlyProperties; }
         }
 
+        /// <summary>
+        /// The properties that a descriptor hides from the step property editor for now (false hides the row;
+        /// RecordViewTemplateSelector reads it, as it reads DynamicReadOnlyProperties). Declared nowhere: written from it.
+        /// </summary>
+        [Browsable(false)]
+        public Dictionary<string, bool> DynamicVisibilityProperties
+        {
+            get { return _dynamicVisibilityProperties ?? (_dynamicVisibilityProperties = new Dictionary<string, bool>()); }
+        }
+        [NonSerialized]
+        private Dictionary<string, bool> _dynamicVisibilityProperties;
+
         [Browsable(false)]
         public Dictionary<string, Type> TargetsCustomControlTypes
         {

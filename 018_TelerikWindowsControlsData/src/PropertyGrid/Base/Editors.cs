@@ -227,6 +227,19 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid
         public DependencyProperty EditorValueProperty { get; set; }
 
         /// <summary>
+        /// The property grid that shows this field: the grid of the property definition the field stands for, as
+        /// CreateEditor takes it (the step property editor's template selector reads the grid's item from it).
+        /// </summary>
+        public RadPropertyGrid ParentPropertyGrid
+        {
+            get
+            {
+                PropertyDefinition definition = this.DataContext as PropertyDefinition;
+                return definition != null ? definition.ParentPropertyGrid : null;
+            }
+        }
+
+        /// <summary>
         /// Whether the property, or one it is nested in, is a property of a dynamic object.
         /// </summary>
         internal static bool HasDynamicAncestor(PropertyDefinition propertyDefinition)

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Windows.Data;
+using ArtOfTest.WebAii.Design.ProjectModel;
 
 namespace ArtOfTest.WebAii.Design.UI
 {

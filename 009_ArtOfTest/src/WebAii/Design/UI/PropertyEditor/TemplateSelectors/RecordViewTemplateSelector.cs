@@ -8,7 +8,9 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.UI.TypeEditors;
 using ArtOfTest.WebAii.Design.UI.TypeEditors;
+using ArtOfTest.WebAii.Design.UI.PropertyEditor.Editors;
 using Telerik.Windows.Controls.Data.PropertyGrid;
+using EditorAttribute = System.ComponentModel.EditorAttribute;
 
 namespace ArtOfTest.WebAii.Design.UI.PropertyEditor.TemplateSelectors
 {
