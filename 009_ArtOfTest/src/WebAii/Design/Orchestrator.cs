@@ -55,9 +55,21 @@ namespace ArtOfTest.WebAii.Design
         }
 
         /// <summary>
-        /// The test open in the host's designer (null with none).
+        /// The test open in the host's designer (null with none); setting another raises ActiveTestChanged.
         /// </summary>
-        public ArtOfTest.Common.Design.ProjectModel.TestBase ActiveTest { get; set; }
+        public ArtOfTest.Common.Design.ProjectModel.TestBase ActiveTest
+        {
+            get { return activeTest; }
+            set
+            {
+                if (activeTest == value)
+                    return;
+                activeTest = value;
+                OnActiveTestChanged(value);
+            }
+        }
+
+        private ArtOfTest.Common.Design.ProjectModel.TestBase activeTest;
 
         /// <summary>
         /// The host's side of the project model (its services and the project scopes of the providers).
@@ -65,10 +77,20 @@ namespace ArtOfTest.WebAii.Design
         public IUIProject UIProject { get; set; }
 
         /// <summary>
-        /// The web recorder's window the host opened: the framework manager of the browsers it records in and
-        /// calibrates (null while the host has none).
+        /// The web recorder's window the host opened (its Recorders entry of TestType.Web): the framework manager of the
+        /// browsers it records in and calibrates (null while the host has none).
         /// </summary>
-        public UI.IRecorderWindowManager Recorder { get; set; }
+        public UI.IRecorderWindowManager Recorder
+        {
+            get { return GetRecorderWindowManagerFromTechnology(TechnologyType.Web); }
+            set
+            {
+                if (value == null)
+                    Recorders.Remove(TestType.Web);
+                else
+                    Recorders[TestType.Web] = value;
+            }
+        }
 
         /// <summary>
         /// Shows the settings window of the open project (the IDE's Edit Settings command of the Project tab, the Visual

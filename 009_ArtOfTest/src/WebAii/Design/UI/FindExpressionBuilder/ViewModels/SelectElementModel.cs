@@ -3,10 +3,9 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.TechnologyExtenders;
+using ArtOfTest.Common;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
-using ArtOfTest.WebAii.Design.UI.FindExpressionBuilder.Commands;
 
 namespace ArtOfTest.WebAii.Design.UI.FindExpressionBuilder.ViewModels
 {
@@ -107,7 +106,7 @@ namespace ArtOfTest.WebAii.Design.UI.FindExpressionBuilder.ViewModels
                 {
                     // Generic accepts every descriptor; otherwise a match is decided by
                     // MatchesTechnologyType.
-                    if (techType == TechnologyType.Generic || this.MatchesTechnologyType(techType, node.AssociatedDescriptor.TechnologyType))
+                    if (techType == TechnologyType.Any || this.MatchesTechnologyType(techType, node.AssociatedDescriptor.TechnologyType))
                     {
                         // Passes null as parent, so the matched children become top-level nodes
                         // and the root itself is never shown.
