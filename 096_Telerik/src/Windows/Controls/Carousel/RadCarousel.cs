@@ -235,7 +235,10 @@ namespace Telerik.Windows.Controls
                 if (this.topContainer != value)
                 {
                     this.topContainer = value;
-                    Panel.SetZIndex(value, this.InternalChildren.Count);
+                    if (value != null)
+                    {
+                        Panel.SetZIndex(value, this.InternalChildren.Count);
+                    }
                     this.RaiseEvent(new RoutedEventArgs(TopContainerChangedEvent, this));
                 }
             }
