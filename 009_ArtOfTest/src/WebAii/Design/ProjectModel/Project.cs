@@ -303,7 +303,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// </summary>
         public CompilerResults Compile(bool skipInDevelopment = false)
         {
-            string outputFolder = Path.Combine(ProjectFullPath, UserSettings.OutputFolder ?? "bin");
+            string outputFolder = ArtOfTest.WebAii.Design.Execution.CommandLineHelper.GetBinaryFolder(this, ProjectFullPath);
             Directory.CreateDirectory(outputFolder);
 
             var parameters = new CompilerParameters

@@ -431,7 +431,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public string GetOutputFolder(string testPath)
         {
             Project project = SelectedProject;
-            return project == null ? Path.GetDirectoryName(testPath) : Path.Combine(project.ProjectFullPath, project.UserSettings.OutputFolder ?? "bin");
+            return project == null ? Path.GetDirectoryName(testPath) : ArtOfTest.WebAii.Design.Execution.CommandLineHelper.GetBinaryFolder(project, project.ProjectFullPath);
         }
 
         public string GetOutputFileName(string testPath)
