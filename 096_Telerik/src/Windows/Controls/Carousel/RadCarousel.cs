@@ -69,7 +69,7 @@ namespace Telerik.Windows.Controls
                     panel = System.Windows.Media.VisualTreeHelper.GetParent(container) as RadCarouselPanel;
                 }
             }
-            return panel ?? FindPanel(this);
+            return panel ?? this.FindChildByType<RadCarouselPanel>();
         }
 
         public void BringDataItemIntoView(object dataItem)
@@ -137,21 +137,6 @@ namespace Telerik.Windows.Controls
             ParameterExpression parameter = Expression.Parameter(item.GetType(), "item");
             Expression body = descriptor.CreateFilterExpression(parameter);
             return Expression.Lambda(body, parameter).Compile().DynamicInvoke(item) as bool? == true;
-        }
-
-        private static RadCarouselPanel FindPanel(DependencyObject parent)
-        {
-            int count = System.Windows.Media.VisualTreeHelper.GetChildrenCount(parent);
-            for (int i = 0; i < count; i++)
-            {
-                DependencyObject child = System.Windows.Media.VisualTreeHelper.GetChild(parent, i);
-                RadCarouselPanel panel = child as RadCarouselPanel ?? FindPanel(child);
-                if (panel != null)
-                {
-                    return panel;
-                }
-            }
-            return null;
         }
 
         private static void OnSelectedItemChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
