@@ -1,11 +1,7 @@
 using System;
-using System.CodeDom;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
-using System.IO;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
@@ -13,8 +9,8 @@ using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using Microsoft.CSharp;
 using Xunit;
+using static Tests.Shared.StepCode;
 using UnitType = ArtOfTest.Common.ActionPointUnitType;
 
 namespace ArtOfTest.WebAii.Design.Tests
@@ -33,22 +29,6 @@ namespace ArtOfTest.WebAii.Design.Tests
             var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + id)) };
             var find = new FindExpressionElement(expressions, friendlyName, TechnologyType.Html, ProjectModelNodeKind.ElementNode);
             step.ElementDescriptors.Add(key, new ElementDescriptor(key, Page, null, null, find, typeof(HtmlDiv), string.Empty));
-        }
-
-        private static string Code(AutomationDescriptor step)
-        {
-            step.CodeGenLang = CodeGenerationLanguage.CSharp;
-            step.TestMethod = new CodeMemberMethod();
-            step.ToCode();
-            StringWriter writer = new StringWriter();
-            using (CSharpCodeProvider provider = new CSharpCodeProvider())
-            {
-                foreach (CodeStatement statement in step.TestMethod.Statements)
-                {
-                    provider.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
-                }
-            }
-            return writer.ToString();
         }
 
         [Theory]

@@ -1,12 +1,9 @@
 using System;
-using System.CodeDom;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
@@ -16,9 +13,9 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.ObjectModel;
-using Microsoft.CSharp;
 using Tests.Shared;
 using Xunit;
+using static Tests.Shared.StepCode;
 
 namespace ArtOfTest.WebAii.Design.Tests
 {
@@ -36,22 +33,6 @@ namespace ArtOfTest.WebAii.Design.Tests
             var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + id)) };
             var find = new FindExpressionElement(expressions, friendlyName, TechnologyType.Html, ProjectModelNodeKind.ElementNode);
             step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, Page, null, null, find, controlType, string.Empty));
-        }
-
-        private static string Code(AutomationDescriptor step)
-        {
-            step.CodeGenLang = CodeGenerationLanguage.CSharp;
-            step.TestMethod = new CodeMemberMethod();
-            step.ToCode();
-            StringWriter writer = new StringWriter();
-            using (CSharpCodeProvider provider = new CSharpCodeProvider())
-            {
-                foreach (CodeStatement statement in step.TestMethod.Statements)
-                {
-                    provider.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
-                }
-            }
-            return writer.ToString();
         }
 
         [Fact]

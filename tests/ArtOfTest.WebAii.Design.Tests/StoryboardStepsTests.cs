@@ -1,13 +1,9 @@
-using System.CodeDom;
-using System.CodeDom.Compiler;
-using System.IO;
-using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Wpf.Descriptors;
 using ArtOfTest.WebAii.Win32.Dialogs;
-using Microsoft.CSharp;
 using Xunit;
+using static Tests.Shared.StepCode;
 using WindowState = ArtOfTest.WebAii.Controls.Xaml.Wpf.WindowState;
 
 namespace ArtOfTest.WebAii.Design.Tests
@@ -18,22 +14,6 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// </summary>
     public class StoryboardStepsTests
     {
-        private static string Code(AutomationDescriptor step)
-        {
-            step.CodeGenLang = CodeGenerationLanguage.CSharp;
-            step.TestMethod = new CodeMemberMethod();
-            step.ToCode();
-            StringWriter writer = new StringWriter();
-            using (CSharpCodeProvider provider = new CSharpCodeProvider())
-            {
-                foreach (CodeStatement statement in step.TestMethod.Statements)
-                {
-                    provider.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
-                }
-            }
-            return writer.ToString();
-        }
-
         [Fact]
         public void StepsGenerateTheirCode()
         {

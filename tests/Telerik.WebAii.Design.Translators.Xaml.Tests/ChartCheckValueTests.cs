@@ -1,17 +1,12 @@
 using System;
-using System.CodeDom;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
-using System.IO;
 using ArtOfTest.Common;
-using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Silverlight;
-using Microsoft.CSharp;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Controls.Xaml.Charting.Series;
 using Telerik.WebAii.Design.Translators.Xaml.BulletGraph;
@@ -19,6 +14,7 @@ using Telerik.WebAii.Design.Translators.Xaml.Charting;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Design.Translators.Xaml.Sparklines;
 using Xunit;
+using static Tests.Shared.StepCode;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Tests
 {
@@ -34,11 +30,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
         private static void AddElement(AutomationDescriptor step, string name, Type controlType)
         {
             StepCodeTests.AddElement(step, name, controlType, Page);
-        }
-
-        private static string Code(AutomationDescriptor step)
-        {
-            return StepCodeTests.Code(step);
         }
 
         private static RadControlStringPropertyVerificationDescriptor Step(RadControlPropertyQuickTask task, object recorded, string name, Type controlType)

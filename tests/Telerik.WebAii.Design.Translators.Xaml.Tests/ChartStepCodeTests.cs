@@ -8,6 +8,7 @@ using Telerik.WebAii.Controls.Xaml.Charting.Series;
 using Telerik.WebAii.Design.Translators.Xaml.BulletGraph;
 using Telerik.WebAii.Design.Translators.Xaml.Charting;
 using Xunit;
+using static Tests.Shared.StepCode;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Tests
 {
@@ -28,7 +29,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
             var height = new BarSeriesDimensionsVerification(new FrameworkElement(), 12.5, "BarHeight", "bar height");
             StepCodeTests.AddElement(height, "Revenue", typeof(ChartSeriesBar), Page);
 
-            string code = StepCodeTests.Code(height);
+            string code = Code(height);
 
             Assert.Contains("// bar(Revenue): bar height 'Equal' '12.5'.", code);
             Assert.Contains("Assert.IsTrue(ArtOfTest.Common.CompareUtils.NumberCompare(Pages.Sales.Revenue.BarHeight, 12.5D, ArtOfTest.Common.NumberCompareType.Equals)", code);
@@ -53,7 +54,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
         {
             StepCodeTests.AddElement(check, name, controlType, Page);
 
-            string code = StepCodeTests.Code(check);
+            string code = Code(check);
 
             Assert.Contains("Assert.IsFalse((ArtOfTest.Common.CompareUtils." + compare, code);
         }

@@ -1,20 +1,16 @@
 using System;
-using System.CodeDom;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
-using System.IO;
 using ArtOfTest.Common;
-using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Silverlight;
-using Microsoft.CSharp;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Calendar;
 using Telerik.WebAii.Design.Translators.Xaml.CoverFlow;
 using Xunit;
+using static Tests.Shared.StepCode;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Tests
 {
@@ -35,22 +31,6 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
             step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, page ?? Page, null, null, find, controlType, string.Empty));
             // the step belongs to a test step, as a recorded one does (its failure message comes from there)
             new AutomationStep(step, string.Empty, null);
-        }
-
-        internal static string Code(AutomationDescriptor step)
-        {
-            step.CodeGenLang = CodeGenerationLanguage.CSharp;
-            step.TestMethod = new CodeMemberMethod();
-            step.ToCode();
-            StringWriter writer = new StringWriter();
-            using (CSharpCodeProvider provider = new CSharpCodeProvider())
-            {
-                foreach (CodeStatement statement in step.TestMethod.Statements)
-                {
-                    provider.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
-                }
-            }
-            return writer.ToString();
         }
 
         [Fact]
