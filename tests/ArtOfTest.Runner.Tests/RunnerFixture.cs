@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Text;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Execution;
@@ -50,37 +49,13 @@ namespace ArtOfTest.Runner.Tests
         // Starts the runner with the arguments (its output redirected; backslashes in its paths mapped).
         public Process Start(params string[] args)
         {
-            ProcessStartInfo info = new ProcessStartInfo("mono",
-                "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ArtOfTest.Runner.exe") + "\" " + string.Join(" ", Array.ConvertAll(args, a => "\"" + a + "\"")));
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            info.RedirectStandardError = true;
-            info.EnvironmentVariables["MONO_IOMAP"] = "all";
-            return Process.Start(info);
+            return Process.Start(RunnerProcess.StartInfo(args));
         }
 
         // Runs the runner with the arguments; its exit code and what it wrote.
         public int Run(out string output, params string[] args)
         {
-            using (Process runner = Start(args))
-            {
-                StringBuilder text = new StringBuilder();
-                runner.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                runner.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                runner.BeginOutputReadLine();
-                runner.BeginErrorReadLine();
-                if (!runner.WaitForExit(180000))
-                {
-                    runner.Kill();
-                    throw new TimeoutException("The runner did not exit in 3 minutes.");
-                }
-                runner.WaitForExit();
-                lock (text)
-                {
-                    output = text.ToString();
-                }
-                return runner.ExitCode;
-            }
+            return RunnerProcess.Run(RunnerProcess.StartInfo(args), out output);
         }
 
         private static void CopyFolder(string from, string to)

@@ -2,9 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Execution;
+using Tests.Shared;
 using Xunit;
 
 namespace Telerik.WebAii.Design.Translators.Html.Tests
@@ -43,33 +43,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         // a folder of its own.
         private int Run(out string output, params string[] args)
         {
-            ProcessStartInfo info = new ProcessStartInfo("mono",
-                "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ArtOfTest.Runner.exe") + "\" " + string.Join(" ", args.Select(a => "\"" + a + "\"")));
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            info.RedirectStandardError = true;
-            info.EnvironmentVariables["MONO_IOMAP"] = "all";
+            ProcessStartInfo info = RunnerProcess.StartInfo(args);
             info.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(_fixture.Root, "registry");
             info.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(_fixture.Root, "runner-data");
-            using (Process runner = Process.Start(info))
-            {
-                StringBuilder text = new StringBuilder();
-                runner.OutputDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                runner.ErrorDataReceived += (s, e) => { lock (text) text.AppendLine(e.Data); };
-                runner.BeginOutputReadLine();
-                runner.BeginErrorReadLine();
-                if (!runner.WaitForExit(180000))
-                {
-                    runner.Kill();
-                    throw new TimeoutException("The runner did not exit in 3 minutes.");
-                }
-                runner.WaitForExit();
-                lock (text)
-                {
-                    output = text.ToString();
-                }
-                return runner.ExitCode;
-            }
+            return RunnerProcess.Run(info, out output);
         }
     }
 }
