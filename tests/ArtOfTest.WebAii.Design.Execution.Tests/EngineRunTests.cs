@@ -13,6 +13,7 @@ using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using Xunit;
+using static Tests.Shared.HtmlElements;
 
 namespace ArtOfTest.WebAii.Design.Execution.Tests
 {
@@ -148,13 +149,6 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
                 System.CodeDom.Compiler.CompilerResults results = provider.CompileAssemblyFromSource(parameters, CodeBehind);
                 Assert.False(results.Errors.HasErrors, results.Errors.Count > 0 ? results.Errors[0].ToString() : null);
             }
-        }
-
-        private static void AddElement(AutomationDescriptor step, PageUri page, string id, string friendlyName, Type controlType)
-        {
-            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + id)) };
-            var find = new FindExpressionElement(expressions, friendlyName, TechnologyType.Html, ProjectModelNodeKind.ElementNode);
-            step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, page, null, null, find, controlType, string.Empty));
         }
 
         private TestResult Run(string name, string navigateUrl, string expectedUrl)

@@ -10,6 +10,7 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using Xunit;
+using static Tests.Shared.HtmlElements;
 using static Tests.Shared.StepCode;
 using UnitType = ArtOfTest.Common.ActionPointUnitType;
 
@@ -24,13 +25,6 @@ namespace ArtOfTest.WebAii.Design.Tests
     {
         private static readonly PageUri Page = new PageUri(new Uri("http://127.0.0.1:18019/list.html"), "List page");
 
-        private static void AddElement(AutomationDescriptor step, string key, string id, string friendlyName)
-        {
-            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + id)) };
-            var find = new FindExpressionElement(expressions, friendlyName, TechnologyType.Html, ProjectModelNodeKind.ElementNode);
-            step.ElementDescriptors.Add(key, new ElementDescriptor(key, Page, null, null, find, typeof(HtmlDiv), string.Empty));
-        }
-
         [Theory]
         [InlineData(true, UnitType.Pixel, "Drag Item to Basket",
             "ActiveBrowser.Manager.Desktop.Mouse.DragDrop(Pages.List_page.Item.GetRectangle(), 5, 6, ArtOfTest.Common.OffsetReference.TopLeftCorner, Pages.List_page.Basket.GetRectangle(), 0, 0, ArtOfTest.Common.OffsetReference.AbsoluteCenter);")]
@@ -40,10 +34,10 @@ namespace ArtOfTest.WebAii.Design.Tests
         {
             var step = new DragDropActionDescriptor(null, new ActionPoint(5, 6, OffsetReference.TopLeftCorner, unit), null,
                 new ActionPoint(0, 0, OffsetReference.AbsoluteCenter, UnitType.Pixel), new DragDropWindowData(), DesktopCommandType.DragDrop, false);
-            AddElement(step, "target", "item", "Item");
+            AddElement(step, Page, "item", "Item", typeof(HtmlDiv), "target");
             if (onElement)
             {
-                AddElement(step, DragDropActionDescriptor.DropTargetKey, "basket", "Basket");
+                AddElement(step, Page, "basket", "Basket", typeof(HtmlDiv), DragDropActionDescriptor.DropTargetKey);
             }
 
             Assert.Equal(description, step.FriendlyDescription);

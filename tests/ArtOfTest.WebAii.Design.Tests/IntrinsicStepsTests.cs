@@ -15,6 +15,7 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.ObjectModel;
 using Tests.Shared;
 using Xunit;
+using static Tests.Shared.HtmlElements;
 using static Tests.Shared.StepCode;
 
 namespace ArtOfTest.WebAii.Design.Tests
@@ -28,24 +29,17 @@ namespace ArtOfTest.WebAii.Design.Tests
     {
         private static readonly PageUri Page = new PageUri(new Uri("http://127.0.0.1:18019/form.html"), "Greeting form");
 
-        private static void AddElement(AutomationDescriptor step, string id, string friendlyName, Type controlType)
-        {
-            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + id)) };
-            var find = new FindExpressionElement(expressions, friendlyName, TechnologyType.Html, ProjectModelNodeKind.ElementNode);
-            step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, Page, null, null, find, controlType, string.Empty));
-        }
-
         [Fact]
         public void StepsOfTheExampleGenerateTheirCode()
         {
             var navigate = new NavigateToActionDescriptor("/form.html") { BaseUrl = "http://127.0.0.1:18019" };
             var setText = new SetTextActionDescriptor { Text = "Ada" };
-            AddElement(setText, "name", "NameText", typeof(HtmlInputText));
+            AddElement(setText, Page, "name", "NameText", typeof(HtmlInputText));
             var click = new ClickActionDescriptor();
-            AddElement(click, "greet", "GreetButton", typeof(HtmlButton));
+            AddElement(click, Page, "greet", "GreetButton", typeof(HtmlButton));
             var verify = new ContentVerificationDescriptor { TagSegmentType = FindContentType.TextContent, CompareType = StringCompareType.Exact, ExpectedString = "Hello, Ada!" };
             verify.SetRole(VerificationDescriptorRole.Verification);
-            AddElement(verify, "greeting", "GreetingText", typeof(HtmlControl));
+            AddElement(verify, Page, "greeting", "GreetingText", typeof(HtmlControl));
 
             // the generated navigation uses the bound address only, without the step's own base URL
             Assert.Contains("ActiveBrowser.NavigateTo(\"/form.html\", true);", Code(navigate));
@@ -81,7 +75,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         {
             var verify = new VisibleVerificationDescriptor { IsVisible = expected };
             verify.SetRole(VerificationDescriptorRole.Verification);
-            AddElement(verify, "greeting", "GreetingText", typeof(HtmlControl));
+            AddElement(verify, Page, "greeting", "GreetingText", typeof(HtmlControl));
             DescriptorValueStore values = new DescriptorValueStore();
             values.Add("IsVisible", actual);
 
@@ -105,7 +99,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         public void PasswordTextIsMaskedAndEncryptedTextLeavesTheFile()
         {
             var setText = new SetTextActionDescriptor { Text = "secret", IsPassword = true };
-            AddElement(setText, "pwd", "Password", typeof(HtmlInputPassword));
+            AddElement(setText, Page, "pwd", "Password", typeof(HtmlInputPassword));
 
             Assert.Equal("*****", setText.Text);
             Assert.Equal("secret", setText.RawText);
