@@ -7,9 +7,9 @@ using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using ArtOfTest.WebAii.Design.Execution.Scheduling;
-using Npgsql;
 using Telerik.TestStudio.Scheduling.WindowsService.Services;
 using Telerik.WebUITestStudio.Scheduling.Data;
+using Tests.Shared;
 using Xunit;
 
 namespace Telerik.TestStudio.Scheduling.WindowsService.Tests
@@ -22,22 +22,13 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Tests
     /// </summary>
     public sealed class SchedulingServiceProcess : IDisposable
     {
-        public const string Setting = "SCHEDULING_DB_CONNECTION";
         private const string ExeName = "Telerik.TestStudio.Scheduling.WindowsService.exe";
 
         private readonly Process process;
 
         public SchedulingServiceProcess()
         {
-            string server = Environment.GetEnvironmentVariable(Setting);
-            if (string.IsNullOrEmpty(server))
-            {
-                throw new InvalidOperationException(Setting + " is not set: these tests need a PostgreSQL server on this machine. "
-                    + "Start one as the README says and set " + Setting + "=\"Host=127.0.0.1;Port=55432;Username=postgres\".");
-            }
-            NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(server);
-            builder.Database = "scheduling_service_test_" + Guid.NewGuid().ToString("N");
-            ConnectionString = builder.ConnectionString;
+            ConnectionString = SchedulingTestDatabase.NewConnectionString("scheduling_service_test_");
 
             Folder = Path.Combine(Path.GetTempPath(), "scheduling-service-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
@@ -151,23 +142,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Tests
             }
             process.Dispose();
 
-            NpgsqlConnection.ClearAllPools();
-            NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(ConnectionString);
-            string name = builder.Database;
-            builder.Database = "postgres";
-            using (NpgsqlConnection connection = new NpgsqlConnection(builder.ConnectionString))
-            {
-                connection.Open();
-                using (NpgsqlCommand terminate = new NpgsqlCommand("SELECT pg_terminate_backend(pid) FROM pg_stat_activity WHERE datname = @name", connection))
-                {
-                    terminate.Parameters.AddWithValue("name", name);
-                    terminate.ExecuteNonQuery();
-                }
-                using (NpgsqlCommand command = new NpgsqlCommand("DROP DATABASE IF EXISTS \"" + name + "\"", connection))
-                {
-                    command.ExecuteNonQuery();
-                }
-            }
+            SchedulingTestDatabase.Drop(ConnectionString, true);
 
             try
             {

@@ -1,6 +1,6 @@
 using System;
-using Npgsql;
 using Telerik.WebUITestStudio.Scheduling.Data;
+using Tests.Shared;
 using Xunit;
 
 namespace Telerik.WebUITestStudio.Scheduling.Data.Tests
@@ -11,19 +11,9 @@ namespace Telerik.WebUITestStudio.Scheduling.Data.Tests
     /// </summary>
     public sealed class SchedulingDatabase : IDisposable
     {
-        public const string Setting = "SCHEDULING_DB_CONNECTION";
-
         public SchedulingDatabase()
         {
-            string server = Environment.GetEnvironmentVariable(Setting);
-            if (string.IsNullOrEmpty(server))
-            {
-                throw new InvalidOperationException(Setting + " is not set: these tests need a PostgreSQL server on this machine. "
-                    + "Start one as the README says and set " + Setting + "=\"Host=127.0.0.1;Port=55432;Username=postgres\".");
-            }
-            NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(server);
-            builder.Database = "scheduling_test_" + Guid.NewGuid().ToString("N");
-            this.ConnectionString = builder.ConnectionString;
+            this.ConnectionString = SchedulingTestDatabase.NewConnectionString("scheduling_test_");
             // Every backend kind is served by the ORM stand-in's PostgreSQL; SQL Server is the kind
             // the service names first.
             DataBaseOperations.CreateOrUpdateDataBase(this.ConnectionString, DataBases.MSSQL);
@@ -39,18 +29,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data.Tests
 
         public void Dispose()
         {
-            NpgsqlConnection.ClearAllPools();
-            NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(this.ConnectionString);
-            string name = builder.Database;
-            builder.Database = "postgres";
-            using (NpgsqlConnection connection = new NpgsqlConnection(builder.ConnectionString))
-            {
-                connection.Open();
-                using (NpgsqlCommand command = new NpgsqlCommand("DROP DATABASE IF EXISTS \"" + name + "\"", connection))
-                {
-                    command.ExecuteNonQuery();
-                }
-            }
+            SchedulingTestDatabase.Drop(this.ConnectionString, false);
         }
     }
 
