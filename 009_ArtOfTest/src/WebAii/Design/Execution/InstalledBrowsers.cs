@@ -388,6 +388,15 @@ namespace ArtOfTest.WebAii.Design.Execution
         }
 
         /// <summary>
+        /// Windows 10 or later, where the legacy Edge runs: EdgeActions.IsWindows10OrLater's test, which the callers
+        /// named (the legacy Edge actions are not in the framework's build).
+        /// </summary>
+        internal static bool IsWindows10OrLater
+        {
+            get { return Environment.OSVersion.Platform == PlatformID.Win32NT && RegistryConstants.WindowsMajorVersion >= 10; }
+        }
+
+        /// <summary>
         /// Edge is reported only on Windows 10 or later and only when Edge Chromium is absent, so
         /// at most one of the two Edge flags is true.
         /// </summary>
@@ -395,8 +404,7 @@ namespace ArtOfTest.WebAii.Design.Execution
         {
             isEdgeInstalled = false;
 
-            // EdgeActions.IsWindows10OrLater's test (the legacy Edge actions are not in the framework's build)
-            if (!IsEdgeChromiumInstalled && Environment.OSVersion.Platform == PlatformID.Win32NT && RegistryConstants.WindowsMajorVersion >= 10)
+            if (!IsEdgeChromiumInstalled && IsWindows10OrLater)
             {
                 isEdgeInstalled = true;                
             }

@@ -234,7 +234,7 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         public bool CanInstallEdge
         {
-            get { return Environment.OSVersion.Platform == PlatformID.Win32NT && RegistryConstants.WindowsMajorVersion >= 10; }
+            get { return InstalledBrowsers.IsWindows10OrLater; }
         }
 
         public string InstallEdgeTooltip

@@ -82,7 +82,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 // A separate WebDriver is only asked for on Windows 10 or later when Chromium Edge
                 // is not installed.
                 // (the legacy Edge actions' Windows 10 test, as InstalledBrowsers makes it)
-                return !InstalledBrowsers.IsEdgeChromiumInstalled && Environment.OSVersion.Platform == PlatformID.Win32NT && RegistryConstants.WindowsMajorVersion >= 10;
+                return !InstalledBrowsers.IsEdgeChromiumInstalled && InstalledBrowsers.IsWindows10OrLater;
             }
         }
 
