@@ -394,7 +394,7 @@ namespace ArtOfTest.WebAii.Design.Execution
             return target;
         }
 
-        private static ITargetElement Locate(IAutomationHost host, FindExpressionElement expression, out IAutomationHost foundIn)
+        internal static ITargetElement Locate(IAutomationHost host, FindExpressionElement expression, out IAutomationHost foundIn)
         {
             foundIn = null;
             if (host == null || expression == null)

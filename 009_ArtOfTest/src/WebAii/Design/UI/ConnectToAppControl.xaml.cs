@@ -3,19 +3,12 @@ using ArtOfTest.WebAii.Design.UI.WPFToolkit;
 using System.Windows.Controls;
 using System.Windows;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.WebAii.Design.WebBrowser;
 using ArtOfTest.WebAii.Design;
 using System.Windows.Markup;
-using ArtOfTest.WebAii.Design.ToolWindows;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.TestStudio.BaseUI.UI;
 using System.Windows.Threading;
-using ArtOfTest.WebAii.WinApplication;
-using ArtOfTest.WebAii.Design.WinApplication;
 using ArtOfTest.WebAii.Win32;
-using ArtOfTest.WebAii.Core.Helpers;
-using ArtOfTest.WebAii.Design.WinMerged.Design;
-using ArtOfTest.CommandServer;
 using ArtOfTest.WebAii.Design.Execution;
 
 namespace ArtOfTest.WebAii.Design.UI
@@ -144,7 +137,7 @@ namespace ArtOfTest.WebAii.Design.UI
             // descriptors.
             TestStepSelector innerControl = new TestStepSelector(true);
             innerControl.Init(Model.ParentModel.ElementDescriptors, false);
-            System.Windows.Forms.DialogResult result = ModalWindow.Show(innerControl, 562, 440);
+            System.Windows.Forms.DialogResult result = ModalWindow.Show(innerControl, 562, 440, null, null);
             if (result == System.Windows.Forms.DialogResult.OK)
             {
                 // Only a step that belongs to a test can be run to. If it has none, the dialog
@@ -216,11 +209,11 @@ namespace ArtOfTest.WebAii.Design.UI
             IRecorderWindowManager manager = Orchestrator.Current.Recorder;
             if (manager != null && manager.Manager != null && manager.Manager.ActiveBrowser != null)
             {
-                // Only an active browser of type IE7, FireFox3 or Agent counts as an attachable
-                // browser here.
-                if (manager.Manager.ActiveBrowser.BrowserType == BrowserType.IE7 ||
-                    manager.Manager.ActiveBrowser.BrowserType == BrowserType.FireFox3 ||
-                    manager.Manager.ActiveBrowser.BrowserType == BrowserType.Agent  )
+                // Only an active browser of type InternetExplorer, FireFox or Chrome counts as an
+                // attachable browser here.
+                if (manager.Manager.ActiveBrowser.BrowserType == BrowserType.InternetExplorer ||
+                    manager.Manager.ActiveBrowser.BrowserType == BrowserType.FireFox ||
+                    manager.Manager.ActiveBrowser.BrowserType == BrowserType.Chrome  )
                 {
                     hasBrowser = true;
                 }

@@ -11,12 +11,10 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
-using ArtOfTest.Common.GenericDiagnostics;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
-using Telerik.TestStudio.BaseUI.UI.Controls;
 using Telerik.Windows.Controls;
 
 namespace ArtOfTest.WebAii.Design.UI

@@ -17,7 +17,6 @@ namespace ArtOfTest.WebAii.Design.UI
     using ArtOfTest.WebAii.Silverlight;
     using ArtOfTest.WebAii.Core;
     using ArtOfTest.WebAii.Design.ProjectModel;
-    using ArtOfTest.WebAii.Design.Enums;
     using System.Windows.Threading;
     using Telerik.Windows.Controls;
     using ArtOfTest.Common.Design.Extensibility;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
@@ -28,5 +29,12 @@ namespace ArtOfTest.WebAii.Design.UI
         /// The host the recorder is connected to now (null with none).
         /// </summary>
         IAutomationHost GetActiveRecorderOrNull();
+
+        /// <summary>
+        /// The browser windows (ArtOfTest.Common.Win32.Window) or applications (ArtOfTest.WebAii.Wpf.ProcessViewModel)
+        /// of the recorder's kind that run now, each with whether a recorder is attached to it (the find element
+        /// dialog's hosts, the test packages' record menus); filter null lists all.
+        /// </summary>
+        Dictionary<object, bool> GetRunningApplicationInstances(object filter);
     }
 }

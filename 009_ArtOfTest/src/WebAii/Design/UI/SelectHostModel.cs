@@ -1,12 +1,9 @@
-using ArtOfTest.WebAii.Design.WinApplication;
 using ArtOfTest.Common.Win32;
 using System.Diagnostics;
 using System.Windows;
-using ArtOfTest.WebAii.Design.WebBrowser;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.Common;
 using System.ComponentModel;
-using ArtOfTest.WebAii.Design.ToolWindows;
 using ArtOfTest.WebAii.Win32;
 using ArtOfTest.WebAii.Wpf;
 
@@ -66,18 +63,18 @@ namespace ArtOfTest.WebAii.Design.UI
         }
 
         /// <summary>
-        /// Reads BrowserWindow for the browser types and ApplicationWindow for WindowsApp. The one
+        /// Reads BrowserWindow for Html (browsers) and ApplicationWindow for Wpf (applications). The one
         /// matching TechType must be set before this is read, or the read throws.
         /// </summary>
         public string DisplayName
         {
             get
             {
-                if (TechType == TechnologyType.InternetExplorer || TechType == TechnologyType.FireFox)
+                if (TechType == TechnologyType.Html)
                 {
                     return BrowserWindow.Caption;
                 }
-                else if (TechType == TechnologyType.WindowsApp)
+                else if (TechType == TechnologyType.Wpf)
                 {
                     return ApplicationWindow.DisplayText;
                 }
@@ -110,13 +107,13 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             get 
             {
-                if (TechType == TechnologyType.InternetExplorer || TechType == TechnologyType.FireFox)
+                if (TechType == TechnologyType.Html)
                 {
                     // IntPtr.ToInt32 throws OverflowException in a 64-bit process if the handle
                     // value does not fit in 32 bits.
                     return BrowserWindow.Handle.ToInt32();
                 }
-                else if (TechType == TechnologyType.WindowsApp)
+                else if (TechType == TechnologyType.Wpf)
                 {
                     return ApplicationWindow.ProcessID;
                 }
