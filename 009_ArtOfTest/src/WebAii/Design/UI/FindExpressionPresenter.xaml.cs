@@ -134,7 +134,6 @@ namespace ArtOfTest.WebAii.Design.UI
             // reflects the current host.
             _dom = new WpfDomExplorer();
             _dom.Bind();
-            _dom.ToggleHighlightButtonVisibility(false);
             DOMExplorerContainer.Content = _dom;
             if (_isLive)
             {
@@ -194,11 +193,11 @@ namespace ArtOfTest.WebAii.Design.UI
                     // The backup element is highlighted only when the main search failed.
                     // DiagnoseSearchFailure may already have highlighted the stop location
                     // instead.
-                    _dom.HighlightTreeNode(_lastFoundTarget);
+                    _dom.Controller.DisplayTarget(_lastFoundTarget, false);
                 }
                 else if (backupElement != null)
                 {
-                    _dom.HighlightTreeNode(backupElement);
+                    _dom.Controller.DisplayTarget(backupElement, false);
                 }
             }
             else
@@ -226,7 +225,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     {
                         diagMessage.AppendLine(string.Format("- Search stopped at element ({0})", failLocation.ParsedElement.ToString()));
                         diagMessage.AppendLine("- Stop location is being highlighted in the DOM Explorer");
-                        _dom.HighlightTreeNode(failLocation);
+                        _dom.Controller.DisplayTarget(failLocation, false);
                     }
                 }
                 else
@@ -335,7 +334,8 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     // Only a local node is updated with the edited element; remote elements have
                     // no node.
-                    DiagnosticsHelper.UpdateFindExpressionForElement(_node, _elementInstance);
+                    System.Collections.Generic.List<ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor> updated;
+                    DiagnosticsHelper.UpdateFindExpressionForElement(_node, _elementInstance, null, out updated, false, null, null, null, null, true, null);
                 }
             }
 
@@ -352,7 +352,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 if (prompt == System.Windows.Forms.DialogResult.OK && !_isRemote)
                 {
-                    Orchestrator.Current.ElementsExplorer.RefreshElements();
+                    Orchestrator.Current.UIProject.SelectedProject.DataManager.Elements.RefreshElements();
                 }
             }
             catch (Exception ex)
@@ -387,12 +387,9 @@ namespace ArtOfTest.WebAii.Design.UI
                     {
                         if (Orchestrator.Current.Recorder.IsActive)
                         {
-                            _host = ExecutionUtils.GetHost(
-                                Orchestrator.Current.Recorder.GetActiveBrowserOrNull(),
-                                _node.GetElementDescriptor(),
-                                1000,
-                                Orchestrator.Current.ActiveSettings.SilverlightConnectTimeout,
-                                false, out error);
+                            IAutomationHost browser = Orchestrator.Current.Recorder.GetActiveBrowserOrNull();
+                            ExecutionUtils.Locate(browser, _node.GetElementDescriptor().FindExpressionInfo, out _host);
+                            _host = _host ?? browser;
                         }
                         else
                         {
@@ -435,7 +432,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             // The URL comes from the nearest PageUri container of the node. An empty result hides
             // the link, because Hyper_OnClick ignores empty URLs.
-            PageUri u = _node.GetParentOfKind<PageUri>(ElementNodeKind.ElementContainer);
+            PageUri u = _node.GetParentOfKind<PageUri>((int)NodeKind.PageUri);
             if (u != null)
             {
                 return u.EntireUrl;

@@ -36,5 +36,26 @@ namespace ArtOfTest.WebAii.Design.UI
         /// dialog's hosts, the test packages' record menus); filter null lists all.
         /// </summary>
         Dictionary<object, bool> GetRunningApplicationInstances(object filter);
+
+        /// <summary>
+        /// Whether the recorder has a browser (or application) now.
+        /// </summary>
+        bool IsActive { get; }
+
+        /// <summary>
+        /// On a thread of its own: starts the recorder's browser when it has none, restores its window and navigates it
+        /// to the address (giving it the focus when asked), then calls the callback (when given).
+        /// </summary>
+        void NavigateAsync(string url, bool giveFocus, Action callback);
+
+        /// <summary>
+        /// Minimizes the recorder's browser window, when it has one.
+        /// </summary>
+        void EnsureMinimized();
+
+        /// <summary>
+        /// The recorder's browser (null with none).
+        /// </summary>
+        Browser GetActiveBrowserOrNull();
     }
 }
