@@ -66,7 +66,6 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             _dom = new WpfDomExplorer();
             _dom.Bind();
-            _dom.ToggleHighlightButtonVisibility(false);
 
             Model.BuildNarratives();
             Model.BuildExpertView();
@@ -84,7 +83,6 @@ namespace ArtOfTest.WebAii.Design.UI
             // This will be the default if its shown to the user.
             _dom = new WpfDomExplorer();
             _dom.Bind();
-            _dom.ToggleHighlightButtonVisibility(false);
 
             Model.BuildNarratives();
             Model.BuildExpertView();
@@ -102,7 +100,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 //note that we should really be calling EnsureActiveRecorder here,
                 //but that brings up a new instance of the WPF App if the user has closed
                 //the app (while the ExpressionBuilder is open).  Since we are attached.
-                Orchestrator.Current.Recorders[TestType.Wpf].AttachRecorderToApplication
+                RecordersController.ConnectToExistingApplication
                               (Orchestrator.Current.Recorders[TestType.Wpf].Manager.ActiveApplication.Pid,
                                 new Action<IAutomationHost, string>(Model.ApplicationConnected));
             }
@@ -200,7 +198,7 @@ namespace ArtOfTest.WebAii.Design.UI
         private void cmboExistingBrowsers_DropDownOpened(object sender, EventArgs e)
         {
             if (Model.CurrentNodeType == TechnologyType.Web
-                || Model.CurrentNodeType == TechnologyType.DomainAgnosticWeb)
+                || Model.CurrentNodeType == TechnologyType.Html)
             {
                 Model.LoadExistingBrowsers();
             }
@@ -214,7 +212,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             TestStepSelector selector = new TestStepSelector();
             // The selector only displays the steps keyed in Shadows; in view mode nothing is run.
-            selector.Init(Model.CurrentNode.Shadows.Keys.ToList());
+            selector.Init(Model.CurrentNode.Shadows.Keys.ToList(), false);
             selector.SetViewMode();
             ModalWindow.Show(selector, 435, 345);
         }
@@ -340,11 +338,11 @@ namespace ArtOfTest.WebAii.Design.UI
                     return "Automation Id";
                 case XamlSearchType.Name:
                     return "Name";
-                case XamlSearchType.Text:
+                case XamlSearchType.TagIndex:
                     return "Tag Index";
                 case XamlSearchType.TextContent:
                     return "Text Content";
-                case XamlSearchType.UID:
+                case XamlSearchType.Uid:
                     return "Uid";
                 case XamlSearchType.UnKnown:
                     return "UnKnown";
@@ -376,11 +374,11 @@ namespace ArtOfTest.WebAii.Design.UI
             Model.IsBusy = true;
 
             if (Model.CurrentNodeType == TechnologyType.Web
-                || Model.CurrentNodeType == TechnologyType.DomainAgnosticWeb)
+                || Model.CurrentNodeType == TechnologyType.Html)
             {
                 this.Dispatcher.Invoke(new Action(delegate()
                 { 
-                    BrowserController.LaunchBrowserAndConnect(Model.GetLivePageUrl(),
+                    RecordersController.LaunchBrowserAndConnect(Model.GetLivePageUrl(),
                                                               new Action<IAutomationHost, string>(Model.BrowserConnected), true);
                 }));
             }
@@ -393,7 +391,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     //closed when the ExpressionBuilder is already up
                    try
                    {
-                       Orchestrator.Current.Recorders[TestType.Wpf].EnsureActiveRecorder(
+                       RecordersController.EnsureActiveRecordingApplication(
                            new Action<IAutomationHost, string>(Model.ApplicationConnected), 
                            Model.PageUrl);
                    }
@@ -406,7 +404,7 @@ namespace ArtOfTest.WebAii.Design.UI
                    catch (Exception ex)
                    {
                        MessageBoxes.ShowErrorDialog(ex.Message);
-                       TraceInfo.TraceException(ex, ex.Message);
+                       TraceInfo.TestStudio.ReportException(ex, ex.Message);
                    }
                 }));
             }
@@ -417,7 +415,7 @@ namespace ArtOfTest.WebAii.Design.UI
         private void btnSelectTestStep_Click(object sender, RoutedEventArgs e)
         {
             TestStepSelector selector = new TestStepSelector();
-            selector.Init(Model.CurrentNode.Shadows.Keys.ToList());
+            selector.Init(Model.CurrentNode.Shadows.Keys.ToList(), false);
 
             // A cancelled selector, or a step with no owning test, returns before the busy flag is
             // set.
@@ -436,13 +434,13 @@ namespace ArtOfTest.WebAii.Design.UI
             Model.IsBusy = true;
 
             if (Model.CurrentNodeType == TechnologyType.Web
-                || Model.CurrentNodeType == TechnologyType.DomainAgnosticWeb)
+                || Model.CurrentNodeType == TechnologyType.Html)
             {
                 this.Dispatcher.Invoke(new Action(delegate()
                 { 
-                    BrowserController.RunToStep(
+                    RecordersController.RunToStep(
                         selector.SelectedDescriptor.OwnerStep as AutomationStep,
-                       new Action<IAutomationHost, string>(Model.BrowserConnected));
+                       new Action<IAutomationHost, string>(Model.BrowserConnected), BrowserType.InternetExplorer, RecorderMode.Recording);
                 }));
 
                 return;
@@ -452,9 +450,9 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 this.Dispatcher.Invoke(new Action(delegate()
                 {
-                    BrowserController.RunToStep(
+                    RecordersController.RunToStep(
                         selector.SelectedDescriptor.OwnerStep as AutomationStep,
-                       new Action<IAutomationHost, string>(Model.ApplicationConnected));
+                       new Action<IAutomationHost, string>(Model.ApplicationConnected), BrowserType.NativeApp, RecorderMode.Recording);
                 }));
             }
         }
@@ -470,7 +468,8 @@ namespace ArtOfTest.WebAii.Design.UI
             // Update compiled expression for the element instance
             if (prompt == System.Windows.Forms.DialogResult.OK && isRemote == false)
             {
-                DiagnosticsHelper.UpdateFindExpressionForElement(Model.CurrentNode, Model.ElementInstance);
+                System.Collections.Generic.List<ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor> updated;
+                DiagnosticsHelper.UpdateFindExpressionForElement(Model.CurrentNode, Model.ElementInstance, null, out updated, false, null, null, null, null, true, null);
             }
 
             return false;
@@ -484,12 +483,12 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 if (prompt == System.Windows.Forms.DialogResult.OK && isRemote == false)
                 {
-                    Orchestrator.Current.ElementsExplorer.RefreshElements();
+                    Orchestrator.Current.UIProject.SelectedProject.DataManager.Elements.RefreshElements();
                 }
             }
             catch (Exception ex)
             {
-                Utils.LogError(ComponentType.FindParamEditor, "OnPostPrompt", ex.ToString());
+                Design.Utils.LogError(ComponentType.FindParamEditor, "OnPostPrompt", ex.ToString());
             }
         }
 
@@ -567,7 +566,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 return;
             }
 
-            _dom.HighlightTreeNode(el);
+            _dom.Controller.DisplayTarget(el, false);
             ModalWindow.Show(_dom, 500, 500);
         }
 
@@ -588,19 +587,19 @@ namespace ArtOfTest.WebAii.Design.UI
             Model.IsBusy = true;
 
             if (Model.CurrentNodeType == TechnologyType.Web
-                || Model.CurrentNodeType == TechnologyType.DomainAgnosticWeb)
+                || Model.CurrentNodeType == TechnologyType.Html)
             {
                 // Check for the special item first
                 if (item.FontWeight == FontWeights.Bold)
                 {
-                    IAutomationHost host = Orchestrator.Current.Recorders[TestType.WebTest].GetActiveRecorderOrNull();
+                    IAutomationHost host = Orchestrator.Current.Recorders[TestType.Web].GetActiveRecorderOrNull();
                     this.Dispatcher.Invoke(new Action(delegate() { Model.BrowserConnected(host, string.Empty); }));
                 }
                 else
                 {
                     this.Dispatcher.Invoke(new Action(delegate()
                     {
-                        BrowserController.ConnectToExistingBrowser((System.IntPtr)item.Tag, new Action<IAutomationHost, string>(Model.BrowserConnected));
+                        RecordersController.ConnectToExistingBrowser((System.IntPtr)item.Tag, new Action<IAutomationHost, string>(Model.BrowserConnected));
                     }));
                 }
 
@@ -609,7 +608,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
             if (Model.CurrentNodeType == TechnologyType.Wpf)
             {
-                Orchestrator.Current.Recorders[TestType.Wpf].AttachRecorderToApplication(
+                RecordersController.ConnectToExistingApplication(
                     (int)(item.Tag),
                     new Action<IAutomationHost,string>(Model.ApplicationConnected)
                 );
