@@ -282,6 +282,11 @@ namespace ArtOfTest.WebAii.Design.UI
         }
 
         /// <summary>
+        /// The model of the dialog's connect-to-application panel, for the element's technology.
+        /// </summary>
+        public ConnectToAppControlModel ConnectToAppModel { get; private set; }
+
+        /// <summary>
         /// The browsers or applications of the element's technology that run now.
         /// </summary>
         public ObservableCollection<SelectHostModel> VisibleHosts { get; private set; }
@@ -344,6 +349,8 @@ namespace ArtOfTest.WebAii.Design.UI
             CanBeDataBound = !IsDataDriven;
             CurrentHost = host;
             IsConnected = host != null;
+            ConnectToAppModel = new ConnectToAppControlModel(OriginalTechType) { ParentModel = this };
+            OnPropertyChanged("ConnectToAppModel");
             IsDirty = false;
             SupportElementSplit = false;
         }
