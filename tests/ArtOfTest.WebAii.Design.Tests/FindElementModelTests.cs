@@ -153,6 +153,27 @@ namespace ArtOfTest.WebAii.Design.Tests
         }
 
         [Fact]
+        public void The_advanced_text_replaces_the_filters_and_revert_brings_back_the_recorded_expression()
+        {
+            var model = Loaded(Element(null, "id=user"), new PageHost());
+
+            model.SetAdvanceViewText();
+            Assert.Equal("id=user", model.AdvancedText);
+            model.AdvancedText = "tagname=input, name=secret";
+            model.BuildSentancesFromAdvancedText();
+
+            Assert.True(model.IsDirty);
+            Assert.Equal(new[] { "name", "tagname" }, model.FilterGroups.Single().Filters.Select(f => f.Name).OrderBy(n => n));
+            Assert.True(model.Validate());
+            Assert.Equal("pass", ((Element)model.CurrentElement).GetAttributeValueOrEmpty("id"));
+
+            Assert.True(model.ResetFilters());
+            Assert.False(model.IsDirty);
+            Assert.Equal("id=user", model.GenerateFindExpression(true).Expression);
+            Assert.Equal("login", ((Element)model.CurrentElement).GetAttributeValueOrEmpty("name"));
+        }
+
+        [Fact]
         public void Saving_puts_the_edited_expression_on_the_element_and_every_step_descriptor_that_shares_it()
         {
             var page = new PageUri(new Uri("http://127.0.0.1/login"), "Login");

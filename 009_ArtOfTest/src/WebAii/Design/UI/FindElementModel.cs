@@ -25,6 +25,7 @@ namespace ArtOfTest.WebAii.Design.UI
     {
         private ElementNode currentNode;
         private FindExpressionElement expression;
+        private FindExpressionElement original;
         private IAutomationHost currentHost;
         private ITargetElement currentElement;
         private ITargetElement rootNode;
@@ -338,6 +339,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
         private void Load(FindExpressionElement element, string name, IAutomationHost host)
         {
+            original = element;
             expression = (FindExpressionElement)element.Clone();
             OriginalTechType = element.TechnologyType;
             CurrentElementName = name;
@@ -562,7 +564,6 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         public bool ResetFilters()
         {
-            FindExpressionElement original = currentNode != null ? (FindExpressionElement)currentNode.NodeData : null;
             if (original != null)
             {
                 expression = (FindExpressionElement)original.Clone();
