@@ -59,7 +59,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                     updatedDescriptors.Add(descriptor);
                 }
 
-                if (!splitElement && string.IsNullOrEmpty(dataDrivenFilter) && onlyTest == null && onlyStep == null && onlyDescriptor == null)
+                if (!splitElement && updatedDescriptors.Count == descriptors.Count)
                 {
                     // The node's own data follows when every descriptor of the element took the expression.
                     CopyExpression(newExpression, (FindExpressionElement)node.NodeData);
