@@ -391,7 +391,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     //closed when the ExpressionBuilder is already up
                    try
                    {
-                       RecordersController.EnsureActiveRecordingApplication(
+                       Orchestrator.Current.Recorders[TestType.Wpf].EnsureActiveRecorder(
                            new Action<IAutomationHost, string>(Model.ApplicationConnected), 
                            Model.PageUrl);
                    }

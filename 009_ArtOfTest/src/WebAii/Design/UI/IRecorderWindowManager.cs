@@ -1,6 +1,6 @@
 using System;
-using System.Collections.Generic;
 using ArtOfTest.Common;
+using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 
@@ -11,6 +11,13 @@ namespace ArtOfTest.WebAii.Design.UI
     /// </summary>
     public interface IRecorderWindowManager
     {
+        /// <summary>
+        /// The browser windows (ArtOfTest.Common.Win32.Window) or applications (ArtOfTest.WebAii.Wpf.ProcessViewModel)
+        /// of the recorder's kind that run now, each with whether a recorder is attached to it (the find element
+        /// dialog's hosts, the test packages' record menus); filter null lists all.
+        /// </summary>
+        System.Collections.Generic.Dictionary<object, bool> GetRunningApplicationInstances(object filter);
+
         Manager Manager { get; }
 
         /// <summary>
@@ -31,31 +38,37 @@ namespace ArtOfTest.WebAii.Design.UI
         IAutomationHost GetActiveRecorderOrNull();
 
         /// <summary>
-        /// The browser windows (ArtOfTest.Common.Win32.Window) or applications (ArtOfTest.WebAii.Wpf.ProcessViewModel)
-        /// of the recorder's kind that run now, each with whether a recorder is attached to it (the find element
-        /// dialog's hosts, the test packages' record menus); filter null lists all.
-        /// </summary>
-        Dictionary<object, bool> GetRunningApplicationInstances(object filter);
-
-        /// <summary>
-        /// Whether the recorder has a browser (or application) now.
+        /// Whether the recorder is connected to a browser or application now.
         /// </summary>
         bool IsActive { get; }
 
         /// <summary>
-        /// On a thread of its own: starts the recorder's browser when it has none, restores its window and navigates it
-        /// to the address (giving it the focus when asked), then calls the callback (when given).
+        /// The node of the page (PageUri) or application (WpfAppNode) the recorder is on now (null with none): the
+        /// element explorer locates and validates only the elements under it.
+        /// </summary>
+        INodeData ActiveNode { get; }
+
+        /// <summary>
+        /// The browser the recorder is connected to now (null with none).
+        /// </summary>
+        Browser GetActiveBrowserOrNull();
+
+        /// <summary>
+        /// Navigates the recorder's browser to the address on its own thread (bringing it to the front if asked) and
+        /// then calls the callback (may be null).
         /// </summary>
         void NavigateAsync(string url, bool giveFocus, Action callback);
 
         /// <summary>
-        /// Minimizes the recorder's browser window, when it has one.
+        /// Minimizes the recorder's browser or application window, when it is connected.
         /// </summary>
         void EnsureMinimized();
 
         /// <summary>
-        /// The recorder's browser (null with none).
+        /// Connects the recorder to its browser or application, starting one (the arguments: the address or the
+        /// executable's path) when none is connected, tiled beside the host if asked; the callback receives the
+        /// connected host, or null and the error.
         /// </summary>
-        Browser GetActiveBrowserOrNull();
+        void EnsureActiveRecorder(Action<IAutomationHost, string> callback, string arguments, bool tileRecorder = false);
     }
 }
