@@ -98,6 +98,19 @@ namespace ArtOfTest.WebAii.Design.Execution
         }
 
         /// <summary>
+        /// The step at the (one-based) order among the steps of the test that ran it (testId, the result's TestId); null
+        /// when the test is another one or has no step at that order.
+        /// </summary>
+        internal static AutomationStep LocateStepWithinTest(string testId, int order, Test test)
+        {
+            if (test == null || string.Compare(test.UniqueId.ToString(), testId, true) != 0)
+            {
+                return null;
+            }
+            return test.Steps.OfType<AutomationStep>().FirstOrDefault(s => s.Order == order);
+        }
+
+        /// <summary>
         /// Writes the details of a test's failure (the test, the failed step, the message shown to the user and the
         /// full exception) to a new text file in the folder, for a bug's attachment.
         /// </summary>

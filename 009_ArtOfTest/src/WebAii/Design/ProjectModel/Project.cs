@@ -271,6 +271,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The elements code file generated from the project's elements (Pages.g.cs, or Pages.g.vb in a Visual Basic
+        /// project) in the project folder, the file the data manager keeps out of source control.
+        /// </summary>
+        public string GetElementsCodeFilePath()
+        {
+            return Path.Combine(ProjectFullPath, ProjectLanguage == CodeGenerationLanguage.VisualBasic ? "Pages.g.vb" : "Pages.g.cs");
+        }
+
+        /// <summary>
         /// The project's code files (code-behind of tests and other code files, of the project's language), outside the
         /// hidden and excluded folders; with skipInDevelopment, those of tests and files marked in development are left
         /// out.

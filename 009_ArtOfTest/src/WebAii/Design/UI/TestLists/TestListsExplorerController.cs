@@ -25,7 +25,6 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
     using Autofac;
     using Telerik.Licensing;
     using Telerik.TestingFramework;
-    using Telerik.TestingFramework.Controls;
     using Telerik.TestingFramework.Extensions;
     using Telerik.Windows.Controls;
     using Telerik.Windows.Controls.GridView;
