@@ -263,6 +263,39 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The results view's calendar of the project's runs (set as it is initialized on this host); null until then.
+        /// Kept in an object field, so that the host loads where WPF does not (the field's type is checked as the host
+        /// loads, the property's only where it is used).
+        /// </summary>
+        public ArtOfTest.WebAii.Design.UI.ResultsViewerControl ResultViewer
+        {
+            get { return (ArtOfTest.WebAii.Design.UI.ResultsViewerControl)_resultViewer; }
+            set { _resultViewer = value; }
+        }
+
+        private object _resultViewer;
+
+        /// <summary>
+        /// Raised when a run's result changed elsewhere (a manual test's result added to it), for the results view.
+        /// </summary>
+        public event EventHandler<RunResultNodeEventArgs> RunResultChanged;
+
+        public void FireRunResultChanged(RunResultNode node)
+        {
+            RunResultChanged?.Invoke(this, new RunResultNodeEventArgs(node));
+        }
+
+        /// <summary>
+        /// Raised when the results viewer has read the project's runs.
+        /// </summary>
+        public event EventHandler<ResultsLoadedEventArgs> ResultsLoaded;
+
+        public void FireResultsLoaded(ResultsLoadedEventArgs e)
+        {
+            ResultsLoaded?.Invoke(this, e);
+        }
+
+        /// <summary>
         /// Works on the project without source control from now on.
         /// </summary>
         public void TakeProjectOffline(Project project)
