@@ -96,6 +96,10 @@ namespace ArtOfTest.Common.Design.UI
             ExportToWord,
             ExportToTrx,
             ExportToTFSBuildServer, 
+            ExportToHtml,
+            ExportToXml,
+            EmailResult,
+            ResultSubmitBug,
 
             //help
             HelpViewLog = 400,
@@ -489,6 +493,26 @@ namespace ArtOfTest.Common.Design.UI
                     command.Text = "Excel";
                     command.ImageSource = "/Telerik.TestStudio;component/Resources/Results/32/ExportToExcel.png";
                     command.Description = "Export run result to Excel";
+                    break;
+                case CommandId.ExportToHtml:
+
+                    command.Text = "HTML";
+                    command.Description = "Export the selected run results to HTML pages";
+                    break;
+                case CommandId.ExportToXml:
+
+                    command.Text = "XML";
+                    command.Description = "Export the selected run results to XML files";
+                    break;
+                case CommandId.EmailResult:
+
+                    command.Text = "E-mail";
+                    command.Description = "E-mail the selected run results";
+                    break;
+                case CommandId.ResultSubmitBug:
+
+                    command.Text = "Submit Bug";
+                    command.Description = "Submit a bug for the selected failed result";
                     break;
                 case CommandId.ExportToWord:
 
@@ -1035,6 +1059,34 @@ namespace ArtOfTest.Common.Design.UI
         public static RibbonUICommand ExportToTrx
         {
             get { return EnsureCommand(CommandId.ExportToTrx); }
+        }
+        /// <summary>
+        /// Export the selected run results to HTML
+        /// </summary>
+        public static RibbonUICommand ExportToHtml
+        {
+            get { return EnsureCommand(CommandId.ExportToHtml); }
+        }
+        /// <summary>
+        /// Export the selected run results to XML
+        /// </summary>
+        public static RibbonUICommand ExportToXml
+        {
+            get { return EnsureCommand(CommandId.ExportToXml); }
+        }
+        /// <summary>
+        /// E-mail the selected run results (the parameter names the attachment type)
+        /// </summary>
+        public static RibbonUICommand EmailResult
+        {
+            get { return EnsureCommand(CommandId.EmailResult); }
+        }
+        /// <summary>
+        /// Submit a bug for the selected failed result
+        /// </summary>
+        public static RibbonUICommand ResultSubmitBug
+        {
+            get { return EnsureCommand(CommandId.ResultSubmitBug); }
         }
         /// <summary>
         /// Navigate back during result analysis

@@ -177,6 +177,21 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The project's tests read from their files (each test of the light project, read as it is reached; a file
+        /// that can't be read as a test is left out). Written from its callers (the results view and pane, which look
+        /// for the test a result ran).
+        /// </summary>
+        public IEnumerable<ArtOfTest.Common.Design.ProjectModel.TestBase> LoadedTests
+        {
+            get
+            {
+                return DataManager.LightProject.LightProjectElements.OfType<LightTest>()
+                    .Select(t => LoadTest(t.Path))
+                    .Where(t => t != null);
+            }
+        }
+
+        /// <summary>
         /// The full path of a test's file: path (relative to the project) under the folder of the test's project.
         /// </summary>
         public static string GetFullPath(string path, Test test)

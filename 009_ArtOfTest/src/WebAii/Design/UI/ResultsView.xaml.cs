@@ -21,6 +21,8 @@ using ArtOfTest.Common.Design;
 using Telerik.Licensing;
 using Telerik.TestingFramework.Extensions;
 using Telerik.TestStudio.Analytics;
+using ModalWindow = Telerik.TestStudio.BaseUI.UI.ModalWindow;
+using MessageBoxes = Telerik.TestStudio.BaseUI.UI.MessageBoxes;
 
 namespace ArtOfTest.WebAii.Design.UI
 {
@@ -176,7 +178,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
                     // None means no format was chosen yet, so the user is asked; cancelling the
                     // dialog abandons the e-mail.
-                    if (type == EmailResultAttachmentType.None)
+                    if (type == EmailResultAttachmentType.NotSet)
                     {
                         ResultAttachmentSelector selectFormat = new ResultAttachmentSelector(this);
                         if (ModalWindow.Show(selectFormat, 485, 332) != System.Windows.Forms.DialogResult.OK)
@@ -369,7 +371,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             // Each failing check rewrites the ribbon description so the disabled button tells the
             // user why; the order decides which reason is shown when several apply.
-            if (!VisualStudioInfo.IsInstalled(VisualStudioInfo.Version.VS2008))
+            if (!VisualStudioInfo.IsInstalled(VisualStudioInfo.Version.Any))
             {
                 RibbonCommands.ExportToTFSBuildServer.Description = "Visual Studio 2008 or higher is requried!";
                 return false;

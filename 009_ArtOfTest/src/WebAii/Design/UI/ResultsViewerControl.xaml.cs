@@ -351,16 +351,26 @@ namespace ArtOfTest.WebAii.Design.UI
         }
 
         /// <summary>
-        /// Reads the selected run's full result (its tests and steps) from the disk or the storage, if not yet read.
+        /// Raised when the selected run is opened (the test results pane reads and shows its tests).
+        /// </summary>
+        internal event EventHandler<RunResultNodeEventArgs> RunAnalyzed;
+
+        /// <summary>
+        /// Opens the selected run: the test results pane shows its tests.
         /// </summary>
         internal void AnalyzeSelectedRun()
         {
-            RunResultNode node = SelectedResult;
-            if (node == null)
+            if (SelectedResult != null)
             {
-                return;
+                RunAnalyzed?.Invoke(this, new RunResultNodeEventArgs(SelectedResult));
             }
+        }
 
+        /// <summary>
+        /// Reads a run's full result (its tests and steps) from the disk or the storage, if not yet read.
+        /// </summary>
+        private static void EnsureResultLoaded(RunResultNode node)
+        {
             if (node.LightRunResult != null && !node.LightRunResult.IsTestResultsDataLoaded && File.Exists(node.LightRunResult.FilePath))
             {
                 node.LightRunResult.Initialize(true);
@@ -560,7 +570,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 return;
             }
 
-            AnalyzeSelectedRun();
+            EnsureResultLoaded(node);
             string path = AskFileName(node, "Test results (*.trx)|*.trx", ".trx");
             if (path != null && !new PublishManager().CreateTRX(node.RunResult, path))
             {
@@ -588,8 +598,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
                 foreach (RunResultNode node in nodes)
                 {
-                    SelectedResult = node;
-                    AnalyzeSelectedRun();
+                    EnsureResultLoaded(node);
                     ExportResult(node.RunResult, format, dialog.SelectedPath);
                 }
             }
@@ -612,8 +621,7 @@ namespace ArtOfTest.WebAii.Design.UI
             var files = new List<string>();
             foreach (RunResultNode node in nodes)
             {
-                SelectedResult = node;
-                AnalyzeSelectedRun();
+                EnsureResultLoaded(node);
                 switch (type)
                 {
                     case EmailResultAttachmentType.Trx:
@@ -661,6 +669,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 return;
             }
 
+            EnsureResultLoaded(node);
             var publishManager = new PublishManager();
             string trx = Path.Combine(Path.GetTempPath(), SafeFileName(node.FriendlyName) + ".trx");
             if (publishManager.CreateTRX(node.RunResult, trx))
@@ -697,8 +706,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     var runs = container.ResolveNamed<IStorageRepository<IStorageDocument<RunResult>>>("CloudRunResult", session_);
                     foreach (RunResultNode node in nodes)
                     {
-                        SelectedResult = node;
-                        AnalyzeSelectedRun();
+                        EnsureResultLoaded(node);
                         TestListResultTransport header = await node.GetTestListResultAsync();
                         await runs.Add(new StorageDocument<RunResult> { Data = node.RunResult });
                         await headers.Add(new StorageDocument<TestListResultTransport> { Data = header });

@@ -2,6 +2,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.UI.TestVisualizer;
 using Telerik.Licensing;
 using Telerik.TestingFramework;
 using System;

@@ -7,7 +7,7 @@ using System.Linq.Expressions;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.Windows.Controls;
 
-using Orchestrator = ArtOfTest.WebAii.Design.Execution.Orchestrator;
+using Orchestrator = ArtOfTest.WebAii.Design.Orchestrator;
 
 namespace ArtOfTest.WebAii.Design.UI.Reporting.ViewModel
 {
@@ -427,7 +427,7 @@ namespace ArtOfTest.WebAii.Design.UI.Reporting.ViewModel
                 // dates.
                 var runResult = new RunResultData(result.StartTime.ToLocalTime(), testData, result.IsPassed, result.PassedCount, result.FailedCount, result.NotRunCount);
 
-                foreach (var test in result.TestResults)
+                foreach (var test in result.TestResultsData)
                 {
                     Guid testID;
                     // Priority is copied from the project test only when the id parses as a Guid

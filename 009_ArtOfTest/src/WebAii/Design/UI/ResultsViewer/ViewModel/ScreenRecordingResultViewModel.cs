@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using Telerik.Windows.Controls;
 using Telerik.TestStudio.BaseUI.Common;
