@@ -12,9 +12,9 @@ namespace ArtOfTest.WebAii.Design.UI
     /// An appointment of the results viewer's calendar (declared in no file of the first commit; written from its
     /// callers: the results viewer's selected appointment, the cloud upload that finds a test list from it). Its id is
     /// fixed to what it shows, a run result's id or a scheduled job's id, so that a reload or an update of the
-    /// scheduled run finds the same appointment. A run's subject is its name, date and time (the result node's
-    /// friendly name: the upload drops the last three words to find the test list); a scheduled run's subject is its
-    /// test list's name, and a recurring one carries the job's recurrence.
+    /// scheduled run finds the same appointment. A run's subject is its name with its local start date and time
+    /// (e.g. "Smoke 3/4/2026 10:15 AM": the upload drops the last three words to find the test list); a scheduled
+    /// run's subject is its test list's name, and a recurring one carries the job's recurrence.
     /// </summary>
     public class FixedIdAppointment : Appointment
     {
@@ -50,7 +50,7 @@ namespace ArtOfTest.WebAii.Design.UI
             var appointment = new FixedIdAppointment(light.Id)
             {
                 ResultNode = node,
-                Subject = node.FriendlyName,
+                Subject = light.Name + ' ' + start.ToShortDateString() + ' ' + start.ToShortTimeString(),
                 Start = start,
                 End = end > start ? end : start.AddMinutes(1),
                 Body = (light.IsPassed ? "Passed" : "Failed") + ", " + light.AllCount + " test(s)"
