@@ -289,7 +289,8 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         private void HostRunResultChanged(object sender, RunResultNodeEventArgs e)
         {
-            FixedIdAppointment old = appointments.FirstOrDefault(a => a.ResultNode == e.ResultNode);
+            FixedIdAppointment old = appointments.FirstOrDefault(a => a.ResultNode != null
+                && (a.ResultNode == e.ResultNode || (e.ResultNode.LightRunResult != null && a.Id == e.ResultNode.LightRunResult.Id)));
             if (old != null)
             {
                 appointments.Remove(old);
@@ -335,8 +336,8 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         internal void SetRunResult(RunResult runResult, bool drillDown)
         {
-            FixedIdAppointment appointment = appointments.FirstOrDefault(a => a.ResultNode != null && a.ResultNode.RunResult == runResult)
-                ?? appointments.FirstOrDefault(a => a.ResultNode != null && a.Id == runResult.Id);
+            // By the run's id: comparing the nodes' runs would read every run from its file.
+            FixedIdAppointment appointment = appointments.FirstOrDefault(a => a.ResultNode != null && a.Id == runResult.Id);
             if (appointment == null)
             {
                 return;
