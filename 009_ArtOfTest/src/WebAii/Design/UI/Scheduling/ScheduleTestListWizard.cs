@@ -203,7 +203,7 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
 		/// [TestList]; StartTimeRecurring [Job, SchedulingRecurrenceViewModel, RecurrenceRule];
 		/// Machines [Job, IEnumerable&lt;Machine&gt;]; Notification [Job].
 		/// </summary>
-		internal void Next(UserControl toClose, object[] data)
+		internal void Next(UserControl toClose, params object[] data)
 		{
 			toClose.ParentOfType<Window>().Close();
 
