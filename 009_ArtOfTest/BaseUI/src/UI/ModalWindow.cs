@@ -46,9 +46,9 @@ namespace Telerik.TestStudio.BaseUI.UI
 
         /// <summary>
         /// The window has no owner and the given size; the button that closed it is given as a WinForms dialog result
-        /// (the performance counter templates' dialogs).
+        /// (the performance counter templates' dialogs, the test list builders).
         /// </summary>
-        public static DialogResult Show(ModalDialogContentBase content, double width, double height, string ownerTag, ImageSource icon)
+        public static DialogResult Show(ModalDialogContentBase content, double width, double height, string ownerTag = null, ImageSource icon = null)
         {
             return (DialogResult)Show(content, null, width, height, ownerTag, icon);
         }

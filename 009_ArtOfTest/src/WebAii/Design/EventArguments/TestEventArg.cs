@@ -17,9 +17,15 @@ namespace ArtOfTest.WebAii.Design.EventArguments
     }
 
     /// <summary>
-    /// Event arguments of a project being closed.
+    /// Event arguments of a project being closed: the project (its data manager is still set while the event is raised).
     /// </summary>
     public class ProjectClosedEventArg : EventArgs
     {
+        public ProjectClosedEventArg(Project project)
+        {
+            Project = project;
+        }
+
+        public Project Project { get; private set; }
     }
 }

@@ -307,6 +307,18 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The assembly Compile writes: AssemblyName.dll in the project's output folder (bin when none is set).
+        /// </summary>
+        public string CompiledAssemblyPath
+        {
+            get
+            {
+                string outputFolder = ArtOfTest.WebAii.Design.Execution.CommandLineHelper.GetBinaryFolder(this, ProjectFullPath);
+                return Path.Combine(outputFolder, UserSettings.AssemblyName + ".dll");
+            }
+        }
+
+        /// <summary>
         /// Compiles the project's code files (coded steps and other code) through CodeDom into AssemblyName.dll in the
         /// output folder (bin when none is set), against the framework, the design assembly and the project's references.
         /// </summary>

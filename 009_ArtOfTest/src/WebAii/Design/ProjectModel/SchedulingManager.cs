@@ -44,6 +44,19 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// Schedules runs of the given test list, or of lists the user picks: the results view's calendar, which this
+        /// shows, schedules them through its scheduling wizard.
+        /// </summary>
+        public void ScheduleTestList(TestList testList = null)
+        {
+            StandaloneHost host = Orchestrator.Current.UIProject as StandaloneHost;
+            if (host != null && host.UIInteraction != null)
+            {
+                host.UIInteraction.SwitchUIContext(UIWindowsContext.Results);
+            }
+        }
+
+        /// <summary>
         /// Keeps the chosen scheduling server in the open project's settings (its address, whether it is remote, and
         /// whether the server runs the project's source-controlled version), writes them and connects to the server.
         /// </summary>

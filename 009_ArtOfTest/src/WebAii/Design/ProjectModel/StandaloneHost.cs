@@ -253,6 +253,89 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The controller of the test lists tab (it sets itself here as it is created). Kept in an object field, so that
+        /// the host's own type loads where the controller's WPF view can't (the model's tests under Mono).
+        /// </summary>
+        public ArtOfTest.WebAii.Design.UI.TestLists.TestListsExplorerController TestListsController
+        {
+            get { return (ArtOfTest.WebAii.Design.UI.TestLists.TestListsExplorerController)testListsController; }
+            set { testListsController = value; }
+        }
+
+        private object testListsController;
+
+        /// <summary>
+        /// Raised when the open project's test lists were read (the test lists tab shows them).
+        /// </summary>
+        public event EventHandler<TestListNodeCollectionEventArgs> TestListsLoaded;
+
+        /// <summary>
+        /// Raised when a test of the open project was renamed or moved: its old and new full paths.
+        /// </summary>
+        public event EventHandler<RenameEventArg> TestRenamed;
+
+        /// <summary>
+        /// Raised when a local run of test lists starts, and when it ends.
+        /// </summary>
+        public event EventHandler TestListExecutionStarted;
+        public event EventHandler TestListExecutionCompleted;
+
+        public void FireTestListsLoaded(System.Collections.ObjectModel.ObservableCollection<TestListNode> nodes)
+        {
+            TestListsLoaded?.Invoke(this, new TestListNodeCollectionEventArgs(nodes));
+        }
+
+        public void FireTestListExecutionStarted()
+        {
+            TestListExecutionStarted?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void FireTestListExecutionCompleted()
+        {
+            TestListExecutionCompleted?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Takes a new test list into the open project's test lists folder.
+        /// </summary>
+        public void AddTestList(TestListNode testList)
+        {
+            TestListFolderNode folder = SelectedProject.RootNode.TestLists;
+            if (!folder.Children.Contains(testList))
+                folder.Children.Add(testList);
+            if (!folder.TestListNodes.Contains(testList))
+                folder.TestListNodes.Add(testList);
+        }
+
+        /// <summary>
+        /// Deletes a test list: its file, and its node from the project's test lists folder; then raises TestListDeleted.
+        /// </summary>
+        public void DeleteTestList(TestListNode testList)
+        {
+            if (File.Exists(testList.FilePath))
+                File.Delete(testList.FilePath);
+            if (testList.Parent != null)
+                testList.Parent.Children.Remove(testList);
+            if (SelectedProject != null)
+                SelectedProject.RootNode.TestLists.TestListNodes.Remove(testList);
+            FireTestListDeleted(new List<TestListNode> { testList });
+        }
+
+        /// <summary>
+        /// The source control status of a file of the open project (a test list's): what the project's connected source
+        /// control reports for it; Uncontrolled when the project has no repository or is not connected, or the query fails.
+        /// </summary>
+        public SourceControlStatus UpdateSourceControlStatus(IRepositoryInfo repository, string filePath)
+        {
+            var provider = SelectedProject?.DataManager?.SourceControlProvider;
+            if (repository == null || provider == null || !provider.IsConnected)
+                return SourceControlStatus.Uncontrolled;
+            Dictionary<string, SourceControlStatus> states = provider.QueryFilesStates(filePath);
+            SourceControlStatus status;
+            return states != null && states.TryGetValue(filePath, out status) ? status : SourceControlStatus.Uncontrolled;
+        }
+
+        /// <summary>
         /// Raised when a run result node deleted its result.
         /// </summary>
         public event EventHandler<LightRunResultEventArgs> RunResultDeleted;
@@ -597,6 +680,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 return null;
             }
             project.DataManager = manager;
+            manager.LightProject.LightTestMoved += moved => TestRenamed?.Invoke(this, new RenameEventArg(moved.OldPath, moved.Test.Path));
             if (Orchestrator != null)
                 Orchestrator.Project = project;
 
@@ -624,17 +708,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         {
             if (project == null)
                 return;
-            ProjectClosing?.Invoke(this, new ProjectClosedEventArg());
+            ProjectClosing?.Invoke(this, new ProjectClosedEventArg(project));
             if (closeTests && Orchestrator != null && Orchestrator.ActiveTest is Test)
             {
                 FireTestClosed(new TestEventArg((Test)Orchestrator.ActiveTest));
                 Orchestrator.ActiveTest = null;
             }
-            if (project.DataManager != null)
-            {
-                project.DataManager.CloseProject();
-                project.DataManager = null;
-            }
+            ProjectDataManager dataManager = project.DataManager;
+            if (dataManager != null)
+                dataManager.CloseProject();
             if (CodeService != null)
                 CodeService.UnloadProject(project);
             if (Orchestrator != null && Orchestrator.Project == project)
@@ -645,7 +727,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 ScopedContainer = null;
                 ownsProjectScope = false;
             }
-            FireProjectClosed(new ProjectClosedEventArg());
+            // The closed event's handlers still reach the project's data, which then goes.
+            FireProjectClosed(new ProjectClosedEventArg(project));
+            project.DataManager = null;
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 // The test lists manager (TestListManager, declared in no file of the first commit; the later generation's
-// TestListsExplorerController does the same work through a list view this repository does not hold): written from its
+// TestListsExplorerController does the same work through its list view TestListExplorer): written from its
 // callers, the test lists' tests pane (TestListTestsPane) and 078's TestListsView. It holds the open project's test lists
 // in the lists' view model, follows the lists the user selects, and clones and deletes lists on disk.
 using System;

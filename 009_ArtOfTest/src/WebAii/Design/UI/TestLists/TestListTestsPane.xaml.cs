@@ -245,7 +245,7 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
             {
                 // The click may land on a cell or header element, so the enclosing row is looked
                 // up; clicks outside a row find none.
-                GridViewRow row = Telerik.Windows.Controls.ParentOfTypeExtensions.ParentOfType<GridViewRow>(clickedOn);
+                GridViewRow row = Telerik.Windows.Controls.ElementExtensions.ParentOfType<GridViewRow>(clickedOn);
                 if (row != null && host != null && host.UIInteraction != null)
                 {
                     ProjectModel.LightTest currentTest = row.DataContext as ProjectModel.LightTest;

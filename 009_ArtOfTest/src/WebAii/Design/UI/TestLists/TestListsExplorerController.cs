@@ -281,7 +281,7 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
                         isSelected = true;
                     }
 
-                    ObservableCollectionEx<TestListNode> testLists = ViewModel.TestLists;
+                    System.Collections.ObjectModel.ObservableCollection<TestListNode> testLists = ViewModel.TestLists;
 
                     // update test lists view model
                     int index = testLists.IndexOf(testList);
@@ -906,7 +906,7 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
                 {
                     // Treats the IOException as a lock only when its HRESULT is the
                     // sharing-violation code; any other IO failure ends the wait as not locked.
-                    locked = ex.GetHResultByReflection() == -2147024864; // The process cannot access the file 'filePath' because it is being used by another process.
+                    locked = (int)ex.GetHResultByReflection() == -2147024864; // The process cannot access the file 'filePath' because it is being used by another process.
                     waitAttempt++;
                 }
                 // A successful exclusive open means the file is free, so the loop stops at once
@@ -1034,16 +1034,17 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
             // A null test gives a null match object, which is passed to the filter as is.
             if (lTest == null)
                 return null;
-            // The anonymous object exposes the fields filters can match on, plus the test itself.
+            // The anonymous object exposes the fields filters can match on, plus the test itself, under the names the
+            // lists' own filtering gives them (TestListNode.GetFilteredList).
             return new
             {
-                Name = lTest.FriendlyName,
-                Owner = lTest.Owner,
+                FriendlyName = lTest.FriendlyName,
+                OwnerName = lTest.Owner,
                 RelativePath = lTest.RelativePath,
                 Priority = lTest.Priority,
-                Prop1 = lTest.CustomProperty1,
-                Prop2 = lTest.CustomProperty2,
-                Prop3 = lTest.CustomProperty3,
+                CustomProperty1 = lTest.CustomProperty1,
+                CustomProperty2 = lTest.CustomProperty2,
+                CustomProperty3 = lTest.CustomProperty3,
                 Test = lTest
             };
         }
@@ -1099,7 +1100,7 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
                         testlistNode.TestList.Settings != null &&
                         testlistNode.TestList.Settings.Web.AutoCalibrateBrowsers)
                     {
-                        browsers.AddRange(Utils.GetExecutionBrowsersFromTestlistSettings(testlistNode.TestList.Settings));
+                        browsers.AddRange(ArtOfTest.WebAii.Design.Utils.GetExecutionBrowsersFromTestlistSettings(testlistNode.TestList.Settings));
                     }
                 }
 
