@@ -65,7 +65,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         /// Repositories on disk: a document type's files go to the folder of the collection that the storage
         /// repository's mapping names for it (for a lightweight repository, the collection of the full type).
         /// </summary>
-        private class LocalRepositoryFactory : IExtendedRepositoryFactory
+        internal class LocalRepositoryFactory : IExtendedRepositoryFactory
         {
             private readonly string _root;
             private readonly RepositoryResourceMapping _mapping = new RepositoryResourceMapping();

@@ -306,10 +306,17 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public string ResourceFilePath { get; set; }
 
         /// <summary>
-        /// The test's element image store (Name.imgstore), relative to the project folder.
+        /// The test's element image store (Name.imgstore), relative to the project folder; a test read from its file
+        /// alone (not through the project's tests provider, which sets it) has the one beside it.
         /// </summary>
         [Browsable(false)]
-        public string ElementImageStoreFilePath { get; set; }
+        public string ElementImageStoreFilePath
+        {
+            get { return _elementImageStoreFilePath ?? (string.IsNullOrEmpty(Path) ? null : System.IO.Path.ChangeExtension(Path, "imgstore")); }
+            set { _elementImageStoreFilePath = value; }
+        }
+
+        private string _elementImageStoreFilePath;
 
         /// <summary>
         /// The resources kept in ResourceFilePath.
