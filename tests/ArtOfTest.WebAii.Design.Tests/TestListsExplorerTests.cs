@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Execution;
@@ -12,8 +13,8 @@ using Xunit;
 namespace ArtOfTest.WebAii.Design.Tests
 {
     /// <summary>
-    /// The test lists tab's parts that run without WPF: the host's delete of a list, the local runner's one run at a
-    /// time; and a result's step row (drill-down, its step in the test).
+    /// The test lists tab's parts that run without WPF: the tests a dynamic list's filter takes, the host's delete of a
+    /// list, the local runner's one run at a time; and a result's step row (drill-down, its step in the test).
     /// </summary>
     public class TestListsExplorerTests
     {
@@ -30,6 +31,24 @@ namespace ArtOfTest.WebAii.Design.Tests
             {
                 get { return path; }
             }
+        }
+
+        [Theory]
+        [InlineData("OwnerName", "ada", new[] { "Login", "Search" })]
+        [InlineData("Priority", "2", new[] { "Search" })]
+        [InlineData("CustomProperty1", "smoke", new[] { "Login", "Checkout" })]
+        [InlineData("FriendlyName", "Missing", new string[0])]
+        [InlineData("Nothing", "x", new string[0])]
+        public void DynamicList_TakesTheTestsWhosePropertyHasTheValue(string property, string value, string[] expected)
+        {
+            string root = Path.GetTempPath();
+            Func<string, string, int, string, LightTest> test = (name, owner, priority, custom) =>
+                new LightTest("key", Path.Combine(root, name + ".tstest"), root) { FriendlyName = name, Owner = owner, Priority = priority, CustomProperty1 = custom };
+            var tests = new List<LightTest> { test("Login", "Ada", 1, "Smoke"), test("Search", "ada", 2, "full"), test("Checkout", "Bob", 1, "SMOKE") };
+            var filter = new Filter();
+            filter.Conditions[property] = value;
+
+            Assert.Equal(expected, TestListNode.GetFilteredList(filter, tests).Select(t => t.FriendlyName));
         }
 
         [Fact]
