@@ -46,7 +46,7 @@ namespace Telerik.TestStudio.BaseUI.UI
 
         /// <summary>
         /// The window has no owner and the given size; the button that closed it is given as a WinForms dialog result
-        /// (the performance counter templates' dialogs, the scheduling wizard's steps).
+        /// (the performance counter templates' dialogs, the scheduling wizard's steps, the test list builders).
         /// </summary>
         public static DialogResult Show(ModalDialogContentBase content, double width, double height, string ownerTag = null, ImageSource icon = null)
         {
