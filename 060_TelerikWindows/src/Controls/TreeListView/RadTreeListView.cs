@@ -16,6 +16,18 @@ namespace Telerik.Windows.Controls
         /// </summary>
         public System.Windows.Data.Binding IsExpandedBinding { get; set; }
 
+        public static readonly DependencyProperty DragCueItemTemplateProperty =
+            DependencyProperty.Register("DragCueItemTemplate", typeof(DataTemplate), typeof(RadTreeListView), new PropertyMetadata(null));
+
+        /// <summary>
+        /// The template that shows the dragged items in the cue of a drag from the tree list.
+        /// </summary>
+        public DataTemplate DragCueItemTemplate
+        {
+            get { return (DataTemplate)this.GetValue(DragCueItemTemplateProperty); }
+            set { this.SetValue(DragCueItemTemplateProperty, value); }
+        }
+
         protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
         {
             base.PrepareContainerForItemOverride(element, item);
@@ -57,5 +69,17 @@ namespace Telerik.Windows.Controls.TreeListView
         /// The row's depth in the tree: 0 for a root item, one more for each parent above it.
         /// </summary>
         public int Level { get; internal set; }
+
+        /// <summary>
+        /// The row that shows the parent item (none for a root item, or while the parent has no row).
+        /// </summary>
+        public TreeListViewRow ParentRow
+        {
+            get
+            {
+                var tree = this.GridViewDataControl;
+                return this.ParentItem == null || tree == null ? null : tree.ItemContainerGenerator.ContainerFromItem(this.ParentItem) as TreeListViewRow;
+            }
+        }
     }
 }

@@ -61,6 +61,15 @@ namespace Telerik.Windows.DragDrop
     public static class DragDropPayloadManager
     {
         /// <summary>
+        /// A new, empty payload for a drag: data is put in it by format name (SetData) and read back by
+        /// <see cref="GetDataFromObject"/>. No caller gives a data converter; none is applied.
+        /// </summary>
+        public static IDataObject GeneratePayload(object dataConverter)
+        {
+            return new DataObject();
+        }
+
+        /// <summary>
         /// The data of the format (a type or a format name) from a WPF data object, or the dragged object
         /// itself when it is of the type asked for; null when there is none of that format.
         /// </summary>

@@ -67,14 +67,14 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
                 {
                     // offset is from the lower left corner of the element
                     command.XYOffset.Y = command.XYOffset.Y - command.ElementRect.Height;
-                    command.XYOffset.OffsetReference = OffsetReference.BottomLeft;
+                    command.XYOffset.OffsetReference = OffsetReference.BottomLeftCorner;
                 }
                 else
                 {
                     // offset from the lower right corner
                     command.XYOffset.Y = command.XYOffset.Y - command.ElementRect.Height;
                     command.XYOffset.X = command.XYOffset.X - command.ElementRect.Width;
-                    command.XYOffset.OffsetReference = OffsetReference.BottomRight;
+                    command.XYOffset.OffsetReference = OffsetReference.BottomRightCorner;
                 }
 
                 // This changes the captured command's XYOffset in place before handing it to the

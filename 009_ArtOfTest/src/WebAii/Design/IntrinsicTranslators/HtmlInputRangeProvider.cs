@@ -1,7 +1,6 @@
 using System;
 using ArtOfTest.WebAii.Controls;
 using ArtOfTest.WebAii.Controls.HtmlControls;
-using ArtOfTest.WebAii.Controls.HtmlControls.Native;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.ObjectModel;

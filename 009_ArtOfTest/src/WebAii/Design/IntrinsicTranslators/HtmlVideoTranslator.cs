@@ -67,7 +67,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
                 {
                     // offset is from the lower left corner of the element
                     command.XYOffset.Y = command.XYOffset.Y - command.ElementRect.Height;
-                    command.XYOffset.OffsetReference = OffsetReference.BottomLeft;
+                    command.XYOffset.OffsetReference = OffsetReference.BottomLeftCorner;
                 }
                 else
                 {
@@ -76,7 +76,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
                     // Example: with Width 640, Height 360 and a click at (500, 100), the offset
                     // becomes (-140, -260) from the bottom right corner.
                     command.XYOffset.X = command.XYOffset.X - command.ElementRect.Width;
-                    command.XYOffset.OffsetReference = OffsetReference.BottomRight;
+                    command.XYOffset.OffsetReference = OffsetReference.BottomRightCorner;
                 }
 
                 recordedDescriptor = new Descriptors.DesktopActionDescriptor(translatorLocatorElement, true, DesktopCommandType.LeftClick, command.XYOffset);

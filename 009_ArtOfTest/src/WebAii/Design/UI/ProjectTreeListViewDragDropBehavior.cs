@@ -98,7 +98,7 @@ namespace ArtOfTest.WebAii.Design.UI
         /// Identifies the IsEnabled dependency property.
         /// </summary>
         public static readonly DependencyProperty IsEnabledProperty =
-            DependencyProperty.RegisterAttached("IsEnabled", typeof(bool), typeof(GridViewDragDropBehavior), new PropertyMetadata(OnIsEnabledPropertyChanged));
+            DependencyProperty.RegisterAttached("IsEnabled", typeof(bool), typeof(ProjectTreeListViewDragDropBehavior), new PropertyMetadata(OnIsEnabledPropertyChanged));
 
         /// <summary>
         /// OnIsEnabledPropertyChanged. Called when IsEnabled is changed on "d."
@@ -229,14 +229,14 @@ namespace ArtOfTest.WebAii.Design.UI
             e.AllowedEffects = DragDropEffects.All;
         }
 
-        private void OnGiveFeedback(object sender, Telerik.Windows.DragDrop.GiveFeedbackEventArgs e)
+        private void OnGiveFeedback(object sender, System.Windows.GiveFeedbackEventArgs e)
         {
             // Handling feedback here keeps the arrow cursor for the whole drag.
             e.SetCursor(Cursors.Arrow);
             e.Handled = true;
         }
 
-        private void OnDrop(object sender, Telerik.Windows.DragDrop.DragEventArgs e)
+        private void OnDrop(object sender, System.Windows.DragEventArgs e)
         {
             var dragData = DragDropPayloadManager.GetDataFromObject(e.Data, "DraggedData");
             var dropDetails = DragDropPayloadManager.GetDataFromObject(e.Data, "DropDetails") as ProjectDropIndicationDetails;
@@ -294,7 +294,7 @@ namespace ArtOfTest.WebAii.Design.UI
             e.Handled = true;
         }
 
-        private void OnDragOver(object sender, Telerik.Windows.DragDrop.DragEventArgs e)
+        private void OnDragOver(object sender, System.Windows.DragEventArgs e)
         {
             IList<ProjectViewItemModelBase> dragData = DragDropPayloadManager.GetDataFromObject(e.Data, "DraggedData") as IList<ProjectViewItemModelBase>;
 
@@ -346,7 +346,7 @@ namespace ArtOfTest.WebAii.Design.UI
             e.Handled = true;
         }
 
-        private void OnDragLeave(object sender, Telerik.Windows.DragDrop.DragEventArgs e)
+        private void OnDragLeave(object sender, System.Windows.DragEventArgs e)
         {
             var cursorElement = e.OriginalSource as FrameworkElement;
 

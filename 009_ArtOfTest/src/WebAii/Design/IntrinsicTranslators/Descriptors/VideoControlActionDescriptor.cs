@@ -1,0 +1,77 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.Serialization;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.WebAii.ObjectModel;
+using CD = System.CodeDom;
+
+namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
+{
+    /// <summary>
+    /// The video player's control action (HtmlVideoTranslator's): plays or pauses the video. Declared nowhere;
+    /// written from its translator and the player's members (HtmlVideo.Play, Pause), which its paused
+    /// verification checks.
+    /// </summary>
+    [Serializable]
+    [DataContract( Namespace = "http://designschemas.example/schemas/WebAiiDesignCanvas/1.0.0" )]
+    [SupportsImageCapture( true )]
+    internal class VideoControlActionDescriptor : HtmlActionDescriptor
+    {
+        private bool _play = true;
+
+        /// <summary>
+        /// Constructor required for serialization
+        /// </summary>
+        public VideoControlActionDescriptor()
+        {
+        }
+
+        public VideoControlActionDescriptor( Element videoElement, bool play )
+            : base( videoElement )
+        {
+            _play = play;
+        }
+
+        /// <summary>
+        /// True plays the video, false pauses it.
+        /// </summary>
+        [Description( "Play (true) or pause (false) the video" )]
+        [System.ComponentModel.Category( "Behavior" )]
+        [DataMember( Name = "Play" )]
+        public bool Play
+        {
+            get { return _play; }
+            set
+            {
+                _play = value;
+                OnPropertyChanged( "Play" );
+            }
+        }
+
+        public override string FriendlyDescription
+        {
+            get
+            {
+                return string.Format( "{0} video '{1}'", _play ? "Play" : "Pause", PrimaryTarget.FindExpressionInfo.FriendlyName );
+            }
+        }
+
+        public override void Execute( Browser browser )
+        {
+            HtmlVideo video = ( (Element)Targets[PrimaryTargetKey] ).As<HtmlVideo>();
+            if( _play )
+                video.Play();
+            else
+                video.Pause();
+        }
+
+        public override void ToCode()
+        {
+            TestMethod.Statements.Add( new CD.CodeCommentStatement( CustomOrFriendlyDescription ) );
+            TestMethod.Statements.Add( new CD.CodeMethodInvokeExpression( CreateElementReference( PrimaryTargetKey ), _play ? "Play" : "Pause" ) );
+        }
+    }
+}
