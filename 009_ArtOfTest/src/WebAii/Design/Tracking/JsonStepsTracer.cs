@@ -82,7 +82,8 @@ namespace ArtOfTest.WebAii.Design.Tracking
 						return 0;
 					}
 
-					var allTestSteps = testObject["__value"]["Steps"]["__value"].ToList();
+					// The project saves a step list as a plain JSON array (not under "__value").
+					var allTestSteps = testObject["__value"]["Steps"].ToList();
 
 					allTestSteps = PopulateStepsRecursive(allTestSteps);
 
@@ -113,7 +114,7 @@ namespace ArtOfTest.WebAii.Design.Tracking
 				{
 					js["__value"]["Step"]["__value"]["Branches"].ToList().ForEach(branch =>
 						res.AddRange(PopulateStepsRecursive(
-							branch.Last["__value"]["StepList"]["__value"].ToList()
+							branch.Last["__value"]["StepList"].ToList()
 							)));
 				}
 			});

@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.Translation;
+using ArtOfTest.WebAii.Design.Extensibility;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.Tracking;
+using ArtOfTest.WebAii.Design.Translation;
+using ArtOfTest.WebAii.ObjectModel;
+using Xunit;
+using CommonSteps = ArtOfTest.Common.Design.ProjectModel.AutomationStepList;
+
+namespace ArtOfTest.WebAii.Design.Tests
+{
+    /// <summary>
+    /// The step statistics of saved tests (JsonStepsTracer) and the HTML audio and video players' translators.
+    /// </summary>
+    public class StepsTracerAndMediaTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "StepsTracer_" + Guid.NewGuid().ToString("N"));
+
+        public StepsTracerAndMediaTests()
+        {
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_folder, true);
+        }
+
+        // Job: the tracer reads saved tests and counts their steps by kind, the steps of a logical step's
+        // branches included; the largest test's count and the total add up over the files.
+        [Fact]
+        public void The_tracer_counts_the_steps_of_saved_tests_by_kind()
+        {
+            Test first = new Test("Order", "Order.tstest");
+            var then = new CommonSteps();
+            then.Add(new AutomationStep(new CommentActionDescriptor("paid"), "Comment", first));
+            then.Add(new AutomationStep(new ManualStepActionDescriptor("check the mail"), "Manual", first));
+            first.Steps.Add(new AutomationStep(new NavigateToActionDescriptor("/order"), "Navigate", first));
+            first.Steps.Add(new AutomationStep(new IfThenElseLogicalDescriptor(new UrlVerificationDescriptor("/paid"), then, new CommonSteps()), "If", first));
+            first.Steps.Add(new AutomationStep(new CodedStepDescriptor(), "Coded", first));
+            Test second = new Test("Home", "Home.tstest");
+            second.Steps.Add(new AutomationStep(new NavigateToActionDescriptor("/"), "Navigate", second));
+
+            // the step types are matched against those the loader indexed, as the IDE has them once it started
+            Loader.LoadTranslatorGroups(true);
+            var tracer = new JsonStepsTracer();
+            tracer.TraceFiles(new[] { Save(first), Save(second), Path.Combine(_folder, "Missing.tstest") });
+
+            Assert.Equal(6, tracer.TotalStepCount);
+            Assert.Equal(5, tracer.LargestPerTestStepsCount);
+            Assert.Equal(1, tracer.LogicalStepsCount);
+            Assert.Equal(1, tracer.CodedStepsCount);
+            Assert.Equal(1, tracer.ManualStepsCount);
+            Assert.Equal(3, tracer.ActionStepsCount);
+        }
+
+        // Job: the recorder gives a click on an audio or video player to its translator, which records it as a
+        // desktop click from the lower corner nearer the click (left half: lower left, else lower right).
+        [Theory]
+        [InlineData("<video id='clip' width='640' height='360'></video>", "HtmlVideo", 100, OffsetReference.BottomLeftCorner, 100)]
+        [InlineData("<video id='clip' width='640' height='360'></video>", "HtmlVideo", 500, OffsetReference.BottomRightCorner, -140)]
+        [InlineData("<audio id='song'></audio>", "HtmlAudio", 10, OffsetReference.BottomLeftCorner, 10)]
+        public void A_click_on_a_player_is_recorded_from_its_lower_corner(string markup, string translator, int x, OffsetReference reference, int recordedX)
+        {
+            Element player = (Element)new HtmlTreeBuilder().BuildDomTree("<form>" + markup + "</form>").GetChildren().Single();
+            IControlLocator match = new MediaGroup().MatchTranslator(player, TranslatorSupportTypes.Action, true);
+            var click = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Click), player, new ActionPoint(new System.Drawing.Point(x, 100)),
+                null, ActionPoint.Empty, null, null, null) { ElementRect = new System.Drawing.Rectangle(0, 0, 640, 360) };
+            ActionDescriptor step;
+
+            Assert.Equal(translator, match.Name);
+            Assert.True(((IActionTranslator)match).TranslateCommand(player, click, out step));
+            Assert.IsType<DesktopActionDescriptor>(step);
+            Assert.Equal(reference, click.XYOffset.OffsetReference);
+            Assert.Equal(recordedX, click.XYOffset.X);
+            Assert.Equal(-260, click.XYOffset.Y);
+        }
+
+        // A translator group of the players (no group of the designer adds their translators).
+        private class MediaGroup : TranslatorGroup
+        {
+            public override void LoadLocators()
+            {
+                Translators.Add(new HtmlAudioTranslator());
+                Translators.Add(new HtmlVideoTranslator());
+            }
+            public override string Name { get { return "Media"; } }
+            public override int Order { get { return 5; } }
+            public override string Version { get { return "1.0"; } }
+            public override TechnologyType TechnologyType { get { return TechnologyType.Html; } }
+        }
+
+        private string Save(Test test)
+        {
+            string path = Path.Combine(_folder, test.Name + ".tstest");
+            string savePath;
+            Assert.True(TestFileHandler.SaveToDisk(test, out savePath, path, false));
+            return path;
+        }
+    }
+}
