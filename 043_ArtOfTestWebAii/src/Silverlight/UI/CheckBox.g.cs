@@ -20,6 +20,15 @@ namespace ArtOfTest.WebAii.Silverlight.UI
 	public class CheckBox : ToggleButton, global::ArtOfTest.WebAii.Controls.Xaml.ICheckBox 
 	{
 		public CheckBox() : base(){}
+
+		/// <summary>
+		/// Toggles the check box as a user does: a real mouse click on it (the check box step's and its
+		/// generated code's click).
+		/// </summary>
+		public void SmartUserClick()
+		{
+			this.User.Click();
+		}
 		/// <summary>
 		/// Returns the real type on the server that this object 
 		/// was generated for.

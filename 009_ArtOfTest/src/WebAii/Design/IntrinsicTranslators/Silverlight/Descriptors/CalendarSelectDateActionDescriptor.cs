@@ -176,7 +176,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
                     int day = SelectedDate.Value.Day;
                     FrameworkElement monthView = calendar.Find.ByName("MonthView");
 
-                    IList<Sun.TextBlock> foundDays = monthView.Find.AllByText(day.ToString());
+                    IList<FrameworkElement> foundDays = monthView.Find.AllByExpression(new XamlFindExpression("xamltag=textblock", "textcontent=" + day));
                     // The month view also shows trailing and leading days of the neighbouring
                     // months, so a number can match twice. A low day (1 to 7) takes the first
                     // match, which belongs to the current month, because the second is in the next
@@ -219,7 +219,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
             {
                 CodeExpression targetRef = CreateElementReference(PrimaryTargetKey);
 
-                DataBound boundExpression = BindDataCode("SelectedDate", "SelectedDate", typeof(string));
+                DataBound boundExpression = (DataBound)BindDataCode("SelectedDate", "SelectedDate", typeof(string));
 
                 CodeExpression dateExpr = boundExpression.GetDataStatement(this.CodeGenMode, this.GetProjectLanguage());
 

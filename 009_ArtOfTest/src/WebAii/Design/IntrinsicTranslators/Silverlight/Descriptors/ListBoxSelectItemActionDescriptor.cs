@@ -5,18 +5,13 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Surface;
-using ArtOfTest.WebAii.CodedUI;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.SilverlightTypes;
 using System.Runtime.Serialization;
 using System.Threading;
-using ArtOfTest.Common.Design.CustomAttributes;
 using ArtOfTest.WebAii.Silverlight.UI;
-using ArtOfTest.WebAii.Design.Extensibility.Silverlight;
 
 namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
 {
@@ -227,11 +222,11 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
                         System.Drawing.Point offset = _offset.Target;
 
                         // If user has specified percent, do the translation here.
-                        if (_offset.ClickUnitType == ActionPointUnitType.AbsolutePercentage)
+                        if (_offset.ClickUnitType == ArtOfTest.Common.ActionPointUnitType.Percentage)
                         {
                             // Percentage offsets are translated against the list item's own
                             // rectangle, not the list box's.
-                            offset = ToPercentage(offset, lbi.GetRectangle());
+                            offset = IntrinsicTranslators.Descriptors.DesktopActionDescriptor.CalculateClickOffset(System.Drawing.Rectangle.Round(lbi.GetRectangle()), _offset);
                         }
                         lbi.User.Click(MouseClickType.LeftClick, offset, (OffsetReference)_offset.OffsetReference);
                         return;
@@ -295,7 +290,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
             {
                 CodeExpression dataBoundStatement;
                 if (IsDataBound("SelectedItemIndex"))
-                    dataBoundStatement = BindDataCode("SelectedItemIndex").GetDataStatement(CodeGenMode, GetProjectLanguage());
+                    dataBoundStatement = ((DataBound)BindDataCode("SelectedItemIndex")).GetDataStatement(CodeGenMode, GetProjectLanguage());
                 else dataBoundStatement =
                     new CodePrimitiveExpression(_selectedItemIndex);
 

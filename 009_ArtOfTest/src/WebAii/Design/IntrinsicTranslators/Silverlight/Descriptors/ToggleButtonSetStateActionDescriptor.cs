@@ -5,17 +5,12 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
-using ArtOfTest.Common.Design.Surface;
-using ArtOfTest.WebAii.CodedUI;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Silverlight;
-using ArtOfTest.WebAii.SilverlightTypes;
 using System.Runtime.Serialization;
 using System.Threading;
-using ArtOfTest.Common.Design.CustomAttributes;
-using ArtOfTest.WebAii.Design.Extensibility.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 
 namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
@@ -251,12 +246,11 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
                     System.Drawing.Point offset = _offset.Target;
 
                     // If user has specified percent, do the translation here.
-                    if (_offset.ClickUnitType == ActionPointUnitType.AbsolutePercentage)
+                    if (_offset.ClickUnitType == ArtOfTest.Common.ActionPointUnitType.Percentage)
                     {
                         // Percentage offsets are translated against the button's rectangle before
                         // clicking.
-                        offset = ToPercentage(offset,
-                            targetElement.GetRectangle());
+                        offset = IntrinsicTranslators.Descriptors.DesktopActionDescriptor.CalculateClickOffset(System.Drawing.Rectangle.Round(targetElement.GetRectangle()), _offset);
                     }
                     targetElement.User.Click(MouseClickType.LeftClick,
                         offset,
