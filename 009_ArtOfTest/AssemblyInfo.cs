@@ -10,6 +10,9 @@ using System.Runtime.CompilerServices;
 // The execution engine's tests build tests in memory from the internal intrinsic steps.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.Execution.Tests")]
 
+// The code service's tests (010) hand it a coded step (the internal CodedStepDescriptor) whose code was edited.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.CodeGeneration.Tests")]
+
 // The tests of ArtOfTest.WebAii.Design build the intrinsic steps (internal classes: navigate, set text,
 // click, ...) to check their rules and to write the command-line runner's example tests.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.Tests")]

@@ -22,7 +22,10 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.UI;
-using ArtOfTest.Common.Test;
+using ArtOfTest.Common.Design.Translation;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers;
+using CodeGenerator = ArtOfTest.Common.Design.CodeGeneration.CodeGenerator;
+using Language = ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage;
 
 namespace ArtOfTest.WebAii.Design.CodeGeneration
 {
@@ -73,7 +76,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             if (_mapToLanguageData.ContainsKey(project))
             {
                 // unload the test code files also
-                foreach (var test in project.Tests)
+                foreach (var test in _mapToCode.Keys.Where(t => t.Project == project).ToList())
                 {
                     // Each test's code cache and recorded write time are cleared first, while the
                     // resolver they were built on still exists.
@@ -111,6 +114,13 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             UnloadTestHelper(test, true);
         }
 
+        public void UnloadCodeFile(LightCodeFile lightCodeFile)
+        {
+            Test test = GetTest(lightCodeFile);
+            if (test != null)
+                UnloadTest(test);
+        }
+
         /// <summary>
         /// Unload a test code file
         /// </summary>
@@ -137,6 +147,13 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         public void ReloadTest(Test test)
         {
             ReloadTestHelper(test, true);
+        }
+
+        public void ReloadCodeBehind(LightCodeFile lightCodeFile)
+        {
+            Test test = GetTest(lightCodeFile);
+            if (test != null)
+                ReloadTest(test);
         }
 
         /// <summary>
@@ -171,9 +188,10 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         /// Saves the test code file.
         /// </summary>
         /// <param name="test"></param>
-        public void SaveTestCodeFile(Test test)
+        public void SaveTestCodeFile(LightCodeFile lightCodeFile)
         {
-            if (test.HasCodeBehind && _mapToCode.ContainsKey(test))
+            Test test = GetTest(lightCodeFile);
+            if (test != null && test.HasCodeBehind && _mapToCode.ContainsKey(test))
             {
                 var project = test.Project as Project;
                 // Events are switched off around the editor's own write so that saving does not
@@ -188,9 +206,10 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         /// <summary>
         /// Adds build errors from a compilation to the code behind file.
         /// </summary>
-        public void SetTestCodeFileErrors(Test test, CompilerErrorCollection errors)
+        public void SetTestCodeFileErrors(LightCodeFile lightCodeFile, CompilerErrorCollection errors)
         {
-            if (test.HasCodeBehind)
+            Test test = GetTest(lightCodeFile);
+            if (test != null && test.HasCodeBehind)
             {
                 try
                 {
@@ -203,7 +222,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                 }
                 catch (Exception ex)
                 {
-                    TraceInfo.TraceException(ex, "Unable to load code behind file.");
+                    TraceInfo.Error.ReportException(ex, "Unable to load code behind file.");
                 }
             }
             else if (errors.Count > 0)
@@ -220,7 +239,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         }
 
 
-        public void AddProjectReference(Project project, string assemblyFullName)
+        public void SetProjectReference(Project project, string assemblyFullName)
         {
             try
             {
@@ -235,7 +254,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             }
             catch (Exception ex)
             {
-                TraceInfo.TraceException(ex, "Error loading referenced assembly");
+                TraceInfo.Error.ReportException(ex, "Error loading referenced assembly");
             }
         }
 
@@ -253,20 +272,21 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             }
             catch (Exception ex)
             {
-                TraceInfo.TraceException(ex, "Error unloading referenced assembly");
+                TraceInfo.Error.ReportException(ex, "Error unloading referenced assembly");
             }
         }
 
-        public void ShowTestCodeFile(Test test, StepViewModel step)
+        public void ShowTestCodeFile(LightCodeFile lightCodeFile, string stepId)
         {
             try
             {                 
-                if (test.HasCodeBehind)
+                Test test = GetTest(lightCodeFile);
+                if (test != null && test.HasCodeBehind)
                 {
                     Sync(test);
-                    if (step != null)
+                    if (stepId != null)
                     {
-                        _mapToCode[test].GotoCodedStep(step.AutomationStep.Id);
+                        _mapToCode[test].GotoCodedStep(stepId);
                     }
                     else
                     {
@@ -285,7 +305,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         {
             LanguagePicker control = new LanguagePicker();
             ModalWindow.Show(control, null);
-            if (control.Language != CodeGenerationLanguage.CUSTOM)
+            if (control.Language != Language.NotSet)
             {
                 project.VsProjectLanguage = control.Language.ToString();
                 project.UserSettings.ProjectLanguage = project.ProjectLanguage;
@@ -295,9 +315,12 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             return false;
         }
 
-        public void AddCodedFunction(Test test, AutomationStep step, string functionContent,
-                                     ref StepViewModel uiStep, bool positionCodedStep)
+        public void AddCodedFunction(LightTest lightTest, LightCodeFile lightCodeFile, AutomationStep step, string functionContent,
+                                     bool positionCodedStep)
         {
+            Test test = GetTest(lightTest);
+            if (test == null)
+                return;
             LanguageManager languageMgr = new LanguageManager(test.Project as Project);
             try
             {
@@ -314,7 +337,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             }
             catch (Exception ex)
             {
-                TraceInfo.TraceException(ex, "Unable to load code behind file.");
+                TraceInfo.Error.ReportException(ex, "Unable to load code behind file.");
                 return;
             }
 
@@ -333,6 +356,9 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             }
             else
             {
+                // The host's save writes the code files marked dirty.
+                if (lightCodeFile != null)
+                    lightCodeFile.IsDirty = true;
                 _codeEditor.Activate();
 
                 // sync with the code behind file
@@ -340,14 +366,12 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
                 if (positionCodedStep)
                 {
+                    // The new coded step takes the place of the step's own row (found by its id, as Sync
+                    // finds rows).
+                    test.TestView.Controller.ExecuteCommand(TestExplorerCommands.FindStepById, step.Id);
                     test.TestView.Controller.ExecuteCommand(TestExplorerCommands.PositionCodedStep,
-                                                            uiStep);
+                                                            test.TestView.Controller.RetrieveCommandResponse() as StepViewModel);
                 }
-
-                // The controller's last response is read even when no positioning command was
-                // sent, so uiStep may come from an earlier command or be null.
-                uiStep = test.TestView.Controller.RetrieveCommandResponse() as
-                         StepViewModel;
             }
 
             // Need to make sure the assembly we reference has the System.Data assembly
@@ -387,6 +411,13 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             }
         }
 
+        public void CleanupTestCodeFileEditor(LightCodeFile lightCodeFile)
+        {
+            Test test = GetTest(lightCodeFile);
+            if (test != null)
+                CleanupTestCodeFileEditor(test);
+        }
+
         public void CleanupTestCodeFileEditor(Test test)
         {
             // cleanup the current test code file before switching to a new one
@@ -394,6 +425,13 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             {
                 _mapToCode[test].RemoveHandler(_codeEditor.CodeDoc as Document);
             }
+        }
+
+        public void InitCodeBehindProperties(LightCodeFile lightCodeFile)
+        {
+            Test test = GetTest(lightCodeFile);
+            if (test != null)
+                InitCodeBehindProperties(test);
         }
 
         public void InitCodeBehindProperties(Test test)
@@ -406,23 +444,23 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
             // set vs project language based on test code behind file
             string preferredLanguage = null;
-            if (!string.IsNullOrEmpty(test.TestNode.CodeBehindPath))
+            if (!string.IsNullOrEmpty(Project.GetFullPath(test.CodeBehindFilePath, test)))
             {
                 // Any extension other than ".cs", including a missing one, is taken to be Visual
                 // Basic.
-                if (Path.GetExtension(test.TestNode.CodeBehindPath) == ".cs")
+                if (Path.GetExtension(Project.GetFullPath(test.CodeBehindFilePath, test)) == ".cs")
                 {
-                    preferredLanguage = CodeGenerationLanguage.CSharp.ToString();
+                    preferredLanguage = Language.CSharp.ToString();
                 }
                 else
                 {
-                    preferredLanguage = CodeGenerationLanguage.VisualBasic.ToString();
+                    preferredLanguage = Language.VisualBasic.ToString();
                 }
             }
 
             // Only a CUSTOM project language is replaced; a language that is already set wins over
             // the file extension.
-            if (p.ProjectLanguage == CodeGenerationLanguage.CUSTOM && preferredLanguage != null)
+            if (p.ProjectLanguage == Language.NotSet && preferredLanguage != null)
             {
                 p.VsProjectLanguage = preferredLanguage;
             }
@@ -434,7 +472,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             Project project = test.Project as Project;   
 
             // if project has an unsupported language attempt to update the language first
-            if (project.ProjectLanguage == CodeGenerationLanguage.CUSTOM && !project.UpgradeProjectLanguage() && 
+            if (project.ProjectLanguage == Language.NotSet && !UpgradeProjectLanguage(project) && 
                 !DisplayLanguageSelector(project))
             {
                 throw new Exception("Current project language is not supported.");
@@ -452,7 +490,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                 // extension and writes imports with an empty prefix.
                 switch (languageManager.CodeGenerationLanguage)
                 {
-                    case CodeGenerationLanguage.CSharp:
+                    case Language.CSharp:
                         codeBehindPath += ".cs";
                         importString = "using ";
                         // Visual Basic Imports lines take no terminator, so only C# gets the
@@ -460,13 +498,15 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                         usingDelimiter = ";";
                         break;
 
-                    case CodeGenerationLanguage.VisualBasic:
+                    case Language.VisualBasic:
                         codeBehindPath += ".vb";
                         importString = "Imports ";
                         break;
                 }
 
-                foreach (string importStatement in _host.Orchestrator.TranslationManager.ImportStatements)
+                List<string> importStatements;
+                TranslationManager.CreateTranslationManager().ImportStatements.TryGetValue(test.TestType, out importStatements);
+                foreach (string importStatement in importStatements ?? new List<string>())
                 {
                     codeBehindTemplate += importString + importStatement + usingDelimiter + Environment.NewLine;
                 }
@@ -485,7 +525,6 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                 // is recorded afterwards. InitCodeBehindProperties therefore sees no path for a
                 // new file and leaves the project language as it is.
                 InitCodeBehindProperties(test);
-                test.TestNode.CodeBehindPath = codeBehindPath;
                 _host.EditControlledFile(project.RootNode.Repository, codeBehindPath, false);
             }
 
@@ -496,7 +535,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             // The test's own package editor is used when no editor is attached to this service, so
             // a file can be loaded before the UI has one.
             return new TestCode(_mapToLanguageData[test.Project as Project],
-                                _codeEditor ?? _host.Orchestrator.Packages[test.TestType].CodeEditor, this, test);
+                                _codeEditor ?? (_host.Orchestrator.Packages.ContainsKey(test.TestType) ? _host.Orchestrator.Packages[test.TestType].CodeEditor : null), this, test);
         }
 
         public bool CodedFunctionExists(Test test, string functionName)
@@ -578,7 +617,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                                 // step Id in the explorer; these steps are collected and added in
                                 // one SyncSteps call.
                                 var newStep = new AutomationStep(new CodedStepDescriptor(), GetCodedStepDescription(parsedStep), test, "codedStep");
-                                newStep.StepState = AutomationStepState.EDITABLE;
+                                newStep.StepState = AutomationStepState.Coded;
                                 newStep.Id = parsedStep.FunctionName;
                                 // ParsedStepIdx keeps the position in the parsed list, counting
                                 // any skipped duplicates.
@@ -672,7 +711,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                             {
                                 // A partial name that cannot be resolved is traced and skipped, so
                                 // one bad reference does not stop the rest from loading.
-                                TraceInfo.Trace("Error loading referenced assembly " + projectReference);
+                                TraceInfo.Error.WriteLine("Error loading referenced assembly {0}", projectReference);
                             }
                             else
                             {
@@ -682,19 +721,19 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                     }
                     catch (Exception ex)
                     {
-                        TraceInfo.TraceException(ex, "Error loading referenced assembly");
+                        TraceInfo.Error.ReportException(ex, "Error loading referenced assembly");
                     }
                 }
 
                 // set the source project content using the test files
-                p.GetCodeFiles().ForEach(delegate(string source)
+                p.GetCodeFiles(false).ForEach(delegate(string source)
                 {
                     _mapToLanguageData[p].SourceProjectContent.LoadForFile(lang, source);
                 });
             }
             catch (Exception ex)
             {
-                TraceInfo.TraceException(ex, "Error loading Assembly cache");
+                TraceInfo.Error.ReportException(ex, "Error loading Assembly cache");
             }
             finally
             {
@@ -702,11 +741,11 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             }
         }
 
-        public void RaiseFileSystemEvents(Project project, bool enable)
+        public void RaiseFileSystemEvents(bool enable)
         {
-            if (_mapToFileWatcher.ContainsKey(project))
+            foreach (FileSystemWatcher watcher in _mapToFileWatcher.Values)
             {
-                _mapToFileWatcher[project].EnableRaisingEvents = enable;
+                watcher.EnableRaisingEvents = enable;
             }
         }
 
@@ -736,15 +775,15 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             else
             {
                 // regenerate model
-                _mapToLanguageData[project].SourceProjectContent.Clear(project.Elements.Root.GetCodeFile());
-                _mapToLanguageData[project].SourceProjectContent.LoadForFile(languageMgr.SyntaxLanguage as ISemanticParserServiceProcessor, project.Elements.Root.GetCodeFile());
+                _mapToLanguageData[project].SourceProjectContent.Clear(GetElementsCodeFile(project));
+                _mapToLanguageData[project].SourceProjectContent.LoadForFile(languageMgr.SyntaxLanguage as ISemanticParserServiceProcessor, GetElementsCodeFile(project));
             }
 
             // load new file system watcher for project
-            if (!_mapToFileWatcher.ContainsKey(project) && project.ProjectLanguage != CodeGenerationLanguage.CUSTOM)
+            if (!_mapToFileWatcher.ContainsKey(project) && project.ProjectLanguage != Language.NotSet)
             {
                 string filter;
-                if (project.ProjectLanguage == CodeGenerationLanguage.CSharp)
+                if (project.ProjectLanguage == Language.CSharp)
                 {
                     filter = "*.cs";
                 }
@@ -778,7 +817,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             {
                 // For a project, only tests with code behind are updated. A single test is passed
                 // on without that check, and a load failure is traced for that test only.
-                tests = (element as Project).Tests.Where(t => t.HasCodeBehind).ToList();
+                tests = GetCodeBehindTests(element as Project);
             }
             else if (element is Test)
             {
@@ -802,13 +841,16 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                 }
                 catch (Exception ex)
                 {
-                    TraceInfo.TraceException(ex, "Unable to update namespace for " + test.Name);
+                    TraceInfo.Error.ReportException(ex, "Unable to update namespace for " + test.Name);
                 }
             }
         }
 
-        public void UpdateClass(Test test, string updatedClass)
+        public void UpdateClass(LightCodeFile lightCodeFile, string updatedClass)
         {
+            Test test = GetTest(lightCodeFile);
+            if (test == null)
+                return;
             try
             {
                 if (!_mapToCode.ContainsKey(test))
@@ -820,14 +862,268 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             }
             catch (Exception ex)
             {
-                TraceInfo.TraceException(ex, "Unable to update class for " + test.Name);
+                TraceInfo.Error.ReportException(ex, "Unable to update class for " + test.Name);
             }
         }
+
+        /// <summary>
+        /// The project's base test class changed in its settings: the test class of each of its tests' code-behind
+        /// files extends the new one (as UpdateNamespace renames their namespace).
+        /// </summary>
+        public void UpdateBaseClass(string baseClass)
+        {
+            if (_host.SelectedProject == null)
+                return;
+
+            foreach (var test in GetCodeBehindTests(_host.SelectedProject))
+            {
+                try
+                {
+                    if (!_mapToCode.ContainsKey(test))
+                    {
+                        _mapToCode[test] = LoadCodeBehindFile(test, false);
+                    }
+
+                    _mapToCode[test].UpdateBaseClass(baseClass);
+                }
+                catch (Exception ex)
+                {
+                    TraceInfo.Error.ReportException(ex, "Unable to update base class for " + test.Name);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The project's folder was renamed: its code files are watched under the new path.
+        /// </summary>
+        public void UpdateFileWatcherPath(Project project, string newPath)
+        {
+            if (_mapToFileWatcher.ContainsKey(project) && Directory.Exists(newPath))
+            {
+                _mapToFileWatcher[project].Path = newPath;
+            }
+        }
+
+        /// <summary>
+        /// Loads a test's code-behind file (once) for the test's steps and the editor.
+        /// </summary>
+        public void LoadCodeBehindFile(Project project, LightCodeFile lightCodeFile)
+        {
+            Test test = GetTest(lightCodeFile);
+            if (test != null && test.HasCodeBehind && !_mapToCode.ContainsKey(test))
+            {
+                _mapToCode[test] = LoadCodeBehindFile(test, false);
+            }
+        }
+
+        /// <summary>
+        /// Writes a new code-behind file for a test from the template of the project's language and gives it to
+        /// the test (the host does so before the test's first coded step); returns its path, null when the test
+        /// can't be had.
+        /// </summary>
+        public string CreateCodeBehindFile(LightTest lightTest)
+        {
+            Test test = GetTest(lightTest);
+            if (test == null)
+                return null;
+
+            _mapToCode[test] = LoadCodeBehindFile(test, true);
+            string path = _mapToCode[test].TestPath;
+            lightTest.HasCodeBehind = true;
+
+            // The project's tree takes the file under its test, as it finds a test's code-behind on load.
+            if (test.Project.DataManager != null)
+            {
+                test.Project.DataManager.FileSystemProvider.ImportCodeFile(new ImportCodeFileArgs(path, path));
+            }
+            if (lightTest.LightCodeFile == null)
+            {
+                lightTest.LightCodeFile = new LightCodeFile(null, path, lightTest.ProjectRootPath) { Parent = lightTest };
+            }
+            return path;
+        }
+
+        /// <summary>
+        /// A new code file of the project (not a test's): a class named after the file, in the project's
+        /// namespace (C#; a Visual Basic project's root namespace is the project's own), in the project's language.
+        /// </summary>
+        public void CreateNewClass(string path)
+        {
+            Project project = _host.SelectedProject;
+            string className = TestCodeBase.GetValidName(Path.GetFileNameWithoutExtension(path));
+            string code = project != null && project.ProjectLanguage == Language.VisualBasic
+                ? string.Format("Public Class {0}{1}{1}End Class{1}", className, Environment.NewLine)
+                : string.Format("namespace {0}{2}{{{2}    public class {1}{2}    {{{2}    }}{2}}}{2}",
+                    project != null ? project.UserSettings.Namespace : className, className, Environment.NewLine);
+            File.WriteAllText(path, code);
+        }
+
+        /// <summary>
+        /// The editor the code is shown in: a test's code-behind file is read again into it, its document in the
+        /// syntax of the project's language.
+        /// </summary>
+        public void UpdateCodeEditor(LightCodeFile lightCodeFile, ICodeEditor codeEditor)
+        {
+            _codeEditor = codeEditor;
+            Test test = GetTest(lightCodeFile);
+            if (test != null)
+            {
+                ReloadTestHelper(test, false);
+            }
+        }
+
+        /// <summary>
+        /// A coded step's code was edited in the step: its method in the code-behind file takes it, and the file
+        /// is marked for saving.
+        /// </summary>
+        public void UpdateScriptStepContent(LightCodeFile lightCodeFile, AutomationStep step)
+        {
+            Test test = GetTest(lightCodeFile);
+            CodedStepDescriptor coded = step.AutoStep as CodedStepDescriptor;
+            if (test == null || !test.HasCodeBehind || coded == null)
+                return;
+
+            try
+            {
+                if (!_mapToCode.ContainsKey(test))
+                {
+                    _mapToCode[test] = LoadCodeBehindFile(test, false);
+                }
+
+                _mapToCode[test].UpdateFunctionContent(step.Id, coded.Code);
+                lightCodeFile.IsDirty = true;
+            }
+            catch (Exception ex)
+            {
+                TraceInfo.Error.ReportException(ex, "Unable to update coded step " + step.Id);
+            }
+        }
+
+        /// <summary>
+        /// The names of the coded steps of a test's code-behind file (as parsed now); parsingError tells why the
+        /// file can't be parsed (null when it can).
+        /// </summary>
+        public List<string> GetCodedFunctions(LightCodeFile lightCodeFile, out string parsingError)
+        {
+            parsingError = null;
+            Test test = GetTest(lightCodeFile);
+            if (test == null || !test.HasCodeBehind)
+                return new List<string>();
+
+            if (!_mapToCode.ContainsKey(test))
+            {
+                _mapToCode[test] = LoadCodeBehindFile(test, false);
+            }
+            else
+            {
+                _mapToCode[test].Parse();
+            }
+
+            TestCode code = _mapToCode[test];
+            parsingError = code.HasParsingError ? code.ParsingErrorDescription : null;
+            return code.ParsedCodedSteps.Cast<ParsedCodeStepBase>().Select(s => s.FunctionName).ToList();
+        }
+
+        /// <summary>
+        /// The tests a code file runs as steps in code (ExecuteTest("Folder\\Test.tstest")): their paths, relative
+        /// to the project, as written.
+        /// </summary>
+        public string[] GetCodedTestAsSteps(LightCodeFile lightCodeFile)
+        {
+            return executeTestCall.Matches(lightCodeFile.GetCodeContent()).Cast<System.Text.RegularExpressions.Match>()
+                .Select(m => m.Groups["verbatim"].Success ? m.Groups["verbatim"].Value.Replace("\"\"", "\"")
+                                                          : m.Groups["regular"].Value.Replace("\\\\", "\\"))
+                .ToArray();
+        }
+
+        /// <summary>
+        /// Shows a test's whole code-behind file in the editor at the line and column (zero-based, as the editor
+        /// takes them).
+        /// </summary>
+        public void GotoLine(LightCodeFile lightCodeFile, int line, int column)
+        {
+            ShowTestCodeFile(lightCodeFile, null);
+            if (_codeEditor != null)
+            {
+                _codeEditor.GotoLine(line, column);
+            }
+        }
+
 
         #endregion
 
 
         #region Private Methods
+
+        /// <summary>
+        /// A call of ExecuteTest with a string literal (C# verbatim or regular, or Visual Basic).
+        /// </summary>
+        private static readonly System.Text.RegularExpressions.Regex executeTestCall = new System.Text.RegularExpressions.Regex(
+            @"ExecuteTest\s*\(\s*(@""(?<verbatim>(?:[^""]|"""")*)""|""(?<regular>(?:[^""\\]|\\.)*)"")\s*\)");
+
+        /// <summary>
+        /// The test whose code-behind file this is: one whose code is loaded here, else the file's test (null for a
+        /// code file that is no test's).
+        /// </summary>
+        private Test GetTest(LightCodeFile lightCodeFile)
+        {
+            if (lightCodeFile == null)
+                return null;
+
+            Test test = _mapToCode.Keys.FirstOrDefault(t => string.Equals(_mapToCode[t].TestPath, lightCodeFile.Path, StringComparison.OrdinalIgnoreCase));
+            return test ?? GetTest(lightCodeFile.Parent as LightTest);
+        }
+
+        /// <summary>
+        /// The test of a light test: the one the designer has open, else the open project's loaded copy.
+        /// </summary>
+        private Test GetTest(LightTest lightTest)
+        {
+            if (lightTest == null)
+                return null;
+
+            Test active = _host.Orchestrator == null ? null : _host.Orchestrator.ActiveTest as Test;
+            if (active != null && active.UniqueId == lightTest.Id)
+                return active;
+
+            Project project = _host.SelectedProject;
+            return project == null || project.DataManager == null ? null
+                : project.DataManager.ProjectModule.GetTest(lightTest.Id) as Test;
+        }
+
+        /// <summary>
+        /// The tests of the project that have code-behind: those of its tree (light tests with a code file) through
+        /// its data manager; without one (a project not opened through the providers), those whose code is loaded here.
+        /// </summary>
+        private List<Test> GetCodeBehindTests(Project project)
+        {
+            if (project.DataManager == null)
+                return _mapToCode.Keys.Where(t => t.Project == project).ToList();
+
+            return project.DataManager.LightProject.LightProjectElements.OfType<LightTest>()
+                .Where(t => t.LightCodeFile != null).Select(t => GetTest(t)).Where(t => t != null && t.HasCodeBehind).ToList();
+        }
+
+        /// <summary>
+        /// A project with no language yet takes the one of its settings (as a command-line run does); false when
+        /// that one isn't known either.
+        /// </summary>
+        private static bool UpgradeProjectLanguage(Project project)
+        {
+            if (project.UserSettings == null || project.UserSettings.ProjectLanguage == Language.NotSet)
+                return false;
+
+            project.ProjectLanguage = project.UserSettings.ProjectLanguage;
+            return true;
+        }
+
+        /// <summary>
+        /// The project's generated elements code (Pages.g.cs, or Pages.g.vb in a Visual Basic project).
+        /// </summary>
+        private static string GetElementsCodeFile(Project project)
+        {
+            return Path.Combine(project.ProjectFullPath, project.ProjectLanguage == Language.VisualBasic ? "Pages.g.vb" : "Pages.g.cs");
+        }
 
         /// <summary>
         /// Used for detecting when the code behind files are changed externally.
@@ -839,13 +1135,13 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             {
                 // SingleOrDefault throws if two cached tests share one code-behind path; the empty
                 // catch below then drops the event without prompting.
-                var test = _mapToCode.Keys.SingleOrDefault(t => t.TestNode.CodeBehindPath == e.FullPath);
+                var test = _mapToCode.Keys.SingleOrDefault(t => _mapToCode[t].TestPath == e.FullPath);
                 if (test == null)
                 {
                     return;
                 }
 
-                lastModified = File.GetLastWriteTime(test.TestNode.CodeBehindPath);
+                lastModified = File.GetLastWriteTime(e.FullPath);
                 // Multiple Changed events can fire for one write, and the editor's own saves also
                 // touch the file; any write time not newer than the recorded one is skipped, so
                 // the user is asked once per external change.
@@ -861,7 +1157,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                 // are marshalled onto the WPF dispatcher thread.
                 System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
                 {
-                    if (MessageBoxes.ShowDialog(e.FullPath + Environment.NewLine + Environment.NewLine + "The file has been modified outisde of the source editor." + Environment.NewLine + "Do you want to reload it?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == ModalViewResult.Yes)
+                    if (MessageBoxes.ShowDialog(e.FullPath + Environment.NewLine + Environment.NewLine + "The file has been modified outisde of the source editor." + Environment.NewLine + "Do you want to reload it?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         // False keeps the recorded write time across the reload; clearing it would
                         // make the next event for the same write prompt again.

@@ -21,6 +21,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
     using Telerik.Windows.Controls;
     using System.Windows.Controls;
     using System.Text.RegularExpressions;
+    using GenerationLanguage = ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage;
 
     
     internal class TestCode : TestCodeBase
@@ -34,7 +35,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         Document _document;
         CompilerErrorCollection _compilationErrors;
         ICodeEditor _codeEditor;
-        ICodeService _codeService;
+        CodeService _codeService;
         string _baseClassName;
         ClassDeclaration _testClassElement;
 
@@ -60,9 +61,9 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             }
         }
 
-        public TestCode(DotNetProjectResolver languageData, ICodeEditor codeEditor, ICodeService codeService, Test test)
+        public TestCode(DotNetProjectResolver languageData, ICodeEditor codeEditor, CodeService codeService, Test test)
         {
-            ProjectModel.Project project = test.TestNode.ContainingProject.Project;
+            ProjectModel.Project project = test.Project;
             this._currentLanguage = new LanguageManager(project);
             _compilationErrors = new CompilerErrorCollection();
             _testClassFunctionNames = new List<string>();
@@ -70,7 +71,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             _codeEditor = codeEditor;
             _codeService = codeService;
             _test = test;
-            _testPath = _test.TestNode.CodeBehindPath;
+            _testPath = ProjectModel.Project.GetFullPath(_test.CodeBehindFilePath, _test);
            
             _baseClassName = project.UserSettings.BaseClassName;
 
@@ -157,7 +158,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                 // Paths are compared in lower case and in full, so casing or relative paths do not
                 // make errors from this file look like they came from elsewhere.
                 if (error.FileName == string.Empty || 
-                    !System.IO.Path.GetFullPath(error.FileName.ToLower()).Equals(System.IO.Path.GetFullPath(_test.TestNode.CodeBehindPath.ToLower())))
+                    !System.IO.Path.GetFullPath(error.FileName.ToLower()).Equals(System.IO.Path.GetFullPath(_testPath.ToLower())))
                 {
                     foundContextError = true;
                     continue;
@@ -201,9 +202,8 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             // The handlers are detached first, so setting the routine and description text below
             // does not fire them as user edits. They are attached again only in single-step view.
             _codeEditor.DetachHandler(TestCodeEvent.Description, new System.Windows.Controls.TextChangedEventHandler(description_TextChanged));
-            _codeEditor.DetachHandler(TestCodeEvent.DocumentRoutine, new System.Windows.Input.KeyboardFocusChangedEventHandler(document_LostFocus));
             _codeEditor.DetachHandler(TestCodeEvent.Routine, new System.Windows.Controls.TextChangedEventHandler(routine_TextChanged));
-            _codeEditor.DetachHandler(TestCodeEvent.DocumentBody, new System.Windows.Input.KeyboardFocusChangedEventHandler(document_LostFocus));
+            _codeEditor.DetachHandler(TestCodeEvent.DocumentLostFocus, new System.Windows.Input.KeyboardFocusChangedEventHandler(document_LostFocus));
 
 
             //reset the active function.  This is in case the user just
@@ -263,9 +263,8 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                 _codeEditor.DescriptionText = parsedCodedStep.Description;
 
                 _codeEditor.AttachHandler(TestCodeEvent.Description, new System.Windows.Controls.TextChangedEventHandler(description_TextChanged));
-                _codeEditor.AttachHandler(TestCodeEvent.DocumentRoutine, new System.Windows.Input.KeyboardFocusChangedEventHandler(document_LostFocus));
                 _codeEditor.AttachHandler(TestCodeEvent.Routine, new System.Windows.Controls.TextChangedEventHandler(routine_TextChanged));
-                _codeEditor.AttachHandler(TestCodeEvent.DocumentBody, new System.Windows.Input.KeyboardFocusChangedEventHandler(document_LostFocus));
+                _codeEditor.AttachHandler(TestCodeEvent.DocumentLostFocus, new System.Windows.Input.KeyboardFocusChangedEventHandler(document_LostFocus));
             }
 
             // Error lines are zero-based document lines, shifted by fromLine so they fall on the
@@ -285,9 +284,9 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             // write back into the file.
             oldDocument.TextChanged -= document_TextChanged;
             
-            _codeEditor.DetachHandler(TestCodeEvent.Lost, new EventHandler(document_LostFocus));
+            _codeEditor.DetachHandler(TestCodeEvent.DocumentLostFocus, new EventHandler(document_LostFocus));
             syntaxDoc.TextChanged += document_TextChanged;
-            _codeEditor.AttachHandler(TestCodeEvent.Lost, new EventHandler(document_LostFocus));
+            _codeEditor.AttachHandler(TestCodeEvent.DocumentLostFocus, new EventHandler(document_LostFocus));
 
             _codeEditor.CodeDoc = syntaxDoc;
 
@@ -313,11 +312,10 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         public void RemoveHandler(Document document)
         {
             document.TextChanged -= document_TextChanged;
-            _codeEditor.DetachHandler(TestCodeEvent.Lost, new EventHandler(document_LostFocus));
+            _codeEditor.DetachHandler(TestCodeEvent.DocumentLostFocus, new EventHandler(document_LostFocus));
             _codeEditor.DetachHandler(TestCodeEvent.Description, new System.Windows.Controls.TextChangedEventHandler(description_TextChanged));
-            _codeEditor.DetachHandler(TestCodeEvent.DocumentRoutine, new System.Windows.Input.KeyboardFocusChangedEventHandler(document_LostFocus));
             _codeEditor.DetachHandler(TestCodeEvent.Routine, new System.Windows.Controls.TextChangedEventHandler(routine_TextChanged));
-            _codeEditor.DetachHandler(TestCodeEvent.DocumentBody, new System.Windows.Input.KeyboardFocusChangedEventHandler(document_LostFocus));
+            _codeEditor.DetachHandler(TestCodeEvent.DocumentLostFocus, new System.Windows.Input.KeyboardFocusChangedEventHandler(document_LostFocus));
         }
 
         /// <summary>
@@ -377,12 +375,12 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         /// The step is not removed. Each of its non-blank lines is commented out at its first
         /// non-space character. During a delete-all operation no reparse is done between steps.
         /// </summary>
-        public void DeleteFunction(string functionId, CodeGenerationLanguage cgl)
+        public void DeleteFunction(string functionId, GenerationLanguage cgl)
         {
             StandaloneParsedCodedStep step = _parsedSteps[functionId] 
                                                      as StandaloneParsedCodedStep;
 
-            String commentMarker = (cgl == CodeGenerationLanguage.CSharp) ? "//" : "'";
+            String commentMarker = (cgl == GenerationLanguage.CSharp) ? "//" : "'";
 
             // Inserting a marker does not change the number of lines, so the end index worked out
             // at the start stays valid.
@@ -427,13 +425,44 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         }
 
         /// <summary>
+        /// The test class's base type is renamed to the project's new base class, which the file is parsed
+        /// against from then on.
+        /// </summary>
+        public void UpdateBaseClass(string baseClass)
+        {
+            TypeReference baseType = _testClassElement == null ? null
+                : _testClassElement.ChildNodes.OfType<TypeReference>().FirstOrDefault(t => t.Name == _baseClassName);
+            if (baseType != null)
+                _document.ReplaceText(DocumentModificationType.Overwrite, baseType.TextRange, baseClass);
+
+            _baseClassName = baseClass;
+            Parse();
+        }
+
+        /// <summary>
+        /// A coded step's body (as Sync hands it to the step: its editable lines) is replaced with the
+        /// step's code; an unknown function changes nothing.
+        /// </summary>
+        public void UpdateFunctionContent(string functionId, string content)
+        {
+            Parse();
+            if (!_parsedSteps.Contains(functionId))
+                return;
+
+            StandaloneParsedCodedStep step = _parsedSteps[functionId] as StandaloneParsedCodedStep;
+            _document.ReplaceText(DocumentModificationType.Overwrite,
+                new TextRange(step.EditableMethodStart, step.EditableMethodEnd), content);
+            Parse();
+        }
+
+        /// <summary>
         /// Only applies to C#. It splits a step's braces onto their own lines, and opens an empty
         /// one-line body onto a blank line, so the body between the braces can be shown as whole
         /// lines with the indent cut off.
         /// </summary>
         private void FixCurlyBrackets(ParsedCodeStepsCollection steps)
         {
-            if (_currentLanguage.CodeGenerationLanguage != CodeGenerationLanguage.CSharp)
+            if (_currentLanguage.CodeGenerationLanguage != GenerationLanguage.CSharp)
                 return;
 
             // Insertions are applied from the highest offset down. Applying them in order would
@@ -600,7 +629,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             }
             textBox.Tag = textBox.Text;
             string prefix, postfix;
-            if (this._currentLanguage.CodeGenerationLanguage == CodeGenerationLanguage.VisualBasic)
+            if (this._currentLanguage.CodeGenerationLanguage == GenerationLanguage.VisualBasic)
             {
                 prefix = "\"";
             }
@@ -895,12 +924,12 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             String template = string.Empty;
             switch(project.ProjectLanguage)
             {
-                case CodeGenerationLanguage.CSharp:
-                    template = (test.TestType == TestType.WebTest) ? Templates.CSharpWebCodeBehindTemplate : Templates.CSharpWpfCodeBehindTemplate;
+                case GenerationLanguage.CSharp:
+                    template = (test.TestType == TestType.Web) ? Templates.CSharpWebCodeBehindTemplate : Templates.CSharpWpfCodeBehindTemplate;
                     template = template.Replace("$rootnamespace$", project.UserSettings.Namespace);
                     break;
-                case CodeGenerationLanguage.VisualBasic:
-                    template = (test.TestType == TestType.WebTest) ? Templates.VBWebCodeBehindTemplate : Templates.VBWpfCodeBehindTemplate;
+                case GenerationLanguage.VisualBasic:
+                    template = (test.TestType == TestType.Web) ? Templates.VBWebCodeBehindTemplate : Templates.VBWpfCodeBehindTemplate;
                     break;
             }
 

@@ -165,6 +165,16 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         /// <summary>
         /// Fired when the user interface needs to be updated
         /// </summary>
-        UserInterfaceUpdate
+        UserInterfaceUpdate,
+
+        /// <summary>
+        /// Fired when the text of a coded step's description (in the code editor) is changed
+        /// </summary>
+        Description,
+
+        /// <summary>
+        /// Fired when the text of a coded step's routine (its method name, in the code editor) is changed
+        /// </summary>
+        Routine
     }
 }

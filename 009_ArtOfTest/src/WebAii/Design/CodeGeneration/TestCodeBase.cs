@@ -199,6 +199,16 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 		/// </summary>
 		internal static Regex invalidClassChars = new Regex(@"^\d|\W",
 			RegexOptions.Compiled);
+		/// <summary>
+		/// An opening brace with code after it on its line; the match ends at the code's first character.
+		/// </summary>
+		internal static Regex openBracket = new Regex(@"\{[ \t]*[^\s]",
+			RegexOptions.Compiled);
+		/// <summary>
+		/// A closing brace with code before it on its line; the match ends at the brace.
+		/// </summary>
+		internal static Regex closeBracket = new Regex(@"[^\s][ \t]*\}",
+			RegexOptions.Compiled);
 		#endregion
 
 	}

@@ -161,6 +161,10 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         /// Returns object, so callers cast to the manager type fitting the surface type.
         /// </summary>
         object CreateRecordingSurfaceManager(RecordingSurfaceType type, ArtOfTest.WebAii.Design.UI.RecordingSurface.IHtmlRecorderHost host, UserSettings userSettings);
+        /// <summary>
+        /// The package's editor of coded steps, which the code service shows a test's code in.
+        /// </summary>
+        ArtOfTest.WebAii.Design.CodeGeneration.ICodeEditor CodeEditor { get; }
         #endregion
 
         #region Test Creation

@@ -416,6 +416,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 CodeService.SetProjectReference(project, assemblyFullName);
         }
 
+        /// <summary>
+        /// A reference's assembly name without its file extension (.dll or .exe), as it is loaded by name.
+        /// </summary>
+        public string RemoveAssemblyExtension(string assemblyName)
+        {
+            if (assemblyName.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) || assemblyName.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
+                return assemblyName.Substring(0, assemblyName.Length - 4);
+            return assemblyName;
+        }
+
         public void RemoveProjectReference(Project project, string assemblyFullName)
         {
             if (project.UserSettings.ProjectReferences.Remove(assemblyFullName))

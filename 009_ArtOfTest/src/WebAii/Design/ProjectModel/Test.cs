@@ -135,6 +135,18 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public bool HasCodeBehind { get; set; }
 
         /// <summary>
+        /// Set while steps are renamed from the code-behind (the code service's sync of renamed coded steps).
+        /// </summary>
+        [Browsable(false)]
+        public bool InStepRenameOperation { get; set; }
+
+        /// <summary>
+        /// Set while all the test's steps are deleted: the code-behind is parsed again once, after the last.
+        /// </summary>
+        [Browsable(false)]
+        public bool InDeleteAllOperation { get; set; }
+
+        /// <summary>
         /// The name a scheduled run gives the test's results (the scheduling service sets the test list's name).
         /// </summary>
         [Browsable(false)]

@@ -459,6 +459,14 @@ namespace ArtOfTest.WebAii.Design.UI
             typeof(TestExplorerCommands));
 
         #endregion
+        /// <summary>
+        /// This command brings the step list in line with the test's steps after the code-behind changed.
+        /// </summary>
+        public static readonly RoutedUICommand SyncSteps = new RoutedUICommand(
+            string.Empty,
+            "SyncSteps",
+            typeof(TestExplorerCommands));
+
         #region DescriptorVerificationStepCommand commands
 
         /// <summary>
