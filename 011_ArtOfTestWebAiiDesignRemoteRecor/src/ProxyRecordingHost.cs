@@ -91,7 +91,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         {
             // Fixed answers keep the recorder running without a real host: no popup anticipation,
             // default settings and no extra serializable types.
-            return HostPopupAnticipateState.Disabled;
+            return HostPopupAnticipateState.Idle;
         }
 
         public void SetAnticipateState(HostPopupAnticipateState state)
@@ -110,7 +110,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
 
         public HostType GetHostType()
         {
-            return HostType.DotNet;
+            return HostType.DesignCanvas;
         }
 
         public List<string> GetSerializableTypes()
