@@ -4,6 +4,11 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.ProjectModel.Elements;
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 using Xunit;
@@ -102,6 +107,23 @@ namespace ArtOfTest.WebAii.Design.Tests
             orchestrator.Recorders[TestType.Wpf] = Recorder(null);
 
             Assert.Same(orchestrator.Recorders[testType], orchestrator.GetRecorderWindowManagerFromTechnology(technology));
+        }
+
+        [Fact]
+        public void LocateInDom_AsksTheRecorderConnectedToAHostOfTheElementsTechnology()
+        {
+            orchestrator.Recorder = Recorder(Host("browser-1", TechnologyType.Html));
+            var browserCallbacks = new Double<IHtmlRecorderHostEventCallbacks>();
+            orchestrator.RecorderCallers["browser-1"] = browserCallbacks.Object;
+            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=user")) };
+            var find = new FindExpressionElement(expressions, "user", TechnologyType.Html, ProjectModelNodeKind.ElementNode);
+            var element = new ElementDescriptor("user", new ArtOfTest.WebAii.Design.ProjectModel.PageUri(new Uri("http://127.0.0.1/login"), "Login"), null, null, find, typeof(HtmlInputText), string.Empty);
+
+            orchestrator.LocateInDom(element);
+            orchestrator.Recorders[TestType.Web] = Recorder(null);
+            orchestrator.LocateInDom(element);
+
+            Assert.Equal(new[] { "LocateInDom(" + element + ",True)" }, browserCallbacks.Calls);
         }
 
         [Fact]

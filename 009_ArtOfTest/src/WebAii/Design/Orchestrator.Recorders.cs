@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 
@@ -46,6 +47,21 @@ namespace ArtOfTest.WebAii.Design
             IHtmlRecorderHostEventCallbacks caller;
             if (host != null && RecorderCallers.TryGetValue(host.UniqueId, out caller))
                 caller.ShowRecorderWindow(mode);
+        }
+
+        /// <summary>
+        /// Shows the element in the DOM explorer of the recorder connected to a host of the element's technology (the
+        /// recorder resolves it in its host and makes its DOM explorer visible); with no connected host nothing is shown.
+        /// </summary>
+        public void LocateInDom(ElementDescriptor element)
+        {
+            if (element == null)
+                return;
+            IRecorderWindowManager manager = GetRecorderWindowManagerFromTechnology(element.TechnologyType);
+            IAutomationHost host = manager == null ? null : manager.GetActiveRecorderOrNull();
+            IHtmlRecorderHostEventCallbacks caller;
+            if (host != null && RecorderCallers.TryGetValue(host.UniqueId, out caller))
+                caller.LocateInDom(element, true);
         }
     }
 }

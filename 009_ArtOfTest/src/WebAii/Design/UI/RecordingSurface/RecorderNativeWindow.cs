@@ -5,7 +5,6 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.UI.RecordingSurface;
 using ArtOfTest.Common.Surface;
 using ArtOfTest.Common.Win32;
-using ArtOfTest.WebAii.Design.Descriptors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Wpf.Descriptors;
 using ArtOfTest.WebAii.Win32;
 
@@ -93,7 +92,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                                 || cmdId == ScMaximizeByCaption)
                             {
                                 actionDesc = new ChangeWindowStateActionDescriptor(
-                                    ArtOfTest.WebAii.Controls.Xaml.Wpf.WindowState.Maximize, caption);
+                                    ArtOfTest.WebAii.Controls.Xaml.Wpf.WindowState.Maximized, caption);
                                 _recordingSurfaceManager.RecordDescriptorsInProject(false, actionDesc);
                             }
                             // if the window is restored
@@ -101,21 +100,21 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                                 || cmdId == ScRestoreByCaption)
                             {
                                 actionDesc = new ChangeWindowStateActionDescriptor(
-                                    ArtOfTest.WebAii.Controls.Xaml.Wpf.WindowState.Restore, caption);
+                                    ArtOfTest.WebAii.Controls.Xaml.Wpf.WindowState.Normal, caption);
                                 _recordingSurfaceManager.RecordDescriptorsInProject(false, actionDesc);
                             }
                             // if the window is minimized
                             else if (cmdId == ScMinimize)
                             {
                                 actionDesc = new ChangeWindowStateActionDescriptor(
-                                    ArtOfTest.WebAii.Controls.Xaml.Wpf.WindowState.Minimize, caption);
+                                    ArtOfTest.WebAii.Controls.Xaml.Wpf.WindowState.Minimized, caption);
                                 _recordingSurfaceManager.RecordDescriptorsInProject(false, actionDesc);
                             }
                             // if the window is closed
                             else if (cmdId == ScClose)
                             {
                                 actionDesc = new ChangeWindowStateActionDescriptor(
-                                    ArtOfTest.WebAii.Controls.Xaml.Wpf.WindowState.Close, caption);
+                                    ArtOfTest.WebAii.Controls.Xaml.Wpf.WindowState.Closed, caption);
                                 _recordingSurfaceManager.RecordDescriptorsInProject(false, actionDesc);
                             }
                         }
