@@ -1,0 +1,65 @@
+using System.Windows;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers;
+using ArtOfTest.WebAii.Design.UI;
+using ArtOfTest.WebAii.Design.UI.ElementExplorer.Models;
+
+namespace ArtOfTest.WebAii.Design
+{
+    /// <summary>
+    /// The host's element explorer (the view the record view shows) and its editor of an element, the find element
+    /// dialog (FindElementView) over a node of the project's elements.
+    /// </summary>
+    public partial class Orchestrator
+    {
+        private ElementsExplorer elementsExplorer;
+
+        /// <summary>
+        /// The element explorer the host shows (078's record view puts it in its elements pane), made on first use. Its
+        /// model shows the elements tree of the project the standalone host opens: emptied as the project's elements
+        /// start to load, given the tree's root as it is loaded, its rows built when the load completes, and emptied when
+        /// the project closes.
+        /// </summary>
+        public ElementsExplorer ElementsExplorer
+        {
+            get
+            {
+                if (elementsExplorer == null)
+                {
+                    elementsExplorer = new ElementsExplorer();
+                    var model = new ElementsExplorerViewModel();
+                    elementsExplorer.SetDataContext(model);
+                    var host = UIProject as StandaloneHost;
+                    if (host != null)
+                    {
+                        host.BeforeLightProjectLoad += () =>
+                        {
+                            var manager = Autofac.ResolutionExtensions.Resolve<ProjectDataManager>(host.ScopedContainer);
+                            model.Initialize(host);
+                            manager.Elements.BeforeElementsLoad += model.CleanUp;
+                            manager.Elements.ElementLoaded += model.AddElementsRoot;
+                            manager.Elements.ElementsLoaded += model.SyncNodes;
+                        };
+                        host.ProjectClosed += (sender, e) => model.CleanUp();
+                    }
+                }
+                return elementsExplorer;
+            }
+        }
+
+        /// <summary>
+        /// Opens the find element dialog on the element, owned by the window given (the element explorer's); shown live,
+        /// the dialog connects to the recorder's host of the element so that it finds the element there as it opens.
+        /// Nothing is opened for no element.
+        /// </summary>
+        public void EditElement(ElementNode node, bool showInLive, Window owner)
+        {
+            if (node == null)
+                return;
+            var view = new FindElementView();
+            view.Load(node, showInLive);
+            Telerik.TestStudio.BaseUI.UI.ModalWindow.Show(view, owner, double.NaN, double.NaN, false);
+        }
+    }
+}
