@@ -16,10 +16,11 @@ namespace ArtOfTest.WebAii.Design
         private ElementsExplorer elementsExplorer;
 
         /// <summary>
-        /// The element explorer the host shows (078's record view puts it in its elements pane), made on first use. Its
-        /// model shows the elements tree of the project the standalone host opens: emptied as the project's elements
-        /// start to load, given the tree's root as it is loaded, its rows built when the load completes, and emptied when
-        /// the project closes.
+        /// The element explorer the host shows (078's record view puts it in its elements pane; it is the host's
+        /// ElementsExplorer too, where the find element dialog reads the selected element), made on first use. Its model
+        /// shows the elements tree of the project the standalone host opens: emptied as the project's elements start to
+        /// load, given the tree's root as it is loaded, its rows built when the load completes, and emptied when the
+        /// project closes.
         /// </summary>
         public ElementsExplorer ElementsExplorer
         {
@@ -30,6 +31,8 @@ namespace ArtOfTest.WebAii.Design
                     elementsExplorer = new ElementsExplorer();
                     var model = new ElementsExplorerViewModel();
                     elementsExplorer.SetDataContext(model);
+                    if (UIProject != null)
+                        UIProject.ElementsExplorer = elementsExplorer;
                     var host = UIProject as StandaloneHost;
                     if (host != null)
                     {
