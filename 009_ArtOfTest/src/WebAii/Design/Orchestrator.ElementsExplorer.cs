@@ -1,5 +1,3 @@
-using System.Windows;
-using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers;
 using ArtOfTest.WebAii.Design.UI;
@@ -8,8 +6,7 @@ using ArtOfTest.WebAii.Design.UI.ElementExplorer.Models;
 namespace ArtOfTest.WebAii.Design
 {
     /// <summary>
-    /// The host's element explorer (the view the record view shows) and its editor of an element, the find element
-    /// dialog (FindElementView) over a node of the project's elements.
+    /// The host's element explorer (the view the record view shows).
     /// </summary>
     public partial class Orchestrator
     {
@@ -49,20 +46,6 @@ namespace ArtOfTest.WebAii.Design
                 }
                 return elementsExplorer;
             }
-        }
-
-        /// <summary>
-        /// Opens the find element dialog on the element, owned by the window given (the element explorer's); shown live,
-        /// the dialog connects to the recorder's host of the element so that it finds the element there as it opens.
-        /// Nothing is opened for no element.
-        /// </summary>
-        public void EditElement(ElementNode node, bool showInLive, Window owner)
-        {
-            if (node == null)
-                return;
-            var view = new FindElementView();
-            view.Load(node, showInLive);
-            Telerik.TestStudio.BaseUI.UI.ModalWindow.Show(view, owner, double.NaN, double.NaN, false);
         }
     }
 }
