@@ -10,7 +10,9 @@ namespace ArtOfTest.WebAii.Design
     /// </summary>
     public partial class Orchestrator
     {
-        private ElementsExplorer elementsExplorer;
+        // Kept as its interface: a field of a WPF control's type is loaded with the host, and WPF does not load where
+        // the host runs without it (the tests under Mono).
+        private IElementsExplorer elementsExplorer;
 
         /// <summary>
         /// The element explorer the host shows (078's record view puts it in its elements pane; it is the host's
@@ -25,11 +27,12 @@ namespace ArtOfTest.WebAii.Design
             {
                 if (elementsExplorer == null)
                 {
-                    elementsExplorer = new ElementsExplorer();
+                    var explorer = new ElementsExplorer();
                     var model = new ElementsExplorerViewModel();
-                    elementsExplorer.SetDataContext(model);
+                    explorer.SetDataContext(model);
+                    elementsExplorer = explorer;
                     if (UIProject != null)
-                        UIProject.ElementsExplorer = elementsExplorer;
+                        UIProject.ElementsExplorer = explorer;
                     var host = UIProject as StandaloneHost;
                     if (host != null)
                     {
@@ -44,7 +47,7 @@ namespace ArtOfTest.WebAii.Design
                         host.ProjectClosed += (sender, e) => model.CleanUp();
                     }
                 }
-                return elementsExplorer;
+                return (ElementsExplorer)elementsExplorer;
             }
         }
     }
