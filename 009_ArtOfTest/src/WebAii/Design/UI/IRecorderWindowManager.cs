@@ -11,6 +11,13 @@ namespace ArtOfTest.WebAii.Design.UI
     /// </summary>
     public interface IRecorderWindowManager
     {
+        /// <summary>
+        /// The browser windows (ArtOfTest.Common.Win32.Window) or applications (ArtOfTest.WebAii.Wpf.ProcessViewModel)
+        /// of the recorder's kind that run now, each with whether a recorder is attached to it (the find element
+        /// dialog's hosts, the test packages' record menus); filter null lists all.
+        /// </summary>
+        System.Collections.Generic.Dictionary<object, bool> GetRunningApplicationInstances(object filter);
+
         Manager Manager { get; }
 
         /// <summary>
