@@ -247,6 +247,42 @@ namespace ArtOfTest.WebAii.Design.UI
             }
         }
 
+        /// <summary>
+        /// Shows the project's elements again: with reload they are read from the project's tests first (the
+        /// explorer's Refresh), else the rows shown are matched to the active test again.
+        /// </summary>
+        public void RefreshElements(bool reload = true)
+        {
+            if (reload)
+            {
+                Controller.Refresh();
+            }
+            else
+            {
+                Controller.UpdateActiveNodes();
+            }
+        }
+
+        /// <summary>
+        /// Takes off every row's mark of its last validation (the elements that were not found).
+        /// </summary>
+        public void ResetErrorStyles()
+        {
+            foreach (var row in Controller.ElementsExplorerModel.LightNodesModels)
+            {
+                ResetErrorStyles(row);
+            }
+        }
+
+        private static void ResetErrorStyles(ElementNodeViewModel row)
+        {
+            row.ShowElementsValidation = false;
+            foreach (var child in row.Children)
+            {
+                ResetErrorStyles(child);
+            }
+        }
+
         private void SelectionChanged(object sender, SelectionChangeEventArgs e)
         {
             // Restores the offset saved in SelectedCellsChanging.
