@@ -181,6 +181,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// that can't be read as a test is left out). Written from its callers (the results view and pane, which look
         /// for the test a result ran).
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
         public IEnumerable<ArtOfTest.Common.Design.ProjectModel.TestBase> LoadedTests
         {
             get
