@@ -30,3 +30,7 @@ using System.Runtime.CompilerServices;
 
 // The scheduling client (083) serves the service's runner controller through the internal RemoteRunner.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Scheduling.Client")]
+
+// The standalone IDE (078) logs through the internal LogEntriesList, names the code model's internal ProjectLanguage
+// (export to a Visual Studio project), the internal package contract ITestStudioPkg and the data pane.
+[assembly: InternalsVisibleTo("Telerik.TestStudio")]

@@ -49,7 +49,7 @@ namespace Telerik.TestStudio
         private void LogUnhandledException(Exception exc)
         {
             string message = "Unhandled exception from Test Studio. Exception: " + exc.Message + "\r\n" + exc.StackTrace;
-            new LogEntriesList().Add(LogEntry.NewError("Test Studio", message));
+            new ArtOfTest.WebAii.Design.LogEntriesList().Add(new LogEntry(LogEntryType.Error, ComponentType.Orchestrator, message));
 
             if (exc.InnerException != null)
             {

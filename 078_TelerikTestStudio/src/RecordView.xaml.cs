@@ -34,7 +34,7 @@ namespace Telerik.TestStudio
         public void Initialize(ArtOfTest.WebAii.Design.ProjectModel.StandaloneHost host)
         {
             this._host = host;
-            this.ElementsContainer.Child = this._host.Orchestrator.ElementsExplorer;
+            this.ElementsContainer.Content = this._host.Orchestrator.ElementsExplorer;
             this._host.TestSelected += new EventHandler<ArtOfTest.WebAii.Design.EventArguments.TestEventArg>(host_TestSelected);
             this._host.TestClosed += new EventHandler<ArtOfTest.WebAii.Design.EventArguments.TestEventArg>(_host_TestClosed);
             this._host.TestDeleted += new EventHandler<ArtOfTest.WebAii.Design.EventArguments.DeleteTestEventArg>(_host_TestDeleted);

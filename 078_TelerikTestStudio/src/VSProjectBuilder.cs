@@ -54,13 +54,13 @@ namespace Telerik.TestStudio
 
                 // The picker appears only when no language is set. Cancelling returns false before
                 // any setting is changed or any file is written.
-                if (language == CodeGenerationLanguage.Undefined)
+                if (language == CodeGenerationLanguage.NotSet)
                 {
                     LanguagePicker picker = new LanguagePicker();
                     ModalWindow.Show(picker, null);
 
                     // If user cancels, cancel everything
-                    if (picker.Language != CodeGenerationLanguage.Undefined)
+                    if (picker.Language != CodeGenerationLanguage.NotSet)
                     {
                         language = picker.Language;
                     }
@@ -73,7 +73,7 @@ namespace Telerik.TestStudio
                 // This refuses to overwrite an existing file. Only the file for the chosen
                 // language is checked, so an existing file for the other language does not block
                 // this one.
-                if (language == CodeGenerationLanguage.VB &&
+                if (language == CodeGenerationLanguage.VisualBasic &&
                     File.Exists(vbProject))
                 {
                     MessageBoxes.ShowErrorDialog(String.Format(
@@ -81,7 +81,7 @@ namespace Telerik.TestStudio
                         System.Windows.Forms.MessageBoxButtons.OK);
                     return false;
                 }
-                else if (language == CodeGenerationLanguage.CS &&
+                else if (language == CodeGenerationLanguage.CSharp &&
                     File.Exists(csProject))
                 {
                     MessageBoxes.ShowErrorDialog(String.Format(
@@ -109,7 +109,7 @@ namespace Telerik.TestStudio
                 msProject.DefaultTargets = "Build";
 
                 // Set the project type GUID depending on the language
-                if (language == CodeGenerationLanguage.VB)
+                if (language == CodeGenerationLanguage.VisualBasic)
                 {
                     // The shared GUID comes first, then the language's GUID, separated by a
                     // semicolon.
@@ -178,7 +178,7 @@ namespace Telerik.TestStudio
                 msProject.SetProjectExtensions("VisualStudio", String.Format("<UserProperties Name=\"{0}\" Version=\"{1}\" VsProjectLanguage=\"{2}\" />", project.Name, project.Version, language.ToString()));
 
                 // Step 7: Setup language and targets
-                if (language == CodeGenerationLanguage.CS)
+                if (language == CodeGenerationLanguage.CSharp)
                 {
                     // The language targets are imported before the product targets file.
                     msProject.Imports.AddNewImport(CSTARGETS, "true");
@@ -207,7 +207,7 @@ namespace Telerik.TestStudio
             }
             catch (Exception ex)
             {
-                TraceInfo.TraceException(ex, "VSProjectBuilder.BuildVSProject");
+                TraceInfo.Error.WriteLine("VSProjectBuilder.BuildVSProject: {0}", ex);
 
                 return false;
             }
