@@ -181,8 +181,8 @@ namespace Telerik.TestStudio
                 if (language == CodeGenerationLanguage.CSharp)
                 {
                     // The language targets are imported before the product targets file.
-                    msProject.Imports.AddNewImport(CSTARGETS, "true");
-                    msProject.Imports.AddNewImport("$(MSBuildExtensionsPath)\\Telerik\\WebUITestStudio\\Telerik.WebUITestStudio.targets", "true");
+                    msProject.AddNewImport(CSTARGETS, "true");
+                    msProject.AddNewImport("$(MSBuildExtensionsPath)\\Telerik\\WebUITestStudio\\Telerik.WebUITestStudio.targets", "true");
                                    
 
                     // Step 8: Save our MSBuild file
@@ -193,8 +193,8 @@ namespace Telerik.TestStudio
                 }
                 else
                 {
-                    msProject.Imports.AddNewImport(VBTARGETS, "true");
-                    msProject.Imports.AddNewImport("$(MSBuildExtensionsPath)\\Telerik\\WebUITestStudio\\Telerik.WebUITestStudio.targets", "true");
+                    msProject.AddNewImport(VBTARGETS, "true");
+                    msProject.AddNewImport("$(MSBuildExtensionsPath)\\Telerik\\WebUITestStudio\\Telerik.WebUITestStudio.targets", "true");
 
                     // Step 8: Save our MSBuild file
                     msProject.Save(vbProject);
