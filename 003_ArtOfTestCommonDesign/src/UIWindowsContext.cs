@@ -17,6 +17,11 @@ namespace ArtOfTest.Common.Design
         Welcome = 5,
 		Shared = 6,
 		Reports = 7,
-		Performance = 8
+		Performance = 8,
+		/// <summary>
+		/// The view of the commands of the recorder's capture window, which the IDE's welcome view never executes
+		/// (named by the standalone IDE, part 078).
+		/// </summary>
+		CaptureWindow = 9
     }
 }

@@ -8,7 +8,7 @@ using System.Windows.Interop;
 using Telerik.Windows.Controls;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
-using ArtOfTest.WebAii.Controls.Xaml.Xbap;
+
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.TestTemplates;
 using ArtOfTest.WebAii.ObjectModel;
@@ -19,7 +19,7 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.CodeGeneration;
-using Telerik.Windows.Controls.RibbonBar;
+
 using ArtOfTest.WebAii.Design.EventArguments;
 using System.Collections.ObjectModel;
 using ArtOfTest.WebAii.Design.UI;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Utilities;
 using ArtOfTest.WebAii.Design.UI;
 using System.Windows.Threading;
 using ArtOfTest.WebAii.Design.Extensibility;

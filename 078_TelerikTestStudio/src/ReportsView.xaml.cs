@@ -33,6 +33,20 @@ namespace Telerik.TestStudio
 
 
         /// <summary>
+        /// The current command handler contract (ICommandHandler): routed to the older form below, with the
+        /// command's source as its argument.
+        /// </summary>
+        public void HandleCommand(System.Windows.Input.RoutedCommand command, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            HandleCommand((System.Windows.Input.ICommand)command, e == null ? null : e.OriginalSource);
+        }
+
+        public bool CanExecute(System.Windows.Input.RoutedCommand command, System.Windows.Input.CanExecuteRoutedEventArgs e)
+        {
+            return CanExecute((System.Windows.Input.ICommand)command);
+        }
+
+        /// <summary>
         /// Both reloads show the current week. It starts on the culture's first day of week and
         /// ends six days later.
         /// </summary>

@@ -43,6 +43,20 @@ namespace Telerik.TestStudio
             this.PANEL_TestsContainer.Content = testsPane;
         }
 
+        /// <summary>
+        /// The current command handler contract (ICommandHandler): routed to the older form below, with the
+        /// command's source as its argument.
+        /// </summary>
+        public void HandleCommand(System.Windows.Input.RoutedCommand command, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            HandleCommand((System.Windows.Input.ICommand)command, e == null ? null : e.OriginalSource);
+        }
+
+        public bool CanExecute(System.Windows.Input.RoutedCommand command, System.Windows.Input.CanExecuteRoutedEventArgs e)
+        {
+            return CanExecute((System.Windows.Input.ICommand)command);
+        }
+
         public void HandleCommand(System.Windows.Input.ICommand icommand, object commandArgs)
         {
             RibbonUICommand command = (RibbonUICommand) icommand;

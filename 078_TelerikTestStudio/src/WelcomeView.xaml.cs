@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.Extensibility;
@@ -46,6 +47,20 @@ namespace Telerik.TestStudio
             ProductVersionLabel.Text = string.Format("Version {0}", "2011.1.502.0");
         }
 
+        /// <summary>
+        /// The current command handler contract (ICommandHandler): routed to the older form below, with the
+        /// command's source as its argument.
+        /// </summary>
+        public void HandleCommand(System.Windows.Input.RoutedCommand command, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            HandleCommand((System.Windows.Input.ICommand)command, e == null ? null : e.OriginalSource);
+        }
+
+        public bool CanExecute(System.Windows.Input.RoutedCommand command, System.Windows.Input.CanExecuteRoutedEventArgs e)
+        {
+            return CanExecute((System.Windows.Input.ICommand)command);
+        }
+
         public void HandleCommand(System.Windows.Input.ICommand command, object commandArgs)
         {
             // Commands routed to this view are ignored.
@@ -70,18 +85,18 @@ namespace Telerik.TestStudio
         {
             // Tag is bound to the same recent-project item as Content, so its ToString is what
             // OpenProject receives.
-            _host.OpenProject((sender as RadButton).Tag.ToString(), null);
+            _host.OpenProject((sender as RadButton).Tag.ToString(), null, false);
         }
 
         private void CreatNewProject_Click(object sender, RoutedEventArgs e)
         {
-            _host.UIInteraction.GetContextView(UIWindowsContext.ProjectView).HandleCommand(
+            _host.UIInteraction.GetContextView(UIWindowsContext.Project).HandleCommand(
                 RibbonCommands.ProjectNewProject, null);
         }
 
         private void OpenNewProject_Click(object sender, RoutedEventArgs e)
         {
-            _host.UIInteraction.GetContextView(UIWindowsContext.ProjectView).HandleCommand(
+            _host.UIInteraction.GetContextView(UIWindowsContext.Project).HandleCommand(
                RibbonCommands.ProjectOpenProject, null);
         }
 

@@ -73,5 +73,83 @@ namespace Telerik.Licensing
         {
             ArtOfTest.Common.TraceInfo.TestStudio.ReportException(ex, string.IsNullOrEmpty(description) ? "Unhandled exception" : description);
         }
+
+        private string _productCode;
+        // Kept as object: a field of a WPF type would stop the class from loading where WPF is missing (the user
+        // settings encrypt their secrets through this class).
+        private object _parentWindow;
+
+        /// <summary>
+        /// Why the last ValidateLicense refused (shown to the user when the program shuts down).
+        /// </summary>
+        public string ErrorMessage { get; private set; }
+
+        /// <summary>
+        /// The product whose licence ValidateLicense looks for (the IDE's "TESTSTUDIO").
+        /// </summary>
+        public void SetPrdCode(string productCode)
+        {
+            _productCode = productCode;
+        }
+
+        /// <summary>
+        /// The window that owns the message of ShutDownQAEdition.
+        /// </summary>
+        public void SetParentWindow<T>(T window)
+        {
+            _parentWindow = window;
+        }
+
+        /// <summary>
+        /// The IDE's licence check (the main window's LmCheck). The licences the licence store holds for the product
+        /// are activated by the product's licence server, which can't be had here: with none installed, or with
+        /// licences installed that no server can validate, the check refuses, as every licence stand-in of this
+        /// repository does.
+        /// </summary>
+        public bool ValidateLicense()
+        {
+            int installed = 0;
+            foreach (Microsoft.Licensing.LicenseStoreType type in new[] { Microsoft.Licensing.LicenseStoreType.User, Microsoft.Licensing.LicenseStoreType.Machine })
+            {
+                foreach (Microsoft.Licensing.ILicenseStore store in new Microsoft.Licensing.SLMRuntime(_productCode).LicenseStores.GetLicenseStores(type))
+                {
+                    installed += System.Linq.Enumerable.Count(store.InstalledLicenses);
+                }
+            }
+            ErrorMessage = installed == 0
+                ? string.Format("No licence of {0} is installed.", _productCode)
+                : string.Format("The licence of {0} could not be validated: the licence server can't be reached.", _productCode);
+            WriteLine("LICENSE", ErrorMessage);
+            return false;
+        }
+
+        /// <summary>
+        /// Ends the program after a refused licence check, with the reason in a message to the user.
+        /// </summary>
+        public void ShutDownQAEdition()
+        {
+            ShutDownQAEdition("No valid licence was found.");
+        }
+
+        public void ShutDownQAEdition(string message)
+        {
+            WriteLine("SHUTDOWN", message);
+            if (_parentWindow is System.Windows.Window)
+            {
+                System.Windows.MessageBox.Show((System.Windows.Window)_parentWindow, message, "Licence", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+            }
+            if (System.Windows.Application.Current != null)
+            {
+                System.Windows.Application.Current.Shutdown();
+            }
+        }
+
+        /// <summary>
+        /// Writes a line of the licence check to the trace log.
+        /// </summary>
+        public void WriteLine(string category, string message)
+        {
+            ArtOfTest.Common.TraceInfo.TestStudio.WriteLine("{0}: {1}", category, message);
+        }
     }
 }

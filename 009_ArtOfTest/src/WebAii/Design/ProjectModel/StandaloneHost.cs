@@ -726,6 +726,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             manager.LightProject.LightTestMoved += moved => TestRenamed?.Invoke(this, new RenameEventArg(moved.OldPath, moved.Test.Path));
             if (Orchestrator != null)
                 Orchestrator.Project = project;
+            RecentProjects.Remove(projectFolder);
+            RecentProjects.Insert(0, projectFolder);
 
             var args = new ProjectEventArgs(project);
             if (isNew)
@@ -734,6 +736,12 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             FireProjectSelected(args);
             return project;
         }
+
+        /// <summary>
+        /// The folders of the projects this host opened, the latest first (the IDE's application menu and its welcome
+        /// view list them, and open one when it is clicked). Written from those callers (issue 31, 31a).
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<string> RecentProjects { get; } = new System.Collections.ObjectModel.ObservableCollection<string>();
 
         /// <summary>
         /// Creates a project (its folder and settings, in the language given unless NotSet) and opens it.
