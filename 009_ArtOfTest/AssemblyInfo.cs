@@ -30,3 +30,7 @@ using System.Runtime.CompilerServices;
 
 // The scheduling client (083) serves the service's runner controller through the internal RemoteRunner.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Scheduling.Client")]
+
+// The results viewer program (082) shows its result files in the viewer through the internal members its host control
+// calls (the selected run, opening it, the calendar, the test results pane's state) and reads them as RunResultNodes.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ResultsViewer")]

@@ -39,7 +39,7 @@ namespace Telerik.TestStudio.ResultsViewer
         private void LogUnhandledException(Exception exc)
         {
             string desc = "Unhandled exception from Test Studio. Exception: " + exc.Message + "\r\n" + exc.StackTrace;
-            new LogEntriesList().Add(LogEntry.NewError("Test Studio", desc));
+            new LogEntriesList().Add(new LogEntry(ArtOfTest.Common.Design.LogEntryType.Error, ComponentType.Orchestrator, desc));
             // Each nested inner exception is logged as its own entry, outermost first.
             if (exc.InnerException != null)
                 LogUnhandledException(exc.InnerException);

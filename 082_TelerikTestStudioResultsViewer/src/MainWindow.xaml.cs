@@ -7,8 +7,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.Windows.Controls;
 using ArtOfTest.WebAii.Core;
-using ArtOfTest.Common.Design.Execution;
-using ArtOfTest.WebAii.Extensions.Office.ExcelEditor;
 using System.Windows.Interop;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.UI;
@@ -114,11 +112,11 @@ namespace Telerik.TestStudio.ResultsViewer
         {
         }
 
-        public void SetTestContext(Test test)
+        public void SetTestContext(ArtOfTest.Common.Design.ProjectModel.TestBase test)
         {
         }
 
-        public void LaunchRecorder(bool tile)
+        public void LaunchRecorder()
         {
         }
 
@@ -129,6 +127,24 @@ namespace Telerik.TestStudio.ResultsViewer
         public void SwitchUIContext(UIWindowsContext context)
         {
         }
+
+        public UIWindowsContext ActiveView { get; private set; }
+
+        public Window OwnerWindow { get { return this; } }
+
+        public void SetStepContext(AutomationStep step)
+        {
+        }
+
+        public void ShowModalBusyIndicator(bool bShow, string strMessage)
+        {
+        }
+
+        public void ReloadPerformanceHistory()
+        {
+        }
+
+        public IntPtr MainWindowHandle { get { return GetMainWindow(); } }
 
         public IntPtr GetMainWindow()
         {
@@ -156,7 +172,7 @@ namespace Telerik.TestStudio.ResultsViewer
             return null;
         }
 
-        public void SetResultContext(RunResult runResult)
+        public void SetResultContext(RunResult runResult, bool drillDown)
         {
         }
         #endregion

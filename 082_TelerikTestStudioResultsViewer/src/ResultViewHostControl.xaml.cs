@@ -66,7 +66,7 @@ namespace Telerik.TestStudio.ResultsViewer
 
             viewer.RunResultDoubleClicked += RunResultDoubleClicked;
             viewer.SchedulerActiveViewChanged += viewer_SchedulerActiveViewChanged;
-            viewer.SchedulerViewStartDateChanged += viewer_SchedulerViewStartDateChanged;
+            System.ComponentModel.DependencyPropertyDescriptor.FromProperty(RadScheduleView.VisibleRangeProperty, typeof(RadScheduleView)).AddValueChanged(viewer.Scheduler, viewer_SchedulerViewStartDateChanged);
 
             testResultsPane.StateChanged += testResultsPane_StateChanged;
 
@@ -120,14 +120,15 @@ namespace Telerik.TestStudio.ResultsViewer
 
         private void viewer_SchedulerActiveViewChanged(object sender, EventArgs e)
         {
-            switch (viewer.SchedulerViewMode)
+            // The calendar's views: 0 day, 1 week, 2 month, 3 timeline.
+            switch (viewer.Scheduler.ActiveViewDefinitionIndex)
             {
-                case Telerik.Windows.Controls.SchedulerViewMode.Week:
-                case Telerik.Windows.Controls.SchedulerViewMode.Month:
+                case 1:
+                case 2:
                     ResetLayout();
                     state = ResultsUIState.OtherView;
                     break;
-                case Telerik.Windows.Controls.SchedulerViewMode.Timeline:
+                case 3:
                     ResetLayout();
                     state = ResultsUIState.TimelineResults;
                     break;
@@ -138,14 +139,12 @@ namespace Telerik.TestStudio.ResultsViewer
             }
 
             // Also, update scheduler display interval in Daily Results header
-            this.PANEL_RunResults.Header = RESULTS_VIEW_TITLE_PREFIX + 
-                (sender as RadScheduler).View.DisplayInterval;
+            this.PANEL_RunResults.Header = RESULTS_VIEW_TITLE_PREFIX + viewer.VisibleRangeText;
         }
 
         private void viewer_SchedulerViewStartDateChanged(object sender, EventArgs e)
         {
-            this.PANEL_RunResults.Header = RESULTS_VIEW_TITLE_PREFIX + 
-                (sender as RadScheduler).View.DisplayInterval;
+            this.PANEL_RunResults.Header = RESULTS_VIEW_TITLE_PREFIX + viewer.VisibleRangeText;
         }
 
 
@@ -156,12 +155,12 @@ namespace Telerik.TestStudio.ResultsViewer
         {
             switch (testResultsPane.CurrentState)
             {
-                case ResultsDataState.TestResults:
+                case ResultsDataState.TestsData:
                     {
                         state = ResultsUIState.DayViewTestResults;
                     } break;
 
-                case ResultsDataState.StepResults:
+                case ResultsDataState.StepsData:
                     {
                         state = ResultsUIState.DayViewStepResults;
                     } break;
@@ -275,7 +274,7 @@ namespace Telerik.TestStudio.ResultsViewer
         /// <param name="path"></param>
         internal static void AddRunResult(string path)
         {
-            var result = XmlStore.ReadFromFile<RunResult>(path);
+            var result = new ArtOfTest.Common.Design.FileHandler<RunResult>().LoadFromDisk(path);
             RunResult temp;
 
             foreach (RunResultNode node in resultNodes)
@@ -304,7 +303,7 @@ namespace Telerik.TestStudio.ResultsViewer
 
             // The whole collection is assigned and fired each time, not just the new node.
             Host.ResultViewerNodes = resultNodes;
-            Host.FireResultsLoaded(resultNodes);
+            Host.ResultViewer.ReloadResults();
         }
 
         internal static void Initialize()

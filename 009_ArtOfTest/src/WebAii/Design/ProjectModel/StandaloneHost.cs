@@ -346,6 +346,12 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The runs a host without a project shows in its results viewer (the results viewer program's result files);
+        /// null on a host that shows its project's results.
+        /// </summary>
+        public IList<RunResultNode> ResultViewerNodes { get; set; }
+
+        /// <summary>
         /// The results view's calendar of the project's runs (set as it is initialized on this host); null until then.
         /// Kept in an object field, so that the host loads where WPF does not (the field's type is checked as the host
         /// loads, the property's only where it is used).

@@ -168,7 +168,7 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         public void ReloadResults()
         {
-            if (host == null || host.SelectedProject == null)
+            if (host == null || (host.SelectedProject == null && host.ResultViewerNodes == null))
             {
                 ClearView();
                 return;
@@ -179,13 +179,15 @@ namespace ArtOfTest.WebAii.Design.UI
             try
             {
                 Uri storageUri = null;
-                if (host.SchedulingManager.IsConnectedToServer && host.SchedulingManager.IsServerRemote)
+                if (host.SelectedProject != null && host.SchedulingManager.IsConnectedToServer && host.SchedulingManager.IsServerRemote)
                 {
                     storageUri = GetStorageServiceUri();
                     ViewModel.CreateUploadToCloudCommand(storageUri);
                 }
 
-                List<RunResultNode> nodes = host.SelectedProject.RootNode.Results.ReloadResults(DateTime.MinValue, DateTime.MaxValue, storageUri);
+                // A host without a project (the results viewer program) shows the runs it was given.
+                List<RunResultNode> nodes = host.SelectedProject == null ? host.ResultViewerNodes.ToList()
+                    : host.SelectedProject.RootNode.Results.ReloadResults(DateTime.MinValue, DateTime.MaxValue, storageUri);
 
                 appointments.Clear();
                 foreach (RunResultNode node in nodes.Where(n => n.LightRunResult != null))
