@@ -26,6 +26,15 @@ namespace ArtOfTest.Common.Win32.NativeMethods
 
     public delegate void WinEventProc(IntPtr hWinEventHook, AccessibleEvents accEvent, IntPtr hwnd, int idObject, int idChild, uint dwEventThread, uint dwmsEventTime);
 
+    /// <summary>
+    /// How SendMessageTimeout waits for the window.
+    /// </summary>
+    [Flags]
+    public enum SendMessageTimeoutFlags : uint
+    {
+        SMTO_ABORTIFHUNG = 0x2
+    }
+
     public enum HookType
     {
         WH_CALLWNDPROC = 4,
@@ -305,6 +314,19 @@ namespace ArtOfTest.Common.Win32.NativeMethods
 
         [DllImport("user32.dll")]
         public static extern IntPtr SendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+        /// <summary>
+        /// Sends a message and waits at most timeout milliseconds for the window to handle it (not at all for a hung
+        /// window with SMTO_ABORTIFHUNG); zero when it did not answer in time.
+        /// </summary>
+        [DllImport("user32.dll")]
+        public static extern IntPtr SendMessageTimeout(IntPtr hWnd, uint msg, UIntPtr wParam, IntPtr lParam, SendMessageTimeoutFlags flags, uint timeout, out UIntPtr result);
+
+        /// <summary>
+        /// The window of the calling thread that has the keyboard focus (IntPtr.Zero when none of its windows has it).
+        /// </summary>
+        [DllImport("user32.dll")]
+        public static extern IntPtr GetFocus();
 
         [DllImport("user32.dll")]
         public static extern IntPtr SetWinEventHook(AccessibleEvents eventMin, AccessibleEvents eventMax, IntPtr hmodWinEventProc, WinEventProc lpfnWinEventProc, uint idProcess, uint idThread, SetWinEventHookParameter dwflags);

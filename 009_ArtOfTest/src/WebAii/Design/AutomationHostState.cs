@@ -117,6 +117,39 @@ namespace ArtOfTest.WebAii.Design
             }
         }
 
+        /// <summary>
+        /// Deletes the DOM and image files the state was written to; the paths then name none.
+        /// </summary>
+        public void RemoveDiskResources()
+        {
+            if (!string.IsNullOrEmpty(DomFilePath) && File.Exists(DomFilePath))
+            {
+                File.Delete(DomFilePath);
+            }
+
+            if (!string.IsNullOrEmpty(ImageFilePath) && File.Exists(ImageFilePath))
+            {
+                File.Delete(ImageFilePath);
+            }
+
+            DomFilePath = null;
+            ImageFilePath = null;
+        }
+
+        /// <summary>
+        /// Lets go of the image and the DOM held in memory.
+        /// </summary>
+        public void Dispose()
+        {
+            if (image != null)
+            {
+                image.Dispose();
+                image = null;
+            }
+
+            Dom = null;
+        }
+
         private static string MoveTo(string file, string folder, string name)
         {
             string target = Path.Combine(folder, name);

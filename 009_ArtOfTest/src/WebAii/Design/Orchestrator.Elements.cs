@@ -31,6 +31,14 @@ namespace ArtOfTest.WebAii.Design
         /// </summary>
         public bool IsConnectingRecorder { get; set; }
 
+        /// <summary>
+        /// The host's element explorer (the project's elements), null while the host has none.
+        /// </summary>
+        public UI.IElementsExplorer ElementsExplorer
+        {
+            get { return UIProject == null ? null : UIProject.ElementsExplorer; }
+        }
+
         private void OnActiveTestChanged(object newTest)
         {
             var handler = ActiveTestChanged;

@@ -1,11 +1,15 @@
 using System;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.EventArguments;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
+using ArtOfTest.WebAii.Design.ProjectModel;
 
 namespace ArtOfTest.WebAii.Design
 {
     /// <summary>
     /// The host's side of the step list: the step selected in the active test's step list, which the other panes follow
-    /// (the element explorer selects the step's element).
+    /// (the element explorer selects the step's element), the steps recorded into the active test and the step list's
+    /// requests to the host.
     /// </summary>
     public partial class Orchestrator
     {
@@ -17,6 +21,85 @@ namespace ArtOfTest.WebAii.Design
         public void OnAutomationStepSelected(AutomationStepSelectedEventArgs e)
         {
             var handler = AutomationStepSelected;
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// The step builder pane of the host (it lists the steps the selected element supports; a drop of its steps on
+        /// the step list clears its selection), null while the host shows none.
+        /// </summary>
+        public UI.ElementStepListPane StepBuilder
+        {
+            get { return stepBuilder as UI.ElementStepListPane; }
+            set { stepBuilder = value; }
+        }
+
+        // Kept as an object: the host object loads where WPF does not (the command-line runner, the tests).
+        private object stepBuilder;
+
+        /// <summary>
+        /// Adds the descriptors to the active test as steps, in order: through its step list when the test explorer shows
+        /// the test (each after the row recording goes on from, as a recorded step), else at the end of its steps.
+        /// Without an active test of the project's model nothing is added.
+        /// </summary>
+        public void RecordDescriptorsInProject(params AutomationDescriptor[] descriptors)
+        {
+            Test test = ActiveTest as Test;
+            if (test == null)
+                return;
+
+            foreach (AutomationDescriptor descriptor in descriptors)
+            {
+                AutomationStep step = new AutomationStep(descriptor, string.Empty, test);
+                if (test.TestView != null && test.TestView.Controller != null)
+                    test.TestView.Controller.ExecuteCommand(UI.TestExplorerCommands.AddStep, step);
+                else
+                    test.Steps.Add(step);
+            }
+        }
+
+        /// <summary>
+        /// Adds a manual step with the text to the active test (the step list's empty row, the surface's manual step).
+        /// </summary>
+        public void AddManualStep(string text)
+        {
+            RecordDescriptorsInProject(new ManualStepActionDescriptor(text));
+        }
+
+        /// <summary>
+        /// Raised when a step asks for its code-behind (go to its coded step, generate or delete its code): the host's
+        /// code editor does it.
+        /// </summary>
+        internal event EventHandler<AutomationStepCodeEventArg> AutomationStepCodeEvent;
+
+        internal void OnAutomationStepCodeEvent(AutomationStepCodeEventArg e)
+        {
+            var handler = AutomationStepCodeEvent;
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Raised with the row of a step the user asked to edit (the host shows the step's properties).
+        /// </summary>
+        public event EventHandler<AutomationStepSelectedEventArgs> AutomationStepEdit;
+
+        public void OnAutomationStepEdit(AutomationStepSelectedEventArgs e)
+        {
+            var handler = AutomationStepEdit;
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Raised with a failed step of a run the user asked to debug (the host shows the failure's details).
+        /// </summary>
+        public event EventHandler<DebugExecutionExceptionEventArgs> DebugExcecutionException;
+
+        public void OnDebugExcecutionException(DebugExecutionExceptionEventArgs e)
+        {
+            var handler = DebugExcecutionException;
             if (handler != null)
                 handler(this, e);
         }

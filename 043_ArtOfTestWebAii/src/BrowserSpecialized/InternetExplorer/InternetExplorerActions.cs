@@ -104,6 +104,30 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
             throw new NotSupportedException("Loading code into another Internet Explorer process needs the native injector, which is not part of this build.");
         }
 
+        /// <summary>
+        /// The window that shows the page inside an IE window (its "Internet Explorer_Server" child), waited for at most
+        /// timeout milliseconds; null when there is none.
+        /// </summary>
+        public static Window GetIEContentWindowServer(Window window, int timeout)
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (true)
+            {
+                IntPtr server = FindServerWindow(window.Handle);
+                if (server != IntPtr.Zero)
+                {
+                    return new Window(server);
+                }
+
+                if (watch.ElapsedMilliseconds >= timeout)
+                {
+                    return null;
+                }
+
+                Thread.Sleep(100);
+            }
+        }
+
         private static IntPtr FindServerWindow(IntPtr hwnd)
         {
             IntPtr found = IntPtr.Zero;

@@ -17,5 +17,16 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class TreeListViewDragCue : ItemsControl
     {
+        /// <summary>
+        /// The text shown beside the dragged items: where they would drop.
+        /// </summary>
+        public static readonly System.Windows.DependencyProperty DragTooltipContentProperty = System.Windows.DependencyProperty.Register(
+            "DragTooltipContent", typeof(object), typeof(TreeListViewDragCue), new System.Windows.PropertyMetadata(null));
+
+        public object DragTooltipContent
+        {
+            get { return this.GetValue(DragTooltipContentProperty); }
+            set { this.SetValue(DragTooltipContentProperty, value); }
+        }
     }
 }

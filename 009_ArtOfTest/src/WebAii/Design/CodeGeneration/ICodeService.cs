@@ -62,6 +62,14 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             bool positionCodedStep);
 
         /// <summary>
+        /// Takes the step's coded function out of the test's code file.
+        /// </summary>
+        void DeleteCodedFunction(
+            LightTest lightTest,
+            LightCodeFile lightCodeFile,
+            AutomationStep step);
+
+        /// <summary>
         /// stepId selects which step's code the editor is shown at.
         /// </summary>
         void ShowTestCodeFile(

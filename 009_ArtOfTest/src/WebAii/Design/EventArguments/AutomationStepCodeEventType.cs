@@ -8,7 +8,8 @@ namespace ArtOfTest.WebAii.Design.EventArguments
     internal enum AutomationStepCodeEventType
     {
         GotoCodedStep,
-        DeleteStepCode
+        DeleteStepCode,
+        GenerateStepCode
 
     }
 }

@@ -82,5 +82,38 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         {
             _image = null;
         }
+
+        /// <summary>
+        /// A copy of the step for another place in a test or for another test: its descriptor cloned, its descriptions,
+        /// image key, image and flags; the copy has the same owner test (callers that copy to another test set it) and no
+        /// id, state or order of its own yet.
+        /// </summary>
+        public AutomationStep Clone()
+        {
+            AutomationStep clone = new AutomationStep(AutoStep == null ? null : AutoStep.Clone(), Description, OwnerTest, StepImageKey);
+            clone.CustomDescription = CustomDescription;
+            clone.Enabled = Enabled;
+            clone.ContinueOnFailure = ContinueOnFailure;
+            clone.BreakOnExecution = BreakOnExecution;
+            clone._image = _image;
+            return clone;
+        }
+
+        /// <summary>
+        /// Takes the elements of another step (by their target names) as this step's own, for a step that replaces it
+        /// (a coded step made from a recorded one).
+        /// </summary>
+        public void CopyElementDescriptors(AutomationStep source)
+        {
+            if (source == null || source.AutoStep == null || AutoStep == null)
+                return;
+
+            foreach (System.Collections.Generic.KeyValuePair<string, ElementDescriptor> pair in source.AutoStep.ElementDescriptors)
+            {
+                pair.Value.OwnerStep = this;
+                pair.Value.OwnerTest = OwnerTest;
+                AutoStep.ElementDescriptors[pair.Key] = pair.Value;
+            }
+        }
     }
 }

@@ -171,6 +171,11 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// Adds a coded function for the step to the test's code file.
         /// </summary>
         void AddCodedFunction(Test test, AutomationStep step, string functionContent, bool positionCodedStep);
+
+        /// <summary>
+        /// Deletes the coded function of the step from the test's code file.
+        /// </summary>
+        void DeleteCodedFunction(Test test, AutomationStep step);
         void AddProjectReference(Project project, string assemblyFullName);
         void RemoveProjectReference(Project project, string assemblyFullName);
         /// <summary>

@@ -110,6 +110,14 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public ProjectNode RootNode { get; set; }
 
         /// <summary>
+        /// The project's tests, read from the test files under its folder (none outside a host, without RootNode).
+        /// </summary>
+        public TestCollection Tests
+        {
+            get { return RootNode == null ? new TestCollection() : RootNode.GetTests(); }
+        }
+
+        /// <summary>
         /// Set while the element repository is being loaded: the elements code is not regenerated meanwhile.
         /// </summary>
         public bool DisableProjectCodeGen { get; set; }

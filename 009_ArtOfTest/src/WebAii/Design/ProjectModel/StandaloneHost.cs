@@ -386,6 +386,13 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             CodeService.AddCodedFunction(lightTest, lightTest.LightCodeFile, step, functionContent, positionCodedStep);
         }
 
+        public void DeleteCodedFunction(Test test, AutomationStep step)
+        {
+            LightTest lightTest = FindLightTest(test);
+            if (lightTest != null && lightTest.LightCodeFile != null && CodeService != null)
+                CodeService.DeleteCodedFunction(lightTest, lightTest.LightCodeFile, step);
+        }
+
         public void UpdateCodedStepContent(AutomationStep automationStep)
         {
             LightTest lightTest = FindLightTest(automationStep.OwnerTest);

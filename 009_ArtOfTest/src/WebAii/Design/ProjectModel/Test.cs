@@ -250,6 +250,13 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public string SilverlightAppLocalDirectory { get; set; }
 
         /// <summary>
+        /// The Silverlight application is recorded from its local folder (out of the browser) rather than its web page.
+        /// </summary>
+        [DataMember(Name = "SilverlightAppRecordLocal", IsRequired = false)]
+        [Browsable(false)]
+        public bool SilverlightAppRecordLocal { get; set; }
+
+        /// <summary>
         /// The WPF application the test launches; with UseDefaultWpfAppPath the run's settings give it instead.
         /// </summary>
         [DataMember(Name = "WpfAppPath", IsRequired = false)]

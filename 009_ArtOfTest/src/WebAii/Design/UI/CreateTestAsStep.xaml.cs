@@ -40,7 +40,7 @@ namespace ArtOfTest.WebAii.Design.UI
             // Numbering is not enumerated from existing files under the OM SKU; the flag is passed
             // straight to GenerateNumberedFilename.
             bool enumerateFiles = true;
-            if (Orchestrator.Current.SKU == TestingTool.SKU_OM)
+            if (Orchestrator.Current.SKU == ArtOfTest.Common.Design.DesignSKU.WebAii)
             {
                 enumerateFiles = false;
             }

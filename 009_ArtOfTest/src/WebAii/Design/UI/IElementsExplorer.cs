@@ -20,5 +20,13 @@ namespace ArtOfTest.WebAii.Design.UI
         /// was just added.
         /// </summary>
         void FixElementRelationToActiveTest(ElementNode elementNode, bool isNewElement);
+        /// <summary>
+        /// Shows the project's elements again; with reload they are read from the project first.
+        /// </summary>
+        void RefreshElements(bool reload = true);
+        /// <summary>
+        /// Takes off the marks of the elements that a failed step could not find.
+        /// </summary>
+        void ResetErrorStyles();
     }
 }

@@ -174,6 +174,16 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             throw new NotSupportedException();
         }
+
+        public void RefreshElements(bool reload = true)
+        {
+            //not implemented
+        }
+
+        public void ResetErrorStyles()
+        {
+            //not implemented
+        }
         #endregion
     }
 }

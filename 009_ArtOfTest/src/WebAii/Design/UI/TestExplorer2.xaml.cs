@@ -173,6 +173,31 @@ namespace ArtOfTest.WebAii.Design.UI
             column.Width = lengthOld;
         }
 
+        /// <summary>
+        /// The image of a step's element, shown over the steps while the mouse is on the step.
+        /// </summary>
+        public Image ElementImagePreview
+        {
+            get { return _elementImagePreview; }
+        }
+
+        public void HideImagePreview()
+        {
+            _elementImagePreview.Visibility = Visibility.Collapsed;
+            _elementImagePreview.Source = null;
+        }
+
+        /// <summary>
+        /// A running guided tour moves on once the test explorer shows the steps its step asked for.
+        /// </summary>
+        public void UpdadateGuidanceCurrentFlow()
+        {
+            if (Telerik.TestStudio.BaseUI.UI.GuidanceHelper.Current.HasActiveFlow)
+            {
+                Telerik.TestStudio.BaseUI.UI.GuidanceHelper.Current.NextStep();
+            }
+        }
+
         public void ShowHowToPanel()
         {
             VisualStateManager.GoToState(this, SHOW_HOWTO_PANEL_STATE, true);
@@ -684,7 +709,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             // When another window owns keyboard focus, the click only pulls focus back to the grid
             // and then stops.
-            if (WindowHandle != NativeMethods.User32.GetFocus())
+            if (WindowHandle != ArtOfTest.Common.Win32.NativeMethods.User32.GetFocus())
             {
                 RadTreeListView.Focus();
                 return;

@@ -459,6 +459,86 @@ namespace ArtOfTest.WebAii.Design.UI
             typeof(TestExplorerCommands));
 
         #endregion
+        /// <summary>
+        /// This command adds a step of the given descriptor to the test (as recorded).
+        /// </summary>
+        public static readonly RoutedUICommand AddGenericDescriptor = new RoutedUICommand(
+            string.Empty,
+            "AddGenericDescriptor",
+            typeof(TestExplorerCommands));
+
+        /// <summary>
+        /// This command adds an empty if-then-else block after the current step.
+        /// </summary>
+        public static readonly RoutedUICommand AddIfThenElse = new RoutedUICommand(
+            string.Empty,
+            "AddIfThenElse",
+            typeof(TestExplorerCommands));
+
+        /// <summary>
+        /// This command adds an empty loop block after the current step.
+        /// </summary>
+        public static readonly RoutedUICommand AddLoop = new RoutedUICommand(
+            string.Empty,
+            "AddLoop",
+            typeof(TestExplorerCommands));
+
+        /// <summary>
+        /// This command adds an empty while-loop block after the current step.
+        /// </summary>
+        public static readonly RoutedUICommand AddWhileLoop = new RoutedUICommand(
+            string.Empty,
+            "AddWhileLoop",
+            typeof(TestExplorerCommands));
+
+        /// <summary>
+        /// This command asks for a comment and adds it to the test as a comment step.
+        /// </summary>
+        public static readonly RoutedUICommand PromptAndAddComment = new RoutedUICommand(
+            string.Empty,
+            "PromptAndAddComment",
+            typeof(TestExplorerCommands));
+
+        /// <summary>
+        /// This command asks for a manual step's text and adds it to the test.
+        /// </summary>
+        public static readonly RoutedUICommand PromptAndAddManualStep = new RoutedUICommand(
+            string.Empty,
+            "PromptAndAddManualStep",
+            typeof(TestExplorerCommands));
+
+        /// <summary>
+        /// This command adds a dialog handler step of the given dialog type to the test.
+        /// </summary>
+        public static readonly RoutedUICommand RecordDialogHandler = new RoutedUICommand(
+            string.Empty,
+            "RecordDialogHandler",
+            typeof(TestExplorerCommands));
+
+        /// <summary>
+        /// This command makes the given logical step the one whose verification is chosen next (none with null).
+        /// </summary>
+        public static readonly RoutedUICommand SetLogicalContext = new RoutedUICommand(
+            string.Empty,
+            "SetLogicalContext",
+            typeof(TestExplorerCommands));
+
+        /// <summary>
+        /// This command brings the step list in line with the test's steps after the code-behind changed.
+        /// </summary>
+        public static readonly RoutedUICommand SyncSteps = new RoutedUICommand(
+            string.Empty,
+            "SyncSteps",
+            typeof(TestExplorerCommands));
+
+        /// <summary>
+        /// This command turns the highlighting of the selected step's element on or off.
+        /// </summary>
+        public static readonly RoutedUICommand ToggleHighlighting = new RoutedUICommand(
+            string.Empty,
+            "ToggleHighlighting",
+            typeof(TestExplorerCommands));
+
         #region DescriptorVerificationStepCommand commands
 
         /// <summary>

@@ -3,6 +3,8 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Execution;
+using ArtOfTest.WebAii.Design.EventArguments;
+using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.Windows.Controls;
 using System;
 using System.Windows.Input;
@@ -68,9 +70,39 @@ namespace ArtOfTest.WebAii.Design.UI
         /// <summary>
         /// UI Interface for the Test Explorer portion of the container.
         /// </summary>
-        public ITestExplorerView ITestExplorerView { get { return _explorer; } }
+        public ITestExplorerView TestExplorerView { get { return _explorer; } }
 
         #endregion properties
+
+        /// <summary>
+        /// Offers the browsers the test runs in: Out-Of-Browser for a Silverlight test with a local directory (selected
+        /// when it records locally), the web browsers unless the test is a Silverlight test without a web address.
+        /// </summary>
+        public void ConfigureContainerForTest(Test test)
+        {
+            bool outOfBrowser = test.IsSilverlightApp && !string.IsNullOrEmpty(test.SilverlightAppLocalDirectory);
+            EnableBrowserSelection(BrowserType.SilverlightOutOfBrowser, outOfBrowser);
+            if (outOfBrowser && test.SilverlightAppRecordLocal)
+            {
+                SelectBrowser(BrowserType.SilverlightOutOfBrowser);
+            }
+
+            bool isWebTest = !test.IsSilverlightApp || !string.IsNullOrEmpty(test.SilverlightAppWebUrl);
+            EnableBrowserSelection(BrowserType.InternetExplorer, isWebTest);
+            EnableBrowserSelection(BrowserType.FireFox, isWebTest);
+            EnableBrowserSelection(BrowserType.Safari, isWebTest);
+            EnableBrowserSelection(BrowserType.Chrome, isWebTest);
+        }
+
+        // The container's toolbar does not change when the project closes or a test is selected: the test explorer's
+        // controller follows the active test.
+        public void ProjectClosed(ProjectClosedEventArg e)
+        {
+        }
+
+        public void TestSelected(TestEventArg e)
+        {
+        }
 
         #region browsers
         /// <summary>
@@ -82,7 +114,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
             switch (type)
             {
-                case BrowserType.OutOfBrowser:
+                case BrowserType.SilverlightOutOfBrowser:
                     typeStr = OutOfBrowser;
                     break;
                 case BrowserType.InternetExplorer:
@@ -144,7 +176,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
             switch (type)
             {
-                case BrowserType.OutOfBrowser:
+                case BrowserType.SilverlightOutOfBrowser:
                     index = tsBrowser.Items.IndexOf(OutOfBrowser);
                     break;
                 case BrowserType.InternetExplorer:
@@ -178,10 +210,11 @@ namespace ArtOfTest.WebAii.Design.UI
 
             // Silverlight tests get the web URL first; choosing Out-Of-Browser below replaces it
             // with the app's local directory.
-            if (Orchestrator.Current.ActiveTest.IsSilverlightApp)
+            Test activeTest = (Test)Orchestrator.Current.ActiveTest;
+            if (activeTest.IsSilverlightApp)
             {
                 info.SilverlightApplicationPath =
-                Orchestrator.Current.ActiveTest.SilverlightAppWebUrl;
+                activeTest.SilverlightAppWebUrl;
             }
 
             // The browser is matched by the combo box text against the same display strings used
@@ -201,10 +234,10 @@ namespace ArtOfTest.WebAii.Design.UI
             }
             else if (tsBrowser.Text.Equals(OutOfBrowser))
             {
-                info.Browser = BrowserType.OutOfBrowser;
+                info.Browser = BrowserType.SilverlightOutOfBrowser;
                 // the local dir of the app
                 info.SilverlightApplicationPath =
-                    Orchestrator.Current.ActiveTest.SilverlightAppLocalDirectory;
+                    activeTest.SilverlightAppLocalDirectory;
             }
             else
             {

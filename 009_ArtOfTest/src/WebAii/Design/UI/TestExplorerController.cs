@@ -47,6 +47,8 @@ namespace ArtOfTest.WebAii.Design.UI
     using AutomationStepState = ArtOfTest.Common.Design.ProjectModel.AutomationStepState;
     using LogicalBranchData = ArtOfTest.Common.Design.ProjectModel.LogicalBranchData;
     using UnitTestType = ArtOfTest.Common.Design.ProjectModel.UnitTestType;
+    using DialogType = ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.DialogType;
+    using MetricsMap = Telerik.TestStudio.Analytics.MetricsMap;
     #endregion
 
     /// <summary>
@@ -126,7 +128,7 @@ namespace ArtOfTest.WebAii.Design.UI
             // The log location is the literal "PAUSE".
             _debugSettings.LogLocation = "PAUSE";
             _debugSettings.XMultiMgr = true;
-            _debugSettings.UnexpectedDialogAction = UnexpectedDialogAction.AcceptAndNotify;
+            _debugSettings.UnexpectedDialogAction = UnexpectedDialogAction.HandleAndContinue;
 
             _debuggerOptions = new DebuggerOptions();
         }
@@ -146,6 +148,19 @@ namespace ArtOfTest.WebAii.Design.UI
         public bool ShouldSkipSetCurrent { get; set; }
 
         public bool InProgress { get; set; }
+
+        /// <summary>
+        /// The debugger options the next debug run of the test uses (set by the debugger options prompt).
+        /// </summary>
+        public DebuggerOptions DebuggerOptions
+        {
+            get { return _debuggerOptions; }
+        }
+
+        /// <summary>
+        /// Raised with true when a run of the test starts and with false when it ends.
+        /// </summary>
+        public event Action<bool> IsInExecutionChanged;
 
         #endregion Properties
 
@@ -1018,7 +1033,8 @@ namespace ArtOfTest.WebAii.Design.UI
                             aStep.Description = match.Groups[1].Value;
                         }
 
-                        Orchestrator.Current.UIProject.AddCodedFunction(test, aStep, code + '\n', ref lastStep, true, false);
+                        Orchestrator.Current.UIProject.AddCodedFunction(test, aStep, code + '\n', true);
+                        lastStep = t.RetrieveCommandResponse() as StepViewModel;
                         if (Orchestrator.Current.SKU == DesignSKU.Standalone)
                         {
                             Orchestrator.Current.UIProject.CodeService.AutoFormat = true;
@@ -1628,7 +1644,8 @@ namespace ArtOfTest.WebAii.Design.UI
                         stepClone.Description = match.Groups[1].Value;
                     }
 
-                    Orchestrator.Current.UIProject.AddCodedFunction(_currentTest, stepClone, code + '\n', ref newStep, true, false);
+                    Orchestrator.Current.UIProject.AddCodedFunction(_currentTest, stepClone, code + '\n', true);
+                    newStep = RetrieveCommandResponse() as StepViewModel;
                     _inConvertToCodeOperation = false;
                     if (Orchestrator.Current.SKU == DesignSKU.Standalone)
                     {
@@ -1772,6 +1789,41 @@ namespace ArtOfTest.WebAii.Design.UI
                 true,
                 _view
                 );
+        }
+
+        /// <summary>
+        /// Moves the steps (given last first, all of one list) to the reference place: each is taken out of its list,
+        /// last first, and put in at the place, which keeps their order; then the places they took are kept, last first,
+        /// for the undo, which takes them out the same way and puts them back at the first step's old place.
+        /// </summary>
+        private void MoveStepsInternal(DoUndoItem doUndo)
+        {
+            MoveData data = doUndo.Data as MoveData;
+
+            ListViewModel targetList = GetListViewModelFromStepData(data.ExecuteReference);
+            int targetViewIndex = data.ExecuteReference.ViewIndices.Last<int>();
+            StepViewModel anchor = targetViewIndex < targetList.Count ? targetList[targetViewIndex] : null;
+            int targetDataIndex = data.ExecuteReference.DataIndex;
+
+            List<StepViewModel> moved = new List<StepViewModel>();
+            List<StepViewModel> movedSteps = new List<StepViewModel>();
+            foreach (StepData s in data.StepsOnExecute)
+            {
+                StepViewModel step = GetStepViewModelFromStepData(s);
+                // A step taken out before the place in the same list moves the place one up in the data.
+                if (step.Container == targetList && s.DataIndex < targetDataIndex)
+                {
+                    targetDataIndex--;
+                }
+                movedSteps.Add(step);
+                moved.AddRange(step.Container.ExtractStep(s.DataIndex, s.ViewIndices.Last<int>(), false));
+            }
+
+            int viewIndex = anchor != null ? targetList.IndexOf(anchor) : targetList.Count;
+            // The steps came out last first: each put in at the same place ends up before the ones put in earlier.
+            moved.ForEach(delegate(StepViewModel s) { targetList.AddExistingStep(s, targetDataIndex, viewIndex); });
+
+            data.StepsOnUnexecute = movedSteps.Select(s => GetStepDataFromStepViewModel(s)).OrderByDescending(s => s.ViewIndices.Last<int>()).ToList();
         }
 
         private void MoveStepsUp()
@@ -2145,7 +2197,8 @@ namespace ArtOfTest.WebAii.Design.UI
             _inConvertToCodeOperation = _inAddScriptStepOperation = true;
 
             StepViewModel newStep = null;
-            Orchestrator.Current.UIProject.AddCodedFunction(_currentTest, new AutomationStep(new CodedStepDescriptor(), "New Coded Step", _currentTest), string.Empty, ref newStep, true, false);
+            Orchestrator.Current.UIProject.AddCodedFunction(_currentTest, new AutomationStep(new CodedStepDescriptor(), "New Coded Step", _currentTest), string.Empty, true);
+            newStep = RetrieveCommandResponse() as StepViewModel;
             // A null newStep means creating the coded function failed. The undo entry pushed
             // earlier is removed.
             if (newStep == null)
@@ -3133,7 +3186,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     // Partial web runs use the Silverlight app when the test records locally.
                     // Otherwise they use Internet Explorer.
-                    info.Browser = (_currentTest.IsSilverlightApp && _currentTest.SilverlightAppRecordLocal) ? BrowserType.SilverlightApp : BrowserType.InternetExplorer;
+                    info.Browser = (_currentTest.IsSilverlightApp && _currentTest.SilverlightAppRecordLocal) ? BrowserType.SilverlightOutOfBrowser : BrowserType.InternetExplorer;
                 }
             }
 
@@ -3172,17 +3225,17 @@ namespace ArtOfTest.WebAii.Design.UI
             DesignTimeExecutionParams qp = null;
             if (_currentExecutionType == ExecutionType.RunFromStepExecution)
             {
-                qp = DesignTimeExecutionParams.CreateNewRunFromHereParams(selectedExecutionSteps.First().AutomationStep, _debugSettings, existingBrowserHandle);
+                qp = DesignTimeExecutionParams.CreateNewRunFromHereParams(selectedExecutionSteps.First().AutomationStep, _debugSettings, existingBrowserHandle, false);
             }
             else if (_currentExecutionType == ExecutionType.RunToStepExecution)
             {
-                qp = DesignTimeExecutionParams.CreateNewRunToHereParams(selectedExecutionSteps.Last().AutomationStep, _debugSettings);
+                qp = DesignTimeExecutionParams.CreateNewRunToHereParams(selectedExecutionSteps.Last().AutomationStep, _debugSettings, info.Browser);
             }
             else if (_currentExecutionType == ExecutionType.RunSelectedExecution)
             {
                 qp = DesignTimeExecutionParams.CreateNewRunSelectedParams(
                     selectedExecutionSteps.First().AutomationStep, selectedExecutionSteps.Last().AutomationStep,
-                    _debugSettings, existingBrowserHandle);
+                    _debugSettings, existingBrowserHandle, false);
             }
             else
             {
@@ -3199,7 +3252,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 //Clearing of the observablecollection will cause the collection to get disposed after just resulting in empty
                 //step lists. Do it on a new thread.
-                _inExecution = true;
+                SetInExecution(true);
                 new Thread(new ParameterizedThreadStart(
                     delegate(object x)
                     {
@@ -3220,7 +3273,29 @@ namespace ArtOfTest.WebAii.Design.UI
 
             // _inExecution is set after Execute returns, so the Execute and Stop commands change
             // state only then.
-            _inExecution = true;
+            SetInExecution(true);
+        }
+
+        /// <summary>
+        /// Sets whether a run is in progress and tells the listeners of IsInExecutionChanged when it changes.
+        /// </summary>
+        private void SetInExecution(bool inExecution)
+        {
+            if (_inExecution == inExecution)
+                return;
+
+            _inExecution = inExecution;
+            Action<bool> handler = IsInExecutionChanged;
+            if (handler != null)
+                handler(inExecution);
+        }
+
+        /// <summary>
+        /// The steps' commands (run to here, set as verification, remove, ...) ask their CanExecute again.
+        /// </summary>
+        public void UpdateStepsFunctions()
+        {
+            CommandManager.InvalidateRequerySuggested();
         }
 
         private void OnQuickExecutionCompleted(TestCompletedEventArgs e)
@@ -3252,7 +3327,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
         private void OnTestExecutionCompleted(ExecutionReturnValues retValues, bool displayResults)
         {
-            _inExecution = false;
+            SetInExecution(false);
             TestResult result = retValues.TestResult;
 
             if (result != null)
@@ -3262,9 +3337,9 @@ namespace ArtOfTest.WebAii.Design.UI
 
                     if (result.Result == ResultType.Pass)
                     {
-                        MetricsMap.LogOneTimeFeatureUse("FirstTestResult.Pass");
+                        MetricsMap.LogOneTimeFeatureUse("FirstTestResult.Pass", null);
                     }
-                    else if (result.Result == ResultType.Fail && MetricsMap.LogOneTimeFeatureUse("FirstTestResult.Fail"))
+                    else if (result.Result == ResultType.Fail && MetricsMap.LogOneTimeFeatureUse("FirstTestResult.Fail", null))
                     {
                         Exception ex = result.FailureException;
                         if (ex == null)
@@ -3373,7 +3448,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             POINT point;
             point = new POINT();
-            USER32.GetCursorPos(out point);
+            point.x = System.Windows.Forms.Cursor.Position.X; point.y = System.Windows.Forms.Cursor.Position.Y;
 
             if (relativeTo == null)
                 return new Point((double)point.x, (double)point.y);
@@ -3401,7 +3476,7 @@ namespace ArtOfTest.WebAii.Design.UI
             if (e.Options.Status == DragStatus.DropDestinationQuery)
             {
                 List<StepViewModel> stepsBeingDragged = new List<StepViewModel>();
-                stepsBeingDragged.AddRange(_view.RadTreeListView.SelectedItems);
+                stepsBeingDragged.AddRange(_view.RadTreeListView.SelectedItems.Cast<StepViewModel>());
 
                 foreach (StepViewModel viewModel in _view.RadTreeListView.SelectedItems)
                 {
@@ -4042,7 +4117,8 @@ namespace ArtOfTest.WebAii.Design.UI
             }
 
             Orchestrator.Current.UIProject.AddCodedFunction(_currentTest, createdStep.AutomationStep as AutomationStep,
-                methodBody + '\n', ref createdStep, positionCodedStep, useFoudedNameAsID);
+                methodBody + '\n', positionCodedStep);
+            createdStep = RetrieveCommandResponse() as StepViewModel;
             if (Orchestrator.Current.SKU == DesignSKU.Standalone)
             {
                 Orchestrator.Current.UIProject.CodeService.AutoFormat = true;

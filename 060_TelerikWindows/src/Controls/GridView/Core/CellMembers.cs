@@ -206,6 +206,21 @@ namespace Telerik.Windows.Controls.GridView
             this.Content = element != null ? (object)element : this.Column.GetCellContent(this.DataContext);
         }
 
+        /// <summary>
+        /// Ends the cell's edit, keeping the edited value (false when the grid's validation refuses it).
+        /// </summary>
+        public bool CommitEdit()
+        {
+            GridViewDataControl grid = this.ParentDataControl;
+            if (grid == null)
+            {
+                this.IsInEditMode = false;
+                return true;
+            }
+
+            return grid.CommitCellEdit(this, false);
+        }
+
         public void BeginEdit()
         {
             GridViewDataControl grid = this.ParentDataControl;

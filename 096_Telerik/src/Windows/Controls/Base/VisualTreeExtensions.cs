@@ -23,6 +23,17 @@ namespace Telerik.Windows.Controls
         }
 
         /// <summary>
+        /// The element's ancestors, nearest first (visual parent first, else logical parent).
+        /// </summary>
+        public static IEnumerable<DependencyObject> GetParents(this DependencyObject element)
+        {
+            for (DependencyObject parent = GetParentObject(element); parent != null; parent = GetParentObject(parent))
+            {
+                yield return parent;
+            }
+        }
+
+        /// <summary>
         /// The first visual descendant of type T (depth first); null if none.
         /// </summary>
         public static T FindChildByType<T>(this DependencyObject element) where T : DependencyObject

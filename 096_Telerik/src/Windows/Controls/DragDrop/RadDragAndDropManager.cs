@@ -5,13 +5,85 @@ using System.Windows.Input;
 namespace Telerik.Windows.Controls.DragDrop
 {
     /// <summary>
-    /// Settings of dragging by mouse that the controls share, and the older drag query of a drag source.
+    /// Settings of dragging by mouse that the controls share, and the older drag query of a drag source with the drop
+    /// query and drop info of the targets it passes over.
     /// </summary>
     public static class RadDragAndDropManager
     {
         static RadDragAndDropManager()
         {
             DragStartThreshold = SystemParameters.MinimumHorizontalDragDistance;
+            // The system drag over and drop reach the element under the pointer first (bubbling, even when handled):
+            // there the manager asks and tells the drop targets.
+            EventManager.RegisterClassHandler(typeof(UIElement), System.Windows.DragDrop.DragOverEvent, new DragEventHandler(OnSystemDragOver), true);
+            EventManager.RegisterClassHandler(typeof(UIElement), System.Windows.DragDrop.DropEvent, new DragEventHandler(OnSystemDrop), true);
+        }
+
+        // The options of the drag that runs (the system drag and drop is modal: one at a time), and the system event
+        // last answered (a class handler is called once for each element on the event's route).
+        private static DragDropOptions currentDrag;
+        private static RoutedEventArgs lastSystemEvent;
+
+        /// <summary>
+        /// Raised (bubbling from the element under the pointer) while a drag passes over it (DragStatus.DropDestinationQuery):
+        /// a handler that sets QueryResult to false refuses the drop there.
+        /// </summary>
+        public static readonly RoutedEvent DropQueryEvent = EventManager.RegisterRoutedEvent(
+            "DropQuery", RoutingStrategy.Bubble, typeof(EventHandler<DragDropQueryEventArgs>), typeof(RadDragAndDropManager));
+
+        /// <summary>
+        /// Raised (bubbling from the element under the pointer) after each drop query with DropPossible or
+        /// DropImpossible, and with DropComplete when the items are dropped where the query allowed it.
+        /// </summary>
+        public static readonly RoutedEvent DropInfoEvent = EventManager.RegisterRoutedEvent(
+            "DropInfo", RoutingStrategy.Bubble, typeof(EventHandler<DragDropEventArgs>), typeof(RadDragAndDropManager));
+
+        // The item container (a row, a list item) that holds the element, else the element itself.
+        private static FrameworkElement ItemOf(DependencyObject element)
+        {
+            FrameworkElement first = element as FrameworkElement;
+            for (DependencyObject current = element; current != null;
+                current = current is System.Windows.Media.Visual ? System.Windows.Media.VisualTreeHelper.GetParent(current) : LogicalTreeHelper.GetParent(current))
+            {
+                if (current is FrameworkElement && System.Windows.Controls.ItemsControl.ItemsControlFromItemContainer(current) != null)
+                {
+                    return (FrameworkElement)current;
+                }
+            }
+            return first;
+        }
+
+        private static void OnSystemDragOver(object sender, DragEventArgs e)
+        {
+            UIElement target = e.OriginalSource as UIElement;
+            if (currentDrag == null || target == null || ReferenceEquals(e, lastSystemEvent))
+                return;
+            lastSystemEvent = e;
+
+            currentDrag.Destination = ItemOf(target);
+            currentDrag.Status = DragStatus.DropDestinationQuery;
+            var query = new DragDropQueryEventArgs(DropQueryEvent, target, currentDrag);
+            target.RaiseEvent(query);
+
+            currentDrag.Status = query.QueryResult == false ? DragStatus.DropImpossible : DragStatus.DropPossible;
+            target.RaiseEvent(new DragDropEventArgs(DropInfoEvent, target, currentDrag));
+            e.Effects = currentDrag.Status == DragStatus.DropPossible ? e.AllowedEffects : DragDropEffects.None;
+            e.Handled = true;
+        }
+
+        private static void OnSystemDrop(object sender, DragEventArgs e)
+        {
+            UIElement target = e.OriginalSource as UIElement;
+            if (currentDrag == null || target == null || ReferenceEquals(e, lastSystemEvent))
+                return;
+            lastSystemEvent = e;
+
+            if (currentDrag.Status != DragStatus.DropPossible)
+                return;
+            currentDrag.Destination = ItemOf(target);
+            currentDrag.Status = DragStatus.DropComplete;
+            target.RaiseEvent(new DragDropEventArgs(DropInfoEvent, target, currentDrag));
+            e.Handled = true;
         }
 
         /// <summary>
@@ -56,12 +128,23 @@ namespace Telerik.Windows.Controls.DragDrop
                     return;
                 element.ClearValue(DragStartPointProperty);
 
-                var options = new DragDropOptions { Status = DragStatus.DragQuery };
-                var query = new DragDropQueryEventArgs(DragQueryEvent, e.OriginalSource, options);
                 var source = e.OriginalSource as UIElement ?? element;
+                var options = new DragDropOptions { Status = DragStatus.DragQuery, Source = ItemOf(source) };
+                var query = new DragDropQueryEventArgs(DragQueryEvent, e.OriginalSource, options);
                 source.RaiseEvent(query);
                 if (query.QueryResult == true && options.Payload != null)
-                    System.Windows.DragDrop.DoDragDrop(element, options.Payload, DragDropEffects.Copy | DragDropEffects.Move);
+                {
+                    currentDrag = options;
+                    try
+                    {
+                        System.Windows.DragDrop.DoDragDrop(element, options.Payload, DragDropEffects.Copy | DragDropEffects.Move);
+                    }
+                    finally
+                    {
+                        currentDrag = null;
+                        lastSystemEvent = null;
+                    }
+                }
             };
         }
     }

@@ -27,6 +27,25 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         /// <summary>
         /// Default constructor.
         /// </summary>
+        /// <summary>
+        /// Whether the test can be a step of the current test: not the current test itself, nor a test that runs the
+        /// current test through its own test steps (the run would never end); message says why it can't.
+        /// </summary>
+        public static bool ValidateTestAsStep(ArtOfTest.WebAii.Design.ProjectModel.Test currentTest, ArtOfTest.WebAii.Design.ProjectModel.Test test, out string message)
+        {
+            message = null;
+            string basePath = currentTest.Project != null ? currentTest.Project.GetProjectFolder() : Path.GetDirectoryName(currentTest.Path);
+            foreach (ArtOfTest.Common.Design.ProjectModel.TestBase child in test.GetChildTestsRecursively(basePath, true))
+            {
+                if (child.UniqueId == currentTest.UniqueId || string.Equals(child.Path, currentTest.Path, StringComparison.OrdinalIgnoreCase))
+                {
+                    message = string.Format("The test '{0}' can't be added as a step of '{1}': it would run '{1}' within itself.", test.Name, currentTest.Name);
+                    return false;
+                }
+            }
+            return true;
+        }
+
         public ExecuteTestActionDescriptor()
         {
         }
