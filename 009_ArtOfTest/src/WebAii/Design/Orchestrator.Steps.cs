@@ -53,10 +53,16 @@ namespace ArtOfTest.WebAii.Design
             {
                 AutomationStep step = new AutomationStep(descriptor, string.Empty, test);
                 if (test.TestView != null && test.TestView.Controller != null)
-                    test.TestView.Controller.ExecuteCommand(UI.TestExplorerCommands.AddStep, step);
+                    AddStepThroughStepList(test.TestView.Controller, step);
                 else
                     test.Steps.Add(step);
             }
+        }
+
+        // Apart, so that recording into a test that no step list shows runs where WPF does not (the tests).
+        private static void AddStepThroughStepList(UI.ITestExplorerController controller, AutomationStep step)
+        {
+            controller.ExecuteCommand(UI.TestExplorerCommands.AddStep, step);
         }
 
         /// <summary>

@@ -497,6 +497,14 @@ namespace ArtOfTest.WebAii.Design
 			return result;
 		}
 
+		/// <summary>
+		/// Whether the list holds the test (by its unique id).
+		/// </summary>
+		public static bool Contains(this List<LightTest> tests, Test test)
+		{
+			return tests.Any(t => t.Id == test.UniqueId);
+		}
+
 		public static bool Contains(this List<TestListNode> testLists, Guid containsId)
 		{
 			foreach (var testList in testLists)

@@ -268,6 +268,23 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public bool UseDefaultWpfAppPath { get; set; }
 
         /// <summary>
+        /// The test as one test method of the language, its steps' code generated one way (it does not come back into the
+        /// test): a WPF test's method launches its application, a web test's launches a browser when launchBrowser. The
+        /// assemblies the steps need come back in requiredReferences.
+        /// </summary>
+        public System.CodeDom.CodeMemberMethod GenerateOneWayCode(ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage language,
+            bool codePreview, UnitTestType unitTestType, string dataFileName, out List<string> requiredReferences, bool launchBrowser)
+        {
+            if (TestType == ArtOfTest.Common.Design.Extensibility.TestType.Wpf)
+            {
+                string appPath = UseDefaultWpfAppPath ? (Project != null ? Project.UserSettings.ExpandedDefaultWpfAppPath : null) : WpfAppPath;
+                return ArtOfTest.Common.Design.CodeGeneration.CodeGenerator.GenerateTestMethod(this, language, unitTestType, codePreview, dataFileName, out requiredReferences, appPath);
+            }
+
+            return ArtOfTest.Common.Design.CodeGeneration.CodeGenerator.GenerateTestMethod(this, language, unitTestType, codePreview, dataFileName, out requiredReferences, launchBrowser);
+        }
+
+        /// <summary>
         /// The test, run as a step, takes its data from the test that runs it.
         /// </summary>
         [DataMember(Name = "InheritParentDataSource", IsRequired = false)]

@@ -1,5 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
+using ArtOfTest.Common.Design.UI;
+using DialogResult = System.Windows.Forms.DialogResult;
 using ArtOfTest.WebAii.Design.Execution;
 
 namespace ArtOfTest.WebAii.Design.UI
@@ -7,9 +9,10 @@ namespace ArtOfTest.WebAii.Design.UI
     /// <summary>
     /// The test explorer's debugger options prompt: whether a debug run stops at the break points and the quick run's
     /// element wait and client ready timeouts (milliseconds). It edits the given options and settings as they change
-    /// (the caller gives copies and keeps them on OK); a timeout that is not a whole number leaves the setting as it was.
+    /// (the caller gives copies and keeps them on OK, the default buttons being Cancel and OK); a timeout that is not a
+    /// whole number leaves the setting as it was.
     /// </summary>
-    public class DebugOptions : UserControl
+    public class DebugOptions : UserControl, IModalUIContent
     {
         public DebugOptions(DebuggerOptions options, ArtOfTest.WebAii.Core.Settings settings)
         {
@@ -37,5 +40,44 @@ namespace ArtOfTest.WebAii.Design.UI
             panel.Children.Add(new TextBlock { Text = label });
             panel.Children.Add(box);
         }
+
+        #region IModalUIContent Members
+
+        public bool OnPrePrompt(DialogResult prompt)
+        {
+            return false;
+        }
+
+        public void OnPostPrompt(DialogResult prompt, bool closeCancelled)
+        {
+        }
+
+        public string Title
+        {
+            get { return "Debugger Options"; }
+        }
+
+        public bool CanResize
+        {
+            get { return false; }
+        }
+
+        public DialogResult[] GetButtons()
+        {
+            return null;
+        }
+
+        public string OverrideButtonText(DialogResult button)
+        {
+            return string.Empty;
+        }
+
+        public event ButtonStateChangedEventHandler ButtonStateChanged;
+
+        public void InitializeButtonStates()
+        {
+        }
+
+        #endregion
     }
 }

@@ -1,6 +1,8 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using ArtOfTest.Common.Design.UI;
+using DialogResult = System.Windows.Forms.DialogResult;
 using ArtOfTest.WebAii.Design.Execution;
 
 namespace ArtOfTest.WebAii.Design.UI
@@ -9,7 +11,7 @@ namespace ArtOfTest.WebAii.Design.UI
     /// The updates a run of the test found for its steps (a step's new verification, element or wait): each listed by its
     /// test, step and kind; Apply makes them in the tests, and those that could not be made show why.
     /// </summary>
-    public class ExecutionUpdates : UserControl
+    public class ExecutionUpdates : UserControl, IModalUIContent
     {
         private readonly TestUpdatePackage _package;
         private readonly ListBox _updatesList = new ListBox();
@@ -47,5 +49,44 @@ namespace ArtOfTest.WebAii.Design.UI
                 u.TargetTest != null ? u.TargetTest.Name : u.TestId.ToString(), u.StepOrder, u.UpdateTypeDescription,
                 string.IsNullOrEmpty(u.ApplyError) ? string.Empty : " (" + u.ApplyError + ")")).ToList();
         }
+
+        #region IModalUIContent Members
+
+        public bool OnPrePrompt(DialogResult prompt)
+        {
+            return false;
+        }
+
+        public void OnPostPrompt(DialogResult prompt, bool closeCancelled)
+        {
+        }
+
+        public string Title
+        {
+            get { return "Execution Updates"; }
+        }
+
+        public bool CanResize
+        {
+            get { return true; }
+        }
+
+        public DialogResult[] GetButtons()
+        {
+            return new DialogResult[] { DialogResult.OK };
+        }
+
+        public string OverrideButtonText(DialogResult button)
+        {
+            return string.Empty;
+        }
+
+        public event ButtonStateChangedEventHandler ButtonStateChanged;
+
+        public void InitializeButtonStates()
+        {
+        }
+
+        #endregion
     }
 }

@@ -2571,7 +2571,7 @@ namespace ArtOfTest.WebAii.Design.UI
                             d.TechnologyType = ArtOfTest.Common.TechnologyType.Wpf;
                             break;
                         case ArtOfTest.Common.Design.Extensibility.TestType.Web:
-                            d.TechnologyType = ArtOfTest.Common.TechnologyType.Dom;
+                            d.TechnologyType = ArtOfTest.Common.TechnologyType.Html;
                             break;
                     }
                     Orchestrator.Current.RecordDescriptorsInProject(d);
@@ -3032,7 +3032,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     {
                         LogicalStepResult logicalStepResult = stepResult as LogicalStepResult;
 
-                        ImageSource glyph;
+                        BitmapSource glyph;
                         string details;
                         // BranchTaken of -1 on a step that ran means no branch was taken.
                         if (logicalStepResult.BranchTaken == -1 && stepResult.ResultType != ResultType.NotRun)
@@ -3364,13 +3364,13 @@ namespace ArtOfTest.WebAii.Design.UI
                         {
                             List<TestListNode> manualTestLists =
                                 Orchestrator.Current.Project.RootNode.TestLists.TestListNodes
-                                .Where(x => x.TestList.ListType == TestListType.Manual && Utils.Contains(x.Tests, _currentTest)).ToList();
+                                .Where(x => x.TestList.ListType == TestListType.Manual && ArtOfTest.WebAii.Design.Utils.Contains(x.Tests, _currentTest)).ToList();
 
                             if (manualTestLists.Count > 0)
                             {
                                 List<RunResultNode> resultNodes =
                                             Orchestrator.Current.Project.RootNode.Results.ResultNodes
-                                            .Where(rr => Utils.Contains(manualTestLists, rr.RunResult.TestListId)).ToList();
+                                            .Where(rr => ArtOfTest.WebAii.Design.Utils.Contains(manualTestLists, rr.RunResult.TestListId)).ToList();
 
                                 if (resultNodes.Count > 0)
                                 {

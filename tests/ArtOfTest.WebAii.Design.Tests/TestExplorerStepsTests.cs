@@ -1,0 +1,98 @@
+using System;
+using System.Drawing;
+using System.IO;
+using ArtOfTest.Common;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using Xunit;
+
+namespace ArtOfTest.WebAii.Design.Tests
+{
+    /// <summary>
+    /// What the test explorer's step commands rest on without a window: the host's recording of steps into the active
+    /// test, the copy of a step that paste and convert take, the rule of a test added as a step, and the captured state
+    /// that a recapture lets go of.
+    /// </summary>
+    public class TestExplorerStepsTests
+    {
+        // Job: the explorer's add comment, manual step and dialog handler commands record their step through the host;
+        // with the test open but no step list showing it, the steps join the end of the test in order, owned by it.
+        [Fact]
+        public void Steps_recorded_through_the_host_join_the_active_test_in_order()
+        {
+            var test = new Test("Login", "Login.tstest");
+            var host = new Orchestrator { ActiveTest = test };
+
+            host.RecordDescriptorsInProject(new CommentActionDescriptor("open the login page"), new AlertDialogHandlerDescriptor());
+            host.AddManualStep("check the greeting");
+
+            Assert.Equal(3, test.Steps.Count);
+            Assert.Equal("open the login page", ((CommentActionDescriptor)test.Steps[0].AutoStep).Comment);
+            Assert.IsType<AlertDialogHandlerDescriptor>(test.Steps[1].AutoStep);
+            Assert.IsType<ManualStepActionDescriptor>(test.Steps[2].AutoStep);
+            Assert.All(test.Steps, step => Assert.Same(test, step.OwnerTest));
+        }
+
+        // Paste and convert to a loop or an if-else take a copy of the step: its own descriptor, with the descriptions and
+        // flags of the original.
+        [Fact]
+        public void A_cloned_step_keeps_its_descriptions_and_flags_over_its_own_descriptor()
+        {
+            var test = new Test("Login", "Login.tstest");
+            var step = new AutomationStep(new CommentActionDescriptor("note"), "note", test)
+            {
+                CustomDescription = "my note",
+                Enabled = false,
+                ContinueOnFailure = true
+            };
+
+            AutomationStep clone = step.Clone();
+            ((CommentActionDescriptor)clone.AutoStep).Comment = "changed";
+
+            Assert.NotSame(step.AutoStep, clone.AutoStep);
+            Assert.Equal("note", ((CommentActionDescriptor)step.AutoStep).Comment);
+            Assert.Equal("my note", clone.CustomDescription);
+            Assert.False(clone.Enabled);
+            Assert.True(clone.ContinueOnFailure);
+            Assert.Same(test, clone.OwnerTest);
+        }
+
+        // A test can't run itself as a step; another test can be added.
+        [Fact]
+        public void A_test_is_refused_as_a_step_of_itself()
+        {
+            var login = new Test("Login", "Login.tstest");
+            var search = new Test("Search", "Search.tstest");
+            string message;
+
+            Assert.False(ExecuteTestActionDescriptor.ValidateTestAsStep(login, login, out message));
+            Assert.Contains("Login", message);
+            Assert.True(ExecuteTestActionDescriptor.ValidateTestAsStep(login, search, out message));
+            Assert.Null(message);
+        }
+
+        // A recapture takes the state's image into the step, then deletes the files the state was written to.
+        [Fact]
+        public void A_captured_state_deletes_the_files_it_was_written_to()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "HostState" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var state = new AutomationHostState("<html></html>", null, BrowserStateCaptureMode.DomOnly, TechnologyType.Html, "failed");
+                state.SaveTo(folder, "step1");
+                string dom = state.DomFilePath;
+                Assert.True(File.Exists(dom));
+
+                state.RemoveDiskResources();
+                state.Dispose();
+
+                Assert.False(File.Exists(dom));
+                Assert.Null(state.DomFilePath);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
