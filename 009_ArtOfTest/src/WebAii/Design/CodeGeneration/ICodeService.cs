@@ -64,10 +64,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         /// <summary>
         /// Takes the step's coded function out of the test's code file.
         /// </summary>
-        void DeleteCodedFunction(
-            LightTest lightTest,
-            LightCodeFile lightCodeFile,
-            AutomationStep step);
+        void DeleteCodedFunction(Test test, AutomationStep step);
 
         /// <summary>
         /// stepId selects which step's code the editor is shown at.
@@ -173,6 +170,16 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         /// <summary>
         /// Fired when the user interface needs to be updated
         /// </summary>
-        UserInterfaceUpdate
+        UserInterfaceUpdate,
+
+        /// <summary>
+        /// Fired when the text of a coded step's description (in the code editor) is changed
+        /// </summary>
+        Description,
+
+        /// <summary>
+        /// Fired when the text of a coded step's routine (its method name, in the code editor) is changed
+        /// </summary>
+        Routine
     }
 }

@@ -253,6 +253,89 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The controller of the test lists tab (it sets itself here as it is created). Kept in an object field, so that
+        /// the host's own type loads where the controller's WPF view can't (the model's tests under Mono).
+        /// </summary>
+        public ArtOfTest.WebAii.Design.UI.TestLists.TestListsExplorerController TestListsController
+        {
+            get { return (ArtOfTest.WebAii.Design.UI.TestLists.TestListsExplorerController)testListsController; }
+            set { testListsController = value; }
+        }
+
+        private object testListsController;
+
+        /// <summary>
+        /// Raised when the open project's test lists were read (the test lists tab shows them).
+        /// </summary>
+        public event EventHandler<TestListNodeCollectionEventArgs> TestListsLoaded;
+
+        /// <summary>
+        /// Raised when a test of the open project was renamed or moved: its old and new full paths.
+        /// </summary>
+        public event EventHandler<RenameEventArg> TestRenamed;
+
+        /// <summary>
+        /// Raised when a local run of test lists starts, and when it ends.
+        /// </summary>
+        public event EventHandler TestListExecutionStarted;
+        public event EventHandler TestListExecutionCompleted;
+
+        public void FireTestListsLoaded(System.Collections.ObjectModel.ObservableCollection<TestListNode> nodes)
+        {
+            TestListsLoaded?.Invoke(this, new TestListNodeCollectionEventArgs(nodes));
+        }
+
+        public void FireTestListExecutionStarted()
+        {
+            TestListExecutionStarted?.Invoke(this, EventArgs.Empty);
+        }
+
+        public void FireTestListExecutionCompleted()
+        {
+            TestListExecutionCompleted?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Takes a new test list into the open project's test lists folder.
+        /// </summary>
+        public void AddTestList(TestListNode testList)
+        {
+            TestListFolderNode folder = SelectedProject.RootNode.TestLists;
+            if (!folder.Children.Contains(testList))
+                folder.Children.Add(testList);
+            if (!folder.TestListNodes.Contains(testList))
+                folder.TestListNodes.Add(testList);
+        }
+
+        /// <summary>
+        /// Deletes a test list: its file, and its node from the project's test lists folder; then raises TestListDeleted.
+        /// </summary>
+        public void DeleteTestList(TestListNode testList)
+        {
+            if (File.Exists(testList.FilePath))
+                File.Delete(testList.FilePath);
+            if (testList.Parent != null)
+                testList.Parent.Children.Remove(testList);
+            if (SelectedProject != null)
+                SelectedProject.RootNode.TestLists.TestListNodes.Remove(testList);
+            FireTestListDeleted(new List<TestListNode> { testList });
+        }
+
+        /// <summary>
+        /// The source control status of a file of the open project (a test list's): what the project's connected source
+        /// control reports for it; Uncontrolled when the project has no repository or is not connected, or the query fails.
+        /// </summary>
+        public SourceControlStatus UpdateSourceControlStatus(IRepositoryInfo repository, string filePath)
+        {
+            var provider = SelectedProject?.DataManager?.SourceControlProvider;
+            if (repository == null || provider == null || !provider.IsConnected)
+                return SourceControlStatus.Uncontrolled;
+            Dictionary<string, SourceControlStatus> states = provider.QueryFilesStates(filePath);
+            SourceControlStatus status;
+            return states != null && states.TryGetValue(filePath, out status) ? status : SourceControlStatus.Uncontrolled;
+        }
+
+        /// <summary>
         /// Raised when a run result node deleted its result.
         /// </summary>
         public event EventHandler<LightRunResultEventArgs> RunResultDeleted;
@@ -260,6 +343,39 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public void FireRunResultDeleted(LightRunResultEventArgs e)
         {
             RunResultDeleted?.Invoke(this, e);
+        }
+
+        /// <summary>
+        /// The results view's calendar of the project's runs (set as it is initialized on this host); null until then.
+        /// Kept in an object field, so that the host loads where WPF does not (the field's type is checked as the host
+        /// loads, the property's only where it is used).
+        /// </summary>
+        public ArtOfTest.WebAii.Design.UI.ResultsViewerControl ResultViewer
+        {
+            get { return (ArtOfTest.WebAii.Design.UI.ResultsViewerControl)_resultViewer; }
+            set { _resultViewer = value; }
+        }
+
+        private object _resultViewer;
+
+        /// <summary>
+        /// Raised when a run's result changed elsewhere (a manual test's result added to it), for the results view.
+        /// </summary>
+        public event EventHandler<RunResultNodeEventArgs> RunResultChanged;
+
+        public void FireRunResultChanged(RunResultNode node)
+        {
+            RunResultChanged?.Invoke(this, new RunResultNodeEventArgs(node));
+        }
+
+        /// <summary>
+        /// Raised when the results viewer has read the project's runs.
+        /// </summary>
+        public event EventHandler<ResultsLoadedEventArgs> ResultsLoaded;
+
+        public void FireResultsLoaded(ResultsLoadedEventArgs e)
+        {
+            ResultsLoaded?.Invoke(this, e);
         }
 
         /// <summary>
@@ -388,9 +504,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 
         public void DeleteCodedFunction(Test test, AutomationStep step)
         {
-            LightTest lightTest = FindLightTest(test);
-            if (lightTest != null && lightTest.LightCodeFile != null && CodeService != null)
-                CodeService.DeleteCodedFunction(lightTest, lightTest.LightCodeFile, step);
+            if (CodeService != null)
+                CodeService.DeleteCodedFunction(test, step);
         }
 
         public void UpdateCodedStepContent(AutomationStep automationStep)
@@ -421,6 +536,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             }
             if (CodeService != null)
                 CodeService.SetProjectReference(project, assemblyFullName);
+        }
+
+        /// <summary>
+        /// A reference's assembly name without its file extension (.dll or .exe), as it is loaded by name.
+        /// </summary>
+        public string RemoveAssemblyExtension(string assemblyName)
+        {
+            if (assemblyName.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) || assemblyName.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
+                return assemblyName.Substring(0, assemblyName.Length - 4);
+            return assemblyName;
         }
 
         public void RemoveProjectReference(Project project, string assemblyFullName)
@@ -604,6 +729,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 return null;
             }
             project.DataManager = manager;
+            manager.LightProject.LightTestMoved += moved => TestRenamed?.Invoke(this, new RenameEventArg(moved.OldPath, moved.Test.Path));
             if (Orchestrator != null)
                 Orchestrator.Project = project;
 
@@ -631,17 +757,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         {
             if (project == null)
                 return;
-            ProjectClosing?.Invoke(this, new ProjectClosedEventArg());
+            ProjectClosing?.Invoke(this, new ProjectClosedEventArg(project));
             if (closeTests && Orchestrator != null && Orchestrator.ActiveTest is Test)
             {
                 FireTestClosed(new TestEventArg((Test)Orchestrator.ActiveTest));
                 Orchestrator.ActiveTest = null;
             }
-            if (project.DataManager != null)
-            {
-                project.DataManager.CloseProject();
-                project.DataManager = null;
-            }
+            ProjectDataManager dataManager = project.DataManager;
+            if (dataManager != null)
+                dataManager.CloseProject();
             if (CodeService != null)
                 CodeService.UnloadProject(project);
             if (Orchestrator != null && Orchestrator.Project == project)
@@ -652,7 +776,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 ScopedContainer = null;
                 ownsProjectScope = false;
             }
-            FireProjectClosed(new ProjectClosedEventArg());
+            // The closed event's handlers still reach the project's data, which then goes.
+            FireProjectClosed(new ProjectClosedEventArg(project));
+            project.DataManager = null;
         }
 
         /// <summary>

@@ -841,7 +841,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     ExecuteTestActionDescriptor ExecuteTestStepDescriptor = (ExecuteTestActionDescriptor)sm.AutomationStep.AutoStep;
                     ArtOfTest.WebAii.Design.ProjectModel.Test subTest = null;
                     //Loop thru all tests and find the test that this step executes
-                    foreach (ArtOfTest.WebAii.Design.ProjectModel.Test existingTest in Orchestrator.Current.Project.Tests.OfType<ArtOfTest.WebAii.Design.ProjectModel.Test>())
+                    foreach (ArtOfTest.WebAii.Design.ProjectModel.Test existingTest in Orchestrator.Current.Project.LoadedTests.OfType<ArtOfTest.WebAii.Design.ProjectModel.Test>())
                     {
                         if (existingTest.UniqueId == ExecuteTestStepDescriptor.TestUniqueId)
                         {

@@ -3090,7 +3090,7 @@ namespace ArtOfTest.WebAii.Design.UI
                         TestAsStepResult tasResult = stepResult as TestAsStepResult;
 
                         ExecuteTestActionDescriptor etDesc = step.AutomationStep.AutoStep as ExecuteTestActionDescriptor;
-                        Test testSource = Orchestrator.Current.Project.Tests.FirstOrDefault(t => t.UniqueId == etDesc.TestUniqueId && t is Test) as Test;
+                        Test testSource = Orchestrator.Current.Project.LoadedTests.FirstOrDefault(t => t.UniqueId == etDesc.TestUniqueId && t is Test) as Test;
 
                         if (testSource != null)
                         {
@@ -3115,7 +3115,7 @@ namespace ArtOfTest.WebAii.Design.UI
                             TestAsStepResult tasResult = stepResult as TestAsStepResult;
 
                             ExecuteTestActionDescriptor etDesc = aStep.AutoStep as ExecuteTestActionDescriptor;
-                            Test tasSource = Orchestrator.Current.Project.Tests.FirstOrDefault(t => t.UniqueId == etDesc.TestUniqueId && t is Test) as Test;
+                            Test tasSource = Orchestrator.Current.Project.LoadedTests.FirstOrDefault(t => t.UniqueId == etDesc.TestUniqueId && t is Test) as Test;
 
                             if (tasSource != null)
                             {
