@@ -7,8 +7,9 @@ namespace Telerik.Windows.Controls
     public partial class RadTreeListView
     {
         /// <summary>
-        /// Where a drag over a row would drop (set on the row under the pointer while a drag passes over the tree):
-        /// Before in the row's upper quarter, After in its lower quarter, Inside between.
+        /// Where a drag over a row would drop (set on the row under the pointer while a drag passes over the tree, which
+        /// marks the row as the drag's destination too): Before in the row's upper quarter, After in its lower quarter,
+        /// Inside between.
         /// </summary>
         public static readonly DependencyProperty DropPositionProperty = DependencyProperty.RegisterAttached(
             "DropPosition", typeof(TreeListViewDropPosition), typeof(RadTreeListView), new PropertyMetadata(TreeListViewDropPosition.Inside));
@@ -57,6 +58,8 @@ namespace Telerik.Windows.Controls
             }
 
             row.SetValue(DropPositionProperty, position);
+            // The row is the drag's destination (the drop query and info name it).
+            Telerik.Windows.Controls.DragDrop.RadDragAndDropManager.SetAllowDrop(row, true);
         }
     }
 }

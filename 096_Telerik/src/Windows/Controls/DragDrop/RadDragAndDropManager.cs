@@ -38,14 +38,32 @@ namespace Telerik.Windows.Controls.DragDrop
         public static readonly RoutedEvent DropInfoEvent = EventManager.RegisterRoutedEvent(
             "DropInfo", RoutingStrategy.Bubble, typeof(EventHandler<DragDropEventArgs>), typeof(RadDragAndDropManager));
 
-        // The item container (a row, a list item) that holds the element, else the element itself.
+        /// <summary>
+        /// Marks an element as a drop target of the manager's drags (a grid's row, for one): the drop query and info
+        /// name the nearest such element under the pointer as the drag's destination.
+        /// </summary>
+        public static readonly DependencyProperty AllowDropProperty = DependencyProperty.RegisterAttached(
+            "AllowDrop", typeof(bool), typeof(RadDragAndDropManager), new PropertyMetadata(false));
+
+        public static bool GetAllowDrop(DependencyObject element)
+        {
+            return (bool)element.GetValue(AllowDropProperty);
+        }
+
+        public static void SetAllowDrop(DependencyObject element, bool value)
+        {
+            element.SetValue(AllowDropProperty, value);
+        }
+
+        // The nearest drop target (AllowDrop) or item container (a list item) that holds the element, else the element
+        // itself.
         private static FrameworkElement ItemOf(DependencyObject element)
         {
             FrameworkElement first = element as FrameworkElement;
             for (DependencyObject current = element; current != null;
                 current = current is System.Windows.Media.Visual ? System.Windows.Media.VisualTreeHelper.GetParent(current) : LogicalTreeHelper.GetParent(current))
             {
-                if (current is FrameworkElement && System.Windows.Controls.ItemsControl.ItemsControlFromItemContainer(current) != null)
+                if (current is FrameworkElement && (GetAllowDrop(current) || System.Windows.Controls.ItemsControl.ItemsControlFromItemContainer(current) != null))
                 {
                     return (FrameworkElement)current;
                 }
