@@ -508,6 +508,12 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             CodeService.AddCodedFunction(lightTest, lightTest.LightCodeFile, step, functionContent, positionCodedStep);
         }
 
+        public void DeleteCodedFunction(Test test, AutomationStep step)
+        {
+            if (CodeService != null)
+                CodeService.DeleteCodedFunction(test, step);
+        }
+
         public void UpdateCodedStepContent(AutomationStep automationStep)
         {
             LightTest lightTest = FindLightTest(automationStep.OwnerTest);

@@ -56,7 +56,7 @@ namespace ArtOfTest.WebAii.Design.UI
 		{
 			// With a single test in the project, only the current test is there, so there is
 			// nothing to offer.
-			if (currentProject.Tests.Count > 1)
+			if (currentProject.LoadedTests.Count() > 1)
 			{
 				Common.Design.Extensibility.TestType typeToBindTo = _current.TestType;
 				// Load tests take Web tests as steps, so a Load test is matched against Web tests.
@@ -65,7 +65,7 @@ namespace ArtOfTest.WebAii.Design.UI
 					typeToBindTo = Common.Design.Extensibility.TestType.Web;
 				}
 
-				testsCollection = currentProject.Tests
+				testsCollection = currentProject.LoadedTests
 				.OfType<Test>()
 				.Where(test => (test.TestType == typeToBindTo))
 				.Where(t=>!t.GetChildTestsRecursively(t.Project.GetProjectFolder(), true).Any(test => string.Equals(test.Path, omitTest, StringComparison.OrdinalIgnoreCase)))
