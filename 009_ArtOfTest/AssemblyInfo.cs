@@ -34,3 +34,8 @@ using System.Runtime.CompilerServices;
 // The results viewer program (082) shows its result files in the viewer through the internal members its host control
 // calls (the selected run, opening it, the calendar, the test results pane's state) and reads them as RunResultNodes.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.ResultsViewer")]
+
+// The IDE's packages for web (091) and WPF (092) recording implement the internal package contract ITestStudioPkg and
+// the recorder's internal surfaces, tool bar and highlight contracts.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Web")]
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Wpf")]

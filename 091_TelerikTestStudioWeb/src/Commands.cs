@@ -293,8 +293,8 @@ namespace Telerik.TestStudio.Web
                     break;
             }
 
-            // Every command is bound to the registered Test Studio view, whatever its id.
-            cmd.View = UIWindowsContext.RegisteredTestStudio;
+            // Every command is bound to the record view, whatever its id.
+            cmd.View = UIWindowsContext.Record;
 
             // Commands with no shortcut get their Text as Title. Commands with a shortcut keep the
             // Title given to them, either by the case above or, presumably, by AddKeyGesture, so

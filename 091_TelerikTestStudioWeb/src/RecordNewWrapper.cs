@@ -1,18 +1,14 @@
 using System;
 using ArtOfTest.WebAii.Design.Execution;
-using Telerik.TestStudio.QuickExecute;
 using System.Windows;
 using Telerik.Windows.Controls;
 using System.Windows.Controls;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.UI;
-using ArtOfTest.WebAii.Design.Execution.TestResult;
 using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design;
 using System.IO;
-using ArtOfTest.WebAii.Design.Storage;
-using Telerik.TestingStudio.Silverlight;
 
 namespace Telerik.TestStudio.Web
 {

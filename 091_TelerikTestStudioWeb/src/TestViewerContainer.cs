@@ -71,6 +71,15 @@ namespace  Telerik.TestStudio.Web
         }
 
         /// <summary>
+        /// Lets go of the test: the storyboard stops following it and the data viewer unbinds.
+        /// </summary>
+        public void ShutDown()
+        {
+            this.testVisualizer1.ShutDown();
+            this.testDataViewer1.UnBind();
+        }
+
+        /// <summary>
         /// Gets a reference to the underlying test explorer user control.
         /// </summary>
         public ITestExplorerContainer TestExplorerContainer

@@ -8,22 +8,16 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.UI;
-using ArtOfTest.iWebAii.Controls.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.ProjectModel;
-using ArtOfTest.WebAii.Design.Recorder;
-using ArtOfTest.WebAii.Design.Recorder.Providers.Executors.ILBuilders;
 using ArtOfTest.WebAii.Design.UI;
-using ArtOfTest.WebAii.Design.UI.AutomationSurface;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
-using ArtOfTest.WebAii.Design.UI.Snippets;
 using System.Threading;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.Common.Design.Data;
 using Telerik.Licensing;
 using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.Project;
 
 namespace Telerik.TestStudio.Web
 {
