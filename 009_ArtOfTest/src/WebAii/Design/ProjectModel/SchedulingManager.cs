@@ -33,6 +33,22 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// Whether the open project's scheduling server is a remote one (its settings say so).
+        /// </summary>
+        public bool IsServerRemote
+        {
+            get { return Orchestrator.Current != null && Orchestrator.Current.ActiveSettings != null && Orchestrator.Current.ActiveSettings.IsScheduleServerRemote; }
+        }
+
+        /// <summary>
+        /// Shows the scheduling server's runs and machines (the execution status, whose runs the user can stop).
+        /// </summary>
+        public void ShowRunResultManager()
+        {
+            Telerik.TestStudio.BaseUI.UI.ModalWindow.Show(new ExecutionManagerModal());
+        }
+
+        /// <summary>
         /// Shows the open project's scheduling server settings (the project explorer's Connect command); OK keeps them
         /// (RegisterProjectSettings).
         /// </summary>
@@ -41,6 +57,19 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             var control = new ConnectProjectToServerControl();
             control.Initialize(controller.Host, controller);
             Telerik.TestStudio.BaseUI.UI.ModalWindow.Show(control);
+        }
+
+        /// <summary>
+        /// Schedules runs of the given test list, or of lists the user picks: the results view's calendar, which this
+        /// shows, schedules them through its scheduling wizard.
+        /// </summary>
+        public void ScheduleTestList(TestList testList = null)
+        {
+            StandaloneHost host = Orchestrator.Current.UIProject as StandaloneHost;
+            if (host != null && host.UIInteraction != null)
+            {
+                host.UIInteraction.SwitchUIContext(UIWindowsContext.Results);
+            }
         }
 
         /// <summary>

@@ -135,6 +135,18 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public bool HasCodeBehind { get; set; }
 
         /// <summary>
+        /// Set while steps are renamed from the code-behind (the code service's sync of renamed coded steps).
+        /// </summary>
+        [Browsable(false)]
+        public bool InStepRenameOperation { get; set; }
+
+        /// <summary>
+        /// Set while all the test's steps are deleted: the code-behind is parsed again once, after the last.
+        /// </summary>
+        [Browsable(false)]
+        public bool InDeleteAllOperation { get; set; }
+
+        /// <summary>
         /// The name a scheduled run gives the test's results (the scheduling service sets the test list's name).
         /// </summary>
         [Browsable(false)]
@@ -306,10 +318,17 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public string ResourceFilePath { get; set; }
 
         /// <summary>
-        /// The test's element image store (Name.imgstore), relative to the project folder.
+        /// The test's element image store (Name.imgstore), relative to the project folder; a test read from its file
+        /// alone (not through the project's tests provider, which sets it) has the one beside it.
         /// </summary>
         [Browsable(false)]
-        public string ElementImageStoreFilePath { get; set; }
+        public string ElementImageStoreFilePath
+        {
+            get { return _elementImageStoreFilePath ?? (string.IsNullOrEmpty(Path) ? null : System.IO.Path.ChangeExtension(Path, "imgstore")); }
+            set { _elementImageStoreFilePath = value; }
+        }
+
+        private string _elementImageStoreFilePath;
 
         /// <summary>
         /// The resources kept in ResourceFilePath.
