@@ -7,6 +7,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.Common.Design.UI;
+using ArtOfTest.WebAii.Core;
 
 namespace ArtOfTest.WebAii.Design.RemoteRecorder
 {
@@ -74,7 +75,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             }
         }
 
-        public void HighlightOnSurface(ElementDescriptor element, bool forceSurfaceVisible)
+        public void HighlightOnSurface(ElementDescriptor element)
         {
             // Unlike LocateInDom, failures here are not caught and go back to the caller.
             if (!this._rsm.Recorder.IsDomLoaded)
@@ -99,6 +100,56 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             }
             else
                 _rsm.Notify("Can't find Element on Page");
+        }
+
+        /// <summary>
+        /// As HighlightOnSurface, for the HTML element the find clauses name on the page.
+        /// </summary>
+        public void HighlightElementOnSurface(string[] findClauses, TechnologyType elementTechType)
+        {
+            if (!this._rsm.Recorder.IsDomLoaded)
+            {
+                this._rsm.Recorder.DesignerBrowser.RefreshDomTree();
+            }
+
+            ArtOfTest.Common.ITargetElement target =
+                this._rsm.Recorder.DesignerBrowser.Find.ByExpression(new HtmlFindExpression(findClauses));
+
+            if (target != null)
+            {
+                this._rsm.UIThread.Invoke(
+                    (Action)delegate()
+                        {
+                            this._rsm.NavigationBar.DoToggleHighlighting(true);
+                            this._rsm.HighlightElement(new System.Collections.Generic.List<ArtOfTest.Common.ITargetElement>() { target }, false);
+                        });
+            }
+            else
+                _rsm.Notify("Can't find Element on Page");
+        }
+
+        /// <summary>
+        /// Turns the surface's highlighting on or off, as the navigation bar's button does.
+        /// </summary>
+        public void EnableHighlighting(bool enable)
+        {
+            this._rsm.UIThread.Invoke((Action)delegate()
+                        {
+                            this._rsm.NavigationBar.DoToggleHighlighting(enable);
+                        });
+        }
+
+        public bool IsRecording()
+        {
+            return this._rsm.IsRecording;
+        }
+
+        /// <summary>
+        /// The IE recorder records the page's HTML elements.
+        /// </summary>
+        public TechnologyType TechType()
+        {
+            return TechnologyType.Html;
         }
 
         public void ToggleRecording(bool enable)

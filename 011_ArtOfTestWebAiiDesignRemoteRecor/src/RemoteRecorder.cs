@@ -25,11 +25,10 @@ using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.Properties;
-using ArtOfTest.WebAii.Design.ActionBank;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators;
 using ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
-using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.ActionProviderDescriptors;
+using Telerik.TestingFramework.Interop.Win32;
 
 
 using Keys = System.Windows.Forms.Keys;

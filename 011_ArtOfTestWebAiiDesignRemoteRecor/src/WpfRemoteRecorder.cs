@@ -5,6 +5,7 @@ using System.Windows.Threading;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.Design.UI.RecordingSurface;
 using ArtOfTest.Common.Extensibility;
@@ -177,7 +178,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 _userSettings = _host.GetUserSettings();
 
                 TraceInfo.Trace("Create RSM");
-                _rsm = s_wpfPkg.CreateRecordingSurfaceManager(
+                _rsm = (RecordingSurfaceManagerBase)s_wpfPkg.CreateRecordingSurfaceManager(
                     RecordingSurfaceType.AutomationHosting, _host, _userSettings);
 
                 TraceInfo.Trace("Call RSM.Bind");
@@ -392,7 +393,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             }
         }
 
-        void IHtmlRecorderHostEventCallbacks.HighlightOnSurface(ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor element, bool forceSurfaceVisible)
+        void IHtmlRecorderHostEventCallbacks.HighlightOnSurface(ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor element)
         {
             // Target state is refreshed before resolving the descriptor, so a stale element tree
             // is not searched.
@@ -413,6 +414,24 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
 
         void IHtmlRecorderHostEventCallbacks.ToggleRecording(bool enable)
         {
+        }
+
+        void IHtmlRecorderHostEventCallbacks.EnableHighlighting(bool enable)
+        {
+            _rsm.UIThread.Invoke(new Action(() => _rsm.DoToggleHighlighting(enable)));
+        }
+
+        bool IHtmlRecorderHostEventCallbacks.IsRecording()
+        {
+            return _rsm.IsRecording;
+        }
+
+        /// <summary>
+        /// The WPF recorder records the application's WPF elements.
+        /// </summary>
+        TechnologyType IHtmlRecorderHostEventCallbacks.TechType()
+        {
+            return TechnologyType.Wpf;
         }
 
         #endregion IHtmlRecorderHostEventCallbacks
