@@ -177,6 +177,21 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The project's tests read from their files (each test of the light project, read as it is reached; a file
+        /// that can't be read as a test is left out). Written from its callers (the results view and pane, which look
+        /// for the test a result ran).
+        /// </summary>
+        public IEnumerable<ArtOfTest.Common.Design.ProjectModel.TestBase> LoadedTests
+        {
+            get
+            {
+                return DataManager.LightProject.LightProjectElements.OfType<LightTest>()
+                    .Select(t => LoadTest(t.Path))
+                    .Where(t => t != null);
+            }
+        }
+
+        /// <summary>
         /// The full path of a test's file: path (relative to the project) under the folder of the test's project.
         /// </summary>
         public static string GetFullPath(string path, Test test)
@@ -271,6 +286,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The elements code file generated from the project's elements (Pages.g.cs, or Pages.g.vb in a Visual Basic
+        /// project) in the project folder, the file the data manager keeps out of source control.
+        /// </summary>
+        public string GetElementsCodeFilePath()
+        {
+            return Path.Combine(ProjectFullPath, ProjectLanguage == CodeGenerationLanguage.VisualBasic ? "Pages.g.vb" : "Pages.g.cs");
+        }
+
+        /// <summary>
         /// The project's code files (code-behind of tests and other code files, of the project's language), outside the
         /// hidden and excluded folders; with skipInDevelopment, those of tests and files marked in development are left
         /// out.
@@ -295,6 +319,18 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 files.Add(file);
             }
             return files;
+        }
+
+        /// <summary>
+        /// The assembly Compile writes: AssemblyName.dll in the project's output folder (bin when none is set).
+        /// </summary>
+        public string CompiledAssemblyPath
+        {
+            get
+            {
+                string outputFolder = ArtOfTest.WebAii.Design.Execution.CommandLineHelper.GetBinaryFolder(this, ProjectFullPath);
+                return Path.Combine(outputFolder, UserSettings.AssemblyName + ".dll");
+            }
         }
 
         /// <summary>
