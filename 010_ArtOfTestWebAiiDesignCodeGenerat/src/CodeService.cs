@@ -444,11 +444,12 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
             // set vs project language based on test code behind file
             string preferredLanguage = null;
-            if (!string.IsNullOrEmpty(Project.GetFullPath(test.CodeBehindFilePath, test)))
+            string codeBehindPath = GetCodeBehindPath(test);
+            if (!string.IsNullOrEmpty(codeBehindPath))
             {
                 // Any extension other than ".cs", including a missing one, is taken to be Visual
                 // Basic.
-                if (Path.GetExtension(Project.GetFullPath(test.CodeBehindFilePath, test)) == ".cs")
+                if (Path.GetExtension(codeBehindPath) == ".cs")
                 {
                     preferredLanguage = Language.CSharp.ToString();
                 }
@@ -521,9 +522,8 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
                 // update the test with the code behind file path
                 test.HasCodeBehind = true;
-                // HasCodeBehind is set before the assembly properties are worked out, and the path
-                // is recorded afterwards. InitCodeBehindProperties therefore sees no path for a
-                // new file and leaves the project language as it is.
+                // HasCodeBehind is set before the assembly properties are worked out. The project
+                // language was settled above, so InitCodeBehindProperties leaves it as it is.
                 InitCodeBehindProperties(test);
                 _host.EditControlledFile(project.RootNode.Repository, codeBehindPath, false);
             }
@@ -1115,6 +1115,15 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
             project.ProjectLanguage = project.UserSettings.ProjectLanguage;
             return true;
+        }
+
+        /// <summary>
+        /// The test's code-behind file on disk (its file with .cs, else with .vb); empty while it has none.
+        /// </summary>
+        private static string GetCodeBehindPath(Test test)
+        {
+            string testPath = Project.GetFullPath(test.Path, test);
+            return File.Exists(testPath + ".cs") ? testPath + ".cs" : File.Exists(testPath + ".vb") ? testPath + ".vb" : string.Empty;
         }
 
         /// <summary>

@@ -83,6 +83,21 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration.Tests
         }
 
         [Fact]
+        public void AddCodedFunction_WritesASubInAVisualBasicProject()
+        {
+            Orchestrator.Current.Project.VsProjectLanguage = "VisualBasic";
+            AddCodedStep("Login_TypeUser", "Type the user name", "Find.ById(\"user\").Text = \"me\"");
+            codeService.SaveTestCodeFile(lightTest.LightCodeFile);
+
+            string code = File.ReadAllText(Path.Combine(projectFolder, "Login.tstest.vb"));
+            Assert.Contains("Inherits BaseWebAiiTest", code);
+            Assert.Contains("<CodedStep(\"Type the user name\")> _", code);
+            Assert.Contains("Public Sub Login_TypeUser()", code);
+            string parsingError;
+            Assert.Equal(new[] { "Login_TypeUser" }, codeService.GetCodedFunctions(lightTest.LightCodeFile, out parsingError));
+        }
+
+        [Fact]
         public void AddCodedFunction_GivesASecondStepOfTheSameNameAFreeName()
         {
             AddCodedStep("Check", "Check one", "One();");
