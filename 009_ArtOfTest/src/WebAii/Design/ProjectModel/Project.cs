@@ -179,8 +179,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// <summary>
         /// The project's tests read from their files (each test of the light project, read as it is reached; a file
         /// that can't be read as a test is left out). Written from its callers (the results view and pane, which look
-        /// for the test a result ran).
+        /// for the test a result ran). Not part of the project's document in the storage.
         /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
         public IEnumerable<ArtOfTest.Common.Design.ProjectModel.TestBase> LoadedTests
         {
             get

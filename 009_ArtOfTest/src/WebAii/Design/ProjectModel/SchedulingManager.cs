@@ -60,16 +60,20 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
-        /// Schedules runs of the given test list, or of lists the user picks: the results view's calendar, which this
-        /// shows, schedules them through its scheduling wizard.
+        /// Schedules a new run of the given test list, or of lists the user picks among the open project's, through the
+        /// scheduling wizard (starting now unless the user sets another time).
         /// </summary>
         public void ScheduleTestList(TestList testList = null)
         {
             StandaloneHost host = Orchestrator.Current.UIProject as StandaloneHost;
-            if (host != null && host.UIInteraction != null)
+            if (host == null || host.SelectedProject == null)
             {
-                host.UIInteraction.SwitchUIContext(UIWindowsContext.Results);
+                return;
             }
+
+            new ScheduleTestListWizard(host).Launch(null,
+                new System.Collections.ObjectModel.ObservableCollection<TestListNode>(host.SelectedProject.RootNode.TestLists.TestListNodes),
+                testList, DateTime.Now);
         }
 
         /// <summary>
