@@ -14,7 +14,8 @@ namespace ArtOfTest.WebAii.Design.Tests
 {
     /// <summary>
     /// The cloud upload of a test list (StorageUploader): the project, the list and the list's tests go to the storage
-    /// (here 089's local storage under a temp folder, through the repository data bus) when it holds no copy yet.
+    /// (here 089's local storage under a temp folder, through the repository data bus) when it holds no copy yet; the
+    /// project is stored under its settings' guid.
     /// </summary>
     public class StorageUploaderTests : IDisposable
     {
@@ -24,6 +25,19 @@ namespace ArtOfTest.WebAii.Design.Tests
         {
             if (Directory.Exists(_folder))
                 Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void ProjectIsKnownByItsSettingsGuid()
+        {
+            Guid guid = Guid.NewGuid();
+            var project = new Project(Path.Combine(_folder, "P"));
+            Guid own = project.Id;
+
+            project.UserSettings = new UserSettings();
+            Assert.Equal(own, project.Id);
+            project.UserSettings = new UserSettings { ProjectGuid = guid };
+            Assert.Equal(guid, project.Id);
         }
 
         [Fact]

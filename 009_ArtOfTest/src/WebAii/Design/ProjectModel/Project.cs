@@ -75,6 +75,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             set
             {
                 _userSettings = value;
+                // The project is known by its settings' guid (the storage's project document, the scheduled jobs'
+                // ProjectId); settings without one leave the id the project got.
+                if (value != null && value.ProjectGuid != Guid.Empty)
+                    Id = value.ProjectGuid;
                 OnPropertyChanged("UserSettings");
             }
         }

@@ -146,7 +146,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
         {
             Directory.CreateDirectory(location);
 
-            var settings = new UserSettings();
+            // A new project gets its own guid, by which the storage and the scheduling server know it.
+            var settings = new UserSettings { ProjectGuid = Guid.NewGuid() };
             if (vsProjectLanguage != CodeGenerationLanguage.NotSet)
             {
                 settings.ProjectLanguage = vsProjectLanguage;
