@@ -352,7 +352,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 if (prompt == System.Windows.Forms.DialogResult.OK && !_isRemote)
                 {
-                    Orchestrator.Current.UIProject.SelectedProject.DataManager.Elements.RefreshElements();
+                    Orchestrator.Current.ElementsExplorer.RefreshElements();
                 }
             }
             catch (Exception ex)

@@ -483,7 +483,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 if (prompt == System.Windows.Forms.DialogResult.OK && isRemote == false)
                 {
-                    Orchestrator.Current.UIProject.SelectedProject.DataManager.Elements.RefreshElements();
+                    Orchestrator.Current.ElementsExplorer.RefreshElements();
                 }
             }
             catch (Exception ex)
