@@ -28,7 +28,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
 
         public void TranslatorGroupEnabledChanged(string groupName)
         {
-            TraceInfo.Trace("RemoteRecorder.TranslatorGroupEnabledChanged called for " + groupName);
+            TraceInfo.Recording.WriteLine("RemoteRecorder.TranslatorGroupEnabledChanged called for " + groupName);
 
             // The group name is only used to find the group; its Enabled state is flipped, not set
             // to a given value. A name with no match does nothing.
@@ -37,7 +37,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 if (group.Name.Equals(groupName))
                 {
                     group.Enabled = !group.Enabled;
-                    TraceInfo.Trace("RemoteRecorder.TranslatorGroupEnabledChanged for '" + groupName + "' to '" + (group.Enabled ? "Enabled" : "Disabled") + "'!");
+                    TraceInfo.Recording.WriteLine("RemoteRecorder.TranslatorGroupEnabledChanged for '" + groupName + "' to '" + (group.Enabled ? "Enabled" : "Disabled") + "'!");
                     return;
                 }
             }
@@ -54,7 +54,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                     this._rsm.Recorder.DesignerBrowser.RefreshDomTree();
                 }
 
-                ArtOfTest.Common.ITargetElement target = ExecutionUtils.GetITargetElementFromDescriptor(this._rsm.Recorder.DesignerBrowser, element);
+                ArtOfTest.Common.ITargetElement target = ExecutionUtils.GetITargetElementFromDescriptor(this._rsm.Recorder.DesignerBrowser, element, out string _);
 
                 if (target != null)
                 {
@@ -84,7 +84,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             }
 
             ArtOfTest.Common.ITargetElement target =
-                ExecutionUtils.GetITargetElementFromDescriptor(this._rsm.Recorder.DesignerBrowser, element);
+                ExecutionUtils.GetITargetElementFromDescriptor(this._rsm.Recorder.DesignerBrowser, element, out string _);
 
             if (target != null)
             {
@@ -154,7 +154,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
 
         public void ToggleRecording(bool enable)
         {
-            TraceInfo.Trace("RemoteRecorder.ToggleRecording called from Host");
+            TraceInfo.Recording.WriteLine("RemoteRecorder.ToggleRecording called from Host");
 
             this._rsm.UIThread.Invoke((Action)delegate()
                         {

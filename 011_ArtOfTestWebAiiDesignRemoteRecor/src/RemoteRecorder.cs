@@ -102,12 +102,12 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 _recordClose = true;
             }
 
-            TraceInfo.Trace("Set NetNamedPipeBinding Successful");
+            TraceInfo.Recording.WriteLine("Set NetNamedPipeBinding Successful");
         }
         
         private void _ie_OnQuit()
         {
-            TraceInfo.StartFunctionScope("RemoteRecorder._ie_OnQuit");
+            TraceInfo.Recording.StartFunctionScope();
             // Uses the same key as ie_DocumentComplete: the stored HWND when one was given, else
             // the browser's own HWND.
             int hwnd = (_hwnd != IntPtr.Zero) ? _hwnd.ToInt32() : _ie.HWND;
@@ -115,22 +115,22 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             {
                 if (_recordClose)
                 {
-                    TraceInfo.Trace("Recording Close Descriptor");
+                    TraceInfo.Recording.WriteLine("Recording Close Descriptor");
                     _host.RecordDescriptorsInProject(
-                        new AutomationDescriptor[] { new HtmlDialogHandlerDescriptor(_ie.LocationURL, HandleState.Handle) }, 
+                        new AutomationDescriptor[] { new HtmlDialogHandlerDescriptor(_ie.LocationURL, HandleState.Close) }, 
                         false, 
                         new System.Drawing.Rectangle[] { });
                 }
 
                 // Don't need to call Host.UnRegisterInstance, since Host will be closed as part of this.
-                TraceInfo.Trace("Unbinding RSM");
+                TraceInfo.Recording.WriteLine("Unbinding RSM");
                 // No UnRegisterInstance call is needed, since the host closes as part of this.
                 _rsm.UnBind();
                 _rsm = null;
 
                 try
                 {
-                    TraceInfo.Trace(string.Format("Removing HWND {0}", hwnd));
+                    TraceInfo.Recording.WriteLine(string.Format("Removing HWND {0}", hwnd));
                     _attachedHWNDS.Remove(hwnd);
                 }
                 catch (AccessViolationException)
@@ -142,18 +142,18 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 }
             }
             
-            TraceInfo.EndFunctionScope();
+            TraceInfo.Recording.EndFunctionScope();
         }
 
         internal void ie_DocumentComplete(object pDisp, ref object URL)
         {
-            TraceInfo.StartFunctionScope("RemoteRecorder.ie_DocumentComplete");
+            TraceInfo.Recording.StartFunctionScope();
             int hwnd = (_hwnd != IntPtr.Zero) ? _hwnd.ToInt32() : _ie.HWND;
             // A second document on the same HWND does not get a second recorder; the user is told
             // and nothing is bound.
             if (!_attachedHWNDS.ContainsKey(hwnd))
             {
-                TraceInfo.Trace(string.Format("Adding HWND {0}", hwnd));
+                TraceInfo.Recording.WriteLine(string.Format("Adding HWND {0}", hwnd));
                 _attachedHWNDS.Add(hwnd, this);
 
                 // The host may expect this popup to close, in which case its close is recorded
@@ -163,10 +163,10 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                     _recordClose = true;
                 }
 
-                TraceInfo.Trace("Get UserSettings from host");
+                TraceInfo.Recording.WriteLine("Get UserSettings from host");
                 this._userSettings = _host.GetUserSettings();
 
-                TraceInfo.Trace("Create RSM");
+                TraceInfo.Recording.WriteLine("Create RSM");
 
                 // s_webPkg must be loaded by now; if LoadPackage failed it is still null and this
                 // throws.
@@ -175,13 +175,13 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                     _host,
                     _userSettings); 
 
-                TraceInfo.Trace("Call RSM.Bind");
+                TraceInfo.Recording.WriteLine("Call RSM.Bind");
                 _rsm.Bind(new IntPtr(hwnd), _ie, _hostId);
 
-                TraceInfo.Trace("Call Host.RegisterInstance");
+                TraceInfo.Recording.WriteLine("Call Host.RegisterInstance");
                 // Register only after Bind so the host never sees an instance without a bound
                 // surface.
-                _host.RegisterInstance(0, TestType.InternetExplorer);
+                _host.RegisterInstance(0, TestType.Web);
 
             }
             else
@@ -189,7 +189,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 MessageBoxes.ShowErrorDialog("Only one recorder window is supported per-process. No recorder will be attached to new document", System.Windows.Forms.MessageBoxButtons.OK);
             }
 
-            TraceInfo.EndFunctionScope();
+            TraceInfo.Recording.EndFunctionScope();
         }
 
         /// <summary>
@@ -302,12 +302,12 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                     catch (Exception ex)
                     {
                         // On failure s_webPkg stays null, so the next connect tries to load again.
-                        TraceInfo.TraceException(ex, "Failed to load WPF Package");
+                        TraceInfo.Recording.ReportException(ex, "Failed to load WPF Package");
                     }
                 }
                 else
                 {
-                    TraceInfo.Trace(string.Format("Unable to locate the Packages directory ({0}). No Packages will be loaded.", packagePath));
+                    TraceInfo.Recording.WriteLine(string.Format("Unable to locate the Packages directory ({0}). No Packages will be loaded.", packagePath));
                 }
             }
         }

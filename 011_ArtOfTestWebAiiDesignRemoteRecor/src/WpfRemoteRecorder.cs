@@ -86,18 +86,18 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         /// </summary>
         public void Start(int hostId)
         {
-            TraceInfo.StartFunctionScope("WpfRemoteRecorder.Start");
+            TraceInfo.Recording.StartFunctionScope();
 
-            TraceInfo.Trace("Loading Translator Groups");
+            TraceInfo.Recording.WriteLine("Loading Translator Groups");
             Loader.LoadTranslatorGroups(false);
 
-            TraceInfo.Trace("Loading Custom Silverlight Types");
+            TraceInfo.Recording.WriteLine("Loading Custom Silverlight Types");
             SilverlightApp.InitializeCustomTypes(Loader.CustomSilverlightTypesProviders);
 
             _hostId = hostId;
 
-            TraceInfo.Trace(string.Format("HostId: {0}", _hostId));
-            TraceInfo.Trace("Getting Host Endpoint Address");
+            TraceInfo.Recording.WriteLine(string.Format("HostId: {0}", _hostId));
+            TraceInfo.Recording.WriteLine("Getting Host Endpoint Address");
             // The pipe address is the fixed recorder base plus the host id, e.g. hostId 42 gives
             // ".../Recorder/42".
             System.ServiceModel.EndpointAddress addr =
@@ -106,45 +106,45 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                     "net.pipe://localhost/WebAiiDesignCavnas_11/Recorder",
                     hostId.ToString()));
 
-            TraceInfo.Trace("Creating preliminary connection for type identification");
+            TraceInfo.Recording.WriteLine("Creating preliminary connection for type identification");
             _host = new RecorderHostClient(this, _binding, addr);
             
             try
             {
-                TraceInfo.Trace("Opening preliminary connection");
+                TraceInfo.Recording.WriteLine("Opening preliminary connection");
                 _host.Open();
             }
             catch (Exception ex)
             {
-                TraceInfo.TraceException(ex, "Connection Failed");
+                TraceInfo.Recording.ReportException(ex, "Connection Failed");
                 _host = null;
                 return;
             }
             
-            TraceInfo.Trace("Loading serializable types");
+            TraceInfo.Recording.WriteLine("Loading serializable types");
             // This must run before the primary client is created, because the known types have to
             // be registered before that channel can deserialize them.
             Loader.ParseHostLoadedTypes(_host.GetSerializableTypes());
 
-            TraceInfo.Trace("Closing preliminary connection");
+            TraceInfo.Recording.WriteLine("Closing preliminary connection");
             _host.Close();
             
-            TraceInfo.Trace("Creating primary connection");
+            TraceInfo.Recording.WriteLine("Creating primary connection");
             _host = new RecorderHostClient(this, _binding, addr);
 
             try
             {
-                TraceInfo.Trace("Opening primary connection");
+                TraceInfo.Recording.WriteLine("Opening primary connection");
                 _host.Open();
             }
             catch (Exception ex)
             {
-                TraceInfo.TraceException(ex, "Connection Failed");
+                TraceInfo.Recording.ReportException(ex, "Connection Failed");
                 _host = null;
                 return;
             }
 
-            TraceInfo.Trace("Enabling Host-Side Logging");
+            TraceInfo.Recording.WriteLine("Enabling Host-Side Logging");
             Core.Utils.SetHost(_host);
 
             // This lookup assumes the communication layer already has an entry for this HWND. If
@@ -158,12 +158,12 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             int hwnd = _hwnd.ToInt32();
             if (!s_attachedHWNDS.ContainsKey(hwnd))
             {
-                TraceInfo.Trace(string.Format("Adding HWND {0}", hwnd));
+                TraceInfo.Recording.WriteLine(string.Format("Adding HWND {0}", hwnd));
                 // The HWND is registered before the surface is bound, so a concurrent connect for
                 // the same window is treated as a duplicate.
                 s_attachedHWNDS.Add(hwnd, this);
 
-                TraceInfo.Trace("Creating Embedded Window");
+                TraceInfo.Recording.WriteLine("Creating Embedded Window");
                 // The hidden form is reparented into the target window, and its title comes from
                 // the package. s_wpfPkg must therefore already be loaded, or this line throws
                 // NullReferenceException.
@@ -174,19 +174,19 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 };
                 User32.SetParent(_form.Handle, _hwnd);
 
-                TraceInfo.Trace("Get UserSettings from host");
+                TraceInfo.Recording.WriteLine("Get UserSettings from host");
                 _userSettings = _host.GetUserSettings();
 
-                TraceInfo.Trace("Create RSM");
+                TraceInfo.Recording.WriteLine("Create RSM");
                 _rsm = (RecordingSurfaceManagerBase)s_wpfPkg.CreateRecordingSurfaceManager(
                     RecordingSurfaceType.AutomationHosting, _host, _userSettings);
 
-                TraceInfo.Trace("Call RSM.Bind");
+                TraceInfo.Recording.WriteLine("Call RSM.Bind");
                 // Binding uses the user settings fetched just above, so GetUserSettings must come
                 // first.
                 _rsm.Bind(_hwnd, null, _hostId);
 
-                TraceInfo.Trace("Call Host.RegisterInstance");
+                TraceInfo.Recording.WriteLine("Call Host.RegisterInstance");
                 _host.RegisterInstance(hwnd, TestType.Wpf);
             }
             else
@@ -194,7 +194,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 MessageBoxes.ShowErrorDialog("Only one recorder window is supported per-process. No recorder will be attached to new document", System.Windows.Forms.MessageBoxButtons.OK);
             }
 
-            TraceInfo.EndFunctionScope();
+            TraceInfo.Recording.EndFunctionScope();
         }
 
         /// <summary>
@@ -206,12 +206,12 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         {
             if (e.Window.Handle == _hwnd)
             {
-                TraceInfo.StartFunctionScope("WpfRemoteRecorder._watcher_WindowDestroyed");
+                TraceInfo.Recording.StartFunctionScope();
 
                 var hwnd = _hwnd.ToInt32();
                 if (s_attachedHWNDS.ContainsKey(hwnd))
                 {
-                    TraceInfo.Trace("Unbinding RSM");
+                    TraceInfo.Recording.WriteLine("Unbinding RSM");
                     _rsm.UnBind();
                     _rsm = null;
 
@@ -220,7 +220,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
 
                     try
                     {
-                        TraceInfo.Trace(string.Format("Removing HWND {0}", hwnd));
+                        TraceInfo.Recording.WriteLine(string.Format("Removing HWND {0}", hwnd));
                         s_attachedHWNDS.Remove(hwnd);
                     }
                     catch (AccessViolationException)
@@ -229,7 +229,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                     }
                 }
 
-                TraceInfo.EndFunctionScope();
+                TraceInfo.Recording.EndFunctionScope();
             }
         }
         /// <summary>
@@ -322,7 +322,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 var packagesPath = System.IO.Path.Combine(binPath, "Packages");
                 if (!System.IO.Directory.Exists(packagesPath))
                 {
-                    TraceInfo.Trace($"Unable to locate the Packages directory ({packagesPath}). No Packages will be loaded.");
+                    TraceInfo.Recording.WriteLine($"Unable to locate the Packages directory ({packagesPath}). No Packages will be loaded.");
                     return;
                 }
 
@@ -337,7 +337,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 }
                 catch (Exception except)
                 {
-                    TraceInfo.TraceException(except, "Failed to load WPF Package");
+                    TraceInfo.Recording.ReportException(except, "Failed to load WPF Package");
                 }
             }
         }
@@ -355,7 +355,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
 
         void IHtmlRecorderHostEventCallbacks.TranslatorGroupEnabledChanged(string groupName)
         {
-            TraceInfo.Trace("RemoteRecorder.TranslatorGroupEnabledChanged called for " + groupName);
+            TraceInfo.Recording.WriteLine("RemoteRecorder.TranslatorGroupEnabledChanged called for " + groupName);
             foreach (TranslatorGroup g in _rsm.TranslationManager.TranslatorGroups)
             {
                 if (g.Name.Equals(groupName))
@@ -363,7 +363,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                     // The flag is flipped rather than set, so each callback inverts the group's
                     // current state. The loop breaks after the first name match.
                     g.Enabled = !g.Enabled;
-                    TraceInfo.Trace("RemoteRecorder.TranslatorGroupEnabledChanged for '" + groupName + "' to '" + (g.Enabled ? "Enabled" : "Disabled") + "'!");
+                    TraceInfo.Recording.WriteLine("RemoteRecorder.TranslatorGroupEnabledChanged for '" + groupName + "' to '" + (g.Enabled ? "Enabled" : "Disabled") + "'!");
 
                     break;
                 }
@@ -375,7 +375,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             try
             {
                 var target = ExecutionUtils.GetITargetElementFromDescriptor(_rsm.RecordingSurface.RecordingTarget,
-                    element);
+                    element, out string _);
                 if(null!= target)
                 {
                     // The surface must be touched on its UI thread. Invoke blocks this callback
@@ -400,7 +400,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             _rsm.RecordingSurface.RecordingTarget.EnsureStateIsCurrent();
             
             var target = ExecutionUtils.GetITargetElementFromDescriptor(_rsm.RecordingSurface.RecordingTarget,
-                        element);
+                        element, out string _);
 
             if (null != target)
             {
