@@ -107,6 +107,11 @@ namespace Telerik.TestStudio.ResultsViewer
 
         private void RunResultDoubleClicked(object sender, RunResultNodeEventArgs e)
         {
+            // A run double-clicked on the calendar (the viewer is the sender) is opened in the test results pane, as
+            // the Analyze button opens the selected run; the viewer leaves that to its host.
+            if (sender != null)
+                viewer.AnalyzeSelectedRun();
+
             // Allow full analysis only for these states
             if (state == ResultsUIState.TimelineResults ||
                 state == ResultsUIState.OtherView)
