@@ -34,3 +34,12 @@ using System.Runtime.CompilerServices;
 // The standalone IDE (078) logs through the internal LogEntriesList, names the code model's internal ProjectLanguage
 // (export to a Visual Studio project), the internal package contract ITestStudioPkg and the data pane.
 [assembly: InternalsVisibleTo("Telerik.TestStudio")]
+
+// The results viewer program (082) shows its result files in the viewer through the internal members its host control
+// calls (the selected run, opening it, the calendar, the test results pane's state) and reads them as RunResultNodes.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ResultsViewer")]
+
+// The IDE's packages for web (091) and WPF (092) recording implement the internal package contract ITestStudioPkg and
+// the recorder's internal surfaces, tool bar and highlight contracts.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Web")]
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Wpf")]

@@ -62,6 +62,11 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             bool positionCodedStep);
 
         /// <summary>
+        /// Takes the step's coded function out of the test's code file.
+        /// </summary>
+        void DeleteCodedFunction(Test test, AutomationStep step);
+
+        /// <summary>
         /// stepId selects which step's code the editor is shown at.
         /// </summary>
         void ShowTestCodeFile(
