@@ -236,10 +236,48 @@ namespace Telerik.TestStudio
          TraceInfo.Trace( string.Format( @"LogMessage: {0}", finalMessage ) );
       }
 
-      public void SetTestContext( Test test )
+      public void SetTestContext( ArtOfTest.Common.Design.ProjectModel.TestBase test )
       {
-         _host.FireTestSelected( new TestEventArg( test ) );
+         _host.FireTestSelected( new TestEventArg( (Test)test ) );
          SwitchUIContext( UIWindowsContext.Record );
+      }
+
+      /// <summary>
+      /// A step is shown in the record view of the test it belongs to.
+      /// </summary>
+      public void SetStepContext( AutomationStep step )
+      {
+         SetTestContext( step.OwnerTest );
+      }
+
+      public UIWindowsContext ActiveView
+      {
+         get { return _activeView; }
+      }
+
+      public IntPtr MainWindowHandle
+      {
+         get { return GetMainWindow(); }
+      }
+
+      public Window OwnerWindow
+      {
+         get { return this; }
+      }
+
+      /// <summary>
+      /// The busy message goes to the status bar, with its progress bar while busy.
+      /// </summary>
+      public void ShowModalBusyIndicator( bool bShow, string strMessage )
+      {
+         SetHostStatus( bShow ? strMessage : "Ready", bShow );
+      }
+
+      /// <summary>
+      /// This IDE has no performance view, so there is no history to reload.
+      /// </summary>
+      public void ReloadPerformanceHistory()
+      {
       }
 
       public void SwitchUIContext( UIWindowsContext context )
@@ -318,7 +356,7 @@ namespace Telerik.TestStudio
          return this._mainWindow;
       }
 
-      public void SetResultContext( RunResult runResult )
+      public void SetResultContext( RunResult runResult, bool drillDown = true )
       {
          SwitchUIContext( UIWindowsContext.Results );
          _resultsView.SetResultContext( runResult );
@@ -327,9 +365,9 @@ namespace Telerik.TestStudio
       /// <summary>
       /// Start the recorder
       /// </summary>
-      public void LaunchRecorder( bool tile )
+      public void LaunchRecorder()
       {
-         _host.Orchestrator.ActivePackage.LaunchRecorder( tile );
+         _host.Orchestrator.ActivePackage.LaunchRecorder();
       }
 
       public void ExecuteTestInContext()
