@@ -30,3 +30,7 @@ using System.Runtime.CompilerServices;
 
 // The scheduling client (083) serves the service's runner controller through the internal RemoteRunner.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Scheduling.Client")]
+
+// The older IDE's package (012) implements the internal IWebAiiTest, ITestEditorControl and IDevToolbar, logs through
+// the internal Utils and calls the internal elements code generator.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAiiVSIP")]

@@ -7,6 +7,7 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.ProjectModel;
 
 using ErrorHandler=Microsoft.VisualStudio.ErrorHandler;
+using Utils = ArtOfTest.WebAii.Design.Utils;
 
 namespace ArtOfTest.WebAiiVSIP
 {

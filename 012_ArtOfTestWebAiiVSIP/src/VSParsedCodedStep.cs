@@ -4,6 +4,7 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using EnvDTE80;
 using ArtOfTest.WebAii.Design.CodeGeneration;
 using ArtOfTest.WebAii.Design;
+using ArtOfTest.Common.Design;
 
 namespace ArtOfTest.WebAiiVSIP
 {
