@@ -167,7 +167,7 @@ namespace ArtOfTest.WebAiiVSIP
             {
                 // A bad value never aborts loading; the element is skipped and the rest of the
                 // file still loads.
-                TraceInfo.TraceException(ex, string.Format(
+                TraceInfo.TestStudio.ReportException(ex, string.Format(
                     "Unable to load unknown element '{0}' from .testsettings file", name));
             }
         }
