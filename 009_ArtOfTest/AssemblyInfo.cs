@@ -31,6 +31,15 @@ using System.Runtime.CompilerServices;
 // The scheduling client (083) serves the service's runner controller through the internal RemoteRunner.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Scheduling.Client")]
 
-// The older IDE's package (012) implements the internal IWebAiiTest, ITestEditorControl and IDevToolbar, logs through
-// the internal Utils and calls the internal elements code generator.
+// The results viewer program (082) shows its result files in the viewer through the internal members its host control
+// calls (the selected run, opening it, the calendar, the test results pane's state) and reads them as RunResultNodes.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.ResultsViewer")]
+
+// The IDE's packages for web (091) and WPF (092) recording implement the internal package contract ITestStudioPkg and
+// the recorder's internal surfaces, tool bar and highlight contracts.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Web")]
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Wpf")]
+
+// The older IDE's package (012) logs through the internal Utils; its files that wait implement the internal IWebAiiTest,
+// ITestEditorControl and IDevToolbar and call the internal elements code generator.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAiiVSIP")]
