@@ -22,6 +22,10 @@ namespace ArtOfTest.Common.Design
 		/// The view of the commands of the recorder's capture window, which the IDE's welcome view never executes
 		/// (named by the standalone IDE, part 078).
 		/// </summary>
-		CaptureWindow = 9
+		CaptureWindow = 9,
+		/// <summary>
+		/// Commands that work in whichever view is active (the standalone IDE's main window routes them there).
+		/// </summary>
+		Active = 10
     }
 }
