@@ -10,7 +10,6 @@ using System.Windows.Threading;
 using System.Threading;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.Design;
-using ArtOfTest.WebAii.Design.Utilities;
 using ArtOfTest.WebAii.Design.Reports;
 using System.Globalization;
 
@@ -59,12 +58,12 @@ namespace Telerik.TestStudio
             if (command == RibbonCommands.ReportsReloadFromServer)
             {
                 DateTime sow = StartOfWeek();
-                this.reportsContainer.LoadReportViewer(sow, sow.AddDays(6), ReportsProviderType.Server);
+                this.reportsContainer.LoadReportViewer(sow, sow.AddDays(6), ReportsProviderType.SchedulingServerProvider);
             }
             else if (command == RibbonCommands.ReportsReloadFromDisk)
             {
                 DateTime sow = StartOfWeek();
-                this.reportsContainer.LoadReportViewer(sow, sow.AddDays(6), ReportsProviderType.Local);
+                this.reportsContainer.LoadReportViewer(sow, sow.AddDays(6), ReportsProviderType.FileSystemProvider);
             }
             else if (command == RibbonCommands.ReportsPngExport)
             {
@@ -117,7 +116,7 @@ namespace Telerik.TestStudio
         /// <summary>
         /// Results can load with no project open, so the viewer is reloaded only when one is.
         /// </summary>
-        private void host_ResultsLoaded(object sender, ArtOfTest.WebAii.Design.EventArguments.RunResultNodeCollectionEventArgs e)
+        private void host_ResultsLoaded(object sender, ArtOfTest.WebAii.Design.EventArguments.ResultsLoadedEventArgs e)
         {
             if (Orchestrator.Current.Project != null)
             {
@@ -132,15 +131,15 @@ namespace Telerik.TestStudio
         private void LoadReportViewer()
         {
             DateTime sow = StartOfWeek();
-            this.reportsContainer.LoadReportViewer(sow, sow.AddDays(6), ReportsProviderType.Local);
+            this.reportsContainer.LoadReportViewer(sow, sow.AddDays(6), ReportsProviderType.FileSystemProvider);
         }
 
         /// <summary>
         /// Removes just the deleted result instead of reloading the whole week.
         /// </summary>
-        private void host_RunResultDeleted(object sender, ArtOfTest.WebAii.Design.EventArguments.RunResultNodeEventArgs e)
+        private void host_RunResultDeleted(object sender, ArtOfTest.WebAii.Design.EventArguments.LightRunResultEventArgs e)
         {
-            reportsContainer.RemoveTestResult(e.ResultNode.RunResult);
+            reportsContainer.RemoveTestResult(e.LightRunResult);
         }
 
         private void host_ProjectClosed(object sender, ArtOfTest.WebAii.Design.EventArguments.ProjectClosedEventArg e)
@@ -182,10 +181,10 @@ namespace Telerik.TestStudio
         public void Initialize(StandaloneHost host)
         {
             this.host = host;
-            this.host.RunResultDeleted += new EventHandler<RunResultNodeEventArgs>(host_RunResultDeleted);
+            this.host.RunResultDeleted += new EventHandler<LightRunResultEventArgs>(host_RunResultDeleted);
             this.host.ProjectOpened += new EventHandler<ProjectEventArgs>(host_ProjectOpened);
             this.host.ProjectClosed += new EventHandler<ProjectClosedEventArg>(host_ProjectClosed);
-            this.host.ResultsLoaded += new EventHandler<RunResultNodeCollectionEventArgs>(host_ResultsLoaded);
+            this.host.ResultsLoaded += new EventHandler<ResultsLoadedEventArgs>(host_ResultsLoaded);
 
             this.reportsContainer = new ReportViewerContainer();
             this.reportsContainer.DrillDown += new ReportViewerDrillDownHandler(reportsContainer_DrillDown);
