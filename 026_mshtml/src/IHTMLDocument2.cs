@@ -7,7 +7,7 @@ namespace mshtml
     /// <summary>
     /// Main document interface, which inherits the base IHTMLDocument.
     /// </summary>
-    [Guid("332C4425-26CB-11D0-B483-00C04FD90119"), ComImport, TypeIdentifier]
+    [Guid("332C4425-26CB-11D0-B483-00C04FD90119"), ComImport]
     public interface IHTMLDocument2 : IHTMLDocument
     {
         /// <summary>

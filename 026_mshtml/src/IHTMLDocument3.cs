@@ -7,7 +7,7 @@ namespace mshtml
     /// <summary>
     /// Adds access to the root element and tag lookup.
     /// </summary>
-    [ComImport, Guid("3050F485-98B5-11CF-BB82-00AA00BDCE0B"), TypeIdentifier]
+    [ComImport, Guid("3050F485-98B5-11CF-BB82-00AA00BDCE0B")]
     public interface IHTMLDocument3
     {
         /// <summary>

@@ -7,7 +7,7 @@ namespace mshtml
     /// <summary>
     /// Only used here to tell quirks mode from standards mode.
     /// </summary>
-    [ComImport, TypeIdentifier, Guid("3050F80C-98B5-11CF-BB82-00AA00BDCE0B")]
+    [ComImport, Guid("3050F80C-98B5-11CF-BB82-00AA00BDCE0B")]
     public interface IHTMLDocument5
     {
         /// <summary>

@@ -21,7 +21,7 @@ using mshtml;
 
 namespace ArtOfTest.InternetExplorer
 {
-    internal static class IECommandProcessor
+    public static class IECommandProcessor
     {
         static ArtOfTestPlugIn _plugin;
 
@@ -1543,7 +1543,7 @@ namespace ArtOfTest.InternetExplorer
             }
         }
 
-        public static ArtOfTestPlugIn Plugin
+        internal static ArtOfTestPlugIn Plugin
         {
             set { _plugin = value; }
             get { return _plugin; }

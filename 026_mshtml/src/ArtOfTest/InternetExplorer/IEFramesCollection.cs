@@ -11,7 +11,7 @@ namespace ArtOfTest.InternetExplorer
     /// A frame or iframe of the page: the browser that hosts its document, the element that holds it in its
     /// parent's document and that parent (null for a frame of the top document).
     /// </summary>
-    internal class IEFrame
+    public class IEFrame
     {
         public IEFrame(IWebBrowser2 frame, IHTMLElement element, IEFrame parent, string tagName, int tagIndex)
         {

@@ -10,7 +10,7 @@ using ArtOfTest.Common;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.EventArguments;
-using ArtOfTest.WebAii.Design.InternetExplorer;
+
 
 namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 {
@@ -37,7 +37,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         event EventHandler WindowClosing;
         event EventHandler<UIEventArgs> UIEvent;
         event EventHandler DownloadComplete;
-        event EventHandler<GenericEventArgs<SilverlightRecorder>> SilverlightRecorderInitialized;
+        event EventHandler<ArtOfTest.Common.Design.EventArguments.GenericEventArgs<SilverlightRecorder>> SilverlightRecorderInitialized;
         event EventHandler<XamlCommandEventArgs> SilverlightCommand;
         event EventHandler<SilverlightMouseMovedEventArgs> SilverlightMouseMove;
 

@@ -40,7 +40,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         //Use this ctor to create a designerbrowser for a modal dialog or childrenito.
 
         public DesignerBrowser(bool isFrame, FrameInfo frameInfo, IntPtr hwnd, GlobalWindowsWatcher watcher)
-            : base(Guid.NewGuid().ToString(), BrowserType.InternetExplorer, "2.0", null, hwnd, isFrame, frameInfo, false, true)
+            : base(Guid.NewGuid().ToString(), BrowserType.InternetExplorer, "2.0", null, hwnd, isFrame, frameInfo, false, true, false)
         {
             // The IE modal path holds only a document and no WebBrowserClass, so every member that
             // takes the document branches on _type.
@@ -61,7 +61,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         }
 
         public DesignerBrowser(bool isFrame, FrameInfo frameInfo, object nativeObject, IntPtr hwnd, GlobalWindowsWatcher watcher)
-            : base(Guid.NewGuid().ToString(), BrowserType.InternetExplorer, "2.0", null, hwnd, isFrame, frameInfo, false, false)
+            : base(Guid.NewGuid().ToString(), BrowserType.InternetExplorer, "2.0", null, hwnd, isFrame, frameInfo, false, false, false)
         {
             _type = DesignerBrowserType.Standalone;
 
@@ -87,17 +87,17 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
         private void _watcher_WindowDestroyed(Window window)
         {
-            OnWindowClosing(new WindowEventArgs(window, null));
+            OnWindowClosing(new WindowEventArgs(window));
         }
 
         private void _watcher_WindowCreated(Window window)
         {
             // Dialogs are reported only after their window has been stable for 1 second, checked
             // every 10 ms, so listeners get a window that is fully built.
-            if (window.IsDialog || WindowIsIEDialog(window))
+            if (window.ClassName == "#32770" || WindowIsIEDialog(window))
             {
                 window.WaitForStable(10, 1000);
-                OnWindowCreated(new WindowEventArgs(window, null));
+                OnWindowCreated(new WindowEventArgs(window));
             }
         }
         #endregion Constructors (2)
@@ -156,15 +156,9 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         public override bool RefreshDomTree()
         {
             bool changed = false;
-            // --- Unlocks the current DOMRefresh lock incase
-            // --- it gets locked, otherwise we cannot update.
 
             try
             {
-                // A held DOM refresh lock would make the base refresh do nothing, so it is
-                // released first.
-                UnlockDomRefresh();
-
                 changed = base.RefreshDomTree();
 
                 // The page record is also rebuilt when the URL changes and the DOM does not, for
@@ -172,7 +166,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                 // DOM change creates it.
                 if (changed || (_currentPage != null && !_currentPage.EntireUrl.Equals(Url, StringComparison.OrdinalIgnoreCase)))
                 {
-                    _currentPage = new PageUri(Url, PageTitle);
+                    _currentPage = new PageUri(new Uri(Url), PageTitle);
                 }
             }
             catch { }
@@ -258,7 +252,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
                 if (resp.InError)
                 {
-                    throw new ExecuteCommandException(resp, null);
+                    throw new ExecuteCommandException(resp.Response, null);
                 }
 
                 return resp;
@@ -271,66 +265,6 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             }
         }
 
-        /// <summary>
-        /// Updates Frames for a browser given a BrwoserCommand response.
-        /// </summary>
-        /// <param name="command"></param>
-        internal override void UpdateFrames(BrowserCommand command)
-        {
-            lock (_frames)
-            {
-                _frames.Clear();
-                _frameInfoUniqueId.Clear();
-
-                // Frames arrive as a single string split on "**;**"; empty segments are dropped,
-                // and a null FramesInfo throws.
-                string[] bits = command.FramesInfo.Split(new string[] { "**;**" }, StringSplitOptions.RemoveEmptyEntries);
-                foreach (string currentFrame in bits)
-                {
-                    FrameInfo info = new FrameInfo(currentFrame, this);
-
-                    DesignerBrowser db = null;
-                    if (_type == DesignerBrowserType.IEModal)
-                    {
-                        db = new DesignerBrowser(true, info, IntPtr.Zero, _watcher);
-                    }
-                    else
-                    {
-                        db = new DesignerBrowser(true, info, null, IntPtr.Zero, _watcher);
-                    }
-
-                    // Frame names can repeat, so a duplicate gets a random suffix to keep the key
-                    // unique. A hash collision on that suffix would still make Add throw.
-                    if (!_frames.ContainsKey(info.Name))
-                        _frames.Add(info.Name, db);
-                    else
-                    {
-                        _frames.Add(info.Name + "_aii_" + Guid.NewGuid().GetHashCode().ToString(), db);
-                    }
-
-                    // In case of nested IFRAMES, we want to set references all the way till the top most browser.
-                    db.SetTopBrowser(_browserClass, _targetDocument);
-                    // A repeated non-empty UniqueId makes Add throw.
-                    if (!string.IsNullOrEmpty(info.UniqueId))
-                    {
-                        _frameInfoUniqueId.Add(info.UniqueId, info);
-                    }
-                }
-
-                UpdateFrameMappings();
-            }
-        }
-
-        internal override void ClearFrames()
-        {
-            base.ClearFrames();
-
-            // Frame instances do not own the lookup, so only the top browser clears it.
-            if (!IsFrame)
-            {
-                _frameInfoUniqueId.Clear();
-            }
-        }
         /// <summary>
         /// Suspends all events from the designer browsoer.
         /// </summary>
@@ -386,7 +320,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                 }
             }
 
-            this._frames.Clear();
+            UpdateInterHostLinks();
         }
 
         /// <summary>
@@ -451,7 +385,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                 // it is tried again on the next read.
                 if (_recordHandle == IntPtr.Zero)
                 {
-                    var doc = this.Actions.GetContentWindow();
+                    var doc = this.ContentWindow;
                     _recordHandle = doc != null ? doc.Handle : IntPtr.Zero;
                 }
 
@@ -494,7 +428,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             {
                 if (_currentPage == null)
                 {
-                    _currentPage = new PageUri("about:blank", "");
+                    _currentPage = new PageUri(new Uri("about:blank"), "");
                 }
 
                 return _currentPage;
