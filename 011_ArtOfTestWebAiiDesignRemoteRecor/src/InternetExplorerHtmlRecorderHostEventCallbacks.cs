@@ -7,6 +7,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.Common.Design.UI;
+using ArtOfTest.WebAii.Core;
 
 namespace ArtOfTest.WebAii.Design.RemoteRecorder
 {
@@ -27,7 +28,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
 
         public void TranslatorGroupEnabledChanged(string groupName)
         {
-            TraceInfo.Trace("RemoteRecorder.TranslatorGroupEnabledChanged called for " + groupName);
+            TraceInfo.Recording.WriteLine("RemoteRecorder.TranslatorGroupEnabledChanged called for " + groupName);
 
             // The group name is only used to find the group; its Enabled state is flipped, not set
             // to a given value. A name with no match does nothing.
@@ -36,7 +37,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 if (group.Name.Equals(groupName))
                 {
                     group.Enabled = !group.Enabled;
-                    TraceInfo.Trace("RemoteRecorder.TranslatorGroupEnabledChanged for '" + groupName + "' to '" + (group.Enabled ? "Enabled" : "Disabled") + "'!");
+                    TraceInfo.Recording.WriteLine("RemoteRecorder.TranslatorGroupEnabledChanged for '" + groupName + "' to '" + (group.Enabled ? "Enabled" : "Disabled") + "'!");
                     return;
                 }
             }
@@ -53,7 +54,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                     this._rsm.Recorder.DesignerBrowser.RefreshDomTree();
                 }
 
-                ArtOfTest.Common.ITargetElement target = ExecutionUtils.GetITargetElementFromDescriptor(this._rsm.Recorder.DesignerBrowser, element);
+                ArtOfTest.Common.ITargetElement target = ExecutionUtils.GetITargetElementFromDescriptor(this._rsm.Recorder.DesignerBrowser, element, out string _);
 
                 if (target != null)
                 {
@@ -74,7 +75,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             }
         }
 
-        public void HighlightOnSurface(ElementDescriptor element, bool forceSurfaceVisible)
+        public void HighlightOnSurface(ElementDescriptor element)
         {
             // Unlike LocateInDom, failures here are not caught and go back to the caller.
             if (!this._rsm.Recorder.IsDomLoaded)
@@ -83,7 +84,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             }
 
             ArtOfTest.Common.ITargetElement target =
-                ExecutionUtils.GetITargetElementFromDescriptor(this._rsm.Recorder.DesignerBrowser, element);
+                ExecutionUtils.GetITargetElementFromDescriptor(this._rsm.Recorder.DesignerBrowser, element, out string _);
 
             if (target != null)
             {
@@ -101,9 +102,59 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                 _rsm.Notify("Can't find Element on Page");
         }
 
+        /// <summary>
+        /// As HighlightOnSurface, for the HTML element the find clauses name on the page.
+        /// </summary>
+        public void HighlightElementOnSurface(string[] findClauses, TechnologyType elementTechType)
+        {
+            if (!this._rsm.Recorder.IsDomLoaded)
+            {
+                this._rsm.Recorder.DesignerBrowser.RefreshDomTree();
+            }
+
+            ArtOfTest.Common.ITargetElement target =
+                this._rsm.Recorder.DesignerBrowser.Find.ByExpression(new HtmlFindExpression(findClauses));
+
+            if (target != null)
+            {
+                this._rsm.UIThread.Invoke(
+                    (Action)delegate()
+                        {
+                            this._rsm.NavigationBar.DoToggleHighlighting(true);
+                            this._rsm.HighlightElement(new System.Collections.Generic.List<ArtOfTest.Common.ITargetElement>() { target }, false);
+                        });
+            }
+            else
+                _rsm.Notify("Can't find Element on Page");
+        }
+
+        /// <summary>
+        /// Turns the surface's highlighting on or off, as the navigation bar's button does.
+        /// </summary>
+        public void EnableHighlighting(bool enable)
+        {
+            this._rsm.UIThread.Invoke((Action)delegate()
+                        {
+                            this._rsm.NavigationBar.DoToggleHighlighting(enable);
+                        });
+        }
+
+        public bool IsRecording()
+        {
+            return this._rsm.IsRecording;
+        }
+
+        /// <summary>
+        /// The IE recorder records the page's HTML elements.
+        /// </summary>
+        public TechnologyType TechType()
+        {
+            return TechnologyType.Html;
+        }
+
         public void ToggleRecording(bool enable)
         {
-            TraceInfo.Trace("RemoteRecorder.ToggleRecording called from Host");
+            TraceInfo.Recording.WriteLine("RemoteRecorder.ToggleRecording called from Host");
 
             this._rsm.UIThread.Invoke((Action)delegate()
                         {
