@@ -7,7 +7,7 @@ namespace mshtml
     /// <summary>
     /// Computed style of an element, as opposed to its inline style.
     /// </summary>
-    [Guid("3050F3DB-98B5-11CF-BB82-00AA00BDCE0B"), TypeIdentifier, ComImport]
+    [Guid("3050F3DB-98B5-11CF-BB82-00AA00BDCE0B"), ComImport]
     public interface IHTMLCurrentStyle
     {
         /// <summary>

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Threading;
 using ArtOfTest.InternetExplorer;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
@@ -10,8 +12,8 @@ namespace ArtOfTest.WebAii.Design.Tests
 {
     /// <summary>
     /// The IE recording surface's pieces that run without IE: a browser command handed to the thread that runs it
-    /// (BrowserCommandWorkItem), and the surface's documents kept by their frame's unique id
-    /// (UniqueKeyedFramesCollection).
+    /// (BrowserCommandWorkItem), the surface's documents kept by their frame's unique id
+    /// (UniqueKeyedFramesCollection), and a Silverlight plug-in's rectangle without its borders.
     /// </summary>
     public class WebRecordingSurfaceTests
     {
@@ -33,6 +35,30 @@ namespace ArtOfTest.WebAii.Design.Tests
             public void setAttribute(string strAttributeName, object AttributeValue, int lFlags) { }
             public void scrollIntoView(object varargStart) { }
             public void click() { }
+        }
+
+        /// <summary>The computed style IE gives an element: its properties by name.</summary>
+        private class ComputedStyle : IHTMLCurrentStyle
+        {
+            public readonly Dictionary<string, string> Values = new Dictionary<string, string>();
+            public object getAttribute(string strAttributeName, int lFlags = 0)
+            {
+                string value;
+                return Values.TryGetValue(strAttributeName, out value) ? value : null;
+            }
+        }
+
+        /// <summary>A plug-in's element with its computed style.</summary>
+        private class PluginElement : FrameElement, IHTMLElement2
+        {
+            public PluginElement(ComputedStyle style) : base("ms__id1") { currentStyle = style; }
+            public IHTMLCurrentStyle currentStyle { get; private set; }
+            public int clientWidth { get { return 0; } }
+            public int clientHeight { get { return 0; } }
+            public int scrollLeft { get; set; }
+            public int scrollTop { get; set; }
+            public void focus() { }
+            public IHTMLRect getBoundingClientRect() { return null; }
         }
 
         private static HtmlDocumentReference Document(string uniqueId, string frameUniqueId)
@@ -106,6 +132,30 @@ namespace ArtOfTest.WebAii.Design.Tests
             documents.Clear();
             Assert.Empty(documents);
             Assert.Empty(documents.FrameUniqueIds);
+        }
+    
+        // Rule: a plug-in's left and top borders move its content's origin inward and shrink it, its right and
+        // bottom borders only shrink it, and a side whose border style is none keeps its place.
+        [Theory]
+        [InlineData("solid", "solid", 13, 23, 95, 45)]
+        [InlineData("none", "solid", 10, 20, 98, 48)]
+        [InlineData("solid", "none", 13, 23, 97, 47)]
+        public void A_plugins_borders_are_cut_from_its_rectangle(string leftTopStyle, string rightBottomStyle,
+            int x, int y, int width, int height)
+        {
+            ComputedStyle style = new ComputedStyle();
+            style.Values["borderLeftStyle"] = leftTopStyle;
+            style.Values["borderTopStyle"] = leftTopStyle;
+            style.Values["borderRightStyle"] = rightBottomStyle;
+            style.Values["borderBottomStyle"] = rightBottomStyle;
+            style.Values["borderLeftWidth"] = "3";
+            style.Values["borderTopWidth"] = "3";
+            style.Values["borderRightWidth"] = "thin";
+            style.Values["borderBottomWidth"] = "thin";
+
+            Rectangle r = SilverlightHighlightStrategy.StripBorders(new PluginElement(style), new Rectangle(10, 20, 100, 50));
+
+            Assert.Equal(new Rectangle(x, y, width, height), r);
         }
     }
 }

@@ -74,11 +74,11 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             Rectangle r = origRect;
 
             // Cut the borders
-            if (elem2.currentStyle.borderLeftStyle != "none")
+            if ((string)elem2.currentStyle.getAttribute("borderLeftStyle") != "none")
             {
                 int border = 0;
 
-                string s = (string)elem2.currentStyle.borderLeftWidth;
+                string s = (string)elem2.currentStyle.getAttribute("borderLeftWidth");
                 border = ArtOfTest.WebAii.Silverlight.SilverlightApp.ParseBorder(s);
 
                 // Left and top borders move the origin inward and shrink the size. Example: a 2px
@@ -86,31 +86,31 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                 r.X += border;
                 r.Width -= border;
             }
-            if (elem2.currentStyle.borderTopStyle != "none")
+            if ((string)elem2.currentStyle.getAttribute("borderTopStyle") != "none")
             {
                 int border = 0;
 
-                string s = (string)elem2.currentStyle.borderTopWidth;
+                string s = (string)elem2.currentStyle.getAttribute("borderTopWidth");
                 border = ArtOfTest.WebAii.Silverlight.SilverlightApp.ParseBorder(s);
 
                 r.Y += border;
                 r.Height -= border;
             }
-            if (elem2.currentStyle.borderRightStyle != "none")
+            if ((string)elem2.currentStyle.getAttribute("borderRightStyle") != "none")
             {
                 int border = 0;
 
-                string s = (string)elem2.currentStyle.borderRightWidth;
+                string s = (string)elem2.currentStyle.getAttribute("borderRightWidth");
                 border = ArtOfTest.WebAii.Silverlight.SilverlightApp.ParseBorder(s);
 
                 // Right and bottom borders only shrink the size; the origin stays put.
                 r.Width -= border;
             }
-            if (elem2.currentStyle.borderBottomStyle != "none")
+            if ((string)elem2.currentStyle.getAttribute("borderBottomStyle") != "none")
             {
                 int border = 0;
 
-                string s = (string)elem2.currentStyle.borderBottomWidth;
+                string s = (string)elem2.currentStyle.getAttribute("borderBottomWidth");
                 border = ArtOfTest.WebAii.Silverlight.SilverlightApp.ParseBorder(s);
 
                 r.Height -= border;
