@@ -68,10 +68,10 @@ namespace Telerik.TestStudio
             {
                 switch (kvp.Key)
                 {
-                    case TestType.WebTest:
+                    case TestType.Web:
                         property = settings.Web;
                         break;
-                    case TestType.LoadTest:
+                    case TestType.Load:
                         // The load-test tab is kept but shows an empty grid.
                         property = null;
                         break;

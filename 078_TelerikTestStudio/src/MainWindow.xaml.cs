@@ -325,14 +325,14 @@ namespace Telerik.TestStudio
                break;
 
             case UIWindowsContext.Results:
-               _resultsView.EnsureRunResultsLoaded();
+               if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
                ActiveContext.Content = _resultsView;
                mainRibbonBar.SelectedTab = rbTabResults;
                _activeView = UIWindowsContext.Results;
                break;
 
             case UIWindowsContext.Reports:
-               _resultsView.EnsureRunResultsLoaded();
+               if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
                ActiveContext.Content = _reportsView;
                mainRibbonBar.SelectedTab = rbTabReports;
                _activeView = UIWindowsContext.Reports;
@@ -547,7 +547,7 @@ namespace Telerik.TestStudio
                   if( c == RibbonCommands.ProjectViewDashboard )
                   {
                      _testListsView.EnsureTestListsLoaded();
-                     _resultsView.EnsureRunResultsLoaded();
+                     if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
                   }
 
                   _projectView.HandleCommand( c, null );
@@ -607,7 +607,7 @@ namespace Telerik.TestStudio
                   break;
 
                case UIWindowsContext.Results:
-                  e.CanExecute = _resultsView.CanExecute( c );
+                  e.CanExecute = _resultsView.CanExecute( c, null );
                   break;
 
                case UIWindowsContext.TestLists:
@@ -645,7 +645,7 @@ namespace Telerik.TestStudio
                         break;
 
                      case UIWindowsContext.Results:
-                        e.CanExecute = _resultsView.CanExecute( c );
+                        e.CanExecute = _resultsView.CanExecute( c, null );
                         break;
 
                      case UIWindowsContext.TestLists:

@@ -9,7 +9,6 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.UI;
 using System.Windows.Input;
 using System.Diagnostics;
-using ArtOfTest.WebAii.Design.UserSettings;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.Design;

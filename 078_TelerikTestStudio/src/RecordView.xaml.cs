@@ -17,7 +17,7 @@ namespace Telerik.TestStudio
     /// <summary>
     /// Interaction logic for RecordView.xaml
     /// </summary>
-    public partial class RecordView : UserControl, IStandaloneView
+    public partial class RecordView : UserControl, IStandaloneView, ArtOfTest.WebAii.Design.UI.IRecordView
     {
         private WinForms.PropertyGrid _propertyGrid;
         private StandaloneHost _host;
@@ -251,6 +251,44 @@ namespace Telerik.TestStudio
         public WinForms.PropertyGrid PropertyGrid
         {
             get { return this._propertyGrid; }
+        }
+
+        ArtOfTest.Common.Design.ProjectModel.TestBase ArtOfTest.WebAii.Design.UI.IRecordView.SelectedTest
+        {
+            get { return this._selectedTest; }
+            set { this._selectedTest = value as Test; }
+        }
+
+        /// <summary>
+        /// When true, SwitchPackage leaves the ribbon's package tab as it is.
+        /// </summary>
+        public bool SuppressTestPackageCommands { get; set; }
+
+        /// <summary>
+        /// Puts the package's record tab (and help button) of this test type on the ribbon.
+        /// </summary>
+        public void SwitchPackage(ArtOfTest.Common.Design.Extensibility.TestType testType)
+        {
+            if (!SuppressTestPackageCommands)
+            {
+                this.LoadPackageChrome(_host.Orchestrator.Packages[testType]);
+            }
+        }
+
+        /// <summary>
+        /// Shows the content (the package's steps, storyboard or data panel) in the test container.
+        /// </summary>
+        public void UpdateContent(object content)
+        {
+            this.TestContainer.Content = content;
+        }
+
+        /// <summary>
+        /// The elements are kept in the selected test: they have unsaved changes while the test has.
+        /// </summary>
+        public bool HasDirtyElements()
+        {
+            return this._selectedTest != null && this._selectedTest.IsDirty;
         }
 
         #endregion

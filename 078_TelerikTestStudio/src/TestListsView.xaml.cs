@@ -7,6 +7,8 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.Common.Design.UI;
+using TestListCommands = ArtOfTest.WebAii.Design.UI.TestLists.TestListCommands;
+using TestListExplorer = ArtOfTest.WebAii.Design.UI.TestLists.TestListExplorer;
 
 namespace Telerik.TestStudio
 {
@@ -18,6 +20,7 @@ namespace Telerik.TestStudio
         StandaloneHost host;
         TestListManager testListManager;
         TestListTestsPane testsPane;
+        TestListExplorer listsExplorer;
 
         /// <summary>
         /// Creates a new instance of the TestListsView.
@@ -37,9 +40,13 @@ namespace Telerik.TestStudio
 
             // The tests pane is given the manager, so the manager has to exist first.
             testListManager = new TestListManager(host);
-            testsPane = new TestListTestsPane(host, testListManager);
+            testsPane = new TestListTestsPane();
+            testsPane.Initialize(host, testListManager);
+            // The lists' grid; its controller adds, edits, runs, aborts and schedules the lists, and its selection
+            // reaches the manager through the host's TestListSelectionChanged.
+            listsExplorer = new TestListExplorer();
 
-            this.PANEL_TestsListContainer.Content = testListManager;
+            this.PANEL_TestsListContainer.Content = listsExplorer;
             this.PANEL_TestsContainer.Content = testsPane;
         }
 
@@ -63,15 +70,15 @@ namespace Telerik.TestStudio
 
             if (command == RibbonCommands.AddNewList)
             {
-                testListManager.AddNewList();
+                listsExplorer.Controller.HandleCommand(TestListCommands.AddNewList, null);
             }
             else if (command == RibbonCommands.AddNewFilteredList)
             {
-                testListManager.AddNewFilteredList();
+                listsExplorer.Controller.HandleCommand(TestListCommands.AddNewDynamicList, null);
             }
             else if (command == RibbonCommands.EditTestList)
             {
-                testListManager.EditSelectedList();
+                listsExplorer.Controller.EditSelectedList();
             }
             else if (command == RibbonCommands.EditListSetting)
             {
@@ -83,23 +90,23 @@ namespace Telerik.TestStudio
             }
             else if (command == RibbonCommands.EditDeleteList)
             {
-                testListManager.DeleteSelectedLists();
+                listsExplorer.Controller.DeleteSelectedLists();
             }
             else if (command == RibbonCommands.EditCloneList)
             {
-                testListManager.CloneSelectedLists();
+                listsExplorer.Controller.CloneSelectedLists();
             }
             else if (command == RibbonCommands.ExecuteRunList)
             {
-                testListManager.ExecuteSelectedLists();
+                listsExplorer.Controller.HandleCommand(TestListCommands.RunList, null);
             }
             else if (command == RibbonCommands.ExecuteAbortExecution)
             {
-                testListManager.AbortExecution();
+                listsExplorer.Controller.HandleCommand(TestListCommands.AbortRun, null);
             }
             else if (command == RibbonCommands.ScheduleTestList)
             {
-                testListManager.ScheduleTestList();
+                listsExplorer.Controller.HandleCommand(TestListCommands.ScheduleList, null);
             }
         }
 
@@ -177,7 +184,7 @@ namespace Telerik.TestStudio
             }
             else if (command == RibbonCommands.ExecuteAbortExecution)
             {
-                if (!testListManager.RunningTestList)
+                if (!listsExplorer.Controller.IsRunningTestList)
                 {
                     return false;
                 }
@@ -212,7 +219,7 @@ namespace Telerik.TestStudio
             // The new settings replace the old ones in memory and are then written to the list's
             // file. SelectedTestList must not be null.
             testListManager.SelectedTestList.TestList.Settings = settings;
-            testListManager.SelectedTestList.SaveFile();
+            testListManager.SelectedTestList.SaveFileAsync();
         }
 
         internal void EnsureTestListsLoaded()
