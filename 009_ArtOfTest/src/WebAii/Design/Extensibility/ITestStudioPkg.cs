@@ -67,6 +67,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         string RecorderEmbeddedWindowTitle { get; }
         RadRibbonTab RecordRibbonBar { get; }
         RadButton RecordNewButton { get; }
+        RadRibbonButton HelpButton { get; }
 
         void RegisterRecordView(IRecordView recordView);
         /// <summary>

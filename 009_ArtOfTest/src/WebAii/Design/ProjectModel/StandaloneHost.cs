@@ -1057,5 +1057,51 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         #endregion
+
+        /// <summary>
+        /// The IDE's start (its main window calls it first): the standalone edition's orchestrator becomes current, with
+        /// this host as its project side, and the test packages in the Packages folder beside the host's assembly are
+        /// loaded into Orchestrator.Packages.
+        /// </summary>
+        public void Startup()
+        {
+            if (Orchestrator.Current == null)
+                Orchestrator.Current = new Orchestrator { SKU = ArtOfTest.Common.Design.DesignSKU.Standalone };
+            Orchestrator.Current.UIProject = this;
+            LoadPackages(Path.Combine(Path.GetDirectoryName(typeof(StandaloneHost).Assembly.Location), "Packages"));
+        }
+
+        /// <summary>
+        /// Loads each assembly of the folder and creates its first type implementing ITestStudioPkg, as the remote
+        /// recorders load theirs; a package that supports the orchestrator's edition is initialized and registered by the
+        /// type of test it creates. A folder that is missing or an assembly that fails is traced and skipped.
+        /// </summary>
+        internal void LoadPackages(string packagesPath)
+        {
+            if (!Directory.Exists(packagesPath))
+            {
+                TraceInfo.TestStudio.WriteLine(string.Format("Unable to locate the Packages directory ({0}). No Packages will be loaded.", packagesPath));
+                return;
+            }
+            foreach (string file in Directory.GetFiles(packagesPath, "*.dll"))
+            {
+                try
+                {
+                    Type pkgType = System.Reflection.Assembly.LoadFile(file).GetTypes()
+                        .FirstOrDefault(t => t.GetInterface(typeof(ArtOfTest.WebAii.Design.Extensibility.ITestStudioPkg).ToString()) != null);
+                    if (pkgType == null)
+                        continue;
+                    var pkg = (ArtOfTest.WebAii.Design.Extensibility.ITestStudioPkg)Activator.CreateInstance(pkgType);
+                    if (!pkg.SupportsSKU(Orchestrator.SKU))
+                        continue;
+                    pkg.Initialize(Orchestrator.SKU);
+                    Orchestrator.Packages[pkg.TestType] = pkg;
+                }
+                catch (Exception ex)
+                {
+                    TraceInfo.TestStudio.ReportException(ex);
+                }
+            }
+        }
     }
 }
