@@ -53,6 +53,20 @@ namespace ArtOfTest.WebAii.Design.Tests
 
             Assert.Equal(Path.Combine(root, "TestProject3"), host.GetDefaultNewProjectName());
         }
+
+        [Fact]
+        public void LoadPackages_SkipsAMissingFolderAndAssembliesWithoutAPackage()
+        {
+            string packages = Path.Combine(root, "Packages");
+            host.LoadPackages(packages);
+
+            Directory.CreateDirectory(packages);
+            File.WriteAllText(Path.Combine(packages, "Broken.dll"), "not an assembly");
+            File.Copy(typeof(Assert).Assembly.Location, Path.Combine(packages, "NoPackage.dll"));
+            host.LoadPackages(packages);
+
+            Assert.Empty(Orchestrator.Current.Packages);
+        }
     }
 
     /// <summary>
