@@ -224,7 +224,7 @@ namespace Telerik.TestStudio.Web
                         enable = false;
                     }
                     break;
-                case BrowserType.Firefox:
+                case BrowserType.FireFox:
                     button = this.FFButton;
                     if (!InstalledBrowsers.IsFireFoxInstalled)
                     {
@@ -253,11 +253,7 @@ namespace Telerik.TestStudio.Web
                 case BrowserType.SilverlightOutOfBrowser:
                     button = this.SilverlightOutOfBrowserButton;
                     break;
-                // Safari3, Safari4 and any other type return at once, leaving every button and the
-                // current selection unchanged.
-                case BrowserType.Safari3:
-                case BrowserType.Safari4:
-                    return;
+                // Any other type returns at once, leaving every button and the current selection unchanged.
                 default:
                     return;
             }
@@ -301,7 +297,7 @@ namespace Telerik.TestStudio.Web
                         this.IEButton.IsChecked = true;
                     }
                     break;
-                case BrowserType.Firefox:
+                case BrowserType.FireFox:
                     {
                         this.FFButton.IsChecked = true;
                     }
@@ -370,7 +366,7 @@ namespace Telerik.TestStudio.Web
 
             // Silverlight tests cannot attach to an existing browser, so the drop-down shows a
             // single explanatory item instead of the instance list and the launch entry.
-            if (Orchestrator.Current.ActiveTest.IsSilverlightApp)
+            if (((ArtOfTest.WebAii.Design.ProjectModel.Test)Orchestrator.Current.ActiveTest).IsSilverlightApp)
             {
                 ribbonSplitButton.DropDownContent = new RadContextMenu()
                 {
@@ -481,7 +477,7 @@ namespace Telerik.TestStudio.Web
             bool isWebTest = !test.IsSilverlightApp || (test.IsSilverlightApp && !string.IsNullOrEmpty(test.SilverlightAppWebUrl));
             // Configure Browser Radio Buttons. 
             EnableBrowserSelection(BrowserType.InternetExplorer, isWebTest);
-            EnableBrowserSelection(BrowserType.Firefox, isWebTest);
+            EnableBrowserSelection(BrowserType.FireFox, isWebTest);
             EnableBrowserSelection(BrowserType.Safari, isWebTest);
             EnableBrowserSelection(BrowserType.Chrome, isWebTest);
         }
@@ -495,16 +491,16 @@ namespace Telerik.TestStudio.Web
             ArtOfTest.WebAii.Design.UI.QuickExecutionInfo info = new ArtOfTest.WebAii.Design.UI.QuickExecutionInfo();
 
             // Applications
-            if (Orchestrator.Current.ActiveTest.IsSilverlightApp)
+            if (((ArtOfTest.WebAii.Design.ProjectModel.Test)Orchestrator.Current.ActiveTest).IsSilverlightApp)
             {
-                info.SilverlightApplicationPath = Orchestrator.Current.ActiveTest.SilverlightAppWebUrl;
+                info.SilverlightApplicationPath = ((ArtOfTest.WebAii.Design.ProjectModel.Test)Orchestrator.Current.ActiveTest).SilverlightAppWebUrl;
             }
 
             // Buttons are tested in this order and IE is the fallback, so IE is chosen when
             // nothing else is checked, including when no button is checked at all.
             if (this.FFButton.IsChecked != null && this.FFButton.IsChecked.Value)
             {
-                info.Browser = BrowserType.Firefox;
+                info.Browser = BrowserType.FireFox;
             }
             else if (this.SafariButton.IsChecked != null && this.SafariButton.IsChecked.Value)
             {
@@ -519,7 +515,7 @@ namespace Telerik.TestStudio.Web
                 info.Browser = BrowserType.SilverlightOutOfBrowser;
                 // For out-of-browser runs, the local directory replaces the web URL that was set
                 // above.
-                info.SilverlightApplicationPath = Orchestrator.Current.ActiveTest.SilverlightAppLocalDirectory;
+                info.SilverlightApplicationPath = ((ArtOfTest.WebAii.Design.ProjectModel.Test)Orchestrator.Current.ActiveTest).SilverlightAppLocalDirectory;
             }
             else
             {

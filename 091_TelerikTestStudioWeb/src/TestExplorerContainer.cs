@@ -88,10 +88,10 @@ namespace Telerik.TestStudio.Web
             QuickExecutionInfo info = new QuickExecutionInfo();
            
             // For Out-Of-Browser this path is replaced below by the local directory.
-            if (Orchestrator.Current.ActiveTest.IsSilverlightApp)
+            if (((Test)Orchestrator.Current.ActiveTest).IsSilverlightApp)
             {
                 // For Silverlight tests, get the path from the project
-                info.SilverlightApplicationPath = Orchestrator.Current.ActiveTest.SilverlightAppWebUrl;
+                info.SilverlightApplicationPath = ((Test)Orchestrator.Current.ActiveTest).SilverlightAppWebUrl;
             }
 
             // Text that matches none of the keys, including empty text, falls through to Internet
@@ -111,7 +111,7 @@ namespace Telerik.TestStudio.Web
             else if (tsBrowser.Text.Equals(OutOfBrowser))
             {
                 info.Browser = ArtOfTest.WebAii.Core.BrowserType.SilverlightOutOfBrowser;
-                info.SilverlightApplicationPath = Orchestrator.Current.ActiveTest.SilverlightAppLocalDirectory;
+                info.SilverlightApplicationPath = ((Test)Orchestrator.Current.ActiveTest).SilverlightAppLocalDirectory;
             }
             else
             {
@@ -172,7 +172,7 @@ namespace Telerik.TestStudio.Web
                 switch(e.Parameter as string)
                 {
                     case "CaptureDesktopWindowActionDescriptor":
-                        parm = new CaptureWindowActionDescriptor(CaptureWindowType.DesktopWindow);
+                        parm = new CaptureWindowActionDescriptor(CaptureWindowType.Desktop);
                         break;
                     case "CaptureBrowserWindowActionDescriptor":
                         parm = new CaptureWindowActionDescriptor(CaptureWindowType.Browser);
@@ -190,11 +190,11 @@ namespace Telerik.TestStudio.Web
 
                         // Pre-fills the URL from the page the web recorder has open; otherwise a
                         // placeholder prompts the user to enter it in the properties.
-                        WebRecorderWindowManager webManager = Orchestrator.Current.Recorders[TestType.Web] as WebRecorderWindowManager;
+                        IWebRecorderWindowManager webManager = Orchestrator.Current.Recorders[TestType.Web] as IWebRecorderWindowManager;
                         WaitForUrlActionDescriptor url = new WaitForUrlActionDescriptor();
                         if (webManager.IsActive)
                         {
-                            url.Url = webManager.ActivePage.EntireUrl;
+                            url.Url = webManager.GetActiveBrowserOrNull().Url;
                         }
                         else
                         {

@@ -52,7 +52,7 @@ namespace Telerik.TestStudio.Wpf
         /// </summary>
         public QuickExecutionInfo GetQuickExecutionInfo()
         {
-            QuickExecutionInfo info = new QuickExecutionInfo { Browser = BrowserType.Wpf };
+            QuickExecutionInfo info = new QuickExecutionInfo { Browser = BrowserType.NativeApp };
 
             int delaySeconds = 0;
 
@@ -111,10 +111,10 @@ namespace Telerik.TestStudio.Wpf
                 switch (e.Parameter as string)
                 {
                     case "CaptureWpfDesktopSnapshotDescriptor":
-                        param = new CaptureWpfWindowSnapshotDescriptor(CaptureWpfWindowType.DesktopParent);
+                        param = new CaptureWpfWindowSnapshotDescriptor(CaptureWpfWindowType.Desktop);
                         break;
                     case "CaptureWpfWindowSnapshotDescriptor":
-                        param = new CaptureWpfWindowSnapshotDescriptor(CaptureWpfWindowType.Current);
+                        param = new CaptureWpfWindowSnapshotDescriptor(CaptureWpfWindowType.Window);
                         break;
                     case "CustomAnnotationActionDescriptor":
                         param = new CustomAnnotationActionDescriptor();
