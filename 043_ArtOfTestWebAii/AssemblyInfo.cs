@@ -28,6 +28,8 @@ using System.Runtime.CompilerServices;
 // The design-time loader (ArtOfTest.WebAii.Design) finds the custom Silverlight type providers of the assemblies it
 // indexes through CustomSilverlightTypesUtils.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design")]
+// The IDE's WPF package (092) lists the running applications (ProcessViewModel) in its ribbon tab and application dialog.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Wpf")]
 
 // The add-on inside Internet Explorer registers its MIME filter by process bitness (Process.Is64Bit) and hooks window
 // creation (WinEventHook) through the framework's internals.

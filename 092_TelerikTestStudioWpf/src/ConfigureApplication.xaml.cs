@@ -10,7 +10,6 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Wpf;
 using Microsoft.Win32;
-using Shell32;
 
 namespace Telerik.TestStudio.Wpf {
     public partial class ConfigureApplication : IModalUIContent {
@@ -35,7 +34,7 @@ namespace Telerik.TestStudio.Wpf {
             listBox1.SelectedItem = null;
             // Each running instance is keyed by its view model, and only the keys are listed. A
             // key that is not a ProcessViewModel shows as a null item.
-            listBox1.ItemsSource = ((Dictionary<object, bool>)Orchestrator.Current.Recorders[TestType.WPF].GetRunningApplicationInstances(null)).Select(kvp => kvp.Key as ProcessViewModel);
+            listBox1.ItemsSource = ((Dictionary<object, bool>)Orchestrator.Current.Recorders[TestType.Wpf].GetRunningApplicationInstances(null)).Select(kvp => kvp.Key as ProcessViewModel);
             // Setting a new ItemsSource clears the selection, so Select stays disabled until the
             // user picks an item.
             _btnSelectApp.IsEnabled = false;
@@ -71,13 +70,14 @@ namespace Telerik.TestStudio.Wpf {
 
                 e.Handled = true;
             } catch {
-                TraceInfo.Trace("Drag & Drop of WPF Application Link was unsuccessful.");
+                TraceInfo.Recording.WriteLine("Drag & Drop of WPF Application Link was unsuccessful.");
             }
         }
 
         /// <summary>
-        /// Resolves the shortcut through the Shell.Application COM object. The link's folder is
-        /// opened as a namespace, and the item is looked up there by its file name.
+        /// Resolves the shortcut through the Shell.Application COM object, late-bound (Windows' Shell32
+        /// interop library can't be had here). The link's folder is opened as a namespace, and the item
+        /// is looked up there by its file name.
         /// </summary>
         private static string ExtractArgumentsFromLink(string linkFilePath) {
             
@@ -86,10 +86,10 @@ namespace Telerik.TestStudio.Wpf {
 
             string directory = Path.GetDirectoryName(linkFilePath);
             string fileName = Path.GetFileName(linkFilePath);
-            Folder folder = (Folder)shellObjType.InvokeMember("NameSpace", System.Reflection.BindingFlags.InvokeMethod, null, shellObj, new object[] { directory });
+            dynamic folder = shellObjType.InvokeMember("NameSpace", System.Reflection.BindingFlags.InvokeMethod, null, shellObj, new object[] { directory });
 
-            FolderItem fl = folder.Items().Item(fileName);
-            ShellLinkObject sl = fl.GetLink as ShellLinkObject;
+            dynamic fl = folder.Items().Item(fileName);
+            dynamic sl = fl.GetLink;
             return sl.Path;
         }
 

@@ -77,18 +77,18 @@ namespace Telerik.TestStudio.Wpf
             RadRibbonSplitButton button = sender as RadRibbonSplitButton;
             // Without an application path there is nothing to list or launch, so the drop-down is
             // closed and the configure dialog opens instead.
-            if (string.IsNullOrEmpty(Orchestrator.Current.ActiveTest.WpfAppPath))
+            if (string.IsNullOrEmpty(((ArtOfTest.WebAii.Design.ProjectModel.Test)Orchestrator.Current.ActiveTest).WpfAppPath))
             {
                 button.IsOpen = false;
-                ConfigureApplication config = new ConfigureApplication(Orchestrator.Current.ActiveTest);
+                ConfigureApplication config = new ConfigureApplication((ArtOfTest.WebAii.Design.ProjectModel.Test)Orchestrator.Current.ActiveTest);
                 ModalWindow.Show(config, null);
                 return;
             }
 
             ImageConverter converter = new ImageConverter();
 
-            List<RadMenuItem> children = Orchestrator.Current.Recorders[TestType.WPF]
-                .GetRunningApplicationInstances(Orchestrator.Current.ActiveTest.ExpandedWpfAppPath)
+            List<RadMenuItem> children = Orchestrator.Current.Recorders[TestType.Wpf]
+                .GetRunningApplicationInstances(((ArtOfTest.WebAii.Design.ProjectModel.Test)Orchestrator.Current.ActiveTest).ExpandedWpfAppPath)
                 .Select<KeyValuePair<object, bool>, RadMenuItem>((kvp) =>
                 {
                     RibbonUICommand command = Commands.EnsureCommand(Commands.CommandId.RecordingConnectRecorder);
@@ -104,7 +104,7 @@ namespace Telerik.TestStudio.Wpf
                         imagePath = "/Resources/Record/16/RecordingLaunchRecorder.png";
                         // Only the instance whose PID matches the recorder's active application is
                         // bold; the other marked ones offer activation.
-                        if (Orchestrator.Current.Recorders[TestType.WPF].IsActive && Orchestrator.Current.Recorders[TestType.WPF].Manager.ActiveApplication.Pid == item.ProcessID)
+                        if (Orchestrator.Current.Recorders[TestType.Wpf].IsActive && Orchestrator.Current.Recorders[TestType.Wpf].Manager.ActiveApplication.Pid == item.ProcessID)
                         {
                             toolTipText = "Currently active Recording Application instance.";
                             weight = FontWeights.Bold;
@@ -159,7 +159,7 @@ namespace Telerik.TestStudio.Wpf
         {
             QuickExecutionInfo info = new QuickExecutionInfo();
 
-            info.Browser = ArtOfTest.WebAii.Core.BrowserType.WPF;
+            info.Browser = ArtOfTest.WebAii.Core.BrowserType.NativeApp;
             // A delay that fails to parse, such as an empty box, becomes 0; when annotation is off
             // the delay is never read.
             int executionDelay = 0;

@@ -5,13 +5,12 @@ using System.Windows.Input;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.UI;
-using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 
 namespace Telerik.TestStudio.Wpf
 {
     /// <summary>
-    /// The WPF package's record view: its ribbon tab (also the test explorer's container of the view), its ribbon
-    /// commands, and the WPF recording surface's manager of a recorder connected to a WPF application.
+    /// The WPF package's record view: its ribbon tab (also the test explorer's container of the view) and its ribbon
+    /// commands (the WPF recording surface's manager is in WpfPkg.RecordingSurface.cs).
     /// </summary>
     internal partial class WpfPkg
     {
@@ -26,8 +25,8 @@ namespace Telerik.TestStudio.Wpf
 
         partial void AddCommands(List<ICommand> commands)
         {
-            commands.AddRange(Enum.GetValues(typeof(Commands.CommandId)).Cast<Commands.CommandId>()
-                .Select(id => (ICommand)Commands.EnsureCommand(id)));
+            commands.AddRange(Enum.GetValues(typeof(Wpf.Commands.CommandId)).Cast<Wpf.Commands.CommandId>()
+                .Select(id => (ICommand)Wpf.Commands.EnsureCommand(id)));
         }
 
         partial void OnProjectClosed(ProjectClosedEventArg e)
@@ -40,11 +39,6 @@ namespace Telerik.TestStudio.Wpf
         {
             if (_ribbonTabWrapper != null)
                 _ribbonTabWrapper.TestSelected(e);
-        }
-
-        partial void CreateSurfaceManager(RecordingSurfaceType type, IHtmlRecorderHost host, UserSettings userSettings, ref object manager)
-        {
-            manager = new WpfRecordingSurfaceManager(type, host, userSettings);
         }
     }
 }

@@ -109,7 +109,7 @@ namespace Telerik.TestStudio.Wpf
         partial void AddCommands(List<ICommand> commands);
 
         /// <summary>
-        /// The WPF recording's ribbon commands (its Commands class, declared nowhere yet: see WpfPkg.RecordView.cs).
+        /// The WPF recording's ribbon commands (its Commands class; WpfPkg.RecordView.cs adds them).
         /// </summary>
         public List<ICommand> Commands
         {

@@ -275,6 +275,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         [Browsable(false)]
         public string WpfAppPath { get; set; }
 
+        /// <summary>
+        /// WpfAppPath with its %VAR% references expanded from the process environment (null and "" pass through), as the
+        /// WPF package's ribbon, tool bar and application dialog launch and look for it.
+        /// </summary>
+        [Browsable(false)]
+        public string ExpandedWpfAppPath
+        {
+            get { return string.IsNullOrEmpty(WpfAppPath) ? WpfAppPath : Environment.ExpandEnvironmentVariables(WpfAppPath); }
+        }
+
         [DataMember(Name = "UseDefaultWpfAppPath", IsRequired = false)]
         [Browsable(false)]
         public bool UseDefaultWpfAppPath { get; set; }
