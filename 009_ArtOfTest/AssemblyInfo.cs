@@ -39,3 +39,7 @@ using System.Runtime.CompilerServices;
 // the recorder's internal surfaces, tool bar and highlight contracts.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Web")]
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Wpf")]
+
+// The older IDE's package (012) logs through the internal Utils; its files that wait implement the internal IWebAiiTest,
+// ITestEditorControl and IDevToolbar and call the internal elements code generator.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAiiVSIP")]
