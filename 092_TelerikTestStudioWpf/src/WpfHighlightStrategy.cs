@@ -6,7 +6,6 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Xaml;
-using Telerik.TestingFramework.XamlExtension;
 using System.Drawing;
 
 namespace Telerik.TestStudio.Wpf
@@ -38,7 +37,7 @@ namespace Telerik.TestStudio.Wpf
         public static Rectangle OffsetForClient(Rectangle rect, ArtOfTest.Common.Win32.Window win)
         {
             System.Drawing.Point mapped = System.Drawing.Point.Empty;
-            NativeMethods.User32.ClientToScreen(win.Handle, ref mapped);
+            ArtOfTest.Common.Win32.NativeMethods.User32.ClientToScreen(win.Handle, ref mapped);
             int xFudge = mapped.X - win.Rectangle.X;
             int yFudge = mapped.Y - win.Rectangle.Y;
             rect.X += xFudge;
