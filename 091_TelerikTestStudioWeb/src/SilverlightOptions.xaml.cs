@@ -138,7 +138,7 @@ namespace Telerik.TestStudio.Web
 			}
 			catch
 			{
-                ArtOfTest.Common.TraceInfo.Trace("Drag & Drop of Silverlight Application Link was unsuccessful.");
+                ArtOfTest.Common.TraceInfo.Recording.WriteLine("Drag & Drop of Silverlight Application Link was unsuccessful.");
 			}
 		}
 
@@ -330,18 +330,18 @@ namespace Telerik.TestStudio.Web
 				throw new FileFormatException("Only .lnk files are supported");
 			}
 
-			// The Shell is late-bound through its ProgID, and NameSpace is invoked by reflection
-			// to reach the shortcut's folder item.
+			// The Shell is late-bound through its ProgID (Windows' Shell32 interop library can't be
+			// had here), and NameSpace is invoked by reflection to reach the shortcut's folder item.
 			Type shell = Type.GetTypeFromProgID("Shell.Application");
 			object shellApp = Activator.CreateInstance(shell);
 
-			Shell32.Folder folder = (Shell32.Folder)shell.InvokeMember(
+			dynamic folder = shell.InvokeMember(
 				"NameSpace", System.Reflection.BindingFlags.InvokeMethod, null, shellApp, 
 				new object[] { Path.GetDirectoryName(linkFilePath) });
 			
-			Shell32.FolderItem folderItem = folder.Items().Item(Path.GetFileName(linkFilePath));
+			dynamic folderItem = folder.Items().Item(Path.GetFileName(linkFilePath));
 
-			Shell32.ShellLinkObject link = (folderItem.GetLink as Shell32.ShellLinkObject);
+			dynamic link = folderItem.GetLink;
 
 			if (Path.GetFileName(link.Path).ToLowerInvariant() != "sllauncher.exe"
 				|| string.IsNullOrEmpty(link.Arguments))

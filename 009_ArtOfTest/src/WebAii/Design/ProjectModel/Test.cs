@@ -262,6 +262,14 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public string SilverlightAppLocalDirectory { get; set; }
 
         /// <summary>
+        /// The web address (.xap) the out-of-browser application was installed from, read from its local folder's metadata
+        /// by the Silverlight options dialog, which finds the application's folder again by it.
+        /// </summary>
+        [DataMember(Name = "SilverlightAppOriginUri", IsRequired = false)]
+        [Browsable(false)]
+        public string SilverlightAppOriginUri { get; set; }
+
+        /// <summary>
         /// The Silverlight application is recorded from its local folder (out of the browser) rather than its web page.
         /// </summary>
         [DataMember(Name = "SilverlightAppRecordLocal", IsRequired = false)]
