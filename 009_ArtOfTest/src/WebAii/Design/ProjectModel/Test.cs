@@ -262,6 +262,14 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public string SilverlightAppLocalDirectory { get; set; }
 
         /// <summary>
+        /// The web address (.xap) the out-of-browser application was installed from, read from its local folder's metadata
+        /// by the Silverlight options dialog, which finds the application's folder again by it.
+        /// </summary>
+        [DataMember(Name = "SilverlightAppOriginUri", IsRequired = false)]
+        [Browsable(false)]
+        public string SilverlightAppOriginUri { get; set; }
+
+        /// <summary>
         /// The Silverlight application is recorded from its local folder (out of the browser) rather than its web page.
         /// </summary>
         [DataMember(Name = "SilverlightAppRecordLocal", IsRequired = false)]
@@ -274,6 +282,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         [DataMember(Name = "WpfAppPath", IsRequired = false)]
         [Browsable(false)]
         public string WpfAppPath { get; set; }
+
+        /// <summary>
+        /// WpfAppPath with its %VAR% references expanded from the process environment (null and "" pass through), as the
+        /// WPF package's ribbon, tool bar and application dialog launch and look for it.
+        /// </summary>
+        [Browsable(false)]
+        public string ExpandedWpfAppPath
+        {
+            get { return string.IsNullOrEmpty(WpfAppPath) ? WpfAppPath : Environment.ExpandEnvironmentVariables(WpfAppPath); }
+        }
 
         [DataMember(Name = "UseDefaultWpfAppPath", IsRequired = false)]
         [Browsable(false)]
