@@ -58,7 +58,6 @@ namespace Telerik.TestStudio
          // The host gets its owner window and interaction callback before Startup. The views are
          // initialised only after it has started.
          _host = new StandaloneHost();
-         _host.OwnerWindow = this;
          _host.AssignHostInteraction( this );
          _host.Startup();
          _welcomeView = new WelcomeView();
@@ -74,8 +73,8 @@ namespace Telerik.TestStudio
          // The code service is assigned to the host before any view is initialised against it.
          _host.AssignCodeService( _codeService );
 
-         _host.Orchestrator.RegenerateElementsCode += 
-            new EventHandler<GenericEventArgs<string>>( _codeService.RegenerateElementsCode );
+         // Each opened project raises ElementsCodeChanged when its elements code is out of date.
+         _host.ProjectOpened += ( s, pe ) => pe.Project.ElementsCodeChanged += ( p, a ) => _codeService.RegenerateElementsCode( p, null );
          
          _projectView.Initialize( _host );
          _recordView.Initialize( _host );
@@ -200,11 +199,11 @@ namespace Telerik.TestStudio
             StatusBarText.Text = status;
             if( showProgress == true )
             {
-               ProgressBar1.Visibility = Visibility.Visible;
+               ProgressBar1.Visibility = System.Windows.Visibility.Visible;
             }
             else
             {
-               ProgressBar1.Visibility = Visibility.Hidden;
+               ProgressBar1.Visibility = System.Windows.Visibility.Hidden;
             }
          }
          else
@@ -233,7 +232,7 @@ namespace Telerik.TestStudio
          }
 
          // Messages go only to the trace output, not to the status bar.
-         TraceInfo.Trace( string.Format( @"LogMessage: {0}", finalMessage ) );
+         TraceInfo.TestStudio.WriteLine( string.Format( @"LogMessage: {0}", finalMessage ) );
       }
 
       public void SetTestContext( ArtOfTest.Common.Design.ProjectModel.TestBase test )
@@ -286,7 +285,7 @@ namespace Telerik.TestStudio
          // flag makes that handler ignore the change instead of calling back into SwitchUIContext.
          _disableTabChangedNotification = true;
          // The version text is hidden for every view and shown again only for Help.
-         ProductVersion.Visibility = Visibility.Collapsed;
+         ProductVersion.Visibility = System.Windows.Visibility.Collapsed;
          switch( context )
          {
             case UIWindowsContext.Welcome:
@@ -296,7 +295,7 @@ namespace Telerik.TestStudio
 
             case UIWindowsContext.Project:
                ActiveContext.Content = _projectView;
-               mainRibbonBar.SelectedTab = rbTabProject;
+               mainRibbonBar.SelectedItem = rbTabProject;
                // Cut, Copy and Paste descriptions are only changed for Project and Record. Other
                // views keep whichever text was set last.
                RibbonCommands.Cut.Description = "Cut the selected project item (test, data or testlist)";
@@ -309,7 +308,7 @@ namespace Telerik.TestStudio
                ActiveContext.Content = _recordView;
                // Record has no fixed tab; the active package supplies its ribbon tab, so an active
                // package must exist.
-               mainRibbonBar.SelectedTab = _host.Orchestrator.ActivePackage.RecordRibbonBar;
+               mainRibbonBar.SelectedItem = _host.Orchestrator.ActivePackage.RecordRibbonBar;
                RibbonCommands.Cut.Description = "Cut selected step(s)";
                RibbonCommands.Copy.Description = "Copy selected step(s)";
                RibbonCommands.Paste.Description = "Paste step(s) from the clipboard";
@@ -320,28 +319,28 @@ namespace Telerik.TestStudio
                // Test lists are loaded on first need, before the view is shown.
                _testListsView.EnsureTestListsLoaded();
                ActiveContext.Content = _testListsView;
-               mainRibbonBar.SelectedTab = rbTabTestLists;
+               mainRibbonBar.SelectedItem = rbTabTestLists;
                _activeView = UIWindowsContext.TestLists;
                break;
 
             case UIWindowsContext.Results:
                if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
                ActiveContext.Content = _resultsView;
-               mainRibbonBar.SelectedTab = rbTabResults;
+               mainRibbonBar.SelectedItem = rbTabResults;
                _activeView = UIWindowsContext.Results;
                break;
 
             case UIWindowsContext.Reports:
                if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
                ActiveContext.Content = _reportsView;
-               mainRibbonBar.SelectedTab = rbTabReports;
+               mainRibbonBar.SelectedItem = rbTabReports;
                _activeView = UIWindowsContext.Reports;
                break;
 
             case UIWindowsContext.Help:
                ActiveContext.Content = _helpView;
-               mainRibbonBar.SelectedTab = rbTabHelp;
-               ProductVersion.Visibility = Visibility.Visible;
+               mainRibbonBar.SelectedItem = rbTabHelp;
+               ProductVersion.Visibility = System.Windows.Visibility.Visible;
                ProductVersion.Text = string.Format( "Product Version: {0}", "2011.1.502.0" );
                _activeView = UIWindowsContext.Help;
                break;
@@ -417,11 +416,6 @@ namespace Telerik.TestStudio
          // Clean-up before we exit
          if( _host.PrepareForExit() == true )
          {
-            // The handler is detached before ShutDown. Removing a newly built delegate works
-            // because delegates with the same target and method compare equal.
-            _host.Orchestrator.RegenerateElementsCode -=
-               new EventHandler<GenericEventArgs<string>>( _codeService.RegenerateElementsCode );
-
             _host.ShutDown();
          }
          else
@@ -494,7 +488,7 @@ namespace Telerik.TestStudio
          if (null != rb)
          {
              // Tag is bound to the recent-project string shown on the button.
-             _host.OpenProject(rb.Tag.ToString(), null);
+             _host.OpenProject(rb.Tag.ToString(), null, false);
          }
          ReleaseMouseCapture();
       }

@@ -18,6 +18,7 @@ using System.Linq.Expressions;
 using System.Security;
 using System.Windows.Threading;
 using ArtOfTest.Common.Design.Data;
+using TestListExplorer = ArtOfTest.WebAii.Design.UI.TestLists.TestListExplorer;
 
 namespace Telerik.TestStudio
 {
@@ -26,11 +27,11 @@ namespace Telerik.TestStudio
     /// </summary>
     public partial class ProjectView : UserControl, IStandaloneView, ICommandHandler
     {
-        private ProjectExplorer explorer;
-        private TestListPane testListView;
+        private ProjectExplorerView explorer;
+        private TestListExplorer testListView;
         StandaloneHost _host;
         DataPane _dataPane;
-        ResultsPane resultsPane;
+        ResultsViewerControl resultsPane;
         /// <summary>
         /// This stays None until a pane gets focus. Until then SelectedNode is null and clipboard
         /// commands are disabled.
@@ -50,10 +51,13 @@ namespace Telerik.TestStudio
         {
             _host = host;
             
-            explorer = new ProjectExplorer(host as IUIProject);
-            testListView = new TestListPane(host as IUIProject);
-            _dataPane = new DataPane(host);
-            resultsPane = new ResultsPane(host);
+            // The current generation's panes: the project tree (its controller finds the host through the orchestrator),
+            // the test lists' grid, the data sources (over the tree's model) and the results calendar.
+            explorer = new ProjectExplorerView();
+            testListView = new TestListExplorer();
+            _dataPane = new DataPane { DataContext = explorer.Controller.ProjectModel, Controller = explorer.Controller };
+            resultsPane = new ResultsViewerControl();
+            resultsPane.Initialize(host);
             PANEL_ProjectContainer.Content = explorer;
             PANEL_TestListContainer.Content = testListView;
             PANEL_DataListContainer.Content = _dataPane;
@@ -63,22 +67,22 @@ namespace Telerik.TestStudio
             // handles them.
             explorer.PreviewKeyDown += new KeyEventHandler(explorer_PreviewKeyDown);
 
-            explorer.ProjectSelected += new EventHandler<ProjectEventArgs>(projectExplorer_ProjectSelected);
+            host.ProjectSelected += new EventHandler<ProjectEventArgs>(projectExplorer_ProjectSelected);
             host.ProjectClosed += new EventHandler<ProjectClosedEventArg>(host_ProjectClosed);
             host.TestClosed += new EventHandler<TestEventArg>(host_TestClosed);
             host.TestDeleted += new EventHandler<DeleteTestEventArg>(host_TestDeleted);
-            explorer.ItemSelected += new EventHandler<FileOMEventArgs>(projectExplorer_ItemSelected);
+            // The tree's selection is its model's LastSelectedItem.
+            explorer.Controller.ProjectModel.PropertyChanged += (s, e) => projectExplorer_ItemSelected(s, e.PropertyName == "LastSelectedItem" ? explorer.Controller.ProjectModel.LastSelectedItem : null);
             explorer.GotFocus += new RoutedEventHandler(explorer_GotFocus);
 
-            // All four panes share one selection handler, so a selection in any pane drives the
-            // property grid.
-            testListView.ItemSelected += new EventHandler<FileOMEventArgs>(projectExplorer_ItemSelected);
+            // The panes share one selection handler, so a selection in the project, test list or data pane drives the
+            // property grid (a run selected in the results calendar is not shown there).
+            host.TestListSelectionChanged += (s, e) => projectExplorer_ItemSelected(s, testListView.SelectedTestList);
             testListView.GotFocus += new RoutedEventHandler(testListView_GotFocus);
 
-            _dataPane.ItemSelected += new EventHandler<FileOMEventArgs>(projectExplorer_ItemSelected);
+            _dataPane.AddHandler(System.Windows.Controls.Primitives.Selector.SelectionChangedEvent, new SelectionChangedEventHandler((s, e) => projectExplorer_ItemSelected(s, e.AddedItems.Count > 0 ? e.AddedItems[0] : null)));
             _dataPane.GotFocus += new RoutedEventHandler(_dataPane_GotFocus);
 
-            resultsPane.ItemSelected += new EventHandler<FileOMEventArgs>(projectExplorer_ItemSelected);
             resultsPane.GotFocus += new RoutedEventHandler(resultsPane_GotFocus);
         }
 
@@ -92,31 +96,30 @@ namespace Telerik.TestStudio
         {
             // Keys are ignored while a tree node is being renamed, so Enter and Del edit the name
             // text instead of opening or deleting the item.
-            if (explorer.SelectedItem != null && explorer.SelectedItem.TreeViewItem != null && !explorer.SelectedItem.TreeViewItem.IsInEditMode)
+            ProjectViewItemModelBase selected = explorer.Controller.ProjectModel.LastSelectedItem;
+            if (selected != null && !(e.OriginalSource is TextBox))
             {
                 //If selected item in Project Explorer is a test and not in Edit mode
-                if (explorer.SelectedItem is TestNode)
+                if (selected is ProjectViewLightTestItemModel)
                 {
-                    TestNode n = explorer.SelectedItem as TestNode;
                     //Check for Enter key
                     if (Keyboard.Modifiers == ModifierKeys.None && e.Key == Key.Enter)
                     {
-                        _host.UIInteraction.SetTestContext(n.Test);
+                        explorer.Controller.OpenTest((ProjectViewLightTestItemModel)selected);
                     }
                     //Check for Del key
                     else if (Keyboard.Modifiers == ModifierKeys.None && e.Key == Key.Delete)
                     {
-                        _host.DeleteTest(n);
+                        explorer.Controller.DeleteSelectedItems();
                     }
                 }
                 //If selected item in Project Explorer is a folder and not in Edit mode
-                else if (explorer.SelectedItem is FolderNode && !(explorer.SelectedItem is ProjectNode))
+                else if (selected is ProjectViewFolderItemModel && !(selected is ProjectViewProjectItemModel))
                 {
-                    FolderNode n = explorer.SelectedItem as FolderNode;
                     //Check for Del key
                     if (Keyboard.Modifiers == ModifierKeys.None && e.Key == Key.Delete)
                     {
-                        _host.DeleteFolder(n);
+                        explorer.Controller.DeleteSelectedItems();
                     }
                 }
             }
@@ -125,25 +128,25 @@ namespace Telerik.TestStudio
         /// <summary>
         /// The SelectedNode depending on which pane has focus.
         /// </summary>
-        FileBasedNode SelectedNode
+        object SelectedNode
         {
             get
             {
-                FileBasedNode node = null;
+                object node = null;
 
                 // Only the focused pane's selection counts; with the results pane focused, or no
                 // pane focused yet, this returns null.
                 if (_focusedPane == Panes.DataPane)
                 {
-                    node = _dataPane.SelectedItem;
+                    node = explorer.Controller.ProjectModel.SelectedDataItem;
                 }
                 else if (_focusedPane == Panes.ProjectPane)
                 {
-                    node = explorer.SelectedItem;
+                    node = explorer.Controller.ProjectModel.LastSelectedItem;
                 }
                 else if (_focusedPane == Panes.TestListPane)
                 {
-                    node = testListView.SelectedItem;
+                    node = testListView.SelectedTestList;
                 }
 
                 return node;
@@ -219,14 +222,14 @@ namespace Telerik.TestStudio
             FolderNode root = e.Project.RootNode as FolderNode;
         }
 
-        void projectExplorer_ItemSelected(object sender, FileOMEventArgs e)
+        void projectExplorer_ItemSelected(object sender, object node)
         {
-            if (e.Node != null)
+            if (node != null)
             {
-                // The grid shows the node's browse object, and the header names the node, for
+                // The grid shows the selected item, and the header names it, for
                 // example "Properties of 'Login'".
-                PropertiesUI.propertyGrid1.SelectedObject = e.Node.BrowseObject;
-                string name = e.Node.FriendlyName;
+                PropertiesUI.propertyGrid1.SelectedObject = node;
+                string name = node is ProjectViewItemModelBase ? ((ProjectViewItemModelBase)node).DisplayName : node is DataItemModel ? ((DataItemModel)node).FriendlyName : ((FileBasedNode)node).FriendlyName;
                 PANEL_PropertiesContainer.Header = string.Format("Properties of '{0}'", name);
             }
         }
@@ -299,7 +302,7 @@ namespace Telerik.TestStudio
             }
             else if (rCommand == RibbonCommands.ProjectSaveAll)
             {
-                _host.SaveAllFiles();
+                _host.SaveAllFilesAsync(true);
             }
             else if (rCommand == RibbonCommands.ProjectSaveAs)
             {
@@ -322,7 +325,7 @@ namespace Telerik.TestStudio
                         _host.AddFile(project);
                         FileBasedNode node = new FileBasedNode((FileBasedNodeCollection)_host.SelectedProject.RootNode, project);
                         ((FileBasedNodeCollection)_host.SelectedProject.RootNode).Children.Add(node);
-                        _host.QuickUpdateSCStatusForModify((FileBasedNode)_host.SelectedProject.RootNode);
+                        ((FileBasedNode)_host.SelectedProject.RootNode).SourceControlStatus = _host.UpdateSourceControlStatus(((FileBasedNode)_host.SelectedProject.RootNode).Repository, ((FileBasedNode)_host.SelectedProject.RootNode).FilePath);
                         if (MessageBoxes.ShowDialog("Visual Studio project created successfully in project folder! Would you like to launch the project in Visual Studio?", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
                         {
                             try
@@ -334,7 +337,7 @@ namespace Telerik.TestStudio
                             }
                             catch (Exception ex)
                             {
-                                TraceInfo.TraceException(ex, "Trying to open DevEnv");
+                                TraceInfo.Error.WriteLine("Trying to open DevEnv: " + ex);
                                 MessageBoxes.ShowErrorDialog("Unable to open project in Visual Studio. Make sure VS is installed on the machine", System.Windows.Forms.MessageBoxButtons.OK);
                             }
                         }
@@ -353,16 +356,16 @@ namespace Telerik.TestStudio
             {
                // SelectedNode can be null here when no project, data or test list pane holds a
                // selection.
-               explorer.HandleCommand(ProjectExplorerCommands.SourceControlCheckin, SelectedNode);
+               explorer.Controller.HandleCommand(ProjectExplorerCommands.SourceControlTFSCheckIn, null);
             }
             else if (rCommand == RibbonCommands.SourceControlCheckOut)
             {
-                explorer.HandleCommand(ProjectExplorerCommands.SourceControlCheckOut, SelectedNode);
+                explorer.Controller.HandleCommand(ProjectExplorerCommands.SourceControlTFSCheckOut, null);
             }
             else if (rCommand == RibbonCommands.SourceControlConnect)
             {
                 // Binding always applies to the whole project root, whatever is selected.
-                explorer.HandleCommand(ProjectExplorerCommands.BindProjectToSourceControl, _host.SelectedProject.RootNode);
+                explorer.Controller.HandleCommand(ProjectExplorerCommands.BindProjectToSourceControl, null);
             }
             else if (rCommand == RibbonCommands.SourceControlOpen)
             {
@@ -379,15 +382,15 @@ namespace Telerik.TestStudio
             }
             else if (rCommand == RibbonCommands.DataAddCSV)
             {
-                DataHelper.CreateData(TestDataType.CSV, _host);
+                DataHelper.CreateData(TestDataType.CSVFile, _host);
             }
             else if (rCommand == RibbonCommands.DataAddXml)
             {
-                DataHelper.CreateData(TestDataType.Xml, _host);
+                DataHelper.CreateData(TestDataType.XmlFile, _host);
             }
             else if (rCommand == RibbonCommands.DataAddDataBase)
             {
-                DataHelper.CreateData(TestDataType.Database, _host);
+                DataHelper.CreateData(TestDataType.DataBaseSource, _host);
             }
             else if (rCommand == RibbonCommands.DataBind)
             {
@@ -395,92 +398,31 @@ namespace Telerik.TestStudio
             }
             else if (rCommand == RibbonCommands.DataEdit)
             {
-                // Edit file in explorer
-                string path = _dataPane.SelectedItem.FilePath;
-                // The file is checked out through source control before it is opened for editing,
-                // and its status is updated afterwards. CanExecute only enables DataEdit when the
-                // data pane has focus and a selection, so SelectedItem is not null here.
-                _host.EditControlledFile(((FileBasedNode)_host.SelectedProject.RootNode).Repository, path, true);
-                _host.QuickUpdateSCStatusForModify(_dataPane.SelectedItem as FileBasedNode);
-                // .dbsrc files open in the connection editor; every other data file is handed to
-                // explorer.exe to open.
-                if (Path.GetExtension(path).Equals(".dbsrc", StringComparison.OrdinalIgnoreCase))
-                {
-                    DataHelper.EditDbConnectionFile(_dataPane.SelectedItem as DataNode);
-                }
-                else
-                {
-                    Process.Start("explorer.exe", path);
-                }
+                // The data pane's controller checks the selected source out, and opens a .dbsrc file in the
+                // connection editor and any other data file in its program.
+                RibbonCommands.DataEdit.Execute(explorer.Controller.ProjectModel.SelectedDataItem, _dataPane);
             }
             else if (rCommand == RibbonCommands.DataDelete)
             {
-                DataNode node = SelectedNode as DataNode;
-                if (node != null)
+                if (SelectedNode is DataItemModel)
                 {
-                    string boundTests = string.Empty;
+                    //Remove properties of the file
+                    PropertiesUI.propertyGrid1.SelectedObject = null;
+                    PANEL_PropertiesContainer.Header = "Properties";
 
-                    // Each bound test name is followed by ", ", for example "Login, Search, ". The
-                    // Substring below drops the last two characters to give "Login, Search". It
-                    // only runs when at least one name was added, so the length is always at least
-                    // 2.
-                    _host.SelectedProject.Tests.Where(t => t.DataInfo.DataType != TestDataType.None && t.DataInfo.DataProvider == node.Filename).ToList().ForEach((t) => { boundTests += t.Name + ", "; });
-                    if (boundTests != string.Empty)
-                    {
-                        MessageBoxes.ShowErrorDialog(string.Format("{0} is used in bound to the following tests: " + Environment.NewLine + boundTests.Substring(0, boundTests.Length - 2) + Environment.NewLine + "Remove all bindings before deleting this data source.", node.FriendlyName), System.Windows.Forms.MessageBoxButtons.OK);
-                        return;
-                    }
-                    // The grid is cleared before deletion so it no longer shows the removed data
-                    // source. The header is reset to match.
-                    if (MessageBoxes.ShowWarningDialog(string.Format("Permanently delete {0}?", node.FriendlyName), System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
-                    {
-                        //Remove properties of the file
-                        PropertiesUI.propertyGrid1.SelectedObject = null;
-                        PANEL_PropertiesContainer.Header = "Properties";
-
-                        //Delete the data source
-                        _host.DeleteDataSource(node, false);
-                    }
+                    // The data pane's controller refuses a source that tests are bound to, asks, and deletes it.
+                    RibbonCommands.DataDelete.Execute(SelectedNode, _dataPane);
                 }
             }
             else if (rCommand == RibbonCommands.SettingsShow)
             {
                 _host.Orchestrator.ShowUserSettingsConfigUI();
             }
-            else if (rCommand == RibbonCommands.Cut)
+            else if (rCommand == RibbonCommands.Cut || rCommand == RibbonCommands.Copy || rCommand == RibbonCommands.Paste)
             {
-                FileBasedNode sel = SelectedNode;
-                if (sel != null)
-                {
-                    _host.CutToClipboard(sel);
-                    _host.SetHostStatus(string.Format("Item '{0}' cut to clipboard", sel.FilePath));
-                }
-            }
-            else if (rCommand == RibbonCommands.Copy)
-            {
-                FileBasedNode sel = SelectedNode;
-                if (sel != null)
-                {
-                    _host.CopyToClipboard(sel);
-                    _host.SetHostStatus(string.Format("Item '{0}' copied to clipboard", sel.FilePath));
-                }
-            }
-            else if (rCommand == RibbonCommands.Paste)
-            {
-                // This reads the explorer selection directly, not SelectedNode, so a data pane
-                // selection is never the paste target. With no explorer selection the project root
-                // is used, and with no project nothing is pasted.
-                FileBasedNode selNode = explorer.SelectedItem;
-                if (selNode != null)
-                {
-                    _host.PasteFromClipboard(selNode);
-                    _host.SetHostStatus(string.Format("Paste Completed under '{0}'", selNode.DirectoryPath));
-                }
-                else if (_host.SelectedProject != null)
-                {
-                    _host.PasteFromClipboard((FileBasedNode)_host.SelectedProject.RootNode);
-                    _host.SetHostStatus(string.Format("Paste Completed under '{0}'", ((FileBasedNode)_host.SelectedProject.RootNode).DirectoryPath));
-                }
+                // The project tree's controller cuts or copies its selected items, and pastes into the selected
+                // folder (the project's root with none).
+                explorer.Controller.HandleCommand(rCommand, null);
             }
             else if (rCommand == RibbonCommands.ProjectViewDashboard)
             {
@@ -509,15 +451,15 @@ namespace Telerik.TestStudio
             else if (rCommand == RibbonCommands.ProjectRefresh)
             {
                 //Refresh the project
-                ((FolderNode)_host.SelectedProject.RootNode).SmartRefresh(false);
+                explorer.Controller.ProjectModel.DataManager.LightProject.SmartRefresh(false);
             }
             else if (rCommand == RibbonCommands.ConnectProjectForScheduling)
             {
-                _host.SchedulingManager.ConnectProjectForScheduling();
+                _host.SchedulingManager.ConnectProjectForScheduling(explorer.Controller);
             }
             else if (rCommand == RibbonCommands.ManageExecutionMachines)
             {
-                _host.SchedulingManager.ShowSchedulingMachinesManager();
+                _host.SchedulingManager.ShowRunResultManager();
             }
             else if (rCommand == RibbonCommands.TeamPulseOpen)
             {
@@ -575,8 +517,8 @@ namespace Telerik.TestStudio
                    || command == RibbonCommands.DataDelete)
             {
                 // Data edit and delete need the data pane focused as well as a selection in it,
-                // because HandleCommand reads _dataPane.SelectedItem.
-                return _focusedPane == Panes.DataPane && _dataPane.SelectedItem != null;
+                // because HandleCommand hands the selected source on.
+                return _focusedPane == Panes.DataPane && SelectedNode != null;
             }
             else if (command == RibbonCommands.DataAdd)
             {
@@ -601,7 +543,7 @@ namespace Telerik.TestStudio
             else if (command == RibbonCommands.DataBind)
             {
                 // Binding applies only to a test selected in the project pane.
-                return _focusedPane == Panes.ProjectPane && explorer.GetSelectedTest() != null;
+                return _focusedPane == Panes.ProjectPane && SelectedNode is ProjectViewLightTestItemModel;
             }
             else if (command == RibbonCommands.ProjectViewDashboard)
             {
@@ -614,22 +556,20 @@ namespace Telerik.TestStudio
             else if (command == RibbonCommands.Copy)
             {
                 // Copying the project root is never enabled.
-                return EnableClipboard && !(SelectedNode is ProjectNode);
+                return EnableClipboard && !(SelectedNode is ProjectViewProjectItemModel);
             }
             else if (command == RibbonCommands.Paste)
             {
                 // Clipboard formats are keyed by the full type name; holding either test data or
                 // folder data is enough to enable Paste.
-                TestClipboardData tData = Clipboard.GetData(typeof(TestClipboardData).FullName) as TestClipboardData;
-                FolderClipboardData fData = Clipboard.GetData(typeof(FolderClipboardData).FullName) as FolderClipboardData;
-
-                return EnableClipboard && (fData != null || tData != null);
+                // The project tree's controller keeps the cut or copied items.
+                return EnableClipboard && explorer.Controller.FileOperationsContainer.AffectedItems.Count > 0;
             }
             else if (command == RibbonCommands.Cut)
             {
                 // Cut is stricter than Copy: it needs the project pane focused, so data sources
                 // can be copied but never cut.
-                return _focusedPane == Panes.ProjectPane && (SelectedNode != null) && !(SelectedNode is ProjectNode);
+                return _focusedPane == Panes.ProjectPane && (SelectedNode != null) && !(SelectedNode is ProjectViewProjectItemModel);
             }
             else if (command == RibbonCommands.ConnectProjectForScheduling)
             {

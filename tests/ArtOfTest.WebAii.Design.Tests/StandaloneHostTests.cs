@@ -55,6 +55,16 @@ namespace ArtOfTest.WebAii.Design.Tests
         }
 
         [Fact]
+        public void PrepareForExit_ClosesTheOpenProject_AndShutDownLetsGoOfTheOrchestrator()
+        {
+            Assert.True(host.PrepareForExit());
+            Assert.Null(Orchestrator.Current.Project);
+
+            host.ShutDown();
+            Assert.Null(Orchestrator.Current);
+        }
+
+        [Fact]
         public void LoadPackages_SkipsAMissingFolderAndAssembliesWithoutAPackage()
         {
             string packages = Path.Combine(root, "Packages");

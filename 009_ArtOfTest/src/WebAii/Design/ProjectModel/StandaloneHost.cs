@@ -814,6 +814,41 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The IDE's own settings for this run (the main window's quick start dialog on a new project).
+        /// </summary>
+        public AppSettings AppSettings { get; } = new AppSettings();
+
+        /// <summary>
+        /// Whether the IDE's project view shows its test lists and results beside the project (the dashboard).
+        /// </summary>
+        public bool IsDashboardView { get; set; }
+
+        /// <summary>
+        /// Before the IDE closes: the open project's unsaved files are offered for saving (Cancel, or a failed save,
+        /// keeps the IDE open: false) and the project is closed.
+        /// </summary>
+        public bool PrepareForExit()
+        {
+            Project project = SelectedProject;
+            if (project == null)
+                return true;
+            if (project.DataManager != null && !PromptAndSaveFiles(GetDirtyElements(project.DataManager.LightProject.LightProjectElements)))
+                return false;
+            CloseProject(project, true);
+            return true;
+        }
+
+        /// <summary>
+        /// The IDE's end, after PrepareForExit: the orchestrator Startup made current is let go, so no design-time code
+        /// reaches this host any more.
+        /// </summary>
+        public void ShutDown()
+        {
+            if (Orchestrator.Current != null && Orchestrator.Current.UIProject == this)
+                Orchestrator.Current = null;
+        }
+
+        /// <summary>
         /// Copies the open project's folder to a new folder and opens the copy.
         /// </summary>
         public void SaveAsProject(string newProjectFolder)

@@ -46,6 +46,14 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         public ProjectExplorerController Controller { get; set; }
 
+        /// <summary>
+        /// Unselects the data source (the IDE's project view, when another of its panes gets the focus).
+        /// </summary>
+        public void ClearSelection()
+        {
+            list.SelectedItem = null;
+        }
+
         private void OnExecuted(object sender, ExecutedRoutedEventArgs e)
         {
             if (Controller != null)

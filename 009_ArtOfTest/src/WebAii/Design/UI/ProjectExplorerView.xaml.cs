@@ -354,6 +354,14 @@ namespace ArtOfTest.WebAii.Design.UI
             viewer?.ScrollToHorizontalOffset(horizontalOffset);
         }
 
+        /// <summary>
+        /// Unselects the tree's items (the IDE's project view, when another of its panes gets the focus).
+        /// </summary>
+        public void ClearSelection()
+        {
+            _testsListView.SelectedItems.Clear();
+        }
+
         #region IUIPanelView Interface Implementation
         public void HandleCommand(RoutedCommand command, ExecutedRoutedEventArgs e)
         {

@@ -159,6 +159,14 @@ namespace ArtOfTest.WebAii.Design.UI
             }
         }
 
+        /// <summary>
+        /// Unselects the calendar's runs (the IDE's project view, when another of its panes gets the focus).
+        /// </summary>
+        internal void ClearSelection()
+        {
+            Scheduler.SelectedAppointments.Clear();
+        }
+
         #region Loading
 
         /// <summary>

@@ -33,6 +33,14 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
             this.Loaded += this.TestListExplorer_Loaded;
         }
 
+        /// <summary>
+        /// Unselects the grid's lists (the IDE's project view, when another of its panes gets the focus).
+        /// </summary>
+        internal void ClearSelection()
+        {
+            this.TestListsGridView.SelectedItems.Clear();
+        }
+
         internal TestListsExplorerController Controller
         {
             get { return this.controller; }
