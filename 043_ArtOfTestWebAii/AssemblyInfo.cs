@@ -41,3 +41,7 @@ using System.Runtime.CompilerServices;
 
 // The dialog-match plug-in reads the notification bars' internal control names and prompt patterns.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.DialogMatches")]
+
+// The design remote recorders, loaded into Internet Explorer or a WPF application, read the platform and the registry's
+// 32/64-bit views (Settings.GetPlatform, Settings.Win32) to find the installed packages.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.RemoteRecorder")]

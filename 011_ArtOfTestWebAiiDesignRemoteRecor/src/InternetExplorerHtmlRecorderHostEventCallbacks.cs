@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
@@ -8,6 +12,11 @@ using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.Common.Win32.NativeMethods;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ImageCapturing;
+using ArtOfTest.WebAii.ImageProcessing;
+using ArtOfTest.WebAii.ImageProcessing.Structs;
 
 namespace ArtOfTest.WebAii.Design.RemoteRecorder
 {
@@ -19,6 +28,17 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
     {
         internal UserSettings _userSettings;
         internal WebRecordingSurfaceManager _rsm;
+
+        /// <summary>
+        /// The host's placeholder elements this recorder is mapping to elements of the page (StartMapping,
+        /// AddElementsForMapping); each leaves the list when it is mapped or deleted (RemoveMappedElement).
+        /// </summary>
+        internal List<INodeData> _mappingElements = new List<INodeData>();
+
+        /// <summary>
+        /// The element image the host asked this recorder to record (StartImageRecording).
+        /// </summary>
+        internal ElementImageData _imageData;
 
         public void UserSettingsChanged(UserSettings settings)
         {
@@ -171,6 +191,102 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                                 this._rsm.Recorder.InitializeDocument();
                             }
                         });
+        }
+
+        /// <summary>
+        /// Starts mapping the host's placeholder elements to elements of the page: the recorder holds them and turns
+        /// highlighting on, so the user picks the page's element for each.
+        /// </summary>
+        public void StartMapping(List<INodeData> dummyElements)
+        {
+            this._mappingElements = new List<INodeData>();
+            AddElementsForMapping(dummyElements);
+            EnableHighlighting(true);
+        }
+
+        public void AddElementsForMapping(List<INodeData> dummyElements)
+        {
+            if (dummyElements == null)
+                return;
+
+            foreach (INodeData element in dummyElements)
+            {
+                if (element != null && !this._mappingElements.Contains(element))
+                    this._mappingElements.Add(element);
+            }
+        }
+
+        public void RemoveMappedElement(INodeData dummyElement)
+        {
+            this._mappingElements.Remove(dummyElement);
+        }
+
+        /// <summary>
+        /// Mapping goes on while placeholder elements are left to map.
+        /// </summary>
+        public bool IsMapping()
+        {
+            return this._mappingElements.Count > 0;
+        }
+
+        /// <summary>
+        /// Holds the element image the host asks for and starts recording, so the user records the element it shows.
+        /// </summary>
+        public void StartImageRecording(ElementImageData data)
+        {
+            this._imageData = data;
+            ToggleRecording(true);
+        }
+
+        /// <summary>
+        /// Looks for the element's image on the page as the browser shows it now and tells the user whether it is there.
+        /// </summary>
+        public void LocateElementByImage(ElementImageData data)
+        {
+            if (IsImageOnHost(this._rsm.RecordingSurface.RecordingTarget, data))
+                _rsm.Notify("Element image found on Page");
+            else
+                _rsm.Notify("Can't find Element image on Page");
+        }
+
+        /// <summary>
+        /// Brings the browser the recorder is attached to to the front, recording in the Recording mode.
+        /// </summary>
+        public void ShowRecorderWindow(RecorderMode mode)
+        {
+            this._rsm.UIThread.Invoke((Action)delegate()
+                        {
+                            User32.SetForegroundWindow(this._rsm.ParentHandle);
+                        });
+            if (mode == RecorderMode.Recording)
+            {
+                ToggleRecording(true);
+            }
+        }
+
+        /// <summary>
+        /// Whether the image of the data (its Index-th match at its Threshold) is in the host's capture, as the
+        /// framework's image processor matches it; false without an image or a capture.
+        /// </summary>
+        internal static bool IsImageOnHost(IAutomationHost host, ElementImageData data)
+        {
+            if (host == null || data == null || data.Image == null)
+                return false;
+
+            byte[] screen;
+            using (Bitmap image = host.Capture())
+            {
+                if (image == null)
+                    return false;
+                using (MemoryStream stream = new MemoryStream())
+                {
+                    image.Save(stream, ImageFormat.Png);
+                    screen = stream.ToArray();
+                }
+            }
+
+            FindAllMatchesResult matches = ImageProcessorController.FindAllMatchesAsync(screen, data.Image, data.Threshold).Result;
+            return matches.errorCode == 0 && matches.matches != null && matches.matches.Length > data.Index;
         }
     }
 }

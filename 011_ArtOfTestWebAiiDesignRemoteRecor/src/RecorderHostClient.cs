@@ -39,6 +39,11 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             return Channel.GetSerializableTypes();
         }
 
+        public HostPopupAnticipateState GetAnticipateState()
+        {
+            return Channel.GetAnticipateState();
+        }
+
         public void RecordDescriptorsInProject(AutomationDescriptor[] descriptors, bool requiresConfirmation, Rectangle[] elementLocations)
         {
             Channel.RecordDescriptorsInProject(descriptors, requiresConfirmation, elementLocations);

@@ -233,8 +233,8 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                         }
 
                         // set the IWebBrowser object for events and attach a document
-                        IHTMLDocument2 htmlDoc = (IHTMLDocument2)InternetExplorerActions.GetDocumentFromHwnd(ptrOwner);
-                        IHTMLWindow2 wnd = htmlDoc.parentWindow;
+                        dynamic htmlDoc = InternetExplorerActions.WaitForDocument(ptrOwner, 0);
+                        object wnd = htmlDoc.parentWindow;
                         recorder.SetSite(wnd, pid);
                         object arg = new object();
                         // Calls the document-complete handler directly so the current document is
@@ -256,18 +256,18 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             string installPath = null;
             // A 64-bit process on x64 reads the 32-bit registry view explicitly, where BinPath is
             // stored.
-            if (Settings.GetPlatform() == Settings.Platform.x64 && IntPtr.Size == 8)
+            if (Settings.GetPlatform() == Settings.Platform.X64 && IntPtr.Size == 8)
             {
                 UIntPtr key;
                 int regOpenCode = Settings.Win32.RegOpenKeyEx(Settings.Win32.HKEYS.HKEY_LOCAL_MACHINE, "SOFTWARE\\Telerik\\TestStudio",
-                    0, Settings.Win32.KeySecurityAccessMode.QueryValue | Settings.Win32.KeySecurityAccessMode.KeyWOW64_32Key, out key);
-                if (regOpenCode == (int)Settings.Win32.ErrorCode.ERROR_SUCCESS)
+                    0, Settings.Win32.KeySecurityAccessMode.KEY_QUERY_VALUE | Settings.Win32.KeySecurityAccessMode.KEY_WOW64_32KEY, out key);
+                if (regOpenCode == 0)
                 {
                     // Holds up to 1024 characters; a longer value fails RegGetValue and leaves
                     // installPath null.
                     StringBuilder buffer = new StringBuilder(1024);
                     uint bufferSize = (uint)buffer.Capacity;
-                    long returnValue = Settings.Win32.RegGetValue(key, null, "BinPath", Settings.Win32.RRF.RRF_RT_REG_SZ, UIntPtr.Zero, buffer, ref bufferSize);
+                    long returnValue = Settings.Win32.RegGetValue(key, null, "BinPath", Settings.Win32.RRF_RT_REG_SZ, UIntPtr.Zero, buffer, ref bufferSize);
                     if (0 == returnValue)
                         installPath = buffer.ToString();
 
@@ -276,12 +276,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             }
             else
             {
-                Microsoft.Win32.RegistryKey regRoot = RegistryConstants.GetRegistryRoot();
-                if (regRoot != null)
-                {
-                    installPath = regRoot.GetValue("BinPath") as string;
-                    regRoot.Close();
-                }
+                installPath = RegistryConstants.BinPath;
             }
 
             if (!string.IsNullOrEmpty(installPath))

@@ -7,15 +7,16 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.UI;
+using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.UI.RecordingSurface;
 using ArtOfTest.Common.Extensibility;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.Common.Win32.NativeMethods;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Execution;
+using ArtOfTest.WebAii.Design.ImageCapturing;
 using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
-using ArtOfTest.WebAii.Shared.ExecutionCore.Recording;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.TestingFramework.WpfExtension;
 using Telerik.TestingFramework.XamlExtension;
@@ -41,6 +42,15 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         private static ITestStudioPkg s_wpfPkg;
         private static Dictionary<int, WpfRemoteRecorder> s_attachedHWNDS = new Dictionary<int, WpfRemoteRecorder>();
         private static readonly object s_obj_lock = new object();
+        /// <summary>
+        /// The host's placeholder elements this recorder is mapping to elements of the application (StartMapping,
+        /// AddElementsForMapping); each leaves the list when it is mapped or deleted (RemoveMappedElement).
+        /// </summary>
+        private List<INodeData> _mappingElements = new List<INodeData>();
+        /// <summary>
+        /// The element image the host asked this recorder to record (StartImageRecording).
+        /// </summary>
+        private ElementImageData _imageData;
         #endregion
 
         #region Constructors
@@ -148,12 +158,12 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             Core.Utils.SetHost(_host);
 
             // This lookup assumes the communication layer already has an entry for this HWND. If
-            // it does not, the indexer throws before any recorder state is registered.
-            _techSpecific = WpfCommunicationEntryPoint.Comms[_hwnd].TechSpecific;
+            // it does not, the lookup throws before any recorder state is registered.
+            _techSpecific = WpfCommunicationEntryPoint.Comms.First(c => c.Hwnd == _hwnd).TechSpecific;
             
             // The handler is subscribed before the duplicate check below, so a rejected duplicate
             // instance stays subscribed as well.
-            _techSpecific.WindowDestroyed += new EventHandler<WindowEventArgs>(_watcher_WindowDestroyed);
+            _techSpecific.WindowDestroyed += _watcher_WindowDestroyed;
 
             int hwnd = _hwnd.ToInt32();
             if (!s_attachedHWNDS.ContainsKey(hwnd))
@@ -202,9 +212,9 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         /// own HWND. Teardown unbinds the surface, unsubscribes and removes the registry entry, so
         /// a later connect can attach again.
         /// </summary>
-        void _watcher_WindowDestroyed(object sender, WindowEventArgs e)
+        void _watcher_WindowDestroyed(IntPtr handle)
         {
-            if (e.Window.Handle == _hwnd)
+            if (handle == _hwnd)
             {
                 TraceInfo.Recording.StartFunctionScope();
 
@@ -287,13 +297,13 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             string binPath = null;
             // A 64-bit process on a 64-bit OS reads the 64-bit registry view explicitly. Other
             // combinations use the default root.
-            if(Settings.GetPlatform() == Settings.Platform.x64 && IntPtr.Size == 8)
+            if(Settings.GetPlatform() == Settings.Platform.X64 && IntPtr.Size == 8)
             {
                 UIntPtr subKeyHandle;
-                if (Settings.Win32.RegOpenKeyEx(Settings.Win32.HKEYS.HKLM,
+                if (Settings.Win32.RegOpenKeyEx(Settings.Win32.HKEYS.HKEY_LOCAL_MACHINE,
                                  @"SOFTWARE\Telerik\TestStudio",
                                  0, 
-                                 Settings.Win32.KeySecurityAccessMode.Read64, out subKeyHandle) == 0)
+                                 Settings.Win32.KeySecurityAccessMode.KEY_QUERY_VALUE | Settings.Win32.KeySecurityAccessMode.KEY_WOW64_64KEY, out subKeyHandle) == 0)
                 {
                     var bufferSize = 1024;
                     var buffer = new System.Text.StringBuilder(bufferSize);
@@ -309,12 +319,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             }
             else
             {
-                var regKey = RegistryConstants.GetRegistryRoot();
-                if (regKey != null)
-                {
-                    binPath = regKey.GetValue("BinPath") as string;
-                    regKey.Close();
-                }
+                binPath = RegistryConstants.BinPath;
             }
 
             if (!string.IsNullOrEmpty(binPath))
@@ -432,6 +437,90 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         TechnologyType IHtmlRecorderHostEventCallbacks.TechType()
         {
             return TechnologyType.Wpf;
+        }
+
+        /// <summary>
+        /// As HighlightOnSurface, for the element the find clauses name in the application.
+        /// </summary>
+        void IHtmlRecorderHostEventCallbacks.HighlightElementOnSurface(string[] findClauses, TechnologyType elementTechType)
+        {
+            _rsm.RecordingSurface.RecordingTarget.EnsureStateIsCurrent();
+
+            var target = _rsm.RecordingSurface.RecordingTarget.LocateInHost(findClauses);
+
+            if (null != target)
+            {
+                _rsm.UIThread.Invoke(new Action(() =>
+                {
+                    _rsm.DoToggleHighlighting(true);
+                    _rsm.HighlightElement(new List<ITargetElement>() { target }, false);
+                }));
+            }
+        }
+
+        /// <summary>
+        /// Starts mapping the host's placeholder elements to elements of the application: the recorder holds them and
+        /// turns highlighting on, so the user picks the application's element for each.
+        /// </summary>
+        void IHtmlRecorderHostEventCallbacks.StartMapping(List<INodeData> dummyElements)
+        {
+            _mappingElements = new List<INodeData>();
+            ((IHtmlRecorderHostEventCallbacks)this).AddElementsForMapping(dummyElements);
+            _rsm.UIThread.Invoke(new Action(() => _rsm.DoToggleHighlighting(true)));
+        }
+
+        void IHtmlRecorderHostEventCallbacks.AddElementsForMapping(List<INodeData> dummyElements)
+        {
+            if (dummyElements == null)
+                return;
+
+            foreach (INodeData element in dummyElements)
+            {
+                if (element != null && !_mappingElements.Contains(element))
+                    _mappingElements.Add(element);
+            }
+        }
+
+        void IHtmlRecorderHostEventCallbacks.RemoveMappedElement(INodeData dummyElement)
+        {
+            _mappingElements.Remove(dummyElement);
+        }
+
+        /// <summary>
+        /// Mapping goes on while placeholder elements are left to map.
+        /// </summary>
+        bool IHtmlRecorderHostEventCallbacks.IsMapping()
+        {
+            return _mappingElements.Count > 0;
+        }
+
+        /// <summary>
+        /// Holds the element image the host asks for and brings the application to the front, where the user records
+        /// the element it shows (this recorder records whenever it is attached; see ToggleRecording).
+        /// </summary>
+        void IHtmlRecorderHostEventCallbacks.StartImageRecording(ElementImageData data)
+        {
+            _imageData = data;
+            User32.SetForegroundWindow(_hwnd);
+        }
+
+        /// <summary>
+        /// Looks for the element's image in the application's window as it is now and tells the user whether it is
+        /// there.
+        /// </summary>
+        void IHtmlRecorderHostEventCallbacks.LocateElementByImage(ElementImageData data)
+        {
+            bool found = InternetExplorerHtmlRecorderHostEventCallbacks.IsImageOnHost(_rsm.RecordingSurface.RecordingTarget, data);
+            MessageBoxes.ShowDialog(found ? "Element image found in the application" : "Can't find Element image in the application",
+                WinForm::MessageBoxButtons.OK, found ? WinForm::MessageBoxIcon.Information : WinForm::MessageBoxIcon.Warning);
+        }
+
+        /// <summary>
+        /// Brings the application window the recorder is attached to to the front.
+        /// </summary>
+        void IHtmlRecorderHostEventCallbacks.ShowRecorderWindow(RecorderMode mode)
+        {
+            User32.SetForegroundWindow(_hwnd);
         }
 
         #endregion IHtmlRecorderHostEventCallbacks

@@ -301,6 +301,13 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         [DllImport("user32.dll")]
         public static extern bool SetForegroundWindow(IntPtr hWnd);
 
+        /// <summary>
+        /// Makes hWndNewParent the parent window of hWndChild (the WPF recorder puts its hidden window into the
+        /// recorded application's window); returns the previous parent, or IntPtr.Zero on failure.
+        /// </summary>
+        [DllImport("user32.dll", SetLastError = true)]
+        public static extern IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
+
         [DllImport("user32.dll")]
         public static extern IntPtr SetFocus(IntPtr hWnd);
 

@@ -9,6 +9,7 @@ namespace ArtOfTest.ShDocVw
     public interface IWebBrowser2
     {
         object Document { get; }
+        int HWND { get; }
         string LocationURL { get; }
         string FullName { get; }
         string StatusText { get; set; }
@@ -25,7 +26,11 @@ namespace ArtOfTest.ShDocVw
     /// <summary>The browser the add-on is given when IE loads it.</summary>
     public interface WebBrowserClass : IWebBrowser2
     {
+        /// <summary>Raised when the browser (IE) quits.</summary>
+        event DWebBrowserEvents2_OnQuitEventHandler OnQuit;
     }
+
+    public delegate void DWebBrowserEvents2_OnQuitEventHandler();
 
     /// <summary>The Internet Explorer application object.</summary>
     public interface InternetExplorer : IWebBrowser2

@@ -15,6 +15,15 @@ namespace Telerik.TestingFramework.WpfExtension
         static List<WpfCommunication> _comms = new List<WpfCommunication>();
         static object _syncRoot = new object();
 
+        /// <summary>
+        /// The connections made so far, each with its window (Hwnd) and that window's watcher (TechSpecific); the
+        /// design WPF recorder, loaded into the same process, takes its window's watcher from here.
+        /// </summary>
+        internal static WpfCommunication[] Comms
+        {
+            get { lock (_syncRoot) { return _comms.ToArray(); } }
+        }
+
         private static void OnWindowClosed(IntPtr handle)
         {
             ThreadPool.QueueUserWorkItem(state =>

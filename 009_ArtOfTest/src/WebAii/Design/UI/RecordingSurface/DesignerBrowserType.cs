@@ -75,7 +75,12 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         /// popup caused to recorder. For example this dialog can be the 
         /// usual "Add to test?" dialog or a file drop dialog.
         /// </summary>
-        WaitingForPopup
+        WaitingForPopup,
+        /// <summary>
+        /// This means that the Host expects the popup the recorder attaches to
+        /// to be closed, so the recorder records its close too.
+        /// </summary>
+        Close
     }    
 
     /// <summary>
@@ -107,5 +112,11 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         /// </summary>
         [OperationContract]
         System.Collections.Generic.List<string> GetSerializableTypes();
+
+        /// <summary>
+        /// The state of the host's popup anticipation (Close: the popup the recorder attaches to is expected to close).
+        /// </summary>
+        [OperationContract]
+        HostPopupAnticipateState GetAnticipateState();
     }
 }

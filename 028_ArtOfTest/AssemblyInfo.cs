@@ -1,0 +1,5 @@
+using System.Runtime.CompilerServices;
+
+// The design WPF recorder (ArtOfTest.WebAii.Design.RemoteRecorder, WpfRemoteRecorder), loaded into the application next
+// to this agent, takes its window's watcher (TechSpecific) from the agent's connections (WpfCommunicationEntryPoint.Comms).
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.RemoteRecorder")]
