@@ -31,6 +31,10 @@ using System.Runtime.CompilerServices;
 // The scheduling client (083) serves the service's runner controller through the internal RemoteRunner.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Scheduling.Client")]
 
+// The standalone IDE (078) logs through the internal LogEntriesList, names the code model's internal ProjectLanguage
+// (export to a Visual Studio project), the internal package contract ITestStudioPkg and the data pane.
+[assembly: InternalsVisibleTo("Telerik.TestStudio")]
+
 // The results viewer program (082) shows its result files in the viewer through the internal members its host control
 // calls (the selected run, opening it, the calendar, the test results pane's state) and reads them as RunResultNodes.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.ResultsViewer")]

@@ -34,7 +34,7 @@ namespace Telerik.TestStudio
         public void Initialize(ArtOfTest.WebAii.Design.ProjectModel.StandaloneHost host)
         {
             this._host = host;
-            this.ElementsContainer.Child = this._host.Orchestrator.ElementsExplorer;
+            this.ElementsContainer.Content = this._host.Orchestrator.ElementsExplorer;
             this._host.TestSelected += new EventHandler<ArtOfTest.WebAii.Design.EventArguments.TestEventArg>(host_TestSelected);
             this._host.TestClosed += new EventHandler<ArtOfTest.WebAii.Design.EventArguments.TestEventArg>(_host_TestClosed);
             this._host.TestDeleted += new EventHandler<ArtOfTest.WebAii.Design.EventArguments.DeleteTestEventArg>(_host_TestDeleted);
@@ -67,6 +67,20 @@ namespace Telerik.TestStudio
         }
 
         #region ICommandHandler
+        /// <summary>
+        /// The current command handler contract (ICommandHandler): routed to the older form below, with the
+        /// command's source as its argument.
+        /// </summary>
+        public void HandleCommand(System.Windows.Input.RoutedCommand command, System.Windows.Input.ExecutedRoutedEventArgs e)
+        {
+            HandleCommand((System.Windows.Input.ICommand)command, e == null ? null : e.OriginalSource);
+        }
+
+        public bool CanExecute(System.Windows.Input.RoutedCommand command, System.Windows.Input.CanExecuteRoutedEventArgs e)
+        {
+            return CanExecute((System.Windows.Input.ICommand)command);
+        }
+
         public void HandleCommand(System.Windows.Input.ICommand command, object commandArgs)
         {
         }
