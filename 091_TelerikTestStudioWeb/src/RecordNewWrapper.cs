@@ -59,16 +59,15 @@ namespace Telerik.TestStudio.Web
             // extension is appended after Path.Combine.
             string newtestName = Path.Combine(_host.SelectedProject.RootNode.FilePath, TestTypeSelector.GetNewTestName(_host.SelectedProject.RootNode, _webPkg)) + ".tstest";
 
-            TestNode newTest = _host.CreateNewTest(_host.SelectedProject.RootNode, newtestName, true, TestType.Web);
-            // Set before the test context and selection change below, so selecting the new test
-            // does not open it for editing.
-            newTest.EditWhenPrepared = false;
+            // The project's data manager writes the new test's file and gives the test it loaded from it.
+            LightTest newLightTest = _host.SelectedProject.DataManager.LightProject.CreateTest(TestType.Web, newtestName);
+            Test newTest = (Test)_host.SelectedProject.DataManager.ProjectModule.GetTest(newLightTest.Id);
 
             // The test context has to be set and the selection event fired before the recorder
             // starts, so that the recorder attaches to the new test.
-            _host.UIInteraction.SetTestContext(newTest.Test);
-            _host.FireTestSelected(new ArtOfTest.WebAii.Design.EventArguments.TestEventArg(newTest.Test));
-            _host.UIInteraction.LaunchRecorder(true);
+            _host.UIInteraction.SetTestContext(newTest);
+            _host.FireTestSelected(new ArtOfTest.WebAii.Design.EventArguments.TestEventArg(newTest));
+            _host.UIInteraction.LaunchRecorder();
             _webPkg.InRecordATestCommand = false;
         }
     }

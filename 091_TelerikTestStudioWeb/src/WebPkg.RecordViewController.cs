@@ -1,0 +1,57 @@
+using System.Windows.Input;
+using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Design.EventArguments;
+using ArtOfTest.WebAii.Design.UI;
+
+namespace Telerik.TestStudio.Web
+{
+    /// <summary>
+    /// The record view's controller (steps, storyboard and data views, the recorder's commands, the coded steps' editor):
+    /// it gets the package's commands and the host's project and test events.
+    /// </summary>
+    internal partial class WebPkg
+    {
+        private RecordViewController _controller;
+
+        partial void BuildController(IRecordView recordView)
+        {
+            _controller = new RecordViewController(recordView, _ribbonTabWrapper);
+            _codeEditor = _controller;
+        }
+
+        partial void OnCommand(ICommand command, object parameter)
+        {
+            if (_controller != null)
+                _controller.HandleCommand(command, parameter);
+        }
+
+        partial void OnCanExecute(ICommand command, ref bool canExecute)
+        {
+            canExecute = _controller != null && _controller.CanExecute(command);
+        }
+
+        partial void OnProjectClosed(ProjectClosedEventArg e)
+        {
+            if (_controller != null)
+                _controller.ProjectClosed(e);
+        }
+
+        partial void OnTestSelected(TestEventArg e)
+        {
+            if (_controller != null)
+                _controller.TestSelected(e);
+        }
+
+        partial void OnTestClosed(TestEventArg e)
+        {
+            if (_controller != null)
+                _controller.TestClosed(e);
+        }
+
+        partial void OnTestDeleted(DeleteTestEventArg e)
+        {
+            if (_controller != null)
+                _controller.TestDeleted(e);
+        }
+    }
+}
