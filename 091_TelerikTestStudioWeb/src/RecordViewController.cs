@@ -18,6 +18,8 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.Common.Design.UI.TypeEditors;
 using ArtOfTest.Common.Design.UI.CommonDialogs;
 using ArtOfTest.WebAii.Design.EventArguments;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
+using ArtOfTest.WebAii.Design.UI.TypeEditors;
 using System.Windows;
 using System.Windows.Input;
 using System.Reflection;
@@ -101,8 +103,8 @@ namespace Telerik.TestStudio.Web
         /// <param name="Id"></param>
         void ICodeEditor.UpdateStepId(string oldId, string Id)
         {
-            _recordView.SelectedTest.TestView.Controller.ExecuteCommand(TestExplorerCommands.FindStepById, oldId);
-            StepViewModel currentStep = _recordView.SelectedTest.TestView.Controller.RetrieveCommandResponse() as StepViewModel;
+            SelectedTest.TestView.Controller.ExecuteCommand(TestExplorerCommands.FindStepById, oldId);
+            StepViewModel currentStep = SelectedTest.TestView.Controller.RetrieveCommandResponse() as StepViewModel;
             currentStep.AutomationStep.Id = Id;
         }
 
@@ -128,7 +130,7 @@ namespace Telerik.TestStudio.Web
         /// <param name="eventHandler"></param>
         void ICodeEditor.AttachHandler(TestCodeEvent type, EventHandler eventHandler)
         {
-            _codeStepPanel.AttachHandler(type, eventHandler);
+            _codeStepPanel.AttachHandler(type, new RoutedEventHandler(eventHandler));
         }
 
         /// <summary>
@@ -158,7 +160,7 @@ namespace Telerik.TestStudio.Web
         /// <param name="eventHandler"></param>
         void ICodeEditor.DetachHandler(TestCodeEvent type, EventHandler eventHandler)
         {
-            _codeStepPanel.DetachHandler(type, eventHandler);
+            _codeStepPanel.DetachHandler(type, new RoutedEventHandler(eventHandler));
         }
 
         /// <summary>
@@ -320,7 +322,7 @@ namespace Telerik.TestStudio.Web
             else
             {
                 _recordView.Host.SetHostStatus("Unable to launch recorder. Please see log (Help Tab) for more information.", false);
-                TraceInfo.Trace("Error launching the recorder. Error : " + error);				
+                TraceInfo.Recording.WriteLine("Error launching the recorder. Error : " + error);				
             }
         }
 
@@ -334,14 +336,14 @@ namespace Telerik.TestStudio.Web
             // Code can only be shown when the test has a code-behind file. With context on, it is
             // shown for the whole test or for an intrinsic step; a coded step is always shown,
             // with or without context.
-            bool canedittest = _recordView.SelectedTest != null && _recordView.SelectedTest.HasCodeBehind;
+            bool canedittest = _recordView.SelectedTest != null && SelectedTest.HasCodeBehind;
             bool editFromAll = _selectedStep == null && ShowContext;
-            bool editFromStep = _selectedStep != null && _selectedStep.AutomationStep.StepState == AutomationStepState.Intrinsic && ShowContext;
+            bool editFromStep = _selectedStep != null && _selectedStep.AutomationStep.StepState == AutomationStepState.NoCode && ShowContext;
             bool editFromCodeStep = _selectedStep != null && _selectedStep.AutomationStep.StepState == AutomationStepState.Coded;
 
             if (canedittest && (editFromAll || editFromStep || editFromCodeStep))
             {
-                _recordView.Host.ShowTestCodeFile(_recordView.SelectedTest, this._selectedStep);
+                _recordView.Host.ShowTestCodeFile(SelectedTest, this._selectedStep);
                 SetToolStripVisibilities();
             }
             else
@@ -362,7 +364,7 @@ namespace Telerik.TestStudio.Web
             _codeStepPanel.RoutineLabel.Visibility = isCodedStep ? Visibility.Visible : Visibility.Collapsed;            
             _codeStepPanel.Description.Visibility =  isCodedStep ? Visibility.Visible : Visibility.Collapsed;
 			_codeStepPanel.DescriptionLabel.Visibility =  isCodedStep ? Visibility.Visible : Visibility.Collapsed;
-            _codeStepPanel.ShowContext.IsEnabled = _recordView.SelectedTest != null && _recordView.SelectedTest.HasCodeBehind;
+            _codeStepPanel.ShowContext.IsEnabled = _recordView.SelectedTest != null && SelectedTest.HasCodeBehind;
         }
 
 	    /// <summary>
@@ -373,7 +375,7 @@ namespace Telerik.TestStudio.Web
             // Perform a save incase we have dirty code.
             if (_recordView.SelectedTest != null)
             {
-                _recordView.Host.CodeService.CleanupTestCodeFileEditor(_recordView.SelectedTest);
+                _recordView.Host.CodeService.CleanupTestCodeFileEditor(_recordView.SelectedTest.GetLightTestByTest().LightCodeFile);
             }
             _codeStepPanel.DisableCodeStepPanel();
 	    }
@@ -410,7 +412,7 @@ namespace Telerik.TestStudio.Web
             {
                 // Example header: "Steps - folder\test.tstest*" while the test has unsaved
                 // changes, without the trailing "*" once saved.
-                this._recordView.Container.Header = string.Format("{0} - {1}{2}", name, this._recordView.SelectedTest.Path, this._recordView.SelectedTest.TestNode.IsDirty ? "*" : string.Empty);
+                this._recordView.Container.Header = string.Format("{0} - {1}{2}", name, this.SelectedTest.Path, this.SelectedTest.IsDirty ? "*" : string.Empty);
             }
             else
             {
@@ -432,7 +434,7 @@ namespace Telerik.TestStudio.Web
             _storyboard.ShutDown();
             _data.UnBind();
             _recordView.PropertyGrid.SelectedObject = null;
-            ArtOfTest.WebAii.Design.Orchestrator.Current.ElementsExplorer.UnBind();
+            ArtOfTest.WebAii.Design.Orchestrator.Current.ElementsExplorer.RefreshElements(false);
             InitCodeStepPanel();
             _recordView.SelectedTest = null;
             this._selectedStep = null;
@@ -452,7 +454,7 @@ namespace Telerik.TestStudio.Web
 
             // Looked up once for every command; commands that use it assume a web recorder is
             // registered, otherwise the cast gives null.
-            WebRecorderWindowManager webRecorderWindowManager = Orchestrator.Current.Recorders[TestType.Web] as WebRecorderWindowManager;
+            IWebRecorderWindowManager webRecorderWindowManager = Orchestrator.Current.Recorders[TestType.Web] as IWebRecorderWindowManager;
 
             if (command == Commands.ViewSteps)
             {
@@ -470,13 +472,13 @@ namespace Telerik.TestStudio.Web
             {
                    // Execution is only started when the host agrees the test is ready; a false
                    // result skips it silently.
-                   if (_recordView.Host.PrepareToExecuteTest(_recordView.SelectedTest))
-                        _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.ExecuteScenario, ExecutionType.WithDebugging);                                            
+                   if (_recordView.Host.PrepareToExecuteTest(SelectedTest))
+                        _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.ExecuteScenario, ExecutionType.QuickExecution);                                            
             }
             else if (command == Commands.QuickExecutionExecuteNoDebugger)
             {
-                    if (_recordView.Host.PrepareToExecuteTest(_recordView.SelectedTest))
-                        _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.ExecuteScenarioNoDebugger, ExecutionType.WithDebugging);                                        
+                    if (_recordView.Host.PrepareToExecuteTest(SelectedTest))
+                        _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.ExecuteScenarioNoDebugger, ExecutionType.QuickExecution);                                        
             }
             else if (command == Commands.ShowDebuggerOptions)
             {
@@ -484,7 +486,7 @@ namespace Telerik.TestStudio.Web
             }
             else if (command == Commands.RecaptureStoryboard)
             {
-                _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.RecaptureStoryboard, ExecutionType.StoryboardRecapture);                
+                _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.RecaptureStoryboard, ExecutionType.Recapture);                
             }
             else if (command == Commands.QuickExecutionAbort)
             {
@@ -504,10 +506,10 @@ namespace Telerik.TestStudio.Web
                 // --------------------------
                 // HTML case
                 // --------------------------
-                if (_recordView.SelectedTest.IsSilverlightApp == false)
+                if (SelectedTest.IsSilverlightApp == false)
                 {
                     // commandArgs, when present, must be a bool; null is treated as false.
-                    webRecorderWindowManager.EnsureActiveBrowser(BrowserLaunched, BrowserType.InternetExplorer,
+                    webRecorderWindowManager.EnsureActiveRecorder(BrowserLaunched,
                         string.Empty, commandArgs != null ? (bool)commandArgs : false);
                 }
                 else
@@ -518,17 +520,17 @@ namespace Telerik.TestStudio.Web
                 // in FF/Chrome from an existing directory.
                 // --------------------------
                 {
-                    if (_recordView.SelectedTest.SilverlightAppRecordLocal == false)
+                    if (SelectedTest.SilverlightAppRecordLocal == false)
                     {
                         // Launch fresh, in SL mode, and pass the URL
-                        webRecorderWindowManager.EnsureActiveBrowser(BrowserLaunched, BrowserType.InternetExplorer,
-                            _recordView.SelectedTest.SilverlightAppWebUrl, commandArgs != null ? (bool)commandArgs : false, true);
+                        webRecorderWindowManager.EnsureActiveRecorder(BrowserLaunched,
+                            SelectedTest.SilverlightAppWebUrl, commandArgs != null ? (bool)commandArgs : false);
                     }
                     else 
                     {
                         // Launch silverlight html load from local file (can only use FF/Chrome)                        
-                        webRecorderWindowManager.EnsureActiveBrowser(BrowserLaunched, BrowserType.SilverlightLocal,
-                             _recordView.SelectedTest.SilverlightAppLocalDirectory, commandArgs != null ? (bool)commandArgs : false);
+                        webRecorderWindowManager.EnsureActiveRecorder(BrowserLaunched,
+                             SelectedTest.SilverlightAppLocalDirectory, commandArgs != null ? (bool)commandArgs : false);
                     }
 
                     // Note : local recording, starting from external URL is not supported
@@ -541,7 +543,7 @@ namespace Telerik.TestStudio.Web
                 // launch is pending, and it blocks the normal launch until BrowserLaunched clears
                 // it.
                 _isLaunchingRecorder = true;
-                ArtOfTest.WebAii.Design.Orchestrator.Current.Recorder.LaunchNewRecorder(BrowserLaunched, FloatingUIMode.Record, BrowserType.InternetExplorer, string.Empty);
+                ArtOfTest.WebAii.Design.Orchestrator.Current.Recorder.LaunchNewRecorder(BrowserLaunched, FloatingUIMode.Normal, BrowserType.InternetExplorer, string.Empty);
             }
             else if (command == Commands.RecordingConnectRecorder)
             {
@@ -549,15 +551,15 @@ namespace Telerik.TestStudio.Web
                 _recordView.Host.SetHostStatus("Connecting recorder...", true);
                 // commandArgs must be a boxed IntPtr window handle here; null or another type
                 // throws on the cast.
-                webRecorderWindowManager.AttachRecorderToWindow(BrowserLaunched, (IntPtr)commandArgs);
+                RecordersController.ConnectToExistingBrowser((IntPtr)commandArgs, BrowserLaunched);
             }
             else if (command == Commands.SilverlightConfigure)
             {
-                SilverlightOptions silverlightOptions = new SilverlightOptions(_recordView.SelectedTest);
+                SilverlightOptions silverlightOptions = new SilverlightOptions(SelectedTest);
                 ArtOfTest.Common.Design.UI.ModalWindow.Show(silverlightOptions, null);
                 // The dialog is modal, so the container is reconfigured only after the user closes
                 // it, picking up any changed Silverlight settings.
-                _testExplorerContainer.ConfigureContainerForTest(_recordView.SelectedTest);
+                _testExplorerContainer.ConfigureContainerForTest(SelectedTest);
             }                
             else if (command == Commands.AddIfThenElse)
             {
@@ -617,11 +619,11 @@ namespace Telerik.TestStudio.Web
                 {
                     // With an active recorder the step starts with the current page URL; otherwise
                     // a placeholder text is stored for the user to replace in the property grid.
-                    Orchestrator.Current.RecordDescriptorsInProject(new WaitForUrlActionDescriptor(webRecorderWindowManager.ActivePage.EntireUrl));                    
+                    Orchestrator.Current.RecordDescriptorsInProject(new WaitForUrlActionDescriptor { Url = webRecorderWindowManager.GetActiveBrowserOrNull().Url });                    
                 }
                 else
                 {
-                    Orchestrator.Current.RecordDescriptorsInProject(new WaitForUrlActionDescriptor("Enter URL in properties"));  
+                    Orchestrator.Current.RecordDescriptorsInProject(new WaitForUrlActionDescriptor { Url = "Enter URL in properties" });  
                 }
             }
             else if (command == Commands.AddDialogAlert)
@@ -634,7 +636,7 @@ namespace Telerik.TestStudio.Web
             }
             else if (command == Commands.AddDialogDownload)
             {
-                _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.RecordDialogHandler, DialogType.DownloadPrompt);
+                _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.RecordDialogHandler, DialogType.Download);
             }
             else if (command == Commands.AddDialogGeneric)
             {
@@ -646,7 +648,7 @@ namespace Telerik.TestStudio.Web
             } 
             else if (command == Commands.AddDialogUpload)
             {
-                _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.RecordDialogHandler, DialogType.UploadPrompt);
+                _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.RecordDialogHandler, DialogType.FileUpload);
             }
             else if (command == Commands.TileRecorderLeft)
             {
@@ -665,9 +667,9 @@ namespace Telerik.TestStudio.Web
                 // The code-behind file is deleted first, then the code service unloads the test,
                 // and the context toggle and editor are switched off so no editor points at the
                 // removed file.
-                var folderNode = (_recordView.Host.SelectedProject.RootNode as FolderNode).GetTestNode(_recordView.SelectedTest);
-                folderNode.DeleteCodeBehindFile();
-                _recordView.Host.CodeService.UnloadTest(_recordView.SelectedTest);
+                var lightTest = _recordView.SelectedTest.GetLightTestByTest();
+                _recordView.Host.SelectedProject.DataManager.LightProject.DeleteCodeBehindFile(lightTest);
+                _recordView.Host.CodeService.UnloadCodeFile(lightTest.LightCodeFile);
                 _codeStepPanel.ShowContext.IsEnabled = false;
                 _codeStepPanel.ShowContext.IsChecked = false;
                 this._codeStepPanel.EditorVisible = false;
@@ -677,7 +679,7 @@ namespace Telerik.TestStudio.Web
                 // Relies on CanExecute having required a selected step; otherwise _selectedStep is
                 // null and this throws.
                 DataDrivenPropertyEditorControl editor = new DataDrivenPropertyEditorControl(this._selectedStep.AutomationStep.AutoStep);
-                WinFormModalFrame.Show(editor, _recordView.Host.MainWindow, "Edit step bindings");
+                WinFormModalFrame.Show(editor, _recordView.Host.UIInteraction.MainWindowHandle, "Edit step bindings");
             }
             else if (command == Commands.EditStepVerification)
             {
@@ -720,16 +722,16 @@ namespace Telerik.TestStudio.Web
                 // Silverlight tests use either their local directory with the local browser type
                 // or their web URL.
                 BrowserType btype = BrowserType.InternetExplorer;
-                if (this._recordView.SelectedTest.IsSilverlightApp)
+                if (this.SelectedTest.IsSilverlightApp)
                 {
-                    if (this._recordView.SelectedTest.SilverlightAppRecordLocal)
+                    if (this.SelectedTest.SilverlightAppRecordLocal)
                     {
-                        btype = BrowserType.SilverlightLocal;
-                        startUrl = this._recordView.SelectedTest.SilverlightAppLocalDirectory; 
+                        btype = BrowserType.SilverlightOutOfBrowser;
+                        startUrl = this.SelectedTest.SilverlightAppLocalDirectory; 
                     }
                     else
                     {
-                        startUrl = this._recordView.SelectedTest.SilverlightAppWebUrl;
+                        startUrl = this.SelectedTest.SilverlightAppWebUrl;
                     }                         
                 }               
                 // No launch callback is passed, so _isLaunchingRecorder and the host status are
@@ -772,11 +774,11 @@ namespace Telerik.TestStudio.Web
                 }
                 else if (command == Commands.EditClearAllRemoveCodeBehind)
                 {
-                    if (_recordView.SelectedTest.HasCodeBehind)
+                    if (SelectedTest.HasCodeBehind)
                     {
                         // Removing code-behind is refused while any coded step remains, since
                         // those steps would lose their code.
-                        if (_recordView.SelectedTest.Steps.Any(s => s.StepState == AutomationStepState.Coded))
+                        if (SelectedTest.Steps.Any(s => s.StepState == AutomationStepState.Coded))
                         {
                             return false; // still needs ot be cleaned out manually
                         }
@@ -787,13 +789,13 @@ namespace Telerik.TestStudio.Web
                 }
                 else if (command == Commands.EditClearAllSteps)
                 { 
-                    return _recordView.SelectedTest.Steps.Count > 0; 
+                    return SelectedTest.Steps.Count > 0; 
                 }
                 else if (command == Commands.EditClearAllDropDown)
                 {
                     // The drop-down is enabled when either of its two entries could do something:
                     // steps exist or code-behind exists.
-                    return _recordView.SelectedTest.Steps.Count > 0 || _recordView.SelectedTest.HasCodeBehind; 
+                    return SelectedTest.Steps.Count > 0 || SelectedTest.HasCodeBehind; 
                 }
                 else if (command == RibbonCommands.Cut || command == RibbonCommands.Copy)
                 {
@@ -814,7 +816,7 @@ namespace Telerik.TestStudio.Web
                 }
                 else if (command == Commands.HelpDebugRecord)
                 {
-                    return (ArtOfTest.WebAii.Design.Orchestrator.Current.GetSelectedProject() != null && ArtOfTest.WebAii.Design.Orchestrator.Current.ActiveTest != null);                    
+                    return (ArtOfTest.WebAii.Design.Orchestrator.Current.Project != null && ArtOfTest.WebAii.Design.Orchestrator.Current.ActiveTest != null);                    
                 }
                 else if (command == Commands.ViewStoryboard)
                 {
@@ -869,7 +871,7 @@ namespace Telerik.TestStudio.Web
                     _data.UnBind();
                     // Detaching from the old test keeps it from still driving _selectedStep after
                     // the switch.
-                    _recordView.SelectedTest.AutomationStepSelected -= _selectedTest_AutomationStepSelected;
+                    SelectedTest.AutomationStepSelected -= _selectedTest_AutomationStepSelected;
                 }
                 // Bind the TestExplorer
                 _codeStepPanel.Explorer.Controller.ExecuteCommand(TestExplorerCommands.BindScenario, e.Test);
@@ -879,8 +881,8 @@ namespace Telerik.TestStudio.Web
                 _recordView.SelectedTest = e.Test; 
                 // Subscribed only after SelectedTest is set, so the handler always reads the new
                 // test.
-                _recordView.SelectedTest.AutomationStepSelected += _selectedTest_AutomationStepSelected;
-                _testExplorerContainer.ConfigureContainerForTest(_recordView.SelectedTest);
+                SelectedTest.AutomationStepSelected += _selectedTest_AutomationStepSelected;
+                _testExplorerContainer.ConfigureContainerForTest(SelectedTest);
             }
           
             SetToolStripVisibilities();
@@ -911,7 +913,7 @@ namespace Telerik.TestStudio.Web
             {
                 // Tests are matched by full path ignoring case, not by reference, since the
                 // deleted test object may differ from the one shown.
-                if (_recordView.SelectedTest.GetFullPath().Equals(e.Test.GetFullPath(), StringComparison.OrdinalIgnoreCase))
+                if (SelectedTest.GetFullPath().Equals(e.Test.GetFullPath(), StringComparison.OrdinalIgnoreCase))
                 {
                     UnbindTestView();
                 }
@@ -927,21 +929,29 @@ namespace Telerik.TestStudio.Web
             this._selectedStep = e.SelectedStep;
             // Step selections fired during delete-all or step rename are recorded but cause no
             // editor change.
-            if (!_recordView.SelectedTest.InDeleteAllOperation && !_recordView.SelectedTest.InStepRenameOperation)
+            if (!SelectedTest.InDeleteAllOperation && !SelectedTest.InStepRenameOperation)
             {
                 SetToolStripVisibilities();
 				// there was nothing opened to editas well as no code
-                if (!_codeStepPanel.EditorVisible || !_recordView.SelectedTest.HasCodeBehind || (this._selectedStep.AutomationStep.StepState == AutomationStepState.Intrinsic && !this.ShowContext))
+                if (!_codeStepPanel.EditorVisible || !SelectedTest.HasCodeBehind || (this._selectedStep.AutomationStep.StepState == AutomationStepState.NoCode && !this.ShowContext))
                 {
                     // dont show the code in the editor
                     DisableCodeStepPanel();
                     return;
                 }
-                _recordView.Host.CodeService.ShowTestCodeFile(_recordView.SelectedTest, this._selectedStep);
+                _recordView.Host.ShowTestCodeFile(SelectedTest, this._selectedStep);
             }
         }
 
         private ITestExplorerContainer _testExplorerContainer;
+
+        /// <summary>
+        /// The record view's selected test, a web test.
+        /// </summary>
+        private Test SelectedTest
+        {
+            get { return _recordView.SelectedTest as Test; }
+        }
 
 
 

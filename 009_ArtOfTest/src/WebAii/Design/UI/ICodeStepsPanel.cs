@@ -19,6 +19,38 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         void AttachHandler(TestCodeEvent type, RoutedEventHandler routedEventHandler);
         void DetachHandler(TestCodeEvent type, RoutedEventHandler routedEventHandler);
+        void AttachHandler(TestCodeEvent type, System.Windows.Input.KeyboardFocusChangedEventHandler routedEventHandler);
+        void DetachHandler(TestCodeEvent type, System.Windows.Input.KeyboardFocusChangedEventHandler routedEventHandler);
+        void AttachHandler(TestCodeEvent type, System.Windows.Controls.TextChangedEventHandler textChangedEventHandler);
+        void DetachHandler(TestCodeEvent type, System.Windows.Controls.TextChangedEventHandler textChangedEventHandler);
+        /// <summary>
+        /// The test's step list shown above the code editor; its controller takes the record view's step commands.
+        /// </summary>
+        TestExplorer2 Explorer { get; }
+        /// <summary>
+        /// Puts the step list into the panel (before its controller gets its container).
+        /// </summary>
+        void RegisterTestExplorer(TestExplorer2 explorer);
+        /// <summary>
+        /// True when the step list, not the code editor, has the focus (cut, copy and paste go to it).
+        /// </summary>
+        bool TestExplorerActive { get; }
+        bool EditorVisible { get; set; }
+        /// <summary>
+        /// Parses the shown code again.
+        /// </summary>
+        void Reparse();
+        /// <summary>
+        /// Toggles showing a step's code within the whole test's code.
+        /// </summary>
+        System.Windows.Controls.Primitives.ToggleButton ShowContext { get; }
+        /// <summary>
+        /// A coded step's routine and description, with their labels (shown for a coded step without context).
+        /// </summary>
+        System.Windows.Controls.TextBox Routine { get; }
+        UIElement RoutineLabel { get; }
+        System.Windows.Controls.TextBox Description { get; }
+        UIElement DescriptionLabel { get; }
         void CopyToClipboard();
         void CutToClipboard();
         void PasteFromClipboard();

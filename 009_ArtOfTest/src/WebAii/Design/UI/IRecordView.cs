@@ -12,6 +12,16 @@ namespace ArtOfTest.WebAii.Design.UI
         IUIProject Host { get; }
 
         /// <summary>
+        /// The panel that shows the test's steps, storyboard or data; its header names the view and the test.
+        /// </summary>
+        Telerik.Windows.Controls.RadTileViewItem Container { get; }
+
+        /// <summary>
+        /// The property grid of the selected step.
+        /// </summary>
+        System.Windows.Forms.PropertyGrid PropertyGrid { get; }
+
+        /// <summary>
         /// Loads the recording commands that fit the given test type.
         /// </summary>
         void SwitchPackage(TestType testType);

@@ -12,5 +12,11 @@ namespace ArtOfTest.WebAii.Design.UI
         /// The browsers a recorder is connected to now.
         /// </summary>
         IEnumerable<Browser> GetRunningRecorders();
+
+        /// <summary>
+        /// Puts the recording browser on the left (right) half of the screen, beside the IDE.
+        /// </summary>
+        void TileRecorderLeft();
+        void TileRecorderRight();
     }
 }
