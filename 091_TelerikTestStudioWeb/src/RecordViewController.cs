@@ -103,8 +103,8 @@ namespace Telerik.TestStudio.Web
         /// <param name="Id"></param>
         void ICodeEditor.UpdateStepId(string oldId, string Id)
         {
-            SelectedTest.TestView.Controller.ExecuteCommand(TestExplorerCommands.FindStepById, oldId);
-            StepViewModel currentStep = SelectedTest.TestView.Controller.RetrieveCommandResponse() as StepViewModel;
+            _recordView.SelectedTest.TestView.Controller.ExecuteCommand(TestExplorerCommands.FindStepById, oldId);
+            StepViewModel currentStep = _recordView.SelectedTest.TestView.Controller.RetrieveCommandResponse() as StepViewModel;
             currentStep.AutomationStep.Id = Id;
         }
 
@@ -913,7 +913,7 @@ namespace Telerik.TestStudio.Web
             {
                 // Tests are matched by full path ignoring case, not by reference, since the
                 // deleted test object may differ from the one shown.
-                if (SelectedTest.GetFullPath().Equals(e.Test.GetFullPath(), StringComparison.OrdinalIgnoreCase))
+                if (_recordView.SelectedTest.GetFullPath().Equals(e.Test.GetFullPath(), StringComparison.OrdinalIgnoreCase))
                 {
                     UnbindTestView();
                 }
