@@ -62,7 +62,7 @@ namespace Telerik.TestStudio.Wpf
         {
             if (_editingTest.IsDataDriven)
             {
-                if (_editingTest.TestCase.DataType == TestDataType.BuiltIn)
+                if (_editingTest.TestCase.DataType == TestDataType.BuiltInGrid)
                 {
                     this.dataBindButton.Text = "BuiltInGrid";
                 }
@@ -206,17 +206,17 @@ namespace Telerik.TestStudio.Wpf
 
         private void cSVToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CreateNewDataSource(TestDataType.CSV);
+            CreateNewDataSource(TestDataType.CSVFile);
         }
 
         private void xMLToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CreateNewDataSource(TestDataType.XML);
+            CreateNewDataSource(TestDataType.XmlFile);
         }
 
         private void dataBaseToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            CreateNewDataSource(TestDataType.Database);
+            CreateNewDataSource(TestDataType.DataBaseSource);
         }
 
         #endregion //Create New Data Ssuorce
@@ -240,7 +240,7 @@ namespace Telerik.TestStudio.Wpf
         {
             if (host == null)
             {
-                TraceInfo.Trace(
+                TraceInfo.Recording.WriteLine(
                     "Error launching the recorder. Error: " + error);
             }
             else
@@ -291,7 +291,7 @@ namespace Telerik.TestStudio.Wpf
                     item = this.recordBtn.DropDown.Items.Add(proc.DisplayText, img,
                         delegate(object o, EventArgs args)
                         {
-                            Orchestrator.Current.Recorders[TestType.Wpf].AttachRecorderToApplication(
+                            RecordersController.ConnectToExistingApplication(
                                 proc.ProcessID, new Action<ArtOfTest.Common.IAutomationHost, string>(ApplicationLaunched));
                         }
                     );
@@ -324,8 +324,8 @@ namespace Telerik.TestStudio.Wpf
                         // from the test this toolbar edits.
                         Orchestrator.Current.Recorders[TestType.Wpf].LaunchNewRecorder(
                             new Action<ArtOfTest.Common.IAutomationHost, string>(ApplicationLaunched),
-                        FloatingUIMode.Horizontal, BrowserType.NotSpecified, 
-                        Orchestrator.Current.ActiveTest.ExpandedWpfAppPath );
+                        FloatingUIMode.Normal, BrowserType.NativeApp, 
+                        ((Test)Orchestrator.Current.ActiveTest).ExpandedWpfAppPath );
                     }
                 );
 
@@ -337,8 +337,8 @@ namespace Telerik.TestStudio.Wpf
                     {
                         Orchestrator.Current.Recorders[TestType.Wpf].LaunchNewRecorder(
                             new Action<ArtOfTest.Common.IAutomationHost, string>(ApplicationLaunched),
-                        FloatingUIMode.Vertical, BrowserType.NotSpecified,
-                        Orchestrator.Current.ActiveTest.ExpandedWpfAppPath );
+                        FloatingUIMode.Normal, BrowserType.NativeApp,
+                        ((Test)Orchestrator.Current.ActiveTest).ExpandedWpfAppPath );
                     }
                 );
             }

@@ -37,5 +37,16 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.ThrowsAny<CryptographicException>(() => LicenseManager.DecryptString(Convert.ToBase64String(encrypted)));
             Assert.Throws<FormatException>(() => LicenseManager.DecryptString("not base64!"));
         }
+
+        /// <summary>
+        /// The developer tool bars' code-generation check (CanCodeGen): no licence validates here, so the product runs
+        /// as a trial and the trial's code generation is refused.
+        /// </summary>
+        [Fact]
+        public void NoLicence_TrialMode_RefusesCodeGeneration()
+        {
+            Assert.True(LicenseManager.TrialMode);
+            Assert.False(new LicenseManager().CanCodeGenerate());
+        }
     }
 }

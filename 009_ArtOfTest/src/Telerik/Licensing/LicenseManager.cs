@@ -124,6 +124,33 @@ namespace Telerik.Licensing
         }
 
         /// <summary>
+        /// Whether the product runs as a trial (the developer tool bars' code-generation check): so it does while no
+        /// licence of the IDE ("TESTSTUDIO") validates, which here is always (ValidateLicense refuses).
+        /// </summary>
+        public static bool TrialMode
+        {
+            get
+            {
+                LicenseManager manager = new LicenseManager();
+                manager.SetPrdCode("TESTSTUDIO");
+                return !manager.ValidateLicense();
+            }
+        }
+
+        /// <summary>
+        /// Whether a trial may generate code: only under a licence of the product (the IDE's when none was set) that
+        /// validates; none validates here, so code generation is refused.
+        /// </summary>
+        public bool CanCodeGenerate()
+        {
+            if (_productCode == null)
+            {
+                _productCode = "TESTSTUDIO";
+            }
+            return ValidateLicense();
+        }
+
+        /// <summary>
         /// Ends the program after a refused licence check, with the reason in a message to the user.
         /// </summary>
         public void ShutDownQAEdition()
