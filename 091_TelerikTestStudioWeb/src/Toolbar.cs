@@ -334,33 +334,43 @@ namespace Telerik.TestStudio.Web
             // The recorder registered for TestType.Web is used as a WebRecorderWindowManager.
             // EnsureActiveBrowser reports back through BrowserLaunched with either a host or an
             // error text.
-            WebRecorderWindowManager manager = Orchestrator.Current.Recorders[TestType.Web] as WebRecorderWindowManager;
+            IRecorderWindowManager manager = Orchestrator.Current.Recorders[TestType.Web];
 
             if (!_editingTest.TestCase.IsSilverlightApp)
             {
-                manager.EnsureActiveBrowser(
-                    BrowserLaunched,
-                    BrowserType.IE,
+                EnsureActiveBrowser(manager,
+                    BrowserType.InternetExplorer,
                     string.Empty);
             }
             else
             {
                 if (!_editingTest.TestCase.SilverlightAppRecordLocal)
                 {
-                    manager.EnsureActiveBrowser(
-                        BrowserLaunched,
-                        BrowserType.IE,
+                    EnsureActiveBrowser(manager,
+                        BrowserType.InternetExplorer,
                         _editingTest.TestCase.SilverlightAppWebUrl);
                 }
                 else
                 {
-                    manager.EnsureActiveBrowser(
-                        BrowserLaunched,
-                        BrowserType.LocalHost,
+                    EnsureActiveBrowser(manager,
+                        BrowserType.SilverlightOutOfBrowser,
                         _editingTest.TestCase.SilverlightAppLocalDirectory);
                 }
             }
         }
+        /// <summary>
+        /// The recorder manager's EnsureActiveBrowser of the older generation: the recorder connected now, else a new
+        /// recording browser of the type.
+        /// </summary>
+        private void EnsureActiveBrowser(IRecorderWindowManager manager, BrowserType type, string arguments)
+        {
+            IAutomationHost active = manager.GetActiveRecorderOrNull();
+            if (active != null)
+                BrowserLaunched(active, string.Empty);
+            else
+                manager.LaunchNewRecorder(BrowserLaunched, FloatingUIMode.Normal, type, arguments);
+        }
+
         /// <summary>
         /// Activate the launched browser, or report the error if it failed to launch
         /// </summary>
@@ -452,17 +462,17 @@ namespace Telerik.TestStudio.Web
 
         private void cSVToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.CreateNewDataSource(TestDataType.Csv);
+            this.CreateNewDataSource(TestDataType.CSVFile);
         }
 
         private void xMLToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.CreateNewDataSource(TestDataType.Xml);
+            this.CreateNewDataSource(TestDataType.XmlFile);
         }
 
         private void dataBaseToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.CreateNewDataSource(TestDataType.Database);
+            this.CreateNewDataSource(TestDataType.DataBaseSource);
         }
 
         private void configRecordBtn_Click(object sender, EventArgs e)
@@ -500,11 +510,11 @@ namespace Telerik.TestStudio.Web
                     // The handle is a local declared inside the loop, so each item's click handler
                     // captures its own window rather than the last one iterated.
                     IntPtr handle = win.Handle;
-                    WebRecorderWindowManager webManager = Orchestrator.Current.Recorders[TestType.Web] as WebRecorderWindowManager;
+                    IRecorderWindowManager webManager = Orchestrator.Current.Recorders[TestType.Web];
 
                     ToolStripItem st = this.recordBtn.DropDown.Items.Add(caption, bitmap, (o, args) =>
                     {
-                        webManager.AttachRecorderToWindow(BrowserLaunched, handle, false, true, false, false, ApartmentState.MTA);
+                        RecordersController.ConnectToExistingBrowser(handle, BrowserLaunched);
 
                     });
                     st.ToolTipText = "Connect to this browser instance to record your test actions and verifications.";
@@ -529,7 +539,7 @@ namespace Telerik.TestStudio.Web
 
                 this.recordBtn.DropDown.Items.Add("Launch new Recording Browser", this.recordBtn.Image, (o, args) =>
                 {
-                    Orchestrator.Current.Recorder.LaunchNewRecorder(BrowserLaunched, FloatingUIMode.FloatTopLeft, BrowserType.IE, string.Empty);
+                    Orchestrator.Current.Recorder.LaunchNewRecorder(BrowserLaunched, FloatingUIMode.Normal, BrowserType.InternetExplorer, string.Empty);
                 });
             }
             // Diagnose Recorder is offered for every test. Its browser and argument follow the
@@ -537,13 +547,13 @@ namespace Telerik.TestStudio.Web
             // with the web URL for remote Silverlight, and LocalHost with the local directory when
             // recording locally.
             string arguments = string.Empty;
-            BrowserType browserType = BrowserType.IE;
+            BrowserType browserType = BrowserType.InternetExplorer;
 
             if (_editingTest.TestCase.IsSilverlightApp)
             {
                 if (_editingTest.TestCase.SilverlightAppRecordLocal)
                 {
-                    browserType = BrowserType.LocalHost;
+                    browserType = BrowserType.SilverlightOutOfBrowser;
                     arguments = _editingTest.TestCase.SilverlightAppLocalDirectory;
                 }
                 else
@@ -553,7 +563,7 @@ namespace Telerik.TestStudio.Web
             }
             this.recordBtn.DropDown.Items.Add("Diagnose Recorder", Properties.Resources.DebugRecord, (o, args) =>
             {
-                Orchestrator.Current.Recorder.LaunchNewRecorder(BrowserLaunched, FloatingUIMode.DockTopLeft, browserType, arguments);
+                Orchestrator.Current.Recorder.LaunchNewRecorder(BrowserLaunched, FloatingUIMode.Debug, browserType, arguments);
             });
         }
 
