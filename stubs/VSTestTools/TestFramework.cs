@@ -272,15 +272,19 @@ namespace Microsoft.VisualStudio.TestTools.Common
 	[Serializable]
 	public class TestResultMessage
 	{
+		public TestResultMessage()
+		{
+		}
+
 		public TestResultMessage(string computerName, Guid runId)
 		{
 			ComputerName = computerName;
 			Id = new TestResultId(runId);
 		}
 
-		public string ComputerName { get; }
+		public string ComputerName { get; protected set; }
 
-		public TestResultId Id { get; }
+		public TestResultId Id { get; protected set; }
 	}
 
 	[Serializable]
@@ -297,18 +301,72 @@ namespace Microsoft.VisualStudio.TestTools.Common
 		Warning, Passed, Completed, InProgress, Pending
 	}
 
-	/// <summary>The result of one test's run.</summary>
+	/// <summary>The result of one test's run: outcome, times, error and text messages; stored in the run's result file.</summary>
 	[Serializable]
-	public class TestResult : TestResultMessage
+	public class TestResult : TestResultMessage, ICloneable, IXmlTestStore
 	{
+		private readonly List<string> _textMessages = new List<string>();
+
+		public TestResult()
+		{
+		}
+
 		public TestResult(string computerName, Guid runId, ITestElement test) : base(computerName, runId)
 		{
 			Test = test;
 		}
 
-		public ITestElement Test { get; }
+		protected TestResult(TestResult copy) : base(copy.ComputerName, copy.Id == null ? Guid.Empty : copy.Id.RunId)
+		{
+			Test = copy.Test;
+			Outcome = copy.Outcome;
+			StartTime = copy.StartTime;
+			EndTime = copy.EndTime;
+			Duration = copy.Duration;
+			ErrorMessage = copy.ErrorMessage;
+			_textMessages.AddRange(copy._textMessages);
+		}
+
+		public ITestElement Test { get; private set; }
 
 		public TestOutcome Outcome { get; set; }
+
+		public DateTime StartTime { get; set; }
+
+		public DateTime EndTime { get; set; }
+
+		public TimeSpan Duration { get; set; }
+
+		public string ErrorMessage { get; set; }
+
+		public string[] TextMessages { get { return _textMessages.ToArray(); } }
+
+		public void AddTextMessage(string text)
+		{
+			_textMessages.Add(text);
+		}
+
+		public virtual object Clone()
+		{
+			return new TestResult(this);
+		}
+
+		/// <summary>Reads the outcome and the error message from the result's element of the result file.</summary>
+		public virtual void Load(XmlElement element, XmlTestStoreParameters parameters)
+		{
+			string outcome = element.GetAttribute("outcome");
+			if (outcome.Length > 0)
+				Outcome = (TestOutcome)Enum.Parse(typeof(TestOutcome), outcome);
+			ErrorMessage = element.GetAttribute("errorMessage");
+		}
+
+		/// <summary>Writes the outcome and the error message to the result's element of the result file.</summary>
+		public virtual void Save(XmlElement element, XmlTestStoreParameters parameters)
+		{
+			element.SetAttribute("outcome", Outcome.ToString());
+			if (ErrorMessage != null)
+				element.SetAttribute("errorMessage", ErrorMessage);
+		}
 	}
 
 	/// <summary>Thrown where the test framework's data is not what it expects.</summary>
