@@ -1,0 +1,75 @@
+using System;
+using System.IO;
+using EnvDTE;
+using Microsoft.VisualStudio.Shell;
+
+namespace ArtOfTest.WebAiiVSIP
+{
+    /// <summary>
+    /// Finds and changes the IDE's projects (through its automation model, DTE): the project of a project file,
+    /// the project that holds a file, references and files added to a project.
+    /// </summary>
+    internal static class VSProjHelper
+    {
+        private static DTE Dte
+        {
+            get { return (DTE)Package.GetGlobalService(typeof(DTE)); }
+        }
+
+        /// <summary>
+        /// The open solution's project whose file is fullPathToProjFile (compared without regard to case); null with none.
+        /// </summary>
+        internal static EnvDTE.Project GetProject(string fullPathToProjFile)
+        {
+            foreach (EnvDTE.Project project in Dte.Solution.Projects)
+            {
+                if (string.Equals(project.FullName, fullPathToProjFile, StringComparison.OrdinalIgnoreCase))
+                    return project;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The project that holds the file; null when no project of the solution holds it.
+        /// </summary>
+        internal static EnvDTE.Project GetOwnerProject(string filePath)
+        {
+            ProjectItem item = Dte.Solution.FindProjectItem(filePath);
+            return item == null ? null : item.ContainingProject;
+        }
+
+        /// <summary>
+        /// Adds a reference (an assembly name or path) to the project; false when the project is no .NET project
+        /// or the IDE refuses the reference.
+        /// </summary>
+        internal static bool AddReference(EnvDTE.Project project, string reference)
+        {
+            VSLangProj.VSProject vsProject = project == null ? null : project.Object as VSLangProj.VSProject;
+            if (vsProject == null)
+                return false;
+            try
+            {
+                vsProject.References.Add(reference);
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Adds the file to the IDE project of the test project (the project whose file is its VsProjectPath), unless
+        /// a project of the solution already holds it.
+        /// </summary>
+        internal static void AddFileToProject(string filePath, ArtOfTest.WebAii.Design.ProjectModel.Project project)
+        {
+            string fullPath = Path.Combine(project.ProjectFullPath, filePath);
+            if (Dte.Solution.FindProjectItem(fullPath) != null)
+                return;
+            EnvDTE.Project owner = GetProject(project.VsProjectPath);
+            if (owner != null)
+                owner.ProjectItems.AddFromFile(fullPath);
+        }
+    }
+}
