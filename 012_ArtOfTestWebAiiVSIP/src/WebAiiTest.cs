@@ -17,7 +17,6 @@ namespace ArtOfTest.WebAiiVSIP
     using ArtOfTest.WebAii.Design.CodeGeneration;
     using ArtOfTest.WebAii.Design.ProjectModel;
     using ArtOfTest.WebAii.Design.UI;
-    using ArtOfTest.WebAii.DuplicatedClasses;
     using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
     using ArtOfTest.WebAiiVSIP.ProjectModel;
     using ArtOfTest.Common.Design.Data;

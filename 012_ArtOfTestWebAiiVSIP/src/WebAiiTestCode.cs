@@ -1,48 +1,35 @@
-using System.Collections.Generic;
 using EnvDTE;
+using ArtOfTest.WebAii.Design.CodeGeneration;
 
 namespace ArtOfTest.WebAiiVSIP
 {
     /// <summary>
-    /// The code-behind file of a test as the IDE's code model sees it: the class it declares (the test
-    /// class the runner calls) and the methods carrying the CodedStep attribute. Parse reads the file again.
+    /// The code-behind file of a test as the IDE's code model sees it (the IDE's kind of the design's test code): the
+    /// class it declares (the test class the runner calls) and the methods carrying the CodedStep attribute, as
+    /// VSParsedCodedStep. Parse reads the file again.
     /// </summary>
-    internal class WebAiiTestCode
+    internal class WebAiiTestCode : TestCodeBase
     {
         private readonly ProjectItem _codeFile;
-        private readonly List<VSParsedCodedStep> _parsedCodedSteps = new List<VSParsedCodedStep>();
-        private string _fullyQualifiedClassName = string.Empty;
 
-        internal WebAiiTestCode(ProjectItem codeFile)
+        internal WebAiiTestCode(ProjectItem codeFile, string testPath)
         {
             _codeFile = codeFile;
+            _testPath = testPath;
             Parse();
-        }
-
-        /// <summary>
-        /// The full name of the first class the file declares; empty when it declares none.
-        /// </summary>
-        internal string FullyQualifiedClassName
-        {
-            get { return _fullyQualifiedClassName; }
-        }
-
-        /// <summary>
-        /// The coded steps of that class, in the order the file declares them.
-        /// </summary>
-        internal List<VSParsedCodedStep> ParsedCodedSteps
-        {
-            get { return _parsedCodedSteps; }
         }
 
         internal void Parse()
         {
-            _parsedCodedSteps.Clear();
-            _fullyQualifiedClassName = string.Empty;
+            _parsedSteps = new ArtOfTest.WebAii.Design.CodeGeneration.ParsedCodeStepsCollection();
+            _fullyQualifiedTypeName = string.Empty;
 
             FileCodeModel model = _codeFile.FileCodeModel;
             if (model == null)
+            {
+                SetInError("The code model of " + _codeFile.Name + " can't be read.");
                 return;
+            }
 
             foreach (CodeElement element in model.CodeElements)
             {
@@ -50,6 +37,10 @@ namespace ArtOfTest.WebAiiVSIP
             }
         }
 
+        /// <summary>
+        /// The first class the file declares is the test class; its CodedStep methods are the coded steps (a second
+        /// method of the same name is left out, as the collection is keyed by name).
+        /// </summary>
         private void ParseElement(CodeElement element)
         {
             if (element.Kind == vsCMElement.vsCMElementNamespace)
@@ -59,19 +50,31 @@ namespace ArtOfTest.WebAiiVSIP
                     ParseElement(member);
                 }
             }
-            else if (element.Kind == vsCMElement.vsCMElementClass && _fullyQualifiedClassName.Length == 0)
+            else if (element.Kind == vsCMElement.vsCMElementClass && string.IsNullOrEmpty(_fullyQualifiedTypeName))
             {
                 CodeClass codeClass = (CodeClass)element;
-                _fullyQualifiedClassName = codeClass.FullName;
+                _fullyQualifiedTypeName = codeClass.FullName;
                 foreach (CodeElement member in codeClass.Members)
                 {
                     VSParsedCodedStep step;
                     if (member.Kind == vsCMElement.vsCMElementFunction
-                        && VSParsedCodedStep.IsCodedStep((CodeFunction)member, out step))
+                        && VSParsedCodedStep.IsCodedStep((CodeFunction)member, out step)
+                        && !_parsedSteps.Contains(step.FunctionName))
                     {
-                        _parsedCodedSteps.Add(step);
+                        _parsedSteps.Add(step);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Shows the coded step's method in the code editor.
+        /// </summary>
+        internal override void GotoCodedStep(string functionId)
+        {
+            if (_parsedSteps.Contains(functionId))
+            {
+                ((VSParsedCodedStep)_parsedSteps[functionId]).Show();
             }
         }
     }

@@ -59,7 +59,7 @@ namespace ArtOfTest.WebAiiVSIP
         /// </summary>
         private static bool _forceImportCheck;
 
-        public WebAiiTestEditorPane(Guid factoryGuid, WebAiiTestEditorControl editorControl, IServiceProvider serviceProvider)
+        public WebAiiTestEditorPane(Guid factoryGuid, WebAiiTestEditorControl editorControl, System.IServiceProvider serviceProvider)
             : base(serviceProvider)
         {
             _editorUI = editorControl;

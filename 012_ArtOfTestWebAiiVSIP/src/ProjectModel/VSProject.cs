@@ -1,0 +1,165 @@
+namespace ArtOfTest.WebAiiVSIP.ProjectModel
+{
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using Microsoft.VisualStudio;
+    using Microsoft.VisualStudio.Shell;
+    using Microsoft.VisualStudio.Shell.Interop;
+    using Microsoft.VisualStudio.TestTools.Common;
+    using ArtOfTest.WebAii.Design;
+    using ArtOfTest.WebAii.Design.ProjectModel;
+
+    /// <summary>
+    /// The IDE side of the open test project (the package's OpenProject makes it, CloseProject shuts it down): the
+    /// design project of the IDE project that holds the tests, the tests it loads or creates for the tip, the IDE
+    /// project's build output a test runs from, and the source-control checks before a test file is edited or saved.
+    /// </summary>
+    internal class VSProject
+    {
+        /// <summary>
+        /// The assemblies a test project must reference for its tests and their code-behind to build.
+        /// </summary>
+        static readonly string[] RequiredReferences = { "ArtOfTest.WebAii", "ArtOfTest.WebAii.Design" };
+
+        ArtOfTest.WebAii.Design.ProjectModel.Project _project;
+
+        /// <summary>
+        /// True once CreateOrLoadProject has loaded the design project of an IDE project.
+        /// </summary>
+        internal bool IsLoaded
+        {
+            get { return _project != null; }
+        }
+
+        /// <summary>
+        /// Set while an editor saves a test under another name, so that the IDE project's reload in between does not
+        /// unload the design project.
+        /// </summary>
+        internal bool DisableProjectUnload { get; set; }
+
+        /// <summary>
+        /// Loads the design project of the IDE project that holds the test at location (its folder, settings and
+        /// language), unless that project is loaded already, and makes it the orchestrator's open project.
+        /// </summary>
+        internal void CreateOrLoadProject(ProjectData projectData, string location)
+        {
+            EnvDTE.Project owner = VSProjHelper.GetOwnerProject(location);
+            string vsProjectPath = owner != null ? owner.FullName : location;
+            if (_project != null && string.Equals(_project.VsProjectPath, vsProjectPath, StringComparison.OrdinalIgnoreCase))
+                return;
+
+            string language = owner != null && owner.CodeModel != null && owner.CodeModel.Language == EnvDTE.CodeModelLanguageConstants.vsCMLanguageVB
+                ? "VisualBasic" : "CSharp";
+            _project = new ArtOfTest.WebAii.Design.ProjectModel.Project(null, Path.GetDirectoryName(vsProjectPath), vsProjectPath, language);
+            _project.Load();
+            Orchestrator.Current.Project = _project;
+        }
+
+        /// <summary>
+        /// The test at testPath: read from its file when it exists (created false), else a new test named after
+        /// the file and saved there (created true). Either belongs to the open design project.
+        /// </summary>
+        internal Test CreateOrLoadTest(string testPath, out bool created)
+        {
+            Test test;
+            if (File.Exists(testPath))
+            {
+                test = ArtOfTest.WebAii.Design.ProjectModel.Project.LoadTest(testPath);
+                created = false;
+            }
+            else
+            {
+                test = new Test(Path.GetFileNameWithoutExtension(testPath), GetProjectRelativePath(testPath));
+                created = true;
+            }
+            if (test != null)
+                test.Project = _project;
+            if (created)
+            {
+                string warning;
+                TestFileHandler.SaveToDisk(test, out warning, _project);
+            }
+            return test;
+        }
+
+        string GetProjectRelativePath(string path)
+        {
+            string folder = _project.ProjectFullPath.TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+            return path.StartsWith(folder, StringComparison.OrdinalIgnoreCase) ? path.Substring(folder.Length) : path;
+        }
+
+        /// <summary>
+        /// Adds the references that the project's tests need and it lacks.
+        /// </summary>
+        internal void CheckForMissingReferences(EnvDTE.Project project)
+        {
+            VSLangProj.VSProject vsProject = project == null ? null : project.Object as VSLangProj.VSProject;
+            if (vsProject == null)
+                return;
+            foreach (string reference in RequiredReferences)
+            {
+                if (vsProject.References.Find(reference) == null)
+                    VSProjHelper.AddReference(project, reference);
+            }
+        }
+
+        /// <summary>
+        /// The build output folder (of the active configuration) of the IDE project that holds the file.
+        /// </summary>
+        internal string GetOutputFolder(string filePath)
+        {
+            EnvDTE.Project owner = VSProjHelper.GetOwnerProject(filePath);
+            string outputPath = (string)owner.ConfigurationManager.ActiveConfiguration.Properties.Item("OutputPath").Value;
+            return Path.Combine(Path.GetDirectoryName(owner.FullName), outputPath);
+        }
+
+        /// <summary>
+        /// The assembly file name the IDE project that holds the file builds.
+        /// </summary>
+        internal string GetOutputFileName(string filePath)
+        {
+            EnvDTE.Project owner = VSProjHelper.GetOwnerProject(filePath);
+            return (string)owner.Properties.Item("OutputFileName").Value;
+        }
+
+        /// <summary>
+        /// Asks the IDE (its source control) whether the files may be edited; false when the user or source control
+        /// refuses.
+        /// </summary>
+        internal bool NotifyEdit(List<string> files)
+        {
+            IVsQueryEditQuerySave2 queryEdit = Package.GetGlobalService(typeof(SVsQueryEditQuerySave)) as IVsQueryEditQuerySave2;
+            if (queryEdit == null)
+                return true;
+            uint result;
+            uint outFlags;
+            int hr = queryEdit.QueryEditFiles(0, files.Count, files.ToArray(), null, null, out result, out outFlags);
+            return ErrorHandler.Succeeded(hr) && result == (uint)tagVSQueryEditResult.QER_EditOK;
+        }
+
+        /// <summary>
+        /// Asks the IDE (its source control) whether the files may be saved; false when the user or source control
+        /// refuses.
+        /// </summary>
+        internal bool NotifySave(List<string> files)
+        {
+            IVsQueryEditQuerySave2 querySave = Package.GetGlobalService(typeof(SVsQueryEditQuerySave)) as IVsQueryEditQuerySave2;
+            if (querySave == null)
+                return true;
+            uint result;
+            int hr = querySave.QuerySaveFiles(0, files.Count, files.ToArray(), null, null, out result);
+            return ErrorHandler.Succeeded(hr) && result == (uint)tagVSQuerySaveResult.QSR_SaveOK;
+        }
+
+        /// <summary>
+        /// Closes the design project (the last IDE project closed).
+        /// </summary>
+        internal void ShutDown()
+        {
+            if (Orchestrator.Current != null && Orchestrator.Current.Project == _project)
+                Orchestrator.Current.Project = null;
+            _project = null;
+        }
+    }
+}
