@@ -23,6 +23,7 @@ namespace ArtOfTest.WebAiiVSIP
 	using EnvDTE80;
 	using Telerik.Licensing;
 	using Telerik.Windows.Controls;
+	using Utils = ArtOfTest.WebAii.Design.Utils;
 
 	/// <summary>
 	/// This is the class that implements the package exposed by this assembly.
@@ -232,7 +233,7 @@ namespace ArtOfTest.WebAiiVSIP
 			{
 				// The SKU is read from the registry before the orchestrator exists.
 				// Orchestrator.Current is then set so static callers reach this same instance.
-				_orchestrator = new Orchestrator(IsTestEdition() ? DesignSKU.Testing : DesignSKU.Developer);
+				_orchestrator = new Orchestrator { SKU = IsTestEdition() ? DesignSKU.Testing : DesignSKU.Developer };
 				Orchestrator.Current = _orchestrator;
 
 				// GetToolStripColors returns null when the shell colors are unavailable, and the
@@ -303,7 +304,7 @@ namespace ArtOfTest.WebAiiVSIP
 			// reach no handler here.
 			_orchestrator.Startup(_vsProject);
 			_orchestrator.ProjectDirtied += new EventHandler<GenericEventArgs<string>>(_orchestrator_ProjectDirtied);
-			_orchestrator.LoadHelpBrowser += new EventHandler<GenericEventArgs<string>>(_orchestrator_LoadHelpBrowser);
+			_orchestrator.HelpTopicRequested += new EventHandler<GenericEventArgs<string>>(_orchestrator_LoadHelpBrowser);
 			_orchestrator.SaveClosedTest+=new ArtOfTest.WebAii.Design.Orchestrator.SaveClosedTestEvent(_orchestrator_SaveClosedTest);
 		}
 
@@ -312,14 +313,14 @@ namespace ArtOfTest.WebAiiVSIP
 			// Shutdown happens only once no projects remain open; while any project is open this
 			// does nothing. The event handlers can be removed with new delegates because delegate
 			// equality compares the target and the method.
-			if (Orchestrator.Current.Projects.Count == 0)
+			if (Orchestrator.Current.Project == null)
 			{
 				_orchestrator.ShutDown();
 				_vsProject.ShutDown();
 				_vsProject = null;
 
 				_orchestrator.ProjectDirtied -= new EventHandler<GenericEventArgs<string>>(_orchestrator_ProjectDirtied);
-				_orchestrator.LoadHelpBrowser -=new EventHandler<GenericEventArgs<string>>(_orchestrator_LoadHelpBrowser);
+				_orchestrator.HelpTopicRequested -=new EventHandler<GenericEventArgs<string>>(_orchestrator_LoadHelpBrowser);
 				_orchestrator.SaveClosedTest -= new ArtOfTest.WebAii.Design.Orchestrator.SaveClosedTestEvent(_orchestrator_SaveClosedTest);
 
 				WebAiiTests.Clear();
@@ -476,7 +477,7 @@ namespace ArtOfTest.WebAiiVSIP
 
 		void ShowSettings(object sender, EventArgs e)
 		{
-			if(Orchestrator.Current.Projects.Count > 0)
+			if(Orchestrator.Current.Project != null)
 				Orchestrator.Current.ShowUserSettingsConfigUI();
 		}
 

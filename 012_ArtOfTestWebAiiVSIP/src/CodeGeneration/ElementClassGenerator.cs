@@ -45,7 +45,7 @@ namespace ArtOfTest.WebAiiVSIP.CodeGeneration
 
                 // The first matching project with elements wins; if none match and the active
                 // project has no elements, root stays null.
-                foreach (ArtOfTest.WebAii.Design.ProjectModel.Project p in WebAiiVSIP.Instance.Orchestrator.Projects.Values)
+                foreach (ArtOfTest.WebAii.Design.ProjectModel.Project p in new[] { WebAiiVSIP.Instance.Orchestrator.Project })
                 {
                     if (projectPath.Equals(p.ProjectFullPath, System.StringComparison.OrdinalIgnoreCase) && 
                         p.Elements != null )
