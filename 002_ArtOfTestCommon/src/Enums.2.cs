@@ -186,6 +186,17 @@ namespace ArtOfTest.Common
         /// <summary>
         /// An element that only carries data and is never shown; never identified as a target.
         /// </summary>
-        DataOnly
+        DataOnly,
+
+        /// <summary>
+        /// The name the web recorder uses for Markup: an element of the page's DOM.
+        /// </summary>
+        DomElement = Markup,
+
+        /// <summary>
+        /// An element's style attribute as the web recorder sees it; the recorder neither highlights
+        /// nor adds one, and none of the built parsers makes one.
+        /// </summary>
+        StyleAttribute
     }
 }

@@ -455,6 +455,28 @@ using Telerik.TestStudio.Shared.Communication.Transports;
             }
         }
 
+        /// <summary>
+        /// Gets or sets a value indicating whether the web recorder keeps from listening to the browser's
+        /// UI Automation elements for dialogs while recording.
+        /// </summary>
+        [DataMember(Name = "DisableUIAUsage", IsRequired = false)]
+        public bool DisableUIAUsage
+        {
+            get
+            {
+                return this.disableUIAUsage;
+            }
+
+            set
+            {
+                if (this.disableUIAUsage != value)
+                {
+                    this.disableUIAUsage = value;
+                    this.OnPropertyChanged("DisableUIAUsage");
+                }
+            }
+        }
+
 		/// <summary>
 		/// Gets or sets a value indicating whether to prompt for name when adding an element.
 		/// </summary>
@@ -3356,6 +3378,7 @@ using Telerik.TestStudio.Shared.Communication.Transports;
         private Guid projectGuid;
         private string qcServerUrl;
         private bool recordWpfWindowStateChanged;
+        private bool disableUIAUsage;
         private bool bugAutoSubmit;
         private bool useLegacySilverlightFindLogic;
         private bool skipFindExpressionSetDataDrivenWarning;

@@ -28,7 +28,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         private bool _highlighting;
 
         public event EventHandler<HighlightEventArgs> ToggleHighlightElement;
-        public event EventHandler<GenericEventArgs<bool>> ToggleRecording;
+        public event EventHandler<ArtOfTest.Common.GenericEventArgs<bool>> ToggleRecording;
 
         public FloatingRecorder(RecordingSurfaceManagerBase manager, WpfDomExplorer domExplorer, RecordingSurfaceType type)
         {
@@ -50,7 +50,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                 {
                     _recording = e.Value;
                     if (ToggleRecording != null)
-                        ToggleRecording(this, e);
+                        ToggleRecording(this, new ArtOfTest.Common.GenericEventArgs<bool>(e.Value));
                 };
             _navigation.ToggleHighlightElement += (s, e) =>
                 {

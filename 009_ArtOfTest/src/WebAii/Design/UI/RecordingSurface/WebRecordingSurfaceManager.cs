@@ -12,15 +12,12 @@ using ArtOfTest.Common.Design.UI.RecordingSurface;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Surface;
 using ArtOfTest.Common.Win32;
-using ArtOfTest.WebAii.Configuration;
-using ArtOfTest.WebAii.Conditions;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight;
-using ArtOfTest.WebAii.Design.ObjectModelGenerator;
 using ArtOfTest.WebAii.Design.UI.MenuApplications;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 using ArtOfTest.WebAii.Design.Translation;
@@ -46,7 +43,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 {
     internal class WebRecordingSurfaceManager : RecordingSurfaceManagerBase, IWebRecordingManager
     {
-        public event EventHandler<GenericEventArgs<bool>> Initialized;
+        public event EventHandler<ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool>> Initialized;
         
         #region NavigateTo state machine
 
@@ -81,7 +78,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
         private Window _ieWindow;
         private string _previousHostState = String.Empty;
-        private int _prevSLMouseOver;
+        private string _prevSLMouseOver;
         private static int s_hostId;
         
         public WebRecordingSurfaceManager(RecordingSurfaceType type,
@@ -381,7 +378,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             }
             //read this comment for OS < Vista: http://msdn.microsoft.com/en-us/library/system.windows.forms.nativewindow.createhandle.aspx
             //"This method does nothing if the NativeWindow is already associated with a window handle."
-            else if (NativeMethods.User32.MajorVersion < 6)
+            else if (Environment.OSVersion.Version.Major < 6)
             {
                 DialogListener.AddWindowExternally(e.Window);
             }
@@ -546,7 +543,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             TraceInfo.Recording.WriteLine("Translate -> _recorder.KeyboardEvent");
             Translate(
-                new CommandType(CommandCategoryType.DesktopCommand, BrowserCommandType.NotSet, DesktopCommandType.KeyPress),
+                new CommandType(ArtOfTest.Common.Design.CommandCategoryType.DesktopCommand, BrowserCommandType.NotSet, ArtOfTest.Common.Design.DesktopCommandType.KeyPress),
                 e.Element,
                 e.ClientMousePosition,
                 e.Data,
@@ -557,9 +554,9 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             TraceInfo.Recording.WriteLine("Translate -> _recorder.DoubleClick");
             Translate(
-                new CommandType(CommandCategoryType.BrowserCommand,
+                new CommandType(ArtOfTest.Common.Design.CommandCategoryType.BrowserCommand,
                 BrowserCommandType.DoubleClick,
-                DesktopCommandType.NotSet),
+                ArtOfTest.Common.Design.DesktopCommandType.NotSet),
                 e.Element,
                 e.ClientMousePosition,
                 e.Data,
@@ -570,9 +567,9 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             TraceInfo.Recording.WriteLine("Translate -> _recorder.RightClick");
             Translate(
-                new CommandType(CommandCategoryType.BrowserCommand,
+                new CommandType(ArtOfTest.Common.Design.CommandCategoryType.BrowserCommand,
                 BrowserCommandType.RightClick,
-                DesktopCommandType.NotSet),
+                ArtOfTest.Common.Design.DesktopCommandType.NotSet),
                 e.Element,
                 e.ClientMousePosition,
                 e.Data,
@@ -583,9 +580,9 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             TraceInfo.Recording.WriteLine("Translate -> _recorder.CheckClick");
             Translate(
-                new CommandType(CommandCategoryType.BrowserCommand,
+                new CommandType(ArtOfTest.Common.Design.CommandCategoryType.BrowserCommand,
                 BrowserCommandType.Check,
-                DesktopCommandType.NotSet),
+                ArtOfTest.Common.Design.DesktopCommandType.NotSet),
                 e.Element,
                 e.ClientMousePosition,
                 e.Data,
@@ -596,9 +593,9 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             TraceInfo.Recording.WriteLine("Translate -> _recorder.SetTextClick");
             Translate(
-                new CommandType(CommandCategoryType.BrowserCommand,
+                new CommandType(ArtOfTest.Common.Design.CommandCategoryType.BrowserCommand,
                 BrowserCommandType.SetText,
-                DesktopCommandType.NotSet),
+                ArtOfTest.Common.Design.DesktopCommandType.NotSet),
                 e.Element,
                 e.ClientMousePosition,
                 e.Data,
@@ -609,9 +606,9 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             TraceInfo.Recording.WriteLine("Translate -> _recorder.SetDropDown");
             Translate(
-                new CommandType(CommandCategoryType.BrowserCommand,
+                new CommandType(ArtOfTest.Common.Design.CommandCategoryType.BrowserCommand,
                 BrowserCommandType.SetDropDown,
-                DesktopCommandType.NotSet),
+                ArtOfTest.Common.Design.DesktopCommandType.NotSet),
                 e.Element,
                 e.ClientMousePosition,
                 e.Data,
@@ -622,9 +619,9 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             TraceInfo.Recording.WriteLine("Translate -> _recorder.ListBoxSelect");
             Translate(
-                new CommandType(CommandCategoryType.BrowserCommand,
+                new CommandType(ArtOfTest.Common.Design.CommandCategoryType.BrowserCommand,
                 BrowserCommandType.ListBoxSelect,
-                DesktopCommandType.NotSet),
+                ArtOfTest.Common.Design.DesktopCommandType.NotSet),
                 e.Element,
                 e.ClientMousePosition,
                 e.Data,
@@ -635,9 +632,9 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             TraceInfo.Recording.WriteLine("Translate -> _recorder.Click");
             Translate(
-                new CommandType(CommandCategoryType.BrowserCommand,
+                new CommandType(ArtOfTest.Common.Design.CommandCategoryType.BrowserCommand,
                 BrowserCommandType.Click,
-                DesktopCommandType.NotSet),
+                ArtOfTest.Common.Design.DesktopCommandType.NotSet),
                 e.Element,
                 e.ClientMousePosition,
                 e.Data,
@@ -675,12 +672,12 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             }
         }
 
-        private void _recorder_SilverlightRecorderInitialized(object sender, GenericEventArgs<SilverlightRecorder> e)
+        private void _recorder_SilverlightRecorderInitialized(object sender, ArtOfTest.Common.Design.EventArguments.GenericEventArgs<SilverlightRecorder> e)
         {
             TranslatorMatchCache.RequestMatch();
         }
 
-        private void _recorder_SilverlightAppRefreshed(object sender, GenericEventArgs<IApplication> e)
+        private void _recorder_SilverlightAppRefreshed(object sender, ArtOfTest.Common.Design.EventArguments.GenericEventArgs<IApplication> e)
         {
             TranslatorMatchCache.RequestMatch();
         }
@@ -709,7 +706,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
             // The hash code is XORed with the app id's hash so equal hash codes from two
             // Silverlight apps give different uids. For example, 0x0F ^ 0xF0 = 0xFF.
-            int uid = e.HashCode ^ recorder.AppId.GetHashCode();
+            string uid = (e.HashCode.GetHashCode() ^ recorder.AppId.GetHashCode()).ToString();
             FrameworkElement target = new FrameworkElement(info, uid);
 
             // The visual-tree state is compared only when the pointer moves to a different
@@ -748,13 +745,13 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             }
         }
 
-        private void _navigationBar_RecordDialogHandler(object sender, GenericEventArgs<DialogType> e)
+        private void _navigationBar_RecordDialogHandler(object sender, ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<DialogType> e)
         {
         }
         #endregion
 
         #region Nav Bar Events
-        private void _navigationBar_ToggleRecording(object sender, GenericEventArgs<bool> e)
+        private void _navigationBar_ToggleRecording(object sender, ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool> e)
         {
             ToggleRecording(e.Value);
         }
@@ -766,7 +763,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
         private void _navigationBar_GoFoward(object sender, EventArgs e)
         {
-            GenericEventArgs<bool> ge = e as GenericEventArgs<bool>;
+            ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool> ge = e as ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool>;
             // No event data, or a true flag, means the browser still has to perform the action; a
             // false flag means it has already happened and only the step is recorded.
             if (ge == null || ge.Value)
@@ -781,7 +778,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
         private void _navigationBar_Refresh(object sender, EventArgs e)
         {
-            GenericEventArgs<bool> ge = e as GenericEventArgs<bool>;
+            ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool> ge = e as ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool>;
             if (ge == null || ge.Value)
                 _recorder.RefreshBrowser();
 
@@ -794,7 +791,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
         private void _navigationBar_GoBack(object sender, EventArgs e)
         {
-            GenericEventArgs<bool> ge = e as GenericEventArgs<bool>;
+            ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool> ge = e as ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool>;
             if(ge == null || ge.Value)
                 _recorder.Back();
             
@@ -826,7 +823,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
         private void _navigationBar_NavigateStop(object sender, EventArgs e)
         {
-            GenericEventArgs<bool> ge = e as GenericEventArgs<bool>;
+            ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool> ge = e as ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool>;
             if (ge == null || ge.Value)
                 _recorder.NavigateStop();
 
@@ -842,7 +839,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             if (recordingState)
             {
-                DialogListener.Start(TechnologyType.HTML);
+                DialogListener.Start(TechnologyType.Html);
                 // UIA listening is started only when the settings allow it, but is always stopped.
                 // Either way _ieWindow must already be set by Bind.
                 if (!UserSettings.DisableUIAUsage)
@@ -862,7 +859,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             Element parent = e;
             // Region elements are skipped up to the first real ancestor; the result is null if
             // there is none.
-            while ((parent != null) && (parent.ElementType == ElementType.BaseRegion))
+            while ((parent != null) && (parent.ElementType == ArtOfTest.WebAii.ObjectModel.ElementType.TestRegion))
             {
                 parent = parent.Parent;
             }
@@ -873,7 +870,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             if (Initialized != null)
             {
-                Initialized(this, new GenericEventArgs<bool>(isReady));
+                Initialized(this, new ArtOfTest.WebAii.Design.EventArguments.GenericEventArgs<bool>(isReady));
             }
         }
 
@@ -984,10 +981,10 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                     {
                         var rect = Rectangle.Empty;
                         var target = wrappedElement;
-                        if (wrappedElement.TechnologyType == TechnologyType.HTML)
+                        if (wrappedElement.TechnologyType == TechnologyType.Html)
                         {
                             var element = (Element) wrappedElement; //http://msdn.microsoft.com/en-us/library/system.drawing.rectangle(v=vs.110).aspx
-                            if (element.ElementType == ElementType.BaseRegion)
+                            if (element.ElementType == ArtOfTest.WebAii.ObjectModel.ElementType.TestRegion)
                                 target = GetFirstNonRegionParent(element);
                             else
                                 target = element;
@@ -1035,7 +1032,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                         // it is left out of the highlight list.
                         if (rect != Rectangle.Empty)
                         {
-                            infos.Add(new HighlightInfo(target, rect));
+                            infos.Add(new HighlightInfo(target, rect, null));
                         }
                     }
                 }
@@ -1173,7 +1170,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                         CapturedCommand command = new HtmlCapturedCommand(HtmlCommandType.New (info.Command),
                             el,
                             new ActionPoint(CalculateOffset(rect, info.Point)), null, null, _recorder.DesignerBrowser.PageUri, null, info.Data, info.ModifierKeys);
-                        command.IsjQueryLoaded = info.Element.IsjQueryObject;
+                        ((HtmlCapturedCommand)command).IsjQueryLoaded = info.Element.IsjQueryObject;
                         command.ElementRect = rect;
                         OnTranslateCommand(command);
                     }
@@ -1247,7 +1244,9 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             url.CompareMode = UserSettings.UrlRecordMode;
 
 
-            desc.ElementDescriptors = ElementsGenerator.CreateElementsForDescriptor(url, desc, out locations);
+            Rectangle location = Rectangle.Empty;
+            desc.ElementDescriptors = ElementsGenerator.CreateElementsForDescriptor(url, desc, ref location);
+            locations = new[] { location };
             Notify(desc.FriendlyDescription);
         }
 
@@ -1265,15 +1264,15 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         internal static TranslationManager CreateTranslationManager(bool identifySeriliazableTypes = true)
         {            
             Dictionary<TechnologyType, MatchTranslatorStrategy> matchtranStrategy = new Dictionary<TechnologyType, MatchTranslatorStrategy>();
-            matchtranStrategy.Add(TechnologyType.HTML, new MatchTranslatorStrategy());
+            matchtranStrategy.Add(TechnologyType.Html, new MatchTranslatorStrategy());
             matchtranStrategy.Add(TechnologyType.Silverlight, new MatchTranslatorStrategy());
 
             Dictionary<TechnologyType, TranslatorGroup> groups = new Dictionary<TechnologyType, TranslatorGroup>();
-            groups.Add(TechnologyType.HTML, new HtmlTranslatorGroup());
+            groups.Add(TechnologyType.Html, new HtmlTranslatorGroup());
             groups.Add(TechnologyType.Silverlight, new SilverlightIntrinsicTranslatorGroup());
 
             Dictionary<TechnologyType, IActionTranslator> intrinsics = new Dictionary<TechnologyType, IActionTranslator>();
-            intrinsics.Add(TechnologyType.HTML, new HtmlIntrinsicTranslator());
+            intrinsics.Add(TechnologyType.Html, new HtmlIntrinsicTranslator());
             intrinsics.Add(TechnologyType.Silverlight, new XamlIntrinsicTranslator());
             return new TranslationManager(groups, intrinsics, matchtranStrategy,identifySeriliazableTypes);
         }
@@ -1316,7 +1315,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
         public void AddManualStep(string stepName)
         {
-            Host.AddManualStep(stepName);
+            RecordDescriptorsInProject(false, new ManualStepActionDescriptor(stepName));
         }
 
         public IWebRecordingSurface Recorder
