@@ -28,6 +28,8 @@ using System.Runtime.CompilerServices;
 // The design-time loader (ArtOfTest.WebAii.Design) finds the custom Silverlight type providers of the assemblies it
 // indexes through CustomSilverlightTypesUtils.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design")]
+// The IDE's WPF package (092) lists the running applications (ProcessViewModel) in its ribbon tab and application dialog.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Wpf")]
 
 // The add-on inside Internet Explorer registers its MIME filter by process bitness (Process.Is64Bit) and hooks window
 // creation (WinEventHook) through the framework's internals.
@@ -41,3 +43,7 @@ using System.Runtime.CompilerServices;
 
 // The dialog-match plug-in reads the notification bars' internal control names and prompt patterns.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.DialogMatches")]
+
+// The design remote recorders, loaded into Internet Explorer or a WPF application, read the platform and the registry's
+// 32/64-bit views (Settings.GetPlatform, Settings.Win32) to find the installed packages.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.RemoteRecorder")]

@@ -8,7 +8,7 @@ using System.Windows.Interop;
 using Telerik.Windows.Controls;
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
-using ArtOfTest.WebAii.Controls.Xaml.Xbap;
+
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.TestTemplates;
 using ArtOfTest.WebAii.ObjectModel;
@@ -19,7 +19,7 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.CodeGeneration;
-using Telerik.Windows.Controls.RibbonBar;
+
 using ArtOfTest.WebAii.Design.EventArguments;
 using System.Collections.ObjectModel;
 using ArtOfTest.WebAii.Design.UI;
@@ -236,10 +236,48 @@ namespace Telerik.TestStudio
          TraceInfo.Trace( string.Format( @"LogMessage: {0}", finalMessage ) );
       }
 
-      public void SetTestContext( Test test )
+      public void SetTestContext( ArtOfTest.Common.Design.ProjectModel.TestBase test )
       {
-         _host.FireTestSelected( new TestEventArg( test ) );
+         _host.FireTestSelected( new TestEventArg( (Test)test ) );
          SwitchUIContext( UIWindowsContext.Record );
+      }
+
+      /// <summary>
+      /// A step is shown in the record view of the test it belongs to.
+      /// </summary>
+      public void SetStepContext( AutomationStep step )
+      {
+         SetTestContext( step.OwnerTest );
+      }
+
+      public UIWindowsContext ActiveView
+      {
+         get { return _activeView; }
+      }
+
+      public IntPtr MainWindowHandle
+      {
+         get { return GetMainWindow(); }
+      }
+
+      public Window OwnerWindow
+      {
+         get { return this; }
+      }
+
+      /// <summary>
+      /// The busy message goes to the status bar, with its progress bar while busy.
+      /// </summary>
+      public void ShowModalBusyIndicator( bool bShow, string strMessage )
+      {
+         SetHostStatus( bShow ? strMessage : "Ready", bShow );
+      }
+
+      /// <summary>
+      /// This IDE has no performance view, so there is no history to reload.
+      /// </summary>
+      public void ReloadPerformanceHistory()
+      {
       }
 
       public void SwitchUIContext( UIWindowsContext context )
@@ -287,14 +325,14 @@ namespace Telerik.TestStudio
                break;
 
             case UIWindowsContext.Results:
-               _resultsView.EnsureRunResultsLoaded();
+               if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
                ActiveContext.Content = _resultsView;
                mainRibbonBar.SelectedTab = rbTabResults;
                _activeView = UIWindowsContext.Results;
                break;
 
             case UIWindowsContext.Reports:
-               _resultsView.EnsureRunResultsLoaded();
+               if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
                ActiveContext.Content = _reportsView;
                mainRibbonBar.SelectedTab = rbTabReports;
                _activeView = UIWindowsContext.Reports;
@@ -318,7 +356,7 @@ namespace Telerik.TestStudio
          return this._mainWindow;
       }
 
-      public void SetResultContext( RunResult runResult )
+      public void SetResultContext( RunResult runResult, bool drillDown = true )
       {
          SwitchUIContext( UIWindowsContext.Results );
          _resultsView.SetResultContext( runResult );
@@ -327,9 +365,9 @@ namespace Telerik.TestStudio
       /// <summary>
       /// Start the recorder
       /// </summary>
-      public void LaunchRecorder( bool tile )
+      public void LaunchRecorder()
       {
-         _host.Orchestrator.ActivePackage.LaunchRecorder( tile );
+         _host.Orchestrator.ActivePackage.LaunchRecorder();
       }
 
       public void ExecuteTestInContext()
@@ -509,7 +547,7 @@ namespace Telerik.TestStudio
                   if( c == RibbonCommands.ProjectViewDashboard )
                   {
                      _testListsView.EnsureTestListsLoaded();
-                     _resultsView.EnsureRunResultsLoaded();
+                     if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
                   }
 
                   _projectView.HandleCommand( c, null );
@@ -569,7 +607,7 @@ namespace Telerik.TestStudio
                   break;
 
                case UIWindowsContext.Results:
-                  e.CanExecute = _resultsView.CanExecute( c );
+                  e.CanExecute = _resultsView.CanExecute( c, null );
                   break;
 
                case UIWindowsContext.TestLists:
@@ -607,7 +645,7 @@ namespace Telerik.TestStudio
                         break;
 
                      case UIWindowsContext.Results:
-                        e.CanExecute = _resultsView.CanExecute( c );
+                        e.CanExecute = _resultsView.CanExecute( c, null );
                         break;
 
                      case UIWindowsContext.TestLists:

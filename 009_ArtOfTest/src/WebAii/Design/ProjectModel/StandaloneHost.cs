@@ -738,6 +738,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             manager.LightProject.LightTestMoved += moved => TestRenamed?.Invoke(this, new RenameEventArg(moved.OldPath, moved.Test.Path));
             if (Orchestrator != null)
                 Orchestrator.Project = project;
+            RecentProjects.Remove(projectFolder);
+            RecentProjects.Insert(0, projectFolder);
 
             var args = new ProjectEventArgs(project);
             if (isNew)
@@ -746,6 +748,12 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             FireProjectSelected(args);
             return project;
         }
+
+        /// <summary>
+        /// The folders of the projects this host opened, the latest first (the IDE's application menu and its welcome
+        /// view list them, and open one when it is clicked). Written from those callers (issue 31, 31a).
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<string> RecentProjects { get; } = new System.Collections.ObjectModel.ObservableCollection<string>();
 
         /// <summary>
         /// Creates a project (its folder and settings, in the language given unless NotSet) and opens it.
@@ -1057,5 +1065,51 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         #endregion
+
+        /// <summary>
+        /// The IDE's start (its main window calls it first): the standalone edition's orchestrator becomes current, with
+        /// this host as its project side, and the test packages in the Packages folder beside the host's assembly are
+        /// loaded into Orchestrator.Packages.
+        /// </summary>
+        public void Startup()
+        {
+            if (Orchestrator.Current == null)
+                Orchestrator.Current = new Orchestrator { SKU = ArtOfTest.Common.Design.DesignSKU.Standalone };
+            Orchestrator.Current.UIProject = this;
+            LoadPackages(Path.Combine(Path.GetDirectoryName(typeof(StandaloneHost).Assembly.Location), "Packages"));
+        }
+
+        /// <summary>
+        /// Loads each assembly of the folder and creates its first type implementing ITestStudioPkg, as the remote
+        /// recorders load theirs; a package that supports the orchestrator's edition is initialized and registered by the
+        /// type of test it creates. A folder that is missing or an assembly that fails is traced and skipped.
+        /// </summary>
+        internal void LoadPackages(string packagesPath)
+        {
+            if (!Directory.Exists(packagesPath))
+            {
+                TraceInfo.TestStudio.WriteLine(string.Format("Unable to locate the Packages directory ({0}). No Packages will be loaded.", packagesPath));
+                return;
+            }
+            foreach (string file in Directory.GetFiles(packagesPath, "*.dll"))
+            {
+                try
+                {
+                    Type pkgType = System.Reflection.Assembly.LoadFile(file).GetTypes()
+                        .FirstOrDefault(t => t.GetInterface(typeof(ArtOfTest.WebAii.Design.Extensibility.ITestStudioPkg).ToString()) != null);
+                    if (pkgType == null)
+                        continue;
+                    var pkg = (ArtOfTest.WebAii.Design.Extensibility.ITestStudioPkg)Activator.CreateInstance(pkgType);
+                    if (!pkg.SupportsSKU(Orchestrator.SKU))
+                        continue;
+                    pkg.Initialize(Orchestrator.SKU);
+                    Orchestrator.Packages[pkg.TestType] = pkg;
+                }
+                catch (Exception ex)
+                {
+                    TraceInfo.TestStudio.ReportException(ex);
+                }
+            }
+        }
     }
 }
