@@ -27,25 +27,6 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
         }
 
         /// <summary>
-        /// The major version of the Internet Explorer installed on this machine, read from the registry
-        /// (svcVersion, which IE 10 and later set, else Version); 0 when none is installed.
-        /// </summary>
-        public static int MajorVersion
-        {
-            get
-            {
-                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Internet Explorer"))
-                {
-                    if (key == null)
-                        return 0;
-                    string version = (key.GetValue("svcVersion") ?? key.GetValue("Version")) as string;
-                    int major;
-                    return (version != null && int.TryParse(version.Split('.')[0], out major)) ? major : 0;
-                }
-            }
-        }
-
-        /// <summary>
         /// Connects a modal dialog that the page opened (showModalDialog) as a new browser: after initializationTime
         /// milliseconds it looks among the windows of the browser's process for the dialog frame (class ending in
         /// TridentDlgFrame) whose caption contains partialCaption, and asks the add-on in the browser to connect it

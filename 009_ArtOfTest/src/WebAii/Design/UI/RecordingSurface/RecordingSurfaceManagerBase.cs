@@ -409,6 +409,14 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         }
 
         /// <summary>
+        /// Records a manual step with the given text (the surface menu's manual step).
+        /// </summary>
+        public void AddManualStep(string stepName)
+        {
+            RecordDescriptorsInProject(false, new ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.ManualStepActionDescriptor(stepName));
+        }
+
+        /// <summary>
         /// The friendly name of an element added to the project: the generated one, or, when the
         /// user's settings ask for it, the one the user enters (accept is false when cancelled).
         /// </summary>
