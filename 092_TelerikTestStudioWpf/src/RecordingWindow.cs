@@ -17,10 +17,11 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Xaml;
 using ArtOfTest.WebAii.Wpf;
 using Telerik.TestingFramework.XamlExtension;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 
 namespace Telerik.TestStudio.Wpf
 {
-    internal class RecordingWindow : WpfWindow
+    internal class RecordingWindow : WpfWindow, IApplication
     {
         /// <summary>
         /// The message is registered by name, so every process using the same string gets the same
@@ -44,12 +45,12 @@ namespace Telerik.TestStudio.Wpf
         object _lazyLock = new object();
 
         internal RecordingWindow(IntPtr hwnd)
-            : base(hwnd)
+            : base(hwnd.ToString(), new ArtOfTest.Common.Win32.Window(hwnd))
         {
             _services = new ClientServices(new TechSpecific(hwnd));
         }
 
-        public override bool IsRecordingHost
+        public new bool IsRecordingHost
         {
             get { return true; }
         }
@@ -59,23 +60,20 @@ namespace Telerik.TestStudio.Wpf
         /// procedure. The 1000 ms timeout with ABORTIFHUNG stops a hung application from blocking
         /// detach.
         /// </summary>
-        internal override void Detach(bool closeWindow)
+        internal void Detach(bool closeWindow)
         {
-            base.DetachFromWindowEvents();
             ((InProcessWpfProxy)ManagedProxy).DetachApp(closeWindow);
             UIntPtr messageResult;
             NativeMethods.User32.SendMessageTimeout(Window.Handle,
                 ResetWindowProcMsg,
                 UIntPtr.Zero,
                 IntPtr.Zero,
-                NativeMethods.SendMessageTimeoutFlags.ABORTIFHUNG | NativeMethods.SendMessageTimeoutFlags.NORMAL,
+                NativeMethods.SendMessageTimeoutFlags.SMTO_ABORTIFHUNG, // SMTO_NORMAL is 0
                 1000,
                 out messageResult);
-
-			OnWindowClosed();
         }
 
-        public override ICommunicationProxy ManagedProxy
+        public new ICommunicationProxy ManagedProxy
         {
             get
             {
@@ -95,7 +93,7 @@ namespace Telerik.TestStudio.Wpf
         }
 
 
-        public override ArtOfTest.WebAii.Silverlight.FrameworkElement ElementFromPoint(int x, int y)
+        public new ArtOfTest.WebAii.Silverlight.FrameworkElement ElementFromPoint(int x, int y)
         {
             // Popups are tested before the main window because they float above it and the main
             // tree would not report them.
@@ -121,7 +119,7 @@ namespace Telerik.TestStudio.Wpf
             int xScreen = x + mapped.X;
             int yScreen = y + mapped.Y;
 
-            foreach (IntPtr popupHwnd in Popups)
+            foreach (IntPtr popupHwnd in Popups.Select(popup => popup.Window.Handle))
             {
                 NativeMethods.RECT r = new NativeMethods.RECT();
                 NativeMethods.User32.GetWindowRect(popupHwnd, ref r);
@@ -162,8 +160,7 @@ namespace Telerik.TestStudio.Wpf
                 // Throws if the process has exited; MainModule can also fail for processes this
                 // one cannot inspect.
                 Process p = Process.GetProcessById(pid); 
-                WpfAppNode app = new WpfAppNode(p.MainModule.ModuleName);
-                app.ExecutablePath = p.MainModule.FileName; 
+                WpfAppNode app = new WpfAppNode(p.MainModule.FileName);
                 return app;
             }
         }        
@@ -177,12 +174,12 @@ namespace Telerik.TestStudio.Wpf
             }
         }
 
-        public override bool IsConnected
+        public new bool IsConnected
         {
             get { return true; }
         }
 
-        public override Rectangle GetScreenRectangle(ArtOfTest.WebAii.Silverlight.FrameworkElement element)
+        public new Rectangle GetScreenRectangle(ArtOfTest.WebAii.Silverlight.FrameworkElement element)
         {
             element.Reference.EnsureReferencePath();
             System.Windows.Rect r = _services.GetScreenRectangle(element.Reference);
@@ -191,7 +188,7 @@ namespace Telerik.TestStudio.Wpf
             return rect;
         }
 
-        protected override bool IsActiveWindow()
+        protected bool IsActiveWindow()
         {
             lock (s_lock)
             {

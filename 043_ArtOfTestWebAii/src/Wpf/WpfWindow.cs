@@ -184,7 +184,9 @@ namespace ArtOfTest.WebAii.Wpf
         /// </summary>
         public void RefreshVisualTrees()
         {
-            string[] roots = _proxy.GetAllVisualTrees().Split(new string[] { "@@" }, 3, StringSplitOptions.None);
+            // Through IApplication: a window recording inside the application (the WPF package's RecordingWindow)
+            // reads its trees through its own in-process proxy.
+            string[] roots = ((IApplication)this).ManagedProxy.GetAllVisualTrees().Split(new string[] { "@@" }, 3, StringSplitOptions.None);
             int length;
             if (roots.Length < 3 || !Int32.TryParse(roots[1], out length))
             {
@@ -298,7 +300,7 @@ namespace ArtOfTest.WebAii.Wpf
 
         public override void EnsureStateIsCurrent()
         {
-            if (IsConnected)
+            if (((IApplication)this).IsConnected)
             {
                 RefreshVisualTrees();
             }
