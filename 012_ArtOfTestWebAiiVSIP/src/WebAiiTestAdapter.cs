@@ -128,7 +128,7 @@ namespace ArtOfTest.WebAiiVSIP
                             appSettings,
                             _deploymentOutFolder,
                             _deploymentOutFolder,
-                            ArtOfTest.Common.Design.ExecutionType.VisualStudio,
+                            ArtOfTest.Common.Design.ExecutionType.VisualStudioExecution,
                             Guid.Empty,
                             Guid.Empty,
                             IntPtr.Zero,
@@ -223,7 +223,7 @@ namespace ArtOfTest.WebAiiVSIP
                 case ArtOfTest.Common.Design.ResultType.Pass:
                     result.Outcome = TestOutcome.Passed;
                     break;
-                case ArtOfTest.Common.Design.ResultType.Other:
+                case ArtOfTest.Common.Design.ResultType.NotRun:
                     result.Outcome = TestOutcome.NotExecuted;
                     break;
             }

@@ -17,6 +17,7 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TestTools.Common;
 using Microsoft.VisualStudio.TestTools.Vsip;
 using MessageBox=System.Windows.Forms.MessageBox;
+using SelectionContainer=Microsoft.VisualStudio.Shell.SelectionContainer;
 using Project=ArtOfTest.WebAii.Design.ProjectModel.Project;
 using ArtOfTest.Common;
 
@@ -251,7 +252,7 @@ namespace ArtOfTest.WebAiiVSIP
                 var msbuildproject = new Microsoft.Build.BuildEngine.Project(new Microsoft.Build.BuildEngine.Engine());
                 var proj = ArtOfTest.WebAii.Design.ProjectModel.Project.GetProjectFromTestPath(pszFileName);
 
-                TraceInfo.Trace("RemoveElementsAndAddTarget: Loading Project File");
+                TraceInfo.TestStudio.WriteLine("RemoveElementsAndAddTarget: Loading Project File");
                 msbuildproject.Load(proj.ProjectFileFullPath);
 
                 bool needsImport = true;
@@ -307,7 +308,7 @@ namespace ArtOfTest.WebAiiVSIP
                 {
                     // 1) Close and Re-open project to reimport
 
-                    TraceInfo.Trace("RemoveElementsAndAddTarget: Selecting Project");
+                    TraceInfo.TestStudio.WriteLine("RemoveElementsAndAddTarget: Selecting Project");
 
                     DTE dte = (DTE) Package.GetGlobalService(typeof (DTE));
 
@@ -318,7 +319,7 @@ namespace ArtOfTest.WebAiiVSIP
                     // project node must be selected first.
                     solutionExplorer.GetItem(Path.Combine(solutionName, proj.Name)).Select(vsUISelectionType.vsUISelectionTypeSelect);
 
-                    TraceInfo.Trace("RemoveElementsAndAddTarget: Saving Solution");
+                    TraceInfo.TestStudio.WriteLine("RemoveElementsAndAddTarget: Saving Solution");
                     // Open documents are saved before unloading, so that edits are not lost when
                     // the project closes.
                     dte.ExecuteCommand("File.SaveAll", string.Empty);
@@ -333,7 +334,7 @@ namespace ArtOfTest.WebAiiVSIP
 
                     try
                     {
-                        TraceInfo.Trace("RemoveElementsAndAddTarget: Unloading Project");
+                        TraceInfo.TestStudio.WriteLine("RemoveElementsAndAddTarget: Unloading Project");
                         dte.ExecuteCommand("Project.UnloadProject", string.Empty);
                     }
                     catch (System.Runtime.InteropServices.COMException)
@@ -347,7 +348,7 @@ namespace ArtOfTest.WebAiiVSIP
                         _abortedLoad = false;
                     }
 
-                    TraceInfo.Trace("RemoveElementsAndAddTarget: Re-Loading Project File");
+                    TraceInfo.TestStudio.WriteLine("RemoveElementsAndAddTarget: Re-Loading Project File");
                     // The file is read again after unloading, so any changes VS wrote during
                     // File.SaveAll are included before editing.
                     msbuildproject.Load(proj.ProjectFileFullPath);
@@ -356,7 +357,7 @@ namespace ArtOfTest.WebAiiVSIP
 
                     if (needsImport)
                     {
-                        TraceInfo.Trace("RemoveElementsAndAddTarget: Adding Target");
+                        TraceInfo.TestStudio.WriteLine("RemoveElementsAndAddTarget: Adding Target");
                         msbuildproject.Imports.AddNewImport(@"$(MSBuildExtensionsPath)\Telerik\WebUITestStudio\Telerik.WebUITestStudio.targets", null);
                     }
 
@@ -378,14 +379,14 @@ namespace ArtOfTest.WebAiiVSIP
 
                             if (foundProjectElementsCB && codeBehindPredicate(item))
                             {
-                                TraceInfo.Trace("RemoveElementsAndAddTarget: Removing Project.Elements Code Behind");
+                                TraceInfo.TestStudio.WriteLine("RemoveElementsAndAddTarget: Removing Project.Elements Code Behind");
 
                                 msbuildproject.RemoveItem(item);
                                 foundProjectElementsCB = false;
                             }
                             else if (foundProjectElementsFile && projectElementsPredicate(item))
                             {
-                                TraceInfo.Trace("RemoveElementsAndAddTarget: Removing Project.Elements");
+                                TraceInfo.TestStudio.WriteLine("RemoveElementsAndAddTarget: Removing Project.Elements");
                                 
                                 msbuildproject.RemoveItem(item);
                                 foundProjectElementsFile = false;
@@ -406,10 +407,10 @@ namespace ArtOfTest.WebAiiVSIP
                     {
                         // The user cancelled the save. User can always edit the file in XML mode and remove the
                         // Project.Elements themselves then reload project
-                        TraceInfo.Trace("Project File: Unable to write import task or remove Project Elements");
+                        TraceInfo.TestStudio.WriteLine("Project File: Unable to write import task or remove Project Elements");
                     }
 
-                    TraceInfo.Trace("RemoveElementsAndAddTarget: Re-Loading Project");
+                    TraceInfo.TestStudio.WriteLine("RemoveElementsAndAddTarget: Re-Loading Project");
                     // Reloading makes VS pick up the new import. This happens even when the save
                     // was declined.
                     dte.ExecuteCommand("Project.ReloadProject", string.Empty);
@@ -427,7 +428,7 @@ namespace ArtOfTest.WebAiiVSIP
             }
             catch
             {
-                TraceInfo.Trace("Project File: Unable to write import task or remove Project Elements");
+                TraceInfo.TestStudio.WriteLine("Project File: Unable to write import task or remove Project Elements");
             }
 
             return false;
