@@ -479,12 +479,12 @@ namespace Telerik.TestStudio.Wpf
             OnXamlCommand(commandArgs);
         }
 
-        public event EventHandler<GenericEventArgs<IApplication>> AppRefreshed;
+        public event EventHandler<ArtOfTest.Common.GenericEventArgs<IApplication>> AppRefreshed;
         void OnAppRefreshed(IApplication app)
         {
             if (AppRefreshed != null)
             {
-                AppRefreshed(this, new GenericEventArgs<IApplication>(app));
+                AppRefreshed(this, new ArtOfTest.Common.GenericEventArgs<IApplication>(app));
             }
         }
 

@@ -30,6 +30,7 @@ using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight;
 using System.Windows.Forms;
 using VisualTreeHost = ArtOfTest.WebAii.Xaml.VisualTreeHost;
 using Point = System.Drawing.Point;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 using System.Windows.Media;
 using ArtOfTest.WebAii.Xaml;
 
@@ -485,10 +486,12 @@ namespace Telerik.TestStudio.Wpf
             {
                 (desc as ArtOfTest.WebAii.Design.Extensibility.IInspectWebSettings).InspectWebSettings(this.UserSettings);
             }
+            Rectangle location = Rectangle.Empty;
             desc.ElementDescriptors = ArtOfTest.WebAii.Design.ElementsGenerator.CreateElementsForDescriptor(
                 (INodeData)_recordingSurface.RecordingWindow.CurrentApp,
                 desc,
-                out locations);
+                ref location);
+            locations = new[] { location };
 
             Notify(desc.FriendlyDescription);
         }
