@@ -30,6 +30,8 @@ using Mouse = ArtOfTest.WebAii.Win32.Mouse;
 using Keys = System.Windows.Forms.Keys;
 using Message = System.Windows.Forms.Message;
 using SystemInformation = System.Windows.Forms.SystemInformation;
+using POINT = ArtOfTest.Common.Win32.POINT;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 
 namespace Telerik.TestStudio.Wpf
 {
@@ -101,12 +103,12 @@ namespace Telerik.TestStudio.Wpf
         void _eventTarget_WindowsMessageReceived(object sender, ArtOfTest.Common.Win32.WindowsMessageEventArgs e)
         {
             Message m = e.Message;
-            if (m.Msg == PInvoke.MouseMessages.WM_ACTIVATE)
+            if (m.Msg == (int)NativeMethods.WindowsMessages.WM_ACTIVATE)
             {
                 // The low word of WParam holds the activation state. Any value other than
                 // WA_INACTIVE means the window is being activated.
                 int loWord = (int)(e.Message.WParam.ToInt64() & 0x0000FFFFL);
-                if (loWord != PInvoke.FocusActivation.WA_INACTIVE)
+                if (loWord != 0 /* WA_INACTIVE */)
                 {
                     RecordingWindow.SetActive();
                 }
@@ -115,14 +117,14 @@ namespace Telerik.TestStudio.Wpf
 
         void _recordingTargetRoot_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            TraceInfo.Trace("WpfRecordingSurface KeyDown");
+            TraceInfo.Recording.WriteLine("WpfRecordingSurface KeyDown");
 
             if (ShouldIgnoreKey(e.Key)) return;
 
             UIElement focused = Keyboard.FocusedElement as UIElement;
             if (focused == null)
             {
-                TraceInfo.Trace("Got KeyDown but focused control is not a UIElement");
+                TraceInfo.Recording.WriteLine("Got KeyDown but focused control is not a UIElement");
                 return;
             }
 
@@ -139,26 +141,26 @@ namespace Telerik.TestStudio.Wpf
 
             if (focusedItem == null)
             {
-                TraceInfo.Trace("Unable to find focused element by Uid");
+                TraceInfo.Recording.WriteLine("Unable to find focused element by Uid");
                 return;
             }
 
             // Converts the WPF Key to a Win32 virtual-key code so it can be cast to the Windows
             // Forms Keys enumeration.
             Keys k = (Keys)KeyInterop.VirtualKeyFromKey(e.Key);
-            OnXamlCommand(new XamlCommandEventArgs(XamlCapturedCommand.CommandType.KeyDown, focusedItem, k));
+            OnXamlCommand(new XamlCommandEventArgs(XamlCapturedCommand.CommandKind.KeyDown, focusedItem, k));
         }
 
         void _recordingTargetRoot_PreviewKeyUp(object sender, KeyEventArgs e)
         {
-            TraceInfo.Trace("WpfRecordingSurface KeyUp");
+            TraceInfo.Recording.WriteLine("WpfRecordingSurface KeyUp");
 
             if (ShouldIgnoreKey(e.Key)) return;
 
             UIElement focused = Keyboard.FocusedElement as UIElement;
             if (focused == null)
             {
-                TraceInfo.Trace("Got KeyDown but focused control is not a UIElement");
+                TraceInfo.Recording.WriteLine("Got KeyDown but focused control is not a UIElement");
                 return;
             }
 
@@ -172,12 +174,12 @@ namespace Telerik.TestStudio.Wpf
 
             if (focusedItem == null)
             {
-                TraceInfo.Trace("Unable to find focused element by Uid");
+                TraceInfo.Recording.WriteLine("Unable to find focused element by Uid");
                 return;
             }
 
             Keys k = (Keys)KeyInterop.VirtualKeyFromKey(e.Key);
-            OnXamlCommand(new XamlCommandEventArgs(XamlCapturedCommand.CommandType.KeyUp, focusedItem, k));
+            OnXamlCommand(new XamlCommandEventArgs(XamlCapturedCommand.CommandKind.KeyUp, focusedItem, k));
         }
 
         bool ShouldIgnoreKey(Key k)
@@ -190,14 +192,14 @@ namespace Telerik.TestStudio.Wpf
 
         void _recordingTargetRoot_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            TraceInfo.Trace("WpfRecordingSurface TextInput");
+            TraceInfo.Recording.WriteLine("WpfRecordingSurface TextInput");
             if(!string.IsNullOrEmpty(e.Text))
             {
                 UIElement focused = e.OriginalSource as UIElement;
                 // Typing into a different element flushes the text collected so far as a SetText
                 // step for the previous element before collecting for the new one.
                 if(_textRecordingTarget != null &&
-                    _textRecordingTarget.Uid != focused.GetHashCode())
+                    _textRecordingTarget.Uid != focused.GetHashCode().ToString())
                 {
                     FinishSetTextRecording();
                 }
@@ -277,18 +279,18 @@ namespace Telerik.TestStudio.Wpf
                 TraceInfo.TraceNullOrNot(target, "focused element");
                 if (target.GetType().GetProperty("Text") != null)
                 {
-                    TraceInfo.Trace("Found Text property on focused element");
+                    TraceInfo.Recording.WriteLine("Found Text property on focused element");
                     text = (string)target.GetType().GetProperty("Text").GetValue(target, null);
                 }
                 else if (target.GetType().GetProperty("Password") != null)
                 {
-                    TraceInfo.Trace("Found Password property on focused element");
+                    TraceInfo.Recording.WriteLine("Found Password property on focused element");
                     text = (string)target.GetType().GetProperty("Password").GetValue(target, null);
                 }
 
-                TraceInfo.Trace("Firing SetText event");
+                TraceInfo.Recording.WriteLine("Firing SetText event");
 
-                XamlCommandEventArgs settextcommand = new XamlCommandEventArgs(XamlCapturedCommand.CommandType.SetText, target, text, text);
+                XamlCommandEventArgs settextcommand = new XamlCommandEventArgs(XamlCapturedCommand.CommandKind.SetText, target, text, text);
                 OnXamlCommand(settextcommand);
 
             }
@@ -353,7 +355,7 @@ namespace Telerik.TestStudio.Wpf
             ArtOfTest.WebAii.Silverlight.FrameworkElement target = args.GetTarget();
             if (target == null && _dragDropInitialTarget == null)
             {
-                TraceInfo.Trace("Received click on unknown element..");
+                TraceInfo.Recording.WriteLine("Received click on unknown element..");
                 return;
             }
             // Both branches confirm the pending click. The else branch only adds a trace when the
@@ -365,7 +367,7 @@ namespace Telerik.TestStudio.Wpf
             else
             {
 
-                TraceInfo.Trace("Mouse click target different from mousedown target; confirming recording against mousedown target");
+                TraceInfo.Recording.WriteLine("Mouse click target different from mousedown target; confirming recording against mousedown target");
                 _manager.Host.ConfirmPendingRecord();
             }
         }
@@ -458,18 +460,18 @@ namespace Telerik.TestStudio.Wpf
 
             // The press step is raised first, then a click step that stays pending until
             // MouseClick confirms it or MouseUp aborts it as a drag.
-            XamlCommandEventArgs commandArgs = new XamlCommandEventArgs(XamlCapturedCommand.CommandType.LeftMouseDown, _dragDropInitialTarget, args.Button);
+            XamlCommandEventArgs commandArgs = new XamlCommandEventArgs(XamlCapturedCommand.CommandKind.MouseDown, _dragDropInitialTarget, args.Button);
             commandArgs.Offset1 = _dragDropInitialOffset;
             commandArgs.Keys = args.ModifierKeys;
             OnXamlCommand(commandArgs);
 
             if (isDoubleClick)
             {
-                commandArgs = new XamlCommandEventArgs(XamlCapturedCommand.CommandType.LeftDoubleClick, _dragDropInitialTarget, args.Button);
+                commandArgs = new XamlCommandEventArgs(XamlCapturedCommand.CommandKind.DoubleClick, _dragDropInitialTarget, args.Button);
             }
             else
             {
-                commandArgs = new XamlCommandEventArgs(XamlCapturedCommand.CommandType.LeftClick, _dragDropInitialTarget, args.Button);
+                commandArgs = new XamlCommandEventArgs(XamlCapturedCommand.CommandKind.Click, _dragDropInitialTarget, args.Button);
             }
 
             commandArgs.Offset1 = _dragDropInitialOffset;
@@ -510,7 +512,7 @@ namespace Telerik.TestStudio.Wpf
 
             if (!_manager.IsRecording)
             {
-                TraceInfo.Trace("Ignored: recording is disabled");
+                TraceInfo.Recording.WriteLine("Ignored: recording is disabled");
                 return;
             }
 
@@ -529,7 +531,7 @@ namespace Telerik.TestStudio.Wpf
                     // so a drag never also produces a click step.
                     _manager.Host.AbortPendingRecord();
 
-                    XamlCommandEventArgs commandArgs = new XamlCommandEventArgs(XamlCapturedCommand.CommandType.DragAndDrop,
+                    XamlCommandEventArgs commandArgs = new XamlCommandEventArgs(XamlCapturedCommand.CommandKind.DragDrop,
                         _dragDropInitialTarget, args.Button);
 
                     // Target2 is never null after this block, because the root visual is used when
@@ -539,7 +541,7 @@ namespace Telerik.TestStudio.Wpf
                     {
                         //Maybe the element has moved? Just drag into the Silverlight rootVisual then. 
                         //This is only used for visualization purposes.
-                        TraceInfo.Trace("Unable to determine mouseup target; recording drag against application visual tree root");
+                        TraceInfo.Recording.WriteLine("Unable to determine mouseup target; recording drag against application visual tree root");
                         commandArgs.Target2 = args.App.VisualTree.Root;
                         commandArgs.ValidateMouseInApp = false;
                     }
@@ -551,7 +553,7 @@ namespace Telerik.TestStudio.Wpf
                     //Send app refreshed event if element identification has refreshed visual tree
                     if (args.RefreshedVisualTree)
                     {
-                        TraceInfo.Trace("Element identification refreshed visual tree; updating translators");
+                        TraceInfo.Recording.WriteLine("Element identification refreshed visual tree; updating translators");
                         OnAppRefreshed(args.App);
                     }
 
@@ -566,7 +568,7 @@ namespace Telerik.TestStudio.Wpf
                         commandArgs.Offset2 = dragDest;
                     }
 
-                    DragDropWindowData wd = new DragDropWindowData(_recordingTarget.Window.Rectangle, new Point(args.X, args.Y), OffsetReference.Window);
+                    ArtOfTest.Common.Design.DragDropWindowData wd = new ArtOfTest.Common.Design.DragDropWindowData(_recordingTarget.Window.Rectangle, new Point(args.X, args.Y), OffsetReference.TopLeftCorner);
                     commandArgs.WindowData = wd;
 
                     OnXamlCommand(commandArgs);
@@ -596,7 +598,7 @@ namespace Telerik.TestStudio.Wpf
             NativeMethods.User32.ScreenToClient(_hwnd, ref pt);
 
             IntPtr wHandle = NativeMethods.User32.WindowFromPoint(new POINT() { x = x, y = y });
-            uint style = NativeMethods.User32.GetWindowLong(wHandle, PInvoke.User32.WindowLongIndexFlags.GWL_STYLE);
+            uint style = (uint)NativeMethods.User32.GetWindowLong(wHandle, NativeMethods.User32.GWL_STYLE);
             if ((Mouse.FreezeMode == true) || ((style & 0x80000000u) != 0))
             {
                 if (!_manager.OverlayDrawSurface.Surface.Topmost && _manager.OverlayDrawSurface.Surface.IsVisible)
@@ -616,7 +618,7 @@ namespace Telerik.TestStudio.Wpf
             {
                 Rectangle mappedRect;
                 int mapResult = _recordingTarget.HitTest(new Point(pt.x, pt.y), out mappedRect);
-                MouseMove(this, new SilverlightMouseMovedEventArgs(mappedRect, mapResult));
+                MouseMove(this, new SilverlightMouseMovedEventArgs(mappedRect, mapResult.ToString()));
             }
         }
 

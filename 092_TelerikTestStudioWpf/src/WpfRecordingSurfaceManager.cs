@@ -192,7 +192,7 @@ namespace Telerik.TestStudio.Wpf
             if (CheckHighlightingPause())
                 return;
 
-            if (e.HookCode == HookCode.HC_ACTION)
+            if (e.HookCode == 0 /* HC_ACTION */)
             {
                 MOUSEHOOKSTRUCT msg = (MOUSEHOOKSTRUCT)Marshal.PtrToStructure(
                     e.lParam, typeof(MOUSEHOOKSTRUCT));
@@ -202,7 +202,7 @@ namespace Telerik.TestStudio.Wpf
                 // Events over other windows are ignored. The exception is a popup window (such as
                 // a menu or dropdown) whose class is not #32770, whose input still counts as part
                 // of the target.
-                if (parentWindow != _targetHwnd && (0 == ((int)parentWindow.WindowStyles & unchecked((int)WS.WS_POPUP)) || "#32770" == parentWindow.ClassName))
+                if (parentWindow != _targetHwnd && (0 == (NativeMethods.User32.GetWindowLong(parentWindow, NativeMethods.User32.GWL_STYLE) & unchecked((int)0x80000000 /* WS_POPUP */)) || "#32770" == parentWindow.ClassName))
                 {
                     return;
                 }
@@ -547,7 +547,7 @@ namespace Telerik.TestStudio.Wpf
                 foreach (ArtOfTest.Common.ITargetElement element in elements)
                 {
                     // Generic literal elements have no visual bounds and are skipped.
-                    if (element.ParsedElement.ParsingType != ArtOfTest.Common.ParsedElementType.GenericLiteral)
+                    if (element.ParsedElement.ParsingType != ArtOfTest.Common.ParsedElementType.TextLiteral)
                     {
                         Rectangle rect = Rectangle.Empty;
                         ArtOfTest.Common.ITargetElement iElement = element;
@@ -605,7 +605,7 @@ namespace Telerik.TestStudio.Wpf
             {
                 // A failure while highlighting is logged and swallowed, so a bad element cannot
                 // stop the recorder.
-                Utils.LogError(ArtOfTest.WebAii.Design.ComponentType.SilverlightRecorder,
+                Utils.LogError(ArtOfTest.Common.Design.ComponentType.SilverlightRecorder,
                     "HighlightElement", "Unable to highlight element. Error: " + exc.ToString());
             }
         }
@@ -655,7 +655,7 @@ namespace Telerik.TestStudio.Wpf
             {
                 // Without an explicit type, the control type comes from the matching translator.
                 // If no translator matches, customType stays null.
-                var match = TranslationManager.MatchTranslator(element, ArtOfTest.Common.Design.Extensibility.TranslatorSupportTypes.None);
+                var match = TranslationManager.MatchTranslator(element, ArtOfTest.Common.Design.Extensibility.TranslatorSupportTypes.Highlight);
                 if (match != null)
                 {
                     customType = match.Translator.ControlType;

@@ -271,6 +271,23 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         [DllImport("user32.dll", SetLastError = true)]
         public static extern int GetWindowLong(IntPtr hWnd, int nIndex);
 
+        /// <summary>
+        /// GetWindowLong's index of the window's style (WS_*).
+        /// </summary>
+        public const int GWL_STYLE = -16;
+
+        /// <summary>
+        /// The window under a screen point.
+        /// </summary>
+        [DllImport("user32.dll")]
+        internal static extern IntPtr WindowFromPoint(POINT point);
+
+        /// <summary>
+        /// Converts a screen point into the window's client coordinates.
+        /// </summary>
+        [DllImport("user32.dll")]
+        internal static extern bool ScreenToClient(IntPtr hWnd, ref POINT point);
+
         [DllImport("user32.dll", SetLastError = true)]
         public static extern int GetWindowRect(IntPtr hWnd, ref RECT lpRect);
 
