@@ -100,6 +100,12 @@ namespace Telerik.TestStudio.Wpf
             DialogListener.Start(TechnologyType.Wpf);
         }
 
+        // A dialog seen while recording becomes a dialog handling step, recorded as the manager records translations.
+        void DialogListener_AddDialogDelegate(DialogHandlerDescriptor dialogDescriptor)
+        {
+            _manager.TranslationManager.InvokeRecordDescriptors(new ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor[] { dialogDescriptor });
+        }
+
         void _eventTarget_WindowsMessageReceived(object sender, ArtOfTest.Common.Win32.WindowsMessageEventArgs e)
         {
             Message m = e.Message;

@@ -27,6 +27,63 @@ namespace ArtOfTest.Common.Win32
         }
 
         /// <summary>
+        /// The subclass of this window that reports its messages (a GenericWindow, or one attached in its place).
+        /// </summary>
+        private GenericWindow _wrappedWindow;
+        private EventHandler<WindowsMessageEventArgs> _windowsMessageReceived;
+
+        /// <summary>
+        /// Each message the window receives; the first subscription subclasses the window.
+        /// </summary>
+        public event EventHandler<WindowsMessageEventArgs> WindowsMessageReceived
+        {
+            add
+            {
+                if (_wrappedWindow == null)
+                {
+                    AttachWrappedWindow(new GenericWindow());
+                }
+                _windowsMessageReceived += value;
+            }
+            remove { _windowsMessageReceived -= value; }
+        }
+
+        /// <summary>
+        /// Subclasses the window with the given wrapper (replacing the current one); its messages are
+        /// reported through WindowsMessageReceived.
+        /// </summary>
+        internal void AttachWrappedWindow(GenericWindow wrappedWindow)
+        {
+            DetachWrappedWindow();
+            _wrappedWindow = wrappedWindow;
+            _wrappedWindow.MessageReceived += WrappedWindow_MessageReceived;
+            _wrappedWindow.AssignHandle(_handle);
+        }
+
+        /// <summary>
+        /// Removes the subclass; the window's messages are no longer reported.
+        /// </summary>
+        public void DetachWrappedWindow()
+        {
+            if (_wrappedWindow == null)
+            {
+                return;
+            }
+            _wrappedWindow.MessageReceived -= WrappedWindow_MessageReceived;
+            _wrappedWindow.ReleaseHandle();
+            _wrappedWindow = null;
+        }
+
+        private void WrappedWindow_MessageReceived(object sender, WindowsMessageEventArgs e)
+        {
+            EventHandler<WindowsMessageEventArgs> handler = _windowsMessageReceived;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        /// <summary>
         /// The window handle (hwnd).
         /// </summary>
         public IntPtr Handle
