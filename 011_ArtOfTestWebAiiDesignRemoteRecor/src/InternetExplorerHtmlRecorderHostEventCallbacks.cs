@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Imaging;
-using System.IO;
 
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
@@ -15,8 +12,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.Common.Win32.NativeMethods;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ImageCapturing;
-using ArtOfTest.WebAii.ImageProcessing;
-using ArtOfTest.WebAii.ImageProcessing.Structs;
 
 namespace ArtOfTest.WebAii.Design.RemoteRecorder
 {
@@ -243,7 +238,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         /// </summary>
         public void LocateElementByImage(ElementImageData data)
         {
-            if (IsImageOnHost(this._rsm.RecordingSurface.RecordingTarget, data))
+            if (RecorderImages.IsImageOnHost(this._rsm.RecordingSurface.RecordingTarget, data))
                 _rsm.Notify("Element image found on Page");
             else
                 _rsm.Notify("Can't find Element image on Page");
@@ -262,31 +257,6 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             {
                 ToggleRecording(true);
             }
-        }
-
-        /// <summary>
-        /// Whether the image of the data (its Index-th match at its Threshold) is in the host's capture, as the
-        /// framework's image processor matches it; false without an image or a capture.
-        /// </summary>
-        internal static bool IsImageOnHost(IAutomationHost host, ElementImageData data)
-        {
-            if (host == null || data == null || data.Image == null)
-                return false;
-
-            byte[] screen;
-            using (Bitmap image = host.Capture())
-            {
-                if (image == null)
-                    return false;
-                using (MemoryStream stream = new MemoryStream())
-                {
-                    image.Save(stream, ImageFormat.Png);
-                    screen = stream.ToArray();
-                }
-            }
-
-            FindAllMatchesResult matches = ImageProcessorController.FindAllMatchesAsync(screen, data.Image, data.Threshold).Result;
-            return matches.errorCode == 0 && matches.matches != null && matches.matches.Length > data.Index;
         }
     }
 }

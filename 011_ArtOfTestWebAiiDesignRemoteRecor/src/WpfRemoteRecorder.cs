@@ -510,7 +510,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         /// </summary>
         void IHtmlRecorderHostEventCallbacks.LocateElementByImage(ElementImageData data)
         {
-            bool found = InternetExplorerHtmlRecorderHostEventCallbacks.IsImageOnHost(_rsm.RecordingSurface.RecordingTarget, data);
+            bool found = RecorderImages.IsImageOnHost(_rsm.RecordingSurface.RecordingTarget, data);
             MessageBoxes.ShowDialog(found ? "Element image found in the application" : "Can't find Element image in the application",
                 WinForm::MessageBoxButtons.OK, found ? WinForm::MessageBoxIcon.Information : WinForm::MessageBoxIcon.Warning);
         }
