@@ -30,6 +30,8 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design")]
 // The IDE's WPF package (092) lists the running applications (ProcessViewModel) in its ribbon tab and application dialog.
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Wpf")]
+// The IDE's web package (091) finds a Silverlight test's out-of-browser application (SilverlightUtils) in its options dialog.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Web")]
 
 // The add-on inside Internet Explorer registers its MIME filter by process bitness (Process.Is64Bit) and hooks window
 // creation (WinEventHook) through the framework's internals.

@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using ArtOfTest.Common;
+using Ionic.Zip;
 using User32 = ArtOfTest.Common.Win32.NativeMethods.User32;
 
 namespace ArtOfTest.WebAii.Silverlight
@@ -69,7 +70,7 @@ namespace ArtOfTest.WebAii.Silverlight
                     if (appended)
                     {
                         xap.RemoveEntry("AppManifest.xaml");
-                        xap.AddEntry("AppManifest.xaml", string.Empty, updatedManifest.ToArray());
+                        xap.AddEntry("AppManifest.xaml", updatedManifest.ToArray());
                     }
                 }
 
@@ -84,7 +85,7 @@ namespace ArtOfTest.WebAii.Silverlight
                     if (!xap.EntryFileNames.Contains(SL_AUTOMATION_EXTENSION_DLL) | forceUpdate)
                     {
                         appended = true;
-                        xap.UpdateEntry(SL_AUTOMATION_EXTENSION_DLL, string.Empty, Resources.ArtOfTest_SLExtension);
+                        xap.UpdateEntry(SL_AUTOMATION_EXTENSION_DLL, Resources.ArtOfTest_SLExtension);
                     }
 
                     // Silverlight 5 enables deep reflection capabilities which requires us to inject our own version of System.Windows.dll into the xap
@@ -95,7 +96,7 @@ namespace ArtOfTest.WebAii.Silverlight
                             // Taken from the installed Silverlight runtime; if it is missing the
                             // failure is only logged and the package still gets the other changes.
                             var sysWindows = Path.Combine(Path.Combine(Path.Combine(ProgramFiles, "Microsoft Silverlight"), RegistryConstants.SilverlightVersion), SYSTEM_WINDOWS_DLL);
-                            xap.AddEntry(SYSTEM_WINDOWS_DLL, string.Empty, MemoryStreamFromFilename(sysWindows).ToArray());
+                            xap.AddEntry(SYSTEM_WINDOWS_DLL, MemoryStreamFromFilename(sysWindows).ToArray());
                             appended = true;
                         }
                         catch (Exception exception)
@@ -109,12 +110,12 @@ namespace ArtOfTest.WebAii.Silverlight
                     {
                         foreach (var entryName in SilverlightApp._customSilverlightAssemblies.Keys)
                         {
-                            if (!xap.Contains(entryName))
+                            if (!xap.ContainsEntry(entryName))
                             {
                                 // Rewound because ToArray of a MemoryStream copies the whole
                                 // buffer anyway; entries already in the package are left alone.
                                 SilverlightApp._customSilverlightAssemblies[entryName].Seek(0, SeekOrigin.Begin);
-                                xap.AddEntry(entryName, string.Empty, SilverlightApp._customSilverlightAssemblies[entryName].ToArray());
+                                xap.AddEntry(entryName, SilverlightApp._customSilverlightAssemblies[entryName].ToArray());
                                 appended = true;
                             }
                         }
@@ -137,7 +138,7 @@ namespace ArtOfTest.WebAii.Silverlight
             {
                 TraceInfo.Framework.ReportException(ex, "FilterFileInt");
                 // if we can't read the zip file: return it unmodified
-                if (ex is Zip.Zip.ZipException || ex is IOException)
+                if (ex is ZipException || ex is IOException)
                 {
                     originalXapFile.Seek(0, SeekOrigin.Begin);
                     return originalXapFile;
