@@ -101,6 +101,13 @@ namespace ArtOfTest.Common.Win32.NativeMethods
         RBUTTONDOWN = WM_RBUTTONDOWN,
         RBUTTONUP = WM_RBUTTONUP,
         RBUTTONDBCLK = WM_RBUTTONDBLCLK,
+        // The messages the recorder window's hook (009's RecorderNativeWindow) handles; WM_USER + n are its own.
+        WM_SETCURSOR = 0x0020,
+        WM_NCMOUSEMOVE = 0x00A0,
+        WM_SYSCOMMAND = 0x0112,
+        WM_NCMOUSELEAVE = 0x02A2,
+        WM_MOUSELEAVE = 0x02A3,
+        WM_USER = 0x0400,
     }
 
     [StructLayout(LayoutKind.Sequential)]

@@ -180,6 +180,17 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         }
 
         /// <summary>
+        /// Flips the freeze mode (the mouse held at its last client position while frozen), tells the
+        /// manager, and returns the new state (1 on, 0 off) as the answer to the toggle message.
+        /// </summary>
+        public IntPtr ToggleFreezeMode()
+        {
+            ArtOfTest.WebAii.Win32.Mouse.FreezeMode = !ArtOfTest.WebAii.Win32.Mouse.FreezeMode;
+            _manager.OnToggleFreezeMode(ArtOfTest.WebAii.Win32.Mouse.FreezeMode);
+            return new IntPtr(ArtOfTest.WebAii.Win32.Mouse.FreezeMode ? 1 : 0);
+        }
+
+        /// <summary>
         /// Shows or hides the DOM explorer below the tool strip.
         /// </summary>
         public void ToggleDOMExplorer(bool show)

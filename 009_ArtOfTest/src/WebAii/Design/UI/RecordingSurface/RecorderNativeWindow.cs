@@ -10,6 +10,7 @@ using ArtOfTest.WebAii.Win32;
 
 using ChangeWindowStateActionDescriptor = ArtOfTest.WebAii.Design.IntrinsicTranslators.Wpf.Descriptors.ChangeWindowStateActionDescriptor;
 using ArtOfTest.WebAii.Controls.Xaml.Wpf;
+using NativeMethods = ArtOfTest.Common.Win32.NativeMethods;
 
 
 namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
