@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using ArtOfTest.Common;
+using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.ShDocVw;
 using ArtOfTest.WebAii.Core;
@@ -440,31 +441,22 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
         #region DOM events
 
-        private ElementEventArgs ToElementArgs(HtmlDocumentEventsArg e)
+        /// <summary>
+        /// Raises an element event for the DOM event's source element at the event's client point, with the event's
+        /// modifier keys and the given data (what the translators read for the command).
+        /// </summary>
+        private void Raise(EventHandler<ElementEventArgs> handler, HtmlDocumentEventsArg e, object data)
         {
             IHTMLEventObj ev = e.EventObj;
-            if (ev == null || ev.srcElement == null)
+            if (DisableListeners || handler == null || ev == null || ev.srcElement == null)
             {
-                return null;
+                return;
             }
             Keys modifiers = (ev.ctrlKey ? Keys.Control : Keys.None)
                 | (ev.shiftKey ? Keys.Shift : Keys.None)
                 | (ev.altKey ? Keys.Alt : Keys.None);
-            return new ElementEventArgs(new ElementProxy(null, null, ev.srcElement),
-                new Point(ev.clientX, ev.clientY), ev.keyCode, modifiers);
-        }
-
-        private void Raise(EventHandler<ElementEventArgs> handler, HtmlDocumentEventsArg e)
-        {
-            if (DisableListeners || handler == null)
-            {
-                return;
-            }
-            ElementEventArgs args = ToElementArgs(e);
-            if (args != null)
-            {
-                handler(this, args);
-            }
+            handler(this, new ElementEventArgs(new ElementProxy(null, null, ev.srcElement),
+                new Point(ev.clientX, ev.clientY), data, modifiers));
         }
 
         private void Document_OnClick(object sender, HtmlDocumentEventsArg e)
@@ -474,15 +466,16 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             string type = src == null ? string.Empty : Convert.ToString(src.getAttribute("type", 0)).ToLowerInvariant();
             if (tag == "input" && (type == "checkbox" || type == "radio"))
             {
-                Raise(Check, e);
+                // The click has already changed the box: its state now is the one to record.
+                Raise(Check, e, ((IHTMLInputElement)src).@checked);
             }
             else if (tag == "select")
             {
-                Raise(Convert.ToString(src.getAttribute("multiple", 0)).ToLowerInvariant() == "true" ? ListBoxSelect : SetDropDown, e);
+                Raise(Convert.ToString(src.getAttribute("multiple", 0)).ToLowerInvariant() == "true" ? ListBoxSelect : SetDropDown, e, null);
             }
             else
             {
-                Raise(Click, e);
+                Raise(Click, e, null);
             }
         }
 
@@ -490,7 +483,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             if (!ArtOfTest.WebAii.Win32.Mouse.FreezeMode)
             {
-                Raise(DomMouseOver, e);
+                Raise(DomMouseOver, e, null);
             }
         }
 
@@ -498,12 +491,23 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             IHTMLElement src = e.EventObj == null ? null : e.EventObj.srcElement;
             string tag = src == null ? string.Empty : src.tagName.ToLowerInvariant();
-            Raise(tag == "input" || tag == "textarea" ? SetText : KeyboardEvent, e);
+            if (tag == "input" || tag == "textarea")
+            {
+                // A key press comes before the character reaches the box: the box's text so far, the typed
+                // character, typed at its end.
+                string text = tag == "input" ? ((IHTMLInputElement)src).value : ((IHTMLTextAreaElement)src).value;
+                text = text ?? string.Empty;
+                Raise(SetText, e, new TextTypingInfo(text, ((char)e.EventObj.keyCode).ToString(), text.Length, tag == "textarea"));
+            }
+            else
+            {
+                Raise(KeyboardEvent, e, (Keys)e.EventObj.keyCode);
+            }
         }
 
         private void Document_OnContextMenu(object sender, HtmlDocumentEventsArg e)
         {
-            Raise(RightClick, e);
+            Raise(RightClick, e, null);
         }
 
         #endregion
