@@ -775,8 +775,8 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             else
             {
                 // regenerate model
-                _mapToLanguageData[project].SourceProjectContent.Clear(GetElementsCodeFile(project));
-                _mapToLanguageData[project].SourceProjectContent.LoadForFile(languageMgr.SyntaxLanguage as ISemanticParserServiceProcessor, GetElementsCodeFile(project));
+                _mapToLanguageData[project].SourceProjectContent.Clear(project.GetElementsCodeFilePath());
+                _mapToLanguageData[project].SourceProjectContent.LoadForFile(languageMgr.SyntaxLanguage as ISemanticParserServiceProcessor, project.GetElementsCodeFilePath());
             }
 
             // load new file system watcher for project
@@ -1124,14 +1124,6 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         {
             string testPath = Project.GetFullPath(test.Path, test);
             return File.Exists(testPath + ".cs") ? testPath + ".cs" : File.Exists(testPath + ".vb") ? testPath + ".vb" : string.Empty;
-        }
-
-        /// <summary>
-        /// The project's generated elements code (Pages.g.cs, or Pages.g.vb in a Visual Basic project).
-        /// </summary>
-        private static string GetElementsCodeFile(Project project)
-        {
-            return Path.Combine(project.ProjectFullPath, project.ProjectLanguage == Language.VisualBasic ? "Pages.g.vb" : "Pages.g.cs");
         }
 
         /// <summary>

@@ -349,7 +349,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 
             var parameters = new CompilerParameters
             {
-                OutputAssembly = Path.Combine(outputFolder, UserSettings.AssemblyName + ".dll"),
+                OutputAssembly = CompiledAssemblyPath,
                 GenerateExecutable = false,
                 GenerateInMemory = false,
                 IncludeDebugInformation = true

@@ -162,7 +162,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             {
                 return false;
             }
-            string binPath = System.IO.Path.Combine(ArtOfTest.WebAii.Design.Execution.CommandLineHelper.GetBinaryFolder(Project, Project.GetProjectFolder()), Project.UserSettings.AssemblyName + ".dll");
+            string binPath = Project.CompiledAssemblyPath;
             DateTime binDate = System.IO.File.GetLastWriteTime(binPath);
             return Project.GetCodeFiles(true).Any(file => System.IO.File.GetLastWriteTime(file) >= binDate);
         }
