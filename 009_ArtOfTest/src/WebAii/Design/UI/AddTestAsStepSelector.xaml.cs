@@ -56,7 +56,8 @@ namespace ArtOfTest.WebAii.Design.UI
 		{
 			// With a single test in the project, only the current test is there, so there is
 			// nothing to offer.
-			if (currentProject.LoadedTests.Count() > 1)
+			List<ArtOfTest.Common.Design.ProjectModel.TestBase> loadedTests = currentProject.LoadedTests.ToList();
+			if (loadedTests.Count > 1)
 			{
 				Common.Design.Extensibility.TestType typeToBindTo = _current.TestType;
 				// Load tests take Web tests as steps, so a Load test is matched against Web tests.
@@ -65,7 +66,7 @@ namespace ArtOfTest.WebAii.Design.UI
 					typeToBindTo = Common.Design.Extensibility.TestType.Web;
 				}
 
-				testsCollection = currentProject.LoadedTests
+				testsCollection = loadedTests
 				.OfType<Test>()
 				.Where(test => (test.TestType == typeToBindTo))
 				.Where(t=>!t.GetChildTestsRecursively(t.Project.GetProjectFolder(), true).Any(test => string.Equals(test.Path, omitTest, StringComparison.OrdinalIgnoreCase)))

@@ -549,7 +549,7 @@ namespace ArtOfTest.WebAii.Design.UI
             IsDirty = true;
         }
 
-        private static string SearchTypeOf(FindClause clause)
+        internal static string SearchTypeOf(FindClause clause)
         {
             HtmlFindClause html = clause as HtmlFindClause;
             if (html != null)

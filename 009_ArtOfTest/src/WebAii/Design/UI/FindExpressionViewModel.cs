@@ -430,8 +430,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     if (!clause.Match(backup))
                     {
-                        HtmlFindClause html = clause as HtmlFindClause;
-                        errors[clause] = clause.ExtractValue(html != null ? html.SearchType.ToString() : ((XamlFindClause)clause).SearchType.ToString(), backup);
+                        errors[clause] = clause.ExtractValue(FindElementModel.SearchTypeOf(clause), backup);
                     }
                 }
                 catch (Exception ex)

@@ -743,7 +743,7 @@ namespace ArtOfTest.WebAii.Design.UI
             }
         }
 
-        private static string SafeFileName(string name)
+        internal static string SafeFileName(string name)
         {
             return string.Concat(name.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c));
         }

@@ -230,7 +230,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 BreadCrumbItem last = Model.BreadCrumbItems.LastOrDefault();
                 string name = last != null ? last.Content : "Results";
-                return string.Concat(name.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c));
+                return ResultsViewerControl.SafeFileName(name);
             }
         }
 
