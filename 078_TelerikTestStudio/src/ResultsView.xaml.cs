@@ -103,20 +103,6 @@ namespace Telerik.TestStudio
             resultReport.RunResultSelected += new ReportViewerResultSelected(resultReport_RunResultSelected);
         }
 
-        /// <summary>
-        /// The current command handler contract (ICommandHandler): routed to the older form below, with the
-        /// command's source as its argument.
-        /// </summary>
-        public void HandleCommand(System.Windows.Input.RoutedCommand command, System.Windows.Input.ExecutedRoutedEventArgs e)
-        {
-            HandleCommand((System.Windows.Input.ICommand)command, e == null ? null : e.OriginalSource);
-        }
-
-        public bool CanExecute(System.Windows.Input.RoutedCommand command, System.Windows.Input.CanExecuteRoutedEventArgs e)
-        {
-            return CanExecute((System.Windows.Input.ICommand)command);
-        }
-
         public void HandleCommand(System.Windows.Input.ICommand icommand, object commandArgs)
         {
             // This throws InvalidCastException for any command that is not a RibbonUICommand. A
