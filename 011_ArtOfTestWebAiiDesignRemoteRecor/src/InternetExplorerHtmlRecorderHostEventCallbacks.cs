@@ -30,11 +30,6 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         /// </summary>
         internal List<INodeData> _mappingElements = new List<INodeData>();
 
-        /// <summary>
-        /// The element image the host asked this recorder to record (StartImageRecording).
-        /// </summary>
-        internal ElementImageData _imageData;
-
         public void UserSettingsChanged(UserSettings settings)
         {
             // Copies into the existing object so holders of that instance see the change.
@@ -225,11 +220,10 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         }
 
         /// <summary>
-        /// Holds the element image the host asks for and starts recording, so the user records the element it shows.
+        /// Starts recording, so the user records the element the host's image shows.
         /// </summary>
         public void StartImageRecording(ElementImageData data)
         {
-            this._imageData = data;
             ToggleRecording(true);
         }
 

@@ -47,10 +47,6 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         /// AddElementsForMapping); each leaves the list when it is mapped or deleted (RemoveMappedElement).
         /// </summary>
         private List<INodeData> _mappingElements = new List<INodeData>();
-        /// <summary>
-        /// The element image the host asked this recorder to record (StartImageRecording).
-        /// </summary>
-        private ElementImageData _imageData;
         #endregion
 
         #region Constructors
@@ -495,12 +491,10 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         }
 
         /// <summary>
-        /// Holds the element image the host asks for and brings the application to the front, where the user records
-        /// the element it shows (this recorder records whenever it is attached; see ToggleRecording).
+        /// Brings the application to the front, where the user records the element the host's image shows (this recorder records whenever it is attached; see ToggleRecording).
         /// </summary>
         void IHtmlRecorderHostEventCallbacks.StartImageRecording(ElementImageData data)
         {
-            _imageData = data;
             User32.SetForegroundWindow(_hwnd);
         }
 
