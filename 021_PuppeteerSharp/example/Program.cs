@@ -27,7 +27,7 @@ namespace ChromiumExample
         static int Main(string[] args)
         {
             string chromium = args.Length > 0 ? args[0] : "/usr/bin/chromium";
-            string arguments = args.Length > 1 ? args[1] : "--no-sandbox --disable-gpu";
+            string arguments = args.Length > 1 ? args[1] : "--no-sandbox --disable-gpu --disable-background-networking --disable-component-update --disable-sync --no-first-run";
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeExePath", chromium);
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeArguments", arguments);
 

@@ -27,7 +27,7 @@ namespace Tests.Shared
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "data"));
             string chromium = Environment.GetEnvironmentVariable("CHROMIUM") ?? "/usr/bin/chromium";
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeExePath", chromium);
-            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeArguments", "--no-sandbox --disable-gpu");
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Telerik\TestStudio", "ChromeArguments", "--no-sandbox --disable-gpu --disable-background-networking --disable-component-update --disable-sync --no-first-run");
 
             BaseUrl = "http://127.0.0.1:" + FreePort() + "/";
             _server = new HttpListener();
