@@ -130,7 +130,7 @@ namespace Telerik.TestStudio.Web
         /// <param name="eventHandler"></param>
         void ICodeEditor.AttachHandler(TestCodeEvent type, EventHandler eventHandler)
         {
-            _codeStepPanel.AttachHandler(type, new RoutedEventHandler(eventHandler));
+            _codeStepPanel.AttachHandler(type, (RoutedEventHandler)Delegate.CreateDelegate(typeof(RoutedEventHandler), eventHandler.Target, eventHandler.Method));
         }
 
         /// <summary>
@@ -160,7 +160,7 @@ namespace Telerik.TestStudio.Web
         /// <param name="eventHandler"></param>
         void ICodeEditor.DetachHandler(TestCodeEvent type, EventHandler eventHandler)
         {
-            _codeStepPanel.DetachHandler(type, new RoutedEventHandler(eventHandler));
+            _codeStepPanel.DetachHandler(type, (RoutedEventHandler)Delegate.CreateDelegate(typeof(RoutedEventHandler), eventHandler.Target, eventHandler.Method));
         }
 
         /// <summary>
