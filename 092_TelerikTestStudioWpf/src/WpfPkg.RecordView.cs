@@ -1,7 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Windows.Input;
 using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.UI;
@@ -9,8 +5,8 @@ using ArtOfTest.WebAii.Design.UI;
 namespace Telerik.TestStudio.Wpf
 {
     /// <summary>
-    /// The WPF package's record view: its ribbon tab (also the test explorer's container of the view) and its ribbon
-    /// commands (the WPF recording surface's manager is in WpfPkg.RecordingSurface.cs).
+    /// The WPF package's record view: its ribbon tab, also the test explorer's container of the view (the WPF
+    /// recording surface's manager is in WpfPkg.RecordingSurface.cs).
     /// </summary>
     internal partial class WpfPkg
     {
@@ -21,12 +17,6 @@ namespace Telerik.TestStudio.Wpf
             _ribbonTabWrapper = new RibbonTabWrapper();
             _recordRibbonTab = _ribbonTabWrapper.RibbonTab;
             _helpButton = _ribbonTabWrapper.HelpButton;
-        }
-
-        partial void AddCommands(List<ICommand> commands)
-        {
-            commands.AddRange(Enum.GetValues(typeof(Wpf.Commands.CommandId)).Cast<Wpf.Commands.CommandId>()
-                .Select(id => (ICommand)Wpf.Commands.EnsureCommand(id)));
         }
 
         partial void OnProjectClosed(ProjectClosedEventArg e)

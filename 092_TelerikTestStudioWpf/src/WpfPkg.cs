@@ -36,12 +36,8 @@ namespace Telerik.TestStudio.Wpf
         private DesignSKU _sku;
 
         partial void BuildRecordView(IRecordView recordView);
-        partial void OnCommand(ICommand command, object parameter);
-        partial void OnCanExecute(ICommand command, ref bool canExecute);
         partial void OnProjectClosed(ProjectClosedEventArg e);
         partial void OnTestSelected(TestEventArg e);
-        partial void OnTestClosed(TestEventArg e);
-        partial void OnTestDeleted(DeleteTestEventArg e);
         partial void CreateSurfaceManager(RecordingSurfaceType type, IHtmlRecorderHost host, UserSettings userSettings, ref object manager);
 
         public BitmapSource SmallIcon { get { return null; } }
@@ -106,31 +102,28 @@ namespace Telerik.TestStudio.Wpf
         {
         }
 
-        partial void AddCommands(List<ICommand> commands);
-
         /// <summary>
-        /// The WPF recording's ribbon commands (its Commands class; WpfPkg.RecordView.cs adds them).
+        /// The WPF recording's ribbon commands (Commands), each made once.
         /// </summary>
         public List<ICommand> Commands
         {
             get
             {
-                List<ICommand> commands = new List<ICommand>();
-                AddCommands(commands);
-                return commands;
+                return Enum.GetValues(typeof(Wpf.Commands.CommandId)).Cast<Wpf.Commands.CommandId>()
+                    .Select(id => (ICommand)Wpf.Commands.EnsureCommand(id)).ToList();
             }
         }
 
+        /// <summary>
+        /// The WPF package handles none of the commands (no controller of its own acts on them): none can execute.
+        /// </summary>
         public void HandleCommand(object sender, ExecutedRoutedEventArgs e)
         {
-            OnCommand(e.Command, e.Parameter);
         }
 
         public void CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            bool canExecute = false;
-            OnCanExecute(e.Command, ref canExecute);
-            e.CanExecute = canExecute;
+            e.CanExecute = false;
         }
 
         /// <summary>
@@ -155,23 +148,15 @@ namespace Telerik.TestStudio.Wpf
             _sku = sku;
         }
 
-        partial void OnExecuteTestInContext(string[] args);
-        partial void OnLaunchRecorder(string[] args);
-
         /// <summary>
-        /// Runs the record view's test.
+        /// The WPF package has no controller that runs a test or starts a recorder on the host's request.
         /// </summary>
         public void ExecuteTestInContext(params string[] args)
         {
-            OnExecuteTestInContext(args);
         }
 
-        /// <summary>
-        /// Starts the recorder on the record view's test (its WPF application).
-        /// </summary>
         public void LaunchRecorder(params string[] args)
         {
-            OnLaunchRecorder(args);
         }
 
         public void ProjectClosed(ProjectClosedEventArg e)
@@ -186,12 +171,10 @@ namespace Telerik.TestStudio.Wpf
 
         public void TestClosed(TestEventArg e)
         {
-            OnTestClosed(e);
         }
 
         public void TestDeleted(DeleteTestEventArg e)
         {
-            OnTestDeleted(e);
         }
 
         /// <summary>
