@@ -879,12 +879,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             {
                 try
                 {
-                    if (!_mapToCode.ContainsKey(test))
-                    {
-                        _mapToCode[test] = LoadCodeBehindFile(test, false);
-                    }
-
-                    _mapToCode[test].UpdateBaseClass(baseClass);
+                    GetOrLoadCode(test).UpdateBaseClass(baseClass);
                 }
                 catch (Exception ex)
                 {
@@ -910,9 +905,9 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         public void LoadCodeBehindFile(Project project, LightCodeFile lightCodeFile)
         {
             Test test = GetTest(lightCodeFile);
-            if (test != null && test.HasCodeBehind && !_mapToCode.ContainsKey(test))
+            if (test != null && test.HasCodeBehind)
             {
-                _mapToCode[test] = LoadCodeBehindFile(test, false);
+                GetOrLoadCode(test);
             }
         }
 
@@ -985,12 +980,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
             try
             {
-                if (!_mapToCode.ContainsKey(test))
-                {
-                    _mapToCode[test] = LoadCodeBehindFile(test, false);
-                }
-
-                _mapToCode[test].UpdateFunctionContent(step.Id, coded.Code);
+                GetOrLoadCode(test).UpdateFunctionContent(step.Id, coded.Code);
                 lightCodeFile.IsDirty = true;
             }
             catch (Exception ex)
@@ -1060,6 +1050,18 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         /// </summary>
         private static readonly System.Text.RegularExpressions.Regex executeTestCall = new System.Text.RegularExpressions.Regex(
             @"ExecuteTest\s*\(\s*(@""(?<verbatim>(?:[^""]|"""")*)""|""(?<regular>(?:[^""\\]|\\.)*)"")\s*\)");
+
+        /// <summary>
+        /// The test's code, loaded from its code-behind file the first time it is asked for.
+        /// </summary>
+        private TestCode GetOrLoadCode(Test test)
+        {
+            if (!_mapToCode.ContainsKey(test))
+            {
+                _mapToCode[test] = LoadCodeBehindFile(test, false);
+            }
+            return _mapToCode[test];
+        }
 
         /// <summary>
         /// The test whose code-behind file this is: one whose code is loaded here, else the file's test (null for a
