@@ -404,11 +404,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 return result;
             }
 
-            int index = result.FindExpressions.Count - 1;
-            KeyValuePair<TechnologyType, IFindExpression> edited = result.FindExpressions[index];
-            IFindExpression built = (IFindExpression)Activator.CreateInstance(edited.Value.GetType());
-            built.Initialize(BuildClauses().ToArray());
-            result.FindExpressions[index] = new KeyValuePair<TechnologyType, IFindExpression>(edited.Key, built);
+            ReplaceEditedExpression(result, BuildClauses().ToArray());
             result.ClearUniqueKey();
             return result;
         }
@@ -498,10 +494,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 return;
             }
-            IFindExpression built = (IFindExpression)Activator.CreateInstance(edited.GetType());
-            built.Initialize(AdvancedText.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(c => c.Trim()).ToArray());
-            int index = expression.FindExpressions.Count - 1;
-            expression.FindExpressions[index] = new KeyValuePair<TechnologyType, IFindExpression>(expression.FindExpressions[index].Key, built);
+            ReplaceEditedExpression(expression, AdvancedText.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(c => c.Trim()).ToArray());
             BuildSentencesFromCurrentExpression();
             IsDirty = true;
         }
@@ -514,9 +507,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 AdvancedText = string.Empty;
                 return;
             }
-            IFindExpression built = (IFindExpression)Activator.CreateInstance(edited.GetType());
-            built.Initialize(BuildClauses().ToArray());
-            AdvancedText = built.StringRepresentation;
+            AdvancedText = NewExpressionLike(edited, BuildClauses().ToArray()).StringRepresentation;
         }
 
         /// <summary>
@@ -547,6 +538,27 @@ namespace ArtOfTest.WebAii.Design.UI
                 }
             }
             IsDirty = true;
+        }
+
+        /// <summary>
+        /// A new expression of the edited one's type, made from the clauses.
+        /// </summary>
+        internal static IFindExpression NewExpressionLike(IFindExpression edited, string[] clauses)
+        {
+            IFindExpression built = (IFindExpression)Activator.CreateInstance(edited.GetType());
+            built.Initialize(clauses);
+            return built;
+        }
+
+        /// <summary>
+        /// Puts a new expression of the edited one's type (the element's last expression), made from the clauses, in
+        /// its place.
+        /// </summary>
+        internal static void ReplaceEditedExpression(FindExpressionElement element, string[] clauses)
+        {
+            int index = element.FindExpressions.Count - 1;
+            KeyValuePair<TechnologyType, IFindExpression> edited = element.FindExpressions[index];
+            element.FindExpressions[index] = new KeyValuePair<TechnologyType, IFindExpression>(edited.Key, NewExpressionLike(edited.Value, clauses));
         }
 
         internal static string SearchTypeOf(FindClause clause)

@@ -279,10 +279,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 return;
             }
-            IFindExpression built = (IFindExpression)Activator.CreateInstance(edited.GetType());
-            built.Initialize(clauses);
-            int index = ElementInstance.FindExpressions.Count - 1;
-            ElementInstance.FindExpressions[index] = new KeyValuePair<TechnologyType, IFindExpression>(ElementInstance.FindExpressions[index].Key, built);
+            FindElementModel.ReplaceEditedExpression(ElementInstance, clauses);
             ElementInstance.ClearUniqueKey();
         }
 
