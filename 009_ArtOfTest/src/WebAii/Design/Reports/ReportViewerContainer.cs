@@ -85,7 +85,7 @@ namespace ArtOfTest.WebAii.Design.Reports
                 return;
             }
 
-            Uri storageUri = provider == ReportsProviderType.SchedulingServerProvider ? GetStorageServiceUri() : null;
+            Uri storageUri = provider == ReportsProviderType.SchedulingServerProvider ? Task.Run(() => Communicator.GetStorageServiceUri()).Result : null;
             runs.Clear();
             foreach (RunResultNode node in project.RootNode.Results.ReloadResults(DateTime.MinValue, DateTime.MaxValue, storageUri)
                 .Where(n => n.LightRunResult != null && n.LightRunResult.StartTime.Date >= start.Date && n.LightRunResult.StartTime.Date <= end.Date)
@@ -168,19 +168,6 @@ namespace ArtOfTest.WebAii.Design.Reports
         {
             Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog { Filter = filter };
             return dialog.ShowDialog() == true ? dialog.FileName : null;
-        }
-
-        private static Uri GetStorageServiceUri()
-        {
-            try
-            {
-                return Task.Run(async () => await Communicator.SchedulingServer.GetStorageServiceUriAsync()).Result;
-            }
-            catch (Exception ex)
-            {
-                TraceInfo.TestStudio.WriteException(ex, "ReportViewerContainer: the storage service's address");
-                return null;
-            }
         }
     }
 }

@@ -240,17 +240,12 @@ namespace ArtOfTest.WebAii.Design.UI
             MessageBoxes.ShowWarningDialog("The scheduling server is not configured with a storage service: the results stored there can't be shown.");
         }
 
+        /// <summary>
+        /// The scheduling server's storage service (null when there is none or it can't be reached).
+        /// </summary>
         private static Uri GetStorageServiceUri()
         {
-            try
-            {
-                return Task.Run(async () => await Communicator.SchedulingServer.GetStorageServiceUriAsync()).Result;
-            }
-            catch (Exception ex)
-            {
-                TraceInfo.TestStudio.WriteException(ex, "Error trying to aquire storage service uri");
-                return null;
-            }
+            return Task.Run(() => Communicator.GetStorageServiceUri()).Result;
         }
 
         /// <summary>
