@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using Telerik.TestStudio.BaseUI.Base;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
 
@@ -140,19 +141,17 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
         }
 
         /// <summary>
-        /// Why a list can't take the name (null when it can): empty, not a file name, or the name of another list of
-        /// the project (case ignored; the edited list may keep its own).
+        /// Why a list can't take the name (null when it can): empty, not a file name (the list's file, as the other
+        /// dialogs check their files' names), or the name of another list of the project (case ignored; the edited
+        /// list may keep its own).
         /// </summary>
         internal static string ValidateListName(string name, TestListNode editedList, IEnumerable<TestListNode> projectLists)
         {
             name = (name ?? string.Empty).Trim();
-            if (name.Length == 0)
+            string error;
+            if (!FileHelper.IsValidFileName(name + ".aiilist", out error))
             {
-                return "Please enter a name for the test list.";
-            }
-            if (name.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0)
-            {
-                return string.Format("The name '{0}' contains characters that a file name can't have.", name);
+                return error;
             }
             if (projectLists.Any(l => l != editedList && string.Compare(l.FriendlyName, name, true) == 0))
             {
