@@ -324,14 +324,14 @@ namespace Telerik.TestStudio
                break;
 
             case UIWindowsContext.Results:
-               if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
+               _resultsView.EnsureRunResultsLoaded();
                ActiveContext.Content = _resultsView;
                mainRibbonBar.SelectedItem = rbTabResults;
                _activeView = UIWindowsContext.Results;
                break;
 
             case UIWindowsContext.Reports:
-               if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
+               _resultsView.EnsureRunResultsLoaded();
                ActiveContext.Content = _reportsView;
                mainRibbonBar.SelectedItem = rbTabReports;
                _activeView = UIWindowsContext.Reports;
@@ -541,7 +541,7 @@ namespace Telerik.TestStudio
                   if( c == RibbonCommands.ProjectViewDashboard )
                   {
                      _testListsView.EnsureTestListsLoaded();
-                     if( !_host.AreResultsInitialized ) _resultsView.ResultsViewerControl.ReloadResults();
+                     _resultsView.EnsureRunResultsLoaded();
                   }
 
                   _projectView.HandleCommand( c, null );

@@ -405,6 +405,17 @@ namespace ArtOfTest.WebAii.Design.UI
             return false;
         }
 
+        /// <summary>
+        /// Loads the project's results the first time they are shown.
+        /// </summary>
+        internal void EnsureRunResultsLoaded()
+        {
+            if (!host.AreResultsInitialized)
+            {
+                ResultsViewerControl.ReloadResults();
+            }
+        }
+
         internal void StartPollingForFinishedRuns()
         {
             ResultsViewerControl.StartPollingForFinishedRuns();
