@@ -1,5 +1,4 @@
 using System.Windows;
-using System.Windows.Media;
 using Telerik.Windows.Controls.GridView;
 
 namespace Telerik.Windows.Controls
@@ -35,12 +34,7 @@ namespace Telerik.Windows.Controls
         private void OnPreviewDragOverSetDropPosition(object sender, DragEventArgs e)
         {
             DependencyObject element = e.OriginalSource as DependencyObject;
-            while (element != null && !(element is GridViewRow))
-            {
-                element = element is Visual ? VisualTreeHelper.GetParent(element) : LogicalTreeHelper.GetParent(element);
-            }
-
-            GridViewRow row = element as GridViewRow;
+            GridViewRow row = element as GridViewRow ?? (element == null ? null : element.ParentOfType<GridViewRow>());
             if (row == null || row.ActualHeight <= 0)
             {
                 return;

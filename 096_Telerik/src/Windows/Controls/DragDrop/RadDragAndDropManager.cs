@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 
@@ -59,16 +60,9 @@ namespace Telerik.Windows.Controls.DragDrop
         // itself.
         private static FrameworkElement ItemOf(DependencyObject element)
         {
-            FrameworkElement first = element as FrameworkElement;
-            for (DependencyObject current = element; current != null;
-                current = current is System.Windows.Media.Visual ? System.Windows.Media.VisualTreeHelper.GetParent(current) : LogicalTreeHelper.GetParent(current))
-            {
-                if (current is FrameworkElement && (GetAllowDrop(current) || System.Windows.Controls.ItemsControl.ItemsControlFromItemContainer(current) != null))
-                {
-                    return (FrameworkElement)current;
-                }
-            }
-            return first;
+            return new[] { element }.Concat(element.GetParents()).OfType<FrameworkElement>()
+                .FirstOrDefault(e => GetAllowDrop(e) || System.Windows.Controls.ItemsControl.ItemsControlFromItemContainer(e) != null)
+                ?? element as FrameworkElement;
         }
 
         private static void OnSystemDragOver(object sender, DragEventArgs e)
