@@ -127,7 +127,7 @@ namespace Telerik.TestStudio.Wpf
         }
 
         /// <summary>
-        /// The WPF package's commands act on the test of the record view, whatever test is passed.
+        /// As HandleCommand and CanExecute, whatever test is passed.
         /// </summary>
         public void HandleCommandByTest(TestBase test, ExecutedRoutedEventArgs e)
         {
