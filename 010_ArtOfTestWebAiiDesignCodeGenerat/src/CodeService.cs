@@ -1000,16 +1000,12 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             if (test == null || !test.HasCodeBehind)
                 return new List<string>();
 
-            if (!_mapToCode.ContainsKey(test))
-            {
-                _mapToCode[test] = LoadCodeBehindFile(test, false);
-            }
-            else
+            if (_mapToCode.ContainsKey(test))
             {
                 _mapToCode[test].Parse();
             }
 
-            TestCode code = _mapToCode[test];
+            TestCode code = GetOrLoadCode(test);
             parsingError = code.HasParsingError ? code.ParsingErrorDescription : null;
             return code.ParsedCodedSteps.Cast<ParsedCodeStepBase>().Select(s => s.FunctionName).ToList();
         }
