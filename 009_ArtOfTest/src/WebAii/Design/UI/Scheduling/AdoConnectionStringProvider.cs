@@ -5,7 +5,8 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
     /// <summary>
     /// Builds the connection string of the scheduling database that DbConnectionStringBuilder creates.
     /// This class gives the SQL Server (MSSQL) form; the providers of the other databases derive from it
-    /// and give their own forms of the two overloads of CreateConnectionString.
+    /// and give their own forms: through the constructor where the arguments are the same, else by
+    /// overriding the two overloads of CreateConnectionString.
     /// </summary>
     internal class AdoConnectionStringProvider
     {
@@ -17,7 +18,29 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
         // DataSource, database, user, password, extra parameters.
         private const string csStandardSecurity = @"Data Source={0};Initial Catalog={1};User ID={2};Password={3};{4}";
 
+        private readonly string integratedSecurityFormat;
+
+        private readonly string standardSecurityFormat;
+
         #endregion Fields
+
+        #region Constructors
+
+        public AdoConnectionStringProvider()
+            : this(csIntegratedSecurity, csStandardSecurity)
+        {
+        }
+
+        /// <summary>
+        /// A provider whose forms take the same arguments as the SQL Server ones above.
+        /// </summary>
+        protected AdoConnectionStringProvider(string integratedSecurityFormat, string standardSecurityFormat)
+        {
+            this.integratedSecurityFormat = integratedSecurityFormat;
+            this.standardSecurityFormat = standardSecurityFormat;
+        }
+
+        #endregion Constructors
 
         #region Methods
 
@@ -37,7 +60,7 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
 
         protected virtual string CreateConnectionString(string server, string database, string connectionParams)
         {
-            return string.Format(csIntegratedSecurity,
+            return string.Format(integratedSecurityFormat,
                                     server,
                                     database,
                                     connectionParams);
@@ -45,7 +68,7 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
 
         protected virtual string CreateConnectionString(string server, string database, string user, string password, string connectionParams)
         {
-            return string.Format(csStandardSecurity,
+            return string.Format(standardSecurityFormat,
                                     server,
                                     database,
                                     user,

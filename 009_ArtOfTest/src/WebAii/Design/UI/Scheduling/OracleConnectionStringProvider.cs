@@ -7,32 +7,21 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
     {
         #region Fields
 
-        private const string csIntegratedSecurity = @"Data Source={0};User Id=/;{1}";
+        private const string csIntegratedSecurity = @"Data Source={0};User Id=/;{2}";
 
-        private const string csStandardSecurity = @"Data Source={0};User Id={1};Password={2};{3}";
+        private const string csStandardSecurity = @"Data Source={0};User Id={2};Password={3};{4}";
+
+        // The database ({1}) has no place in them.
 
         #endregion Fields
 
-        #region Methods
+        #region Constructors
 
-        protected override string CreateConnectionString(string server, string database, string connectionParams)
+        public OracleConnectionStringProvider()
+            : base(csIntegratedSecurity, csStandardSecurity)
         {
-            return string.Format(csIntegratedSecurity,
-                                    server,
-                                    connectionParams);
-
         }
 
-        protected override string CreateConnectionString(string server, string database, string user, string password, string connectionParams)
-        {
-            return string.Format(csStandardSecurity,
-                                    server,
-                                    user,
-                                    password,
-                                    connectionParams);
-
-        }
-
-        #endregion Methods
+        #endregion Constructors
     }
 }

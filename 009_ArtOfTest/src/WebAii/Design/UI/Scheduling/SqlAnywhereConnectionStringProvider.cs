@@ -13,28 +13,13 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
 
         #endregion Fields
 
-        #region Methods
+        #region Constructors
 
-        protected override string CreateConnectionString(string server, string database, string connectionParams)
+        public SqlAnywhereConnectionStringProvider()
+            : base(csIntegratedSecurity, csStandardSecurity)
         {
-            return string.Format(csIntegratedSecurity,
-                                    server,
-                                    database,
-                                    connectionParams);
-
         }
 
-        protected override string CreateConnectionString(string server, string database, string user, string password, string connectionParams)
-        {
-            return string.Format(csStandardSecurity,
-                                    server,
-                                    database,
-                                    user,
-                                    password,
-                                    connectionParams);
-
-        }
-
-        #endregion Methods
+        #endregion Constructors
     }
 }
