@@ -8,59 +8,22 @@ namespace ArtOfTest.Common.Surface
     /// manual step form, in the designer's modal window over the recorder's host) and hands a non-empty one to the
     /// recording manager.
     /// </summary>
-    internal class AddManualStepApp : ICommandApp, IMenuApplication
+    internal class AddManualStepApp : MenuCommandApp
     {
-        private IMenu _menuHost;
+        public AddManualStepApp()
+            : base("button08", "Add Manual Step")
+        {
+        }
 
-        public bool Execute()
+        public override bool Execute()
         {
             EnterCommentUI prompt = new EnterCommentUI(true);
-            if (ModalWindow.Show(prompt, _menuHost.Manager.HostId) == System.Windows.Forms.DialogResult.OK
+            if (ModalWindow.Show(prompt, Menu.Manager.HostId) == System.Windows.Forms.DialogResult.OK
                 && !String.IsNullOrEmpty(prompt.CommentText.Text))
             {
-                _menuHost.Manager.AddManualStep(prompt.CommentText.Text);
+                Menu.Manager.AddManualStep(prompt.CommentText.Text);
             }
             return false;
-        }
-
-        public void Initialize(IMenu menuHost)
-        {
-            _menuHost = menuHost;
-        }
-
-        public System.Windows.Media.Imaging.BitmapSource ApplicationIcon
-        {
-            get { return new System.Windows.Media.Imaging.BitmapImage(new Uri(@"..\Resources\MenuApps\button08.png", UriKind.Relative)); }
-        }
-
-        public System.Windows.Media.Imaging.BitmapSource ApplicationIconRollover
-        {
-            get { return new System.Windows.Media.Imaging.BitmapImage(new Uri(@"..\Resources\MenuApps\button08_on.png", UriKind.Relative)); }
-        }
-
-        public string DisplayName
-        {
-            get { return "Add Manual Step"; }
-        }
-
-        public bool SupportsFreezeMode
-        {
-            get { return true; }
-        }
-
-        public IMenu Menu
-        {
-            get { return _menuHost; }
-        }
-
-        public TechnologyType Technology
-        {
-            get { return TechnologyType.Web; }
-        }
-
-        public bool TechnologySpecific
-        {
-            get { return false; }
         }
     }
 }
