@@ -91,18 +91,12 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                 case BrowserType.Chrome:
                 case BrowserType.EdgeChromium:
                 case BrowserType.Safari:
-                    // Safari's dialogs are matched with the rules of Edge.
-                    BrowserType matchType = ParentBrowser.BrowserType == BrowserType.Safari ? BrowserType.MicrosoftEdge : ParentBrowser.BrowserType;
-                    foreach (Window dialog in dialogs)
+                    Window dialog = FindMatchingDialog<IAlertDialogMatch>(dialogs);
+                    if (dialog != null)
                     {
-                        AutomationElement element = AutomationElement.FromHandle(dialog.Handle);
-                        IAlertDialogMatch alert = this.DialogMatchProvider?.CreateDialogMatch<IAlertDialogMatch>(matchType, element);
-                        if (alert != null && alert.Success)
-                        {
-                            Window = dialog;
-                            _handlePerformer = new CommonAlertHandlePerformer(dialog, DismissButton);
-                            return true;
-                        }
+                        Window = dialog;
+                        _handlePerformer = new CommonAlertHandlePerformer(dialog, DismissButton);
+                        return true;
                     }
                     break;
             }
@@ -115,24 +109,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         /// </summary>
         public override void Handle()
         {
-            this.OnBeforeHandle(new EventArgs());
-
-            if (HandlerDelegate != null)
-            {
-                if (this.ParentBrowser != null && this.ParentBrowser.IsCDPManaged)
-                {
-                    _handlePerformer?.Perform();
-                    this.CurrentState = DialogCurrentState.InError;
-                    this.ErrorText = "Custom dialog handlers are not supported by headless browsers.";
-                    return;
-                }
-                HandlerDelegate(this);
-            }
-            else if (_handlePerformer != null)
-            {
-                _handlePerformer.Perform();
-                this.CurrentState = DialogCurrentState.Handled;
-            }
+            HandleWithPerformer(_handlePerformer == null ? null : (Action)_handlePerformer.Perform);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Windows.Automation;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Win32.Dialogs.DialogMatchDialogTypeContracts;
 using ArtOfTest.WebAii.Win32.Dialogs.DialogMatchProviders;
 
 namespace ArtOfTest.WebAii.Win32.Dialogs
@@ -102,6 +103,53 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         protected void SetDialogWindow(Window window)
         {
             Window = window;
+        }
+
+        /// <summary>
+        /// Runs the custom handler when there is one (not for DevTools-managed browsers, whose
+        /// dialog is answered by the performer and the handler marked InError), else the performer
+        /// of the match; perform is null when no match chose a performer.
+        /// </summary>
+        protected void HandleWithPerformer(Action perform)
+        {
+            this.OnBeforeHandle(new EventArgs());
+
+            if (HandlerDelegate != null)
+            {
+                if (this.ParentBrowser != null && this.ParentBrowser.IsCDPManaged)
+                {
+                    perform?.Invoke();
+                    this.CurrentState = DialogCurrentState.InError;
+                    this.ErrorText = "Custom dialog handlers are not supported by headless browsers.";
+                    return;
+                }
+                HandlerDelegate(this);
+            }
+            else if (perform != null)
+            {
+                perform();
+                this.CurrentState = DialogCurrentState.Handled;
+            }
+        }
+
+        /// <summary>
+        /// The first of the dialogs that the dialog-match plug-in takes for a TMatch by the rules
+        /// of the parent browser, or null.
+        /// </summary>
+        protected Window FindMatchingDialog<TMatch>(WindowCollection dialogs) where TMatch : class, IAutomationElementDialogMatch
+        {
+            // Safari's dialogs are matched with the rules of Edge.
+            BrowserType matchType = ParentBrowser.BrowserType == BrowserType.Safari ? BrowserType.MicrosoftEdge : ParentBrowser.BrowserType;
+            foreach (Window dialog in dialogs)
+            {
+                AutomationElement element = AutomationElement.FromHandle(dialog.Handle);
+                TMatch match = this.DialogMatchProvider?.CreateDialogMatch<TMatch>(matchType, element);
+                if (match != null && match.Success)
+                {
+                    return dialog;
+                }
+            }
+            return null;
         }
 
         /// <summary>

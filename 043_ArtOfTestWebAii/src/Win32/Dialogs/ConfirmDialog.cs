@@ -88,18 +88,12 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                 case BrowserType.Chrome:
                 case BrowserType.EdgeChromium:
                 case BrowserType.Safari:
-                    // Safari's dialogs are matched with the rules of Edge.
-                    BrowserType matchType = ParentBrowser.BrowserType == BrowserType.Safari ? BrowserType.MicrosoftEdge : ParentBrowser.BrowserType;
-                    foreach (Window dialog in dialogs)
+                    Window dialog = FindMatchingDialog<IConfirmDialogMatch>(dialogs);
+                    if (dialog != null)
                     {
-                        AutomationElement element = AutomationElement.FromHandle(dialog.Handle);
-                        IConfirmDialogMatch confirm = this.DialogMatchProvider?.CreateDialogMatch<IConfirmDialogMatch>(matchType, element);
-                        if (confirm != null && confirm.Success)
-                        {
-                            Window = dialog;
-                            _handlePerformer = new CommonConfirmHandlePerformer(dialog, DismissButton);
-                            return true;
-                        }
+                        Window = dialog;
+                        _handlePerformer = new CommonConfirmHandlePerformer(dialog, DismissButton);
+                        return true;
                     }
                     break;
             }
@@ -112,24 +106,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         /// </summary>
         public override void Handle()
         {
-            this.OnBeforeHandle(new EventArgs());
-
-            if (HandlerDelegate != null)
-            {
-                if (this.ParentBrowser != null && this.ParentBrowser.IsCDPManaged)
-                {
-                    _handlePerformer?.Perform();
-                    this.CurrentState = DialogCurrentState.InError;
-                    this.ErrorText = "Custom dialog handlers are not supported by headless browsers.";
-                    return;
-                }
-                HandlerDelegate(this);
-            }
-            else if (_handlePerformer != null)
-            {
-                _handlePerformer.Perform();
-                this.CurrentState = DialogCurrentState.Handled;
-            }
+            HandleWithPerformer(_handlePerformer == null ? null : (Action)_handlePerformer.Perform);
         }
     }
 }

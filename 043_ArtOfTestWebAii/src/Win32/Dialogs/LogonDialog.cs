@@ -100,17 +100,12 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                 case BrowserType.Chrome:
                 case BrowserType.EdgeChromium:
                 case BrowserType.Safari:
-                    BrowserType matchType = ParentBrowser.BrowserType == BrowserType.Safari ? BrowserType.MicrosoftEdge : ParentBrowser.BrowserType;
-                    foreach (Window dialog in dialogs)
+                    Window dialog = FindMatchingDialog<ILogOnDialogMatch>(dialogs);
+                    if (dialog != null)
                     {
-                        AutomationElement element = AutomationElement.FromHandle(dialog.Handle);
-                        ILogOnDialogMatch logOn = this.DialogMatchProvider?.CreateDialogMatch<ILogOnDialogMatch>(matchType, element);
-                        if (logOn != null && logOn.Success)
-                        {
-                            Window = dialog;
-                            _handlePerformer = new CommonLogOnDialogPerformer(dialog, DismissButton);
-                            return true;
-                        }
+                        Window = dialog;
+                        _handlePerformer = new CommonLogOnDialogPerformer(dialog, DismissButton);
+                        return true;
                     }
                     break;
             }
@@ -123,24 +118,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         /// </summary>
         public override void Handle()
         {
-            this.OnBeforeHandle(new EventArgs());
-
-            if (HandlerDelegate != null)
-            {
-                if (this.ParentBrowser != null && this.ParentBrowser.IsCDPManaged)
-                {
-                    _handlePerformer?.Perform(UserName, Password);
-                    this.CurrentState = DialogCurrentState.InError;
-                    this.ErrorText = "Custom dialog handlers are not supported by headless browsers.";
-                    return;
-                }
-                HandlerDelegate(this);
-            }
-            else if (_handlePerformer != null)
-            {
-                _handlePerformer.Perform(UserName, Password);
-                this.CurrentState = DialogCurrentState.Handled;
-            }
+            HandleWithPerformer(_handlePerformer == null ? null : (Action)(() => _handlePerformer.Perform(UserName, Password)));
         }
     }
 }
