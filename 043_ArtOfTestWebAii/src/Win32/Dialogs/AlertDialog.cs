@@ -32,14 +32,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         /// </summary>
         public static AlertDialog CreateAlertDialog(Browser parentBrowser, DialogButton dismissButton)
         {
-            if (parentBrowser == null)
-            {
-                throw new ArgumentNullException("parentBrowser");
-            }
-            if (parentBrowser.BrowserType == BrowserType.NativeApp)
-            {
-                throw new ArgumentException("Browser of unsupported type", "parentBrowser");
-            }
+            CheckParentBrowser(parentBrowser);
             return new AlertDialog(parentBrowser, dismissButton);
         }
 

@@ -106,6 +106,22 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         }
 
         /// <summary>
+        /// Throws unless the browser is given and is not a native application (whose dialogs
+        /// the handlers don't know).
+        /// </summary>
+        protected static void CheckParentBrowser(Browser parentBrowser)
+        {
+            if (parentBrowser == null)
+            {
+                throw new ArgumentNullException("parentBrowser");
+            }
+            if (parentBrowser.BrowserType == BrowserType.NativeApp)
+            {
+                throw new ArgumentException("Browser of unsupported type", "parentBrowser");
+            }
+        }
+
+        /// <summary>
         /// Runs the custom handler when there is one (not for DevTools-managed browsers, whose
         /// dialog is answered by the performer and the handler marked InError), else the performer
         /// of the match; perform is null when no match chose a performer.

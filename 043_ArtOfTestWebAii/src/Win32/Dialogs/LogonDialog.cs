@@ -40,14 +40,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         /// </summary>
         public static LogonDialog CreateLogonDialog(Browser parentBrowser, string userName, string password, DialogButton dismissButton)
         {
-            if (parentBrowser == null)
-            {
-                throw new ArgumentNullException("parentBrowser");
-            }
-            if (parentBrowser.BrowserType == BrowserType.NativeApp)
-            {
-                throw new ArgumentException("Browser of unsupported type", "parentBrowser");
-            }
+            CheckParentBrowser(parentBrowser);
             return new LogonDialog(parentBrowser, userName, password, dismissButton);
         }
 
