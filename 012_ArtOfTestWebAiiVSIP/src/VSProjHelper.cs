@@ -71,5 +71,25 @@ namespace ArtOfTest.WebAiiVSIP
             if (owner != null)
                 owner.ProjectItems.AddFromFile(fullPath);
         }
+
+        /// <summary>
+        /// The test's code-behind file (the test's file with the project language's extension) read through the IDE's
+        /// code model; with create, a missing one is first written from the code-behind template of the project's
+        /// language and the test's type and added to the test's IDE project. Null when there is no such file or no
+        /// project of the solution holds it.
+        /// </summary>
+        internal static WebAiiTestCode LoadCodeBehindFile(string testFullPath, bool create, ArtOfTest.WebAii.Design.ProjectModel.Test test)
+        {
+            string codeBehindPath = testFullPath + Path.GetExtension(test.CodeBehindFilePath);
+            if (create && !File.Exists(codeBehindPath))
+            {
+                File.WriteAllText(codeBehindPath, ArtOfTest.WebAii.Design.CodeGeneration.TestCode.GetCodeTemplate(test));
+                AddFileToProject(test.CodeBehindFilePath, (ArtOfTest.WebAii.Design.ProjectModel.Project)test.Project);
+            }
+            if (!File.Exists(codeBehindPath))
+                return null;
+            ProjectItem item = Dte.Solution.FindProjectItem(codeBehindPath);
+            return item == null ? null : new WebAiiTestCode(item, codeBehindPath);
+        }
     }
 }

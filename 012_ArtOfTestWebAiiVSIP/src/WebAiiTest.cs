@@ -145,7 +145,7 @@ namespace ArtOfTest.WebAiiVSIP
                         // Will Refresh as well all tests (since un selected tests may have code behinds)
                         if (!bCreatedNewTest
                             && Orchestrator.Current.ElementsExplorer != null
-                            && Orchestrator.Current.SelectedProject != null)
+                            && Orchestrator.Current.Project != null)
                         {
                             Orchestrator.Current.ElementsExplorer.RefreshElements();
                         }
@@ -497,6 +497,21 @@ namespace ArtOfTest.WebAiiVSIP
             }
         }
 
+        /// <summary>
+        /// Reads the test's code-behind file when it has one (null when it has none).
+        /// </summary>
+        private void LoadCodeBehind()
+        {
+            try
+            {
+                _testCode = VSProjHelper.LoadCodeBehindFile(Project.GetFullPath(_test.Path, _test), false, _test);
+            }
+            catch (Exception exp)
+            {
+                Utils.LogError(ComponentType.WebAiiVSIP, "LoadCodeBehind", exp.ToString());
+            }
+        }
+
         internal void Sync()
         {
             try
@@ -557,7 +572,7 @@ namespace ArtOfTest.WebAiiVSIP
                                     GetCodedStepDescription(step),
                                     _test,
                                     "codedStep");
-                                newStep.StepState = AutomationStepState.PendingCode;
+                                newStep.StepState = AutomationStepState.Coded;
                                 newStep.Id = step.FunctionName;
                                 (newStep.AutoStep as CodedStepDescriptor).Code = step.GetCodeContent();
                                 (newStep.AutoStep as CodedStepDescriptor).RequiresSilverlight = step.RequiresSilverlight();
@@ -888,8 +903,8 @@ namespace ArtOfTest.WebAiiVSIP
         [PropertyWindow]
         public bool SilverlightEnabled
         {
-            get { return _test.SilverlightEnabled; }
-            set { _test.SilverlightEnabled = value; }
+            get { return _test.IsSilverlightApp; }
+            set { _test.IsSilverlightApp = value; }
         }
 
         [PropertyWindow]
@@ -927,7 +942,7 @@ namespace ArtOfTest.WebAiiVSIP
         {
             get
             {
-                return _test.HasBuiltInGrid;
+                return _test.DataInfo.HasBuiltInGrid;
             }
         }
 

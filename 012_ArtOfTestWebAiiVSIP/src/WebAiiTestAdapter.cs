@@ -124,15 +124,18 @@ namespace ArtOfTest.WebAiiVSIP
 
                  
                         // Execute the test here.
-                        ExecutionReturnValues result = ExecutionEngine.ExecuteTest(aiiTest.TestCase,
+                        ExecutionReturnValues result = ExecutionEngine.ExecuteTest(new ExecuteTestCommand(aiiTest.TestCase,
                             appSettings,
+                            new DesignTimeExecutionParams(),
                             _deploymentOutFolder,
                             _deploymentOutFolder,
                             ArtOfTest.Common.Design.ExecutionType.VisualStudioExecution,
                             Guid.Empty,
                             Guid.Empty,
                             IntPtr.Zero,
-                            new DebuggerOptions());
+                            new DebuggerOptions(),
+                            false,
+                            null));
 
                         
                         stopwatch.Stop();
@@ -178,7 +181,6 @@ namespace ArtOfTest.WebAiiVSIP
                 if (_runContext.RunContextVariables.GetIntValue("RecycleOn") == 1)
                 {
                     ExecutionEngine.s_apploader.TestProxy.ShutDown();
-                    ExecutionEngine.s_apploader.Dispose();
                     ExecutionEngine.s_apploader = null;
                 }
             }

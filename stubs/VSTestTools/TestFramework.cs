@@ -405,6 +405,13 @@ namespace Microsoft.VisualStudio.TestTools.Exceptions
 
 		public InvalidTestObjectException(string message) : base(message) { }
 	}
+
+	/// <summary>Thrown by a tip whose test file is missing or can't be read (the message names the file or the cause).</summary>
+	[Serializable]
+	public class ErrorReadingStorageException : Exception
+	{
+		public ErrorReadingStorageException(string message) : base(message) { }
+	}
 }
 
 namespace Microsoft.VisualStudio.TestTools.Vsip

@@ -57,15 +57,17 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
         }
 
         /// <summary>
-        /// The test at testPath: read from its file when it exists (created false), else a new test named after
-        /// the file and saved there (created true). Either belongs to the open design project.
+        /// The test at testPath: read from its file when it exists (created false; a file that can't be read as a
+        /// test gives a test of its name and path in error), else a new test named after the file and saved there
+        /// (created true). Either belongs to the open design project.
         /// </summary>
         internal Test CreateOrLoadTest(string testPath, out bool created)
         {
             Test test;
             if (File.Exists(testPath))
             {
-                test = ArtOfTest.WebAii.Design.ProjectModel.Project.LoadTest(testPath);
+                test = ArtOfTest.WebAii.Design.ProjectModel.Project.LoadTest(testPath)
+                    ?? new Test(Path.GetFileNameWithoutExtension(testPath), GetProjectRelativePath(testPath)) { InError = true };
                 created = false;
             }
             else

@@ -129,6 +129,13 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public bool Upgraded { get; set; }
 
         /// <summary>
+        /// Set once the older IDE's package has checked the project's references on loading a test of it, so that
+        /// the project's other tests don't repeat the check.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public bool ChecksOnLoadPerformed { get; set; }
+
+        /// <summary>
         /// The project's own path, which changes to the project itself are reported under: the Visual Studio project
         /// file when the project lives in one, else the project folder.
         /// </summary>

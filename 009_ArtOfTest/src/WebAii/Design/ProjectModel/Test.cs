@@ -354,6 +354,64 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public bool StopTestListOnFailure { get; set; }
 
         /// <summary>
+        /// The test only runs as a step of other tests: the older IDE's test type reports it not runnable on its own.
+        /// </summary>
+        [DataMember(Name = "IsTestFragment", IsRequired = false, EmitDefaultValue = false)]
+        [Browsable(false)]
+        public bool IsTestFragment { get; set; }
+
+        /// <summary>
+        /// The properties the older IDE's test type keeps in the test (Owner, Priority, Timeout, IsFragment, Enabled,
+        /// ExecId, TestId), as strings; stored under their older name VSProperties.
+        /// </summary>
+        [Browsable(false)]
+        public Dictionary<string, string> CustomProperties
+        {
+            get { return _customProperties ?? (_customProperties = new Dictionary<string, string>()); }
+        }
+
+        [DataMember(Name = "VSProperties", IsRequired = false, EmitDefaultValue = false)]
+        private Dictionary<string, string> _customProperties;
+
+        /// <summary>
+        /// The files the older IDE's run agent copies beside the test before it runs it (the project's assembly, the
+        /// tests it runs as steps, their data files), relative to the test's folder (GetDeploymentItemRelativePath).
+        /// </summary>
+        [Browsable(false)]
+        public List<string> DeploymentItems
+        {
+            get { return _deploymentItems ?? (_deploymentItems = new List<string>()); }
+            set { _deploymentItems = value; }
+        }
+
+        [DataMember(Name = "DeploymentItems", IsRequired = false, EmitDefaultValue = false)]
+        private List<string> _deploymentItems;
+
+        /// <summary>
+        /// A deployment item's path as the older IDE's run agent reads it from the test at testRelativePath: relative
+        /// to that test's folder. itemPath is relative to the project folder (a test run as a step, a data file) or
+        /// rooted (the project's assembly in its output folder). For "Tests\Login\a.tstest", "Data\x.xls" gives
+        /// "..\..\Data\x.xls".
+        /// </summary>
+        internal string GetDeploymentItemRelativePath(string itemPath, string testRelativePath)
+        {
+            char[] separators = { '\\', '/' };
+            string root = ProjectRootPath;
+            string[] item = System.IO.Path.Combine(root, itemPath).Split(separators, StringSplitOptions.RemoveEmptyEntries);
+            string[] test = System.IO.Path.Combine(root, testRelativePath).Split(separators, StringSplitOptions.RemoveEmptyEntries);
+
+            // The folders both paths share are left out; each other folder of the test's is climbed back out of.
+            int testFolders = test.Length - 1;
+            int common = 0;
+            while (common < testFolders && common < item.Length - 1
+                && string.Equals(item[common], test[common], StringComparison.OrdinalIgnoreCase))
+            {
+                common++;
+            }
+            return string.Join("\\", Enumerable.Repeat("..", testFolders - common).Concat(item.Skip(common)));
+        }
+
+        /// <summary>
         /// The test's resource file (Name.resx), relative to the project folder.
         /// </summary>
         [Browsable(false)]
@@ -406,6 +464,19 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 }
             }
         }
+
+        /// <summary>
+        /// The test's file could not be read: the test stands for it by its name and path only (the older IDE's test
+        /// type refuses to open it).
+        /// </summary>
+        [Browsable(false)]
+        public bool InError { get; set; }
+
+        /// <summary>
+        /// Set while the test is open in an editor of the older IDE.
+        /// </summary>
+        [Browsable(false)]
+        public bool IsUILoaded { get; set; }
 
         /// <summary>
         /// Tells the steps that use the renamed element descriptor to refresh their descriptions.
