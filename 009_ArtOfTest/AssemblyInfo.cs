@@ -47,3 +47,6 @@ using System.Runtime.CompilerServices;
 // The older IDE's package (012) logs through the internal Utils; its files that wait implement the internal IWebAiiTest,
 // ITestEditorControl and IDevToolbar and call the internal elements code generator.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAiiVSIP")]
+
+// The older IDE's package's tests build the test they run through its test adapter from the internal intrinsic steps.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAiiVSIP.Tests")]
