@@ -58,7 +58,10 @@ namespace ArtOfTest.WebAiiVSIP
             {
                 XmlNode resultNode = resultNodeList[0];
 
-                ourTestResult = XmlStore.ReadFromString<ArtOfTest.WebAii.Design.Execution.TestResult>(resultNode.OuterXml);
+                // The engine's result is kept as JSON (its XML form is only read now); an older file holds it as XML.
+                ourTestResult = resultNode.FirstChild is XmlText
+                    ? new ArtOfTest.Common.Design.SerializerService().DeserializeFromJSON<ArtOfTest.WebAii.Design.Execution.TestResult>(resultNode.InnerText)
+                    : XmlStore.ReadFromString<ArtOfTest.WebAii.Design.Execution.TestResult>(resultNode.OuterXml);
             }
         }
 
@@ -76,12 +79,11 @@ namespace ArtOfTest.WebAiiVSIP
 
         public void SaveTestResult(XmlElement element)
         {
-            var frag = element.OwnerDocument.CreateDocumentFragment();
-
             // The serialized result is added as a child element, so that LoadTestResult can find
             // it again by root tag name.
-            frag.InnerXml = XmlStore.SaveToString(ourTestResult);
-            element.AppendChild(frag);
+            XmlElement child = element.OwnerDocument.CreateElement(ourTestResult.RootName);
+            child.InnerText = new ArtOfTest.Common.Design.SerializerService().SerializeToJSON(ourTestResult);
+            element.AppendChild(child);
         }
 
         public string ElementName

@@ -56,6 +56,16 @@ namespace ArtOfTest.WebAiiVSIP.Tests
             WebAiiTestResult result = (WebAiiTestResult)agent.Results[1];
             Assert.True(result.Outcome == TestOutcome.Passed, result.ErrorMessage);
             Assert.Equal(2, result.TestResult.StepResults.Count);
+
+            // The result file keeps the engine's result inside the test framework's result element.
+            System.Xml.XmlDocument file = new System.Xml.XmlDocument();
+            System.Xml.XmlElement stored = file.CreateElement(result.ElementName, result.NamespaceUri);
+            file.AppendChild(stored);
+            result.Save(stored, new Microsoft.VisualStudio.TestTools.Common.Xml.XmlTestStoreParameters());
+            WebAiiTestResult loaded = new WebAiiTestResult();
+            loaded.Load(stored, new Microsoft.VisualStudio.TestTools.Common.Xml.XmlTestStoreParameters());
+            Assert.Equal(TestOutcome.Passed, loaded.Outcome);
+            Assert.Equal(2, loaded.TestResult.StepResults.Count);
         }
 
         // The run agent's side: the run's context and each test's context with its result sink.
