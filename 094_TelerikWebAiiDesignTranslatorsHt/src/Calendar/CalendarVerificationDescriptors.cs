@@ -12,23 +12,45 @@ using Telerik.WebAii.Design.Translators.Html.Common;
 namespace Telerik.WebAii.Design.Translators.Html.Calendar
 {
     /// <summary>
-    /// Verifies that the calendar's month/year fast navigation is or is not enabled (offered by CalendarTranslator).
+    /// The Is/Is Not verification of one boolean property of the calendar or the picker: the shared part of the
+    /// state descriptors below, which name the control type, the state and the property that holds it.
     /// </summary>
     [Serializable]
-    [DataContract(Name = "FastNavigationEnabledVerificationDescriptor", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadCalendar")]
-    public class FastNavigationEnabledVerificationDescriptor : IsOrIsNotVerificationDescriptor
+    [DataContract(Name = "CalendarStateVerificationDescriptor", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadCalendar")]
+    public abstract class CalendarStateVerificationDescriptor : IsOrIsNotVerificationDescriptor
     {
-        public FastNavigationEnabledVerificationDescriptor()
+        protected CalendarStateVerificationDescriptor()
         {
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadCalendar));
+            TargetsCustomControlTypes.Add(ControlName, ControlType);
         }
 
-        public FastNavigationEnabledVerificationDescriptor(Element element, bool value)
-            : base("RadCalendar", element)
+        protected CalendarStateVerificationDescriptor(string target, Element element, bool value)
+            : base(target, element)
         {
             IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadCalendar));
+            TargetsCustomControlTypes.Add(ControlName, ControlType);
         }
+
+        /// <summary>
+        /// The type of the control; its name begins the failure message.
+        /// </summary>
+        protected abstract Type ControlType { get; }
+
+        /// <summary>
+        /// The state as the step's description names it.
+        /// </summary>
+        protected abstract string StateName { get; }
+
+        /// <summary>
+        /// The control's property that holds the state: the key of the extracted value and the property of the
+        /// generated code.
+        /// </summary>
+        protected abstract string StateProperty { get; }
+
+        /// <summary>
+        /// The state, read from the page.
+        /// </summary>
+        protected abstract bool State { get; }
 
         protected override string Description
         {
@@ -36,35 +58,58 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             {
                 if (StepType == AutomationDescriptorType.Extraction)
                 {
-                    return "the month/year fast navigation state";
+                    return StateName + " state";
                 }
-                return String.Format("the month/year fast navigation {0}.", IsOrIsNot == SimpleBooleanLogic.Is ? "is true" : "is not true");
+                return String.Format("{0} {1}.", StateName, IsOrIsNot == SimpleBooleanLogic.Is ? "is true" : "is not true");
             }
         }
 
         protected override string FailureMessage
         {
-            get { return "RadCalendar: the month/year fast navigation verification failed!"; }
-        }
-
-        public override IQuickTask[] GetQuickTasks()
-        {
-            return new IQuickTask[] { new FastNavigationEnabledQuickTask() };
+            get { return String.Format("{0}: {1} verification failed!", ControlType.Name, StateName); }
         }
 
         public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
         {
-            dataStore.Add("EnableMonthYearFastNavigation", ControlElement.As<RadCalendar>().EnableMonthYearFastNavigation);
+            dataStore.Add(StateProperty, State);
         }
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            return GenerateVerificationResult(dataStore.GetValue<bool>("EnableMonthYearFastNavigation"), IsOrIsNot == SimpleBooleanLogic.Is);
+            return GenerateVerificationResult(dataStore.GetValue<bool>(StateProperty), IsOrIsNot == SimpleBooleanLogic.Is);
         }
 
         public override void ToCode()
         {
-            ToCode(typeof(RadCalendar), "EnableMonthYearFastNavigation");
+            ToCode(ControlType, StateProperty);
+        }
+    }
+
+    /// <summary>
+    /// Verifies that the calendar's month/year fast navigation is or is not enabled (offered by CalendarTranslator).
+    /// </summary>
+    [Serializable]
+    [DataContract(Name = "FastNavigationEnabledVerificationDescriptor", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadCalendar")]
+    public class FastNavigationEnabledVerificationDescriptor : CalendarStateVerificationDescriptor
+    {
+        public FastNavigationEnabledVerificationDescriptor() { }
+
+        public FastNavigationEnabledVerificationDescriptor(Element element, bool value)
+            : base("RadCalendar", element, value)
+        {
+        }
+
+        protected override Type ControlType { get { return typeof(RadCalendar); } }
+
+        protected override string StateName { get { return "the month/year fast navigation"; } }
+
+        protected override string StateProperty { get { return "EnableMonthYearFastNavigation"; } }
+
+        protected override bool State { get { return ControlElement.As<RadCalendar>().EnableMonthYearFastNavigation; } }
+
+        public override IQuickTask[] GetQuickTasks()
+        {
+            return new IQuickTask[] { new FastNavigationEnabledQuickTask() };
         }
     }
 
@@ -73,55 +118,26 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
     /// </summary>
     [Serializable]
     [DataContract(Name = "FastNavigationVisibleVerificationDescriptor", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadCalendar")]
-    public class FastNavigationVisibleVerificationDescriptor : IsOrIsNotVerificationDescriptor
+    public class FastNavigationVisibleVerificationDescriptor : CalendarStateVerificationDescriptor
     {
-        public FastNavigationVisibleVerificationDescriptor()
-        {
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadCalendar));
-        }
+        public FastNavigationVisibleVerificationDescriptor() { }
 
         public FastNavigationVisibleVerificationDescriptor(Element element, bool value)
-            : base("RadCalendar", element)
+            : base("RadCalendar", element, value)
         {
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadCalendar));
         }
 
-        protected override string Description
-        {
-            get
-            {
-                if (StepType == AutomationDescriptorType.Extraction)
-                {
-                    return "the fast navigation popup visible state";
-                }
-                return String.Format("the fast navigation popup visible {0}.", IsOrIsNot == SimpleBooleanLogic.Is ? "is true" : "is not true");
-            }
-        }
+        protected override Type ControlType { get { return typeof(RadCalendar); } }
 
-        protected override string FailureMessage
-        {
-            get { return "RadCalendar: the fast navigation popup visible verification failed!"; }
-        }
+        protected override string StateName { get { return "the fast navigation popup visible"; } }
+
+        protected override string StateProperty { get { return "PopupVisible"; } }
+
+        protected override bool State { get { return ControlElement.As<RadCalendar>().PopupVisible; } }
 
         public override IQuickTask[] GetQuickTasks()
         {
             return new IQuickTask[] { new FastNavigationVisibleQuickTask() };
-        }
-
-        public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
-        {
-            dataStore.Add("PopupVisible", ControlElement.As<RadCalendar>().PopupVisible);
-        }
-
-        public override VerificationResult Verify(DescriptorValueStore dataStore)
-        {
-            return GenerateVerificationResult(dataStore.GetValue<bool>("PopupVisible"), IsOrIsNot == SimpleBooleanLogic.Is);
-        }
-
-        public override void ToCode()
-        {
-            ToCode(typeof(RadCalendar), "PopupVisible");
         }
     }
 
@@ -130,55 +146,26 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
     /// </summary>
     [Serializable]
     [DataContract(Name = "IsMultiMonthVerificationDescriptor", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadCalendar")]
-    public class IsMultiMonthVerificationDescriptor : IsOrIsNotVerificationDescriptor
+    public class IsMultiMonthVerificationDescriptor : CalendarStateVerificationDescriptor
     {
-        public IsMultiMonthVerificationDescriptor()
-        {
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadCalendar));
-        }
+        public IsMultiMonthVerificationDescriptor() { }
 
         public IsMultiMonthVerificationDescriptor(Element element, bool value)
-            : base("RadCalendar", element)
+            : base("RadCalendar", element, value)
         {
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadCalendar));
         }
 
-        protected override string Description
-        {
-            get
-            {
-                if (StepType == AutomationDescriptorType.Extraction)
-                {
-                    return "multi month state";
-                }
-                return String.Format("multi month {0}.", IsOrIsNot == SimpleBooleanLogic.Is ? "is true" : "is not true");
-            }
-        }
+        protected override Type ControlType { get { return typeof(RadCalendar); } }
 
-        protected override string FailureMessage
-        {
-            get { return "RadCalendar: multi month verification failed!"; }
-        }
+        protected override string StateName { get { return "multi month"; } }
+
+        protected override string StateProperty { get { return "IsMultiMonth"; } }
+
+        protected override bool State { get { return ControlElement.As<RadCalendar>().IsMultiMonth; } }
 
         public override IQuickTask[] GetQuickTasks()
         {
             return new IQuickTask[] { new IsMultiMonthQuickTask() };
-        }
-
-        public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
-        {
-            dataStore.Add("IsMultiMonth", ControlElement.As<RadCalendar>().IsMultiMonth);
-        }
-
-        public override VerificationResult Verify(DescriptorValueStore dataStore)
-        {
-            return GenerateVerificationResult(dataStore.GetValue<bool>("IsMultiMonth"), IsOrIsNot == SimpleBooleanLogic.Is);
-        }
-
-        public override void ToCode()
-        {
-            ToCode(typeof(RadCalendar), "IsMultiMonth");
         }
     }
 
@@ -187,55 +174,26 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
     /// </summary>
     [Serializable]
     [DataContract(Name = "MultipleSelectionEnabledVerificationDescriptor", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadCalendar")]
-    public class MultipleSelectionEnabledVerificationDescriptor : IsOrIsNotVerificationDescriptor
+    public class MultipleSelectionEnabledVerificationDescriptor : CalendarStateVerificationDescriptor
     {
-        public MultipleSelectionEnabledVerificationDescriptor()
-        {
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadCalendar));
-        }
+        public MultipleSelectionEnabledVerificationDescriptor() { }
 
         public MultipleSelectionEnabledVerificationDescriptor(Element element, bool value)
-            : base("RadCalendar", element)
+            : base("RadCalendar", element, value)
         {
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadCalendar));
         }
 
-        protected override string Description
-        {
-            get
-            {
-                if (StepType == AutomationDescriptorType.Extraction)
-                {
-                    return "multiple selection enabled state";
-                }
-                return String.Format("multiple selection enabled {0}.", IsOrIsNot == SimpleBooleanLogic.Is ? "is true" : "is not true");
-            }
-        }
+        protected override Type ControlType { get { return typeof(RadCalendar); } }
 
-        protected override string FailureMessage
-        {
-            get { return "RadCalendar: multiple selection enabled verification failed!"; }
-        }
+        protected override string StateName { get { return "multiple selection enabled"; } }
+
+        protected override string StateProperty { get { return "EnableMultiSelect"; } }
+
+        protected override bool State { get { return ControlElement.As<RadCalendar>().EnableMultiSelect; } }
 
         public override IQuickTask[] GetQuickTasks()
         {
             return new IQuickTask[] { new MultipleSelectionEnabledQuickTask() };
-        }
-
-        public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
-        {
-            dataStore.Add("EnableMultiSelect", ControlElement.As<RadCalendar>().EnableMultiSelect);
-        }
-
-        public override VerificationResult Verify(DescriptorValueStore dataStore)
-        {
-            return GenerateVerificationResult(dataStore.GetValue<bool>("EnableMultiSelect"), IsOrIsNot == SimpleBooleanLogic.Is);
-        }
-
-        public override void ToCode()
-        {
-            ToCode(typeof(RadCalendar), "EnableMultiSelect");
         }
     }
 
@@ -244,55 +202,26 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
     /// </summary>
     [Serializable]
     [DataContract(Name = "PickerEmptyVerificationDescriptor", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadCalendar")]
-    public class PickerEmptyVerificationDescriptor : IsOrIsNotVerificationDescriptor
+    public class PickerEmptyVerificationDescriptor : CalendarStateVerificationDescriptor
     {
-        public PickerEmptyVerificationDescriptor()
-        {
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadPicker));
-        }
+        public PickerEmptyVerificationDescriptor() { }
 
         public PickerEmptyVerificationDescriptor(Element element, bool value)
-            : base("RadPicker", element)
+            : base("RadPicker", element, value)
         {
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadPicker));
         }
 
-        protected override string Description
-        {
-            get
-            {
-                if (StepType == AutomationDescriptorType.Extraction)
-                {
-                    return "empty state";
-                }
-                return String.Format("empty {0}.", IsOrIsNot == SimpleBooleanLogic.Is ? "is true" : "is not true");
-            }
-        }
+        protected override Type ControlType { get { return typeof(RadPicker); } }
 
-        protected override string FailureMessage
-        {
-            get { return "RadPicker: empty verification failed!"; }
-        }
+        protected override string StateName { get { return "empty"; } }
+
+        protected override string StateProperty { get { return "IsEmpty"; } }
+
+        protected override bool State { get { return ControlElement.As<RadPicker>().IsEmpty; } }
 
         public override IQuickTask[] GetQuickTasks()
         {
             return new IQuickTask[] { new PickerEmptyQuickTask() };
-        }
-
-        public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
-        {
-            dataStore.Add("IsEmpty", ControlElement.As<RadPicker>().IsEmpty);
-        }
-
-        public override VerificationResult Verify(DescriptorValueStore dataStore)
-        {
-            return GenerateVerificationResult(dataStore.GetValue<bool>("IsEmpty"), IsOrIsNot == SimpleBooleanLogic.Is);
-        }
-
-        public override void ToCode()
-        {
-            ToCode(typeof(RadPicker), "IsEmpty");
         }
     }
 
@@ -301,55 +230,26 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
     /// </summary>
     [Serializable]
     [DataContract(Name = "PickerEnabledVerificationDescriptor", Namespace = "http://schemas.datacontract.org/2004/07/Telerik.Web.UI.Translators.RadCalendar")]
-    public class PickerEnabledVerificationDescriptor : IsOrIsNotVerificationDescriptor
+    public class PickerEnabledVerificationDescriptor : CalendarStateVerificationDescriptor
     {
-        public PickerEnabledVerificationDescriptor()
-        {
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadPicker));
-        }
+        public PickerEnabledVerificationDescriptor() { }
 
         public PickerEnabledVerificationDescriptor(Element element, bool value)
-            : base("RadPicker", element)
+            : base("RadPicker", element, value)
         {
-            IsOrIsNot = value ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
-            TargetsCustomControlTypes.Add(ControlName, typeof(RadPicker));
         }
 
-        protected override string Description
-        {
-            get
-            {
-                if (StepType == AutomationDescriptorType.Extraction)
-                {
-                    return "enabled state";
-                }
-                return String.Format("enabled {0}.", IsOrIsNot == SimpleBooleanLogic.Is ? "is true" : "is not true");
-            }
-        }
+        protected override Type ControlType { get { return typeof(RadPicker); } }
 
-        protected override string FailureMessage
-        {
-            get { return "RadPicker: enabled verification failed!"; }
-        }
+        protected override string StateName { get { return "enabled"; } }
+
+        protected override string StateProperty { get { return "Enabled"; } }
+
+        protected override bool State { get { return ControlElement.As<RadPicker>().Enabled; } }
 
         public override IQuickTask[] GetQuickTasks()
         {
             return new IQuickTask[0];
-        }
-
-        public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
-        {
-            dataStore.Add("Enabled", ControlElement.As<RadPicker>().Enabled);
-        }
-
-        public override VerificationResult Verify(DescriptorValueStore dataStore)
-        {
-            return GenerateVerificationResult(dataStore.GetValue<bool>("Enabled"), IsOrIsNot == SimpleBooleanLogic.Is);
-        }
-
-        public override void ToCode()
-        {
-            ToCode(typeof(RadPicker), "Enabled");
         }
     }
 
