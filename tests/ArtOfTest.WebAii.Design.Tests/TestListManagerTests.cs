@@ -13,21 +13,6 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// </summary>
     public class TestListManagerTests
     {
-        private sealed class ListsFolder : FileBasedNodeCollection
-        {
-            private readonly string path;
-
-            public ListsFolder(string path) : base(null, path)
-            {
-                this.path = path;
-            }
-
-            public override string FilePath
-            {
-                get { return path; }
-            }
-        }
-
         [Fact]
         public void DeleteSelectedLists_DeletesTheSelectedListsOnly()
         {
@@ -35,7 +20,7 @@ namespace ArtOfTest.WebAii.Design.Tests
             Directory.CreateDirectory(dir);
             try
             {
-                var folder = new ListsFolder(dir);
+                var folder = new TestListsExplorerTests.ListsFolder(dir);
                 var kept = new TestListNode(folder, Path.Combine(dir, "Kept.aiilist"));
                 var gone = new TestListNode(folder, Path.Combine(dir, "Gone.aiilist"));
                 folder.Children.Add(kept);

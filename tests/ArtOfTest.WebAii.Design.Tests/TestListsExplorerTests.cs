@@ -18,7 +18,7 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// </summary>
     public class TestListsExplorerTests
     {
-        private sealed class ListsFolder : FileBasedNodeCollection
+        internal sealed class ListsFolder : FileBasedNodeCollection
         {
             private readonly string path;
 
