@@ -59,6 +59,27 @@ namespace ArtOfTest.WebAiiVSIP
         }
 
         /// <summary>
+        /// The unit-test code file of a test (named after it, beside the test's file, in the project's language): the
+        /// IDE project's item when the file is there already, else one made from the IDE's item template of the unit-test
+        /// framework and language (the package's installed templates, WebAii + framework + Test) in the test's folder.
+        /// Null when the template made no such file; throws when the IDE has no such template or no project holds the test.
+        /// </summary>
+        internal static ProjectItem AddFileFromTemplate(string name, ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage lang,
+            ArtOfTest.Common.Design.ProjectModel.UnitTestType unitType, ArtOfTest.WebAii.Design.ProjectModel.Test test)
+        {
+            bool vb = lang == ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage.VisualBasic;
+            string fileName = name + "UnitTest" + (vb ? ".vb" : ".cs");
+            string testPath = test.GetFullPath((ArtOfTest.WebAii.Design.ProjectModel.Project)test.Project);
+            string filePath = Path.Combine(Path.GetDirectoryName(testPath), fileName);
+            ProjectItem item = Dte.Solution.FindProjectItem(filePath);
+            if (item != null)
+                return item;
+            string template = ((EnvDTE80.Solution2)Dte.Solution).GetProjectItemTemplate("WebAii" + unitType + "Test", vb ? "VisualBasic" : "CSharp");
+            Dte.Solution.FindProjectItem(testPath).Collection.AddFromTemplate(template, fileName);
+            return Dte.Solution.FindProjectItem(filePath);
+        }
+
+        /// <summary>
         /// Adds the file to the IDE project of the test project (the project whose file is its VsProjectPath), unless
         /// a project of the solution already holds it.
         /// </summary>

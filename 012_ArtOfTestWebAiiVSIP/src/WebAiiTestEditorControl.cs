@@ -80,7 +80,7 @@ namespace ArtOfTest.WebAiiVSIP
 
                 // The package is chosen by the test's type, so browser and application tests get
                 // different toolbars and viewers.
-                _devToolbar = Orchestrator.Current.Packages[_editingTest.TestCase.TestType].CreateDevToolbar(this, _editingTest);
+                _devToolbar = ((IVSPkg)Orchestrator.Current.Packages[_editingTest.TestCase.TestType]).CreateDevToolbar(this, _editingTest);
 
                 toolStrip1 = _devToolbar.VsToolStrip;
                 toolStrip1.GripStyle = ToolStripGripStyle.Hidden;
@@ -94,7 +94,7 @@ namespace ArtOfTest.WebAiiVSIP
                 this.PerformLayout();
             }
                         
-            _viewerContainer = Orchestrator.Current.Packages[_editingTest.TestCase.TestType].CreateTestViewerContainer();
+            _viewerContainer = ((IVSPkg)Orchestrator.Current.Packages[_editingTest.TestCase.TestType]).CreateTestViewerContainer();
 
             // Drop viewer container in here
             UserControl container = (UserControl)_viewerContainer;
@@ -195,7 +195,7 @@ namespace ArtOfTest.WebAiiVSIP
             }
             catch (Exception)
             {
-                Orchestrator.Current.Log.Add(new LogEntry(LogEntryType.Error, ComponentType.VsPackage, "Unable to get VS code template.  Make sure your WebAii templates are installed."));
+                new LogEntriesList().Add(new LogEntry(ArtOfTest.Common.Design.LogEntryType.Error, ComponentType.VsPackage, "Unable to get VS code template.  Make sure your WebAii templates are installed."));
                 WebAiiVSIP.Instance.WriteToStatusBar("Unable to load WebAii Test Template.  Please make sure templates are loaded.");
                 return;
             }
@@ -211,9 +211,9 @@ namespace ArtOfTest.WebAiiVSIP
             // Element declaration code is added only when the project identifies elements by
             // members. Browser tests get page elements; all other test types get application
             // elements.
-            if (((ArtOfTest.WebAii.Design.ProjectModel.Project)_editingTest.TestCase.Project).UserSettings.GeneratedElementIdentificationType == GeneratedElementIdentificationType.Members)
+            if (((ArtOfTest.WebAii.Design.ProjectModel.Project)_editingTest.TestCase.Project).UserSettings.GeneratedElementIdentificationType == GeneratedElementIdentificationType.PageElements)
             {
-                if (_editingTest.TestCase.TestType == ArtOfTest.Common.Design.Extensibility.TestType.Browser)
+                if (_editingTest.TestCase.TestType == ArtOfTest.Common.Design.Extensibility.TestType.Web)
                 {
 
                     ArtOfTest.WebAiiVSIP.CodeGeneration.CodeHelper.AddPageElementsCode(pi, lang);
@@ -226,7 +226,7 @@ namespace ArtOfTest.WebAiiVSIP
 
             // The XML data file is added to the project only for file-based data that has a
             // built-in document and a non-empty path.
-            if (_editingTest.TestCase.IsDataEnabled && _editingTest.TestCase.DataInfo.DataType == TestDataType.File &&
+            if (_editingTest.TestCase.IsDataEnabled && _editingTest.TestCase.DataInfo.DataType == TestDataType.XmlFile &&
                 _editingTest.TestCase.DataInfo.BuiltInDocument != null &&
                 _editingTest.TestCase.DataInfo.XmlFilePath != String.Empty)
             {

@@ -189,7 +189,7 @@ namespace ArtOfTest.WebAiiVSIP
             }
 
             // Retrieve the specified .tstest and load it into our editor control
-            var test = Project.GetTestFromPath(pszFilename);
+            var test = (WebAiiTest)WebAiiVSIP.Instance.GetTest(pszFilename);
             if (test != null)
             {
                 // Make the test's project the selected one
@@ -197,16 +197,15 @@ namespace ArtOfTest.WebAiiVSIP
 
                 if (Project.SelectedProject != proj)
                 {
-                    // Selection changes through the orchestrator by project name, not by the
-                    // project object itself.
-                    Orchestrator.Current.SelectedProject = proj.Name;
+                    // The test's project becomes the orchestrator's open project.
+                    Orchestrator.Current.Project = proj;
                 }
 
                 // load the test from the project to stay consistent
                 _editorUI.LoadTest(test);
 
                 // This first holds the test's display name, but it is replaced with the full path
-                // once ProcessTestOpened has run. GetCurFile and the file listener depend on the
+                // once OpenTest has run. GetCurFile and the file listener depend on the
                 // path.
                 _testName = _editorUI.EditingTest.Name;
                 _editorUI.EditingTest.TestCase.TestChanged += TestCase_TestChanged;
@@ -214,7 +213,7 @@ namespace ArtOfTest.WebAiiVSIP
                 _editorUI.EditingTest.TestCase.IsUILoaded = true;
 
                 // Call a method on the project to register this test as being opened
-                Project.ProcessTestOpened(test);
+                Project.OpenTest(test.TestCase);
 
                 _testName = pszFilename;
 
@@ -468,7 +467,7 @@ namespace ArtOfTest.WebAiiVSIP
                 if (_isDirty)
                     _editorUI.EditingTest.ReloadFromDisk();
 
-                Project.OnTestClosed(_editorUI.EditingTest.TestCase);
+                Project.FireTestClosed(new ArtOfTest.WebAii.Design.EventArguments.TestEventArg(_editorUI.EditingTest.TestCase));
 
                 _editorUI.EditingTest.TestCase.TestChanged -= TestCase_TestChanged;
                 _editorUI.EditingTest.TestCase.AutomationStepSelected -= TestCase_AutomationStepSelected;
@@ -518,11 +517,11 @@ namespace ArtOfTest.WebAiiVSIP
 
         public int ReloadDocData(uint grfFlags)
         {
-            // This reads the file again after it changes on disk. ProcessTestOpened then registers
-            // the test with the project again, to capture objects and data sources.
+            // This reads the file again after it changes on disk. OpenTest then makes it
+            // the designer's active test again (TestSelected), so its views bind the new copy.
             _editorUI.Reload();
             // call the project to capture objects and datasources for mapping
-            Project.ProcessTestOpened(_editorUI.EditingTest);
+            Project.OpenTest(_editorUI.EditingTest.TestCase);
             return VSConstants.S_OK;
         }
 
@@ -570,11 +569,11 @@ namespace ArtOfTest.WebAiiVSIP
 
                     // QuerySave may turn down the save, for example when the user cancels a
                     // checkout. Even then, the dirty flag below is still cleared.
-                    if (Project.QuerySave(_editorUI.EditingTest, _editorUI.EditingTest.Storage))
+                    if (Project.NotifySave(new List<string> { _editorUI.EditingTest.Storage }))
                     {
                         _editorUI.EditingTest.PrepareSave();
 
-                        Project.OnTestSaved(_editorUI.EditingTest.TestCase);
+                        Project.FireTestSaved(new ArtOfTest.WebAii.Design.EventArguments.TestEventArg(_editorUI.EditingTest.TestCase));
                     }
 
                     break;

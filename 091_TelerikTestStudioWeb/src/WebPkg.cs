@@ -26,7 +26,7 @@ namespace Telerik.TestStudio.Web
     /// view gets its ribbon tab, its "Record new" button and, through RecordViewController, the steps, storyboard and
     /// data views of the web test it shows.
     /// </summary>
-    internal partial class WebPkg : ITestStudioPkg
+    internal partial class WebPkg : ITestStudioPkg, IVSPkg
     {
         // The record view's chrome and controller (WebPkg.RecordView.cs builds them in BuildRecordView).
         private RadRibbonTab _recordRibbonTab;
@@ -213,6 +213,25 @@ namespace Telerik.TestStudio.Web
         /// The record view's controller shows a test's coded steps.
         /// </summary>
         public ICodeEditor CodeEditor { get { return _codeEditor; } }
+
+        /// <summary>
+        /// The older IDE's editor of a web test (012's editor control) shows the test in these WinForms tabs: steps,
+        /// storyboard and data.
+        /// </summary>
+        public ITestViewerContainer CreateTestViewerContainer()
+        {
+            return new TestViewerContainer();
+        }
+
+        /// <summary>
+        /// The developer tool bar of the older IDE's editor, bound to the editor and the test it edits.
+        /// </summary>
+        public IDevToolbar CreateDevToolbar(ITestEditorControl testEditorControl, IWebAiiTest webAiiTest)
+        {
+            IDevToolbar toolbar = new Toolbar();
+            toolbar.Register(testEditorControl, webAiiTest);
+            return toolbar;
+        }
 
         /// <summary>
         /// A new web test named after its file; the project's tests provider gives it its id and project and writes it.

@@ -14,8 +14,11 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
     /// The IDE side of the open test project (the package's OpenProject makes it, CloseProject shuts it down): the
     /// design project of the IDE project that holds the tests, the tests it loads or creates for the tip, the IDE
     /// project's build output a test runs from, and the source-control checks before a test file is edited or saved.
+    /// It is the designer's host (009's IUIProject, the orchestrator's UIProject, the editor control's IUIProject): the
+    /// host members that don't depend on the IDE (code service, status, special folders, test events) are the
+    /// project host's (StandaloneHost); those the IDE does itself (the build output, adding a file) are its own.
     /// </summary>
-    internal class VSProject
+    internal class VSProject : StandaloneHost, IUIProject
     {
         /// <summary>
         /// The assemblies a test project must reference for its tests and their code-behind to build.
@@ -51,7 +54,7 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
 
             string language = owner != null && owner.CodeModel != null && owner.CodeModel.Language == EnvDTE.CodeModelLanguageConstants.vsCMLanguageVB
                 ? "VisualBasic" : "CSharp";
-            _project = new ArtOfTest.WebAii.Design.ProjectModel.Project(null, Path.GetDirectoryName(vsProjectPath), vsProjectPath, language);
+            _project = new ArtOfTest.WebAii.Design.ProjectModel.Project(this, Path.GetDirectoryName(vsProjectPath), vsProjectPath, language);
             _project.Load();
             Orchestrator.Current.Project = _project;
         }
@@ -107,7 +110,7 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
         /// <summary>
         /// The build output folder (of the active configuration) of the IDE project that holds the file.
         /// </summary>
-        internal string GetOutputFolder(string filePath)
+        public new string GetOutputFolder(string filePath)
         {
             EnvDTE.Project owner = VSProjHelper.GetOwnerProject(filePath);
             string outputPath = (string)owner.ConfigurationManager.ActiveConfiguration.Properties.Item("OutputPath").Value;
@@ -117,10 +120,52 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
         /// <summary>
         /// The assembly file name the IDE project that holds the file builds.
         /// </summary>
-        internal string GetOutputFileName(string filePath)
+        public new string GetOutputFileName(string filePath)
         {
             EnvDTE.Project owner = VSProjHelper.GetOwnerProject(filePath);
             return (string)owner.Properties.Item("OutputFileName").Value;
+        }
+
+        /// <summary>
+        /// Adds an existing file (a data file the designer made in the project's folder) to the IDE project of the open
+        /// design project.
+        /// </summary>
+        public new void AddFile(string location)
+        {
+            if (SelectedProject != null)
+                VSProjHelper.AddFileToProject(location, SelectedProject);
+        }
+
+        /// <summary>
+        /// Offers the test files and data files in the project's folder that no IDE project holds yet (made outside the
+        /// IDE, or left out of it) for import, and adds those the user keeps ticked to the project's IDE project. The
+        /// editor asks once after a project opened (WebAiiTestEditorPane.ForceImportCheck).
+        /// </summary>
+        internal void PerformImportPrompt(ArtOfTest.WebAii.Design.ProjectModel.Project project)
+        {
+            if (project == null || !Directory.Exists(project.ProjectFullPath))
+                return;
+            string dataFolder = GetSpecialFolder(project, SpecialFolders.Data);
+            int folderLength = project.ProjectFullPath.TrimEnd('\\', '/').Length + 1;
+            List<string> testFiles = new List<string>();
+            List<string> dataFiles = new List<string>();
+            foreach (string file in Directory.GetFiles(project.ProjectFullPath, "*.tstest", SearchOption.AllDirectories))
+            {
+                if (VSProjHelper.GetOwnerProject(file) == null)
+                    testFiles.Add(file.Substring(folderLength));
+            }
+            if (Directory.Exists(dataFolder))
+            {
+                foreach (string file in Directory.GetFiles(dataFolder, "*", SearchOption.AllDirectories))
+                {
+                    if (VSProjHelper.GetOwnerProject(file) == null)
+                        dataFiles.Add(file.Substring(folderLength));
+                }
+            }
+            if (testFiles.Count == 0 && dataFiles.Count == 0)
+                return;
+            foreach (string file in ArtOfTest.WebAii.Design.UI.ImportPrompt.Show(testFiles, dataFiles))
+                VSProjHelper.AddFileToProject(file, project);
         }
 
         /// <summary>
@@ -155,7 +200,7 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
         /// <summary>
         /// Closes the design project (the last IDE project closed).
         /// </summary>
-        internal void ShutDown()
+        internal new void ShutDown()
         {
             if (Orchestrator.Current != null && Orchestrator.Current.Project == _project)
                 Orchestrator.Current.Project = null;

@@ -197,6 +197,20 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The design project that holds the test file at testPath: the orchestrator's open project when the file lies
+        /// in its folder, else null (written from the older IDE's editor pane and tip, which find a test's project by
+        /// the test's path).
+        /// </summary>
+        public static Project GetProjectFromTestPath(string testPath)
+        {
+            Project project = Orchestrator.Current == null ? null : Orchestrator.Current.Project;
+            if (project == null)
+                return null;
+            string folder = Path.GetFullPath(project.ProjectFullPath).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(testPath).StartsWith(folder, StringComparison.OrdinalIgnoreCase) ? project : null;
+        }
+
+        /// <summary>
         /// The full path of a test's file: path (relative to the project) under the folder of the test's project.
         /// </summary>
         public static string GetFullPath(string path, Test test)
