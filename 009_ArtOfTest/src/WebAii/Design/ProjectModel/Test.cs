@@ -147,13 +147,6 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public bool InDeleteAllOperation { get; set; }
 
         /// <summary>
-        /// True while an editor of the older IDE shows the test (its editor pane sets it when it loads the test and
-        /// clears it when it closes).
-        /// </summary>
-        [Browsable(false)]
-        public bool IsUILoaded { get; set; }
-
-        /// <summary>
         /// The name a scheduled run gives the test's results (the scheduling service sets the test list's name).
         /// </summary>
         [Browsable(false)]
