@@ -879,12 +879,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             {
                 try
                 {
-                    if (!_mapToCode.ContainsKey(test))
-                    {
-                        _mapToCode[test] = LoadCodeBehindFile(test, false);
-                    }
-
-                    _mapToCode[test].UpdateBaseClass(baseClass);
+                    GetOrLoadCode(test).UpdateBaseClass(baseClass);
                 }
                 catch (Exception ex)
                 {
@@ -910,9 +905,9 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         public void LoadCodeBehindFile(Project project, LightCodeFile lightCodeFile)
         {
             Test test = GetTest(lightCodeFile);
-            if (test != null && test.HasCodeBehind && !_mapToCode.ContainsKey(test))
+            if (test != null && test.HasCodeBehind)
             {
-                _mapToCode[test] = LoadCodeBehindFile(test, false);
+                GetOrLoadCode(test);
             }
         }
 
@@ -985,12 +980,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
             try
             {
-                if (!_mapToCode.ContainsKey(test))
-                {
-                    _mapToCode[test] = LoadCodeBehindFile(test, false);
-                }
-
-                _mapToCode[test].UpdateFunctionContent(step.Id, coded.Code);
+                GetOrLoadCode(test).UpdateFunctionContent(step.Id, coded.Code);
                 lightCodeFile.IsDirty = true;
             }
             catch (Exception ex)
@@ -1010,16 +1000,12 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             if (test == null || !test.HasCodeBehind)
                 return new List<string>();
 
-            if (!_mapToCode.ContainsKey(test))
-            {
-                _mapToCode[test] = LoadCodeBehindFile(test, false);
-            }
-            else
+            if (_mapToCode.ContainsKey(test))
             {
                 _mapToCode[test].Parse();
             }
 
-            TestCode code = _mapToCode[test];
+            TestCode code = GetOrLoadCode(test);
             parsingError = code.HasParsingError ? code.ParsingErrorDescription : null;
             return code.ParsedCodedSteps.Cast<ParsedCodeStepBase>().Select(s => s.FunctionName).ToList();
         }
@@ -1060,6 +1046,18 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         /// </summary>
         private static readonly System.Text.RegularExpressions.Regex executeTestCall = new System.Text.RegularExpressions.Regex(
             @"ExecuteTest\s*\(\s*(@""(?<verbatim>(?:[^""]|"""")*)""|""(?<regular>(?:[^""\\]|\\.)*)"")\s*\)");
+
+        /// <summary>
+        /// The test's code, loaded from its code-behind file the first time it is asked for.
+        /// </summary>
+        private TestCode GetOrLoadCode(Test test)
+        {
+            if (!_mapToCode.ContainsKey(test))
+            {
+                _mapToCode[test] = LoadCodeBehindFile(test, false);
+            }
+            return _mapToCode[test];
+        }
 
         /// <summary>
         /// The test whose code-behind file this is: one whose code is loaded here, else the file's test (null for a
