@@ -170,7 +170,7 @@ namespace ArtOfTest.WebAiiVSIP
             // the path.
             Test testReloaded = ReloadTest(location, out fullPathToTest, out lrt);
 
-            if (lrt == LoadTestResult.Ok) 
+            if (lrt == LoadTestResult.Success) 
             {
                 List<ITestElement> loadedTests = (List<ITestElement>)GetLoadedTest(fullPathToTest);
                 if (loadedTests.Count > 0)
@@ -206,7 +206,7 @@ namespace ArtOfTest.WebAiiVSIP
                 }
             }
 
-            loadResult = LoadTestResult.FileNotLoaded;
+            loadResult = LoadTestResult.FileNotFound;
             Test newTestReference = null;
             if (testIdx >= 0 && testIdx < proj.Tests.Count)
             {
@@ -392,9 +392,9 @@ namespace ArtOfTest.WebAiiVSIP
                     {
                         try // Corrupt files have no "Build Action"
                         {if(filePath.EndsWith(".resx") && (int)subItem.Properties.Item("BuildAction").Value != 0){ 
-                            ArtOfTest.WebAiiVSIP.CodeGeneration.GenerateElementsTask.DisableCodeGeneration = true; 
+                            Orchestrator.Current.Project.DisableProjectCodeGen = true; 
                             subItem.Properties.Item("BuildAction").Value = 0; // None
-                        ArtOfTest.WebAiiVSIP.CodeGeneration.GenerateElementsTask.DisableCodeGeneration = false;}}
+                        Orchestrator.Current.Project.DisableProjectCodeGen = false;}}
                         catch { }
                         found = true;
                         goto end;
@@ -426,7 +426,7 @@ namespace ArtOfTest.WebAiiVSIP
         private static ICollection MSTestSetup(string location, ProjectData projectData)
         {
             // Replaces the global orchestrator with an execution-SKU instance for MSTest runs.
-            Orchestrator orc = new Orchestrator(DesignSKU.ExecutionTestStudio);
+            Orchestrator orc = new Orchestrator { SKU = DesignSKU.ExecutionTestStudio };
             Orchestrator.Current = orc;
 
             List<ITestElement> tests = new List<ITestElement>();

@@ -302,7 +302,7 @@ namespace ArtOfTest.WebAiiVSIP
 
 			// Startup runs before the event handlers are attached, so events raised during startup
 			// reach no handler here.
-			_orchestrator.Startup(_vsProject);
+			_vsProject.Startup();
 			_orchestrator.ProjectDirtied += new EventHandler<GenericEventArgs<string>>(_orchestrator_ProjectDirtied);
 			_orchestrator.HelpTopicRequested += new EventHandler<GenericEventArgs<string>>(_orchestrator_LoadHelpBrowser);
 			_orchestrator.SaveClosedTest+=new ArtOfTest.WebAii.Design.Orchestrator.SaveClosedTestEvent(_orchestrator_SaveClosedTest);

@@ -47,6 +47,28 @@ namespace Telerik.Licensing
             get { return SkuLicenseManager.Instnace; }
         }
 
+        private static bool _registered;
+
+        /// <summary>
+        /// Registers the licensing in a process that the product's own program didn't start (the older IDE loads the
+        /// product's package): that process looks for assemblies in its own folders only, so the product's assemblies
+        /// that the licence checks and the package need are resolved from this assembly's folder. Once per process.
+        /// </summary>
+        public static void Register()
+        {
+            if (_registered)
+            {
+                return;
+            }
+            _registered = true;
+            string folder = System.IO.Path.GetDirectoryName(typeof(LicenseManager).Assembly.Location);
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+            {
+                string file = System.IO.Path.Combine(folder, new System.Reflection.AssemblyName(args.Name).Name + ".dll");
+                return System.IO.File.Exists(file) ? System.Reflection.Assembly.LoadFrom(file) : null;
+            };
+        }
+
         /// <summary>
         /// Saves the user's choice of notifications about new builds, which the user settings call when they write the
         /// per-user file. No such choice is held here (there is no build feed to notify of), so there is nothing to save.

@@ -77,6 +77,34 @@ namespace ArtOfTest.WebAii.Design
         public IUIProject UIProject { get; set; }
 
         /// <summary>
+        /// The start and end colours of the tool bars' gradient as the host's shell paints its own (the older IDE's
+        /// package sets them when it starts); null when the host gives none.
+        /// </summary>
+        public System.Drawing.Color[] ToolbarGradientColors { get; set; }
+
+        /// <summary>
+        /// The host's answer whether the file of a test that no editor holds open may be written (the older IDE's
+        /// package asks its source control to check the file out); false keeps the file as it is.
+        /// </summary>
+        public delegate bool SaveClosedTestEvent(string testPath);
+
+        /// <summary>
+        /// Asked before the file of a test that no editor holds open is written (see SaveClosedTestEvent).
+        /// </summary>
+        public event SaveClosedTestEvent SaveClosedTest;
+
+        /// <summary>
+        /// The host closes its last project: the designer lets go of the host, its packages and the test it showed (a
+        /// host that opens another project starts up again).
+        /// </summary>
+        public void ShutDown()
+        {
+            ActiveTest = null;
+            Packages.Clear();
+            UIProject = null;
+        }
+
+        /// <summary>
         /// The web recorder's window the host opened (its Recorders entry of TestType.Web): the framework manager of the
         /// browsers it records in and calibrates (null while the host has none).
         /// </summary>

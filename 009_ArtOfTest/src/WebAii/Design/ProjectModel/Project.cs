@@ -181,6 +181,42 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The tests the host holds loaded in the project (the older IDE's package loads each test its tip is given and
+        /// reloads it when its file changed).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public List<Test> Tests { get; } = new List<Test>();
+
+        /// <summary>
+        /// Reads the test file at path (full path) as a test of this project; loadResult tells a missing or empty file
+        /// from one that can't be read (null then). addToTests adds the test read to Tests.
+        /// </summary>
+        public Test GetTestFromPath(string path, out LoadTestResult loadResult, bool addToTests)
+        {
+            if (!File.Exists(path))
+            {
+                loadResult = LoadTestResult.FileNotFound;
+                return null;
+            }
+            if (new FileInfo(path).Length == 0)
+            {
+                loadResult = LoadTestResult.EmptyFile;
+                return null;
+            }
+            Test test = LoadTest(path);
+            if (test == null)
+            {
+                loadResult = LoadTestResult.Error;
+                return null;
+            }
+            loadResult = LoadTestResult.Success;
+            test.Project = this;
+            if (addToTests)
+                Tests.Add(test);
+            return test;
+        }
+
+        /// <summary>
         /// The project's tests read from their files (each test of the light project, read as it is reached; a file
         /// that can't be read as a test is left out). Written from its callers (the results view and pane, which look
         /// for the test a result ran). Not part of the project's document in the storage.

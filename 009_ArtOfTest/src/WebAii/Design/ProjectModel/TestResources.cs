@@ -48,6 +48,29 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// Writes the resources held to the test's resource file (a new file when it is missing); clearResources lets go
+        /// of them once written. A test without a resource file path has none to write.
+        /// </summary>
+        public void SaveResources(bool clearResources)
+        {
+            if (!string.IsNullOrEmpty(_owner.ResourceFilePath))
+            {
+                string path = Path.Combine(_owner.ProjectRootPath ?? string.Empty, _owner.ResourceFilePath);
+                using (ResXResourceWriter writer = new ResXResourceWriter(path))
+                {
+                    foreach (KeyValuePair<string, object> resource in _resources)
+                    {
+                        writer.AddResource(resource.Key, resource.Value);
+                    }
+                }
+            }
+            if (clearResources)
+            {
+                CleanResources();
+            }
+        }
+
+        /// <summary>
         /// Lets go of the resources read (until they are read again).
         /// </summary>
         public void CleanResources()
