@@ -47,3 +47,7 @@ using System.Runtime.CompilerServices;
 // The older IDE's package (012) logs through the internal Utils; its files that wait implement the internal IWebAiiTest,
 // ITestEditorControl and IDevToolbar and call the internal elements code generator.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAiiVSIP")]
+
+// The older IDE's package tests (012's) give the open project an element through its descriptor's internal branch, as
+// the recorder does.
+[assembly: InternalsVisibleTo("ArtOfTest.WebAiiVSIP.Tests")]
