@@ -48,5 +48,6 @@ using System.Runtime.CompilerServices;
 // ITestEditorControl and IDevToolbar and call the internal elements code generator.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAiiVSIP")]
 
-// The older IDE's package's tests build the test they run through its test adapter from the internal intrinsic steps.
+// The older IDE's package's tests build the test they run through its test adapter from the internal intrinsic steps,
+// and give the open project an element through its descriptor's internal branch, as the recorder does.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAiiVSIP.Tests")]
