@@ -188,6 +188,42 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// The tests the host holds loaded in the project (the older IDE's package loads each test its tip is given and
+        /// reloads it when its file changed).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public List<Test> Tests { get; } = new List<Test>();
+
+        /// <summary>
+        /// Reads the test file at path (full path) as a test of this project; loadResult tells a missing or empty file
+        /// from one that can't be read (null then). addToTests adds the test read to Tests.
+        /// </summary>
+        public Test GetTestFromPath(string path, out LoadTestResult loadResult, bool addToTests)
+        {
+            if (!File.Exists(path))
+            {
+                loadResult = LoadTestResult.FileNotFound;
+                return null;
+            }
+            if (new FileInfo(path).Length == 0)
+            {
+                loadResult = LoadTestResult.EmptyFile;
+                return null;
+            }
+            Test test = LoadTest(path);
+            if (test == null)
+            {
+                loadResult = LoadTestResult.Error;
+                return null;
+            }
+            loadResult = LoadTestResult.Success;
+            test.Project = this;
+            if (addToTests)
+                Tests.Add(test);
+            return test;
+        }
+
+        /// <summary>
         /// The project's tests read from their files (each test of the light project, read as it is reached; a file
         /// that can't be read as a test is left out). Written from its callers (the results view and pane, which look
         /// for the test a result ran). Not part of the project's document in the storage.
@@ -201,6 +237,20 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                     .Select(t => LoadTest(t.Path))
                     .Where(t => t != null);
             }
+        }
+
+        /// <summary>
+        /// The design project that holds the test file at testPath: the orchestrator's open project when the file lies
+        /// in its folder, else null (written from the older IDE's editor pane and tip, which find a test's project by
+        /// the test's path).
+        /// </summary>
+        public static Project GetProjectFromTestPath(string testPath)
+        {
+            Project project = Orchestrator.Current == null ? null : Orchestrator.Current.Project;
+            if (project == null)
+                return null;
+            string folder = Path.GetFullPath(project.ProjectFullPath).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
+            return Path.GetFullPath(testPath).StartsWith(folder, StringComparison.OrdinalIgnoreCase) ? project : null;
         }
 
         /// <summary>
