@@ -1,7 +1,5 @@
 using System;
-using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.WebAii.Design.Extensibility;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors;
 using ArtOfTest.WebAii.Design.Translation.Silverlight;
 using ArtOfTest.WebAii.Silverlight;
@@ -13,17 +11,10 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
     /// derived from it): a click on it is recorded as the selection of the radio button; other
     /// commands are left to the generic translator.
     /// </summary>
-    public class RadioButtonTranslator : XamlActionTranslatorBase
+    public class RadioButtonTranslator : XamlButtonTranslatorBase
     {
-        private IFindExpression[] _findExpressions;
-
-        public override bool TranslateCommand(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
+        protected override bool RecordClick(FrameworkElement translatorLocatorElement, XamlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
-            recordedDescriptor = null;
-            if (command.Type != XamlCapturedCommand.CommandKind.Click)
-            {
-                return false;
-            }
             recordedDescriptor = new RadioButtonSelectActionDescriptor(translatorLocatorElement);
             return true;
         }
@@ -33,26 +24,14 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
             get { return new Type[] { typeof(RadioButtonSelectActionDescriptor) }; }
         }
 
-        public override IFindExpression[] Locators
+        protected override string LocatorTag
         {
-            get
-            {
-                if (_findExpressions == null)
-                {
-                    _findExpressions = new IFindExpression[] { new XamlFindExpression("XamlTag=radiobutton") };
-                }
-                return _findExpressions;
-            }
+            get { return "radiobutton"; }
         }
 
         public override string Name
         {
             get { return "RadioButton"; }
-        }
-
-        public override bool IdentifyAsContainer
-        {
-            get { return true; }
         }
     }
 }
