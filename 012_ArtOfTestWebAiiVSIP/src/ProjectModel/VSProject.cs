@@ -62,7 +62,8 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
         /// <summary>
         /// The test at testPath: read from its file when it exists (created false; a file that can't be read as a
         /// test gives a test of its name and path in error), else a new test named after the file and saved there
-        /// (created true). Either belongs to the open design project.
+        /// (created true). Either belongs to the open design project and is one of the tests it holds loaded (its Tests,
+        /// which the tip's reload and the test element's failed load go through).
         /// </summary>
         internal Test CreateOrLoadTest(string testPath, out bool created)
         {
@@ -79,7 +80,10 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
                 created = true;
             }
             if (test != null)
+            {
                 test.Project = _project;
+                _project.Tests.Add(test);
+            }
             if (created)
             {
                 string warning;
