@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
@@ -11,9 +10,9 @@ using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAiiVSIP.CodeGeneration;
 using Microsoft.VisualStudio.Shell.Interop;
-using Microsoft.Win32;
 using Microsoft.VisualStudio.TestTools.Common;
 using Microsoft.VisualStudio.TestTools.Exceptions;
+using Microsoft.Win32;
 using Xunit;
 
 namespace ArtOfTest.WebAiiVSIP.Tests
@@ -90,9 +89,9 @@ namespace ArtOfTest.WebAiiVSIP.Tests
         [Fact]
         public void The_tip_refuses_to_open_a_test_for_editing_without_a_licence()
         {
-            // The package's Initialize makes the orchestrator of the developer or testing edition, which may edit tests
-            // under the licence check.
-            Orchestrator.Current = new Orchestrator { SKU = DesignSKU.Developer };
+            // The loaded package's orchestrator is of the IDE's developer or testing edition, which may edit tests under
+            // the licence check.
+            LoadPackage();
             string test = Path.Combine(folder, "Login.tstest");
 
             InvalidTestObjectException refused = Assert.Throws<InvalidTestObjectException>(
