@@ -62,7 +62,7 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
         /// <summary>
         /// The test at testPath: read from its file when it exists (created false; a file that can't be read as a
         /// test gives a test of its name and path in error), else a new test named after the file and saved there
-        /// (created true). Either belongs to the open design project and is one of the tests it holds loaded (its Tests,
+        /// (created true). Either belongs to the open design project and, once per path, is one of the tests it holds loaded (its Tests,
         /// which the tip's reload and the test element's failed load go through).
         /// </summary>
         internal Test CreateOrLoadTest(string testPath, out bool created)
@@ -82,7 +82,11 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
             if (test != null)
             {
                 test.Project = _project;
-                _project.Tests.Add(test);
+                if (_project != null)
+                {
+                    _project.Tests.RemoveAll(t => string.Equals(t.Path, test.Path, StringComparison.OrdinalIgnoreCase));
+                    _project.Tests.Add(test);
+                }
             }
             if (created)
             {
