@@ -567,13 +567,16 @@ namespace ArtOfTest.WebAiiVSIP
                 case VSSAVEFLAGS.VSSAVE_SaveCopyAs:
                 case VSSAVEFLAGS.VSSAVE_SilentSave:
 
-                    // QuerySave may turn down the save, for example when the user cancels a
+                    // NotifySave may turn down the save, for example when the user cancels a
                     // checkout. Even then, the dirty flag below is still cleared.
                     if (Project.NotifySave(new List<string> { _editorUI.EditingTest.Storage }))
                     {
                         _editorUI.EditingTest.PrepareSave();
 
-                        Project.FireTestSaved(new ArtOfTest.WebAii.Design.EventArguments.TestEventArg(_editorUI.EditingTest.TestCase));
+                        // The test's file is written here: the IDE leaves the document's saving to its pane.
+                        string warning;
+                        if (ArtOfTest.WebAii.Design.ProjectModel.TestFileHandler.SaveToDisk(_editorUI.EditingTest.TestCase, out warning, (ArtOfTest.WebAii.Design.ProjectModel.Project)_editorUI.EditingTest.TestCase.Project))
+                            Project.FireTestSaved(new ArtOfTest.WebAii.Design.EventArguments.TestEventArg(_editorUI.EditingTest.TestCase));
                     }
 
                     break;
