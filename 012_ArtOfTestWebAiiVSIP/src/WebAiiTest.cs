@@ -563,7 +563,7 @@ namespace ArtOfTest.WebAiiVSIP
                             StepViewModel viewModel = TestCase.TestView.Controller.RetrieveCommandResponse() as StepViewModel;
 
                             // No step in the view has this function name as its id, so a new coded
-                            // step is created in PendingCode state using the function name as its
+                            // step is created in Coded state using the function name as its
                             // id.
                             if (viewModel == null)
                             {
