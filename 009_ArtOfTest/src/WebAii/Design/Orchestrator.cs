@@ -89,7 +89,9 @@ namespace ArtOfTest.WebAii.Design
         public delegate bool SaveClosedTestEvent(string testPath);
 
         /// <summary>
-        /// Asked before the file of a test that no editor holds open is written (see SaveClosedTestEvent).
+        /// Asked before the file of a test that no editor holds open is written (see SaveClosedTestEvent). Not raised in
+        /// this version: the model writes such tests through the open project's data manager (TestsProvider.TryUpdateItem),
+        /// which the older IDE's design project doesn't have; its editor pane writes the test it holds.
         /// </summary>
         public event SaveClosedTestEvent SaveClosedTest;
 
