@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Threading;
 using ArtOfTest.Licensing.TrialService;
 
 namespace ArtOfTest.Licensing
@@ -92,6 +93,11 @@ namespace ArtOfTest.Licensing
         private bool Call(Action<TrialServiceClient> call)
         {
             TrialServiceClient client = CreateClient();
+            // The wizard calls from its UI thread, which waits here for the answer; Mono's HTTP client resumes some
+            // of its awaits on the caller's synchronization context, which then never ran them, and the call hung
+            // until its timeout. It runs without that context.
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
             try
             {
                 call(client);
@@ -113,6 +119,7 @@ namespace ArtOfTest.Licensing
                     client.Close();
                 else
                     client.Abort();
+                SynchronizationContext.SetSynchronizationContext(context);
             }
         }
     }
