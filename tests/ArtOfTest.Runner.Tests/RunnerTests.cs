@@ -127,7 +127,9 @@ namespace ArtOfTest.Runner.Tests
                 Assert.True(result.Result == ResultType.Pass, result.Message);
                 controller.RaiseRunCompleted();
                 Assert.True(exited.WaitOne(30000));
-                Assert.True(runner.WaitForExit(30000));
+                // Mono's shutdown now and then waits for a parked thread-pool worker of the runner to time out (up to a
+                // minute) before the process ends.
+                Assert.True(runner.WaitForExit(90000));
                 Assert.Equal(0, runner.ExitCode);
                 controller.Disconnect();
             }
