@@ -36,7 +36,7 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
                     (mono ? "\"" + exe + "\" " : "") + HttpProxyConstants.InstallCertificateArg) { UseShellExecute = false };
                 using (Process process = Process.Start(info))
                 {
-                    Assert.True(process.WaitForExit(10000));
+                    Assert.True(process.WaitForExit(90000)); // Mono's shutdown may wait for a parked thread-pool worker
                     Assert.Equal(0, process.ExitCode);
                 }
 

@@ -121,7 +121,7 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
                     Assert.True(Net.WaitForListener(port), "the program did not listen on " + port);
                     Assert.EndsWith("via the program", Net.Get(port, server.Port, "/"));
                     process.StandardInput.WriteLine();
-                    Assert.True(process.WaitForExit(10000));
+                    Assert.True(process.WaitForExit(90000)); // Mono's shutdown may wait for a parked thread-pool worker
                 }
             }
         }

@@ -31,7 +31,7 @@ namespace Telerik.JustMock.DebugWindow.Service.Tests
             int port = AddressHelper.ServicesFromString(HostProcess.MakeServicesString(new[] { "x" }))["x"];
             using (var process = HostProcess.Start(string.Format(arguments, port)))
             {
-                Assert.True(process.WaitForExit(30000));
+                Assert.True(process.WaitForExit(90000)); // Mono's shutdown may wait for a parked thread-pool worker
                 Assert.Equal(hresult & 0xFF, process.ExitCode);
                 Assert.False(HostProcess.IsListening(port));
             }
