@@ -44,7 +44,7 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Web")]
 [assembly: InternalsVisibleTo("Telerik.TestStudio.Wpf")]
 
-// The older IDE's package (012) logs through the internal Utils; its files that wait implement the internal IWebAiiTest,
+// The older IDE's package (012) logs through the internal Utils; its files implement the internal IWebAiiTest,
 // ITestEditorControl and IDevToolbar and call the internal elements code generator.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAiiVSIP")]
 
