@@ -517,9 +517,9 @@ namespace Telerik.TestStudio
             // run while their own UI context is the active one.
 
             UIWindowsContext workingCtx = c.View;
-            // Commands tagged Active run against the view currently shown, so they always pass the
-            // check below.
-            if( workingCtx == UIWindowsContext.Active )
+            // Commands of the shared context (Cut, Copy, Paste) run against the view currently shown,
+            // so they always pass the check below.
+            if( workingCtx == UIWindowsContext.Shared )
             {
                // Use the current active context
                workingCtx = _activeView;
@@ -558,7 +558,9 @@ namespace Telerik.TestStudio
                   break;
 
                case UIWindowsContext.Results:
-                  _resultsView.HandleCommand( c, null );
+                  // 009's results view reads the event's arguments (E-mail's attachment type is its
+                  // parameter; CanExecute sets e.CanExecute).
+                  _resultsView.HandleCommand( c, e );
                   break;
 
                case UIWindowsContext.TestLists:
@@ -601,7 +603,7 @@ namespace Telerik.TestStudio
                   break;
 
                case UIWindowsContext.Results:
-                  e.CanExecute = _resultsView.CanExecute( c, null );
+                  e.CanExecute = _resultsView.CanExecute( c, e );
                   break;
 
                case UIWindowsContext.TestLists:
@@ -620,7 +622,7 @@ namespace Telerik.TestStudio
                   e.CanExecute = _reportsView.CanExecute( c );
                   break;
 
-               case UIWindowsContext.Active:
+               case UIWindowsContext.Shared:
 
                   // Use the active context always!
                   switch( _activeView )
@@ -639,7 +641,7 @@ namespace Telerik.TestStudio
                         break;
 
                      case UIWindowsContext.Results:
-                        e.CanExecute = _resultsView.CanExecute( c, null );
+                        e.CanExecute = _resultsView.CanExecute( c, e );
                         break;
 
                      case UIWindowsContext.TestLists:
