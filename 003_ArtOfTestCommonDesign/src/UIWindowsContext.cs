@@ -24,8 +24,9 @@ namespace ArtOfTest.Common.Design
 		/// </summary>
 		CaptureWindow = 9,
 		/// <summary>
-		/// Commands that work in whichever view is active (the standalone IDE's main window routes them there).
+		/// The shared commands (Cut, Copy, Paste), which work in whichever view is active: the standalone IDE's main
+		/// window routes them there under this name.
 		/// </summary>
-		Active = 10
+		Active = Shared
     }
 }

@@ -517,9 +517,9 @@ namespace Telerik.TestStudio
             // run while their own UI context is the active one.
 
             UIWindowsContext workingCtx = c.View;
-            // Commands of the shared context (Cut, Copy, Paste) run against the view currently shown,
-            // so they always pass the check below.
-            if( workingCtx == UIWindowsContext.Shared )
+            // Commands tagged Active run against the view currently shown, so they always pass the
+            // check below.
+            if( workingCtx == UIWindowsContext.Active )
             {
                // Use the current active context
                workingCtx = _activeView;
@@ -622,7 +622,7 @@ namespace Telerik.TestStudio
                   e.CanExecute = _reportsView.CanExecute( c );
                   break;
 
-               case UIWindowsContext.Shared:
+               case UIWindowsContext.Active:
 
                   // Use the active context always!
                   switch( _activeView )
