@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
@@ -69,6 +70,34 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Contains("Login", message);
             Assert.True(ExecuteTestActionDescriptor.ValidateTestAsStep(login, search, out message));
             Assert.Null(message);
+        }
+
+        // A runs B as a step and B runs C: A's children (read from their files under the project) are B and C, so C
+        // can't take A as a step (A would run C within C).
+        [Fact]
+        public void Tests_run_as_steps_are_children_and_C_refuses_A_that_runs_it()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "TestAsStep" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var a = new Test("A", "A.tstest");
+                var b = new Test("B", "B.tstest");
+                var c = new Test("C", "C.tstest") { Project = new Project(folder) };
+                a.Steps.Add(new AutomationStep(new ExecuteTestActionDescriptor(b.Path, b.Name, b.UniqueId), "run B", a));
+                b.Steps.Add(new AutomationStep(new ExecuteTestActionDescriptor(c.Path, c.Name, c.UniqueId), "run C", b));
+                string savePath;
+                foreach (Test test in new[] { a, b, c })
+                    Assert.True(TestFileHandler.SaveToDisk(test, out savePath, Path.Combine(folder, test.Path), false));
+
+                Assert.Equal(new[] { "B", "C" }, a.GetChildTestsRecursively(folder).Select(t => t.Name));
+                string message;
+                Assert.False(ExecuteTestActionDescriptor.ValidateTestAsStep(c, a, out message));
+                Assert.Contains("'A'", message);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         // A recapture takes the state's image into the step, then deletes the files the state was written to.

@@ -512,8 +512,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
-        /// This test (when asked for) and the tests it runs as steps, each once: testReferences holds the
-        /// paths already visited so that tests calling each other end the walk.
+        /// This test (when asked for) and the tests it runs as steps (read from their paths under basePath), each
+        /// once: testReferences holds the paths already visited so that tests calling each other end the walk.
         /// </summary>
         internal override IEnumerable<TestBase> GetChildTestsRecursively(string basePath, bool includeThisTest, Predicate<TestBase> predicate, List<string> testReferences)
         {
@@ -522,6 +522,17 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             testReferences.Add(Path);
             if (includeThisTest && predicate(this))
                 yield return this;
+            foreach (AutomationStepBase step in _steps.DepthFirstRecursion())
+            {
+                var testAsStep = step.AutoStep as IntrinsicTranslators.Descriptors.ExecuteTestActionDescriptor;
+                if (testAsStep == null || string.IsNullOrEmpty(testAsStep.TestPath))
+                    continue;
+                Test child = Project.LoadTest(System.IO.Path.Combine(basePath, testAsStep.TestPath));
+                if (child == null)
+                    continue;
+                foreach (TestBase test in child.GetChildTestsRecursively(basePath, true, predicate, testReferences))
+                    yield return test;
+            }
         }
 
         /// <summary>
