@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
+using System.Globalization;
+using System.IO;
 using EnvDTE80;
 using Microsoft.Win32;
 using Telerik.JustMock.AddIn;
@@ -12,6 +14,31 @@ using Xunit;
 
 namespace Telerik.JustMock.VS.Tests
 {
+	/// <summary>
+	/// HKLM of the tests: Mono keeps it in the folder named by MONO_REGISTRY_PATH, which points at a temp folder
+	/// before the registry is first used and is removed after the last test of the collection.
+	/// </summary>
+	public sealed class PrivateRegistry : IDisposable
+	{
+		public readonly string Root = Path.Combine(Path.GetTempPath(), "justmock-registry-" + Guid.NewGuid().ToString("N"));
+
+		public PrivateRegistry()
+		{
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Root);
+		}
+
+		public void Dispose()
+		{
+			if (Directory.Exists(Root))
+				Directory.Delete(Root, true);
+		}
+	}
+
+	[CollectionDefinition("Registry")]
+	public class RegistryCollection : ICollectionFixture<PrivateRegistry>
+	{
+	}
+
 	/// <summary>
 	/// Every test starts and ends without the extension's user registry key.
 	/// </summary>
@@ -39,6 +66,7 @@ namespace Telerik.JustMock.VS.Tests
 		}
 	}
 
+	[Collection("Registry")]
 	public class PackageImplementationTests : RegistryTestBase
 	{
 		[Fact]
@@ -103,12 +131,25 @@ namespace Telerik.JustMock.VS.Tests
 	}
 
 	/// <summary>
-	/// No licence is valid and no trial is recorded on this machine, so the trial counts as
-	/// expired and the checks refuse.
+	/// No licence is valid and, unless a test records one, no trial is recorded in the tests' HKLM, so
+	/// the trial counts as expired and the checks refuse.
 	/// </summary>
-	public class TrialCheckTests
+	[Collection("Registry")]
+	public class TrialCheckTests : IDisposable
 	{
+		private const string InstallKeyName = @"Software\Telerik\JustMock";
 		private static readonly CommandID Id = new CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, 1);
+
+		public void Dispose()
+		{
+			Registry.LocalMachine.DeleteSubKeyTree(InstallKeyName, false);
+		}
+
+		private static void RecordTrialStart(DateTime start)
+		{
+			using (var key = Registry.LocalMachine.CreateSubKey(InstallKeyName))
+				key.SetValue("TrialStartDate", start.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+		}
 
 		[Fact]
 		public void WithoutLicenceOrTrialTheTrialIsExpired()
@@ -117,6 +158,27 @@ namespace Telerik.JustMock.VS.Tests
 			Assert.Equal(0, TrialVersionManager.TrialDaysLeft());
 			Assert.True(TrialVersionManager.IsExpired());
 			Assert.False(TrialVersionManager.SoonToExpireTrialDialog());
+		}
+
+		[Fact]
+		public void TrialStartedDaysAgoRunsOnAndWarnsInItsLastDays()
+		{
+			RecordTrialStart(DateTime.UtcNow.Date.AddDays(-27));
+
+			Assert.Equal(3, TrialVersionManager.TrialDaysLeft());
+			Assert.False(TrialVersionManager.IsExpired());
+			Assert.True(TrialVersionManager.SoonToExpireTrialDialog());
+			Assert.True(new EnableJustMockCommand(new StateAddIn { Enabled = false }, null, Id).CanExecute());
+		}
+
+		[Fact]
+		public void TrialStartDateLaterThanNowCountsAsExpired()
+		{
+			RecordTrialStart(new DateTime(2099, 1, 1));
+
+			Assert.Equal(0, TrialVersionManager.TrialDaysLeft());
+			Assert.True(TrialVersionManager.IsExpired());
+			Assert.False(new EnableJustMockCommand(new StateAddIn { Enabled = false }, null, Id).CanExecute());
 		}
 
 		[Theory]

@@ -15,6 +15,7 @@ using Xunit;
 
 namespace Telerik.JustMock.VS.Tests
 {
+	[Collection("Registry")]
 	public class TrackingTests : RegistryTestBase
 	{
 		private static OptionsPayloadFactory Factory(ISession session)

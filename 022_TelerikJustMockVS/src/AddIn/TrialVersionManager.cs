@@ -8,7 +8,7 @@ namespace Telerik.JustMock.AddIn
 	/// <summary>
 	/// Decides whether the trial is over. Without a valid licence the trial runs TrialDays days
 	/// from the start date that setup writes to HKLM\Software\Telerik\JustMock; a missing or
-	/// unreadable start date counts as an expired trial.
+	/// unreadable start date, or one later than now, counts as an expired trial.
 	/// </summary>
 	public static class TrialVersionManager
 	{
@@ -41,7 +41,7 @@ namespace Telerik.JustMock.AddIn
 					return 0;
 				}
 
-				return Math.Max(0, TrialDays - (int)(DateTime.UtcNow - start).TotalDays);
+				return start > DateTime.UtcNow ? 0 : Math.Max(0, TrialDays - (int)(DateTime.UtcNow - start).TotalDays);
 			}
 		}
 
