@@ -119,6 +119,21 @@ namespace Telerik.Windows.Data.Tests
         }
 
         [Fact]
+        public void ClearedFilterNoLongerRefreshesTheView()
+        {
+            var view = new QueryableCollectionView(People());
+            var filter = new FilterDescriptor("Age", FilterOperator.IsLessThan, 50);
+            view.FilterDescriptors.Add(filter);
+            view.FilterDescriptors.Clear();
+            int resets = 0;
+            view.CollectionChanged += (s, e) => resets++;
+
+            filter.Value = 10;
+
+            Assert.Equal(0, resets);
+        }
+
+        [Fact]
         public void CompositeFilterJoinsWithOr()
         {
             var composite = new CompositeFilterDescriptor { LogicalOperator = FilterCompositionLogicalOperator.Or };

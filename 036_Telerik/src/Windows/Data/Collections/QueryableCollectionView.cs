@@ -17,6 +17,7 @@ namespace Telerik.Windows.Data
     {
         private readonly IEnumerable sourceCollection;
         private readonly Type elementType;
+        private readonly Dictionary<object, List<object>> heldDescriptors = new Dictionary<object, List<object>>();
         private List<object> items;
         private ReadOnlyCollection<object> groups;
         private QueryableCollectionViewGroupRoot rootGroup;
@@ -287,12 +288,14 @@ namespace Telerik.Windows.Data
 
         private void OnDescriptorsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // A reset (changes made while the collection held back its notifications) names no
-            // items: every descriptor it holds now is followed, once.
+            // A reset (a Clear, or changes made while the collection held back its notifications)
+            // names no items: the descriptors it held before are let go and every descriptor it
+            // holds now is followed, once.
             IList newItems = e.Action == NotifyCollectionChangedAction.Reset ? ((IEnumerable)sender).Cast<object>().ToList() : e.NewItems;
-            if (e.Action == NotifyCollectionChangedAction.Reset)
+            List<object> held;
+            if (e.Action == NotifyCollectionChangedAction.Reset && this.heldDescriptors.TryGetValue(sender, out held))
             {
-                foreach (INotifyPropertyChanged descriptor in newItems.OfType<INotifyPropertyChanged>())
+                foreach (INotifyPropertyChanged descriptor in held.OfType<INotifyPropertyChanged>())
                 {
                     descriptor.PropertyChanged -= this.OnDescriptorPropertyChanged;
                 }
@@ -311,6 +314,7 @@ namespace Telerik.Windows.Data
                     descriptor.PropertyChanged -= this.OnDescriptorPropertyChanged;
                 }
             }
+            this.heldDescriptors[sender] = ((IEnumerable)sender).Cast<object>().ToList();
             this.Refresh();
         }
 
