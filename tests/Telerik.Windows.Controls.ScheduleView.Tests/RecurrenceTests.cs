@@ -157,6 +157,16 @@ namespace Telerik.Windows.Controls.ScheduleView.Tests
             Assert.Equal(TimeSpan.FromHours(4), hourly.GetMaxDaysDuration());
         }
 
+        [Theory]
+        [InlineData(RecurrenceFrequency.Monthly, 1, 28)]  // Feb 28 to Mar 1
+        [InlineData(RecurrenceFrequency.Yearly, 1, 2)]    // Jan 1 to Jan 2
+        public void OccurrenceMayNotOutlastTheGapBetweenChosenDaysOrTheWrapToTheNextPeriod(RecurrenceFrequency frequency, int first, int last)
+        {
+            var pattern = new RecurrencePattern(Culture) { Frequency = frequency, DaysOfMonth = new[] { last, first }, MonthOfYear = 1 };
+
+            Assert.Equal(TimeSpan.FromDays(1), pattern.GetMaxDaysDuration());
+        }
+
         [Fact]
         public void RestoringAnExceptionBringsTheOccurrenceBack()
         {

@@ -102,7 +102,8 @@ namespace Telerik.Windows.Controls.ScheduleView
         /// <summary>
         /// The shortest time between the starts of two occurrences, which an occurrence may not outlast: the interval
         /// in minutes, hours or days, the smallest gap between the chosen days of a weekly pattern, the shortest
-        /// month (or the gap between chosen days of the month) and the shortest year.
+        /// month or year (or the smallest gap between chosen days of the month, the wrap to the next month or year
+        /// included).
         /// </summary>
         public TimeSpan GetMaxDaysDuration()
         {
@@ -127,11 +128,19 @@ namespace Telerik.Windows.Controls.ScheduleView
                     int gap = days.Zip(days.Skip(1), (a, b) => b - a).Min();
                     return TimeSpan.FromDays(Math.Min(gap, 7 * interval - (days.Last() - days.First())));
                 case RecurrenceFrequency.Monthly:
-                    return TimeSpan.FromDays(this.DaysOfMonth != null && this.DaysOfMonth.Length > 1 && this.DayOrdinal == null
-                        ? this.DaysOfMonth.OrderBy(d => d).Zip(this.DaysOfMonth.OrderBy(d => d).Skip(1), (a, b) => b - a).Min()
-                        : 28 * interval);
                 case RecurrenceFrequency.Yearly:
-                    return TimeSpan.FromDays(365 * interval);
+                    bool monthly = this.Frequency == RecurrenceFrequency.Monthly;
+                    var monthDays = this.DaysOfMonth != null && this.DayOrdinal == null ? this.DaysOfMonth.OrderBy(d => d).ToList() : new List<int>();
+                    if (monthDays.Count < 2)
+                    {
+                        return TimeSpan.FromDays((monthly ? 28 : 365) * interval);
+                    }
+
+                    // The wrap from the last chosen day to the first one of the next month (a day past the 28th may be
+                    // its month's last) or year.
+                    int wrap = monthly ? 28 * interval - (Math.Min(monthDays.Last(), 28) - monthDays.First())
+                        : 365 * interval - (monthDays.Last() - monthDays.First());
+                    return TimeSpan.FromDays(Math.Min(monthDays.Zip(monthDays.Skip(1), (a, b) => b - a).Min(), wrap));
                 default:
                     return TimeSpan.MaxValue;
             }
