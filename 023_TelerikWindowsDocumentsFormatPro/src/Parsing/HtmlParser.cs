@@ -10,8 +10,9 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Parsing
     /// <summary>
     /// Reads HTML, well-formed or not, into a DOM tree as browsers do: the document always holds an html
     /// element with a head and a body, elements that belong in the head go there, void elements take no
-    /// children, a paragraph, list item, row or cell is closed by the start of the next one, and stray end
-    /// tags are skipped. Tag and attribute names are lower-cased and character references are decoded.
+    /// children, a paragraph, list item, definition term or description, option, row, cell or table section
+    /// is closed by the start of the next one, and stray end tags are skipped. Tag and attribute names are
+    /// lower-cased and character references are decoded.
     /// </summary>
     public class HtmlParser
     {
@@ -33,7 +34,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Parsing
         private static readonly HashSet<string> ClosesParagraph = new HashSet<string>(StringComparer.Ordinal)
         {
             "address", "blockquote", "div", "dl", "fieldset", "form", "h1", "h2", "h3", "h4", "h5", "h6",
-            "hr", "ol", "p", "pre", "table", "ul"
+            "hr", "li", "ol", "p", "pre", "table", "ul"
         };
 
         // Text that is only white space is not content inside these elements.
@@ -455,6 +456,22 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Parsing
             else if (name == "tr")
             {
                 this.CloseUpTo("tr", "table");
+            }
+            else if (name == "thead" || name == "tbody" || name == "tfoot")
+            {
+                this.CloseUpTo("tr", "table");
+                this.CloseUpTo("thead", "table");
+                this.CloseUpTo("tbody", "table");
+                this.CloseUpTo("tfoot", "table");
+            }
+            else if (name == "dd" || name == "dt")
+            {
+                this.CloseUpTo("dd", "dl");
+                this.CloseUpTo("dt", "dl");
+            }
+            else if (name == "option")
+            {
+                this.CloseUpTo("option", "select");
             }
         }
 
