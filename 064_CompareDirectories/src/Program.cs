@@ -74,10 +74,10 @@ namespace CompareDirectories
                 WriteMessageToFile(logFile, message);
             }
 
-            // Files present on both sides are paired by position, which assumes both GetFiles
-            // results list the shared names in the same order.
+            // Files present on both sides are paired by name, as the listings need not be in the
+            // same order.
             var leftInBoth = leftFiles.Except(leftOnly).ToArray();
-            var rightInBoth = rightFiles.Except(rightOnly).ToArray();
+            var rightInBoth = leftInBoth.Select(l => rightFiles.First(r => fileEqualityComparer.Equals(l, r))).ToArray();
             // The mismatch header is written once, before the first differing pair, and only if
             // there is one.
             bool bStartedMismatch = false;
@@ -100,8 +100,8 @@ namespace CompareDirectories
 
         public static void CompareFolders(string path1, string path2, string logFile)
         {
-            // Lists every descendant folder. The roots themselves are not in these lists, so their
-            // own files are never compared.
+            // The roots' own files first, then every descendant folder.
+            CompareFiles(path1, path2, logFile);
             var dirs1 = Directory.GetDirectories(path1, "*", SearchOption.AllDirectories);
             var dirs2 = Directory.GetDirectories(path2, "*", SearchOption.AllDirectories);
 

@@ -58,6 +58,32 @@ namespace CommandLineTools.Tests
         }
 
         [Fact]
+        public void RootFilesAreComparedAndPairedByName()
+        {
+            var dir = Tool.TempDir();
+            try
+            {
+                var left = Path.Combine(dir, "left");
+                var right = Path.Combine(dir, "right");
+                // Names in the other case on the right, written in the other order: the listings need not share an order.
+                foreach (var name in "abcdef")
+                    Tool.Write(Path.Combine(left, name + ".txt"), name.ToString());
+                foreach (var name in "fedcba")
+                    Tool.Write(Path.Combine(right, char.ToUpper(name) + ".TXT"), name == 'b' ? "changed" : name.ToString());
+
+                var run = Run(dir, "--path1", left, "--path2", right, "--logfile", "result.log");
+
+                Assert.True(run.ExitCode == 0, run.Error);
+                var log = File.ReadAllText(Path.Combine(dir, "result.log")).Replace("\r", "");
+                Assert.Equal("Mismatch Between Files: \n\"" + Path.Combine(left, "b.txt") + "\" and \"" + Path.Combine(right, "B.TXT") + "\"\n", log);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void MissingRequiredOptionShowsUsageAndExitsWithOne()
         {
             var dir = Tool.TempDir();
