@@ -98,18 +98,14 @@ namespace Test
         { 
             // Matches tag, type and id together, so an element with the same id but another input
             // type is not returned.
-            HtmlFindExpression expr = new HtmlFindExpression("tagname=input", "type=button", "id=" + id);
-            browser.WaitForElement(expr, 20000, false);
-            Element elem = browser.Find.ByExpression(expr);
+            Element elem = browser.WaitForElement(new HtmlFindExpression("tagname=input", "type=button", "id=" + id), 20000, false);
             return new HtmlInputButton(elem); 
         } 
 
 
         private HtmlInputCheckBox GetInputCheckBox(Browser browser, string id) 
         { 
-            HtmlFindExpression expr = new HtmlFindExpression("tagname=input", "type=checkbox", "id=" + id);
-            browser.WaitForElement(expr, 20000, false);
-            Element elem = browser.Find.ByExpression(expr);
+            Element elem = browser.WaitForElement(new HtmlFindExpression("tagname=input", "type=checkbox", "id=" + id), 20000, false);
             return new HtmlInputCheckBox(elem); 
         } 
 
