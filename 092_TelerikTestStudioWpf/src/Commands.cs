@@ -6,7 +6,9 @@ namespace Telerik.TestStudio.Wpf
 {
     /// <summary>
     /// Static registry of the ribbon commands of the WPF package (declared in no file of the first commit; written from
-    /// its callers, the ribbon tab and the package's record view, after the web package's Commands). Each command is built
+    /// its callers, the ribbon tab and the package's record view, after the web package's Commands; the record tab's
+    /// Record face, its run and the help tab's debug-record button are the package's LaunchRecorder, ExecuteTestInContext
+    /// and its help button). Each command is built
     /// once, on first request, and the same instance is handed out afterwards.
     /// </summary>
     public static class Commands
@@ -39,6 +41,10 @@ namespace Telerik.TestStudio.Wpf
 
             switch (commandId)
             {
+                case CommandId.RecordingLaunchRecorder:
+                    cmd.Text = "Record";
+                    cmd.Description = "Connects the recorder to the test's application, launching it when no recorder is connected.";
+                    break;
                 case CommandId.RecordingLaunchNewRecorder:
                     cmd.Description = "Launches a new Recording Application instance. You can use the recorder to record your test actions and verifications.";
                     break;
@@ -60,6 +66,14 @@ namespace Telerik.TestStudio.Wpf
                     cmd.ImageSource = "/Resources/Record/32/ViewStoryboard.png";
                     cmd.Description = "View the visual images of each steps as captured during recording.";
                     break;
+                case CommandId.QuickExecutionExecute:
+                    cmd.Text = "Execute";
+                    cmd.Description = "Execute the currently loaded test against its application.";
+                    break;
+                case CommandId.HelpDebugRecord:
+                    cmd.Text = "Record";
+                    cmd.Description = "Launch a Recording Application with verbose logging enabled";
+                    break;
             }
 
             cmd.View = UIWindowsContext.Record;
@@ -70,6 +84,11 @@ namespace Telerik.TestStudio.Wpf
         public static RibbonUICommand ViewData { get { return EnsureCommand(CommandId.ViewData); } }
         public static RibbonUICommand ViewSteps { get { return EnsureCommand(CommandId.ViewSteps); } }
         public static RibbonUICommand ViewStoryboard { get { return EnsureCommand(CommandId.ViewStoryboard); } }
+        public static RibbonUICommand RecordingLaunchRecorder { get { return EnsureCommand(CommandId.RecordingLaunchRecorder); } }
+        public static RibbonUICommand RecordingLaunchNewRecorder { get { return EnsureCommand(CommandId.RecordingLaunchNewRecorder); } }
+        public static RibbonUICommand RecordingConnectRecorder { get { return EnsureCommand(CommandId.RecordingConnectRecorder); } }
+        public static RibbonUICommand QuickExecutionExecute { get { return EnsureCommand(CommandId.QuickExecutionExecute); } }
+        public static RibbonUICommand HelpDebugRecord { get { return EnsureCommand(CommandId.HelpDebugRecord); } }
 
         internal enum CommandId
         {
@@ -77,7 +96,10 @@ namespace Telerik.TestStudio.Wpf
             RecordingConnectRecorder = 101,
             ViewStoryboard = 102,
             ViewSteps = 103,
-            ViewData = 104
+            ViewData = 104,
+            RecordingLaunchRecorder = 105,
+            QuickExecutionExecute = 106,
+            HelpDebugRecord = 107
         }
     }
 }

@@ -23,12 +23,14 @@ namespace Telerik.TestStudio.Wpf
     /// <summary>
     /// The IDE's package for WPF tests. The host (and the WPF remote recorder) loads it from
     /// Packages\Telerik.TestStudio.Wpf.dll (the first type that implements ITestStudioPkg, made by its parameterless
-    /// constructor) and keeps it under TestType.Wpf; the record view gets its ribbon tab, and a recorder connected to a
-    /// WPF application gets the WPF recording surface's manager.
+    /// constructor) and keeps it under TestType.Wpf, with the WPF recorder it creates under the same key; the record view
+    /// gets its ribbon tab, its controller and its "Record new" button, the older IDE's editor (IVSPkg) the test explorer's
+    /// container and the developer tool bar, and a recorder connected to a WPF application the WPF recording surface's
+    /// manager.
     /// </summary>
-    internal partial class WpfPkg : ITestStudioPkg
+    internal partial class WpfPkg : ITestStudioPkg, IVSPkg
     {
-        // The record view's chrome (WpfPkg.RecordView.cs builds it in BuildRecordView).
+        // The record view's chrome and controller (WpfPkg.RecordView.cs builds them in BuildRecordView).
         private RadRibbonTab _recordRibbonTab;
         private RadRibbonButton _helpButton;
         private RadButton _recordNewButton;
@@ -36,8 +38,12 @@ namespace Telerik.TestStudio.Wpf
         private DesignSKU _sku;
 
         partial void BuildRecordView(IRecordView recordView);
+        partial void OnCommand(ICommand command, object parameter);
+        partial void OnCanExecute(ICommand command, ref bool canExecute);
         partial void OnProjectClosed(ProjectClosedEventArg e);
         partial void OnTestSelected(TestEventArg e);
+        partial void OnTestClosed(TestEventArg e);
+        partial void OnTestDeleted(DeleteTestEventArg e);
         partial void CreateSurfaceManager(RecordingSurfaceType type, IHtmlRecorderHost host, UserSettings userSettings, ref object manager);
 
         public BitmapSource SmallIcon { get { return null; } }
@@ -83,7 +89,7 @@ namespace Telerik.TestStudio.Wpf
 
         /// <summary>
         /// Builds the package's chrome on the record view: the ribbon tab (which is also the test explorer's container of
-        /// the view).
+        /// the view), the record view's controller and the "Record new" button.
         /// </summary>
         public void RegisterRecordView(IRecordView recordView)
         {
@@ -94,7 +100,7 @@ namespace Telerik.TestStudio.Wpf
         public bool IsRegistered { get; private set; }
 
         /// <summary>
-        /// The WPF package has no "Record new" command: it is never in one.
+        /// Set by the "Record new" button while it creates a project and a test and starts the recorder.
         /// </summary>
         public bool InRecordATestCommand { get; set; }
 
@@ -114,20 +120,30 @@ namespace Telerik.TestStudio.Wpf
             }
         }
 
-        /// <summary>
-        /// The WPF package handles none of the commands (no controller of its own acts on them): none can execute.
-        /// </summary>
         public void HandleCommand(object sender, ExecutedRoutedEventArgs e)
         {
+            RouteCommand(e.Command, e.Parameter);
+        }
+
+        /// <summary>
+        /// The recorder's commands act on the active test's application (WpfPkg.Recorder.cs), the others on the record
+        /// view's test through its controller.
+        /// </summary>
+        private void RouteCommand(ICommand command, object parameter)
+        {
+            if (!HandleRecorderCommand(command, parameter))
+                OnCommand(command, parameter);
         }
 
         public void CanExecute(object sender, CanExecuteRoutedEventArgs e)
         {
-            e.CanExecute = false;
+            bool canExecute = false;
+            OnCanExecute(e.Command, ref canExecute);
+            e.CanExecute = canExecute;
         }
 
         /// <summary>
-        /// As HandleCommand and CanExecute, whatever test is passed.
+        /// The WPF package's commands act on the test of the record view, whatever test is passed.
         /// </summary>
         public void HandleCommandByTest(TestBase test, ExecutedRoutedEventArgs e)
         {
@@ -149,14 +165,19 @@ namespace Telerik.TestStudio.Wpf
         }
 
         /// <summary>
-        /// The WPF package has no controller that runs a test or starts a recorder on the host's request.
+        /// Runs the record view's test (the arguments name a browser for web tests; a WPF test runs in its application).
         /// </summary>
         public void ExecuteTestInContext(params string[] args)
         {
+            RouteCommand(Wpf.Commands.QuickExecutionExecute, null);
         }
 
+        /// <summary>
+        /// Starts the recorder on the active test's application.
+        /// </summary>
         public void LaunchRecorder(params string[] args)
         {
+            RouteCommand(Wpf.Commands.RecordingLaunchRecorder, null);
         }
 
         public void ProjectClosed(ProjectClosedEventArg e)
@@ -171,21 +192,21 @@ namespace Telerik.TestStudio.Wpf
 
         public void TestClosed(TestEventArg e)
         {
+            OnTestClosed(e);
         }
 
         public void TestDeleted(DeleteTestEventArg e)
         {
+            OnTestDeleted(e);
         }
 
         /// <summary>
-        /// The host's WPF recorder (the applications it launches or connects to), kept by the orchestrator under
-        /// TestType.Wpf.
+        /// A new WPF recorder of the host (the applications it launches or connects to), which the host keeps in the
+        /// orchestrator under TestType.Wpf.
         /// </summary>
         public IRecorderWindowManager CreateRecorderWindowManager(IUIProject host)
         {
-            IRecorderWindowManager manager;
-            Orchestrator.Current.Recorders.TryGetValue(TestType.Wpf, out manager);
-            return manager;
+            return new WpfRecorderWindowManager();
         }
 
         /// <summary>
@@ -199,9 +220,28 @@ namespace Telerik.TestStudio.Wpf
         }
 
         /// <summary>
-        /// The editor of a test's coded steps (set by the record view's side).
+        /// The record view's controller shows a test's coded steps.
         /// </summary>
         public ICodeEditor CodeEditor { get { return _codeEditor; } }
+
+        /// <summary>
+        /// The older IDE's editor of a WPF test (012's editor control) shows the test's steps in the test explorer's
+        /// container.
+        /// </summary>
+        public ITestViewerContainer CreateTestViewerContainer()
+        {
+            return new TestViewerContainer();
+        }
+
+        /// <summary>
+        /// The developer tool bar of the older IDE's editor, bound to the editor and the test it edits.
+        /// </summary>
+        public IDevToolbar CreateDevToolbar(ITestEditorControl testEditorControl, IWebAiiTest webAiiTest)
+        {
+            IDevToolbar toolbar = new Toolbar();
+            toolbar.Register(testEditorControl, webAiiTest);
+            return toolbar;
+        }
 
         /// <summary>
         /// A new WPF test named after its file; the project's tests provider gives it its id and project and writes it.
