@@ -6,10 +6,9 @@ namespace Telerik.TestStudio.Wpf
 {
     /// <summary>
     /// Static registry of the ribbon commands of the WPF package (declared in no file of the first commit; written from
-    /// its callers, the ribbon tab and the package's record view, after the web package's Commands; the record tab's
-    /// Record face, its run and the help tab's debug-record button are the package's LaunchRecorder, ExecuteTestInContext
-    /// and its help button). Each command is built
-    /// once, on first request, and the same instance is handed out afterwards.
+    /// its callers, the ribbon tab and the package's record view, after the web package's Commands; Record, Execute and
+    /// the help button's debug record are also the package's LaunchRecorder, ExecuteTestInContext and HelpButton). Each
+    /// command is built once, on first request, and the same instance is handed out afterwards.
     /// </summary>
     public static class Commands
     {

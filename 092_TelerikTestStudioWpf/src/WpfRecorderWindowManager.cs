@@ -95,9 +95,8 @@ namespace Telerik.TestStudio.Wpf
             Dictionary<object, bool> instances = new Dictionary<object, bool>();
             foreach (Process process in Process.GetProcesses())
             {
-                string fullPath = ExecutablePath(process);
-                if (process.MainWindowHandle == IntPtr.Zero || fullPath == null
-                    || (path != null && !string.Equals(fullPath, path, StringComparison.OrdinalIgnoreCase)))
+                string fullPath = process.MainWindowHandle == IntPtr.Zero ? null : ExecutablePath(process);
+                if (fullPath == null || (path != null && !string.Equals(fullPath, path, StringComparison.OrdinalIgnoreCase)))
                 {
                     continue;
                 }
