@@ -1,10 +1,14 @@
 using System;
 using System.Linq;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.ObjectModel;
 using Xunit;
 
 namespace ArtOfTest.Common.Tests
 {
-    // Job: parse an HTML string into an element tree and find elements in it by find expression.
+    // Job: parse an HTML string into an element tree (the library's parser and tree builder, through the
+    // framework's HtmlTreeBuilder) and find elements in it by find expression (the library's crawler and
+    // clauses, through the framework's Find and HtmlFindClause).
     public class HtmlFindTests
     {
         const string Page =
@@ -13,44 +17,43 @@ namespace ArtOfTest.Common.Tests
             "<ul><li>first<li>second</ul><p>text" +
             "</body></html>";
 
-        static TestElement BuildTree()
+        static Element BuildTree()
         {
-            return new TestTreeBuilder().BuildDomTree(Page, true);
+            return new HtmlTreeBuilder().BuildDomTree(Page, true);
         }
 
         [Fact]
         public void Finds_elements_by_several_clauses_and_nothing_for_a_clause_that_matches_none()
         {
-            TestElement root = BuildTree();
-            var crawler = new TestCrawler();
+            var find = new Find(BuildTree());
 
-            TestElement link = crawler.ByExpression(root, new AttributeFindExpression("tagname=a", "class=nav"));
-            Assert.Equal("two.html", link["href"]);
+            Element link = find.ByExpression(new HtmlFindExpression("tagname=a", "class=nav"));
+            Assert.Equal("two.html", link.GetAttributeValueOrEmpty("href"));
 
-            Assert.Equal(new[] { "one.html", "two.html" }, crawler.AllByExpression(root, new AttributeFindExpression("tagname=a", "href=?.html")).Select(e => e["href"]));
-            Assert.Equal("main", crawler.ByExpression(root, new AttributeFindExpression("class=~big", "id=^ma")).ParsedElement.Attributes["id"]);
+            Assert.Equal(new[] { "one.html", "two.html" }, find.AllByExpression(new HtmlFindExpression("tagname=a", "href=?.html")).Select(e => e.GetAttributeValueOrEmpty("href")));
+            Assert.Equal("main", find.ByExpression(new HtmlFindExpression("class=~big", "id=^ma")).IdAttributeValue);
 
-            Assert.Null(crawler.ByExpression(root, new AttributeFindExpression("tagname=a", "class=missing")));
-            Assert.Empty(crawler.AllByExpression(root, new AttributeFindExpression("tagname=span")));
+            Assert.Null(find.ByExpression(new HtmlFindExpression("tagname=a", "class=missing")));
+            Assert.Empty(find.AllByExpression(new HtmlFindExpression("tagname=span")));
         }
 
         [Fact]
         public void Parser_builds_the_tree_closing_optional_end_tags_and_keeping_the_doctype_apart()
         {
-            var builder = new TestTreeBuilder();
-            TestElement root = builder.BuildDomTree(Page, true);
+            var builder = new HtmlTreeBuilder();
+            Element root = builder.BuildDomTree(Page, true);
 
             Assert.Equal("html", root.TagName);
             Assert.Equal(ParsedElementType.DocType, builder.DocType.ParsedElement.ParsingType);
 
-            var crawler = new TestCrawler();
-            TestElement list = crawler.ByExpression(root, new AttributeFindExpression("tagname=ul"));
+            var find = new Find(root);
+            Element list = find.ByExpression(new HtmlFindExpression("tagname=ul"));
             // The second <li> closes the first, so both are children of the list.
-            Assert.Equal(new[] { "li", "li" }, list.GetChildren().Cast<TestElement>().Where(e => e.ParsedElement.ParsingType == ParsedElementType.Markup).Select(e => e.TagName));
+            Assert.Equal(new[] { "li", "li" }, list.GetChildren().Where(e => e.ParsedElement.ParsingType == ParsedElementType.Markup).Select(e => e.ParsedElement.TagName));
 
-            TestElement br = crawler.ByExpression(root, new AttributeFindExpression("tagname=br"));
+            Element br = find.ByExpression(new HtmlFindExpression("tagname=br"));
             Assert.True(br.ParsedElement.IsSelfClosing);
-            Assert.Equal("div", ((TestElement)br.GetParent()).TagName);
+            Assert.Equal("div", br.Parent.TagName);
         }
 
         [Theory]
@@ -66,7 +69,7 @@ namespace ArtOfTest.Common.Tests
         [InlineData("title=", "title", "", FindCompareType.Exact)]
         public void A_clause_reads_name_compare_type_and_value_from_its_text(string text, string name, string value, FindCompareType compareType)
         {
-            var clause = new AttributeClause(text);
+            var clause = new HtmlFindClause(text);
 
             Assert.Equal(name, clause.Name);
             Assert.Equal(value, clause.Value);
@@ -76,30 +79,29 @@ namespace ArtOfTest.Common.Tests
         [Fact]
         public void A_clause_without_an_equals_sign_is_refused()
         {
-            Assert.Throws<ArgumentException>(() => new AttributeClause("tagname"));
+            Assert.Throws<ArgumentException>(() => new HtmlFindClause("tagname"));
         }
 
         [Fact]
         public void An_expression_with_no_clauses_matches_nothing()
         {
-            TestElement root = BuildTree();
+            Element root = BuildTree();
 
-            Assert.False(new AttributeFindExpression().Match(root));
-            Assert.Null(new TestCrawler().ByExpression(root, new AttributeFindExpression()));
+            Assert.False(new HtmlFindExpression().Match(root));
+            Assert.Null(new Find(root).ByExpression(new HtmlFindExpression()));
         }
 
         [Fact]
         public void A_chained_expression_searches_each_segment_under_the_element_the_previous_one_found()
         {
-            TestElement root = BuildTree();
-            var crawler = new TestCrawler();
+            var find = new Find(BuildTree());
 
-            var chained = new AttributeFindExpression("id=main", "|", "tagname=a");
+            var chained = new HtmlFindExpression("id=main", "|", "tagname=a");
             Assert.True(chained.IsChained);
-            Assert.Equal("one.html", crawler.ByExpression(root, chained)["href"]);
+            Assert.Equal("one.html", find.ByExpression(chained).GetAttributeValueOrEmpty("href"));
 
             // No <li> under the div: the second segment finds nothing.
-            Assert.Null(crawler.ByExpression(root, new AttributeFindExpression("id=main", "|", "tagname=li")));
+            Assert.Null(find.ByExpression(new HtmlFindExpression("id=main", "|", "tagname=li")));
         }
     }
 }
