@@ -7,7 +7,25 @@ using Xunit;
 
 namespace Telerik.TestStudio.Scheduling.ConfigMigrator.Tests
 {
-    public class ProgramTests : IDisposable
+    // Mono keeps HKLM in the folder named by MONO_REGISTRY_PATH, read when the registry is first used: a temp
+    // folder here, so the machine's registry is left alone.
+    public sealed class TempRegistry : IDisposable
+    {
+        private readonly string root = Path.Combine(Path.GetTempPath(), "ConfigMigratorRegistry-" + Guid.NewGuid().ToString("N"));
+
+        public TempRegistry()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", this.root);
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(this.root))
+                Directory.Delete(this.root, true);
+        }
+    }
+
+    public class ProgramTests : IClassFixture<TempRegistry>, IDisposable
     {
         private const string OldRoot = @"SOFTWARE\Telerik\WebUITestStudio";
 
@@ -17,10 +35,21 @@ namespace Telerik.TestStudio.Scheduling.ConfigMigrator.Tests
 
         private readonly string binPath = Path.Combine(Path.GetTempPath(), "ConfigMigratorTests-" + Guid.NewGuid().ToString("N"));
 
+        // The common application-data folder can't be moved (/usr/share under Mono): the configs folder is
+        // removed again when the test made it.
+        private readonly bool configsFolderExisted;
+
+        public ProgramTests()
+        {
+            this.configsFolderExisted = Directory.Exists(Path.GetDirectoryName(this.newConfig));
+        }
+
         public void Dispose()
         {
             Registry.LocalMachine.DeleteSubKeyTree(OldRoot, false);
             File.Delete(this.newConfig);
+            if (!this.configsFolderExisted && Directory.Exists(Path.GetDirectoryName(this.newConfig)))
+                Directory.Delete(Path.GetDirectoryName(this.newConfig), true);
             if (Directory.Exists(this.binPath))
                 Directory.Delete(this.binPath, true);
         }

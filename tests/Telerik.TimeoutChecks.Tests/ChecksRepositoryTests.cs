@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.IO.IsolatedStorage;
 using Telerik.TimeoutChecks;
 using Telerik.TimeoutChecks.Models;
 using Telerik.TimeoutChecks.Storage;
@@ -20,14 +22,31 @@ namespace Telerik.TimeoutChecks.Tests
 
     public class NamedChecksStorage : ChecksIsolatedStorage<NamedChecksStorage, NamedCheck>
     {
-        // A new file each run: the store belongs to the library's assembly, not to the tests.
+        // A file of its own each run (the store belongs to the library's assembly, not to the tests); the test
+        // removes it at the end.
         private static readonly string Path = "TimeoutChecksTests-" + Guid.NewGuid().ToString("N") + ".xml";
 
         public override string StoragePath { get { return Path; } }
     }
 
-    public class ChecksRepositoryTests
+    public class ChecksRepositoryTests : IDisposable
     {
+        // The file is in the library's store, named by the calling assembly, which the test can't open by the same
+        // call: it is removed from whichever of the user's stores holds it.
+        public void Dispose()
+        {
+            string path = new NamedChecksStorage().StoragePath;
+            IEnumerator stores = IsolatedStorageFile.GetEnumerator(IsolatedStorageScope.User);
+            while (stores.MoveNext())
+            {
+                using (var store = (IsolatedStorageFile)stores.Current)
+                {
+                    if (store.FileExists(path))
+                        store.DeleteFile(path);
+                }
+            }
+        }
+
         [Fact]
         public void InvalidateOldChecks_RemovesDueCheck_KeepsOthers_AndPersists()
         {
