@@ -7,7 +7,8 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Tests
     {
         /// <summary>
         /// The service's own licence check (TestStudioSchedulingService.CheckForLicense, which its start does not call)
-        /// refuses: no licence file is found here and the licence stand-in confirms none.
+        /// refuses: it asks 009's LicenseManager.SchedulingCheckForLicense, a stand-in that looks at no file and always
+        /// refuses, reporting the licence file as not found.
         /// </summary>
         [Fact]
         public void TheLicenceCheckOfTheServiceRefuses()

@@ -78,8 +78,9 @@ namespace Telerik.Licensing
         }
 
         /// <summary>
-        /// The scheduling service's licence check. The product's licence file and licence server can't be had here, so
-        /// no licence is found (fileNotFound) and the check refuses, as every licence stand-in of this repository does.
+        /// The scheduling service's licence check. The product's licence file and licence server can't be had here: this
+        /// stand-in looks at no file and asks no server, and always refuses (fileNotFound set, the result false), as every
+        /// licence stand-in of this repository does.
         /// </summary>
         public bool SchedulingCheckForLicense(out bool fileNotFound)
         {
