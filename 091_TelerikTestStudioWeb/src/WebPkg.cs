@@ -190,13 +190,12 @@ namespace Telerik.TestStudio.Web
         }
 
         /// <summary>
-        /// The host's web recorder (the browsers it launches or connects to), kept by the orchestrator under TestType.Web.
+        /// The host's web recorder (the browsers it launches or connects to): StandaloneHost.Startup keeps it in the
+        /// orchestrator's Recorders under TestType.Web.
         /// </summary>
         public IRecorderWindowManager CreateRecorderWindowManager(IUIProject host)
         {
-            IRecorderWindowManager manager;
-            Orchestrator.Current.Recorders.TryGetValue(TestType.Web, out manager);
-            return manager;
+            return new RecorderWindowManager(host);
         }
 
         /// <summary>

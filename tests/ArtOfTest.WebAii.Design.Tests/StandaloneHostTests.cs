@@ -1,7 +1,10 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.UI;
 using Xunit;
 
 namespace ArtOfTest.WebAii.Design.Tests
@@ -76,6 +79,59 @@ namespace ArtOfTest.WebAii.Design.Tests
             host.LoadPackages(packages);
 
             Assert.Empty(Orchestrator.Current.Packages);
+        }
+
+        /// <summary>
+        /// The start loads the web package from Packages (the build copies it there) and keeps the recorder window it
+        /// creates. The Record button of the package's developer tool bar (the older IDE's editor) threw while no
+        /// recorder was registered; now it asks that recorder for a new recording browser, whose launch of Internet
+        /// Explorer the framework's manager refuses here, and the tool bar shows that error.
+        /// </summary>
+        [Fact]
+        public void Startup_RegistersTheWebPackagesRecorder_WhichTheDevToolbarsRecordButtonLaunches()
+        {
+            string[] introFiles = { Path.Combine(Path.GetTempPath(), "Intro.html"), Path.Combine(Path.GetTempPath(), "Intro.png") };
+            bool hadIntro = File.Exists(introFiles[0]);
+            host.Startup();
+            var recorder = Assert.IsAssignableFrom<IWebRecorderWindowManager>(Orchestrator.Current.Recorders[TestType.Web]);
+            try
+            {
+                IDevToolbar toolbar = ((IVSPkg)Orchestrator.Current.Packages[TestType.Web]).CreateDevToolbar(null, new WebTest());
+                toolbar.VsToolStrip.Items.OfType<ToolStripSplitButton>().Single(b => b.Name == "recordBtn").PerformButtonClick();
+
+                // The recorder launches on its own thread, which shows the error box; Mono's box keeps its text in
+                // msgbox_text.
+                Form box = null;
+                for (int i = 0; i < 300 && box == null; i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                    box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                }
+                Assert.NotNull(box);
+                string message = (string)box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box);
+                box.Invoke(new Action(box.Close));
+
+                Assert.StartsWith("Failed to launch the browser. Error: System.NotSupportedException: A InternetExplorer browser can't be launched", message);
+                ((IDisposable)toolbar).Dispose();
+            }
+            finally
+            {
+                recorder.Manager.Dispose();
+                if (!hadIntro)
+                    Array.ForEach(introFiles, File.Delete);
+            }
+        }
+
+        /// <summary>
+        /// The test the older IDE's editor gives the tool bar: a plain web test.
+        /// </summary>
+        private class WebTest : IWebAiiTest
+        {
+            public bool IsDataDriven => false;
+            public Test TestCase { get; } = new Test("Login", "Login.tstest");
+            public string DataSource => null;
+            public void CreateCodeBehind() { }
+            public ArtOfTest.WebAii.Design.CodeGeneration.TestCodeBase TestCode => null;
         }
     }
 

@@ -16,7 +16,6 @@ using ArtOfTest.WebAii.Design.Properties;
 using System.Threading;
 using ArtOfTest.Common;
 using System.Reflection;
-using ArtOfTest.Common.Surface.Converters;
 #endregion // Using Directives
 
 namespace ArtOfTest.WebAii.Design
@@ -26,7 +25,7 @@ namespace ArtOfTest.WebAii.Design
     /// attaches or navigates runs on its own thread and reports back through a callback or by
     /// clearing the flags below.
     /// </summary>
-    class RecorderWindowManager
+    class RecorderWindowManager : ArtOfTest.WebAii.Design.UI.IWebRecorderWindowManager
     {
         const string IntroPageImg = "Intro.png";
         const string IntroPage = "Intro.html";
@@ -38,7 +37,7 @@ namespace ArtOfTest.WebAii.Design
         /// Resolved once, when the type is first used. If that assembly cannot be loaded, the type
         /// initializer fails and the class cannot be used at all.
         /// </summary>
-        private static readonly string RemoteRecorderLocation = Assembly.Load("ArtOfTest.WebAii.Design.RemoteRecorder, Version=2010.3.1213.0, Culture=neutral, PublicKeyToken=56fa9668d21d4722").Location;
+        private static readonly string RemoteRecorderLocation = Assembly.Load("ArtOfTest.WebAii.Design.RemoteRecorder").Location;
 
         ArtOfTest.WebAii.Core.BrowserType _browserType;
         
@@ -105,28 +104,37 @@ namespace ArtOfTest.WebAii.Design
 
         public bool IsActive => GetActiveBrowser(false) != null;
 
-        internal ArtOfTest.WebAii.Core.Manager Manager => _manager;
+        public ArtOfTest.WebAii.Core.Manager Manager => _manager;
 
         /// <summary>
         /// Maps every running IE window to whether the recorder window is already embedded in it.
         /// It calls ToDictionary, so a window that appears twice in IEInstances would throw.
         /// </summary>
-        public static Dictionary<ArtOfTest.Common.Win32.Window, bool> IERecorderInstances => (from ie in WindowManager.IEInstances
-                                                                                             let runningRecorder = WindowManager.FindWindowRecursively(ie.Handle, EmbeddedWindowTitle, false) != null
-                                                                                             select new KeyValuePair<ArtOfTest.Common.Win32.Window, bool>(ie, runningRecorder)).ToDictionary(k => k.Key, v => v.Value);
+        public Dictionary<object, bool> GetRunningApplicationInstances(object filter) => (from ie in WindowManager.IEInstances
+                                                                                             let runningRecorder = WindowManager.FindWindowRecursively(ie.Handle, EmbeddedWindowTitle, false, 0) != null
+                                                                                             select new KeyValuePair<ArtOfTest.Common.Win32.Window, bool>(ie, runningRecorder)).ToDictionary(k => (object)k.Key, v => v.Value);
 
        
 
         /// <summary>
+        /// Attaches the recorder to the parameters' browser window, one the manager did not launch, so the plugin is
+        /// injected too.
+        /// </summary>
+        public void AttachRecorder(RecorderParameters parameters)
+        {
+            AttachRecorderToWindow(parameters.Callback, parameters.RecorderHandles[0], false, true, false, parameters.ExecType == ArtOfTest.Common.Design.ExecutionType.RunToStepExecution, false);
+        }
+
+        /// <summary>
         /// Returns at once. The callback always runs on the worker thread, in finally, with an
         /// empty string or the exception text. If the window already hosts the recorder, it gets
-        /// the plain attached Browser and nothing is injected.
+        /// the manager's browser of that window and nothing is injected.
         /// </summary>
-        public void AttachRecorderToWindow(Action<Browser, string> asyncCallback, IntPtr handle, bool showStartPage, bool injectPlugin, bool debugMode, bool runToStep, bool isHtmlPopup)
+        public void AttachRecorderToWindow(Action<IAutomationHost, string> asyncCallback, IntPtr handle, bool showStartPage, bool injectPlugin, bool debugMode, bool runToStep, bool isHtmlPopup)
         {
             var thread = new Thread(() =>
             {
-                Browser browser = new Browser(null, ArtOfTest.WebAii.Core.BrowserType.AttachToWindow, null, null, handle, false, null, false, false);
+                Browser browser = _manager.Browsers.FirstOrDefault(b => b.Window.Handle == handle);
 
                 string exception = string.Empty;
 
@@ -135,13 +143,13 @@ namespace ArtOfTest.WebAii.Design
                     #region Test if plugin is already there...
 
                     int processId;
-                    NativeMethods.User32.GetWindowThreadProcessId(handle, out processId);
+                    ArtOfTest.Common.Win32.NativeMethods.User32.GetWindowThreadProcessId(handle, out processId);
                     // Anything not running as iexplore is treated as a non-IE host and gets the
                     // OOB recorder entry point.
                     bool ie = Process.GetProcessById(processId).ProcessName == "iexplore";
 
                     // If this window already has the recorder injected, just return the attached Browser instance
-                    if (WindowManager.FindWindowRecursively(handle, EmbeddedWindowTitle, false) != null)
+                    if (WindowManager.FindWindowRecursively(handle, EmbeddedWindowTitle, false, 0) != null)
                     {
                         return;
                     }
@@ -156,7 +164,7 @@ namespace ArtOfTest.WebAii.Design
                     Process proc = Process.GetCurrentProcess();
                     // When hosted by ArtOfTest.Runner, the recorder reports to the runner's parent
                     // process rather than to the runner itself.
-                    string hostPid = proc.ProcessName == "ArtOfTest.Runner" ? Process.GetProcessById(InternetExplorerActions.GetParentProcess(proc.Id)).Id.ToString() : proc.Id.ToString();
+                    string hostPid = proc.ProcessName == "ArtOfTest.Runner" ? ArtOfTest.Common.Extensions.ProcessExtensions.GetParentProcess(proc).Id.ToString() : proc.Id.ToString();
 
                     // Attach to the window
                     WindowManager.Attach(ref handle, ie, true);
@@ -166,31 +174,31 @@ namespace ArtOfTest.WebAii.Design
                     // takes priority over run-to-step.
                     if (injectPlugin)
                     {
-                        InternetExplorerActions.InjectCode(handle, InternetExplorerActions.ArtOfTestPlugin, Manager.PipeName, hostPid);
+                        InternetExplorerActions.BeginAsyncInjection(new Window(handle), InternetExplorerActions.ArtOfTestPlugin, Manager.PipeName, hostPid, () => { });
                     }
 
                     if (debugMode)
                     {
-                        InternetExplorerActions.InjectCode(handle, ProxyRecordingHost, Manager.PipeName, hostPid);
+                        InternetExplorerActions.BeginAsyncInjection(new Window(handle), ProxyRecordingHost, Manager.PipeName, hostPid, () => { });
                     }
 
                     if (!ie)
                     {
-                        InternetExplorerActions.InjectCode(handle, OOBRemoteRecorder, Manager.PipeName, hostPid);
+                        InternetExplorerActions.BeginAsyncInjection(new Window(handle), OOBRemoteRecorder, Manager.PipeName, hostPid, () => { });
                     }
                     else
                     {
                         if (isHtmlPopup)
                         {
-                            InternetExplorerActions.InjectCode(handle, HtmlPopupRemoteRecorder, Manager.PipeName, hostPid);
+                            InternetExplorerActions.BeginAsyncInjection(new Window(handle), HtmlPopupRemoteRecorder, Manager.PipeName, hostPid, () => { });
                         }
                         else if (runToStep)
                         {
-                            InternetExplorerActions.InjectCode(handle, RunToStepRemoteRecorder, Manager.PipeName, hostPid);
+                            InternetExplorerActions.BeginAsyncInjection(new Window(handle), RunToStepRemoteRecorder, Manager.PipeName, hostPid, () => { });
                         }
                         else
                         {
-                            InternetExplorerActions.InjectCode(handle, RemoteRecorder, Manager.PipeName, hostPid);
+                            InternetExplorerActions.BeginAsyncInjection(new Window(handle), RemoteRecorder, Manager.PipeName, hostPid, () => { });
                         }
                     }
 
@@ -253,7 +261,7 @@ namespace ArtOfTest.WebAii.Design
                 }
                 catch (Exception e)
                 {
-                    TraceInfo.TraceException(e, "RecorderWindowManager.NavigateAsync");
+                    TraceInfo.Recording.ReportException(e, "RecorderWindowManager.NavigateAsync");
                 }
             });
 
@@ -271,7 +279,7 @@ namespace ArtOfTest.WebAii.Design
         /// <summary>
         /// Refreshes the DOM on every read, so this getter is not cheap.
         /// </summary>
-        public PageUri ActivePage
+        public ArtOfTest.Common.Design.ProjectModel.INodeData ActiveNode
         {
             get
             {
@@ -285,7 +293,7 @@ namespace ArtOfTest.WebAii.Design
                         return PageUri.Empty;
                     }
 
-                    return new PageUri(activeBrowser.Url, activeBrowser.PageTitle);
+                    return new PageUri(new Uri(activeBrowser.Url), activeBrowser.PageTitle);
                 }
 
                 return PageUri.Empty;
@@ -320,12 +328,16 @@ namespace ArtOfTest.WebAii.Design
             return null;
         }
 
+        public IAutomationHost GetActiveRecorderOrNull() => GetActiveBrowserOrNull();
+
+        public IEnumerable<Browser> GetRunningRecorders() => _manager.Browsers;
+
         /// <summary>
         /// The selected browser type is stored on the manager's settings before the lookup, so a
         /// newly launched browser uses that type. Inner attach and tiling failures go to the
         /// callback as text, with a null browser.
         /// </summary>
-        public void EnsureActiveBrowser(Action<Browser, string> asyncCallback, bool tileRecorder, bool showHelp, ArtOfTest.WebAii.Core.BrowserType type, string arguments)
+        public void EnsureActiveBrowser(Action<IAutomationHost, string> asyncCallback, bool tileRecorder, bool showHelp, ArtOfTest.WebAii.Core.BrowserType type, string arguments)
         {
             var thread = new Thread(() =>
             {
@@ -334,7 +346,7 @@ namespace ArtOfTest.WebAii.Design
                     _isNavigating = !showHelp;
 
                     _browserType = type;
-                    _manager.Settings.DefaultBrowser = _browserType;
+                    _manager.Settings.Web.DefaultBrowser = _browserType;
                     Browser browser = GetActiveBrowser(true, arguments);
 
                     if (browser != null)
@@ -376,22 +388,22 @@ namespace ArtOfTest.WebAii.Design
             thread.Start();
         }
 
-        public void EnsureActiveBrowser(Action<Browser, string> asyncCallback, ArtOfTest.WebAii.Core.BrowserType type, string arguments)
+        public void EnsureActiveBrowser(Action<IAutomationHost, string> asyncCallback, ArtOfTest.WebAii.Core.BrowserType type, string arguments)
         {
             // The help page is shown only when no launch arguments are given.
             EnsureActiveBrowser(asyncCallback, false, string.IsNullOrEmpty(arguments), type, arguments);
         }
 
-        public void EnsureActiveBrowser(Action<Browser, string> asyncCallback, bool tileRecorder, ArtOfTest.WebAii.Core.BrowserType type, string arguments)
+        public void EnsureActiveRecorder(Action<IAutomationHost, string> asyncCallback, string arguments, bool tileRecorder = false)
         {
-            EnsureActiveBrowser(asyncCallback, tileRecorder, string.IsNullOrEmpty(arguments), type, arguments);
+            EnsureActiveBrowser(asyncCallback, tileRecorder, string.IsNullOrEmpty(arguments), _browserType, arguments);
         }
 
         /// <summary>
         /// Debug mode adds the proxy recording host to the injected code. The browser starts
         /// minimized and is restored after attaching.
         /// </summary>
-        public void LaunchNewRecordingBrowser(Action<Browser, string> asyncCallback, FloatingUIMode mode)
+        public void LaunchNewRecorder(Action<IAutomationHost, string> asyncCallback, FloatingUIMode mode, ArtOfTest.WebAii.Core.BrowserType browserType, string arguments)
         {
             var thread = new Thread(() =>
             {
@@ -400,7 +412,9 @@ namespace ArtOfTest.WebAii.Design
                     _registerCallback = true;
                     _isNavigating = false;
 
-                    _manager.LaunchNewBrowser(ProcessWindowStyle.Minimized);
+                    _browserType = browserType;
+                    _manager.Settings.Web.DefaultBrowser = _browserType;
+                    _manager.LaunchNewBrowser(ProcessWindowStyle.Minimized, arguments);
                     Browser browser = _manager.ActiveBrowser;
 
                     if (browser != null)
@@ -439,7 +453,7 @@ namespace ArtOfTest.WebAii.Design
             // application URL.
             if (!_isNavigating && _browserType == ArtOfTest.WebAii.Core.BrowserType.InternetExplorer && Orchestrator.Current.ActiveTest != null)
             {
-                NavigateAsync(Orchestrator.Current.ActiveTest.IsSilverlightApp ? Orchestrator.Current.ActiveTest.SilverlightAppWebUrl : _introPageUrl, false, null);
+                NavigateAsync(Orchestrator.Current.ActiveTest is Test test && test.IsSilverlightApp ? test.SilverlightAppWebUrl : _introPageUrl, false, null);
             }
         }
 
@@ -457,7 +471,7 @@ namespace ArtOfTest.WebAii.Design
 
             // The browser is laid out beside the designer's main window, with an 800x600 size
             // passed to TileWindows.
-            WindowManager.TileWindows(new Window(_hostWindow.MainWindow), GetActiveBrowser(false).Window, TileWindowsOption.StandartLeft, new Size(800, 600));
+            WindowManager.TileWindows(new Window(_hostWindow.UIInteraction.MainWindowHandle), GetActiveBrowser(false).Window, TileWindowsOption.FirstWindowRight, new Size(800, 600));
         }
 
         public void TileRecorderRight()
@@ -467,7 +481,7 @@ namespace ArtOfTest.WebAii.Design
                 return;
             }
 
-            WindowManager.TileWindows(new Window(_hostWindow.MainWindow), GetActiveBrowser(false).Window, TileWindowsOption.StandartRight, new Size(800, 600));
+            WindowManager.TileWindows(new Window(_hostWindow.UIInteraction.MainWindowHandle), GetActiveBrowser(false).Window, TileWindowsOption.FirstWindowLeft, new Size(800, 600));
         }
 
         public void MinimizeRecorder()
@@ -497,7 +511,7 @@ namespace ArtOfTest.WebAii.Design
 
                 if (!File.Exists(_introPageUrl))
                 {
-                    Resources.BrowerIntro.Save(Path.Combine(Path.GetTempPath(), IntroPageImg), ImageFormat.Png);
+                    Properties.Resources.BrowerIntro.Save(Path.Combine(Path.GetTempPath(), IntroPageImg), ImageFormat.Png);
 
                     // Create the file.
                     using (StreamWriter sw = File.CreateText(_introPageUrl))
@@ -508,7 +522,7 @@ namespace ArtOfTest.WebAii.Design
             }
             catch (Exception e)
             {
-                TraceInfo.TraceException(e, "CreateIntroPageIfNeeded");
+                TraceInfo.Recording.ReportException(e, "CreateIntroPageIfNeeded");
                 _introPageUrl = "about:blank";
             }
         }
@@ -579,7 +593,7 @@ namespace ArtOfTest.WebAii.Design
             }
             catch (Exception e)
             {
-                TraceInfo.TraceException(e, "RecorderWindowManager.RecycleManager on Dispose()");
+                TraceInfo.Recording.ReportException(e, "RecorderWindowManager.RecycleManager on Dispose()");
             }
             finally
             {
@@ -589,7 +603,7 @@ namespace ArtOfTest.WebAii.Design
 
             var settings = new Settings
             {
-                DefaultBrowser = _browserType,
+                Web = { DefaultBrowser = _browserType },
                 CreateLogFile = false,
                 XMultiMgr = true, //needed to fix the windows meedling of mapPoint++
                 UnexpectedDialogAction = UnexpectedDialogAction.DoNotHandle //needed to fix bug ##30583
@@ -597,7 +611,7 @@ namespace ArtOfTest.WebAii.Design
 
             if (!string.IsNullOrEmpty(baseUrl))
             {
-                settings.BaseUrl = baseUrl;
+                settings.Web.BaseUrl = baseUrl;
             }
 
             _manager = new ArtOfTest.WebAii.Core.Manager(settings);

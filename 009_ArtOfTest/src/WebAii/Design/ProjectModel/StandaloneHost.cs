@@ -1104,7 +1104,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// <summary>
         /// The IDE's start (its main window calls it first): the standalone edition's orchestrator becomes current, with
         /// this host as its project side, and the test packages in the Packages folder beside the host's assembly are
-        /// loaded into Orchestrator.Packages.
+        /// loaded into Orchestrator.Packages. Each package then gives its recorder window (CreateRecorderWindowManager),
+        /// kept in Orchestrator.Recorders under its type of test; a type that has one already (a host that starts up
+        /// again on the same orchestrator) keeps it, and a package whose recorder fails is traced and has none.
         /// </summary>
         public void Startup()
         {
@@ -1112,6 +1114,19 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 Orchestrator.Current = new Orchestrator { SKU = ArtOfTest.Common.Design.DesignSKU.Standalone };
             Orchestrator.Current.UIProject = this;
             LoadPackages(Path.Combine(Path.GetDirectoryName(typeof(StandaloneHost).Assembly.Location), "Packages"));
+            foreach (var pkg in Orchestrator.Current.Packages.Values.Where(p => !Orchestrator.Current.Recorders.ContainsKey(p.TestType)).ToList())
+            {
+                try
+                {
+                    var recorder = pkg.CreateRecorderWindowManager(this);
+                    if (recorder != null)
+                        Orchestrator.Current.Recorders[pkg.TestType] = recorder;
+                }
+                catch (Exception ex)
+                {
+                    TraceInfo.TestStudio.ReportException(ex);
+                }
+            }
         }
 
         /// <summary>
