@@ -108,7 +108,8 @@ namespace ArtOfTest.WebAii.Design
 
         /// <summary>
         /// Maps every running IE window to whether the recorder window is already embedded in it.
-        /// It calls ToDictionary, so a window that appears twice in IEInstances would throw.
+        /// It calls ToDictionary, so a window that appears twice in IEInstances would throw. The
+        /// filter is not read: every IE window is listed.
         /// </summary>
         public Dictionary<object, bool> GetRunningApplicationInstances(object filter) => (from ie in WindowManager.IEInstances
                                                                                              let runningRecorder = WindowManager.FindWindowRecursively(ie.Handle, EmbeddedWindowTitle, false, 0) != null
