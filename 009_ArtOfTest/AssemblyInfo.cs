@@ -17,6 +17,10 @@ using System.Runtime.CompilerServices;
 // click, ...) to check their rules and to write the command-line runner's example tests.
 [assembly: InternalsVisibleTo("ArtOfTest.WebAii.Design.Tests")]
 
+// The WPF package's tests reach its recorder as the package's Record command does, through the internal recorders'
+// controller.
+[assembly: InternalsVisibleTo("Telerik.TestStudio.Wpf.Tests")]
+
 // The tests of the web-control translators load them through the internal Loader, as the runner does.
 [assembly: InternalsVisibleTo("Telerik.WebAii.Design.Translators.Html.Tests")]
 

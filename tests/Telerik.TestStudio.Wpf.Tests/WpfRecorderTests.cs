@@ -4,17 +4,16 @@ using System.IO;
 using System.Threading;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.WebAii.Design;
 using ArtOfTest.WebAii.Design.UI;
-using Telerik.TestStudio.Wpf;
 using Xunit;
 
-namespace ArtOfTest.WebAii.Design.Tests
+namespace Telerik.TestStudio.Wpf.Tests
 {
     /// <summary>
     /// The host's recorder of WPF applications (092's WpfRecorderWindowManager, which the WPF package creates for the
     /// host's Recorders), reached as the package's Record command reaches it: through 009's recorders' controller.
     /// </summary>
-    [Collection("Orchestrator.Current")]
     public class WpfRecorderTests : IDisposable
     {
         private readonly Orchestrator _previous = Orchestrator.Current;
