@@ -409,7 +409,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         }
 
         /// <summary>
-        /// Records a manual step with the given text (the surface menu's manual step).
+        /// Records a manual step with the given text (the surface menu's manual step), for the web and the WPF managers.
         /// </summary>
         public void AddManualStep(string stepName)
         {

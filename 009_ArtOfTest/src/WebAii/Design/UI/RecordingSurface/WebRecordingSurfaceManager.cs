@@ -1313,11 +1313,6 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             }
         }
 
-        public void AddManualStep(string stepName)
-        {
-            RecordDescriptorsInProject(false, new ManualStepActionDescriptor(stepName));
-        }
-
         public IWebRecordingSurface Recorder
         {
             get { return _recorder; }
