@@ -131,19 +131,30 @@ namespace Telerik.Licensing
         /// </summary>
         public bool ValidateLicense()
         {
-            int installed = 0;
-            foreach (Microsoft.Licensing.LicenseStoreType type in new[] { Microsoft.Licensing.LicenseStoreType.User, Microsoft.Licensing.LicenseStoreType.Machine })
-            {
-                foreach (Microsoft.Licensing.ILicenseStore store in new Microsoft.Licensing.SLMRuntime(_productCode).LicenseStores.GetLicenseStores(type))
-                {
-                    installed += System.Linq.Enumerable.Count(store.InstalledLicenses);
-                }
-            }
+            int installed = System.Linq.Enumerable.Count(InstalledLicenses(_productCode));
             ErrorMessage = installed == 0
                 ? string.Format("No licence of {0} is installed.", _productCode)
                 : string.Format("The licence of {0} could not be validated: the licence server can't be reached.", _productCode);
             WriteLine("LICENSE", ErrorMessage);
             return false;
+        }
+
+        /// <summary>
+        /// The licences of the product installed in the user's licence stores, then the machine's, each with its store's
+        /// kind (the licence check counts them, the licence dialog lists them).
+        /// </summary>
+        internal static System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<Microsoft.Licensing.LicenseStoreType, Microsoft.Licensing.ILicense>> InstalledLicenses(string productCode)
+        {
+            foreach (Microsoft.Licensing.LicenseStoreType type in new[] { Microsoft.Licensing.LicenseStoreType.User, Microsoft.Licensing.LicenseStoreType.Machine })
+            {
+                foreach (Microsoft.Licensing.ILicenseStore store in new Microsoft.Licensing.SLMRuntime(productCode).LicenseStores.GetLicenseStores(type))
+                {
+                    foreach (Microsoft.Licensing.ILicense license in store.InstalledLicenses)
+                    {
+                        yield return new System.Collections.Generic.KeyValuePair<Microsoft.Licensing.LicenseStoreType, Microsoft.Licensing.ILicense>(type, license);
+                    }
+                }
+            }
         }
 
         /// <summary>

@@ -1,7 +1,5 @@
-using System.Linq;
 using System.Windows.Controls;
 using ArtOfTest.Common.Design.UI;
-using Microsoft.Licensing;
 
 namespace Telerik.Licensing.Controls
 {
@@ -17,12 +15,9 @@ namespace Telerik.Licensing.Controls
         public LicenseManager()
         {
             var panel = new StackPanel { Margin = new System.Windows.Thickness(10) };
-            foreach (LicenseStoreType type in new[] { LicenseStoreType.User, LicenseStoreType.Machine })
+            foreach (var installed in Telerik.Licensing.LicenseManager.InstalledLicenses(ProductCode))
             {
-                foreach (ILicense license in new SLMRuntime(ProductCode).LicenseStores.GetLicenseStores(type).SelectMany(s => s.InstalledLicenses))
-                {
-                    panel.Children.Add(new TextBlock { Text = string.Format("{0} licence {1}, issued {2:d}", type, license.ActivationKey, license.IssueDate) });
-                }
+                panel.Children.Add(new TextBlock { Text = string.Format("{0} licence {1}, issued {2:d}", installed.Key, installed.Value.ActivationKey, installed.Value.IssueDate) });
             }
             var check = new Telerik.Licensing.LicenseManager();
             check.SetPrdCode(ProductCode);
