@@ -19,15 +19,12 @@ namespace ArtOfTest.WebAii.Design.UI
     /// </summary>
     internal class SentencePresenterUI : UserControl
     {
-        private readonly string _hostId;
         private readonly SentenceList _sentenceList;
         private TranslationManager _manager;
         private ITargetElement _element;
-        private IAutomationHost _host;
 
         public SentencePresenterUI(string hostId)
         {
-            _hostId = hostId;
             _sentenceList = new SentenceList();
 
             Button addButton = new Button { Content = "Add to test", Margin = new Thickness(4), Padding = new Thickness(8, 2, 8, 2) };
@@ -72,7 +69,6 @@ namespace ArtOfTest.WebAii.Design.UI
         public void Initialize(ITargetElement element, IAutomationHost host, TranslationManager manager)
         {
             _element = element;
-            _host = host;
             _manager = manager;
             // The list needs no recording manager here: it is only used to locate the element in the DOM.
             _sentenceList.Initialize(manager, element, null);

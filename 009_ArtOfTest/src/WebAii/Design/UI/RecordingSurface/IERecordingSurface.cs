@@ -29,7 +29,6 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
     {
         private readonly IntPtr _hwnd;
         private readonly IWebRecordingManager _manager;
-        private readonly GlobalWindowsWatcher _watcher;
         private DesignerBrowser _browser;
         private UniqueKeyedFramesCollection _documents = new UniqueKeyedFramesCollection();
         private bool _hooked;
@@ -38,12 +37,12 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             _hwnd = hwnd;
             _manager = manager;
-            _watcher = new GlobalWindowsWatcher(new Window(hwnd));
+            GlobalWindowsWatcher watcher = new GlobalWindowsWatcher(new Window(hwnd));
             // A modal dialog has only its document (found by its window); the embedded browser comes with its native
             // browser object.
             _browser = isModal
-                ? new DesignerBrowser(false, null, hwnd, _watcher)
-                : new DesignerBrowser(false, null, native, hwnd, _watcher);
+                ? new DesignerBrowser(false, null, hwnd, watcher)
+                : new DesignerBrowser(false, null, native, hwnd, watcher);
             HookEvents();
         }
 
