@@ -31,38 +31,22 @@ namespace ArtOfTest.WebAiiVSIP
                 return;
             }
 
-            foreach (CodeElement element in model.CodeElements)
+            // The first class the file declares is the test class; its CodedStep methods are the coded steps (a second
+            // method of the same name is left out, as the collection is keyed by name).
+            CodeClass codeClass = CodeGeneration.CodeHelper.FindClass(model.CodeElements);
+            if (codeClass == null)
             {
-                ParseElement(element);
+                return;
             }
-        }
-
-        /// <summary>
-        /// The first class the file declares is the test class; its CodedStep methods are the coded steps (a second
-        /// method of the same name is left out, as the collection is keyed by name).
-        /// </summary>
-        private void ParseElement(CodeElement element)
-        {
-            if (element.Kind == vsCMElement.vsCMElementNamespace)
+            _fullyQualifiedTypeName = codeClass.FullName;
+            foreach (CodeElement member in codeClass.Members)
             {
-                foreach (CodeElement member in ((CodeNamespace)element).Members)
+                VSParsedCodedStep step;
+                if (member.Kind == vsCMElement.vsCMElementFunction
+                    && VSParsedCodedStep.IsCodedStep((CodeFunction)member, out step)
+                    && !_parsedSteps.Contains(step.FunctionName))
                 {
-                    ParseElement(member);
-                }
-            }
-            else if (element.Kind == vsCMElement.vsCMElementClass && string.IsNullOrEmpty(_fullyQualifiedTypeName))
-            {
-                CodeClass codeClass = (CodeClass)element;
-                _fullyQualifiedTypeName = codeClass.FullName;
-                foreach (CodeElement member in codeClass.Members)
-                {
-                    VSParsedCodedStep step;
-                    if (member.Kind == vsCMElement.vsCMElementFunction
-                        && VSParsedCodedStep.IsCodedStep((CodeFunction)member, out step)
-                        && !_parsedSteps.Contains(step.FunctionName))
-                    {
-                        _parsedSteps.Add(step);
-                    }
+                    _parsedSteps.Add(step);
                 }
             }
         }

@@ -81,7 +81,10 @@ namespace ArtOfTest.WebAiiVSIP.CodeGeneration
             start.SmartFormat(end);
         }
 
-        private static CodeClass FindClass(CodeElements elements)
+        /// <summary>
+        /// The first class the elements declare, in document order, namespaces searched in place.
+        /// </summary>
+        internal static CodeClass FindClass(CodeElements elements)
         {
             foreach (CodeElement element in elements)
             {
