@@ -79,14 +79,11 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
                 test = new Test(Path.GetFileNameWithoutExtension(testPath), GetProjectRelativePath(testPath));
                 created = true;
             }
-            if (test != null)
+            test.Project = _project;
+            if (_project != null)
             {
-                test.Project = _project;
-                if (_project != null)
-                {
-                    _project.Tests.RemoveAll(t => string.Equals(t.Path, test.Path, StringComparison.OrdinalIgnoreCase));
-                    _project.Tests.Add(test);
-                }
+                _project.Tests.RemoveAll(t => string.Equals(t.Path, test.Path, StringComparison.OrdinalIgnoreCase));
+                _project.Tests.Add(test);
             }
             if (created)
             {
