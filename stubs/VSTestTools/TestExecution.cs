@@ -65,8 +65,6 @@ namespace Microsoft.VisualStudio.TestTools.Execution
 			return _values.TryGetValue(name, out value) ? value as string : null;
 		}
 
-		public void AddStringValue(string name, string value) { _values[name] = value; }
-
 		public int GetIntValue(string name)
 		{
 			object value;

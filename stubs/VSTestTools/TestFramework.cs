@@ -86,17 +86,9 @@ namespace Microsoft.VisualStudio.TestTools.Common
 		public string ProjectRelativePath { get; set; }
 	}
 
-	/// <summary>Receives warnings while tests load.</summary>
+	/// <summary>Receives warnings while tests load (the package only hands it on).</summary>
 	public interface IWarningHandler
 	{
-		void Write(object sender, WarningEventArgs args);
-	}
-
-	public class WarningEventArgs : EventArgs
-	{
-		public WarningEventArgs(string warning) { Warning = warning; }
-
-		public string Warning { get; }
 	}
 
 	/// <summary>A test as the IDE lists and runs it.</summary>
