@@ -45,4 +45,13 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
             return 0;
         }
     }
+
+    public static class WpfRemotedRecorderEntryPoint
+    {
+        public static int Connect(String hwndString)
+        {
+            WpfRemoteRecorder.WpfConnectInternal(hwndString);
+            return 0;
+        }
+    }
 }
