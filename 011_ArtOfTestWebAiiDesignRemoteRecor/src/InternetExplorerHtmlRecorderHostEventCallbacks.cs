@@ -25,10 +25,9 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         internal WebRecordingSurfaceManager _rsm;
 
         /// <summary>
-        /// The host's placeholder elements this recorder is mapping to elements of the page (StartMapping,
-        /// AddElementsForMapping); each leaves the list when it is mapped or deleted (RemoveMappedElement).
+        /// The host's placeholder elements this recorder is mapping to elements of the page.
         /// </summary>
-        internal List<INodeData> _mappingElements = new List<INodeData>();
+        internal RecorderMapping _mapping = new RecorderMapping();
 
         public void UserSettingsChanged(UserSettings settings)
         {
@@ -189,34 +188,23 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         /// </summary>
         public void StartMapping(List<INodeData> dummyElements)
         {
-            this._mappingElements = new List<INodeData>();
-            AddElementsForMapping(dummyElements);
+            this._mapping.Start(dummyElements);
             EnableHighlighting(true);
         }
 
         public void AddElementsForMapping(List<INodeData> dummyElements)
         {
-            if (dummyElements == null)
-                return;
-
-            foreach (INodeData element in dummyElements)
-            {
-                if (element != null && !this._mappingElements.Contains(element))
-                    this._mappingElements.Add(element);
-            }
+            this._mapping.Add(dummyElements);
         }
 
         public void RemoveMappedElement(INodeData dummyElement)
         {
-            this._mappingElements.Remove(dummyElement);
+            this._mapping.Remove(dummyElement);
         }
 
-        /// <summary>
-        /// Mapping goes on while placeholder elements are left to map.
-        /// </summary>
         public bool IsMapping()
         {
-            return this._mappingElements.Count > 0;
+            return this._mapping.IsMapping;
         }
 
         /// <summary>

@@ -43,10 +43,9 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         private static Dictionary<int, WpfRemoteRecorder> s_attachedHWNDS = new Dictionary<int, WpfRemoteRecorder>();
         private static readonly object s_obj_lock = new object();
         /// <summary>
-        /// The host's placeholder elements this recorder is mapping to elements of the application (StartMapping,
-        /// AddElementsForMapping); each leaves the list when it is mapped or deleted (RemoveMappedElement).
+        /// The host's placeholder elements this recorder is mapping to elements of the application.
         /// </summary>
-        private List<INodeData> _mappingElements = new List<INodeData>();
+        private RecorderMapping _mapping = new RecorderMapping();
         #endregion
 
         #region Constructors
@@ -460,34 +459,23 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         /// </summary>
         void IHtmlRecorderHostEventCallbacks.StartMapping(List<INodeData> dummyElements)
         {
-            _mappingElements = new List<INodeData>();
-            ((IHtmlRecorderHostEventCallbacks)this).AddElementsForMapping(dummyElements);
+            _mapping.Start(dummyElements);
             _rsm.UIThread.Invoke(new Action(() => _rsm.DoToggleHighlighting(true)));
         }
 
         void IHtmlRecorderHostEventCallbacks.AddElementsForMapping(List<INodeData> dummyElements)
         {
-            if (dummyElements == null)
-                return;
-
-            foreach (INodeData element in dummyElements)
-            {
-                if (element != null && !_mappingElements.Contains(element))
-                    _mappingElements.Add(element);
-            }
+            _mapping.Add(dummyElements);
         }
 
         void IHtmlRecorderHostEventCallbacks.RemoveMappedElement(INodeData dummyElement)
         {
-            _mappingElements.Remove(dummyElement);
+            _mapping.Remove(dummyElement);
         }
 
-        /// <summary>
-        /// Mapping goes on while placeholder elements are left to map.
-        /// </summary>
         bool IHtmlRecorderHostEventCallbacks.IsMapping()
         {
-            return _mappingElements.Count > 0;
+            return _mapping.IsMapping;
         }
 
         /// <summary>
