@@ -1,17 +1,20 @@
+using System.Windows.Input;
 using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.UI;
 
 namespace Telerik.TestStudio.Web
 {
     /// <summary>
-    /// The web package's record view: its ribbon tab (also the test explorer's container of the view) and the "Record new"
-    /// button; the record view's controller is in WebPkg.RecordViewController.cs, the web recording surface's manager in
-    /// WebPkg.RecordingSurface.cs.
+    /// The web package's record view: its ribbon tab (also the test explorer's container of the view), the "Record new"
+    /// button and the record view's controller (steps, storyboard and data views, the recorder's commands, the coded
+    /// steps' editor), which gets the package's commands and the host's project and test events.
     /// </summary>
     internal partial class WebPkg
     {
         private RibbonTabWrapper _ribbonTabWrapper;
         private RecordNewWrapper _recordNewWrapper;
+        private RecordViewController _controller;
 
         partial void BuildRecordView(IRecordView recordView)
         {
@@ -20,10 +23,43 @@ namespace Telerik.TestStudio.Web
             _recordRibbonTab = _ribbonTabWrapper.RibbonTab;
             _helpButton = _ribbonTabWrapper.HelpButton;
             _recordNewButton = _recordNewWrapper.RecordNewButton;
-            BuildController(recordView);
+            _controller = new RecordViewController(recordView, _ribbonTabWrapper);
+            _codeEditor = _controller;
         }
 
-        // The record view's controller (WebPkg.RecordViewController.cs).
-        partial void BuildController(IRecordView recordView);
+        partial void OnCommand(ICommand command, object parameter)
+        {
+            if (_controller != null)
+                _controller.HandleCommand(command, parameter);
+        }
+
+        partial void OnCanExecute(ICommand command, ref bool canExecute)
+        {
+            canExecute = _controller != null && _controller.CanExecute(command);
+        }
+
+        partial void OnProjectClosed(ProjectClosedEventArg e)
+        {
+            if (_controller != null)
+                _controller.ProjectClosed(e);
+        }
+
+        partial void OnTestSelected(TestEventArg e)
+        {
+            if (_controller != null)
+                _controller.TestSelected(e);
+        }
+
+        partial void OnTestClosed(TestEventArg e)
+        {
+            if (_controller != null)
+                _controller.TestClosed(e);
+        }
+
+        partial void OnTestDeleted(DeleteTestEventArg e)
+        {
+            if (_controller != null)
+                _controller.TestDeleted(e);
+        }
     }
 }

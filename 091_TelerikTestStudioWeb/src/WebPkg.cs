@@ -42,7 +42,6 @@ namespace Telerik.TestStudio.Web
         partial void OnTestSelected(TestEventArg e);
         partial void OnTestClosed(TestEventArg e);
         partial void OnTestDeleted(DeleteTestEventArg e);
-        partial void CreateSurfaceManager(RecordingSurfaceType type, IHtmlRecorderHost host, UserSettings userSettings, ref object manager);
 
         public BitmapSource SmallIcon { get { return null; } }
 
@@ -203,9 +202,7 @@ namespace Telerik.TestStudio.Web
         /// </summary>
         public object CreateRecordingSurfaceManager(RecordingSurfaceType type, IHtmlRecorderHost host, UserSettings userSettings)
         {
-            object manager = null;
-            CreateSurfaceManager(type, host, userSettings, ref manager);
-            return manager;
+            return new WebRecordingSurfaceManager(type, host, userSettings);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace Telerik.TestStudio.Wpf
     /// <summary>
     /// The WPF package's record view: its ribbon tab (the container of the view's test explorer), the view's controller
     /// (RecordViewController), which gets the package's commands and the host's project and test events, and the "Record
-    /// new" button (the WPF recording surface's manager is in WpfPkg.RecordingSurface.cs).
+    /// new" button.
     /// </summary>
     internal partial class WpfPkg
     {

@@ -44,7 +44,6 @@ namespace Telerik.TestStudio.Wpf
         partial void OnTestSelected(TestEventArg e);
         partial void OnTestClosed(TestEventArg e);
         partial void OnTestDeleted(DeleteTestEventArg e);
-        partial void CreateSurfaceManager(RecordingSurfaceType type, IHtmlRecorderHost host, UserSettings userSettings, ref object manager);
 
         public BitmapSource SmallIcon { get { return null; } }
 
@@ -214,9 +213,7 @@ namespace Telerik.TestStudio.Wpf
         /// </summary>
         public object CreateRecordingSurfaceManager(RecordingSurfaceType type, IHtmlRecorderHost host, UserSettings userSettings)
         {
-            object manager = null;
-            CreateSurfaceManager(type, host, userSettings, ref manager);
-            return manager;
+            return new WpfRecordingSurfaceManager(type, host, userSettings);
         }
 
         /// <summary>
