@@ -205,13 +205,14 @@ namespace ArtOfTest.WebAiiVSIP.ProjectModel
         }
 
         /// <summary>
-        /// Closes the design project (the last IDE project closed).
+        /// Closes the design project (the last IDE project closed) and ends the project host (its recorder host).
         /// </summary>
         internal new void ShutDown()
         {
             if (Orchestrator.Current != null && Orchestrator.Current.Project == _project)
                 Orchestrator.Current.Project = null;
             _project = null;
+            base.ShutDown();
         }
     }
 }

@@ -46,9 +46,9 @@ namespace ArtOfTest.WebAii.Design
         string _introPageUrl;
 
         /// <summary>
-        /// Raised while a browser is being launched or attached, so the host knows to accept a
-        /// registration call from the injected recorder. The host reads it through
-        /// DoRegisterCallback.
+        /// Raised while a browser is being launched or attached (DoRegisterCallback). The host (RecorderHost)
+        /// accepts every registration and doesn't read it: _browserReady stays set after the first registration,
+        /// so a later attach clears this before its recorder registers.
         /// </summary>
         bool _registerCallback;
 

@@ -840,12 +840,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 
         /// <summary>
         /// The IDE's end, after PrepareForExit: the orchestrator Startup made current is let go, so no design-time code
-        /// reaches this host any more.
+        /// reaches this host any more, and the recorder host Startup opened is closed.
         /// </summary>
         public void ShutDown()
         {
             if (Orchestrator.Current != null && Orchestrator.Current.UIProject == this)
                 Orchestrator.Current = null;
+            if (RecorderServiceHost != null)
+                RecorderServiceHost.Abort();
+            RecorderServiceHost = null;
         }
 
         /// <summary>
@@ -1106,7 +1109,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// this host as its project side, and the test packages in the Packages folder beside the host's assembly are
         /// loaded into Orchestrator.Packages. Each package then gives its recorder window (CreateRecorderWindowManager),
         /// kept in Orchestrator.Recorders under its type of test; a type that has one already (a host that starts up
-        /// again on the same orchestrator) keeps it, and a package whose recorder fails is traced and has none.
+        /// again on the same orchestrator) keeps it, and a package whose recorder fails is traced and has none. Last the
+        /// recorder host (RecorderHost) that the recorders these windows connect call is opened, once per host.
         /// </summary>
         public void Startup()
         {
@@ -1127,7 +1131,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                     TraceInfo.TestStudio.ReportException(ex);
                 }
             }
+            if (RecorderServiceHost == null)
+                RecorderServiceHost = RecorderHost.Open(this);
         }
+
+        /// <summary>
+        /// The service the connected recorders call (RecorderHost), which Startup opens once and ShutDown closes; null
+        /// while it isn't open.
+        /// </summary>
+        internal System.ServiceModel.ServiceHost RecorderServiceHost { get; private set; }
 
         /// <summary>
         /// Loads each assembly of the folder and creates its first type implementing ITestStudioPkg, as the remote
