@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.ServiceModel;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -9,6 +13,8 @@ using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
+using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
 using Xunit;
@@ -115,15 +121,79 @@ namespace ArtOfTest.WebAii.Design.Tests
             orchestrator.Recorder = Recorder(Host("browser-1", TechnologyType.Html));
             var browserCallbacks = new Double<IHtmlRecorderHostEventCallbacks>();
             orchestrator.RecorderCallers["browser-1"] = browserCallbacks.Object;
-            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=user")) };
-            var find = new FindExpressionElement(expressions, "user", TechnologyType.Html, ProjectModelNodeKind.ElementNode);
-            var element = new ElementDescriptor("user", new ArtOfTest.WebAii.Design.ProjectModel.PageUri(new Uri("http://127.0.0.1/login"), "Login"), null, null, find, typeof(HtmlInputText), string.Empty);
+            ElementDescriptor element = HtmlElement();
 
             orchestrator.LocateInDom(element);
             orchestrator.Recorders[TestType.Web] = Recorder(null);
             orchestrator.LocateInDom(element);
 
             Assert.Equal(new[] { "LocateInDom(" + element + ",True)" }, browserCallbacks.Calls);
+        }
+
+        private static ElementDescriptor HtmlElement()
+        {
+            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=user")) };
+            var find = new FindExpressionElement(expressions, "user", TechnologyType.Html, ProjectModelNodeKind.ElementNode);
+            return new ElementDescriptor("user", new ArtOfTest.WebAii.Design.ProjectModel.PageUri(new Uri("http://127.0.0.1/login"), "Login"), null, null, find, typeof(HtmlInputText), string.Empty);
+        }
+
+        /// <summary>
+        /// The IDE's start opens the recorder host on the recorders' pipe (under Mono the named-pipe listener opens but
+        /// takes no calls, so the test calls the host as WCF would, with its own callbacks): a recorder of the browser the
+        /// web recorder window is connected to registers and records a step, which the open test gains, and LocateInDom
+        /// then reaches that recorder. The IDE's end closes the host.
+        /// </summary>
+        [Fact]
+        public void Startup_OpensTheRecorderHost_WhereARecorderRegistersAndRecordsIntoTheOpenTest()
+        {
+            var test = new Test("Login", "Login.tstest");
+            orchestrator.ActiveTest = test;
+            orchestrator.Recorder = Recorder(Host("browser-1", TechnologyType.Html));
+            var callbacks = new Double<IHtmlRecorderHostEventCallbacks>();
+            ElementDescriptor element = HtmlElement();
+            var host = new StandaloneHost();
+            host.Startup();
+            try
+            {
+                ServiceHost service = host.RecorderServiceHost;
+                Assert.Equal(CommunicationState.Opened, service.State);
+                Assert.Equal(Constants.RecorderPipeAddress + "/" + Process.GetCurrentProcess().Id, service.Description.Endpoints.Single().Address.Uri.ToString());
+                var recorderHost = (RecorderHost)service.SingletonInstance;
+
+                recorderHost.RegisterInstance(TestType.Web, callbacks.Object);
+                recorderHost.RecordDescriptorsInProject(new AutomationDescriptor[] { new CommentActionDescriptor("open the login page") }, false, new Rectangle[0]);
+                orchestrator.LocateInDom(element);
+
+                Assert.Equal("open the login page", ((CommentActionDescriptor)test.Steps.Single().AutoStep).Comment);
+                Assert.Equal(new[] { "LocateInDom(" + element + ",True)" }, callbacks.Calls);
+            }
+            finally
+            {
+                host.ShutDown();
+            }
+            Assert.Null(host.RecorderServiceHost);
+        }
+
+        /// <summary>
+        /// A step recorded with requiresConfirmation (the WPF recorder's press, which may yet become a drag) waits: an
+        /// abort drops it, a confirm adds it once.
+        /// </summary>
+        [Fact]
+        public void RecorderHost_AddsAStepThatAsksForConfirmation_OnlyOnceConfirmed()
+        {
+            var test = new Test("Login", "Login.tstest");
+            orchestrator.ActiveTest = test;
+            var recorderHost = new RecorderHost(null);
+
+            recorderHost.RecordDescriptorsInProject(new AutomationDescriptor[] { new CommentActionDescriptor("press") }, true, new Rectangle[0]);
+            recorderHost.AbortPendingRecord();
+            recorderHost.ConfirmPendingRecord();
+            recorderHost.RecordDescriptorsInProject(new AutomationDescriptor[] { new CommentActionDescriptor("click") }, true, new Rectangle[0]);
+            Assert.Empty(test.Steps);
+            recorderHost.ConfirmPendingRecord();
+            recorderHost.ConfirmPendingRecord();
+
+            Assert.Equal("click", ((CommentActionDescriptor)test.Steps.Single().AutoStep).Comment);
         }
 
         [Fact]

@@ -116,6 +116,7 @@ namespace ArtOfTest.WebAii.Design.Tests
             }
             finally
             {
+                host.ShutDown();
                 recorder.Manager.Dispose();
                 if (!hadIntro)
                     Array.ForEach(introFiles, File.Delete);
