@@ -74,23 +74,5 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.True(project.Elements.HasDummyElements);
             Assert.Contains(descriptor, test.IndependentDescriptors);
         }
-
-        // Highlighting turned off for a technology shows none of its elements until it is turned on again.
-        [Fact]
-        public void An_element_is_highlighted_only_while_its_technologys_highlighting_is_on()
-        {
-            var host = new Orchestrator();
-            var highlighted = new List<ElementDescriptor>();
-            host.ElementHighlightRequested += (s, e) => highlighted.Add(e.Value);
-            var descriptor = UserName();
-
-            host.EnableHighlighting(TechnologyType.Web, false);
-            host.HighlightElementOnSurface(descriptor);
-            host.EnableHighlighting(TechnologyType.Html, false);
-            host.EnableHighlighting(TechnologyType.Web, true);
-            host.HighlightElementOnSurface(descriptor);
-
-            Assert.Equal(new[] { descriptor }, highlighted);
-        }
     }
 }

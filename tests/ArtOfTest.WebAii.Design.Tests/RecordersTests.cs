@@ -126,6 +126,26 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal(new[] { "LocateInDom(" + element + ",True)" }, browserCallbacks.Calls);
         }
 
+        // The element explorer's selection highlights the element through the recorder connected to a host of its
+        // technology, unless highlighting is off for that technology.
+        [Fact]
+        public void HighlightElementOnSurface_AsksTheConnectedRecorder_WhileItsTechnologysHighlightingIsOn()
+        {
+            orchestrator.Recorder = Recorder(Host("browser-1", TechnologyType.Html));
+            var browserCallbacks = new Double<IHtmlRecorderHostEventCallbacks>();
+            orchestrator.RecorderCallers["browser-1"] = browserCallbacks.Object;
+            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=user")) };
+            var find = new FindExpressionElement(expressions, "user", TechnologyType.Html, ProjectModelNodeKind.ElementNode);
+            var element = new ElementDescriptor("user", new ArtOfTest.WebAii.Design.ProjectModel.PageUri(new Uri("http://127.0.0.1/login"), "Login"), null, null, find, typeof(HtmlInputText), string.Empty);
+
+            orchestrator.EnableHighlighting(element.TechnologyType, false);
+            orchestrator.HighlightElementOnSurface(element);
+            orchestrator.EnableHighlighting(element.TechnologyType, true);
+            orchestrator.HighlightElementOnSurface(element);
+
+            Assert.Equal(new[] { "HighlightOnSurface(" + element + ")" }, browserCallbacks.Calls);
+        }
+
         [Fact]
         public void WebRecorder_IsTheWebEntry_AndAMissingRecorderIsNull()
         {

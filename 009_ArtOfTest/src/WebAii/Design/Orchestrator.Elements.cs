@@ -137,11 +137,6 @@ namespace ArtOfTest.WebAii.Design
         /// </summary>
         public event EventHandler<GenericEventArgs<object>> ListElementSteps;
 
-        /// <summary>
-        /// Raised with an element to highlight on the recording surface of the recorder of its technology.
-        /// </summary>
-        public event EventHandler<GenericEventArgs<ElementDescriptor>> ElementHighlightRequested;
-
         public void OnShowObjectProperties(object obj)
         {
             var handler = ShowObjectProperties;
@@ -190,13 +185,19 @@ namespace ArtOfTest.WebAii.Design
             }
         }
 
+        /// <summary>
+        /// Highlights the element on the recording surface of the recorder connected to a host of the element's
+        /// technology; with no connected host nothing is shown.
+        /// </summary>
         public void HighlightElementOnSurface(ElementDescriptor descriptor)
         {
-            if (descriptor != null && highlightingDisabled.Contains(descriptor.TechnologyType))
+            if (descriptor == null || highlightingDisabled.Contains(descriptor.TechnologyType))
                 return;
-            var handler = ElementHighlightRequested;
-            if (handler != null)
-                handler(this, new GenericEventArgs<ElementDescriptor>(descriptor));
+            IRecorderWindowManager manager = GetRecorderWindowManagerFromTechnology(descriptor.TechnologyType);
+            IAutomationHost host = manager == null ? null : manager.GetActiveRecorderOrNull();
+            UI.RecordingSurface.IHtmlRecorderHostEventCallbacks caller;
+            if (host != null && RecorderCallers.TryGetValue(host.UniqueId, out caller))
+                caller.HighlightOnSurface(descriptor);
         }
     }
 }
