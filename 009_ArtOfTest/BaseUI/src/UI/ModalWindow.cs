@@ -186,6 +186,22 @@ namespace Telerik.TestStudio.BaseUI.UI
             };
             content.ButtonVisibilityStateChanged += showButton;
 
+            // The content turns its buttons on or off (first in InitializeButtonStates), renames its window, or
+            // answers as one of its buttons would.
+            Telerik.TestStudio.Interfaces.UI.ButtonStateChangedEventHandler enableButton = (s, e) =>
+            {
+                Button button;
+                if (buttonsByResult.TryGetValue(e.Button, out button))
+                {
+                    button.IsEnabled = e.Enabled;
+                }
+            };
+            Action<string> setTitle = title => window.Title = title;
+            content.ButtonStateChanged += enableButton;
+            content.RequestTitleChange += setTitle;
+            content.DialogResultAction += handleAction;
+            content.InitializeButtonStates();
+
             window.DialogContent = content;
 
             window.PreviewKeyDown += (s, e) =>
@@ -204,6 +220,9 @@ namespace Telerik.TestStudio.BaseUI.UI
                 }
                 // The content can be shown again in another window.
                 content.ButtonVisibilityStateChanged -= showButton;
+                content.ButtonStateChanged -= enableButton;
+                content.RequestTitleChange -= setTitle;
+                content.DialogResultAction -= handleAction;
                 window.DialogContent = null;
             };
 
