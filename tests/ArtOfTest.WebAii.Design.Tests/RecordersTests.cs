@@ -196,6 +196,24 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal("click", ((CommentActionDescriptor)test.Steps.Single().AutoStep).Comment);
         }
 
+        // The element explorer's selection highlights the element through the recorder connected to a host of its
+        // technology, unless highlighting is off for that technology.
+        [Fact]
+        public void HighlightElementOnSurface_AsksTheConnectedRecorder_WhileItsTechnologysHighlightingIsOn()
+        {
+            orchestrator.Recorder = Recorder(Host("browser-1", TechnologyType.Html));
+            var browserCallbacks = new Double<IHtmlRecorderHostEventCallbacks>();
+            orchestrator.RecorderCallers["browser-1"] = browserCallbacks.Object;
+            ElementDescriptor element = HtmlElement();
+
+            orchestrator.EnableHighlighting(element.TechnologyType, false);
+            orchestrator.HighlightElementOnSurface(element);
+            orchestrator.EnableHighlighting(element.TechnologyType, true);
+            orchestrator.HighlightElementOnSurface(element);
+
+            Assert.Equal(new[] { "HighlightOnSurface(" + element + ")" }, browserCallbacks.Calls);
+        }
+
         [Fact]
         public void WebRecorder_IsTheWebEntry_AndAMissingRecorderIsNull()
         {
