@@ -3,7 +3,7 @@ using Xunit;
 
 namespace CommandLineTools.Tests
 {
-    public class CompareDirectoriesTests
+    public class CompareDirectoriesTests : ToolTests
     {
         private static Tool Run(string dir, params string[] args)
         {

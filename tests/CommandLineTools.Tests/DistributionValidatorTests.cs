@@ -6,7 +6,7 @@ using Xunit;
 
 namespace CommandLineTools.Tests
 {
-    public class DistributionValidatorTests
+    public class DistributionValidatorTests : ToolTests
     {
         private const string LibrarySource = @"using System.Reflection;
 [assembly: AssemblyCompany(""Example Co"")]

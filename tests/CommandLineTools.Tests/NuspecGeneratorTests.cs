@@ -6,7 +6,7 @@ using Xunit;
 
 namespace CommandLineTools.Tests
 {
-    public class NuspecGeneratorTests
+    public class NuspecGeneratorTests : ToolTests
     {
         // The program writes into ".\Nuspecs\WPF" under the output path.
         private static readonly Dictionary<string, string> IoMap = new Dictionary<string, string> { { "MONO_IOMAP", "all" } };

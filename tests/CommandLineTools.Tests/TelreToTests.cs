@@ -8,7 +8,7 @@ namespace CommandLineTools.Tests
     /// Signing needs Windows' signing tools: here a run ends in the error that SignFile raises,
     /// after the certificate lookup in the current user's and the machine's stores.
     /// </summary>
-    public class TelreToTests
+    public class TelreToTests : ToolTests
     {
         // A self-signed public certificate (CN=Sample Signer) without its private key.
         private const string PublicCertificate = "MIIDETCCAfmgAwIBAgIUFycXYmuu84gnQVRUsvLKUYZ1HPswDQYJKoZIhvcNAQELBQAwGDEWMBQGA1UEAwwNU2FtcGxlIFNpZ25lcjAeFw0yNjEyMTMxMDE3MDhaFw0yNzAxMTIxMDE3MDhaMBgxFjAUBgNVBAMMDVNhbXBsZSBTaWduZXIwggEiMA0GCSqGSIb3DQEBAQUAA4IBDwAwggEKAoIBAQDBMvsLZWcdPDqQh+x+Qea9UuAMws/2zHLrPo0aaONbXfDHGLTrFtCxHr2IOBQX2pVQaTmBMMDkBrgFrY+/kEkTnqJ+9QMTT/QNAJ+9J0mQfELrU9o7uzR+N/ashuyCcAfSanmValvPYvcqdwe5D28EVOG52zGJJvzwzusMc1wmX/M2EI5QcrxO9jvyRjcg5D9F64jzZh6Cz7HTsDzVk1PGBgqyQYa6lDzmOd9tZvVBRkmfZ+EInL0gKS11qS0igmfWgKm+7pJ+AMDLgmu/Z8HbBha2q9rOJvxwlSl7NcHaPf0+uEPgjoOjUdrlgTApLlmsXyYL801MkUbpM4jM2PFpAgMBAAGjUzBRMB0GA1UdDgQWBBRMrcglAfxl1+ZZKmMYH7KmvQ37IzAfBgNVHSMEGDAWgBRMrcglAfxl1+ZZKmMYH7KmvQ37IzAPBgNVHRMBAf8EBTADAQH/MA0GCSqGSIb3DQEBCwUAA4IBAQCFAUhPEPW5q1KU8mJKRM1butdy7yBbAo6Lt2GwLUkFVOk6eh2MXIde8TO4U6kBWQq0nS/h5ng+db1cp4WKAG7NBTfi2tP0YliE8AgJZ3tD9NXZya9DLVzkCuIK67BYZ3NngxApAsnrl9Xgr11nDuV14EBZLiTV5DiJxf6HxTdRAv7rSr9QwIMLOt4HjoEhU8LAo5TUMvFBY7g2FKluawSAKULu0RmQuZOFblcxz5t/zg/B28VBpTwimvC80dzGGLcOq5E8vc41xmb/EWmv/OLRhSuQ3cGZ1E38RQS262WvctdI4xk/ZUUXti1misAr1wroCvcynvtLrlL/yVsciiex";

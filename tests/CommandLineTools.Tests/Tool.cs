@@ -10,9 +10,20 @@ using Xunit;
 
 namespace CommandLineTools.Tests
 {
+    /// <summary>The tests of one class run one at a time; after each, the temp folders it made go.</summary>
+    public abstract class ToolTests : IDisposable
+    {
+        public void Dispose()
+        {
+            Tool.DeleteTempDirs();
+        }
+    }
+
     /// <summary>Starts one of the programs from its own output folder and collects what it wrote.</summary>
     internal sealed class Tool
     {
+        private static readonly List<string> TempDirs = new List<string>();
+
         private static readonly string TestBin = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
         // tests/CommandLineTools.Tests/bin/<Configuration>/net48
         private static readonly string Configuration = Path.GetFileName(Path.GetDirectoryName(TestBin));
@@ -72,7 +83,18 @@ namespace CommandLineTools.Tests
         {
             var dir = Path.Combine(Path.GetTempPath(), "clt-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            TempDirs.Add(dir);
             return dir;
+        }
+
+        public static void DeleteTempDirs()
+        {
+            foreach (var dir in TempDirs.Where(Directory.Exists))
+            {
+                Directory.Delete(dir, true);
+            }
+
+            TempDirs.Clear();
         }
 
         public static string Write(string path, string text)

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace CommandLineTools.Tests
 {
-    public class ValidateHintPathsTests
+    public class ValidateHintPathsTests : ToolTests
     {
         private const string Pattern = @"^\.\.\\\.\.\\lib\\";
 

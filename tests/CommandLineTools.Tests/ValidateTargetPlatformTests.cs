@@ -4,7 +4,7 @@ using Xunit;
 
 namespace CommandLineTools.Tests
 {
-    public class ValidateTargetPlatformTests
+    public class ValidateTargetPlatformTests : ToolTests
     {
         private static Tool Run(string dir, params string[] args)
         {
