@@ -17,20 +17,35 @@ namespace Telerik.JustMock.VS.Tests
 	/// <summary>
 	/// HKLM of the tests: Mono keeps it in the folder named by MONO_REGISTRY_PATH, which points at a temp folder
 	/// before the registry is first used and is removed after the last test of the collection.
+	/// HKCU is Mono's user registry under ~/.mono/registry: the folders down to the extension's key's parent that
+	/// the tests make are removed after the last test too, where nothing else was put in them.
 	/// </summary>
 	public sealed class PrivateRegistry : IDisposable
 	{
 		public readonly string Root = Path.Combine(Path.GetTempPath(), "justmock-registry-" + Guid.NewGuid().ToString("N"));
+		private readonly List<string> newUserFolders = new List<string>();
 
 		public PrivateRegistry()
 		{
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Root);
+			var folder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+			foreach (var name in new[] { ".mono", "registry", "CurrentUser", "software", "telerik" })
+			{
+				folder = Path.Combine(folder, name);
+				if (!Directory.Exists(folder))
+					newUserFolders.Insert(0, folder);
+			}
 		}
 
 		public void Dispose()
 		{
 			if (Directory.Exists(Root))
 				Directory.Delete(Root, true);
+			foreach (var folder in newUserFolders)
+			{
+				if (Directory.Exists(folder) && Directory.GetFileSystemEntries(folder).Length == 0)
+					Directory.Delete(folder);
+			}
 		}
 	}
 
