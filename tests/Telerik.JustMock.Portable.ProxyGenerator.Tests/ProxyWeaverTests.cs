@@ -10,9 +10,14 @@ using Xunit;
 
 namespace Telerik.JustMock.Portable.ProxyGenerator.Tests
 {
-    public class ProxyWeaverTests
+    public class ProxyWeaverTests : IDisposable
     {
         const string Usings = "using System; using Telerik.JustMock;\n";
+
+        public void Dispose()
+        {
+            SampleAssembly.DeleteFolders();
+        }
 
         const string CalculatorSource = Usings + @"
 public class Calculator

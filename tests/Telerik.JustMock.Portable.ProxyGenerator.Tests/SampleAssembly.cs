@@ -1,5 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -15,6 +16,7 @@ namespace Telerik.JustMock.Portable.ProxyGenerator.Tests
     internal sealed class SampleAssembly
     {
         static readonly string runtimePath = typeof(Telerik.JustMock.Mock).Assembly.Location;
+        static readonly List<string> folders = new List<string>();
 
         internal readonly string Path;
         internal readonly string WovenPath;
@@ -23,6 +25,7 @@ namespace Telerik.JustMock.Portable.ProxyGenerator.Tests
         {
             var dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "weave-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            folders.Add(dir);
             File.Copy(runtimePath, System.IO.Path.Combine(dir, System.IO.Path.GetFileName(runtimePath)));
             // A new name each time, since an assembly of one name loads only once per domain.
             this.Path = System.IO.Path.Combine(dir, "Sample" + Guid.NewGuid().ToString("N") + ".dll");
@@ -62,6 +65,16 @@ namespace Telerik.JustMock.Portable.ProxyGenerator.Tests
         internal ModuleDefinition ReadWoven()
         {
             return ModuleDefinition.ReadModule(this.WovenPath);
+        }
+
+        /// <summary>
+        /// Removes the temp folders of the samples made so far (the tests run one at a time).
+        /// </summary>
+        internal static void DeleteFolders()
+        {
+            foreach (var dir in folders)
+                Directory.Delete(dir, true);
+            folders.Clear();
         }
 
         internal static object Call(Assembly assembly, string method)
