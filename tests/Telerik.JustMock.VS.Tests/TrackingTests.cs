@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.IsolatedStorage;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -127,6 +129,7 @@ namespace Telerik.JustMock.VS.Tests
 		public void A_FrameworkIsReportedOncePerIntervalAndVersion()
 		{
 			string moniker = ".NETFramework,Version=v" + Guid.NewGuid().ToString("N");
+			bool fileExisted = RemoveTrackedProductsFile(false);
 
 			Assert.True(SelectedFrameworkTracker.TrackSelectedFrameworkVersion(moniker));
 			Assert.False(SelectedFrameworkTracker.TrackSelectedFrameworkVersion(moniker));
@@ -137,6 +140,35 @@ namespace Telerik.JustMock.VS.Tests
 			foreach (var c in new List<PerProductCheck>(check))
 				if (c.RefType == moniker) stored.RemoveCheck(c);
 			stored.Flush();
+			if (!fileExisted)
+				RemoveTrackedProductsFile(true);
+		}
+
+		/// <summary>
+		/// Whether one of the user's isolated stores holds the tracked products' file (the store is the library's,
+		/// which the test can't open by the same call); with remove, the file goes, and the store with it when empty.
+		/// </summary>
+		private static bool RemoveTrackedProductsFile(bool remove)
+		{
+			string path = new TrackedProducts().StoragePath;
+			bool found = false;
+			IEnumerator stores = IsolatedStorageFile.GetEnumerator(IsolatedStorageScope.User);
+			while (stores.MoveNext())
+			{
+				using (var store = (IsolatedStorageFile)stores.Current)
+				{
+					if (!store.FileExists(path))
+						continue;
+					found = true;
+					if (!remove)
+						continue;
+					store.DeleteFile(path);
+					if (store.GetFileNames("*").Length == 0 && store.GetDirectoryNames("*").Length == 0)
+						store.Remove();
+				}
+			}
+
+			return found;
 		}
 
 		private class RecordingTracker : IOptionsTracker

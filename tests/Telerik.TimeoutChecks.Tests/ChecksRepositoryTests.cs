@@ -32,7 +32,7 @@ namespace Telerik.TimeoutChecks.Tests
     public class ChecksRepositoryTests : IDisposable
     {
         // The file is in the library's store, named by the calling assembly, which the test can't open by the same
-        // call: it is removed from whichever of the user's stores holds it.
+        // call: it is removed from whichever of the user's stores holds it, and the store with it when that is empty.
         public void Dispose()
         {
             string path = new NamedChecksStorage().StoragePath;
@@ -42,7 +42,11 @@ namespace Telerik.TimeoutChecks.Tests
                 using (var store = (IsolatedStorageFile)stores.Current)
                 {
                     if (store.FileExists(path))
+                    {
                         store.DeleteFile(path);
+                        if (store.GetFileNames("*").Length == 0 && store.GetDirectoryNames("*").Length == 0)
+                            store.Remove();
+                    }
                 }
             }
         }
