@@ -23,6 +23,7 @@ namespace Telerik.JustMock.DebugWindow.Service.Host
         /// </summary>
         static int Main(string[] args)
         {
+            Console.CancelKeyPress += Console_CancelKeyPress;
             try
             {
                 List<Tuple<Type, string>> serviceInfoList = null;
@@ -95,6 +96,8 @@ namespace Telerik.JustMock.DebugWindow.Service.Host
 
         private static void Console_CancelKeyPress(object sender, ConsoleCancelEventArgs e)
         {
+            // Main closes the hosts and returns once the event is set.
+            e.Cancel = true;
             breakEvent.Set();
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Telerik.JustMock.DebugWindow.Service.Client;
@@ -17,6 +18,36 @@ namespace Telerik.JustMock.DebugWindow.Service.Tests
                 Assert.True(host.WaitListening(30000), "host did not start");
                 Thread.Sleep(500);
                 Assert.False(host.Process.HasExited);
+            }
+        }
+
+        /// <summary>
+        /// Ctrl+C typed at the host's console (a terminal that script(1) gives it here) closes
+        /// the services and ends the host with 0.
+        /// </summary>
+        [Fact]
+        public void CtrlCAtTheConsoleClosesTheServicesAndExitsWithZero()
+        {
+            string servicesString = HostProcess.MakeServicesString(new[] { "TraceEventsPublishingService" });
+            var startInfo = new ProcessStartInfo("script", "-qefc \"mono '" + HostProcess.HostPath + "' --services " + servicesString + "\" /dev/null")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            };
+            startInfo.EnvironmentVariables["MONO_TRACE_LISTENER"] = "Console.Out";
+            using (var host = new HostProcess(Process.Start(startInfo), AddressHelper.ServicesFromString(servicesString)))
+            {
+                var output = host.Process.StandardOutput.ReadToEndAsync();
+                Assert.True(host.WaitListening(30000), "host did not start");
+
+                host.Process.StandardInput.Write('\u0003');
+                host.Process.StandardInput.Flush();
+
+                Assert.True(host.Process.WaitForExit(30000), "host did not stop");
+                Assert.Equal(0, host.Process.ExitCode);
+                Assert.Contains("closed", output.Result);
+                Assert.False(HostProcess.IsListening(host.Services.Values.Single()));
             }
         }
 
