@@ -562,6 +562,7 @@ namespace Telerik.Windows.Controls
         {
             TelerikLicense.Verify(this);
             this.CommandProvider = new WizardCommandProvider(this);
+            this.KeyDown += this.OnWizardKeyDown;
         }
 
         static RadWizard()
