@@ -14,7 +14,7 @@ using ArtOfTest.Common;
 
 namespace ArtOfTest.Common.TFSClient
 {
-    class TFSServer : ISourceControl
+    class TFSServer : ITestStudioSourceControl
     {
         private TeamFoundationServer _server = null;
         private VersionControlServer _vcs = null;
@@ -1822,6 +1822,71 @@ namespace ArtOfTest.Common.TFSClient
                 _vcs.UpdatedWorkspace -= new WorkspaceEventHandler(_vcs_UpdatedWorkspace);
                 _vcs.WorkItemUpdated -= new WorkItemUpdatedEventHandler(_vcs_WorkItemUpdated);
             }
+        }
+        #endregion
+
+        #region ITestStudioSourceControl Members
+
+        public SourceControlType ServerType
+        {
+            get { return SourceControlType.TFS; }
+        }
+
+        /// <summary>
+        /// A TFS workspace maps server folders and is on no branch.
+        /// </summary>
+        public string CurrentBranch
+        {
+            get { return null; }
+        }
+
+        /// <summary>
+        /// An item whose add is still pending is not on the server yet, so the add is undone
+        /// rather than a delete pended on it.
+        /// </summary>
+        public bool ShouldRevertAddedFilesOnRemove
+        {
+            get { return true; }
+        }
+
+        /// <summary>
+        /// The workspace is attached later from the repository, and the credentials provider can
+        /// show a login prompt on its own, so localPath and promptForCredentials are not used.
+        /// </summary>
+        public bool ConnectToServer(IServerInfo server, string localPath, bool promptForCredentials)
+        {
+            return ConnectToServer(server);
+        }
+
+        public bool TFSCheckOut(IRepositoryInfo repository, params string[] files)
+        {
+            return Checkout(repository, files);
+        }
+
+        public ConflictInfo[] Commit(IRepositoryInfo repository, string comment, params string[] files)
+        {
+            return CommitRevision(repository, comment, null, files);
+        }
+
+        public string Push()
+        {
+            // a check in already goes to the server; TFS has nothing to push
+            throw new NotImplementedException();
+        }
+
+        /// <summary>
+        /// No TFS status tells that the unsaved changes of a test or code file are on the server,
+        /// so the dirty flag stays as it is.
+        /// </summary>
+        public bool ShouldUpdateDirtyState(SourceControlStatus status)
+        {
+            return false;
+        }
+
+        public void UpdatePerProjectCredentialsSettings(Guid projectId)
+        {
+            // TFS keeps no credentials per project: the server gets the current user's or the
+            // ones given at the login prompt
         }
         #endregion
 
