@@ -60,6 +60,17 @@ namespace Telerik.TestStudio.Plugins.Tests
             return server;
         }
 
+        // The form the project's source-control provider calls (009's TestStudioSourceControlProvider).
+        private static ITestStudioSourceControl GetServer(out string error, Guid projectId, string repositoryPath)
+        {
+            object[] args = { SourceControlType.TFS, null, projectId, repositoryPath };
+            Type factory = typeof(ISourceControl).Assembly.GetType("ArtOfTest.Common.SourceControl.SourceControlFactory", true);
+            MethodInfo getServer = factory.GetMethod("GetServer", new[] { typeof(SourceControlType), typeof(string).MakeByRefType(), typeof(Guid), typeof(string) });
+            var server = (ITestStudioSourceControl)getServer.Invoke(null, args);
+            error = (string)args[1];
+            return server;
+        }
+
         private static ServerInfo GetServerInfo(string serverString)
         {
             Type factory = typeof(ISourceControl).Assembly.GetType("ArtOfTest.Common.SourceControl.SourceControlFactory", true);
@@ -91,6 +102,23 @@ namespace Telerik.TestStudio.Plugins.Tests
 
             Assert.Equal("http://127.0.0.1:8080/tfs", info.ServerAddress);
             Assert.False(server.ConnectToServer(info));
+            Assert.Equal("No team server can be reached from this machine.", server.ErrorMessage);
+            Assert.False(server.IsConnected);
+        }
+
+        [Fact]
+        public void The_project_provider_gets_the_plugin_server_and_connecting_it_asks_the_team_server()
+        {
+            this.InstallPlugin();
+            string error;
+            ITestStudioSourceControl server = GetServer(out error, Guid.NewGuid(), Path.Combine(this.binPath, "work"));
+
+            Assert.Equal(string.Empty, error);
+            Assert.Equal("ArtOfTest.Common.TFSClient.TFSServer", server.GetType().FullName);
+            Assert.Equal(SourceControlType.TFS, server.ServerType);
+
+            // as TestStudioSourceControlProvider.PrepareRepository connects it
+            Assert.False(server.ConnectToServer(GetServerInfo("http://127.0.0.1:8080/tfs"), Path.Combine(this.binPath, "work"), true));
             Assert.Equal("No team server can be reached from this machine.", server.ErrorMessage);
             Assert.False(server.IsConnected);
         }
