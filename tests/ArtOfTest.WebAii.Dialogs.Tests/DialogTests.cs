@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using ArtOfTest.WebAii.Chromium.Tests;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Win32.Dialogs;
@@ -9,7 +10,7 @@ using Xunit;
 namespace ArtOfTest.WebAii.Dialogs.Tests
 {
     // A page whose buttons open an alert, a confirm and a prompt and write what came back into
-    // the page; the dialog monitor of the fixture's manager hands each dialog to the handler added.
+    // the page, and whose link downloads a file; the dialog monitor of the fixture's manager hands each dialog to the handler added.
     public class DialogTests : IClassFixture<ChromiumFixture>, IDisposable
     {
         private const string Page =
@@ -17,6 +18,7 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             "<button id='alert' onclick=\"alert('Hello'); document.getElementById('result').textContent = 'after alert'\">Alert</button>" +
             "<button id='confirm' onclick=\"document.getElementById('result').textContent = 'confirm ' + confirm('Sure?')\">Confirm</button>" +
             "<button id='prompt' onclick=\"document.getElementById('result').textContent = 'prompt ' + prompt('Name?', 'nobody')\">Prompt</button>" +
+            "<a id='download' href='download.txt' download='download.txt'>Download</a>" +
             "<p id='result'>none</p>" +
             "</body></html>";
 
@@ -115,6 +117,20 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             Assert.Contains("not supported by headless browsers", error.Message);
             Assert.False(called);
             Assert.Equal(DialogCurrentState.InError, confirm.CurrentState);
+        }
+
+        [Fact]
+        public void A_download_is_saved_at_the_path_given_to_the_download_handler()
+        {
+            _fixture.AddPage("download.txt", "Downloaded");
+            // Under the fixture's folder, which goes with the fixture.
+            string path = Path.Combine(_fixture.Root, "saved", "download.txt");
+            DownloadDialogsHandler handler = new DownloadDialogsHandler(_browser, DialogButton.SAVE, path, _fixture.Manager.Desktop);
+
+            _browser.Actions.Click(_browser.Find.ById("download"));
+            handler.WaitUntilHandled(15000);
+
+            Assert.Equal("Downloaded", File.ReadAllText(path));
         }
 
         [Fact]

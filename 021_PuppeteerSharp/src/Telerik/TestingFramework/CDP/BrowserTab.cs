@@ -13,6 +13,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Telerik.TestingFramework.CDP.Dialogs;
 
 namespace Telerik.TestingFramework.CDP
 {
@@ -57,6 +58,9 @@ namespace Telerik.TestingFramework.CDP
         private TabInformation tabInformation;
         private ClientConnectParams connectParams;
         private Dialog openDialog;
+        private CDPDownloadDialogWrapper openDownload;
+        private string openDownloadGuid;
+        private TaskCompletionSource<string> downloadEnded;
         private int isClosed;
 
         public event EventHandler<string> JavascriptEventReceived;
@@ -95,6 +99,7 @@ namespace Telerik.TestingFramework.CDP
 
             page.Dialog += this.Page_Dialog;
             page.Console += this.Page_Console;
+            page.Client.MessageReceived += this.Client_MessageReceived;
             await page.ExposeFunctionAsync<System.Text.Json.JsonElement, string, bool>(CDPScripts.CALLBACK_NAME, this.JavascriptEventCallback).ConfigureAwait(false);
             await page.EvaluateExpressionOnNewDocumentAsync(ContentScript.Value).ConfigureAwait(false);
             await page.EvaluateExpressionAsync(ContentScript.Value).ConfigureAwait(false);
@@ -132,6 +137,7 @@ namespace Telerik.TestingFramework.CDP
 
             this.page.Dialog -= this.Page_Dialog;
             this.page.Console -= this.Page_Console;
+            this.page.Client.MessageReceived -= this.Client_MessageReceived;
             this.PopupDisconnected?.Invoke(this, new ClientDisconnectedEventArgs(this.ClientId, this.connectParams.BrowserType, this.page.Url, this.tabInformation.WindowId));
         }
 
@@ -275,7 +281,8 @@ namespace Telerik.TestingFramework.CDP
                     break;
                 case BrowserInformationType.OpenedJSDialog:
                     var dialog = this.openDialog;
-                    command.Response = dialog == null ? string.Empty : ToDialogType(dialog.DialogType).ToString();
+                    command.Response = dialog != null ? ToDialogType(dialog.DialogType).ToString()
+                        : this.openDownload != null ? CDPDialogType.Download.ToString() : string.Empty;
                     break;
                 default:
                     await this.RunInPageAsync(command).ConfigureAwait(false);
@@ -486,11 +493,18 @@ namespace Telerik.TestingFramework.CDP
         }
 
         /// <summary>
-        /// Data is "type-%$%-TS-%$%-accept|dismiss[-%$%-TS-%$%-text]" for the open dialog.
+        /// Data is "type-%$%-TS-%$%-accept|dismiss[-%$%-TS-%$%-text]" for the open dialog; for a
+        /// download the text is the path the file is saved at.
         /// </summary>
         private async Task HandleDialogAsync(string data)
         {
             string[] parts = data.Split(new[] { DialogDataSeparator }, StringSplitOptions.None);
+            if (parts[0] == CDPDialogType.Download.ToString())
+            {
+                await this.HandleDownloadAsync(parts.Length > 1 && parts[1] == "accept", parts.Length > 2 ? parts[2] : string.Empty).ConfigureAwait(false);
+                return;
+            }
+
             var dialog = Interlocked.Exchange(ref this.openDialog, null);
             if (dialog == null)
             {
@@ -511,9 +525,63 @@ namespace Telerik.TestingFramework.CDP
             this.JSDialogClosed?.Invoke(this, new JSDialogClosedEventArgs(this.ClientId, accept, text, ToDialogType(dialog.DialogType)));
         }
 
+        /// <summary>
+        /// Waits for the open download to end, then moves its file to the path (none given leaves it
+        /// in the downloads folder) or deletes it.
+        /// </summary>
+        private async Task HandleDownloadAsync(bool accept, string path)
+        {
+            var ended = this.downloadEnded;
+            var download = Interlocked.Exchange(ref this.openDownload, null);
+            if (download == null)
+            {
+                throw new InvalidOperationException("No download is open.");
+            }
+
+            download.State = await ended.Task.ConfigureAwait(false);
+            if (!accept)
+            {
+                await download.DismissAsync().ConfigureAwait(false);
+            }
+            else if (path.Length > 0)
+            {
+                await download.AcceptAsync(path).ConfigureAwait(false);
+            }
+        }
+
         private void Page_Dialog(object sender, DialogEventArgs e)
         {
             this.openDialog = e.Dialog;
+        }
+
+        /// <summary>
+        /// A download is saved in the session's downloads folder under its guid (allowAndName, set at
+        /// launch) and stays the open Download dialog until it is handled.
+        /// </summary>
+        private void Client_MessageReceived(object sender, MessageEventArgs e)
+        {
+            if (e.MessageID == "Page.downloadWillBegin")
+            {
+                var begin = JsonConvert.DeserializeObject<PageExtensions.PageDownloadWillBeginResponse>(e.MessageData.GetRawText());
+                this.downloadEnded = new TaskCompletionSource<string>();
+                this.openDownloadGuid = begin.Guid;
+                this.openDownload = new CDPDownloadDialogWrapper(Path.Combine(this.settings.DownloadPath, begin.Guid));
+                this.DownloadStarting?.Invoke(this, new DownloadStartingEventArgs(this.ClientId, begin.Guid, begin.SuggestedFilename, begin.Url));
+            }
+            else if (e.MessageID == "Page.downloadProgress")
+            {
+                var progress = JsonConvert.DeserializeObject<PageExtensions.PageDownloadInProgressResponse>(e.MessageData.GetRawText());
+                if (progress.Guid != this.openDownloadGuid || progress.State == "inProgress")
+                {
+                    return;
+                }
+
+                if (progress.State == "completed")
+                {
+                    this.DownloadCompleted?.Invoke(this, new DownloadCompletedEventArgs(this.ClientId, progress.Guid));
+                }
+                this.downloadEnded.TrySetResult(progress.State);
+            }
         }
 
         private void Page_Console(object sender, ConsoleEventArgs e)
