@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Text;
+using Tests.Shared;
 using ArtOfTest.WebAii.Chromium.Tests;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Win32.Dialogs;
@@ -131,6 +134,58 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             handler.WaitUntilHandled(15000);
 
             Assert.Equal("Downloaded", File.ReadAllText(path));
+        }
+
+        [Theory]
+        [InlineData(DialogButton.OK, "Basic dXNlcjpzZWNyZXQ=")]
+        [InlineData(DialogButton.CANCEL, "")]
+        public void An_HTTP_log_on_is_answered_with_the_handler_s_user_and_password_or_cancelled(DialogButton button, string expected)
+        {
+            // A page on 127.0.0.1 that asks for a log-on until a request carries one, and shows it (a
+            // cancelled log-on shows the refusal's page, with none).
+            HttpListener server = new HttpListener();
+            string url = "http://127.0.0.1:" + ChromiumHost.FreePort() + "/";
+            server.Prefixes.Add(url);
+            server.Start();
+            server.BeginGetContext(AskForLogOn, server);
+            try
+            {
+                LogonDialog logOn = LogonDialog.CreateLogonDialog(_browser, "user", "secret", button);
+                _monitor.AddDialog(logOn);
+
+                _browser.NavigateTo(url);
+                logOn.WaitUntilHandled(10000);
+                _browser.RefreshDomTree();
+                Assert.Equal(expected, _browser.Find.ById("result").InnerText);
+            }
+            finally
+            {
+                server.Close();
+            }
+        }
+
+        private static void AskForLogOn(IAsyncResult result)
+        {
+            HttpListener server = (HttpListener)result.AsyncState;
+            try
+            {
+                HttpListenerContext context = server.EndGetContext(result);
+                server.BeginGetContext(AskForLogOn, server);
+                string authorization = context.Request.Headers["Authorization"];
+                if (authorization == null)
+                {
+                    context.Response.StatusCode = 401;
+                    context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"tests\"");
+                }
+                byte[] body = Encoding.UTF8.GetBytes("<html><body><p id='result'>" + authorization + "</p></body></html>");
+                context.Response.ContentType = "text/html; charset=utf-8";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+                // The server stopped.
+            }
         }
 
         [Fact]

@@ -29,6 +29,7 @@ namespace Telerik.TestingFramework.CDP
         private const string EventDataSeparator = "--@@--";
         private const string ResponsiveDataSeparator = "_$TS#_";
         private const string KeyboardDataSeparator = "#$TS$#";
+        private const string LogOnDataSeparator = "!$$$+TS+$$$!";
 
         /// <summary>
         /// Windows Forms key names whose DevTools key name differs.
@@ -61,6 +62,8 @@ namespace Telerik.TestingFramework.CDP
         private CDPDownloadDialogWrapper openDownload;
         private string openDownloadGuid;
         private TaskCompletionSource<string> downloadEnded;
+        private ICDPSession fetchSession;
+        private string openLogOnRequestId;
         private int isClosed;
 
         public event EventHandler<string> JavascriptEventReceived;
@@ -100,6 +103,11 @@ namespace Telerik.TestingFramework.CDP
             page.Dialog += this.Page_Dialog;
             page.Console += this.Page_Console;
             page.Client.MessageReceived += this.Client_MessageReceived;
+            // HTTP log-ons are paused on a session of their own, apart from the page's, whose network
+            // manager would answer them at once; every other request goes on.
+            this.fetchSession = await page.CreateCDPSessionAsync().ConfigureAwait(false);
+            this.fetchSession.MessageReceived += this.FetchSession_MessageReceived;
+            await this.fetchSession.SendAsync("Fetch.enable", new { handleAuthRequests = true }).ConfigureAwait(false);
             await page.ExposeFunctionAsync<System.Text.Json.JsonElement, string, bool>(CDPScripts.CALLBACK_NAME, this.JavascriptEventCallback).ConfigureAwait(false);
             await page.EvaluateExpressionOnNewDocumentAsync(ContentScript.Value).ConfigureAwait(false);
             await page.EvaluateExpressionAsync(ContentScript.Value).ConfigureAwait(false);
@@ -138,6 +146,7 @@ namespace Telerik.TestingFramework.CDP
             this.page.Dialog -= this.Page_Dialog;
             this.page.Console -= this.Page_Console;
             this.page.Client.MessageReceived -= this.Client_MessageReceived;
+            this.fetchSession.MessageReceived -= this.FetchSession_MessageReceived;
             this.PopupDisconnected?.Invoke(this, new ClientDisconnectedEventArgs(this.ClientId, this.connectParams.BrowserType, this.page.Url, this.tabInformation.WindowId));
         }
 
@@ -282,7 +291,8 @@ namespace Telerik.TestingFramework.CDP
                 case BrowserInformationType.OpenedJSDialog:
                     var dialog = this.openDialog;
                     command.Response = dialog != null ? ToDialogType(dialog.DialogType).ToString()
-                        : this.openDownload != null ? CDPDialogType.Download.ToString() : string.Empty;
+                        : this.openDownload != null ? CDPDialogType.Download.ToString()
+                        : this.openLogOnRequestId != null ? CDPDialogType.Logon.ToString() : string.Empty;
                     break;
                 default:
                     await this.RunInPageAsync(command).ConfigureAwait(false);
@@ -494,7 +504,7 @@ namespace Telerik.TestingFramework.CDP
 
         /// <summary>
         /// Data is "type-%$%-TS-%$%-accept|dismiss[-%$%-TS-%$%-text]" for the open dialog; for a
-        /// download the text is the path the file is saved at.
+        /// download the text is the path the file is saved at, for a log-on "user!$$$+TS+$$$!password".
         /// </summary>
         private async Task HandleDialogAsync(string data)
         {
@@ -502,6 +512,11 @@ namespace Telerik.TestingFramework.CDP
             if (parts[0] == CDPDialogType.Download.ToString())
             {
                 await this.HandleDownloadAsync(parts.Length > 1 && parts[1] == "accept", parts.Length > 2 ? parts[2] : string.Empty).ConfigureAwait(false);
+                return;
+            }
+            if (parts[0] == CDPDialogType.Logon.ToString())
+            {
+                await this.HandleLogOnAsync(parts.Length > 1 && parts[1] == "accept", parts.Length > 2 ? parts[2] : string.Empty).ConfigureAwait(false);
                 return;
             }
 
@@ -549,6 +564,31 @@ namespace Telerik.TestingFramework.CDP
             }
         }
 
+        /// <summary>
+        /// Answers the open log-on with the user name and password, or cancels it.
+        /// </summary>
+        private async Task HandleLogOnAsync(bool accept, string credentials)
+        {
+            var requestId = Interlocked.Exchange(ref this.openLogOnRequestId, null);
+            if (requestId == null)
+            {
+                throw new InvalidOperationException("No log-on is open.");
+            }
+
+            string[] parts = credentials.Split(new[] { LogOnDataSeparator }, StringSplitOptions.None);
+            await this.fetchSession.SendAsync("Fetch.continueWithAuth", new
+            {
+                requestId,
+                authChallengeResponse = new
+                {
+                    response = accept ? "ProvideCredentials" : "CancelAuth",
+                    username = accept ? parts[0] : string.Empty,
+                    password = accept && parts.Length > 1 ? parts[1] : string.Empty,
+                },
+            }).ConfigureAwait(false);
+            this.AuthorizationCompleted?.Invoke(this, new AuthorizationCompletedEventArgs(this.ClientId));
+        }
+
         private void Page_Dialog(object sender, DialogEventArgs e)
         {
             this.openDialog = e.Dialog;
@@ -581,6 +621,22 @@ namespace Telerik.TestingFramework.CDP
                     this.DownloadCompleted?.Invoke(this, new DownloadCompletedEventArgs(this.ClientId, progress.Guid));
                 }
                 this.downloadEnded.TrySetResult(progress.State);
+            }
+        }
+
+        /// <summary>
+        /// A log-on request stays the open Logon dialog until it is handled.
+        /// </summary>
+        private void FetchSession_MessageReceived(object sender, MessageEventArgs e)
+        {
+            if (e.MessageID == "Fetch.requestPaused")
+            {
+                this.fetchSession.SendAsync("Fetch.continueRequest", new { requestId = e.MessageData.GetProperty("requestId").GetString() }, false);
+            }
+            else if (e.MessageID == "Fetch.authRequired")
+            {
+                this.openLogOnRequestId = e.MessageData.GetProperty("requestId").GetString();
+                this.AuthorizationRequested?.Invoke(this, new AuthorizationRequestedEventArgs(this.ClientId, e.MessageData.GetProperty("request").GetProperty("url").GetString()));
             }
         }
 
