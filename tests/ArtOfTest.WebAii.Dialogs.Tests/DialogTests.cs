@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using Tests.Shared;
 using ArtOfTest.WebAii.Chromium.Tests;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Win32.Dialogs;
@@ -9,7 +13,7 @@ using Xunit;
 namespace ArtOfTest.WebAii.Dialogs.Tests
 {
     // A page whose buttons open an alert, a confirm and a prompt and write what came back into
-    // the page; the dialog monitor of the fixture's manager hands each dialog to the handler added.
+    // the page, and whose link downloads a file; the dialog monitor of the fixture's manager hands each dialog to the handler added.
     public class DialogTests : IClassFixture<ChromiumFixture>, IDisposable
     {
         private const string Page =
@@ -17,6 +21,7 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             "<button id='alert' onclick=\"alert('Hello'); document.getElementById('result').textContent = 'after alert'\">Alert</button>" +
             "<button id='confirm' onclick=\"document.getElementById('result').textContent = 'confirm ' + confirm('Sure?')\">Confirm</button>" +
             "<button id='prompt' onclick=\"document.getElementById('result').textContent = 'prompt ' + prompt('Name?', 'nobody')\">Prompt</button>" +
+            "<a id='download' href='download.txt' download='download.txt'>Download</a>" +
             "<p id='result'>none</p>" +
             "</body></html>";
 
@@ -115,6 +120,72 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             Assert.Contains("not supported by headless browsers", error.Message);
             Assert.False(called);
             Assert.Equal(DialogCurrentState.InError, confirm.CurrentState);
+        }
+
+        [Fact]
+        public void A_download_is_saved_at_the_path_given_to_the_download_handler()
+        {
+            _fixture.AddPage("download.txt", "Downloaded");
+            // Under the fixture's folder, which goes with the fixture.
+            string path = Path.Combine(_fixture.Root, "saved", "download.txt");
+            DownloadDialogsHandler handler = new DownloadDialogsHandler(_browser, DialogButton.SAVE, path, _fixture.Manager.Desktop);
+
+            _browser.Actions.Click(_browser.Find.ById("download"));
+            handler.WaitUntilHandled(15000);
+
+            Assert.Equal("Downloaded", File.ReadAllText(path));
+        }
+
+        [Theory]
+        [InlineData(DialogButton.OK, "Basic dXNlcjpzZWNyZXQ=")]
+        [InlineData(DialogButton.CANCEL, "")]
+        public void An_HTTP_log_on_is_answered_with_the_handler_s_user_and_password_or_cancelled(DialogButton button, string expected)
+        {
+            // A page on 127.0.0.1 that asks for a log-on until a request carries one, and shows it (a
+            // cancelled log-on shows the refusal's page, with none).
+            HttpListener server = new HttpListener();
+            string url = "http://127.0.0.1:" + ChromiumHost.FreePort() + "/";
+            server.Prefixes.Add(url);
+            server.Start();
+            server.BeginGetContext(AskForLogOn, server);
+            try
+            {
+                LogonDialog logOn = LogonDialog.CreateLogonDialog(_browser, "user", "secret", button);
+                _monitor.AddDialog(logOn);
+
+                _browser.NavigateTo(url);
+                logOn.WaitUntilHandled(10000);
+                _browser.RefreshDomTree();
+                Assert.Equal(expected, _browser.Find.ById("result").InnerText);
+            }
+            finally
+            {
+                server.Close();
+            }
+        }
+
+        private static void AskForLogOn(IAsyncResult result)
+        {
+            HttpListener server = (HttpListener)result.AsyncState;
+            try
+            {
+                HttpListenerContext context = server.EndGetContext(result);
+                server.BeginGetContext(AskForLogOn, server);
+                string authorization = context.Request.Headers["Authorization"];
+                if (authorization == null)
+                {
+                    context.Response.StatusCode = 401;
+                    context.Response.AddHeader("WWW-Authenticate", "Basic realm=\"tests\"");
+                }
+                byte[] body = Encoding.UTF8.GetBytes("<html><body><p id='result'>" + authorization + "</p></body></html>");
+                context.Response.ContentType = "text/html; charset=utf-8";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+            catch (Exception)
+            {
+                // The server stopped.
+            }
         }
 
         [Fact]
