@@ -146,7 +146,7 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine
             try
             {
                 int retryCount = 10;
-                ServiceController serviceController = new ServiceController("Telerik.TestStudio.Scheduling.WindowsService");
+                ServiceController serviceController = new ServiceController("TestStudioSchedulingService");
 
                 if (serviceController != null)
                 {
