@@ -17,7 +17,8 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Tests
     /// <summary>
     /// The scheduling service as its README start command runs it: mono-service in a folder of its own (the service
     /// saves its settings into its .config), with the ports of its config moved to a free port of 127.0.0.1 and its
-    /// event log written to files (Mono's local event log). Its scheduling database is created through the
+    /// event log written to files (Mono's local event log), under MONO_IOMAP=all (it reads a run's result files from a
+    /// path it joins with a backslash). Its scheduling database is created through the
     /// configuration service, on the PostgreSQL server that SCHEDULING_DB_CONNECTION names, and dropped at the end.
     /// </summary>
     public sealed class SchedulingServiceProcess : IDisposable
@@ -53,6 +54,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Tests
                 RedirectStandardError = true,
             };
             start.EnvironmentVariables["MONO_EVENTLOG_TYPE"] = "local:" + EventLogFolder;
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
             process = Process.Start(start);
             process.OutputDataReceived += (s, e) => { };
             process.ErrorDataReceived += (s, e) => { };

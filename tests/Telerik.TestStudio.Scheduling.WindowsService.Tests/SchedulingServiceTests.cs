@@ -184,6 +184,22 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Tests
         }
 
         [Fact]
+        public void SavedResultFilesAreListedForTheirRun()
+        {
+            ISchedulingService scheduling = service.Scheduling();
+            Assert.True(service.Configuration().SetRunResultsFolder(System.IO.Path.Combine(service.Folder, "results")));
+            ServiceFileInfo file = new ServiceFileInfo { ProjectId = Guid.NewGuid(), RunResultId = Guid.NewGuid(), ParentFolder = "Refund_files", FileName = "step2.png", FileExtension = ".png", FileBytes = new byte[] { 5, 6 } };
+            Assert.True(scheduling.SaveResultFile(file));
+
+            ServiceFileInfo back = Assert.Single(scheduling.GetAllRunResultResources(file.ProjectId, file.RunResultId));
+
+            Assert.Equal("step2.png", back.FileName);
+            Assert.Equal("Refund_files", back.ParentFolder);
+            Assert.Equal(new byte[] { 5, 6 }, back.FileBytes);
+            Assert.Empty(scheduling.GetAllRunResultResources(file.ProjectId, Guid.NewGuid()));
+        }
+
+        [Fact]
         public void CallsWithAMissingRunFindNothing()
         {
             ISchedulingService scheduling = service.Scheduling();
