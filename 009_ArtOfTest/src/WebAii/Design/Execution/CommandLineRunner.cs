@@ -308,7 +308,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                 {
                     // On a compile error, Compile has already stored a fake failed result in
                     // runResult. It is saved so the failure shows up in the result files.
-                    CompleteRunResultForTest(resultsFolder);
+                    CompleteRunResultForTest(resultsFolder, project);
                     return (int)ExitCode.CompileError;
                 }
             }
@@ -350,7 +350,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                     message,
                     name + " execution error!",
                     test.Path + " execution error! Check the log for details.");
-                return CompleteRunResultForTest(resultsFolder);
+                return CompleteRunResultForTest(resultsFolder, project);
             }
             
             result = values.TestResult;
@@ -361,7 +361,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 
             runResult.TestResults.Add(result);
             
-            return CompleteRunResultForTest(resultsFolder);
+            return CompleteRunResultForTest(resultsFolder, project);
         }
 
         /// <summary>
@@ -431,12 +431,12 @@ namespace ArtOfTest.WebAii.Design.Execution
         /// Names, publishes and saves the current runResult. runResult is set to null in finally,
         /// even if saving throws, so the next run starts fresh.
         /// </summary>
-        private int CompleteRunResultForTest(string outputPath)
+        private int CompleteRunResultForTest(string outputPath, Project project)
         {
             if (!String.IsNullOrEmpty(resultName))
                 runResult.FileName = resultName;
 
-            PublishRunResult(outputPath);
+            PublishRunResult(outputPath, project);
 
             try
             {
@@ -727,7 +727,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                 retValue = CompleteRunResult(resultsFolderPath);
                 // Here the result is saved before publishing, so the TRX is built from the
                 // completed run result.
-                PublishRunResult(resultsFolderPath);
+                PublishRunResult(resultsFolderPath, project);
             }
 
             ExtensionsManager.Current.OnAfterTestListCompleted(runResult);
@@ -838,11 +838,28 @@ namespace ArtOfTest.WebAii.Design.Execution
         }
 
         /// <summary>
-        /// Publishes only when the TFS arguments are valid. Only a missing argument
-        /// (KeyNotFoundException) is caught; other errors reach the caller.
+        /// Publishes to the project's scheduling server when "schedule" is true (the server mails
+        /// the run as the notification asks), and to TFS when the TFS arguments are valid. Only a
+        /// missing argument (KeyNotFoundException) is caught; other errors reach the caller.
         /// </summary>
-        private void PublishRunResult(string outputPath)
+        private void PublishRunResult(string outputPath, Project project)
         {
+            if (TfsPublish.IsScheduled)
+            {
+                string error;
+                string url = project.UserSettings.ScheduleServerUrl;
+                Telerik.TestStudio.Scheduling.WindowsService.Services.ISchedulingService schedulingService;
+                if (Communicator.InitializeTemp(url, out error, out schedulingService) &&
+                    schedulingService.PublishResults(runResult, MachineInfoResolver.MachineInstance, project.UserSettings.ProjectGuid, out error) != Guid.Empty)
+                {
+                    schedulingService.SendMail(TfsPublish.BuildNotification(), runResult, MachineInfoResolver.MachineName);
+                }
+                else
+                {
+                    LogError("PublishRunResult", String.Format("Publish to the scheduling server '{0}' failed! {1}", url, error));
+                }
+            }
+
             if (!TfsPublish.IsValid) return;
             try
             {

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
 using ArtOfTest.WebAii.Design.Extensibility;
+using Telerik.TestStudio.Shared.Communication.Transports;
 
 namespace ArtOfTest.WebAii.Design.Execution
 {
     /// <summary>
-    /// The build-server publishing arguments of a command-line run (server, buildId, project,
-    /// platform, flavor), as the runner program passes them by name.
+    /// The publishing arguments of a command-line run, as the runner program passes them by name:
+    /// the build server's (server, buildId, project, platform, flavor) and the scheduling
+    /// server's (schedule, notification, mails).
     /// </summary>
     public class TfsPublishArgs
     {
@@ -13,7 +15,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 
         /// <summary>
         /// Takes the publishing arguments given on the command line; names it does not know stay
-        /// with the others and are not published.
+        /// with the others and are not read.
         /// </summary>
         public void Load(Dictionary<string, string> publishArgs)
         {
@@ -30,6 +32,38 @@ namespace ArtOfTest.WebAii.Design.Execution
                 string server;
                 return args.TryGetValue(PublishManager.SERVER, out server) && !string.IsNullOrEmpty(server);
             }
+        }
+
+        /// <summary>
+        /// Publishing to the scheduling server was asked for: "schedule" is true.
+        /// </summary>
+        public bool IsScheduled
+        {
+            get
+            {
+                string schedule;
+                bool scheduled;
+                return args.TryGetValue("schedule", out schedule) && bool.TryParse(schedule, out scheduled) && scheduled;
+            }
+        }
+
+        /// <summary>
+        /// Whom the scheduling server mails about the run, and when: the notify option's number
+        /// (1 OnCompleteOrFailure, 2 OnExecutionFailure, 3 OnTestFailure; none or not a number
+        /// NeverNotify) and the comma-delimited mails.
+        /// </summary>
+        public NotificationSettings BuildNotification()
+        {
+            string notification;
+            string mails;
+            int notify;
+            args.TryGetValue("notification", out notification);
+            args.TryGetValue("mails", out mails);
+            return new NotificationSettings
+            {
+                Notify = int.TryParse(notification, out notify) ? (NotifyCondition)notify : NotifyCondition.NeverNotify,
+                EmailsList = string.IsNullOrEmpty(mails) ? new string[0] : mails.Split(',')
+            };
         }
 
         /// <summary>
