@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Execution;
@@ -96,6 +98,35 @@ namespace ArtOfTest.Runner.Tests
             RunList(out outFolder, "server=tfs.example", "build=B1", "project=P", "platform=x86", "flavor=Debug");
 
             Assert.Single(Directory.GetFiles(Path.Combine(outFolder, "Temp"), "*.trx"));
+        }
+
+        // serverPublish=true: the run goes to the scheduling server at the URL that the project's settings keep, here a
+        // free port of 127.0.0.1 where no server listens. The runner's client fails, the runner says so with that URL,
+        // and the run keeps its own exit code and result file.
+        [Fact]
+        public void ServerPublishGoesToTheProjectsSchedulingServer()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/TestStudio/SchedulingService";
+            listener.Stop();
+            string settingsPath = Path.Combine(_fixture.Project, ArtOfTest.WebAii.Design.UserSettings.SETTINGS_FILENAME);
+            string settings = File.ReadAllText(settingsPath);
+            try
+            {
+                File.WriteAllText(settingsPath, settings.Replace("\"ScheduleServerUrl\": \"http://127.0.0.1:8009/\"", "\"ScheduleServerUrl\": \"" + url + "\""));
+                string outFolder = NewOutFolder();
+                string output;
+                Assert.Equal((int)ExitCode.HasFails, _fixture.Run(out output, "list=" + _fixture.ListPath, "out=" + outFolder,
+                    "serverPublish=true", "notifyOption=3", "mails=qa@example.test"));
+
+                Assert.Contains("PublishRunResult: Publish to the scheduling server '" + url + "' failed!", output);
+                Assert.Equal(2, ReadResult(outFolder).TestResults.Count);
+            }
+            finally
+            {
+                File.WriteAllText(settingsPath, settings);
+            }
         }
 
         // Controller mode: the runner offers its pipe, a controller attaches and sends it a test, the runner runs it and
