@@ -21,6 +21,7 @@ using ArtOfTest.Common.SourceControl;
 using ArtOfTest.WebAii.Design.CodeGeneration;
 using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Reporting;
 using Telerik.TestStudio.Shared.Storage.Cloud;
 using CodeGenerationLanguage = ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage;
@@ -700,7 +701,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 
         /// <summary>
         /// Loads the project in the folder through a data manager of a new project scope of the application's container
-        /// (the project explorer sets itself up for it on BeforeLightProjectLoad) and makes it the open project.
+        /// (the project explorer sets itself up for it on BeforeLightProjectLoad; the light elements' extensions resolve
+        /// from that scope) and makes it the open project.
         /// </summary>
         public Project OpenProject(string projectFolder, string vsProjectPath, bool isNew)
         {
@@ -716,6 +718,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             {
                 ScopedContainer = AppContainer.BeginLifetimeScope();
                 ownsProjectScope = true;
+                LightTestExtensions.ScopedContainer = LightTestAsStepExtensions.ScopedContainer = LightElementNodeExtensions.ScopedContainer = ScopedContainer;
             }
             ProjectDataManager manager = ScopedContainer != null && Autofac.ResolutionExtensions.IsRegistered<ProjectDataManager>(ScopedContainer)
                 ? Autofac.ResolutionExtensions.Resolve<ProjectDataManager>(ScopedContainer) : new ProjectDataManager();
@@ -789,6 +792,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 ScopedContainer.Dispose();
                 ScopedContainer = null;
                 ownsProjectScope = false;
+                LightTestExtensions.ScopedContainer = LightTestAsStepExtensions.ScopedContainer = LightElementNodeExtensions.ScopedContainer = null;
             }
             // The closed event's handlers still reach the project's data, which then goes.
             FireProjectClosed(new ProjectClosedEventArg(project));
@@ -1110,7 +1114,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// loaded into Orchestrator.Packages. Each package then gives its recorder window (CreateRecorderWindowManager),
         /// kept in Orchestrator.Recorders under its type of test; a type that has one already (a host that starts up
         /// again on the same orchestrator) keeps it, and a package whose recorder fails is traced and has none. Last the
-        /// recorder host (RecorderHost) that the recorders these windows connect call is opened, once per host.
+        /// recorder host (RecorderHost) that the recorders these windows connect call is opened, once per host. A host
+        /// given no application container builds its own (DesignModule).
         /// </summary>
         public void Startup()
         {
@@ -1133,6 +1138,12 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             }
             if (RecorderServiceHost == null)
                 RecorderServiceHost = RecorderHost.Open(this);
+            if (AppContainer == null)
+            {
+                var builder = new Autofac.ContainerBuilder();
+                Autofac.ModuleRegistrationExtensions.RegisterModule(builder, new DesignModule(this));
+                AppContainer = builder.Build();
+            }
         }
 
         /// <summary>
