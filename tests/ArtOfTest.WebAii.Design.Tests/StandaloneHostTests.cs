@@ -124,6 +124,67 @@ namespace ArtOfTest.WebAii.Design.Tests
         }
 
         /// <summary>
+        /// The step list's "Convert to code" (TestExplorerController.ConvertStepsToCodeInternal) asks, through the
+        /// orchestrator, for a step's code (GenerateStepCode) and then expects the step's row Coded. The started host
+        /// generates the step's code and gives it to its code service as a coded function of the step's test (creating
+        /// the test's code-behind first), to put in the step's row. Before Startup followed the request nothing did.
+        /// </summary>
+        [Fact]
+        public void Startup_FollowsConvertToCode_TheCodeServiceGetsTheStepsCodeAsACodedFunctionOfItsTest()
+        {
+            Project project = Orchestrator.Current.Project;
+            project.DataManager = new ArtOfTest.WebAii.Design.ProjectModel.Providers.ProjectDataManager();
+            var test = new Test("Login", "Login.tstest") { Project = project };
+            var lightTest = new LightTest("tests", Path.Combine(projectFolder, "Login.tstest"), projectFolder) { Id = test.UniqueId };
+            project.DataManager.LightProject.LightProjectElements.Add(lightTest);
+            var step = new AutomationStep(new ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.CommentActionDescriptor("open the login page"), "open", test) { Id = "Login_Open" };
+            test.Steps.Add(step);
+            var codeService = new CodeServiceCalls();
+            host.AssignCodeService((ArtOfTest.WebAii.Design.CodeGeneration.ICodeService)codeService.GetTransparentProxy());
+            string[] introFiles = { Path.Combine(Path.GetTempPath(), "Intro.html"), Path.Combine(Path.GetTempPath(), "Intro.png") };
+            bool hadIntro = File.Exists(introFiles[0]);
+            host.Startup();
+            var recorder = (IWebRecorderWindowManager)Orchestrator.Current.Recorders[TestType.Web];
+            try
+            {
+                Orchestrator.Current.OnAutomationStepCodeEvent(new ArtOfTest.WebAii.Design.EventArguments.AutomationStepCodeEventArg(
+                    new StepViewModel(null, step, null), test, ArtOfTest.WebAii.Design.EventArguments.AutomationStepCodeEventType.GenerateStepCode));
+
+                Assert.Equal(new[] { "CreateCodeBehindFile", "AddCodedFunction" }, codeService.Calls.Select(c => c.MethodName));
+                Assert.Same(lightTest, codeService.Calls[0].Args[0]);
+                object[] added = codeService.Calls[1].Args;
+                Assert.Same(lightTest, added[0]);
+                Assert.Same(step, added[2]);
+                Assert.Contains("this.Log.WriteLine(\"open the login page\");", (string)added[3]);
+                Assert.Equal(true, added[4]);
+            }
+            finally
+            {
+                host.ShutDown();
+                recorder.Manager.Dispose();
+                if (!hadIntro)
+                    Array.ForEach(introFiles, File.Delete);
+            }
+        }
+
+        /// <summary>
+        /// The host's code service (the IDE's is WPF bound: it drives the designer's step list), as a proxy that keeps the
+        /// calls it is given.
+        /// </summary>
+        private class CodeServiceCalls : System.Runtime.Remoting.Proxies.RealProxy
+        {
+            public readonly System.Collections.Generic.List<System.Runtime.Remoting.Messaging.IMethodCallMessage> Calls =
+                new System.Collections.Generic.List<System.Runtime.Remoting.Messaging.IMethodCallMessage>();
+            public CodeServiceCalls() : base(typeof(ArtOfTest.WebAii.Design.CodeGeneration.ICodeService)) { }
+            public override System.Runtime.Remoting.Messaging.IMessage Invoke(System.Runtime.Remoting.Messaging.IMessage msg)
+            {
+                var call = (System.Runtime.Remoting.Messaging.IMethodCallMessage)msg;
+                Calls.Add(call);
+                return new System.Runtime.Remoting.Messaging.ReturnMessage(null, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>
         /// The test the older IDE's editor gives the tool bar: a plain web test.
         /// </summary>
         private class WebTest : IWebAiiTest

@@ -1117,6 +1117,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             if (Orchestrator.Current == null)
                 Orchestrator.Current = new Orchestrator { SKU = ArtOfTest.Common.Design.DesignSKU.Standalone };
             Orchestrator.Current.UIProject = this;
+            StepCodeRequests.Subscribe(Orchestrator.Current);
             LoadPackages(Path.Combine(Path.GetDirectoryName(typeof(StandaloneHost).Assembly.Location), "Packages"));
             foreach (var pkg in Orchestrator.Current.Packages.Values.Where(p => !Orchestrator.Current.Recorders.ContainsKey(p.TestType)).ToList())
             {
