@@ -145,18 +145,27 @@ namespace ArtOfTest.WebAii.Wpf
             windows.GetWindows(_process);
             foreach (Window window in windows.Items)
             {
-                lock (_sync)
-                {
-                    if (!_attached.Add(window.Handle))
-                    {
-                        continue;
-                    }
-                }
-                string connectString = string.Format("{0}:{1}:{2}", window.Handle.ToInt64(), _pipeName, _startId);
-                string agent = Path.Combine(Path.GetDirectoryName(typeof(WpfApplication).Assembly.Location), AgentAssemblyFileName);
-                TraceInfo.Framework.WriteLine("Loading the WPF agent into window {0} of process {1}.", window.Handle, _process.Id);
-                WindowManager.LoadAgent(window.Handle, agent, AgentEntryType, AgentEntryMethod, connectString);
+                ConnectWindow(window.Handle);
             }
+        }
+
+        /// <summary>
+        /// Has the connector load the agent into the window unless it has one already (a window
+        /// that ConnectNewWindows found, or one that a connected window's agent reported as new).
+        /// </summary>
+        internal void ConnectWindow(IntPtr handle)
+        {
+            lock (_sync)
+            {
+                if (!_attached.Add(handle))
+                {
+                    return;
+                }
+            }
+            string connectString = string.Format("{0}:{1}:{2}", handle.ToInt64(), _pipeName, _startId);
+            string agent = Path.Combine(Path.GetDirectoryName(typeof(WpfApplication).Assembly.Location), AgentAssemblyFileName);
+            TraceInfo.Framework.WriteLine("Loading the WPF agent into window {0} of process {1}.", handle, _process.Id);
+            WindowManager.LoadAgent(handle, agent, AgentEntryType, AgentEntryMethod, connectString);
         }
 
         /// <summary>
@@ -209,6 +218,7 @@ namespace ArtOfTest.WebAii.Wpf
 
         private void AddWindow(WpfConnection connection)
         {
+            connection.NewWindowReported += report => ConnectWindow(report.Hwnd);
             WpfWindow window = new WpfWindow(this, connection);
             lock (_sync)
             {

@@ -26,6 +26,11 @@ namespace ArtOfTest.WebAii.Wpf
         /// </summary>
         internal ClientConnectParams ConnectParams { get; private set; }
 
+        /// <summary>
+        /// Raised for each new window the agent reports (it reports none tagged "TestStudio.Exclude").
+        /// </summary>
+        internal event Action<ReportNewWindowCommand> NewWindowReported;
+
         internal bool IsConnected
         {
             get { return _pipe.IsConnected; }
@@ -45,7 +50,18 @@ namespace ArtOfTest.WebAii.Wpf
                     throw new ExecuteCommandException("The WPF window is no longer connected.");
                 }
                 PipeCommunication.WriteCommandToPipe(request, _pipe, true);
-                response = PipeCommunication.ReadCommandFromPipe<BrowserCommand>(_pipe);
+                // The agent's reports of new windows come on the same pipe, ahead of the answer.
+                PipeCommand message = PipeCommunication.ReadCommandFromPipe<PipeCommand>(_pipe);
+                while (message is ReportNewWindowCommand)
+                {
+                    Action<ReportNewWindowCommand> handler = NewWindowReported;
+                    if (handler != null)
+                    {
+                        handler((ReportNewWindowCommand)message);
+                    }
+                    message = PipeCommunication.ReadCommandFromPipe<PipeCommand>(_pipe);
+                }
+                response = (BrowserCommand)message;
             }
             if (response == null)
             {

@@ -112,6 +112,18 @@ namespace ArtOfTest.WebAii.Messaging.Process
         }
 
         /// <summary>
+        /// Tells the framework that the application opened a new window (its handle and tag), so that it connects
+        /// that window too. The framework reads it with the answer to one of its commands.
+        /// </summary>
+        public void ReportNewWindow(IntPtr hwnd, string tag, int pid)
+        {
+            if (IsConnected)
+            {
+                PipeCommunication.WriteCommandToPipe(new ReportNewWindowCommand(hwnd, tag, pid), _pipe, true);
+            }
+        }
+
+        /// <summary>
         /// Sends the answered command back to the framework.
         /// </summary>
         public void ProcessResponse(BrowserCommandEventArgs e)

@@ -58,6 +58,7 @@ namespace Telerik.TestingFramework.WpfExtension
             {
                 _browserRemoteClient.BrowserRequest +=
                     new EventHandler<BrowserCommandEventArgs>(OnBrowserRequest);
+                _techSpecific.WindowOpened += OnWindowOpened;
 
                 _browserRemoteClient.Connect(BrowserType.NativeApp, string.Empty, Hwnd, false, false, System.Diagnostics.Process.GetCurrentProcess().Id);
             }
@@ -81,6 +82,18 @@ namespace Telerik.TestingFramework.WpfExtension
         #endregion //Public Methods
 
         #region Event Handlers
+
+        private void OnWindowOpened(IntPtr hwnd, string tag)
+        {
+            try
+            {
+                _browserRemoteClient.ReportNewWindow(hwnd, tag, Pid);
+            }
+            catch (Exception e)
+            {
+                TraceInfo.Execution.WriteException(e, "WpfCommunication.OnWindowOpened");
+            }
+        }
 
         private void OnBrowserRequest(object sender, BrowserCommandEventArgs e)
         {
