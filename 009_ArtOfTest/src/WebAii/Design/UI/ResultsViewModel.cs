@@ -23,7 +23,8 @@ namespace ArtOfTest.WebAii.Design.UI
 
         public ResultsViewModel()
         {
-
+            // AddTestResult reports a result it can't show through this invoker.
+            DialogInvoker = new DefaultDialogInvoker();
         }
 
         /// <summary>
