@@ -13,6 +13,7 @@ using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.UI;
@@ -194,6 +195,39 @@ namespace ArtOfTest.WebAii.Design.Tests
             recorderHost.ConfirmPendingRecord();
 
             Assert.Equal("click", ((CommentActionDescriptor)test.Steps.Single().AutoStep).Comment);
+        }
+
+        /// <summary>
+        /// The recorder host follows the open project's settings: a translator group turned off on the settings'
+        /// translator page reaches the connected recorder (which switches its own group of that name), and so does a
+        /// settings change (the settings window's OK copies its edited copy in). Once another project is open, only its
+        /// settings' changes reach the recorder.
+        /// </summary>
+        [Fact]
+        public void RecorderHost_PassesTheOpenProjectsSettingsChangesToTheConnectedRecorder()
+        {
+            var settings = new UserSettings();
+            orchestrator.Project = new Project(null, "TestProject1", null, "CSharp") { UserSettings = settings };
+            orchestrator.Recorder = Recorder(Host("browser-1", TechnologyType.Html));
+            var callbacks = new Double<IHtmlRecorderHostEventCallbacks>();
+            new RecorderHost(null).RegisterInstance(TestType.Web, callbacks.Object);
+            var group = new HtmlTranslatorGroup();
+
+            new TranslatorGroupItemViewModel(settings, group).Enabled = false;
+            Assert.Equal(new[] { "TranslatorGroupEnabledChanged(" + group.Name + ")" }, callbacks.Calls);
+
+            var edited = (UserSettings)settings.Clone();
+            edited.RecorderBaseUrl = "http://127.0.0.1/";
+            settings.CopyFrom(edited);
+            Assert.Equal(new[] { "UserSettingsChanged(" + settings + ")" }, callbacks.Calls.Skip(1).Distinct());
+
+            var next = new UserSettings();
+            orchestrator.Project = new Project(null, "TestProject2", null, "CSharp") { UserSettings = next };
+            callbacks.Calls.Clear();
+            settings.RecorderBaseUrl = null;
+            Assert.Empty(callbacks.Calls);
+            next.RecorderBaseUrl = "http://127.0.0.1/";
+            Assert.Equal(new[] { "UserSettingsChanged(" + next + ")" }, callbacks.Calls);
         }
 
         // The element explorer's selection highlights the element through the recorder connected to a host of its

@@ -14,6 +14,7 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Win32;
+using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.UI;
 using ArtOfTest.WebAii.Design.UI.RecordingSurface;
@@ -22,8 +23,8 @@ namespace ArtOfTest.WebAii.Design
 {
     /// <summary>
     /// The IDE's recorder host: the one service (per host) that the connected recorders call. Their recorded steps go to
-    /// the active test, their callbacks to Orchestrator.RecorderCallers. Calls come in on the thread that opened the
-    /// service (the IDE's UI thread), one at a time.
+    /// the active test, their callbacks to Orchestrator.RecorderCallers, through which they hear of changes to the open
+    /// project's settings. Calls come in on the thread that opened the service (the IDE's UI thread), one at a time.
     /// </summary>
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
     internal class RecorderHost : IHtmlRecorderHost
@@ -35,9 +36,70 @@ namespace ArtOfTest.WebAii.Design
         /// </summary>
         private AutomationDescriptor[] _pendingDescriptors;
 
+        /// <summary>
+        /// The orchestrator current when the host was made, and the settings of its open project that the host follows
+        /// (null with none open).
+        /// </summary>
+        private readonly Orchestrator _orchestrator;
+        private UserSettings _settings;
+
         internal RecorderHost(IUIProject hostWindow)
         {
             _hostWindow = hostWindow;
+            _orchestrator = Orchestrator.Current;
+            _orchestrator.ActiveProjectChanged += OnActiveProjectChanged;
+            OnActiveProjectChanged(_orchestrator, null);
+        }
+
+        /// <summary>
+        /// Follows the settings of the project the host opens, so that the connected recorders hear of their changes.
+        /// </summary>
+        private void OnActiveProjectChanged(object sender, ArtOfTest.Common.GenericEventArgs<string> e)
+        {
+            if (_settings != null)
+            {
+                _settings.SettingsChanged -= OnSettingsChanged;
+                _settings.TranslatorGroupEnabledChanged -= OnTranslatorGroupEnabledChanged;
+            }
+            _settings = _orchestrator.ActiveSettings;
+            if (_settings != null)
+            {
+                _settings.SettingsChanged += OnSettingsChanged;
+                _settings.TranslatorGroupEnabledChanged += OnTranslatorGroupEnabledChanged;
+            }
+        }
+
+        /// <summary>
+        /// A setting changed (the settings window's OK copies its pages into the project's settings): each connected
+        /// recorder gets the settings.
+        /// </summary>
+        private void OnSettingsChanged(object sender, EventArgs e)
+        {
+            foreach (IHtmlRecorderHostEventCallbacks caller in ConnectedCallers())
+                caller.UserSettingsChanged(_settings);
+        }
+
+        /// <summary>
+        /// The translator settings turned a group on or off: each connected recorder switches its own group of that name.
+        /// </summary>
+        private void OnTranslatorGroupEnabledChanged(object sender, TranslatorGroupEnabledChangedEventArgs e)
+        {
+            foreach (IHtmlRecorderHostEventCallbacks caller in ConnectedCallers())
+                caller.TranslatorGroupEnabledChanged(e.GroupName);
+        }
+
+        /// <summary>
+        /// The callbacks of the recorders connected now: those registered for the host each recorder window is on.
+        /// </summary>
+        private IEnumerable<IHtmlRecorderHostEventCallbacks> ConnectedCallers()
+        {
+            foreach (IRecorderWindowManager recorder in _orchestrator.Recorders.Values)
+            {
+                IAutomationHost host = recorder.GetActiveRecorderOrNull();
+                IHtmlRecorderHostEventCallbacks caller;
+                if (host != null && _orchestrator.RecorderCallers.TryGetValue(host.UniqueId, out caller))
+                    yield return caller;
+            }
         }
 
         /// <summary>
