@@ -207,6 +207,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
+        /// Raises TestSaving for each test about to be saved: the loaded tests (those the save writes) of the light tests
+        /// among the elements.
+        /// </summary>
+        private void FireTestSaving(Project project, IList<LightProjectElement> elements)
+        {
+            foreach (Test test in project.DataManager.ProjectModule.CachedTests.OfType<Test>().Where(t => elements.OfType<LightTest>().Any(lt => lt.Id == t.UniqueId)))
+                FireTestSaving(new TestEventArg(test));
+        }
+
+        /// <summary>
         /// Gets a test ready to run. This host keeps no unsaved editors and builds no code, so a test is ready when
         /// it is given; without one, the error is raised (when doDisplayErrors is set) and false returned.
         /// </summary>
@@ -810,6 +820,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             List<LightProjectElement> dirty = GetDirtyElements(project.DataManager.LightProject.LightProjectElements);
             if (!includeProjectSettings)
                 dirty.RemoveAll(e => e is LightProject);
+            FireTestSaving(project, dirty);
             return project.DataManager.LightProject.SaveProjectElementsAsync(dirty).ContinueWith(t =>
             {
                 if (t.Exception == null)
@@ -948,6 +959,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 return false;
             try
             {
+                FireTestSaving(project, toSave);
                 project.DataManager.LightProject.SaveProjectElements(toSave);
                 return true;
             }
