@@ -57,21 +57,21 @@ namespace ArtOfTest.Common.SourceControl
     Offline = 128,
     Latest = 256,
     /// <summary>
-    /// Under source control (any state but not controlled)
+    /// Under source control and unchanged (the newer name of Unmodified)
     /// </summary>
-    Included = 512,
+    Included = Unmodified,
     /// <summary>
-    /// Not yet under source control
+    /// Not yet under source control (the newer name of Uncontrolled)
     /// </summary>
-    NotControlled = 1024,
+    NotControlled = Uncontrolled,
     /// <summary>
     /// Has to be checked out before it is changed
     /// </summary>
     ToCheckout = 2048,
     /// <summary>
-    /// Checked out to be added
+    /// Checked out to be added (the newer name of Added)
     /// </summary>
-    CheckedOutForAdd = 4096,
+    CheckedOutForAdd = Added,
     /// <summary>
     /// In conflict with the server copy
     /// </summary>
