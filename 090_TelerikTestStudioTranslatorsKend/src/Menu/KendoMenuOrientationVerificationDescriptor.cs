@@ -101,7 +101,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
 		{
 			// The enum type is passed so the generated code emits the expected value as a
 			// MenuOrientationType and not as a string.
-			ToCode(typeof(KendoMenu), "OrientationType", typeof(MenuOrientationType), BindDataCode("OrientationType"));
+			ToCode(typeof(KendoMenu), "OrientationType", typeof(MenuOrientationType), BindDataCode("Orientation"));
 		}
 
 		public override IQuickTask[] GetQuickTasks()

@@ -125,7 +125,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
             // Looked up by name, so renaming ScrollDirection on RadRotator makes GetProperty
             // return null.
             PropertyInfo prop = rotatorType.GetProperty("ScrollDirection");
-            SetProperty(base.ControlName, rotatorType, BindDataCode("Scroll", prop));
+            SetProperty(base.ControlName, rotatorType, BindDataCode("Direction", prop));
         }
     }
 }
