@@ -1,0 +1,39 @@
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Silverlight;
+
+namespace Telerik.WebAii.Controls.Xaml.Wpf
+{
+    /// <summary>
+    /// Provides access to a/an RadBusyIndicator control in your WPF applications. Automation 
+    /// support is provided at all levels including: navigation, events, actions, verifications, and 
+    /// design-time designers. <seealso cref="IRadBusyIndicator"/>
+    /// </summary>
+    public class RadBusyIndicator : ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentControl, IRadBusyIndicator
+    {
+        private static AutomationProperty isBusyProperty = new AutomationProperty(@"IsBusy", typeof(bool));
+
+        private static AutomationProperty isIndeterminateProperty = new AutomationProperty(@"IsIndeterminate", typeof(bool));
+
+        /// <summary>
+        /// Gets whether the RadBusyIndicator is busy.
+        /// </summary>
+        public bool IsBusy
+        {
+            get
+            {
+                return (bool)this.GetProperty(isBusyProperty);
+            }
+        }
+
+        /// <summary>
+        /// Gets whether the RadBusyIndicator shows an indeterminate progress.
+        /// </summary>
+        public bool IsIndeterminate
+        {
+            get
+            {
+                return (bool)this.GetProperty(isIndeterminateProperty);
+            }
+        }
+    }
+}
