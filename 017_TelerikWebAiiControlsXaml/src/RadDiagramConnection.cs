@@ -1,0 +1,72 @@
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Silverlight;
+
+namespace Telerik.WebAii.Controls.Xaml
+{
+    /// <summary>
+    /// A Xaml flavor of the Telerik RadDiagramConnection control. <seealso cref="IRadDiagramConnection"/>
+    /// </summary>
+    public class RadDiagramConnection : ArtOfTest.WebAii.Silverlight.UI.ContentControl, IRadDiagramConnection
+    {
+        private static AutomationProperty isSelectedProperty = new AutomationProperty(@"IsSelected", typeof(bool));
+
+        private static AutomationProperty startPointProperty = new AutomationProperty(@"StartPoint", typeof(ArtOfTest.WebAii.Silverlight.UI.Point));
+
+        private static AutomationProperty endPointProperty = new AutomationProperty(@"EndPoint", typeof(ArtOfTest.WebAii.Silverlight.UI.Point));
+
+        /// <summary>
+        /// Gets whether the connection is selected.
+        /// </summary>
+        public bool IsSelected
+        {
+            get
+            {
+                return (bool)this.GetProperty(isSelectedProperty);
+            }
+        }
+
+        /// <summary>
+        /// Gets the x-coordinate of the starting point.
+        /// </summary>
+        public double StartPointX
+        {
+            get
+            {
+                return ((ArtOfTest.WebAii.Silverlight.UI.Point)this.GetProperty(startPointProperty)).X;
+            }
+        }
+
+        /// <summary>
+        /// Gets the y-coordinate of the starting point.
+        /// </summary>
+        public double StartPointY
+        {
+            get
+            {
+                return ((ArtOfTest.WebAii.Silverlight.UI.Point)this.GetProperty(startPointProperty)).Y;
+            }
+        }
+
+        /// <summary>
+        /// Gets the x-coordinate of the ending point.
+        /// </summary>
+        public double EndPointX
+        {
+            get
+            {
+                return ((ArtOfTest.WebAii.Silverlight.UI.Point)this.GetProperty(endPointProperty)).X;
+            }
+        }
+
+        /// <summary>
+        /// Gets the y-coordinate of the ending point.
+        /// </summary>
+        public double EndPointY
+        {
+            get
+            {
+                return ((ArtOfTest.WebAii.Silverlight.UI.Point)this.GetProperty(endPointProperty)).Y;
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Silverlight;
+
+namespace Telerik.WebAii.Controls.Xaml
+{
+    /// <summary>
+    /// A Xaml flavor of the Telerik RadDiagramRuler control. <seealso cref="IRadDiagramRuler"/>
+    /// </summary>
+    public class RadDiagramRuler : ArtOfTest.WebAii.Silverlight.UI.Control, IRadDiagramRuler
+    {
+        private static AutomationProperty placementProperty = new AutomationProperty(@"Placement", typeof(ArtOfTest.WebAii.Silverlight.UI.Dock));
+
+        private static AutomationProperty measurementUnitProperty = new AutomationProperty(@"MeasurementUnit", typeof(string));
+
+        /// <summary>
+        /// Gets the docking position of the ruler.
+        /// </summary>
+        public ArtOfTest.WebAii.Silverlight.UI.Dock Placement
+        {
+            get
+            {
+                return (ArtOfTest.WebAii.Silverlight.UI.Dock)this.GetProperty(placementProperty);
+            }
+        }
+
+        /// <summary>
+        /// Gets the measure unit of the ruler.
+        /// </summary>
+        public string MeasurementUnit
+        {
+            get
+            {
+                return (string)this.GetProperty(measurementUnitProperty);
+            }
+        }
+    }
+}

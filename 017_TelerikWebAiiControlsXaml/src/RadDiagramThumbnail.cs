@@ -1,0 +1,67 @@
+using System.Drawing;
+using ArtOfTest.WebAii.Controls.Xaml;
+using ArtOfTest.WebAii.Silverlight;
+
+namespace Telerik.WebAii.Controls.Xaml
+{
+    /// <summary>
+    /// A Xaml flavor of the Telerik RadDiagramThumbnail control. <seealso cref="IRadDiagramThumbnail"/>
+    /// </summary>
+    public class RadDiagramThumbnail : ArtOfTest.WebAii.Silverlight.UI.Control, IRadDiagramThumbnail
+    {
+        /// <summary>
+        /// The bounds of the viewport rectangle relative to the thumbnail.
+        /// </summary>
+        private RectangleF ViewportRectangle
+        {
+            get
+            {
+                return this.Find.ByName(@"ViewportRectangle").GetRectangle(this);
+            }
+        }
+
+        /// <summary>
+        /// Gets the left edge of the viewport rectangle relative to the thumbnail.
+        /// </summary>
+        public double ViewportRectangleRelativeLeft
+        {
+            get
+            {
+                return ViewportRectangle.Left;
+            }
+        }
+
+        /// <summary>
+        /// Gets the top edge of the viewport rectangle relative to the thumbnail.
+        /// </summary>
+        public double ViewportRectangleRelativeTop
+        {
+            get
+            {
+                return ViewportRectangle.Top;
+            }
+        }
+
+        /// <summary>
+        /// Gets the right edge of the viewport rectangle relative to the thumbnail.
+        /// </summary>
+        public double ViewportRectangleRelativeRight
+        {
+            get
+            {
+                return ViewportRectangle.Right;
+            }
+        }
+
+        /// <summary>
+        /// Gets the bottom edge of the viewport rectangle relative to the thumbnail.
+        /// </summary>
+        public double ViewportRectangleRelativeBottom
+        {
+            get
+            {
+                return ViewportRectangle.Bottom;
+            }
+        }
+    }
+}
