@@ -1,0 +1,122 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using ArtOfTest.Common.Win32;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Silverlight.UI;
+using ArtOfTest.WebAii.Wpf;
+using ArtOfTest.WebAii.Xaml;
+using Xunit;
+using Wpf = Telerik.WebAii.Controls.Xaml.Wpf;
+
+namespace Telerik.WebAii.Controls.Xaml.Tests
+{
+    /// <summary>
+    /// The WPF diagram and busy-indicator wrappers, reached as the XAML translators reach them: an element
+    /// of the control's type cast to its IRad* interface. The tree is the markup the in-process agent sends;
+    /// property reads go to an agent that answers from a table.
+    /// </summary>
+    public class DiagramWrapperTests
+    {
+        private const string Tree =
+            "<Window Uid='1'><Grid Uid='2'>" +
+            "<RadDiagram Name='flow' Uid='3'><Canvas Uid='4'>" +
+            "<RadDiagramShape Name='start' Uid='5' />" +
+            "<RadDiagramShape Name='end' Uid='6' />" +
+            "<RadDiagramContainerShape Name='group' Uid='7'><RadDiagramShape Name='inner' Uid='8' /></RadDiagramContainerShape>" +
+            "<RadDiagramConnection Name='link' Uid='9' />" +
+            "</Canvas></RadDiagram>" +
+            "<RadBusyIndicator Name='loading' Uid='10' />" +
+            "</Grid></Window>";
+
+        private static WpfWindow NewWindow()
+        {
+            FrameworkElement.InitKnownWpfControlTypes();
+            var window = new WpfWindow("client", new Window(IntPtr.Zero));
+            window.VisualTree.Refresh(Tree);
+            return window;
+        }
+
+        [Fact]
+        public void ADiagramCastToItsInterfaceCountsTheShapesAndConnectionsInItsTree()
+        {
+            FrameworkElement element = NewWindow().Find.ByName("flow");
+
+            IRadDiagram diagram = element.CastAs<IRadDiagram>();
+
+            Assert.IsType<Wpf.RadDiagram>(diagram);
+            // Shapes at any depth, the container shape's own shape too; the container shape is not a shape.
+            Assert.Equal(new[] { "start", "end", "inner" }, Names(diagram.RadDiagramShapes));
+            Assert.Equal("link", Assert.Single(diagram.RadDiagramConnections).Name);
+            Assert.IsType<Wpf.RadDiagramConnection>(diagram.RadDiagramConnections[0]);
+        }
+
+        [Fact]
+        public void ABusyIndicatorCastToItsInterfaceReadsIsBusyFromTheApplication()
+        {
+            WpfWindow window = NewWindow();
+            FrameworkElement element = window.Find.ByName("loading");
+            var agent = new TableAgent(window);
+            agent.Answers["IsBusy"] = "True";
+            // No application's agent connects to the window here: the element's reference is pointed at
+            // the table agent instead (its proxy setter is internal).
+            typeof(AutomationReference).GetProperty("ManagedProxy", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element.Reference, agent, null);
+
+            IRadBusyIndicator busy = element.CastAs<IRadBusyIndicator>();
+
+            Assert.IsType<Wpf.RadBusyIndicator>(busy);
+            // False would be the default of an unread flag.
+            Assert.True(busy.IsBusy);
+        }
+
+        private static List<string> Names(IEnumerable elements)
+        {
+            var names = new List<string>();
+            foreach (FrameworkElement element in elements)
+            {
+                names.Add(element.Name);
+            }
+            return names;
+        }
+
+        /// <summary>
+        /// Stands in for the application's agent: answers property reads from a table by property name.
+        /// </summary>
+        private class TableAgent : ICommunicationProxy
+        {
+            private readonly IApplication window;
+            public readonly Dictionary<string, string> Answers = new Dictionary<string, string>();
+
+            public TableAgent(IApplication window)
+            {
+                this.window = window;
+            }
+
+            public object GetProperty(AutomationProperty property, IAutomationPeer peer)
+            {
+                return Convert.ChangeType(Answers[property.Name], property.Type);
+            }
+
+            public void SetProperty(AutomationProperty property, IAutomationPeer peer, object value) { throw new NotSupportedException(); }
+            public object InvokeMethod(AutomationMethod method, IAutomationPeer peer) { throw new NotSupportedException(); }
+            public string GetVisualTree(string startAt) { throw new NotSupportedException(); }
+            public string GetVisualTree(string startAt, string hash) { throw new NotSupportedException(); }
+            public string GetVisualTree(IAutomationPeer root) { throw new NotSupportedException(); }
+            public string GetVisualTree(IAutomationPeer root, string hash) { throw new NotSupportedException(); }
+            public string GetAllVisualTrees() { throw new NotSupportedException(); }
+            public object GetRectangle(IAutomationPeer peer) { throw new NotSupportedException(); }
+            public object GetRectangle(IAutomationPeer peer, int maxUiBlockingTime) { throw new NotSupportedException(); }
+            public object GetRectangle(IAutomationPeer peer, IAutomationPeer relativeTo) { throw new NotSupportedException(); }
+            public void Highlight(IAutomationPeer peer, bool clear) { throw new NotSupportedException(); }
+            public int GetPeerHashCode(IAutomationPeer peer) { throw new NotSupportedException(); }
+            public void PublishKnownControlTypes(List<string> knownTypes) { throw new NotSupportedException(); }
+            public string GetTextRecursive(AutomationReference reference) { throw new NotSupportedException(); }
+            public Visibility GetVisibility(IAutomationPeer peer) { throw new NotSupportedException(); }
+            public void ScrollToVisible(IAutomationPeer peer) { throw new NotSupportedException(); }
+            public Dictionary<string, string> GetProperties(IAutomationPeer peer) { throw new NotSupportedException(); }
+            public int GetVirtualizedViewportOffset(IAutomationPeer peer) { throw new NotSupportedException(); }
+            public IApplication Application { get { return window; } }
+        }
+    }
+}
