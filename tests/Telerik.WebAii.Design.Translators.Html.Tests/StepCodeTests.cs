@@ -10,6 +10,7 @@ using Telerik.TestingFramework.Controls.KendoUI;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 using Telerik.TestStudio.Translators.KendoUI.Menu;
 using Telerik.WebAii.Controls.Html;
+using Telerik.WebAii.Design.Translators.Html.Rating;
 using Telerik.WebAii.Design.Translators.Html.Rotator;
 using MenuOrientationType = Telerik.TestingFramework.Controls.KendoUI.MenuOrientationType;
 using Xunit;
@@ -19,8 +20,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
 {
     /// <summary>
     /// The code a web control's step generates into a coded test, where the step binds its value to the control's
-    /// property by the name of its own property: a rotator scroll sets the rotator's scroll direction, a Kendo menu
-    /// orientation check asserts the menu's orientation. Shown offline: the step's element is its find expression only.
+    /// property by the name of its own property: a rotator scroll sets the rotator's scroll direction, a rating click
+    /// sets the rating's selected value, a Kendo menu orientation check asserts the menu's orientation. Shown offline: the step's element is its find expression only.
     /// </summary>
     public class StepCodeTests
     {
@@ -34,17 +35,33 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             new AutomationStep(step, string.Empty, null);
         }
 
-        [Fact]
-        public void A_data_driven_rotator_scroll_sets_the_rotators_scroll_direction_from_the_data()
+        [Theory]
+        [InlineData("$(Way)", "Pages.Shop.Banner.ScrollDirection = ((Telerik.WebAii.Controls.Html.RotatorScrollDirection)(System.Convert.ChangeType(Data[\"Way\"], ")]
+        [InlineData(null, "Pages.Shop.Banner.ScrollDirection = Telerik.WebAii.Controls.Html.RotatorScrollDirection.Right;")]
+        public void A_rotator_scroll_sets_the_rotators_scroll_direction_fixed_or_from_the_data(string binding, string expected)
         {
             var scroll = new ScrollActionDescriptor { ScrollType = RotatorScrollType.Click, Direction = RotatorScrollDirection.Right };
             AddElement(scroll, "Banner", typeof(RadRotator));
-            // the direction bound to a data column, as the step's (Bindings) editor stores it
-            scroll.DataBindingExpressions["Direction"] = "$(Way)";
+            if (binding != null)
+            {
+                // the direction bound to a data column, as the step's (Bindings) editor stores it
+                scroll.DataBindingExpressions["Direction"] = binding;
+            }
 
             string code = Code(scroll);
 
-            Assert.Contains("Pages.Shop.Banner.ScrollDirection = ((Telerik.WebAii.Controls.Html.RotatorScrollDirection)(System.Convert.ChangeType(Data[\"Way\"], ", code);
+            Assert.Contains(expected, code);
+        }
+
+        [Fact]
+        public void A_rating_click_sets_the_ratings_selected_value_to_the_item_number()
+        {
+            var click = new RatingClickAction { ItemNumber = 3 };
+            AddElement(click, "Stars", typeof(RadRating));
+
+            string code = Code(click);
+
+            Assert.Contains("Pages.Shop.Stars.SelectedValue = 3;", code);
         }
 
         [Fact]

@@ -84,9 +84,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Rating
             Type controlType = typeof(RadRating);
             PropertyInfo pi = controlType.GetProperty("SelectedValue");
 
-            // The generated code sets SelectedValue from the "Rating value" data column instead of
-            // emitting a click.
-            base.SetProperty(ControlName, controlType, base.BindDataCode("Rating value", pi));
+            // The generated code sets SelectedValue from ItemNumber (or the data column bound to it)
+            // instead of emitting a click.
+            base.SetProperty(ControlName, controlType, base.BindDataCode("ItemNumber", pi));
         }
     }
 }

@@ -589,7 +589,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
 
         /// <summary>
         /// Example: FileMode.Open gives "System.IO.FileMode.Open" when fullyQualified is set and
-        /// "FileMode.Open" otherwise. ParseParameters always asks for the qualified form.
+        /// "FileMode.Open" otherwise. ParseParameters and SetProperty always ask for the qualified form.
         /// </summary>
         private string FormatEnum(Type eType, object value, bool fullyQualified)
         {
@@ -982,6 +982,11 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
                 // DataBound's ToString supplies the property name for the left side of the
                 // assignment.
                 lhs = new CodePropertyReferenceExpression(controlReference, propertyName.ToString());
+            }
+            else if (propertyName is NonBound && ((NonBound)propertyName).PropertyValue is Enum)
+            {
+                rhs = new CodeSnippetExpression(FormatEnum(((NonBound)propertyName).PropertyValue.GetType(), ((NonBound)propertyName).PropertyValue, true));
+                lhs = new CodePropertyReferenceExpression(controlReference, ((NonBound)propertyName).Name);
             }
             else if (propertyName is NonBound)
             {
