@@ -97,7 +97,7 @@ namespace ArtOfTest.WebAii.Core
         /// </summary>
         public virtual ArtOfTest.WebAii.Win32.Annotator Annotator
         {
-            get { return _annotator ?? (_annotator = new ArtOfTest.WebAii.Win32.Annotator(_manager)); }
+            get { return _annotator ?? (_annotator = new ArtOfTest.WebAii.Win32.Annotator(this)); }
         }
         private ArtOfTest.WebAii.Win32.Annotator _annotator;
 

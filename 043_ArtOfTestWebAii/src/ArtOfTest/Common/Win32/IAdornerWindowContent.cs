@@ -1,0 +1,21 @@
+using System.Windows.Controls.Primitives;
+using System.Windows.Media;
+
+namespace ArtOfTest.Common.Win32
+{
+    /// <summary>
+    /// The content of an adorner window (a transparent window drawn over another window).
+    /// </summary>
+    public interface IAdornerWindowContent
+    {
+        /// <summary>
+        /// The handle that drags the window, or null when the content offers none.
+        /// </summary>
+        Thumb Thumb { get; }
+
+        /// <summary>
+        /// The transform applied to the content.
+        /// </summary>
+        Transform Transform { get; set; }
+    }
+}
