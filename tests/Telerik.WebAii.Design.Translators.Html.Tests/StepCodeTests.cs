@@ -9,9 +9,16 @@ using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.TestingFramework.Controls.KendoUI;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 using Telerik.TestStudio.Translators.KendoUI.Menu;
+using Telerik.TestStudio.Translators.KendoUI.TreeView;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Rating;
+using Telerik.WebAii.Design.Translators.Html.RibbonBar;
 using Telerik.WebAii.Design.Translators.Html.Rotator;
+using Telerik.WebAii.Design.Translators.Html.SocialShare;
+using Telerik.WebAii.Design.Translators.Html.ToolTip;
+using Telerik.WebAii.Design.Translators.Html.TreeList;
+using Telerik.WebAii.Design.Translators.Html.TreeView;
+using Telerik.WebAii.Design.Translators.Html.Window;
 using MenuOrientationType = Telerik.TestingFramework.Controls.KendoUI.MenuOrientationType;
 using Xunit;
 using static Tests.Shared.StepCode;
@@ -21,7 +28,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     /// <summary>
     /// The code a web control's step generates into a coded test, where the step binds its value to the control's
     /// property by the name of its own property: a rotator scroll sets the rotator's scroll direction, a rating click
-    /// sets the rating's selected value, a Kendo menu orientation check asserts the menu's orientation. Shown offline: the step's element is its find expression only.
+    /// sets the rating's selected value, a Kendo menu orientation check asserts the menu's orientation, and a count, index
+    /// or text check hands the control's property name to the control's assert, which reads that property by name when the
+    /// coded test runs, with the value of the step's own property. Shown offline: the step's element is its find expression only.
     /// </summary>
     public class StepCodeTests
     {
@@ -73,6 +82,44 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             string code = Code(orientation);
 
             Assert.Contains("Assert.IsTrue((Pages.Shop.Nav.OrientationType == Telerik.TestingFramework.Controls.KendoUI.MenuOrientationType.vertical), \"Menu orientation verification failed\");", code);
+        }
+
+        public static IEnumerable<object[]> PropertyChecks()
+        {
+            yield return new object[] { new KendoUINodeIndexVerificationDescriptor { TreeNodeIndex = 2 }, typeof(KendoTreeNode), "NumberValue(\"NodeIndex\", 2," };
+            yield return new object[] { new NodeHierarchicalIndexVerificationDescriptor { NodeHierarchicalIndex = "0:1" }, typeof(RadTreeNode), "StringValue(\"HierarchicalIndex\", \"0:1\"," };
+            yield return new object[] { new ContextualGroupTabCountVerificationDescriptor { TabCount = 3 }, typeof(RadRibbonBarContextualTabGroup), "NumberValue(\"TabCount\", 3," };
+            yield return new object[] { new RibbonBarQuickAccessButtonCountVerificationDescriptor { QuickAccessButtonCount = 4 }, typeof(RadRibbonBar), "NumberValue(\"QATButtonCount\", 4," };
+            yield return new object[] { new ToolTipTextVerificationDescriptor { Text = "Help" }, typeof(RadToolTip), "StringValue(\"Text\", \"Help\"," };
+            yield return new object[] { new StatusStringCompareVerificationDescriptor { Status = "Done" }, typeof(RadWindow), "StringValue(\"Status\", \"Done\"," };
+            yield return new object[] { new TitleStringCompareVerificationDescriptor { Title = "Cart" }, typeof(RadWindow), "StringValue(\"Title\", \"Cart\"," };
+            yield return new object[] { new TreeListPagerModeVerificationDescriptor { Mode = "NextPrev" }, typeof(TreeListPager), "StringValue(\"Mode\", \"NextPrev\"," };
+            yield return new object[] { new SocialShareGoogleBookmarksTextVerificationDescriptor { SocialShareGoogleBookmarksText = "Share" }, typeof(SocialShareGoogleBookmarks), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareLinkedInTextVerificationDescriptor { SocialShareLinkedInText = "Share" }, typeof(SocialShareLinkedIn), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareMailToTextVerificationDescriptor { SocialShareMailToText = "Share" }, typeof(SocialShareMailTo), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareMySpaceTextVerificationDescriptor { SocialShareMySpaceText = "Share" }, typeof(SocialShareMySpace), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareRedditTextVerificationDescriptor { SocialShareRedditText = "Share" }, typeof(SocialShareReddit), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareSendEmailTextVerificationDescriptor { SocialShareSendEmailText = "Share" }, typeof(SocialShareSendEmail), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareStumbleUponTextVerificationDescriptor { SocialShareStumbleUponText = "Share" }, typeof(SocialShareStumbleUpon), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareDiggTextVerificationDescriptor { SocialShareDiggText = "Share" }, typeof(SocialShareDigg), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareDeliciousTextVerificationDescriptor { SocialShareDeliciousText = "Share" }, typeof(SocialShareDelicious), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareCompactButtonTextVerificationDescriptor { SocialShareCompactButtonText = "Share" }, typeof(SocialShareCompactButton), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareBloggerTextVerificationDescriptor { SocialShareBloggerText = "Share" }, typeof(SocialShareBlogger), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareFacebookTextVerificationDescriptor { SocialShareFacebookText = "Share" }, typeof(SocialShareFacebook), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareTumblrTextVerificationDescriptor { SocialShareTumblrText = "Share" }, typeof(SocialShareTumblr), "StringValue(\"Text\", \"Share\"," };
+            yield return new object[] { new SocialShareMainButtonsCountDescriptor { SocialShareMainButtonsCount = 5 }, typeof(RadSocialShare), "NumberValue(\"MainButtonsCount\", 5," };
+            yield return new object[] { new SocialShareTweeterTextVerificationDescriptor { SocialShareTweeterText = "Share" }, typeof(SocialShareTweeter), "StringValue(\"Text\", \"Share\"," };
+        }
+
+        [Theory]
+        [MemberData(nameof(PropertyChecks))]
+        public void A_check_asserts_a_property_the_control_has_against_the_steps_value(AutomationDescriptor check, Type controlType, string expected)
+        {
+            AddElement(check, "Target", controlType);
+
+            string code = Code(check);
+
+            Assert.Contains("Pages.Shop.Target.ControlAssert()." + expected, code);
         }
     }
 }

@@ -138,7 +138,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TreeView
         {
             // The binding name and control property differ, so both are passed for the generated
             // code to read NodeIndex.
-            base.ToCode(typeof(KendoTreeNode), "TreeNodeIndex", "NodeIndex", true);
+            base.ToCode(typeof(KendoTreeNode), "NodeIndex", "TreeNodeIndex", true);
         }
     }
 }

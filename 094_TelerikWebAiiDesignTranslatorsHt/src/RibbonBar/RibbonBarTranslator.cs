@@ -272,12 +272,11 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         }
 
         /// <summary>
-        /// Generated code reads TabCount through the RadRibbonBar type, while ExtractData reads it
-        /// from the contextual group wrapper.
+        /// Generated code reads TabCount from the contextual group wrapper, as ExtractData does.
         /// </summary>
         public override void ToCode()
         {
-            ToCode(typeof(Telerik.WebAii.Controls.Html.RadRibbonBar), "TabCount", "TabCount");
+            ToCode(typeof(Telerik.WebAii.Controls.Html.RadRibbonBarContextualTabGroup), "TabCount", "TabCount");
         }
     }
 
@@ -866,12 +865,12 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         }
 
         /// <summary>
-        /// Generated code uses the property name QuickAccessToolBarButtonCount with the bound name
-        /// QuickAccessButtonCount. The extra true flag is passed only here, among the calls shown.
+        /// Generated code uses the property name QATButtonCount, the one ExtractData reads, with the
+        /// bound name QuickAccessButtonCount. The extra true flag is passed only here, among the calls shown.
         /// </summary>
         public override void ToCode()
         {
-            ToCode(typeof(Telerik.WebAii.Controls.Html.RadRibbonBar), "QuickAccessToolBarButtonCount", "QuickAccessButtonCount",
+            ToCode(typeof(Telerik.WebAii.Controls.Html.RadRibbonBar), "QATButtonCount", "QuickAccessButtonCount",
                 true);
         }
     }

@@ -107,7 +107,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ToCode()
         {
-            ToCode(typeof(RadSocialShare), "SocialShareMainButtonsCount"); 
+            ToCode(typeof(RadSocialShare), "MainButtonsCount", "SocialShareMainButtonsCount"); 
         }
     }
 

@@ -123,9 +123,9 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ToCode()
         {
-            // The property name passed here must match the data key, so that generated code reads
-            // the same value.
-            this.ToCode(typeof(SocialShareMySpace), "SocialShareMySpaceText", SocialShareMySpaceText);
+            // Text is the button's property; the step's property passed here must match the data
+            // key, so that generated code reads the same value.
+            this.ToCode(typeof(SocialShareMySpace), "Text", "SocialShareMySpaceText");
         }
 
 

@@ -152,7 +152,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             // The property name string names the member that the generated code reads. It has to
             // match the property on SocialShareDigg.
-            this.ToCode(typeof(SocialShareDigg), "SocialShareDiggText", this.SocialShareDiggText);
+            this.ToCode(typeof(SocialShareDigg), "Text", "SocialShareDiggText");
         }
 
         #region IExtendedParamEditorInfo Members
@@ -314,7 +314,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         public override void ToCode()
         {
             // The property name here is what the generated code reads from SocialShareDelicious.
-            this.ToCode(typeof(SocialShareDelicious), "SocialShareDeliciousText", this.SocialShareDeliciousText);
+            this.ToCode(typeof(SocialShareDelicious), "Text", "SocialShareDeliciousText");
         }
 
         #region IExtendedParamEditorInfo Members
@@ -478,7 +478,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             // The member name string must exist on SocialShareCompactButton for the generated code
             // to compile.
-            this.ToCode(typeof(SocialShareCompactButton), "SocialShareCompactButtonText", this.SocialShareCompactButtonText);
+            this.ToCode(typeof(SocialShareCompactButton), "Text", "SocialShareCompactButtonText");
         }
 
         #region IExtendedParamEditorInfo Members
@@ -640,7 +640,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         public override void ToCode()
         {
             // The member name string must match a property on SocialShareBlogger.
-            this.ToCode(typeof(SocialShareBlogger), "SocialShareBloggerText", this.SocialShareBloggerText);
+            this.ToCode(typeof(SocialShareBlogger), "Text", "SocialShareBloggerText");
         }
 
         #region IExtendedParamEditorInfo Members
@@ -801,7 +801,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         public override void ToCode()
         {
             // The member name string must match a property on SocialShareFacebook.
-            this.ToCode(typeof(SocialShareFacebook), "SocialShareFacebookText", this.SocialShareFacebookText);
+            this.ToCode(typeof(SocialShareFacebook), "Text", "SocialShareFacebookText");
         }
 
         #region IExtendedParamEditorInfo Members

@@ -105,8 +105,8 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ToCode()
         {
-            // Passes the current expected text value itself as the third argument.
-            ToCode(typeof(SocialShareTumblr), @"SocialShareTumblrText", SocialShareTumblrText);
+            // Text is the button's property; the third argument names the step's property.
+            ToCode(typeof(SocialShareTumblr), @"Text", @"SocialShareTumblrText");
         }
 
         #endregion

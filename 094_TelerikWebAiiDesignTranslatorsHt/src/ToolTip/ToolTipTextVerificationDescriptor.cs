@@ -154,7 +154,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
         public override void ToCode()
         {
             // Generated code checks RadToolTip.Text against the expected Text value.
-            ToCode(typeof(RadToolTip), "Text", Text);
+            ToCode(typeof(RadToolTip), "Text", "Text");
         }
 
         #region IExtendedParamEditorInfo Interface implementation

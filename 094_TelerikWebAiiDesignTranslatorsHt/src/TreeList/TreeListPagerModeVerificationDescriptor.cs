@@ -138,9 +138,9 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         /// </summary>
         public override void ToCode()
         {
-            // The generated code compares TreeListPager.Mode with the literal mode stored in this
-            // step.
-            base.ToCode(typeof(TreeListPager), "Mode", Mode);
+            // The generated code compares TreeListPager.Mode with this step's Mode (or the data
+            // column bound to it).
+            base.ToCode(typeof(TreeListPager), "Mode", "Mode");
         }
         #endregion
     }

@@ -169,7 +169,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
         {
             // The strings name the wrapper property and the descriptor property; keep them in step
             // with ExtractData and NodeHierarchicalIndex.
-            ToCode(typeof(Telerik.WebAii.Controls.Html.RadTreeView),
+            ToCode(typeof(Telerik.WebAii.Controls.Html.RadTreeNode),
                 "HierarchicalIndex",
                 "NodeHierarchicalIndex");
         }

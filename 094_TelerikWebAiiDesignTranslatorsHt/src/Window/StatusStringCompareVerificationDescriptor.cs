@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
 
         public override void ToCode()
         {
-            this.ToCode(typeof(RadWindow), "Status", this.Status);
+            this.ToCode(typeof(RadWindow), "Status", "Status");
         }
 
         public void GetExtendedEditorInfo(DescriptorValueStore valueStore)

@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
 
         public override void ToCode()
         {
-            this.ToCode(typeof(RadWindow), "Title", this.Title);
+            this.ToCode(typeof(RadWindow), "Title", "Title");
         }
 
         public void GetExtendedEditorInfo(DescriptorValueStore valueStore)
