@@ -62,6 +62,21 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
             Assert.Contains("Covers, false, " + count.Timeout + ");", wait);
         }
 
+        [Fact]
+        public void A_property_verification_bound_to_a_data_column_compares_against_the_column()
+        {
+            var count = new CoverFlowIntegerPropertyVerification(new FrameworkElement(), 5, "Items.Count", "item count");
+            AddElement(count, "Covers", typeof(RadCoverFlow));
+            // the (Bindings) editor keys a binding by the step's data-driven property
+            count.DataBindingExpressions["Value"] = "$(Expected)";
+
+            string code = Code(count);
+
+            Assert.Contains("Covers.Items.Count, ", code);
+            Assert.Contains("Data[\"Expected\"]", code);
+            Assert.DoesNotContain("Covers.Items.Count, 5,", code);
+        }
+
         [Theory]
         [InlineData(true, "Assert.AreEqual(true, ", "is")]
         [InlineData(false, "Assert.AreNotEqual(true, ", "is not")]

@@ -357,11 +357,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
 
             this.TestMethod.Statements.Add(new CodeCommentStatement(CustomOrFriendlyDescription));
 
-            if (this.IsDataBound(PropertyName))
+            if (this.IsDataBound("Value"))
             {
                 // Data-bound steps read the expected value from the data source instead of the
                 // stored literal.
-                expectedValueExpression = ((DataBound)this.BindDataCode(PropertyName)).GetDataStatement(this.CodeGenMode, this.GetProjectLanguage());
+                expectedValueExpression = ((DataBound)this.BindDataCode("Value")).GetDataStatement(this.CodeGenMode, this.GetProjectLanguage());
             }
             else
             {
