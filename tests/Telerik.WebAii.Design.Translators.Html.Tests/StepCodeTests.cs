@@ -1,5 +1,7 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.Linq;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
@@ -19,6 +21,9 @@ using Telerik.WebAii.Design.Translators.Html.ToolTip;
 using Telerik.WebAii.Design.Translators.Html.TreeList;
 using Telerik.WebAii.Design.Translators.Html.TreeView;
 using Telerik.WebAii.Design.Translators.Html.Window;
+using Telerik.WebAii.Design.Translators.Html.PivotGrid;
+using Telerik.WebAii.Design.Translators.Html.Slider;
+using Telerik.WebAii.Design.Translators.Html.Spell;
 using MenuOrientationType = Telerik.TestingFramework.Controls.KendoUI.MenuOrientationType;
 using Xunit;
 using static Tests.Shared.StepCode;
@@ -30,7 +35,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     /// property by the name of its own property: a rotator scroll sets the rotator's scroll direction, a rating click
     /// sets the rating's selected value, a Kendo menu orientation check asserts the menu's orientation, and a count, index
     /// or text check hands the control's property name to the control's assert, which reads that property by name when the
-    /// coded test runs, with the value of the step's own property. Shown offline: the step's element is its find expression only.
+    /// coded test runs, with the value of the step's own property; an is-or-is-not check's code names a member the control's
+    /// wrapper has, so it compiles against the wrapper. Shown offline: the step's element is its find expression only.
     /// </summary>
     public class StepCodeTests
     {
@@ -120,6 +126,53 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             string code = Code(check);
 
             Assert.Contains("Pages.Shop.Target.ControlAssert()." + expected, code);
+        }
+
+        public static IEnumerable<object[]> IsOrIsNotChecks()
+        {
+            yield return new object[] { new AllowFieldsReorderingVerificationDescriptor(), typeof(RadPivotGrid) };
+            yield return new object[] { new ContextualTabsEnabled(), typeof(RadRibbonBar) };
+            yield return new object[] { new SliderValueVerificationDescriptor { SliderValue = 25m }, typeof(RadSlider) };
+            yield return new object[] { new SocialShareBloggerVisibleVerificationDescriptor(), typeof(SocialShareBlogger) };
+            yield return new object[] { new SocialShareDeliciousVisibleVerificationDescriptor(), typeof(SocialShareDelicious) };
+            yield return new object[] { new SocialShareDiggVisibleVerificationDescriptor(), typeof(SocialShareDigg) };
+            yield return new object[] { new SocialShareFaceBookVisibleVerificationDescriptor(), typeof(SocialShareFacebook) };
+            yield return new object[] { new SocialShareGoogleBookmarksVisibleVerificationDescriptor(), typeof(SocialShareGoogleBookmarks) };
+            yield return new object[] { new SocialShareLinkedInVisibleVerificationDescriptor(), typeof(SocialShareLinkedIn) };
+            yield return new object[] { new SocialShareMySpaceVisibleVerificationDescriptor(), typeof(SocialShareMySpace) };
+            yield return new object[] { new SocialShareRedditVisibleVerificationDescriptor(), typeof(SocialShareReddit) };
+            yield return new object[] { new SocialShareStumbleUponVisibleVerificationDescriptor(), typeof(SocialShareStumbleUpon) };
+            yield return new object[] { new SocialShareCompactButtonVisibleVerificationDescriptor(), typeof(SocialShareCompactButton) };
+            yield return new object[] { new SocialShareSendEmailVisibleVerificationDescriptor(), typeof(SocialShareSendEmail) };
+            yield return new object[] { new SocialShareMailToVisibleVerificationDescriptor(), typeof(SocialShareMailTo) };
+            yield return new object[] { new SocialShareTumblrVisibleVerificationDescriptor(), typeof(SocialShareTumblr) };
+            yield return new object[] { new SocialShareTweeterVisibleVerificationDescriptor(), typeof(SocialShareTweeter) };
+            yield return new object[] { new DialogOpenerSkinVerificationDescriptor { DialogSkin = "Default" }, typeof(RadSpellDialog) };
+        }
+
+        [Theory]
+        [MemberData(nameof(IsOrIsNotChecks))]
+        public void An_is_or_is_not_checks_code_compiles_against_the_controls_wrapper(AutomationDescriptor check, Type controlType)
+        {
+            AddElement(check, "Target", controlType);
+
+            string code = Code(check);
+
+            // the coded test as the element's page holds it: Pages.Shop.Target is the control's wrapper
+            string source = "using System;\nusing ArtOfTest.Common.UnitTesting;\nnamespace Coded\n{\n"
+                + "public class ShopPage { public " + controlType.FullName + " Target { get { return null; } } }\n"
+                + "public class AppPages { public ShopPage Shop { get { return null; } } }\n"
+                + "public class CodedStep { public AppPages Pages { get { return null; } }\npublic void Step()\n{\n" + code + "}\n}\n}\n";
+            var parameters = new CompilerParameters(new[] { "System.dll", "System.Core.dll", typeof(ArtOfTest.Common.UnitTesting.Assert).Assembly.Location,
+                controlType.Assembly.Location, typeof(ArtOfTest.WebAii.Controls.HtmlControls.HtmlControl).Assembly.Location }) { GenerateInMemory = true };
+            CompilerResults results;
+            using (var provider = new Microsoft.CSharp.CSharpCodeProvider())
+            {
+                results = provider.CompileAssemblyFromSource(parameters, source);
+            }
+            results.TempFiles.Delete();
+
+            Assert.True(results.Errors.Count == 0, code + string.Join("\n", results.Errors.Cast<CompilerError>().Select(e => e.ErrorText)));
         }
     }
 }

@@ -531,8 +531,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
         {
             RadPivotGrid elem = this.ControlElement.As<RadPivotGrid>();
-            // Fields reordering is read from EnableFieldsDragDrop, but ToCode names
-            // AllowFieldsReordering.
+            // Fields reordering is read from EnableFieldsDragDrop.
             dataStore.Add("FieldsReordering", elem.EnableFieldsDragDrop);
         }
         public override VerificationResult Verify(DescriptorValueStore dataStore)
@@ -546,7 +545,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         }
         public override void ToCode()
         {
-            ToCode(typeof(RadPivotGrid), "AllowFieldsReordering");
+            ToCode(typeof(RadPivotGrid), "EnableFieldsDragDrop");
         }
         #endregion
 

@@ -612,7 +612,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
 
         public override void ToCode()
         {
-            ToCode(typeof(RadRibbonBar), "ContextTabsEnabled");
+            ToCode(typeof(RadRibbonBar), "ContextualTabsEnabled");
         }
     }
 

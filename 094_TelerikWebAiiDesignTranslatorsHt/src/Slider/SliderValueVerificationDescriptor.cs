@@ -38,7 +38,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         }
 
         /// <summary>
-        /// Serialised as "SliderValue". The same name is the store key and the code property.
+        /// Serialised as "SliderValue". The same name is the store key.
         /// </summary>
         [SentenceParam(IsExtractedValue = true)]
         [Description("Current value of the Slider.")]
@@ -98,11 +98,12 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
 
         public override void ToCode()
         {
-            // Emits a check of the RadSlider SliderValue property against the recorded value.
+            // Emits a check of the RadSlider CurrentValue property against SliderValue (or the data
+            // column bound to it).
             base.ToCode(
                 typeof(RadSlider),
-                "SliderValue",
-                this.SliderValue);
+                "CurrentValue",
+                this.BindDataCode("SliderValue"));
         }
     }
 }

@@ -62,7 +62,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ExtractData(ArtOfTest.Common.IAutomationHost targetHost, DescriptorValueStore dataStore)
         {
-            // The key "Visible" must stay identical here, in Verify and in ToCode.
+            // The key "Visible" must stay identical here and in Verify.
             dataStore.Add("Visible", ControlElement.As<SocialShareDelicious>().IsVisible());
         }
         public override VerificationResult Verify(DescriptorValueStore dataStore)
@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ToCode()
         {
-            ToCode(typeof(SocialShareDelicious), "Visible");
+            ToCode(typeof(SocialShareDelicious), "IsVisible()");
         }
     }
 

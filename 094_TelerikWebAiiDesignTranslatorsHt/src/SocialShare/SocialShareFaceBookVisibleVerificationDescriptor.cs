@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ExtractData(ArtOfTest.Common.IAutomationHost targetHost, DescriptorValueStore dataStore)
         {
-            // The key "FacebookVisible" differs from the other button checks. Verify and ToCode
+            // The key "FacebookVisible" differs from the other button checks. Verify
             // must use the same key.
             dataStore.Add("FacebookVisible", ControlElement.As<SocialShareFacebook>().IsVisible());
         }
@@ -81,8 +81,8 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ToCode()
         {
-            // The key passed here must match the one written in ExtractData.
-            ToCode(typeof (SocialShareFacebook), "FacebookVisible");
+            // The generated code calls IsVisible(), the member ExtractData reads.
+            ToCode(typeof (SocialShareFacebook), "IsVisible()");
         }
 
     }

@@ -62,7 +62,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ExtractData(ArtOfTest.Common.IAutomationHost targetHost, DescriptorValueStore dataStore)
         {
-            // The key "Visible" is shared with Verify and ToCode, so all three must change
+            // The key "Visible" is shared with Verify, so both must change
             // together.
             dataStore.Add("Visible", ControlElement.As<SocialShareReddit>().IsVisible());
         }
@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ToCode()
         {
-            ToCode(typeof(SocialShareReddit), "Visible");
+            ToCode(typeof(SocialShareReddit), "IsVisible()");
         }
     }
 

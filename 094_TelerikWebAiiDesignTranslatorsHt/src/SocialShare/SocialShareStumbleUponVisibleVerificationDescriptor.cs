@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ExtractData(ArtOfTest.Common.IAutomationHost targetHost, DescriptorValueStore dataStore)
         {
-            // The key "Visible" must match the one read in Verify and the one passed to ToCode.
+            // The key "Visible" must match the one read in Verify.
             dataStore.Add("Visible", ControlElement.As<SocialShareStumbleUpon>().IsVisible());
         }
         public override VerificationResult Verify(DescriptorValueStore dataStore)
@@ -78,7 +78,7 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
 
         public override void ToCode()
         {
-            ToCode(typeof(SocialShareStumbleUpon), "Visible");
+            ToCode(typeof(SocialShareStumbleUpon), "IsVisible()");
         }
     }
 

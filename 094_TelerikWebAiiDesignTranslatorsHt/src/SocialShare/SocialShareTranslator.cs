@@ -939,9 +939,9 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         /// </summary>
         public override void ToCode()
         {
-            // "Visible" names the member that the generated code checks on
+            // "IsVisible()" names the member that the generated code checks on
             // SocialShareCompactButton.
-            this.ToCode(typeof(SocialShareCompactButton), "Visible");
+            this.ToCode(typeof(SocialShareCompactButton), "IsVisible()");
         }
     }
 
@@ -1042,8 +1042,8 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         /// </summary>
         public override void ToCode()
         {
-            // "Visible" names the member that the generated code checks on SocialShareSendEmail.
-            this.ToCode(typeof(SocialShareSendEmail), "Visible");
+            // "IsVisible()" names the member that the generated code checks on SocialShareSendEmail.
+            this.ToCode(typeof(SocialShareSendEmail), "IsVisible()");
         }
     }
 
@@ -1146,8 +1146,8 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         /// </summary>
         public override void ToCode()
         {
-            // "Visible" names the member that the generated code checks on SocialShareMailTo.
-            this.ToCode(typeof(SocialShareMailTo), "Visible");
+            // "IsVisible()" names the member that the generated code checks on SocialShareMailTo.
+            this.ToCode(typeof(SocialShareMailTo), "IsVisible()");
         }
     }
 
@@ -1248,8 +1248,8 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         /// </summary>
         public override void ToCode()
         {
-            // "Visible" names the member that the generated code checks on SocialShareTumblr.
-            this.ToCode(typeof(SocialShareTumblr), "Visible");
+            // "IsVisible()" names the member that the generated code checks on SocialShareTumblr.
+            this.ToCode(typeof(SocialShareTumblr), "IsVisible()");
         }
     }
 }

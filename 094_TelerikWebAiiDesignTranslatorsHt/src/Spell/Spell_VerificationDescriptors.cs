@@ -188,9 +188,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
 
         public override void ToCode()
         {
-            // Passes the descriptor property name "DialogSkin" rather than the control property
-            // name DialogOpenerSkin.
-            ToCode(typeof(RadSpellDialog), "DialogSkin", DialogSkin);
+            // Checks the control property DialogOpenerSkin against DialogSkin (or the data column
+            // bound to it).
+            ToCode(typeof(RadSpellDialog), "DialogOpenerSkin", this.BindDataCode("DialogSkin"));
         }
 
         public override IQuickTask[] GetQuickTasks()
