@@ -24,6 +24,7 @@ using Telerik.WebAii.Design.Translators.Html.Window;
 using Telerik.WebAii.Design.Translators.Html.PivotGrid;
 using Telerik.WebAii.Design.Translators.Html.Slider;
 using Telerik.WebAii.Design.Translators.Html.Spell;
+using Telerik.WebAii.Design.Translators.Html.Scheduler;
 using MenuOrientationType = Telerik.TestingFramework.Controls.KendoUI.MenuOrientationType;
 using Xunit;
 using static Tests.Shared.StepCode;
@@ -36,7 +37,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     /// sets the rating's selected value, a Kendo menu orientation check asserts the menu's orientation, and a count, index
     /// or text check hands the control's property name to the control's assert, which reads that property by name when the
     /// coded test runs, with the value of the step's own property; an is-or-is-not check's code names a member the control's
-    /// wrapper has, so it compiles against the wrapper. Shown offline: the step's element is its find expression only.
+    /// wrapper has, so it compiles against the wrapper; an enum bound to a data column is read from the column's text when
+    /// the coded test runs. Shown offline: the step's element is its find expression only.
     /// </summary>
     public class StepCodeTests
     {
@@ -51,7 +53,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         }
 
         [Theory]
-        [InlineData("$(Way)", "Pages.Shop.Banner.ScrollDirection = ((Telerik.WebAii.Controls.Html.RotatorScrollDirection)(System.Convert.ChangeType(Data[\"Way\"], ")]
+        [InlineData("$(Way)", "Pages.Shop.Banner.ScrollDirection = ((Telerik.WebAii.Controls.Html.RotatorScrollDirection)(System.Enum.Parse(typeof(Telerik.WebAii.Controls.Html.RotatorScrollDirection), Data[\"Way\"].ToString())));")]
         [InlineData(null, "Pages.Shop.Banner.ScrollDirection = Telerik.WebAii.Controls.Html.RotatorScrollDirection.Right;")]
         public void A_rotator_scroll_sets_the_rotators_scroll_direction_fixed_or_from_the_data(string binding, string expected)
         {
@@ -132,7 +134,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         {
             yield return new object[] { new AllowFieldsReorderingVerificationDescriptor(), typeof(RadPivotGrid) };
             yield return new object[] { new ContextualTabsEnabled(), typeof(RadRibbonBar) };
-            yield return new object[] { new SliderValueVerificationDescriptor { SliderValue = 25m }, typeof(RadSlider) };
+            yield return new object[] { new SliderValueVerificationDescriptor { SliderValue = 25.5m }, typeof(RadSlider) };
             yield return new object[] { new SocialShareBloggerVisibleVerificationDescriptor(), typeof(SocialShareBlogger) };
             yield return new object[] { new SocialShareDeliciousVisibleVerificationDescriptor(), typeof(SocialShareDelicious) };
             yield return new object[] { new SocialShareDiggVisibleVerificationDescriptor(), typeof(SocialShareDigg) };
@@ -148,6 +150,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             yield return new object[] { new SocialShareTumblrVisibleVerificationDescriptor(), typeof(SocialShareTumblr) };
             yield return new object[] { new SocialShareTweeterVisibleVerificationDescriptor(), typeof(SocialShareTweeter) };
             yield return new object[] { new DialogOpenerSkinVerificationDescriptor { DialogSkin = "Default" }, typeof(RadSpellDialog) };
+            yield return new object[] { new ControlToCheckVerificationDescriptor { ControlToCheck = "Editor" }, typeof(RadSpellDialog) };
+            yield return new object[] { new LanguageVerificationDescriptor { LanguageType = LanguageType.Dictionary, Language = "en-US" }, typeof(RadSpellDialog) };
+            // a wait: Wait.For<the element's type>(c => c.ResourceString == ..., element, timeout)
+            yield return new object[] { new AppointmentResourcesVerificationDescriptor { Resources = "Room A", StepType = AutomationDescriptorType.Wait }, typeof(SchedulerAppointment) };
         }
 
         [Theory]
@@ -158,21 +164,54 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
 
             string code = Code(check);
 
-            // the coded test as the element's page holds it: Pages.Shop.Target is the control's wrapper
-            string source = "using System;\nusing ArtOfTest.Common.UnitTesting;\nnamespace Coded\n{\n"
+            // the coded test as the element's page holds it: Pages.Shop.Target is the control's wrapper, and the test's base
+            // class gives Wait; the file imports the control's namespace
+            string source = "using System;\nusing ArtOfTest.Common.UnitTesting;\nusing " + controlType.Namespace + ";\nnamespace Coded\n{\n"
                 + "public class ShopPage { public " + controlType.FullName + " Target { get { return null; } } }\n"
                 + "public class AppPages { public ShopPage Shop { get { return null; } } }\n"
-                + "public class CodedStep { public AppPages Pages { get { return null; } }\npublic void Step()\n{\n" + code + "}\n}\n}\n";
-            var parameters = new CompilerParameters(new[] { "System.dll", "System.Core.dll", typeof(ArtOfTest.Common.UnitTesting.Assert).Assembly.Location,
-                controlType.Assembly.Location, typeof(ArtOfTest.WebAii.Controls.HtmlControls.HtmlControl).Assembly.Location }) { GenerateInMemory = true };
+                + "public class CodedStep : ArtOfTest.WebAii.Design.BaseWebAiiTest { public AppPages Pages { get { return null; } }\npublic void Step()\n{\n" + code + "}\n}\n}\n";
+
+            CompilerResults results = Compile(source, controlType.Assembly.Location);
+
+            Assert.True(results.Errors.Count == 0, code + string.Join("\n", results.Errors.Cast<CompilerError>().Select(e => e.ErrorText)));
+        }
+
+        [Fact]
+        public void A_data_bound_enum_is_read_from_the_datas_text()
+        {
+            var scroll = new ScrollActionDescriptor { ScrollType = RotatorScrollType.Click, Direction = RotatorScrollDirection.Left };
+            AddElement(scroll, "Banner", typeof(RadRotator));
+            scroll.DataBindingExpressions["Direction"] = "$(Way)";
+            string code = Code(scroll);
+            string assignment = "Pages.Shop.Banner.ScrollDirection = ";
+            Assert.Contains(assignment, code);
+            string value = code.Substring(code.IndexOf(assignment) + assignment.Length);
+            value = value.Substring(0, value.IndexOf(";"));
+
+            // the generated value, run against a data row: the coded test's Data gives a column's value as text
+            string source = "using System;\nnamespace Coded\n{\npublic static class Step\n{\n"
+                + "public static object Value(System.Collections.Generic.IDictionary<string, object> Data) { return " + value + "; }\n}\n}\n";
+            CompilerResults results = Compile(source, typeof(RadRotator).Assembly.Location);
+            Assert.True(results.Errors.Count == 0, value + string.Join("\n", results.Errors.Cast<CompilerError>().Select(e => e.ErrorText)));
+            var data = new Dictionary<string, object> { { "Way", "Right" } };
+
+            object direction = results.CompiledAssembly.GetType("Coded.Step").GetMethod("Value").Invoke(null, new object[] { data });
+
+            Assert.Equal(RotatorScrollDirection.Right, direction);
+        }
+
+        private static CompilerResults Compile(string source, string controlAssembly)
+        {
+            var parameters = new CompilerParameters(new[] { "System.dll", "System.Core.dll", "System.Data.dll", typeof(ArtOfTest.Common.UnitTesting.Assert).Assembly.Location,
+                controlAssembly, typeof(ArtOfTest.WebAii.Controls.HtmlControls.HtmlControl).Assembly.Location,
+                typeof(ArtOfTest.WebAii.Design.BaseWebAiiTest).Assembly.Location, typeof(AutomationDescriptor).Assembly.Location }) { GenerateInMemory = true };
             CompilerResults results;
             using (var provider = new Microsoft.CSharp.CSharpCodeProvider())
             {
                 results = provider.CompileAssemblyFromSource(parameters, source);
             }
             results.TempFiles.Delete();
-
-            Assert.True(results.Errors.Count == 0, code + string.Join("\n", results.Errors.Cast<CompilerError>().Select(e => e.ErrorText)));
+            return results;
         }
     }
 }

@@ -225,6 +225,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
 
                 value = string.Format("\"{0}\"", result);
             }
+            else if (value.GetType() == typeof(decimal))
+            {
+                // A decimal literal takes the m suffix and a dot, whatever the current culture.
+                value = ((decimal)value).ToString(CultureInfo.InvariantCulture) + "m";
+            }
             else if (value.GetType() == typeof(DateTime))
             {
                 // Dates are emitted as text parsed at test run time, so the generated string

@@ -148,7 +148,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         public override void ToCode()
         {
             // BindDataCode lets generated code take a data-driven resource string.
-            ToCode(typeof(RadScheduler), "ResourceString", this.BindDataCode("Resources"));
+            ToCode(typeof(SchedulerAppointment), "ResourceString", this.BindDataCode("Resources"));
         }
 
         #endregion

@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
 
         public override void ToCode()
         {
-            ToCode(typeof(RadSpellDialog), "ControlToCheck", ControlToCheck);
+            ToCode(typeof(RadSpellDialog), "ControlToCheck", this.BindDataCode("ControlToCheck"));
         }
 
         public override IQuickTask[] GetQuickTasks()
@@ -329,7 +329,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
                     break;
             }
 
-            ToCode(typeof(RadSpellDialog), target, Language);
+            ToCode(typeof(RadSpellDialog), target, this.BindDataCode("Language"));
         }
     }
     #endregion

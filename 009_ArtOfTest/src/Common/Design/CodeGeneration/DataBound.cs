@@ -156,6 +156,13 @@ namespace ArtOfTest.Common.Design.CodeGeneration
                     "ChangeType",
                     indexer,
                     new CodeTypeOfExpression(_propertyType));
+                // ChangeType makes no enum from a row's text, so an enum is parsed from it.
+                if (_propertyType.IsEnum)
+                    changeType = new CodeMethodInvokeExpression(
+                        new CodeTypeReferenceExpression(typeof(System.Enum)),
+                        "Parse",
+                        new CodeTypeOfExpression(_propertyType),
+                        new CodeMethodInvokeExpression(indexer, "ToString"));
                 statement = new CodeCastExpression(_propertyType, changeType);
 
             }
