@@ -46,6 +46,21 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         }
     }
 
+    /// <summary>
+    /// Declared in no file of the first commit: written from its caller, 009's RecorderWindowManager, which injects it
+    /// (RunToStepRemoteRecorder) to record in a browser that a run-to-step execution left open.
+    /// </summary>
+    public static class RunToStepRemotedRecorderEntryPoint
+    {
+        public static int Connect(String hwndString)
+        {
+            // Call the internal connect to produce the same results
+            RemoteRecorder.ConnectInternal(hwndString, RecordingSurfaceType.RunToStep);
+
+            return 0;
+        }
+    }
+
     public static class WpfRemotedRecorderEntryPoint
     {
         public static int Connect(String hwndString)
