@@ -52,6 +52,21 @@ namespace ArtOfTest.WebAii.Design
         }
 
         /// <summary>
+        /// Stops following the orchestrator and its project's settings (the host closes; 012 starts another host on the
+        /// same orchestrator for each project it opens).
+        /// </summary>
+        internal void Close()
+        {
+            _orchestrator.ActiveProjectChanged -= OnActiveProjectChanged;
+            if (_settings != null)
+            {
+                _settings.SettingsChanged -= OnSettingsChanged;
+                _settings.TranslatorGroupEnabledChanged -= OnTranslatorGroupEnabledChanged;
+            }
+            _settings = null;
+        }
+
+        /// <summary>
         /// Follows the settings of the project the host opens, so that the connected recorders hear of their changes.
         /// </summary>
         private void OnActiveProjectChanged(object sender, ArtOfTest.Common.GenericEventArgs<string> e)
@@ -213,17 +228,20 @@ namespace ArtOfTest.WebAii.Design
 
         /// <summary>
         /// Keeps the callbacks in Orchestrator.RecorderCallers under the unique id of the host that the type's recorder
-        /// window is connected to, and tells the web recorder window, which waits for it, that its browser is ready.
+        /// window is connected to, and tells the web recorder window, which waits for it, that its browser is ready. The
+        /// web recorder window takes a registration only while it launches or attaches a browser (DoRegisterCallback).
         /// </summary>
         internal void RegisterInstance(TestType type, IHtmlRecorderHostEventCallbacks callbacks)
         {
             IRecorderWindowManager recorder;
             if (!Orchestrator.Current.Recorders.TryGetValue(type, out recorder))
                 return;
+            RecorderWindowManager webRecorder = recorder as RecorderWindowManager;
+            if (webRecorder != null && !webRecorder.DoRegisterCallback)
+                return;
             IAutomationHost host = recorder.GetActiveRecorderOrNull();
             if (host != null)
                 Orchestrator.Current.RecorderCallers[host.UniqueId] = callbacks;
-            RecorderWindowManager webRecorder = recorder as RecorderWindowManager;
             if (webRecorder != null)
                 webRecorder.SetBrowserReadyStatus(true);
         }

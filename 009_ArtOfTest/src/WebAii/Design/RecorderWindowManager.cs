@@ -46,9 +46,9 @@ namespace ArtOfTest.WebAii.Design
         string _introPageUrl;
 
         /// <summary>
-        /// Raised while a browser is being launched or attached (DoRegisterCallback). The host (RecorderHost)
-        /// accepts every registration and doesn't read it: _browserReady stays set after the first registration,
-        /// so a later attach clears this before its recorder registers.
+        /// Raised while a browser is being launched or attached, so the host knows to accept a
+        /// registration call from the injected recorder. The host reads it through
+        /// DoRegisterCallback.
         /// </summary>
         bool _registerCallback;
 
@@ -60,7 +60,7 @@ namespace ArtOfTest.WebAii.Design
 
         /// <summary>
         /// Set from outside through SetBrowserReadyStatus. WaitForRecorderCallBackReady polls it,
-        /// and RecycleManager clears it.
+        /// and RecycleManager and each attach clear it.
         /// </summary>
         volatile bool _browserReady;
 
@@ -158,6 +158,7 @@ namespace ArtOfTest.WebAii.Design
                     #endregion
 
                     _registerCallback = true;
+                    _browserReady = false;
                     // In IE with the start page requested, this stays false, so InitPage may still
                     // navigate to the intro page.
                     _isNavigating = !ie || !showStartPage;

@@ -862,7 +862,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             if (Orchestrator.Current != null && Orchestrator.Current.UIProject == this)
                 Orchestrator.Current = null;
             if (RecorderServiceHost != null)
+            {
+                ((RecorderHost)RecorderServiceHost.SingletonInstance).Close();
                 RecorderServiceHost.Abort();
+            }
             RecorderServiceHost = null;
         }
 
