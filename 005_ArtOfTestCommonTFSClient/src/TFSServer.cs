@@ -1841,12 +1841,12 @@ namespace ArtOfTest.Common.TFSClient
         }
 
         /// <summary>
-        /// An item whose add is still pending is not on the server yet, so the add is undone
-        /// rather than a delete pended on it.
+        /// A removed item is left to the server's own delete: a pending delete stays pending (undoing
+        /// it would bring the file back), and deleting an item whose add is pending undoes the add.
         /// </summary>
         public bool ShouldRevertAddedFilesOnRemove
         {
-            get { return true; }
+            get { return false; }
         }
 
         /// <summary>
