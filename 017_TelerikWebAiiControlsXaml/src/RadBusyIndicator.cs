@@ -1,3 +1,5 @@
+// RadBusyIndicator is declared in no file of the first commit: written from its interface (IRadBusyIndicator, 017) and the 095 translators
+// that cast to it, after the toolbox wrapper beside it.
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 

@@ -1,3 +1,5 @@
+// RadDiagramNavigationPane is declared in no file of the first commit: written from its interface (IRadDiagramNavigationPane, 017) and the 095 translators
+// that cast to it, after the toolbox wrapper beside it.
 using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 

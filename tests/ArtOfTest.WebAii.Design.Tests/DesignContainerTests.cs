@@ -35,6 +35,8 @@ namespace ArtOfTest.WebAii.Design.Tests
         {
             Orchestrator.Current = null;
             var host = new StandaloneHost();
+            string[] introFiles = { System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Intro.html"), System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Intro.png") };
+            bool hadIntro = System.IO.File.Exists(introFiles[0]);
             host.Startup();
             Orchestrator orchestrator = Orchestrator.Current;
             try
@@ -62,6 +64,8 @@ namespace ArtOfTest.WebAii.Design.Tests
                 IRecorderWindowManager recorder;
                 if (orchestrator.Recorders.TryGetValue(TestType.Web, out recorder))
                     ((IWebRecorderWindowManager)recorder).Manager.Dispose();
+                if (!hadIntro)
+                    Array.ForEach(introFiles, System.IO.File.Delete);
             }
         }
     }

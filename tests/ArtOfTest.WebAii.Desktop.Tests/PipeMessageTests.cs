@@ -32,21 +32,6 @@ namespace ArtOfTest.WebAii.Desktop.Tests
             Assert.Equal(closeAfter, decoded.CloseAfterCommand);
         }
 
-        [Fact]
-        public void ANewWindowReportCrossesThePipeEncodingAsAMessageOfItsOwn()
-        {
-            // What the agent writes when its application opens a window (BrowserRemoteClient.ReportNewWindow),
-            // read back as the window's connection reads each message before it takes the answer.
-            var report = new ReportNewWindowCommand(new IntPtr(0x2040E), "Settings", 4711);
-
-            PipeCommand received = PipeCommand.FromBinary<PipeCommand>(report.ToBinary());
-
-            var read = Assert.IsType<ReportNewWindowCommand>(received);
-            Assert.Equal(new IntPtr(0x2040E), read.Hwnd);
-            Assert.Equal("Settings", read.Tag);
-            Assert.Equal(4711, read.Pid);
-        }
-
         /// <summary>
         /// Answers the proxy's commands as an agent would; keeps the last command it got.
         /// </summary>

@@ -1,3 +1,5 @@
+// AdornerWindow is declared in no file of the first commit: the plainest window that shows AnnotatorUI (an
+// IAdornerWindowContent) over the annotated host, written for Annotator.
 using System;
 using System.Drawing;
 using System.Threading;

@@ -200,9 +200,9 @@ namespace Telerik.TestStudio.BaseUI.UI
             content.ButtonStateChanged += enableButton;
             content.RequestTitleChange += setTitle;
             content.DialogResultAction += handleAction;
-            content.InitializeButtonStates();
 
             window.DialogContent = content;
+            content.InitializeButtonStates();
 
             window.PreviewKeyDown += (s, e) =>
             {

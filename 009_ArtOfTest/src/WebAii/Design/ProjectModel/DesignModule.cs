@@ -1,3 +1,6 @@
+// DesignModule is declared in no file of the first commit: written from what the designer resolves from the host's
+// AppContainer and its project scopes (ProjectViewModel, TestListsViewModel, the named progress reporters,
+// ProjectDataManager and the providers, TestStudioSourceControlProvider).
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {
     using Autofac;

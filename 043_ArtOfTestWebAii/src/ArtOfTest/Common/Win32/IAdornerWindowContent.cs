@@ -1,3 +1,5 @@
+// IAdornerWindowContent is declared in no file of the first commit: written from its implementer, 043's AnnotatorUI
+// (the members it implements), which AdornerWindow hosts.
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 
