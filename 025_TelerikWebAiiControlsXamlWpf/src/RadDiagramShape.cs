@@ -1,7 +1,5 @@
 // RadDiagramShape is declared in no file of the first commit: written from its interface (IRadDiagramShape, 017) and the 095 translators
 // that cast to it, after the toolbox wrapper beside it.
-using System.Drawing;
-using ArtOfTest.WebAii.Controls.Xaml;
 using ArtOfTest.WebAii.Silverlight;
 
 namespace Telerik.WebAii.Controls.Xaml.Wpf
@@ -11,95 +9,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     /// support is provided at all levels including: navigation, events, actions, verifications, and 
     /// design-time designers. <seealso cref="IRadDiagramShape"/>
     /// </summary>
-    public class RadDiagramShape : ArtOfTest.WebAii.Controls.Xaml.Wpf.ContentControl, IRadDiagramShape
+    public class RadDiagramShape : RadDiagramShapeBase, IRadDiagramShape
     {
-        private static AutomationProperty isSelectedProperty = new AutomationProperty(@"IsSelected", typeof(bool));
-
-        private static AutomationProperty positionProperty = new AutomationProperty(@"Position", typeof(ArtOfTest.WebAii.Controls.Xaml.Wpf.Point));
-
         private static AutomationProperty rotationAngleProperty = new AutomationProperty(@"RotationAngle", typeof(double));
-
-        /// <summary>
-        /// Gets whether the shape is selected.
-        /// </summary>
-        public bool IsSelected
-        {
-            get
-            {
-                return (bool)this.GetProperty(isSelectedProperty);
-            }
-        }
-
-        /// <summary>
-        /// Gets or sets the position of the shape.
-        /// </summary>
-        public ArtOfTest.WebAii.Silverlight.UI.Point ShapePosition
-        {
-            get
-            {
-                var position = (ArtOfTest.WebAii.Controls.Xaml.Wpf.Point)this.GetProperty(positionProperty);
-                return new ArtOfTest.WebAii.Silverlight.UI.Point() { X = position.X, Y = position.Y };
-            }
-            set
-            {
-                this.SetProperty(positionProperty, new ArtOfTest.WebAii.Controls.Xaml.Wpf.Point() { X = value.X, Y = value.Y });
-            }
-        }
-
-        /// <summary>
-        /// The shape's bounds relative to the diagram that holds it, the visible area.
-        /// </summary>
-        private RectangleF RelativeRectangle
-        {
-            get
-            {
-                return this.GetRectangle((FrameworkElement)this.Parent<IRadDiagram>());
-            }
-        }
-
-        /// <summary>
-        /// Gets the left edge of the shape relative to the diagram.
-        /// </summary>
-        public double RelativeLeft
-        {
-            get
-            {
-                return RelativeRectangle.Left;
-            }
-        }
-
-        /// <summary>
-        /// Gets the top edge of the shape relative to the diagram.
-        /// </summary>
-        public double RelativeTop
-        {
-            get
-            {
-                return RelativeRectangle.Top;
-            }
-        }
-
-        /// <summary>
-        /// Gets the right edge of the shape relative to the diagram.
-        /// </summary>
-        public double RelativeRight
-        {
-            get
-            {
-                return RelativeRectangle.Right;
-            }
-        }
-
-        /// <summary>
-        /// Gets the bottom edge of the shape relative to the diagram.
-        /// </summary>
-        public double RelativeBottom
-        {
-            get
-            {
-                return RelativeRectangle.Bottom;
-            }
-        }
 
         /// <summary>
         /// Gets the angle (in degrees) by which the shape is rotated.
