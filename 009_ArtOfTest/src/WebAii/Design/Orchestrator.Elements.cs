@@ -193,10 +193,8 @@ namespace ArtOfTest.WebAii.Design
         {
             if (descriptor == null || highlightingDisabled.Contains(descriptor.TechnologyType))
                 return;
-            IRecorderWindowManager manager = GetRecorderWindowManagerFromTechnology(descriptor.TechnologyType);
-            IAutomationHost host = manager == null ? null : manager.GetActiveRecorderOrNull();
-            UI.RecordingSurface.IHtmlRecorderHostEventCallbacks caller;
-            if (host != null && RecorderCallers.TryGetValue(host.UniqueId, out caller))
+            UI.RecordingSurface.IHtmlRecorderHostEventCallbacks caller = GetConnectedCaller(GetRecorderWindowManagerFromTechnology(descriptor.TechnologyType));
+            if (caller != null)
                 caller.HighlightOnSurface(descriptor);
         }
     }

@@ -42,10 +42,8 @@ namespace ArtOfTest.WebAii.Design
         /// </summary>
         public void ShowRecoderWindow(TechnologyType technology, RecorderMode mode)
         {
-            IRecorderWindowManager manager = GetRecorderWindowManagerFromTechnology(technology);
-            IAutomationHost host = manager == null ? null : manager.GetActiveRecorderOrNull();
-            IHtmlRecorderHostEventCallbacks caller;
-            if (host != null && RecorderCallers.TryGetValue(host.UniqueId, out caller))
+            IHtmlRecorderHostEventCallbacks caller = GetConnectedCaller(GetRecorderWindowManagerFromTechnology(technology));
+            if (caller != null)
                 caller.ShowRecorderWindow(mode);
         }
 
@@ -57,11 +55,20 @@ namespace ArtOfTest.WebAii.Design
         {
             if (element == null)
                 return;
-            IRecorderWindowManager manager = GetRecorderWindowManagerFromTechnology(element.TechnologyType);
+            IHtmlRecorderHostEventCallbacks caller = GetConnectedCaller(GetRecorderWindowManagerFromTechnology(element.TechnologyType));
+            if (caller != null)
+                caller.LocateInDom(element, true);
+        }
+
+        /// <summary>
+        /// The callbacks of the recorder connected to the host the recorder window is on now; null with no window, no
+        /// connected host, or no recorder registered for it.
+        /// </summary>
+        internal IHtmlRecorderHostEventCallbacks GetConnectedCaller(IRecorderWindowManager manager)
+        {
             IAutomationHost host = manager == null ? null : manager.GetActiveRecorderOrNull();
             IHtmlRecorderHostEventCallbacks caller;
-            if (host != null && RecorderCallers.TryGetValue(host.UniqueId, out caller))
-                caller.LocateInDom(element, true);
+            return host != null && RecorderCallers.TryGetValue(host.UniqueId, out caller) ? caller : null;
         }
     }
 }

@@ -108,13 +108,7 @@ namespace ArtOfTest.WebAii.Design
         /// </summary>
         private IEnumerable<IHtmlRecorderHostEventCallbacks> ConnectedCallers()
         {
-            foreach (IRecorderWindowManager recorder in _orchestrator.Recorders.Values)
-            {
-                IAutomationHost host = recorder.GetActiveRecorderOrNull();
-                IHtmlRecorderHostEventCallbacks caller;
-                if (host != null && _orchestrator.RecorderCallers.TryGetValue(host.UniqueId, out caller))
-                    yield return caller;
-            }
+            return _orchestrator.Recorders.Values.Select(_orchestrator.GetConnectedCaller).Where(caller => caller != null).ToList();
         }
 
         /// <summary>
