@@ -151,11 +151,6 @@ namespace ArtOfTest.Common.Design.CodeGeneration
                 // The generated code converts with Convert.ChangeType and then casts, because a
                 // row value typed as object cannot be cast straight to a value type that differs
                 // from its boxed type.
-                changeType = new CodeMethodInvokeExpression(
-                    new CodeTypeReferenceExpression(typeof(System.Convert)),
-                    "ChangeType",
-                    indexer,
-                    new CodeTypeOfExpression(_propertyType));
                 // ChangeType makes no enum from a row's text, so an enum is parsed from it.
                 if (_propertyType.IsEnum)
                     changeType = new CodeMethodInvokeExpression(
@@ -163,6 +158,12 @@ namespace ArtOfTest.Common.Design.CodeGeneration
                         "Parse",
                         new CodeTypeOfExpression(_propertyType),
                         new CodeMethodInvokeExpression(indexer, "ToString"));
+                else
+                    changeType = new CodeMethodInvokeExpression(
+                        new CodeTypeReferenceExpression(typeof(System.Convert)),
+                        "ChangeType",
+                        indexer,
+                        new CodeTypeOfExpression(_propertyType));
                 statement = new CodeCastExpression(_propertyType, changeType);
 
             }
