@@ -36,6 +36,8 @@ namespace Telerik.JustMock.DebugWindow.Service.Tests
                 RedirectStandardOutput = true
             };
             startInfo.EnvironmentVariables["MONO_TRACE_LISTENER"] = "Console.Out";
+            // Mono routes Ctrl+C to CancelKeyPress only on a terminal type it knows (not TERM=dumb, as CI may have).
+            startInfo.EnvironmentVariables["TERM"] = "xterm";
             using (var host = new HostProcess(Process.Start(startInfo), AddressHelper.ServicesFromString(servicesString)))
             {
                 var output = host.Process.StandardOutput.ReadToEndAsync();
