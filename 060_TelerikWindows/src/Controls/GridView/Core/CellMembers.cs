@@ -19,7 +19,7 @@ namespace Telerik.Windows.Controls.GridView
     public partial class GridViewCell
     {
         public static readonly DependencyProperty IsCurrentProperty =
-            DependencyProperty.Register("IsCurrent", typeof(bool), typeof(GridViewCell), new PropertyMetadata(false, (d, e) => ((GridViewCell)d).ChangeVisualState(true)));
+            DependencyProperty.Register("IsCurrent", typeof(bool), typeof(GridViewCell), new PropertyMetadata(false, (d, e) => ((GridViewCell)d).OnIsCurrentChanged((bool)e.NewValue)));
 
         public static readonly DependencyProperty IsSelectedProperty =
             DependencyProperty.Register("IsSelected", typeof(bool), typeof(GridViewCell), new PropertyMetadata(false, (d, e) => ((GridViewCell)d).ChangeVisualState(true)));
@@ -41,6 +41,12 @@ namespace Telerik.Windows.Controls.GridView
 
         private object originalToolTip;
         private bool hasOriginalToolTip;
+
+        public GridViewCell()
+        {
+            this.Loaded += this.OnCellLoaded;
+            this.Unloaded += this.OnCellUnloaded;
+        }
 
         public bool IsCurrent
         {
@@ -244,7 +250,13 @@ namespace Telerik.Windows.Controls.GridView
                 FrameworkElement editor = this.Column.CreateCellEditElement(this, this.DataContext);
                 var presenter = new GridViewEditorPresenter { Content = editor };
                 this.Content = presenter;
+                GridViewDataControl grid = this.ParentDataControl;
+                GridViewPreparingCellForEditEventArgs args = grid != null ? grid.RaisePreparingCellForEdit(editor) : null;
                 this.Column.PrepareCellForEdit(editor, null);
+                if (grid != null)
+                {
+                    grid.RaisePreparedCellForEdit(args);
+                }
             }
             else
             {
@@ -473,6 +485,65 @@ namespace Telerik.Windows.Controls.GridView
             }
 
             GridVisualStates.GoToState(this, useTransitions, this.IsValid ? "Valid" : "InvalidUnfocused");
+        }
+
+        /// <summary>
+        /// A click on the cell goes to its grid, which makes the cell current or starts the edit;
+        /// touch input reaches the grid through OnTapDown instead.
+        /// </summary>
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            GridViewDataControl grid = this.ParentDataControl;
+            if (grid != null && !Telerik.Windows.Input.Touch.TouchManager.IsTouchInput(e.StylusDevice, this, e.OriginalSource as UIElement))
+            {
+                grid.OnCellMouseDown(this, e);
+            }
+        }
+
+        internal override void OnTapDown(Point position, int tapCount)
+        {
+            GridViewDataControl grid = this.ParentDataControl;
+            if (grid != null)
+            {
+                grid.OnTapDown(this, position, tapCount);
+            }
+
+            base.OnTapDown(position, tapCount);
+        }
+
+        private void OnCellLoaded(object sender, RoutedEventArgs e)
+        {
+            GridViewDataControl grid = this.ParentDataControl;
+            if (grid != null)
+            {
+                grid.RaiseCellLoaded(new CellEventArgs(this));
+            }
+        }
+
+        private void OnCellUnloaded(object sender, RoutedEventArgs e)
+        {
+            GridViewDataControl grid = this.ParentDataControl;
+            if (grid != null)
+            {
+                grid.RaiseCellUnloaded(new CellEventArgs(this));
+            }
+        }
+
+        /// <summary>
+        /// A cell made current (by a click or tap) becomes the grid's current cell; it turns back
+        /// when the grid keeps the current cell (an edit that can't be committed).
+        /// </summary>
+        private void OnIsCurrentChanged(bool newValue)
+        {
+            GridViewDataControl grid = this.ParentDataControl;
+            if (newValue && grid != null && !AreCellsTheSame(this, grid.CurrentCellInfo))
+            {
+                grid.CurrentCellInfo = new GridViewCellInfo(this);
+                this.IsCurrent = AreCellsTheSame(this, grid.CurrentCellInfo);
+            }
+
+            this.ChangeVisualState(true);
         }
 
         private void OnIsInEditModeChanged(bool newValue)

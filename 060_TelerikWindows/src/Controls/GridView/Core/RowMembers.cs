@@ -604,7 +604,9 @@ namespace Telerik.Windows.Controls.GridView
                 presenter.ClearValue(ContentPresenter.ContentProperty);
             }
 
+            this.SuspendHandlers();
             this.ClearValue(IsExpandedProperty);
+            this.ResumeHandlers();
         }
 
         internal void UpdateDetailsProvider()
@@ -851,6 +853,12 @@ namespace Telerik.Windows.Controls.GridView
             if (this.IsExpanded)
             {
                 this.PopulateHierarchyContent();
+            }
+
+            // Values restored or cleared for a recycled row (handlers suspended) are no change of the row.
+            if (this.suspendCount == 0 && this.GridViewDataControl != null)
+            {
+                this.GridViewDataControl.RaiseRowIsExpandedChanged(this);
             }
         }
 

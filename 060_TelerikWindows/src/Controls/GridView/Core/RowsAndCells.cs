@@ -131,5 +131,17 @@ namespace Telerik.Windows.Controls.GridView
         }
 
         public MergedCellInfo CellInfo { get; internal set; }
+
+        /// <summary>
+        /// A click on the merged cell makes it current or starts its edit, as the grid's edit triggers say.
+        /// </summary>
+        protected override void OnMouseLeftButtonDown(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            if (this.ParentDataControl != null)
+            {
+                GridViewDataControl.OnMergedCellMouseDown(this);
+            }
+        }
     }
 }
