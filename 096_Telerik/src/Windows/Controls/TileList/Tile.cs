@@ -67,7 +67,7 @@ namespace Telerik.Windows.Controls
             DependencyProperty.Register("DisplayIndex", typeof(int?), typeof(Tile), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsParentArrange));
 
         public static readonly DependencyProperty IsSelectedProperty =
-            System.Windows.Controls.Primitives.Selector.IsSelectedProperty.AddOwner(typeof(Tile), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            System.Windows.Controls.Primitives.Selector.IsSelectedProperty.AddOwner(typeof(Tile), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnIsSelectedChanged));
 
         public static readonly DependencyProperty GroupProperty =
             DependencyProperty.Register("Group", typeof(TileGroup), typeof(Tile), new PropertyMetadata(null));
@@ -129,6 +129,20 @@ namespace Telerik.Windows.Controls
         protected override AutomationPeer OnCreateAutomationPeer()
         {
             return new TileAutomationPeer(this);
+        }
+
+        /// <summary>
+        /// A change of IsSelected made in code or by a binding goes to the tile list's selection;
+        /// the list's own changes come back here inside its selection batch and are left alone there.
+        /// </summary>
+        private static void OnIsSelectedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            Tile tile = (Tile)d;
+            RadTileList tileList = tile.ParentTileList;
+            if (tileList != null)
+            {
+                tileList.HandledIsSelectedChanged(tile);
+            }
         }
 
         private void OnTap(object sender, TapEventArgs e)
