@@ -110,7 +110,7 @@ namespace Telerik.Windows.Controls
 
 		private static readonly DependencyPropertyKey CurrentAppointmentPropertyKey = DependencyProperty.RegisterReadOnly("CurrentAppointment", typeof(object), typeof(ScheduleViewBase), null);
 
-		private static readonly DependencyPropertyKey MouseOverSlotPropertyKey = DependencyProperty.RegisterReadOnly("MouseOverSlot", typeof(Slot), typeof(ScheduleViewBase), null);
+		private static readonly DependencyPropertyKey MouseOverSlotPropertyKey = DependencyProperty.RegisterReadOnly("MouseOverSlot", typeof(Slot), typeof(ScheduleViewBase), new PropertyMetadata(OnMouseOverSlotChanged));
 
 		/// <summary>
 		/// The default comes from DefaultOrientation as read while the static fields are
@@ -118,7 +118,7 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		private static readonly DependencyPropertyKey EffectiveOrientationPropertyKey = DependencyProperty.RegisterReadOnly("EffectiveOrientation", typeof(Orientation), typeof(ScheduleViewBase), new PropertyMetadata(DefaultOrientation, OnChangedUpdateVisualState));
 
-		private static readonly DependencyPropertyKey VisibleRangePropertyKey = DependencyProperty.RegisterReadOnly("VisibleRange", typeof(IDateSpan), typeof(ScheduleViewBase), null);
+		private static readonly DependencyPropertyKey VisibleRangePropertyKey = DependencyProperty.RegisterReadOnly("VisibleRange", typeof(IDateSpan), typeof(ScheduleViewBase), new PropertyMetadata(new DateSpan(), OnVisibleRangePropertyChanged));
 
 		private static readonly DependencyPropertyKey VisibleRangeDurationPropertyKey = DependencyProperty.RegisterReadOnly("VisibleRangeDuration", typeof(TimeSpan), typeof(ScheduleViewBase), null);
 
@@ -133,7 +133,7 @@ namespace Telerik.Windows.Controls
 		/// <summary>
 		/// Defaults to true.
 		/// </summary>
-		public static readonly DependencyProperty RetainScrollPositionProperty = DependencyProperty.Register("RetainScrollPosition", typeof(bool), typeof(ScheduleViewBase), new PropertyMetadata(true));
+		public static readonly DependencyProperty RetainScrollPositionProperty = DependencyProperty.Register("RetainScrollPosition", typeof(bool), typeof(ScheduleViewBase), new PropertyMetadata(true, OnRetainScrollPositionPropertyChanged));
 
 		/// <summary>
 		/// The property is shared with ScrollingSettingsBase via AddOwner. The callback forwards
@@ -246,7 +246,7 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		public static readonly RoutedEvent AppointmentSelectionChangedEvent = EventManager.RegisterRoutedEvent("AppointmentSelectionChanged", RoutingStrategy.Bubble, typeof(EventHandler<SelectionChangedEventArgs>), typeof(ScheduleViewBase));
 
-		public static readonly DependencyProperty DragVisualCueTemplateProperty = DependencyProperty.Register("DragVisualCueTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), null);
+		public static readonly DependencyProperty DragVisualCueTemplateProperty = DependencyProperty.Register("DragVisualCueTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), new PropertyMetadata(OnDragVisualCueTemplateChanged));
 
 		public static readonly DependencyProperty DragVisualTemplateProperty = DependencyProperty.Register("DragVisualTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), null);
 
@@ -345,7 +345,7 @@ namespace Telerik.Windows.Controls
 		/// <summary>
 		/// Identifies the <see cref="SpecialSlotStyleSelectorProperty"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty SpecialSlotStyleSelectorProperty = DependencyProperty.Register("SpecialSlotStyleSelector", typeof(StyleSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnAppointmentsSourceChanged));
+		public static readonly DependencyProperty SpecialSlotStyleSelectorProperty = DependencyProperty.Register("SpecialSlotStyleSelector", typeof(StyleSelector), typeof(ScheduleViewBase), new PropertyMetadata(OnSpecialSlotStyleSelectorPropertyChanged));
 
 		/// <summary>
 		/// A dependency property for the CurrentAppointment.
@@ -450,9 +450,9 @@ namespace Telerik.Windows.Controls
 
 		public static readonly DependencyProperty EditedOccurrenceProperty = EditedOccurrencePropertyKey.DependencyProperty;
 
-		public static readonly DependencyProperty InlineEditingTemplateProperty = DependencyProperty.Register("InlineEditingTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), null);
+		public static readonly DependencyProperty InlineEditingTemplateProperty = DependencyProperty.Register("InlineEditingTemplate", typeof(DataTemplate), typeof(ScheduleViewBase), new PropertyMetadata(OnInlineEditTemplatePropertyChanged));
 
-		public static readonly DependencyProperty IsInlineEditingEnabledProperty = DependencyProperty.Register("IsInlineEditingEnabled", typeof(bool), typeof(ScheduleViewBase), null);
+		public static readonly DependencyProperty IsInlineEditingEnabledProperty = DependencyProperty.Register("IsInlineEditingEnabled", typeof(bool), typeof(ScheduleViewBase), new PropertyMetadata(OnIsInlineEditingEnabledPropertyChanged));
 
 		public static readonly DependencyProperty RecurrenceChoiceDialogDefaultRecurrenceModeProperty = DependencyProperty.Register("RecurrenceChoiceDialogDefaultRecurrenceMode", typeof(RecurrenceMode), typeof(ScheduleViewBase), null);
 		#endregion
