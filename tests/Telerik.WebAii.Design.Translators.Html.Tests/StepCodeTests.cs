@@ -25,6 +25,9 @@ using Telerik.WebAii.Design.Translators.Html.PivotGrid;
 using Telerik.WebAii.Design.Translators.Html.Slider;
 using Telerik.WebAii.Design.Translators.Html.Spell;
 using Telerik.WebAii.Design.Translators.Html.Scheduler;
+using Telerik.WebAii.Design.Translators.Html.Notification;
+using Telerik.WebAii.Design.Translators.Html.Splitter;
+using Telerik.WebAii.Design.Translators.Html.ImageEditor;
 using MenuOrientationType = Telerik.TestingFramework.Controls.KendoUI.MenuOrientationType;
 using Xunit;
 using static Tests.Shared.StepCode;
@@ -37,8 +40,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     /// sets the rating's selected value, a Kendo menu orientation check asserts the menu's orientation, and a count, index
     /// or text check hands the control's property name to the control's assert, which reads that property by name when the
     /// coded test runs, with the value of the step's own property; an is-or-is-not check's code names a member the control's
-    /// wrapper has, so it compiles against the wrapper; an enum bound to a data column is read from the column's text when
-    /// the coded test runs. Shown offline: the step's element is its find expression only.
+    /// wrapper has, so it compiles against the wrapper; a string check of an enum-valued property hands the assert the enum's
+    /// name, or the text of the data column it is bound to; an enum bound to a data column is read from the column's text
+    /// when the coded test runs. Shown offline: the step's element is its find expression only.
     /// </summary>
     public class StepCodeTests
     {
@@ -117,6 +121,14 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             yield return new object[] { new SocialShareTumblrTextVerificationDescriptor { SocialShareTumblrText = "Share" }, typeof(SocialShareTumblr), "StringValue(\"Text\", \"Share\"," };
             yield return new object[] { new SocialShareMainButtonsCountDescriptor { SocialShareMainButtonsCount = 5 }, typeof(RadSocialShare), "NumberValue(\"MainButtonsCount\", 5," };
             yield return new object[] { new SocialShareTweeterTextVerificationDescriptor { SocialShareTweeterText = "Share" }, typeof(SocialShareTweeter), "StringValue(\"Text\", \"Share\"," };
+            // a string check of an enum-valued property: the step's value is written as the enum's name, the text Verify compares
+            yield return new object[] { new NotificationAnimationVerificationDescriptor { NotificationAnimation = NotificationAnimation.Fade }, typeof(RadNotification), "StringValue(\"Animation\", \"Fade\"," };
+            yield return new object[] { new NotificationLoadTypeVerificationDescriptor { NotificationLoadType = NotificationLoadType.EveryShow }, typeof(RadNotification), "StringValue(\"LoadType\", \"EveryShow\"," };
+            yield return new object[] { new NotificationPositionVerificationDescriptor { NotificationPosition = NotificationPosition.BottomRight }, typeof(RadNotification), "StringValue(\"Position\", \"BottomRight\"," };
+            yield return new object[] { new NotificationScrollingVerificationDescriptor { NotificationScrolling = NotificationScrolling.Y }, typeof(RadNotification), "StringValue(\"Scrolling\", \"Y\"," };
+            yield return new object[] { new SlideDirectionVerificationDescriptor { SlideDirection = SplitterSlideDirection.Left }, typeof(RadSlidingZone), "StringValue(\"SlideDirection\", \"Left\"," };
+            yield return new object[] { new SplitterOrientationVerificationDescriptor { Orientation = SplitterOrientation.Vertical }, typeof(RadSplitter), "StringValue(\"Orientation\", \"Vertical\"," };
+            yield return new object[] { new ImageEditorFlipModeVerificationDescriptor { ImageEditorFlipMode = ImageEditorFlip.Both }, typeof(RadImageEditor), "StringValue(\"FlipMode\", \"Both\"," };
         }
 
         [Theory]
@@ -130,7 +142,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             Assert.Contains("Pages.Shop.Target.ControlAssert()." + expected, code);
         }
 
-        public static IEnumerable<object[]> IsOrIsNotChecks()
+        public static IEnumerable<object[]> CompiledChecks()
         {
             yield return new object[] { new AllowFieldsReorderingVerificationDescriptor(), typeof(RadPivotGrid) };
             yield return new object[] { new ContextualTabsEnabled(), typeof(RadRibbonBar) };
@@ -154,11 +166,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             yield return new object[] { new LanguageVerificationDescriptor { LanguageType = LanguageType.Dictionary, Language = "en-US" }, typeof(RadSpellDialog) };
             // a wait: Wait.For<the element's type>(c => c.ResourceString == ..., element, timeout)
             yield return new object[] { new AppointmentResourcesVerificationDescriptor { Resources = "Room A", StepType = AutomationDescriptorType.Wait }, typeof(SchedulerAppointment) };
+            // a string check of an enum-valued property bound to a data column: StringValue takes the column's text
+            yield return new object[] { new NotificationPositionVerificationDescriptor { DataBindingExpressions = { { "NotificationPosition", "$(Corner)" } } }, typeof(RadNotification) };
         }
 
         [Theory]
-        [MemberData(nameof(IsOrIsNotChecks))]
-        public void An_is_or_is_not_checks_code_compiles_against_the_controls_wrapper(AutomationDescriptor check, Type controlType)
+        [MemberData(nameof(CompiledChecks))]
+        public void A_checks_code_compiles_against_the_controls_wrapper(AutomationDescriptor check, Type controlType)
         {
             AddElement(check, "Target", controlType);
 

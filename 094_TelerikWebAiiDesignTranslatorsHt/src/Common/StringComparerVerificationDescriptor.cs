@@ -5,6 +5,7 @@ using System.ComponentModel;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common;
+using ArtOfTest.Common.Design.CodeGeneration;
 
 namespace Telerik.WebAii.Design.Translators.Html.Common
 {
@@ -86,11 +87,16 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
 
         protected void ToCode(Type controlType, string controlPropertyName, string descriptorPropertyName)
         {
-            // The control property is looked up so BindDataCode can use it. Type.GetProperty
-            // returns null when the control type has no public property with this name.
-            var controlProperty = controlType.GetProperty(controlPropertyName);
+            // StringValue takes the expected value as a string: a data column is read as a string
+            // (as the number comparer binds a nested property as int), and an enum value is
+            // written as its name, the text that Verify compares.
+            object expected = this.BindDataCode(descriptorPropertyName, controlPropertyName, typeof(string));
+            if (expected is NonBound && ((NonBound)expected).PropertyValue is Enum)
+            {
+                expected = ((NonBound)expected).PropertyValue.ToString();
+            }
             ToCodeMethod(controlType,
-                new object[] { controlPropertyName, this.BindDataCode(descriptorPropertyName, controlProperty), CompareType });
+                new object[] { controlPropertyName, expected, CompareType });
         }
 
         /// <summary>

@@ -606,7 +606,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         /// </summary>
         public override void ToCode()
         {
-            ToCode(typeof(RadNotification), "NotificationAnimation", NotificationAnimation.ToString());
+            ToCode(typeof(RadNotification), "Animation", "NotificationAnimation");
         }
 
         #endregion

@@ -113,7 +113,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         public override void ToCode()
         {
             // The expected value is emitted as its enum name.
-            ToCode(typeof(RadNotification), "NotificationPosition", this.NotificationPosition.ToString());
+            ToCode(typeof(RadNotification), "Position", "NotificationPosition");
         }
 
         #endregion

@@ -147,7 +147,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 		{
 			// The expected direction is passed as its enum name, so renaming an enum member
 			// changes the generated code and can break tests generated earlier.
-			ToCode(typeof(RadSlidingZone), "SlideDirection", this.SlideDirection.ToString());
+			ToCode(typeof(RadSlidingZone), "SlideDirection", "SlideDirection");
 		}
 
 		#endregion

@@ -333,7 +333,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
         public override void ToCode()
         {
             // The orientation goes into the generated code as its enum name text.
-            this.ToCode(typeof(RadSplitter), "Orientation", this.Orientation.ToString());
+            this.ToCode(typeof(RadSplitter), "Orientation", "Orientation");
         }
     }
     #endregion
