@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using Telerik.WebAii.Controls.Html;
 using Telerik.TestStudio.Translators.KendoUI.Grid;
 using Telerik.WebAii.Design.Translators.Html.SocialShare;
 using Xunit;
@@ -37,6 +39,16 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
                 || group.GetType().Assembly == typeof(KendoUIGridTranslatorGroup).Assembly).ToList();
             Assert.True(translatorGroups.Count > 10);
             Assert.All(translatorGroups, group => Assert.NotEmpty(group.Translators));
+        }
+
+        [Fact]
+        public void A_saved_org_chart_items_older_type_name_reads_as_the_group_item_wrapper()
+        {
+            // a saved step's element that names its control by the older translators' class name, read back as a
+            // test file is read: the name goes through the type mappings the Loader took from the groups
+            var element = new ElementDescriptor { HtmlControlTypeString = "Telerik.Web.UI.Translators.RadOrgChart.RadOrgChartItemHtmlControl" };
+
+            Assert.Equal(typeof(RadOrgChartGroupItem), element.HtmlControlType);
         }
     }
 }

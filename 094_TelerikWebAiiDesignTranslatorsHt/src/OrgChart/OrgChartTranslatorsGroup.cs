@@ -71,7 +71,7 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
                     mappings.Add("Telerik.Web.UI.Translators.RadOrgChart.RadOrgChartHtmlControl",
                         "Telerik.WebAii.Controls.Html.RadOrgChart");
                     mappings.Add("Telerik.Web.UI.Translators.RadOrgChart.RadOrgChartItemHtmlControl",
-                        "Telerik.WebAii.Controls.Html.RadOrgChartItem");
+                        "Telerik.WebAii.Controls.Html.RadOrgChartGroupItem");
                 }
                 return mappings;
             }
