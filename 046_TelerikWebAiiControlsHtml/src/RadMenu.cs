@@ -100,12 +100,12 @@ namespace Telerik.WebAii.Controls.Html
       get
       {
         IList<HtmlDiv> temp = this.popupDivs;
-        // Returns the first popup div whose style check passes, in document order. Returns null
-        // when none passes or the list is empty.
+        // Returns the first popup div, in document order, whose style attribute doesn't set
+        // display:none. Returns null when every one does or the list is empty.
         for (int i = 0; i < temp.Count; i++)
         {
           var item = temp[i];
-          if (item.Styles.Get("DISPAY") != "none")
+          if (item.Styles.Get("DISPLAY") != "none")
           {
             return item;
           }

@@ -146,6 +146,15 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "<li class='k-item' role='treeitem'><div><span class='k-in k-state-selected'>Older</span></div></li>" +
             "</ul></div></body></html>";
 
+        // A server-rendered menu (046) in its form, with two popup divs: the first closed (display:none), the second
+        // open.
+        private const string RadMenuPage =
+            "<html><body><form id='form1'>" +
+            "<div id='menu' class='RadMenu RadMenu_Default'><ul class='rmRootGroup'><li class='rmItem'>File</li></ul></div>" +
+            "<div id='closedPopup' class='RadMenuPopup RadMenuPopup_Default' style='display:none'><ul><li>Open</li></ul></div>" +
+            "<div id='openPopup' class='RadMenuPopup RadMenuPopup_Default' style='display:block'><ul><li>Save</li></ul></div>" +
+            "</form></body></html>";
+
         private readonly ChromiumFixture _fixture;
         private readonly Browser _browser;
 
@@ -191,6 +200,15 @@ namespace Telerik.WebAii.Controls.Html.Tests
             tree.ExpandNodeByText("Fruits");
 
             Assert.True(fruits.Expanded);
+        }
+
+        [Fact]
+        public void A_server_menu_s_popup_div_is_the_open_one()
+        {
+            Open("radmenu.html", RadMenuPage);
+            RadMenu menu = _browser.Find.ById<RadMenu>("menu");
+
+            Assert.Equal("openPopup", menu.PopupDiv.ID);
         }
 
         [Fact]
