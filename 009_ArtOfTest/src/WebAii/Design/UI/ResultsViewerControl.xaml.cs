@@ -680,7 +680,10 @@ namespace ArtOfTest.WebAii.Design.UI
             string trx = Path.Combine(Path.GetTempPath(), SafeFileName(node.FriendlyName) + ".trx");
             if (publishManager.CreateTRX(node.RunResult, trx))
             {
-                publishManager.PublishToServer(buildClient.PublishInfo, true);
+                // The build client gives the project, build, platform and flavor; the server is the repository's.
+                var publishInfo = new Dictionary<string, string>(buildClient.PublishInfo);
+                publishInfo[PublishManager.SERVER] = repository.ServerInfo.ServerAddress;
+                publishManager.PublishToServer(publishInfo, true);
             }
         }
 
