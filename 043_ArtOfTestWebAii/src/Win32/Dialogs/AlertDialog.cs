@@ -70,30 +70,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public override bool IsDialogActive(WindowCollection dialogs)
         {
-            switch (ParentBrowser.BrowserType)
-            {
-                case BrowserType.InternetExplorer:
-                    if (IsDialogActiveByTitle(dialogs, IE_TITLE))
-                    {
-                        _handlePerformer = new IEAlertHandlePerformer(Window, DismissButton);
-                        return true;
-                    }
-                    break;
-
-                case BrowserType.FireFox:
-                case BrowserType.Chrome:
-                case BrowserType.EdgeChromium:
-                case BrowserType.Safari:
-                    Window dialog = FindMatchingDialog<IAlertDialogMatch>(dialogs);
-                    if (dialog != null)
-                    {
-                        Window = dialog;
-                        _handlePerformer = new CommonAlertHandlePerformer(dialog, DismissButton);
-                        return true;
-                    }
-                    break;
-            }
-            return false;
+            return IsDialogActiveByTitleOrMatch<IAlertDialogMatch>(dialogs, IE_TITLE, ie => _handlePerformer = ie
+                ? (IDialogHandlePerformer)new IEAlertHandlePerformer(Window, DismissButton)
+                : new CommonAlertHandlePerformer(Window, DismissButton));
         }
 
         /// <summary>

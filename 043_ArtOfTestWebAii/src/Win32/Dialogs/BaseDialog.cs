@@ -149,10 +149,43 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         }
 
         /// <summary>
+        /// Internet Explorer's dialog by its caption, that of Firefox, Chrome, Edge (Chromium) and
+        /// Safari by the dialog-match plug-in's TMatch; the dialog found becomes Window and then
+        /// found makes its performer (told whether it is Internet Explorer's).
+        /// </summary>
+        protected bool IsDialogActiveByTitleOrMatch<TMatch>(WindowCollection dialogs, string ieTitle, Action<bool> found) where TMatch : class, IAutomationElementDialogMatch
+        {
+            switch (ParentBrowser.BrowserType)
+            {
+                case BrowserType.InternetExplorer:
+                    if (IsDialogActiveByTitle(dialogs, ieTitle))
+                    {
+                        found(true);
+                        return true;
+                    }
+                    break;
+
+                case BrowserType.FireFox:
+                case BrowserType.Chrome:
+                case BrowserType.EdgeChromium:
+                case BrowserType.Safari:
+                    Window dialog = FindMatchingDialog<TMatch>(dialogs);
+                    if (dialog != null)
+                    {
+                        Window = dialog;
+                        found(false);
+                        return true;
+                    }
+                    break;
+            }
+            return false;
+        }
+
+        /// <summary>
         /// The first of the dialogs that the dialog-match plug-in takes for a TMatch by the rules
         /// of the parent browser, or null.
         /// </summary>
-        protected Window FindMatchingDialog<TMatch>(WindowCollection dialogs) where TMatch : class, IAutomationElementDialogMatch
+        private Window FindMatchingDialog<TMatch>(WindowCollection dialogs) where TMatch : class, IAutomationElementDialogMatch
         {
             // Safari's dialogs are matched with the rules of Edge.
             BrowserType matchType = ParentBrowser.BrowserType == BrowserType.Safari ? BrowserType.MicrosoftEdge : ParentBrowser.BrowserType;

@@ -67,30 +67,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public override bool IsDialogActive(WindowCollection dialogs)
         {
-            switch (ParentBrowser.BrowserType)
-            {
-                case BrowserType.InternetExplorer:
-                    if (IsDialogActiveByTitle(dialogs, IE_TITLE))
-                    {
-                        _handlePerformer = new IEConfirmHandlePerformer(Window, DismissButton);
-                        return true;
-                    }
-                    break;
-
-                case BrowserType.FireFox:
-                case BrowserType.Chrome:
-                case BrowserType.EdgeChromium:
-                case BrowserType.Safari:
-                    Window dialog = FindMatchingDialog<IConfirmDialogMatch>(dialogs);
-                    if (dialog != null)
-                    {
-                        Window = dialog;
-                        _handlePerformer = new CommonConfirmHandlePerformer(dialog, DismissButton);
-                        return true;
-                    }
-                    break;
-            }
-            return false;
+            return IsDialogActiveByTitleOrMatch<IConfirmDialogMatch>(dialogs, IE_TITLE, ie => _handlePerformer = ie
+                ? (IDialogHandlePerformer)new IEConfirmHandlePerformer(Window, DismissButton)
+                : new CommonConfirmHandlePerformer(Window, DismissButton));
         }
 
         /// <summary>

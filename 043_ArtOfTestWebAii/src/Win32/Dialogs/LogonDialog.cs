@@ -79,30 +79,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         public override bool IsDialogActive(WindowCollection dialogs)
         {
-            switch (ParentBrowser.BrowserType)
-            {
-                case BrowserType.InternetExplorer:
-                    if (IsDialogActiveByTitle(dialogs, IE_TITLE))
-                    {
-                        _handlePerformer = new IELogOnDialogPerformer(Window, DismissButton);
-                        return true;
-                    }
-                    break;
-
-                case BrowserType.FireFox:
-                case BrowserType.Chrome:
-                case BrowserType.EdgeChromium:
-                case BrowserType.Safari:
-                    Window dialog = FindMatchingDialog<ILogOnDialogMatch>(dialogs);
-                    if (dialog != null)
-                    {
-                        Window = dialog;
-                        _handlePerformer = new CommonLogOnDialogPerformer(dialog, DismissButton);
-                        return true;
-                    }
-                    break;
-            }
-            return false;
+            return IsDialogActiveByTitleOrMatch<ILogOnDialogMatch>(dialogs, IE_TITLE, ie => _handlePerformer = ie
+                ? (ILogOnHandlePerformer)new IELogOnDialogPerformer(Window, DismissButton)
+                : new CommonLogOnDialogPerformer(Window, DismissButton));
         }
 
         /// <summary>
