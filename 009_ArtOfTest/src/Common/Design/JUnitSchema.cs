@@ -45,12 +45,11 @@ namespace ArtOfTest.Common.Design
         }
     }
 
-    /// <remarks/>
+    /// <remarks>The message, type and text that a test case's error and failure elements both hold.</remarks>
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
-    public class testsuiteTestcaseError
+    public abstract class testsuiteTestcaseMessage
     {
 
         private string messageField;
@@ -107,56 +106,17 @@ namespace ArtOfTest.Common.Design
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
-    public class testsuiteTestcaseFailure
+    public class testsuiteTestcaseError : testsuiteTestcaseMessage
     {
+    }
 
-        private string messageField;
-
-        private string typeField;
-
-        private string valueField;
-
-        /// <remarks/>
-        [System.Xml.Serialization.XmlAttributeAttribute()]
-        public string message
-        {
-            get
-            {
-                return this.messageField;
-            }
-            set
-            {
-                this.messageField = value;
-            }
-        }
-
-        /// <remarks/>
-        [System.Xml.Serialization.XmlAttributeAttribute()]
-        public string type
-        {
-            get
-            {
-                return this.typeField;
-            }
-            set
-            {
-                this.typeField = value;
-            }
-        }
-
-        /// <remarks/>
-        [System.Xml.Serialization.XmlTextAttribute()]
-        public string Value
-        {
-            get
-            {
-                return this.valueField;
-            }
-            set
-            {
-                this.valueField = value;
-            }
-        }
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType = true)]
+    public class testsuiteTestcaseFailure : testsuiteTestcaseMessage
+    {
     }
 
     /// <remarks/>
