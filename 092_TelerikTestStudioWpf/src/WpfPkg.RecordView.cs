@@ -22,7 +22,7 @@ namespace Telerik.TestStudio.Wpf
         private RecordViewController _controller;
         private IRecordView _recordView;
 
-        partial void BuildRecordView(IRecordView recordView)
+        protected override void BuildRecordView(IRecordView recordView)
         {
             _recordView = recordView;
             _ribbonTabWrapper = new RibbonTabWrapper();
@@ -34,36 +34,36 @@ namespace Telerik.TestStudio.Wpf
             _recordNewButton.Click += new RoutedEventHandler(RecordNewButton_Click);
         }
 
-        partial void OnCommand(ICommand command, object parameter)
+        protected override void OnCommand(ICommand command, object parameter)
         {
             if (_controller != null)
                 _controller.HandleCommand(command, parameter);
         }
 
-        partial void OnCanExecute(ICommand command, ref bool canExecute)
+        protected override void OnCanExecute(ICommand command, ref bool canExecute)
         {
             canExecute = _controller != null && _controller.CanExecute(command);
         }
 
-        partial void OnProjectClosed(ProjectClosedEventArg e)
+        protected override void OnProjectClosed(ProjectClosedEventArg e)
         {
             if (_controller != null)
                 _controller.ProjectClosed(e);
         }
 
-        partial void OnTestSelected(TestEventArg e)
+        protected override void OnTestSelected(TestEventArg e)
         {
             if (_controller != null)
                 _controller.TestSelected(e);
         }
 
-        partial void OnTestClosed(TestEventArg e)
+        protected override void OnTestClosed(TestEventArg e)
         {
             if (_controller != null)
                 _controller.TestClosed(e);
         }
 
-        partial void OnTestDeleted(DeleteTestEventArg e)
+        protected override void OnTestDeleted(DeleteTestEventArg e)
         {
             if (_controller != null)
                 _controller.TestDeleted(e);

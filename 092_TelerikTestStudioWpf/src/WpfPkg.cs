@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Windows.Input;
-using System.Windows.Media.Imaging;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
@@ -28,89 +26,27 @@ namespace Telerik.TestStudio.Wpf
     /// container and the developer tool bar, and a recorder connected to a WPF application the WPF recording surface's
     /// manager.
     /// </summary>
-    internal partial class WpfPkg : ITestStudioPkg, IVSPkg
+    internal partial class WpfPkg : TestStudioPkgBase, IVSPkg
     {
-        // The record view's chrome and controller (WpfPkg.RecordView.cs builds them in BuildRecordView).
-        private RadRibbonTab _recordRibbonTab;
-        private RadRibbonButton _helpButton;
-        private RadButton _recordNewButton;
-        private ICodeEditor _codeEditor;
-        private DesignSKU _sku;
+        public override string Name { get { return "WPF Test"; } }
 
-        partial void BuildRecordView(IRecordView recordView);
-        partial void OnCommand(ICommand command, object parameter);
-        partial void OnCanExecute(ICommand command, ref bool canExecute);
-        partial void OnProjectClosed(ProjectClosedEventArg e);
-        partial void OnTestSelected(TestEventArg e);
-        partial void OnTestClosed(TestEventArg e);
-        partial void OnTestDeleted(DeleteTestEventArg e);
+        public override string Description { get { return "Records and runs a test against a WPF desktop application."; } }
 
-        public BitmapSource SmallIcon { get { return null; } }
-
-        public BitmapSource LargeIcon { get { return null; } }
-
-        public string Name { get { return "WPF Test"; } }
-
-        public string Description { get { return "Records and runs a test against a WPF desktop application."; } }
-
-        public string PackageName { get { return "Wpf"; } }
+        public override string PackageName { get { return "Wpf"; } }
 
         /// <summary>
         /// The WPF package comes after the web package among the test types.
         /// </summary>
-        public int Order { get { return 1; } }
+        public override int Order { get { return 1; } }
 
-        public TestType TestType { get { return TestType.Wpf; } }
+        public override TestType TestType { get { return TestType.Wpf; } }
 
-        public TechnologyType TechnologyType { get { return TechnologyType.Wpf; } }
-
-        public bool SupportsSKU(DesignSKU sku)
-        {
-            return true;
-        }
-
-        public bool SupportsRecord { get { return true; } }
-
-        /// <summary>
-        /// The title of the recorder's window embedded in the recorded application, by which the host's recorder window
-        /// manager finds a connected recorder (RecorderWindowManager.EmbeddedWindowTitle).
-        /// </summary>
-        public string RecorderEmbeddedWindowTitle { get { return "ArtOfTest.WebAii.Design.RemoteRecorder"; } }
-
-        public RadRibbonTab RecordRibbonBar { get { return _recordRibbonTab; } }
-
-        /// <summary>
-        /// The help tab's button of the WPF recording's help (the record view adds it to the help tab).
-        /// </summary>
-        public RadRibbonButton HelpButton { get { return _helpButton; } }
-
-        public RadButton RecordNewButton { get { return _recordNewButton; } }
-
-        /// <summary>
-        /// Builds the package's chrome on the record view: the ribbon tab (which is also the test explorer's container of
-        /// the view), the record view's controller and the "Record new" button.
-        /// </summary>
-        public void RegisterRecordView(IRecordView recordView)
-        {
-            BuildRecordView(recordView);
-            IsRegistered = true;
-        }
-
-        public bool IsRegistered { get; private set; }
-
-        /// <summary>
-        /// Set by the "Record new" button while it creates a project and a test and starts the recorder.
-        /// </summary>
-        public bool InRecordATestCommand { get; set; }
-
-        public void LeavingRecordView()
-        {
-        }
+        public override TechnologyType TechnologyType { get { return TechnologyType.Wpf; } }
 
         /// <summary>
         /// The WPF recording's ribbon commands (Commands), each made once.
         /// </summary>
-        public List<ICommand> Commands
+        public override List<ICommand> Commands
         {
             get
             {
@@ -119,7 +55,7 @@ namespace Telerik.TestStudio.Wpf
             }
         }
 
-        public void HandleCommand(object sender, ExecutedRoutedEventArgs e)
+        public override void HandleCommand(object sender, ExecutedRoutedEventArgs e)
         {
             RouteCommand(e.Command, e.Parameter);
         }
@@ -134,39 +70,10 @@ namespace Telerik.TestStudio.Wpf
                 OnCommand(command, parameter);
         }
 
-        public void CanExecute(object sender, CanExecuteRoutedEventArgs e)
-        {
-            bool canExecute = false;
-            OnCanExecute(e.Command, ref canExecute);
-            e.CanExecute = canExecute;
-        }
-
-        /// <summary>
-        /// The WPF package's commands act on the test of the record view, whatever test is passed.
-        /// </summary>
-        public void HandleCommandByTest(TestBase test, ExecutedRoutedEventArgs e)
-        {
-            HandleCommand(this, e);
-        }
-
-        public void CanExecuteByTest(TestBase test, CanExecuteRoutedEventArgs e)
-        {
-            CanExecute(this, e);
-        }
-
-        public void SwitchingTestsToProjectContext(bool switchToProject)
-        {
-        }
-
-        public void Initialize(DesignSKU sku)
-        {
-            _sku = sku;
-        }
-
         /// <summary>
         /// Runs the record view's test (the arguments name a browser for web tests; a WPF test runs in its application).
         /// </summary>
-        public void ExecuteTestInContext(params string[] args)
+        public override void ExecuteTestInContext(params string[] args)
         {
             RouteCommand(Wpf.Commands.QuickExecutionExecute, null);
         }
@@ -174,36 +81,16 @@ namespace Telerik.TestStudio.Wpf
         /// <summary>
         /// Starts the recorder on the active test's application.
         /// </summary>
-        public void LaunchRecorder(params string[] args)
+        public override void LaunchRecorder(params string[] args)
         {
             RouteCommand(Wpf.Commands.RecordingLaunchRecorder, null);
-        }
-
-        public void ProjectClosed(ProjectClosedEventArg e)
-        {
-            OnProjectClosed(e);
-        }
-
-        public void TestSelected(TestEventArg e)
-        {
-            OnTestSelected(e);
-        }
-
-        public void TestClosed(TestEventArg e)
-        {
-            OnTestClosed(e);
-        }
-
-        public void TestDeleted(DeleteTestEventArg e)
-        {
-            OnTestDeleted(e);
         }
 
         /// <summary>
         /// A new WPF recorder of the host (the applications it launches or connects to), which the host keeps in the
         /// orchestrator under TestType.Wpf.
         /// </summary>
-        public IRecorderWindowManager CreateRecorderWindowManager(IUIProject host)
+        public override IRecorderWindowManager CreateRecorderWindowManager(IUIProject host)
         {
             return new WpfRecorderWindowManager();
         }
@@ -211,15 +98,10 @@ namespace Telerik.TestStudio.Wpf
         /// <summary>
         /// The WPF recording surface's manager of a recorder host (the recorder connected to a WPF application).
         /// </summary>
-        public object CreateRecordingSurfaceManager(RecordingSurfaceType type, IHtmlRecorderHost host, UserSettings userSettings)
+        public override object CreateRecordingSurfaceManager(RecordingSurfaceType type, IHtmlRecorderHost host, UserSettings userSettings)
         {
             return new WpfRecordingSurfaceManager(type, host, userSettings);
         }
-
-        /// <summary>
-        /// The record view's controller shows a test's coded steps.
-        /// </summary>
-        public ICodeEditor CodeEditor { get { return _codeEditor; } }
 
         /// <summary>
         /// The older IDE's editor of a WPF test (012's editor control) shows the test's steps in the test explorer's
@@ -238,26 +120,6 @@ namespace Telerik.TestStudio.Wpf
             IDevToolbar toolbar = new Toolbar();
             toolbar.Register(testEditorControl, webAiiTest);
             return toolbar;
-        }
-
-        /// <summary>
-        /// A new WPF test named after its file; the project's tests provider gives it its id and project and writes it.
-        /// </summary>
-        public TestBase CreateTest(string testPath, string projectPath, TestType testType)
-        {
-            string relativePath = testPath.StartsWith(projectPath, StringComparison.OrdinalIgnoreCase)
-                ? testPath.Substring(projectPath.Length).TrimStart('\\', '/') : testPath;
-            Test test = new Test(Path.GetFileNameWithoutExtension(testPath), relativePath);
-            test.TestType = testType;
-            return test;
-        }
-
-        public void VerifyTest(TestBase test)
-        {
-        }
-
-        public void StopGuide()
-        {
         }
     }
 }
