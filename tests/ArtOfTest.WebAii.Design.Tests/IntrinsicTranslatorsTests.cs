@@ -34,6 +34,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         [InlineData("<input type='text' id='name'/>", TranslatorSupportTypes.Verification, "Html Input Text")]
         [InlineData("<input type='checkbox' id='gift'/>", TranslatorSupportTypes.Verification, "Html CheckBox/Radio")]
         [InlineData("<table id='cart'><tr><td>1</td></tr></table>", TranslatorSupportTypes.Verification, "HtmlTable")]
+        [InlineData("<input type='range' id='volume'/>", TranslatorSupportTypes.Verification, "Html Input Range")]
         [InlineData("<input type='text' id='name'/>", TranslatorSupportTypes.Action, null)]
         [InlineData("<div id='cart'>2 items</div>", TranslatorSupportTypes.Highlight, null)]
         public void The_html_group_matches_an_element_to_the_translator_of_its_kind(string markup, TranslatorSupportTypes support, string translator)

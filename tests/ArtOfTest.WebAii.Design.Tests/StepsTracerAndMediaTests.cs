@@ -64,8 +64,8 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal(3, tracer.ActionStepsCount);
         }
 
-        // Job: the recorder gives a click on an audio or video player to its translator, which records it as a
-        // desktop click from the lower corner nearer the click (left half: lower left, else lower right).
+        // Job: the recorder gives a click on an audio or video player to its translator in the HTML group, which
+        // records it as a desktop click from the lower corner nearer the click (left half: lower left, else lower right).
         [Theory]
         [InlineData("<video id='clip' width='640' height='360'></video>", "HtmlVideo", 100, OffsetReference.BottomLeftCorner, 100)]
         [InlineData("<video id='clip' width='640' height='360'></video>", "HtmlVideo", 500, OffsetReference.BottomRightCorner, -140)]
@@ -73,7 +73,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         public void A_click_on_a_player_is_recorded_from_its_lower_corner(string markup, string translator, int x, OffsetReference reference, int recordedX)
         {
             Element player = (Element)new HtmlTreeBuilder().BuildDomTree("<form>" + markup + "</form>").GetChildren().Single();
-            IControlLocator match = new MediaGroup().MatchTranslator(player, TranslatorSupportTypes.Action, true);
+            IControlLocator match = new HtmlTranslatorGroup().MatchTranslator(player, TranslatorSupportTypes.Action, true);
             var click = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Click), player, new ActionPoint(new System.Drawing.Point(x, 100)),
                 null, ActionPoint.Empty, null, null, null) { ElementRect = new System.Drawing.Rectangle(0, 0, 640, 360) };
             ActionDescriptor step;
@@ -84,20 +84,6 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal(reference, click.XYOffset.OffsetReference);
             Assert.Equal(recordedX, click.XYOffset.X);
             Assert.Equal(-260, click.XYOffset.Y);
-        }
-
-        // A translator group of the players (no group of the designer adds their translators).
-        private class MediaGroup : TranslatorGroup
-        {
-            public override void LoadLocators()
-            {
-                Translators.Add(new HtmlAudioTranslator());
-                Translators.Add(new HtmlVideoTranslator());
-            }
-            public override string Name { get { return "Media"; } }
-            public override int Order { get { return 5; } }
-            public override string Version { get { return "1.0"; } }
-            public override TechnologyType TechnologyType { get { return TechnologyType.Html; } }
         }
 
         private string Save(Test test)

@@ -7,7 +7,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
 {
     /// <summary>
     /// The intrinsic translator group of HTML: the translators of the plain HTML controls that ship with
-    /// the designer (number inputs, text inputs, text boxes, check boxes, tables). It is the translation manager's
+    /// the designer (number and range inputs, text inputs, text boxes, check boxes, tables, audio and video players). It is the translation manager's
     /// default group for HTML, the group of a match that no other group makes, and the one group the user
     /// cannot switch off. Its order is the lowest, so any other group that knows an element wins.
     /// </summary>
@@ -20,6 +20,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
             Translators.Add(new HtmlTextBoxVerificationProvider());
             Translators.Add(new HtmlCheckVerificationProvider());
             Translators.Add(new HtmlTableVerificationProvider());
+            Translators.Add(new HtmlInputRangeProvider());
+            Translators.Add(new HtmlAudioTranslator());
+            Translators.Add(new HtmlVideoTranslator());
         }
 
         public override string Name
