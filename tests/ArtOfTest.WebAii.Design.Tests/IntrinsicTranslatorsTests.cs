@@ -76,6 +76,28 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Null(step);
         }
 
+        // Job: the quick tasks menu creates each verification type that a translator group offers and lists the
+        // tasks it gives: the exists verification (offered by every control group) gives "element exists" and
+        // "element does not exist", whose steps pass only when the element is there, or only when it is not.
+        [Fact]
+        public void The_exists_verification_offers_its_two_quick_tasks()
+        {
+            Element gift = Parse("<input type='checkbox' id='gift'/>");
+            AutomationDescriptor offered = (AutomationDescriptor)Activator.CreateInstance(typeof(ExistsVerificationDescriptor));
+
+            Assert.True(offered.HasQuickTasks);
+            IQuickTask[] tasks = offered.QuickTasks.GetQuickTasks().Where(t => t.Initialize(gift)).ToArray();
+            Assert.Equal(new[] { "element exists", "element does not exist" }, tasks.Select(t => t.GetDisplayText()));
+            foreach (IQuickTask task in tasks)
+            {
+                ExistsVerificationDescriptor step = (ExistsVerificationDescriptor)task.GetTask();
+                DescriptorValueStore found = new DescriptorValueStore();
+                found.Add("Exists", true);
+                Assert.Equal(!step.DoesNotExist, step.Verify(found).Passed);
+                Assert.Equal(task == tasks[1], step.DoesNotExist);
+            }
+        }
+
         // Job: the recorder matches a recorded element to a translator (the match strategy the translation
         // manager runs per technology): the highest order group that knows the element wins; an action climbs to
         // the nearest ancestor that a container translator knows, and the match keeps both elements; nothing

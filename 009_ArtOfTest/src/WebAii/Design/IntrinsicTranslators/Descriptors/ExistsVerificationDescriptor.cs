@@ -15,7 +15,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
     /// </summary>
     [Serializable]
     [DataContract(Namespace = "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")]
-    public class ExistsVerificationDescriptor : VerificationDescriptor
+    public class ExistsVerificationDescriptor : VerificationDescriptor, IQuickTasks
     {
         private const string ExistsKey = "Exists";
 
@@ -79,6 +79,11 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
         {
             dataStore.Add(ExistsKey, ExecutionUtils.FindTargets(targetHost, this).Found);
+        }
+
+        public IQuickTask[] GetQuickTasks()
+        {
+            return new IQuickTask[] { new ElementExistsQuickTask(), new ElementExistsNotQuickTask() };
         }
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
