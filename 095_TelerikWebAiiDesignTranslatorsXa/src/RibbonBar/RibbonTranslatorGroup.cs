@@ -45,12 +45,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
     public override void LoadLocators()
     {
       // Each translator registered here becomes available to the recorder for this control family.
-      // The three button translators are added after the group translator, and the plain button
-      // last of all, after its split and drop-down variants.
+      // The button translators are added after the group translator, and the plain button
+      // last of all, after its radio, split and drop-down variants.
       this.Translators.Add(new RibbonBarTranslator());
       this.Translators.Add(new QuickAccessToolbarTranslator());
       this.Translators.Add(new WindowTitleTranslator());
       this.Translators.Add(new RibbonGroupTranslator());
+      this.Translators.Add(new RibbonRadioButtonTranslator());
       this.Translators.Add(new RibbonSplitButtonTranslator());
       this.Translators.Add(new RibbonDropDownButtonTranslator());
       this.Translators.Add(new RibbonButtonTranslator());      
