@@ -34,6 +34,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         [InlineData("<input type='text' id='name'/>", TranslatorSupportTypes.Verification, "Html Input Text")]
         [InlineData("<input type='checkbox' id='gift'/>", TranslatorSupportTypes.Verification, "Html CheckBox/Radio")]
         [InlineData("<table id='cart'><tr><td>1</td></tr></table>", TranslatorSupportTypes.Verification, "HtmlTable")]
+        [InlineData("<input type='range' id='volume'/>", TranslatorSupportTypes.Verification, "Html Input Range")]
         [InlineData("<input type='text' id='name'/>", TranslatorSupportTypes.Action, null)]
         [InlineData("<div id='cart'>2 items</div>", TranslatorSupportTypes.Highlight, null)]
         public void The_html_group_matches_an_element_to_the_translator_of_its_kind(string markup, TranslatorSupportTypes support, string translator)
@@ -73,6 +74,28 @@ namespace ArtOfTest.WebAii.Design.Tests
 
             Assert.False(new HtmlIntrinsicTranslator().TranslateCommand(gift, Command(type, gift, data), out step));
             Assert.Null(step);
+        }
+
+        // Job: the quick tasks menu creates each verification type that a translator group offers and lists the
+        // tasks it gives: the exists verification (offered by every control group) gives "element exists" and
+        // "element does not exist", whose steps pass only when the element is there, or only when it is not.
+        [Fact]
+        public void The_exists_verification_offers_its_two_quick_tasks()
+        {
+            Element gift = Parse("<input type='checkbox' id='gift'/>");
+            AutomationDescriptor offered = (AutomationDescriptor)Activator.CreateInstance(typeof(ExistsVerificationDescriptor));
+
+            Assert.True(offered.HasQuickTasks);
+            IQuickTask[] tasks = offered.QuickTasks.GetQuickTasks().Where(t => t.Initialize(gift)).ToArray();
+            Assert.Equal(new[] { "element exists", "element does not exist" }, tasks.Select(t => t.GetDisplayText()));
+            foreach (IQuickTask task in tasks)
+            {
+                ExistsVerificationDescriptor step = (ExistsVerificationDescriptor)task.GetTask();
+                DescriptorValueStore found = new DescriptorValueStore();
+                found.Add("Exists", true);
+                Assert.Equal(!step.DoesNotExist, step.Verify(found).Passed);
+                Assert.Equal(task == tasks[1], step.DoesNotExist);
+            }
         }
 
         // Job: the recorder matches a recorded element to a translator (the match strategy the translation
