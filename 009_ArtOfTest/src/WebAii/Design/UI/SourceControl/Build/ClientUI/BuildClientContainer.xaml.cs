@@ -87,6 +87,7 @@ namespace ArtOfTest.WebAii.Design.UI.SourceControl.Build.ClientUI
         {
             allProjectsTree.ItemsSource = BuildManager.GetAllSourceControlProjects();
             this.allProjectsTree.SelectionChanged += new SelectionChangedEventHandler(allProjectsTree_SelectionChanged);
+            this.buttonColumn.ButtonClicked += new RoutedEventHandler(buttonColumn_ButtonClicked);
         }
 
         /// <summary>
