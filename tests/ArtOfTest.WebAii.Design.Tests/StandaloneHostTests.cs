@@ -1,9 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers.Reporting;
 using ArtOfTest.WebAii.Design.UI;
 using Xunit;
 
@@ -165,6 +168,86 @@ namespace ArtOfTest.WebAii.Design.Tests
                 if (!hadIntro)
                     Array.ForEach(introFiles, File.Delete);
             }
+        }
+
+        /// <summary>
+        /// The provider's question before it overwrites a write-protected file (BaseProvider.RemoveReadOnlyAttribute)
+        /// goes through the host's interaction service; nothing answered it, so the prompt kept its first option, Yes,
+        /// and the file was overwritten. The started host asks it in a message box, and the No chosen there comes back
+        /// into the prompt the provider reads.
+        /// </summary>
+        [Fact]
+        public void Startup_AnswersTheServicesPrompts_TheButtonChosenComesBackIntoThePrompt()
+        {
+            var prompt = new Prompt { Message = "File 'Login.tstest' is write-protected. \n\r Do you want to override it?" };
+
+            string asked = WithStartedHost(DialogResult.No, () => host.InteractionService.TriggerPromptRequest(prompt), "PromptRequest", new PromptReportingArgs(prompt));
+
+            Assert.Equal(prompt.Message, asked);
+            Assert.Equal(InteractionOptions.No, prompt.Option);
+        }
+
+        /// <summary>
+        /// The errors the project explorer and the host report (here the host's own "Unable to open the project") reach
+        /// the user in a message box.
+        /// </summary>
+        [Fact]
+        public void Startup_ShowsTheServicesErrors()
+        {
+            var error = new Error { Message = "Unable to open the project in 'TestProject1'." };
+
+            string shown = WithStartedHost(DialogResult.OK, () => host.InteractionService.TriggerErrorRequest(error), "ErrorRequest", new ErrorReportingArgs(error));
+
+            Assert.Equal(error.Message, shown);
+        }
+
+        /// <summary>
+        /// Starts the host as the IDE does, raises through its interaction service and answers the message box that
+        /// follows; returns the box's text (Mono's box keeps it in msgbox_text), null when none showed. The service calls
+        /// its subscribers through Application.Current's dispatcher (Dispatcher.Invoke(Action)), which Mono lacks: where
+        /// that fails, the subscribers are called as the service calls them, one after another until one sets Handled.
+        /// </summary>
+        private string WithStartedHost(DialogResult answer, Action raise, string eventName, object args)
+        {
+            string[] introFiles = { Path.Combine(Path.GetTempPath(), "Intro.html"), Path.Combine(Path.GetTempPath(), "Intro.png") };
+            bool hadIntro = File.Exists(introFiles[0]);
+            host.Startup();
+            var recorder = (IWebRecorderWindowManager)Orchestrator.Current.Recorders[TestType.Web];
+            string text = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box == null)
+                    return;
+                timer.Stop();
+                text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+                box.DialogResult = answer;
+            };
+            try
+            {
+                timer.Start();
+                try
+                {
+                    raise();
+                }
+                catch (TypeLoadException)
+                {
+                    var subscribers = (Delegate)typeof(GenericUserInteractionService).GetField(eventName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.InteractionService);
+                    foreach (Delegate handler in subscribers.GetInvocationList())
+                        if (!(bool)args.GetType().GetProperty("Handled").GetValue(args))
+                            handler.Method.Invoke(handler.Target, new[] { args });
+                }
+            }
+            finally
+            {
+                timer.Dispose();
+                host.ShutDown();
+                recorder.Manager.Dispose();
+                if (!hadIntro)
+                    Array.ForEach(introFiles, File.Delete);
+            }
+            return text;
         }
 
         /// <summary>

@@ -1,7 +1,8 @@
 // Stands in for the IDE's host of the project tree (StandaloneHost, declared in no file of the first commit): a plain
 // host that lets the project nodes and the providers run without the IDE. It does on disk what the IDE does through
 // source control (a move, an edit, a delete), keeps the code service and the interaction service it is given, and
-// writes its status and log lines to the trace log instead of a status bar; it raises the events of tests (deleted,
+// writes its status and log lines to the trace log instead of a status bar; once it starts it answers its interaction
+// service's errors, prompts and notices with message boxes; it raises the events of tests (deleted,
 // selected, saving), of test lists (selected, deleted) and of the project's closing that its views follow, and hands on the window (UIInteraction) the IDE gives it.
 // It is the IDE's IUIProject (the project explorer's controller finds it as Orchestrator.Current.UIProject): it opens,
 // creates, saves and closes projects through the project's data manager (ProjectDataManager, resolved from the
@@ -1130,7 +1131,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// kept in Orchestrator.Recorders under its type of test; a type that has one already (a host that starts up
         /// again on the same orchestrator) keeps it, and a package whose recorder fails is traced and has none. Last the
         /// recorder host (RecorderHost) that the recorders these windows connect call is opened, once per host. A host
-        /// given no application container builds its own (DesignModule).
+        /// given no application container builds its own (DesignModule). The host answers its interaction service's
+        /// errors, prompts and notices (the service calls it on the UI thread) with message boxes.
         /// </summary>
         public void Startup()
         {
@@ -1160,6 +1162,35 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 Autofac.ModuleRegistrationExtensions.RegisterModule(builder, new DesignModule(this));
                 AppContainer = builder.Build();
             }
+            InteractionService.ErrorRequest += ShowError;
+            InteractionService.PromptRequest += ShowPrompt;
+            InteractionService.NotifyRequest += ShowNotification;
+        }
+
+        private void ShowError(ErrorReportingArgs args)
+        {
+            ArtOfTest.Common.Design.UI.MessageBoxes.ShowErrorDialog(args.Message);
+            args.Handled = true;
+        }
+
+        /// <summary>
+        /// Asks the prompt's question with Yes, No and Cancel (the answers a prompt takes); the button chosen goes back
+        /// into the prompt, and closing the box is Cancel.
+        /// </summary>
+        private void ShowPrompt(PromptReportingArgs args)
+        {
+            var result = ArtOfTest.Common.Design.UI.MessageBoxes.ShowDialog(args.Message,
+                System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question);
+            args.ChosenOption = result == System.Windows.Forms.DialogResult.Yes ? InteractionOptions.Yes
+                : result == System.Windows.Forms.DialogResult.No ? InteractionOptions.No : InteractionOptions.Cancel;
+            args.Handled = true;
+        }
+
+        private void ShowNotification(NotificationReportingArgs args)
+        {
+            ArtOfTest.Common.Design.UI.MessageBoxes.ShowDialog(args.Message, System.Windows.Forms.MessageBoxButtons.OK,
+                System.Windows.Forms.MessageBoxIcon.Information);
+            args.Handled = true;
         }
 
         /// <summary>
