@@ -13,7 +13,7 @@ using Xunit;
 namespace ArtOfTest.WebAii.Dialogs.Tests
 {
     // A page whose buttons open an alert, a confirm and a prompt and write what came back into
-    // the page, and whose link downloads a file; the dialog monitor of the fixture's manager hands each dialog to the handler added.
+    // the page, whose link downloads a file and whose file input opens a file chooser; the dialog monitor of the fixture's manager hands each dialog to the handler added.
     public class DialogTests : IClassFixture<ChromiumFixture>, IDisposable
     {
         private const string Page =
@@ -22,6 +22,7 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             "<button id='confirm' onclick=\"document.getElementById('result').textContent = 'confirm ' + confirm('Sure?')\">Confirm</button>" +
             "<button id='prompt' onclick=\"document.getElementById('result').textContent = 'prompt ' + prompt('Name?', 'nobody')\">Prompt</button>" +
             "<a id='download' href='download.txt' download='download.txt'>Download</a>" +
+            "<input type='file' id='file'>" +
             "<p id='result'>none</p>" +
             "</body></html>";
 
@@ -134,6 +135,24 @@ namespace ArtOfTest.WebAii.Dialogs.Tests
             handler.WaitUntilHandled(15000);
 
             Assert.Equal("Downloaded", File.ReadAllText(path));
+        }
+
+        [Theory]
+        [InlineData(DialogButton.OPEN, "upload.txt")]
+        [InlineData(DialogButton.CANCEL, "")]
+        public void A_file_chooser_gets_the_upload_handler_s_file_or_none(DialogButton button, string expected)
+        {
+            // Under the fixture's folder, which goes with the fixture.
+            string path = Path.Combine(_fixture.Root, "upload.txt");
+            File.WriteAllText(path, "Uploaded");
+            FileUploadDialog upload = new FileUploadDialog(_browser, path, button);
+            _monitor.AddDialog(upload);
+
+            _browser.Actions.Click(_browser.Find.ById("file"));
+            upload.WaitUntilHandled(10000);
+
+            Assert.Equal(DialogCurrentState.Handled, upload.CurrentState);
+            Assert.Equal(expected, _browser.Actions.InvokeScript("Array.prototype.map.call(document.getElementById('file').files, function (f) { return f.name; }).join()"));
         }
 
         [Theory]

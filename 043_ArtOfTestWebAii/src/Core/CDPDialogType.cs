@@ -33,7 +33,7 @@ namespace ArtOfTest.WebAii.Core
         Download,
 
         /// <summary>
-        /// File upload dialog - Firefox only.
+        /// File upload dialog (a file chooser).
         /// </summary>
         Upload,
 

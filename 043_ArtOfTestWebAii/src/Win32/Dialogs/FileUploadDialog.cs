@@ -1,6 +1,7 @@
 using System;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Messaging.Process;
 using ArtOfTest.WebAii.Win32.Dialogs.DialogMatchDialogTypeContracts;
 
 namespace ArtOfTest.WebAii.Win32.Dialogs
@@ -8,11 +9,13 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
     /// <summary>
     /// Handles the native file chooser of an upload: OPEN enters FilePath and opens it, CANCEL and
     /// CLOSE dismiss the chooser. The chooser is the window with the title whose controls the
-    /// dialog-match plug-in finds (Windows only).
+    /// dialog-match plug-in finds (Windows only), or the Upload dialog that a DevTools-managed
+    /// browser reports.
     /// </summary>
     public class FileUploadDialog : BaseDialog, IDialog
     {
         private IFileUploadDialogMatch _match;
+        private Browser _cdpBrowser;
 
         public FileUploadDialog(Browser parentBrowser, string filePath, DialogButton dismissButton)
             : this(parentBrowser, filePath, dismissButton, null)
@@ -53,6 +56,19 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             }
         }
 
+        /// <summary>
+        /// Remembers the browser that reported the chooser: Handle answers it there.
+        /// </summary>
+        internal override bool MatchesCDPDialogType(CDPDialogType dialogType, Browser targetBrowser)
+        {
+            if (dialogType == CDPDialogType.Upload)
+            {
+                _cdpBrowser = targetBrowser;
+                return true;
+            }
+            return false;
+        }
+
         public override bool IsDialogActive(WindowCollection dialogs)
         {
             foreach (Window window in dialogs)
@@ -74,10 +90,17 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
         /// <summary>
         /// Runs the custom handler when there is one, else writes the path into the file name box
-        /// and presses the button.
+        /// and presses the button. A chooser that a DevTools-managed browser reported is answered
+        /// there (a custom handler is marked InError).
         /// </summary>
         public override void Handle()
         {
+            if (_cdpBrowser != null)
+            {
+                HandleWithPerformer(PerformOverDevTools);
+                return;
+            }
+
             this.OnBeforeHandle(new EventArgs());
 
             if (HandlerDelegate != null)
@@ -101,6 +124,18 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                 }
                 this.CurrentState = DialogCurrentState.Handled;
             }
+        }
+
+        /// <summary>
+        /// OPEN sets FilePath in the chooser's file input, CANCEL and CLOSE leave it empty.
+        /// </summary>
+        private void PerformOverDevTools()
+        {
+            BrowserCommand cmd = new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.NotSet, BrowserActionType.HandleDialog, null, null);
+            cmd.Data = DismissButton == DialogButton.OPEN
+                ? string.Join("-%$%-TS-%$%-", CDPDialogType.Upload, "accept", FilePath)
+                : string.Join("-%$%-TS-%$%-", CDPDialogType.Upload, "dismiss");
+            _cdpBrowser.ExecuteCommand(cmd);
         }
     }
 }

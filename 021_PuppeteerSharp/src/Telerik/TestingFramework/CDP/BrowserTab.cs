@@ -64,6 +64,7 @@ namespace Telerik.TestingFramework.CDP
         private TaskCompletionSource<string> downloadEnded;
         private ICDPSession fetchSession;
         private string openLogOnRequestId;
+        private PageExtensions.PageFileChooserOpenedResponse openFileChooser;
         private int isClosed;
 
         public event EventHandler<string> JavascriptEventReceived;
@@ -103,6 +104,8 @@ namespace Telerik.TestingFramework.CDP
             page.Dialog += this.Page_Dialog;
             page.Console += this.Page_Console;
             page.Client.MessageReceived += this.Client_MessageReceived;
+            // A file chooser is not shown but reported (Page.fileChooserOpened) and answered with the files.
+            await page.SetInterceptFileChooserDialog(true).ConfigureAwait(false);
             // HTTP log-ons are paused on a session of their own, apart from the page's, whose network
             // manager would answer them at once; every other request goes on.
             this.fetchSession = await page.CreateCDPSessionAsync().ConfigureAwait(false);
@@ -292,7 +295,8 @@ namespace Telerik.TestingFramework.CDP
                     var dialog = this.openDialog;
                     command.Response = dialog != null ? ToDialogType(dialog.DialogType).ToString()
                         : this.openDownload != null ? CDPDialogType.Download.ToString()
-                        : this.openLogOnRequestId != null ? CDPDialogType.Logon.ToString() : string.Empty;
+                        : this.openLogOnRequestId != null ? CDPDialogType.Logon.ToString()
+                        : this.openFileChooser != null ? CDPDialogType.Upload.ToString() : string.Empty;
                     break;
                 default:
                     await this.RunInPageAsync(command).ConfigureAwait(false);
@@ -504,7 +508,8 @@ namespace Telerik.TestingFramework.CDP
 
         /// <summary>
         /// Data is "type-%$%-TS-%$%-accept|dismiss[-%$%-TS-%$%-text]" for the open dialog; for a
-        /// download the text is the path the file is saved at, for a log-on "user!$$$+TS+$$$!password".
+        /// download the text is the path the file is saved at, for a log-on "user!$$$+TS+$$$!password",
+        /// for an upload the path of the file chosen.
         /// </summary>
         private async Task HandleDialogAsync(string data)
         {
@@ -517,6 +522,11 @@ namespace Telerik.TestingFramework.CDP
             if (parts[0] == CDPDialogType.Logon.ToString())
             {
                 await this.HandleLogOnAsync(parts.Length > 1 && parts[1] == "accept", parts.Length > 2 ? parts[2] : string.Empty).ConfigureAwait(false);
+                return;
+            }
+            if (parts[0] == CDPDialogType.Upload.ToString())
+            {
+                await this.HandleFileChooserAsync(parts.Length > 1 && parts[1] == "accept", parts.Length > 2 ? parts[2] : string.Empty).ConfigureAwait(false);
                 return;
             }
 
@@ -589,6 +599,27 @@ namespace Telerik.TestingFramework.CDP
             this.AuthorizationCompleted?.Invoke(this, new AuthorizationCompletedEventArgs(this.ClientId));
         }
 
+        /// <summary>
+        /// Sets the file in the open chooser's file input; a dismissed chooser sets nothing.
+        /// </summary>
+        private async Task HandleFileChooserAsync(bool accept, string path)
+        {
+            var chooser = Interlocked.Exchange(ref this.openFileChooser, null);
+            if (chooser == null)
+            {
+                throw new InvalidOperationException("No file chooser is open.");
+            }
+
+            if (accept)
+            {
+                await this.page.Client.SendAsync("DOM.setFileInputFiles", new PageExtensions.DomSetFileInputRequest
+                {
+                    Files = new[] { path },
+                    BackendNodeId = chooser.BackendNodeId,
+                }).ConfigureAwait(false);
+            }
+        }
+
         private void Page_Dialog(object sender, DialogEventArgs e)
         {
             this.openDialog = e.Dialog;
@@ -596,7 +627,8 @@ namespace Telerik.TestingFramework.CDP
 
         /// <summary>
         /// A download is saved in the session's downloads folder under its guid (allowAndName, set at
-        /// launch) and stays the open Download dialog until it is handled.
+        /// launch) and stays the open Download dialog until it is handled; a file chooser stays the
+        /// open Upload dialog.
         /// </summary>
         private void Client_MessageReceived(object sender, MessageEventArgs e)
         {
@@ -621,6 +653,12 @@ namespace Telerik.TestingFramework.CDP
                     this.DownloadCompleted?.Invoke(this, new DownloadCompletedEventArgs(this.ClientId, progress.Guid));
                 }
                 this.downloadEnded.TrySetResult(progress.State);
+            }
+            else if (e.MessageID == "Page.fileChooserOpened")
+            {
+                var chooser = JsonConvert.DeserializeObject<PageExtensions.PageFileChooserOpenedResponse>(e.MessageData.GetRawText());
+                this.openFileChooser = chooser;
+                this.FileChooserRequested?.Invoke(this, new FileChooserEventArgs(this.ClientId, chooser.Mode == "selectMultiple"));
             }
         }
 
