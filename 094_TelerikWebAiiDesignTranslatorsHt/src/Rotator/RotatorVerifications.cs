@@ -545,8 +545,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
 
         public override IQuickTask[] GetQuickTasks()
         {
-            // Only the current-index suggestion is offered here.
-            return new IQuickTask[] {new CurrentItemIndexQuickTask()};
+            return new IQuickTask[] {new CurrentItemIndexQuickTask(), new InitialItemIndexQuickTask()};
         }
 
         public override void ToCode()

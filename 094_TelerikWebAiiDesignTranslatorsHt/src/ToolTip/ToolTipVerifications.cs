@@ -110,8 +110,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
 
         public override IQuickTask[] GetQuickTasks()
         {
-            // The empty array means this descriptor contributes no quick tasks.
-            return new IQuickTask[0];
+            return new IQuickTask[] { new ToolTipShowCalloutQuickTask() };
         }
 
         public override void ToCode()
