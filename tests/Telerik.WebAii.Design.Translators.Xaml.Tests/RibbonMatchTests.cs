@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Wpf;
 using Telerik.WebAii.Design.Translators.Xaml.RibbonBar;
@@ -28,16 +30,43 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
         [InlineData("bold", "RadRibbonButton")]
         public void The_ribbon_group_matches_a_ribbon_button_to_its_translator(string name, string translator)
         {
+            IControlLocator match = new RibbonTranslatorGroup().MatchTranslator(Find(name), TranslatorSupportTypes.Highlight, true);
+
+            Assert.Equal(translator, match == null ? null : match.Name);
+        }
+
+        // Job: the quick tasks menu asks the matched translator for its verifications and lists their quick tasks:
+        // a ribbon radio button's translator offers its auto size and text checks, and each task's step checks the
+        // member it was recorded from (the recorded value is given here: reading it needs the running application).
+        [Theory]
+        [InlineData(typeof(RibbonRadioButtonIsAutoSizeQuickTask), "IsAutoSize", true)]
+        [InlineData(typeof(RibbonRadioButtonText1QuickTask), "Text1", "Left")]
+        [InlineData(typeof(RibbonRadioButtonText2QuickTask), "Text2", "align")]
+        public void The_ribbon_radio_button_translator_offers_its_quick_tasks(Type taskType, string member, object recorded)
+        {
+            FrameworkElement element = Find("left");
+            IControlLocator match = new RibbonTranslatorGroup().MatchTranslator(element, TranslatorSupportTypes.Highlight, true);
+
+            Assert.True(match.HasVerificationProvider);
+            AutomationDescriptor offering = match.VerificationProvider.GetVerifications()
+                .Select(t => (AutomationDescriptor)Activator.CreateInstance(t))
+                .Single(d => d.HasQuickTasks && d.QuickTasks.GetQuickTasks().Any(q => q.GetType() == taskType));
+            var task = (Telerik.WebAii.Design.Translators.Xaml.Common.RadControlPropertyQuickTask)offering.QuickTasks.GetQuickTasks().Single(q => q.GetType() == taskType);
+            task.Initialize("radribbonradiobutton", element, recorded);
+            var step = (Telerik.WebAii.Design.Translators.Xaml.Common.RadControlPropertyVerificationDescriptor)task.GetTask();
+
+            Assert.IsType(offering.GetType(), step);
+            Assert.Equal(member, step.PropertyName);
+        }
+
+        private static FrameworkElement Find(string name)
+        {
             FrameworkElement.InitKnownWpfControlTypes();
             var window = new WpfWindow("client", new ArtOfTest.Common.Win32.Window(IntPtr.Zero));
             // the agent's markup is read as the window's connection reads it (VisualTree.Refresh is internal)
             typeof(VisualTree).GetMethod("Refresh", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(string) }, null)
                 .Invoke(window.VisualTree, new object[] { Tree });
-            FrameworkElement element = window.Find.ByName(name);
-
-            IControlLocator match = new RibbonTranslatorGroup().MatchTranslator(element, TranslatorSupportTypes.Highlight, true);
-
-            Assert.Equal(translator, match == null ? null : match.Name);
+            return window.Find.ByName(name);
         }
     }
 }

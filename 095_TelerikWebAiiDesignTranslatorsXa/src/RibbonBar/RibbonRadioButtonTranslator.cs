@@ -1,6 +1,7 @@
 namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
 {
     using ArtOfTest.Common;
+    using ArtOfTest.Common.Design.Extensibility;
     using ArtOfTest.Common.Design.Extensibility.Descriptors;
     using ArtOfTest.WebAii.Design.Translation.Silverlight;
     using ArtOfTest.WebAii.Silverlight;
@@ -9,7 +10,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
     /// <summary>
     /// A control translator for the RadRibbonRadioButton control.
     /// </summary>
-    public class RibbonRadioButtonTranslator : RadioButtonTranslator
+    public class RibbonRadioButtonTranslator : RadioButtonTranslator, IVerificationProvider
     {
         #region Variables
         /// <summary>
@@ -83,6 +84,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
             // Returning false records nothing, which suppresses the click recording the base radio
             // button translator would otherwise do.
             return false;
+        }
+
+        /// <summary>
+        /// Offers the ribbon radio button's own verifications.
+        /// </summary>
+        public System.Type[] GetVerifications()
+        {
+            return new System.Type[] { typeof(RibbonRadioButtonIsOrIsNotVerification), typeof(RibbonRadioButtonStringPropertyVerification) };
         }
         #endregion
     }
