@@ -1,10 +1,13 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Xml;
 
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {
@@ -21,12 +24,13 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 
         /// <summary>
         /// Reads the test; a file that is missing or that no format reads gives null and FileOpenResult.Error.
+        /// An older test file (XML) is read through the test's data contract.
         /// </summary>
         public static TestBase LoadFromDisk(string path, bool autoLoadTypes, out FileOpenResult result)
         {
             try
             {
-                TestBase test = new FileHandler<TestBase>().LoadFromDisk(path, autoLoadTypes);
+                TestBase test = File.ReadAllText(path).TrimStart().StartsWith("<") ? LoadFromXml(path) : new FileHandler<TestBase>().LoadFromDisk(path, autoLoadTypes);
                 result = test == null ? FileOpenResult.Error : FileOpenResult.DeserializationCompleted;
                 return test;
             }
@@ -35,6 +39,22 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 TraceInfo.TestStudio.ReportException(ex);
                 result = FileOpenResult.Error;
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// An older test file: the test's data contract written as XML (FileHandler reads only JSON tests); a 1.0.0
+        /// (2009.2) file goes through TestSurrogate, as UserSettingsLoader reads the settings of that version.
+        /// </summary>
+        private static TestBase LoadFromXml(string path)
+        {
+            Loader.IndexLoadedAssemblies();
+            using (XmlReader reader = XmlReader.Create(path))
+            {
+                DataContractSerializer serializer = reader.IsStartElement("WebAiiTest", "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")
+                    ? new DataContractSerializer(typeof(Test), Loader.LoadedTypes, int.MaxValue, false, false, new TestSurrogate())
+                    : new DataContractSerializer(typeof(Test), Loader.LoadedTypes);
+                return (TestBase)serializer.ReadObject(reader);
             }
         }
 
