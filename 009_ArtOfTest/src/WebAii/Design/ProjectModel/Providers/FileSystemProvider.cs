@@ -823,6 +823,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
             _lightTestsProvider.BeforeLightProjectLoad += OnBeforeLightProjectLoad;
             _lightTestsProvider.FolderDiscovered += OnFolderDiscovered;
             _lightTestsProvider.ItemLoaded += OnLightTestLoaded;
+            _lightTestsProvider.RequestTestConversion += TestUpgrader.ConvertTestToJson;
             _dataSourcesProvider.ItemLoaded += OnDataSourceItemLoaded;
             _elementsProvider.ItemLoaded += OnElementLoaded;
             _elementsProvider.LoadCompleted += OnElementsLoaded;
@@ -835,6 +836,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
             _lightTestsProvider.BeforeLightProjectLoad -= OnBeforeLightProjectLoad;
             _lightTestsProvider.FolderDiscovered -= OnFolderDiscovered;
             _lightTestsProvider.ItemLoaded -= OnLightTestLoaded;
+            _lightTestsProvider.RequestTestConversion -= TestUpgrader.ConvertTestToJson;
             _dataSourcesProvider.ItemLoaded -= OnDataSourceItemLoaded;
             _elementsProvider.ItemLoaded -= OnElementLoaded;
             _elementsProvider.LoadCompleted -= OnElementsLoaded;

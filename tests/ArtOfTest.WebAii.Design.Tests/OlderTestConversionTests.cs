@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Xml;
+using ArtOfTest.Common.Design;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers;
+using Autofac;
+using Xunit;
+
+namespace ArtOfTest.WebAii.Design.Tests
+{
+    /// <summary>
+    /// A project that holds a test in the older format (the test's data contract as XML): loading the project asks for
+    /// the test's conversion, the upgrader rewrites it as JSON in place, and the test loads.
+    /// </summary>
+    [Collection("Orchestrator.Current")]
+    public class OlderTestConversionTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "OlderTestConversion_" + Guid.NewGuid().ToString("N"));
+        private readonly Orchestrator _previous = Orchestrator.Current;
+
+        public OlderTestConversionTests()
+        {
+            Directory.CreateDirectory(_folder);
+        }
+
+        public void Dispose()
+        {
+            Orchestrator.Current = _previous;
+            Directory.Delete(_folder, true);
+        }
+
+        [Fact]
+        public void ProjectLoad_ConvertsAnOlderTestToJsonAndLoadsIt()
+        {
+            UserSettings settings = new UserSettings();
+            typeof(UserSettings).GetProperty("ProjectVersion").SetValue(settings, "2020.1.306.0");
+            new FileHandler<UserSettings>().SaveToDisk(Path.Combine(_folder, UserSettings.SETTINGS_FILENAME), settings);
+            string testPath = Path.Combine(_folder, "Login.tstest");
+            Test older = new Test("Login", "Login.tstest") { Description = "Signs in" };
+            using (XmlWriter writer = XmlWriter.Create(testPath))
+                new DataContractSerializer(typeof(Test)).WriteObject(writer, older);
+
+            Orchestrator.Current = null;
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new DesignModule(new StandaloneHost()));
+            builder.RegisterType<DirectLightTestsProvider>().As<LightTestsProvider>().InstancePerLifetimeScope();
+            using (IContainer container = builder.Build())
+            using (ILifetimeScope scope = container.BeginLifetimeScope())
+            {
+                var files = new FileSystemProvider { AppContainer = scope };
+                // The light tests load first; the elements then load in the background on a WPF dispatcher, which
+                // Mono's WindowsBase doesn't implement.
+                Assert.Throws<NotImplementedException>(() => files.LoadProject(_folder, string.Empty, string.Empty));
+
+                LightTest loaded = files.LightTestBaseProvider.CachedTests.Single();
+                Assert.Equal(new[] { "Login", "Signs in" }, new[] { loaded.FriendlyName, loaded.Description });
+                Assert.StartsWith("{", File.ReadAllText(testPath).TrimStart());
+                FileOpenResult result;
+                Assert.Equal(older.UniqueId, TestFileHandler.LoadFromDisk(testPath, out result).UniqueId);
+            }
+        }
+
+        /// <summary>
+        /// Runs the provider's UI-thread work in place: the WPF dispatcher it names isn't in Mono's WindowsBase.
+        /// </summary>
+        private class DirectLightTestsProvider : LightTestsProvider
+        {
+            public override void InvokeOnUIThread(Action action, bool wait = true)
+            {
+                action();
+            }
+        }
+    }
+}
