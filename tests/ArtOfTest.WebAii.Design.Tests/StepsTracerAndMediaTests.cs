@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
@@ -11,9 +13,12 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers;
+using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.Tracking;
 using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using CommonSteps = ArtOfTest.Common.Design.ProjectModel.AutomationStepList;
 
@@ -62,6 +67,32 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal(1, tracer.CodedStepsCount);
             Assert.Equal(1, tracer.ManualStepsCount);
             Assert.Equal(3, tracer.ActionStepsCount);
+        }
+
+        // Job: the project's other readers of saved tests (the elements explorer's extractor, the test-as-step
+        // references of the tests provider) find the steps, those of a logical step's branches included.
+        [Fact]
+        public void The_projects_readers_of_saved_tests_find_their_steps()
+        {
+            Test login = new Test("Login", "Login.tstest");
+            Test order = new Test("Order", "Order.tstest");
+            var page = new PageUri(new Uri("http://127.0.0.1/order"), "Order");
+            var find = new HtmlFindExpressionElement(new HtmlFindExpression("id=pay"), "Pay");
+            var then = new CommonSteps();
+            then.Add(new AutomationStep(new ClickActionDescriptor { PrimaryTarget = new ElementDescriptor("Pay", page, null, null, find, typeof(HtmlButton), string.Empty) }, "Click", null)); // no project: the element joins none
+            order.Steps.Add(new AutomationStep(new ExecuteTestActionDescriptor(login.Path, login.Name, login.UniqueId), "Log in", order));
+            order.Steps.Add(new AutomationStep(new IfThenElseLogicalDescriptor(new UrlVerificationDescriptor("/paid"), then, new CommonSteps()), "If", order));
+            string path = Save(order);
+
+            Loader.LoadTranslatorGroups(true); // the element types resolve as in the IDE once it started
+            var extractor = new ElementExtractor(new Dictionary<ElementDescriptor, string>(), new List<ArtOfTest.Common.Design.ProjectModel.TestBase>(), null, path);
+            Assert.Equal("id=pay", extractor.ExtractElements(path).Single().Key.FindExpressionInfo.Expression);
+
+            // the provider's load hands the saved test to this reader (the load itself ends on the WPF dispatcher)
+            var provider = new LightTestsProvider();
+            typeof(LightTestsProvider).GetMethod("ExtractTestAsStepsAsync", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(provider, new object[] { JToken.Parse(File.ReadAllText(path))["__value"], path });
+            Assert.Equal(login.UniqueId, provider.TestAsStepRefs.Single().RefId);
         }
 
         // Job: the recorder gives a click on an audio or video player to its translator, which records it as a

@@ -43,6 +43,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
         private readonly JsonSerializerSettings _settings = new JsonSerializerSettings()
         {
             Converters = new List<JsonConverter>() { new ElementsJsonKnownTypeConverter() },
+            ContractResolver = new AbstractClassContractResolver(), // reads a find expression as the project writes it
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
             MissingMemberHandling = MissingMemberHandling.Ignore,
             Error = (s, a) => TraceInfo.Error.WriteLine(a.ErrorContext.Error.Message)
@@ -123,7 +124,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                     // details.
                     if (type == TestType.Load || type == TestType.Manual)
                         return retList; //Load tests don't have elements and Manual ones don't have usable element details (no steps)
-                    var steps = jData["__value"]["Steps"]["__value"].ToList();
+                    var steps = jData["__value"]["Steps"].ToList();
                     // Nested steps are flattened here so elements inside them are also collected.
                     steps = PopulateStepsRecursive(steps);
                     steps.ForEach(
