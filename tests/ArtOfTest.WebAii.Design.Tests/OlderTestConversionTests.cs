@@ -35,9 +35,6 @@ namespace ArtOfTest.WebAii.Design.Tests
         [Fact]
         public void ProjectLoad_ConvertsAnOlderTestToJsonAndLoadsIt()
         {
-            UserSettings settings = new UserSettings();
-            typeof(UserSettings).GetProperty("ProjectVersion").SetValue(settings, "2020.1.306.0");
-            new FileHandler<UserSettings>().SaveToDisk(Path.Combine(_folder, UserSettings.SETTINGS_FILENAME), settings);
             string testPath = Path.Combine(_folder, "Login.tstest");
             Test older = new Test("Login", "Login.tstest") { Description = "Signs in" };
             using (XmlWriter writer = XmlWriter.Create(testPath))
@@ -53,7 +50,8 @@ namespace ArtOfTest.WebAii.Design.Tests
                 var files = new FileSystemProvider { AppContainer = scope };
                 // The light tests load first; the elements then load in the background on a WPF dispatcher, which
                 // Mono's WindowsBase doesn't implement.
-                Assert.Throws<NotImplementedException>(() => files.LoadProject(_folder, string.Empty, string.Empty));
+                // The project is made as the IDE makes a new one, around the older test copied into its folder.
+                Assert.Throws<NotImplementedException>(() => files.CreateProject(_folder, string.Empty, string.Empty, ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage.NotSet));
 
                 LightTest loaded = files.LightTestBaseProvider.CachedTests.Single();
                 Assert.Equal(new[] { "Login", "Signs in" }, new[] { loaded.FriendlyName, loaded.Description });

@@ -146,8 +146,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
         {
             Directory.CreateDirectory(location);
 
-            // A new project gets its own guid, by which the storage and the scheduling server know it.
-            var settings = new UserSettings { ProjectGuid = Guid.NewGuid() };
+            // A new project gets its own guid, by which the storage and the scheduling server know it, and the current
+            // project version, which its load reads (a project upgrade compares with it).
+            var settings = new UserSettings { ProjectGuid = Guid.NewGuid(), ProjectVersion = VersionConstants.ProjectVersion };
             if (vsProjectLanguage != CodeGenerationLanguage.NotSet)
             {
                 settings.ProjectLanguage = vsProjectLanguage;
