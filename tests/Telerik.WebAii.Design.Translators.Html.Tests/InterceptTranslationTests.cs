@@ -1,5 +1,8 @@
+using System.Linq;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.WebAii.Design.Translators.Html.AutoCompleteBox;
 using Telerik.WebAii.Design.Translators.Html.Input;
 using Xunit;
@@ -13,6 +16,19 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
     /// </summary>
     public class InterceptTranslationTests
     {
+        // Job: recording into the active test, the host offers each typing to its interceptor, so a second burst into
+        // the same input joins the last step instead of adding one.
+        [Fact]
+        public void Typing_recorded_twice_into_one_input_is_one_step_of_the_active_test()
+        {
+            var test = new Test("Form", "Form.tstest");
+            var host = new Orchestrator { ActiveTest = test };
+
+            host.RecordDescriptorsInProject(new TypeInputTextAction { InputValue = "Ad" }, new TypeInputTextAction { InputValue = "a" });
+
+            Assert.Equal("Ada", ((TypeInputTextAction)test.Steps.Single().AutoStep).InputValue);
+        }
+
         [Fact]
         public void Typing_again_into_the_last_steps_input_merges_into_it()
         {

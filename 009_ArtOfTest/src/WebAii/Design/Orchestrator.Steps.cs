@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
@@ -40,7 +41,8 @@ namespace ArtOfTest.WebAii.Design
 
         /// <summary>
         /// Adds the descriptors to the active test as steps, in order: through its step list when the test explorer shows
-        /// the test (each after the row recording goes on from, as a recorded step), else at the end of its steps.
+        /// the test (each after the row recording goes on from, as a recorded step), else at the end of its steps. A
+        /// descriptor that its interceptor folds into the last step, or discards, adds none.
         /// Without an active test of the project's model nothing is added.
         /// </summary>
         public void RecordDescriptorsInProject(params AutomationDescriptor[] descriptors)
@@ -51,12 +53,39 @@ namespace ArtOfTest.WebAii.Design
 
             foreach (AutomationDescriptor descriptor in descriptors)
             {
+                if (Intercepted(test, descriptor))
+                    continue;
                 AutomationStep step = new AutomationStep(descriptor, string.Empty, test);
                 if (test.TestView != null && test.TestView.Controller != null)
                     AddStepThroughStepList(test.TestView.Controller, step);
                 else
                     test.Steps.Add(step);
             }
+        }
+
+        /// <summary>
+        /// Offers the descriptor to its interceptors before it becomes a step: 003's form with the test's steps, 009's form
+        /// (once the test has a step) with the last step's descriptor and the steps so far as PreviousSteps. True when the
+        /// descriptor was folded into that step (stop) or asks to be discarded (RemoveStep).
+        /// </summary>
+        private static bool Intercepted(Test test, AutomationDescriptor descriptor)
+        {
+            bool stop = false;
+            var stepsInterceptor = descriptor as ArtOfTest.Common.Design.Extensibility.IInterceptTranslation;
+            if (stepsInterceptor != null)
+                stepsInterceptor.InterceptTranslation(test.Steps, descriptor, out stop);
+
+            var interceptor = descriptor as Extensibility.IInterceptTranslation;
+            if (!stop && interceptor != null && test.Steps.Count > 0)
+            {
+                var previousStepsInterceptor = descriptor as Extensibility.IPreviousStepsInterceptTranslation;
+                if (previousStepsInterceptor != null)
+                    previousStepsInterceptor.PreviousSteps = test.Steps.ToList();
+                interceptor.InterceptTranslation(test.Steps[test.Steps.Count - 1].AutoStep, out stop);
+            }
+
+            var remover = descriptor as Extensibility.IRemoveStepInterceptTranslation;
+            return stop || (remover != null && remover.RemoveStep);
         }
 
         // Apart, so that recording into a test that no step list shows runs where WPF does not (the tests).
