@@ -48,9 +48,9 @@ namespace ArtOfTest.WebAii.Design.Tests
             using (ILifetimeScope scope = container.BeginLifetimeScope())
             {
                 var files = new FileSystemProvider { AppContainer = scope };
-                // The light tests load first; the elements then load in the background on a WPF dispatcher, which
-                // Mono's WindowsBase doesn't implement.
-                // The project is made as the IDE makes a new one, around the older test copied into its folder.
+                // The project is made as the IDE makes a new one, around the older test copied into its folder. The
+                // light tests load first; the elements then load in the background on a WPF dispatcher, which Mono's
+                // WindowsBase doesn't implement.
                 Assert.Throws<NotImplementedException>(() => files.CreateProject(_folder, string.Empty, string.Empty, ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage.NotSet));
 
                 LightTest loaded = files.LightTestBaseProvider.CachedTests.Single();

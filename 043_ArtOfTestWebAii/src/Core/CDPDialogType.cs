@@ -28,7 +28,7 @@ namespace ArtOfTest.WebAii.Core
         Prompt,
         
         /// <summary>
-        /// File download dialog - Firefox only.
+        /// File download dialog.
         /// </summary>
         Download,
 

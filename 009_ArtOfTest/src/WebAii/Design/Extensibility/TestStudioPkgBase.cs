@@ -1,3 +1,5 @@
+// TestStudioPkgBase is declared in no file of the first commit: what 091's WebPkg and 092's WpfPkg (both written from
+// their callers) share.
 using System;
 using System.Collections.Generic;
 using System.IO;

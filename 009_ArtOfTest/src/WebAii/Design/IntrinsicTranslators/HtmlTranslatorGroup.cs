@@ -7,8 +7,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
 {
     /// <summary>
     /// The intrinsic translator group of HTML: the translators of the plain HTML controls that ship with
-    /// the designer (number and range inputs, text inputs, text boxes, check boxes, tables, audio and video players). It is the translation manager's
-    /// default group for HTML, the group of a match that no other group makes, and the one group the user
+    /// the designer (number and range inputs, text inputs, text boxes, check boxes, tables, audio and video
+    /// players). It is the translation manager's default group for HTML, the group of a match that no other group makes, and the one group the user
     /// cannot switch off. Its order is the lowest, so any other group that knows an element wins.
     /// </summary>
     public class HtmlTranslatorGroup : TranslatorGroup

@@ -856,7 +856,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 
         /// <summary>
         /// The IDE's end, after PrepareForExit: the orchestrator Startup made current is let go, so no design-time code
-        /// reaches this host any more, and the recorder host Startup opened is closed.
+        /// reaches this host any more, the recorder host Startup opened is closed, and the host stops answering its
+        /// interaction service.
         /// </summary>
         public void ShutDown()
         {
@@ -868,6 +869,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 RecorderServiceHost.Abort();
             }
             RecorderServiceHost = null;
+            InteractionService.ErrorRequest -= ShowError;
+            InteractionService.PromptRequest -= ShowPrompt;
+            InteractionService.NotifyRequest -= ShowNotification;
         }
 
         /// <summary>
