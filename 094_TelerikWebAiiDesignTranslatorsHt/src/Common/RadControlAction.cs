@@ -61,7 +61,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
             get
             {
                 // Example result: "RadAsyncUpload('Upload1'): upload file 0".
-                return string.Format(ControlName + "('" + ControlID + "'): " + Description);
+                return ControlName + "('" + ControlID + "'): " + Description;
             }
         }
 

@@ -1,0 +1,24 @@
+using Telerik.WebAii.Design.Translators.Html.ListBox;
+using Xunit;
+
+namespace Telerik.WebAii.Design.Translators.Html.Tests
+{
+    /// <summary>
+    /// A recorded control action describes itself by its control and its own description; the
+    /// recorded (or data-bound) text it shows is taken as it is, braces included.
+    /// </summary>
+    public class ActionDescriptionTests
+    {
+        [Fact]
+        public void The_description_shows_the_item_text_as_it_is()
+        {
+            var action = new RadListBoxItemActionDescriptor
+            {
+                Text = "{Select all}",
+                ActionType = ListBoxItemActionType.Select,
+            };
+
+            Assert.Equal("RadListBox(''): '{Select all}' action -> 'Select'", action.FriendlyDescription);
+        }
+    }
+}
