@@ -530,9 +530,10 @@ namespace ArtOfTest.Common.Design
 
         public static void LoadCustomSilverlightTypes()
         {
+            DirectoryInfo dir = null;
             try
             {
-                DirectoryInfo dir = GetCustomSilverlightFolderFromRegistry();
+                dir = GetCustomSilverlightFolderFromRegistry();
                 if (dir == null)
                 {
                     return;
@@ -576,8 +577,7 @@ namespace ArtOfTest.Common.Design
             }
             catch (Exception ex)
             {
-                // The message has a {0} placeholder but no argument is supplied.
-                TraceInfo.Error.ReportException(ex, "Failure loading \"{0}\" CustomSilverlightTypes from folder.");
+                TraceInfo.Error.ReportException(ex, "Failure loading \"{0}\" CustomSilverlightTypes from folder.", dir);
             }
         }
 
