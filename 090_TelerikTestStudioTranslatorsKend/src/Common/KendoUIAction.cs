@@ -47,7 +47,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
 
         public override string FriendlyDescription
         {
-            get { return string.Format(ControlName + Description); }
+            get { return ControlName + Description; }
         }
 
         /// <summary>

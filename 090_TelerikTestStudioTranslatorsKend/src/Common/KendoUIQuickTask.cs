@@ -85,9 +85,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
         /// <returns>Display text as string.</returns>
         public string GetDisplayText()
         {
-            // The prefix and message are joined before formatting, so braces in either part are
-            // read as format items.
-            return string.Format(CustomPrefix + ": " + DisplayMessage);
+            return CustomPrefix + ": " + DisplayMessage;
         }
 
         #endregion

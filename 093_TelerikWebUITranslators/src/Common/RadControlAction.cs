@@ -58,7 +58,7 @@ namespace Telerik.Web.UI.Translators.Common
             {
                 // ControlName already returns CustomPrefix when one is set, e.g. "Appointment:
                 // 'Lunch' action -> 'Edit'".
-                return string.Format(ControlName + ": " + Description);
+                return ControlName + ": " + Description;
             }
         }
 

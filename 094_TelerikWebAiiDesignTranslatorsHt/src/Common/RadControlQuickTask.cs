@@ -50,9 +50,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
 
         public string GetDisplayText()
         {
-            // The prefix and message are joined before formatting, so braces in either one would
-            // be read as format items.
-            return string.Format(CustomPrefix + ": " + DisplayMessage);
+            return CustomPrefix + ": " + DisplayMessage;
         }
 
         public abstract AutomationDescriptor GetTask();

@@ -340,9 +340,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         {
             get
             {
-                // The wording is built by concatenation and then handed to string.Format, so
-                // braces inside the element's friendly name are read as format items.
-                return string.Format("Desktop command: " + DesktopCommandType.ToString() + " on " + ElementDescriptors["target"].FindExpressionInfo.FriendlyName);
+                return "Desktop command: " + DesktopCommandType.ToString() + " on " + ElementDescriptors["target"].FindExpressionInfo.FriendlyName;
             }
         }
     }
