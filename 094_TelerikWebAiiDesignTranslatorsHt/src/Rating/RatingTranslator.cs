@@ -81,13 +81,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Rating
                 // false, so nothing is recorded.
                 case BrowserCommandType.Click:
                     {
-                        if (element.ElementType == ElementType.Other)
+                        if (element.TagName == "i")
                         {
                             // An icon sits two levels below the item element, so its grandparent's
                             // sibling index gives the item position.
                             itemNumber = element.Parent.Parent.AbsoluteSiblingTagIndex;
                         }
-                        else if (element.ElementType == ElementType.Other)
+                        else if (element.TagName == "label")
                         {
                             // A label sits directly inside the item element, so its parent's
                             // sibling index gives the item position.
