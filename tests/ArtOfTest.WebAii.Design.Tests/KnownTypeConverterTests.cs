@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using ArtOfTest.Common.Design;
 using Newtonsoft.Json;
 using Xunit;
@@ -18,6 +19,29 @@ namespace ArtOfTest.WebAii.Design.Tests
             public Run Previous { get; set; }
 
             public List<string> Machines { get; set; }
+        }
+
+        [CollectionDataContract]
+        public class Machines : List<string>
+        {
+        }
+
+        public class Agent
+        {
+            public Machines Machines { get; set; }
+        }
+
+        [Fact]
+        public void KnownCollectionIsWrittenWithItsType_AndReadsBack_AsDoesOneWrittenAsAPlainArray()
+        {
+            var settings = new JsonSerializerSettings { Converters = { new JsonKnownTypeConverter(new[] { typeof(Agent), typeof(Machines) }) } };
+            var agent = new Agent { Machines = new Machines { "agent1", "agent2" } };
+
+            string wrapped = JsonConvert.SerializeObject(agent, settings);
+
+            Assert.Contains("\"Machines\":{\"__type\":\"" + typeof(Machines) + "\",\"__value\":[\"agent1\",\"agent2\"]}", wrapped);
+            Assert.Equal(new[] { "agent1", "agent2" }, JsonConvert.DeserializeObject<Agent>(wrapped, settings).Machines);
+            Assert.Equal(new[] { "agent1", "agent2" }, JsonConvert.DeserializeObject<Agent>(JsonConvert.SerializeObject(agent), settings).Machines);
         }
 
         [Fact]

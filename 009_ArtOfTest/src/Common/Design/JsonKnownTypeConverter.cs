@@ -84,8 +84,9 @@ namespace ArtOfTest.Common.Design
 
         /// <summary>
         /// Known classes, and abstract classes, interfaces and object (a value kept as object, as error data is) that
-        /// some known type derives from; never value types, strings or collections (a known [DataContract] class that
-        /// enumerates is no collection: it is written as an object).
+        /// some known type derives from; never value types, strings or collections other than known ones (a known
+        /// [DataContract] class that enumerates is written as an object; a known [CollectionDataContract] list, such
+        /// as a test's step list, has its items as the __value array).
         /// </summary>
         public override bool CanConvert(Type objectType)
         {
@@ -102,7 +103,8 @@ namespace ArtOfTest.Common.Design
                 if (!_canConvert.TryGetValue(objectType, out result))
                 {
                     if (typeof(System.Collections.IEnumerable).IsAssignableFrom(objectType))
-                        result = objectType.IsDefined(typeof(DataContractAttribute), false) && _knownTypes.ContainsKey(objectType.ToString());
+                        result = (objectType.IsDefined(typeof(DataContractAttribute), false) || objectType.IsDefined(typeof(CollectionDataContractAttribute), false))
+                            && _knownTypes.ContainsKey(objectType.ToString());
                     else if (objectType.IsInterface || objectType.IsAbstract || objectType == typeof(object))
                         result = _knownTypes.Values.Any(objectType.IsAssignableFrom);
                     else
@@ -166,9 +168,9 @@ namespace ArtOfTest.Common.Design
                 // as it stands; reading it as object again would come back here.
                 if (objectType == typeof(object))
                     return token is JValue ? ((JValue)token).Value : token;
-                // Written without this converter: read as the declared type (an object is filled in below, as
-                // reading it through the serializer again would come back to this converter).
-                if (token.Type != JTokenType.Object || objectType.IsInterface || objectType.IsAbstract)
+                // Written without this converter: read as the declared type (an object or a known list is filled in
+                // below, as reading it through the serializer again would come back to this converter).
+                if ((token.Type != JTokenType.Object && token.Type != JTokenType.Array) || objectType.IsInterface || objectType.IsAbstract)
                     return token.ToObject(objectType, serializer);
                 type = objectType;
                 value = token;

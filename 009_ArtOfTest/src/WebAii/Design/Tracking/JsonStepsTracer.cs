@@ -82,8 +82,7 @@ namespace ArtOfTest.WebAii.Design.Tracking
 						return 0;
 					}
 
-					// The project saves a step list as a plain JSON array (not under "__value").
-					var allTestSteps = testObject["__value"]["Steps"].ToList();
+					var allTestSteps = testObject["__value"]["Steps"]["__value"].ToList();
 
 					allTestSteps = PopulateStepsRecursive(allTestSteps);
 
@@ -114,7 +113,7 @@ namespace ArtOfTest.WebAii.Design.Tracking
 				{
 					js["__value"]["Step"]["__value"]["Branches"].ToList().ForEach(branch =>
 						res.AddRange(PopulateStepsRecursive(
-							branch.Last["__value"]["StepList"].ToList()
+							branch.Last["__value"]["StepList"]["__value"].ToList()
 							)));
 				}
 			});

@@ -156,12 +156,12 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     // The test file wraps every object as an envelope with "__type" and "__value"
                     // members, so each level of the JSON is read through "__value" before its own
-                    // members are reached; a step list is a plain array.
+                    // members are reached.
                     var root = JToken.ReadFrom(new JsonTextReader(sr))["__value"];
 
                     if (root["Steps"] == null)
                         return res;
-                    var allTestSteps = root["Steps"].ToList();
+                    var allTestSteps = root["Steps"]["__value"].ToList();
 
                     //Load all recording steps recoursive including steps from data driven
                     allTestSteps = PopulateStepsRecursive(allTestSteps);
@@ -210,7 +210,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
                     if (root["Steps"] == null)
                         return false;
-                    var allTestSteps = root["Steps"].ToList();
+                    var allTestSteps = root["Steps"]["__value"].ToList();
 
                     //Load all recording steps recoursive including steps from data driven
                     allTestSteps = PopulateStepsRecursive(allTestSteps);
@@ -243,7 +243,7 @@ namespace ArtOfTest.WebAii.Design.UI
                         // Each branch stores its step list under its last child, and branches can
                         // nest other branching steps, so the walk recurses until a level has no
                         // "Branches" member.
-                        res.AddRange(PopulateStepsRecursive(branch.Last["__value"]["StepList"].ToList()));
+                        res.AddRange(PopulateStepsRecursive(branch.Last["__value"]["StepList"]["__value"].ToList()));
                     });
                 }
             });

@@ -238,8 +238,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                     js["__value"]["Step"]["__value"]["Branches"].ToList<JToken>().ForEach((branch) =>
                     {
                         // Each branch's step list is taken from its last token, under
-                        // __value.StepList (the project saves a step list as a plain JSON array).
-                        res.AddRange(PopulateStepsRecursive(branch.Last["__value"]["StepList"].ToList<JToken>()));
+                        // __value.StepList.__value.
+                        res.AddRange(PopulateStepsRecursive(branch.Last["__value"]["StepList"]["__value"].ToList<JToken>()));
                     });
                 }
             });

@@ -124,7 +124,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                     // details.
                     if (type == TestType.Load || type == TestType.Manual)
                         return retList; //Load tests don't have elements and Manual ones don't have usable element details (no steps)
-                    var steps = jData["__value"]["Steps"].ToList();
+                    var steps = jData["__value"]["Steps"]["__value"].ToList();
                     // Nested steps are flattened here so elements inside them are also collected.
                     steps = PopulateStepsRecursive(steps);
                     steps.ForEach(

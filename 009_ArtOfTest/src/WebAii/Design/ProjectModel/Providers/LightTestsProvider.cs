@@ -797,7 +797,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
 
                 // Steps nested under other steps are flattened first, so references inside nested
                 // steps are also recorded.
-                var allSteps = jTest["Steps"].ToList();
+                var allSteps = jTest["Steps"]["__value"].ToList();
                 allSteps = PopulateStepsRecursive(allSteps);
 
                 allSteps.ForEach(s =>
