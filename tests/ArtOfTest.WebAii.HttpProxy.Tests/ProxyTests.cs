@@ -22,85 +22,76 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
             return proxy;
         }
 
-        [Fact]
-        public void RequestHandlerReadsAndChangesAHeader()
+        // A local server answering with reply, and a started proxy, stopped after the test.
+        private static void Through(Func<string, byte[]> reply, Action<LocalServer, AOTHttpProxy, int> test)
         {
-            using (LocalServer server = new LocalServer(head => LocalServer.Text("200 OK", "text/plain", "ok")))
+            using (LocalServer server = new LocalServer(reply))
             {
                 int port;
                 AOTHttpProxy proxy = StartProxy(out port);
                 try
                 {
-                    string seen = null;
-                    proxy.BeforeRequest += (sender, args) =>
-                    {
-                        seen = args.Request.Headers.Get("X-Test");
-                        args.Request.Headers["X-Test"] = "changed";
-                    };
-
-                    string answer = Net.Get(port, server.Port, "/page", "X-Test: original\r\n");
-
-                    Assert.StartsWith("HTTP/1.1 200 OK", answer);
-                    Assert.Equal("original", seen);
-                    Assert.Single(server.Requests);
-                    Assert.StartsWith("GET /page HTTP/1.1\r\n", server.Requests[0]);
-                    Assert.Contains("X-Test: changed\r\n", server.Requests[0]);
-                    Assert.DoesNotContain("Connection:", server.Requests[0]);
+                    test(server, proxy, port);
                 }
                 finally
                 {
                     proxy.Stop();
                 }
             }
+        }
+
+        [Fact]
+        public void RequestHandlerReadsAndChangesAHeader()
+        {
+            Through(head => LocalServer.Text("200 OK", "text/plain", "ok"), (server, proxy, port) =>
+            {
+                string seen = null;
+                proxy.BeforeRequest += (sender, args) =>
+                {
+                    seen = args.Request.Headers.Get("X-Test");
+                    args.Request.Headers["X-Test"] = "changed";
+                };
+
+                string answer = Net.Get(port, server.Port, "/page", "X-Test: original\r\n");
+
+                Assert.StartsWith("HTTP/1.1 200 OK", answer);
+                Assert.Equal("original", seen);
+                Assert.Single(server.Requests);
+                Assert.StartsWith("GET /page HTTP/1.1\r\n", server.Requests[0]);
+                Assert.Contains("X-Test: changed\r\n", server.Requests[0]);
+                Assert.DoesNotContain("Connection:", server.Requests[0]);
+            });
         }
 
         [Fact]
         public void ResponseHandlerReadsTheBody()
         {
-            using (LocalServer server = new LocalServer(head => LocalServer.Text("200 OK", "text/html", "<p>from the server</p>")))
+            Through(head => LocalServer.Text("200 OK", "text/html", "<p>from the server</p>"), (server, proxy, port) =>
             {
-                int port;
-                AOTHttpProxy proxy = StartProxy(out port);
-                try
+                string body = null;
+                int status = 0;
+                proxy.BeforeResponse += (sender, args) =>
                 {
-                    string body = null;
-                    int status = 0;
-                    proxy.BeforeResponse += (sender, args) =>
-                    {
-                        body = Encoding.UTF8.GetString(args.Response.Content);
-                        status = args.Response.StatusCode;
-                    };
+                    body = Encoding.UTF8.GetString(args.Response.Content);
+                    status = args.Response.StatusCode;
+                };
 
-                    string answer = Net.Get(port, server.Port, "/");
+                string answer = Net.Get(port, server.Port, "/");
 
-                    Assert.Equal("<p>from the server</p>", body);
-                    Assert.Equal(200, status);
-                    Assert.EndsWith("\r\n\r\n<p>from the server</p>", answer);
-                }
-                finally
-                {
-                    proxy.Stop();
-                }
-            }
+                Assert.Equal("<p>from the server</p>", body);
+                Assert.Equal(200, status);
+                Assert.EndsWith("\r\n\r\n<p>from the server</p>", answer);
+            });
         }
 
         [Fact]
         public void RequestToAPortWhereNothingListensIsDroppedAndTheProxyGoesOn()
         {
-            using (LocalServer server = new LocalServer(head => LocalServer.Text("200 OK", "text/plain", "still here")))
+            Through(head => LocalServer.Text("200 OK", "text/plain", "still here"), (server, proxy, port) =>
             {
-                int port;
-                AOTHttpProxy proxy = StartProxy(out port);
-                try
-                {
-                    Assert.Equal(string.Empty, Net.Get(port, Net.FreePort(), "/"));
-                    Assert.EndsWith("still here", Net.Get(port, server.Port, "/"));
-                }
-                finally
-                {
-                    proxy.Stop();
-                }
-            }
+                Assert.Equal(string.Empty, Net.Get(port, Net.FreePort(), "/"));
+                Assert.EndsWith("still here", Net.Get(port, server.Port, "/"));
+            });
         }
 
         [Fact]
@@ -134,83 +125,56 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
         [InlineData("POST http://{0}/ HTTP/1.1\r\nHost: {0}\r\nExpect: 100-continue\r\nContent-Length: 0\r\n", "HTTP/1.1 417 Expectation Failed")]
         public void RequestsTheProxyRefusesAreAnsweredByItAndNotForwarded(string request, string statusLine)
         {
-            using (LocalServer server = new LocalServer(head => LocalServer.Text("200 OK", "text/plain", "forwarded")))
+            Through(head => LocalServer.Text("200 OK", "text/plain", "forwarded"), (server, proxy, port) =>
             {
-                int port;
-                AOTHttpProxy proxy = StartProxy(out port);
-                try
-                {
-                    string answer = Net.Send(port, string.Format(request, "127.0.0.1:" + server.Port) + "Connection: close\r\n\r\n");
-                    Assert.StartsWith(statusLine + "\r\n", answer);
-                    Assert.Contains("Content-Length: 0\r\n", answer);
-                    Assert.Empty(server.Requests);
-                }
-                finally
-                {
-                    proxy.Stop();
-                }
-            }
+                string answer = Net.Send(port, string.Format(request, "127.0.0.1:" + server.Port) + "Connection: close\r\n\r\n");
+                Assert.StartsWith(statusLine + "\r\n", answer);
+                Assert.Contains("Content-Length: 0\r\n", answer);
+                Assert.Empty(server.Requests);
+            });
         }
 
         [Fact]
         public void ChunkedResponseReachesHandlerAndBrowserAsOneBodyWithItsLength()
         {
             byte[] chunked = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nTransfer-Encoding: chunked\r\n\r\n5\r\nhello\r\n6\r\n world\r\n0\r\n\r\n");
-            using (LocalServer server = new LocalServer(head => chunked))
+            Through(head => chunked, (server, proxy, port) =>
             {
-                int port;
-                AOTHttpProxy proxy = StartProxy(out port);
-                try
-                {
-                    string body = null;
-                    proxy.BeforeResponse += (sender, args) => body = Encoding.ASCII.GetString(args.Response.Content);
+                string body = null;
+                proxy.BeforeResponse += (sender, args) => body = Encoding.ASCII.GetString(args.Response.Content);
 
-                    string answer = Net.Get(port, server.Port, "/");
+                string answer = Net.Get(port, server.Port, "/");
 
-                    Assert.Equal("hello world", body);
-                    Assert.DoesNotContain("Transfer-Encoding", answer);
-                    Assert.EndsWith("Content-Length: 11\r\n\r\nhello world", answer);
-                }
-                finally
-                {
-                    proxy.Stop();
-                }
-            }
+                Assert.Equal("hello world", body);
+                Assert.DoesNotContain("Transfer-Encoding", answer);
+                Assert.EndsWith("Content-Length: 11\r\n\r\nhello world", answer);
+            });
         }
 
         [Fact]
         public void SecondRequestOnAConnectionReusesTheServerConnection()
         {
-            using (LocalServer server = new LocalServer(head => LocalServer.Text("200 OK", "text/plain", head.Substring(4, 2))))
+            Through(head => LocalServer.Text("200 OK", "text/plain", head.Substring(4, 2)), (server, proxy, port) =>
             {
-                int port;
-                AOTHttpProxy proxy = StartProxy(out port);
-                try
+                string host = "127.0.0.1:" + server.Port;
+                using (TcpClient client = new TcpClient())
                 {
-                    string host = "127.0.0.1:" + server.Port;
-                    using (TcpClient client = new TcpClient())
-                    {
-                        client.Connect(IPAddress.Loopback, port);
-                        client.ReceiveTimeout = 10000;
-                        StreamReader reader = new StreamReader(client.GetStream(), Encoding.ASCII);
-                        StreamWriter writer = new StreamWriter(client.GetStream(), Encoding.ASCII);
+                    client.Connect(IPAddress.Loopback, port);
+                    client.ReceiveTimeout = 10000;
+                    StreamReader reader = new StreamReader(client.GetStream(), Encoding.ASCII);
+                    StreamWriter writer = new StreamWriter(client.GetStream(), Encoding.ASCII);
 
-                        writer.Write("GET http://" + host + "/a HTTP/1.1\r\nHost: " + host + "\r\n\r\n");
-                        writer.Flush();
-                        Assert.Equal("/a", ReadResponseBody(reader));
+                    writer.Write("GET http://" + host + "/a HTTP/1.1\r\nHost: " + host + "\r\n\r\n");
+                    writer.Flush();
+                    Assert.Equal("/a", ReadResponseBody(reader));
 
-                        writer.Write("GET http://" + host + "/b HTTP/1.1\r\nHost: " + host + "\r\n\r\n");
-                        writer.Flush();
-                        Assert.Equal("/b", ReadResponseBody(reader));
-                    }
-                    Assert.Equal(2, server.Requests.Count);
-                    Assert.Equal(1, server.Connections);
+                    writer.Write("GET http://" + host + "/b HTTP/1.1\r\nHost: " + host + "\r\n\r\n");
+                    writer.Flush();
+                    Assert.Equal("/b", ReadResponseBody(reader));
                 }
-                finally
-                {
-                    proxy.Stop();
-                }
-            }
+                Assert.Equal(2, server.Requests.Count);
+                Assert.Equal(1, server.Connections);
+            });
         }
 
         private static string ReadResponseBody(StreamReader reader)
@@ -264,20 +228,11 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
         [InlineData(2, "https=127.0.0.1:{0}")]
         public void NextHopIsIgnoredWithoutTheProxyFlagOrAnHttpEntry(int flags, string servers)
         {
-            using (LocalServer server = new LocalServer(head => LocalServer.Text("200 OK", "text/plain", "direct")))
+            Through(head => LocalServer.Text("200 OK", "text/plain", "direct"), (server, proxy, port) =>
             {
-                int port;
-                AOTHttpProxy proxy = StartProxy(out port);
-                try
-                {
-                    proxy.SetNextHopProxy(new IEProxySettings { Flags = flags, ProxyServerString = string.Format(servers, Net.FreePort()) });
-                    Assert.EndsWith("direct", Net.Get(port, server.Port, "/"));
-                }
-                finally
-                {
-                    proxy.Stop();
-                }
-            }
+                proxy.SetNextHopProxy(new IEProxySettings { Flags = flags, ProxyServerString = string.Format(servers, Net.FreePort()) });
+                Assert.EndsWith("direct", Net.Get(port, server.Port, "/"));
+            });
         }
     }
 }
