@@ -93,12 +93,9 @@ namespace ArtOfTest.WebAii.Design.Tests
         [Fact]
         public void Startup_RegistersTheWebPackagesRecorder_WhichTheDevToolbarsRecordButtonLaunches()
         {
-            string[] introFiles = { Path.Combine(Path.GetTempPath(), "Intro.html"), Path.Combine(Path.GetTempPath(), "Intro.png") };
-            bool hadIntro = File.Exists(introFiles[0]);
-            host.Startup();
-            var recorder = Assert.IsAssignableFrom<IWebRecorderWindowManager>(Orchestrator.Current.Recorders[TestType.Web]);
-            try
+            Started(() =>
             {
+                Assert.IsAssignableFrom<IWebRecorderWindowManager>(Orchestrator.Current.Recorders[TestType.Web]);
                 IDevToolbar toolbar = ((IVSPkg)Orchestrator.Current.Packages[TestType.Web]).CreateDevToolbar(null, new WebTest());
                 toolbar.VsToolStrip.Items.OfType<ToolStripSplitButton>().Single(b => b.Name == "recordBtn").PerformButtonClick();
 
@@ -116,14 +113,7 @@ namespace ArtOfTest.WebAii.Design.Tests
 
                 Assert.StartsWith("Failed to launch the browser. Error: System.NotSupportedException: A InternetExplorer browser can't be launched", message);
                 ((IDisposable)toolbar).Dispose();
-            }
-            finally
-            {
-                host.ShutDown();
-                recorder.Manager.Dispose();
-                if (!hadIntro)
-                    Array.ForEach(introFiles, File.Delete);
-            }
+            });
         }
 
         /// <summary>
@@ -144,11 +134,7 @@ namespace ArtOfTest.WebAii.Design.Tests
             test.Steps.Add(step);
             var codeService = new CodeServiceCalls();
             host.AssignCodeService((ArtOfTest.WebAii.Design.CodeGeneration.ICodeService)codeService.GetTransparentProxy());
-            string[] introFiles = { Path.Combine(Path.GetTempPath(), "Intro.html"), Path.Combine(Path.GetTempPath(), "Intro.png") };
-            bool hadIntro = File.Exists(introFiles[0]);
-            host.Startup();
-            var recorder = (IWebRecorderWindowManager)Orchestrator.Current.Recorders[TestType.Web];
-            try
+            Started(() =>
             {
                 Orchestrator.Current.OnAutomationStepCodeEvent(new ArtOfTest.WebAii.Design.EventArguments.AutomationStepCodeEventArg(
                     new StepViewModel(null, step, null), test, ArtOfTest.WebAii.Design.EventArguments.AutomationStepCodeEventType.GenerateStepCode));
@@ -160,14 +146,7 @@ namespace ArtOfTest.WebAii.Design.Tests
                 Assert.Same(step, added[2]);
                 Assert.Contains("this.Log.WriteLine(\"open the login page\");", (string)added[3]);
                 Assert.Equal(true, added[4]);
-            }
-            finally
-            {
-                host.ShutDown();
-                recorder.Manager.Dispose();
-                if (!hadIntro)
-                    Array.ForEach(introFiles, File.Delete);
-            }
+            });
         }
 
         /// <summary>
@@ -209,10 +188,6 @@ namespace ArtOfTest.WebAii.Design.Tests
         /// </summary>
         private string WithStartedHost(DialogResult answer, Action raise, string eventName, object args)
         {
-            string[] introFiles = { Path.Combine(Path.GetTempPath(), "Intro.html"), Path.Combine(Path.GetTempPath(), "Intro.png") };
-            bool hadIntro = File.Exists(introFiles[0]);
-            host.Startup();
-            var recorder = (IWebRecorderWindowManager)Orchestrator.Current.Recorders[TestType.Web];
             string text = null;
             var timer = new Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -224,30 +199,48 @@ namespace ArtOfTest.WebAii.Design.Tests
                 text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
                 box.DialogResult = answer;
             };
+            Started(() =>
+            {
+                using (timer)
+                {
+                    timer.Start();
+                    try
+                    {
+                        raise();
+                    }
+                    catch (TypeLoadException)
+                    {
+                        var subscribers = (Delegate)typeof(GenericUserInteractionService).GetField(eventName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.InteractionService);
+                        foreach (Delegate handler in subscribers.GetInvocationList())
+                            if (!(bool)args.GetType().GetProperty("Handled").GetValue(args))
+                                handler.Method.Invoke(handler.Target, new[] { args });
+                    }
+                }
+            });
+            return text;
+        }
+
+        /// <summary>
+        /// Starts the host as the IDE does (which writes the intro files to the temp folder), runs the test's part and
+        /// then shuts the host down, disposes the web recorder's manager and deletes the intro files it wrote.
+        /// </summary>
+        private void Started(Action run)
+        {
+            string[] introFiles = { Path.Combine(Path.GetTempPath(), "Intro.html"), Path.Combine(Path.GetTempPath(), "Intro.png") };
+            bool hadIntro = File.Exists(introFiles[0]);
+            host.Startup();
+            var recorder = (IWebRecorderWindowManager)Orchestrator.Current.Recorders[TestType.Web];
             try
             {
-                timer.Start();
-                try
-                {
-                    raise();
-                }
-                catch (TypeLoadException)
-                {
-                    var subscribers = (Delegate)typeof(GenericUserInteractionService).GetField(eventName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.InteractionService);
-                    foreach (Delegate handler in subscribers.GetInvocationList())
-                        if (!(bool)args.GetType().GetProperty("Handled").GetValue(args))
-                            handler.Method.Invoke(handler.Target, new[] { args });
-                }
+                run();
             }
             finally
             {
-                timer.Dispose();
                 host.ShutDown();
                 recorder.Manager.Dispose();
                 if (!hadIntro)
                     Array.ForEach(introFiles, File.Delete);
             }
-            return text;
         }
 
         /// <summary>
