@@ -21,7 +21,7 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// </summary>
     public class IntrinsicTranslatorsTests
     {
-        private static Element Parse(string markup)
+        internal static Element Parse(string markup)
         {
             return (Element)new HtmlTreeBuilder().BuildDomTree("<form>" + markup + "</form>").GetChildren().Single();
         }

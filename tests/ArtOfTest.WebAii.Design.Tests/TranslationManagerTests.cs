@@ -23,11 +23,6 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// </summary>
     public class TranslationManagerTests
     {
-        private static Element Parse(string markup)
-        {
-            return (Element)new HtmlTreeBuilder().BuildDomTree("<form>" + markup + "</form>").GetChildren().Single();
-        }
-
         // Job: the recorder matches a recorded element of the page to a translator through the manager: the
         // intrinsic group's translator of its kind, or the default HTML translator on the element itself.
         [Theory]
@@ -36,7 +31,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         public void The_manager_matches_a_recorded_element_to_its_translator_or_the_default(string markup, string translator)
         {
             TranslationManager manager = TranslationManager.CreateTranslationManager(false);
-            Element element = Parse(markup);
+            Element element = IntrinsicTranslatorsTests.Parse(markup);
 
             TranslatorMatch match = manager.MatchTranslator(element, TranslatorSupportTypes.Action);
 
