@@ -76,6 +76,29 @@ namespace ArtOfTest.WebAii.Chromium.Tests
         }
 
         [Fact]
+        public void The_wait_for_AJAX_lasts_while_a_request_the_page_sent_on_load_is_pending()
+        {
+            // A server that takes the request and never answers; the page (no jQuery) asks it while it loads.
+            TcpListener silent = new TcpListener(IPAddress.Loopback, ChromiumFixture.FreePort());
+            silent.Start();
+            try
+            {
+                _browser.NavigateTo(_fixture.AddPage("ajax.html", "<html><body><script>" +
+                    "var request = new XMLHttpRequest(); request.open('GET', 'http://127.0.0.1:" +
+                    ((IPEndPoint)silent.LocalEndpoint).Port + "/slow'); request.send();</script></body></html>"));
+
+                Assert.Throws<TimeoutException>(() => _browser.WaitForAjax(1500));
+            }
+            finally
+            {
+                silent.Stop();
+            }
+
+            // The request fails once the server is gone, and the wait ends.
+            _browser.WaitForAjax(10000);
+        }
+
+        [Fact]
         public void Real_mouse_and_keyboard_input_reaches_the_page()
         {
             _browser.NavigateTo(_fixture.AddPage("input.html", Form));

@@ -487,7 +487,8 @@ namespace ArtOfTest.WebAii.Core
         }
 
         /// <summary>
-        /// Waits until the page has no pending jQuery/XHR requests, up to the timeout.
+        /// Waits until the page has no pending XHR requests (the count of BrowserScripts' interceptor), up to the
+        /// timeout. A page without the interceptor gets it here, and its requests count from then on.
         /// </summary>
         public void WaitForAjax(int timeout)
         {
@@ -495,7 +496,12 @@ namespace ArtOfTest.WebAii.Core
             Stopwatch watch = Stopwatch.StartNew();
             while (true)
             {
-                string pending = Actions.InvokeScript("(window.jQuery && window.jQuery.active) ? String(window.jQuery.active) : '0'");
+                string pending = Actions.InvokeScript(BrowserScripts.AJAX_COMPLETE);
+                if (pending == "-1")
+                {
+                    Actions.InvokeScript(BrowserScripts.AJAX_AND_CONSOLE_INTERCEPTION);
+                    pending = "0";
+                }
                 if (pending == "0" && IsReady())
                 {
                     break;

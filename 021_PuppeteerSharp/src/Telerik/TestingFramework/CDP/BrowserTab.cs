@@ -92,8 +92,8 @@ namespace Telerik.TestingFramework.CDP
         public string ClientId { get; private set; }
 
         /// <summary>
-        /// Prepares the page (the content processor in every document, the event callback, the
-        /// dialog and console handlers) and then connects it as a client.
+        /// Prepares the page (the content processor and the AJAX interceptor in every document, the
+        /// event callback, the dialog and console handlers) and then connects it as a client.
         /// </summary>
         public async Task InitializeAsync(IPage page, BrowserSessionSettings settings, bool mainTab)
         {
@@ -114,6 +114,9 @@ namespace Telerik.TestingFramework.CDP
             await page.ExposeFunctionAsync<System.Text.Json.JsonElement, string, bool>(CDPScripts.CALLBACK_NAME, this.JavascriptEventCallback).ConfigureAwait(false);
             await page.EvaluateExpressionOnNewDocumentAsync(ContentScript.Value).ConfigureAwait(false);
             await page.EvaluateExpressionAsync(ContentScript.Value).ConfigureAwait(false);
+            // The framework's request counter, which the wait for AJAX reads, counts from the document's start (a
+            // frame of another origin can't reach window.top's counter and is left out).
+            await page.EvaluateExpressionOnNewDocumentAsync("try { " + BrowserScripts.AJAX_AND_CONSOLE_INTERCEPTION + " } catch (e) { }").ConfigureAwait(false);
 
             int windowId = -1;
             try
