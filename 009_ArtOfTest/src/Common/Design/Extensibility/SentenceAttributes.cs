@@ -91,6 +91,7 @@ namespace ArtOfTest.Common.Design.Extensibility
 	public class SentenceParam : INotifyPropertyChanged
 	{
 		object _value;
+		bool _isVisible;
 
 		public SentenceParam( string defaultText, bool isReadOnly )
 		{
@@ -126,7 +127,20 @@ namespace ArtOfTest.Common.Design.Extensibility
 
 		public bool IsExtractedValue { get; set; }
 
-		public bool IsVisible { get; set; }
+		/// <summary>
+		/// Descriptors show and hide parameters while the sentence is edited; each parameter's editor follows.
+		/// </summary>
+		public bool IsVisible
+		{
+			get { return _isVisible; }
+			set
+			{
+				_isVisible = value;
+				var handler = PropertyChanged;
+				if( handler != null )
+					handler( this, new PropertyChangedEventArgs( "IsVisible" ) );
+			}
+		}
 
 		public bool DisableTextBoxEdit { get; set; }
 
