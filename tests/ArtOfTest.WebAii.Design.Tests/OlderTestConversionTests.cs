@@ -64,7 +64,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         /// <summary>
         /// Runs the provider's UI-thread work in place: the WPF dispatcher it names isn't in Mono's WindowsBase.
         /// </summary>
-        private class DirectLightTestsProvider : LightTestsProvider
+        internal class DirectLightTestsProvider : LightTestsProvider
         {
             public override void InvokeOnUIThread(Action action, bool wait = true)
             {

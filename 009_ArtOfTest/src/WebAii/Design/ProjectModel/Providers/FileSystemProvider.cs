@@ -144,7 +144,12 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
         /// </summary>
         public void CreateProject(string location, string vsSolutionPath, string vsProjectPath, CodeGenerationLanguage vsProjectLanguage)
         {
-            Directory.CreateDirectory(location);
+            // The project's folders of data sources, test lists and results, which the program writes into and reads
+            // without creating them (a project made from the storage gets them too).
+            foreach (var folder in new[] { DataSourcesProvider.DATA_FOLDER, "TestLists", ArtOfTest.WebAii.Design.Execution.RunResult.ResultsFolderName })
+            {
+                Directory.CreateDirectory(Path.Combine(location, folder));
+            }
 
             // A new project gets its own guid, by which the storage and the scheduling server know it, and the current
             // project version, which its load reads (a project upgrade compares with it).

@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers;
+using ArtOfTest.WebAii.Design.Repository;
+using Autofac;
+using Telerik.TestStudio.Shared.Storage.Local;
+using Xunit;
+using CodeGenerationLanguage = ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage;
+
+namespace ArtOfTest.WebAii.Design.Tests
+{
+    /// <summary>
+    /// What the IDE creates (a project, a test, a test list) is read back the way the program reads it: the project
+    /// is made and opened through the data manager the IDE's host resolves (its elements then load in the background
+    /// on a WPF dispatcher, which Mono's WindowsBase doesn't implement, so the load ends in NotImplementedException
+    /// after the light tests, folders and data sources have loaded).
+    /// </summary>
+    [Collection("Orchestrator.Current")]
+    public class NewItemsTests : IDisposable
+    {
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "NewItems_" + Guid.NewGuid().ToString("N"));
+        private readonly Orchestrator _previous = Orchestrator.Current;
+        private readonly StandaloneHost _host = new StandaloneHost();
+        private readonly IContainer _container;
+
+        public NewItemsTests()
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new DesignModule(_host));
+            builder.RegisterType<OlderTestConversionTests.DirectLightTestsProvider>().As<LightTestsProvider>().InstancePerLifetimeScope();
+            _container = builder.Build();
+            Orchestrator.Current = new Orchestrator { UIProject = _host, SKU = DesignSKU.Standalone };
+        }
+
+        public void Dispose()
+        {
+            _container.Dispose();
+            Orchestrator.Current = _previous;
+            if (Directory.Exists(_folder))
+                Directory.Delete(_folder, true);
+        }
+
+        /// <summary>
+        /// The project's data manager in a new project scope, as the host's OpenProject resolves it, creating or
+        /// loading the project in the folder; the project becomes the open one.
+        /// </summary>
+        private ProjectDataManager OpenProject(bool isNew)
+        {
+            ILifetimeScope scope = _container.BeginLifetimeScope();
+            var manager = scope.Resolve<ProjectDataManager>();
+            if (manager.AppContainer == null)
+                manager.AppContainer = scope;
+            if (isNew)
+                Assert.Throws<NotImplementedException>(() => manager.CreateProject(_folder, string.Empty, string.Empty, CodeGenerationLanguage.NotSet));
+            else
+                Assert.Throws<NotImplementedException>(() => manager.LoadProject(_folder, string.Empty, string.Empty));
+            manager.OwnerProject.DataManager = manager;
+            Orchestrator.Current.Project = manager.OwnerProject;
+            return manager;
+        }
+
+        /// <summary>
+        /// A new project holds the folders its test lists and data sources go to: a list saved where the list node
+        /// saves it (TestListNode.SaveFileAsync: the project's TestLists folder) is written, and the list's upload
+        /// reads the project's Data folder.
+        /// </summary>
+        [Fact]
+        public async Task NewProject_TakesTestListsAndItsUploadReadsItsDataFolder()
+        {
+            Project project = OpenProject(true).OwnerProject;
+
+            string listPath = Path.Combine(_host.GetSpecialFolder(project, SpecialFolders.TestLists), "Smoke.aiilist");
+            Assert.Equal(listPath, new FileHandler<TestList>().SaveToDisk(listPath, new TestList("Smoke")));
+
+            var files = new FileReaderWriterSync();
+            var bus = new RepositoryDataBus(new StorageRepositoryTests.LocalRepositoryFactory(Path.Combine(_folder + "-store")), files);
+            try
+            {
+                await new StorageUploader(bus, files).UploadToCloudAsync(listPath);
+                Assert.NotNull(await bus.DownloadMinimalTransportById<TestList>(TestList.LoadFromFile(listPath).Id));
+            }
+            finally
+            {
+                Directory.Delete(_folder + "-store", true);
+            }
+        }
+
+        /// <summary>
+        /// A test made of another test's steps (TestExplorerController's create-test-as-step): the host saves the new
+        /// test and refreshes the project, and the step list then finds the new test's light test by the test's id
+        /// (its call step names that id, and the host's AddCodedFunction looks it up so). The project reads a test
+        /// whose ProjectId is not the project's as copied from another project and gives it a new id.
+        /// </summary>
+        [Fact]
+        public void HostsNewTest_KeepsItsIdInTheRefreshedProject()
+        {
+            OpenProject(true);
+
+            Test created = _host.CreateTest(Path.Combine(_folder, "Extracted"), new Test("Login", "Login.tstest") { TestType = TestType.Web });
+
+            LightTest light = Orchestrator.Current.Project.DataManager.LightProject.LightProjectElements.OfType<LightTest>().Single();
+            Assert.Equal(created.UniqueId, light.Id);
+        }
+    }
+}
