@@ -665,6 +665,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             string relative = fullPath.StartsWith(project.ProjectFullPath, StringComparison.OrdinalIgnoreCase)
                 ? fullPath.Substring(project.ProjectFullPath.Length).TrimStart('\\', '/') : fullPath;
             var test = new Test(Path.GetFileNameWithoutExtension(fullPath), relative);
+            // The project's id goes into the test (ProjectId): a test of another project's id is read as copied and given a new id.
+            test.Project = project;
             if (sourceTest != null)
                 test.TestType = sourceTest.TestType;
             string warning;
