@@ -107,5 +107,29 @@ namespace ArtOfTest.WebAii.Design.Tests
             LightTest light = Orchestrator.Current.Project.DataManager.LightProject.LightProjectElements.OfType<LightTest>().Single();
             Assert.Equal(created.UniqueId, light.Id);
         }
+
+        /// <summary>
+        /// The project explorer's new folder and new test (of the web package, which the host loads from Packages):
+        /// the reopened project loads the test in its folder under the same id, and the test file reads back.
+        /// </summary>
+        [Fact]
+        public void ExplorersNewFolderAndTest_LoadAgainWithTheReopenedProject()
+        {
+            _host.LoadPackages(Path.Combine(Path.GetDirectoryName(typeof(StandaloneHost).Assembly.Location), "Packages"));
+            ProjectDataManager manager = OpenProject(true);
+            manager.LightProject.CreateFolder("New Folder", false);
+            LightTest created = manager.LightProject.CreateTest(TestType.Web, Path.Combine("New Folder", "Login.tstest"));
+
+            // reopened in a new project scope, as the host's OpenProject makes one (closing the first would clear the
+            // elements on the dispatcher)
+            manager = OpenProject(false);
+
+            LightTest loaded = manager.LightProject.LightProjectElements.OfType<LightTest>().Single();
+            Assert.Equal(new object[] { created.Id, TestType.Web, "New Folder" }, new object[] { loaded.Id, loaded.TestType, ((LightFolder)loaded.Parent).FriendlyName });
+            // read as the runner and the tests provider read it (opening it here would replace its elements on the dispatcher)
+            FileOpenResult result;
+            TestBase test = TestFileHandler.LoadFromDisk(loaded.Path, out result);
+            Assert.Equal(new object[] { "Login", created.Id }, new object[] { test.Name, test.UniqueId });
+        }
     }
 }

@@ -178,6 +178,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
             }
 
             _testsProvider.Project = OwnerProject;
+            _testsProvider.Load(location);
             _elementsProvider.Project = OwnerProject;
             _dataSourcesProvider.Project = OwnerProject;
 
