@@ -89,6 +89,31 @@ namespace ArtOfTest.Runner.Tests
             Assert.Equal("1/2 passed, 1 failed, 0 not run", run.Summary);
         }
 
+        // A dynamic list as the IDE's dynamic list builder makes it (a condition under the lists' own property name
+        // FriendlyName, which the runner's test match names Name) runs the project's tests its filter takes.
+        [Fact]
+        public void DynamicTestList()
+        {
+            var list = ArtOfTest.WebAii.Design.ProjectModel.TestList.LoadFromFile(_fixture.ListPath).Clone("Greetings");
+            list.Tests = null;
+            list.Filter = new Filter();
+            list.Filter.Conditions["FriendlyName"] = "greeting";
+            string listPath = Path.Combine(Path.GetDirectoryName(_fixture.ListPath), "Greetings.aiilist");
+            new FileHandler<ArtOfTest.WebAii.Design.ProjectModel.TestList>().SaveToDisk(listPath, list);
+            try
+            {
+                string outFolder = NewOutFolder();
+                string output;
+                Assert.True(_fixture.Run(out output, "list=" + listPath, "out=" + outFolder) == (int)ExitCode.AllPassed, output);
+
+                Assert.Equal("Greeting", Assert.Single(ReadResult(outFolder).TestResults).TestName);
+            }
+            finally
+            {
+                File.Delete(listPath);
+            }
+        }
+
         // With a build server named, the run is also written as the server's test result file (sending it needs
         // Visual Studio's MSTest, which is not here: nothing is sent).
         [Fact]

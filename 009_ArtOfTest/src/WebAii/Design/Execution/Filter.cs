@@ -16,6 +16,13 @@ namespace ArtOfTest.WebAii.Design.Execution
     {
         private Dictionary<string, string> _conditions = new Dictionary<string, string>();
 
+        // The lists name a test's name, owner and path FriendlyName, OwnerName and RelativePath (the dynamic list
+        // builder, TestListNode.GetFilteredList); a test and the runner's LTest name them Name, Owner and Path.
+        private static readonly Dictionary<string, string> OtherNames = new Dictionary<string, string>
+        {
+            { "FriendlyName", "Name" }, { "OwnerName", "Owner" }, { "RelativePath", "Path" }
+        };
+
         /// <summary>
         /// Property name and the value (compared as text, case-insensitively) it must have.
         /// </summary>
@@ -40,6 +47,9 @@ namespace ArtOfTest.WebAii.Design.Execution
             foreach (KeyValuePair<string, string> condition in _conditions)
             {
                 PropertyInfo property = item == null ? null : item.GetType().GetProperty(condition.Key);
+                string otherName;
+                if (property == null && item != null && OtherNames.TryGetValue(condition.Key, out otherName))
+                    property = item.GetType().GetProperty(otherName);
                 if (property == null)
                     return false;
 
