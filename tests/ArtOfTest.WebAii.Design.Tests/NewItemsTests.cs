@@ -131,5 +131,30 @@ namespace ArtOfTest.WebAii.Design.Tests
             TestBase test = TestFileHandler.LoadFromDisk(loaded.Path, out result);
             Assert.Equal(new object[] { "Login", created.Id }, new object[] { test.Name, test.UniqueId });
         }
+
+        /// <summary>
+        /// A new file data source as the data dialog's end adds it (DataHelper.CreateData: the file copied into the
+        /// project's Data folder under its name, then the host's AddFile, which refreshes the project): the project
+        /// lists it among its data sources.
+        /// </summary>
+        [Fact]
+        public void NewProject_TakesAFileDataSource()
+        {
+            ProjectDataManager manager = OpenProject(true);
+            string source = _folder + "-users.xml";
+            File.WriteAllText(source, "<Users><User><Name>Ada</Name></User></Users>");
+            try
+            {
+                string newFilePath = Path.Combine(_host.GetSpecialFolder(manager.OwnerProject, SpecialFolders.Data), Path.GetFileName(source));
+                File.Copy(source, newFilePath, false);
+                _host.AddFile(newFilePath);
+
+                Assert.Equal(newFilePath, Assert.Single(manager.FileSystemProvider.DataSourceItems).Path);
+            }
+            finally
+            {
+                File.Delete(source);
+            }
+        }
     }
 }
