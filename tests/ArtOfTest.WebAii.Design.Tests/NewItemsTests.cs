@@ -115,7 +115,11 @@ namespace ArtOfTest.WebAii.Design.Tests
         [Fact]
         public void ExplorersNewFolderAndTest_LoadAgainWithTheReopenedProject()
         {
-            _host.LoadPackages(Path.Combine(Path.GetDirectoryName(typeof(StandaloneHost).Assembly.Location), "Packages"));
+            // as the host's LoadPackages takes it (whose scan of all the package's types fails once another test's
+            // load of WPF types under Mono has failed)
+            string package = Path.Combine(Path.GetDirectoryName(typeof(StandaloneHost).Assembly.Location), "Packages", "Telerik.TestStudio.Web.dll");
+            Orchestrator.Current.Packages[TestType.Web] = (ArtOfTest.WebAii.Design.Extensibility.ITestStudioPkg)Activator.CreateInstance(
+                System.Reflection.Assembly.LoadFile(package).GetType("Telerik.TestStudio.Web.WebPkg", true), true);
             ProjectDataManager manager = OpenProject(true);
             manager.LightProject.CreateFolder("New Folder", false);
             LightTest created = manager.LightProject.CreateTest(TestType.Web, Path.Combine("New Folder", "Login.tstest"));
