@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using Microsoft.VisualStudio.OLE.Interop;
@@ -9,9 +10,10 @@ namespace Telerik.JustMock.VS.Tests
 {
 	/// <summary>
 	/// An object of interface T (the IDE automation interfaces) that answers property reads from
-	/// a table; any other call throws.
+	/// a table, and calls of a method the table holds a function for with that function of the
+	/// call's arguments; any other call throws.
 	/// </summary>
-	public class InterfaceFake<T> : RealProxy
+	public class InterfaceFake<T> : RealProxy, IRemotingTypeInfo
 	{
 		private readonly Dictionary<string, object> properties;
 
@@ -33,7 +35,20 @@ namespace Telerik.JustMock.VS.Tests
 			{
 				return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
 			}
+			if (properties.TryGetValue(call.MethodName, out value))
+			{
+				return new ReturnMessage(((Func<object[], object>)value)(call.Args), null, 0, call.LogicalCallContext, call);
+			}
 			return new ReturnMessage(new NotSupportedException(call.MethodName), call);
+		}
+
+		// The code casts the IDE's objects to the newer interfaces (Solution to Solution2): a fake
+		// passes as any interface, its calls are answered by name.
+		public string TypeName { get; set; }
+
+		public bool CanCastTo(Type fromType, object o)
+		{
+			return fromType.IsInterface;
 		}
 	}
 

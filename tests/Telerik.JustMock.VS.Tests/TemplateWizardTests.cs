@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using EnvDTE;
 using Microsoft.VisualStudio.TemplateWizard;
@@ -18,16 +19,28 @@ namespace Telerik.JustMock.VS.Tests
 		}
 
 		[Theory]
-		[InlineData("11.0")]
-		[InlineData("14.0")]
-		public void SupportedIdeVersionStartsAndKeepsSolutionOpenedHandlingOff(string version)
+		[InlineData("11.0", "t2012")]
+		[InlineData("14.0", "t2015")]
+		public void SupportedIdeVersionAddsItsTemplatesProjectWithSolutionOpenedHandlingOff(string version, string template)
 		{
-			var dte = InterfaceFake<DTE>.Create(new Dictionary<string, object> { { "Version", version } });
-
-			new EntryPointTemplateWizard().RunStarted(dte, Replacements(), WizardRunKind.AsNewProject, null);
-
-			Assert.False(SolutionEventsSynchronizer.Instance.ShouldHandleSoulutionOpenedEvent);
+			string added = null;
+			var solution = InterfaceFake<Solution>.Create(new Dictionary<string, object>
+			{
+				{ "GetProjectTemplate", (Func<object[], object>)(a => a[0] + "|" + a[1]) },
+				{ "AddFromTemplate", (Func<object[], object>)(a => { added = string.Join(",", a) + ":" + SolutionEventsSynchronizer.Instance.ShouldHandleSoulutionOpenedEvent; return null; }) }
+			});
+			var dte = InterfaceFake<DTE>.Create(new Dictionary<string, object> { { "Version", version }, { "Solution", solution } });
+			var replacements = Replacements();
+			replacements["$targetframeworkversion$"] = "4.5";
+			var wizard = new EntryPointTemplateWizard();
 			SolutionEventsSynchronizer.Instance.ShouldHandleSoulutionOpenedEvent = true;
+
+			wizard.RunStarted(dte, replacements, WizardRunKind.AsNewProject, null);
+			Assert.False(SolutionEventsSynchronizer.Instance.ShouldHandleSoulutionOpenedEvent);
+			wizard.RunFinished();
+
+			Assert.Equal(template + "|CSharp|$targetframeworkversion$=4.5,/tmp/x,Tests,False:False", added);
+			Assert.True(SolutionEventsSynchronizer.Instance.ShouldHandleSoulutionOpenedEvent);
 		}
 
 		[Fact]
