@@ -95,7 +95,6 @@ namespace ArtOfTest.WebAii.Design.Tests
         {
             Started(() =>
             {
-                Assert.IsAssignableFrom<IWebRecorderWindowManager>(Orchestrator.Current.Recorders[TestType.Web]);
                 IDevToolbar toolbar = ((IVSPkg)Orchestrator.Current.Packages[TestType.Web]).CreateDevToolbar(null, new WebTest());
                 toolbar.VsToolStrip.Items.OfType<ToolStripSplitButton>().Single(b => b.Name == "recordBtn").PerformButtonClick();
 

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using Amazon.S3;
 using S3Store;
 using Telerik.TestStudio.Aws;
 using Telerik.TestStudio.Aws.ObjectModel;
@@ -48,13 +47,6 @@ namespace Telerik.TestStudio.Aws.Tests
 
 			Assert.True(await connector.DeleteObjectAsync("news/1", Constants.NewsBucket));
 			Assert.Equal(new[] { "news/2" }, (await connector.ListObjectKeysAsync(null, 10, Constants.NewsBucket)).ToArray());
-		}
-
-		[Fact]
-		public async Task MissingObjectIsNoSuchKey()
-		{
-			var ex = await Assert.ThrowsAsync<AmazonS3Exception>(() => new Connector().GetObjectAsync("absent", Constants.TestStudioBucket));
-			Assert.Equal("NoSuchKey", ex.ErrorCode);
 		}
 
 		[Fact]

@@ -78,6 +78,8 @@ namespace Telerik.TestingFramework.Tests
         public void EncodingRoundTrips(string encoding)
         {
             var encoded = HttpUtilities.EncodeHttpContent(encoding, new MemoryStream(Encoding.ASCII.GetBytes("payload payload payload")));
+            // only the empty encoding passes the bytes through as they are
+            Assert.Equal(encoding == "", Encoding.ASCII.GetString(encoded.ToArray()) == "payload payload payload");
             var decoded = HttpUtilities.DecodeHttpContent(encoding, encoded);
             Assert.Equal("payload payload payload", Encoding.ASCII.GetString(decoded.ToArray()));
         }
