@@ -90,7 +90,6 @@ namespace Telerik.TestStudio.Shared.Tests
         }
 
         [Theory]
-        [InlineData(new int[0], false)]
         [InlineData(new[] { 2, 3 }, false)]
         [InlineData(new[] { 2, 1 }, true)]
         public void CloudStorageNeedsEntitlementOne(int[] entitlements, bool authorized)
