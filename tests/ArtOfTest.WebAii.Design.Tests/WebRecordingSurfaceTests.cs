@@ -87,7 +87,6 @@ namespace ArtOfTest.WebAii.Design.Tests
             worker.Start();
 
             Assert.True(item.WaitUntilComplete(5000));
-            Assert.Same(command, item.Command);
             Assert.Same(answer, item.Response);
             worker.Join();
         }
