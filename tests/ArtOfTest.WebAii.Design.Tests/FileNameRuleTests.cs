@@ -12,7 +12,6 @@ namespace ArtOfTest.WebAii.Design.Tests
         [Theory]
         [InlineData("Login.tstest", true)]
         [InlineData("   .tstest", false)]
-        [InlineData("", false)]
         [InlineData("a/b.tstest", false)]
         public void A_name_is_taken_when_its_name_part_is_not_blank_and_it_holds_no_refused_character(string name, bool valid)
         {

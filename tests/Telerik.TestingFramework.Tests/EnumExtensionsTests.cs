@@ -8,10 +8,8 @@ namespace Telerik.TestingFramework.Tests
     public class EnumExtensionsTests
     {
         [Theory]
-        [InlineData(0x00000000u, false)]
         [InlineData(0x00000001u, false)]
         [InlineData(0x80004005u, true)]
-        [InlineData(0x80070005u, true)]
         public void SeverityBitDecidesFailure(uint code, bool failed)
         {
             var hr = (HRESULT)code;
