@@ -13,6 +13,8 @@ namespace ArtOfTest.Common.TFSClient
         public TFSPendingChangeInfo(PendingChange change)
         {
             _change = change;
+            LocalPath = change.LocalItem;
+            IsDelete = (change.ChangeType & ChangeType.Delete) == ChangeType.Delete;
         }
 
         public PendingChange PendingChange
