@@ -48,7 +48,8 @@ namespace ArtOfTest.WebAii.Design.Tests
 
         /// <summary>
         /// The project's data manager in a new project scope, as the host's OpenProject resolves it, creating or
-        /// loading the project in the folder; the project becomes the open one.
+        /// loading the project in the folder; the project gets its node as the host's OpenProject gives it (the load
+        /// before that line ends in the exception under Mono) and becomes the open one.
         /// </summary>
         private ProjectDataManager OpenProject(bool isNew)
         {
@@ -61,25 +62,31 @@ namespace ArtOfTest.WebAii.Design.Tests
             else
                 Assert.Throws<NotImplementedException>(() => manager.LoadProject(_folder, string.Empty, string.Empty));
             manager.OwnerProject.DataManager = manager;
+            manager.OwnerProject.RootNode = new ProjectNode(_host, _folder, manager.OwnerProject);
             Orchestrator.Current.Project = manager.OwnerProject;
             return manager;
         }
 
         /// <summary>
-        /// A new project holds the folders its test lists and data sources go to: a list saved where the list node
-        /// saves it (TestListNode.SaveFileAsync: the project's TestLists folder) is written, and the list's upload
-        /// reads the project's Data folder.
+        /// A new test list as the list builders make it (a node in the project node's test lists folder) and the test
+        /// lists explorer's AddTestList takes it (the node saves its file, the host adds it to the folder): the file is
+        /// written in the project's TestLists folder, and the list's upload reads the project's Data folder.
         /// </summary>
         [Fact]
         public async Task NewProject_TakesTestListsAndItsUploadReadsItsDataFolder()
         {
             Project project = OpenProject(true).OwnerProject;
 
+            TestListFolderNode folder = project.RootNode.TestLists;
+            var node = new TestListNode(folder, Path.Combine(folder.FilePath, "Smoke.aiilist"), new TestList("Smoke"));
+            node.SaveFileAsync();
+            _host.AddTestList(node);
+
             string listPath = Path.Combine(_host.GetSpecialFolder(project, SpecialFolders.TestLists), "Smoke.aiilist");
-            Assert.Equal(listPath, new FileHandler<TestList>().SaveToDisk(listPath, new TestList("Smoke")));
+            Assert.Equal(new object[] { true, node }, new object[] { File.Exists(listPath), Assert.Single(project.RootNode.TestLists.TestListNodes) });
 
             var files = new FileReaderWriterSync();
-            var bus = new RepositoryDataBus(new StorageRepositoryTests.LocalRepositoryFactory(Path.Combine(_folder + "-store")), files);
+            var bus = new RepositoryDataBus(new StorageRepositoryTests.LocalRepositoryFactory(_folder + "-store"), files);
             try
             {
                 await new StorageUploader(bus, files).UploadToCloudAsync(listPath);

@@ -751,6 +751,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 return null;
             }
             project.DataManager = manager;
+            project.RootNode = new ProjectNode(this, projectFolder, project);
             manager.LightProject.LightTestMoved += moved => TestRenamed?.Invoke(this, new RenameEventArg(moved.OldPath, moved.Test.Path));
             if (Orchestrator != null)
                 Orchestrator.Project = project;

@@ -144,12 +144,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
         /// </summary>
         public void CreateProject(string location, string vsSolutionPath, string vsProjectPath, CodeGenerationLanguage vsProjectLanguage)
         {
-            // The project's folders of data sources, test lists and results, which the program writes into and reads
-            // without creating them (a project made from the storage gets them too).
-            foreach (var folder in new[] { DataSourcesProvider.DATA_FOLDER, "TestLists", ArtOfTest.WebAii.Design.Execution.RunResult.ResultsFolderName })
-            {
-                Directory.CreateDirectory(Path.Combine(location, folder));
-            }
+            // The project's folder of data sources, which the program writes into and reads without creating it (a project
+            // made from the storage gets it too; the host's project node makes the test lists and results folders).
+            Directory.CreateDirectory(Path.Combine(location, DataFolderNode.DATAFOLDER_FILENAME));
 
             // A new project gets its own guid, by which the storage and the scheduling server know it, and the current
             // project version, which its load reads (a project upgrade compares with it).
