@@ -11,15 +11,17 @@ using ArtOfTest.WebAii.Design.ProjectModel.Providers;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers.SourceControl;
 using Autofac;
+using Microsoft.TeamFoundation.VersionControl.Client;
 using Xunit;
 
 namespace ArtOfTest.WebAii.Design.Tests
 {
     /// <summary>
-    /// The project's source-control provider (009) deciding on the statuses the team server plug-in gives: 005's
-    /// TFSServer.QueryStatus answers Uncontrolled for a file the server doesn't have and Unmodified for a file it has
-    /// with no pending change. The plug-in needs a team server (its stand-in refuses every connection), so the server
-    /// here is a proxy that answers those statuses and keeps the calls it is given.
+    /// The project's source-control provider (009) deciding on the statuses and pending changes the team server plug-in
+    /// gives: 005's TFSServer.QueryStatus answers Uncontrolled for a file the server doesn't have and Unmodified for a
+    /// file it has with no pending change; its QueryPendingChanges wraps each of the workspace's changes in a
+    /// TFSPendingChangeInfo. The plug-in needs a team server (its stand-in refuses every connection), so the server
+    /// here is a proxy that answers those statuses or changes and keeps the calls it is given.
     /// </summary>
     [Collection("Orchestrator.Current")]
     public class TeamServerStatusTests : IDisposable
@@ -125,6 +127,39 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal(new[] { "QueryStatus", "AddFiles", "Commit" }, server.Made.Select(c => c.MethodName));
             Assert.Equal(new[] { newTest }, (string[])server.Made[1].Args[1]);
             Assert.Equal(new[] { newTest, keptTest }, (string[])server.Made[2].Args[2]);
+        }
+
+        /// <summary>
+        /// The project explorer asks the provider (through ProjectDataManager.UndoPendingDeletes) to revert the pending
+        /// deletes. The changes are the plug-in's own TFSPendingChangeInfo, built as TFSServer.QueryPendingChanges builds
+        /// them from the workspace's pending sets.
+        /// </summary>
+        [Fact]
+        public void Undoing_pending_deletes_reverts_only_the_team_server_changes_that_delete_and_returns_their_paths()
+        {
+            string deleted = Path.Combine(root, "Login.tstest");
+            string edited = Path.Combine(root, "Search.tstest");
+            Type info = Type.GetType("ArtOfTest.Common.TFSClient.TFSPendingChangeInfo, Telerik.TestStudio.Plugins", true);
+            var changes = new[]
+            {
+                (PendingChangeInfo)Activator.CreateInstance(info, new PendingChange { ChangeType = ChangeType.Delete | ChangeType.Lock, LocalItem = deleted }),
+                (PendingChangeInfo)Activator.CreateInstance(info, new PendingChange { ChangeType = ChangeType.Edit, LocalItem = edited })
+            };
+            var server = new Calls(typeof(ITestStudioSourceControl), call =>
+            {
+                switch (call.MethodName)
+                {
+                    case "QueryPendingChanges": return changes;
+                    case "UndoPendingChanges": return true;
+                }
+                return null;
+            });
+            var provider = Connected(server);
+
+            Assert.Equal(new[] { deleted }, provider.UndoPendingDeletes());
+
+            Assert.Equal(new[] { "QueryPendingChanges", "UndoPendingChanges" }, server.Made.Select(c => c.MethodName));
+            Assert.Equal(new[] { deleted }, (string[])server.Made[1].Args[1]);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Reflection;
 using ArtOfTest.Common.SourceControl;
-using Microsoft.TeamFoundation.VersionControl.Client;
 using Microsoft.Win32;
 using Xunit;
 
@@ -165,23 +164,6 @@ namespace Telerik.TestStudio.Plugins.Tests
 
             Exception thrown = Assert.Throws(exception, () => server.AttachToRepository(repository));
             Assert.Equal(message, thrown.Message);
-        }
-
-        // The project's source-control provider reads each pending change the plug-in gives (UndoPendingDeletes reverts
-        // those that delete, by their local path; the project explorer matches deleted items by it).
-        [Theory]
-        [InlineData(ChangeType.Delete | ChangeType.Lock, true)]
-        [InlineData(ChangeType.Edit, false)]
-        public void A_pending_change_tells_its_local_path_and_whether_it_deletes_the_item(ChangeType changeType, bool isDelete)
-        {
-            string localItem = Path.Combine(this.binPath, "work", "Login.tstest");
-            var change = new PendingChange { ChangeType = changeType, LocalItem = localItem };
-            Type info = Type.GetType("ArtOfTest.Common.TFSClient.TFSPendingChangeInfo, Telerik.TestStudio.Plugins", true);
-
-            var pending = (PendingChangeInfo)Activator.CreateInstance(info, change);
-
-            Assert.Equal(localItem, pending.LocalPath);
-            Assert.Equal(isDelete, pending.IsDelete);
         }
 
         public void Dispose()
