@@ -25,6 +25,11 @@ namespace Telerik.Windows.Controls
                                     IWeakEventListener, IObjectEditor<IAppointment>, IObjectEditor<Occurrence>, IObjectGenerator<IAppointment>, IDialogProvider, IOccurrenceIterationProvider, ISelectionAndCurrency, IScrollingSettings,
                                     IScrollingInfo, IServiceProviderHost, IScrollingServiceCore
     {
+        static ScheduleViewBase()
+        {
+            RegisterCommands();
+        }
+
         private static void RegisterCommands()
         {
             // Registered once per type. Each pair binds the execute handler to the query that
