@@ -1,5 +1,7 @@
 using System.Data;
+using System.IO;
 using ArtOfTest.Common.Design.Data;
+using ArtOfTest.WebAii.Design.ProjectModel;
 
 namespace ArtOfTest.WebAii.Design.Execution
 {
@@ -21,13 +23,19 @@ namespace ArtOfTest.WebAii.Design.Execution
         }
 
         /// <summary>
-        /// A context over the test's data binding, read from its source (files relative to the
-        /// deployment directory) for the kind of run the context's engine makes.
+        /// A context over the test's data binding, read from its source: a data file of the
+        /// project's Data folder under the deployment directory, else the built-in grid or the
+        /// binding's connection (files relative to the deployment directory) for the kind of run
+        /// the context's engine makes.
         /// </summary>
         public DataContext(ExecutionContext context, DataInfo dataInfo, string deploymentDirectory)
         {
             this.DataInfo = dataInfo;
-            this.DataSource = TestDataProvider.GetTestData(dataInfo, deploymentDirectory, context.ExecutionEngine.ExecutionType);
+            // A file source bound in the IDE (BindTest) is named by its file in the project's Data folder.
+            DataSourceItem source = dataInfo.DataType == TestDataType.BuiltInGrid ? null
+                : DataHelper.GetDataSourceItem(dataInfo.DataProvider, Path.Combine(deploymentDirectory, DataFolderNode.DATAFOLDER_FILENAME));
+            this.DataSource = source != null ? source.GetData(dataInfo, false)
+                : TestDataProvider.GetTestData(dataInfo, deploymentDirectory, context.ExecutionEngine.ExecutionType);
         }
 
         /// <summary>
