@@ -1,5 +1,6 @@
 using System.IO;
 using Tests.Shared;
+using Xunit;
 
 namespace ArtOfTest.WebAii.Design.Execution.Tests
 {
@@ -15,5 +16,14 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
         }
 
         public string ProjectFolder { get; }
+    }
+
+    // The engine's test classes share one fixture and run one after another: the engine keeps its run in static
+    // state, and Mono reads the registry folder (MONO_REGISTRY_PATH) once, so a second host's registry settings
+    // would not be seen.
+    [CollectionDefinition(Name)]
+    public sealed class EngineCollection : ICollectionFixture<EngineFixture>
+    {
+        public const string Name = "Engine";
     }
 }

@@ -19,7 +19,8 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
 {
     // A test built in memory runs through ExecutionEngine.ExecuteTest as the command-line runner hands it over
     // (ExecuteTestCommand, manual execution, no design-time browser), in headless Chromium against a page on 127.0.0.1.
-    public class EngineRunTests : IClassFixture<EngineFixture>
+    [Collection(EngineCollection.Name)]
+    public class EngineRunTests
     {
         private readonly EngineFixture _fixture;
 
