@@ -20,7 +20,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
     // step is bound to the Name column and its verification to the Greeting column, and the engine runs one iteration
     // per row of the test's data (its built-in grid, or an XML file in the project's Data folder bound as the IDE's
     // BindTest dialog binds it).
-    [Collection("Engine")]
+    [Collection(EngineCollection.Name)]
     public class DataDrivenRunTests
     {
         private static readonly string[,] Rows = { { "Ada", "Hello, Ada!" }, { "Bob", "Hello, Bob!" }, { "Cy", "Hello, Bob!" } };

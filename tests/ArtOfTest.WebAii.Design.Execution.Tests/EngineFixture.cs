@@ -4,13 +4,6 @@ using Xunit;
 
 namespace ArtOfTest.WebAii.Design.Execution.Tests
 {
-    // The engine's test classes run one after the other with one fixture: the registry that Mono keeps in files is
-    // read from MONO_REGISTRY_PATH once a process, so a second host's settings would not be found.
-    [CollectionDefinition("Engine")]
-    public class EngineCollection : ICollectionFixture<EngineFixture>
-    {
-    }
-
     // A project folder for the engine's runs, with the settings for headless Chromium and the page server of a
     // ChromiumHost (tests/Shared/ChromiumHost.cs).
     public sealed class EngineFixture : ChromiumHost
@@ -23,5 +16,14 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
         }
 
         public string ProjectFolder { get; }
+    }
+
+    // The engine's test classes share one fixture and run one after another: the engine keeps its run in static
+    // state, and Mono reads the registry folder (MONO_REGISTRY_PATH) once, so a second host's registry settings
+    // would not be seen.
+    [CollectionDefinition(Name)]
+    public sealed class EngineCollection : ICollectionFixture<EngineFixture>
+    {
+        public const string Name = "Engine";
     }
 }
