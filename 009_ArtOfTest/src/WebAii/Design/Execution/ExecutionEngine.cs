@@ -1602,6 +1602,12 @@ namespace ArtOfTest.WebAii.Design.Execution
 
 								ExecutionContext.ExecutingTestAsStep = false;
 							    ExecutionContext.Current.Settings.Web.WebKitExecutionDelay = savedWaitTime;
+
+								// A failing sub-test fails this step, as BaseWebAiiTest.ExecuteTest does for a coded one.
+								if ((result as TestAsStepResult).TestResult.Result == ResultType.Fail)
+								{
+									throw new ExecutionException(null, string.Format("The test '{0}' failed.", (result as TestAsStepResult).TestResult.TestName));
+								}
                             }
 							else
 							{
