@@ -6,6 +6,7 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using Tests.Shared;
+using Xunit;
 
 namespace ArtOfTest.Runner.Tests
 {
@@ -15,6 +16,10 @@ namespace ArtOfTest.Runner.Tests
     // pages are served on 127.0.0.1.
     public sealed class RunnerFixture : ChromiumHost
     {
+        // The test classes of the runner share one fixture: with a second one in the process (a new registry folder,
+        // MONO_REGISTRY_PATH) the runner's next runs found no browser ("Chrome browser is not installed").
+        public const string Collection = "Runner";
+
         public RunnerFixture()
             : base("runner-tests")
         {
@@ -70,5 +75,10 @@ namespace ArtOfTest.Runner.Tests
                 CopyFolder(dir, Path.Combine(to, Path.GetFileName(dir)));
             }
         }
+    }
+
+    [CollectionDefinition(RunnerFixture.Collection)]
+    public sealed class RunnerCollection : ICollectionFixture<RunnerFixture>
+    {
     }
 }

@@ -18,7 +18,8 @@ namespace ArtOfTest.Runner.Tests
     /// settings given to the runner: the program's defaults name Internet Explorer), each in headless chromium with its
     /// exit code and the result file written into out=.
     /// </summary>
-    public class RunnerTests : IClassFixture<RunnerFixture>
+    [Collection(RunnerFixture.Collection)]
+    public class RunnerTests
     {
         private readonly RunnerFixture _fixture;
 
