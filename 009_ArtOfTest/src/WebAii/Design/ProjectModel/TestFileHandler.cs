@@ -30,7 +30,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         {
             try
             {
-                TestBase test = File.ReadAllText(path).TrimStart().StartsWith("<") ? LoadFromXml(path) : new FileHandler<TestBase>().LoadFromDisk(path, autoLoadTypes);
+                TestBase test = IsXml(path) ? LoadFromXml(path) : new FileHandler<TestBase>().LoadFromDisk(path, autoLoadTypes);
                 result = test == null ? FileOpenResult.Error : FileOpenResult.DeserializationCompleted;
                 return test;
             }
@@ -39,6 +39,20 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 TraceInfo.TestStudio.ReportException(ex);
                 result = FileOpenResult.Error;
                 return null;
+            }
+        }
+
+        /// <summary>
+        /// Whether the file's first character past white space opens an XML element; only that much is read, as the
+        /// JSON reader reads the whole file after it.
+        /// </summary>
+        private static bool IsXml(string path)
+        {
+            using (StreamReader reader = File.OpenText(path))
+            {
+                while (char.IsWhiteSpace((char)reader.Peek()))
+                    reader.Read();
+                return reader.Peek() == '<';
             }
         }
 
