@@ -31,7 +31,6 @@ namespace ArtOfTest.WebAii.Design.Extensibility
         protected RadRibbonButton _helpButton;
         protected RadButton _recordNewButton;
         protected ICodeEditor _codeEditor;
-        private DesignSKU _sku;
 
         protected abstract void BuildRecordView(IRecordView recordView);
         protected abstract void OnCommand(ICommand command, object parameter);
@@ -133,7 +132,6 @@ namespace ArtOfTest.WebAii.Design.Extensibility
 
         public void Initialize(DesignSKU sku)
         {
-            _sku = sku;
         }
 
         public abstract void ExecuteTestInContext(params string[] args);
