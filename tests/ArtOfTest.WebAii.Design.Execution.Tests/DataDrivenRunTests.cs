@@ -85,7 +85,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
                 test.DataEnabled = true;
             }
 
-            TestResult result = Run(test);
+            TestResult result = _fixture.Run(test);
 
             Assert.True(result.IsDataDrivenResult, result.Message);
             Assert.Equal(new[] { ResultType.Pass, ResultType.Pass, ResultType.Fail }, result.DataIterationResults.Select(r => r.Result.Result).ToArray());
@@ -93,21 +93,6 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
             Assert.Equal(ResultType.Fail, result.DataIterationResults[2].Result.StepResults[3].ResultType);
             Assert.Contains("Cy", result.DataIterationResults[2].Iteration);
             Assert.Equal(ResultType.Fail, result.Result);
-        }
-
-        private TestResult Run(Test test)
-        {
-            Settings settings = new Settings();
-            settings.Web.DefaultBrowser = BrowserType.ChromeHeadless;
-            settings.CreateLogFile = false;
-            settings.DisableDialogMonitoring = true;
-            settings.ClientReadyTimeout = 30000;
-            settings.ExecuteCommandTimeout = 30000;
-
-            ExecuteTestCommand command = new ExecuteTestCommand(test, settings, new DesignTimeExecutionParams(),
-                Path.Combine(_fixture.ProjectFolder, "bin"), _fixture.ProjectFolder, ExecutionType.ManualExecution,
-                Guid.Empty, Guid.Empty, IntPtr.Zero, new DebuggerOptions(), wasHtmlFile: false, vsOptions: null);
-            return ExecutionEngine.ExecuteTest(command).TestResult;
         }
     }
 }

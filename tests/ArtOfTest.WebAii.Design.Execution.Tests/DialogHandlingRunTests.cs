@@ -46,17 +46,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
                 test.Steps.Add(new AutomationStep(step, step.GetType().Name, test));
             }
 
-            Settings settings = new Settings();
-            settings.Web.DefaultBrowser = BrowserType.ChromeHeadless;
-            settings.CreateLogFile = false;
-            settings.DisableDialogMonitoring = false;
-            settings.ClientReadyTimeout = 30000;
-            settings.ExecuteCommandTimeout = 30000;
-            ExecuteTestCommand command = new ExecuteTestCommand(test, settings, new DesignTimeExecutionParams(),
-                System.IO.Path.Combine(_fixture.ProjectFolder, "bin"), _fixture.ProjectFolder, ExecutionType.ManualExecution,
-                Guid.Empty, Guid.Empty, IntPtr.Zero, new DebuggerOptions(), wasHtmlFile: false, vsOptions: null);
-
-            TestResult result = ExecutionEngine.ExecuteTest(command).TestResult;
+            TestResult result = _fixture.Run(test, monitorDialogs: true);
 
             Assert.Equal(ResultType.Fail, result.Result);
             Assert.Empty(result.StepResults);

@@ -1,4 +1,8 @@
+using System;
 using System.IO;
+using ArtOfTest.Common.Design;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.ProjectModel;
 using Tests.Shared;
 using Xunit;
 
@@ -16,6 +20,23 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
         }
 
         public string ProjectFolder { get; }
+
+        // Runs the test as the command-line runner hands it over (manual execution of an ExecuteTestCommand, no
+        // design-time browser) in headless Chromium. A run without a desktop session (headless) has no dialogs to
+        // watch, and the engine refuses to monitor them there: monitoring is off unless asked for.
+        public TestResult Run(Test test, bool monitorDialogs = false)
+        {
+            Settings settings = new Settings();
+            settings.Web.DefaultBrowser = BrowserType.ChromeHeadless;
+            settings.CreateLogFile = false;
+            settings.DisableDialogMonitoring = !monitorDialogs;
+            settings.ClientReadyTimeout = 30000;
+            settings.ExecuteCommandTimeout = 30000;
+            ExecuteTestCommand command = new ExecuteTestCommand(test, settings, new DesignTimeExecutionParams(),
+                Path.Combine(ProjectFolder, "bin"), ProjectFolder, ExecutionType.ManualExecution,
+                Guid.Empty, Guid.Empty, IntPtr.Zero, new DebuggerOptions(), wasHtmlFile: false, vsOptions: null);
+            return ExecutionEngine.ExecuteTest(command).TestResult;
+        }
     }
 
     // The engine's test classes share one fixture and run one after another: the engine keeps its run in static

@@ -173,30 +173,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
             }
             setUp(test);
 
-            Settings settings = new Settings();
-            settings.Web.DefaultBrowser = BrowserType.ChromeHeadless;
-            settings.CreateLogFile = false;
-            // A run without a desktop session (headless) has no dialogs to watch; the engine refuses to monitor them there.
-            settings.DisableDialogMonitoring = true;
-            settings.ClientReadyTimeout = 30000;
-            settings.ExecuteCommandTimeout = 30000;
-
-            ExecuteTestCommand command = new ExecuteTestCommand(
-                test,
-                settings,
-                new DesignTimeExecutionParams(),
-                System.IO.Path.Combine(_fixture.ProjectFolder, "bin"),
-                _fixture.ProjectFolder,
-                ExecutionType.ManualExecution,
-                Guid.Empty,
-                Guid.Empty,
-                IntPtr.Zero,
-                new DebuggerOptions(),
-                wasHtmlFile: false,
-                vsOptions: null);
-
-            ExecutionReturnValues values = ExecutionEngine.ExecuteTest(command);
-            return values.TestResult;
+            return _fixture.Run(test);
         }
     }
 }

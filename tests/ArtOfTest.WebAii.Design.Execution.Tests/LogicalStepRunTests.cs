@@ -103,7 +103,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
             return test;
         }
 
-        // as EngineRunTests.Run: manual execution of ExecuteTestCommand, as the command-line runner hands it over
+        // The steps added to the test, then run as the command-line runner hands it over (EngineFixture.Run)
         private TestResult Run(Test test, params AutomationDescriptor[] steps)
         {
             foreach (AutomationDescriptor step in steps)
@@ -111,18 +111,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Tests
                 test.Steps.Add(new AutomationStep(step, step.GetType().Name, test));
             }
 
-            Settings settings = new Settings();
-            settings.Web.DefaultBrowser = BrowserType.ChromeHeadless;
-            settings.CreateLogFile = false;
-            settings.DisableDialogMonitoring = true;
-            settings.ClientReadyTimeout = 30000;
-            settings.ExecuteCommandTimeout = 30000;
-
-            ExecuteTestCommand command = new ExecuteTestCommand(test, settings, new DesignTimeExecutionParams(),
-                System.IO.Path.Combine(_fixture.ProjectFolder, "bin"), _fixture.ProjectFolder, ExecutionType.ManualExecution,
-                Guid.Empty, Guid.Empty, IntPtr.Zero, new DebuggerOptions(), wasHtmlFile: false, vsOptions: null);
-
-            return ExecutionEngine.ExecuteTest(command).TestResult;
+            return _fixture.Run(test);
         }
     }
 }
