@@ -29,13 +29,14 @@ namespace Telerik.JustMock.DebugWindow.Service.Tests
         public void CtrlCAtTheConsoleClosesTheServicesAndExitsWithZero()
         {
             string servicesString = HostProcess.MakeServicesString(new[] { "TraceEventsPublishingService" });
-            var startInfo = new ProcessStartInfo("script", "-qefc \"mono '" + HostProcess.HostPath + "' --services " + servicesString + "\" /dev/null")
+            var startInfo = new ProcessStartInfo("script", "-qefc \"exec mono '" + HostProcess.HostPath + "' --services " + servicesString + "\" /dev/null")
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,
                 RedirectStandardOutput = true
             };
             startInfo.EnvironmentVariables["MONO_TRACE_LISTENER"] = "Console.Out";
+            // exec: without SHELL, script(1) runs /bin/sh, which would itself die of the SIGINT (exit 130).
             // Mono routes Ctrl+C to CancelKeyPress only on a terminal type it knows (not TERM=dumb, as CI may have).
             startInfo.EnvironmentVariables["TERM"] = "xterm";
             using (var host = new HostProcess(Process.Start(startInfo), AddressHelper.ServicesFromString(servicesString)))
