@@ -891,6 +891,13 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             Directory.CreateDirectory(newProjectFolder);
             foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
                 File.Copy(file, Path.Combine(newProjectFolder, file.Substring(source.Length).TrimStart('\\', '/')), true);
+            // The copy is a project of its own, with its own guid as a new project gets one (the storage and the
+            // scheduling server know a project by it); its load then gives the copied tests new ids of that project.
+            string settingsPath = Path.Combine(newProjectFolder, UserSettings.SETTINGS_FILENAME);
+            var settingsHandler = new FileHandler<UserSettings>();
+            UserSettings settings = settingsHandler.LoadFromDisk(settingsPath, true);
+            settings.ProjectGuid = Guid.NewGuid();
+            settingsHandler.SaveToDisk(settingsPath, settings);
             string oldPath = project.ProjectFileFullPath;
             Project copy = OpenProject(newProjectFolder, null, false);
             if (copy != null)
