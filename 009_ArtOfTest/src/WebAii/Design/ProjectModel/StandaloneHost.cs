@@ -676,7 +676,12 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 return null;
             }
             if (project.DataManager != null)
+            {
+                // The tests provider keeps the new test, as its CreateItem keeps one, so it opens and saves as the test
+                // its caller goes on to fill.
+                project.DataManager.FileSystemProvider.TestsBaseProvider.CachedTests.Add(test);
                 project.DataManager.LightProject.SmartRefresh();
+            }
             return test;
         }
 
