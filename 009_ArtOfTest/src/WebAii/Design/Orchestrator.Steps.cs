@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.EventArguments;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
@@ -65,8 +66,9 @@ namespace ArtOfTest.WebAii.Design
 
         /// <summary>
         /// Offers the descriptor to its interceptors before it becomes a step: 003's form with the test's steps, 009's form
-        /// (once the test has a step) with the last step's descriptor and the steps so far as PreviousSteps. True when the
-        /// descriptor was folded into that step (stop) or asks to be discarded (RemoveStep).
+        /// (once the test has a step) with the descriptor of the row recording goes on from (the step list's current row,
+        /// else the last step) and the steps so far as PreviousSteps. True when the descriptor was folded into that step
+        /// (stop) or asks to be discarded (RemoveStep).
         /// </summary>
         private static bool Intercepted(Test test, AutomationDescriptor descriptor)
         {
@@ -76,16 +78,28 @@ namespace ArtOfTest.WebAii.Design
                 stepsInterceptor.InterceptTranslation(test.Steps, descriptor, out stop);
 
             var interceptor = descriptor as Extensibility.IInterceptTranslation;
-            if (!stop && interceptor != null && test.Steps.Count > 0)
+            AutomationStepBase row = null;
+            if (test.TestView != null && test.TestView.Controller != null)
+                row = CurrentRowOfStepList(test.TestView.Controller);
+            if (row == null && test.Steps.Count > 0)
+                row = test.Steps[test.Steps.Count - 1];
+            if (!stop && interceptor != null && row != null)
             {
                 var previousStepsInterceptor = descriptor as Extensibility.IPreviousStepsInterceptTranslation;
                 if (previousStepsInterceptor != null)
                     previousStepsInterceptor.PreviousSteps = test.Steps.ToList();
-                interceptor.InterceptTranslation(test.Steps[test.Steps.Count - 1].AutoStep, out stop);
+                interceptor.InterceptTranslation(row.AutoStep, out stop);
             }
 
             var remover = descriptor as Extensibility.IRemoveStepInterceptTranslation;
             return stop || (remover != null && remover.RemoveStep);
+        }
+
+        // The step list's current row, after which its AddStep puts a recorded step; null for its empty row or none.
+        private static AutomationStepBase CurrentRowOfStepList(UI.ITestExplorerController controller)
+        {
+            var current = controller.GetCurrentItem() as UI.StepViewModel;
+            return current == null || current.IsEmptyStep ? null : current.AutomationStep;
         }
 
         // Apart, so that recording into a test that no step list shows runs where WPF does not (the tests).
