@@ -43,6 +43,7 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
         private string _friendlyName;
         private string _containerName;
         private string _uniqueKey;
+        private Type _controlType;
 
         [NonSerialized]
         private CodeExpression _variableReference;
@@ -106,7 +107,18 @@ namespace ArtOfTest.Common.Design.ProjectModel.Elements
         /// The control type the element is wrapped in.
         /// </summary>
         [Browsable(false)]
-        public Type ControlType { get; set; }
+        public Type ControlType
+        {
+            get { return _controlType; }
+            set
+            {
+                if (_controlType != value)
+                {
+                    _controlType = value;
+                    OnPropertyChanged("ControlType");
+                }
+            }
+        }
 
         /// <summary>
         /// An XPath search used when the find expressions find nothing.
