@@ -33,7 +33,7 @@ namespace Telerik.Windows.Controls
         /// </summary>
         public static readonly DependencyProperty WeekGroupHeaderStringFormatProperty =
             DependencyProperty.Register(
-                "WeekGroupHeaderStringFormat ",
+                "WeekGroupHeaderStringFormat",
                 typeof(string),
                 typeof(DayViewDefinition),
                 new PropertyMetadata(

@@ -122,7 +122,7 @@ namespace Telerik.Windows.Controls
 
 		private static readonly DependencyPropertyKey VisibleRangeDurationPropertyKey = DependencyProperty.RegisterReadOnly("VisibleRangeDuration", typeof(TimeSpan), typeof(ScheduleViewBase), null);
 
-		private static readonly DependencyPropertyKey EffectivePixelLengthPropertyKey = DependencyProperty.RegisterReadOnly("EffectivePixelLength", typeof(double), typeof(ScheduleViewBase), null);
+		private static readonly DependencyPropertyKey EffectivePixelLengthPropertyKey = DependencyProperty.RegisterReadOnly("EffectivePixelLength", typeof(TimeSpan), typeof(ScheduleViewBase), new PropertyMetadata(OnEffectivePixelLengthPropertyChanged));
 
 		private static readonly DependencyProperty RemoveOnEscapeProperty = DependencyProperty.Register("RemoveOnEscape", typeof(bool), typeof(ScheduleViewBase), null);
 
