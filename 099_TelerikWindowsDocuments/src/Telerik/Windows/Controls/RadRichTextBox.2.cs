@@ -500,6 +500,7 @@ namespace Telerik.Windows.Controls
                 {
                     this.document.StreamFromUriResolving -= this.Document_StreamFromUriResolving;
                     this.document.Selection.SelectionChanged -= this.Selection_SelectionChanged;
+                    this.document.CaretPosition.PositionChanged -= this.CaretPosition_PositionChanged;
                     this.document.LayoutModeChanged -= this.Document_LayoutModeChanged;
                     this.document.DocumentContentChanged -= this.Document_DocumentContentChanged;
                     this.document.DocumentArranged -= this.Document_DocumentArranged;
@@ -533,6 +534,7 @@ namespace Telerik.Windows.Controls
                 {
                     this.document.StreamFromUriResolving += this.Document_StreamFromUriResolving;
                     this.document.Selection.SelectionChanged += this.Selection_SelectionChanged;
+                    this.document.CaretPosition.PositionChanged += this.CaretPosition_PositionChanged;
                     this.document.LayoutModeChanged += this.Document_LayoutModeChanged;
                     this.document.DocumentContentChanged += this.Document_DocumentContentChanged;
                     this.document.DocumentArranged += this.Document_DocumentArranged;

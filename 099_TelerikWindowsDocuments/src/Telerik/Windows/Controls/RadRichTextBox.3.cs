@@ -535,6 +535,14 @@ namespace Telerik.Windows.Controls
             this.OnSelectionChanged(EventArgs.Empty);
         }
 
+        private void CaretPosition_PositionChanged(object sender, EventArgs e)
+        {
+            if (this.CaretPositionChanged != null)
+            {
+                this.CaretPositionChanged(this, EventArgs.Empty);
+            }
+        }
+
         private void UpdateCaretVisibility()
         {
             // In read-only mode the caret is left as it is. Otherwise it is shown only for an
