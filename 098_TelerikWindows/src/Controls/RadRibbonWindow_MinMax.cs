@@ -18,12 +18,13 @@ namespace Telerik.Windows.Controls
         /// Shrinks the maximized area by one pixel on the edge where the taskbar sits, so a
         /// maximized window never covers that whole edge and the auto-hidden taskbar can still be
         /// revealed there. For the left and top edges the position also moves in by one pixel. For
-        /// the right and bottom edges only the size shrinks. An unknown edge returns the values
-        /// unchanged.
+        /// the right and bottom edges only the size shrinks. A monitor without the taskbar or an
+        /// unknown edge returns the values unchanged.
         /// </summary>
         private static MINMAXINFO AdjustWorkingAreaForAutoHide(IntPtr monitorContainingApplication, MINMAXINFO mmi)
         {
-            if (!monitorContainingApplication.Equals(monitorContainingApplication))
+            var monitorWithTaskbar = NativeMethodsHelper.NativeMethods.MonitorFromWindow(NativeMethodsHelper.NativeMethods.FindWindow("Shell_TrayWnd", null), MonitorDefaulttoneatest);
+            if (!monitorContainingApplication.Equals(monitorWithTaskbar))
             {
                 return mmi;
             }

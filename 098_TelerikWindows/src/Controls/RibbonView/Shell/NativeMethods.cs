@@ -101,6 +101,9 @@ namespace Telerik.Windows.Controls.RibbonView.Shell.Standard
             [DllImport("user32.dll")]
             public static extern IntPtr MonitorFromWindow(IntPtr hwnd, int flags);
 
+            [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+            public static extern IntPtr FindWindow(string className, string windowName);
+
             public static MONITORINFO GetMonitorInfo(IntPtr monitor)
             {
                 var info = new MONITORINFO { CbSize = Marshal.SizeOf(typeof(MONITORINFO)) };
