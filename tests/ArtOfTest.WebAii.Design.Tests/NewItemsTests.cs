@@ -102,17 +102,20 @@ namespace ArtOfTest.WebAii.Design.Tests
         /// A test made of another test's steps (TestExplorerController's create-test-as-step): the host saves the new
         /// test and refreshes the project, and the step list then finds the new test's light test by the test's id
         /// (its call step names that id, and the host's AddCodedFunction looks it up so). The project reads a test
-        /// whose ProjectId is not the project's as copied from another project and gives it a new id.
+        /// whose ProjectId is not the project's as copied from another project and gives it a new id. The caller goes on
+        /// to fill the new test's instance with the steps, so the tests provider hands out that instance by id or path.
         /// </summary>
         [Fact]
         public void HostsNewTest_KeepsItsIdInTheRefreshedProject()
         {
-            OpenProject(true);
+            ProjectDataManager manager = OpenProject(true);
 
             Test created = _host.CreateTest(Path.Combine(_folder, "Extracted"), new Test("Login", "Login.tstest") { TestType = TestType.Web });
 
             LightTest light = Orchestrator.Current.Project.DataManager.LightProject.LightProjectElements.OfType<LightTest>().Single();
             Assert.Equal(created.UniqueId, light.Id);
+            Assert.Same(created, manager.FileSystemProvider.OpenTest(created.UniqueId, false));
+            Assert.Same(created, manager.FileSystemProvider.OpenTest("Extracted.tstest", false));
         }
 
         /// <summary>

@@ -45,7 +45,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         /// <summary>
         /// An interface double: logs each call by member name and answers from its table (default for the rest).
         /// </summary>
-        private class Double<T> : RealProxy
+        internal class Double<T> : RealProxy
         {
             public readonly List<string> Calls = new List<string>();
             private readonly Dictionary<string, object> answers;

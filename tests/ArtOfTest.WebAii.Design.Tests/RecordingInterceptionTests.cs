@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -7,6 +8,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.UI;
 using Xunit;
 using static Tests.Shared.HtmlElements;
 
@@ -52,6 +54,33 @@ namespace ArtOfTest.WebAii.Design.Tests
 
             Assert.Equal(3, test.Steps.Count);
             Assert.Equal(new[] { "Ada", "London" }, test.Steps.Skip(1).Select(s => ((SetTextActionDescriptor)s.AutoStep).Text));
+        }
+
+        // Job: the user selects the step that typed into "name" (not the last step) and types on in that field; the
+        // burst folds into the selected step (the step list's current row, after which its AddStep puts a recorded
+        // step) instead of becoming a new step after it.
+        [Fact]
+        public void Typing_into_the_selected_steps_element_folds_into_the_selected_step()
+        {
+            var test = new Test("Form", "Form.tstest") { Project = new Project(_folder) };
+            var name = new AutomationStep(Typing("name", "Ad", "Ad"), string.Empty, test);
+            test.Steps.Add(new AutomationStep(new NavigateToActionDescriptor("/form.html"), string.Empty, test));
+            test.Steps.Add(name);
+            test.Steps.Add(new AutomationStep(Typing("city", "London", "London"), string.Empty, test));
+            var controller = new RecordersTests.Double<ITestExplorerController>(new Dictionary<string, object>
+            {
+                { "GetCurrentItem", new StepViewModel(null, name, null) }
+            });
+            test.TestView = new RecordersTests.Double<ITestExplorerView>(new Dictionary<string, object>
+            {
+                { "get_Controller", controller.Object }
+            }).Object;
+            Orchestrator.Current.ActiveTest = test;
+
+            Record(new RecorderHost(null), Typing("name", "Ada", "a"));
+
+            Assert.Equal("Ada", ((SetTextActionDescriptor)name.AutoStep).Text);
+            Assert.DoesNotContain(controller.Calls, call => call.StartsWith("ExecuteCommand"));
         }
 
         private static void Record(RecorderHost recorderHost, AutomationDescriptor descriptor)

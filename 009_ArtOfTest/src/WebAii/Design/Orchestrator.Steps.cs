@@ -43,7 +43,7 @@ namespace ArtOfTest.WebAii.Design
         /// <summary>
         /// Adds the descriptors to the active test as steps, in order: through its step list when the test explorer shows
         /// the test (each after the row recording goes on from, as a recorded step), else at the end of its steps. A
-        /// descriptor that its interceptor folds into the last step, or discards, adds none.
+        /// descriptor that its interceptor folds into the row recording goes on from, or discards, adds none.
         /// Without an active test of the project's model nothing is added.
         /// </summary>
         public void RecordDescriptorsInProject(params AutomationDescriptor[] descriptors)
