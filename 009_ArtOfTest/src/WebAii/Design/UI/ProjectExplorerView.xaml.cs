@@ -34,6 +34,7 @@ namespace ArtOfTest.WebAii.Design.UI
             _testsListView.KeyboardCommandProvider = new CustomKeyboardCommandProvider(_testsListView);
             // New rows created by the grid use the base item model type.
             _testsListView.Items.ItemType = typeof(ProjectViewItemModelBase);
+            _testFilterView.Collapse += TestFilterView_Collapse;
             // Steps are bound by name, so each name must match the step names the guidance flows
             // use.
             var steps = new System.Collections.Generic.List<Tuple<string, Action>>();
