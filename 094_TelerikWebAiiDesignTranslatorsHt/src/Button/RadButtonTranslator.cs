@@ -2,7 +2,9 @@ using System;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
+using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Controls.Html;
 using Telerik.WebAii.Design.Translators.Html.Common;
@@ -10,6 +12,56 @@ using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 
 namespace Telerik.WebAii.Design.Translators.Html.Button
 {
+    /// <summary>
+    /// Translator for RadButton: identifies the button by the class its wrapper locates it by and
+    /// offers the button's verifications. Clicks are left to the other translators.
+    /// </summary>
+    public class RadButtonTranslator : RadControlLocator, IVerificationProvider, IActionTranslator
+    {
+        private IFindExpression[] findExpressions;
+
+        public override IFindExpression[] Locators
+        {
+            get
+            {
+                if (this.findExpressions == null)
+                {
+                    // The RadButton wrapper's own locator: the class attribute starts with RadButton.
+                    this.findExpressions = new HtmlFindExpression[] { new HtmlFindExpression("class=^RadButton") };
+                }
+                return this.findExpressions;
+            }
+        }
+
+        public override Type ControlType
+        {
+            get { return typeof(RadButton); }
+        }
+
+        public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ActionDescriptor recordedDescriptor)
+        {
+            recordedDescriptor = null;
+            return false;
+        }
+
+        public Type[] GetVerifications()
+        {
+            return new Type[] {
+                typeof(AutoPostBackVerificationDescriptor),
+                typeof(CheckedVerificationDescriptor),
+                typeof(TextVerificationDescriptor),
+                typeof(ButtonTypeNewVerificationDescriptor),
+                typeof(ButtonToggleTypeNewVerificationDescriptor),
+                typeof(ButtonSelectedToggleStateIndexDescriptor),
+                typeof(ToggleStateTextVerificationDescriptor)};
+        }
+
+        public override Type[] ControlActionTypes
+        {
+            get { return new Type[] { }; }
+        }
+    }
+
     /// <summary>
     /// One-click check that records the button's current auto-postback state as the expected value.
     /// </summary>
