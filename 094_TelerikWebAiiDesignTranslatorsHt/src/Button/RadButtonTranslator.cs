@@ -14,7 +14,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
 {
     /// <summary>
     /// Translator for RadButton: identifies the button by the class its wrapper locates it by and
-    /// offers the button's verifications. Clicks are left to the other translators.
+    /// offers the button's verifications. Clicks are left to the other translators. Declared in no file of the
+    /// first commit (this file is named for it); written from the quick tasks and verifications beside it.
     /// </summary>
     public class RadButtonTranslator : RadControlLocator, IVerificationProvider, IActionTranslator
     {
