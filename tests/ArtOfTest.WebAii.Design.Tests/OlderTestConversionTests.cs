@@ -61,6 +61,38 @@ namespace ArtOfTest.WebAii.Design.Tests
             }
         }
 
+        [Fact]
+        public void ProjectLoad_Converts2012_1Test()
+        {
+            string testPath = Path.Combine(_folder, "Login.tstest");
+            var older = new ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleTestData_2012_1
+            {
+                Name = "Login",
+                Path = "Login.tstest",
+                Description = "Signs in",
+                UniqueId = Guid.NewGuid(),
+                ReuseAppWindow = 3,
+            };
+            using (XmlWriter writer = XmlWriter.Create(testPath))
+                new DataContractSerializer(older.GetType()).WriteObject(writer, older);
+
+            Orchestrator.Current = null;
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new DesignModule(new StandaloneHost()));
+            builder.RegisterType<DirectLightTestsProvider>().As<LightTestsProvider>().InstancePerLifetimeScope();
+            using (IContainer container = builder.Build())
+            using (ILifetimeScope scope = container.BeginLifetimeScope())
+            {
+                var files = new FileSystemProvider { AppContainer = scope };
+                Assert.Throws<NotImplementedException>(() => files.CreateProject(_folder, string.Empty, string.Empty, ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage.NotSet));
+                Assert.Equal("Login", files.LightTestBaseProvider.CachedTests.Single().FriendlyName);
+            }
+            Assert.StartsWith("{", File.ReadAllText(testPath).TrimStart());
+            FileOpenResult result;
+            Test loaded = (Test)TestFileHandler.LoadFromDisk(testPath, out result);
+            Assert.Equal(new object[] { "Login", older.UniqueId, 3 }, new object[] { loaded.Name, loaded.UniqueId, loaded.ReuseAppWindow });
+        }
+
         /// <summary>
         /// Runs the provider's UI-thread work in place: the WPF dispatcher it names isn't in Mono's WindowsBase.
         /// </summary>

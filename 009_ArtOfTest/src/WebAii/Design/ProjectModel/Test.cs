@@ -63,6 +63,57 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             OnDeserialized(new StreamingContext(StreamingContextStates.Other));
         }
 
+        /// <summary>
+        /// A test read from an older (2.0.0, 2012.1) test file: the members the test still has of the same meaning (its
+        /// Quality Center, DOM state, HTML description, Silverlight-enabled and profiler server/benchmark members are left).
+        /// </summary>
+        internal Test(BackwardsCompatibility.BackwardsCompatibleTestData_2012_1 data)
+            : this(data.Name, data.Path)
+        {
+            if (data.UniqueId != Guid.Empty)
+                UniqueId = data.UniqueId;
+            Description = data.Description;
+            Steps = data.Steps;
+            IndependentDescriptors = data.IndependentDescriptors;
+            if (data.DataInfo != null)
+                DataInfo = data.DataInfo;
+            if (data.TestLinks != null)
+                _testLinks = data.TestLinks;
+            if (data.CurrentReferences != null)
+                CurrentReferences = data.CurrentReferences;
+            _customProperties = data.CustomProperties;
+            _deploymentItems = data.DeploymentItems;
+            TestType = data.TestType;
+            IsManual = data.IsManual;
+            IsTestFragment = data.IsTestFragment;
+            Owner = data.Owner;
+            Priority = data.Priority;
+            CustomProperty1 = data.CustomProperty1;
+            CustomProperty2 = data.CustomProperty2;
+            CustomProperty3 = data.CustomProperty3;
+            HasCodeBehind = data.HasCodeBehind;
+            TestClass = data.TestClass;
+            TestAssembly = data.TestAssembly ?? string.Empty;
+            TestAssemblyPath = data.TestAssemblyPath ?? string.Empty;
+            ResourceFilePath = data.ResourceFilePath;
+            ProfilerResultsDirectory = data.ProfilerResultsDirectory;
+            ProfilerConfigurationFilePath = data.ProfilerConfigurationFilePath;
+            IsSilverlightApp = data.IsSilverlightApp;
+            SilverlightAppWebUrl = data.SilverlightAppWebUrl;
+            SilverlightAppLocalDirectory = data.SilverlightAppLocalDirectory;
+            SilverlightAppRecordLocal = data.SilverlightAppRecordLocal;
+            SilverlightAppOriginUri = data.SilverlightAppOriginUri;
+            WpfAppPath = data.WpfAppPath;
+            UseDefaultWpfAppPath = data.UseDefaultWpfAppPath;
+            InheritParentDataSource = data.InheritParentDataSource;
+            DisableDialogMonitoring = data.DisableDialogMonitoring;
+            ReuseAppWindow = data.ReuseAppWindow;
+            BrowserType = data.BrowserType;
+            WebKitExecutionDelay = data.WebKitExecutionDelay;
+            StopTestListOnFailure = data.StopTestListOnFailure;
+            OnDeserialized(new StreamingContext(StreamingContextStates.Other));
+        }
+
         [OnDeserializing]
         private void OnDeserializing(StreamingContext context)
         {

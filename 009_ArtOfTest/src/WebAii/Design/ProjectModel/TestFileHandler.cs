@@ -58,13 +58,16 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 
         /// <summary>
         /// An older test file: the test's data contract written as XML (FileHandler reads only JSON tests); a 1.0.0
-        /// (2009.2) file goes through TestSurrogate, as UserSettingsLoader reads the settings of that version.
+        /// (2009.2) file goes through TestSurrogate, as UserSettingsLoader reads the settings of that version; a 2.0.0
+        /// (2012.1) file is read as its own contract and made a Test from it.
         /// </summary>
         private static TestBase LoadFromXml(string path)
         {
             Loader.IndexLoadedAssemblies();
             using (XmlReader reader = XmlReader.Create(path))
             {
+                if (reader.IsStartElement("WebAiiTest", "http://artoftest.com/schemas/WebAiiDesignCanvas/2.0.0"))
+                    return new Test((BackwardsCompatibleTestData_2012_1)new DataContractSerializer(typeof(BackwardsCompatibleTestData_2012_1), Loader.LoadedTypes).ReadObject(reader));
                 DataContractSerializer serializer = reader.IsStartElement("WebAiiTest", "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")
                     ? new DataContractSerializer(typeof(Test), Loader.LoadedTypes, int.MaxValue, false, false, new TestSurrogate())
                     : new DataContractSerializer(typeof(Test), Loader.LoadedTypes);
