@@ -394,7 +394,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                 CurrentSettings = currentList.Settings;
             }
 
-            string projectPath = TestList.GetProjectRootPath(aiiListPath);
+            string projectPath = String.IsNullOrEmpty(rootFolder) ? TestList.GetProjectRootPath(aiiListPath) : rootFolder;
             if (!CurrentSettings.Web.UseMultiBrowserExecution)
             {
                 return ExecuteListInternal(currentList, projectPath);
