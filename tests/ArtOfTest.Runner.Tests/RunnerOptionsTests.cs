@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using Xunit;
@@ -8,7 +10,7 @@ namespace ArtOfTest.Runner.Tests
 {
     /// <summary>
     /// The runner's options as its help gives them, where RunnerTests doesn't already run them: root= for a list kept
-    /// outside its project.
+    /// outside its project, and the build server's result file of a single test (test= with server=).
     /// </summary>
     [Collection(RunnerFixture.Collection)]
     public class RunnerOptionsTests
@@ -41,6 +43,20 @@ namespace ArtOfTest.Runner.Tests
             {
                 Directory.Delete(listFolder, true);
             }
+        }
+
+        // A single test's run is completed before it is published: the build server's file has the run's finish time.
+        [Fact]
+        public void SingleTestsBuildServerFileHasTheRunsFinish()
+        {
+            string outFolder = Path.Combine(_fixture.Root, "out-" + Guid.NewGuid().ToString("N"));
+            string output;
+            _fixture.Run(out output, "test=" + Path.Combine(_fixture.Project, "Greeting.tstest"), "out=" + outFolder,
+                "server=tfs.example", "build=B1", "project=P", "platform=x86", "flavor=Debug");
+
+            string trx = Assert.Single(Directory.GetFiles(Path.Combine(outFolder, "Temp"), "*.trx"));
+            XElement times = XDocument.Load(trx).Descendants().Single(e => e.Name.LocalName == "Times");
+            Assert.True(DateTime.Parse((string)times.Attribute("finish")) >= DateTime.Parse((string)times.Attribute("start")), times.ToString());
         }
     }
 }

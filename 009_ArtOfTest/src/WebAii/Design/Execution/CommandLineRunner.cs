@@ -428,7 +428,7 @@ namespace ArtOfTest.WebAii.Design.Execution
         }
 
         /// <summary>
-        /// Names, publishes and saves the current runResult. runResult is set to null in finally,
+        /// Names, saves and publishes the current runResult. runResult is set to null in finally,
         /// even if saving throws, so the next run starts fresh.
         /// </summary>
         private int CompleteRunResultForTest(string outputPath, Project project)
@@ -436,11 +436,11 @@ namespace ArtOfTest.WebAii.Design.Execution
             if (!String.IsNullOrEmpty(resultName))
                 runResult.FileName = resultName;
 
-            PublishRunResult(outputPath, project);
-
             try
             {
-                return CompleteRunResult(outputPath);
+                int exitCode = CompleteRunResult(outputPath);
+                PublishRunResult(outputPath, project);
+                return exitCode;
             }
             finally
             {
