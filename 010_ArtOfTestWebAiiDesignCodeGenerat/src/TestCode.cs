@@ -14,6 +14,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
     using QuaneniaSoftware.SyntaxEditor.Addons.DotNet.Ast;
     using System.CodeDom.Compiler;
     using ArtOfTest.WebAii.Design.ProjectModel;
+    using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
     using ArtOfTest.Common.Design.CodeGeneration;
     using ArtOfTest.Common.Design.ProjectModel;
     using ArtOfTest.Common.Design.Extensibility;
@@ -794,8 +795,8 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
         }
 
         /// <summary>
-        /// This triggers a save when the editor loses focus. This is more efficient than
-        /// saving every time the textchange event is fired.
+        /// This marks the test and its code file for saving when the editor loses focus. This is
+        /// more efficient than saving every time the textchange event is fired.
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
@@ -809,6 +810,13 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                 }
                 _codeService.Sync(_test);              
                 _test.OnTestChanged();
+                LightTest lightTest = _test.GetLightTestByTest();
+                if (lightTest != null)
+                {
+                    lightTest.IsDirty = true;
+                    if (lightTest.LightCodeFile != null)
+                        lightTest.LightCodeFile.IsDirty = true;
+                }
                 
                 _codeEditor.Activate();
 
