@@ -8,6 +8,7 @@ namespace ArtOfTest.WebAii.Design.UI
     using System.CodeDom;
     using System.Windows.Input;
     using ArtOfTest.WebAii.Design.ProjectModel;
+    using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
     using ArtOfTest.WebAii.Core;
     using System.Windows.Threading;
     using System.Collections.ObjectModel;
@@ -3840,6 +3841,13 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 Orchestrator.Current.OnAutomationStepSelected(new AutomationStepSelectedEventArgs(prevSelectedItem));
                 LoadCustomEditor(prevSelectedItem);
+            }
+
+            _currentTest.OnTestChanged();
+            LightTest lightTest = _currentTest.GetLightTestByTest();
+            if (lightTest != null)
+            {
+                lightTest.IsDirty = true;
             }
         }
 
