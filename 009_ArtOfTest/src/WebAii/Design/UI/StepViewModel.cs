@@ -11,6 +11,7 @@ using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 using ArtOfTest.Common.Design.UI;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using System.Windows.Input;
@@ -897,14 +898,14 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     _branchData.CustomDescription = null;
                     OnPropertyChanged("CustomDescription");
-                    _step.OwnerTest.OnTestChanged();
+                    _step.OwnerTest.SetTestDirty();
                 }
                 else if (_branchData.CustomDescription != custom)
                 {
                     _branchData.CustomDescription = custom;
                     OnPropertyChanged("CustomDescription");
                     OnPropertyChanged("Description");
-                    _step.OwnerTest.OnTestChanged();
+                    _step.OwnerTest.SetTestDirty();
                 }
             }
             else
@@ -946,7 +947,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             // The sender must be an AutomationDescriptor; otherwise the next line throws.
             AutomationDescriptor descriptor = sender as AutomationDescriptor;
-            descriptor.OwnerTest.OnTestChanged();
+            descriptor.OwnerTest.SetTestDirty();
             //Verification step changed, if it's the data bound indication, show
             //it in the description
             if (e.PropertyName == "DataBindingExpressions")

@@ -1825,6 +1825,7 @@ namespace ArtOfTest.WebAii.Design.UI
             moved.ForEach(delegate(StepViewModel s) { targetList.AddExistingStep(s, targetDataIndex, viewIndex); });
 
             data.StepsOnUnexecute = movedSteps.Select(s => GetStepDataFromStepViewModel(s)).OrderByDescending(s => s.ViewIndices.Last<int>()).ToList();
+            _currentTest.SetTestDirty();
         }
 
         private void MoveStepsUp()
@@ -1928,6 +1929,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     Orchestrator.Current.UIProject.DeleteCodedFunction(stepIdentification.AutomationStep.OwnerTest, stepIdentification.AutomationStep);
                 }
 
+                stepIdentification.AutomationStep.OwnerTest.SetTestDirty();
                 return;
             }
 
@@ -2005,6 +2007,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
             _view.RadTreeListView.SelectedItem = current;
             _view.RadTreeListView.CurrentItem = current;
+            _currentTest.SetTestDirty();
         }
 
         private void ConvertToWhileLoop(StepData step)
@@ -2391,6 +2394,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 newStep.CustomDescription = stepIdentification.CustomDescription;
             }
 
+            _currentTest.SetTestDirty();
             return newStep;
         }
 
@@ -3019,7 +3023,7 @@ namespace ArtOfTest.WebAii.Design.UI
                                 stepResult.State.RemoveDiskResources();
                                 stepResult.State.Dispose();
                                 step.ReloadImage();
-                                _currentTest.OnTestChanged();
+                                _currentTest.SetTestDirty();
                             }
                         }
                     }
@@ -3137,7 +3141,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
                             stepResult.State.RemoveDiskResources();
                             stepResult.State.Dispose();
-                            testSource.OnTestChanged();
+                            testSource.SetTestDirty();
                         }
                     }
                 }
@@ -3843,12 +3847,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 LoadCustomEditor(prevSelectedItem);
             }
 
-            _currentTest.OnTestChanged();
-            LightTest lightTest = _currentTest.GetLightTestByTest();
-            if (lightTest != null)
-            {
-                lightTest.IsDirty = true;
-            }
+            _currentTest.SetTestDirty();
         }
 
         private ListViewModel GetRootListViewModel()

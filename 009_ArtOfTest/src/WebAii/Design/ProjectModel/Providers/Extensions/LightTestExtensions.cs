@@ -79,6 +79,17 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions
             return lightTest.IsDirty;
         }
 
+        /// <summary>
+        /// Marks the test changed and its light test dirty, so the project's Save All writes it.
+        /// </summary>
+        public static void SetTestDirty(this Common.Design.ProjectModel.TestBase test)
+        {
+            test.OnTestChanged();
+            var lightTest = test.GetLightTestByTest();
+            if (lightTest != null)
+                lightTest.IsDirty = true;
+        }
+
 
         /// <summary>
         /// Walks the folder tree depth first and returns tests in child order; an empty folder
