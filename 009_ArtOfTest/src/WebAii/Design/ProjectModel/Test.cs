@@ -6,6 +6,7 @@ using System.Runtime.Serialization;
 
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 
 namespace ArtOfTest.WebAii.Design.ProjectModel
 {
@@ -20,8 +21,6 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         private AutomationStepList _steps;
         private List<ElementDescriptor> _independentDescriptors;
         private bool _isManual;
-        [NonSerialized]
-        private bool _isDirty;
         [NonSerialized]
         private TestResources _resources;
         [NonSerialized]
@@ -500,20 +499,13 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         }
 
         /// <summary>
-        /// True when the test changed since it was loaded or saved.
+        /// True when the test changed since it was loaded or saved: its light test is marked dirty until Save All
+        /// writes it.
         /// </summary>
         [Browsable(false)]
         public bool IsDirty
         {
-            get { return _isDirty; }
-            set
-            {
-                if (_isDirty != value)
-                {
-                    _isDirty = value;
-                    OnPropertyChanged("IsDirty");
-                }
-            }
+            get { return this.IsTestDirty(); }
         }
 
         /// <summary>
