@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using ArtOfTest.Common.Design;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
+using ArtOfTest.WebAii.Design.UI;
+using Autofac;
+using Xunit;
+using GenerationLanguage = ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage;
+
+namespace ArtOfTest.WebAii.Design.Tests
+{
+    /// <summary>
+    /// An edit in the step list reaches the IDE's Save All and the record view's "*": the rows are built from a test of
+    /// the open project as the test explorer binds its test (a ListViewModel of the test's steps), a row is edited, and
+    /// the host saves the project's dirty files. The project is opened through the host's CreateNewProject with the
+    /// application's container; its elements then load on a WPF dispatcher, which Mono's WindowsBase doesn't implement,
+    /// so the open ends in NotImplementedException after the light tests have loaded and the rest is done as the host
+    /// does. (The test explorer's controller, whose adds, deletes and moves do the same marking, needs a WPF tree list
+    /// view and isn't made here.)
+    /// </summary>
+    [Collection("Orchestrator.Current")]
+    public class StepListSaveAllTests : IDisposable
+    {
+        private readonly string projectFolder = Path.Combine(Path.GetTempPath(), "stepsave-" + Guid.NewGuid().ToString("N"));
+        private readonly Orchestrator previous = Orchestrator.Current;
+        private readonly StandaloneHost host = new StandaloneHost();
+        private readonly IContainer container;
+
+        public StepListSaveAllTests()
+        {
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new DesignModule(host));
+            builder.RegisterType<OlderTestConversionTests.DirectLightTestsProvider>().As<LightTestsProvider>().InstancePerLifetimeScope();
+            container = builder.Build();
+            host.AppContainer = container;
+            Orchestrator.Current = new Orchestrator { UIProject = host, SKU = DesignSKU.Standalone };
+
+            Assert.Throws<NotImplementedException>(() => host.CreateNewProject(projectFolder, GenerationLanguage.CSharp));
+            ProjectDataManager manager = host.ScopedContainer.Resolve<ProjectDataManager>();
+            manager.OwnerProject.DataManager = manager;
+            manager.OwnerProject.RootNode = new ProjectNode(host, projectFolder, manager.OwnerProject);
+            Orchestrator.Current.Project = manager.OwnerProject;
+        }
+
+        public void Dispose()
+        {
+            host.ScopedContainer.Dispose();
+            LightTestExtensions.ScopedContainer = LightTestAsStepExtensions.ScopedContainer = LightElementNodeExtensions.ScopedContainer = null;
+            container.Dispose();
+            Orchestrator.Current = previous;
+            Directory.Delete(projectFolder, true);
+        }
+
+        /// <summary>
+        /// A new test of the project, filled with an If step as the host's CreateTest leaves it to its caller and
+        /// saved, shown in the step list.
+        /// </summary>
+        private StepViewModel ShowIfStep(out Test test)
+        {
+            test = host.CreateTest(Path.Combine(projectFolder, "Order"), new Test("Order", "Order.tstest") { TestType = TestType.Web });
+            test.Steps.Add(new AutomationStep(new IfThenElseLogicalDescriptor(new UrlVerificationDescriptor("/paid"), new AutomationStepList(), new AutomationStepList()), "If", test));
+            host.SaveAllFilesAsync(false).Wait();
+            return new ListViewModel(test.Steps, test).First(r => r.StepViewModelType == StepViewModelType.PrimaryBranch);
+        }
+
+        [Fact]
+        public async Task LogicalStepsCustomDescription_IsWrittenBySaveAll()
+        {
+            Test test;
+            StepViewModel ifRow = ShowIfStep(out test);
+
+            ifRow.CustomDescription = "when the order is paid";
+            await host.SaveAllFilesAsync(false);
+
+            Assert.Contains("when the order is paid", File.ReadAllText(Path.Combine(projectFolder, "Order.tstest")));
+        }
+
+        [Fact]
+        public async Task TestIsDirty_FromAnEditUntilSaveAll()
+        {
+            Test test;
+            StepViewModel ifRow = ShowIfStep(out test);
+            Assert.False(test.IsDirty);
+
+            ifRow.CustomDescription = "when the order is paid";
+            bool afterEdit = test.IsDirty;
+            await host.SaveAllFilesAsync(false);
+
+            Assert.Equal(new[] { true, false }, new[] { afterEdit, test.IsDirty });
+        }
+    }
+}
