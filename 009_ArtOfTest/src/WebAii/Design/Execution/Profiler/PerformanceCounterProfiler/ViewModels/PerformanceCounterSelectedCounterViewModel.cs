@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.Serialization;
 using ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.ViewModels.Interfaces;
 using Newtonsoft.Json;
 using Telerik.TestingFramework;
@@ -8,11 +10,14 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.
     /// An entry of the selected counters: the counter named by its object, instance and counter names, with the tree
     /// node it was checked from. A counter template keeps its entries (PerformanceCounterTemplate.Counters), so only
     /// the three names are written; the tree node is not. Declared nowhere: written from its interface and the tree's
-    /// counters, which add it when checked.
+    /// counters, which add it when checked. The Loader lists it among the known types, which the XML readers hand to
+    /// the DataContractSerializer; as its base classes are no data contracts, it is one by ISerializable, with the
+    /// same three names (JSON keeps to JsonObject).
     /// </summary>
+    [Serializable]
     [JsonObject(MemberSerialization.OptIn)]
     [System.Diagnostics.DebuggerDisplay("{_objectName}\\{_instanceName}\\{_counterName}")]
-    internal class PerformanceCounterSelectedCounterViewModel : ViewModelBase<PerformanceCounterSelectedCounterViewModel>, IPerformanceCounterSelectedCounterViewModel
+    internal class PerformanceCounterSelectedCounterViewModel : ViewModelBase<PerformanceCounterSelectedCounterViewModel>, IPerformanceCounterSelectedCounterViewModel, ISerializable
     {
         private IPerformanceCounterTreeViewModel _sourceTreeNode;
         private string _objectName;
@@ -29,6 +34,20 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.
             _objectName = sourceTreeNode.Parent.Parent.Name;
             _instanceName = sourceTreeNode.Parent.Name;
             _counterName = sourceTreeNode.Name;
+        }
+
+        protected PerformanceCounterSelectedCounterViewModel(SerializationInfo info, StreamingContext context)
+        {
+            _objectName = info.GetString("ObjectName");
+            _instanceName = info.GetString("InstanceName");
+            _counterName = info.GetString("CounterName");
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.AddValue("ObjectName", _objectName);
+            info.AddValue("InstanceName", _instanceName);
+            info.AddValue("CounterName", _counterName);
         }
 
         public IPerformanceCounterTreeViewModel SourceTreeNode
