@@ -93,6 +93,34 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal(new object[] { "Login", older.UniqueId, 3 }, new object[] { loaded.Name, loaded.UniqueId, loaded.ReuseAppWindow });
         }
 
+        [Fact]
+        public void ProjectLoad_ConvertsAnOlderTestWithItsSteps()
+        {
+            string testPath = Path.Combine(_folder, "Login.tstest");
+            Test older = new Test("Login", "Login.tstest");
+            older.Steps.Add(new AutomationStep(new ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor("/login.html"), "Open the login page", older));
+            using (XmlWriter writer = XmlWriter.Create(testPath))
+                new DataContractSerializer(typeof(Test), new[] { typeof(AutomationStep), typeof(ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor) }).WriteObject(writer, older);
+
+            Orchestrator.Current = null;
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new DesignModule(new StandaloneHost()));
+            builder.RegisterType<DirectLightTestsProvider>().As<LightTestsProvider>().InstancePerLifetimeScope();
+            using (IContainer container = builder.Build())
+            using (ILifetimeScope scope = container.BeginLifetimeScope())
+            {
+                var files = new FileSystemProvider { AppContainer = scope };
+                Assert.Throws<NotImplementedException>(() => files.CreateProject(_folder, string.Empty, string.Empty, ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage.NotSet));
+                Assert.Equal("Login", files.LightTestBaseProvider.CachedTests.Single().FriendlyName);
+            }
+            Assert.StartsWith("{", File.ReadAllText(testPath).TrimStart());
+            FileOpenResult result;
+            Test loaded = (Test)TestFileHandler.LoadFromDisk(testPath, out result);
+            var step = (AutomationStep)loaded.Steps.Single();
+            Assert.Equal("/login.html", ((ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor)step.AutoStep).NavigateUrl);
+            Assert.Same(loaded, step.OwnerTest);
+        }
+
         /// <summary>
         /// Runs the provider's UI-thread work in place: the WPF dispatcher it names isn't in Mono's WindowsBase.
         /// </summary>

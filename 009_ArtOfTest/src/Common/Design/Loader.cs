@@ -78,11 +78,13 @@ namespace ArtOfTest.Common.Design
         /// <summary>
         /// Assemblies whose types are not read for serialization names: WebDriverBiDi, the BiDi protocol library that
         /// the DevTools browser manager (PuppeteerSharp) loads, holds none of the project's serializable types, and
-        /// reading its types aborts Mono's runtime.
+        /// reading its types aborts Mono's runtime. System.ServiceModel holds none either, and under Mono the schema of
+        /// its message filters (data contracts) is not implemented, so an XML reader given them as known types fails.
         /// </summary>
         private static readonly IList<string> _unreadAssemblies = new List<string>()
         {
-            "WebDriverBiDi"
+            "WebDriverBiDi",
+            "System.ServiceModel"
         };
         /// <summary>
         ///  Same idea as _blacklistedNamespaces but for types that inherit from a certain type.
