@@ -1785,6 +1785,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     //readd them all
                     ListViewModel listViewModel = GetListViewModelFromStepData(reference);
                     temp.ForEach(delegate(StepViewModel s) { listViewModel.AddExistingStep(s, reference.DataIndex, reference.ViewIndices.Last<int>()); });
+                    _currentTest.SetTestDirty();
                 },
                 addToUndoStack,
                 true,
