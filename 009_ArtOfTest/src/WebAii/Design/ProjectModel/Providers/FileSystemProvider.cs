@@ -221,7 +221,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
         }
 
         /// <summary>
-        /// Saves the given tests (the loaded ones) and code files; the project element saves the settings.
+        /// Saves the given tests (loaded if they aren't, with their light tests' user properties) and code files; the
+        /// project element saves the settings.
         /// </summary>
         public void SaveProjectElements(IList<LightProjectElement> elements)
         {
@@ -234,7 +235,17 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                 else if (element is LightTest)
                 {
                     var lightTest = (LightTest)element;
-                    var test = _testsProvider.CachedTests.FirstOrDefault(t => t.UniqueId == lightTest.Id);
+                    var test = _testsProvider.GetItem(lightTest.Id);
+                    if (test != null)
+                    {
+                        // The project tree edits these on the light test (its details pane and items).
+                        test.Owner = lightTest.Owner;
+                        test.Description = lightTest.Description;
+                        test.Priority = lightTest.Priority;
+                        test.CustomProperty1 = lightTest.CustomProperty1;
+                        test.CustomProperty2 = lightTest.CustomProperty2;
+                        test.CustomProperty3 = lightTest.CustomProperty3;
+                    }
                     if (test == null || _testsProvider.TryUpdateItem(test))
                     {
                         lightTest.IsDirty = false;
