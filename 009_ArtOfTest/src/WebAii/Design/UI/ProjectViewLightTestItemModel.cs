@@ -94,6 +94,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     Orchestrator.Current.ActiveSettings.InDevelopmentFiles.Add(Test.RelativePath);
                 }
+                Orchestrator.Current.OnProjectDirtied(Orchestrator.Current.Project.ProjectFileFullPath);
 
                 Test.InDevelopment = value;
                 if (Test.HasCodeBehind)
