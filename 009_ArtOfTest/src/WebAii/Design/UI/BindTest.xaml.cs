@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Telerik.TestStudio.BaseUI.UI;
 using Telerik.TestStudio.BaseUI.UI.CommonDialogs;
 using ArtOfTest.WebAii.Design.UI.DataSources.ViewModels;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 
 namespace ArtOfTest.WebAii.Design.UI
 {
@@ -72,7 +73,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 // the test unchanged.
                 ViewModel.Test.DataInfo.CopyFrom(ViewModel.DataInfo);
                 ViewModel.Test.DataEnabled = true;
-                ViewModel.Test.OnTestChanged();
+                ViewModel.Test.SetTestDirty();
             }
             // Returning false lets the dialog close on both OK and Cancel.
             return false;
