@@ -2173,6 +2173,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     test.SetUserProperties(viewModel.Item);
 
                     SyncLightTestWithTest(lTest, test);
+                    lTest.IsDirty = true;
                     Host.FireTestPropertyChanged(new TestPropertyChangedEventArgs(test, null));
                     List<ProjectViewItemModelBase> itemsToUpdate = new List<ProjectViewItemModelBase>();
                     itemsToUpdate.Add(lTest);
