@@ -49,7 +49,8 @@ namespace ArtOfTest.WebAii.Design.Execution.LocalExecution
             this.isRunningTestList = true;
             this.abortRequested = false;
             List<TestListNode> lists = testLists.Where(l => l != null).ToList();
-            string resultsFolder = Path.Combine(project.ProjectFullPath, ResultsFolderNode.RESULTSFOLDER_FILENAME);
+            // The runner's out folder: the run result goes into its Results folder, the project's, which the results view reads.
+            string outFolder = project.ProjectFullPath;
 
             Task.Run(() =>
             {
@@ -68,7 +69,7 @@ namespace ArtOfTest.WebAii.Design.Execution.LocalExecution
                             break;
                         }
 
-                        int exitCode = new CommandLineRunner(resultsFolder, null, project.ProjectFullPath).ExecuteTestList(list.FilePath);
+                        int exitCode = new CommandLineRunner(outFolder, null, project.ProjectFullPath).ExecuteTestList(list.FilePath);
                         TraceInfo.Execution.WriteLine("Test list '{0}' finished with exit code {1}.", list.FriendlyName, exitCode);
                     }
                 }
