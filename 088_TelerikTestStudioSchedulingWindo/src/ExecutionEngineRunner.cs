@@ -151,6 +151,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                 // The project is built from the copied work folder, not the source share, so files
                 // written during the run never reach the source.
                 Project project = new Project(workingFolder);
+                project.LoadSettings();
                 var test_list = TestList.LoadFromFile(aiilistPath);
                 project.SolutionPath = workingFolder;
                 
