@@ -641,8 +641,16 @@ namespace ArtOfTest.WebAii.Design.UI
                         files.Add(ExportResult(node.RunResult, FileFormat.Xml, folder));
                         break;
                     case EmailResultAttachmentType.Aiiresult:
-                        string copy = Path.Combine(folder, Path.GetFileName(node.LightRunResult.FilePath));
-                        File.Copy(node.LightRunResult.FilePath, copy, true);
+                        string copy = Path.Combine(folder, Path.GetFileName(node.LightRunResult.FilePath ?? SafeFileName(node.FriendlyName) + RunResult.ResultFileExtension));
+                        if (node.LightRunResult.FilePath != null)
+                        {
+                            File.Copy(node.LightRunResult.FilePath, copy, true);
+                        }
+                        else
+                        {
+                            // A test list's or the storage's run has no result file of its own: it is written.
+                            new FileHandler<RunResult>().SaveToDisk(copy, node.RunResult);
+                        }
                         files.Add(copy);
                         break;
                     default:
