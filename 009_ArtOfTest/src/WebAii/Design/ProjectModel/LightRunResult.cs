@@ -120,6 +120,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             RunResult run = Read();
             if (run != null)
             {
+                // The whole run is held now, as a downloaded one is (the build server's export asks for it).
+                run.IsCached = true;
                 runResult = run;
                 TakeHeader(run);
             }
