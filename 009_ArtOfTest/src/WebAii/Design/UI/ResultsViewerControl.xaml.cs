@@ -755,8 +755,8 @@ namespace ArtOfTest.WebAii.Design.UI
         }
 
         /// <summary>
-        /// Writes a run as an HTML page (a table of its tests, each followed by its steps) or an XML file (the run, its tests
-        /// and their steps) named after it in the folder; gives the file written.
+        /// Writes a run as an HTML page (a table of its tests) or an XML file (the run and its tests) named after it
+        /// in the folder; gives the file written.
         /// </summary>
         internal static string ExportResult(RunResult run, FileFormat format, string folder)
         {
@@ -765,12 +765,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 new XAttribute("Result", t.Result),
                 new XAttribute("StartTime", t.StartTime.ToString("o")),
                 new XAttribute("EndTime", t.EndTime.ToString("o")),
-                new XElement("Message", t.Message ?? string.Empty),
-                t.StepResults.Select(s => new XElement("Step",
-                    new XAttribute("Order", s.Order),
-                    new XAttribute("Description", s.StepDescription ?? string.Empty),
-                    new XAttribute("Result", s.ResultType),
-                    new XElement("Message", s.Exception != null ? s.Exception.Message : string.Empty))))));
+                new XElement("Message", t.Message ?? string.Empty))));
             string baseName = SafeFileName(string.IsNullOrEmpty(run.Name) ? run.Id.ToString() : run.Name);
             string path;
             if (format == FileFormat.Html)
@@ -784,15 +779,11 @@ namespace ArtOfTest.WebAii.Design.UI
                             run.StartTime.ToLocalTime(), run.EndTime.ToLocalTime(), run.PassedCount, run.FailedCount, run.NotRunCount)),
                         new XElement("table", new XAttribute("border", 1),
                             new XElement("tr", new XElement("th", "Test"), new XElement("th", "Result"), new XElement("th", "Start"), new XElement("th", "Message")),
-                            tests.Elements().Select(t => new[] { new XElement("tr",
+                            tests.Elements().Select(t => new XElement("tr",
                                 new XElement("td", (string)t.Attribute("Name")),
                                 new XElement("td", (string)t.Attribute("Result")),
                                 new XElement("td", (string)t.Attribute("StartTime")),
-                                new XElement("td", (string)t.Element("Message"))) }.Concat(t.Elements("Step").Select(s => new XElement("tr",
-                                new XElement("td", (string)s.Attribute("Order") + ". " + (string)s.Attribute("Description")),
-                                new XElement("td", (string)s.Attribute("Result")),
-                                new XElement("td", string.Empty),
-                                new XElement("td", (string)s.Element("Message")))))))));
+                                new XElement("td", (string)t.Element("Message")))))));
                 File.WriteAllText(path, "<!DOCTYPE html>" + Environment.NewLine + page);
             }
             else
