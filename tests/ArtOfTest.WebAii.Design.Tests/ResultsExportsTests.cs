@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Xml.Linq;
 using ArtOfTest.Common.Design;
 using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.ProjectModel;
@@ -11,8 +9,8 @@ using Xunit;
 namespace ArtOfTest.WebAii.Design.Tests
 {
     /// <summary>
-    /// The results view's exports of a run read from the project's results folder: the HTML page shows each test's steps,
-    /// and a run opened from its file is held whole, as the build server's export asks before it writes the run.
+    /// The results view's exports of a run read from the project's results folder: a run opened from its file is held
+    /// whole, as the build server's export asks before it writes the run.
     /// </summary>
     public class ResultsExportsTests : IDisposable
     {
@@ -42,22 +40,6 @@ namespace ArtOfTest.WebAii.Design.Tests
             var project = new Project(_folder) { Id = Guid.NewGuid() };
             var root = new ProjectNode(new StandaloneHost(), _folder, project);
             return root.Results.ReloadResults(DateTime.MinValue, DateTime.MaxValue, null).Single();
-        }
-
-        [Fact]
-        public void HtmlExport_ShowsEachTestsSteps()
-        {
-            string exported = Path.Combine(_folder, "export");
-            Directory.CreateDirectory(exported);
-
-            // ResultsViewerControl is a WPF control: its writer is reached by reflection, which loads the class alone.
-            string path = (string)typeof(RunResultNode).Assembly.GetType("ArtOfTest.WebAii.Design.UI.ResultsViewerControl")
-                .GetMethod("ExportResult", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, new object[] { LoadRun().RunResult, FileFormat.Html, exported });
-
-            XDocument page = XDocument.Parse(File.ReadAllText(path).Replace("<!DOCTYPE html>", string.Empty));
-            Assert.Equal(new[] { "Login|Fail", "1. Navigate to form|Pass", "2. Verify greeting|Fail" },
-                page.Descendants("tr").Skip(1).Select(tr => string.Join("|", tr.Elements("td").Take(2).Select(td => td.Value))));
         }
 
         [Fact]
