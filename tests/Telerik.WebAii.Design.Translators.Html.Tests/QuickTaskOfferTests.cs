@@ -5,6 +5,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.WebAii.Chromium.Tests;
 using ArtOfTest.WebAii.ObjectModel;
+using Telerik.WebAii.Design.Translators.Html.Button;
 using Telerik.WebAii.Design.Translators.Html.Rotator;
 using Telerik.WebAii.Design.Translators.Html.ToolTip;
 using Xunit;
@@ -12,8 +13,8 @@ using Xunit;
 namespace Telerik.WebAii.Design.Translators.Html.Tests
 {
     /// <summary>
-    /// The quick tasks menu over a page whose tooltip and rotator answer through client objects that the page
-    /// stands in for (the tooltip's current one and $find).
+    /// The quick tasks menu over a page whose tooltip, rotator and checked toggle button answer through client objects
+    /// that the page stands in for (the tooltip's current one and $find).
     /// </summary>
     [Collection("Chromium")]
     public class QuickTaskOfferTests
@@ -22,11 +23,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             "<html><body>" +
             "<table id='tip' class='rtWrapper'><tr><td>Help</td></tr></table>" +
             "<div id='RadRotator1' class='RadRotator RadRotator_Default'><ul><li>one</li><li>two</li><li>three</li></ul></div>" +
+            "<a id='RadButton1' class='RadButton RadButton_Default rbToggleButton' href='#'><span class='rbText'>Save</span></a>" +
             "<script>" +
             "var tip = { get_showCallout: function () { return true; } };" +
             // the framework's page script has its own Telerik object: the tooltip's namespace joins it
             "window.Telerik = window.Telerik || {}; Telerik.Web = { UI: { RadToolTip: { getCurrent: function () { return tip; } } } };" +
-            "var clients = { RadRotator1: { get_initialItemIndex: function () { return 2; }, get_currentItemIndex: function () { return 0; } } };" +
+            "var clients = { RadRotator1: { get_initialItemIndex: function () { return 2; }, get_currentItemIndex: function () { return 0; } }," +
+            " RadButton1: { get_checked: function () { return true; } } };" +
             "function $find(id) { return clients[id]; }" +
             "</script>" +
             "</body></html>";
@@ -45,6 +48,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         [Theory]
         [InlineData("tip", typeof(ToolTipShowCalloutQuickTask), "callout is shown.")]
         [InlineData("RadRotator1", typeof(InitialItemIndexQuickTask), "initial item index is '2'.")]
+        [InlineData("RadButton1", typeof(ButtonCheckedQuickTask), "RadButton is checked.")]
         public void The_translator_offers_the_quick_task_and_its_step_passes_on_the_page(string id, Type taskType, string message)
         {
             Element element = _chromium.Browser.Find.ById(id);
