@@ -37,28 +37,19 @@ namespace ArtOfTest.WebAii.Design.Tests
         {
             string testPath = Path.Combine(_folder, "Login.tstest");
             Test older = new Test("Login", "Login.tstest") { Description = "Signs in" };
+            older.Steps.Add(new AutomationStep(new ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor("/login.html"), "Open the login page", older));
             using (XmlWriter writer = XmlWriter.Create(testPath))
-                new DataContractSerializer(typeof(Test)).WriteObject(writer, older);
+                new DataContractSerializer(typeof(Test), new[] { typeof(AutomationStep), typeof(ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor) }).WriteObject(writer, older);
 
-            Orchestrator.Current = null;
-            var builder = new ContainerBuilder();
-            builder.RegisterModule(new DesignModule(new StandaloneHost()));
-            builder.RegisterType<DirectLightTestsProvider>().As<LightTestsProvider>().InstancePerLifetimeScope();
-            using (IContainer container = builder.Build())
-            using (ILifetimeScope scope = container.BeginLifetimeScope())
-            {
-                var files = new FileSystemProvider { AppContainer = scope };
-                // The project is made as the IDE makes a new one, around the older test copied into its folder. The
-                // light tests load first; the elements then load in the background on a WPF dispatcher, which Mono's
-                // WindowsBase doesn't implement.
-                Assert.Throws<NotImplementedException>(() => files.CreateProject(_folder, string.Empty, string.Empty, ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage.NotSet));
+            LightTest light = LoadProject(testPath);
 
-                LightTest loaded = files.LightTestBaseProvider.CachedTests.Single();
-                Assert.Equal(new[] { "Login", "Signs in" }, new[] { loaded.FriendlyName, loaded.Description });
-                Assert.StartsWith("{", File.ReadAllText(testPath).TrimStart());
-                FileOpenResult result;
-                Assert.Equal(older.UniqueId, TestFileHandler.LoadFromDisk(testPath, out result).UniqueId);
-            }
+            Assert.Equal(new[] { "Login", "Signs in" }, new[] { light.FriendlyName, light.Description });
+            FileOpenResult result;
+            Test loaded = (Test)TestFileHandler.LoadFromDisk(testPath, out result);
+            Assert.Equal(older.UniqueId, loaded.UniqueId);
+            var step = (AutomationStep)loaded.Steps.Single();
+            Assert.Equal("/login.html", ((ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor)step.AutoStep).NavigateUrl);
+            Assert.Same(loaded, step.OwnerTest);
         }
 
         [Fact]
@@ -76,32 +67,18 @@ namespace ArtOfTest.WebAii.Design.Tests
             using (XmlWriter writer = XmlWriter.Create(testPath))
                 new DataContractSerializer(older.GetType()).WriteObject(writer, older);
 
-            Orchestrator.Current = null;
-            var builder = new ContainerBuilder();
-            builder.RegisterModule(new DesignModule(new StandaloneHost()));
-            builder.RegisterType<DirectLightTestsProvider>().As<LightTestsProvider>().InstancePerLifetimeScope();
-            using (IContainer container = builder.Build())
-            using (ILifetimeScope scope = container.BeginLifetimeScope())
-            {
-                var files = new FileSystemProvider { AppContainer = scope };
-                Assert.Throws<NotImplementedException>(() => files.CreateProject(_folder, string.Empty, string.Empty, ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage.NotSet));
-                Assert.Equal("Login", files.LightTestBaseProvider.CachedTests.Single().FriendlyName);
-            }
-            Assert.StartsWith("{", File.ReadAllText(testPath).TrimStart());
+            Assert.Equal("Login", LoadProject(testPath).FriendlyName);
             FileOpenResult result;
             Test loaded = (Test)TestFileHandler.LoadFromDisk(testPath, out result);
             Assert.Equal(new object[] { "Login", older.UniqueId, 3 }, new object[] { loaded.Name, loaded.UniqueId, loaded.ReuseAppWindow });
         }
 
-        [Fact]
-        public void ProjectLoad_ConvertsAnOlderTestWithItsSteps()
+        /// <summary>
+        /// Loads the project in the folder as the IDE makes a new one around the older test copied into it, and returns
+        /// the test's light test; the test's file is JSON by then.
+        /// </summary>
+        private LightTest LoadProject(string testPath)
         {
-            string testPath = Path.Combine(_folder, "Login.tstest");
-            Test older = new Test("Login", "Login.tstest");
-            older.Steps.Add(new AutomationStep(new ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor("/login.html"), "Open the login page", older));
-            using (XmlWriter writer = XmlWriter.Create(testPath))
-                new DataContractSerializer(typeof(Test), new[] { typeof(AutomationStep), typeof(ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor) }).WriteObject(writer, older);
-
             Orchestrator.Current = null;
             var builder = new ContainerBuilder();
             builder.RegisterModule(new DesignModule(new StandaloneHost()));
@@ -110,15 +87,12 @@ namespace ArtOfTest.WebAii.Design.Tests
             using (ILifetimeScope scope = container.BeginLifetimeScope())
             {
                 var files = new FileSystemProvider { AppContainer = scope };
+                // The light tests load first; the elements then load in the background on a WPF dispatcher, which
+                // Mono's WindowsBase doesn't implement.
                 Assert.Throws<NotImplementedException>(() => files.CreateProject(_folder, string.Empty, string.Empty, ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage.NotSet));
-                Assert.Equal("Login", files.LightTestBaseProvider.CachedTests.Single().FriendlyName);
+                Assert.StartsWith("{", File.ReadAllText(testPath).TrimStart());
+                return files.LightTestBaseProvider.CachedTests.Single();
             }
-            Assert.StartsWith("{", File.ReadAllText(testPath).TrimStart());
-            FileOpenResult result;
-            Test loaded = (Test)TestFileHandler.LoadFromDisk(testPath, out result);
-            var step = (AutomationStep)loaded.Steps.Single();
-            Assert.Equal("/login.html", ((ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor)step.AutoStep).NavigateUrl);
-            Assert.Same(loaded, step.OwnerTest);
         }
 
         /// <summary>
