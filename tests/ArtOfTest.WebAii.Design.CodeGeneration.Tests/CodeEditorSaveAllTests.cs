@@ -1,9 +1,6 @@
 using System;
-using System.ComponentModel;
 using System.IO;
 using System.Threading.Tasks;
-using System.Windows.Controls;
-using System.Windows.Input;
 
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
@@ -32,7 +29,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration.Tests
         private readonly Orchestrator previous = Orchestrator.Current;
         private readonly StandaloneHost host = new StandaloneHost();
         private readonly Autofac.IContainer container;
-        private readonly CodeEditor editor = new CodeEditor();
+        private readonly CodeServiceTests.CodeEditor editor = new CodeServiceTests.CodeEditor { CodeDoc = new Document() };
         private readonly CodeService codeService;
 
         public CodeEditorSaveAllTests()
@@ -78,34 +75,6 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration.Tests
             await host.SaveAllFilesAsync(false);
 
             Assert.StartsWith("// typed in the editor", File.ReadAllText(codeBehind));
-        }
-
-        /// <summary>
-        /// The editor of the host's designer: it keeps the document the code service shows and the handler it
-        /// attaches for the editor's lost focus.
-        /// </summary>
-        private class CodeEditor : ICodeEditor
-        {
-            private EventHandler lostFocus;
-
-            public object CodeDoc { get; set; } = new Document();
-            public bool ShowContext { get { return false; } }
-            public string DescriptionText { set { } }
-            public string RoutineText { set { } }
-            public void RaiseLostFocus() { lostFocus?.Invoke(this, EventArgs.Empty); }
-            public void InitCodeStepPanel() { }
-            public void UpdateStepId(string oldId, string Id) { }
-            public void AttachHandler(TestCodeEvent type, EventHandler eventHandler) { if (type == TestCodeEvent.DocumentLostFocus) lostFocus += eventHandler; }
-            public void AttachHandler(TestCodeEvent type, KeyboardFocusChangedEventHandler routedEventHandler) { }
-            public void AttachHandler(TestCodeEvent type, TextChangedEventHandler textChangedEventHandler) { }
-            public void DetachHandler(TestCodeEvent type, EventHandler eventHandler) { if (type == TestCodeEvent.DocumentLostFocus) lostFocus -= eventHandler; }
-            public void DetachHandler(TestCodeEvent type, KeyboardFocusChangedEventHandler routedEventHandler) { }
-            public void DetachHandler(TestCodeEvent type, TextChangedEventHandler textChangedEventHandler) { }
-            public void UnloadStep() { }
-            public void Activate() { }
-            public void GotoLine(int lineNumber, int caretOffset) { }
-            public void TestPropertyChanged(object sender, PropertyChangedEventArgs e) { }
-            public void DisplayCompilationErrors(ParsedCodeStepsCollection steps, string allErrors, bool nonStepError) { }
         }
 
         /// <summary>

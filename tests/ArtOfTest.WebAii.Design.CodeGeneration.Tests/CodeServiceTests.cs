@@ -135,20 +135,24 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration.Tests
         }
 
         /// <summary>
-        /// The editor of the host's designer, as far as the code service drives it here: it shows nothing.
+        /// The editor of the host's designer, as far as the code service drives it here: it shows the document it is
+        /// given and keeps the handler the code service attaches for the editor's lost focus.
         /// </summary>
-        private class CodeEditor : ICodeEditor
+        internal class CodeEditor : ICodeEditor
         {
+            private EventHandler lostFocus;
+
             public object CodeDoc { get; set; }
             public bool ShowContext { get { return false; } }
             public string DescriptionText { set { } }
             public string RoutineText { set { } }
+            public void RaiseLostFocus() { lostFocus?.Invoke(this, EventArgs.Empty); }
             public void InitCodeStepPanel() { }
             public void UpdateStepId(string oldId, string Id) { }
-            public void AttachHandler(TestCodeEvent type, EventHandler eventHandler) { }
+            public void AttachHandler(TestCodeEvent type, EventHandler eventHandler) { if (type == TestCodeEvent.DocumentLostFocus) lostFocus += eventHandler; }
             public void AttachHandler(TestCodeEvent type, KeyboardFocusChangedEventHandler routedEventHandler) { }
             public void AttachHandler(TestCodeEvent type, TextChangedEventHandler textChangedEventHandler) { }
-            public void DetachHandler(TestCodeEvent type, EventHandler eventHandler) { }
+            public void DetachHandler(TestCodeEvent type, EventHandler eventHandler) { if (type == TestCodeEvent.DocumentLostFocus) lostFocus -= eventHandler; }
             public void DetachHandler(TestCodeEvent type, KeyboardFocusChangedEventHandler routedEventHandler) { }
             public void DetachHandler(TestCodeEvent type, TextChangedEventHandler textChangedEventHandler) { }
             public void UnloadStep() { }
