@@ -54,7 +54,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration.Tests
         {
             codeService.UnloadProject(Orchestrator.Current.Project);
             host.ScopedContainer.Dispose();
-            LightTestExtensions.ScopedContainer = null;
+            LightTestExtensions.ScopedContainer = LightTestAsStepExtensions.ScopedContainer = LightElementNodeExtensions.ScopedContainer = null;
             container.Dispose();
             Orchestrator.Current = previous;
             Directory.Delete(projectFolder, true);
