@@ -59,7 +59,9 @@ namespace Telerik.OpenAccess
 
         internal NpgsqlConnection OpenConnection()
         {
-            NpgsqlConnection connection = new NpgsqlConnection(this.connectionString);
+            // A context writes in its own transaction at SaveChanges and takes no part in an ambient System.Transactions
+            // one (Mono's WCF client leaves one open on a pool thread whose call failed, as on the service's timer).
+            NpgsqlConnection connection = new NpgsqlConnection(new NpgsqlConnectionStringBuilder(this.connectionString) { Enlist = false }.ConnectionString);
             connection.Open();
             int lockTimeout = this.backendConfiguration.Runtime.LockTimeoutMSec;
             if (lockTimeout > 0)
@@ -78,6 +80,7 @@ namespace Telerik.OpenAccess
         {
             NpgsqlConnectionStringBuilder builder = new NpgsqlConnectionStringBuilder(this.connectionString);
             builder.Database = "postgres";
+            builder.Enlist = false;
             NpgsqlConnection connection = new NpgsqlConnection(builder.ConnectionString);
             connection.Open();
             return connection;
