@@ -17,7 +17,8 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// <summary>
     /// The results screen's rules that run without WPF: the project's runs read from its results folder become the
     /// calendar's appointments, a scheduled job its recurring appointment, the warning before the selected runs are
-    /// deleted, and the test list runs report's choice of runs.
+    /// deleted, the test list runs report's choice of runs, and a run opened from its file held whole, as the build
+    /// server's export asks before it writes the run.
     /// </summary>
     public class ResultsViewerTests : IDisposable
     {
@@ -81,6 +82,19 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.StartsWith("Are you sure you want to delete the following 2 result(s)?", message);
             Assert.All(nodes, n => Assert.Contains(n.FriendlyName, message));
             Assert.Equal("No result is selected.", FixedIdAppointment.BuildDeleteWarningMessage(new RunResultNode[0]));
+        }
+
+        [Fact]
+        public void RunOpenedFromItsFile_IsHeldForTheBuildServerExport()
+        {
+            SaveRun("Nightly", DateTime.UtcNow, false);
+            RunResultNode node = LoadResultsFolder().Single();
+
+            // As the test results pane opens a run of the results folder.
+            node.LightRunResult.Initialize(true, null);
+            node.LightRunResult.LoadRunResult();
+
+            Assert.True(node.RunResult.IsCached);
         }
 
         [Theory]
