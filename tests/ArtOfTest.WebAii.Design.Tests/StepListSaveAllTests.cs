@@ -23,7 +23,10 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// application's container; its elements then load on a WPF dispatcher, which Mono's WindowsBase doesn't implement,
     /// so the open ends in NotImplementedException after the light tests have loaded and the rest is done as the host
     /// does. (The test explorer's controller, whose adds, deletes and moves do the same marking, needs a WPF tree list
-    /// view and isn't made here.)
+    /// view and isn't made here.) Edits in the project tree reach Save All too: a test's properties in the tree's details
+    /// pane, and the test's "In development" flag (kept in the project's settings), with the project tree's item factory
+    /// made as the project view's model makes it when the project starts loading (it marks the project dirty for Save All
+    /// when the settings change).
     /// </summary>
     [Collection("Orchestrator.Current")]
     public class StepListSaveAllTests : IDisposable
@@ -32,6 +35,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         private readonly Orchestrator previous = Orchestrator.Current;
         private readonly StandaloneHost host = new StandaloneHost();
         private readonly IContainer container;
+        private ProjectViewModelsFactory factory;
 
         public StepListSaveAllTests()
         {
@@ -41,6 +45,8 @@ namespace ArtOfTest.WebAii.Design.Tests
             container = builder.Build();
             host.AppContainer = container;
             Orchestrator.Current = new Orchestrator { UIProject = host, SKU = DesignSKU.Standalone };
+            // The project view's model makes its items' factory as the project starts loading.
+            host.BeforeLightProjectLoad += () => factory = new ProjectViewModelsFactory(host.ScopedContainer.Resolve<ProjectDataManager>(), new ProjectViewModel());
 
             Assert.Throws<NotImplementedException>(() => host.CreateNewProject(projectFolder, GenerationLanguage.CSharp));
             ProjectDataManager manager = host.ScopedContainer.Resolve<ProjectDataManager>();
@@ -51,6 +57,7 @@ namespace ArtOfTest.WebAii.Design.Tests
 
         public void Dispose()
         {
+            factory?.CleanUp();
             host.ScopedContainer.Dispose();
             LightTestExtensions.ScopedContainer = LightTestAsStepExtensions.ScopedContainer = LightElementNodeExtensions.ScopedContainer = null;
             container.Dispose();
@@ -94,6 +101,37 @@ namespace ArtOfTest.WebAii.Design.Tests
             await host.SaveAllFilesAsync(false);
 
             Assert.Equal(new[] { true, false }, new[] { afterEdit, test.IsDirty });
+        }
+
+        private LightTest NewSavedTest()
+        {
+            Test test = host.CreateTest(Path.Combine(projectFolder, "Order"), new Test("Order", "Order.tstest") { TestType = TestType.Web });
+            host.SaveAllFilesAsync(false).Wait();
+            return test.GetLightTestByTest();
+        }
+
+        [Fact]
+        public async Task DetailsPaneOwner_IsWrittenBySaveAll()
+        {
+            var pane = new TestDetailsTestModel();
+            pane.Update(NewSavedTest());
+
+            pane.Owner = "maria";
+            await host.SaveAllFilesAsync(false);
+
+            Assert.Contains("maria", File.ReadAllText(Path.Combine(projectFolder, "Order.tstest")));
+        }
+
+        [Fact]
+        public async Task InDevelopmentFlag_IsWrittenBySaveAll()
+        {
+            LightTest lightTest = NewSavedTest();
+            var item = new ProjectViewLightTestItemModel(lightTest);
+
+            item.InDevelopment = true;
+            await host.SaveAllFilesAsync(true);
+
+            Assert.Contains("Order.tstest", File.ReadAllText(Path.Combine(projectFolder, UserSettings.SETTINGS_FILENAME)));
         }
     }
 }
