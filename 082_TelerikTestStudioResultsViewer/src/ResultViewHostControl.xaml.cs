@@ -279,7 +279,8 @@ namespace Telerik.TestStudio.ResultsViewer
         /// <param name="path"></param>
         internal static void AddRunResult(string path)
         {
-            var result = new ArtOfTest.Common.Design.FileHandler<RunResult>().LoadFromDisk(path);
+            // No project is opened here to index the loaded types first, so the read does (without them: an empty run).
+            var result = new ArtOfTest.Common.Design.FileHandler<RunResult>().LoadFromDisk(path, true);
             RunResult temp;
 
             foreach (RunResultNode node in resultNodes)
