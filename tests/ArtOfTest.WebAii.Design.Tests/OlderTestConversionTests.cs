@@ -74,6 +74,27 @@ namespace ArtOfTest.WebAii.Design.Tests
         }
 
         /// <summary>
+        /// A 2009.2 (1.0.0) test with a step: TestSurrogate reads the step's 1.0.0 contract as an AutomationStep.
+        /// </summary>
+        [Fact]
+        public void ProjectLoad_Converts2009_2TestWithItsStep()
+        {
+            string testPath = Path.Combine(_folder, "Login.tstest");
+            var older = new ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleTestData { Name = "Login", Path = "Login.tstest", Description = "Signs in" };
+            older.Steps = new ArtOfTest.Common.Design.ProjectModel.AutomationStepList { new AutomationStep(new ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor("/login.html"), "Open the login page", null) };
+            older.IndependentDescriptors = new System.Collections.Generic.List<ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor>();
+            using (XmlWriter writer = XmlWriter.Create(testPath))
+                new DataContractSerializer(older.GetType(), new[] { typeof(ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor) }, int.MaxValue, false, false, new OlderStepWriter()).WriteObject(writer, older);
+
+            Assert.Equal("Login", LoadProject(testPath).FriendlyName);
+            FileOpenResult result;
+            Test loaded = (Test)TestFileHandler.LoadFromDisk(testPath, out result);
+            var step = (AutomationStep)loaded.Steps.Single();
+            Assert.Equal(new object[] { "Signs in", "Open the login page", "/login.html" }, new object[] { loaded.Description, step.Description, ((ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor)step.AutoStep).NavigateUrl });
+            Assert.Same(loaded, step.OwnerTest);
+        }
+
+        /// <summary>
         /// Loads the project in the folder as the IDE makes a new one around the older test copied into it, and returns
         /// the test's light test; the test's file is JSON by then.
         /// </summary>
@@ -93,6 +114,34 @@ namespace ArtOfTest.WebAii.Design.Tests
                 Assert.StartsWith("{", File.ReadAllText(testPath).TrimStart());
                 return files.LightTestBaseProvider.CachedTests.Single();
             }
+        }
+
+        /// <summary>
+        /// Writes the test's steps in their 1.0.0 (2009.2) contract, which TestSurrogate reads them by, and the element
+        /// collections under it (empty here: a navigate step holds no element) in the 1.0.0 element contract.
+        /// </summary>
+        private class OlderStepWriter : IDataContractSurrogate
+        {
+            public Type GetDataContractType(Type type) => new ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.TestSurrogate().GetDataContractType(type);
+
+            public object GetObjectToSerialize(object obj, Type targetType)
+            {
+                var step = obj as ArtOfTest.Common.Design.ProjectModel.AutomationStepBase;
+                if (step != null)
+                    return new ArtOfTest.Common.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleAutomationStepData { Description = step.Description, Step = step.AutoStep, Enabled = step.Enabled, Order = step.Order, Id = step.Id };
+                if (obj is System.Collections.Generic.Dictionary<string, ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor>)
+                    return new System.Collections.Generic.Dictionary<string, ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleElementDescriptorData>();
+                if (obj is System.Collections.Generic.List<ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor>)
+                    return new System.Collections.Generic.List<ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleElementDescriptorData>();
+                return obj;
+            }
+
+            public object GetDeserializedObject(object obj, Type targetType) => obj;
+            public object GetCustomDataToExport(Type clrType, Type dataContractType) => null;
+            public object GetCustomDataToExport(System.Reflection.MemberInfo memberInfo, Type dataContractType) => null;
+            public void GetKnownCustomDataTypes(System.Collections.ObjectModel.Collection<Type> customDataTypes) { }
+            public Type GetReferencedTypeOnImport(string typeName, string typeNamespace, object customData) => null;
+            public System.CodeDom.CodeTypeDeclaration ProcessImportedType(System.CodeDom.CodeTypeDeclaration typeDeclaration, System.CodeDom.CodeCompileUnit compileUnit) => null;
         }
 
         /// <summary>
