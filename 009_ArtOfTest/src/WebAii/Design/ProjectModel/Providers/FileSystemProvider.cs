@@ -235,7 +235,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                 else if (element is LightTest)
                 {
                     var lightTest = (LightTest)element;
-                    var test = _testsProvider.GetItem(lightTest.Id);
+                    // A test loaded here takes the elements explorer's edits of its elements before it is written.
+                    bool isNew;
+                    var test = _testsProvider.GetItem(lightTest.Id, out isNew, true);
                     if (test != null)
                     {
                         // The project tree edits these on the light test (its details pane and items).
