@@ -58,7 +58,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 
         /// <summary>
         /// An older test file: the test's data contract written as XML (FileHandler reads only JSON tests); a 1.0.0
-        /// (2009.2) file goes through TestSurrogate, as UserSettingsLoader reads the settings of that version; a 2.0.0
+        /// (2009.2) file goes through TestSurrogate, as UserSettingsLoader reads the settings of that version (its elements'
+        /// FindParamElement values hold a FindParam, a [Serializable] type that the loaded data contracts don't name); a 2.0.0
         /// (2012.1) file is read as its own contract and made a Test from it.
         /// </summary>
         private static TestBase LoadFromXml(string path)
@@ -69,7 +70,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 if (reader.IsStartElement("WebAiiTest", "http://artoftest.com/schemas/WebAiiDesignCanvas/2.0.0"))
                     return new Test((BackwardsCompatibleTestData_2012_1)new DataContractSerializer(typeof(BackwardsCompatibleTestData_2012_1), Loader.LoadedTypes).ReadObject(reader));
                 DataContractSerializer serializer = reader.IsStartElement("WebAiiTest", "http://artoftest.com/schemas/WebAiiDesignCanvas/1.0.0")
-                    ? new DataContractSerializer(typeof(Test), Loader.LoadedTypes, int.MaxValue, false, false, new TestSurrogate())
+                    ? new DataContractSerializer(typeof(Test), System.Linq.Enumerable.Concat(Loader.LoadedTypes, new[] { typeof(ArtOfTest.WebAii.ObjectModel.FindParam) }), int.MaxValue, false, false, new TestSurrogate())
                     : new DataContractSerializer(typeof(Test), Loader.LoadedTypes);
                 return (TestBase)serializer.ReadObject(reader);
             }
