@@ -74,24 +74,33 @@ namespace ArtOfTest.WebAii.Design.Tests
         }
 
         /// <summary>
-        /// A 2009.2 (1.0.0) test with a step: TestSurrogate reads the step's 1.0.0 contract as an AutomationStep.
+        /// A 2009.2 (1.0.0) test with steps: TestSurrogate reads each step's 1.0.0 contract as an AutomationStep, and
+        /// the click step's 1.0.0 element (its FindInfo a FindParamElement) as an element with its find expression.
         /// </summary>
         [Fact]
         public void ProjectLoad_Converts2009_2TestWithItsStep()
         {
+            Loader.LoadTranslatorGroups(true); // the element's control type resolves as in the IDE once it started
             string testPath = Path.Combine(_folder, "Login.tstest");
             var older = new ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleTestData { Name = "Login", Path = "Login.tstest", Description = "Signs in" };
-            older.Steps = new ArtOfTest.Common.Design.ProjectModel.AutomationStepList { new AutomationStep(new ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor("/login.html"), "Open the login page", null) };
+            var click = new ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.ClickActionDescriptor();
+            click.ElementDescriptors["target"] = new ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor();
+            older.Steps = new ArtOfTest.Common.Design.ProjectModel.AutomationStepList { new AutomationStep(new ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor("/login.html"), "Open the login page", null), new AutomationStep(click, "Click SubmitButton", null) };
             older.IndependentDescriptors = new System.Collections.Generic.List<ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor>();
+            var submit = new ArtOfTest.WebAii.Design.ProjectModel.Elements.FindParamElement(Guid.NewGuid(), "SubmitButton", -1, null) { FindParam = new ArtOfTest.WebAii.ObjectModel.FindParam("id=submit") };
+            var writerSurrogate = new OlderStepWriter { Elements = { ["target"] = new ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleElementDescriptorData { Name = "SubmitButton", FindInfo = submit, HtmlControlType = typeof(object).FullName } } };
             using (XmlWriter writer = XmlWriter.Create(testPath))
-                new DataContractSerializer(older.GetType(), new[] { typeof(ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor) }, int.MaxValue, false, false, new OlderStepWriter()).WriteObject(writer, older);
+                new DataContractSerializer(older.GetType(), new[] { typeof(ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor), click.GetType(), typeof(ArtOfTest.WebAii.ObjectModel.FindParam) }, int.MaxValue, false, false, writerSurrogate).WriteObject(writer, older);
 
             Assert.Equal("Login", LoadProject(testPath).FriendlyName);
             FileOpenResult result;
             Test loaded = (Test)TestFileHandler.LoadFromDisk(testPath, out result);
-            var step = (AutomationStep)loaded.Steps.Single();
+            var step = (AutomationStep)loaded.Steps.First();
             Assert.Equal(new object[] { "Signs in", "Open the login page", "/login.html" }, new object[] { loaded.Description, step.Description, ((ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors.NavigateToActionDescriptor)step.AutoStep).NavigateUrl });
             Assert.Same(loaded, step.OwnerTest);
+            var element = ((AutomationStep)loaded.Steps.Last()).AutoStep.ElementDescriptors["target"];
+            var expression = element.FindExpressionInfo.FindExpressions.Single();
+            Assert.Equal(new object[] { "SubmitButton", ArtOfTest.Common.TechnologyType.Html, ArtOfTest.WebAii.ObjectModel.FindParamExtension.ToExpression(new ArtOfTest.WebAii.ObjectModel.FindParam("id=submit")).StringRepresentation }, new object[] { element.FindExpressionInfo.FriendlyName, expression.Key, expression.Value.StringRepresentation });
         }
 
         /// <summary>
@@ -118,10 +127,12 @@ namespace ArtOfTest.WebAii.Design.Tests
 
         /// <summary>
         /// Writes the test's steps in their 1.0.0 (2009.2) contract, which TestSurrogate reads them by, and the element
-        /// collections under it (empty here: a navigate step holds no element) in the 1.0.0 element contract.
+        /// collections under it in the 1.0.0 element contract: a step's elements as given in Elements by target name.
         /// </summary>
         private class OlderStepWriter : IDataContractSurrogate
         {
+            public System.Collections.Generic.Dictionary<string, ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleElementDescriptorData> Elements { get; } = new System.Collections.Generic.Dictionary<string, ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleElementDescriptorData>();
+
             public Type GetDataContractType(Type type) => new ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.TestSurrogate().GetDataContractType(type);
 
             public object GetObjectToSerialize(object obj, Type targetType)
@@ -130,7 +141,7 @@ namespace ArtOfTest.WebAii.Design.Tests
                 if (step != null)
                     return new ArtOfTest.Common.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleAutomationStepData { Description = step.Description, Step = step.AutoStep, Enabled = step.Enabled, Order = step.Order, Id = step.Id };
                 if (obj is System.Collections.Generic.Dictionary<string, ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor>)
-                    return new System.Collections.Generic.Dictionary<string, ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleElementDescriptorData>();
+                    return ((System.Collections.Generic.Dictionary<string, ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor>)obj).ToDictionary(e => e.Key, e => Elements[e.Key]);
                 if (obj is System.Collections.Generic.List<ArtOfTest.Common.Design.Extensibility.Descriptors.ElementDescriptor>)
                     return new System.Collections.Generic.List<ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility.BackwardsCompatibleElementDescriptorData>();
                 return obj;
