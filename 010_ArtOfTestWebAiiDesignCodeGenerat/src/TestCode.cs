@@ -809,14 +809,10 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                     _test.InStepRenameOperation = true;
                 }
                 _codeService.Sync(_test);              
-                _test.OnTestChanged();
+                _test.SetTestDirty();
                 LightTest lightTest = _test.GetLightTestByTest();
-                if (lightTest != null)
-                {
-                    lightTest.IsDirty = true;
-                    if (lightTest.LightCodeFile != null)
-                        lightTest.LightCodeFile.IsDirty = true;
-                }
+                if (lightTest != null && lightTest.LightCodeFile != null)
+                    lightTest.LightCodeFile.IsDirty = true;
                 
                 _codeEditor.Activate();
 
