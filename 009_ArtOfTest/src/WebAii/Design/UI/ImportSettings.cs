@@ -21,9 +21,9 @@ namespace ArtOfTest.WebAii.Design.UI
         public string SettingsFile { get; private set; }
 
         /// <summary>
-        /// The settings the file holds (null when it can't be read).
+        /// The settings the file holds (null when it can't be read, or when the dialog closed other than by Import).
         /// </summary>
-        public UserSettings UserSettings { get; private set; }
+        public UserSettings UserSettings { get; set; }
     }
 
     /// <summary>
@@ -56,6 +56,10 @@ namespace ArtOfTest.WebAii.Design.UI
 
         public void OnPostPrompt(Forms.DialogResult prompt, bool closeCancelled)
         {
+            if (prompt != Forms.DialogResult.OK)
+            {
+                ViewModel.UserSettings = null;
+            }
         }
 
         public string Title

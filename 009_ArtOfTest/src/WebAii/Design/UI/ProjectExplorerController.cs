@@ -684,7 +684,11 @@ namespace ArtOfTest.WebAii.Design.UI
 
         private void ApplyProjectSettings(UserSettings userSettings)
         {
-            
+            if (userSettings != null)
+            {
+                Orchestrator.Current.Project.UserSettings.CopyFrom(userSettings);
+                Orchestrator.Current.OnProjectDirtied(Orchestrator.Current.Project.ProjectFileFullPath);
+            }
         }
 
         private bool CanStartGuidanceFlow(GuidanceFlows flowName)
