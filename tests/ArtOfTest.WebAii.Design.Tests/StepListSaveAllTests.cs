@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.WebAii.Controls.HtmlControls;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.Execution;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Design.ProjectModel.Providers;
@@ -26,7 +31,8 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// view and isn't made here.) Edits in the project tree reach Save All too: a test's properties in the tree's details
     /// pane, and the test's "In development" flag (kept in the project's settings), with the project tree's item factory
     /// made as the project view's model makes it when the project starts loading (it marks the project dirty for Save All
-    /// when the settings change).
+    /// when the settings change); so does an element's find expression saved by the find element dialog that the elements
+    /// explorer opens (its elements tree, which doesn't load here, is made for the test's element).
     /// </summary>
     [Collection("Orchestrator.Current")]
     public class StepListSaveAllTests : IDisposable
@@ -120,6 +126,27 @@ namespace ArtOfTest.WebAii.Design.Tests
             await host.SaveAllFilesAsync(false);
 
             Assert.Contains("maria", File.ReadAllText(Path.Combine(projectFolder, "Order.tstest")));
+        }
+
+        [Fact]
+        public async Task ElementsExplorerFindExpressionEdit_IsWrittenBySaveAll()
+        {
+            Test test = host.CreateTest(Path.Combine(projectFolder, "Order"), new Test("Order", "Order.tstest") { TestType = TestType.Web });
+            var pay = new ElementDescriptor("Pay", new PageUri(new Uri("http://127.0.0.1/order"), "Order"), null, null,
+                new HtmlFindExpressionElement(new HtmlFindExpression("id=pay"), "Pay"), typeof(HtmlButton), string.Empty) { OwnerTest = test };
+            test.Steps.Add(new AutomationStep(new ClickActionDescriptor { PrimaryTarget = pay }, "Click", test));
+            host.SaveAllFilesAsync(false).Wait();
+            // The explorer's row once the edit loaded the test: the project's elements tree holds the step's element.
+            var tree = new ElementsTree(Orchestrator.Current.Project);
+            tree.Merge(pay.GetBranch());
+
+            // The find element dialog's OK (FindElementView.Save).
+            List<ElementDescriptor> updated;
+            DiagnosticsHelper.UpdateFindExpressionForElement(tree.Find(pay.GetBranch()), new HtmlFindExpressionElement(new HtmlFindExpression("id=checkout"), "Pay"),
+                null, out updated, false, null, null, null, null, true, null);
+            await host.SaveAllFilesAsync(false);
+
+            Assert.Contains("id=checkout", File.ReadAllText(Path.Combine(projectFolder, "Order.tstest")));
         }
 
         [Fact]

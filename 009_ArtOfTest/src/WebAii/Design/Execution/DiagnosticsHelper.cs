@@ -5,6 +5,7 @@ using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.Common.Design.ProjectModel;
 using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Design.ProjectModel.Providers.Extensions;
 
 namespace ArtOfTest.WebAii.Design.Execution
 {
@@ -21,8 +22,8 @@ namespace ArtOfTest.WebAii.Design.Execution
         /// its value binds to) goes only to the descriptors of data-driven tests; onlyTest, onlyStep and
         /// onlyDescriptor, when given, narrow the descriptors to those. With splitElement the descriptors changed
         /// leave the node and stand as an element of their own. updatedDescriptors are the descriptors changed; their
-        /// tests are marked changed when markTestsChanged is set, and the project's elements code is written again.
-        /// An error goes to onError when given, else it is thrown.
+        /// tests are marked dirty for Save All when markTestsChanged is set, and the project's elements code is written
+        /// again. An error goes to onError when given, else it is thrown.
         /// </summary>
         internal static void UpdateFindExpressionForElement(ElementNode node, FindExpressionElement newExpression, Type newControlType,
             out List<ElementDescriptor> updatedDescriptors, bool splitElement, string dataDrivenFilter,
@@ -79,7 +80,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                 {
                     foreach (Test test in updatedDescriptors.Select(d => d.OwnerTest as Test).Where(t => t != null).Distinct())
                     {
-                        test.OnTestChanged();
+                        test.SetTestDirty();
                     }
                 }
 
