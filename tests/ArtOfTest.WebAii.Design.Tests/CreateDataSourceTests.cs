@@ -10,7 +10,9 @@ namespace ArtOfTest.WebAii.Design.Tests
 {
     /// <summary>
     /// The new data source dialog's model (CreateDataSourceViewModel, internal to the design assembly, reached by
-    /// reflection) editing an existing database source: it takes the source's provider, connection string and name.
+    /// reflection) editing an existing database source, written as the dialog's Create writes one (DataHelper.CreateData:
+    /// DbDataSource.CreateNew under DataSourceItem.ValidateFileName of the name): it takes the source's provider,
+    /// connection string and name, and tells the page bound to them.
     /// </summary>
     public class CreateDataSourceTests
     {
@@ -28,8 +30,10 @@ namespace ArtOfTest.WebAii.Design.Tests
             Directory.CreateDirectory(folder);
             try
             {
-                string file = Path.Combine(folder, "Orders.tsdb");
-                File.WriteAllText(file, invariantName + Environment.NewLine + "Data Source=orders.db" + Environment.NewLine);
+                string file = Path.Combine(folder, DataSourceItem.ValidateFileName("Orders"));
+                Assert.True(DbDataSource.CreateNew(invariantName, "Data Source=orders.db", file));
+                var changed = new System.Collections.Generic.List<string>();
+                ((System.ComponentModel.INotifyPropertyChanged)model).PropertyChanged += (s, e) => changed.Add(e.PropertyName);
 
                 modelType.GetProperty("DbDataSource").SetValue(model, new DbDataSource(file));
 
@@ -37,6 +41,7 @@ namespace ArtOfTest.WebAii.Design.Tests
                 Assert.Equal("Data Source=orders.db", modelType.GetProperty("ConnectionString").GetValue(model));
                 Assert.Equal("Orders", modelType.GetProperty("DbConnectionName").GetValue(model));
                 Assert.Same(firstProvider, modelType.GetProperty("DbProvidersSelectedItem").GetValue(model));
+                Assert.Subset(new System.Collections.Generic.HashSet<string>(changed), new System.Collections.Generic.HashSet<string> { "ConnectionString", "DbProvidersSelectedItem", "DbConnectionName" });
             }
             finally
             {

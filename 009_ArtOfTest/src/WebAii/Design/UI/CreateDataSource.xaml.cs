@@ -51,6 +51,61 @@ namespace ArtOfTest.WebAii.Design.UI
         }
 
         /// <summary>
+        /// The kind given by the caller (the menu's, or a database source's when one is edited) shows checked.
+        /// </summary>
+        private void OnLoaded(object sender, System.Windows.RoutedEventArgs e)
+        {
+            ExcelIcon.IsChecked = ViewModel.SelectedDataType == TestDataType.Excel;
+            CsvIcon.IsChecked = ViewModel.SelectedDataType == TestDataType.CSVFile;
+            XmlIcon.IsChecked = ViewModel.SelectedDataType == TestDataType.XmlFile;
+            DataBaseIcon.IsChecked = ViewModel.SelectedDataType == TestDataType.DataBaseSource;
+        }
+
+        private void DataType_Checked(object sender, System.Windows.RoutedEventArgs e)
+        {
+            if(sender == ExcelIcon)
+            {
+                ViewModel.SelectedDataType = TestDataType.Excel;
+                _filter = "Excel files (*.xls, *.xlsx)|*.xls;*.xlsx";
+            }
+            else if(sender == CsvIcon)
+            {
+                ViewModel.SelectedDataType = TestDataType.CSVFile;
+                _filter = "CSV files (*.csv)|*.csv";
+            }
+            else if(sender == XmlIcon)
+            {
+                ViewModel.SelectedDataType = TestDataType.XmlFile;
+                _filter = "XML files (*.xml)|*.xml";
+            }
+            else
+            {
+                ViewModel.SelectedDataType = TestDataType.DataBaseSource;
+            }
+        }
+
+        private void SelectFile_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            using(OpenFileDialog of = new OpenFileDialog())
+            {
+                of.Filter = _filter;
+                of.Title = string.Format(FileSelectionPrompt, ViewModel.SelectedDataType);
+                if(of.ShowDialog() == DialogResult.OK)
+                {
+                    SelectedFileText.Text = ViewModel.SelectedFile = of.FileName;
+                }
+            }
+        }
+
+        private void TestConnection_Click(object sender, System.Windows.RoutedEventArgs e)
+        {
+            if(ViewModel.CheckConnection())
+            {
+                MessageBoxes.ShowDialog("Connection succeeded.", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+        }
+
+        /// <summary>
         /// Returning true keeps the dialog open so the user can fix the input; false lets it close.
         /// </summary>
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "Throw")]

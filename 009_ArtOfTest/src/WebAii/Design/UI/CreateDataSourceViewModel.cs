@@ -68,6 +68,9 @@ namespace ArtOfTest.WebAii.Design.UI
                 ConnectionString = value.ConnectionString;
                 DbProvidersSelectedItem = DbProviders.FirstOrDefault(p => p.InvariantName == value.InvariantProviderName);
                 DbConnectionName = Path.GetFileNameWithoutExtension(value.FileName);
+                OnPropertyChanged(() => ConnectionString);
+                OnPropertyChanged(() => DbProvidersSelectedItem);
+                OnPropertyChanged(() => DbConnectionName);
             }
         }
 
