@@ -25,8 +25,8 @@ namespace ArtOfTest.WebAii.Design.UI
         public GeneralViewModel(UserSettings userSettings)
         {
             // Create UI and initialize.
-            View = new GeneralView(this);           
             this.userSettings = userSettings;                        
+            View = new GeneralView(this);           
         }       
 
         public string Heading
