@@ -22,8 +22,8 @@ namespace ArtOfTest.WebAii.Design.UI
 
         public ScriptViewModel(UserSettings userSettings)
         {
-            View = new ScriptView(this);
             this.userSettings = userSettings;
+            View = new ScriptView(this);
             // The view is created first, so ProjectReferences is null until this call completes.
             InitializeProjectReferences();
         }
