@@ -29,10 +29,10 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         public RecordingViewModel(UserSettings userSettings)
         {
-            // The view is built before userSettings is assigned, so the view must not read any
-            // bound property inside its own constructor.
-            View = new RecordingView(this);
+            // userSettings is assigned before the view is built: the view's bindings read it as
+            // soon as the view sets its DataContext.
             this.userSettings = userSettings;
+            View = new RecordingView(this);
         }
         /// <summary>
         /// View title.
