@@ -130,9 +130,10 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
         private void SetDefaultValues()
         {
             // Converts the stored interval from milliseconds to minutes, e.g. 300000 / 60000 = 5.
-            // It writes the field directly, so the setter's minimum check and change notification
-            // are not applied here.
+            // It writes the field directly, so the setter's minimum check is not applied here; the
+            // numeric box, bound since the constructor, is told of the loaded value.
             this._timerTickMinutes = Communicator.ConfigProxy.GetTimerEllapsedValue() / 60000;
+            OnNotifyPropertyChanged("RunnerTickMinutes");
             
             this.ofs.tbRootFolder.Text = Communicator.ConfigProxy.GetRootFolder();
 
