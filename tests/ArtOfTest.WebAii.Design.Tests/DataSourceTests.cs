@@ -1,8 +1,10 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using ArtOfTest.Common.Design.Data;
+using ArtOfTest.WebAii.Design.UI.DataSources.ViewModels;
 using Xunit;
 
 namespace ArtOfTest.WebAii.Design.Tests
@@ -85,6 +87,33 @@ namespace ArtOfTest.WebAii.Design.Tests
             DataInfo info = new DataInfo { DataTable = table };
 
             Assert.Equal(expected, (long)source.GetType().GetMethod("GetDataCount").Invoke(source, new object[] { info }));
+        }
+
+        [Fact]
+        public void BindTestDialog_ChoosingTheSource_ListsItsTablesAndPreviews_AndTheRangeUpdateCutsTheBoundRows()
+        {
+            WriteUsers(5);
+            var test = new ArtOfTest.WebAii.Design.ProjectModel.Test("Bound", "Bound.tstest");
+            var model = new BindTestViewModel(null);
+            // DataHelper.BindTest: the data sources of the project's Data folder
+            model.Init(test, DataHelper.GetDataSourcesList(_folder));
+
+            model.SelectedDataSource = model.DataSources.Single();
+
+            Assert.Equal(new[] { "User" }, model.DataTables);
+            Assert.Equal("User", model.DataInfo.DataTable);
+            Assert.Equal(5, model.PreviewData.Rows.Count);
+
+            model.ApplyFilter = true;
+            model.StartRow = 2;
+            model.EndRow = 4;
+            model.UpdateRangeCommand.Execute(null);
+
+            Assert.Equal("2:4", model.DataInfo.DataRangeString);
+            Assert.Equal(new object[] { "user2", "user3", "user4" }, model.PreviewData.Rows.Cast<DataRow>().Select(r => r["Name"]));
+            // Bind copies the binding into the test; the run reads its rows through the source its provider names
+            test.DataInfo.CopyFrom(model.DataInfo);
+            Assert.Equal(3, DataHelper.GetDataSourceItem(test.DataInfo.DataProvider, _folder).GetData(test.DataInfo, false).Rows.Count);
         }
 
         [Theory]
