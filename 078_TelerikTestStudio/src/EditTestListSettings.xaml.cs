@@ -54,8 +54,8 @@ namespace Telerik.TestStudio
         }
 
         /// <summary>
-        /// Every test type that got a tab in the constructor must have a case here. Any other type
-        /// throws ArgumentOutOfRangeException, so a new package type needs a case added.
+        /// Each package's tab shows the settings of its test type (Web, Wpf). Any other type throws
+        /// ArgumentOutOfRangeException.
         /// </summary>
         public void Bind(Settings settings)
         {
@@ -70,6 +70,9 @@ namespace Telerik.TestStudio
                 {
                     case TestType.Web:
                         property = settings.Web;
+                        break;
+                    case TestType.Wpf:
+                        property = settings.Wpf;
                         break;
                     case TestType.Load:
                         // The load-test tab is kept but shows an empty grid.
