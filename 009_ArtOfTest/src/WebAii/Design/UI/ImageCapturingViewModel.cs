@@ -26,8 +26,8 @@ namespace ArtOfTest.WebAii.Design.UI
         public ImageCapturingViewModel(UserSettings userSettings)
         {
             // Create UI and initialize.
-            View = new ImageView(this);            
             this.userSettings = userSettings;            
+            View = new ImageView(this);            
         }       
         
         public string Heading
