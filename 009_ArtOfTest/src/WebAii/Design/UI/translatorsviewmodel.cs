@@ -17,11 +17,11 @@ namespace ArtOfTest.WebAii.Design.UI
     {
         internal TranslatorsViewModel(UserSettings userSettings, CommonTranslationManager transManager)
         {
-            View = new TranslatorsView(this);
-
             TranslatorsList = new List<TranslatorGroupBaseViewModel>();
 
             Initialize(userSettings, transManager);
+
+            View = new TranslatorsView(this);
         }
 
         public string Heading { get { return "Translators"; } }
