@@ -70,10 +70,10 @@ namespace ArtOfTest.Common.Design.UI
             #region on off queue check mark icons
 		    // Both icons are created once here and reused on every toggle.
 		    _chkBoxUnCheckedState = 
-                new BitmapImage(new Uri("/ArtOfTest.Common.Design;component/Resources/icon_checkmark.off.png", UriKind.Relative));
+                new BitmapImage(new Uri("/ArtOfTest.WebAii.Design;component/Common.Design/Resources/icon_checkmark.off.png", UriKind.Relative));
 
             _chkBoxCheckedState = 
-                new BitmapImage(new Uri("/ArtOfTest.Common.Design;component/Resources/icon_checkmark.on.png", UriKind.Relative));
+                new BitmapImage(new Uri("/ArtOfTest.WebAii.Design;component/Common.Design/Resources/icon_checkmark.on.png", UriKind.Relative));
             #endregion
 
             xLocateInDom.MouseDown += new MouseButtonEventHandler(xLocateInDom_MouseDown);
@@ -150,7 +150,7 @@ namespace ArtOfTest.Common.Design.UI
             // MarkReadOnly resets the flag.
             _allowDelete = true;
             chkEnableSentence.Source = new BitmapImage(
-                new Uri("/ArtOfTest.Common.Design;component/Resources/Delete.png", UriKind.Relative));
+                new Uri("/ArtOfTest.WebAii.Design;component/Common.Design/Resources/Delete.png", UriKind.Relative));
         }
 
         /// <summary>
