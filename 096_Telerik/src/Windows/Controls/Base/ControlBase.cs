@@ -107,6 +107,7 @@ namespace Telerik.Windows.Controls
     /// <summary>
     /// A theme: the resource dictionary at <see cref="Source"/> that styles the controls.
     /// </summary>
+    [TypeConverter(typeof(ThemeConverter))]
     public class Theme
     {
         private ResourceDictionary resources;
@@ -144,11 +145,28 @@ namespace Telerik.Windows.Controls
         public const string DefaultThemeName = "Default";
 
         private static readonly System.Collections.Generic.Dictionary<string, Theme> Themes =
-            new System.Collections.Generic.Dictionary<string, Theme> { { DefaultThemeName, new Theme() } };
+            new System.Collections.Generic.Dictionary<string, Theme> { { DefaultThemeName, new Theme() }, { "Office_Black", new External.Office_BlackThemeExternal() } };
 
         public static System.Collections.Generic.IDictionary<string, Theme> StandardThemes
         {
             get { return Themes; }
+        }
+    }
+
+    /// <summary>
+    /// A theme named in XAML (telerik:StyleManager.Theme="Office_Black"): the standard theme of that name.
+    /// </summary>
+    public class ThemeConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+        {
+            string name = value as string;
+            return name != null ? ThemeManager.StandardThemes[name] : base.ConvertFrom(context, culture, value);
         }
     }
 
