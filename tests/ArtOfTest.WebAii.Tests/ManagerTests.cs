@@ -43,6 +43,7 @@ namespace ArtOfTest.WebAii.Tests
                 Assert.Same(manager, Manager.Current);
                 Assert.Equal(4321, manager.Settings.ClientReadyTimeout);
                 Assert.Equal(25, manager.Settings.WaitCheckInterval);
+                Assert.Equal(2345, manager.Settings.ElementWaitTimeout);
                 Assert.Equal(AnnotationMode.Flash, manager.Settings.AnnotationMode);
                 Assert.Equal(UnexpectedDialogAction.DoNotHandle, manager.Settings.UnexpectedDialogAction);
                 Assert.False(manager.Settings.CreateLogFile);

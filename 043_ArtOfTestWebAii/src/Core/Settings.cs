@@ -1456,9 +1456,8 @@ namespace ArtOfTest.WebAii.Core
 		public Settings(SettingsConfigSectionHandler sectionHandler)
 		{
 			// Sub-settings are fresh defaults, not read from this handler; the nested section
-			// handlers feed them through their own constructors. RerunFailedTests,
-			// ElementWaitTimeout, the image-search values and RunnerResponseTimeout keep their
-			// field initializers.
+			// handlers feed them through their own constructors. RerunFailedTests, the
+			// image-search values and RunnerResponseTimeout keep their field initializers.
 			if(sectionHandler != null)
 			{
 				// Global settings
@@ -1474,6 +1473,7 @@ namespace ArtOfTest.WebAii.Core
 				this._logAnnotations					= sectionHandler.LogAnnotations;
 				this._createLogFile						= sectionHandler.CreateLogFile;
 				this._useXMultiMgr						= sectionHandler.XMultiMgr;
+				this._elementWaitTimeout				= sectionHandler.ElementWaitTimeout;
 				this._unexpectedDialogAction            = sectionHandler.UnexpectedDialogAction;
                 this._disableDialogMonitoring           = sectionHandler.DisableDialogMonitoring;
 
