@@ -229,7 +229,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
                         }
                         else
                         {
-                            recorder = new RemoteRecorder(type, (type == RecordingSurfaceType.OOB) ? ptrOwner : IntPtr.Zero);
+                            recorder = new RemoteRecorder(type, (type == RecordingSurfaceType.SilverlightDesktopApplication) ? ptrOwner : IntPtr.Zero);
                         }
 
                         // set the IWebBrowser object for events and attach a document

@@ -11,7 +11,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         public static int Connect(String hwndString)
         {
             // Call the internal connect to produce the same results
-            RemoteRecorder.ConnectInternal(hwndString, RecordingSurfaceType.Native);
+            RemoteRecorder.ConnectInternal(hwndString, RecordingSurfaceType.Remoted);
              
             return 0;
         }
@@ -26,7 +26,7 @@ namespace ArtOfTest.WebAii.Design.RemoteRecorder
         public static int Connect(String hwndString)
         {
             // Call the internal connect to produce the same results
-            RemoteRecorder.ConnectInternal(hwndString, RecordingSurfaceType.OOB);
+            RemoteRecorder.ConnectInternal(hwndString, RecordingSurfaceType.SilverlightDesktopApplication);
 
             return 0;
         }
