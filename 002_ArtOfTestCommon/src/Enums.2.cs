@@ -108,9 +108,10 @@ namespace ArtOfTest.Common
         InternalSystem = 256,
 
         /// <summary>
-        /// A Silverlight application hosted in a page.
+        /// A Silverlight application hosted in a page, as the design-time elements model names it (the same as
+        /// Silverlight, which its elements report).
         /// </summary>
-        SilverlightApp = 512,
+        SilverlightApp = Silverlight,
 
         /// <summary>
         /// Web content shown inside an application rather than a browser: the find element dialog opened for it
