@@ -5,7 +5,7 @@ using System.Windows.Markup;
 [assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]
 
 // The ribbon's backstage is a tab control and overrides its internal members.
-[assembly: InternalsVisibleTo("Telerik.Windows.Controls.RibbonView")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.RibbonView.2017.3.1116.1145")]
 
 // The tests read the radial menu's segment layout.
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Navigation.Tests")]

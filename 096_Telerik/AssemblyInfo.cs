@@ -8,7 +8,7 @@ using System.Windows.Markup;
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Chart")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.ScheduleView")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.DataVisualization")]
-[assembly: InternalsVisibleTo("Telerik.Windows.Controls.RibbonView")]
+[assembly: InternalsVisibleTo("Telerik.Windows.Controls.RibbonView.2017.3.1116.1145")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.GridView")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Documents")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Tests")]
