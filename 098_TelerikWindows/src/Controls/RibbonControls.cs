@@ -135,7 +135,7 @@ namespace Telerik.Windows.Controls
     public class RadRibbonTab : HeaderedItemsControl, Telerik.Windows.Controls.TabControl.IRadTabItem
     {
         public static readonly DependencyProperty IsSelectedProperty =
-            System.Windows.Controls.Primitives.Selector.IsSelectedProperty.AddOwner(typeof(RadRibbonTab), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+            System.Windows.Controls.Primitives.Selector.IsSelectedProperty.AddOwner(typeof(RadRibbonTab), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnIsSelectedChanged));
 
         /// <summary>
         /// The name of the contextual group the tab belongs to; a tab with one is a contextual tab.
@@ -150,6 +150,11 @@ namespace Telerik.Windows.Controls
             DependencyProperty.Register("IsContextualTabVisible", typeof(bool?), typeof(RadRibbonTab), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.AffectsParentMeasure));
 
         private ItemsControl content;
+
+        static RadRibbonTab()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(RadRibbonTab), new FrameworkPropertyMetadata(typeof(RadRibbonTab)));
+        }
 
         public bool IsSelected
         {
@@ -197,6 +202,24 @@ namespace Telerik.Windows.Controls
 
             content = this.content;
             return true;
+        }
+
+        /// <summary>
+        /// A click on the tab's header selects it.
+        /// </summary>
+        protected override void OnMouseLeftButtonDown(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            this.SetCurrentValue(IsSelectedProperty, true);
+        }
+
+        /// <summary>
+        /// Tells the ribbon (the selector holding the tab) that the tab was selected or unselected, as a tab item does.
+        /// </summary>
+        private static void OnIsSelectedChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            RadRibbonTab tab = (RadRibbonTab)d;
+            tab.RaiseEvent(new RoutedEventArgs((bool)e.NewValue ? System.Windows.Controls.Primitives.Selector.SelectedEvent : System.Windows.Controls.Primitives.Selector.UnselectedEvent, tab));
         }
 
         /// <summary>
