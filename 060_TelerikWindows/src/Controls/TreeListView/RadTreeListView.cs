@@ -28,6 +28,14 @@ namespace Telerik.Windows.Controls
             set { this.SetValue(DragCueItemTemplateProperty, value); }
         }
 
+        /// <summary>
+        /// A data item's row is a tree list row (the row styles of the tree list's callers target it).
+        /// </summary>
+        protected override DependencyObject GetContainerForItemOverride(object item)
+        {
+            return item is IGroup ? base.GetContainerForItemOverride(item) : new TreeListView.TreeListViewRow();
+        }
+
         protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
         {
             base.PrepareContainerForItemOverride(element, item);

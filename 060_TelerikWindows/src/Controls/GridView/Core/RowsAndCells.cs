@@ -48,6 +48,11 @@ namespace Telerik.Windows.Controls.GridView
     /// </summary>
     public partial class GridViewRow : GridViewRowItem
     {
+        static GridViewRow()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(GridViewRow), new FrameworkPropertyMetadata(typeof(GridViewRow)));
+        }
+
         protected internal override GridViewCellBase CreateItem()
         {
             return new GridViewCell();
@@ -63,6 +68,11 @@ namespace Telerik.Windows.Controls.GridView
 
     public partial class GridViewHeaderRow : GridViewRowItem
     {
+        static GridViewHeaderRow()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(GridViewHeaderRow), new FrameworkPropertyMetadata(typeof(GridViewHeaderRow)));
+        }
+
         protected internal override GridViewCellBase CreateItem()
         {
             return new GridViewHeaderCell();
@@ -110,6 +120,10 @@ namespace Telerik.Windows.Controls.GridView
 
     public partial class GridViewHeaderCell : GridViewCellBase
     {
+        static GridViewHeaderCell()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(GridViewHeaderCell), new FrameworkPropertyMetadata(typeof(GridViewHeaderCell)));
+        }
     }
 
     public partial class GridViewFooterCell : GridViewFooterCellBase
