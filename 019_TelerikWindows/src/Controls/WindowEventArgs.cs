@@ -39,6 +39,8 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public enum ResponseButton
     {
+        /// <summary>A button not marked (the attached property's default): neither key invokes it.</summary>
+        None,
         Accept,
         Decline
     }
