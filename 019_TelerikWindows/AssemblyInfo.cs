@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using System.Windows;
 using System.Windows.Markup;
 
 // The IDE's XAML names the window, tab, tree, menu and tile controls with the suite's presentation namespace.
@@ -9,3 +10,6 @@ using System.Windows.Markup;
 
 // The tests read the radial menu's segment layout.
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Navigation.Tests")]
+
+// The default styles of the controls that set their own default style key: themes/generic.xaml.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]

@@ -130,6 +130,10 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadConfirm : RadAlert
     {
+        static RadConfirm()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(RadConfirm), new FrameworkPropertyMetadata(typeof(RadConfirm)));
+        }
     }
 
     /// <summary>

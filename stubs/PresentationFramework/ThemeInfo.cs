@@ -1,0 +1,22 @@
+// Stands in for WPF's System.Windows.ThemeInfoAttribute and ResourceDictionaryLocation (PresentationFramework) in tests
+// under Mono: the suite's assemblies (096, 057, 018, 019) carry the attribute that points WPF at their
+// themes/generic.xaml, and Mono reads an assembly's attributes when another assembly uses its internals (the friend
+// check), which fails if the attribute's type doesn't load; no theme is looked up there.
+
+namespace System.Windows
+{
+    public enum ResourceDictionaryLocation
+    {
+        None,
+        SourceAssembly,
+        ExternalAssembly
+    }
+
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public sealed class ThemeInfoAttribute : Attribute
+    {
+        public ThemeInfoAttribute(ResourceDictionaryLocation themeDictionaryLocation, ResourceDictionaryLocation genericDictionaryLocation)
+        {
+        }
+    }
+}
