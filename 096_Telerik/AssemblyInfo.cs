@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using System.Windows;
 using System.Windows.Markup;
 
 // The suite's other assemblies name the license provider and call internals of this one.
@@ -13,3 +14,6 @@ using System.Windows.Markup;
 [assembly: InternalsVisibleTo("Telerik.Windows.Documents")]
 [assembly: InternalsVisibleTo("Telerik.Windows.Controls.Tests")]
 [assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]
+
+// The default styles of the controls that set their own default style key: themes/generic.xaml.
+[assembly: ThemeInfo(ResourceDictionaryLocation.None, ResourceDictionaryLocation.SourceAssembly)]
