@@ -1,6 +1,7 @@
 // Stands in for WPF's System.Windows.ThemeInfoAttribute and ResourceDictionaryLocation (PresentationFramework) in tests
-// under Mono: a control-suite assembly names its theme dictionary with the attribute, and Mono reads an assembly's
-// attributes (for its InternalsVisibleTo) when its tests reach its internals, so the attribute's types must load.
+// under Mono: the suite's assemblies (018, 019, 053, 057, 060, 096, 098) carry the attribute that points WPF at their
+// themes/generic.xaml, and Mono reads an assembly's attributes when another assembly uses its internals (the friend
+// check), which fails if the attribute's type doesn't load; no theme is looked up there.
 
 namespace System.Windows
 {
