@@ -23,6 +23,7 @@ namespace Telerik.Windows.Controls
         {
             // The tunnelling drag over comes first: the row's drop position is set before the drop targets are asked.
             this.AddHandler(System.Windows.DragDrop.PreviewDragOverEvent, new DragEventHandler(this.OnPreviewDragOverSetDropPosition), true);
+            this.RowIsExpandedChanged += this.OnRowIsExpandedChanged;
         }
 
         public int HierarchyColumnIndex

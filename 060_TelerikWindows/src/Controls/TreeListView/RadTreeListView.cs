@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Linq;
 using System.Windows;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Data;
@@ -39,10 +41,78 @@ namespace Telerik.Windows.Controls
         protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
         {
             base.PrepareContainerForItemOverride(element, item);
+            var treeRow = element as TreeListView.TreeListViewRow;
+            var view = this.Items.CollectionView as HierarchicalCollectionView;
+            if (treeRow != null && view != null)
+            {
+                treeRow.Level = view.GetLevel(item);
+                treeRow.ParentView = view.GetParentView(item);
+                treeRow.ParentItem = treeRow.ParentView == null ? null : ((HierarchicalChildCollectionView)treeRow.ParentView).ParentItem;
+                treeRow.Padding = new Thickness(16 * treeRow.Level, 0, 0, 0);
+            }
+
             var row = element as GridViewRow;
             if (row != null && this.IsExpandedBinding != null)
             {
                 row.SetBinding(GridViewRow.IsExpandedProperty, this.IsExpandedBinding);
+            }
+        }
+
+        /// <summary>
+        /// The items are shown through a view that puts each expanded item's children under it.
+        /// </summary>
+        internal override IEnumerable TransformItemsSource(object itemsSource)
+        {
+            var items = base.TransformItemsSource(itemsSource);
+            return items == null || items is QueryableCollectionView ? items : new HierarchicalCollectionView(items, this.GetChildren);
+        }
+
+        /// <summary>
+        /// The item's children: the child table definition's ItemsSource binding evaluated against the item.
+        /// </summary>
+        private IEnumerable GetChildren(object item)
+        {
+            var definition = this.ChildTableDefinitions.OfType<TreeListViewTableDefinition>().FirstOrDefault();
+            return definition == null || definition.ItemsSource == null ? null : BindingExpressionHelper.GetValue(item, definition.ItemsSource) as IEnumerable;
+        }
+
+        internal override void ToggleHierarchyItemExpandStateCore(object hierarchyItem, bool newState, bool preserveLocalSettings)
+        {
+            base.ToggleHierarchyItemExpandStateCore(hierarchyItem, newState, preserveLocalSettings);
+            var view = this.Items.CollectionView as HierarchicalCollectionView;
+            if (view != null)
+            {
+                view.SetExpanded(hierarchyItem, this.IsExpanded(hierarchyItem));
+            }
+        }
+
+        /// <summary>
+        /// Expanding all goes on while expanding shows more items, so the children's children expand too.
+        /// </summary>
+        internal override void ToggleHierarchyItemsExpandState(bool isExpanded, bool preserveLocalSettings)
+        {
+            int count;
+            do
+            {
+                count = this.Items.Count;
+                base.ToggleHierarchyItemsExpandState(isExpanded, preserveLocalSettings);
+            }
+            while (isExpanded && this.Items.Count != count);
+        }
+
+        /// <summary>
+        /// A row expanded or collapsed (its expander, or its item through IsExpandedBinding) shows or hides its
+        /// children; after the row's change is done, since it may come while the row is being made.
+        /// </summary>
+        private void OnRowIsExpandedChanged(object sender, RowEventArgs e)
+        {
+            var row = e.Row as GridViewRow;
+            var view = this.Items.CollectionView as HierarchicalCollectionView;
+            if (row != null && row.GridViewDataControl == this && view != null && row.Item != null)
+            {
+                var item = row.Item;
+                var isExpanded = row.IsExpanded;
+                this.Dispatcher.BeginInvoke((Action)(() => view.SetExpanded(item, isExpanded)));
             }
         }
     }

@@ -215,7 +215,7 @@ namespace Telerik.Windows.Data
             return this.Items.GetEnumerator();
         }
 
-        private List<object> CreateView()
+        protected virtual List<object> CreateView()
         {
             IEnumerable<object> query = this.sourceCollection.Cast<object>();
 
