@@ -50,42 +50,20 @@ namespace ArtOfTest.WebAii.Design.UI
             }
         }
 
-        /// <summary>
-        /// The kind given by the caller (the menu's, or a database source's when one is edited) shows checked.
-        /// </summary>
-        private void OnLoaded(object sender, System.Windows.RoutedEventArgs e)
-        {
-            ExcelIcon.IsChecked = ViewModel.SelectedDataType == TestDataType.Excel;
-            CsvIcon.IsChecked = ViewModel.SelectedDataType == TestDataType.CSVFile;
-            XmlIcon.IsChecked = ViewModel.SelectedDataType == TestDataType.XmlFile;
-            DataBaseIcon.IsChecked = ViewModel.SelectedDataType == TestDataType.DataBaseSource;
-        }
-
-        private void DataType_Checked(object sender, System.Windows.RoutedEventArgs e)
-        {
-            if(sender == ExcelIcon)
-            {
-                ViewModel.SelectedDataType = TestDataType.Excel;
-                _filter = "Excel files (*.xls, *.xlsx)|*.xls;*.xlsx";
-            }
-            else if(sender == CsvIcon)
-            {
-                ViewModel.SelectedDataType = TestDataType.CSVFile;
-                _filter = "CSV files (*.csv)|*.csv";
-            }
-            else if(sender == XmlIcon)
-            {
-                ViewModel.SelectedDataType = TestDataType.XmlFile;
-                _filter = "XML files (*.xml)|*.xml";
-            }
-            else
-            {
-                ViewModel.SelectedDataType = TestDataType.DataBaseSource;
-            }
-        }
-
         private void SelectFile_Click(object sender, System.Windows.RoutedEventArgs e)
         {
+            switch(ViewModel.SelectedDataType)
+            {
+                case TestDataType.Excel:
+                    _filter = "Excel files (*.xls, *.xlsx)|*.xls;*.xlsx";
+                    break;
+                case TestDataType.CSVFile:
+                    _filter = "CSV files (*.csv)|*.csv";
+                    break;
+                case TestDataType.XmlFile:
+                    _filter = "XML files (*.xml)|*.xml";
+                    break;
+            }
             using(OpenFileDialog of = new OpenFileDialog())
             {
                 of.Filter = _filter;

@@ -8,7 +8,8 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.Converters
 {
     /// <summary>
     /// Checks a radio button while the bound enum value is one of the names its parameter lists ("Daily|WeekDays");
-    /// checking it sets the first of them (written for the recurrence choices of ScheduleStartTimeRecurringControl).
+    /// checking it sets the first of them (written for the recurrence choices of ScheduleStartTimeRecurringControl;
+    /// the new data source dialog's kinds use it too).
     /// </summary>
     public class EnumValueToBooleanConverter : SimpleSingleValueConverterExtensionBase
     {
