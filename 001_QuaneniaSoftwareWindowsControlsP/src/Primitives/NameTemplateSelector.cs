@@ -89,11 +89,11 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Primitives {
       
       // Clone editor styles to the child elements
       FrameworkElement element = container as FrameworkElement;
-      // Styles are added to the container's resources on every call, so a key already present
-      // there would make Add throw.
+      // Styles are set in the container's resources on every call, replacing any entry already
+      // stored under the same key.
       if ((nameEditor != null) && (nameEditor.NameStyles != null) && (element != null)) {
         foreach (PropertyEditorStyle editorStyle in nameEditor.NameStyles) {
-          element.Resources.Add(editorStyle.Key, editorStyle.Style);
+          element.Resources[editorStyle.Key] = editorStyle.Style;
         }
       }
 
