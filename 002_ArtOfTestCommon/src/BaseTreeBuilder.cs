@@ -278,6 +278,12 @@ namespace ArtOfTest.Common
                     // go up..
                     if (IsMatchingClosingElement(closingParent, rawElement)) // we are relieved?
                     {
+                        // Pop any open optional closing tag descendants of the closed ancestor
+                        while (_openTagsOptionalClosing.Count > 0 && _openTagsOptionalClosing.Peek().Depth > closingParent.Depth)
+                        {
+                            _openTagsOptionalClosing.Pop();
+                        }
+
                         if (closingParent.GetParent() != null)
                         {
                             _currentNode = (T)closingParent.GetParent();
