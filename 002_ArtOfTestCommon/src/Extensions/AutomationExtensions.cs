@@ -191,6 +191,10 @@ namespace ArtOfTest.Common.Extensions
 					else
 					{
 						// With no listeners left, the scope entry is dropped.
+						foreach (var oldEvent in scopeInfo._events)
+						{
+							Automation.RemoveAutomationEventHandler(oldEvent, element, scopeInfo.OnEvent);
+						}
 						info._scopes.Remove(scope);
 					}
 
