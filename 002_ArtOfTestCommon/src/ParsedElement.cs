@@ -283,6 +283,10 @@ namespace ArtOfTest.Common
 
 		private void ParseAttributes()
 		{
+			if (!_isTagNameParsed)
+			{
+				ParseTagName();
+			}
 			string trimmedRemainder = _remainingString.Trim();
 			// This reads the field directly, so the trailing slash is stripped only if
 			// IsSelfClosing has already been evaluated.
