@@ -68,9 +68,15 @@ namespace ArtOfTest.Common
     	public bool AreExact(PixelMap map)
     	{
 			if (map.Width != this.Width || map.Height != this.Height) return false;
-			// Zero tolerance matches equal brightness distributions, not equal pixels; rearranged
-			// pixels or different hues of the same brightness still count as exact.
-			return Compare(map, 0);
+			// Every pixel must match by its ARGB value at the same position.
+			for (int i = 0; i < this.Height; ++i)
+			{
+				for (int j = 0; j < this.Width; ++j)
+				{
+					if (map[i, j].ToArgb() != this[i, j].ToArgb()) return false;
+				}
+			}
+			return true;
     	}
 
         /// <summary>
