@@ -123,8 +123,10 @@ namespace ArtOfTest.Common.Serialization
                 // appropriate type
                 foreach (var item in (IList)value)
                 {
-                    // Each item goes through PopulateElement again, so a null item throws when it
-                    // reaches value.GetType().
+                    // Each item goes through PopulateElement again; like AddValue, a null item
+                    // writes no element.
+                    if (item == null)
+                        continue;
                     XmlElement newEl = element.OwnerDocument.CreateElement("Item");
                     PopulateElement(newEl, item);
                     element.AppendChild(newEl);
@@ -140,6 +142,8 @@ namespace ArtOfTest.Common.Serialization
 
                 foreach (DictionaryEntry item in (IDictionary)value)
                 {
+                    if (item.Value == null)
+                        continue;
                     XmlElement newEl = element.OwnerDocument.CreateElement("Item");
                     // Keys go into a Key attribute, which is why AddAttribute reserves the name
                     // "Key".
