@@ -38,8 +38,8 @@ namespace ArtOfTest.Common
 
         public override int GetHashCode()
         {
-            // Unlike the larger tuples, this does not guard against a null First.
-            return this.First.GetHashCode();
+            // Like the larger tuples, a null First hashes to 0.
+            return this.First == null ? 0 : this.First.GetHashCode();
         }
 
         public override string ToString()
