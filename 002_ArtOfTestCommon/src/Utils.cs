@@ -273,8 +273,16 @@ namespace ArtOfTest.Common
 
         internal static System.Windows.Media.Imaging.BitmapSource BitmapToSource(System.Drawing.Bitmap bitmap)
         {
-            // GetHbitmap creates a GDI handle that this method does not release.
-            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(), IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            // GetHbitmap creates a GDI handle that is released once the source has been created.
+            IntPtr hBitmap = bitmap.GetHbitmap();
+            try
+            {
+                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                Gdi32.DeleteObject(hBitmap);
+            }
         }
 
         internal static BitmapImage GetBitmapImage(MemoryStream stream)
