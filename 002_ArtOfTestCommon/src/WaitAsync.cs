@@ -26,7 +26,7 @@ namespace ArtOfTest.Common
         private int _timeout;   // Holds the maximum time to wait for as an integer
         string _errorInfo = string.Empty;   // Holds any error info if the wait errored. For example a FindElementException, will have the error info set from this variable.
         /// <summary>
-        /// Set only by the worker thread once it has seen _cancel and left its loop, so the timeout
+        /// Set by the worker thread once it has left its loop or finished, so the timeout
         /// callback knows the worker has stopped.
         /// </summary>
         private volatile bool _cancelled;   // Holds a cancelled flag if the wait have been cancelled from an external thread typically by a timeout.
@@ -230,6 +230,7 @@ namespace ArtOfTest.Common
         {
             _result = waitParams.ResultType;
             _errorInfo = waitParams.ErrorInfo;
+            _cancelled = true;
             
             ((AutoResetEvent)waitParams.WaitHandle).Set();
         }
