@@ -284,12 +284,13 @@ namespace ArtOfTest.Common.Win32
                     break;
 
                 case NativeMethods.WindowsMessages.WM_ACTIVATE:
-                    // wParam values: 1 and 2 mean the window became active (by any means or by a
+                    // Low word of wParam: 1 and 2 mean the window became active (by any means or by a
                     // click), and 0 means it became inactive. lParam is the handle of the other
                     // window involved, which may be zero.
-                    if(m2.WParam.ToInt32() == 1 || m2.WParam.ToInt32() == 2)
+                    int activationState = m2.WParam.ToInt32() & 0xFFFF;
+                    if(activationState == 1 || activationState == 2)
                         OnActivated(m2.LParam);
-                    else if (m2.WParam.ToInt32() == 0)
+                    else if (activationState == 0)
                         OnDeactivated(m2.LParam);
                     break;
                 // Size calculation and drag-in-progress messages count as moves too, so
@@ -342,6 +343,13 @@ namespace ArtOfTest.Common.Win32
                         OnMouseClick(MouseButtons.Right, x, y, ref stopProcessing);
                     }
                     OnMouseUp(MouseButtons.Right, x, y, ref stopProcessing);
+                    break;
+                case NativeMethods.WindowsMessages.WM_RBUTTONDBLCLK:
+                    OnMouseDown(MouseButtons.Right, x, y, ref stopProcessing);
+                    OnDoubleClick();
+                    OnMouseDoubleClick(MouseButtons.Right, x, y);
+                    _doubleClicked = true;
+                    _movedSinceMouseDown = false;
                     break;
                 case NativeMethods.WindowsMessages.WM_MBUTTONDOWN:
                     OnMouseDown(MouseButtons.Middle, x, y, ref stopProcessing);
