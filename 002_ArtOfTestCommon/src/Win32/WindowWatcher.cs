@@ -20,7 +20,7 @@ namespace ArtOfTest.Common.Win32
         public event EventHandler<WindowEventArgs> WindowDestroyed;
 
         /// <summary>
-        /// Window move, size, minimize/maximize or system command event.
+        /// Window move, size or minimize/maximize event.
         /// </summary>
         public event EventHandler<WindowEventArgs> WindowMovedSized;
 
@@ -181,8 +181,10 @@ namespace ArtOfTest.Common.Win32
                     break;
                 case CbtHookAction.HCBT_MOVESIZE:
                 case CbtHookAction.HCBT_MINMAX:
-                case CbtHookAction.HCBT_SYSCOMMAND:
                     OnWindowMovedSize(new Window(windowHandle));
+                    break;
+                case CbtHookAction.HCBT_SYSCOMMAND:
+                    // wParam holds the system command code here, not a window handle.
                     break;
             }
         }
@@ -194,9 +196,12 @@ namespace ArtOfTest.Common.Win32
             if (WindowCreated != null)
             {
                 // BeginInvoke runs the handlers on a thread-pool thread, so the hooked thread is
-                // not blocked. Handler exceptions are not seen here, and BeginInvoke on a delegate
-                // with several subscribers throws ArgumentException.
-                WindowCreated.BeginInvoke(this, new WindowEventArgs(window), null, null);
+                // not blocked. Handler exceptions are not seen here. Each subscriber is invoked
+                // separately, since BeginInvoke needs a delegate with a single target.
+                foreach (EventHandler<WindowEventArgs> handler in WindowCreated.GetInvocationList())
+                {
+                    handler.BeginInvoke(this, new WindowEventArgs(window), null, null);
+                }
             }
         }
 
