@@ -219,11 +219,11 @@ namespace ArtOfTest.Common.Design.CodeGeneration
                 Dictionary<Type, object> generatedTypes = new Dictionary<Type,object> ();
                 foreach (AutomationStepBase step in test.Steps)
                 {
-                    if (step is IGeneratePreTestInitCodeOnce)
+                    if (step.AutoStep is IGeneratePreTestInitCodeOnce)
                     {
                         ReadOnlyCollection<Type> generatedTypesList = new ReadOnlyCollection<Type>(new List<Type>(generatedTypes.Keys));
                         ((IGeneratePreTestInitCodeOnce)step.AutoStep).ToCodeInitOnce(generatedTypesList, meth);
-                        generatedTypes.Add(step.AutoStep.GetType(), null);
+                        generatedTypes[step.AutoStep.GetType()] = null;
                     }
                 }
 
