@@ -44,7 +44,10 @@ namespace ArtOfTest.Common.Design.Data
 
         public CustomizableDataTable(System.IO.Stream stream)
         {
+            long start = stream.CanSeek ? stream.Position : 0;
             ReadXmlSchema(stream);
+            if (stream.CanSeek)
+                stream.Position = start;
             ReadXml(stream);
         }
 
