@@ -167,8 +167,8 @@ namespace ArtOfTest.Common.Design.Data
             {
                 string[] parts = fileString.Split('|');
                 connString = string.Format(CSV_CONNECTION,
-                    parts[1].TrimStart('\\'),
-                    Path.GetDirectoryName(Path.Combine(dataFolder, parts[0])));
+                    Path.GetDirectoryName(Path.Combine(dataFolder, parts[0])),
+                    parts[1].TrimStart('\\'));
 
             }
             else
