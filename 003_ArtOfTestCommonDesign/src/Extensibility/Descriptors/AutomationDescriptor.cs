@@ -1056,7 +1056,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
 
             if (this.UseStepWaitOnElementsTimout)
             {
-                DynamicReadOnlyProperties["WaitOnElementsTimeout"] = true;
+                DynamicReadOnlyProperties["WaitOnElementsTimeout"] = false;
             }
         }
 
