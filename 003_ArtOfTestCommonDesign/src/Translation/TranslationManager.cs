@@ -125,9 +125,9 @@ namespace ArtOfTest.Common.Design.Translation
 						order_dict.Add(translator_group.Order, list);
 					}
 
-					// Set by any enabled group, default groups included, and never cleared
+					// Set by any enabled group other than the default groups, and never cleared
 					// afterwards, even if groups are later disabled.
-					if (translator_group.Enabled)
+					if (translator_group.Enabled && !_defaultGroups.ContainsValue(translator_group))
 						_nonIntrinsicGroupEnabled = true;
 
 					// Handlers are attached once per group and never removed, so the groups keep
