@@ -111,7 +111,10 @@ namespace ArtOfTest.Common.Design.Translation
         {
             // Clearing all cached host versions makes every host rebuild on the next pass, even
             // when its state hash is unchanged.
-            _tempCache.Clear();
+            lock(this)
+            {
+                _tempCache.Clear();
+            }
             RequestMatch();
         }
 
@@ -123,10 +126,13 @@ namespace ArtOfTest.Common.Design.Translation
         /// </summary>
         public bool Contains(int key)
         {
-            // The lookup runs on a copy of the outer dictionary, so the matching thread adding or
-            // removing host versions cannot break enumeration here.
-            var tempCache = new Dictionary<string, Dictionary<int, TranslatorMatch>>(_tempCache);
-            return tempCache.Any(c => c.Value.ContainsKey(key));
+            // The lookup runs under the instance lock on a copy of the outer dictionary, so the
+            // matching thread adding or removing host versions cannot break enumeration here.
+            lock(this)
+            {
+                var tempCache = new Dictionary<string, Dictionary<int, TranslatorMatch>>(_tempCache);
+                return tempCache.Any(c => c.Value.ContainsKey(key));
+            }
         }
 
         /// <summary>
@@ -137,13 +143,16 @@ namespace ArtOfTest.Common.Design.Translation
         {
             // Returns the first host version holding the key. The same key in several versions is
             // not resolved here.
-            var tempCache = _tempCache.FirstOrDefault(d => d.Value.ContainsKey(key)).Value;
-            if(tempCache != null)
+            lock(this)
             {
-                return tempCache[key];
-            }
+                var tempCache = _tempCache.FirstOrDefault(d => d.Value.ContainsKey(key)).Value;
+                if(tempCache != null)
+                {
+                    return tempCache[key];
+                }
 
-            return null;
+                return null;
+            }
         }
 
         /// <summary>
@@ -205,6 +214,7 @@ namespace ArtOfTest.Common.Design.Translation
                 }
 
                 // Remove dirty stuff
+                lock(this)
                 foreach (var hostVersion in _tempCache.Keys.ToArray())
                 {
                     // Host versions not seen in this pass belong to changed or removed hosts and
@@ -582,10 +592,19 @@ namespace ArtOfTest.Common.Design.Translation
 
         public void DoWork(object context)
         {
-            PerformMatchingOnTree(_element);
-
-            // Done, signal event
-            _resetEvent.Set();
+            try
+            {
+                PerformMatchingOnTree(_element);
+            }
+            catch(Exception e)
+            {
+                TraceInfo.Error.ReportException(e, "Exception in MatchUnitOfWork.DoWork().");
+            }
+            finally
+            {
+                // Done, signal event
+                _resetEvent.Set();
+            }
         }
 
         #region Private Helpers
