@@ -285,6 +285,18 @@ namespace ArtOfTest.Common.Design.UI
                     {
                         SetValue(Double.Parse(textBox.Text));
                     }
+                    else if (_propertyType.Equals(typeof(Int64)))
+                    {
+                        SetValue(Int64.Parse(textBox.Text));
+                    }
+                    else if (_propertyType.Equals(typeof(UInt32)))
+                    {
+                        SetValue(UInt32.Parse(textBox.Text));
+                    }
+                    else if (_propertyType.Equals(typeof(UInt64)))
+                    {
+                        SetValue(UInt64.Parse(textBox.Text));
+                    }
                     else
                     {
                         SetValue(textBox.Text);
@@ -357,8 +369,9 @@ namespace ArtOfTest.Common.Design.UI
             _propertyInfo.SetValue(_descriptor, value, null);
             _propertyValue = value;
 
-            //If this is a nested descriptor such as the verification, then we
-            //don't need to update the description.
+            //The step's own descriptor refreshes the description through its
+            //PropertyChanged; a nested descriptor such as the verification
+            //doesn't, so its edits update the description here.
             if (!_descriptor.Equals(_uiStep.AutomationStep.AutoStep))
             {
                 _uiStep.UpdateDescription();
