@@ -191,11 +191,12 @@ namespace ArtOfTest.Common.Design.UI
         /// </summary>
         internal void AddChild(UserControl child, bool measureToInfinity = true)
         {
-            // Called from another thread, the content assignment is marshalled to the window's
+            // Called from another thread, the whole call is marshalled to the window's
             // dispatcher.
             if (!this.CheckAccess())
             {
-                Dispatcher.Invoke(new Action(() => { AppContent.Content = child; }));
+                Dispatcher.Invoke(new Action(() => { AddChild(child, measureToInfinity); }));
+                return;
             }
             else
             {
