@@ -99,8 +99,7 @@ namespace ArtOfTest.Common.Design.UI.RecordingSurface
                     }
                     else
                     {
-                        match = null;
-                        break;
+                        parent = parent.GetParent();
                     }
                 }
 
