@@ -410,7 +410,7 @@ namespace ArtOfTest.Common.Design.UI
                         ComboBoxItem item = new ComboBoxItem();
                         item.Content = GetTextAndStyle(false);
                         item.Style = (Style)FindResource("ParamUIComboBoxItem");
-                        paramUIcombo.Items.IndexOf(item);
+                        paramUIcombo.Items.Insert(0, item);
                         // With no value set, the first item is selected. Through SelectionChanged
                         // this assigns that item's value, unless its text equals DefaultText.
                         paramUIcombo.SelectedIndex = 0;
