@@ -62,7 +62,7 @@ namespace ArtOfTest.Common.Design.UI
 		/// </summary>
 		void _worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			Sentence[] sentences = (Sentence[])e.Result;
+			Sentence[] sentences = e.Error == null ? (Sentence[])e.Result : new Sentence[0];
 			if (_singleSelectMode)
 			{
 				SentenceListReadOnly.ItemsSource = sentences;
