@@ -93,6 +93,11 @@ namespace ArtOfTest.Common.Design.UI
         {
             _sentence = sentence;
             _paramVisuals.Clear();
+            foreach (Control control in _uiParamLookup.Values)
+            {
+                xRuleUI.Children.Remove(control);
+            }
+            _uiParamLookup.Clear();
 
             Initialize();
             return this;
