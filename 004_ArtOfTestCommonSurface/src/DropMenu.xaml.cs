@@ -115,8 +115,8 @@ namespace ArtOfTest.Common.Surface
             {
                 System.Windows.Forms.Screen scr = System.Windows.Forms.Screen.FromPoint(System.Windows.Forms.Cursor.Position);
                 Canvas.SetLeft(this, scr.Bounds.Left);
-                // Top is half the height minus 143; a 1080-pixel screen gives 397.
-                Canvas.SetTop(this, scr.Bounds.Height / 2 - 143);
+                // Top is the screen's top edge plus half the height minus 143; a 1080-pixel screen at zero gives 397.
+                Canvas.SetTop(this, scr.Bounds.Top + scr.Bounds.Height / 2 - 143);
             }
             else
             {
