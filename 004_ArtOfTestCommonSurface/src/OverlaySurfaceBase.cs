@@ -663,6 +663,8 @@ namespace ArtOfTest.Common.Surface
             {
                 _currentEffect.Finished -= new EventHandler<HighlightInfoArgs>(_currentEffect_Finished);
                 _effectLoaded = false;
+                _surface.SurfaceContainer.Children.Remove(_currentEffect as Canvas);
+                ShowHighlightSurface();
                 _currentEffect = null;
             }
             ClearHighlights();
