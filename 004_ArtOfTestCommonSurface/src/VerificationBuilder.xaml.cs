@@ -178,6 +178,9 @@ namespace ArtOfTest.Common.Surface
         {
             // An element must be selected. A SelectedIndex of -1 is not a key in _elementLookup.
             // Each time the tab opens, the "only selected" toggle is reset to unchecked.
+            if (this.LoadedElements.SelectedIndex < 0)
+                return;
+
             this.verificationViewContainer.Opacity = 1.0;
             this.btnAddToProject.Opacity = 1.0;
             this.verificationViewContainer.IsEnabled = true;
