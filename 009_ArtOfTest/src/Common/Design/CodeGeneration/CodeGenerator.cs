@@ -209,16 +209,14 @@ namespace ArtOfTest.Common.Design.CodeGeneration
                 var steps = new Dictionary<Type, object>();
                 foreach (AutomationStepBase step in test.Steps)
                 {
-                    // The type test is on the step wrapper, while the cast and the dictionary key
-                    // use step.AutoStep. Adding the same AutoStep type twice throws, and the catch
-                    // then returns an empty method.
-                    if (step is IGeneratePreTestInitCodeOnce)
+                    // The type test, the cast and the dictionary key all use step.AutoStep.
+                    if (step.AutoStep is IGeneratePreTestInitCodeOnce)
                     {
                         // Passes in the step types already set up before this one, so a step can
                         // skip init work already emitted; each type is added after its own init.
                         var requiredInitSteps = new ReadOnlyCollection<Type>(new List<Type>(steps.Keys));
                         ((IGeneratePreTestInitCodeOnce)step.AutoStep).ToCodeInitOnce(requiredInitSteps, testMethod);
-                        steps.Add(step.AutoStep.GetType(), null);
+                        steps[step.AutoStep.GetType()] = null;
                     }
                 }
 
@@ -416,7 +414,7 @@ namespace ArtOfTest.Common.Design.CodeGeneration
                                     "\"System.Data.OleDb\"")),
                                     new CodeAttributeArgument(new CodePrimitiveExpression(
                                      "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=\"|DataDirectory|\\" + dataInfo.DataProvider + "\";" +
-                                                "Extended Properties=&quot;Excel 12.0 Xml;HDR=YES&quot;")),
+                                                "Extended Properties=\"Excel 12.0 Xml;HDR=YES\"")),
                                     new CodeAttributeArgument(new CodePrimitiveExpression(
                                     dataInfo.DataTable)),
                                     new CodeAttributeArgument(new CodeSnippetExpression("DataAccessMethod.Sequential"))
