@@ -57,9 +57,9 @@ namespace ArtOfTest.Common.Design.Data
 
             if (testBindingInfo.LoadRecordsCount.HasValue)
             {
-                // The rows are removed from the cached table itself, not from a copy, so the limit
-                // lasts until the file is reloaded. For example, a limit of 3 on 10 rows leaves
-                // rows 0 to 2.
+                // The rows are removed from a copy, so the cached table keeps all its rows.
+                // For example, a limit of 3 on 10 rows leaves rows 0 to 2.
+                recordTable = recordTable.Copy();
                 while (recordTable.Rows.Count > testBindingInfo.LoadRecordsCount.Value)
                 {
                     recordTable.Rows.RemoveAt(testBindingInfo.LoadRecordsCount.Value);
@@ -77,6 +77,10 @@ namespace ArtOfTest.Common.Design.Data
         public override long GetDataCount(DataInfo testBindingInfo)
         {
             // This is the same because it's going against an in-memory view
+            if (string.IsNullOrEmpty(testBindingInfo.DataTable))
+            {
+                return _dataSet.Tables[0].Rows.Count;
+            }
             if (_dataSet.Tables.Contains(testBindingInfo.DataTable))
             {
                 return _dataSet.Tables[testBindingInfo.DataTable].Rows.Count;
@@ -130,9 +134,8 @@ namespace ArtOfTest.Common.Design.Data
                 }
                 else
                 {
-                    // Clear only removes rows, so tables and schema from the earlier file remain
-                    // and ReadXml merges into them.
-                    _dataSet.Clear();
+                    // Reset removes tables, relations and schema from the earlier file.
+                    _dataSet.Reset();
                 }
 
                 XmlReaderSettings settings = new XmlReaderSettings();
