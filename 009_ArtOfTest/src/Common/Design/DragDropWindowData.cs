@@ -203,6 +203,7 @@ namespace ArtOfTest.Common.Design
         int _scrollTop;
         int _scrollLeft;
 
+        [field: NonSerialized]
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         public void OnPropertyChanged(string propertyName)
