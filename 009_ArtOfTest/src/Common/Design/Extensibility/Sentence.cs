@@ -566,7 +566,7 @@ namespace ArtOfTest.Common.Design.Extensibility
 				if( serializeAttrs.Length == 1 )
 				{
 					var ser = serializeAttrs[ 0 ] as DataMemberAttribute;
-					if( Params.ContainsKey( ser.Name ) )
+					if( ser.Name != null && Params.ContainsKey( ser.Name ) )
 					{
 						// Now we store this param by the serialization name rather than the property name.
 						Params[ ser.Name ] = p;
