@@ -142,10 +142,9 @@ namespace ArtOfTest.Common.Design.Extensibility
 			}
 			else
 			{
-				// When the wait passes, the verification outcome is not consulted at all, so
-				// Passed is true even if the verification failed.
-				_passed = true;
-				_errorMessage = String.Empty;
+				// When the wait passes, the verification outcome decides Passed and the message.
+				_passed = _verificationOutcome.Passed;
+				_errorMessage = _passed ? String.Empty : _verificationOutcome.ErrorMessage;
 			}
 		}
 		#endregion
