@@ -199,6 +199,7 @@ namespace ArtOfTest.Common.Design.ProjectModel
                 }
 
                 OnPropertyChanged("Description");
+                OnPropertyChanged("CustomOrNormalDescription");
             }
         }
 
