@@ -468,7 +468,10 @@ namespace ArtOfTest.Common.Design.ProjectModel
                     }
                 }
             }
-            _ownerProject.RegenerateElementsCode();
+            if (_ownerProject != null)
+            {
+                _ownerProject.RegenerateElementsCode();
+            }
         }
 
         /// <summary>
