@@ -149,12 +149,15 @@ namespace ArtOfTest.Common.Design.Translation
             clone._tryAttributeCombinations = this._tryAttributeCombinations;
             clone._identificationsPerTag = new Dictionary<string, IdentificationDescriptorList>();
             // Each per-tag list is cloned so that the clone's lists can be reordered on their own.
-            // The descriptors inside them are still shared. This throws if the map is null, which
-            // is the case after the parameterless constructor.
-            foreach (KeyValuePair<string, IdentificationDescriptorList> attriKVP in this._identificationsPerTag)
+            // The descriptors inside them are still shared. A null map, which is the case after the
+            // parameterless constructor, leaves the clone with an empty map.
+            if (this._identificationsPerTag != null)
             {
-                IdentificationDescriptorList clonedList = (IdentificationDescriptorList)attriKVP.Value.Clone();
-                clone._identificationsPerTag.Add(attriKVP.Key, clonedList);
+                foreach (KeyValuePair<string, IdentificationDescriptorList> attriKVP in this._identificationsPerTag)
+                {
+                    IdentificationDescriptorList clonedList = (IdentificationDescriptorList)attriKVP.Value.Clone();
+                    clone._identificationsPerTag.Add(attriKVP.Key, clonedList);
+                }
             }
             return clone;
         }
