@@ -45,8 +45,8 @@ namespace ArtOfTest.Common.Design.UI {
         private static void OnUseTransitionChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
         }
         /// <summary>
-        /// Writing UIControl here sets the value it just received; nothing in this class acts on a
-        /// control change beyond the virtual hook.
+        /// Writing UIControl here sets the value it just received; after the virtual hook, a State
+        /// already set is applied to the new control.
         /// </summary>
         private static void OnControlChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
             GoToStateAction action = (GoToStateAction)d;
@@ -55,6 +55,9 @@ namespace ArtOfTest.Common.Design.UI {
 
             action.UIControl = leftControl;
             action.OnControlChanged(leftControl);
+            if(leftControl != null && action.State != null) {
+                action.OnStateChanged(action.State);
+            }
         }
 
         /// <summary>
@@ -72,9 +75,12 @@ namespace ArtOfTest.Common.Design.UI {
         protected virtual void OnControlChanged(Control control) {
         }
         /// <summary>
-        /// Assumes UIControl is already set; set it before State.
+        /// When UIControl is not set yet, the state is applied once it is assigned.
         /// </summary>
         protected virtual void OnStateChanged(VisualState state) {
+            if(UIControl == null) {
+                return;
+            }
             if(UIControl.IsLoaded) {
                 VisualStateManager.GoToState(UIControl, state.Name, UseTransition);
             }
@@ -89,7 +95,9 @@ namespace ArtOfTest.Common.Design.UI {
             UIControl.Loaded -= new RoutedEventHandler(UIControl_Loaded);
             // Reads State at load time, so only the latest state is applied, not the one that
             // subscribed.
-            VisualStateManager.GoToState((Control)sender, State.Name, UseTransition);
+            if(State != null) {
+                VisualStateManager.GoToState((Control)sender, State.Name, UseTransition);
+            }
         }
     }
 }
