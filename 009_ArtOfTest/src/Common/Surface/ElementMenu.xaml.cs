@@ -320,7 +320,7 @@ namespace ArtOfTest.Common.Surface
             // ExitApplication pops any remaining screens through GoBack. The last pop calls back
             // into ExitApplication, so the cleanup below can run twice. A second pass is harmless
             // because the collections are already empty.
-            if (_wizardStack.Count != 0)
+            while (_wizardStack.Count != 0)
             {
                 GoBack();
             }
