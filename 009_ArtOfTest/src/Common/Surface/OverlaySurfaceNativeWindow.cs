@@ -190,10 +190,11 @@ namespace ArtOfTest.Common.Surface
         {
             if (uiElement != null && routedEvent != null)
             {
-                // Mouse events are registered with Direct routing, so this private field is
-                // switched to Bubble for the duration of the raise. That lets handlers on
+                // Mouse enter and leave are registered with Direct routing, so this private field
+                // is switched to Bubble for the duration of the raise. That lets handlers on
                 // ancestors see events raised on an inner element. The change applies to the
                 // shared RoutedEvent object, not just this call.
+                RoutingStrategy originalStrategy = routedEvent.RoutingStrategy;
                 RoutingStrategyFieldInfo.SetValue(routedEvent, RoutingStrategy.Bubble);
 
                 RoutedEventArgs args;
@@ -216,9 +217,9 @@ namespace ArtOfTest.Common.Surface
 
                 uiElement.RaiseEvent(args);
 
-                // Direct is written back unconditionally, so if a handler throws, the event stays
-                // at Bubble.
-                RoutingStrategyFieldInfo.SetValue(routedEvent, RoutingStrategy.Direct);
+                // The original strategy is written back unconditionally, so if a handler throws,
+                // the event stays at Bubble.
+                RoutingStrategyFieldInfo.SetValue(routedEvent, originalStrategy);
             }
         }
     }
