@@ -22,12 +22,14 @@ namespace ArtOfTest.Common.Surface
     {        
         /// <summary>
         /// Loads the check list off the UI thread; only one load runs at a time, so an Initialize
-        /// that arrives while it is busy clears the list but starts no new load.
+        /// that arrives while it is busy clears the list and the new load starts when it ends.
         /// </summary>
         BackgroundWorker _worker;
 
         TranslationManager _manager;        
         ITargetElement _target;
+        // Target read by the worker; written only while the worker is idle.
+        ITargetElement _loadingTarget;
         List<string> _categories;
         IRecordingManager _recordingManager;
 
@@ -70,9 +72,10 @@ namespace ArtOfTest.Common.Surface
             _recordingManager = recordingManager;
             SentenceListBox.Items.Clear();
             // RunWorkerAsync throws if a run is already going, hence the IsBusy guard. When busy,
-            // the running load still fills the list for the target it read when it started.
+            // the completed handler starts a new load for the current target.
             if (!_worker.IsBusy)
             {
+                _loadingTarget = target;
                 _worker.RunWorkerAsync();
             }            
         }
@@ -181,11 +184,17 @@ namespace ArtOfTest.Common.Surface
 
         /// <summary>
         /// Runs back on the UI thread, so it is the place that creates controls. A failure in
-        /// DoWork makes e.Result throw here.
+        /// DoWork gives an empty list.
         /// </summary>
         void _worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            Sentence[] sentences = (Sentence[])e.Result;                        
+            if (_loadingTarget != _target)
+            {
+                _loadingTarget = _target;
+                _worker.RunWorkerAsync();
+                return;
+            }
+            Sentence[] sentences = e.Error == null ? (Sentence[])e.Result : new Sentence[0];
             // Categories are rebuilt from each load, and the builder reads them only after
             // VerificationLoaded fires below.
             _categories.Clear();
@@ -230,7 +239,7 @@ namespace ArtOfTest.Common.Surface
         /// </summary>
         private Sentence[] GetSentencesList()
         {
-           TranslatorMatch match = _manager.MatchTranslator(_target, TranslatorSupportTypes.Verification);
+           TranslatorMatch match = _manager.MatchTranslator(_loadingTarget, TranslatorSupportTypes.Verification);
 
             List<Type> verificationDescriptors = new List<Type>();
             List<Sentence> sentences = new List<Sentence>();
@@ -253,7 +262,7 @@ namespace ArtOfTest.Common.Surface
                 // Each descriptor type needs a public parameterless constructor for
                 // Activator.CreateInstance.
                 AutomationDescriptor descriptor = (AutomationDescriptor)Activator.CreateInstance(vType);
-                descriptor.Targets.Add(descriptor.PrimaryTargetKey, _target);
+                descriptor.Targets.Add(descriptor.PrimaryTargetKey, _loadingTarget);
 
                 Sentence s = Sentence.CreateNew(descriptor, false, false);
                 if (s != null)
