@@ -134,18 +134,23 @@ namespace ArtOfTest.Common.Surface
 
         /// <summary>
         /// Resets the selected-only toggle to off each time the tab opens, so the toggle state and
-        /// the icon start in step. An element must be selected: index -1 is not a key and the
-        /// lookup throws.
+        /// the icon start in step. With no element selected, the elements tab stays selected.
         /// </summary>
         private void SelectVerificationTab()
         {
+            HighlightInfo info;
+            if (_elementLookup == null || !_elementLookup.TryGetValue(LoadedElements.SelectedIndex, out info))
+            {
+                SelectElementTab();
+                return;
+            }
             verificationViewContainer.Opacity = 1;
             btnAddToProject.Opacity = 1;
             verificationViewContainer.IsEnabled = true;
             btnAddToProject.IsEnabled = true;
             this.chkEnableSentence.Source = _chkBoxUnCheckedState;
             _isChecked = false;
-            sentenceList.Initialize(_manager, _elementLookup[LoadedElements.SelectedIndex].Element, _recordingManger);
+            sentenceList.Initialize(_manager, info.Element, _recordingManger);
         }
 
         private void SelectElementTab()
