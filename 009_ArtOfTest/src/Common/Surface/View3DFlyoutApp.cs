@@ -142,9 +142,9 @@ namespace ArtOfTest.Common.Surface
         {
             try
             {
-                // Width is trimmed before negative X/Y are set to 0, so a rect at X=-10 keeps its
-                // size and can still overrun the image. CroppedBitmap then throws, and the catch
-                // turns that into an empty image instead of failing the whole view.
+                // Negative X/Y are set to 0 and the size is cut by the part that lay off the image.
+                // If CroppedBitmap still throws, the catch turns that into an empty image instead
+                // of failing the whole view.
                 if (rect.Width + rect.X > masterScreen.PixelWidth)
                 {
                     rect.Width = masterScreen.PixelWidth - rect.X;
@@ -155,10 +155,12 @@ namespace ArtOfTest.Common.Surface
                 }
                 if (rect.X < 0)
                 {
+                    rect.Width += rect.X;
                     rect.X = 0;
                 }
                 if (rect.Y < 0)
                 {
+                    rect.Height += rect.Y;
                     rect.Y = 0;
                 }
 
