@@ -647,7 +647,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
         /// <summary>
         /// Emits a property for a leaf element and records its find expression under the
-        /// descriptor's friendly name in the container's ExpressionDefinitions class. It also
+        /// property's name in the container's ExpressionDefinitions class. It also
         /// stores a reference built on the parent's VariableReference on both the node and its
         /// data.
         /// </summary>
@@ -668,7 +668,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
             AddCodeComment(property.Comments, node.ToString());
 
-            AddFindExpressionDefinition(elementDescriptor.FindExpressionInfo.FriendlyName, element.FindExpressions[0].Value, classDeclaration);
+            AddFindExpressionDefinition(property.Name, element.FindExpressions[0].Value, classDeclaration);
             // Define the Get method of the property.
             var findExpressions = new List<CodePrimitiveExpression>();
 
