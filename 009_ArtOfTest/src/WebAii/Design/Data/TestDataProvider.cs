@@ -154,7 +154,7 @@ namespace ArtOfTest.WebAii.Design.Data
             if (filename.Contains("|"))
             {
                 string[] values = filename.Split('|');
-                connString = string.Format(CSV_CONNECTION, values[1].TrimStart('\\'), Path.GetDirectoryName(Path.Combine(dataFolder, values[0])));
+                connString = string.Format(CSV_CONNECTION, Path.GetDirectoryName(Path.Combine(dataFolder, values[0])), values[1].TrimStart('\\'));
             }
             else
             {
