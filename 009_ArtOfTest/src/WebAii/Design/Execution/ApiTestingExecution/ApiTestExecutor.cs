@@ -53,13 +53,14 @@ namespace ArtOfTest.WebAii.Design.Execution.ApiTestingExecution
                 resultReader.ReadSetVariableMessage += OnReadSetVariableMessageHandler;
                 resultReader.ReadErrorMessage += OnReadErrorMessageHandler;
 
-                // Standard output is read completely before standard error, then the process is
-                // waited on; the runner's messages set variables while it runs.
+                // Standard error is read in the background while standard output is read, then the
+                // process is waited on; the runner's messages set variables while it runs.
                 using (var process = Process.Start(startInfo))
                 {
+                    var errorTask = process.StandardError.ReadToEndAsync();
                     resultReader.Read(process.StandardOutput);
 
-                    var errorOutput = process.StandardError.ReadToEnd();
+                    var errorOutput = errorTask.Result;
                     if (!string.IsNullOrEmpty(errorOutput))
                     {
                         Console.WriteLine(errorOutput);
