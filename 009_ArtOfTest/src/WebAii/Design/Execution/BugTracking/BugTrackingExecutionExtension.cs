@@ -109,6 +109,10 @@ namespace ArtOfTest.WebAii.Design.Execution.BugTracking
                     _failedSubTestStep = null;
                 }
             }
+            else if (!executionContext.ExecutingTestAsStep)
+            {
+                _failedSubTestStep = null;
+            }
         }
 
         private void SubmitBug(TestResult testResult, ProjectModel.AutomationStep step)
