@@ -12,16 +12,22 @@ namespace ArtOfTest.WebAii.Design.Execution
         /// Marked as a data contract, so the member names take part in serialization and renaming
         /// them affects stored filters.
         /// </summary>
+        [EnumMember]
         Equals, 
         
+        [EnumMember]
         NotEquals, 
 
+        [EnumMember]
         Contains, 
 
+        [EnumMember]
         NotContains, 
 
+        [EnumMember]
         StartsWith, 
 
+        [EnumMember]
         EndsWith
     }
 }
