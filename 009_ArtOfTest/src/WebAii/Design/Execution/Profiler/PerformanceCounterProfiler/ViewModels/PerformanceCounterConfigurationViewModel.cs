@@ -56,8 +56,11 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.
                 _configData = value as IDictionary<string, SampledPerformanceObject>;
 
                 // A value that is not an IDictionary of SampledPerformanceObject becomes null
-                // here, and SelectCountersInTree then throws when it enumerates Values.
-                SelectCountersInTree(_configData);
+                // here and is not applied to the tree.
+                if (_configData != null)
+                {
+                    SelectCountersInTree(_configData);
+                }
             }
         }
 
