@@ -154,7 +154,9 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler
             // serializer. the C'tor of this class aka cloning is no some random logic, but the object itself, which we want to persis 
             // using .NET object serializer formatters.
             // 
-            return ShallowClone();
+            var clonedServer = ShallowClone();
+            clonedServer.ProfilerPluginSettings = new Dictionary<Guid, IProfilerPluginConfigurationSettings>(this.ProfilerPluginSettings);
+            return clonedServer;
         }
 
 
