@@ -144,7 +144,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler.Storage
          {
             Samples = _samples.ToDictionary(kvp => kvp.Key.FullName.Replace(".", "%2E"), kvp =>kvp.Value),
             Configurations = _configurations.ToDictionary(kvp => kvp.Key.FullName.Replace(".", "%2E"), kvp => kvp.Value),
-            ServerEnumeratedSamples = _serverEnumeratedSamples.ToDictionary(kvp=>kvp.Key.ToString().Replace(".","%2E"),kvp=>kvp.Value),
+            ServerEnumeratedSamples = ServerEnumeratedSamples.ToDictionary(kvp=>kvp.Key.ToString().Replace(".","%2E"),kvp=>kvp.Value),
             Steps = _steps
 
          };
