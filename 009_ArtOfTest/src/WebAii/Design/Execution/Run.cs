@@ -84,7 +84,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                 Loader.LoadTranslatorGroups();
 
                 //execute the test
-                Test test = Project.LoadTest(fullTestPath)[0];
+                Test test = Project.LoadTest(fullTestPath);
 
                 // The binary has to exist only for tests with code-behind; otherwise the path is
                 // still used for the directories below.
