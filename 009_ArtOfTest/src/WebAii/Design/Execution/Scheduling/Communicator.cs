@@ -268,8 +268,8 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling
         }
 
         /// <summary>
-        /// Stops the ping timer but keeps the instance, so InitializeTimer restarts the disposed
-        /// timer instead of making a new one.
+        /// Stops and releases the ping timer, so InitializeTimer makes a new one on the next
+        /// connection.
         /// </summary>
         internal static void Dispose()
         {
@@ -278,6 +278,7 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling
                 timer.Stop();
                 timer.Elapsed -= timer_Elapsed;
                 timer.Dispose();
+                timer = null;
             }
             ConfigServiceChannelError = String.Empty;
             SchedulingServiceChannelError = String.Empty;
@@ -461,8 +462,11 @@ namespace ArtOfTest.WebAii.Design.Execution.Scheduling
                 IsSchedulingServiceChannelOpen = false;
                 OnServerDown();
                 // Pinging stops after the first failure and starts again only after a successful
-                // InitializeAsync.
-                timer.Stop();
+                // InitializeAsync. Dispose may have released the timer while the ping ran.
+                if (timer != null)
+                {
+                    timer.Stop();
+                }
             }
 
         }
