@@ -815,7 +815,7 @@ namespace ArtOfTest.WebAii.Design.Execution
                     }
                     else if (stepResult is LogicalStepResult)
                     {
-                        (stepResult as LogicalStepResult).InnerResult.PersistTestFailureResourcesOnDisk(projectResultsPath, resourceFolder);
+                        (stepResult as LogicalStepResult).InnerResult?.PersistTestFailureResourcesOnDisk(projectResultsPath, resourceFolder);
                     }
                     else if (!stepResult.HasImage)
                     {
@@ -950,6 +950,11 @@ namespace ArtOfTest.WebAii.Design.Execution
 
         private void AddStepDescriptions(Test test)
         {
+            if (test == null)
+            {
+                return;
+            }
+
             foreach (AutomationStep stepDescription in test.Steps)
             {
                 _notRunStepDescriptions.Add(stepDescription.Description);
