@@ -1568,6 +1568,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility.Descriptors
                             {
                                 // If any element is different, then 
                                 // break and return false.
+                                ret = false;
                                 break;
                             }
 
