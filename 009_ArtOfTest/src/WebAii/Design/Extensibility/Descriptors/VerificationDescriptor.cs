@@ -190,7 +190,7 @@ namespace ArtOfTest.WebAii.Design.Extensibility.Descriptors
         {
             // Checked before InitType, so a rejected Sync role leaves the current role unchanged.
             if (_sync == null &&
-                role == VerificationDescriptorRole.Sync)
+                role == VerificationDescriptorRole.Wait)
                 throw new ArgumentException("Verification descriptor does not implement ISync interface. It can not be assigned a Sync role.");
 
 
