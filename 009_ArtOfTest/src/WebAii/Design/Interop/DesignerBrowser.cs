@@ -81,10 +81,28 @@ namespace ArtOfTest.WebAii.Design.Interop
         {
             while (!_cancelThread)
             {
-                if (_requestQueue.Count > 0)
+                BrowserCommand request = null;
+                WebBrowserClass target = null;
+                lock (_requestQueue)
                 {
-                    _responseQueue.Enqueue(
-                        IECommandProcessor.ProcessCommand(_targetInstance, _requestQueue.Dequeue(), null));
+                    if (_requestQueue.Count > 0)
+                    {
+                        request = _requestQueue.Peek();
+                        target = _targetInstance;
+                    }
+                }
+                if (request != null)
+                {
+                    BrowserCommand response = IECommandProcessor.ProcessCommand(target, request, null);
+                    lock (_requestQueue)
+                    {
+                        // Posted only while the request is still pending.
+                        if (_requestQueue.Count > 0 && object.ReferenceEquals(_requestQueue.Peek(), request))
+                        {
+                            _requestQueue.Dequeue();
+                            _responseQueue.Enqueue(response);
+                        }
+                    }
                 }
                 Thread.Sleep(CHECKINTERVAL);
                 // Pumps messages on this thread while it idles between commands.
@@ -94,7 +112,11 @@ namespace ArtOfTest.WebAii.Design.Interop
 
         private static bool IsCommandCompleted(object o)
         {
-            bool isdone = _responseQueue.Count > 0;
+            bool isdone;
+            lock (_requestQueue)
+            {
+                isdone = _responseQueue.Count > 0;
+            }
             return isdone;
         }
 
@@ -103,18 +125,27 @@ namespace ArtOfTest.WebAii.Design.Interop
         /// </summary>
         private static BrowserCommand ProcessCommandProxy(WebBrowserClass ieInstance, BrowserCommand request)
         {
-            _targetInstance = ieInstance;
-            _requestQueue.Enqueue(request);
+            lock (_requestQueue)
+            {
+                _targetInstance = ieInstance;
+                _requestQueue.Enqueue(request);
+            }
             ((WaitAsync)_wait).For(new Predicate<object>(IsCommandCompleted), false, null, COMMAND_TIMEOUT);
             if (_wait.SyncWaitResult.ResultType == WaitResultType.Completed)
             {
-                return _responseQueue.Dequeue();
+                lock (_requestQueue)
+                {
+                    return _responseQueue.Dequeue();
+                }
             }
 
             // On timeout both queues are emptied so a late or stale response is not handed to the
             // next command.
-            _requestQueue.Clear();
-            _responseQueue.Clear();
+            lock (_requestQueue)
+            {
+                _requestQueue.Clear();
+                _responseQueue.Clear();
+            }
 
             Utils.LogError(ComponentType.RecordingSurface, "ProcessComandProxy", string.Format("Error: '{0}', Details: {1} ", _wait.SyncWaitResult.ResultType.ToString(), _wait.SyncWaitResult.Error));
 
@@ -132,7 +163,7 @@ namespace ArtOfTest.WebAii.Design.Interop
             // low word of WParam.
             if (msg.Msg == NativeConsts.WM_PARENTNOTIFY)
             {
-                if (e.Message.WParam.ToInt32() == NativeConsts.WM_DESTROY)
+                if ((int)(e.Message.WParam.ToInt64() & 0xFFFF) == NativeConsts.WM_DESTROY)
                 {
                     // Suppressed while Close is running so a self-initiated close does not raise
                     // WindowClosed.
@@ -293,8 +324,7 @@ namespace ArtOfTest.WebAii.Design.Interop
                 Marshal.ReleaseComObject(_browserClass);
                 _wndProcHook.DestroyHandle();
             }
-            // Reset on every call, so a later Close runs the teardown again.
-            _inclosing = false;
+            // Left set, so a later Close does not run the teardown again.
         }
 
         public int ScrollLeft
