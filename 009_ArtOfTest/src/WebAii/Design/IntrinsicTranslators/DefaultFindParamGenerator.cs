@@ -30,7 +30,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
 
         /// <summary>
         /// Walks the scheme's descriptors in order. It stops at the first parameter that is unique,
-        /// or at the first descriptor at all when uniqueness checking is off. Failing that it tries
+        /// or at the first descriptor that gives a parameter when uniqueness checking is off. Failing that it tries
         /// attribute combinations and then an XPath from a nearby id or name. Object and embed tags
         /// always use tag index.
         /// </summary>
@@ -108,7 +108,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators
 
                     // A tag-index parameter never stops the loop here, so later descriptors still
                     // get their turn.
-                    if (_scheme.CheckFindParamUniqueness == false || (param != null && param.Type != FindType.TagIndex && CheckForUniqueness(element, param)))
+                    if ((_scheme.CheckFindParamUniqueness == false && param != null) || (param != null && param.Type != FindType.TagIndex && CheckForUniqueness(element, param)))
                     {
                         break;
                     }
