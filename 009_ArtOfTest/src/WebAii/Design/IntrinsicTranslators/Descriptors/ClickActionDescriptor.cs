@@ -164,15 +164,18 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             }
             else
             {
-                // The generated file-input branch tests only FireFox at run time, while Execute
-                // also takes the mouse path for NS and Chrome.
+                // The generated file-input branch takes the mouse path for FireFox and Chrome
+                // at run time, as Execute does.
                 if (ElementDescriptors["target"].HtmlControlType == typeof(HtmlInputFile))
                 {
                     
                     CodeExpression targetExpression = CreateElementReference("target");
                     var ifStatement = new CodeConditionStatement();
                     var browserVariable = new CodeVariableReferenceExpression("ActiveBrowser");
-                    var compareExpression = new CodeBinaryOperatorExpression(new CodePropertyReferenceExpression(browserVariable, "BrowserType"), CodeBinaryOperatorType.ValueEquality, new CodeSnippetExpression("BrowserType.FireFox"));
+                    var compareExpression = new CodeBinaryOperatorExpression(
+                        new CodeBinaryOperatorExpression(new CodePropertyReferenceExpression(browserVariable, "BrowserType"), CodeBinaryOperatorType.ValueEquality, new CodeSnippetExpression("BrowserType.FireFox")),
+                        CodeBinaryOperatorType.BooleanOr,
+                        new CodeBinaryOperatorExpression(new CodePropertyReferenceExpression(browserVariable, "BrowserType"), CodeBinaryOperatorType.ValueEquality, new CodeSnippetExpression("BrowserType.Chrome")));
                     ifStatement.Condition = compareExpression;
                     var setWindowStatement = new CodeMethodInvokeExpression(new CodePropertyReferenceExpression(browserVariable, "Window"), "SetFocus");
                     ifStatement.TrueStatements.Add(setWindowStatement);
