@@ -57,9 +57,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             CodeCommentStatement comment = new
                 CodeCommentStatement("Coded Step From Test");
 
-            // The snippet is emitted only as a comment, so it never runs from the generated code.
-            // Execute is empty too, so the step does nothing at run time.
-            CodeCommentStatement code = new CodeCommentStatement(_code);
+            // The snippet is emitted as a statement, so it runs from the generated code.
+            // Execute is empty: a run calls the step's method in the code-behind instead.
+            CodeSnippetStatement code = new CodeSnippetStatement(_code);
             TestMethod.Statements.Add(comment);
             TestMethod.Statements.Add(code);
         }
