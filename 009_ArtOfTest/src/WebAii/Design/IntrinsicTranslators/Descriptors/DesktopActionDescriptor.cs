@@ -106,7 +106,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             // The rectangle is read fresh at run time, so a percentage offset follows the
             // element's current size rather than its size when the step was recorded.
             var currentRect = target.GetRectangle();
-            Point clickOffset = CalculateClickOffset(currentRect, _offSet);
+            Point clickOffset = _offSet != null ? CalculateClickOffset(currentRect, _offSet) : Point.Empty;
 
             // Every case except Wheel passes the element rectangle, the computed offset and the
             // offset reference. Wheel turns at the current pointer position using only delta and
