@@ -141,10 +141,13 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         public ScrollToVisibleType ScrollToVisibleType
         {
             get { return _scrollToVisibleType; }
-            // Setting the type does not set ScrollTypeSet. Execute keeps using the default
-            // overload until that flag is true.
+            // Changing the type marks it as chosen, so Execute and ToCode use the chosen type.
             set
             {
+                if (_scrollToVisibleType != value)
+                {
+                    _scrollTypeSet = true;
+                }
                 _scrollToVisibleType = value;
                 OnPropertyChanged("ScrollToVisibleType");
             }
