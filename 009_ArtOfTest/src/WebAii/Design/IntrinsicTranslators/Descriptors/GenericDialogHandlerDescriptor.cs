@@ -149,9 +149,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             CodeObjectCreateExpression createStmt = new CodeObjectCreateExpression("GenericDialog",
                 new CodeExpression[]
                     {
-                        new CodeSnippetExpression(browserType), new CodeSnippetExpression("\"" + _dialogTitle + "\""),
+                        new CodeSnippetExpression(browserType), new CodePrimitiveExpression(_dialogTitle ?? string.Empty),
                         new CodePrimitiveExpression(_matchPartialTitle),
-                        new CodeSnippetExpression("\"" + _childWindowTextContent + "\"")
+                        new CodePrimitiveExpression(_childWindowTextContent ?? string.Empty)
                     });
 
             CodeVariableDeclarationStatement varDeclStmt =
