@@ -340,8 +340,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 			}
 		}
 		/// <summary>
-		/// Generated code passes _timeout to ConnectIEDialog where Execute passes
-		/// InitializationTimeIE, and its WaitForNewBrowserConnect call has no caption argument.
+		/// Generated code passes InitializationTimeIE to ConnectIEDialog as Execute does, but
+		/// its WaitForNewBrowserConnect call has no caption argument.
 		/// </summary>
 		public override void ToCode()
 		{
@@ -361,7 +361,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 						new CodeExpressionStatement(base.InvokeMethod(refIeActions, false, "ConnectIEDialog", this.GetProjectLanguage(), new object[]
 						{
 							this._ieDialogCaption,
-							this._timeout
+							this.InitializationTimeIE
 						}))
 					});
 					TestMethod.Statements.Add(condStatement);
