@@ -114,8 +114,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
 		}
 		public override string ToString()
 		{
-			// Throws when GetSelectedStyle returns null, for example when Category is All.
-			string arg = this.GetSelectedStyle().ToString();
+			// The style part is empty when GetSelectedStyle returns null, for example when Category is All.
+			string arg = Convert.ToString(this.GetSelectedStyle());
 			return string.Format("{0}:{1}", this.Category.ToString(), arg);
 		}
 		/// <summary>
