@@ -107,49 +107,57 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                 return;
             }
 
-            AutomationElement element = sender as AutomationElement;
-            if (element == null)
-                return;
-
-            // Ignored until OnStructureChanged has seen the full set of prompt buttons.
-            if (!_handleOtherDialogs)
-                return;
-
-            string pressedNotificationBarText = e.NewValue as string;
-            if (element.Current.Name != "Notification bar Text"
-                || String.IsNullOrEmpty(pressedNotificationBarText))
-                return;
-
-            if (_ie9DownloadRegex.IsMatch(pressedNotificationBarText))
+            try
             {
-                // the notification bar detected
+                AutomationElement element = sender as AutomationElement;
+                if (element == null)
+                    return;
 
-                _notificationBar = element.GetControlParent();
-                // No Save As file name was captured, so the name is cut from the bar text and
-                // placed in the default download folder.
-                if (_fileName == null)
+                // Ignored until OnStructureChanged has seen the full set of prompt buttons.
+                if (!_handleOtherDialogs)
+                    return;
+
+                string pressedNotificationBarText = e.NewValue as string;
+                if (element.Current.Name != "Notification bar Text"
+                    || String.IsNullOrEmpty(pressedNotificationBarText))
+                    return;
+
+                if (_ie9DownloadRegex.IsMatch(pressedNotificationBarText))
                 {
-                    // Give back the storage path
-                    // "Do you want to open or save Setup(1).exe (77.9 MB) from <site>?"
-                    int start = IEStrings.DownloadHasCompletedPattern.IndexOf(".+");
+                    // the notification bar detected
 
-                    // The length arithmetic assumes the pattern holds ".+" once and that the text
-                    // around it in the pattern is two characters longer than its matched form;
-                    // otherwise the slice is off.
-                    string fileNameFromNotificationBar = pressedNotificationBarText.Substring(start, pressedNotificationBarText.Length - IEStrings.DownloadHasCompletedPattern.Length + 2);
-                    string defaultSavingDirectory = IEStrings.GetDefaultDownloadPath();
+                    _notificationBar = element.GetControlParent();
+                    // No Save As file name was captured, so the name is cut from the bar text and
+                    // placed in the default download folder.
+                    if (_fileName == null)
+                    {
+                        // Give back the storage path
+                        // "Do you want to open or save Setup(1).exe (77.9 MB) from <site>?"
+                        int start = IEStrings.DownloadHasCompletedPattern.IndexOf(".+");
 
-                    if (fileNameFromNotificationBar != null && defaultSavingDirectory != null)
-                        _fileName = Path.Combine(defaultSavingDirectory, fileNameFromNotificationBar);
+                        // The length arithmetic assumes the pattern holds ".+" once and that the text
+                        // around it in the pattern is two characters longer than its matched form;
+                        // otherwise the slice is off.
+                        string fileNameFromNotificationBar = pressedNotificationBarText.Substring(start, pressedNotificationBarText.Length - IEStrings.DownloadHasCompletedPattern.Length + 2);
+                        string defaultSavingDirectory = IEStrings.GetDefaultDownloadPath();
+
+                        if (fileNameFromNotificationBar != null && defaultSavingDirectory != null)
+                            _fileName = Path.Combine(defaultSavingDirectory, fileNameFromNotificationBar);
+                    }
+
+                    // A bare file name from the Save As combo box gets the Save As directory in front
+                    // of it.
+                    if (_fileName != null && _path != null && string.IsNullOrEmpty(Path.GetDirectoryName(_fileName)))
+                        _fileName = Path.Combine(_path, _fileName);
+
+                    // _fileName can still be null here when the default download folder is unknown.
+                    HandleDialogDetection(_fileName, DialogButton.Save);
                 }
-
-                // A bare file name from the Save As combo box gets the Save As directory in front
-                // of it.
-                if (_fileName != null && _path != null && string.IsNullOrEmpty(Path.GetDirectoryName(_fileName)))
-                    _fileName = Path.Combine(_path, _fileName);
-
-                // _fileName can still be null here when the default download folder is unknown.
-                HandleDialogDetection(_fileName, DialogButton.Save);
+            }
+            catch (ElementNotAvailableException)
+            {
+                // The prompt or bar can close while its elements are being read; such events are dropped.
+                return;
             }
         }
 
