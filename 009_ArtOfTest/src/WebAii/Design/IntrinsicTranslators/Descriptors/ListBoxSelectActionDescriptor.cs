@@ -194,9 +194,9 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                         selectedIndexValues.Add(item.Index);
                     }
                     // Several items go through MultiSelectByIndex, which takes no event flag, so
-                    // InvokeSelectionChanged affects only single selection. With no items,
-                    // FirstOrDefault yields index 0.
-                    if (selectedIndexValues.Count > 1)
+                    // InvokeSelectionChanged affects only single selection. An empty list also
+                    // goes through MultiSelectByIndex.
+                    if (selectedIndexValues.Count != 1)
                     {
                         selectControl.MultiSelectByIndex(selectedIndexValues.ToArray());
                     }
@@ -211,8 +211,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                     {
                         selectedTextValues.Add(item.Text);
                     }
-                    // With no items, FirstOrDefault yields null text.
-                    if (selectedTextValues.Count > 1)
+                    // An empty list also goes through MultiSelectByText.
+                    if (selectedTextValues.Count != 1)
                     {
                         selectControl.MultiSelectByText(selectedTextValues.ToArray());
                     }
@@ -227,8 +227,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
                     {
                         selectedStringValues.Add(item.Value);
                     }
-                    // With no items, FirstOrDefault yields a null value.
-                    if (selectedStringValues.Count > 1)
+                    // An empty list also goes through MultiSelectByValue.
+                    if (selectedStringValues.Count != 1)
                     {
                         selectControl.MultiSelectByValue(selectedStringValues.ToArray());
                     }
