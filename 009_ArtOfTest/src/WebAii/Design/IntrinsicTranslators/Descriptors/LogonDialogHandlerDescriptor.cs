@@ -154,8 +154,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
             CodeObjectCreateExpression createStmt = new CodeObjectCreateExpression("LogonDialog",
                 new CodeExpression[]
                     {
-                        new CodeSnippetExpression("ActiveBrowser"), new CodeSnippetExpression("\"" + _userName + "\""),
-                        new CodeSnippetExpression("\"" + _password + "\""),
+                        new CodeSnippetExpression("ActiveBrowser"), new CodePrimitiveExpression(_userName ?? string.Empty),
+                        new CodePrimitiveExpression(_password ?? string.Empty),
                         new CodeSnippetExpression(HandleButton.GetType().Name + "." + HandleButton.ToString())
                     });
 
