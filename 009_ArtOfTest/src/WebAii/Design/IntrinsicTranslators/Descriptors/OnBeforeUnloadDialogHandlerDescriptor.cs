@@ -28,8 +28,8 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors
         private void OnDeserializing(StreamingContext sc)
         {
             // Deserialization skips the constructor, so defaults are set here before stored
-            // members are applied; DialogType is set to Logon here, not OnBeforeUnload.
-            this.DialogType = DialogType.Logon;
+            // members are applied; DialogType is set to OnBeforeUnload here.
+            this.DialogType = DialogType.OnBeforeUnload;
             this.HandleButton = DialogButton.OK;
         }
 
