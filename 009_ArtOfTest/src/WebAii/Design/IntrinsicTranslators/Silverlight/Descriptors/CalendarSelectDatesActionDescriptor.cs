@@ -175,7 +175,12 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
          }
          else
          {
-            CodeExpression dates = null;
+            List<CodeExpression> items = new List<CodeExpression>();
+            foreach (System.DateTime d in _selectedDates)
+            {
+               items.Add(new CodeObjectCreateExpression(typeof(System.DateTime), new CodePrimitiveExpression(d.Ticks)));
+            }
+            CodeExpression dates = new CodeObjectCreateExpression(typeof(List<System.DateTime>), new CodeArrayCreateExpression(typeof(System.DateTime), items.ToArray()));
             TestMethod.Statements.Add(new CodeMethodInvokeExpression(method, new CodeExpression[] { 
                new CodePrimitiveExpression(SimulateRealUser),
                dates,
