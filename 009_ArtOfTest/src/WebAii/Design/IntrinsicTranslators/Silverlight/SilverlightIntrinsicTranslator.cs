@@ -44,46 +44,47 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight
                         int x = command.XYOffset.X;
                         int y = command.XYOffset.Y;
 
-                        // Shifts x and y from the named reference point toward the upper-left
-                        // corner by half or all of the width and height.
+                        // Re-bases x and y from the named reference point onto the upper-left
+                        // corner by adding half or all of the width and height, as playback adds
+                        // the offset to the reference point (Mouse.CalculateOffset).
                         switch (command.XYOffset.OffsetReference)
                         {
                             case OffsetReference.AbsoluteCenter:
-                                x = (int)Math.Round(x - (rect.Width / 2));
-                                y = (int)Math.Round(y - (rect.Height / 2));
+                                x = (int)Math.Round(x + (rect.Width / 2));
+                                y = (int)Math.Round(y + (rect.Height / 2));
                                 break;
                             case OffsetReference.BottomCenter:
-                                x = (int)Math.Round(x - (rect.Width / 2));
-                                y = (int)Math.Round(y - (rect.Height));
+                                x = (int)Math.Round(x + (rect.Width / 2));
+                                y = (int)Math.Round(y + (rect.Height));
                                 break;
                             case OffsetReference.BottomLeftCorner:
-                                y = (int)Math.Round(y - (rect.Height));
+                                y = (int)Math.Round(y + (rect.Height));
                                 break;
                             case OffsetReference.BottomRightCorner:
-                                x = (int)Math.Round(x - (rect.Width));
-                                y = (int)Math.Round(y - (rect.Height));
+                                x = (int)Math.Round(x + (rect.Width));
+                                y = (int)Math.Round(y + (rect.Height));
                                 break;
                             case OffsetReference.LeftCenter:
-                                y = (int)Math.Round(y - (rect.Height / 2));
+                                y = (int)Math.Round(y + (rect.Height / 2));
                                 break;
                             case OffsetReference.RightCenter:
-                                x = (int)Math.Round(x - (rect.Width));
-                                y = (int)Math.Round(y - (rect.Height / 2));
+                                x = (int)Math.Round(x + (rect.Width));
+                                y = (int)Math.Round(y + (rect.Height / 2));
                                 break;
                             case OffsetReference.TopCenter:
-                                x = (int)Math.Round(x - (rect.Width / 2));
+                                x = (int)Math.Round(x + (rect.Width / 2));
                                 break;
                             case OffsetReference.TopRightCorner:
-                                x = (int)Math.Round(x - (rect.Width));
+                                x = (int)Math.Round(x + (rect.Width));
                                 break;
                             case OffsetReference.TopLeftCorner:
                                 break;
                         }
 
-                        // Percentages are computed from the captured X and Y against the element
+                        // Percentages are computed from the adjusted X and Y against the element
                         // size, e.g. X 50 on a 200-wide element gives 25.
-                        int percentC = (int)Math.Round((command.XYOffset.X / rect.Width) * 100);
-                        int percentR = (int)Math.Round((command.XYOffset.Y / rect.Height) * 100);
+                        int percentC = (int)Math.Round((x / rect.Width) * 100);
+                        int percentR = (int)Math.Round((y / rect.Height) * 100);
 
                         // The stored point is always upper-left based and in percent once
                         // converted.
