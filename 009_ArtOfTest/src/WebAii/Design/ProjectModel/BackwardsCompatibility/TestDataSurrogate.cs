@@ -509,7 +509,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility
                 }
                 else
                 {
-                    return null;
+                    return new ElementDescriptor(
+                        backData.Name,
+                        backData.Region,
+                        backData.Page,
+                        backData.Frame,
+                        backData.FindExpression,
+                        backData.HtmlControlType,
+                        backData.IsIndependent,
+                        backData.DomStateKey);
                 }
             }
             else if (obj is List<BackwardsCompatibleElementDescriptorData> && 
