@@ -238,7 +238,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                     desc.OwnerTest.NotifyElementNameChange(desc);
             }
 
-            _ownerProject.RegenerateElementsCode();
+            if (_ownerProject != null)
+            {
+                _ownerProject.RegenerateElementsCode();
+            }
         }
 
         public override bool Equals(object obj)
