@@ -106,7 +106,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                 _taskDispatcher = null;
             }
 
-            _mergedTests = null;
+            _mergedTests = new List<Guid>();
         }
 
         public void RefreshElements()
@@ -369,8 +369,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
         {
             ElementsTree elementsTree = ElementsTree;
 
-            // Each test's elements are replaced at most once. The ids are kept until Clear sets
-            // the list to null.
+            // Each test's elements are replaced at most once. The ids are kept until Clear resets
+            // the list.
             if (_mergedTests.Contains(test.UniqueId))
                 return;
 
