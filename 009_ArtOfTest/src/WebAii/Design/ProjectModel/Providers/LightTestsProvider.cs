@@ -1170,9 +1170,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
             foreach (var part in pathParts)
             {
                 currPath = Path.Combine(currPath, part);
-                // Once a segment already exists, parent is not moved forward to it. A missing
-                // folder below an existing one is then attached to the last folder that was
-                // created, or to the root.
+                // Once a segment already exists, parent moves forward to it, so a missing folder
+                // below an existing one is attached to its real parent.
                 currFolder = projectFolders.FirstOrDefault(f => f.Path == currPath);
 
                 if (currFolder == null)
@@ -1190,6 +1189,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                         Project.UserSettings.ExcludedFiles.Remove(currFolder.RelativePath);
                     }
                 }
+
+                parent = currFolder;
             }
         }
 
