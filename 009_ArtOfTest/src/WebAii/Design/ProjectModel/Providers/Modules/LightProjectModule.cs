@@ -24,6 +24,14 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.Modules
         FileSystemProvider _fileSystemProvider;
 
         /// <summary>
+        /// Elements whose dirty handlers this module attached, so CleanUp can detach them even
+        /// after the provider's refresh copy has been cleared. Both lists are guarded by a lock on
+        /// _hookedLightTests.
+        /// </summary>
+        readonly List<LightTest> _hookedLightTests = new List<LightTest>();
+        readonly List<LightCodeFile> _hookedLightCodeFiles = new List<LightCodeFile>();
+
+        /// <summary>
         /// LightTestLoaded, LightCodeFileLoaded, LightTestsLoaded, LightProjectLoaded,
         /// FolderDiscovered and ProjectElementManuallyDeleted are raised on whatever thread the
         /// file system provider raises them from. Only the deleting and moved events are marshalled
@@ -290,11 +298,20 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.Modules
         {
             // Detaching here stops the light elements, which outlive this module, from keeping it
             // alive and from calling into it after clean-up.
-            foreach (var item in LightProjectElements.OfType<LightTest>())
+            List<LightTest> hookedTests;
+            List<LightCodeFile> hookedCodeFiles;
+            lock (_hookedLightTests)
+            {
+                hookedTests = new List<LightTest>(_hookedLightTests);
+                hookedCodeFiles = new List<LightCodeFile>(_hookedLightCodeFiles);
+                _hookedLightTests.Clear();
+                _hookedLightCodeFiles.Clear();
+            }
+            foreach (var item in hookedTests)
             {
                 item.DirtyStateChanged -= OnLightTestDirtyStateChanged;
             }
-            foreach (var item in LightProjectElements.OfType<LightCodeFile>())
+            foreach (var item in hookedCodeFiles)
             {
                 item.DirtyStateChanged -= OnLightCodeFileDirtyStateChanged;
             }
@@ -360,6 +377,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.Modules
         protected virtual void OnLightTestLoaded(LightTest lightTest)
         {
             lightTest.DirtyStateChanged += OnLightTestDirtyStateChanged;
+            lock (_hookedLightTests)
+            {
+                _hookedLightTests.Add(lightTest);
+            }
 
             // Only for tests that appear after the initial load, such as newly created or imported
             // ones. The parent folder is checked out and its state refreshed before the test is
@@ -384,6 +405,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.Modules
         protected virtual void OnLightCodeFileLoaded(LightCodeFile lightCodeFile)
         {
             lightCodeFile.DirtyStateChanged += OnLightCodeFileDirtyStateChanged;
+            lock (_hookedLightTests)
+            {
+                _hookedLightCodeFiles.Add(lightCodeFile);
+            }
             if (_isProjectLoaded && SourceControlProvider != null && SourceControlProvider.IsConnected)
             {
                 SourceControlProvider.CheckOutFile(lightCodeFile.Parent.Path);
