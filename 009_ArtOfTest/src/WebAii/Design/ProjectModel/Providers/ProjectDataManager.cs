@@ -304,8 +304,11 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
 			}
 			else
 			{
-                // This branch reads OwnerProject without a null check, unlike the success branch.
-                this.OwnerProject.UserSettings.IsOnline = false;
+                // Like the success branch, this branch only touches OwnerProject when it is set.
+                if (this.OwnerProject != null)
+                {
+                    this.OwnerProject.UserSettings.IsOnline = false;
+                }
 
                 return false;
 			}
