@@ -468,6 +468,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers.SourceControl
 
         protected virtual void RequestGoingOffline(string message)
         {
+            if (SourceControl == null) return;
             // Stays connected if the server refused to disconnect.
             IsConnected = !SourceControl.DisconnectFromServer();
             if (!string.IsNullOrWhiteSpace(message)) LastError = message;
