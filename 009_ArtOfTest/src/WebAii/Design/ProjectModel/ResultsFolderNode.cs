@@ -25,8 +25,8 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// </summary>
         private object updatingResultsLock = new object();
         /// <summary>
-        /// Set by InterruptLoadingResults and never reset in the code shown, so once set every
-        /// later scan loop on this node returns an empty list.
+        /// Set by InterruptLoadingResults and reset when a reload or timespan load starts, so it
+        /// only stops a scan loop that is already running on this node.
         /// </summary>
         private bool interruptLoading;
         private readonly ITestListResultCombinator combinator;
@@ -122,6 +122,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
             // All the clearing, scanning and adding below happen under the lock, so readers of
             // ResultNodes between steps see a half-built list only if they do not take it.
             lock (this.updatingResultsLock) {
+                this.interruptLoading = false;
                 // Do not try to repopulate if folder is gone
                 if (!Directory.Exists(this.FilePath))
                 {
@@ -270,6 +271,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         {
             lock (this.updatingResultsLock)
             {
+                this.interruptLoading = false;
                 var resultNodes = new List<RunResultNode>();
 
                 // Strict bounds here, unlike ReloadResults: a result ending exactly on startDate
