@@ -40,7 +40,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         private bool saveOnRename;
         private readonly ITestListResultCombinator _combinator;
         private readonly CloudStorageCredentials _creds;
-        private readonly CancellationTokenSource _cancelTokenSource = new CancellationTokenSource();
+        private CancellationTokenSource _cancelTokenSource = new CancellationTokenSource();
 
         /// <summary>
         /// The six image byte arrays are static but are rebuilt from resources every time any node
@@ -314,8 +314,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         public void CancelDownload()
         {
             // One token source serves all downloads and lookups of this node. Once cancelled, it
-            // stays cancelled for the node's lifetime.
-            _cancelTokenSource.Cancel();
+            // is replaced by a fresh one for later calls.
+            var cancelled = _cancelTokenSource;
+            _cancelTokenSource = new CancellationTokenSource();
+            cancelled.Cancel();
         }
 
         public async Task<RunResult> DownloadResultAsync(bool getAttachments, bool assignToRunResultNode = true)
