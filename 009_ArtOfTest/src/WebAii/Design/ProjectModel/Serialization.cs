@@ -182,7 +182,9 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                     // The buffer size comes from the input. A negative length throws
                     // OverflowException.
                     byte[] uncompData = new byte[total];
-                    DecompressionStream.Read(uncompData, 0, uncompData.Length);
+                    int offset = 0, read;
+                    while (offset < uncompData.Length && (read = DecompressionStream.Read(uncompData, offset, uncompData.Length - offset)) > 0)
+                        offset += read;
                     DecompressionStream.Close();
                     compfile.Close();
                     str = System.Text.Encoding.ASCII.GetString(uncompData);
