@@ -151,6 +151,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                             // Processes a test list, including syncronizing it with any existing thumbnail
                             Action<string> processorAction = (strFilePathParam) =>
                             {
+                                bool actionQueued = false;
                                 try
                                 {
                                     TestList testList = TestList.LoadFromFile(strFilePathParam);
@@ -210,7 +211,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                                     if (bWait)
                                         action();
                                     else
+                                    {
                                         Application.Current.Dispatcher.BeginInvoke(action);
+                                        actionQueued = true;
+                                    }
                                 }
                                 catch (Exception ex)
                                 {
@@ -222,7 +226,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                                 }
                                 finally
                                 {
-                                    if (bWait)
+                                    if (bWait || !actionQueued)
                                  // This is especially significant when there are 100+ test list files (which is what we have on the main Test Studio sample project),
                                  // in which case there could be contention for resources amongst the numerous threads.
                                     countdownEvent.Signal();
