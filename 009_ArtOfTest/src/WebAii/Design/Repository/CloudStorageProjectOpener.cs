@@ -201,6 +201,11 @@ namespace ArtOfTest.WebAii.Design.Repository
         private async Task<IStorageDocument<Project>> DownloadProjectLocally(IStorageDocument<Telerik.TestStudio.Shared.Communication.Transports.ProjectNameTransport> projectNameDocument, string path)
         {
             var document = await dataBus.DownloadProjectByIdAsync(projectNameDocument.Id).ConfigureAwait(false);
+            if (document == null || document.Data == null)
+            {
+                return document;
+            }
+
             var project = document.Data;
 
             project.SolutionPath = defaultProjectPath;
