@@ -210,10 +210,10 @@ namespace ArtOfTest.WebAii.Design.Repository
       {
          var apiTestingFiles = ApiTestingFileHandler.GetApiTestingFilePaths(baseDir);
          var baseUri = new Uri(baseDir.TrimEnd('\\') + "\\");
-         apiTestingFiles.ForEach(async path =>
+         foreach (var path in apiTestingFiles)
          {
             await AddAttachmentAsync(bag, path, baseUri);
-         });
+         }
 
       }
       /// <summary>
@@ -393,6 +393,13 @@ namespace ArtOfTest.WebAii.Design.Repository
                _runResultRepo = null;
                _perfResultRepo = null;
                _testListResultRepo = null;
+               _lightProjectRepo = null;
+               _lightTestListRepo = null;
+               _reportDefinitionRepo = null;
+               _lightTestListResultRepo = null;
+               _runResultCountersRepo = null;
+               _lightTestResultRepo = null;
+               _lightRunResultRepo = null;
 
                _minimalRepos.Clear();
             }
@@ -1113,7 +1120,7 @@ namespace ArtOfTest.WebAii.Design.Repository
                                                       string leftPropertyName)
       {
          // Folds the comparisons from the left. For values {x, y, z} this gives ((p == x || p ==
-         // y) || p == z). An empty array leaves the result null.
+         // y) || p == z). An empty array gives a constant false.
          Expression resultExpression = null;
          foreach (T id in elements)
          {
@@ -1132,7 +1139,7 @@ namespace ArtOfTest.WebAii.Design.Repository
                   Expression.OrElse(resultExpression, testInSelectedTestsCondition);
             }
          }
-         return resultExpression;
+         return resultExpression ?? Expression.Constant(false);
       }
       #endregion
 
