@@ -157,12 +157,12 @@ namespace ArtOfTest.WebAii.Design.Repository
 
             // Step paths are matched by directory plus file name, rebuilt with a backslash on both
             // sides, so both are compared in the same form. Each match is added and its own code
-            // file is searched in turn. There is no visited check here, so tests that reference
-            // each other in code would recurse without end.
+            // file is searched in turn. Tests already in the result set are skipped, so tests that
+            // reference each other in code are walked only once.
             foreach (var match in steps)
             {
                 var foundTest = lightTests.FirstOrDefault(m => (Path.GetDirectoryName(m.RelativePath) + "\\" + Path.GetFileName(m.RelativePath)).Equals(Path.GetDirectoryName(match) + "\\" + Path.GetFileName(match)));
-                if (foundTest != null)
+                if (foundTest != null && resultSet.All(t => t.Id != foundTest.Id))
                 {
                     resultSet.Add(foundTest);
                     GetCodedTestAsSteps(foundTest, lightTests, resultSet, host);
