@@ -90,6 +90,11 @@ namespace ArtOfTest.WebAii.Design.Repository.TestListResults
             {
                 var document = await dataBus.DownloadTestListResultAsync(testListResultTransportId, token);
 
+                if (document == null)
+                {
+                    continue;
+                }
+
                 // All attachments are downloaded when loading results for a job run, whereas
                 // LoadSingleResult lets the caller decide.
                 var attachmentSettings = new AttachmentDownloadSettings(true, true, true);
@@ -263,6 +268,11 @@ namespace ArtOfTest.WebAii.Design.Repository.TestListResults
 
             foreach (var runResultDocument in runResultDocuments)
             {
+                if (runResultDocument.Data == null)
+                {
+                    continue;
+                }
+
                 foreach (var testResult in runResultDocument.Data.TestResults)
                 {
                     // Every test result is reassigned, so one with no matching perf file ends up
