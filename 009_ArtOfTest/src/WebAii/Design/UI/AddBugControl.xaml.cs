@@ -350,6 +350,11 @@ namespace ArtOfTest.WebAii.Design.UI
         void AddingBugComplete(object sender, RunWorkerCompletedEventArgs e)
         {
             busyIndicator.IsBusy = false;
+            if (e.Error != null)
+            {
+                TraceInfo.TestStudio.ReportException(e.Error, "Unable to submit the bug!");
+                MessageBoxes.ShowErrorDialog("Unable to submit the bug! Error: " + e.Error.Message);
+            }
             Window window = (Window)this.ParentOfType<Window>();
             window.Close();
         }
