@@ -117,11 +117,15 @@ namespace ArtOfTest.WebAii.Design.UI{
 
         /// <summary>
         /// The advanced dialog is handed the same set it edits, so its changes already land there;
-        /// the copies on OK have no effect unless the two objects differ, and a cancel does not
-        /// undo bound edits.
+        /// the copies on OK have no effect unless the two objects differ, and any other result
+        /// restores the values held before the dialog opened.
         /// </summary>
         private void advancedSettings_Click(object sender, RoutedEventArgs e)
         {
+            var oldAddAttachment = _viewModel.BugConfigSet.BugAddAttachment;
+            var oldDescriptionMask = _viewModel.BugConfigSet.BugDescriptionMask;
+            var oldTitleMask = _viewModel.BugConfigSet.BugTitleMask;
+            var oldAutoSubmit = _viewModel.BugConfigSet.BugAutoSubmit;
             BugTrackingAdvanceSettings advanceSettings = 
                 new BugTrackingAdvanceSettings(_viewModel.BugConfigSet);
             System.Windows.Forms.DialogResult result =
@@ -133,6 +137,13 @@ namespace ArtOfTest.WebAii.Design.UI{
                 _viewModel.BugConfigSet.BugDescriptionMask = advanceSettings.BugConfig.BugDescriptionMask;
                 _viewModel.BugConfigSet.BugTitleMask = advanceSettings.BugConfig.BugTitleMask;
                 _viewModel.BugConfigSet.BugAutoSubmit = advanceSettings.BugConfig.BugAutoSubmit;
+            }
+            else
+            {
+                _viewModel.BugConfigSet.BugAddAttachment = oldAddAttachment;
+                _viewModel.BugConfigSet.BugDescriptionMask = oldDescriptionMask;
+                _viewModel.BugConfigSet.BugTitleMask = oldTitleMask;
+                _viewModel.BugConfigSet.BugAutoSubmit = oldAutoSubmit;
             }
         }
 
