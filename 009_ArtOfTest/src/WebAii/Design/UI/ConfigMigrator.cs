@@ -110,10 +110,10 @@ namespace ArtOfTest.WebAii.Design.UI
 					if (controller.Status == ServiceControllerStatus.Running)
 					{
 						controller.Stop();
-						// Stop does not wait for the Stopped state, so Start may run while the
-						// service is still stopping; any resulting error is shown in a message
-						// box.
-						Thread.Sleep(300);
+						// Stop does not wait for the Stopped state, so wait for it here, at most
+						// 30 seconds, before Start; any resulting error, a timeout too, is shown
+						// in a message box.
+						controller.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
 					}
 
 					controller.Start();
