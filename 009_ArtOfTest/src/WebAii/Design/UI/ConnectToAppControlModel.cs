@@ -111,8 +111,8 @@ namespace ArtOfTest.WebAii.Design.UI
             }
             else if (techType == TechnologyType.Wpf)
             {
-                // Launch exceptions on the WPF path are swallowed, so callBack is not invoked when
-                // the launch throws.
+                // Launch exceptions on the WPF path are reported through HostConnected as a
+                // connection error.
                 try
                 {
                     RecordersController.LaunchApplication(HostConnected, url);
@@ -121,8 +121,9 @@ namespace ArtOfTest.WebAii.Design.UI
                 catch (ThreadAbortException)
                 {
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    HostConnected(null, ex.Message);
                 }
 
 
