@@ -295,6 +295,8 @@ namespace ArtOfTest.WebAii.Design.UI
         /// </summary>
         void _backgroundWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Result == null)
+                return;
             elementTree.Nodes.Clear();
             elementTree.Nodes.Add((DomTreeNode)e.Result);
             treeViewInfoPanel.Visible = false;
