@@ -581,7 +581,11 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 try
                 {
-                    DomTreeNode node = _hostNodesPending.Dequeue();
+                    DomTreeNode node;
+                    lock (_hostNodesPending)
+                    {
+                        node = _hostNodesPending.Dequeue();
+                    }
                     IAutomationHost host = GetHostFromNode(node);
                     if (host == null)
                     {
@@ -653,7 +657,10 @@ namespace ArtOfTest.WebAii.Design.UI
 
                 if (IsHostElement(child))
                 {
-                    _hostNodesPending.Enqueue(newRoot);
+                    lock (_hostNodesPending)
+                    {
+                        _hostNodesPending.Enqueue(newRoot);
+                    }
                     
                     // Let background thread work on creating host nodes
                     // and attaching them.
@@ -710,7 +717,10 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     DomTreeNode empFrame = new DomTreeNode(child, root);
                     root.Items.Add(empFrame);
-                    _hostNodesPending.Enqueue(newRoot);
+                    lock (_hostNodesPending)
+                    {
+                        _hostNodesPending.Enqueue(newRoot);
+                    }
                     
                     // Let background thread work on creating host nodes
                     // and attaching them.
