@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -15,8 +16,8 @@ namespace ArtOfTest.WebAii.Design.UI
             ScrollViewer sv = sender as ScrollViewer;
 
             // Keeps the image 40 units narrower than the scroll area; a viewer under 40 wide
-            // yields a negative MaxWidth.
-            elementImage.MaxWidth = sv.ActualWidth - 40;
+            // yields a MaxWidth of zero.
+            elementImage.MaxWidth = Math.Max(0, sv.ActualWidth - 40);
         }
     }
 }
