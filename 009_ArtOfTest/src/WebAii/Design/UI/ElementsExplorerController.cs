@@ -484,10 +484,23 @@ namespace ArtOfTest.WebAii.Design.UI
             var node = lightNode.Node;
 
             // Related tests load on a worker thread. The editor opens and the cursor resets
-            // through the dispatcher, and the wait cursor set above is cleared only on that path.
+            // through the dispatcher, and the wait cursor set above is cleared on every path.
             Task updateTask = new Task(() =>
             {
-                LoadSelectedNodeTests(node, lightNode);
+                try
+                {
+                    LoadSelectedNodeTests(node, lightNode);
+                }
+                catch (Exception ex)
+                {
+                    TraceInfo.TestStudio.ReportException(ex);
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    {
+                        Orchestrator.Current.UIProject.UIInteraction.OwnerWindow.Cursor = null;
+                        MessageBoxes.ShowErrorDialog("Unexpected error occurred: " + ex.Message);
+                    }));
+                    return;
+                }
 
                 Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
