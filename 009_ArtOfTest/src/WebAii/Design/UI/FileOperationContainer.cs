@@ -43,14 +43,14 @@ namespace ArtOfTest.WebAii.Design.UI
             {
 
                 // Solution folders are never recorded, so they are neither affected by the
-                // operation nor disabled for a rename.
+                // operation nor disabled for a cut.
                 if (item.ItemKind == ProjectViewItemKind.SolutionFolder)
                     continue;
 
                 _affectedItems.Add(item);
-                if (operation == FileOperations.Rename)
+                if (operation == FileOperations.Cut)
                 {
-                    // Items are disabled only for a rename; ClearContainer re-enables every held
+                    // Items are disabled only for a cut; ClearContainer re-enables every held
                     // item whatever the operation was.
                     item.IsEnabled = false;
                 }

@@ -8,7 +8,6 @@ namespace ArtOfTest.WebAii.Design.UI
     {
         Cut,
         Copy,
-        Paste,
-        Rename
+        Paste
     }
 }
