@@ -92,6 +92,7 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             // Reset rebinds to the element captured at bind time, which rebuilds _setFindParam
             // from its XML and drops every unsaved edit.
+            _nodeElementDescriptor.FindInfo.FindParam = _oldNodeDescriptorFindParam;
             Bind(_originalParam, _dom, _isLive);
         }
 
@@ -306,6 +307,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
                         // The handler is removed in OnPostPrompt; without that each bind would add
                         // another validation per page load.
+                        Orchestrator.Current.RecordingSurface.Recorder.DocumentCompleted -= new EventHandler<EventArguments.NavigateToEventArgs>(NavigateAndValidate);
                         Orchestrator.Current.RecordingSurface.Recorder.DocumentCompleted += new EventHandler<EventArguments.NavigateToEventArgs>(NavigateAndValidate);
                     }
                 }
@@ -651,9 +653,9 @@ namespace ArtOfTest.WebAii.Design.UI
                 else if (value[0] == 'l')
                 {
                     //this is a define value that exists in the lambda list. its not an exact compare. But right not it shown as exact.
-                    contentValue = value.Substring(2);
-                    // An "l:" prefix is stripped and shown as Exact, so saving it again writes it
-                    // back without the prefix.
+                    contentValue = value;
+                    // An "l:" value is kept whole and shown as Exact, so saving it again writes it
+                    // back with the prefix.
                     return ContentCompareType.Exact;
                 }
             }
