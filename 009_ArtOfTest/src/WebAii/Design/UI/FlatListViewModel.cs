@@ -42,7 +42,7 @@ namespace ArtOfTest.WebAii.Design.UI
 		{
 			// Sorts by CurrentOrder, highest first, so the collection holds the selection in
 			// reverse order.
-			list.Sort((s1, s2) => s2.CurrentOrder.CompareTo(s1.CurrentOrder));
+			list.Sort((s1, s2) => s1 == null ? (s2 == null ? 0 : 1) : s2 == null ? -1 : s2.CurrentOrder.CompareTo(s1.CurrentOrder));
 			list.ForEach(s =>
 			{
 				// A step whose parent is also in the list is skipped, since it goes along with
