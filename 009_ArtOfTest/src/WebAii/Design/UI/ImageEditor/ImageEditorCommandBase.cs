@@ -89,9 +89,11 @@ namespace ArtOfTest.WebAii.Design.UI.ImageEditor
                     this.AssociatedImageEditor.OnCommandExecuted(new CancelEventArgs());
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Do nothing.
+                // The failure is logged and shown; the command is not reported as executed.
+                ArtOfTest.Common.TraceInfo.TestStudio.ReportException(ex);
+                Telerik.TestStudio.BaseUI.UI.MessageBoxes.ShowErrorDialog(ex.Message);
             }
         }
 
