@@ -548,9 +548,9 @@ namespace ArtOfTest.WebAii.Design.UI.MenuApplications
 
         void canvasArea_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            // A press that never passed the drag threshold leaves _isDown set and capture held
-            // until the next drag ends.
-            if (_isDragging)
+            // A press that never passed the drag threshold also clears _isDown and releases the
+            // capture.
+            if (_isDown)
             {
                 DragFinished();
             }
