@@ -168,7 +168,7 @@ namespace ArtOfTest.WebAii.Design.UI
             {
                 if (value != ShowHistoryView)
                 {
-                    _mainContentSelector.SelectedItem = _historyContent;
+                    _mainContentSelector.SelectedItem = value ? _historyContent : _stepsContent;
                 }
             }
         }
