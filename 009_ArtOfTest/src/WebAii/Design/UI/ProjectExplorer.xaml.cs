@@ -1510,6 +1510,7 @@ namespace ArtOfTest.WebAii.Design.UI
         private void MoveNodes(List<FileBasedNode> filteredNodes, string targetPath, FolderNode targetNode)
         {
             string error = null;
+            bool moved = false;
             List<string> dependentNodes = new List<string>();
             foreach (FileBasedNode fileNode in filteredNodes)
             {
@@ -1521,6 +1522,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     dependentNodes.Add(Path.Combine(targetPath, fileNode.Filename));
 
                     _host.MoveControlledFile(fileNode.Repository, fileNode.FilePath, Path.Combine(targetPath, fileNode.Filename), out error);
+                    moved |= string.IsNullOrEmpty(error);
 
                     // If the test file itself fails to move, its resource and code-behind files
                     // are left in place so they stay beside it.
@@ -1587,6 +1589,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 else if (fileNode is FolderNode)
                 {
                     _host.MoveControlledDirectory(fileNode.Repository, fileNode.FilePath, Path.Combine(targetPath, fileNode.Filename), out error);
+                    moved |= string.IsNullOrEmpty(error);
                     if (!string.IsNullOrEmpty(error))
                     {
                         MessageBoxes.ShowErrorDialog(error);
@@ -1594,9 +1597,9 @@ namespace ArtOfTest.WebAii.Design.UI
                 }
             }
 
-            // error holds only the result of the last move call in the loop, so the refresh
-            // depends on that last item alone. Earlier failures were already shown to the user.
-            if (string.IsNullOrEmpty(error))
+            // The refresh runs when at least one move succeeded. Failures were already shown to
+            // the user.
+            if (moved)
             {
                 // One refresh of the whole project tree after all moves picks up every change at
                 // once, so there is no need to patch each node.
@@ -1663,8 +1666,13 @@ namespace ArtOfTest.WebAii.Design.UI
         private void projectTreeView_DragStarted(object sender, RadTreeViewDragEventArgs e)
         {
             // The parent container of each dragged item refuses drops, since dropping there would
-            // not move anything. PreviewDrop switches these back on, and the list is cleared on
-            // each new drag so no stale containers stay disabled.
+            // not move anything. PreviewDrop switches these back on, and the list is re-enabled and
+            // cleared on each new drag so no stale containers stay disabled.
+            foreach (var noDropItem in this.noDropItems)
+            {
+                noDropItem.IsDropAllowed = true;
+            }
+
             this.noDropItems.Clear();
 
             foreach (object item in e.DraggedItems)
