@@ -252,10 +252,15 @@ namespace ArtOfTest.WebAii.Design.UI
                 }
                 else if (command == ProjectExplorerCommands.CloseProject)
                 {
-                    // This call is not awaited, so ProjectClosed fires before the user has
-                    // answered the save prompt.
-                    CloseProjectAsync();
-                    ProjectClosed?.Invoke();
+                    // ProjectClosed fires on the UI thread, and only when the user did not cancel
+                    // the save prompt.
+                    CloseProjectAsync().ContinueWith(t =>
+                    {
+                        if (t.Result)
+                        {
+                            ProjectClosed?.Invoke();
+                        }
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
                 else if (command == ProjectExplorerCommands.SourceControlOpenProject)
                 {
@@ -841,7 +846,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     }
                     bool isParentTest = parentItem.ItemKind == ProjectViewItemKind.LightTest;
                     bool hasChildWithSameName = parentItem.ItemKind == ProjectViewItemKind.Folder &&
-                                                parentItem.Children.Any(c => c.DisplayName == i.DisplayName);
+                                                parentItem.Children.Any(c => c != i && c.DisplayName == i.DisplayName);
                     bool validForTfsCheckIn = !(isParentTest || hasChildWithSameName);
                     return i.SourceControlStatus == SourceControlStatus.NotControlled && validForTfsCheckIn;
                 }))
