@@ -94,9 +94,10 @@ namespace ArtOfTest.WebAii.Design.UI
             Controller.ProjectModel.DataManager.LightProject.LightTestsLoaded -= LightProject_LightTestsLoaded;
 
             var reRecordSmartTestProjectItemModel = Controller.ProjectModel.ProjectItems.First().Children.FirstOrDefault(x => x.DisplayName.Contains(guidanceTestName));
-            if (reRecordSmartTestProjectItemModel == null && GuidanceHelper.Current.CurrentFlow != GuidanceFlows.RecoilTrigger)
+            if (reRecordSmartTestProjectItemModel == null)
             {
-                GuidanceHelper.Current.NextStep();
+                if (GuidanceHelper.Current.CurrentFlow != GuidanceFlows.RecoilTrigger)
+                    GuidanceHelper.Current.NextStep();
                 return;
             }
 
@@ -112,9 +113,10 @@ namespace ArtOfTest.WebAii.Design.UI
                 await Dispatcher.InvokeAsync(() =>
                  {
                      var runReRecordSmartTestRow = _testsListView.ChildrenOfType<TreeListViewRow>()?.FirstOrDefault(x => (x.Item as ProjectViewLightTestItemModel)?.DisplayName == guidanceTestName);
-                     if (runReRecordSmartTestRow == null && GuidanceHelper.Current.CurrentFlow != GuidanceFlows.RecoilTrigger)
+                     if (runReRecordSmartTestRow == null)
                      {
-                         GuidanceHelper.Current.NextStep();
+                         if (GuidanceHelper.Current.CurrentFlow != GuidanceFlows.RecoilTrigger)
+                             GuidanceHelper.Current.NextStep();
                          return;
                      }
                      var location = runReRecordSmartTestRow.TransformToAncestor(Application.Current.MainWindow).Transform(new Point(0, 0));
