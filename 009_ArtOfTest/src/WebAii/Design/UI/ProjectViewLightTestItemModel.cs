@@ -97,9 +97,10 @@ namespace ArtOfTest.WebAii.Design.UI
                 Orchestrator.Current.OnProjectDirtied(Orchestrator.Current.Project.ProjectFileFullPath);
 
                 Test.InDevelopment = value;
-                if (Test.HasCodeBehind)
+                var codeFileItem = Children.FirstOrDefault() as ProjectViewLightCodeFileItemModel;
+                if (Test.HasCodeBehind && codeFileItem != null)
                 {
-                    (Children.FirstOrDefault() as ProjectViewLightCodeFileItemModel).InDevelopment = value;
+                    codeFileItem.InDevelopment = value;
                 }
                 OnPropertyChanged(() => InDevelopment);
             }
