@@ -164,9 +164,12 @@ namespace ArtOfTest.WebAii.Design.UI
                     continue;
                 }
 
-                // Each new level is built from the same lightFolder, so intermediate levels
-                // created here carry the leaf folder's data.
-                child = new ProjectViewFolderItemModel(lightFolder);
+                // Only the last level is built from lightFolder. Intermediate levels get their
+                // own segment name and a path under their parent.
+                bool isLeaf = cummulativePath == string.Join(Path.DirectorySeparatorChar.ToString(), pathSegments);
+                child = isLeaf ? new ProjectViewFolderItemModel(lightFolder) : new ProjectViewFolderItemModel(segment);
+                if (!isLeaf)
+                    child.Path = Path.Combine(parent.Path, segment);
                 child.Parent = parent;
                 parent.Children.Add(child);
                 if (areTestsLoaded)
@@ -251,7 +254,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     child = new ProjectViewFolderItemModel(cummulativePath);
                     child.Parent = viewFolder;
                     viewFolder.Children.Add(child);
-                    child.Path = Path.Combine(viewFolder.Path, cummulativePath);
+                    child.Path = Path.Combine(viewFolder.Path, segment);
                 }
 
                 cummulativePath += '\\';
@@ -314,7 +317,7 @@ namespace ArtOfTest.WebAii.Design.UI
                         lightSegmentedFolder = new ProjectViewFolderItemModel(cummulativePath);
                         lightSegmentedFolder.Parent = viewFolder;
                         viewFolder.Children.Add(lightSegmentedFolder);
-                        lightSegmentedFolder.Path = Path.Combine(viewFolder.Path, cummulativePath);
+                        lightSegmentedFolder.Path = Path.Combine(viewFolder.Path, segment);
                     }
 
                     cummulativePath += '\\';
