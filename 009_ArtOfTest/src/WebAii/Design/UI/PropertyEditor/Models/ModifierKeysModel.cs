@@ -128,22 +128,12 @@ namespace ArtOfTest.WebAii.Design.UI.PropertyEditor.Models
 
             Keys modifiers = (modifiersObj as ModifierKeysWrapper).ModifierKeys;
 
-            // Only sets flags; checkboxes already true from an earlier bound object are never
-            // cleared.
-            if ((modifiers & Keys.Alt) != Keys.None)
-            {
-                IsAltChecked = true;
-            }
+            // Sets and clears each checkbox so it matches the bound object's modifiers.
+            IsAltChecked = (modifiers & Keys.Alt) != Keys.None;
 
-            if ((modifiers & Keys.Control) != Keys.None)
-            {
-                IsCtrlChecked = true;
-            }
+            IsCtrlChecked = (modifiers & Keys.Control) != Keys.None;
 
-            if ((modifiers & Keys.Shift) != Keys.None)
-            {
-                IsShiftChecked = true;
-            }
+            IsShiftChecked = (modifiers & Keys.Shift) != Keys.None;
         }
 
         /// <summary>
