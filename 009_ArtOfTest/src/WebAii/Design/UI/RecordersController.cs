@@ -85,7 +85,7 @@ namespace ArtOfTest.WebAii.Design.UI
         /// <param name="connectedCallback">callback</param>
         public static void ConnectToExistingBrowser(IntPtr browserHandle, Action<IAutomationHost, string> connectedCallback)
         {
-            // Attach failures are only traced; connectedCallback is never invoked on that path.
+            // Attach failures are traced and reported through connectedCallback with a null host.
             try
             {
                 IRecorderWindowManager recordManager = Orchestrator.Current.Recorders[TestType.Web];
@@ -100,6 +100,7 @@ namespace ArtOfTest.WebAii.Design.UI
             catch (Exception ex)
             {
                 TraceInfo.Recording.ReportException(ex);
+                connectedCallback?.Invoke(null, "Unable to attach the recorder. Error: " + ex.Message);
             }
         }
 
@@ -144,7 +145,7 @@ namespace ArtOfTest.WebAii.Design.UI
         /// <param name="connectedCallback">callback</param>
         public static void ConnectToExistingApplication(int processId, Action<IAutomationHost, string> connectedCallback)
         {
-            // As with browsers, attach failures are traced and the callback is not called.
+            // As with browsers, attach failures are traced and reported through the callback.
             try
             {
                 Orchestrator.Current.Recorders[TestType.Wpf].AttachRecorder(
@@ -157,6 +158,7 @@ namespace ArtOfTest.WebAii.Design.UI
             catch (Exception ex)
             {
                 TraceInfo.Recording.ReportException(ex, ex.Message);
+                connectedCallback?.Invoke(null, "Unable to attach the recorder. Error: " + ex.Message);
             }
         }
 
