@@ -331,18 +331,25 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             if (PointInRefreshButton(ref p, ref rect))
             {
                 // Raised asynchronously so the hook callback returns without waiting on
-                // subscribers. Delegate BeginInvoke needs a single-subscriber delegate; multiple
-                // subscribers throw.
-                if (RefreshBrowser != null)
-                    RefreshBrowser.BeginInvoke(this, EventArgs.Empty, null, null);
+                // subscribers. Each subscriber is started through its own BeginInvoke call.
+                RaiseAsync(RefreshBrowser, EventArgs.Empty);
                 return;
             }
             else if (PointInStopButton(ref p, ref rect))
             {
-                if (NavigateStop != null)
-                    NavigateStop.BeginInvoke(this, EventArgs.Empty, null, null);
+                RaiseAsync(NavigateStop, EventArgs.Empty);
                 return;
             }
+        }
+        #endregion
+
+        #region RaiseAsync
+        private void RaiseAsync(System.EventHandler<System.EventArgs> handler, System.EventArgs args)
+        {
+            if (handler == null)
+                return;
+            foreach (System.EventHandler<System.EventArgs> single in handler.GetInvocationList())
+                single.BeginInvoke(this, args, null, null);
         }
         #endregion
 
@@ -360,14 +367,12 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             {
                 // GenericEventArgs<bool>(false) is passed where the event is typed EventArgs;
                 // subscribers see it only as EventArgs unless they cast.
-                if (GoBack != null)
-                    GoBack.BeginInvoke(this, new GenericEventArgs<bool>(false), null, null);
+                RaiseAsync(GoBack, new GenericEventArgs<bool>(false));
                 return;
             }
             else if (PointInForwardButton(ref p, ref rect))
             {
-                if (GoFoward != null)
-                    GoFoward.BeginInvoke(this, new GenericEventArgs<bool>(false), null, null);
+                RaiseAsync(GoFoward, new GenericEventArgs<bool>(false));
                 return;
             }
         }
