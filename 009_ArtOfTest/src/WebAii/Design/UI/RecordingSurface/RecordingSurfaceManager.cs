@@ -67,10 +67,10 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
         private IWebRecordingSurface _recorder;
         /// <summary>
-        /// Recorders set aside while a modal popup has its own surface. They are used first-in,
-        /// first-out, so Dequeue returns the earliest recorder that was enqueued.
+        /// Recorders set aside while a modal popup has its own surface. They are restored
+        /// last-in, first-out, so the most recently set aside recorder comes back first.
         /// </summary>
-        Queue<IWebRecordingSurface> _lastUsedRecorders;
+        Stack<IWebRecordingSurface> _lastUsedRecorders;
         private WebOverlaySurface _overlaySurface;
         private IBrowserNavigation _navigationBar;
         private WpfDomExplorer _domExplorer;
@@ -129,7 +129,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
 
             _highlightList = new LinkedList<HighlightInfo>();
 
-            _lastUsedRecorders = new Queue<IWebRecordingSurface>();
+            _lastUsedRecorders = new Stack<IWebRecordingSurface>();
          
             _slHighlight = new SilverlightHighlightStrategy(this);
             _htmlHighlight = new HtmlHighlightStrategy(this);
@@ -184,8 +184,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             _recorder.RightClick +=new EventHandler<ElementEventArgs>(_recorder_RightClick);
             _recorder.DoubleClick += new EventHandler<ElementEventArgs>(_recorder_DoubleClick);
             _recorder.KeyboardEvent += new EventHandler<ElementEventArgs>(_recorder_KeyboardEvent);
-            // The Silverlight events are subscribed here but are not removed in
-            // UnHookCaptureEvents, so a recorder that is set aside still holds these handlers.
+            // The Silverlight events are subscribed here and removed in UnHookCaptureEvents.
             _recorder.SilverlightRecorderInitialized += new EventHandler<GenericEventArgs<SilverlightRecorder>>(_recorder_SilverlightRecorderInitialized);
             (_recorder as IERecordingSurface).SilverlightAppRefreshed += new EventHandler<GenericEventArgs<ArtOfTest.WebAii.Silverlight.SilverlightApp>>(_recorder_SilverlightAppRefreshed);
             _recorder.SilverlightCommand += new EventHandler<SilverlightCommandEventArgs>(_recorder_SilverlightCommand);
@@ -226,9 +225,9 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             TraceInfo.Trace("ReleaseAllReferences");
             (_recorder as IERecordingSurface).ReleaseAllReferences();
             TraceInfo.Trace("Enqueue current recorder instance");
-            // The queued instance is what both the failure path below and _recorder_WindowClosing
-            // dequeue to return to the previous recorder.
-            _lastUsedRecorders.Enqueue(_recorder);
+            // The pushed instance is what both the failure path below and _recorder_WindowClosing
+            // pop to return to the previous recorder.
+            _lastUsedRecorders.Push(_recorder);
 
             try
             {
@@ -240,7 +239,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                 TraceInfo.TraceException(ex, "AttachToPopup");
                 TraceInfo.Trace("Dequeue current recorder");
                 // Recover..go back to last recorder
-                _recorder = _lastUsedRecorders.Dequeue();
+                _recorder = _lastUsedRecorders.Pop();
 
                 TraceInfo.Trace("Resume DesignerBrowser");
                 _recorder.DesignerBrowser.Resume();
@@ -307,6 +306,10 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             _recorder.DoubleClick -= new EventHandler<ElementEventArgs>(_recorder_DoubleClick);
             _recorder.RightClick -=new EventHandler<ElementEventArgs>(_recorder_RightClick);
             _recorder.KeyboardEvent -= new EventHandler<ElementEventArgs>(_recorder_KeyboardEvent);
+            _recorder.SilverlightRecorderInitialized -= new EventHandler<GenericEventArgs<SilverlightRecorder>>(_recorder_SilverlightRecorderInitialized);
+            (_recorder as IERecordingSurface).SilverlightAppRefreshed -= new EventHandler<GenericEventArgs<ArtOfTest.WebAii.Silverlight.SilverlightApp>>(_recorder_SilverlightAppRefreshed);
+            _recorder.SilverlightCommand -= new EventHandler<SilverlightCommandEventArgs>(_recorder_SilverlightCommand);
+            _recorder.SilverlightMouseMove -= new EventHandler<SilverlightMouseMovedEventArgs>(_recorder_SilverlightMouseMove);
         }
 
         /// <summary>
@@ -412,8 +415,8 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         /// <summary>
         /// Only a closing IEModal surface is torn down here. Any other designer type ignores this
         /// event. The teardown mirrors AttachToPopup: record the close step, pause, unhook,
-        /// destroy, shut down, then restore the queued recorder. If nothing is queued, Dequeue
-        /// throws.
+        /// destroy, shut down, then restore the most recently set aside recorder. If none is
+        /// set aside, Pop throws.
         /// </summary>
         private void _recorder_WindowClosing(object sender, EventArgs e)
         {
@@ -463,7 +466,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                 // back to last recorder
 
                 TraceInfo.Trace("Dequeue last recorder");
-                _recorder = _lastUsedRecorders.Dequeue();
+                _recorder = _lastUsedRecorders.Pop();
 
                 TraceInfo.Trace("Resume DesignerBrowser");
                 _recorder.DesignerBrowser.Resume();
