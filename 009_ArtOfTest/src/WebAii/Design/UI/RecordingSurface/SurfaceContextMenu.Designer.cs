@@ -684,6 +684,8 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
         {
             try
             {
+                _currentSyncs.Clear();
+                _currentVerifications.Clear();
                 _currentElement.Refresh(true);
                 _currentTranslatorMatch =
                 _translationManager.MatchTranslator(_currentElement, TranslatorSupportTypes.Verification);
@@ -697,8 +699,6 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                     catch { }
 
                     List<QuickTaskMenuItem> verificationItems = this.GetVerificationsQuickTasks(_currentTranslatorMatch);
-                    _currentSyncs.Clear();
-                    _currentVerifications.Clear();
 
                     foreach (QuickTaskMenuItem item in verificationItems)
                     {
