@@ -156,7 +156,10 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.Models
                 // OS, MachineName and the other fields keep their old values.
                 OnPropertyChanged(nameof(CurrentCPU));
                 OnPropertyChanged(nameof(CurrentRAM));
+                OnPropertyChanged(nameof(RAMUsedPercentage));
+                OnPropertyChanged(nameof(ActiveProcessCount));
                 OnPropertyChanged(nameof(Status));
+                OnPropertyChanged(nameof(IsAlive));
                 OnPropertyChanged(nameof(ConnectionState));
                 // RunningTests is not rebuilt from the new status, so this notification re-reads
                 // the same collection.
