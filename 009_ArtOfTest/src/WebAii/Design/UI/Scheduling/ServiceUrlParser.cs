@@ -107,7 +107,12 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
 				int startIndex = "http://".Length;
 				if (_url.Length > startIndex)
 				{
-					_url = _url.Insert(startIndex, newName);
+					int hostEnd = _url.IndexOfAny(new[] { ':', '/' }, startIndex);
+					if (hostEnd == -1)
+					{
+						hostEnd = _url.Length;
+					}
+					_url = _url.Remove(startIndex, hostEnd - startIndex).Insert(startIndex, newName);
 				}
 				else
 				{
@@ -138,7 +143,12 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
 					int startIndex = ("http://" + hostName + ":").Length;
 					if (_url.Length > startIndex)
 					{
-						_url = _url.Insert(startIndex, newPort);
+						int portEnd = _url.IndexOf('/', startIndex);
+						if (portEnd == -1)
+						{
+							portEnd = _url.Length;
+						}
+						_url = _url.Remove(startIndex, portEnd - startIndex).Insert(startIndex, newPort);
 					}
 					else
 					{
