@@ -241,16 +241,12 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.ViewModels
                         {
                             Task task;
                             // A new refresh starts only when none is recorded for this machine or
-                            // the recorded one has finished. The dictionary entry is added once
-                            // and never replaced, so a completed task stays in the dictionary and
-                            // each later pass starts a fresh refresh.
+                            // the recorded one has finished. The dictionary entry is replaced with
+                            // each new refresh, so a still-running refresh is never duplicated.
                             if (!droneTasks.TryGetValue(drone.Details.MachineName, out task) || task.IsCompleted)
                             {
                                 task = GetDroneStatusAsync(drone, jobRuns, token);
-                                if (!droneTasks.ContainsKey(drone.Details.MachineName))
-                                {
-                                    droneTasks.Add(drone.Details.MachineName, task);
-                                }
+                                droneTasks[drone.Details.MachineName] = task;
                             }
                         }
 
