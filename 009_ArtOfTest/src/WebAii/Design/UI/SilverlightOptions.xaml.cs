@@ -329,7 +329,7 @@ namespace ArtOfTest.WebAii.Design.UI
                         string message = "Unable to locate application directory. Please install the Silverlight Desktop Application associated with this test.";
                         // Both out-of-browser roots are searched, the true one first; the first
                         // match wins.
-                        foreach(var dir in Directory.GetDirectories(SilverlightUtils.OutOfBrowserDirectory(true)).Concat(Directory.GetDirectories(SilverlightUtils.OutOfBrowserDirectory(false))))
+                        foreach(var dir in new[] { SilverlightUtils.OutOfBrowserDirectory(true), SilverlightUtils.OutOfBrowserDirectory(false) }.Where(d => Directory.Exists(d)).SelectMany(d => Directory.GetDirectories(d)))
                         {
                             string metadataPath = Path.Combine(dir, "metadata");
                             if(File.Exists(metadataPath))
