@@ -85,6 +85,8 @@ namespace ArtOfTest.WebAii.Design.UI.SourceControl.Build.ClientUI
         #region Protected methods
         protected virtual void InitiateChildControls()
         {
+            if (BuildManager == null)
+                return;
             allProjectsTree.ItemsSource = BuildManager.GetAllSourceControlProjects();
             this.allProjectsTree.SelectionChanged += new SelectionChangedEventHandler(allProjectsTree_SelectionChanged);
             this.buttonColumn.ButtonClicked += new RoutedEventHandler(buttonColumn_ButtonClicked);
@@ -253,6 +255,7 @@ namespace ArtOfTest.WebAii.Design.UI.SourceControl.Build.ClientUI
             else
             {
                 allDefinitionsCombo.IsEnabled = false;
+                allBuildsGrid.ItemsSource = null;
             }
             Mouse.OverrideCursor = Cursors.Arrow;
         }
