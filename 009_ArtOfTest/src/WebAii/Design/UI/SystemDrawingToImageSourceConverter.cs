@@ -12,8 +12,8 @@ namespace ArtOfTest.WebAii.Design.UI
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // The source Bitmap is disposed during conversion, so the bound object cannot be used
-            // again afterwards.
+            // Only a copy of the source Bitmap is disposed during conversion, so the bound object
+            // can be used again afterwards.
             return GetBitmapImage((Bitmap)value);
         }
 
@@ -25,7 +25,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
         private BitmapImage GetBitmapImage(Bitmap bitmap)
         {
-            Bitmap tempBmp = bitmap;
+            Bitmap tempBmp = new Bitmap(bitmap);
             MemoryStream ms = new MemoryStream();
             tempBmp.Save(ms, ImageFormat.Bmp);
 
