@@ -222,7 +222,7 @@ namespace ArtOfTest.WebAii.Design.UI
         }
         else if (pos.Y > (dataGridView1.DisplayRectangle.Bottom - 5))
         {
-          if (dataGridView1.FirstDisplayedScrollingRowIndex < dataGridView1.Rows.GetRowCount(DataGridViewElementStates.None))
+          if (dataGridView1.FirstDisplayedScrollingRowIndex < dataGridView1.Rows.GetRowCount(DataGridViewElementStates.None) - 1)
           {
             dataGridView1.FirstDisplayedScrollingRowIndex += 1;
           }
@@ -235,7 +235,7 @@ namespace ArtOfTest.WebAii.Design.UI
       Point clientPoint = dataGridView1.PointToClient(new Point(e.X, e.Y));
       // HitTest returns -1 when the drop point is not over a row.
       rowIndexTarget = dataGridView1.HitTest(clientPoint.X, clientPoint.Y).RowIndex;
-      if (e.Effect == DragDropEffects.Move)
+      if (e.Effect == DragDropEffects.Move && rowIndexTarget != -1)
       {
         // Reorders the bound list, not the grid rows, and the grid follows through binding. A move
         // clears shown results through Steps_ListChanged.
@@ -1060,18 +1060,19 @@ namespace ArtOfTest.WebAii.Design.UI
       {
         DataGridViewCell cell = row.Cells[_gridColumns[GridColumns.Description].DisplayIndex];
 
+        // Skips step results whose TestName belongs to another test, such as the steps of a test
+        // run as a step. The rows of this test are then paired with results in the order they
+        // appear.
+        while (result.StepResults.Count - 1 >= count
+          && !result.StepResults[count].TestName.Equals(_currentTest.Name, StringComparison.OrdinalIgnoreCase))
+        {
+          count++; // Find first result for this test
+        }
+
         // count is still a valid index into StepResults. Once the results run out, every remaining
         // row is marked NotRun and its error text is cleared.
         if (result.StepResults.Count - 1 >= count)
         {
-          // Skips step results whose TestName belongs to another test, such as the steps of a test
-          // run as a step. The rows of this test are then paired with results in the order they
-          // appear.
-          while (!result.StepResults[count].TestName.Equals(_currentTest.Name, StringComparison.OrdinalIgnoreCase))
-          {
-            count++; // Find first result for this test
-          }
-
           AutomationStepResult stepResult = result.StepResults[count];
 
           if (stepResult.ResultType == ResultType.Fail)
