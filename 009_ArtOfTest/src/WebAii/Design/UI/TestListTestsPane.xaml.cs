@@ -53,11 +53,13 @@ namespace ArtOfTest.WebAii.Design.UI
 
     void host_TestListSelectionChanged(object sender, EventArguments.TestListNodeEventArg e)
     {
-      // With no lists selected, the pane is emptied and the move buttons are left as they were.
+      // With no lists selected, the pane is emptied and the move buttons are disabled.
       if (e.TestListNodes == null
           || e.TestListNodes.Count == 0)
       {
         this.ViewModel.Tests.Clear();
+        this.btnMoveUp.IsEnabled = false;
+        this.btnMoveDown.IsEnabled = false;
         return;
       }
 
@@ -97,6 +99,8 @@ namespace ArtOfTest.WebAii.Design.UI
     void host_ProjectClosed(object sender, EventArguments.ProjectClosedEventArg e)
     {
       this.ViewModel.Tests.Clear();
+      this.btnMoveUp.IsEnabled = false;
+      this.btnMoveDown.IsEnabled = false;
     }
 
     private void UpdateTests(List<TestListNode> testLists)
@@ -244,6 +248,14 @@ namespace ArtOfTest.WebAii.Design.UI
 
           ToolTipService.SetToolTip(this.btnMoveUp, DYNAMIC_LIST_REORDERING_NOT_SUPPORTED);
           ToolTipService.SetToolTip(this.btnMoveDown, DYNAMIC_LIST_REORDERING_NOT_SUPPORTED);
+        }
+        else if (this.mgr.SelectedTestLists.Count() > 1)
+        {
+          this.btnMoveUp.IsEnabled = false;
+          this.btnMoveDown.IsEnabled = false;
+
+          ToolTipService.SetToolTip(this.btnMoveUp, "Multiple test list selection doesn't support test reordering.");
+          ToolTipService.SetToolTip(this.btnMoveDown, "Multiple test list selection doesn't support test reordering.");
         }
         else
         {
