@@ -215,9 +215,16 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
             selectedTestIndex = ViewModel.Tests.IndexOf(testsGridView.SelectedItem as ProjectModel.LightTest);
             if (testsGridView.FilterDescriptors.Count == 0 && testsGridView.SortDescriptors.Count == 0)
             {
+                if (controller.ControlView.SelectedTestLists.Count() > 1)
+                {
+                    btnMoveUp.IsEnabled = false;
+                    btnMoveDown.IsEnabled = false;
+                    ToolTipService.SetToolTip(btnMoveUp, "Multiple test list selection doesn't support test reordering.");
+                    ToolTipService.SetToolTip(btnMoveDown, "Multiple test list selection doesn't support test reordering.");
+                }
                 // Any dynamic list among the selected lists blocks reordering, even when others
                 // are static.
-                if (controller.ControlView.SelectedTestLists.Any(tl => tl.TestList.IsDynamic))
+                else if (controller.ControlView.SelectedTestLists.Any(tl => tl.TestList.IsDynamic))
                 {
                     btnMoveUp.IsEnabled = false;
                     btnMoveDown.IsEnabled = false;
