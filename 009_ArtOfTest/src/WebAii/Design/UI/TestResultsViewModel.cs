@@ -218,6 +218,8 @@ namespace ArtOfTest.WebAii.Design.UI
             BreadCrumbItem breadCrumbItem = new BreadCrumbItem(content,
                 BreadCrumbCommands.DrillUpData);
             BreadCrumbItems.Add(breadCrumbItem);
+
+            this.OnPropertyChanged(() => CanDisplayProfileButton);
         }
 
         public void AddBreadCrumb(String content, TestResult testResult)
