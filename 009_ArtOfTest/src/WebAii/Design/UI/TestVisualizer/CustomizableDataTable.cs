@@ -56,13 +56,19 @@ namespace ArtOfTest.WebAii.Design.UI.TestVisualizer
         }
 
         /// <summary>
-        /// Both readers read the same stream from its current position with no rewind in between.
+        /// Both readers read the same stream; a seekable stream is rewound to its starting position
+        /// before the data pass.
         /// Neither reader is disposed, so the stream stays open for the caller.
         /// </summary>
         public CustomizableDataTable(Stream stream)
         {
+            long startPosition = stream.CanSeek ? stream.Position : 0;
             // Just read the schema:
             this.ReadXmlSchema(CreateSafeReader(new XmlTextReader(stream)));
+            if (stream.CanSeek)
+            {
+                stream.Position = startPosition;
+            }
             this.ReadXml(CreateSafeReader(new XmlTextReader(stream)));
         }
 
