@@ -122,6 +122,7 @@ namespace ArtOfTest.WebAii.Design.UI.TestVisualizer
                 if (selectedStep.BackgroundImage != EMPTY_WATERMARK && selectedStep.BackgroundImage != null)
                 {
                     selectedStep.BackgroundImage.Dispose();
+                    selectedStep.BackgroundImage = null;
                 }
 
                 if (imgStream != null)
