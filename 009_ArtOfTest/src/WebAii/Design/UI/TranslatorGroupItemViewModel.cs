@@ -96,6 +96,7 @@ namespace ArtOfTest.WebAii.Design.UI
                     // BitmapImage hold its pixels after init instead of reading the stream lazily.
                     MemoryStream ms = new MemoryStream();
                     translatorGroup.IdentifyIcon.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+                    ms.Position = 0;
 
                     var bitmapImage = new BitmapImage();
                     bitmapImage.BeginInit();
