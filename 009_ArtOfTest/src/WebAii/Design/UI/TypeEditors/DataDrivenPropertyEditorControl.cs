@@ -25,9 +25,13 @@ namespace ArtOfTest.WebAii.Design.UI.TypeEditors
             InitializeComponent();
             _descriptor = descriptor;
             Initialize();
-            // Attached after Initialize, so the first property, selected there, does not load its
-            // expression into the box.
+            // Attached after Initialize, so the first property, selected there, has its
+            // expression loaded into the box explicitly below.
             propTreeView.AfterSelect += new TreeViewEventHandler(propTreeView_AfterSelect);            
+            if (propTreeView.SelectedNode != null)
+            {
+                propTreeView_AfterSelect(propTreeView, new TreeViewEventArgs(propTreeView.SelectedNode));
+            }
         }
 
         private void propTreeView_AfterSelect(object sender, TreeViewEventArgs e)
