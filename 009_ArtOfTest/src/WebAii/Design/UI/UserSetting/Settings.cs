@@ -157,6 +157,21 @@ namespace ArtOfTest.WebAii.Design.UI.UserSetting
 
                 Orchestrator.Current.Project.UserSettings = this.tmpSettings;
 
+                // update that in recording surface also
+                try
+                {
+                    if (Orchestrator.Current.RecordingSurface.OverlayDrawSurface != null)
+                    {
+                        Orchestrator.Current.RecordingSurface.OverlayDrawSurface.CurrentUserSettings =
+                            Orchestrator.Current.Project.UserSettings;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    ex = null;
+                    // don't care if this failed
+                }
+
                 // The restored copy may select a different scheme, so it is pushed again.
                 this.UpdateIdentificationScheme();
             }
