@@ -362,7 +362,7 @@ namespace ArtOfTest.WebAii.Design.UI.UserSetting
         {
             listSlider.Ticks = ToDoubleCollection(count);
             listSlider.TickFrequency = 1;
-            listSlider.Maximum = count;
+            listSlider.Maximum = Math.Max(0, count - 1);
         }
 
         private void listSlider_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
