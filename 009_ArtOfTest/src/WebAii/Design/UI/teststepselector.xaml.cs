@@ -192,7 +192,7 @@ namespace ArtOfTest.WebAii.Design.UI
                         {
                             test = Orchestrator.Current.Project.DataManager.ProjectModule.GetTest(item.Value, false) as Test;
                             var stepModel = testStepListTree.SelectedItem as SelectorStepModel;
-                            if ((stepModel as SelectorStepModel) != null)
+                            if (test != null && (stepModel as SelectorStepModel) != null)
                             {
                                 step = test.Steps.FindStepByOrder(stepModel.StepOrder) as AutomationStep;
                             }
