@@ -1537,9 +1537,8 @@ using Telerik.TestStudio.Shared.Communication.Transports;
             // reports IsDirty true.
             try
             {
-                // Input is read as ASCII, so any character above 0x7F becomes '?' before the XML
-                // is parsed.
-                using (MemoryStream ms = new MemoryStream(Encoding.ASCII.GetBytes(settings)))
+                // Input is encoded as UTF-8, the encoding SerializeToString writes and reads back.
+                using (MemoryStream ms = new MemoryStream(Encoding.UTF8.GetBytes(settings)))
                 {
                     XmlReader reader = XmlReader.Create(ms);
                     DataContractSerializer serializer = UserSettingsLoader.GetSerializer(reader);
