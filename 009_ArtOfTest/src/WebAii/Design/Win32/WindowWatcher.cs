@@ -86,9 +86,11 @@ namespace ArtOfTest.WebAii.Design.Win32
         {
             if (WindowCreated != null)
             {
-                // Raised asynchronously so the hook returns without waiting. Handlers run on a
-                // pool thread, and BeginInvoke throws when more than one handler is attached.
-                WindowCreated.BeginInvoke(this, new WindowEventArgs(window), null, null);
+                // Raised asynchronously so the hook returns without waiting. Each handler is
+                // started separately on a pool thread.
+                WindowEventArgs args = new WindowEventArgs(window);
+                foreach (EventHandler<WindowEventArgs> handler in WindowCreated.GetInvocationList())
+                    handler.BeginInvoke(this, args, null, null);
             }
         }
 
