@@ -650,6 +650,9 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
             int methodNameLength = step.EditableMethodNameEnd - step.EditableMethodNameStart;
             step.EditableMethodNameStart += lengthDelta;
             step.EditableMethodNameEnd = step.EditableMethodNameStart + methodNameLength;
+            step.EditableMethodStart += lengthDelta;
+            step.EditableMethodEnd += lengthDelta;
+            step.MethodEnd += lengthDelta;
 
         }
 
