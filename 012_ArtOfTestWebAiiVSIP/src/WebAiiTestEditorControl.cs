@@ -121,6 +121,7 @@ namespace ArtOfTest.WebAiiVSIP
             _devToolbar.InitData();
 
             // Subscribe to data info changes
+            _editingTest.TestCase.DataInfo.PropertyChanged -= new PropertyChangedEventHandler(DataInfo_PropertyChanged);
             _editingTest.TestCase.DataInfo.PropertyChanged += new PropertyChangedEventHandler(DataInfo_PropertyChanged);
         }
 
