@@ -77,10 +77,9 @@ namespace Telerik.JustMock.Portable.ProxyGenerator
                 // Method-level parameters in the constraint are mapped by position onto the
                 // owner's own method parameters.
                 var constraint = genericConstraint.ReplaceGenericParameters(owner.GenericParameters, GenericParameterType.Method);
-                // The second call starts again from genericConstraint, so only type-level
-                // parameters end up replaced; the method-level result from the first call is
-                // overwritten.
-                constraint = genericConstraint.ReplaceGenericParameters(owner.DeclaringType.GenericParameters);
+                // The second call continues from the first result, so type-level parameters are
+                // replaced as well.
+                constraint = constraint.ReplaceGenericParameters(owner.DeclaringType.GenericParameters);
 
                 newParam.Constraints.Add(owner.Module.Import(constraint, owner));
             }
