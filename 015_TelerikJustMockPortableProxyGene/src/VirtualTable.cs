@@ -21,7 +21,7 @@ namespace Telerik.JustMock.Portable.ProxyGenerator
         }
 
         /// <summary>
-        /// Built lazily and reset by every Apply call. Each method in a slot maps to the last entry
+        /// Built lazily and reset by every Apply call. Each method in a slot maps to the first entry
         /// of that slot's succession.
         /// </summary>
         private Dictionary<MethodReference, MethodDefinition> implementations;
@@ -34,7 +34,7 @@ namespace Telerik.JustMock.Portable.ProxyGenerator
                     this.implementations = new Dictionary<MethodReference, MethodDefinition>();
                     foreach (var slot in this.Overrides.Values)
                     {
-                        var implementationTarget = slot.Succession.Last();
+                        var implementationTarget = slot.Succession.First();
                         foreach (var slotMetod in slot.Succession)
                         {
                             this.implementations[slotMetod] = implementationTarget;
