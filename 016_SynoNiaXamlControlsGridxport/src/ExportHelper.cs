@@ -350,8 +350,8 @@ namespace SynoNia.Xaml.Controls.Grid.Еxport
         }
 
         /// <summary>
-        /// Only the first child is ever descended into, because the return inside the loop ends it.
-        /// A group with no children is tested against options.Items directly.
+        /// Each nested group is descended into until one reports a match. A group whose children
+        /// are data items, or that has no children, is tested against options.Items directly.
         /// </summary>
         private static bool HasCoincidenceInNestedGroups(IDataGroup group, DataGridExportOptions options)
         {
@@ -359,7 +359,16 @@ namespace SynoNia.Xaml.Controls.Grid.Еxport
             {
                 foreach (var item in group.ChildItems)
                 {
-                    return HasCoincidenceInNestedGroups(item as IDataGroup, options);
+                    var nestedGroup = item as IDataGroup;
+                    if (nestedGroup == null)
+                    {
+                        return options.Items.Any(x => group.ChildItems.Contains(x));
+                    }
+
+                    if (HasCoincidenceInNestedGroups(nestedGroup, options))
+                    {
+                        return true;
+                    }
                 }
             }
             else
