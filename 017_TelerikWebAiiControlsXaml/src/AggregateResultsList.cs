@@ -19,11 +19,12 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // The aggregate cells live under the first items container, so with no children
                 // there is nothing to search.
-                if (this.ContentPresenter.Children.Count > 0)
-                    return ContentPresenter.Find.AllByType<GridViewAggregateResultCell>();
+                var presenter = this.ContentPresenter;
+                if (presenter != null && presenter.Children.Count > 0)
+                    return presenter.Find.AllByType<GridViewAggregateResultCell>();
 
-                // Callers get null rather than an empty list; the explicit interface getter would
-                // throw on it.
+                // Callers get null rather than an empty list; the explicit interface getter hands
+                // out an empty list instead.
                 return null;
             }
         }
@@ -49,8 +50,8 @@ namespace Telerik.WebAii.Controls.Xaml
                 if (itemsHost.Children.Count > 0)
                     return itemsHost.Find.AllByType<ContentPresenter>()[0];
 
-                // With an empty host this returns null, and AggregateResultCells then fails when
-                // it reads Children on it.
+                // With an empty host this returns null, and AggregateResultCells then returns null
+                // as well.
                 return null;
             }
         }
@@ -65,7 +66,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Builds a new list of the interface type, since an IList of the concrete cell
                 // type cannot be handed out directly.
-                return AggregateResultCells.Select(c => (IGridViewAggregateResultCell)c).ToList();
+                return (AggregateResultCells ?? new List<GridViewAggregateResultCell>()).Select(c => (IGridViewAggregateResultCell)c).ToList();
             }
         }
 
