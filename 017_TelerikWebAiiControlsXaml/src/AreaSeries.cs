@@ -116,7 +116,7 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 // Points of the first area figure are read once and cached, so later changes to
-                // the series are not reflected by this instance.
+                // the series are not reflected until a new reference is assigned.
                 if (this.secondPolylinePointsCollection == null)
                 {
                     this.secondPolylinePointsCollection = this.GetPoints(this.AreaFigures[0]).ToList();
@@ -168,6 +168,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// <param name="reference">The new automation reference for the control.</param>        
         public override void AssignReference(AutomationReference reference)
         {
+            this.secondPolylinePointsCollection = null;
             base.AssignReference(reference);            
         }
     }
