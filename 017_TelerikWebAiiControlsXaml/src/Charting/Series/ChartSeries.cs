@@ -14,7 +14,7 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
         #region ctr
         /// <summary>
         /// There is one lazy cache per series type. Each is filled on its first successful read,
-        /// and AssignReference in this class does not clear them.
+        /// and AssignReference in this class clears them.
         /// </summary>
         IList<ChartSeriesBar> cacheBarList = null;
         IList<ChartSeriesHorizontalBar> cacheHorizontalBarList = null;
@@ -397,9 +397,22 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
         /// <param name="reference"></param>
         public override void AssignReference(AutomationReference reference)
         {
-            // Only the base reference is reassigned here. Lists cached before the call are still
-            // returned afterwards.
+            // The base reference is reassigned and every cached list is cleared, so lists are
+            // rebuilt from the new tree on their next read.
             base.AssignReference(reference);
+            cacheBarList = null;
+            cacheHorizontalBarList = null;
+            cacheRangeBarList = null;
+            cacheHorizontalRangeBarList = null;
+            cacheCandleStickList = null;
+            cacheDoughnutList = null;
+            cacheBubbleList = null;
+            cachePieList = null;
+            cacheStackedBarList = null;
+            cacheHorizontalStackedBarList = null;
+            cacheStackedBar100List = null;
+            cacheHorizontalStackedBar100List = null;
+            cacheStickList = null;
         }
     }
 }
