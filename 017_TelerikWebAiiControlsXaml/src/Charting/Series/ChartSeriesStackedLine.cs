@@ -79,8 +79,8 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
             // The line geometry is looked up by name as a Line after the base call.
             var lineRoot = this.Find.ByName<Line>("PART_LineGeometry");
 
-            // Colour comes from the line's Fill. A non-solid brush gives a null Color.
-            var definingGeometry = lineRoot.Fill as SolidColorBrush;
+            // Colour comes from the line's Stroke. A non-solid brush gives a null Color.
+            var definingGeometry = lineRoot.Stroke as SolidColorBrush;
             this.color = definingGeometry == null ? null : definingGeometry.Color;
             // The start and end points are the line's X1/Y1 and X2/Y2 values at reference time.
             this.startPoint = new Point();
