@@ -103,7 +103,7 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
         }
 
         /// <summary>
-        /// Null until AssignReference has run or when the line fill is not a solid brush.
+        /// Null until AssignReference has run or when neither the line stroke nor fill is a solid brush.
         /// </summary>
         public Color Color
         {
@@ -134,9 +134,10 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
         public override void AssignReference(AutomationReference reference)
         {
             base.AssignReference(reference);
-            // The colour comes from the line's Fill, not its stroke; a non-solid fill gives a null
-            // colour.
-            SolidColorBrush ColorBrush = Find.ByName<Line>("PART_LineGeometry").Fill as SolidColorBrush;
+            // The colour comes from the line's stroke, else its Fill; if neither is solid the colour
+            // is null.
+            Line lineGeometry = Find.ByName<Line>("PART_LineGeometry");
+            SolidColorBrush ColorBrush = (lineGeometry.Stroke as SolidColorBrush) ?? (lineGeometry.Fill as SolidColorBrush);
             this.color = (ColorBrush == null) ? null : ColorBrush.Color;
         }
 
