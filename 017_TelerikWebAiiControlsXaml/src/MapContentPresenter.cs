@@ -51,9 +51,8 @@ namespace Telerik.WebAii.Controls.Xaml
 		{
 			get
 			{
-				// Height and width are read from this wrapper itself, not from the wrapped
-				// presenter.
-				return base.ActualHeight;
+				// Height and width are read from the wrapped presenter.
+				return this.ContentPresenter.ActualHeight;
 			}
 		}
 
@@ -62,7 +61,7 @@ namespace Telerik.WebAii.Controls.Xaml
 		{
 			get
 			{
-				return base.ActualWidth;
+				return this.ContentPresenter.ActualWidth;
 			}
 		}
 
@@ -71,7 +70,7 @@ namespace Telerik.WebAii.Controls.Xaml
 			get
 			{
 				// Builds a new list of wrappers on each read.
-				return base.Find.AllByType<Path>()
+				return this.ContentPresenter.Find.AllByType<Path>()
 							.Select(path => new RadMapPath(path))
 							.ToList();
 			}
