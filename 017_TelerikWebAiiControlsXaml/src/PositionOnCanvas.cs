@@ -140,16 +140,15 @@ namespace Telerik.WebAii.Controls.Xaml
         public static PositionOnCanvas Create(int row, int column, ArtOfTest.WebAii.Silverlight.FrameworkElement leftMarginsPanel, ArtOfTest.WebAii.Silverlight.FrameworkElement topMarginsPanel, double scaleFactor)
         {
             IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> rowHeadings = leftMarginsPanel.Find.AllByType("RowHeading");
-            // Bounds are checked against the unfiltered heading list, but the constructor indexes
-            // the filtered one, so the constructor can still go out of range if some headings have
-            // no children.
-            if (row < 0 /*header row always visible*/ || row >= rowHeadings.Count)
+            // Bounds are checked against the headings with children, the same filtered list the
+            // constructor indexes.
+            if (row < 0 /*header row always visible*/ || row >= rowHeadings.Count(item => item.Children.Count > 0))
             {
                 return null;
             }
 
             IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> columnHeadings = topMarginsPanel.Find.AllByType("ColumnHeading");
-            if(column < 0 /*header column always visible*/ || column >= columnHeadings.Count)
+            if(column < 0 /*header column always visible*/ || column >= columnHeadings.Count(item => item.Children.Count > 0))
             {
                 return null;
             }
