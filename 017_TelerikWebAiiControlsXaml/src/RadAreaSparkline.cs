@@ -65,9 +65,8 @@ namespace Telerik.WebAii.Controls.Xaml
 
                     if (child.Count == 0)
                     {
-                        // Callers such as IndicatorsNumber take Count of this result with no null
-                        // check, so a chart without a ScatterPanel makes them throw a null
-                        // reference error.
+                        // Callers must check this result for null; IndicatorsNumber reports zero
+                        // for a chart without a ScatterPanel.
                         return null;
                     }
 
@@ -219,9 +218,9 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public double IndicatorsNumber
         {
-            // The count is returned as a double; this throws when IndicatorItemList is null
+            // The count is returned as a double; this returns zero when IndicatorItemList is null
             // because no ScatterPanel was found.
-            get { return IndicatorItemList.Count; }
+            get { var list = IndicatorItemList; return list == null ? 0 : list.Count; }
         }
 
         /// <summary>
@@ -229,7 +228,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public double DiamondIndicatorsNumber
         {
-            get { return DiamondIndicatorsList.Count; }
+            get { var list = DiamondIndicatorsList; return list == null ? 0 : list.Count; }
         }
 
         /// <summary>
