@@ -55,8 +55,8 @@ namespace Telerik.WebAii.Controls.Xaml
                     var child = Find.AllByType("ColumnsPanel");
                     if (child.Count == 0)
                     {
-                        // ColumnsNumber takes Count of this result without a null check, so it
-                        // throws when no ColumnsPanel exists.
+                        // ColumnsNumber reports zero columns for this result when no ColumnsPanel
+                        // exists.
                         return null;
                     }
                     var rightSide = child[0].Children;
@@ -109,7 +109,11 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public double ColumnsNumber
         {
-            get { return ColumnList.Count; }
+            get
+            {
+                var columns = ColumnList;
+                return columns == null ? 0 : columns.Count;
+            }
         }
 
         /// <summary>
