@@ -1704,7 +1704,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// <summary>
         /// LayoutControlManipulationPane RadControl Key.
         /// </summary>
-        public const string LayoutControlManipulationPaneKey = "layoutlontrolmanipulationpane";
+        public const string LayoutControlManipulationPaneKey = "layoutcontrolmanipulationpane";
 
         /// <summary>
         /// LayoutControlSelectionIndicator RadControl Key.
