@@ -11,6 +11,7 @@ namespace Telerik.WebAii.Controls.Xaml
     public class RadMapPath : Control
     {
         private List<Point> pathPointsCollection;
+        private readonly List<Point>[] pathPointsCollections = new List<Point>[15];
 
         public RadMapPath(Path path)
         {
@@ -252,12 +253,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[1] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[1]).ToList();
+                    this.pathPointsCollections[1] = GetPathPoints(this.Figures[1]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[1];
             }
         }
 
@@ -265,12 +266,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[2] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[2]).ToList();
+                    this.pathPointsCollections[2] = GetPathPoints(this.Figures[2]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[2];
             }
         }
 
@@ -278,12 +279,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[3] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[3]).ToList();
+                    this.pathPointsCollections[3] = GetPathPoints(this.Figures[3]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[3];
             }
         }
 
@@ -291,12 +292,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[4] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[4]).ToList();
+                    this.pathPointsCollections[4] = GetPathPoints(this.Figures[4]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[4];
             }
         }
 
@@ -304,12 +305,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[5] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[5]).ToList();
+                    this.pathPointsCollections[5] = GetPathPoints(this.Figures[5]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[5];
             }
         }
 
@@ -317,12 +318,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[6] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[6]).ToList();
+                    this.pathPointsCollections[6] = GetPathPoints(this.Figures[6]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[6];
             }
         }
 
@@ -330,12 +331,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[7] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[7]).ToList();
+                    this.pathPointsCollections[7] = GetPathPoints(this.Figures[7]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[7];
             }
         }
 
@@ -343,12 +344,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[8] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[8]).ToList();
+                    this.pathPointsCollections[8] = GetPathPoints(this.Figures[8]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[8];
             }
         }
 
@@ -356,12 +357,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[9] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[9]).ToList();
+                    this.pathPointsCollections[9] = GetPathPoints(this.Figures[9]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[9];
             }
         }
 
@@ -369,12 +370,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[10] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[10]).ToList();
+                    this.pathPointsCollections[10] = GetPathPoints(this.Figures[10]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[10];
             }
         }
 
@@ -382,12 +383,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[11] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[11]).ToList();
+                    this.pathPointsCollections[11] = GetPathPoints(this.Figures[11]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[11];
             }
         }
 
@@ -395,12 +396,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[12] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[12]).ToList();
+                    this.pathPointsCollections[12] = GetPathPoints(this.Figures[12]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[12];
             }
         }
 
@@ -408,12 +409,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[13] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[13]).ToList();
+                    this.pathPointsCollections[13] = GetPathPoints(this.Figures[13]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[13];
             }
         }
 
@@ -421,12 +422,12 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[14] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[14]).ToList();
+                    this.pathPointsCollections[14] = GetPathPoints(this.Figures[14]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[14];
             }
         }
 
