@@ -170,6 +170,10 @@ namespace ArtOfTest.Common.Extensions
                     }
                     else
                     {
+                        foreach (var removedEvent in scopeInfo._events)
+                        {
+                            Automation.RemoveAutomationEventHandler(removedEvent, element, scopeInfo.OnEvent);
+                        }
                         automationEventInfo._scopes.Remove(scope);
                     }
 
