@@ -440,6 +440,13 @@ namespace ArtOfTest.Common
             {
                 if (IsMatchingClosingElement(parent, rawElement))
                 {
+                    // Optional-close entries under the closed ancestor end with it.
+                    while (_openTagsOptionalClosing.Count > 0
+                        && _openTagsOptionalClosing.Peek().Depth > parent.Depth)
+                    {
+                        _openTagsOptionalClosing.Pop();
+                    }
+
                     if (parent.GetParent() != null)
                     {
                         _currentNode = (T)parent.GetParent();
