@@ -332,6 +332,11 @@ namespace ArtOfTest.Common
 
         private void ParseAttributes()
         {
+            if (!_isTagNameParsed)
+            {
+                ParseTagName();
+            }
+
             string remainder = _remainingString.Trim();
 
             // This reads the field, not the property, so the trailing "/" is stripped only if
