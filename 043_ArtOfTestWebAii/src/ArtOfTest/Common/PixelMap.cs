@@ -73,16 +73,25 @@ namespace ArtOfTest.Common
         /// </summary>
         public bool AreExact(PixelMap map)
         {
-            // The size check comes first because the histogram comparison alone ignores
-            // dimensions.
+            // The size check comes first, so the pixel loop below stays in range.
             if (map.Width != Width || map.Height != Height)
             {
                 return false;
             }
 
-            // A zero tolerance needs the histogram distance to be exactly 0; being
-            // histogram-based, this does not prove every pixel is in the same place.
-            return Compare(map, 0);
+            // Every pixel must match by its ARGB value at the same position.
+            for (int i = 0; i < Height; ++i)
+            {
+                for (int j = 0; j < Width; ++j)
+                {
+                    if (map[i, j].ToArgb() != this[i, j].ToArgb())
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            return true;
 
         }
 
