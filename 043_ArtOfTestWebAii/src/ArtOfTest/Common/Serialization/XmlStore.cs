@@ -689,6 +689,9 @@ namespace ArtOfTest.Common.Serialization
                 IList list = (IList)value;
                 foreach (object o in list)
                 {
+                    // Like AddValue, a null item writes no element.
+                    if (o == null)
+                        continue;
                     XmlElement item = element.OwnerDocument.CreateElement("Item");
                     PopulateElement(item, o);
                     element.AppendChild(item);
@@ -700,6 +703,8 @@ namespace ArtOfTest.Common.Serialization
                     throw new XmlPersistenceException("Only strings and Guids are permitted as Dictionary keys");
                 foreach (DictionaryEntry entry in (IDictionary)value)
                 {
+                    if (entry.Value == null)
+                        continue;
                     XmlElement item = element.OwnerDocument.CreateElement("Item");
                     item.SetAttribute("Key", entry.Key.ToString());
                     PopulateElement(item, entry.Value);
