@@ -15,7 +15,7 @@ namespace ArtOfTest.Common
 	{
 		private int _timeout;
 		/// <summary>
-		/// Set by the worker once it has seen _cancel and left its loop. The timeout callback spins
+		/// Set by the worker once it has left its loop or finished. The timeout callback spins
 		/// on it, so a worker that returns through any other path must not leave a timed-out wait
 		/// spinning.
 		/// </summary>
@@ -157,6 +157,7 @@ namespace ArtOfTest.Common
         {
             _result = waitParams.ResultType;
             _errorInfo = waitParams.ErrorInfo;
+            _cancelled = true;
            
 			((AutoResetEvent)waitParams.WaitHandle).Set();
         }
