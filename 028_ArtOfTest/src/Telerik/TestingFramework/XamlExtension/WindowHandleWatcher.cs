@@ -108,8 +108,7 @@ namespace Telerik.TestingFramework.XamlExtension
               break;
               }
             case CbtHookAction.HCBT_MINMAX:
-            case CbtHookAction.HCBT_MOVESIZE:
-            case CbtHookAction.HCBT_SYSCOMMAND: {
+            case CbtHookAction.HCBT_MOVESIZE: {
                 WindowMovedSized?.Invoke(handle);
                 break;
               }
