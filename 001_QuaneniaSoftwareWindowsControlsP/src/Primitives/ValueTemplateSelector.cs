@@ -109,7 +109,7 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Primitives
 			if ((propertyEditor != null) && (propertyEditor.ValueStyles != null) && (element != null)) {
 				// Add style resources
 				foreach (PropertyEditorStyle propertyEditorStyle in propertyEditor.ValueStyles)
-					element.Resources.Add(propertyEditorStyle.Key, propertyEditorStyle.Style);
+					element.Resources[propertyEditorStyle.Key] = propertyEditorStyle.Style;
 			}
 
 			// Return the template
