@@ -56,6 +56,16 @@ namespace ArtOfTest.Common.Tests
             Assert.Equal("div", br.Parent.TagName);
         }
 
+        [Fact]
+        public void An_end_tag_that_closes_an_ancestor_also_ends_its_open_options()
+        {
+            // </select> comes while an <option> without an end tag is still open; the next list's option is its own.
+            Element root = new HtmlTreeBuilder().BuildDomTree("<html><body><select id='a'><option>one</select><select id='b'><option>two</select></body></html>", true);
+
+            Element second = new Find(root).AllByExpression(new HtmlFindExpression("tagname=option")).Last();
+            Assert.Equal("b", second.Parent.IdAttributeValue);
+        }
+
         [Theory]
         [InlineData("id=main", "id", "main", FindCompareType.Exact)]
         [InlineData("class=~big", "class", "big", FindCompareType.Contains)]
