@@ -53,6 +53,10 @@ namespace ArtOfTest.Common.Tests
             WaitResult notFound = RunWait(w => w.For<object>(o => { throw new FindElementException("no such element"); }, null, false, 2000));
             Assert.Equal(WaitResultType.ElementNotFound, notFound.ResultType);
             Assert.Throws<FindElementException>(() => notFound.ThrowExceptionIfInError());
+
+            // The timeout passes while the condition still runs, and the condition then throws.
+            WaitResult late = RunWait(w => w.For<object>(o => { Thread.Sleep(500); throw new InvalidOperationException("late"); }, null, false, 100));
+            Assert.Equal(WaitResultType.ErrorAbort, late.ResultType);
         }
     }
 }
