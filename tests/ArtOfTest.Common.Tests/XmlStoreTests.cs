@@ -67,6 +67,16 @@ namespace ArtOfTest.Common.Tests
         }
 
         [Fact]
+        public void A_null_item_in_a_list_is_left_out_of_the_saved_xml()
+        {
+            var saved = new RunSettings { Browser = "chrome", Tags = new List<string> { "smoke", null, "login" } };
+
+            RunSettings loaded = XmlStore.ReadFromString<RunSettings>(XmlStore.SaveToString(saved));
+
+            Assert.Equal(new[] { "smoke", "login" }, loaded.Tags);
+        }
+
+        [Fact]
         public void Reading_xml_that_is_not_well_formed_fails_with_a_persistence_exception()
         {
             Assert.Throws<XmlPersistenceException>(() => XmlStore.ReadFromString<RunSettings>("<RunSettings"));
