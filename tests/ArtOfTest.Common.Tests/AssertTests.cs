@@ -17,6 +17,10 @@ namespace ArtOfTest.Common.Tests
             Xunit.Assert.Equal("title", ex.ExpectedValue);
             Xunit.Assert.Equal("other", ex.ActualValue);
             Xunit.Assert.Equal("Page title - [Expected:title],[Actual:other]", ex.Message);
+
+            AssertException nullEx = Xunit.Assert.Throws<AssertException>(() => CommonAssert.AreEqual(null, "other", "Page title"));
+            Xunit.Assert.Equal("Null", nullEx.ExpectedValue);
+            Xunit.Assert.Equal("other", nullEx.ActualValue);
         }
 
         [Theory]
