@@ -147,9 +147,15 @@ namespace ArtOfTest.Common.Surface
                     rect.Height = masterScreen.PixelHeight - rect.Y;
                 }
                 if (rect.X < 0)
+                {
+                    rect.Width += rect.X;
                     rect.X = 0;
+                }
                 if (rect.Y < 0)
+                {
+                    rect.Height += rect.Y;
                     rect.Y = 0;
+                }
 
                 // create cropped bitmap according to trimmed rect
                 CroppedBitmap cb = new CroppedBitmap(masterScreen, rect);
