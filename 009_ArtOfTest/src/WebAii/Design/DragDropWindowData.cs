@@ -227,6 +227,7 @@ namespace ArtOfTest.WebAii.Design
         #endregion Properties
         #region INotifyPropertyChanged Members
 
+        [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
         /// <summary>
         /// The handler is read once per raise; with no subscribers nothing happens. Setting a
