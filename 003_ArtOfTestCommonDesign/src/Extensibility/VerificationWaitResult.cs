@@ -78,11 +78,11 @@ namespace ArtOfTest.Common.Design.Extensibility
 
         private void InitializeResult()
         {
-            // Success passes regardless of the verification outcome.
+            // On success the verification outcome decides Passed and the message.
             if (_waitResult.ResultType == WaitResultType.Success)
             {
-                _passed = true;
-                _errorMessage = string.Empty;
+                _passed = _verificationOutcome.Passed;
+                _errorMessage = _passed ? string.Empty : _verificationOutcome.ErrorMessage;
                 return;
             }
             else
