@@ -78,8 +78,19 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal(expectedRows, GetData(source, info, true).Rows.Count);
         }
 
+        [Fact]
+        public void XmlFile_LoadRecordsCount_LeavesTheLoadedRowsWhole_ForTheNextQuery()
+        {
+            object source = GetDataSource(WriteUsers(5));
+
+            GetData(source, new DataInfo { DataTable = "User", LoadRecordsCount = 2 }, true);
+
+            Assert.Equal(5, GetData(source, new DataInfo { DataTable = "User" }, true).Rows.Count);
+        }
+
         [Theory]
         [InlineData("User", 4L)]
+        [InlineData(null, 4L)]
         [InlineData("Missing", 0L)]
         public void XmlFile_CountsTheRecordsOfTheNamedTable(string table, long expected)
         {
