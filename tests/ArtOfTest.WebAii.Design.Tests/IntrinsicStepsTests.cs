@@ -1,4 +1,6 @@
 using System;
+using System.CodeDom;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -13,6 +15,7 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.ObjectModel;
+using Microsoft.CSharp;
 using Tests.Shared;
 using Xunit;
 using static Tests.Shared.HtmlElements;
@@ -151,6 +154,36 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.False(download.HasRequiredValue("DownloadPath"));
             download.HandleButton = ArtOfTest.WebAii.Win32.Dialogs.DialogButton.OPEN;
             Assert.True(download.HasRequiredValue("DownloadPath"));
+        }
+
+        [Fact]
+        public void LogonHandlerWritesTheCredentialsAsStringLiterals()
+        {
+            var logon = new LogonDialogHandlerDescriptor { UserName = @"CORP\ada", Password = "pa\"ss" };
+            logon.CodeGenLang = ArtOfTest.Common.Design.CodeGeneration.CodeGenerationLanguage.CSharp;
+            logon.TestMethod = new CodeMemberMethod();
+
+            logon.ToCodeInit(logon.TestMethod);
+
+            StringWriter code = new StringWriter();
+            using (CSharpCodeProvider provider = new CSharpCodeProvider())
+            {
+                foreach (CodeStatement statement in logon.TestMethod.Statements)
+                {
+                    provider.GenerateCodeFromStatement(statement, code, new CodeGeneratorOptions());
+                }
+            }
+            Assert.Contains(@"new LogonDialog(ActiveBrowser, ""CORP\\ada"", ""pa\""ss"", DialogButton.OK);", code.ToString());
+        }
+
+        [Fact]
+        public void CodedStepWritesItsCodeAsAStatementOfTheGeneratedTest()
+        {
+            var coded = new CodedStepDescriptor { Code = "Log.WriteLine(\"Checked\");" };
+
+            string[] lines = Code(coded).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+
+            Assert.Contains("Log.WriteLine(\"Checked\");", lines);
         }
 
         private static string ExampleFolder()
