@@ -137,7 +137,9 @@ namespace ArtOfTest.Common.Design.ProjectModel
 
                     byte[] inflateBuffer = new byte[msglen];
 
-                    zipstream.Read(inflateBuffer, 0, inflateBuffer.Length);
+                    int offset = 0, read;
+                    while (offset < inflateBuffer.Length && (read = zipstream.Read(inflateBuffer, offset, inflateBuffer.Length - offset)) > 0)
+                        offset += read;
                     zipstream.Close();
                     ms.Close();
                     result = Encoding.ASCII.GetString(inflateBuffer);
