@@ -147,6 +147,25 @@ namespace ArtOfTest.WebAii.Design.Tests
         }
 
         /// <summary>
+        /// A test file in a folder that the project doesn't list yet (here made on disk after the load), below a folder
+        /// that it lists, taken into the project as the import takes it: the new folder is linked under that folder.
+        /// </summary>
+        [Fact]
+        public void ImportedTest_LinksItsNewFolderUnderItsParent()
+        {
+            Directory.CreateDirectory(Path.Combine(_folder, "A"));
+            ProjectDataManager manager = OpenProject(true);
+            string testPath = Path.Combine(_folder, "A", "B", "Greeting.tstest");
+            Directory.CreateDirectory(Path.GetDirectoryName(testPath));
+            File.Copy(Path.Combine(global::Tests.Shared.ChromiumHost.ExampleFolder(), "Greeting.tstest"), testPath);
+
+            manager.LightProject.ImportTest(new ImportTestArgs(testPath, testPath, false, CodeGenerationLanguage.NotSet));
+
+            LightFolder folder = manager.FileSystemProvider.LightTestBaseProvider.ProjectFolders.Single(f => f.FriendlyName == "B");
+            Assert.Equal("A", ((LightFolder)folder.Parent).FriendlyName);
+        }
+
+        /// <summary>
         /// A new file data source as the data dialog's end adds it (DataHelper.CreateData: the file copied into the
         /// project's Data folder under its name, then the host's AddFile, which refreshes the project): the project
         /// lists it among its data sources.
