@@ -160,5 +160,20 @@ namespace ArtOfTest.WebAii.Design.Tests
 
             Assert.Contains("Order.tstest", File.ReadAllText(Path.Combine(projectFolder, UserSettings.SETTINGS_FILENAME)));
         }
+
+        // A test with code-behind whose tree item hasn't shown its code file yet.
+        [Fact]
+        public async Task InDevelopmentFlag_OfATestWithCodeBehind_IsWrittenBySaveAll()
+        {
+            LightTest lightTest = NewSavedTest();
+            lightTest.HasCodeBehind = true;
+            var item = new ProjectViewLightTestItemModel(lightTest);
+
+            item.InDevelopment = true;
+            await host.SaveAllFilesAsync(true);
+
+            Assert.True(lightTest.InDevelopment);
+            Assert.Contains("Order.tstest", File.ReadAllText(Path.Combine(projectFolder, UserSettings.SETTINGS_FILENAME)));
+        }
     }
 }
