@@ -63,13 +63,17 @@ namespace ArtOfTest.Common.Surface
 
         /// <summary>
         /// Refreshes HTML elements, matches a translator and splits its quick tasks into
-        /// extraction, verification and wait lists. Any exception is traced and swallowed, so the
-        /// lists may stay as the last load left them.
+        /// extraction, verification and wait lists, emptied first. Any exception is traced and
+        /// swallowed.
         /// </summary>
         private void LoadQuickTasks()
         {
             try
             {
+                _currentSyncs.Clear();
+                _currentVerifications.Clear();
+                _currentExtractions.Clear();
+
                 if (_menuHost.CurrentElement.Element.TechnologyType == TechnologyType.Html)
                 {
                     // Only HTML elements are refreshed before matching, so the translator sees
@@ -82,17 +86,13 @@ namespace ArtOfTest.Common.Surface
                                             _menuHost.CurrentElement.Element,
                                             TranslatorSupportTypes.Verification);
 
-                // A match without a locator element produces no tasks. The three lists are then
-                // left untouched and the failure is only traced.
+                // A match without a locator element produces no tasks, and the failure is only
+                // traced.
                 if (_currentTranslatorMatch != null && _currentTranslatorMatch.LocatorElement != null)
                 {
                     List<QuickTaskMenuItem> quickTasks = GetVerificationsQuickTasks(_currentTranslatorMatch);
 
                     // filter by role
-                    _currentSyncs.Clear();
-                    _currentVerifications.Clear();
-                    _currentExtractions.Clear();
-
                     QuickTaskMenuItem modifiedCopy;
                     // Each role gets its own clone, because AssignedRole is stored per item. A
                     // task flagged as both extraction and verification yields two items with
