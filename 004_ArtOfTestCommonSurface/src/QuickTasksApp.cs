@@ -65,6 +65,10 @@ namespace ArtOfTest.Common.Surface
         {
             try
             {
+                this._currentSyncs.Clear();
+                this._currentVerifications.Clear();
+                this._currentExtractions.Clear();
+
                 if (this._menuHost.CurrentElement.Element.TechnologyType == TechnologyType.Win)
                 {
                     // This is required for lightning rod because it created below
@@ -78,15 +82,10 @@ namespace ArtOfTest.Common.Surface
                                                                                         this._menuHost.CurrentElement.Element, 
                                                                                         TranslatorSupportTypes.VerificationProvider);
 
-                // The lists are cleared only when a match with a locator element is found.
-                // Otherwise they keep what the last successful load left.
+                // The lists are filled only when a match with a locator element is found.
                 if (this._currentTranslatorMatch != null && this._currentTranslatorMatch.LocatorElement != null)
                 {
                     List<QuickTaskMenuItem> menuItems = this.GetVerificationsQuickTasks(this._currentTranslatorMatch);
-
-                    this._currentSyncs.Clear();
-                    this._currentVerifications.Clear();
-                    this._currentExtractions.Clear();
 
                     // One task can appear in up to three lists, each time as its own clone with
                     // its own AssignedRole. For example, a role of Verify | Sync gives one item in
