@@ -289,9 +289,10 @@ namespace Telerik.TestStudio.Web
 						"Please install the Silverlight Desktop Application associated with this test.";
 
 					// Both OutOfBrowserDirectory(true) and (false) roots are searched, the true
-					// root first. The first folder whose metadata origin matches exactly wins.
-					foreach (var dir in Directory.GetDirectories(SilverlightUtils.OutOfBrowserDirectory(true)).Concat(
-						Directory.GetDirectories(SilverlightUtils.OutOfBrowserDirectory(false))))
+					// root first, each only where it exists. The first folder whose metadata
+					// origin matches exactly wins.
+					foreach (var dir in new[] { SilverlightUtils.OutOfBrowserDirectory(true), SilverlightUtils.OutOfBrowserDirectory(false) }
+						.Where(d => Directory.Exists(d)).SelectMany(d => Directory.GetDirectories(d)))
 					{
 						string metaPath = Path.Combine(dir, "metadata");
 						if (File.Exists(metaPath))
