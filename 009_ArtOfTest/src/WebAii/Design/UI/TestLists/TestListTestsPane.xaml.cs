@@ -54,14 +54,16 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
         }
 
         /// <summary>
-        /// An empty or null selection clears the pane. Otherwise both buttons start disabled until
-        /// a test row is selected, and only the tooltips explain why.
+        /// An empty or null selection clears the pane and disables both buttons. Otherwise both
+        /// buttons start disabled until a test row is selected, and only the tooltips explain why.
         /// </summary>
         private void host_TestListSelectionChanged(object sender, TestListNodeEventArg e)
         {
             if (e.TestListNodes == null || e.TestListNodes.Count == 0)
             {
                 ViewModel.Tests.Clear();
+                btnMoveUp.IsEnabled = false;
+                btnMoveDown.IsEnabled = false;
                 return;
             }
             UpdateTests(e.TestListNodes);
@@ -97,6 +99,8 @@ namespace ArtOfTest.WebAii.Design.UI.TestLists
         private void host_ProjectClosed(object sender, ProjectClosedEventArg e)
         {
             ViewModel.Tests.Clear();
+            btnMoveUp.IsEnabled = false;
+            btnMoveDown.IsEnabled = false;
         }
 
         /// <summary>
