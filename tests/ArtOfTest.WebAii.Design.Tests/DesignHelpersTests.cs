@@ -60,6 +60,18 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal(port, parser.Port);
         }
 
+        [Fact]
+        public void ServiceUrl_ReplacesAHostWithoutAPort_AndAPortWithoutASlash()
+        {
+            ServiceUrlParser host = new ServiceUrlParser("http://srv/");
+            host.UpdateHostName("box");
+            ServiceUrlParser port = new ServiceUrlParser("http://srv:8009");
+            port.UpdateHostPort("9000");
+
+            Assert.Equal("http://box/", host.Url);
+            Assert.Equal("http://srv:9000", port.Url);
+        }
+
         [Theory]
         [InlineData("http://srv:8009/", "port")]
         [InlineData("http://srv", "9000")]
