@@ -375,7 +375,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
         {
             get
             {
-                return ActualHeight;
+                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)ContentPresenter).ActualHeight;
             }
         }
 
@@ -386,7 +386,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
         {
             get
             {
-                return ActualWidth;
+                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)ContentPresenter).ActualWidth;
             }
         }
 
@@ -400,9 +400,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
         {
             get
             {
-                // Paths are searched under this wrapper, and each read returns newly built
+                // Paths are searched under the wrapped presenter, and each read returns newly built
                 // wrappers.
-                return Find.AllByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Path>().Select((ArtOfTest.WebAii.Controls.Xaml.Wpf.Path path) => {
+                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)ContentPresenter).Find.AllByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Path>().Select((ArtOfTest.WebAii.Controls.Xaml.Wpf.Path path) => {
                     return new RadMapPath(path);
                 }).ToList();
             }
