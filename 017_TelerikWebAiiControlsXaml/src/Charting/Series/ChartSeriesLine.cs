@@ -144,9 +144,9 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
             base.AssignReference(reference);
 
             Line lineGeometry = this.Find.ByName<Line>("PART_LineGeometry");
-            // The color is taken from the line's Fill; a fill that is not a SolidColorBrush leaves
+            // The color is taken from the line's Stroke; a stroke that is not a SolidColorBrush leaves
             // it null.
-            this.color = (((Shape)lineGeometry).Fill as SolidColorBrush) == null ? null : (((Shape)lineGeometry).Fill as SolidColorBrush).Color;
+            this.color = (((Shape)lineGeometry).Stroke as SolidColorBrush) == null ? null : (((Shape)lineGeometry).Stroke as SolidColorBrush).Color;
             this.startPoint = new Point();
             this.startPoint.X = lineGeometry.X1;
             this.startPoint.Y = lineGeometry.Y1;
