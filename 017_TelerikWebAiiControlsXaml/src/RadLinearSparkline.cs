@@ -57,8 +57,7 @@ namespace Telerik.WebAii.Controls.Xaml
 
                     if (child.Count == 0)
                     {
-                        // IndicatorsNumber takes Count of this result directly, so it throws when
-                        // this returns null.
+                        // IndicatorsNumber reports zero for this result.
                         return null;
                     }
 
@@ -149,8 +148,8 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public double IndicatorsNumber
         {
-            // Throws when no ScatterPanel exists, because the list is then null.
-            get { return IndicatorItemList.Count; }
+            // Zero when no ScatterPanel exists, because the list is then null.
+            get { var list = IndicatorItemList; return list == null ? 0 : list.Count; }
         }
 
         /// <summary>
@@ -158,7 +157,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public double DiamondIndicatorsNumber
         {
-            get { return DiamondIndicatorsList.Count; }
+            get { var list = DiamondIndicatorsList; return list == null ? 0 : list.Count; }
         }
         /// <summary>
         /// Determine the type of sparkline by it's name in XAML
