@@ -56,8 +56,7 @@ namespace Telerik.WebAii.Controls.Xaml
 
                     if (child.Count == 0)
                     {
-                        // IndicatorsNumber takes Count of this result without a null check, so it
-                        // throws when this returns null.
+                        // IndicatorsNumber reports zero for this result.
                         return null;
                     }
 
@@ -141,7 +140,7 @@ namespace Telerik.WebAii.Controls.Xaml
         public double IndicatorsNumber
         {
             // This counts ScatterItemList, since this class has no IndicatorItemList.
-            get { return ScatterItemList.Count; }
+            get { var list = ScatterItemList; return list == null ? 0 : list.Count; }
         }
 
         /// <summary>
@@ -149,7 +148,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public double DiamondIndicatorsNumber
         {
-            get { return DiamondIndicatorsList.Count; }
+            get { var list = DiamondIndicatorsList; return list == null ? 0 : list.Count; }
         }
 
         /// <summary>
