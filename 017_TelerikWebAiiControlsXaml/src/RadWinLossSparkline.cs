@@ -55,8 +55,7 @@ namespace Telerik.WebAii.Controls.Xaml
 
                     if (child.Count == 0)
                     {
-                        // ColumnsNumber takes Count of this result without a null check, so it
-                        // throws when this returns null.
+                        // ColumnsNumber reports zero columns for this result.
                         return null;
                     }
 
@@ -109,7 +108,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public double ColumnsNumber
         {
-            get { return ColumnList.Count; }
+            get { var columns = ColumnList; return columns == null ? 0 : columns.Count; }
         }
         /// <summary>
         /// Determine the type of sparkline by it's name in XAML
