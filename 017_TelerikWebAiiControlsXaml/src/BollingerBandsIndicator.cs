@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 if (this.secondIndicatorPointsCollection == null)
                 {
                     // Only the first figure is used, and it is cached on first read. Later changes
-                    // to the path are not picked up by this object.
+                    // to the path are not picked up until a new reference is assigned.
                     this.secondIndicatorPointsCollection = GetPoints(SecondIndicatorFigures[0]).ToList();
                 }
 
@@ -96,6 +96,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
         {
+            this.secondIndicatorPointsCollection = null;
             // ALWAYS call base.
             base.AssignReference(reference);
         }
