@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 if (this.secondIndicatorPointsCollection == null)
                 {
                     // Only the first figure is read, and it is cached on first access. Later
-                    // changes to the second path are not reflected here.
+                    // changes to the second path are not reflected until a new reference is assigned.
                     this.secondIndicatorPointsCollection = GetPoints(SecondIndicatorFigures[0]).ToList();
                 }
 
@@ -97,6 +97,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
         {
+            this.secondIndicatorPointsCollection = null;
             // ALWAYS call base.
             base.AssignReference(reference);
         }
