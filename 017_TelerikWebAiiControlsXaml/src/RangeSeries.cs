@@ -55,8 +55,8 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get 
             {
-                // Filled on first read and never cleared, so later reads return the same list even
-                // after the chart changes.
+                // Filled on first read and cleared only when a new reference is assigned, so later
+                // reads return the same list even after the chart changes.
                 if (secondPolylinePointsCollection == null)
                 {
                     // Only the first figure's points are taken.
@@ -75,6 +75,7 @@ namespace Telerik.WebAii.Controls.Xaml
         public override string XamlTag { get { return "rangeseries"; } }
         public override void AssignReference(AutomationReference reference)
         {
+            this.secondPolylinePointsCollection = null;
             base.AssignReference(reference);
         }
     }
