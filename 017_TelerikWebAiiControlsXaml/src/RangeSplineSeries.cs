@@ -54,8 +54,8 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             { 
-                // Cached on first read and never reset, so changes to the chart after that are not
-                // seen.
+                // Cached on first read and reset only when a new reference is assigned, so changes
+                // to the chart in between are not seen.
                 if (secondPolylinePointsCollection == null)
                 {
                     // Only the first figure's points are taken.
@@ -74,6 +74,7 @@ namespace Telerik.WebAii.Controls.Xaml
         public override string XamlTag { get { return "rangesplineseries"; } }
         public override void AssignReference(AutomationReference reference)
         {
+            this.secondPolylinePointsCollection = null;
             base.AssignReference(reference);
         }
     }
