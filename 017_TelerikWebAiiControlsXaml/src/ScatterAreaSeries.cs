@@ -75,8 +75,8 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                // This is filled on first read and kept for the object's life. Later redraws are
-                // not reflected.
+                // This is filled on first read and kept until a new reference is assigned. Later
+                // redraws are not reflected.
                 if (this.secondPolylinePointsCollection == null)
                 {
                     this.secondPolylinePointsCollection = this.GetPoints(this.AreaFigures[0]).ToList();
@@ -117,6 +117,7 @@ namespace Telerik.WebAii.Controls.Xaml
 
         public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
         {
+            this.secondPolylinePointsCollection = null;
             base.AssignReference(reference);            
         }
     }
