@@ -75,8 +75,8 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                // Only the first figure is read. The result is kept for the object's life, so
-                // later redraws are not reflected.
+                // Only the first figure is read. The result is kept until a new reference is
+                // assigned, so later redraws are not reflected.
                 if (this.secondPolylinePointsCollection == null)
                 {
                     this.secondPolylinePointsCollection = this.GetPoints(this.AreaFigures[0]).ToList();
@@ -116,6 +116,7 @@ namespace Telerik.WebAii.Controls.Xaml
 
         public override void AssignReference(ArtOfTest.WebAii.Silverlight.AutomationReference reference)
         {
+            this.secondPolylinePointsCollection = null;
             base.AssignReference(reference);            
         }
     }
