@@ -21,8 +21,8 @@ namespace Telerik.WebAii.Controls.Xaml
         #region Fields(6)
 
         /// <summary>
-        /// The point-list fields are filled on first read and then kept for the life of this
-        /// wrapper. A redrawn chart needs a new wrapper to show new points.
+        /// The point-list fields are filled on first read and then kept until a new reference is
+        /// assigned. A redrawn chart needs a new reference to show new points.
         /// </summary>
         private Color stepAreaColor;
         private List<Point> firstPolylinePointsCollection;
@@ -204,6 +204,9 @@ namespace Telerik.WebAii.Controls.Xaml
         #region Methods(1)
         public override void AssignReference(AutomationReference reference)
         {
+            this.firstPolylinePointsCollection = null;
+            this.allFiguresPointsCollection = null;
+            this.allFiguresPointsCollectionSecondPath = null;
             base.AssignReference(reference);
         }
         #endregion Methods
