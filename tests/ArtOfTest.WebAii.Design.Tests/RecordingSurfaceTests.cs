@@ -100,20 +100,29 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Equal(new Rectangle(2, 2, 98, 20), highlights[0].Rectangle);
         }
 
-        // Rule: the search stops at the first enclosing element that no translator matched, and a translator that
-        // names no parent locators is highlighted alone.
-        [Theory]
-        [InlineData(true, false)]
-        [InlineData(false, true)]
-        public void Only_the_element_itself_is_highlighted_when_no_named_parent_is_found(bool itemNamesParents, bool rowMatched)
+        // Rule: the search climbs past an enclosing element that no translator matched, up to the named parent.
+        [Fact]
+        public void An_item_is_highlighted_with_its_list_above_a_row_that_no_translator_matched()
         {
             Element page = Page();
-            TranslatorMatch item = Match(itemNamesParents ? new ItemLocator() : new RowLocator(), ById(page, "item"));
+            TranslatorMatch item = Match(new ItemLocator(), ById(page, "item"));
+            TranslatorMatch list = Match(new ListLocator(), ById(page, "list"));
+
+            IList<HighlightInfo> highlights = new Strategy().GetParentHighlights(item, null, Lookup(item, list));
+
+            Assert.Equal(new[] { item, list }, highlights.Select(h => h.Match));
+        }
+
+        // Rule: a translator that names no parent locators is highlighted alone.
+        [Fact]
+        public void Only_the_element_itself_is_highlighted_when_its_translator_names_no_parent()
+        {
+            Element page = Page();
+            TranslatorMatch item = Match(new RowLocator(), ById(page, "item"));
             TranslatorMatch row = Match(new RowLocator(), ById(page, "row"));
             TranslatorMatch list = Match(new ListLocator(), ById(page, "list"));
 
-            IList<HighlightInfo> highlights = new Strategy().GetParentHighlights(item, null,
-                rowMatched ? Lookup(item, row, list) : Lookup(item, list));
+            IList<HighlightInfo> highlights = new Strategy().GetParentHighlights(item, null, Lookup(item, row, list));
 
             Assert.Same(item, highlights.Single().Match);
             Assert.Null(highlights[0].Parent);
