@@ -133,6 +133,20 @@ namespace ArtOfTest.WebAii.Design.Tests
             Assert.Same(generic, notClimbed.Translator);
         }
 
+        // Rule: a group whose matching throws still marks its part of the translator cache's pass done, so the
+        // pass that waits for every group of an order goes on.
+        [Fact]
+        public void A_group_whose_matching_throws_still_marks_its_work_done()
+        {
+            Element form = new HtmlTreeBuilder().BuildDomTree("<form><ul id='menu'><li>Home</li></ul></form>") as Element;
+            MatchUnitOfWork work = new MatchUnitOfWork(form, new BrokenGroup());
+
+            work.DoWork(null);
+
+            Assert.True(work.Event.WaitOne(0));
+            Assert.Empty(work.Matches);
+        }
+
         // Rule: the order a match was found at carries to the next call, which tries only lower orders.
         [Fact]
         public void A_later_match_tries_only_orders_below_the_last_one()
@@ -178,6 +192,15 @@ namespace ArtOfTest.WebAii.Design.Tests
             public override int Order { get { return 5; } }
             public override string Version { get { return "1.0"; } }
             public override TechnologyType TechnologyType { get { return TechnologyType.Html; } }
+        }
+
+        // A list group whose matching fails on every element.
+        private class BrokenGroup : ListGroup
+        {
+            public override IControlLocator MatchTranslator(ITargetElement elementToMatch, TranslatorSupportTypes typeToMatch, bool elementIsTarget)
+            {
+                throw new InvalidOperationException("the translator failed");
+            }
         }
 
         private class ListTranslator : HtmlActionTranslatorBase
