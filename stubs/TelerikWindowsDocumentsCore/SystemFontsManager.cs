@@ -1,3 +1,4 @@
+// Stands in for the system fonts manager of the document-core library (Telerik.Windows.Documents.Core.Fonts): WPF's system font families.
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
