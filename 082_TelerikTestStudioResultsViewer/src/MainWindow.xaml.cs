@@ -77,8 +77,9 @@ namespace Telerik.TestStudio.ResultsViewer
                 // Replaces any paths from the command line or an earlier selection with just the
                 // files picked now.
                 FakeHost.Paths = files.ToList();
-                FakeHost.Initialize();
+                // The window is set first: a run already loaded is answered through it.
                 FakeHost.SetWindow(this);
+                FakeHost.Initialize();
 
             }
         }
