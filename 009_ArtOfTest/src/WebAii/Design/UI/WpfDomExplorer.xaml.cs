@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -40,10 +41,37 @@ namespace ArtOfTest.WebAii.Design.UI
 
         public DomExplorerStatusBarViewModel StatusBarViewModel { get; private set; }
 
+        public static readonly DependencyProperty RootNodeProperty = DependencyProperty.Register("RootNode", typeof(ITargetElement), typeof(WpfDomExplorer), new PropertyMetadata(null, OnRootNodeChanged));
+
         /// <summary>
-        /// The element the tree starts from; null starts from the host's root.
+        /// The element the tree starts from; null starts from the host's root. Setting it (the find element
+        /// dialog binds its model's RootNode) fills the tree from it on its host.
         /// </summary>
-        public ITargetElement RootNode { get; set; }
+        public ITargetElement RootNode
+        {
+            get { return (ITargetElement)GetValue(RootNodeProperty); }
+            set { SetValue(RootNodeProperty, value); }
+        }
+
+        /// <summary>
+        /// Raised with the element of the selected row when the user marks it (the row's Mark element).
+        /// </summary>
+        public event EventHandler<GenericEventArgs<ITargetElement>> StarElementSelected;
+
+        /// <summary>
+        /// Raised after the mark when the user asks the selected row's element to replace the one edited (the row's
+        /// Replace element).
+        /// </summary>
+        public event EventHandler ReplaceElement;
+
+        static void OnRootNodeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ITargetElement root = e.NewValue as ITargetElement;
+            if (root != null)
+            {
+                ((WpfDomExplorer)d).PopulateTree(root.Host);
+            }
+        }
 
         /// <summary>
         /// Readies the view for a host (the controller's UnBind disables it).
@@ -119,6 +147,24 @@ namespace ArtOfTest.WebAii.Design.UI
         void refreshButton_Click(object sender, RoutedEventArgs e)
         {
             Controller.RefreshDomExplorer(true);
+        }
+
+        void markElementMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            DomTreeNode node = domTree.SelectedItem as DomTreeNode;
+            if (node != null && node.Element != null && StarElementSelected != null)
+            {
+                StarElementSelected(this, new GenericEventArgs<ITargetElement>(node.Element));
+            }
+        }
+
+        void replaceElementMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            markElementMenuItem_Click(sender, e);
+            if (ReplaceElement != null)
+            {
+                ReplaceElement(this, EventArgs.Empty);
+            }
         }
     }
 }
