@@ -24,8 +24,8 @@ namespace ArtOfTest.WebAii.Design.UI
         public IdentificationViewModel(UserSettings userSettings)
         {
             // Create UI and initialize.
-            View = new IdentificationView(this);           
             this.userSettings = userSettings;
+            View = new IdentificationView(this);           
             Initialize();
         }       
 
