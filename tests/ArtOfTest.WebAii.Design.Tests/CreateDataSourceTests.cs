@@ -48,5 +48,24 @@ namespace ArtOfTest.WebAii.Design.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Fact]
+        public void Choosing_Excel_without_the_ACE_driver_shows_the_warning()
+        {
+            Type modelType = typeof(ArtOfTest.WebAii.Design.ProjectModel.FileBasedNode).Assembly
+                .GetType("ArtOfTest.WebAii.Design.UI.CreateDataSourceViewModel", true);
+            object model = Activator.CreateInstance(modelType, true);
+            var changed = new System.Collections.Generic.List<string>();
+            ((System.ComponentModel.INotifyPropertyChanged)model).PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+            PropertyInfo kind = modelType.GetProperty("SelectedDataType");
+            PropertyInfo warning = modelType.GetProperty("AccessDatabaseEngineError");
+
+            kind.SetValue(model, TestDataType.Excel);
+            Assert.Contains("AccessDatabaseEngineError", changed);
+            Assert.Contains("Microsoft.ACE.OLEDB.16.0", (string)warning.GetValue(model));
+
+            kind.SetValue(model, TestDataType.CSVFile);
+            Assert.Equal(string.Empty, warning.GetValue(model));
+        }
     }
 }

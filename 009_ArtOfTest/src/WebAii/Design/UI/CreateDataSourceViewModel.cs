@@ -26,7 +26,20 @@ namespace ArtOfTest.WebAii.Design.UI
                 {
                     selectedDataType = value;
                     OnPropertyChanged(() => SelectedDataType);
+                    OnPropertyChanged(() => AccessDatabaseEngineError);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Excel files are read through the ACE OLE DB driver; without it no sheet of the source can be listed.
+        /// </summary>
+        public string AccessDatabaseEngineError
+        {
+            get
+            {
+                return SelectedDataType == TestDataType.Excel && !DataHelper.IsAceOledbDriverPresent()
+                    ? "The Microsoft.ACE.OLEDB.16.0 driver, required for opening xlsx and xls files, is not installed." : string.Empty;
             }
         }
 
