@@ -17,6 +17,8 @@ namespace Telerik.Windows.Controls
 
         private const int WeeksShown = 6;
 
+        private readonly DateGroupDescription dateGroupDescription = new MonthViewGroupDescription();
+
         static MonthViewDefinition()
         {
             TitleProperty.OverrideMetadata(typeof(MonthViewDefinition), new FrameworkPropertyMetadata("Month"));
@@ -33,9 +35,21 @@ namespace Telerik.Windows.Controls
             set { this.SetValue(AllowCustomAppointmentSizeProperty, value); }
         }
 
+        /// <summary>
+        /// The month view groups by weeks: each week of the range is one row of day cells.
+        /// </summary>
+        protected override DateGroupDescription DateGroupDescription
+        {
+            get { return this.dateGroupDescription; }
+        }
+
+        /// <summary>
+        /// Days run across a week's row and a day's appointments stack down its cell, as the group header's month
+        /// layout places them.
+        /// </summary>
         public override Orientation GetOrientation()
         {
-            return Orientation.Vertical;
+            return Orientation.Horizontal;
         }
 
         protected internal override ITickProvider GetMinorTickLength()
