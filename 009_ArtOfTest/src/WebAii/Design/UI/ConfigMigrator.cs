@@ -76,7 +76,7 @@ namespace ArtOfTest.WebAii.Design.UI
 				{
 					var path = Path.Combine(
 						folder,
-						"Telerik.TestStudio.Scheduling.WindowsService.exe.config");
+						"Telerik.TestStudio.Scheduling.WindowsService.exe.Config");
 
 					if (File.Exists(path))
 					{
