@@ -26,7 +26,7 @@ namespace ArtOfTest.WebAii.Design.Tests
         [InlineData(SourceControlStatus.CheckedOutForAdd | SourceControlStatus.LocallyModified, VisualSourceControlStatus.LocallyAdded)]
         [InlineData(SourceControlStatus.LocallyModified | SourceControlStatus.RemotelyModified, VisualSourceControlStatus.CheckedOutAndRemotelyModified)]
         [InlineData(SourceControlStatus.LocallyModified, VisualSourceControlStatus.CheckedOut)]
-        [InlineData(SourceControlStatus.Conflicted, VisualSourceControlStatus.Offline)]
+        [InlineData(SourceControlStatus.ToCheckout, VisualSourceControlStatus.Offline)]
         public void An_item_shows_the_first_state_its_flags_hold_in_order_of_priority(SourceControlStatus status, VisualSourceControlStatus shown)
         {
             LightCodeFile file;

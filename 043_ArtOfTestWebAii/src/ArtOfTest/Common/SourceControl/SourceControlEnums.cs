@@ -73,9 +73,9 @@ namespace ArtOfTest.Common.SourceControl
     /// </summary>
     CheckedOutForAdd = Added,
     /// <summary>
-    /// In conflict with the server copy
+    /// In conflict with the server copy (the newer name of RemotelyModified)
     /// </summary>
-    Conflicted = 8192,
+    Conflicted = RemotelyModified,
     /// <summary>
     /// No state known (the project tree reads it as not under source control)
     /// </summary>
