@@ -219,6 +219,11 @@ namespace ArtOfTest.WebAii.Design
         }
 
         /// <summary>
+        /// The warning the data dialogs show while an Excel source is chosen and the driver is missing.
+        /// </summary>
+        internal const string AceOledbDriverMissing = "The Microsoft.ACE.OLEDB.16.0 driver, required for opening xlsx and xls files, is not installed.";
+
+        /// <summary>
         /// Checks if Microsoft.ACE.OLEDB.16.0 driver is installed.
         /// It is required for opening xlsx and xls files.
         /// </summary>

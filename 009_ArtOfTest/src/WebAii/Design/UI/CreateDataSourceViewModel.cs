@@ -39,7 +39,7 @@ namespace ArtOfTest.WebAii.Design.UI
             get
             {
                 return SelectedDataType == TestDataType.Excel && !DataHelper.IsAceOledbDriverPresent()
-                    ? "The Microsoft.ACE.OLEDB.16.0 driver, required for opening xlsx and xls files, is not installed." : string.Empty;
+                    ? DataHelper.AceOledbDriverMissing : string.Empty;
             }
         }
 

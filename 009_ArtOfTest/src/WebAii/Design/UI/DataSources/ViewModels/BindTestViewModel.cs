@@ -70,7 +70,7 @@ namespace ArtOfTest.WebAii.Design.UI.DataSources.ViewModels
                 OnButtonStateChanged(DialogResult.OK, value != null);
                 // Excel files are read through the ACE OLE DB driver; without it no sheet can be listed.
                 AccessDatabaseEngineWarning = value != null && value.DataType == TestDataType.Excel && !DataHelper.IsAceOledbDriverPresent()
-                    ? "The Microsoft.ACE.OLEDB.16.0 driver, required for opening xlsx and xls files, is not installed." : string.Empty;
+                    ? DataHelper.AceOledbDriverMissing : string.Empty;
                 OnPropertyChanged("AccessDatabaseEngineWarning");
                 string table = DataInfo.DataTable;
                 string[] tables = new string[0];
