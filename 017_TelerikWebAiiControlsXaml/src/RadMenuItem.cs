@@ -52,7 +52,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                if (this.itemElements == null)
+                if (this.itemElements == null || this.itemElements.Count == 0)
                 {
                     itemElements = new List<IRadMenuItem>();
 
@@ -66,9 +66,8 @@ namespace Telerik.WebAii.Controls.Xaml
                         {
                             if (popup.Children.Count > 0)
                             {
-                                // Sub-items are collected only while the popup is open. Because
-                                // the result is cached, reading this while the popup is closed
-                                // caches an empty list until AssignReference.
+                                // Sub-items are collected only while the popup is open. An
+                                // empty result is not kept, so the next read collects again.
                                 if (popup.IsOpen)
                                 {
                                     Silverlight.UI.ItemsPresenter presenter = popup.Find.ByType<Silverlight.UI.ItemsPresenter>();
@@ -276,8 +275,8 @@ namespace Telerik.WebAii.Controls.Xaml
         public void Click()
         {
             this.User.Click();
-            // The wait goes through ItemElements. If the submenu was not yet open on the first
-            // read, the cached empty list means no wait happens.
+            // The wait goes through ItemElements. If the submenu is not yet open when it is read,
+            // the list is empty and no wait happens.
             WaitForSubItemsPopupAnimation();
             Refresh();
         }
