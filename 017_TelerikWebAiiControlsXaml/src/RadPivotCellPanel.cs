@@ -5,11 +5,12 @@ using ArtOfTest.WebAii.Silverlight;
 namespace Telerik.WebAii.Controls.Xaml
 {
 	/// <summary>
-	/// The panel of value cells. Cells and AllCells fill the same cached list.
+	/// The panel of value cells. Cells and AllCells each fill their own cached list.
 	/// </summary>
 	public class RadPivotCellPanel : Control,IRadPivotCellPanel
 	{
 		private IList<IRadPivotCell> cells; 
+		private IList<IRadPivotCell> allCells;
 
 
 		public RadPivotCellPanel()
@@ -28,7 +29,7 @@ namespace Telerik.WebAii.Controls.Xaml
 		{
 			get
 			{
-				// Whichever of Cells or AllCells is read first decides what the shared list holds
+				// The visible cells are cached on first read
 				// for the life of this instance.
 				if(cells == null)
 				{
@@ -48,15 +49,15 @@ namespace Telerik.WebAii.Controls.Xaml
 		{
 			get
 			{
-				if(cells == null)
+				if(allCells == null)
 				{
-					cells = new List<IRadPivotCell>();
+					allCells = new List<IRadPivotCell>();
 					foreach (FrameworkElement c in Children) 
 					{
-						cells.Add(c.CastAs<Telerik.WebAii.Controls.Xaml.RadPivotCell>());
+						allCells.Add(c.CastAs<Telerik.WebAii.Controls.Xaml.RadPivotCell>());
 					}
 				}
-					return cells;
+					return allCells;
 			}
 		}
 	}
