@@ -5,13 +5,15 @@ using ArtOfTest.WebAii.Silverlight;
 namespace Telerik.WebAii.Controls.Xaml
 {
 	/// <summary>
-	/// Row or column header panel. Headers and AllHeaders share one cache, and so do GroupHeaders
+	/// Row or column header panel. Headers and AllHeaders keep separate caches, and so do GroupHeaders
 	/// and AllGroupHeaders.
 	/// </summary>
 	public class RadPivotGridPanel : ContentControl,IRadPivotGridPanel
 	{
 		private IList<IRadPivotHeader> headers;
 		private IList<IRadPivotGroupHeader> groupheaders;
+		private IList<IRadPivotHeader> allHeaders;
+		private IList<IRadPivotGroupHeader> allGroupHeaders;
 
 
 		public RadPivotGridPanel()
@@ -30,8 +32,7 @@ namespace Telerik.WebAii.Controls.Xaml
 		{
 			get
 			{
-				// Searches all descendants by type and keeps only visible pivot headers. If
-				// AllHeaders was read first, its list is returned here instead.
+				// Searches all descendants by type and keeps only visible pivot headers.
 				if(headers == null)
 				{
 					headers = new List<IRadPivotHeader>();
@@ -49,17 +50,17 @@ namespace Telerik.WebAii.Controls.Xaml
 		{
 			get
 			{
-				if(headers == null)
+				if(allHeaders == null)
 				{
-					headers = new List<IRadPivotHeader>();
+					allHeaders = new List<IRadPivotHeader>();
 					// Reads only direct children and keeps hidden headers as well.
 					foreach (FrameworkElement fe in Children) 
 					{
 						if(fe.XamlTag == "pivotheader")
-						headers.Add(fe.CastAs<Telerik.WebAii.Controls.Xaml.RadPivotHeader>());
+						allHeaders.Add(fe.CastAs<Telerik.WebAii.Controls.Xaml.RadPivotHeader>());
 					}
 				}
-					return headers;
+					return allHeaders;
 			}
 		}
 
@@ -86,18 +87,17 @@ namespace Telerik.WebAii.Controls.Xaml
 		{
 			get
 			{
-				if(groupheaders == null)
+				if(allGroupHeaders == null)
 				{
-					groupheaders = new List<IRadPivotGroupHeader>();
-					// Keeps every group header child, whether visible or hidden, unless
-					// GroupHeaders filled the cache first.
+					allGroupHeaders = new List<IRadPivotGroupHeader>();
+					// Keeps every group header child, whether visible or hidden.
 					foreach (FrameworkElement fe in Children) 
 					{
 						if(fe.XamlTag == "pivotgroupheader")
-							groupheaders.Add(fe.CastAs<Telerik.WebAii.Controls.Xaml.RadPivotGroupHeader>());
+							allGroupHeaders.Add(fe.CastAs<Telerik.WebAii.Controls.Xaml.RadPivotGroupHeader>());
 					}
 				}
-					return groupheaders;
+					return allGroupHeaders;
 			}
 		}
 	}
