@@ -75,9 +75,10 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 // A context menu is one hosted directly on a Canvas inside the page's
-                // OverlayPanel; FirstOrDefault throws if that panel holds no radial menu.
+                // OverlayPanel; it is not one if that panel holds no radial menu.
                 if (((string)GetProperty(parent)).Equals("System.Windows.Controls.Canvas") &&
                     CanvasPanel != null &&
+                    CanvasPanel.Find.AllByType<RadRadialMenu>().FirstOrDefault() != null &&
                     CanvasPanel.Find.AllByType<RadRadialMenu>().FirstOrDefault().IsVisible &&
                     IsVisible)
                 {
@@ -378,10 +379,10 @@ namespace Telerik.WebAii.Controls.Xaml
             Point centerPoint = new Point((int)centerX, (int)centerY);
 
 
-            // Takes the far corner of the arrow (max X, max Y); the segment from the menu centre
-            // to that corner is tested against the item's four edges.
-            float endX = elementRectangle.Left > elementRectangle.Right ? elementRectangle.Left : elementRectangle.Right;
-            float endY = elementRectangle.Bottom > elementRectangle.Top ? elementRectangle.Bottom : elementRectangle.Top;
+            // Takes the centre of the arrow; the segment from the menu centre
+            // to that point is tested against the item's four edges.
+            float endX = elementRectangle.Left + (elementRectangle.Right - elementRectangle.Left) / 2;
+            float endY = elementRectangle.Top + (elementRectangle.Bottom - elementRectangle.Top) / 2;
             Point endCenterLinePoint = new Point((int)endX, (int)endY);
 
             // First check if line segment of the 2 centers is intersecting either Top or Bottom sides of tge RadialButtonItem
