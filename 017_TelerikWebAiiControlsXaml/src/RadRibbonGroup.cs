@@ -124,10 +124,9 @@ namespace Telerik.WebAii.Controls.Xaml
                 {
                     ribbonbuttons = new List<IRadRIbbonViewButton>();
                     // Only the first StackPanel directly inside the buttons panel is searched.
-                    // Buttons in any other child of the panel are not collected. This line assumes
-                    // RibbonButtonsPanel is non-null; when no such panel exists, FirstOrDefault
-                    // gives null and the .Children access throws.
-                    Silverlight.FrameworkElement panel = this.RibbonButtonsPanel.Children.FirstOrDefault(c=>c.XamlTag.ToLower()=="stackpanel");
+                    // Buttons in any other child of the panel are not collected. When no such
+                    // panel exists, this part of the search is skipped.
+                    Silverlight.FrameworkElement panel = this.RibbonButtonsPanel == null ? null : this.RibbonButtonsPanel.Children.FirstOrDefault(c=>c.XamlTag.ToLower()=="stackpanel");
                     Silverlight.FrameworkElement collpanel = this.RadCollapsiblePanel;
                     if (panel != null)
                         foreach (var item in panel.Children)
@@ -192,10 +191,9 @@ namespace Telerik.WebAii.Controls.Xaml
                 if (ribboncombos == null)
                 {
                     ribboncombos = new List<IRadRibbonComboBox>();
-                    // Like RadRibbonButtons, only the first StackPanel child is scanned. It is
-                    // dereferenced without a check, so a group with no ordered wrap panel throws
-                    // here.
-                    Silverlight.FrameworkElement panel = this.RadOrderedWrapPanel.Children.FirstOrDefault(c=>c.XamlTag.ToLower()=="stackpanel");
+                    // Like RadRibbonButtons, only the first StackPanel child is scanned. A group
+                    // with no ordered wrap panel skips this part of the search.
+                    Silverlight.FrameworkElement panel = this.RadOrderedWrapPanel == null ? null : this.RadOrderedWrapPanel.Children.FirstOrDefault(c=>c.XamlTag.ToLower()=="stackpanel");
                     Silverlight.FrameworkElement collpanel = this.RadCollapsiblePanel;
                     if (panel != null)
                         foreach (var item in panel.Children)
