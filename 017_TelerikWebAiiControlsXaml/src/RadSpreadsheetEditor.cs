@@ -308,8 +308,12 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Typing goes to the cell editor rather than the presenter, because the text
                 // belongs in the editor's box.
-                this.CellEditor.User.TypeText(text, 10);
-                hasEnteredValue = true;
+                ArtOfTest.WebAii.Controls.Xaml.ITextBox cellEditor = this.CellEditor;
+                if (cellEditor != null)
+                {
+                    cellEditor.User.TypeText(text, 10);
+                    hasEnteredValue = true;
+                }
             }
 
             return hasEnteredValue;
