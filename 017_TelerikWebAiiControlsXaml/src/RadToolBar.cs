@@ -112,7 +112,7 @@ namespace Telerik.WebAii.Controls.Xaml
                     if (overflowPanel != null)
                     {
                         // Like Items, this holds the popup panel's Children collection itself,
-                        // cached until AssignReference.
+                        // cached until AssignReference or the next toggle of the drop-down.
                         overflowItems = overflowPanel.Children;
                     }
                 }
@@ -178,6 +178,7 @@ namespace Telerik.WebAii.Controls.Xaml
             // read again after the toggle.
             OverflowToggleButton.User.Click();
             OverflowPopup.Refresh();
+            overflowItems = null;
         }
 
         #endregion
