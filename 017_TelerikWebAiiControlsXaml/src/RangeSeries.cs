@@ -45,10 +45,10 @@ namespace Telerik.WebAii.Controls.Xaml
         { get { return Find.AllByType<Rectangle>().Select((rectangle) => new ChartViewRectanglePointMark(rectangle)).ToList(); } }
 
         /// <summary>
-        /// Reads Paths[0], where RangeSplineSeries reads Paths[1]. Throws if that Data is not a
+        /// Reads Paths[1], as RangeSplineSeries does. Throws if that Data is not a
         /// PathGeometry.
         /// </summary>
-        public List<PathFigure> RangeFigures { get { return ((Paths[0].Data) as PathGeometry).Figures; } }
+        public List<PathFigure> RangeFigures { get { return ((Paths[1].Data) as PathGeometry).Figures; } }
 
         List<Point> secondPolylinePointsCollection;
         public List<Point> RangePointsCollection
