@@ -49,9 +49,9 @@ namespace Telerik.WebAii.Controls.Xaml.RibbonBar
                 var tray = Tray;
                 if (tray != null)
                 {
-                    // Same lookup as DialogLauncher, returned as a plain element so callers do not
-                    // depend on the button type.
-                    return (FrameworkElement)tray.Find.ByName<RadRibbonButton>("DialogLauncher");
+                    // Same name as DialogLauncher, looked up and returned as a plain element so callers
+                    // do not depend on the button type.
+                    return tray.Find.ByName("DialogLauncher");
                 }
                 return null;
             }
