@@ -277,7 +277,11 @@ namespace Telerik.WebAii.Controls.Xaml.Scheduler
             IList<TimeSlotItem> timeSlots = new List<TimeSlotItem>();
             foreach (FrameworkElement outerTB in textBlocks)
             {
-                timeSlots.Add(outerTB.Parent<TimeSlotItem>());
+                TimeSlotItem timeSlot = outerTB.Parent<TimeSlotItem>();
+                if (timeSlot != null)
+                {
+                    timeSlots.Add(timeSlot);
+                }
             }
             return timeSlots;
         }
