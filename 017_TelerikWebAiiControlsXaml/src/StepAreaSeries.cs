@@ -132,6 +132,7 @@ namespace Telerik.WebAii.Controls.Xaml
                         {
                             allFiguresPointsCollectionSecondPath = new List<Point>();
                             allFiguresPointsCollectionSecondPath.AddRange(pointsCollection);
+                            continue;
                         }
                         // Inserting at Count puts the points at the end of the list.
                         countFrom = allFiguresPointsCollectionSecondPath.Count;
@@ -164,6 +165,7 @@ namespace Telerik.WebAii.Controls.Xaml
                         {
                             allFiguresPointsCollection = new List<Point>();
                             allFiguresPointsCollection.AddRange(pointsCollection);
+                            continue;
                         }
                         countFrom = allFiguresPointsCollection.Count;
                         allFiguresPointsCollection.InsertRange(countFrom, pointsCollection);
