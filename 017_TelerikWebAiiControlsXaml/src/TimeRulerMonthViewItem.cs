@@ -24,9 +24,10 @@ namespace Telerik.WebAii.Controls.Xaml
         /// <param name="reference"></param>
         public override void AssignReference(AutomationReference reference)
         {
-            // The cached rectangle is not reset here, so after a reference change Rectangle can
-            // still report the old screen position.
+            // The cached rectangle is reset here, so after a reference change Rectangle is
+            // measured again for the new element.
             base.AssignReference(reference);
+            this.rectangle = System.Drawing.Rectangle.Empty;
         }
 
         #region Properties
