@@ -95,9 +95,9 @@ namespace Telerik.WebAii.Controls.Xaml
                             {
                                 if (parentTimeRulerItems[j].Rectangle.Contains(innerTimeRulerItems[i].Rectangle))
                                 {
-                                    innerTimeRulerItems[i].InnerTimeRulerItems.Add(parentTimeRulerItems[j]);
-                                    // Only one containing parent is recorded per inner item; an
-                                    // item contained by no parent gets none.
+                                    parentTimeRulerItems[j].InnerTimeRulerItems.Add(innerTimeRulerItems[i]);
+                                    // Each inner item is added to only one containing parent; an
+                                    // item contained by no parent is added to none.
                                     break;
                                 }
                             }
@@ -108,7 +108,7 @@ namespace Telerik.WebAii.Controls.Xaml
                             {
                                 if (parentTimeRulerItems[j].Rectangle.Contains(innerTimeRulerItems[i].Rectangle))
                                 {
-                                    innerTimeRulerItems[i].InnerTimeRulerItems.Add(parentTimeRulerItems[j]);
+                                    parentTimeRulerItems[j].InnerTimeRulerItems.Add(innerTimeRulerItems[i]);
                                     break;
                                 }
                             }
