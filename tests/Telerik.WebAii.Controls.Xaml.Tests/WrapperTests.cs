@@ -54,6 +54,31 @@ namespace Telerik.WebAii.Controls.Xaml.Tests
             Assert.Null(tree.FindNode(node => node.Name == "photos"));
         }
 
+        private const string BookTree =
+            "<Window Uid='1'><RadBook Name='manual' Uid='2'><ItemsPresenter Uid='3'>" +
+            "<RadBookItem Name='cover' Uid='4' />" +
+            "<RadBookItem Name='intro' Uid='5' />" +
+            "<RadBookItem Name='back' Uid='6' />" +
+            "</ItemsPresenter></RadBook></Window>";
+
+        [Fact]
+        public void BookListsItsPagesInOrder()
+        {
+            var window = NewWindow(BookTree);
+            // Under Mono the window's scan of the WPF wrappers stops at a type that needs PresentationCore;
+            // the page type is registered under its name, as the scan registers it.
+            FrameworkElement.RegisterElement(typeof(Wpf.RadBookItem), "RadBookItem");
+
+            Wpf.RadBook book = window.Find.ByType<Wpf.RadBook>();
+
+            var names = new System.Collections.Generic.List<string>();
+            foreach (IRadBookItem page in book.BookItemElements)
+            {
+                names.Add(((FrameworkElement)page).Name);
+            }
+            Assert.Equal(new[] { "cover", "intro", "back" }, names);
+        }
+
         [Theory]
         [InlineData(typeof(DocumentStatisticsInfo))]
         [InlineData(typeof(Wpf.DocumentStatisticsInfo))]

@@ -60,7 +60,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
                     this.itemElements = new List<IRadBookItem>();
                     // Walks forward from the first item found, through next siblings of type
                     // RadBookItem, until none is left. The list keeps sibling order.
-                    for (IRadBookItem item = this.Find.ByType("IRadBookItem").CastAs<IRadBookItem>(); (item != null); item = item.CastAs<ArtOfTest.WebAii.Silverlight.FrameworkElement>().NextSibling<RadBookItem>()) {
+                    for (IRadBookItem item = this.Find.ByType("RadBookItem").CastAs<IRadBookItem>(); (item != null); item = item.CastAs<ArtOfTest.WebAii.Silverlight.FrameworkElement>().NextSibling<RadBookItem>()) {
                         this.itemElements.Add(item);
                     }
                 }
