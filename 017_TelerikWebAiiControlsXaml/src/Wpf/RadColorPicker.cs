@@ -106,19 +106,19 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 		{
 			get
 			{
-				// The current strategy is saved so the dynamic deep search below does not change
+				// The current strategy is saved so the null-returning search below does not change
 				// later finds on this control.
 				var strategy = this.Find.Strategy;
 
-				//change the strategy to find in depth
-				this.Find.Strategy = FindStrategy.Dynamic;
+				//change the strategy to return null when the element is not found
+				this.Find.Strategy = FindStrategy.WhenNotVisibleReturnNull;
 
 				var button = this.Find.ByName<ToggleButton>("DropDownPart");
 
 				//revert the find strategy
 				this.Find.Strategy = strategy;
 
-				// If the deep search finds no "DropDownPart", fall back to "ToggleButtonElement"
+				// If the search finds no "DropDownPart", fall back to "ToggleButtonElement"
 				// with the restored strategy.
 				if (button == null)
 				{
