@@ -10,7 +10,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     public class RadRibbonBar : ItemsControl, IRadRibbonBar
     {
         /// <summary>
-        /// Cache for RibbonGroupElements, cleared only by AssignReference, not on tab selection.
+        /// Cache for RibbonGroupElements, cleared by AssignReference and on tab selection.
         /// </summary>
         private IList<IRadRibbonGroup> groups;
 
@@ -171,8 +171,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                // Built once. Reading after SelectTab still returns the groups of the earlier tab
-                // unless AssignReference has reset the cache.
+                // Built once, until SelectTab or AssignReference resets the cache.
                 if (groups == null)
                 {
                     groups = new List<IRadRibbonGroup>();
@@ -231,6 +230,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             // element tree after the click.
             TabControl.TabItemElements[index].Click();
             Refresh();
+            groups = null;
         }
     }
 }
