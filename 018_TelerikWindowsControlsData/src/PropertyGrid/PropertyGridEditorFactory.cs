@@ -105,9 +105,9 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid {
 
                     // Flags enums need a multi-select editor, because a combo box can hold only
                     // one value at a time.
-                    if(type.GetCustomAttributes(true).FirstOrDefault(at => at is FlagsAttribute) != null) {
+                    if(type.GetNonNullableType().GetCustomAttributes(true).FirstOrDefault(at => at is FlagsAttribute) != null) {
                         FlagEnumEditor editor = CreateEditor<FlagEnumEditor>(FlagEnumEditor.ValueProperty, binding);
-                        editor.EnumType = type;
+                        editor.EnumType = type.GetNonNullableType();
                         return editor;
                     }
 
