@@ -170,7 +170,7 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid
         /// LabelColumnWidth Dependency Property
         /// </summary>
         public static readonly DependencyProperty LabelColumnWidthProperty =
-            DependencyProperty.Register("LabelColumnWidth", typeof(GridLength), typeof(PropertyGridPresenter), new PropertyMetadata(null));
+            DependencyProperty.Register("LabelColumnWidth", typeof(GridLength), typeof(PropertyGridPresenter), new PropertyMetadata(GridLength.Auto));
 
         /// <summary>
         /// Gets or sets the LabelColumnWidth property.
@@ -276,7 +276,7 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid
             {
                 if (this.IsGrouped)
                 {
-                    if (shouldUpdateGroups)
+                    if (shouldUpdateGroups && this.PropertyDefinitions != null)
                     {
                         // Groups come from the already sorted and filtered list, so groups with no
                         // visible property are not created.
