@@ -467,7 +467,11 @@ namespace Telerik.Windows.Controls.InternalWindow
                 });
 
             // Raised only after every binding is in place.
-            this.OnHostPrepared(this, new EventArgs());
+            HostPrepared hostPrepared = this.OnHostPrepared;
+            if (hostPrepared != null)
+            {
+                hostPrepared(this, new EventArgs());
+            }
         }
 
         /// <summary>
