@@ -195,6 +195,10 @@ namespace Telerik.Windows.Controls.LayoutControl
             if (e.NewValue != null)
             {
                 item.SubscribeToLayoutControlEvents();
+                if (item.structureTree != null)
+                {
+                    item.PopulateStructureTree();
+                }
             }
         }
 
