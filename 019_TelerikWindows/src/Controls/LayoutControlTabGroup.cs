@@ -229,6 +229,14 @@ namespace Telerik.Windows.Controls
                 this.SelectFirstItem();
             }
 
+            // A reset carries no removed items, so the selection is dropped when its item is gone.
+            if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset && this.SelectedContainer != null
+                && !this.Items.Contains(this.SelectedContainer) && !this.Items.Contains(this.SelectedItem))
+            {
+                this.SelectedItem = null;
+                this.SelectedContainer = null;
+            }
+
             // Before Loaded, containers are usually not generated yet, so selection of the first
             // tab is left to the Loaded handler.
             if (this.IsLoaded && this.SelectedItem == null)
