@@ -1074,7 +1074,7 @@ namespace Telerik.Windows.Controls
 
             bool isTabItemCaption = this.dragDropInfo.DraggedLayoutElement is LayoutControlTabGroupItem;
             
-            bool isChildTabItem = isTabItemCaption && !(layoutElementUnderMouse is LayoutControlTabGroupItem)
+            bool isChildTabItem = isTabItemCaption && layoutElementUnderMouse != null && !(layoutElementUnderMouse is LayoutControlTabGroupItem)
                 && ((LayoutControlTabGroupItem)this.dragDropInfo.DraggedLayoutElement).ParentLayoutControlTabGroup != null
                 && ((LayoutControlTabGroupItem)this.dragDropInfo.DraggedLayoutElement).ParentLayoutControlTabGroup.IsAncestorOf(layoutElementUnderMouse);
 
@@ -1449,7 +1449,7 @@ namespace Telerik.Windows.Controls
             }
 
             // The indexer throws when the id is absent. The caller runs only after the child's
-            // restore succeeded, and that restore resolved the id from this map.
+            // restore succeeded, and that restore stored the id in this map.
             FrameworkElement childElement = currentMap[value];
             if (childElement != null)
             {
@@ -1632,6 +1632,8 @@ namespace Telerik.Windows.Controls
                 rootNode.RemoveAll();
                 return false;
             }
+
+            currentMap[xId] = e.Element;
 
             if (shouldAddInParentItems)
             {
