@@ -540,7 +540,7 @@ namespace Telerik.Windows.Controls
 						this.Left = 0 + this.RestrictedAreaMargin.Left;
 						this.Top = 0 + this.RestrictedAreaMargin.Top;
 					}
-					else if (!windowHost.Helper.IsDraggedFromMaximized)
+					else if ((WindowState)e.OldValue == WindowState.Maximized && !windowHost.Helper.IsDraggedFromMaximized)
 					{
 						this.Top = this.previousTop;
 						this.Left = this.previousLeft;
