@@ -394,9 +394,9 @@ namespace Telerik.Windows.Controls
             get
             {
                 // The selected page is derived from EffectivePageIndex, not read from
-                // SelectedPageProperty. It is null when the index is -1 or when there are no
-                // pages.
-                if (this.EffectivePageIndex > -1 && this.WizardPages.Count > 0)
+                // SelectedPageProperty. It is null when the index is -1, when there are no
+                // pages, or when the index is past the last page.
+                if (this.EffectivePageIndex > -1 && this.EffectivePageIndex < this.WizardPages.Count)
                 {
                     return this.WizardPages[this.EffectivePageIndex];
                 }
