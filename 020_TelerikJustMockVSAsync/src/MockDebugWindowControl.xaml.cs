@@ -380,14 +380,14 @@ namespace Telerik.JustMock.VS.Async
                 argumentsDetailsItem.UseCustomTemplate = true;
 
                 var argumentIndex = 1;
-                // Select is lazy. Titles are numbered from 1 in argument order as the sequence is
-                // enumerated, for example "Argument 1" and "Argument 2" for two arguments.
+                // The sequence is materialized once. Titles are numbered from 1 in argument order,
+                // for example "Argument 1" and "Argument 2" for two arguments.
                 var argumentsDetailsItemCollection = invocationItem.Invocation.Arguments.Select(argument => new MockInvocationArgumentItem()
                 {
                     Title = $"Argument {argumentIndex++}",
                     ArgumentType = ExtractTypeName(argument.AssemblyQualifiedName),
                     ArgumentValue = argument.StringValue
-                });
+                }).ToList();
                 argumentsDetailsItem.ArgumentDetails = argumentsDetailsItemCollection;
             }
             else
