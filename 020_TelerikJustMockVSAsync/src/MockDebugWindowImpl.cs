@@ -22,9 +22,11 @@ namespace Telerik.JustMock.VS.Async
 
         /// <summary>
         /// Maps a repository id to the index returned when its item was added to its parent, or -1
-        /// if no parent was found. Indexes are not shifted when a sibling is removed.
+        /// if no parent was found. Indexes of later siblings are shifted when a sibling is removed.
         /// </summary>
         private Dictionary<int, int> repositoryViewItemsMapping = new Dictionary<int, int>();
+
+        private Dictionary<int, string> repositoryViewItemsPaths = new Dictionary<int, string>();
 
         public MockDebugWindowImpl()
         {
@@ -80,6 +82,7 @@ namespace Telerik.JustMock.VS.Async
             // removed item.
             this.mockDebugWindowContol.mockRepositoryTreeView.Items.Clear();
             this.repositoryViewItemsMapping.Clear();
+            this.repositoryViewItemsPaths.Clear();
         }
 
         public void ResetMockRepositoryViewDetails()
@@ -319,6 +322,20 @@ namespace Telerik.JustMock.VS.Async
             }
             // The id is recorded even when no parent was found, and then maps to -1.
             this.repositoryViewItemsMapping[repositoryId] = index;
+            this.repositoryViewItemsPaths[repositoryId] = repositoryPath;
+        }
+
+        private void ShiftLaterSiblingIndexes(string repositoryPath, int removedIndex)
+        {
+            foreach (var id in this.repositoryViewItemsMapping.Keys.ToList())
+            {
+                string path;
+                if (this.repositoryViewItemsMapping[id] > removedIndex &&
+                    this.repositoryViewItemsPaths.TryGetValue(id, out path) && path == repositoryPath)
+                {
+                    this.repositoryViewItemsMapping[id]--;
+                }
+            }
         }
 
         private void RemoveRepositoryItem(int repositoryId, string repositoryPath)
@@ -340,6 +357,7 @@ namespace Telerik.JustMock.VS.Async
                         this.ResetMockRepositoryViewDetails();
                     }
                     this.mockDebugWindowContol.mockRepositoryTreeView.Items.RemoveAt(index);
+                    this.ShiftLaterSiblingIndexes(repositoryPath, index);
                 }
                 else
                 {
@@ -353,9 +371,11 @@ namespace Telerik.JustMock.VS.Async
                             this.ResetMockRepositoryViewDetails();
                         }
                         target.RemoveAt(index);
+                        this.ShiftLaterSiblingIndexes(repositoryPath, index);
                     }
                 }
                 this.repositoryViewItemsMapping.Remove(repositoryId);
+                this.repositoryViewItemsPaths.Remove(repositoryId);
             }
         }
     }
