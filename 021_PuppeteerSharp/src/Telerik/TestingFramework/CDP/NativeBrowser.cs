@@ -17,7 +17,8 @@ namespace Telerik.TestingFramework.CDP
 {
     /// <summary>
     /// Owns one launched browser process plus the temporary profile and downloads folders created
-    /// with it; both folders are disposed when the process closes or the launch fails.
+    /// with it; both folders are disposed when the process closes or the launch fails, and new
+    /// ones are made for a later launch.
     /// </summary>
     internal class NativeBrowser
     {
@@ -55,16 +56,15 @@ namespace Telerik.TestingFramework.CDP
 
         public async Task<BrowserSessionSettings> LaunchAsync(ILauncherOptions options)
         {
-            // Only the first caller moves started from 0 to 1 and launches; later callers skip
-            // straight to building settings from the existing instance.
-            if (Interlocked.CompareExchange(ref this.started, 1, 0) == 0)
-            {
-                // Launch the browser process
-                await CreateNativeInstanceAsync(options).ConfigureAwait(false);
-            }
+            // The first caller moves started from 0 to 1. Every caller goes through the launch,
+            // which re-checks the instance under the semaphore: a later caller waits for a launch
+            // under way, retries one that failed, or reuses the existing instance.
+            Interlocked.CompareExchange(ref this.started, 1, 0);
 
-            // If the launch failed, nativeInstance is still null here and this line throws; a
-            // caller that skipped the launch can also get here before the first launch finishes.
+            // Launch the browser process
+            await CreateNativeInstanceAsync(options).ConfigureAwait(false);
+
+            // A failed launch has already thrown above, so nativeInstance is set here.
             return new BrowserSessionSettings(options, this, this.userAgent, this.browserVersion, this.tempDownloadsDir.Path, this.nativeInstance.Process.Id);
         }
 
@@ -84,7 +84,7 @@ namespace Telerik.TestingFramework.CDP
 
         /// <summary>
         /// Creates the browser process, profile and download settings; on any failure both
-        /// temporary folders are disposed and the exception is rethrown.
+        /// temporary folders are disposed and replaced, and the exception is rethrown.
         /// </summary>
         private async Task CreateNativeInstanceAsync(ILauncherOptions options)
         {
@@ -209,6 +209,8 @@ namespace Telerik.TestingFramework.CDP
             {
                 this.tempUserDataDir.Dispose();
                 this.tempDownloadsDir.Dispose();
+                this.tempUserDataDir = new TempDirectory();
+                this.tempDownloadsDir = new TempDirectory();
                 TraceInfo.Error.WriteLine("Exception during Browser launch:");
                 foreach (Exception innerException in ex.InnerExceptions)
                 {
@@ -221,6 +223,8 @@ namespace Telerik.TestingFramework.CDP
             {
                 this.tempUserDataDir.Dispose();
                 this.tempDownloadsDir.Dispose();
+                this.tempUserDataDir = new TempDirectory();
+                this.tempDownloadsDir = new TempDirectory();
 
                 TraceInfo.Error.WriteLine(string.Format("Exception during Browser launch: {0}", ex));
                 throw;
@@ -264,6 +268,8 @@ namespace Telerik.TestingFramework.CDP
             this.nativeInstance.Closed -= this.NativeInstance_Closed;
             tempUserDataDir.Dispose();
             tempDownloadsDir.Dispose();
+            tempUserDataDir = new TempDirectory();
+            tempDownloadsDir = new TempDirectory();
         }
     }
 }
