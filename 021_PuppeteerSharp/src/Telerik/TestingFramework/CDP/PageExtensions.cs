@@ -220,7 +220,7 @@ namespace Telerik.TestingFramework.CDP
             }
 
             var entry = navigationHistory.Entries[navigationHistory.CurrentIndex + delta];
-            // The final true asks the client not to wait for a reply, so this returns before the
+            // The final false tells the client not to wait for a reply, so this returns before the
             // history navigation finishes.
             await page.Client.SendAsync(
                 "Page.navigateToHistoryEntry",
@@ -228,7 +228,7 @@ namespace Telerik.TestingFramework.CDP
                 {
                     EntryId = entry.Id
                 },
-                true).ConfigureAwait(false);
+                false).ConfigureAwait(false);
         }
 
         internal class PageGetNavigationHistoryResponse
