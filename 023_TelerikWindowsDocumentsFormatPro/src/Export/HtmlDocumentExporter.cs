@@ -1388,7 +1388,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Export
                 args.Image.Alt = args.Alt;
                 args.Image.Title = args.Title;
 
-                this.ExportImage_Base64(args.Image, args.Src, null, null);
+                this.ExportImage_Base64(args.Image, args.Src, align, null);
             }
             else if (exportMode == ImageExportMode.UseExternal)
             {
