@@ -490,6 +490,10 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import
             {
                 this.ProcessHyperlinkNode(node, innerAction);
             }
+            else
+            {
+                innerAction();
+            }
         }
 
         private void ProcessBookmarkNode(INode node, Action innerAction)
@@ -1122,6 +1126,10 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import
         {
             int extensionEnd = imageSrc.IndexOf(';');
             int startOfData = imageSrc.IndexOf(',');
+            if (extensionEnd < 0)
+            {
+                return;
+            }
             string extension = imageSrc.Substring(INLINE_IMAGE_PREFIX.Length, extensionEnd - INLINE_IMAGE_PREFIX.Length).ToLower();
             if (extension == "jpg" ||
                 extension == "jpeg" ||
