@@ -60,10 +60,6 @@ namespace ArtOfTest.WebAii.HttpProxy
                     return;
                 }
 
-                // Set before the listener is created. If the constructor or Start throws, the flag
-                // stays true and later Start calls return early.
-                _running = true;
-
                 _listener = new HttpListener( _listenAddress, _listenPort, this );
                 _listener.BeforeRequest += new HttpRequestHandler(OnBeforeRequest);
                 _listener.AfterRequest += new HttpRequestHandler(OnAfterRequest);
@@ -73,6 +69,9 @@ namespace ArtOfTest.WebAii.HttpProxy
 
                 // Start the listener
                 _listener.Start();
+                // Set only after the listener has started. If the constructor or Start throws, the
+                // flag stays false and a later Start call tries again.
+                _running = true;
 
                 System.Diagnostics.Trace.WriteLineIf( VerboseTracing, "Proxy started" );
             }

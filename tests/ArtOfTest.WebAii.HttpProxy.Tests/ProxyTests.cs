@@ -95,6 +95,29 @@ namespace ArtOfTest.WebAii.HttpProxy.Tests
         }
 
         [Fact]
+        public void StartThatFailedOnABusyPortListensWhenCalledAgainOnceThePortIsFree()
+        {
+            using (LocalServer server = new LocalServer(head => LocalServer.Text("200 OK", "text/plain", "second start")))
+            {
+                int port = Net.FreePort();
+                AOTHttpProxy proxy = new AOTHttpProxy(IPAddress.Loopback, port);
+                TcpListener busy = new TcpListener(IPAddress.Loopback, port);
+                busy.Start();
+                proxy.Start();
+                busy.Stop();
+                try
+                {
+                    proxy.Start();
+                    Assert.EndsWith("second start", Net.Get(port, server.Port, "/"));
+                }
+                finally
+                {
+                    proxy.Stop();
+                }
+            }
+        }
+
+        [Fact]
         public void ProgramRelaysUntilEnter()
         {
             using (LocalServer server = new LocalServer(head => LocalServer.Text("200 OK", "text/plain", "via the program")))
