@@ -517,11 +517,11 @@ namespace ArtOfTest.WebAii.HttpProxy
                 // field corresponds to this host.
                 foreach (Messaging.Http.HttpRequest req in queryQueue)
                 {
-                    // A request that already has a response, for example an error reply, can still
-                    // match here and be picked ahead of a later request.
+                    // A request that already has a response, for example an error reply, is
+                    // skipped so the next request still waiting for this host is picked.
                     string hostVal = req.Headers.Get("Host");
 
-                    if (hostVal != null && HostMatches(hostVal, host))
+                    if (req.Response == null && hostVal != null && HostMatches(hostVal, host))
                     {
                         return req;
                     }
@@ -1410,9 +1410,9 @@ namespace ArtOfTest.WebAii.HttpProxy
                 QueryState state = (QueryState)ar.AsyncState;
                 SocketError errorCode;
                 int n = state.DestinationSocket.EndSend(ar, out errorCode);
-                // EndSend never returns a negative count, so this branch does not run; a failed
-                // send throws instead.
-                if (n < 0)
+                // With the out-parameter overload, a failed send is reported through errorCode
+                // rather than thrown.
+                if (n < 0 || errorCode != SocketError.Success)
                 {
                     Trace.WriteLineIf(AOTHttpProxy.VerboseTracing,
                         string.Format("Client {0}: Error sending request to downstream server: {1}", _clientID, errorCode));
