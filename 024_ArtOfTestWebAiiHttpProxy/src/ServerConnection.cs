@@ -56,6 +56,13 @@ namespace ArtOfTest.WebAii.HttpProxy
             {
                 Console.WriteLine("Caught exception in ServerConnection.CloseConnection:\n{0}", exc.ToString());
             }
+            finally
+            {
+                if( _socket != null )
+                {
+                    _socket.Close();
+                }
+            }
 
             if (!disposing)
             {
