@@ -55,9 +55,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
 		System.Collections.Generic.IList<IGridViewAggregateResultCell> IAggregateResultsList.AggregateResultCells
 		{
-			// Converts to the interface type; if the concrete list is null this call throws
-			// instead of returning null.
-			get { return AggregateResultCells.Select(c => (IGridViewAggregateResultCell)c).ToList(); }
+			// Converts to the interface type; when the concrete list is null an empty list is
+			// returned.
+			get { return (AggregateResultCells ?? new List<GridViewAggregateResultCell>()).Select(c => (IGridViewAggregateResultCell)c).ToList(); }
 		}
 
 		#endregion
@@ -69,7 +69,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 			get
 			{
 				// Returns null, not an empty list, when there is no content to search.
-				if (ContentPresenter.Children.Count <= 0)
+				if (ContentPresenter == null || ContentPresenter.Children.Count <= 0)
 				{
 					return null;
 				}
@@ -91,7 +91,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 				var stackPanel = ItemsPresenter.Find.ByType<StackPanel>();
 				if (stackPanel.Children.Count <= 0)
 				{
-					// Null means the stack panel is empty; callers of the property must handle it.
+					// Null means the stack panel is empty; AggregateResultCells then returns null.
 					return null;
 				}
 				return stackPanel.Find.AllByType<ContentPresenter>()[0];
