@@ -17,9 +17,10 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                // The refresh runs on every call, but the list is cached after the first non-null
-                // result, so cells added later are not seen.
+                // The refresh runs on every call, and the list is looked up again after it,
+                // so cells added or removed later are seen.
                 base.Refresh();
+                this.groupMemberButtons = null;
                 if (this.groupMemberButtons == null)
                 {
                     this.groupMemberButtons = base.Find.AllByType<CardViewGroupPanelCell>();
