@@ -51,9 +51,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         public double CanvasLeft
         {
             // This reads the attached Left value using the owner name
-            // "System.Windows.Controls.Panel". Each read builds a fresh ContentPresenter wrapper
+            // "System.Windows.Controls.Canvas". Each read builds a fresh ContentPresenter wrapper
             // and searches the tree again.
-            get { return this.ContentPresenter.GetAttachedProperty<double>("System.Windows.Controls.Panel", "Left"); }
+            get { return this.ContentPresenter.GetAttachedProperty<double>("System.Windows.Controls.Canvas", "Left"); }
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         /// </summary>
         public double CanvasTop
         {
-            get { return this.ContentPresenter.GetAttachedProperty<double>("System.Windows.Controls.Panel", "Top"); }
+            get { return this.ContentPresenter.GetAttachedProperty<double>("System.Windows.Controls.Canvas", "Top"); }
         }
 
         /// <summary>
