@@ -92,8 +92,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                // Read as int, matching the type of Canvas.ZIndex.
-                return Label.GetAttachedProperty<int>("System.Windows.Controls.Canvas", "ZIndex");
+                // Read as int, matching the type of Panel.ZIndex.
+                return Label.GetAttachedProperty<int>("System.Windows.Controls.Panel", "ZIndex");
             }
         }
         #endregion
