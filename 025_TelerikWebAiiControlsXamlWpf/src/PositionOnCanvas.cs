@@ -122,8 +122,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 }
                 top += height;
             }
-            // Create checks the index against the unfiltered count. If filtering removed headings,
-            // this index can go past the filtered list.
+            // Create checks the index against the populated headings only, so this index stays
+            // within the filtered list.
             bottom = top + (rowHeadings[rowIndex].ActualHeight * scaleFactor);
            
             int columnIndex = 0;
@@ -147,12 +147,12 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             // Returns null instead of throwing for a negative row or a row beyond the headings.
             // Callers have to check for null.
-            IList<FrameworkElement> rowHeadings = leftMarginsPanel.Find.AllByType("RowHeading");
+            IList<FrameworkElement> rowHeadings = leftMarginsPanel.Find.AllByType("RowHeading").Where(item => item.Children.Count > 0).ToList();
             if (row < 0 || row >= rowHeadings.Count)
             {
                 return null;
             }
-            IList<FrameworkElement> columnHeadings = topMarginsPanel.Find.AllByType("ColumnHeading");
+            IList<FrameworkElement> columnHeadings = topMarginsPanel.Find.AllByType("ColumnHeading").Where(item => item.Children.Count > 0).ToList();
             if (column < 0 || column >= columnHeadings.Count)
             {
                 return null;
