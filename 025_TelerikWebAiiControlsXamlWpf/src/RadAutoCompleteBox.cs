@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 					
 					// Each found element is cast to the interface type before being stored, so
 					// callers see only the item contract.
-					foreach(FrameworkElement element in ACBoxItemsControl.Find.AllByType<IRadAutoCompleteBoxItem>())
+					foreach(FrameworkElement element in ACBoxItemsControl.Find.AllByType<RadAutoCompleteBoxItem>())
 					{
 						this.boxes.Add(element.CastAs<IRadAutoCompleteBoxItem>());
 					}						
