@@ -23,8 +23,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                // Reads Text of this control, not Label.Text, unlike DataBarLabel.
-                return this.Text;
+                // Reads Label.Text of the wrapped TextBlock, whole, unlike DataBarLabel.
+                return this.Label.Text;
             }
         }
 
