@@ -38,6 +38,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             base.AssignReference(reference);
             // Clearing the row cache makes the next Rows access rebuild against the new reference.
             rows = null;
+            tasks = null;
+            summaries = null;
+            milestones = null;
         }
         #region Properties
 
@@ -78,8 +81,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         }
 
         /// <summary>
-        /// Tasks, summaries and milestones are cached once and never reset, so later timeline
-        /// changes are not seen.
+        /// Tasks, summaries and milestones are cached and reset only when the reference is
+        /// reassigned, so other later timeline changes are not seen.
         /// </summary>
         public IList<Task> Tasks
         {
