@@ -14,6 +14,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         /// </summary>
         private IList<IRadPivotCell> cells = null;
 
+        private IList<IRadPivotCell> allCells = null;
+
         public RadPivotCellPanel() { }
 
         /// <summary>
@@ -58,16 +60,16 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                if (this.cells == null)
+                if (this.allCells == null)
                 {
-                    this.cells = new List<IRadPivotCell>();
+                    this.allCells = new List<IRadPivotCell>();
                     // No visibility filter here, so collapsed cells are included as well.
                     foreach (ArtOfTest.WebAii.Silverlight.FrameworkElement cell in this.Children)
                     {
-                        this.cells.Add((IRadPivotCell)cell.CastAs<RadPivotCell>());
+                        this.allCells.Add((IRadPivotCell)cell.CastAs<RadPivotCell>());
                     }
                 }
-                return this.cells;
+                return this.allCells;
             }
         }
     }
