@@ -15,6 +15,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         /// </summary>
         private IList<IRadPivotHeader> headers = null;
         private IList<IRadPivotGroupHeader> groupheaders = null;
+        private IList<IRadPivotHeader> allHeaders = null;
+        private IList<IRadPivotGroupHeader> allGroupHeaders = null;
         public RadPivotGridPanel() { }
         /// <summary>
         /// Gets the Xaml tag name of the UI component if it has one, or returns Control as a tag since all XAML Controls extend that class.
@@ -54,20 +56,20 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                if (this.headers == null)
+                if (this.allHeaders == null)
                 {
-                    this.headers = new List<IRadPivotHeader>();
+                    this.allHeaders = new List<IRadPivotHeader>();
                     foreach (ArtOfTest.WebAii.Silverlight.FrameworkElement header in this.Children)
                     {
                         // No visibility check, so this also includes headers under collapsed
                         // groups.
                         if (header.XamlTag == "pivotheader")
                         {
-                            headers.Add((IRadPivotHeader)header.CastAs<RadPivotHeader>());
+                            allHeaders.Add((IRadPivotHeader)header.CastAs<RadPivotHeader>());
                         }
                     }
                 }
-                return this.headers;
+                return this.allHeaders;
             }
         }
 
@@ -102,20 +104,20 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                if (this.groupheaders == null)
+                if (this.allGroupHeaders == null)
                 {
-                    this.groupheaders = new List<IRadPivotGroupHeader>();
+                    this.allGroupHeaders = new List<IRadPivotGroupHeader>();
                     foreach (ArtOfTest.WebAii.Silverlight.FrameworkElement header in this.Children)
                     {
                         // Matches on the tag alone, so collapsed or hidden group headers are
                         // included.
                         if (header.XamlTag == "pivotgroupheader")
                         {
-                            groupheaders.Add((IRadPivotGroupHeader)header.CastAs<RadPivotGroupHeader>());
+                            allGroupHeaders.Add((IRadPivotGroupHeader)header.CastAs<RadPivotGroupHeader>());
                         }
                     }
                 }
-                return this.groupheaders;
+                return this.allGroupHeaders;
             }
         }
     }
