@@ -15,8 +15,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         /// </summary>
         public override string XamlTag
         {
-            // This tag differs from the pivotgroupheader string that the panel filters on.
-            get { return "groupheader"; }
+            // This tag matches the pivotgroupheader string that the panel filters on.
+            get { return "pivotgroupheader"; }
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Wpf;
@@ -112,6 +113,22 @@ namespace Telerik.WebAii.Controls.Xaml.Tests
             Assert.IsType<Wpf.RadToggleButton>(asInterface.DropDownElement);
             Assert.Equal("arrow", asInterface.DropDownIndicatorElement.Name);
             Assert.Equal("8", asInterface.DropDownIndicatorElement.Uid);
+        }
+
+        [Fact]
+        public void PivotGroupHeadersAreFoundByTheirWrapperType()
+        {
+            var window = NewWindow(
+                "<Window Uid='1'><PivotGridPanel Name='rows' Uid='2'>" +
+                "<PivotHeader Name='total' Uid='3' />" +
+                "<PivotGroupHeader Name='north' Uid='4' />" +
+                "<PivotGroupHeader Name='south' Uid='5' />" +
+                "</PivotGridPanel></Window>");
+
+            // The wrapper's tag is what the find looks for: the tag of the elements the grid panel lists as group headers.
+            var headers = window.Find.AllByType<Wpf.RadPivotGroupHeader>();
+
+            Assert.Equal(new[] { "north", "south" }, headers.Select(header => header.Name).ToArray());
         }
     }
 }
