@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 // first radial menu is visible, and this menu visible too.
                 if (GetProperty(parent).Equals("System.Windows.Controls.Canvas")
                     && CanvasPanel != null
-                    && CanvasPanel.Find.AllByType<RadRadialMenu>().FirstOrDefault().IsVisible && this.IsVisible)
+                    && CanvasPanel.Find.AllByType<RadRadialMenu>().Take(1).Any(m => m.IsVisible) && this.IsVisible)
                 {
                     return true;
                 }
@@ -401,11 +401,11 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             float y = rectOfCenter.Top + (rectOfCenter.Bottom - rectOfCenter.Top) / 2;
             Point p1 = new Point((int)x, (int)y);
 
-            // The far corner of the button rectangle is used as the second end of the ray from the
+            // The center of the button rectangle is used as the second end of the ray from the
             // center.
-            float xRightX = rectOfButton.Left > rectOfButton.Right ? rectOfButton.Left : rectOfButton.Right;
-            float yHigherY = rectOfButton.Bottom > rectOfButton.Top ? rectOfButton.Bottom : rectOfButton.Top;
-            Point p2 = new Point((int)xRightX, (int)yHigherY);
+            float endX = rectOfButton.Left + (rectOfButton.Right - rectOfButton.Left) / 2;
+            float endY = rectOfButton.Top + (rectOfButton.Bottom - rectOfButton.Top) / 2;
+            Point p2 = new Point((int)endX, (int)endY);
 
             Point p3 = new Point((int)rectOfItem.Left, (int)rectOfItem.Top);
             Point p4 = new Point((int)rectOfItem.Right, (int)rectOfItem.Top);
