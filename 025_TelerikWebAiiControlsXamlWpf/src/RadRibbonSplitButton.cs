@@ -218,7 +218,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return DropDownButtonPosition.ToString();
+                return base.DropDownButtonPosition.ToString();
             }
         }
 
