@@ -167,7 +167,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             // The type name must match the element's type name exactly as it appears in the visual
             // tree.
-            get { return TopGrid.Find.ByType("RibonTitleBarPanel"); }
+            get { return TopGrid.Find.ByType("RibbonTitleBarPanel"); }
         }
 
         public string WindowTitle
