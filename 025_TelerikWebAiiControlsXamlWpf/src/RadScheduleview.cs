@@ -1128,9 +1128,10 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 throw new ArgumentNullException(string.Format("Cannot locate timeruller with text \"{0}\"!", timeRulerItemText));
             }
 
-            // Only the first visible selection highlight is tested. A null, when nothing is
-            // selected, is passed straight on to IsElementInSlot.
-            return this.IsElementInSlot(this.SelectedHighlightedItems.FirstOrDefault(), groupHeader, time);
+            // Only the first visible selection highlight is tested. When nothing is
+            // selected, the result is false.
+            HighlightItem selectedItem = this.SelectedHighlightedItems.FirstOrDefault();
+            return selectedItem != null && this.IsElementInSlot(selectedItem, groupHeader, time);
         }
 
         /// <summary>
