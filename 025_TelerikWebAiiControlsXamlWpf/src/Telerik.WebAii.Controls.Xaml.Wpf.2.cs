@@ -92,8 +92,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                // This list starts empty and is filled by TimeRulerPanel, which adds the header
-                // that contains this item.
+                // This list starts empty and is filled by TimeRulerPanel, which adds the cells
+                // that this item contains.
                 return this.innerTimeRulerItems;
             }
         }
@@ -166,6 +166,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         public override void AssignReference(AutomationReference reference)
         {
             base.AssignReference(reference);
+            this.rectangle = Rectangle.Empty;
         }
 
         /// <summary>
@@ -200,8 +201,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                // The rectangle is cached on first read and not recomputed afterwards. This
-                // AssignReference override does not clear it.
+                // The rectangle is cached on first read and not recomputed afterwards, until
+                // AssignReference clears it.
                 if (this.rectangle.IsEmpty)
                 {
                     this.rectangle = GetScreenRectangle();
@@ -361,10 +362,10 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                                 // compared against it.
                                 if (visibleHeaderCells[j].Rectangle.Contains(visibleCells[i].Rectangle))
                                 {
-                                    visibleCells[i].InnerTimeRulerItems.Add(visibleHeaderCells[j]);
+                                    visibleHeaderCells[j].InnerTimeRulerItems.Add(visibleCells[i]);
                                     // Only one header is linked per cell. The break stops the scan
-                                    // at the first match in the chosen direction, so a cell never
-                                    // gets more than one entry added per build.
+                                    // at the first match in the chosen direction, so a cell is never
+                                    // added to more than one header per build.
                                     break;
                                 }
                             }
@@ -375,7 +376,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                             {
                                 if (visibleHeaderCells[k].Rectangle.Contains(visibleCells[i].Rectangle))
                                 {
-                                    visibleCells[i].InnerTimeRulerItems.Add(visibleHeaderCells[k]);
+                                    visibleHeaderCells[k].InnerTimeRulerItems.Add(visibleCells[i]);
                                     break;
                                 }
                             }
