@@ -252,6 +252,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 						{
 							allFiguresPointsCollectionSecondPath = new List<Point>();
 							allFiguresPointsCollectionSecondPath.AddRange(pointCollectionOfFigure);
+							continue;
 						}
 						previousCount = allFiguresPointsCollectionSecondPath.Count;
 						allFiguresPointsCollectionSecondPath.InsertRange(previousCount, pointCollectionOfFigure);
@@ -277,6 +278,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 						{
 							allFiguresPointsCollection = new List<Point>();
 							allFiguresPointsCollection.AddRange(pointCollectionOfFigure);
+							continue;
 						}
 						previousCount = allFiguresPointsCollection.Count;
 						allFiguresPointsCollection.InsertRange(previousCount, pointCollectionOfFigure);
@@ -353,8 +355,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 		public int ZIndex
 		{
 			// Stacking order is read as an attached property, with
-			// "System.Windows.Controls.Canvas" as the owner type.
-			get { return base.GetAttachedProperty<int>("System.Windows.Controls.Canvas", "ZIndex"); }
+			// "System.Windows.Controls.Panel" as the owner type.
+			get { return base.GetAttachedProperty<int>("System.Windows.Controls.Panel", "ZIndex"); }
 		}
 		public override string XamlTag
 		{
@@ -599,7 +601,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 		}
 		public int ZIndex
 		{
-			get { return Path.GetAttachedProperty<int>("System.Windows.Controls.Canvas", "ZIndex"); }
+			get { return Path.GetAttachedProperty<int>("System.Windows.Controls.Panel", "ZIndex"); }
 		}
 		public Color Color
 		{
