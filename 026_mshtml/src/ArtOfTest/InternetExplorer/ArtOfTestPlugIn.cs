@@ -285,7 +285,7 @@ namespace ArtOfTest.InternetExplorer
 
         /// <summary>
         /// Status text is set in its own try because it can fail while a dialog is open, and the
-        /// command must still run. If processing itself throws, no response is sent.
+        /// command must still run. If processing itself throws, the command goes back in error.
         /// </summary>
         private void ProcessBrowserCommand(BrowserCommandEventArgs e)
         {
@@ -307,16 +307,19 @@ namespace ArtOfTest.InternetExplorer
                 }
                 catch { }
             }
-            catch
+            catch (Exception ex)
             { 
-                /* this may happen when IE is busy and a dialog pops up, leading to an exception where 
-                 * this call attempts to set the status bar */ 
+                /* failures while processing the command or sending the reply are traced here and
+                 * answered with the command in error, so the runner does not wait for a reply */ 
+                TraceInfo.Error.WriteException(ex);
+                LogError(ex.ToString());
+                SendError(this._browserClient, e, ex);
             }
         }
 
         /// <summary>
-        /// An unknown ClientId throws KeyNotFoundException, which is dropped, so no response goes
-        /// back.
+        /// An unknown ClientId throws KeyNotFoundException, which is traced; the command goes back
+        /// in error when its client is known.
         /// </summary>
         private void ProcessDialogCommand(BrowserCommandEventArgs e)
         {
@@ -325,7 +328,30 @@ namespace ArtOfTest.InternetExplorer
                 BrowserCommand returnCommand = IECommandProcessor.ProcessCommand(this._explorerInstance, e.Command, this._dialogWindows[e.Command.ClientId]);
                 this._dialogClients[e.Command.ClientId].ProcessResponse(new BrowserCommandEventArgs(returnCommand, e.Id));
             }
-            catch { }
+            catch (Exception ex)
+            {
+                TraceInfo.Error.WriteException(ex);
+                LogError(ex.ToString());
+                BrowserRemoteClient client;
+                if (this._dialogClients.TryGetValue(e.Command.ClientId, out client))
+                {
+                    SendError(client, e, ex);
+                }
+            }
+        }
+
+        private void SendError(BrowserRemoteClient client, BrowserCommandEventArgs e, Exception ex)
+        {
+            try
+            {
+                e.Command.InError = true;
+                e.Command.Response = ex.ToString();
+                client.ProcessResponse(new BrowserCommandEventArgs(e.Command, e.Id));
+            }
+            catch (Exception sendEx)
+            {
+                TraceInfo.Error.WriteException(sendEx);
+            }
         }
 
         private void Initialize()
