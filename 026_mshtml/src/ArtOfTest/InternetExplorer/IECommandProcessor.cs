@@ -851,13 +851,14 @@ namespace ArtOfTest.InternetExplorer
             if (eventInterface == null)
                 throw new ArgumentException("Unable to find event interface for target", "target");
 
-            if (!eventName.StartsWith("on"))
-                eventName = "on" + eventName;
+            string fullEventName = eventName;
+            if (!fullEventName.StartsWith("on"))
+                fullEventName = "on" + fullEventName;
 
-            eventInterface.GetEvent(eventName).RemoveEventHandler(target, handlerToRemove);
-            // eventName now starts with "on", so Substring(2) gives back the name without the
-            // prefix to index the table.
-            _webAiiEventHandlers[domGuid][eventName.Substring(2)].RemoveAt(indexOfHandler);
+            eventInterface.GetEvent(fullEventName).RemoveEventHandler(target, handlerToRemove);
+            // The table is keyed by the event name as it was sent, so eventName indexes it
+            // directly.
+            _webAiiEventHandlers[domGuid][eventName].RemoveAt(indexOfHandler);
         }
         /// <summary>
         /// Forwards only to the first registered handler for the source element and event type. It
@@ -1008,8 +1009,8 @@ namespace ArtOfTest.InternetExplorer
                 _webAiiEventHandlers[domGuid].Add(eventName, new List<Pair<Guid, Delegate>>());
 
             // The key is the event name as it was sent, with or without the "on" prefix. The
-            // dispatcher in WebAiiEventHandler and the RemoveEventHandler lookup both use names
-            // with "on" stripped.
+            // RemoveEventHandler lookup uses the same name. The dispatcher in WebAiiEventHandler
+            // uses names with "on" stripped.
             _webAiiEventHandlers[domGuid][eventName].Add(new Pair<Guid, Delegate>(handlerGuid, handler));
 
             return true;
