@@ -291,23 +291,23 @@ namespace mshtml {
     public delegate bool HTMLInputTextElementEvents2_oncontextmenuEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     /// <summary>
-    /// The row insert and row delete events return bool, while cell change returns void. Keep these
-    /// signatures distinct when editing.
+    /// The row insert and row delete events return void, as does cell change. Keep these
+    /// signatures intact when editing.
     /// </summary>
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onrowsdeleteEventHandler")]
-    public delegate bool HTMLInputTextElementEvents2_onrowsdeleteEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+    public delegate void HTMLInputTextElementEvents2_onrowsdeleteEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onrowsinsertedEventHandler")]
-    public delegate bool HTMLInputTextElementEvents2_onrowsinsertedEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+    public delegate void HTMLInputTextElementEvents2_onrowsinsertedEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_oncellchangeEventHandler")]
     public delegate void HTMLInputTextElementEvents2_oncellchangeEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     /// <summary>
-    /// onreadystatechange returns bool here, while the layout and page events after it return void.
+    /// onreadystatechange returns void here, as do the layout and page events after it.
     /// </summary>
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onreadystatechangeEventHandler")]
-    public delegate bool HTMLInputTextElementEvents2_onreadystatechangeEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+    public delegate void HTMLInputTextElementEvents2_onreadystatechangeEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onlayoutcompleteEventHandler")]
     public delegate void HTMLInputTextElementEvents2_onlayoutcompleteEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
@@ -343,32 +343,32 @@ namespace mshtml {
     public delegate void HTMLInputTextElementEvents2_onmoveEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     /// <summary>
-    /// oncontrolselect returns bool, while the move and resize start and end handlers that follow
-    /// all return void.
+    /// oncontrolselect, onmovestart and onresizestart return bool, while the move and resize end
+    /// handlers that follow return void.
     /// </summary>
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_oncontrolselectEventHandler")]
     public delegate bool HTMLInputTextElementEvents2_oncontrolselectEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onmovestartEventHandler")]
-    public delegate void HTMLInputTextElementEvents2_onmovestartEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+    public delegate bool HTMLInputTextElementEvents2_onmovestartEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onmoveendEventHandler")]
     public delegate void HTMLInputTextElementEvents2_onmoveendEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onresizestartEventHandler")]
-    public delegate void HTMLInputTextElementEvents2_onresizestartEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+    public delegate bool HTMLInputTextElementEvents2_onresizestartEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onresizeendEventHandler")]
     public delegate void HTMLInputTextElementEvents2_onresizeendEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     /// <summary>
-    /// onchange and onselect return bool, unlike onload, onerror and onabort, which return void.
+    /// onchange returns bool, unlike onselect, onload, onerror and onabort, which return void.
     /// </summary>
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onchangeEventHandler")]
     public delegate bool HTMLInputTextElementEvents2_onchangeEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onselectEventHandler")]
-    public delegate bool HTMLInputTextElementEvents2_onselectEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
+    public delegate void HTMLInputTextElementEvents2_onselectEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
 
     [TypeIdentifier("3050F1C5-98B5-11CF-BB82-00AA00BDCE0B", "mshtml.HTMLInputTextElementEvents2_onloadEventHandler")]
     public delegate void HTMLInputTextElementEvents2_onloadEventHandler([In, MarshalAs(UnmanagedType.Interface)] IHTMLEventObj pEvtObj);
