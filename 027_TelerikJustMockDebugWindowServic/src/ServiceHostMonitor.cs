@@ -172,6 +172,8 @@ namespace Telerik.JustMock.DebugWindow.Service.Client
             {
                 if (this.serviceHost != null && this.serviceHost.HasExited)
                 {
+                    this.monitorTimer.Enabled = false;
+
                     if (this.enableRestart && this.restartRetryCount > 0)
                     {
                         this.restartRetryCount--;

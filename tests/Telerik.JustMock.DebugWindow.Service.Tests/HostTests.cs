@@ -72,6 +72,25 @@ namespace Telerik.JustMock.DebugWindow.Service.Tests
         }
 
         [Fact]
+        public void MonitorReportsAHostThatExitedOnceWhenRestartIsOff()
+        {
+            int port = AddressHelper.ServicesFromString(HostProcess.MakeServicesString(new[] { "x" }))["x"];
+
+            // Not disposed: Dispose would write Ctrl+C to the input of the host that has exited.
+            var monitor = new ServiceHostMonitor(HostProcess.HostPath, "--port " + port);
+            int stops = 0;
+            var stopped = new ManualResetEvent(false);
+            monitor.ServiceStopped += (sender, e) => { Interlocked.Increment(ref stops); stopped.Set(); };
+
+            // Without --services the host refuses its command line and exits.
+            monitor.StartService(2000);
+
+            Assert.True(stopped.WaitOne(90000), "no stop notice");
+            Thread.Sleep(3000);
+            Assert.Equal(1, stops);
+        }
+
+        [Fact]
         public void MonitorStartsTheHostAndReportsStartAndStop()
         {
             string servicesString = HostProcess.MakeServicesString(HostProcess.AllServices);
