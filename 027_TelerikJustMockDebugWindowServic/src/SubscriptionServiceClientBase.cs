@@ -16,7 +16,7 @@ namespace Telerik.JustMock.DebugWindow.Service.Client
         private readonly object callbackHandler;
         private readonly Func<InstanceContext, Binding, EndpointAddress, ProxyT> proxyFactory;
         private readonly object autoRecoverySync = new object();
-        private bool autoRecovery;
+        private volatile bool autoRecovery;
 
         /// <summary>
         /// Turning it on starts availability polling at once; turning it off stops it. Locks are
@@ -53,7 +53,7 @@ namespace Telerik.JustMock.DebugWindow.Service.Client
         {
             // Runs before the base hooks, so ServiceAvailable still holds its pre-fault value;
             // polling restarts only if the service was available when the fault arrived.
-            if (AutoRecovery && ServiceAvailable)
+            if (this.autoRecovery && ServiceAvailable)
             {
                 StartRemoteServiceAvilabiltyCheck();
             }
@@ -134,7 +134,7 @@ namespace Telerik.JustMock.DebugWindow.Service.Client
         {
             // Called from the availability timer under its lock; if Subscribe throws there, the
             // exception is swallowed after the proxy has been aborted.
-            if (AutoRecovery)
+            if (this.autoRecovery)
             {
                 Subscribe();
             }
