@@ -68,7 +68,8 @@ namespace ArtOfTest.Common.Serialization
                     reader.Read();
                     while (!reader.IsStartElement())  // avoid newlines
                     {
-                        reader.Read();
+                        if (!reader.Read())
+                            throw new XmlPersistenceException("No element found in stream");
                     }
                     var str = reader.ReadOuterXml();
                     // The reader buffers ahead, so the position is set explicitly to beg plus the
