@@ -44,7 +44,7 @@ namespace ArtOfTest.WebAii.Silverlight
         public bool ReturnsAutomationPeer()
         {
             // Optimizations
-            if (ReturnType.IsEnum || ReturnType.IsValueType  || ReturnType == typeof(string))
+            if (ReturnType == null || ReturnType.IsEnum || ReturnType.IsValueType  || ReturnType == typeof(string))
                 return false;
 
             if (typeof(IAutomationPeer).IsAssignableFrom(ReturnType))
