@@ -128,7 +128,7 @@ namespace Telerik.TestingFramework.WpfExtension
                             break;
                     }
 
-                    closeHWND = cmd.CloseAfterCommand;
+                    closeHWND |= cmd.CloseAfterCommand;
                 }
                 else if (e.Command.CommandType == BrowserCommandType.BrowserOperation
                         && e.Command.ActionType == BrowserActionType.LoadAssembly)
