@@ -341,15 +341,22 @@ namespace Telerik.TestingFramework.XamlExtension
                     ParameterInfo[] paramInfos = methodInfo.GetParameters();
                     if (paramInfos.Length == method.Parameters.Length)
                     {
+                        bool typesMatch = true;
                         for (int i = 0; i < paramInfos.Length; i++)
                         {
                             if (paramInfos[i].ParameterType != method.Parameters[i].GetType())
                             {
+                                typesMatch = false;
                                 break;
                             }
                         }
-                        mi = methodInfo;
-                        break;
+                        if (mi == null)
+                            mi = methodInfo;
+                        if (typesMatch)
+                        {
+                            mi = methodInfo;
+                            break;
+                        }
                     }
                 }
             }
@@ -573,34 +580,39 @@ namespace Telerik.TestingFramework.XamlExtension
             if (dobj is ToolTip)
             {
                 var tt = dobj as ToolTip;
-                // The tooltip is opened to materialize its content, and is only closed again on
-                // paths that fall through without returning.
+                // The tooltip is opened to materialize its content, and is closed again on
+                // every path.
                 tt.IsOpen = true;
 
-                if (tt != null && tt.Content != null)
+                try
                 {
-                    // Content could be a string or a dependency object
-                    if (tt.Content is DependencyObject)
+                    if (tt != null && tt.Content != null)
                     {
-                        // Content that is a DependencyObject but not a UIElement is not walked as
-                        // content; the holder's own visual children are walked instead.
-                        if (!(tt.Content is UIElement))
+                        // Content could be a string or a dependency object
+                        if (tt.Content is DependencyObject)
                         {
-                            ExtractTextFromDependancyObject(tt, sb);
+                            // Content that is a DependencyObject but not a UIElement is not walked as
+                            // content; the holder's own visual children are walked instead.
+                            if (!(tt.Content is UIElement))
+                            {
+                                ExtractTextFromDependancyObject(tt, sb);
+                                return;
+                            }
+
+                            ExtractText(tt.Content as DependencyObject, sb);
                             return;
                         }
-
-                        ExtractText(tt.Content as DependencyObject, sb);
-                        return;
-                    }
-                    else if(tt.Content != null)
-                    {
-                        sb.Append(tt.Content.ToString());
-                        return;
+                        else if(tt.Content != null)
+                        {
+                            sb.Append(tt.Content.ToString());
+                            return;
+                        }
                     }
                 }
-
-                tt.IsOpen = false;
+                finally
+                {
+                    tt.IsOpen = false;
+                }
             }
             else if (dobj is ContentPresenter)
             {
