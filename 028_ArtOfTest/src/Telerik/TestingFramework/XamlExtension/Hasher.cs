@@ -8,9 +8,8 @@ namespace Telerik.TestingFramework.XamlExtension
 	 {
         public static string GetHash(string toHash)
         {
-            // The parameterless HMACSHA1 uses a new random key on each call, so the same input
-            // gives a different result each time.
-            HMACSHA1 hmac = new HMACSHA1();
+            // SHA1 is unkeyed, so the same input gives the same result on each call.
+            SHA1 hmac = SHA1.Create();
             byte[] hash = hmac.ComputeHash(UTF8Encoding.UTF8.GetBytes(toHash));
             string base64New = Convert.ToBase64String(hash);
             return base64New;
