@@ -186,7 +186,10 @@ namespace Telerik.TestingFramework.XamlExtension
             // The point is given relative to the root visual, so it is mapped through screen
             // coordinates into the context's own space.
             if (context != _rootVisual) {
-                p = _rootVisual.PointToScreen(p);
+                if (_rootVisual.Dispatcher.CheckAccess())
+                    p = _rootVisual.PointToScreen(p);
+                else
+                    _rootVisual.Dispatcher.Invoke(new Action(() => { p = _rootVisual.PointToScreen(p); }));
                 if (context.Dispatcher.CheckAccess())
                     p = context.PointFromScreen(p);
                 else {
@@ -472,12 +475,11 @@ namespace Telerik.TestingFramework.XamlExtension
         //checks is a popup is open
         internal bool IsPopupOpen(FrameworkElement pp)
         {
-            // Off-thread, BeginInvoke does not wait, so this returns false before the check has
-            // run.
+            // Off-thread, the check runs on the popup's dispatcher and this waits for its result.
             if (pp.Dispatcher.CheckAccess())
                 return (pp.Parent is Popup && (pp.Parent as Popup).IsOpen);
             bool result = false;
-            pp.Dispatcher.BeginInvoke(new Action(() =>
+            pp.Dispatcher.Invoke(new Action(() =>
             {
                 result = (pp.Parent is Popup && (pp.Parent as Popup).IsOpen);
             }));
