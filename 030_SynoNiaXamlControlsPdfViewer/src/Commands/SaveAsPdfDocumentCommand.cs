@@ -44,6 +44,7 @@ namespace SynoNia.Xaml.Controls.PdfViewer.Commands
                 if (stream != null)
                 {
                     bool succeeded = this.Viewer.TrySavePdf(stream);
+                    stream.Dispose();
 
                     // Updates are completed even when saving failed, so the deferral is always
                     // released.
@@ -55,7 +56,7 @@ namespace SynoNia.Xaml.Controls.PdfViewer.Commands
                     if (succeeded && (status == global::Windows.Storage.Provider.FileUpdateStatus.Complete ||
                         status == global::Windows.Storage.Provider.FileUpdateStatus.CompleteAndRenamed))
                     {
-                        // The write stream is replaced without being closed here; the new read
+                        // The write stream is already closed at this point; the new read
                         // stream is closed by OpenDocument once loaded.
                         stream = await storageFile.OpenStreamForReadAsync();
                         OpenPdfDocumentCommand.OpenDocument(stream, this.Viewer);
