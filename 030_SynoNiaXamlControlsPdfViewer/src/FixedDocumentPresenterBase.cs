@@ -168,7 +168,7 @@ namespace SynoNia.Xaml.Controls.PdfViewer
         /// </summary>
         public virtual void PageUp()
         {
-            if (this.CurrentPage == null)
+            if (this.CurrentPage == null || this.CurrentPageNo <= 1)
             {
                 return;
             }
@@ -181,7 +181,7 @@ namespace SynoNia.Xaml.Controls.PdfViewer
         /// </summary>
         public virtual void PageDown()
         {
-            if (this.CurrentPage == null)
+            if (this.CurrentPage == null || this.Owner?.Document == null || this.CurrentPageNo >= this.Owner.Document.Pages.Count)
             {
                 return;
             }
