@@ -24,6 +24,7 @@ namespace SynoNia.Xaml.Controls.PdfViewer.Layers
 
         private Canvas container;
         private Dictionary<int, CanvasRenderTarget> offscreens;
+        private readonly object offscreensLock = new object();
         private UILayerInitializeContext context;
         private Rect viewport;
         private bool resourcesCreated;
@@ -58,20 +59,29 @@ namespace SynoNia.Xaml.Controls.PdfViewer.Layers
             // changes.
             if (this.context?.Document != context?.Document)
             {
-                this.offscreens.Clear();
+                lock (this.offscreensLock)
+                {
+                    foreach (CanvasRenderTarget offscreen in this.offscreens.Values)
+                    {
+                        offscreen.Dispose();
+                    }
+
+                    this.offscreens.Clear();
+                }
             }
 
             this.context = context;
 
             this.contentCanvas.Width = PageLayoutHelper.GetActualWidth(context.Page);
             this.contentCanvas.Height = PageLayoutHelper.GetActualHeight(context.Page);
-            // The handlers are subscribed on every Initialize, and Clear is the only place that
-            // removes them.
+            // The handlers are resubscribed on every Initialize after removing any earlier
+            // subscription, and Clear also removes them.
+            this.UnsubscribeFromCanvasControlEvents();
             this.SubscribeToCanvasControlEvents();
 
             // Painting here starts only after the canvas has created its resources. Before that,
             // CreateResources does the first paint.
-            if (!this.offscreens.ContainsKey(context.Page.PageNumber) && this.resourcesCreated)
+            if (!this.HasOffscreen(context.Page.PageNumber) && this.resourcesCreated)
             {
                 // Keeps the page in use in the cache manager for the duration of the paint.
                 using (context.Document.CacheManager.BeginUsingPage(context.Page))
@@ -100,6 +110,14 @@ namespace SynoNia.Xaml.Controls.PdfViewer.Layers
             this.contentCanvas.Invalidate();
         }
 
+        private bool HasOffscreen(int pageNumber)
+        {
+            lock (this.offscreensLock)
+            {
+                return this.offscreens.ContainsKey(pageNumber);
+            }
+        }
+
         private async Task PaintPageAsync(UILayerInitializeContext context)
         {
             await Task.Factory.StartNew(() =>
@@ -117,10 +135,23 @@ namespace SynoNia.Xaml.Controls.PdfViewer.Layers
 
             contentHelper.RenderContentElements(renderer);
 
-            // The offscreen is stored before EndRender is called.
-            offscreens[context.Page.PageNumber] = renderer.Offscreen;
-
+            // The offscreen is taken before EndRender, which clears it, and stored once its
+            // drawing session is closed, so a cached offscreen can always be disposed. A page
+            // painted again (for example from CreateResources after a DPI change) replaces its
+            // earlier offscreen, which is disposed.
+            CanvasRenderTarget offscreen = renderer.Offscreen;
             renderer.EndRender(true);
+
+            lock (this.offscreensLock)
+            {
+                CanvasRenderTarget previous;
+                if (offscreens.TryGetValue(context.Page.PageNumber, out previous))
+                {
+                    previous.Dispose();
+                }
+
+                offscreens[context.Page.PageNumber] = offscreen;
+            }
 
             // Invalidate is queued on the canvas dispatcher because PaintPage can run on a
             // background task.
@@ -145,14 +176,17 @@ namespace SynoNia.Xaml.Controls.PdfViewer.Layers
 
         private void ContentCanvas_Draw(CanvasControl sender, CanvasDrawEventArgs args)
         {
-            // Nothing is drawn until this page's offscreen exists.
-            if (this.offscreens.ContainsKey(this.context.Page.PageNumber))
+            lock (this.offscreensLock)
             {
-                // A layer with opacity 1 clipped to the viewport limits the drawn image to the
-                // visible region.
-                using (args.DrawingSession.CreateLayer(1, this.viewport))
+                // Nothing is drawn until this page's offscreen exists.
+                if (this.offscreens.ContainsKey(this.context.Page.PageNumber))
                 {
-                    args.DrawingSession.DrawImage(offscreens[context.Page.PageNumber]);
+                    // A layer with opacity 1 clipped to the viewport limits the drawn image to the
+                    // visible region.
+                    using (args.DrawingSession.CreateLayer(1, this.viewport))
+                    {
+                        args.DrawingSession.DrawImage(offscreens[context.Page.PageNumber]);
+                    }
                 }
             }
         }
