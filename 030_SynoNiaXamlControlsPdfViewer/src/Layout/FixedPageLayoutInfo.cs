@@ -114,7 +114,7 @@ namespace SynoNia.Xaml.Controls.PdfViewer.Layout
             }
 
             if ((info.PositionInView.Top - offsetY) <= Delta
-                && (offsetY - info.PositionInView.Bottom) - offsetY >= Delta)
+                && (offsetY - info.PositionInView.Bottom) <= Delta)
             {
                 return 0;
             }
