@@ -157,7 +157,7 @@ namespace SynoNia.Xaml.Controls.PdfViewer.PointerHandlers
             {
                 if (args.Clicks > 1)
                 {
-                    this.subsequentClicks = args.Clicks;
+                    this.subsequentClicks = args.Clicks - 1;
                 }
 
                 this.RegisterMultipleMouseDown(args.CtrlPressed, args.ShiftPressed, positionInView);
@@ -422,6 +422,7 @@ namespace SynoNia.Xaml.Controls.PdfViewer.PointerHandlers
                 // current position.
                 if (this.MoveTextPositionToPositionInView(textPosition, this.lastTrackingPosition) && textPosition != this.Document.CaretPosition)
                 {
+                    this.Document.CaretPosition.MoveToPosition(textPosition);
                     this.Document.Selection.SetSelectionEnd(textPosition);
                 }
             }
