@@ -430,9 +430,13 @@ namespace SynoNia.Xaml.Controls
                 // excludes it. Values of 0 and below, or above 2000, fall to the revert branch.
                 if (this.percentList.Any(x => (x.Value == newValue)) || (newValue > 0 && newValue < 2000))
                 {
-                    // Setting a new Percent raises SelectionChanged, and that pushes the value to
-                    // the viewer.
+                    // A Percent that is not in the list is not selected and raises no
+                    // SelectionChanged, so the value is also pushed to the viewer directly.
                     sender.SelectedItem = new Percent(newValue);
+                    if (this.RadPdfViewer != null)
+                    {
+                        this.RadPdfViewer.ScaleFactor = newValue / 100;
+                    }
                 }
                 else
                 {
