@@ -42,9 +42,9 @@ namespace SynoNia.Xaml.Controls.PdfViewer.UIProviders
             }
 
             textBox.IsSpellCheckEnabled = this.Field.ShouldSpellCheck;
-            // This assignment runs after SetMultiline, so AllowScroll decides AcceptsReturn even
-            // for multiline fields.
-            textBox.AcceptsReturn = this.Field.AllowScroll;
+            // This assignment runs after SetMultiline, so multiline fields keep AcceptsReturn and
+            // AllowScroll can also enable it.
+            textBox.AcceptsReturn = this.Field.IsMultiline || this.Field.AllowScroll;
 
             if (this.Field.AllowScroll)
             {
