@@ -425,6 +425,7 @@ namespace SynoNia.Xaml.Controls.PdfViewer
                     break;
                 case GradientType.Radial:
                     brush = this.GetCanvasRadialBrush(gradient as RadialGradient);
+                    this.ApplyPatternBrushTransform(brush, gradient as RadialGradient, context);
                     break;
                 default:
                     break;
