@@ -90,9 +90,10 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
                     return;
                 }
 
-                // OkButton is the first button of the row. CancelButton is left null.
+                // OkButton is the first button of the row. CancelButton is the last one.
                 Success = true;
                 OkButton = okButton;
+                CancelButton = okButtonWrapper.GetControlLastChild();
             }
             catch (System.Runtime.InteropServices.COMException)
             {
