@@ -69,7 +69,7 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
 
                 var buttonsContainer = thirdCh.GetControlLastChild();
 
-                // Exactly two buttons are required, but only OK is kept; CancelButton stays null.
+                // Exactly two buttons are required: OK is the first, Cancel the last.
                 if (buttonsContainer == null || buttonsContainer.GetControlChildrenCount() != 2)
                     return;
 
@@ -80,6 +80,7 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
 
                 this.Success = true;
                 this.OkButton = okButton;
+                this.CancelButton = buttonsContainer.GetControlLastChild();
             }
             catch (System.Runtime.InteropServices.COMException)
             {
