@@ -79,8 +79,8 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
     }
 
     /// <summary>
-    /// Matches a confirm dialog; only OkButton is assigned, so CancelButton stays null even when
-    /// Success is true.
+    /// Matches a confirm dialog; the first of the two buttons becomes OkButton and the last
+    /// becomes CancelButton.
     /// </summary>
     internal class ChromeConfirmDialogMatch : IConfirmDialogMatch
     {
@@ -155,6 +155,7 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
 
                 this.Success = true;
                 this.OkButton = okButton;
+                this.CancelButton = buttonPane.GetControlLastChild();
             }
             catch (System.Runtime.InteropServices.COMException)
             {
