@@ -103,9 +103,10 @@ namespace Telerik.TestStudio.DialogMatches.EdgeChromium
                     return;
                 }
 
-                // Only OkButton is set, so CancelButton stays null even when the match succeeds.
+                // The first button is OK and the second button is Cancel.
                 Success = true;
                 OkButton = buttonsHolder;
+                CancelButton = buttonsContainer.GetControlLastChild();
             }
             catch (System.Runtime.InteropServices.COMException)
             {
