@@ -87,8 +87,9 @@ namespace Telerik.TestStudio.DialogMatches.EdgeChromium
                 }
             
                 Success = true;
-                // CancelButton is never assigned here and stays null even on success.
+                // The last list-view child is reported as Cancel.
                 OkButton = okBottomn;
+                CancelButton = buttonsHost;
             }
             catch(System.Runtime.InteropServices.COMException) {
 
