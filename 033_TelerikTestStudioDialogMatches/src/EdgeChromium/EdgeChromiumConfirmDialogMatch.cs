@@ -72,9 +72,10 @@ namespace Telerik.TestStudio.DialogMatches.EdgeChromium
                     return;
                 }
 
-                // CancelButton is never assigned in this class.
+                // CancelButton is the last of the two children of the buttons container.
                 Success = true;
                 OkButton = buttonsHolder;
+                CancelButton = buttonsContainer.GetControlLastChild();
             }
             catch (System.Runtime.InteropServices.COMException)
             {
