@@ -111,10 +111,11 @@ namespace Telerik.TestStudio.DialogMatches.EdgeChromium
                 return null;
             }
 
-            // There is no null check here, so a missing sibling throws.
+            // A missing sibling means the toolbar does not match.
             var instructionLabelPrevious = instructionsLabel.GetControlPreviousSibling();
 
-            if (instructionLabelPrevious.Current.ControlType != ControlType.Button)
+            if (instructionLabelPrevious == null ||
+                instructionLabelPrevious.Current.ControlType != ControlType.Button)
             {
                 return null;
             }
