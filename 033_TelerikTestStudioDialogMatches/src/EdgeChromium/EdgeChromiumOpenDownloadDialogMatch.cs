@@ -25,10 +25,9 @@ namespace Telerik.TestStudio.DialogMatches.EdgeChromium
                 return;
             }
 
-            // The result is not null-checked. When the label has no previous sibling, reading
-            // Current on it throws.
+            // The label must have a previous sibling that is a Button.
             var instructionLabelPreviousSibling = instructionsLabel.GetControlPreviousSibling();
-            if (instructionLabelPreviousSibling.Current.ControlType != ControlType.Button)
+            if (instructionLabelPreviousSibling == null || instructionLabelPreviousSibling.Current.ControlType != ControlType.Button)
             {
                 return;
             }
