@@ -24,7 +24,7 @@ namespace Telerik.Windows.Data
                     string result = binding.Path.Path;
                     // Row and XML item types take bracketed indexer paths such as "[Name]"; the
                     // brackets are stripped so the member name is the plain column or node name.
-                    if (objectType != null && (objectType.IsAssignableFrom(typeof(DataRow)) || objectType.IsAssignableFrom(typeof(DataRowView)) || objectType.IsAssignableFrom(typeof(XmlNode))))
+                    if (objectType != null && (typeof(DataRow).IsAssignableFrom(objectType) || typeof(DataRowView).IsAssignableFrom(objectType) || typeof(XmlNode).IsAssignableFrom(objectType)))
                     {
                         result = RemoveBraces(result);
                     }
