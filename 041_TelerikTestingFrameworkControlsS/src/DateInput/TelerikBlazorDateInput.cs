@@ -179,8 +179,8 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.DateInput
         /// <param name="format">A valid Telerik Blazor format. For example DateTimePicker's</param>
         public void UpdateDateTime(string date, string format = null)
         {
-            // The parser receives a null format when the caller leaves it out.
-            this.DateTime = TelerikBlazorDateParser.Parse(date, format);
+            // When the caller leaves the format out, the input's own format is used.
+            this.DateTime = TelerikBlazorDateParser.Parse(date, format ?? Format);
         }
 
         #endregion
