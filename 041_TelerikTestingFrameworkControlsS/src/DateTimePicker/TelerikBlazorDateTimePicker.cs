@@ -178,9 +178,14 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.DateTimePicker
             var todayButton = dateTimeSelector.Find.ByExpression(TelerikBlazorDateTimePickerConstants.SelectorNowFindExpression)
                 .As<HtmlControl>();
 
-            // No accept click follows here, unlike SelectToday. The variable name says today, but
+            // An accept click follows here, as in SelectToday. The variable name says today, but
             // it holds the now button.
             todayButton.Click(simulateRealClick);
+
+            var acceptButton = dateTimeSelector.Find.ByExpression(TelerikBlazorDateTimePickerConstants.SelectorSetFindExpression)
+                .As<HtmlControl>();
+
+            acceptButton.Click(simulateRealClick);
         }
 
         #endregion
