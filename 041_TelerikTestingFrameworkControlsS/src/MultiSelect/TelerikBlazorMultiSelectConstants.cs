@@ -7,10 +7,10 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.MultiSelect
         public static string[] MultiSelectFindExpression = new[] { "class=~k-multiselect", "class=~telerik-blazor" };
 
         /// <summary>
-        /// This uses exact class= matches, not ~ contains, so the element's class must be exactly
-        /// k-input-values, and likewise for k-chip-list.
+        /// This uses class=~ contains matches, so the element's class must include both
+        /// k-input-values and k-chip-list.
         /// </summary>
-        public static string[] MultiSelectItemsContainerFindExpression = new[] { "class=" + CssWrapClass, "class=" + SelectedItemsListClass, "tagName=div" };
+        public static string[] MultiSelectItemsContainerFindExpression = new[] { "class=~" + CssWrapClass, "class=~" + SelectedItemsListClass, "tagName=div" };
 
         public const string SelectedItemsListClass = "k-chip-list";
         public const string SelectedItemClass = "k-chip";
