@@ -9,7 +9,7 @@ namespace Telerik.JustMock.VS.VSTemplateWizard
     /// RunFinished then adds the project from that template, so it depends on RunStarted having run
     /// first.
     /// </summary>
-    public class EntryPointTemplateWizard
+    public class EntryPointTemplateWizard : IWizard
     {
         /// <summary>
         /// The name of the visual studio template for needed for the specific instance.
