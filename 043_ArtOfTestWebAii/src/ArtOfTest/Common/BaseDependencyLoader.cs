@@ -39,6 +39,10 @@ namespace ArtOfTest.Common
         // more than once we have a static lock object in this class only.
         private static readonly object _registrationLock = new object();
 
+        // Names of TFS assemblies whose version swap is under way on this thread.
+        [ThreadStatic]
+        private static HashSet<string> _tfsNamesInProgress;
+
         // This is to ensure we only register as the resolver once.
         public static void RegisterResolver()
         {
@@ -68,6 +72,13 @@ namespace ArtOfTest.Common
                         if(assemblyName.Contains("Microsoft.TeamFoundation"))
                         {
                             Assembly result = null;
+                            if(_tfsNamesInProgress == null) {
+                                _tfsNamesInProgress = new HashSet<string>();
+                            }
+                            if(!_tfsNamesInProgress.Add(e.Name)) {
+                                return null;
+                            }
+                            try {
 
                             // Special case, handle TFS dlls. They are hard to resolve because they can have 9, 10, or 11 version numbers. The
                             // version numbers correspond to VS2008(9), VS2010(10), VS2012(11). They otherwise have identical names. This is
@@ -75,16 +86,24 @@ namespace ArtOfTest.Common
                             // locate the dlls, we handle that case with a forward/backward compatible hack -- which will usually work for the
                             // 2008/2010/2012 flavor. 
                             if(e.Name.Contains("Version=9.0.0.0")) {
-                                // The swaps form a cycle: 9 maps to 12, 10 to 11 and 11 to 9. A
-                                // request for version 12, or for any other version, gets null
-                                // here.
-                                result = Assembly.Load(e.Name.Replace("Version=9.0.0.0", "Version=12.0.0.0"));
+                                // The swaps form a cycle: 9 maps to 10, 10 to 11 and 11 to 9. When
+                                // none of these loads, the 9 swap falls back to 12 as before. A
+                                // request for any other version, or for a name already being
+                                // swapped on this thread, gets null here.
+                                try {
+                                    result = Assembly.Load(e.Name.Replace("Version=9.0.0.0", "Version=10.0.0.0"));
+                                } catch(FileNotFoundException) {
+                                    result = Assembly.Load(e.Name.Replace("Version=9.0.0.0", "Version=12.0.0.0"));
+                                }
                             } else if(e.Name.Contains("Version=10.0.0.0")) {
                                 result = Assembly.Load(e.Name.Replace("Version=10.0.0.0", "Version=11.0.0.0"));
                             }
                             else if(e.Name.Contains("Version=11.0.0.0"))
                             {
                                 result = Assembly.Load(e.Name.Replace("Version=11.0.0.0", "Version=9.0.0.0"));
+                            }
+                            } finally {
+                                _tfsNamesInProgress.Remove(e.Name);
                             }
                             // A null result tells the runtime this handler could not resolve the
                             // name, and it reports the load failure.
