@@ -178,7 +178,9 @@ namespace ArtOfTest.Common
         /// </summary>
         private void BuildTree()
         {
-            // Empty input leaves the root and doctype from any earlier build untouched.
+            // Empty input leaves no root and no doctype.
+            _root = default(T);
+            _docType = default(T);
             if (_parsedElements.Length == 0)
             {
                 return;
@@ -194,7 +196,10 @@ namespace ArtOfTest.Common
             while (_root.ParsedElement.ParsingType == ParsedElementType.DocType 
                 || _root.ParsedElement.ParsingType == ParsedElementType.Comment)
             {
-                _docType = _root;
+                if (_root.ParsedElement.ParsingType == ParsedElementType.DocType)
+                {
+                    _docType = _root;
+                }
                 _root = CreateNewElement(_queue.Dequeue(), _host);
             }
 
