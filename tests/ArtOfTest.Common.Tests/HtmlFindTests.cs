@@ -113,5 +113,14 @@ namespace ArtOfTest.Common.Tests
             // No <li> under the div: the second segment finds nothing.
             Assert.Null(find.ByExpression(new HtmlFindExpression("id=main", "|", "tagname=li")));
         }
+
+        [Fact]
+        public void All_by_a_chained_expression_gives_every_match_under_the_element_the_first_segment_found()
+        {
+            var find = new Find(BuildTree());
+
+            Assert.Equal(new[] { "one.html", "two.html" },
+                find.AllByExpression(new HtmlFindExpression("id=main", "|", "tagname=a")).Select(e => e.GetAttributeValueOrEmpty("href")));
+        }
     }
 }

@@ -726,6 +726,23 @@ namespace ArtOfTest.Common
                 return FindAllHierarchical(startNode, clauses, expression, includeRoot, false)?.ToList() ?? new List<T>();
             }
 
+            if (expression.IsChained)
+            {
+                T node = startNode;
+                int lastChain = expression.ChainStops.Count;
+                for (int i = 0; i < lastChain && node != null; i++)
+                {
+                    node = Find(node, expression.GetClauses(i), expression, includeRoot, true, node);
+                }
+                if (node == null)
+                {
+                    return new List<T>();
+                }
+                IList<FindClause> lastClauses = expression.GetClauses(lastChain);
+                T chainRoot = node;
+                return AllByCustom(chainRoot, t => expression.Match(t, lastClauses, false, chainRoot), includeRoot);
+            }
+
             IList<ITargetElement> targets = new List<ITargetElement>();
             FindAllRecursively(startNode, expression, ref targets,includeRoot);
             return targets.Cast<T>().ToList();
