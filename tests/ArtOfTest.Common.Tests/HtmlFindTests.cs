@@ -122,5 +122,15 @@ namespace ArtOfTest.Common.Tests
             Assert.Equal(new[] { "one.html", "two.html" },
                 find.AllByExpression(new HtmlFindExpression("id=main", "|", "tagname=a")).Select(e => e.GetAttributeValueOrEmpty("href")));
         }
+
+        [Fact]
+        public void A_doctype_written_in_lower_case_is_kept_apart_from_the_root()
+        {
+            var builder = new HtmlTreeBuilder();
+            Element root = builder.BuildDomTree("<!doctype html><html><body><p>text</p></body></html>", true);
+
+            Assert.Equal("html", root.TagName);
+            Assert.Equal(ParsedElementType.DocType, builder.DocType.ParsedElement.ParsingType);
+        }
     }
 }

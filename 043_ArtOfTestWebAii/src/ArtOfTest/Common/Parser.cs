@@ -521,7 +521,7 @@ namespace ArtOfTest.Common
         /// Like the other raw-section patterns, these are \G-anchored so that they only match when
         /// the markup starts exactly at the given position.
         /// </summary>
-        static Regex docTypeRegEx = new Regex(DocTypePattern, RegexOptions.Compiled | RegexOptions.CultureInvariant);
+        static Regex docTypeRegEx = new Regex(DocTypePattern, RegexOptions.Compiled | RegexOptions.CultureInvariant | RegexOptions.IgnoreCase);
         const string XmlDeclPattern = @"\G<\?xml[^>]*>";
         static Regex s_xmlDeclRegEx = new Regex(XmlDeclPattern, RegexOptions.Compiled | RegexOptions.CultureInvariant);
 
