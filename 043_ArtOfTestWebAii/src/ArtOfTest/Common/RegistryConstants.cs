@@ -311,9 +311,17 @@ namespace ArtOfTest.Common
         {
             string path = @"HKCU\Software\Microsoft\Internet Explorer\TypedURLs";
 
-            // The TypedURLs entries are values, not sub keys. The names returned here are sub key
-            // names, and each one is then removed by DeleteValue under that same name.
-            string[] subkeysName = _registryHelper.GetSubKeyNames(path);
+            // The TypedURLs entries are values, not sub keys. The value names are read here, and
+            // each one is then removed by DeleteValue under that same name.
+            string[] subkeysName = null;
+            using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.CurrentUser, RegistryView.Registry32))
+            using (RegistryKey typedUrls = baseKey.OpenSubKey(@"Software\Microsoft\Internet Explorer\TypedURLs"))
+            {
+                if (typedUrls != null)
+                {
+                    subkeysName = typedUrls.GetValueNames();
+                }
+            }
             if (subkeysName != null)
             {
                 for (int i = 0; i < subkeysName.Length; i++)
@@ -591,8 +599,11 @@ namespace ArtOfTest.Common
             {
                 string fullPath = GeneralUtilities.PathJoin(keyInfo.Components.Take(i + 1), @"\", false);
                 // Each parent RegistryKey opened here except the last is never disposed.
-                // CreateSubKey uses the default registry view, not the 32-bit view used for reads.
-                result = keyInfo.RootKey.CreateSubKey(fullPath);
+                // CreateSubKey uses the same 32-bit registry view as the reads.
+                using (RegistryKey baseKey = RegistryKey.OpenBaseKey(keyInfo.RootHive, RegistryView.Registry32))
+                {
+                    result = baseKey.CreateSubKey(fullPath);
+                }
                 if (result == null)
                 {
                     TraceInfo.Error.WriteLine("Cannot create registry key " + fullPath);
