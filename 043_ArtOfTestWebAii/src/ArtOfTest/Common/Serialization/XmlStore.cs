@@ -80,7 +80,8 @@ namespace ArtOfTest.Common.Serialization
                 // some data (e.g. comments) before the start of our element are not regarded as elements, and so we
                 // have to skip over them.
                 while (!reader.IsStartElement())
-                    reader.Read();
+                    if (!reader.Read())
+                        throw new XmlPersistenceException("No element found in stream");
                 string xmlString = reader.ReadOuterXml();
                 stream.Seek(initialOffset + xmlString.Length, SeekOrigin.Begin);
                 return ReadFromString<T>(xmlString, knownTypes);
@@ -676,6 +677,7 @@ namespace ArtOfTest.Common.Serialization
                 XmlStore.PersistDataMemberProperties(pvalue, element, dataMembers, _knownTypes);
                 XmlStoreNode childStore = new XmlStoreNode(element, pvalue.XmlBlob, _knownTypes); 
                 ((IXmlPersistable)value).SaveTo(childStore);
+                childStore.AddBlob(pvalue.XmlBlob);
                 childStore.AddValue("__DataMembers", dataMembers);
             }
             else if (value is byte[])
