@@ -128,7 +128,7 @@ namespace ArtOfTest.Common
                     ADVAPI32.RegOpenKeyEx(HKEY.HKEY_LOCAL_MACHINE, "SOFTWARE", 0, REGSAM.GENERIC_READ, out hKeyWow) == Win32ErrorCode.ERROR_SUCCESS)
                 {
                     // Settings located under the Test Studio key are HKLM global settings and possibly Package Specific settings.
-                    if (ADVAPI32.RegOpenKeyEx(hKeyWow, @"Telerik\TestStudio", 0, REGSAM.GENERIC_ALL, out TraceInfo.s_traceSettingsHKLM._hKey) == Win32ErrorCode.ERROR_SUCCESS)
+                    if (ADVAPI32.RegOpenKeyEx(hKeyWow, @"Telerik\TestStudio", 0, REGSAM.GENERIC_READ, out TraceInfo.s_traceSettingsHKLM._hKey) == Win32ErrorCode.ERROR_SUCCESS)
                     {
                         // Settings are loaded once now, and then again on every change
                         // notification.
@@ -331,7 +331,7 @@ namespace ArtOfTest.Common
             {
                 // Each value that is missing or has the wrong type resets its field to null, so
                 // deleting a registry value restores the fallback.
-                if (false == TraceInfo.ReadRegistryValue(_hKey, "TraceLogPath", out _strLogFilePath))
+                if (false == TraceInfo.ReadRegistryValue(_hKey, "TraceLogPath", out _strLogFilePath) || _strLogFilePath.Length == 0)
                     _strLogFilePath = null;
 
                 string strFilter;
