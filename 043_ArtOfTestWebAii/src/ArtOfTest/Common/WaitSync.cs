@@ -92,7 +92,7 @@ namespace ArtOfTest.Common
                 else if (wait.SyncWaitResult.ResultType == WaitResultType.ElementNotFound)
                 {
                     // Only the listed technologies get the find expression added. Any other
-                    // technology falls out of the switch, and nothing is thrown for that
+                    // technology falls out of the switch and gets the plain error for that
                     // ElementNotFound.
                     if (target != null && target is ITargetElement)
                     {
@@ -117,6 +117,8 @@ namespace ArtOfTest.Common
                                     "FindExpression used: " + Environment.NewLine +
                                     findExpUsed2 + Environment.NewLine);
                         }
+                        throw new ArtOfTest.Common.Exceptions.FindElementException(
+                            wait.SyncWaitResult.Error);
                     }
                     else if (target != null && target is VisualFindInfo)
                     {
