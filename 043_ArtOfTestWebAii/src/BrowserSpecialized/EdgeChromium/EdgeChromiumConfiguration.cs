@@ -601,6 +601,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.EdgeChromium
             SetValueOrRemoveKey(GetOrCreateChildNode(root, EDGE_TRANSLATE_KEY), savedSettings, EDGE_ENABLE_TRANSLATE_KEY);
             SetValueOrRemoveKey(GetOrCreateChildNode(GetOrCreateChildNode(root, WEBKIT_KEY), WEB_PREFERENCES_KEY), savedSettings, WEB_SECURITY_KEY);
             SetValueOrRemoveKey(GetOrCreateChildNode(root, EDGE_PLUGINS_KEY), savedSettings, EDGE_PDF_DOWNLOAD_INSTEAD_OF_OPEN_KEY);
+            SetValueOrRemoveKey(GetOrCreateChildNode(root, EDGE_SESSION_KEY), savedSettings, EDGE_RESTORE_ON_STARTUP_KEY);
 
             // Write edited settings to Edge preferences file
             try
