@@ -109,9 +109,9 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.EdgeChromium
             {
                 string preferencesPath = NormalizePreferancesPath(Environment.ExpandEnvironmentVariables(registryPath));
                 // Strips "<profile>\Preferences" off the override, e.g. "C:\U\User
-                // Data\Default\Preferences" becomes "C:\U\User Data\" with the trailing separator
-                // kept.
-                userDataPath = preferencesPath.Replace(GetProfileName() + "\\Preferences", "");
+                // Data\Default\Preferences" becomes "C:\U\User Data" with the trailing separator
+                // removed.
+                userDataPath = preferencesPath.Replace(GetProfileName() + "\\Preferences", "").TrimEnd('\\');
             }
 
             return userDataPath;
