@@ -122,11 +122,17 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Firefox
         {
             if (_browserClient.IsConnected)
             {
+                // Drop any signal left by an answer that arrived after an earlier wait timed out.
+                this._signal.Reset();
                 this._commandCurrentlyExecuting = e.Command;
                 // Blocks the thread that raised the request until SetResponse signals or the
                 // configured timeout passes; it returns either way, and the extension picks up the
                 // command by polling GetRequest meanwhile.
-                this._signal.WaitOne(_browserClient.Settings.ExecuteCommandTimeout);
+                if (!this._signal.WaitOne(_browserClient.Settings.ExecuteCommandTimeout))
+                {
+                    // Timed out: stop offering this command to polls so it is no longer pending.
+                    this._commandCurrentlyExecuting = null;
+                }
             }
         }
     }
