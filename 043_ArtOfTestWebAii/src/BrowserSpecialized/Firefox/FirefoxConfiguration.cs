@@ -291,6 +291,11 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Firefox
             // First we close any firefox instances found running.
             EndRunningProcesses(FIREFOX_PROC_NAME);
 
+            if (GetBrowserConfigurationStatus() == BrowserConfigurationStatus.OK)
+            {
+                return;
+            }
+
             FirefoxSettingsFilePaths paths = GetSettingsFilePaths();
             string preferencesPath = paths?.PreferencesPath;
             if (preferencesPath == null)
@@ -329,7 +334,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Firefox
 
             var mySettings = new FirefoxSettings(savedValues);
             // Written before prefs.js is changed, so the originals are stored even if a later step
-            // fails; running this a second time overwrites them with the test values.
+            // fails; an already configured browser returns early above, so they are kept.
             File.WriteAllText(savedValuesFile, serializer.Serialize(mySettings));
 
             // Only value-carrying settings are appended; the settings removed without a
