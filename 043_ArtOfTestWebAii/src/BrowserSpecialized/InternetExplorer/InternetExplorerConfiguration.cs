@@ -480,6 +480,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
             error = string.Empty;
             bool success;
             object obj;
+            string err;
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_ZOOM_KEY, IE_ZOOM_NAME);
             // Each setting follows the same pattern: read the current value, record it, then
@@ -491,109 +492,109 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROTECT_MODE_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_PROTECT_MODE_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_PROTECT_MODE_VALUE, out error, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROTECT_MODE_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_PROTECT_MODE_VALUE, out err, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROTECT_MODE_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROTECT_MODE_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_PROTECT_MODE_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_PROTECT_MODE_VALUE, out error, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROTECT_MODE_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_PROTECT_MODE_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROTECT_MODE_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_PROTECT_MODE_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_PROTECT_MODE_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_PROTECT_MODE_VALUE, out error, "HKCU", IE_INTERNET_ZONE_KEY, IE_PROTECT_MODE_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_PROTECT_MODE_VALUE, out err, "HKCU", IE_INTERNET_ZONE_KEY, IE_PROTECT_MODE_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_COMPATIBILITY_MODE_KEY, IE_INTRANET_COMPATIBILITY_MODE_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_COMPATIBILITY_MODE_KEY, RegName = IE_INTRANET_COMPATIBILITY_MODE_NAME, Value = obj });
             // The compatibility-mode value is saved and set early in ConfigureBrowser, even though
             // GetBrowserConfigurationStatus checks it last. Order does not matter to the status
             // check, which needs all values to match.
-            RegistryHelper.TrySetObjectValue(IE_INTRANET_COMPATIBILITY_MODE_VALUE, out error, "HKCU", IE_COMPATIBILITY_MODE_KEY, IE_INTRANET_COMPATIBILITY_MODE_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_INTRANET_COMPATIBILITY_MODE_VALUE, out err, "HKCU", IE_COMPATIBILITY_MODE_KEY, IE_INTRANET_COMPATIBILITY_MODE_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_NEW_WINDOW_KEY, IE_POPUP_BLOCKER_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_NEW_WINDOW_KEY, RegName = IE_POPUP_BLOCKER_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_POPUP_BLOCKER_VALUE, out error, "HKCU", IE_NEW_WINDOW_KEY, IE_POPUP_BLOCKER_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_POPUP_BLOCKER_VALUE, out err, "HKCU", IE_NEW_WINDOW_KEY, IE_POPUP_BLOCKER_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TABS_KEY, IE_POPUP_WINDOW_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TABS_KEY, RegName = IE_POPUP_WINDOW_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_POPUP_WINDOW_VALUE, out error, "HKCU", IE_TABS_KEY, IE_POPUP_WINDOW_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_POPUP_WINDOW_VALUE, out err, "HKCU", IE_TABS_KEY, IE_POPUP_WINDOW_NAME), err, ref error);
 
             // configure the "Trusted Sites Zone"
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_TRUSTED_SITES_MESSAGE_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_TRUSTED_SITES_MESSAGE_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_TRUSTED_SITES_MESSAGE_VALUE, out error, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_TRUSTED_SITES_MESSAGE_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_TRUSTED_SITES_MESSAGE_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_TRUSTED_SITES_MESSAGE_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_JAVASCRIPT_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_JAVASCRIPT_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_JAVASCRIPT_VALUE, out error, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_JAVASCRIPT_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_JAVASCRIPT_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_JAVASCRIPT_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_JAVASCRIPT_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_JAVASCRIPT_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_JAVASCRIPT_VALUE, out error, "HKCU", IE_INTERNET_ZONE_KEY, IE_JAVASCRIPT_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_JAVASCRIPT_VALUE, out err, "HKCU", IE_INTERNET_ZONE_KEY, IE_JAVASCRIPT_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_JAVASCRIPT_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_JAVASCRIPT_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_JAVASCRIPT_VALUE, out error, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_JAVASCRIPT_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_JAVASCRIPT_VALUE, out err, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_JAVASCRIPT_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_MIXED_CONTENT_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_MIXED_CONTENT_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_MIXED_CONTENT_VALUE, out error, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_MIXED_CONTENT_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_MIXED_CONTENT_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_MIXED_CONTENT_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_MIXED_CONTENT_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_MIXED_CONTENT_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_MIXED_CONTENT_VALUE, out error, "HKCU", IE_INTERNET_ZONE_KEY, IE_MIXED_CONTENT_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_MIXED_CONTENT_VALUE, out err, "HKCU", IE_INTERNET_ZONE_KEY, IE_MIXED_CONTENT_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_MIXED_CONTENT_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_MIXED_CONTENT_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_MIXED_CONTENT_VALUE, out error, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_MIXED_CONTENT_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_MIXED_CONTENT_VALUE, out err, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_MIXED_CONTENT_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_ENABLE_DOWNLOAD_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_ENABLE_DOWNLOAD_VALUE, out error, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_ENABLE_DOWNLOAD_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_PROMPT_DOWNLOAD_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_PROMPT_DOWNLOAD_VALUE, out error, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_PROMPT_DOWNLOAD_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_ENABLE_DOWNLOAD_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_ENABLE_DOWNLOAD_VALUE, out error, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_ENABLE_DOWNLOAD_VALUE, out err, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_PROMPT_DOWNLOAD_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_PROMPT_DOWNLOAD_VALUE, out error, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_PROMPT_DOWNLOAD_VALUE, out err, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_ENABLE_DOWNLOAD_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_ENABLE_DOWNLOAD_VALUE, out error, "HKCU", IE_INTERNET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_ENABLE_DOWNLOAD_VALUE, out err, "HKCU", IE_INTERNET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_PROMPT_DOWNLOAD_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_PROMPT_DOWNLOAD_VALUE, out error, "HKCU", IE_INTERNET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_PROMPT_DOWNLOAD_VALUE, out err, "HKCU", IE_INTERNET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_NOTIFY_DOWNLOAD_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_NOTIFY_DOWNLOAD_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_NOTIFY_DOWNLOAD_VALUE, out error, "HKCU", IE_MAIN_KEY, IE_NOTIFY_DOWNLOAD_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_NOTIFY_DOWNLOAD_VALUE, out err, "HKCU", IE_MAIN_KEY, IE_NOTIFY_DOWNLOAD_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_PROTECTED_MODE_BANNER_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_PROTECTED_MODE_BANNER_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_PROTECTED_MODE_BANNER_VALUE, out error, "HKCU", IE_MAIN_KEY, IE_PROTECTED_MODE_BANNER_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_PROTECTED_MODE_BANNER_VALUE, out err, "HKCU", IE_MAIN_KEY, IE_PROTECTED_MODE_BANNER_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCKDOWN_KEY, IE_IEXPLORE_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCKDOWN_KEY, RegName = IE_IEXPLORE_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_IEXPLORE_VALUE, out error, "HKCU", IE_LOCKDOWN_KEY, IE_IEXPLORE_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_IEXPLORE_VALUE, out err, "HKCU", IE_LOCKDOWN_KEY, IE_IEXPLORE_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_FORM_SUGGEST_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_FORM_SUGGEST_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_FORM_SUGGEST_VALUE, out error, "HKCU", IE_MAIN_KEY, IE_FORM_SUGGEST_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_FORM_SUGGEST_VALUE, out err, "HKCU", IE_MAIN_KEY, IE_FORM_SUGGEST_NAME), err, ref error);
 
             obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_FORM_PASS_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_FORM_PASS_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_FORM_PASS_VALUE, out error, "HKCU", IE_MAIN_KEY, IE_FORM_PASS_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_FORM_PASS_VALUE, out err, "HKCU", IE_MAIN_KEY, IE_FORM_PASS_NAME), err, ref error);
 
             // Written under HKLM rather than HKCU. Because the hive is not stored in the saved
             // entry, undo picks HKLM by matching IE_FEATURE_BFCACHE_KEY.
             obj = RegistryHelper.GetKeyObjectValue("HKLM", IE_FEATURE_BFCACHE_KEY, IE_FEATURE_BFCACHE_NAME);
             microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_FEATURE_BFCACHE_KEY, RegName = IE_FEATURE_BFCACHE_NAME, Value = obj });
-            RegistryHelper.TrySetObjectValue(IE_FEATURE_BFCACHE_VALUE, out error, "HKLM", IE_FEATURE_BFCACHE_KEY, IE_FEATURE_BFCACHE_NAME);
+            success &= Record(RegistryHelper.TrySetObjectValue(IE_FEATURE_BFCACHE_VALUE, out err, "HKLM", IE_FEATURE_BFCACHE_KEY, IE_FEATURE_BFCACHE_NAME), err, ref error);
 
             // This guard differs from the status check. Here the IE_RANOREX_ADDON_KEY flag is
             // saved and set only when IE_RANOREX_STATS_KEY exists. GetBrowserConfigurationStatus,
@@ -603,7 +604,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
             {
                 obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_RANOREX_ADDON_KEY, IE_RANOREX_FLAG_NAME);
                 microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_RANOREX_ADDON_KEY, RegName = IE_RANOREX_FLAG_NAME, Value = obj });
-                RegistryHelper.TrySetObjectValue(IE_RANOREX_FLAG_VALUE, "HKCU", IE_RANOREX_ADDON_KEY, IE_RANOREX_FLAG_NAME);
+                success &= Record(RegistryHelper.TrySetObjectValue(IE_RANOREX_FLAG_VALUE, out err, "HKCU", IE_RANOREX_ADDON_KEY, IE_RANOREX_FLAG_NAME), err, ref error);
             }
 
             // save the the browsers settings to file
@@ -630,6 +631,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
         {
             error = string.Empty;
             bool success = true;
+            string err;
 
             // Unlike ConfigureBrowser, undo always shuts the browser down before restoring the
             // saved values.
@@ -664,7 +666,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
                     }
                     else
                     {
-                        success = RegistryHelper.TrySetObjectValue(ie.Value, out error, "HKLM", ie.RegKey, ie.RegName);
+                        success &= Record(RegistryHelper.TrySetObjectValue(ie.Value, out err, "HKLM", ie.RegKey, ie.RegName), err, ref error);
                     }
 
                 }
@@ -678,12 +680,21 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
                     }
                     else
                     {
-                        success = RegistryHelper.TrySetObjectValue(ie.Value, out error, "HKCU", ie.RegKey, ie.RegName);
+                        success &= Record(RegistryHelper.TrySetObjectValue(ie.Value, out err, "HKCU", ie.RegKey, ie.RegName), err, ref error);
                     }
                 }
             }
 
             return success;
+        }
+
+        private static bool Record(bool ok, string err, ref string error)
+        {
+            if (!ok)
+            {
+                error = string.IsNullOrEmpty(error) ? err : error + Environment.NewLine + err;
+            }
+            return ok;
         }
 
         #endregion Methods
