@@ -109,7 +109,13 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.MicrosoftEdge
         /// <returns>True if installed, else returns false</returns>
         internal static bool CheckIsWebDriverInstalled()
         {
-            // This check looks only at the key name list, whatever the Windows build.
+            // From build 14393 the check uses the file path registry value, as the launcher does;
+            // older builds look at the key name list.
+            if (RegistryConstants.WindowsBuildVersion >= 14393)
+            {
+                return GetWebDriverExePath() != null;
+            }
+
             string[] keys = GetWebDriverKeyValueNames();
             if (keys == null || keys.Length == 0)
             {
