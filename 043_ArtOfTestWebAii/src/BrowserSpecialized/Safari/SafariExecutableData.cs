@@ -39,9 +39,9 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Safari
         }
 
         /// <summary>
-        /// Returns true when Extensions.plist has no matching entry, or when the installation file
-        /// is newer than the installed archive. Returns false on any read error, or when either
-        /// file is missing.
+        /// Returns true when Extensions.plist has no matching entry, when the installed archive is
+        /// missing, or when the installation file is newer than the installed archive. Returns
+        /// false on any read error, or when the installation file is missing.
         /// </summary>
         static bool MustInstallExtension(string extensionName, string instalationFilePath)
         {
@@ -81,7 +81,7 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Safari
 
             if (!File.Exists(extensionFileName))
             {
-                return false;
+                return true;
             }
 
             if (!File.Exists(instalationFilePath))
