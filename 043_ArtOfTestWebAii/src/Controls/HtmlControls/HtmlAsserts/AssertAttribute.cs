@@ -66,6 +66,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
 			try
 			{
 				iAttribute attr =GetAttribute(attributeName);
+				if (attr == null) return false;
 				return this.AssertString(expectedValue, attr.Value, compare, true);
 			}
 			finally
@@ -106,8 +107,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
 		private iAttribute GetAttribute(string name)
 		{
 			iAttribute result = Target.BaseElement.GetAttribute(name);
-			// If the assert does not throw, the result may be null, and Value then fails on
-			// attr.Value.
+			// If the assert does not throw, the result may be null, and Value then returns false.
 			this.Assert(result != null,
 				string.Format("Attribute '{0}' does not exist on this element.", name), string.Format("Attribute '{0}' to exist",name), "Attribute not found.");
 
