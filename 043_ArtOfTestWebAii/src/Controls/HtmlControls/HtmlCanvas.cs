@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 
@@ -66,29 +67,29 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             GetValue<string>("getContext('2d').restore()");
         }
         /// <summary>
-        /// Numbers are formatted with the current culture. Where the decimal separator is a comma,
-        /// 1.5 becomes "1,5", which the script reads as two arguments.
+        /// Numbers are formatted with the invariant culture, so 1.5 stays "1.5" whatever the
+        /// current culture's decimal separator is.
         /// </summary>
         public void Context2dScale(double x,double y)
         {
-            GetValue<string>(string.Format("getContext('2d').scale({0}, {1})",x,y));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').scale({0}, {1})",x,y));
         }
 
         public void Context2dRotate(double angle)
         {
-            GetValue<string>(string.Format("getContext('2d').rotate({0})", angle));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').rotate({0})", angle));
         }
         public void Context2dTranslate(double x, double y)
         {
-            GetValue<string>(string.Format("getContext('2d').translate({0}, {1})", x, y));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').translate({0}, {1})", x, y));
         }
         public void Context2dTransform(double a,double b,double c,double d,double e, double f)
         {
-            GetValue<string>(string.Format("getContext('2d').transform({0}, {1}, {2}, {3}, {4}, {5})", a,b,c,d,e,f));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').transform({0}, {1}, {2}, {3}, {4}, {5})", a,b,c,d,e,f));
         }
         public void Context2dSetTransform(double a, double b, double c, double d, double e, double f)
         {
-            GetValue<string>(string.Format("getContext('2d').setTransform({0}, {1}, {2}, {3}, {4}, {5})", a, b, c, d, e, f));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').setTransform({0}, {1}, {2}, {3}, {4}, {5})", a, b, c, d, e, f));
         }
         public double Context2dGlobalAlpha
         {
@@ -98,7 +99,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("getContext('2d').globalAlpha={0}", value));
+                GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').globalAlpha={0}", value));
             }
         }
         public string Context2dGlobalCompositOperation
@@ -144,7 +145,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("getContext('2d').lineWidth={0}", value));
+                GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').lineWidth={0}", value));
             }
         }
         public string Context2dLineCap
@@ -177,7 +178,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("getContext('2d').miterLimit={0}", value));
+                GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').miterLimit={0}", value));
             }
         }
         public double Context2dShadowOffsetX
@@ -188,7 +189,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("getContext('2d').shadowOffsetX={0}", value));
+                GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').shadowOffsetX={0}", value));
             }
         }
         public double Context2dShadowOffsetY
@@ -199,7 +200,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("getContext('2d').shadowOffsetY={0}", value));
+                GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').shadowOffsetY={0}", value));
             }
         }
         public double Context2dShadowBlur
@@ -210,7 +211,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("getContext('2d').shadowBlur={0}", value));
+                GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').shadowBlur={0}", value));
             }
         }
         public string Context2dShadowColor
@@ -227,15 +228,15 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
 
         public void Context2dClearRect(double x,double y, double w,double h)
         {
-            GetValue<string>(string.Format("getContext('2d').clearRect({0}, {1}, {2}, {3})",x,y,w,h));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').clearRect({0}, {1}, {2}, {3})",x,y,w,h));
         }
         public void Context2dFillRect(double x, double y, double w, double h)
         {
-            GetValue<string>(string.Format("getContext('2d').fillRect({0}, {1}, {2}, {3})", x, y, w, h));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').fillRect({0}, {1}, {2}, {3})", x, y, w, h));
         }
         public void Context2dStrokeRect(double x, double y, double w, double h)
         {
-            GetValue<string>(string.Format("getContext('2d').strokeRect({0}, {1}, {2}, {3})", x, y, w, h));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').strokeRect({0}, {1}, {2}, {3})", x, y, w, h));
         }
         public void Context2dBeginPath()
         {
@@ -247,35 +248,35 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         }
         public void Context2dMoveTo(double x,double y)
         {
-            GetValue<string>(string.Format("getContext('2d').moveTo({0}, {1})", x,y));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').moveTo({0}, {1})", x,y));
         }
         public void Context2dLineTo(double x, double y)
         {
-            GetValue<string>(string.Format("getContext('2d').lineTo({0}, {1})", x, y));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').lineTo({0}, {1})", x, y));
         }
         public void Context2dQuadraticCurveTo(double cpx, double cpy, double x, double y)
         {
-            GetValue<string>(string.Format("getContext('2d').quadraticCurveTo({0}, {1}, {2}, {3})", cpx, cpy, x, y));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').quadraticCurveTo({0}, {1}, {2}, {3})", cpx, cpy, x, y));
         }
         public void Context2dBezierCurveTo(double cp1x, double cp1y, double cp2x, double cp2y, double x, double y)
         {
-            GetValue<string>(string.Format("getContext('2d').bezierCurveTo({0}, {1}, {2}, {3}, {4}, {5})", cp1x, cp1y, cp2x, cp2y, x,y));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').bezierCurveTo({0}, {1}, {2}, {3}, {4}, {5})", cp1x, cp1y, cp2x, cp2y, x,y));
         }
 
         public void Context2dArcTo(double x1, double y1, double x2, double y2, double radius)
         {
-            GetValue<string>(string.Format("getContext('2d').arcTo({0}, {1}, {2}, {3}, {4})", x1,y1,x2,y2,radius));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').arcTo({0}, {1}, {2}, {3}, {4})", x1,y1,x2,y2,radius));
         }
         public void Context2dRect(double x, double y, double w, double h)
         {
-            GetValue<string>(string.Format("getContext('2d').rect({0}, {1}, {2}, {3})", x, y, w, h));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').rect({0}, {1}, {2}, {3})", x, y, w, h));
         }
         /// <summary>
         /// The bool is lowered because C# prints "True" and the script expects "true".
         /// </summary>
         public void Context2dArc(double x, double y, double radius, double startAngle, double endAngle, bool anticlockwise = false)
         {
-            GetValue<string>(string.Format("getContext('2d').arc({0}, {1}, {2}, {3}, {4}, {5})", x, y, radius, startAngle, endAngle,anticlockwise.ToString().ToLower()));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').arc({0}, {1}, {2}, {3}, {4}, {5})", x, y, radius, startAngle, endAngle,anticlockwise.ToString().ToLower()));
         }
 
         public void Context2dFill()
@@ -302,7 +303,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         /// </summary>
         public bool Context2dIsPointInPath(double x,double y)
         {
-            return GetValue<bool>(string.Format("getContext('2d').isPointInPath({0}, {1})",x,y));
+            return GetValue<bool>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').isPointInPath({0}, {1})",x,y));
         }
         public string Context2dFont
         {
@@ -338,24 +339,24 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
         }
         /// <summary>
-        /// Text goes inside single quotes unescaped; an apostrophe in the text ends the literal
-        /// early.
+        /// Text goes inside single quotes with backslashes and apostrophes escaped, so the literal
+        /// stays whole.
         /// </summary>
         public void Context2dFillText(string text,double x, double y)
         {
-            GetValue<string>(string.Format("getContext('2d').fillText('{0}', {1}, {2})", text,x,y));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').fillText('{0}', {1}, {2})", Javascript.Utils.EscapeString(text),x,y));
         }
         public void Context2dFillText(string text, double x, double y,double maxWidth)
         {
-            GetValue<string>(string.Format("getContext('2d').fillText('{0}', {1}, {2}, {3})", text, x, y,maxWidth));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').fillText('{0}', {1}, {2}, {3})", Javascript.Utils.EscapeString(text), x, y,maxWidth));
         }
         public void Context2dStrokeText(string text, double x, double y)
         {
-            GetValue<string>(string.Format("getContext('2d').strokeText('{0}', {1}, {2})", text, x, y));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').strokeText('{0}', {1}, {2})", Javascript.Utils.EscapeString(text), x, y));
         }
         public void Context2dStrokeText(string text, double x, double y, double maxWidth)
         {
-            GetValue<string>(string.Format("getContext('2d').strokeText('{0}', {1}, {2}, {3})", text, x, y, maxWidth));
+            GetValue<string>(string.Format(CultureInfo.InvariantCulture, "getContext('2d').strokeText('{0}', {1}, {2}, {3})", Javascript.Utils.EscapeString(text), x, y, maxWidth));
         }
     }
 }
