@@ -71,13 +71,14 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
 
         /// <summary>
         /// Checks the bound before stepping. A NaN Max makes the comparison false, so stepping goes
-        /// ahead. The check adds n directly, not n times Step; with step 5, value 10, max 12 and n
-        /// = 1, the check sees 11 and passes.
+        /// ahead. The check adds n times Step (1 when Step is unset); with step 5, value 10, max 12
+        /// and n = 1, the check sees 15 and throws.
         /// </summary>
         public void StepUp(int n = 1)
         {
-            if (ValueAsNumber + n > Max)
-                throw new Exception($"{ValueAsNumber + n} is out of the range of the input control! Max allowed value is {Max}");
+            var delta = n * (double.IsNaN(Step) ? 1 : Step);
+            if (ValueAsNumber + delta > Max)
+                throw new Exception($"{ValueAsNumber + delta} is out of the range of the input control! Max allowed value is {Max}");
 
             GetValue<string>(string.Format("stepUp({0})", n));
         }
@@ -87,8 +88,9 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         /// </summary>
         public void StepDown(int n = 1)
         {
-            if (ValueAsNumber - n < Min)
-                throw new Exception($"{ValueAsNumber - n} is out of the range of the input control! Min allowed value is {Min}");
+            var delta = n * (double.IsNaN(Step) ? 1 : Step);
+            if (ValueAsNumber - delta < Min)
+                throw new Exception($"{ValueAsNumber - delta} is out of the range of the input control! Min allowed value is {Min}");
 
             GetValue<string>(string.Format("stepDown({0})", n));
         }
