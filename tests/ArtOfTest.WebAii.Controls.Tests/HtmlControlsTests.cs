@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Exceptions;
 using ArtOfTest.WebAii.Chromium.Tests;
@@ -117,6 +119,38 @@ namespace ArtOfTest.WebAii.Controls.Tests
             Assert.Equal("Cy", table.Rows[2].Cells[0].TextContent);
             // No ancestor of the table is a row.
             Assert.Null(table.Parent<HtmlTableRow>());
+        }
+
+        [Fact]
+        public void A_video_s_autoplay_and_loop_are_switched_off()
+        {
+            Open("video.html", "<html><body><video id='clip' autoplay loop></video></body></html>");
+            HtmlVideo clip = _browser.Find.ById<HtmlVideo>("clip");
+
+            clip.Autoplay = false;
+            clip.Loop = false;
+
+            Assert.Equal("false", _browser.Actions.InvokeScript("document.getElementById('clip').autoplay"));
+            Assert.Equal("false", _browser.Actions.InvokeScript("document.getElementById('clip').loop"));
+        }
+
+        [Fact]
+        public void A_meter_s_value_set_under_a_comma_culture_reaches_the_page_whole()
+        {
+            Open("meter.html", "<html><body><meter id='level' min='0' max='1' value='0.2'></meter></body></html>");
+            HtmlMeter level = _browser.Find.ById<HtmlMeter>("level");
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                level.Value = 0.5;
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.Equal("0.5", _browser.Actions.InvokeScript("document.getElementById('level').value"));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using ArtOfTest.WebAii.ObjectModel;
 
 namespace ArtOfTest.WebAii.Controls.HtmlControls
@@ -44,7 +45,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             get => this.GetValue<double>("value");
             // Under the HTML standard, the browser clamps value into the range from min to max.
             // For example, value 12 with max 10 reads back as 10.
-            set => this.GetValue<string>($"value={value}");
+            set => this.GetValue<string>($"value={value.ToString(CultureInfo.InvariantCulture)}");
         }
 
         /// <summary>
@@ -53,9 +54,9 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         public double Min
         {
             get => this.GetValue<double>("min");
-            // Formatted with the current culture. Raising min above max makes the browser treat
+            // Formatted with the invariant culture. Raising min above max makes the browser treat
             // max as min.
-            set => this.GetValue<string>($"min={value}");
+            set => this.GetValue<string>($"min={value.ToString(CultureInfo.InvariantCulture)}");
         }
 
         /// <summary>
@@ -64,7 +65,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         public double Max
         {
             get => this.GetValue<double>("max");
-            set => this.GetValue<string>($"max={value}");
+            set => this.GetValue<string>($"max={value.ToString(CultureInfo.InvariantCulture)}");
         }
 
         /// <summary>
@@ -75,7 +76,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             // Under the HTML standard, low is clamped between min and high, for example a low of
             // -5 with min 0 reads back as 0.
             get => this.GetValue<double>("low");
-            set => this.GetValue<string>($"low={value}");
+            set => this.GetValue<string>($"low={value.ToString(CultureInfo.InvariantCulture)}");
         }
 
         /// <summary>
@@ -85,7 +86,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         {
             // Under the HTML standard, high is clamped between low and max.
             get => this.GetValue<double>("high");
-            set => this.GetValue<string>($"high={value}");
+            set => this.GetValue<string>($"high={value.ToString(CultureInfo.InvariantCulture)}");
         }
 
         /// <summary>
@@ -96,7 +97,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             // Under the HTML standard, optimum is clamped between min and max. Its position
             // relative to low and high decides which range counts as good.
             get => this.GetValue<double>("optimum");
-            set => this.GetValue<string>($"optimum={value}");
+            set => this.GetValue<string>($"optimum={value.ToString(CultureInfo.InvariantCulture)}");
         }
     }
 }
