@@ -1,3 +1,4 @@
+using System.Globalization;
 using ArtOfTest.WebAii.ObjectModel;
 
 namespace ArtOfTest.WebAii.Controls.HtmlControls
@@ -42,8 +43,8 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         public double Value
         {
             get => this.GetValue<double>("value");
-            // The number is written into the string with the current culture's format.
-            set => this.GetValue<string>($"value={value}");
+            // The number is written into the string with the invariant culture's format.
+            set => this.GetValue<string>($"value={value.ToString(CultureInfo.InvariantCulture)}");
         }
 
         /// <summary>
@@ -52,7 +53,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         public double Max
         {
             get => this.GetValue<double>("max");
-            set => this.GetValue<string>($"max={value}");
+            set => this.GetValue<string>($"max={value.ToString(CultureInfo.InvariantCulture)}");
         }
 
         /// <summary>
