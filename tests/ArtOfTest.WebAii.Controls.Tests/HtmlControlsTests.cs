@@ -76,6 +76,19 @@ namespace ArtOfTest.WebAii.Controls.Tests
         }
 
         [Fact]
+        public void A_wait_for_a_selected_value_polls_while_nothing_is_selected()
+        {
+            Open("listbox.html",
+                "<html><body><select id='pick' size='3'><option value='r'>Red</option><option value='g'>Green</option></select>" +
+                "<script>setTimeout(function () { document.getElementById('pick').value = 'g'; }, 1000);</script></body></html>");
+            HtmlSelect pick = _browser.Find.ById<HtmlSelect>("pick");
+
+            pick.Wait.ForSelectedValue("g", 5000);
+
+            Assert.Equal(1, pick.SelectedIndex);
+        }
+
+        [Fact]
         public void A_checkbox_is_checked()
         {
             Open("check.html", Form);

@@ -39,10 +39,10 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         /// <param name="timeout"></param>
         public static void ForSelectedValue(this HtmlWait wait, string value, int timeout)
         {
-            // With nothing selected, SelectedOption is null, so this check throws rather than
-            // returning false.
+            // With nothing selected, SelectedOption is null, so this check returns false and
+            // polling continues.
             wait._syncWait.For<HtmlSelect, string>(
-                (select, expected) => select.SelectedOption.Value.Equals(expected, StringComparison.OrdinalIgnoreCase),
+                (select, expected) => select.SelectedOption != null && select.SelectedOption.Value.Equals(expected, StringComparison.OrdinalIgnoreCase),
                 wait._control as HtmlSelect, value, timeout);
         }
     }
