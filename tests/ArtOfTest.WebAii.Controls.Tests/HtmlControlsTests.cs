@@ -119,6 +119,20 @@ namespace ArtOfTest.WebAii.Controls.Tests
         }
 
         [Fact]
+        public void A_cell_without_span_attributes_spans_one_column_and_one_row()
+        {
+            Open("spans.html",
+                "<html><body><table id='grid'><tr><td id='plain'>a</td><td id='wide' colspan='2'>b</td></tr></table></body></html>");
+
+            HtmlTableCell plain = _browser.Find.ById<HtmlTableCell>("plain");
+            HtmlTableCell wide = _browser.Find.ById<HtmlTableCell>("wide");
+
+            Assert.Equal(1, plain.ColSpan);
+            Assert.Equal(1, plain.RowSpan);
+            Assert.Equal(2, wide.ColSpan);
+        }
+
+        [Fact]
         public void A_refreshed_table_reads_the_rows_the_page_added()
         {
             Open("grow.html", Table);

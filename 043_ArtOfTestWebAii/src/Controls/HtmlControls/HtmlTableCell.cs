@@ -59,8 +59,11 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
                 try
                 {
                     // A missing colSpan attribute gives an empty string, which Convert rejects, so
-                    // this throws instead of returning 1.
-                    return Convert.ToInt32(GetAttributeAsString("colSpan"));
+                    // the default span of 1 is returned for it.
+                    string colSpan = GetAttributeAsString("colSpan");
+                    if (string.IsNullOrEmpty(colSpan))
+                        return 1;
+                    return Convert.ToInt32(colSpan);
                 }
                 catch (Exception ex)
                 {
@@ -76,7 +79,10 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             {
                 try
                 {
-                    return Convert.ToInt32(GetAttributeAsString("rowSpan"));
+                    string rowSpan = GetAttributeAsString("rowSpan");
+                    if (string.IsNullOrEmpty(rowSpan))
+                        return 1;
+                    return Convert.ToInt32(rowSpan);
                 }
                 catch (Exception ex)
                 {
