@@ -29,7 +29,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("setAttribute('autoplay', '{0}')", value.ToString()));
+                GetValue<string>(value ? string.Format("setAttribute('autoplay', '{0}')", value.ToString()) : "removeAttribute('autoplay')");
             }
         }
         public bool Controls
@@ -65,8 +65,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
         }
         /// <summary>
-        /// Same boolean-attribute behaviour as Autoplay: setting false writes "False", which still
-        /// counts as present.
+        /// Same boolean-attribute behaviour as Autoplay: setting false removes the attribute.
         /// </summary>
         public bool Loop
         {
@@ -76,7 +75,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("setAttribute('loop', '{0}')", value.ToString()));
+                GetValue<string>(value ? string.Format("setAttribute('loop', '{0}')", value.ToString()) : "removeAttribute('loop')");
             }
         }
         public string Poster
