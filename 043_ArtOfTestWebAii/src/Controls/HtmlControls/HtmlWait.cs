@@ -39,10 +39,10 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         /// <param name="refreshElement"></param>
         protected override void ForExists(int timeout, bool refreshElement)
         {
-            // Passing false leaves the refresh of the base element to the base wait, and the
+            // Passing true makes the base wait refresh the base element, and the
             // HtmlControl is refreshed right after. The caller's refreshElement flag is not
             // forwarded, so a refresh always happens.
-            base.ForExists(timeout, false);
+            base.ForExists(timeout, true);
             // The base Sync Wait object now just performed "Refresh"
             // on the base element, so now refresh HtmlControl.
             // I.e. refresh this HtmlControl's HtmlElement.
