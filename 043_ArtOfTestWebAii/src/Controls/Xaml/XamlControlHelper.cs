@@ -234,7 +234,7 @@ namespace ArtOfTest.WebAii.Controls.Xaml
 
             if (simulateRealUser)
             {
-                if (dates.Count > 0 && isInDatePicker)
+                if (dates.Count > 1 && isInDatePicker)
                 {
                     throw new ArgumentException("Unable to simulate real clicks on more than one day in the calendar! A single click closes the DatePicker calendar popup.");
                 }
