@@ -1144,19 +1144,19 @@ namespace ArtOfTest.WebAii.Core
 			/// <returns>The path to the asp.net development server.</returns>
 			internal string LocateAspNetWebServerExe(LocalWebServerType serverVersion)
 			{
-				// The server version argument is not consulted; the first matching entry is used
-				// for every LocalWebServerType.
+				// Only entries whose executable name matches the requested server version are
+				// considered; the first such entry is used.
 				try
 				{
 					string webDevServerExe = string.Empty;
 					foreach( String key in RegistryConstants.Assemblies )
 					{
-						if( key.IndexOf("WebDev.WebServer", StringComparison.OrdinalIgnoreCase) != -1)
+						if( key.IndexOf("WebDev.WebServer", StringComparison.OrdinalIgnoreCase) != -1 && IsTargetAspNetServer(key, serverVersion))
 						{
 							// Registry entries use '|' where the file path has '\'. For example,
 							// "C:|Tools|WebDev.WebServer.exe" becomes
-							// "C:\Tools\WebDev.WebServer.exe". The first entry containing
-							// "WebDev.WebServer" in any case wins. If none matches, an empty
+							// "C:\Tools\WebDev.WebServer.exe". The first entry for the requested
+							// server version wins. If none matches, an empty
 							// string is returned, not an exception.
 							webDevServerExe = key.Replace('|', '\\');
 							break;
