@@ -56,14 +56,16 @@ namespace ArtOfTest.WebAii.Core
         }
 
         /// <summary>
-        /// Removes both lookup entries, using the handle stored on the window so the handle map
-        /// does not keep a stale entry.
+        /// Removes both lookup entries, including every handle mapped to the window, so the handle
+        /// map does not keep a stale entry.
         /// </summary>
         public void RemoveWindow(int windowId)
         {
             if (browserWindowsById.ContainsKey(windowId))
             {
-                browserWindowsByHandle.Remove(browserWindowsById[windowId].WindowHandle);
+                WebExtensionsBrowserWindow window = browserWindowsById[windowId];
+                foreach (IntPtr handle in browserWindowsByHandle.Where(p => p.Value == window).Select(p => p.Key).ToList())
+                    browserWindowsByHandle.Remove(handle);
                 browserWindowsById.Remove(windowId);
             }
         }
@@ -72,7 +74,7 @@ namespace ArtOfTest.WebAii.Core
         {
             if (browserWindowsByHandle.ContainsKey(windowHandle))
             {
-                browserWindowsById.Remove(browserWindowsByHandle[windowHandle].WindowId);
+                RemoveWindow(browserWindowsByHandle[windowHandle].WindowId);
                 browserWindowsByHandle.Remove(windowHandle);
             }
         }
