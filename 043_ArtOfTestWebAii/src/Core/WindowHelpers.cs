@@ -134,6 +134,10 @@ namespace ArtOfTest.WebAii.Core
             while (User32.IsWindowVisible(contentHandle) != 1 || sb.ToString() != CHROME_CONTENT_WINDOW_CLASS)
             {
                 contentHandle = User32.GetWindow(contentHandle, GW_HWNDNEXT);
+                if (contentHandle == IntPtr.Zero)
+                {
+                    throw new InvalidOperationException("Chrome content window was not found.");
+                }
                 sb.Clear();
                 User32.RealGetWindowClass(contentHandle, sb, sb.Capacity);
             }
