@@ -248,8 +248,8 @@ namespace ArtOfTest.WebAii.DesktopAutomation
                 // example, a 50 px offset over 200 scrollable pixels gives 25%.
                 var percentToScroll = (verticalOffset / pixelsToScrollToPercent) * 100;
                 horizontalPercent = scrollPattern.CurrentHorizontalScrollPercent + percentToScroll;
-                // Only the upper bound is clamped. A negative result is passed through unchanged.
-                horizontalPercent = Math.Min(horizontalPercent, 100);
+                // The result is clamped to the 0..100 range.
+                horizontalPercent = Math.Max(Math.Min(horizontalPercent, 100), 0);
             }
             double verticalPercent = -1;
             if (scrollPattern.CurrentVerticallyScrollable != 0)
@@ -275,8 +275,8 @@ namespace ArtOfTest.WebAii.DesktopAutomation
                 var pixelsToScrollToPercent = parentRectangle.Height / scrollPattern.CurrentVerticalViewSize * 100 - parentRectangle.Height;
                 var percentToScroll = (horizontalOffset / pixelsToScrollToPercent) * 100;
                 verticalPercent = scrollPattern.CurrentVerticalScrollPercent + percentToScroll;
-                // Only the upper bound is clamped here as well.
-                verticalPercent = Math.Min(verticalPercent, 100);
+                // The result is clamped to the 0..100 range here as well.
+                verticalPercent = Math.Max(Math.Min(verticalPercent, 100), 0);
             }
             scrollPattern.SetScrollPercent(horizontalPercent, verticalPercent);
         }
