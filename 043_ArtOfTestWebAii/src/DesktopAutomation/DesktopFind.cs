@@ -57,23 +57,27 @@ namespace ArtOfTest.WebAii.DesktopAutomation
         }
 
         /// <summary>
-        /// Calls findFunc up to retries times and sleeps retryDelay ms after each null result,
+        /// Calls findFunc up to retries times and sleeps retryDelay ms after each null or empty result,
         /// including the last one. With retries 3 and a 250 ms delay, a search that keeps failing
         /// costs about 750 ms plus the search time. Zero or fewer retries returns null without
-        /// searching. An empty array counts as a result and ends the retries.
+        /// searching. An empty array counts as a miss and is retried; if every attempt misses, the
+        /// last result is returned.
         /// </summary>
         private T Retry<T>(int retries, int retryDelay, Func<T> findFunc) where T : class
         {
+            T last = null;
             for(var i = 0; i < retries; i++)
             {
                 var value = findFunc();
-                if (value != null)
+                var array = value as Array;
+                if (value != null && (array == null || array.Length > 0))
                 {
                     return value;
                 }
+                last = value;
                 Thread.Sleep(retryDelay);
             }
-            return null;
+            return last;
         }
 
         internal IEnumerable<DesktopElement> AllByMatch(Func<DesktopElement, bool> match, int maxLevelDepth)
@@ -300,7 +304,7 @@ namespace ArtOfTest.WebAii.DesktopAutomation
                     }
 
                     // If a group yields nothing, later groups have no roots, the final array is
-                    // empty, and Retry stops without a further attempt.
+                    // empty, and Retry makes a further attempt if any remain.
                     roots = results;
                 }
 
