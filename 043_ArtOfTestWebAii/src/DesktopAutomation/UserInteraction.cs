@@ -390,9 +390,10 @@ namespace ArtOfTest.WebAii.DesktopAutomation
                 currentPoint = path.First();
             }
 
-            // The start point is passed as a TopLeftCorner offset; the path points are treated as
-            // absolute screen coordinates further down.
-            HoverOver(currentPoint);
+            // The start point and the path points are absolute screen coordinates, so the start
+            // point is turned into a TopLeftCorner offset for the hover.
+            Rectangle hoverRect = control.Element.GetScreenRectangle();
+            HoverOver(new Point(currentPoint.X - hoverRect.X, currentPoint.Y - hoverRect.Y));
 
             // A single-point path with no element-center start has nothing to move toward after
             // the hover.
