@@ -59,7 +59,7 @@ namespace ArtOfTest.WebAii.DesktopAutomation.XPath
 
                 // The starting element reports as the document root, so absolute paths resolve
                 // from it rather than from the whole desktop.
-                if (this.currentElement.Equals(root))
+                if (this.currentElement.PointsToSameAs(root))
                     return XPathNodeType.Root;
 
                 return XPathNodeType.Element;
