@@ -62,7 +62,7 @@ namespace ArtOfTest.WebAii.Headless
                     // For larger wheel movements, the inner calls send steps of 120 each.
                     // ExecutionDelay is set to 0 so each recursive step does not add that delay.
                     // For example, a delta of 300 sends two steps, plus a third for the remaining
-                    // 60, which makes 360 in total.
+                    // 60, which makes 300 in total.
                     if (System.Math.Abs(wheelDelta) > 120)
                     {
                         Manager.Current.Settings.ExecutionDelay = 0;
@@ -73,9 +73,8 @@ namespace ArtOfTest.WebAii.Headless
                         }
                         if (System.Math.Abs(wheelDelta) % 120 > 0)
                         {
-                            // Any remainder is rounded up to one whole 120 step, not sent as a
-                            // partial delta.
-                            Click(MouseClickType.Wheel, x, y, wheelDelta > 0 ? 120 : -120);
+                            // Any remainder is sent as a partial delta.
+                            Click(MouseClickType.Wheel, x, y, wheelDelta % 120);
                         }
                         // The restore step is skipped if Click throws, which would leave
                         // ExecutionDelay at 0.
