@@ -301,6 +301,12 @@ namespace ArtOfTest.WebAii.Messaging.Process.LocalAsyncPipeCommunicators
                     throw new TimeoutException("Timed out waiting for command to be handled");
                 }
 
+                if (writeAsyncTask.IsFaulted)
+                {
+                    requestCompletionSources.TryRemove(commandToSend.RequestId, out taskCompletionSource);
+                    await writeAsyncTask.ConfigureAwait(false);
+                }
+
                 //Wait either for the command result to come back or timeout.
                 //Can not rely on the task cancelled exception in the completion source because there are scenarios when that source
                 //gets set to the canceled state before this line below.
