@@ -298,6 +298,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
             clientSvcProcessHost.StartInfo.RedirectStandardOutput = true;
 
             clientSvcProcessHost.Start();
+            clientSvcProcessHost.BeginOutputReadLine();
 
             this.WaitForPDFServerHost();
 
@@ -322,10 +323,25 @@ namespace ArtOfTest.WebAii.Messaging.Process
         private bool IsHostUp()
         {
             // The server holds this named mutex while up, so failing to acquire it at once means
-            // it is running. The handle is disposed without release.
+            // it is running. If acquired here, it is released before the handle is disposed.
             using (var isUpMutex = new Mutex(false, HostsConstants.PDFViewerServerIsUpMutexName))
             {
-                return !isUpMutex.WaitOne(0);
+                bool acquired;
+                try
+                {
+                    acquired = isUpMutex.WaitOne(0);
+                }
+                catch (AbandonedMutexException)
+                {
+                    acquired = true;
+                }
+
+                if (acquired)
+                {
+                    isUpMutex.ReleaseMutex();
+                }
+
+                return !acquired;
             }
         }
 
