@@ -154,7 +154,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
             "}}" +
             "return result;";
 
-        private static readonly string QUERY_SELECTOR_SCRIPT = "let element = {0}.querySelector('{1}');" +
+        private static readonly string QUERY_SELECTOR_SCRIPT = "let element = {0}.querySelector(arguments[0]);" +
                                                                "let indexedElement = '';" +
                                                                "if (element != null) {{" +
                                                                "let elementsByTagName = {0}.getElementsByTagName(element.tagName);" +
@@ -167,7 +167,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
                                                                "}}" +
                                                                "return indexedElement";
 
-        private static readonly string QUERY_SELECTOR_ALL_SCRIPT = "let elementsFound = {0}.querySelectorAll('{1}');" +
+        private static readonly string QUERY_SELECTOR_ALL_SCRIPT = "let elementsFound = {0}.querySelectorAll(arguments[0]);" +
                                                                    "let result = [];" +
                                                                    "for (let i = 0; i<elementsFound.length; i++) {{" +
                                                                    "let elementsByTagName = {0}.getElementsByTagName(elementsFound[i].tagName);" +
@@ -567,7 +567,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
             var response = ExecuteCommand(WebDriverCommand.ExecuteScript, new Dictionary<string, object>
                         {
                             {"script", command},
-                            {"args", new object[] {}}
+                            {"args", new object[] {request.Data}}
                         });
             request.Response = response.Value.ToString();
         }
@@ -578,7 +578,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
             var response = ExecuteCommand(WebDriverCommand.ExecuteScript, new Dictionary<string, object>
                         {
                             {"script", command},
-                            {"args", new object[] {}}
+                            {"args", new object[] {request.Data}}
                         });
             request.Response = response.Value.ToString();
         }
@@ -649,6 +649,11 @@ namespace ArtOfTest.WebAii.Messaging.Process
         private void GetElementRectangle(BrowserCommand command)
         {
             var element = GetElement(command);
+            if (element == null)
+            {
+                SetErrorResponse(command, null);
+                return;
+            }
             // See MDN documentation (e.g. at developer.mozilla.org) for Element.getBoundingClientRect
             var script = string.Format("return {0}.getBoundingClientRect();", element.FindExpression);
             Dictionary<string, object> jsonResult =
@@ -669,6 +674,11 @@ namespace ArtOfTest.WebAii.Messaging.Process
         private void GetComputedStyle(BrowserCommand command)
         {
             var element = GetElement(command);
+            if (element == null)
+            {
+                SetErrorResponse(command, null);
+                return;
+            }
             var script = string.Format("var element = {0}; return {1}.getComputedStyle(element);", element.FindExpression,
                 TargetWindow);
             Dictionary<string, object> jsonResult =
@@ -836,6 +846,11 @@ namespace ArtOfTest.WebAii.Messaging.Process
         private void ProcessClick(BrowserCommand command)
         {
             EdgeElement element = GetElement(command);
+            if (element == null)
+            {
+                SetErrorResponse(command, null);
+                return;
+            }
             //Had to add this due to buggy behavior in Click command in WebDriver atoms.js
             var script = string.Format("var clickEvent = {0}.createEvent('MouseEvents');" +
                           "clickEvent.initMouseEvent('click', true, true, clickEvent.abstractView, 1, 0, 0, 0, 0, false, false, false, false, 0, null);" +
@@ -857,6 +872,11 @@ namespace ArtOfTest.WebAii.Messaging.Process
         private void ProcessCheck(BrowserCommand command)
         {
             EdgeElement element = GetElement(command);
+            if (element == null)
+            {
+                SetErrorResponse(command, null);
+                return;
+            }
             var script = string.Format("{0}.checked = {1}", element.FindExpression, command.Data.ToLower());
 
             var response = ExecuteCommand(WebDriverCommand.ExecuteScript, new Dictionary<string, object>
@@ -884,6 +904,11 @@ namespace ArtOfTest.WebAii.Messaging.Process
             // V: by value
 
             EdgeElement element = GetElement(command);
+            if (element == null)
+            {
+                SetErrorResponse(command, null);
+                return;
+            }
             int index;
             string selectValue = command.Data.Substring(2);
             string script = string.Empty;
@@ -930,6 +955,11 @@ namespace ArtOfTest.WebAii.Messaging.Process
         private void ProcessScrollToVisible(BrowserCommand command)
         {
             EdgeElement element = GetElement(command);
+            if (element == null)
+            {
+                SetErrorResponse(command, null);
+                return;
+            }
 
             string script = null;
             switch (command.Data)
@@ -987,6 +1017,11 @@ namespace ArtOfTest.WebAii.Messaging.Process
         private void ProcessSetText(BrowserCommand command)
         {
             EdgeElement element = GetElement(command);
+            if (element == null)
+            {
+                SetErrorResponse(command, null);
+                return;
+            }
             Response response = new Response();
             if (command.Target.TagName.Equals("input") || command.Target.TagName.Equals("textarea"))
             {
@@ -1101,7 +1136,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
         {
             if (command.Data.StartsWith("allCookies"))
             {
-                var domainName = command.Data.TrimStart("allCookies".ToCharArray());
+                var domainName = command.Data.Substring("allCookies".Length);
                 var cookies = GetAllCookies();
                 foreach (var cookie in cookies)
                 {
@@ -1113,7 +1148,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
             }
             else if (command.Data.StartsWith("singleCookie"))
             {
-                var cookieName = command.Data.TrimStart("singleCookie".ToCharArray());
+                var cookieName = command.Data.Substring("singleCookie".Length);
                 ClearSingleCookie(cookieName);
             }
             else
