@@ -59,6 +59,16 @@ namespace ArtOfTest.WebAii.Tests
         }
 
         [Fact]
+        public void A_boolean_property_is_written_as_a_javascript_literal()
+        {
+            Element qty = _browser.Find.ById("qty");
+
+            qty.SetValue("disabled", true);
+
+            Assert.EndsWith(".disabled = true", _browser.Sent.Last(c => c.ActionType == BrowserActionType.InvokeJsFunction).Data);
+        }
+
+        [Fact]
         public void An_element_made_from_an_expression_waits_until_the_page_has_it()
         {
             _browser.Show("http://127.0.0.1/empty");

@@ -216,7 +216,7 @@ namespace ArtOfTest.WebAii.ObjectModel
 			if (value is string)
 			{
 				// Strings become quoted, escaped JavaScript literals, for example John becomes
-				// "John". Other allowed types are inserted as their ToString text.
+				// "John". Booleans are inserted lower case and numbers in the invariant culture.
 				value = (T)(object)("\"" + Javascript.Utils.EscapeString((string)(object)value) + "\"");
 			}
 
@@ -224,7 +224,7 @@ namespace ArtOfTest.WebAii.ObjectModel
 			// not the cached tree.
 			string scriptStatement =
 				  string.Format("{0}.{1} = {2}",
-				  ClientSideLocator, propertyName, value.ToString());
+				  ClientSideLocator, propertyName, value is bool ? value.ToString().ToLowerInvariant() : Convert.ToString(value, CultureInfo.InvariantCulture));
 
 			OwnerBrowser.Actions.InvokeScript(scriptStatement);
 		}
@@ -1740,9 +1740,9 @@ namespace ArtOfTest.WebAii.ObjectModel
 			if (typeInitialized)
 				return;
 
-			// The match is case-sensitive on the tag name as stored, so an upper-case tag such as
-			// DIV maps to Other.
-			switch (tagName)
+			// The match ignores the case of the tag name as stored, so an upper-case tag such as
+			// DIV maps to Div.
+			switch (tagName?.ToLowerInvariant())
 			{
 				case "textarea":
 					type = ElementType.TextArea;
