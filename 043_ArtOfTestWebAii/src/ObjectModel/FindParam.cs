@@ -542,11 +542,11 @@ namespace ArtOfTest.WebAii.ObjectModel
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Casting through object compiles for any types and is checked only at run time.
+        /// Returns a copy of the collection typed as the interface list.
         /// </summary>
-        System.Collections.Generic.IList<IiAttribute> IFindParam.Attributes => (System.Collections.Generic.IList<IiAttribute>)(object)Attributes;
+        System.Collections.Generic.IList<IiAttribute> IFindParam.Attributes => new System.Collections.Generic.List<IiAttribute>(Attributes);
 
-        System.Collections.Generic.IList<IiAttribute> IFindParam.PartialAttributes => (System.Collections.Generic.IList<IiAttribute>)(object)PartialAttributes;
+        System.Collections.Generic.IList<IiAttribute> IFindParam.PartialAttributes => new System.Collections.Generic.List<IiAttribute>(PartialAttributes);
 
         /// <summary>
         /// Converts by numeric value, so both enums must keep matching values.
