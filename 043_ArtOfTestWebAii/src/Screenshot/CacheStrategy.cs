@@ -169,11 +169,12 @@ namespace ArtOfTest.WebAii.Screenshot
                 return null;
             }
 
-            // Image.FromStream needs its stream kept open for the image's lifetime; the returned
-            // image must be handled with that in mind.
+            // Image.FromStream needs its stream kept open for the image's lifetime, so a copy that
+            // does not depend on the stream is returned.
             using (MemoryStream stream = new MemoryStream(imageBytes))
+            using (Image source = Image.FromStream(stream))
             {
-                return Image.FromStream(stream);
+                return new Bitmap(source);
             }
         }
 
