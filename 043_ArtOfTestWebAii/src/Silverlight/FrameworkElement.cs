@@ -1595,7 +1595,7 @@ namespace ArtOfTest.WebAii.Silverlight
             {
                 // A proxy has no parsed element, so only the Uid it was created with can feed the
                 // hash.
-                return Uid.GetHashCode();
+                return (_uid ?? String.Empty).GetHashCode();
             }
             // Zero means "not computed yet". The value is cached after the first call and reset by
             // AssignReference. If the computed hash happens to be 0, it is recomputed on every
@@ -1612,7 +1612,7 @@ namespace ArtOfTest.WebAii.Silverlight
                 {
                     // Uid alone could repeat across hosts, so it is combined with the host's
                     // unique id.
-                    _hashCode = Uid.GetHashCode() ^ _host.UniqueId.GetHashCode();
+                    _hashCode = Uid.GetHashCode() ^ Host.UniqueId.GetHashCode();
                 }
             }
             return _hashCode;
