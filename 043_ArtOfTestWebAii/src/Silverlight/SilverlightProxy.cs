@@ -458,9 +458,9 @@ namespace ArtOfTest.WebAii.Silverlight
 
             foreach (var element in propList)
             {
-                // Only the text before the first ':' is the name and only up to the second is the
-                // value, so a value with ':' is cut. A repeated name makes Add throw.
-                var propValue = element.Split(':');
+                // Only the text before the first ':' is the name and the rest is the value. A
+                // repeated name makes Add throw.
+                var propValue = element.Split(new[] { ':' }, 2);
                 props.Add(propValue[0].Trim(), propValue[1].Trim());
             }
 
