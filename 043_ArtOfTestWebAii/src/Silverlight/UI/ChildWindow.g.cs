@@ -26,7 +26,7 @@ namespace ArtOfTest.WebAii.Silverlight.UI
 		///more detailed description.
 		///</summary>
 		/// <returns>type System.String</returns>
-		public string Title {get{object value = GetProperty(TitleProperty);return value == null ? "(null)" : value.ToString();}set{SetProperty(TitleProperty,value);}}
+		public string Title {get{object value = GetProperty(TitleProperty);return value == null ? null : value.ToString();}set{SetProperty(TitleProperty,value);}}
 		public ChildWindow() : base(){}
 
 		///<summary>
