@@ -121,10 +121,9 @@ namespace ArtOfTest.WebAii.Silverlight.UI
 					TabItem match = query.First();
 					if (!match.IsSelected)
 					{
-						// Selection is set through the TabIndex of the matching item; this assumes
-						// TabIndex matches the item's position, which holds only when the template
-						// keeps them aligned.
-						SelectedIndex = match.TabIndex;
+						// Selection is set through the position of the matching item in the
+						// container's visual order.
+						SelectedIndex = TabItems.IndexOf(match);
 					}
 				}
 				else
