@@ -715,7 +715,7 @@ namespace ArtOfTest.WebAii.Silverlight.UI
             _typeMappings.Add("System.Windows.HorizontalAlignment", typeof(HorizontalAlignment ));
             _typeMappings.Add("System.Windows.VerticalAlignment", typeof(VerticalAlignment ));
             _typeMappings.Add("System.Windows.Visibility", typeof(Visibility ));
-            _typeMappings.Add("System.Windows.CalendarMode", typeof(CalendarMode ));
+            _typeMappings.Add("System.Windows.Controls.CalendarMode", typeof(CalendarMode ));
             _typeMappings.Add("System.Windows.Controls.CalendarSelectionMode", typeof(CalendarSelectionMode ));
             _typeMappings.Add("System.Windows.Controls.ClickMode", typeof(ClickMode ));
             _typeMappings.Add("System.Windows.Controls.DatePickerFormat", typeof(DatePickerFormat ));
