@@ -506,7 +506,7 @@ namespace ArtOfTest.WebAii.Silverlight
                 currentMouseLoc = path.First();
             }
 
-            HoverOver(currentMouseLoc);
+            Desktop.Mouse.HoverOver(new Rectangle(currentMouseLoc, Size.Empty), Point.Empty, OffsetReference.TopLeftCorner);
 
             // A one-point path without the center start is complete once the hover is done.
             if (!firstPointIsElementCenter && path.Count == 1)
