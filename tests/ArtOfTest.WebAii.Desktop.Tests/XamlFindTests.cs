@@ -93,6 +93,16 @@ namespace ArtOfTest.WebAii.Desktop.Tests
         }
 
         [Fact]
+        public void AListFindBeforeTheTreeIsLoadedFindsNothing()
+        {
+            FrameworkElement.InitKnownWpfControlTypes();
+            var find = new WpfWindow("client", new Window(IntPtr.Zero)).Find;
+            find.Strategy = FindStrategy.WhenNotVisibleReturnNull;
+
+            Assert.Empty(find.AllByTextContent("OK"));
+        }
+
+        [Fact]
         public void TheElementsKeepTheTreeShape()
         {
             FrameworkElement grid = NewWindow().Find.ByExpression(new XamlFindExpression("XamlTag=grid"));

@@ -709,15 +709,15 @@ namespace ArtOfTest.WebAii.Silverlight
 
         public override IList<FrameworkElement> AllByExpression(XamlFindExpression expression)
         {
-            // With no tree root, the configured strategy decides the outcome. Null is returned
-            // only when ReturnOrThrow returns null, and otherwise the search still continues.
+            // With no tree root, the configured strategy decides the outcome. An empty list is
+            // returned only when ReturnOrThrow returns null, and otherwise the search still continues.
             if (OwnerApp.VisualTree.Root == null)
             {
                 //Use exception message, to keep same error
                 LastUsedExpression = expression;
                 if (ReturnOrThrow(null, string.Format("Unable to find any control by expression '{0}'",
                     expression)) == null)
-                    return null;
+                    return new List<FrameworkElement>();
             }
 
             if (!_scopedSearch)
