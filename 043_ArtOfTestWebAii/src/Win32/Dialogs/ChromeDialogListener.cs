@@ -72,9 +72,10 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             catch (Exception)
             { }
 
-            // Restarting on every path keeps polling alive after errors, such as no active browser
-            // yet.
-            _timer.Start();
+            // Restarting on every path, unless disposed, keeps polling alive after errors, such as no
+            // active browser yet.
+            if (_timer != null)
+                _timer.Start();
         }
 
         public void Dispose()
