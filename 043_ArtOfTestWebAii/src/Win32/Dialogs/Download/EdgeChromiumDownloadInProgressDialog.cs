@@ -119,9 +119,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs.Download
             {
                 string cfile = file.FullName;
 
-                // This is a case-insensitive substring match on the full path, so a name with an
-                // added suffix in the same folder also counts.
-                if (cfile.IndexOf(_fileName, StringComparison.OrdinalIgnoreCase) >= 0)
+                // This is a case-insensitive match on the full path, so a name with an added
+                // suffix in the same folder does not count.
+                if (string.Equals(cfile, _fileName, StringComparison.OrdinalIgnoreCase))
                 {
                     // The write time must be later than construction, so a stale file of the same
                     // name does not end the wait.
