@@ -59,8 +59,8 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         private void OnFileCreated(object sender, FileSystemEventArgs e)
         {
             // This is a substring match, so any created file whose path contains the expected name
-            // counts, including its ".part" companion.
-            if (e.FullPath.Contains(_fileName))
+            // counts, except its ".part" companion.
+            if (e.FullPath.Contains(_fileName) && !e.FullPath.EndsWith(".part"))
             {
                 // A ".partial" temp file must not replace the real target name, but it still stops
                 // the watcher.
