@@ -149,7 +149,13 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
           return null;
         }
 
-        // Only two unnamed levels before taking the last child.
+        ui = ui.GetControlFirstChild(child => child.Current.ControlType == ControlType.Custom && string.IsNullOrEmpty(child.Current.Name));
+        if (ui == null)
+        {
+          return null;
+        }
+
+        // Three unnamed levels before taking the last child.
         ui = ui.GetControlLastChild();
         if (ui == null)
         {
