@@ -82,6 +82,7 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
                 // the same shape could match here as well.
                 Success = true;
                 OkButton = okButton;
+                CancelButton = el5.GetControlLastChild();
             }
             catch (System.Runtime.InteropServices.COMException)
             {
