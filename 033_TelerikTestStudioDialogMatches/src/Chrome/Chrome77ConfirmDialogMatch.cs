@@ -118,9 +118,10 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
                     return;
                 }
 
-                // CancelButton is never assigned, so callers get only OkButton from this match.
+                // OkButton is the first button of the row, CancelButton the last one.
                 Success = true;
                 OkButton = okButton;
+                CancelButton = d.GetControlLastChild();
             }
             catch (System.Runtime.InteropServices.COMException)
             {
