@@ -13,7 +13,7 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
     {
         /// <summary>
         /// Each failed check returns early and leaves Success false, so a caller must test Success
-        /// before using OkButton. CancelButton is never assigned here and stays null.
+        /// before using OkButton or CancelButton.
         /// </summary>
         public Chrome86ConfirmDialogMatch(AutomationElement dialog)
         {
@@ -165,6 +165,7 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
                 // Success is set only after every structural check has passed.
                 Success = true;
                 OkButton = okButton;
+                CancelButton = d.GetControlLastChild();
             }
             catch (System.Runtime.InteropServices.COMException)
             {
