@@ -72,7 +72,7 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
                     }
                 }
 
-                // Exactly two buttons are required; only OK is stored and CancelButton stays null.
+                // Exactly two buttons are required: OK is the first, Cancel the last.
                 var buttonsContainer = secondCh.GetControlLastChild();
                 if (buttonsContainer == null || buttonsContainer.GetControlChildrenCount() != 2)
                     return;
@@ -83,6 +83,7 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
 
                 this.Success = true;
                 this.OkButton = okButton;
+                this.CancelButton = buttonsContainer.GetControlLastChild();
             }
             catch (System.Runtime.InteropServices.COMException)
             {
