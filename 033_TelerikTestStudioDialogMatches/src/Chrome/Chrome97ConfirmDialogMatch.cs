@@ -89,7 +89,7 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
                     return;
                 }
 
-                // The first child of the buttons pane is taken as OK.
+                // The first child of the buttons pane is taken as OK, the last as Cancel.
                 AutomationElement dialogContainerLastChildFirstChild = dialogInnerInnerContainerFirstChildSecondChild.GetControlFirstChild();
                 if (dialogContainerLastChildFirstChild == null || dialogContainerLastChildFirstChild.Current.ControlType != ControlType.Button)
                 {
@@ -98,6 +98,7 @@ namespace Telerik.TestStudio.DialogMatches.Chrome
 
                 Success = true;
                 OkButton = dialogContainerLastChildFirstChild;
+                CancelButton = dialogInnerInnerContainerFirstChildSecondChild.GetControlLastChild();
             }
             catch (System.Runtime.InteropServices.COMException) { }
         }
