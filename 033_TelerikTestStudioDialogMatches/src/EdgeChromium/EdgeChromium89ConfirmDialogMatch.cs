@@ -113,9 +113,10 @@ namespace Telerik.TestStudio.DialogMatches.EdgeChromium
                     return;
                 }
 
-                // CancelButton is never assigned here, so it stays null even on success.
+                // The first button is OK and the second button is Cancel.
                 Success = true;
                 OkButton = okButton;
+                CancelButton = dialogLevel4.GetControlLastChild();
             }
             catch (COMException )
             { 
@@ -131,7 +132,7 @@ namespace Telerik.TestStudio.DialogMatches.EdgeChromium
         }
 
         /// <summary>
-        /// Returns null since we do not have alert for Cancel button
+        /// The second button of the button row
         /// </summary>
         public AutomationElement CancelButton
         {
