@@ -10,8 +10,7 @@ namespace Telerik.TestStudio.DialogMatches.Safari
 	internal class SafariConfirmDialogMatch : IConfirmDialogMatch
 	{
 		/// <summary>
-		/// Success covers only OkButton; CancelButton is never assigned and stays null even on a
-		/// match.
+		/// On a match the first of the two buttons is OkButton and the last one CancelButton.
 		/// </summary>
 		public SafariConfirmDialogMatch(AutomationElement dialog)
 		{
@@ -73,6 +72,7 @@ namespace Telerik.TestStudio.DialogMatches.Safari
 
 			this.Success = true;
 			this.OkButton = okButton;
+			this.CancelButton = buttons.GetControlLastChild();
 		}
 
 		public AutomationElement OkButton { get; private set; }
