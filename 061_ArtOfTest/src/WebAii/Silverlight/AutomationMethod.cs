@@ -36,9 +36,9 @@ namespace ArtOfTest.WebAii.Silverlight
         /// <returns></returns>
         public bool ReturnsAutomationPeer()
         {
-            // Checked first so strings and value types are never treated as peers; this throws if
-            // ReturnType cannot be resolved to a Type.
-            if(ReturnType.IsEnum || ReturnType.IsValueType ||  ReturnType == typeof(string))
+            // Checked first so strings and value types are never treated as peers; a method that
+            // returns nothing (no ReturnType) returns no peer.
+            if(ReturnType == null || ReturnType.IsEnum || ReturnType.IsValueType ||  ReturnType == typeof(string))
                 return false;
 
             if (typeof(IAutomationPeer).IsAssignableFrom(ReturnType))
