@@ -270,7 +270,7 @@ namespace ArtOfTest.SLExtension
 
         private String GetHash(String toHash)
         {
-            return Convert.ToBase64String(new System.Security.Cryptography.HMACSHA1().ComputeHash(Encoding.UTF8.GetBytes(toHash)));
+            return Convert.ToBase64String(System.Security.Cryptography.SHA1.Create().ComputeHash(Encoding.UTF8.GetBytes(toHash)));
         }
 
         /// <summary>
