@@ -514,31 +514,36 @@ namespace Telerik.TestingFramework.XamlExtension
             else if (dobj is ToolTip)
             {
                 ToolTip toolTip = dobj as ToolTip;
-                // The tooltip is opened so its content can be read. It is closed again only when
-                // no text was found, so after a successful read it stays open.
+                // The tooltip is opened so its content can be read, and closed again on every
+                // path.
                 toolTip.IsOpen = true;
-                if (toolTip != null && toolTip.Content != null)
+                try
                 {
-                    if (toolTip.Content is DependencyObject)
+                    if (toolTip != null && toolTip.Content != null)
                     {
-                        if (toolTip.Content is UIElement)
+                        if (toolTip.Content is DependencyObject)
                         {
-                            ExtractText(toolTip.Content as DependencyObject, sb);
+                            if (toolTip.Content is UIElement)
+                            {
+                                ExtractText(toolTip.Content as DependencyObject, sb);
+                            }
+                            else
+                            {
+                                ExtractTextFromDependancyObject(toolTip, sb);
+                            }
+                            return;
                         }
-                        else
+                        else if (toolTip.Content != null)
                         {
-                            ExtractTextFromDependancyObject(toolTip, sb);
+                            sb.Append(toolTip.Content.ToString());
+                            return;
                         }
-                        return;
-                    }
-                    else if (toolTip.Content != null)
-                    {
-                        sb.Append(toolTip.Content.ToString());
-                        return;
                     }
                 }
-
-                toolTip.IsOpen = false;
+                finally
+                {
+                    toolTip.IsOpen = false;
+                }
             }
             else if (dobj is ContentPresenter)
             {
