@@ -180,6 +180,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             OverflowToggleButton.User.Click();
             OverflowPopup.Refresh();
+            overflowItems = null;
         }
         #endregion
     }
