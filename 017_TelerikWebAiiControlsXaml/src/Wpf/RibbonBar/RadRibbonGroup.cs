@@ -33,7 +33,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf.RibbonBar
                 if (tray != null)
                 {
                     // Returns null both when the tray is missing and when it contains no launcher.
-                    return tray.Find.ByName<RadRibbonButton>("DialogLauncher");
+                    return tray.Find.ByName("DialogLauncher");
                 }
                 return null;
             }
