@@ -47,7 +47,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 if (tray != null)
                 {
                     // Searched only inside the tray, so null is returned when the tray is absent.
-                    return tray.Find.ByName<RadRibbonButton>("DialogLauncher");
+                    return tray.Find.ByName("DialogLauncher");
                 }
 
                 return null;
