@@ -269,7 +269,11 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Each matched text block is mapped to its enclosing time slot, so one slot can
                 // appear twice if its text occurs twice.
-                result.Add(textBlock.Parent<TimeSlotItem>());
+                TimeSlotItem slot = textBlock.Parent<TimeSlotItem>();
+                if (slot != null)
+                {
+                    result.Add(slot);
+                }
             }
             return result;
         }
