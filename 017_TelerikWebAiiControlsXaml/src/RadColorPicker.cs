@@ -135,9 +135,9 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 FindStrategy currentStrategy = this.Find.Strategy;
-                // Searches the runtime tree for "DropDownPart", then restores the caller's
-                // strategy so later searches are unaffected.
-                this.Find.Strategy = FindStrategy.FindInRuntimeTree;
+                // Searches for "DropDownPart" returning null when it is missing, then restores
+                // the caller's strategy so later searches are unaffected.
+                this.Find.Strategy = FindStrategy.WhenNotVisibleReturnNull;
 				ToggleButton button = this.Find.ByName<ToggleButton>("DropDownPart");
                 this.Find.Strategy = currentStrategy;
 
