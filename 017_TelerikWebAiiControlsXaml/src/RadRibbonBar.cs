@@ -11,12 +11,12 @@ namespace Telerik.WebAii.Controls.Xaml
     public class RadRibbonBar : ItemsControl, IRadRibbonBar
     {
         /// <summary>
-        /// Cache for RibbonGroupElements, filled on first read and cleared only by AssignReference;
-        /// it is not rebuilt when the active tab or the popup state changes.
+        /// Cache for RibbonGroupElements, filled on first read and cleared by AssignReference and on
+        /// tab selection; it is not rebuilt when the popup state changes.
         /// </summary>
         private IList<IRadRibbonGroup> groupElements;
         /// <summary>
-        /// Separate cache for the obsolete RibbonGroups property, also cleared by AssignReference.
+        /// Separate cache for the obsolete RibbonGroups property, also cleared by AssignReference and SelectTab.
         /// </summary>
         private IList<RibbonBar.RadRibbonGroup> groups;
 
@@ -159,8 +159,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                // Built once and then reused; a later tab change only shows up after
-                // AssignReference clears the cache.
+                // Built once and then reused, until SelectTab or AssignReference clears the cache.
                 if (groupElements == null)
                 {
                     groupElements = new List<IRadRibbonGroup>();
@@ -218,6 +217,8 @@ namespace Telerik.WebAii.Controls.Xaml
             // searches see the newly selected tab.
             TabControl.TabItemElements[index].Click();
             Refresh();
+            groupElements = null;
+            groups = null;
         }
 
         #region Obsolete
@@ -266,8 +267,8 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                // Cached in the same way as RibbonGroupElements, but kept separately, so each
-                // cache reflects the tab that was active when it was first read.
+                // Cached in the same way as RibbonGroupElements, but kept separately; both are
+                // cleared by SelectTab and AssignReference.
                 if (groups == null)
                 {
                     groups = new List<RibbonBar.RadRibbonGroup>();
