@@ -48,8 +48,7 @@ namespace Telerik.WebAii.Controls.Xaml.RibbonBar
         {
             get 
             { 
-                // Computed once and cached, so later tab changes are not reflected until
-                // AssignReference clears the cache.
+                // Computed once and cached, until SelectTab or AssignReference clears the cache.
                 if (groups == null)
                 {
                     groups = new List<RadRibbonGroup>();
@@ -159,7 +158,7 @@ namespace Telerik.WebAii.Controls.Xaml.RibbonBar
             get
             {
                 // Has its own cache, separate from RibbonGroups; both are cleared together in
-                // AssignReference.
+                // SelectTab and AssignReference.
                 if (groupElements == null)
                 {
                     groupElements = new List<IRadRibbonGroup>();
@@ -229,6 +228,8 @@ namespace Telerik.WebAii.Controls.Xaml.RibbonBar
             // later lookups see the new tab.
             TabControl.TabItemElements[index].Click();
             base.Refresh();
+            groupElements = null;
+            groups = null;
         }
 
         private IList<IRadRibbonGroup> groupElements;
