@@ -123,8 +123,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf.RibbonBar
         {
             get
             {
-                // Cached after the first read; the list stays stale across tab changes until
-                // AssignReference runs.
+                // Cached after the first read, until SelectTab or AssignReference clears it.
                 if (groups == null)
                 {
                     groups = new List<IRadRibbonGroup>();
@@ -193,6 +192,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf.RibbonBar
             // selected tab.
             TabControl.TabItemElements[index].Click();
             base.Refresh();
+            groups = null;
         }
     }
 }
