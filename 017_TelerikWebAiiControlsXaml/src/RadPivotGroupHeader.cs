@@ -15,7 +15,7 @@ namespace Telerik.WebAii.Controls.Xaml
 		{
 			get
 			{
-				return "groupheader";
+				return "pivotgroupheader";
 			}
 		}
 
