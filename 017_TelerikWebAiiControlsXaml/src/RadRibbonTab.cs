@@ -399,9 +399,9 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                // The type name is looked up exactly as the template spells it. Renaming the
-                // string here stops the match.
-                return TopGrid.Find.ByType("RibonTitleBarPanel");
+                // The type name must match the element's type name exactly as it appears in the
+                // visual tree.
+                return TopGrid.Find.ByType("RibbonTitleBarPanel");
             }
         }
 
