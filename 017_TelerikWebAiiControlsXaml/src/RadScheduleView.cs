@@ -676,8 +676,9 @@ namespace Telerik.WebAii.Controls.Xaml
                 if (timeRulerItem != null)
                 {
                     // Only the first visible selection highlight is checked; when there is none,
-                    // null is passed on and the rectangle lookup fails.
-                    return IsElementInSlot(this.SelectedHighlightedItems.FirstOrDefault(), groupHeader, timeRulerItem);
+                    // the result is false.
+                    HighlightItem selectedItem = this.SelectedHighlightedItems.FirstOrDefault();
+                    return selectedItem != null && IsElementInSlot(selectedItem, groupHeader, timeRulerItem);
                 }
                 else
                     throw new ArgumentNullException(string.Format("Cannot locate timeruller with text \"{0}\"!", timeRulerItemText));
