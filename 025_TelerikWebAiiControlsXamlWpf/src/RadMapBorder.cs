@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
         }
 
         public int ZIndex {
-            get { return Border.GetAttachedProperty<int>("System.Windows.Controls.Canvas", "ZIndex"); }
+            get { return Border.GetAttachedProperty<int>("System.Windows.Controls.Panel", "ZIndex"); }
         }      
 
         /// <summary>
