@@ -83,7 +83,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
         public int ZIndex {
             // Attached ZIndex is read as an int; elements that never set it report the property's
             // default.
-            get { return Rectangle.GetAttachedProperty<int>("System.Windows.Controls.Canvas", "ZIndex"); }
+            get { return Rectangle.GetAttachedProperty<int>("System.Windows.Controls.Panel", "ZIndex"); }
         }
 
         /// <summary>
