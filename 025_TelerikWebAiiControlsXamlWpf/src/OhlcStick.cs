@@ -99,7 +99,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return GetAttachedProperty<int>("System.Windows.Controls.Canvas", "ZIndex");
+                return GetAttachedProperty<int>("System.Windows.Controls.Panel", "ZIndex");
             }
         }
 		
