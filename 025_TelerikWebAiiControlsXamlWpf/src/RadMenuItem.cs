@@ -43,9 +43,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 		          get
                   {
                    // The list is built once and cached, so later reads return the same items until
-                   // AssignReference clears it; an item read while its popup was closed keeps an
-                   // empty list.
-                   if (this.itemElements == null)
+                   // AssignReference clears it; an empty list is not kept, so the next read
+                   // collects again.
+                   if (this.itemElements == null || this.itemElements.Count == 0)
                    {
                         this.itemElements = new List<IRadMenuItem>();
 
