@@ -101,9 +101,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 if (ribbonbuttons == null)
                 {
                     ribbonbuttons = new List<IRadRIbbonViewButton>();
-                    // Unlike the split-button lookup, this does not check the buttons panel for
-                    // null, so a group with no buttons panel throws here.
-                    FrameworkElement stackpanels = RibbonButtonsPanel.Children.FirstOrDefault(
+                    // Like the split-button lookup, a group with no buttons panel skips this part
+                    // of the search.
+                    FrameworkElement stackpanels = RibbonButtonsPanel == null ? null : RibbonButtonsPanel.Children.FirstOrDefault(
                         (FrameworkElement c) => c.XamlTag.ToLower() == "stackpanel");
                     FrameworkElement collapsibledpanel = RadCollapsiblePanel;
                     if (stackpanels != null)
@@ -162,7 +162,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
         /// <summary>
         /// Searches the first stack panel of the ordered wrap panel, not the buttons panel, then
-        /// the collapsible panel; a missing ordered wrap panel throws.
+        /// the collapsible panel; a missing ordered wrap panel is skipped.
         /// </summary>
         public IList<IRadRibbonComboBox> RadRibbonComboBoxes
         {
@@ -171,7 +171,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 if (ribboncombos == null)
                 {
                     ribboncombos = new List<IRadRibbonComboBox>();
-                    FrameworkElement stackpanels = RadOrderedWrapPanel.Children.FirstOrDefault(
+                    FrameworkElement stackpanels = RadOrderedWrapPanel == null ? null : RadOrderedWrapPanel.Children.FirstOrDefault(
                         (FrameworkElement c) => c.XamlTag.ToLower() == "stackpanel");
                     FrameworkElement collapsibledpanel = RadCollapsiblePanel;
                     if (stackpanels != null)
