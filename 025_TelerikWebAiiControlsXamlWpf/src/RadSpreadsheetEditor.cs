@@ -156,12 +156,16 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         public bool TypeValueInCell(string text, int row, int column)
         {
             bool typed = false;
-            // PutCellInEditMode must succeed first. Otherwise CellEditor is null and TypeText
-            // would throw.
+            // PutCellInEditMode must succeed first, and the cell editor must then be found;
+            // otherwise nothing is typed and false is returned.
             if (this.PutCellInEditMode(row, column))
             {
-                this.CellEditor.User.TypeText(text);
-                typed = true;
+                ITextBox cellEditor = this.CellEditor;
+                if (cellEditor != null)
+                {
+                    cellEditor.User.TypeText(text);
+                    typed = true;
+                }
             }
             return typed;
         }
