@@ -500,6 +500,11 @@ namespace ArtOfTest.Common.Extensions
             var values2 = (from obj in values
                            select new PropertyCondition(property, obj)).ToArray();
 
+            // An OrCondition needs at least two conditions, so a single value is its own test.
+            if (values2.Length == 1)
+            {
+                return new AutomationFindExpression(values2[0]);
+            }
             var condition = new OrCondition(values2);
             return new AutomationFindExpression(condition);
         }
