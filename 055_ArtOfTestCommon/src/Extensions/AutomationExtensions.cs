@@ -661,6 +661,9 @@ namespace ArtOfTest.Common.Extensions
 
             Condition[] propertyConditions = values.Select( obj => new PropertyCondition( property, obj ) ).ToArray();
 
+            // An OrCondition needs at least two conditions, so a single value is its own test.
+            if ( propertyConditions.Length == 1 ) { return new AutomationFindExpression( propertyConditions[ 0 ] ); }
+
             return new AutomationFindExpression( new OrCondition( propertyConditions ) );
         }
 
