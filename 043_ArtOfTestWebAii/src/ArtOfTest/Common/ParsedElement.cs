@@ -339,10 +339,8 @@ namespace ArtOfTest.Common
 
             string remainder = _remainingString.Trim();
 
-            // This reads the field, not the property, so the trailing "/" is stripped only if
-            // IsSelfClosing was evaluated earlier; ValidateIllegalFormats evaluates it only for
-            // end tags.
-            if (_isSelfClosing)
+            // The trailing "/" of a self-closing tag is stripped before the attributes are matched.
+            if (IsSelfClosing)
             {
                 remainder = remainder.TrimEnd('/');
             }
