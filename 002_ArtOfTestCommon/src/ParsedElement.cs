@@ -288,9 +288,8 @@ namespace ArtOfTest.Common
 				ParseTagName();
 			}
 			string trimmedRemainder = _remainingString.Trim();
-			// This reads the field directly, so the trailing slash is stripped only if
-			// IsSelfClosing has already been evaluated.
-			if (_isSelfClosing)
+			// The trailing slash of a self-closing tag is stripped before the attributes are matched.
+			if (IsSelfClosing)
 			{
 				trimmedRemainder = trimmedRemainder.TrimEnd(new[] {'/'});
 			}
