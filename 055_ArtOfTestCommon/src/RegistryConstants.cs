@@ -558,8 +558,8 @@ namespace ArtOfTest.Common {
 
 			string parentReg = @"HKCU\Software\Microsoft\Internet Explorer\TypedURLs";
 
-			// Deletes the history list in the address bar
-			string[] subKeys = RegistryHelper.GetSubKeyNames(parentReg);
+			// Deletes the history list in the address bar; its entries are values, not sub keys
+			string[] subKeys = RegistryHelper.GetValueNames(parentReg);
 			if(subKeys != null) {
 				for(int i = 0; i < subKeys.Length; i++) {
 					RegistryHelper.DeleteValue(parentReg, subKeys[i].ToString());
