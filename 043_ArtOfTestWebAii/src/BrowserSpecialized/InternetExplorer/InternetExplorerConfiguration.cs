@@ -473,6 +473,13 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
             // forceShutdown is false, the caller is relied on to have closed the browser already.
             VerifyAllProcessesAreClosed(IE_PROC_NAME);
 
+            // An already configured browser keeps the original values saved by the first run.
+            if (GetBrowserConfigurationStatus() == BrowserConfigurationStatus.OK)
+            {
+                error = string.Empty;
+                return true;
+            }
+
             // The entries are collected in the order they are written. The saved file lists them
             // in that order, and undo replays them in the same order.
             var microSoftBrowserList = new List<MicrosoftBrowsersProperties>();
@@ -615,8 +622,8 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
             // exists.
             var jsonSerializer = new JavaScriptSerializer();
             var soltuinUnderTest = new MicrosoftBrowsersSettings(microSoftBrowserList);
-            // WriteAllText replaces any earlier file. Running ConfigureBrowser twice therefore
-            // saves the already-configured values as the "original" ones.
+            // WriteAllText replaces any earlier file; an already configured browser returned early
+            // above, so the original values are not replaced with the test values.
             File.WriteAllText(fileName, jsonSerializer.Serialize(soltuinUnderTest.MicrosoftBrowser));
 
             return success;
