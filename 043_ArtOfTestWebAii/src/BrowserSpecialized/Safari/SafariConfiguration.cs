@@ -104,6 +104,12 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Safari
             }
             // The preference file is rewritten below, so Safari must not be running.
             VerifyAllProcessesAreClosed(SAFARI_PROC_NAME);
+
+            // An already configured browser keeps the original values saved by the first run.
+            if (GetBrowserConfigurationStatus() == BrowserConfigurationStatus.OK)
+            {
+                return;
+            }
             
             string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             string prefFile = string.Format(SAFARI_PREF_FILE_FORMAT, appData);
