@@ -88,6 +88,12 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.MicrosoftEdge
             }
             VerifyAllProcessesAreClosed(EDGE_PROC_NAME);
 
+            // An already configured browser keeps the original values saved by the first run.
+            if (GetBrowserConfigurationStatus() == BrowserConfigurationStatus.OK)
+            {
+                return;
+            }
+
             if (string.IsNullOrEmpty(RegistryConstants.GetEdgeVersion()))
             {
                 throw new BrowserConfigurationException("Could not find Microsoft Edge installation.");
