@@ -120,10 +120,12 @@ namespace ArtOfTest.Common
         }
 
         /// <summary>
-        /// Empty input leaves _root and _docType unchanged from any earlier build.
+        /// Empty input leaves no root and no doctype.
         /// </summary>
         private void BuildTree()
         {
+            _root = default(T);
+            _docType = default(T);
             if (_parsedElements.Length > 0)
             {
                 ClearTree();  // give derived contracts a chance to reset things
