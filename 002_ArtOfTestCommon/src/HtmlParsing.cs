@@ -24,8 +24,8 @@ namespace ArtOfTest.Common
         private const char Bang = '!';
         private const char QuestionMark = '?';
         /// <summary>
-        /// Case-sensitive: a lower-case "&lt;!doctype" does not match here and falls through to the
-        /// comment check, and then to the literal-text path.
+        /// Matched without regard to case (see the static constructor), so a lower-case
+        /// "&lt;!doctype" is a doctype too.
         /// </summary>
         private const string DocTypePattern = @"\G<!DOCTYPE[^>]*>";
 
@@ -111,7 +111,7 @@ namespace ArtOfTest.Common
         /// </summary>
         static Parser()
         {
-            docTypeRegEx = new Regex(DocTypePattern, RegexOptions.Compiled | RegexOptions.CultureInvariant);
+            docTypeRegEx = new Regex(DocTypePattern, RegexOptions.Compiled | RegexOptions.CultureInvariant | RegexOptions.IgnoreCase);
             commentRegEx = new Regex(CommentPattern, RegexOptions.Singleline | RegexOptions.Compiled
                 | RegexOptions.CultureInvariant);
             tagRegEx = new Regex(TagPattern, RegexOptions.Singleline | RegexOptions.Compiled | RegexOptions.Multiline | RegexOptions.CultureInvariant);
