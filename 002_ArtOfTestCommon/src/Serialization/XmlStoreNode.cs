@@ -103,10 +103,11 @@ namespace ArtOfTest.Common.Serialization
                 element.SetAttribute("Type", assemblyType);
                 element.SetAttribute("Version", py.CurrentVersion.ToString());
                 if (py.XmlBlob == null) py.XmlBlob = new XmlBlob();
-                // A nested persistable writes into this element itself; its blob is not added
-                // here, so unknowns in nested objects are not written back.
+                // A nested persistable writes into this element itself, and its blob's unknowns
+                // are written back as the root's are.
                 XmlStoreNode store = new XmlStoreNode(element, py.XmlBlob);
                 ((IXmlPersistable)value).SaveTo(store);
+                store.AddBlob(py.XmlBlob);
             }
             else if (value is byte[])
             {
