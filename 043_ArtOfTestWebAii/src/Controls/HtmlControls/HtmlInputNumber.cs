@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Controls.HtmlControls;
@@ -32,7 +33,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("min={0}", value));
+                GetValue<string>(string.Format(CultureInfo.InvariantCulture, "min={0}", value));
             }
         }
 
@@ -45,7 +46,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
                 else
                     return double.NaN;
             }
-            set { GetValue<string>(string.Format("max={0}",value)); }
+            set { GetValue<string>(string.Format(CultureInfo.InvariantCulture, "max={0}",value)); }
         }
 
         public double Step
@@ -57,7 +58,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
                 else
                     return double.NaN;
             }
-            set { GetValue<string>(string.Format("step={0}", value)); }
+            set { GetValue<string>(string.Format(CultureInfo.InvariantCulture, "step={0}", value)); }
         }
 
         public double ValueAsNumber
@@ -66,7 +67,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             {
                 return GetValue<double>("valueAsNumber");
             }
-            set { GetValue<string>(string.Format("valueAsNumber={0}", value)); }
+            set { GetValue<string>(string.Format(CultureInfo.InvariantCulture, "valueAsNumber={0}", value)); }
         }
 
         /// <summary>
