@@ -24,8 +24,8 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         #region Common attributes
 
         /// <summary>
-        /// Reads the attribute text, not the DOM property. The setter writes "True"/"False"; for a
-        /// boolean attribute, presence alone turns it on, so setting false still leaves it on.
+        /// Reads the attribute text, not the DOM property. The setter writes "True" or removes the
+        /// attribute, since for a boolean attribute presence alone turns it on.
         /// </summary>
         public bool Autoplay
         {
@@ -35,11 +35,11 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("setAttribute('autoplay', '{0}')", value.ToString()));
+                GetValue<string>(value ? string.Format("setAttribute('autoplay', '{0}')", value.ToString()) : "removeAttribute('autoplay')");
             }
         }
         /// <summary>
-        /// Unlike Autoplay and Loop, this uses the DOM property, so false really turns it off.
+        /// Unlike Autoplay and Loop, this uses the DOM property rather than the attribute.
         /// </summary>
         public bool Controls
         {
@@ -60,7 +60,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
             }
             set
             {
-                GetValue<string>(string.Format("setAttribute('loop', '{0}')", value.ToString()));
+                GetValue<string>(value ? string.Format("setAttribute('loop', '{0}')", value.ToString()) : "removeAttribute('loop')");
             }
         }
         public string Src
