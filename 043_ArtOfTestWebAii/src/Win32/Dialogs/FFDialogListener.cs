@@ -79,8 +79,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             catch (Exception)
             { }
 
-            // Always restarted, so one failing check does not stop detection.
-            _timer.Start();
+            // Always restarted unless disposed, so one failing check does not stop detection.
+            if (_timer != null)
+                _timer.Start();
         }
 
         public void Dispose()
