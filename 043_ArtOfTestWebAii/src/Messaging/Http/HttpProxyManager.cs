@@ -64,6 +64,7 @@ namespace ArtOfTest.WebAii.Messaging.Http
                 startInfo.FileName = "mono";
             }
             _proxy = System.Diagnostics.Process.Start(startInfo);
+            _proxy.BeginOutputReadLine();
             TraceInfo.Uncategorized.WriteLine("HTTP proxy started on port {0} (process {1}).", _port, _proxy.Id);
 
             if (waitForProxy)
