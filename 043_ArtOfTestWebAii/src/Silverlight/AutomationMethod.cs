@@ -37,9 +37,9 @@ namespace ArtOfTest.WebAii.Silverlight
 
         public bool ReturnsAutomationPeer()
         {
-            // Checked first so that value types and strings never reach the peer checks; throws if
-            // ReturnType is null.
-            if (ReturnType.IsEnum || ReturnType.IsValueType || ReturnType == typeof(string))
+            // Checked first so that value types and strings never reach the peer checks; a method
+            // with no ReturnType returns no peer.
+            if (ReturnType == null || ReturnType.IsEnum || ReturnType.IsValueType || ReturnType == typeof(string))
             {
                 return false;
             }
