@@ -118,6 +118,10 @@ namespace ArtOfTest.WebAii.Design
 			while (NativeMethods.User32.IsWindowVisible(childHandle) != 1 || sb.ToString() != CHROME_CONTENT_WINDOW_CLASS)
 			{
 				childHandle = NativeMethods.User32.GetWindow(childHandle, GW_HWNDNEXT);
+				if (childHandle == IntPtr.Zero)
+				{
+					throw new InvalidOperationException("Chrome content window was not found.");
+				}
 				sb.Clear();
 				NativeMethods.User32.RealGetWindowClass(childHandle, sb, sb.Capacity);
 			}
