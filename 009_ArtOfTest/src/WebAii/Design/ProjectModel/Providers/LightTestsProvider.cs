@@ -1181,7 +1181,6 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
                     parent.Children.Add(currFolder);
                     projectFolders.Add(currFolder);
 
-                    parent = currFolder;
                     OnFolderDiscovered(currFolder);
                     //Check if user excluded this folder
                     if (Project.UserSettings.ExcludedFiles.Contains(currFolder.RelativePath))
