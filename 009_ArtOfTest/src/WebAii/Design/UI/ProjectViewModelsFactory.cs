@@ -144,9 +144,9 @@ namespace ArtOfTest.WebAii.Design.UI
         {
             // Turns an absolute folder path into segments relative to the root. For example, root
             // C:\P and folder C:\P\A\B give ["A","B"].
-            string[] pathSegments = lightFolder.Path.Replace(RootFolder.Path, string.Empty)
-                                            .TrimStart(Path.DirectorySeparatorChar)
-                                            .Split(Path.DirectorySeparatorChar);
+            string relativePath = lightFolder.Path.Replace(RootFolder.Path, string.Empty)
+                                            .TrimStart(Path.DirectorySeparatorChar);
+            string[] pathSegments = relativePath.Split(Path.DirectorySeparatorChar);
 
             ProjectViewFolderItemModel parent = RootFolder;
             string cummulativePath = string.Empty;
@@ -166,7 +166,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
                 // Only the last level is built from lightFolder. Intermediate levels get their
                 // own segment name and a path under their parent.
-                bool isLeaf = cummulativePath == string.Join(Path.DirectorySeparatorChar.ToString(), pathSegments);
+                bool isLeaf = cummulativePath == relativePath;
                 child = isLeaf ? new ProjectViewFolderItemModel(lightFolder) : new ProjectViewFolderItemModel(segment);
                 if (!isLeaf)
                     child.Path = Path.Combine(parent.Path, segment);
