@@ -492,33 +492,18 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.BackwardsCompatibility
                 BackwardsCompatibleElementDescriptorData backData =
                     (BackwardsCompatibleElementDescriptorData) obj;
 
-                // Version 0 means it wasn't there.
-                if (backData.Version == 0)
-                {
-                    // FindInfo is converted with ToFindExpressionElement. The stored
-                    // FindExpression member is not passed to the constructor.
-                    return new ElementDescriptor(
-                        backData.Name,
-                        backData.Region,
-                        backData.Page,
-                        backData.Frame,
-                        backData.FindInfo.ToFindExpressionElement(),
-                        backData.HtmlControlType,
-                        backData.IsIndependent,
-                        backData.DomStateKey);
-                }
-                else
-                {
-                    return new ElementDescriptor(
-                        backData.Name,
-                        backData.Region,
-                        backData.Page,
-                        backData.Frame,
-                        backData.FindExpression,
-                        backData.HtmlControlType,
-                        backData.IsIndependent,
-                        backData.DomStateKey);
-                }
+                // Version 0 means it wasn't there: FindInfo is then converted with
+                // ToFindExpressionElement and the stored FindExpression member is not passed to
+                // the constructor. Later versions pass the stored FindExpression.
+                return new ElementDescriptor(
+                    backData.Name,
+                    backData.Region,
+                    backData.Page,
+                    backData.Frame,
+                    backData.Version == 0 ? backData.FindInfo.ToFindExpressionElement() : backData.FindExpression,
+                    backData.HtmlControlType,
+                    backData.IsIndependent,
+                    backData.DomStateKey);
             }
             else if (obj is List<BackwardsCompatibleElementDescriptorData> && 
                 targetType == typeof(List<ElementDescriptor>))
