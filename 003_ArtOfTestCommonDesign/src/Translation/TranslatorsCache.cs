@@ -126,12 +126,11 @@ namespace ArtOfTest.Common.Design.Translation
         /// </summary>
         public bool Contains(int key)
         {
-            // The lookup runs under the instance lock on a copy of the outer dictionary, so the
-            // matching thread adding or removing host versions cannot break enumeration here.
+            // The lookup runs under the instance lock, which the matching thread holds while it
+            // adds or removes host versions, so enumeration here cannot break.
             lock(this)
             {
-                var tempCache = new Dictionary<string, Dictionary<int, TranslatorMatch>>(_tempCache);
-                return tempCache.Any(c => c.Value.ContainsKey(key));
+                return _tempCache.Any(c => c.Value.ContainsKey(key));
             }
         }
 
