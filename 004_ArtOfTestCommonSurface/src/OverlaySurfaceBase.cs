@@ -191,6 +191,14 @@ namespace ArtOfTest.Common.Surface
 
         void _currentEffect_Finished(object sender, HighlightInfoArgs e)
         {
+            UnloadEffect();
+        }
+
+        /// <summary>
+        /// Takes the loaded effect off the surface and fades the highlight canvas back in.
+        /// </summary>
+        private void UnloadEffect()
+        {
             ShowHighlightSurface();
             _currentEffect.Finished -= new EventHandler<HighlightInfoArgs>(_currentEffect_Finished);
             _effectLoaded = false;
@@ -661,11 +669,7 @@ namespace ArtOfTest.Common.Surface
         {
             if (_currentEffect != null)
             {
-                _currentEffect.Finished -= new EventHandler<HighlightInfoArgs>(_currentEffect_Finished);
-                _effectLoaded = false;
-                _surface.SurfaceContainer.Children.Remove(_currentEffect as Canvas);
-                ShowHighlightSurface();
-                _currentEffect = null;
+                UnloadEffect();
             }
             ClearHighlights();
             _elementMenu.Close();
