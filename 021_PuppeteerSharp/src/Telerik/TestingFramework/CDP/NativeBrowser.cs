@@ -207,10 +207,7 @@ namespace Telerik.TestingFramework.CDP
             }
             catch (AggregateException ex)
             {
-                this.tempUserDataDir.Dispose();
-                this.tempDownloadsDir.Dispose();
-                this.tempUserDataDir = new TempDirectory();
-                this.tempDownloadsDir = new TempDirectory();
+                this.RenewTempDirectories();
                 TraceInfo.Error.WriteLine("Exception during Browser launch:");
                 foreach (Exception innerException in ex.InnerExceptions)
                 {
@@ -221,10 +218,7 @@ namespace Telerik.TestingFramework.CDP
             }
             catch (Exception ex)
             {
-                this.tempUserDataDir.Dispose();
-                this.tempDownloadsDir.Dispose();
-                this.tempUserDataDir = new TempDirectory();
-                this.tempDownloadsDir = new TempDirectory();
+                this.RenewTempDirectories();
 
                 TraceInfo.Error.WriteLine(string.Format("Exception during Browser launch: {0}", ex));
                 throw;
@@ -266,10 +260,19 @@ namespace Telerik.TestingFramework.CDP
         private void NativeInstance_Closed(object sender, EventArgs e)
         {
             this.nativeInstance.Closed -= this.NativeInstance_Closed;
-            tempUserDataDir.Dispose();
-            tempDownloadsDir.Dispose();
-            tempUserDataDir = new TempDirectory();
-            tempDownloadsDir = new TempDirectory();
+            this.RenewTempDirectories();
+        }
+
+        /// <summary>
+        /// Disposes both temporary folders and makes new ones, so a later launch has folders that
+        /// exist.
+        /// </summary>
+        private void RenewTempDirectories()
+        {
+            this.tempUserDataDir.Dispose();
+            this.tempDownloadsDir.Dispose();
+            this.tempUserDataDir = new TempDirectory();
+            this.tempDownloadsDir = new TempDirectory();
         }
     }
 }
