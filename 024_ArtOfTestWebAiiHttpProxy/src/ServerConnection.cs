@@ -37,10 +37,10 @@ namespace ArtOfTest.WebAii.HttpProxy
                 String.Format("Client ?: closing socket connection with server {0}:{1}", _hostName, _port ));
             try
             {
+                // The socket is closed in the finally block, whether or not it was connected.
                 if( _socket != null && _socket.Connected  )
                 {
                     _socket.Shutdown( SocketShutdown.Both );
-                    _socket.Close();
                 }
             }
             catch( SocketException exc )
