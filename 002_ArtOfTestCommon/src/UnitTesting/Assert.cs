@@ -40,7 +40,7 @@ namespace ArtOfTest.Common.UnitTesting
             if (!Object.Equals(expected, actual))
             {
                 // The expected and actual values are passed as text for the exception message.
-                throw new AssertException(message, expected == null ? "Null" : expected.ToString(), actual == null ? "Null" : actual.ToString());
+                throw new AssertException(message, ValueText(expected), ValueText(actual));
             }
         }
 
@@ -73,7 +73,7 @@ namespace ArtOfTest.Common.UnitTesting
             if (Object.Equals(expected, actual))
             {
                 // Prefixed with "!= " so the message reads as an expectation of inequality.
-                throw new AssertException(message, "!= " + (expected == null ? "Null" : expected.ToString()), actual == null ? "Null" : actual.ToString());
+                throw new AssertException(message, "!= " + ValueText(expected), ValueText(actual));
             }
         }
 
@@ -102,7 +102,7 @@ namespace ArtOfTest.Common.UnitTesting
             // Compares references only; for value types, each argument is boxed separately.
             if (!Object.ReferenceEquals(expected, actual))
             {
-                throw new AssertException(message, expected == null ? "Null" : expected.ToString(), actual == null ? "Null" : actual.ToString());
+                throw new AssertException(message, ValueText(expected), ValueText(actual));
             }
         }
 
@@ -210,6 +210,14 @@ namespace ArtOfTest.Common.UnitTesting
             {
                 throw new AssertException(message, Boolean.TrueString, condition.ToString());
             }
+        }
+
+        /// <summary>
+        /// The text of a value for the exception message; a null value reads "Null".
+        /// </summary>
+        private static string ValueText(object value)
+        {
+            return value == null ? "Null" : value.ToString();
         }
     }
 }
