@@ -1,6 +1,5 @@
 using System;
 using System.CodeDom;
-using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -15,7 +14,6 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.IntrinsicTranslators.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.ObjectModel;
-using Microsoft.CSharp;
 using Tests.Shared;
 using Xunit;
 using static Tests.Shared.HtmlElements;
@@ -165,15 +163,7 @@ namespace ArtOfTest.WebAii.Design.Tests
 
             logon.ToCodeInit(logon.TestMethod);
 
-            StringWriter code = new StringWriter();
-            using (CSharpCodeProvider provider = new CSharpCodeProvider())
-            {
-                foreach (CodeStatement statement in logon.TestMethod.Statements)
-                {
-                    provider.GenerateCodeFromStatement(statement, code, new CodeGeneratorOptions());
-                }
-            }
-            Assert.Contains(@"new LogonDialog(ActiveBrowser, ""CORP\\ada"", ""pa\""ss"", DialogButton.OK);", code.ToString());
+            Assert.Contains(@"new LogonDialog(ActiveBrowser, ""CORP\\ada"", ""pa\""ss"", DialogButton.OK);", Code(logon.TestMethod));
         }
 
         [Fact]

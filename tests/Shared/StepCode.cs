@@ -15,10 +15,16 @@ namespace Tests.Shared
             step.CodeGenLang = CodeGenerationLanguage.CSharp;
             step.TestMethod = new CodeMemberMethod();
             step.ToCode();
+            return Code(step.TestMethod);
+        }
+
+        // The C# of a test method's statements, as the code generator writes them.
+        public static string Code(CodeMemberMethod testMethod)
+        {
             StringWriter writer = new StringWriter();
             using (CSharpCodeProvider provider = new CSharpCodeProvider())
             {
-                foreach (CodeStatement statement in step.TestMethod.Statements)
+                foreach (CodeStatement statement in testMethod.Statements)
                 {
                     provider.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
                 }
