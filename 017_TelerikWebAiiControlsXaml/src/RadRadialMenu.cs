@@ -78,8 +78,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 // OverlayPanel; it is not one if that panel holds no radial menu.
                 if (((string)GetProperty(parent)).Equals("System.Windows.Controls.Canvas") &&
                     CanvasPanel != null &&
-                    CanvasPanel.Find.AllByType<RadRadialMenu>().FirstOrDefault() != null &&
-                    CanvasPanel.Find.AllByType<RadRadialMenu>().FirstOrDefault().IsVisible &&
+                    CanvasPanel.Find.AllByType<RadRadialMenu>().Take(1).Any(m => m.IsVisible) &&
                     IsVisible)
                 {
                     return true;
