@@ -126,7 +126,7 @@ namespace Telerik.WebAii.Controls.Xaml
                     // Only the first StackPanel directly inside the buttons panel is searched.
                     // Buttons in any other child of the panel are not collected. When no such
                     // panel exists, this part of the search is skipped.
-                    Silverlight.FrameworkElement panel = this.RibbonButtonsPanel == null ? null : this.RibbonButtonsPanel.Children.FirstOrDefault(c=>c.XamlTag.ToLower()=="stackpanel");
+                    Silverlight.FrameworkElement panel = this.RibbonButtonsPanel?.Children.FirstOrDefault(c=>c.XamlTag.ToLower()=="stackpanel");
                     Silverlight.FrameworkElement collpanel = this.RadCollapsiblePanel;
                     if (panel != null)
                         foreach (var item in panel.Children)
@@ -193,7 +193,7 @@ namespace Telerik.WebAii.Controls.Xaml
                     ribboncombos = new List<IRadRibbonComboBox>();
                     // Like RadRibbonButtons, only the first StackPanel child is scanned. A group
                     // with no ordered wrap panel skips this part of the search.
-                    Silverlight.FrameworkElement panel = this.RadOrderedWrapPanel == null ? null : this.RadOrderedWrapPanel.Children.FirstOrDefault(c=>c.XamlTag.ToLower()=="stackpanel");
+                    Silverlight.FrameworkElement panel = this.RadOrderedWrapPanel?.Children.FirstOrDefault(c=>c.XamlTag.ToLower()=="stackpanel");
                     Silverlight.FrameworkElement collpanel = this.RadCollapsiblePanel;
                     if (panel != null)
                         foreach (var item in panel.Children)
