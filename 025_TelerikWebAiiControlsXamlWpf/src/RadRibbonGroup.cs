@@ -103,7 +103,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                     ribbonbuttons = new List<IRadRIbbonViewButton>();
                     // Like the split-button lookup, a group with no buttons panel skips this part
                     // of the search.
-                    FrameworkElement stackpanels = RibbonButtonsPanel == null ? null : RibbonButtonsPanel.Children.FirstOrDefault(
+                    FrameworkElement stackpanels = RibbonButtonsPanel?.Children.FirstOrDefault(
                         (FrameworkElement c) => c.XamlTag.ToLower() == "stackpanel");
                     FrameworkElement collapsibledpanel = RadCollapsiblePanel;
                     if (stackpanels != null)
@@ -171,7 +171,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 if (ribboncombos == null)
                 {
                     ribboncombos = new List<IRadRibbonComboBox>();
-                    FrameworkElement stackpanels = RadOrderedWrapPanel == null ? null : RadOrderedWrapPanel.Children.FirstOrDefault(
+                    FrameworkElement stackpanels = RadOrderedWrapPanel?.Children.FirstOrDefault(
                         (FrameworkElement c) => c.XamlTag.ToLower() == "stackpanel");
                     FrameworkElement collapsibledpanel = RadCollapsiblePanel;
                     if (stackpanels != null)
