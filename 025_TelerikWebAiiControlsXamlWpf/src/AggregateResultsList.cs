@@ -69,11 +69,12 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 			get
 			{
 				// Returns null, not an empty list, when there is no content to search.
-				if (ContentPresenter == null || ContentPresenter.Children.Count <= 0)
+				var presenter = ContentPresenter;
+				if (presenter == null || presenter.Children.Count <= 0)
 				{
 					return null;
 				}
-				return ContentPresenter.Find.AllByType<GridViewAggregateResultCell>();
+				return presenter.Find.AllByType<GridViewAggregateResultCell>();
 			}
 		}
 
