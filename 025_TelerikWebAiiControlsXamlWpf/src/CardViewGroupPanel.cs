@@ -7,8 +7,6 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
     public class CardViewGroupPanel : ArtOfTest.WebAii.Controls.Xaml.Wpf.Control
     {
-        private IList<CardViewGroupPanelCell> groupMemberButtons;
-
         public CardViewGroupPanel()
         {
         }
@@ -20,12 +18,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 // The refresh runs on every call, and the list is looked up again after it,
                 // so cells added or removed later are seen.
                 base.Refresh();
-                this.groupMemberButtons = null;
-                if (this.groupMemberButtons == null)
-                {
-                    this.groupMemberButtons = base.Find.AllByType<CardViewGroupPanelCell>();
-                }
-                return this.groupMemberButtons;
+                return base.Find.AllByType<CardViewGroupPanelCell>();
             }
         }
     }
