@@ -10,7 +10,6 @@ namespace Telerik.WebAii.Controls.Xaml
     /// </summary>
     public class RadMapPath : Control
     {
-        private List<Point> pathPointsCollection;
         private readonly List<Point>[] pathPointsCollections = new List<Point>[15];
 
         public RadMapPath(Path path)
@@ -228,19 +227,19 @@ namespace Telerik.WebAii.Controls.Xaml
         }
 
         /// <summary>
-        /// When pathPointsCollection is still null, fills it from the first figure. Figures[0]
+        /// When pathPointsCollections[0] is still null, fills it from the first figure. Figures[0]
         /// throws ArgumentOutOfRangeException if the geometry has no figures.
         /// </summary>
         public List<Point> PathPointsCollection
         {
             get
             {
-                if (this.pathPointsCollection == null)
+                if (this.pathPointsCollections[0] == null)
                 {
-                    this.pathPointsCollection = GetPathPoints(this.Figures[0]).ToList();
+                    this.pathPointsCollections[0] = GetPathPoints(this.Figures[0]).ToList();
                 }
 
-                return this.pathPointsCollection;
+                return this.pathPointsCollections[0];
             }
         }
 
