@@ -105,10 +105,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             this.left = 0;
             this.right = 0;
             this.bottom = 0;
-            // Only headings with children are counted, so the row index refers to the nth
+            // Create passes only headings with children, so the row index refers to the nth
             // populated heading. This is not necessarily the nth element found.
-            rowHeadings = rowHeadings.Where(item => item.Children.Count > 0).ToList();
-            columnHeadings = columnHeadings.Where(item => item.Children.Count > 0).ToList();
             int rowIndex = 0;
             // The loop stops at row before adding its height, so top is the sum of the heights of
             // the rows before it.
