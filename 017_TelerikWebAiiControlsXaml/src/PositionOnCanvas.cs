@@ -85,10 +85,8 @@ namespace Telerik.WebAii.Controls.Xaml
             this.right = 0;
             this.bottom = 0;
 
-            // Only headings with children are counted, so the row and column indexes refer to this
-            // filtered list and not the raw one.
-            rowHeadings = rowHeadings.Where(item => { return item.Children.Count > 0; }).ToList();
-            columnHeadings = columnHeadings.Where(item => { return item.Children.Count > 0; }).ToList();
+            // Create passes only headings with children, so the row and column indexes refer to
+            // this filtered list and not the raw one.
 
             int rowIndex = 0;
             // Top is the sum of the heights of all rows before the requested one; for heights 20,
@@ -139,16 +137,16 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public static PositionOnCanvas Create(int row, int column, ArtOfTest.WebAii.Silverlight.FrameworkElement leftMarginsPanel, ArtOfTest.WebAii.Silverlight.FrameworkElement topMarginsPanel, double scaleFactor)
         {
-            IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> rowHeadings = leftMarginsPanel.Find.AllByType("RowHeading");
-            // Bounds are checked against the headings with children, the same filtered list the
-            // constructor indexes.
-            if (row < 0 /*header row always visible*/ || row >= rowHeadings.Count(item => item.Children.Count > 0))
+            // Only headings with children are kept; the bounds are checked against this filtered
+            // list, the one the constructor indexes.
+            IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> rowHeadings = leftMarginsPanel.Find.AllByType("RowHeading").Where(item => item.Children.Count > 0).ToList();
+            if (row < 0 /*header row always visible*/ || row >= rowHeadings.Count)
             {
                 return null;
             }
 
-            IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> columnHeadings = topMarginsPanel.Find.AllByType("ColumnHeading");
-            if(column < 0 /*header column always visible*/ || column >= columnHeadings.Count(item => item.Children.Count > 0))
+            IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> columnHeadings = topMarginsPanel.Find.AllByType("ColumnHeading").Where(item => item.Children.Count > 0).ToList();
+            if(column < 0 /*header column always visible*/ || column >= columnHeadings.Count)
             {
                 return null;
             }
