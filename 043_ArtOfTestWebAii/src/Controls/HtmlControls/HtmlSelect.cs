@@ -40,9 +40,14 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         public static void ForSelectedValue(this HtmlWait wait, string value, int timeout)
         {
             // With nothing selected, SelectedOption is null, so this check returns false and
-            // polling continues.
+            // polling continues. SelectedOption reads selectedIndex from the page, so it is read
+            // once per poll.
             wait._syncWait.For<HtmlSelect, string>(
-                (select, expected) => select.SelectedOption != null && select.SelectedOption.Value.Equals(expected, StringComparison.OrdinalIgnoreCase),
+                (select, expected) =>
+                {
+                    HtmlOption selected = select.SelectedOption;
+                    return selected != null && selected.Value.Equals(expected, StringComparison.OrdinalIgnoreCase);
+                },
                 wait._control as HtmlSelect, value, timeout);
         }
     }
