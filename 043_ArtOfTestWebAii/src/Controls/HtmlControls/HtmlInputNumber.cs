@@ -77,7 +77,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         /// </summary>
         public void StepUp(int n = 1)
         {
-            var delta = n * (double.IsNaN(Step) ? 1 : Step);
+            var delta = StepDelta(n);
             if (ValueAsNumber + delta > Max)
                 throw new Exception($"{ValueAsNumber + delta} is out of the range of the input control! Max allowed value is {Max}");
 
@@ -89,11 +89,21 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls
         /// </summary>
         public void StepDown(int n = 1)
         {
-            var delta = n * (double.IsNaN(Step) ? 1 : Step);
+            var delta = StepDelta(n);
             if (ValueAsNumber - delta < Min)
                 throw new Exception($"{ValueAsNumber - delta} is out of the range of the input control! Min allowed value is {Min}");
 
             GetValue<string>(string.Format("stepDown({0})", n));
+        }
+
+        /// <summary>
+        /// How far n steps move the value: n times Step, or n when Step is unset. Step is read
+        /// from the page once.
+        /// </summary>
+        private double StepDelta(int n)
+        {
+            double step = Step;
+            return n * (double.IsNaN(step) ? 1 : step);
         }
     }
 }
