@@ -390,10 +390,9 @@ namespace ArtOfTest.WebAii.DesktopAutomation
                 currentPoint = path.First();
             }
 
-            // The start point and the path points are absolute screen coordinates, so the start
-            // point is turned into a TopLeftCorner offset for the hover.
-            Rectangle hoverRect = control.Element.GetScreenRectangle();
-            HoverOver(new Point(currentPoint.X - hoverRect.X, currentPoint.Y - hoverRect.Y));
+            // The start point and the path points are absolute screen coordinates, so the mouse
+            // hovers at the start point itself.
+            Desktop.Mouse.HoverOver(currentPoint);
 
             // A single-point path with no element-center start has nothing to move toward after
             // the hover.
