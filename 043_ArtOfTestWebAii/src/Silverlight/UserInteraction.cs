@@ -506,7 +506,8 @@ namespace ArtOfTest.WebAii.Silverlight
                 currentMouseLoc = path.First();
             }
 
-            Desktop.Mouse.HoverOver(new Rectangle(currentMouseLoc, Size.Empty), Point.Empty, OffsetReference.TopLeftCorner);
+            // The start point is an absolute screen point, like the path points.
+            Desktop.Mouse.HoverOver(currentMouseLoc);
 
             // A one-point path without the center start is complete once the hover is done.
             if (!firstPointIsElementCenter && path.Count == 1)
