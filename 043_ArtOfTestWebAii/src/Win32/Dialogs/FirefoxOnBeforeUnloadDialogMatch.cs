@@ -59,14 +59,18 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
                     if (cancelButton is null) return;
                     if (cancelButton.Current.ControlType != ControlType.Button) return;
                 }
+                else
+                {
+                    return;
+                }
             }
             catch
             {
                 return;
             }
 
-            // This is also reached when the dialog is neither Window nor Custom, because no check
-            // runs for other types.
+            // This is reached only when the dialog is a Window or Custom element that passed its
+            // checks.
             _success = true;
         }
 
