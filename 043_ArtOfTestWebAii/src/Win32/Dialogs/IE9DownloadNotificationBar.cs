@@ -49,7 +49,7 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
             : this(parentBrowser, dismissButton)
         {
             // Only this constructor sets the desktop; with the other one the SAVE path in Handle
-            // has no keyboard to use.
+            // uses the browser manager's desktop instead.
             _desktopObject = desktopObject;
         }
 
@@ -110,10 +110,11 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
                 // Use the keyboard to make sure the "Save As" option is selected and then
                 // press enter.
-                _desktopObject.KeyBoard.KeyPress(Keys.Down);
                 // Down then Return selects the second menu entry, so this relies on that menu
                 // order.
-                _desktopObject.KeyBoard.KeyPress(Keys.Return);
+                Desktop desktop = _desktopObject ?? ParentBrowser.Manager.Desktop;
+                desktop.KeyBoard.KeyPress(Keys.Down);
+                desktop.KeyBoard.KeyPress(Keys.Return);
                 CurrentState = DialogCurrentState.Handled;
             }
             else
