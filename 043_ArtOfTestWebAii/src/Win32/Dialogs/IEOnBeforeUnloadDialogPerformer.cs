@@ -22,9 +22,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         {
             switch (this._dismissButton)
             {
-                // CANCEL deliberately does nothing and leaves the leave-page dialog open.
+                // CANCEL dismisses the leave-page dialog the same way as CLOSE.
                 case DialogButton.CANCEL:
-                    break;
+                    goto case DialogButton.CLOSE;
                 case DialogButton.OK:
                     try
                     {
