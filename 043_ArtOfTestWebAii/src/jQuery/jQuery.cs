@@ -48,8 +48,9 @@ namespace ArtOfTest.WebAii.jQuery
 
         public TControl id<TControl>(string id) where TControl : HtmlControl, new()
         {
-            // With no matching id, As is called on null.
-            return this.id(id).As<TControl>();
+            // With no matching id, this returns null.
+            Element e = this.id(id);
+            return e != null ? e.As<TControl>() : null;
         }
 
         public jQuery tag(string element)
@@ -63,9 +64,9 @@ namespace ArtOfTest.WebAii.jQuery
             {
                 foreach (string c in classes)
                 {
-                    // This is a substring match with case-sensitive IndexOf, so "btn" also matches
+                    // Whole class names are compared case-sensitively, so "btn" does not match
                     // an element whose class is "btn-primary".
-                    if (e.CssClassAttributeValue.IndexOf(c) == -1)
+                    if (!e.CssClassAttributeValue.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Contains(c))
                     {
                         return false;
                     }
@@ -132,9 +133,10 @@ namespace ArtOfTest.WebAii.jQuery
             foreach (Element element in _queryBase)
             {
                 Element e = element;
-                // This takes children of each element whose sibling index is greater than the
-                // element's own, not the element's later siblings.
-                res.AddRange(e.Children.Where(r => r.AbsoluteSiblingTagIndex > e.AbsoluteSiblingTagIndex));
+                // This takes the children of each element's parent whose sibling index is greater
+                // than the element's own, that is the element's later siblings.
+                if (e.Parent != null)
+                    res.AddRange(e.Parent.Children.Where(r => r.AbsoluteSiblingTagIndex > e.AbsoluteSiblingTagIndex));
             }
             return new jQuery(res);
         }
