@@ -35,7 +35,7 @@ namespace ArtOfTest.WebAii.jQuery
         }
 
         private const string VAL_FUNC = @"val()";
-        private const string ATT_FUNC = "attr({0})";
+        private const string ATT_FUNC = "attr('{0}')";
         private const string EVENT_FUNC = "{0}()";
         private const string LENGTH_FUNC = "length";
         private const string JQUERY_FUNC = "jquery";
