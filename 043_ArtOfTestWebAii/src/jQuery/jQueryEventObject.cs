@@ -1,4 +1,5 @@
 using System.Text;
+using Newtonsoft.Json;
 
 namespace ArtOfTest.WebAii.jQuery
 {
@@ -134,7 +135,7 @@ namespace ArtOfTest.WebAii.jQuery
             // omitted.
             if (!string.IsNullOrEmpty(Data))
             {
-                builder.Append(CreateKeyPair("data", Data.ToString()));
+                builder.Append("data:").Append(JsonConvert.SerializeObject(Data)).Append(",");
             }
             if (_offsetX.HasValue)
             {
@@ -154,8 +155,8 @@ namespace ArtOfTest.WebAii.jQuery
         }
 
         /// <summary>
-        /// Values are lowercased so bool.ToString() "True" becomes "true"; this also lowercases the
-        /// Data text. Keys are written unquoted and values are not escaped.
+        /// Values are lowercased so bool.ToString() "True" becomes "true"; the Data text is written
+        /// separately as a quoted string. Keys are written unquoted and values are not escaped.
         /// </summary>
         protected virtual string CreateKeyPair(string key, string value)
         {
