@@ -106,9 +106,8 @@ namespace Telerik.WebAii.Controls.Html
         public bool Clicked
         {
             get { return CallMethod<bool>("get_clicked()"); }
-            // The value is formatted inside quotes, so the script receives the string 'True' or
-            // 'False' rather than a boolean literal.
-            set { CallMethod<bool>("set_clicked('{0}')", value); }
+            // The value is formatted as a lowercase script boolean literal, true or false.
+            set { CallMethod<bool>(string.Format("set_clicked({0})", value ? "true" : "false")); }
         }
 
         /// <summary>
