@@ -109,9 +109,8 @@ namespace Telerik.WebAii.Controls.Html
         public bool Enabled
         {
             get { return CallMethod<bool>("get_enabled()"); }
-            // The value is formatted inside quotes, so the script receives the string 'True' or
-            // 'False'.
-            set { CallMethod<bool>("set_enabled('{0}')", value); }
+            // The value is passed to the script as a boolean literal.
+            set { CallMethod<bool>(string.Format("set_enabled({0})", value ? "true" : "false")); }
         }
 
         /// <summary>
@@ -168,7 +167,7 @@ namespace Telerik.WebAii.Controls.Html
         public bool Focused
         {
             get { return CallMethod<bool>("get_focused()"); }
-            set { CallMethod<bool>(string.Format("set_focused('{0}')", value)); }
+            set { CallMethod<bool>(string.Format("set_focused({0})", value ? "true" : "false")); }
         }
 
         /// <summary>
@@ -453,7 +452,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public void Click()
         {
-            // Items with a URL go through Navigate(false), which clicks and then mouse-clicks.
+            // Items with a URL go through Navigate(false), which mouse-clicks them.
             if (ShouldNavigate)
             {
                 Navigate(false);
@@ -509,9 +508,9 @@ namespace Telerik.WebAii.Controls.Html
                 throw new InvalidOperationException("Cannot perform an action on the item while hidden. Please make sure it is visible first!");
             }
 
-            // With ensureShouldNavigate false, the item is clicked once here and then
-            // mouse-clicked again below when it has a URL.
-            if (!ensureShouldNavigate)
+            // With ensureShouldNavigate false, an item without a URL is clicked once here; an
+            // item with a URL is only mouse-clicked below.
+            if (!ensureShouldNavigate && !ShouldNavigate)
             {
                 switch (ItemType)
                 {
