@@ -302,7 +302,8 @@ namespace Telerik.WebAii.Controls.Html
                 var textElement = Find.ByAttributes("class=~rpText");
                 // A null itemText disables ClientSideLocator for this item.
                 itemText = textElement == null ? null : textElement.GetPreservedInnerText(true);
-                expandHandle = Find.ByAttributes("class=~rpExpandHandle").As<HtmlSpan>();
+                var handleElement = Find.ByAttributes("class=~rpExpandHandle");
+                expandHandle = handleElement == null ? null : handleElement.As<HtmlSpan>();
             });
         }
         #endregion
