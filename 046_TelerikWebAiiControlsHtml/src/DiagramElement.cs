@@ -42,17 +42,22 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                // The shape index is this element's position among its parent's children, found by
+                // The shape index is this element's position among its parent's transform (shape) children, found by
                 // comparing parsed markup; the same lookup is repeated in each getter.
                 HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
                 int shapeIndex = 0;
+                int shapeCount = 0;
                 for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
                 {
                     // No break, so if two siblings have identical markup the last match wins; if
                     // none match, the index stays 0 and shape 0 is read.
                     if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
                     {
-                        shapeIndex = i;
+                        shapeIndex = shapeCount;
+                    }
+                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
+                    {
+                        shapeCount++;
                     }
                 }
                 // Assumes the DOM child order matches the order of the widget's shapes array.
@@ -66,11 +71,16 @@ namespace Telerik.WebAii.Controls.Html
             {
                 HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
                 int shapeIndex = 0;
+                int shapeCount = 0;
                 for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
                 {
                     if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
                     {
-                        shapeIndex = i;
+                        shapeIndex = shapeCount;
+                    }
+                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
+                    {
+                        shapeCount++;
                     }
                 }
                 return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().height"));
@@ -83,11 +93,16 @@ namespace Telerik.WebAii.Controls.Html
             {
                 HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
                 int shapeIndex = 0;
+                int shapeCount = 0;
                 for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
                 {
                     if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
                     {
-                        shapeIndex = i;
+                        shapeIndex = shapeCount;
+                    }
+                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
+                    {
+                        shapeCount++;
                     }
                 }
                 return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().x"));
@@ -100,11 +115,16 @@ namespace Telerik.WebAii.Controls.Html
             {
                 HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
                 int shapeIndex = 0;
+                int shapeCount = 0;
                 for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
                 {
                     if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
                     {
-                        shapeIndex = i;
+                        shapeIndex = shapeCount;
+                    }
+                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
+                    {
+                        shapeCount++;
                     }
                 }
                 return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().y"));
@@ -117,11 +137,16 @@ namespace Telerik.WebAii.Controls.Html
             {
                 HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
                 int shapeIndex = 0;
+                int shapeCount = 0;
                 for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
                 {
                     if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
                     {
-                        shapeIndex = i;
+                        shapeIndex = shapeCount;
+                    }
+                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
+                    {
+                        shapeCount++;
                     }
                 }
                 // Unit.Parse accepts a bare number or a unit suffix such as "px"; the fractional
@@ -148,12 +173,12 @@ namespace Telerik.WebAii.Controls.Html
                     }
                     else if (tempParentElement.BaseElement.Children[i].Children[0].Children[0].ParsedElement.ToString() == this.BaseElement.Children[0].Children[0].ParsedElement.ToString())
                     {
-                        connectionIndex = i;
+                        connectionIndex = i - transformCount;
                     }
                 }
-                // This subtracts every transform sibling, including ones after the match, so the
-                // mapping holds only when those siblings come first.
-                return this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().connections[" + (connectionIndex - transformCount) + "].options.from.shapeId");
+                // Only the transform siblings before the match are subtracted, so the mapping
+                // holds wherever those siblings appear.
+                return this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().connections[" + connectionIndex + "].options.from.shapeId");
             }
         }
 
@@ -172,10 +197,10 @@ namespace Telerik.WebAii.Controls.Html
                     }
                     else if (tempParentElement.BaseElement.Children[i].Children[0].Children[0].ParsedElement.ToString() == this.BaseElement.Children[0].Children[0].ParsedElement.ToString())
                     {
-                        connectionIndex = i;
+                        connectionIndex = i - transformCount;
                     }
                 }
-                return this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().connections[" + (connectionIndex - transformCount) + "].options.to.shapeId");
+                return this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().connections[" + connectionIndex + "].options.to.shapeId");
             }
         }
 
