@@ -161,9 +161,9 @@ namespace Telerik.WebAii.Controls.Html
                     string[] splitStrings = this.CssClass.Split(' ');
 
                     // Expects at least two space-separated classes and throws
-                    // IndexOutOfRangeException otherwise; every "re" in the second class is
-                    // removed, not only a leading one.
-                    commandName = splitStrings[1].Replace("re", "");
+                    // IndexOutOfRangeException otherwise; only a leading "re" in the second
+                    // class is removed.
+                    commandName = splitStrings[1].StartsWith("re", StringComparison.Ordinal) ? splitStrings[1].Substring(2) : splitStrings[1];
                 }
                 
                 UpdateProperties();
