@@ -156,9 +156,16 @@ namespace Telerik.WebAii.Controls.Html
             // to a control
             if (ValidateControl())
             {
-                // Takes the parent of the first tree list wrapper in the form, so with more than
-                // one Gantt on a page every task gets the first Gantt's ID.
-                ganttID = this.Parent<HtmlForm>().Find.ByAttributes("class=~rgtTreelistWrapper").As<HtmlDiv>().Parent<HtmlDiv>().ID;
+                // Takes the parent of the tree list wrapper found in the nearest ancestor div that
+                // holds one, so each task gets the ID of the Gantt that contains it.
+                HtmlDiv container = this.Parent<HtmlDiv>();
+                Element wrapper = container.Find.ByAttributes("class=~rgtTreelistWrapper");
+                while (wrapper == null)
+                {
+                    container = container.Parent<HtmlDiv>();
+                    wrapper = container.Find.ByAttributes("class=~rgtTreelistWrapper");
+                }
+                ganttID = wrapper.As<HtmlDiv>().Parent<HtmlDiv>().ID;
             }
         }
 
