@@ -223,9 +223,10 @@ namespace Telerik.WebAii.Controls.Html
                 }
                 else
                 {
-                    // Only the first child of the button is checked for the collapse class, so the
-                    // button must have at least one child.
-                    if (button.Children[0].CssClassAttributeValue.Contains("rgCollapse"))
+                    // The first child of the button is checked for the collapse class; a button
+                    // with no children is checked itself.
+                    Element stateElement = button.Children.Count > 0 ? button.Children[0] : button;
+                    if (stateElement.CssClassAttributeValue.Contains("rgCollapse"))
                     {
                         return true;
                     }
