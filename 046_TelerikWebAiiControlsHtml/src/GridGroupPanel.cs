@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Controls.Html
 
                 if (groupsHeaderRow == null)
                 {
-                    foreach (HtmlTableCell cell in groupsHeaderDiv.Find.AllByAttributes<HtmlTableCell>("class=~rgGroupItem"))
+                    foreach (HtmlSpan cell in groupsHeaderDiv.Find.AllByAttributes<HtmlSpan>("class=~rgGroupItem"))
                     {
                         items += "'" + cell.InnerText.Replace("&nbsp;", " ") + "',";
                     }
@@ -175,6 +175,8 @@ namespace Telerik.WebAii.Controls.Html
                 {
                     // this.Element is an Html Control
                     groupPanelItems = null;
+                    groupsHeaderRow = null;
+                    groupsHeaderDiv = null;
 
                     // Only the first rgGroupItem is checked. Its tag decides which markup the
                     // whole panel is taken to use.
@@ -190,8 +192,8 @@ namespace Telerik.WebAii.Controls.Html
                         }
                         else
                         {
-                            // Neither branch clears the other field. After a re-assign that
-                            // switches markup, the stale header may still be non-null.
+                            // Both fields were cleared above, so only the header for the
+                            // current markup is set.
                             groupsHeaderRow = items.Parent.As<HtmlTableRow>();
                         }
                     }
