@@ -78,10 +78,11 @@ namespace Telerik.WebAii.Controls.Html
                 if (MultiHeadersEnabled)
                 {
                     string script = string.Format(
-                        "$telerik.$.inArray($find('{0}').get_element().tHead.rows[{1}].cells[{2}], Telerik.Web.UI.Grid.getMultiHeaderCells($find('{0}')))",
+                        "$telerik.$.inArray($get('{0}').tHead.rows[{1}].cells[{2}], Telerik.Web.UI.Grid.getMultiHeaderCells($find('{3}')))",
                         TableID,
                         RowIndex,
-                        CellIndex);
+                        CellIndex,
+                        TableID.Replace("_Header", string.Empty));
 
                     // A cell not in the multi header list yields -1, which produces a locator for
                     // no column.
@@ -203,7 +204,7 @@ namespace Telerik.WebAii.Controls.Html
 
                     // Boolean() turns an undefined flag into false, so InvokeScript always gets a
                     // bool.
-                    var script = string.Format("(function(){{return Boolean($find('{0}')._hasMultiHeaders)}})()", this.TableID);
+                    var script = string.Format("(function(){{return Boolean($find('{0}')._hasMultiHeaders)}})()", this.TableID.Replace("_Header", string.Empty));
                     multiHeadersEnabled = base.OwnerBrowser.Actions.InvokeScript<bool>(script);
                 }
             }
