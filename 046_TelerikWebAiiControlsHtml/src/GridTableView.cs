@@ -167,8 +167,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                // Cached after the first read; AssignElement never clears this field, so it keeps
-                // its first result for the life of the instance.
+                // Cached after the first read until AssignElement clears it.
                 if (selectedCells == null)
                 {
                     selectedCells = FindCells(delegate(GridDataCell cell)
@@ -189,7 +188,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                // Cached after the first read, and AssignElement never clears it.
+                // Cached after the first read until AssignElement clears it.
                 if(editedItems == null)
                 {
                     editedItems = FindItems(delegate(GridDataItem item)
@@ -209,8 +208,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                // Built from EditedItems, so it shares that list's caching; it is never reset once
-                // filled.
+                // Built from EditedItems, so it shares that list's caching; AssignElement resets it.
                 if(editedIndexes == null)
                 {
                     editedIndexes = new IndexesCollection();
@@ -494,11 +492,14 @@ namespace Telerik.WebAii.Controls.Html
                     // *** WebAii:  After you assign / initialize an Element for a given Control
                     // you need to make sure to initialze all public properties here in this method...
                     groupHeaders = null;
-                    // Only these cached lists are reset when a new element is assigned. The
-                    // selected-cells, edited-items, edited-indexes and command-row caches keep
-                    // whatever they held before.
+                    // These cached lists and command rows are reset when a new element is assigned.
                     selectedItems = null;
                     dataItems = null;
+                    selectedCells = null;
+                    editedItems = null;
+                    editedIndexes = null;
+                    commandItemTop = null;
+                    commandItemBottom = null;
                     // Everything before the first "_ctl00" in the table id is the grid id;
                     // CommandItemAction matches button and anchor ids against it as a prefix. If
                     // the table id has no "_ctl00", IndexOf returns -1, Substring throws, and the
@@ -564,9 +565,8 @@ namespace Telerik.WebAii.Controls.Html
         /// <param name="itemIndex">Index of the item.</param>
         public void SelectItem(int itemIndex)
         {
-            // Rows is indexed here, and it can include header rows, so this index may not match a
-            // DataItems index.
-            Rows[itemIndex].Click();
+            // The index refers to the visible DataItems list.
+            DataItems[itemIndex].Click();
             Refresh();
         }
 
@@ -743,9 +743,8 @@ namespace Telerik.WebAii.Controls.Html
         public void CommandItemAction(GridCommandItemType commandItemType, GridCommandItemLocation location)
         {
             // itemId is matched as the suffix of a button id. For the cases that click a button
-            // found by its CSS class, execution still continues into the command-row search below,
-            // and the empty itemId used by Prev, Next and the mobile save and cancel cases matches
-            // any id that starts with the grid id.
+            // found by its CSS class, execution still continues into the command-row search below;
+            // Prev, Next and the mobile save and cancel cases return after their click.
             var itemId = string.Empty;
             var isExport = false;
             switch (commandItemType)
@@ -840,7 +839,7 @@ namespace Telerik.WebAii.Controls.Html
                                                                 "rgPrev");
                                                         }).As<HtmlButton>();
                         prevBtn.MouseClick();
-                        break;
+                        return;
                     }
                 case GridCommandItemType.Next:
                     {
@@ -850,7 +849,7 @@ namespace Telerik.WebAii.Controls.Html
                                                                 "rgNext");
                                                         }).As<HtmlButton>();
                         nextBtn.MouseClick();
-                        break;
+                        return;
                     }
                 case GridCommandItemType.SaveChangesMobile:
                     {
@@ -860,7 +859,7 @@ namespace Telerik.WebAii.Controls.Html
                                                                              "rgSave");
                                                                      }).As<HtmlButton>();
                         saveChangesMobileBtn.MouseClick();
-                        break;
+                        return;
                     }
                 case GridCommandItemType.CancelChangesMobile:
                     {
@@ -871,7 +870,7 @@ namespace Telerik.WebAii.Controls.Html
                                                                        }).As<HtmlButton>();
                         cancelChangesMobileBtn.MouseClick();
 
-                        break;
+                        return;
                     }
                 case GridCommandItemType.ExportMobile:
                     {
