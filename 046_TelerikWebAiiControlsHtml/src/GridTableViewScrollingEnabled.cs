@@ -217,8 +217,7 @@ namespace Telerik.WebAii.Controls.Html
 
         public void CommandItemAction(GridCommandItemType commandItemType, GridCommandItemLocation location)
         {
-            // Stays empty for the mobile save and cancel cases, so the later id match reduces to
-            // the grid id prefix.
+            // Set by each command case below and matched against the end of link ids later.
             string commandName = string.Empty;
             bool uploadFile = false;
             switch (commandItemType)
@@ -287,10 +286,12 @@ namespace Telerik.WebAii.Controls.Html
                     NextButton.MouseClick();
                     break;
                 case GridCommandItemType.SaveChangesMobile:
+                    commandName = "rgSave";
                     var DoneButton = Find.ByCustom(new Predicate<Element>(delegate(Element button) { return (button.CssClassAttributeValue.Contains("rgSave")); })).As<HtmlButton>();
                     DoneButton.MouseClick();
                     break;
                 case GridCommandItemType.CancelChangesMobile:
+                    commandName = "rgCancel";
                     var CancelButton = Find.ByCustom(new Predicate<Element>(delegate(Element button) { return (button.CssClassAttributeValue.Contains("rgCancel")); })).As<HtmlButton>();
                     CancelButton.MouseClick();
                     break;
