@@ -154,7 +154,14 @@ namespace Telerik.WebAii.Controls.Html
         {
             if (_changeLayoutButton != null)
             {
-                CommonHelper.GetControl(_changeLayoutButton).MouseClick();
+                if (CommonHelper.GetControl(_changeLayoutButton) == null)
+                {
+                    _changeLayoutButton.As<HtmlButton>().MouseClick();
+                }
+                else
+                {
+                    CommonHelper.GetControl(_changeLayoutButton).MouseClick();
+                }
             }
         }
 
