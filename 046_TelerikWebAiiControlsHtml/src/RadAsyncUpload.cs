@@ -270,8 +270,8 @@ namespace Telerik.WebAii.Controls.Html
             {
                 if (removeButtonSpan == null)
                 {
-                    // The collection is cached just like RemoveButtons. ButtonClick does not
-                    // refresh after a Lightweight click, so this list can go stale.
+                    // The collection is cached just like RemoveButtons. ButtonClick refreshes
+                    // after a Lightweight click, so this list is rebuilt on the next read.
                     removeButtonSpan =
                         new List<HtmlSpan>(ListContainer.Find
                                                     .AllByAttributes<HtmlSpan>("class=~ruButton ruRemove"));
@@ -393,16 +393,15 @@ namespace Telerik.WebAii.Controls.Html
             switch (this.RenderMode)
             {
                 case RenderMode.Classic:
-                    // Classic and the default case refresh after the click, so the cached lists
-                    // pick up the removal. The index is taken from the list as it stood before the
-                    // click.
+                    // Every case refreshes after the click, so the cached lists pick up the
+                    // removal. The index is taken from the list as it stood before the click.
                     RemoveButtons[index].Click();
                     this.Refresh();
                     break;
                 case RenderMode.Lightweight:
-                    // No Refresh happens here, so any cached collections still include the removed
-                    // item.
+                    // Refresh after the click, so the cached collections drop the removed item.
                     RemoveButtonsLightweight[index].Click();
+                    this.Refresh();
                     break;
                 default:
                     RemoveButtons[index].Click();
