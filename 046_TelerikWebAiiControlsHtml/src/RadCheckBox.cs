@@ -49,9 +49,9 @@ namespace Telerik.WebAii.Controls.Html
 
         public bool Primary
         {
-            // Reads the client's single-click text value as a bool. It does not call get_primary
+            // Reads the client's primary value as a bool, calling get_primary
             // like the button wrappers do.
-            get { return CallMethod<bool>("get_singleClickText()"); }
+            get { return CallMethod<bool>("get_primary()"); }
         }
 
         /// <summary>
