@@ -134,10 +134,9 @@ namespace Telerik.WebAii.Controls.Html
             get
             {
                 // A lookup that finds nothing surfaces as a NullReferenceException and is
-                // swallowed. The previously found bar is then returned, so a stale value can
-                // remain after uploading ends.
+                // swallowed. Null is then returned, so no bar is reported after uploading ends.
                 try { this.progressBar = BodyContainer.Find.ByAttributes("class=~rcuLIUploading").As<HtmlListItem>(); }
-                catch (NullReferenceException) { }
+                catch (NullReferenceException) { this.progressBar = null; }
 
                 return this.progressBar;
             }
