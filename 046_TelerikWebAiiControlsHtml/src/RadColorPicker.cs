@@ -103,7 +103,7 @@ namespace Telerik.WebAii.Controls.Html
 
             set
             {
-                this.CallMethod<string>(string.Format("set_enabled('{0}')", value));
+                this.CallMethod<string>(string.Format("set_enabled({0})", value ? "true" : "false"));
             }
         }
 
