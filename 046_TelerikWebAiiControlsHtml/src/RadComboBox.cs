@@ -321,12 +321,15 @@ namespace Telerik.WebAii.Controls.Html
                 // If the filter is off, there is nothing to do
                 if(this.FilterEnabled)
                 {
-                    // Remove the items that are not visible
-                    this.visibleItemsList.RemoveAll(item => !item.Visible);
-
                     // Take the actual count in case the items are removed 
                     // after the collection is created
                     this.OwnerBrowser.RefreshDomTree();
+
+                    // Rebuild from the drop-down so items shown again by a new filter are included
+                    this.visibleItemsList = new List<RadComboBoxItem>(this.DropDownDiv.Find.AllControls<RadComboBoxItem>());
+
+                    // Remove the items that are not visible
+                    this.visibleItemsList.RemoveAll(item => !item.Visible);
                 }
 
                 return this.visibleItemsList;
