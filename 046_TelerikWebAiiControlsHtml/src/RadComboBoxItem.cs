@@ -178,7 +178,7 @@ namespace Telerik.WebAii.Controls.Html
 
             set
             {
-                this.CallMethod<bool>(string.Format("set_checked('{0}')", value));
+                this.CallMethod<bool>(string.Format("set_checked({0})", value ? "true" : "false"));
             }
         }
 
