@@ -421,9 +421,12 @@ namespace Telerik.WebAii.Controls.Html
         /// <returns></returns>
         private static ReadOnlyCollection<HtmlAnchor> GetNextPrevPagesLinks(HtmlControl dataPagerDiv)
         {
-            // A link counts only when its first child node is a span whose text is exactly "...";
-            // numbered page links are skipped.
-            return dataPagerDiv.Find.ByAttributes<HtmlDiv>("class=~rdpNumPart").Find.AllByCustom<HtmlAnchor>(link => ((HtmlSpan)link.BaseElement.ChildNodes[0].As<HtmlSpan>()).TextContent.Equals("..."));
+            // A link counts only when its first child node is a span whose text is exactly "...",
+            // or, when it has no child element, its own text is exactly "..."; numbered page links
+            // are skipped.
+            return dataPagerDiv.Find.ByAttributes<HtmlDiv>("class=~rdpNumPart").Find.AllByCustom<HtmlAnchor>(link => link.BaseElement.Children.Count > 0
+                ? ((HtmlSpan)link.BaseElement.ChildNodes[0].As<HtmlSpan>()).TextContent.Equals("...")
+                : link.TextContent.Equals("..."));
         }
         #endregion //Overridden Methods
 
