@@ -12,10 +12,10 @@ namespace Telerik.WebAii.Controls.Html {
         /// <value>The selected date.</value>
         public DateTime SelectedDate {
             get {
-                var format = DateFormat;
+                var format = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
 
                 // An empty input is reported as DateTime.MinValue. Otherwise the client formats
-                // the date with the control's own DateFormat, and the result is then converted to
+                // the date with the test machine's short date pattern, and the result is then converted to
                 // DateTime on the .NET side.
                 return IsEmpty ? DateTime.MinValue : CallMethod<DateTime>(string.Format("get_selectedDate().format(\"{0}\")", format));
             }
@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Controls.Html {
         /// <value>The min date.</value>
         public DateTime MinDate {
             get {
-                // Unlike SelectedDate, this uses the test machine's short date pattern for client
+                // Like SelectedDate, this uses the test machine's short date pattern for client
                 // formatting. The client format and the .NET parse must agree on that pattern, or
                 // reading the value will fail or give the wrong date.
                 var format = CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
