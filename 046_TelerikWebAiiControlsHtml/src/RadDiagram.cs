@@ -74,10 +74,10 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                // Convert.ToDecimal uses the current culture here, while the setter writes with
-                // the invariant culture; on a comma-decimal machine a value such as "1.5" may not
-                // round-trip.
-                return Convert.ToDecimal(CallMethod<string>("kendoWidget.zoom()"));
+                // Convert.ToDecimal uses the invariant culture here, as the setter writes with
+                // the invariant culture; on a comma-decimal machine a value such as "1.5" still
+                // round-trips.
+                return Convert.ToDecimal(CallMethod<string>("kendoWidget.zoom()"), CultureInfo.InvariantCulture);
             }
             set
             {
