@@ -83,7 +83,7 @@ namespace Telerik.WebAii.Controls.Html
                  // With nothing selected, the value goes to the default message instead of to an
                  // item.
                  if (this.SelectedIndex != -1)
-                     CallMethod<string>("get_selectedItem().set_text('{0}')", value);
+                     CallMethod<string>(string.Format("get_selectedItem().set_text('{0}')", value));
                  else
                      CallMethod<string>(string.Format("set_defaultMessage('{0}')", value));
              }
@@ -432,7 +432,7 @@ namespace Telerik.WebAii.Controls.Html
            // caret in the control, and then type as real key presses.
            this.ScrollToVisible(scrollToVisibleType);
            this.OwnerBrowser.Window.SetFocus();
-           this.MouseClick(MouseClickType.LeftUp);
+           this.MouseClick(MouseClickType.LeftClick);
            this.OwnerBrowser.Manager.Desktop.KeyBoard.TypeText(text,typeSpeed);
         }
 
