@@ -69,8 +69,8 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                // The value is HTML-encoded before it is put inside the quoted script argument.
-                string method = string.Format("set_html('{0}')", HttpUtility.HtmlEncode(value));
+                // The value is script-string-encoded before it is put inside the quoted script argument.
+                string method = string.Format("set_html('{0}')", HttpUtility.JavaScriptStringEncode(value));
                 CallMethod<string>(method);
             }
         }
