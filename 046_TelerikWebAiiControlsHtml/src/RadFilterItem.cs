@@ -65,9 +65,9 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                // The index comes from the first part plus one, so "x__0_1" gives 1; a non-numeric
+                // The index comes from the last part plus one, so "x__0_1" gives 2; a non-numeric
                 // part makes int.Parse throw.
-                return int.Parse(ItemHierarchyId[0]) + 1;
+                return int.Parse(ItemHierarchyId.Last()) + 1;
             }
         }
 
