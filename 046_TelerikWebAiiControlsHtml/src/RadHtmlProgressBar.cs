@@ -187,9 +187,9 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                // The text is written into the script unquoted and lowercased, so it is evaluated
-                // as a JavaScript expression rather than passed as a string.
-                string script = String.Format("set_label({0})", value.ToString().ToLower(CultureInfo.CurrentCulture));
+                // The text is escaped and written into the script as a quoted JavaScript string
+                // literal, so it is passed as a string rather than evaluated.
+                string script = String.Format("set_label('{0}')", value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n"));
                 CallMethod<string>(script);
             }
         }
