@@ -349,9 +349,8 @@ namespace Telerik.WebAii.Controls.Html
         /// <param name="name">Name that the user want to give to the image.</param>
         public void SaveOnClient(string name)
         {
-            // The name is inserted without quotes, so the client evaluates it as a script
-            // expression, not as a string literal.
-            var target = String.Format("saveImageOnClient({0})", name);
+            // The name is wrapped in single quotes, so the client receives it as a string literal.
+            var target = String.Format("saveImageOnClient('{0}')", name);
             this.CallMethod<string>(target);
         }
 
@@ -423,9 +422,9 @@ namespace Telerik.WebAii.Controls.Html
         /// <param name="name">Name of the image that will exported on server.</param>
         public void SaveOnServer(string name)
         {
-            // As with SaveOnClient(name), the name is inserted unquoted and is evaluated as
-            // script.
-            var target = String.Format("saveImageOnServer({0})", name);
+            // As with SaveOnClient(name), the name is wrapped in single quotes and passed as a
+            // string literal.
+            var target = String.Format("saveImageOnServer('{0}')", name);
             this.CallMethod<string>(target);
         }
 
