@@ -90,9 +90,8 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public object Item(int itemIndex)
         {
-            // Uses this item's own element ID in $find, unlike ClientSideLocator which uses the
-            // parent gallery's ID.
-            string itemLocator = string.Format("$find('{0}').get_items().getItem({1})", this.ID, itemIndex);
+            // Uses the parent gallery's ID in $find, like ClientSideLocator.
+            string itemLocator = string.Format("$find('{0}').get_items().getItem({1})", this.Parent<RadImageGallery>().ID, itemIndex);
             return OwnerBrowser.Actions.InvokeScript(itemLocator);
         }
         /// <summary>
