@@ -29,8 +29,8 @@ namespace Telerik.WebAii.Controls.Html
             {
                 // Loops over all registered client components and returns the first
                 // RadInputManager found. It also pushes that instance into an inputManagers array
-                // that must already exist on the page.
-                return "for(var p in Sys.Application._components){var property = Sys.Application._components[p];if(Telerik.Web.UI.RadInputManager.isInstanceOfType(property)){inputManagers.push(property);return property}};";
+                // on the page, creating that array if it does not exist yet.
+                return "(function(){var inputManagers = window.inputManagers || (window.inputManagers = []);for(var p in Sys.Application._components){var property = Sys.Application._components[p];if(Telerik.Web.UI.RadInputManager.isInstanceOfType(property)){inputManagers.push(property);return property}}})()";
             }
         }
 
