@@ -109,9 +109,8 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public object Item(int itemIndex)
         {
-            // Uses this item's own element ID in $find, not the parent lightbox ID used by the
-            // other members.
-            string itemLocator = string.Format("$find('{0}').get_items().getItem({1})", this.ID, itemIndex);
+            // Uses the parent lightbox ID in $find, like the other members.
+            string itemLocator = string.Format("$find('{0}').get_items().getItem({1})", this.Parent<RadLightBox>().ID, itemIndex);
             return OwnerBrowser.Actions.InvokeScript(itemLocator);
         }
         /// <summary>
