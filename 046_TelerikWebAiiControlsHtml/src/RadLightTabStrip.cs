@@ -15,7 +15,7 @@ namespace Telerik.WebAii.Controls.Html
     {
         #region Fields (3)
         /// <summary>
-        /// This field is never assigned here, so LocatorExpression returns null for this type.
+        /// This field is never assigned here; LocatorExpression returns the base locator instead.
         /// </summary>
         private HtmlFindExpression expressionList;
         private string tabStripId;
@@ -40,7 +40,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                return this.expressionList;
+                return base.LocatorExpression;
             }
         }
 
@@ -53,9 +53,8 @@ namespace Telerik.WebAii.Controls.Html
                 {
                     //get the 'uls' that constains this tab children
                     string cssClass = (this.Parent<HtmlDiv>()).CssClass;
-                    // The char is widened to its character code, not its digit value; '1' becomes
-                    // 49.
-                    int nestedLevel = cssClass[cssClass.Length - 1];
+                    // The children sit one level below the digit that ends this tab's level class.
+                    int nestedLevel = cssClass[cssClass.Length - 1] - '0' + 1;
                     string getAllTabsCommand = "rtsLevel rtsLevel" + nestedLevel.ToString();
                     HtmlDiv container = this.Parent<RadTabStrip>().Find.ByAttributes("class=~" + getAllTabsCommand).As<HtmlDiv>();
 
@@ -144,9 +143,8 @@ namespace Telerik.WebAii.Controls.Html
                 {
                     //get the 'uls' that constains this tab children
                     string cssClass = (this.Parent<HtmlDiv>()).CssClass;
-                    // The char is widened to its character code, not its digit value; '1' becomes
-                    // 49.
-                    int nestedLevel = cssClass[cssClass.Length - 1];
+                    // The children sit one level below the digit that ends this tab's level class.
+                    int nestedLevel = cssClass[cssClass.Length - 1] - '0' + 1;
                     string getAllTabsCommand = "rtsLevel rtsLevel" + nestedLevel.ToString();
                     HtmlDiv container = this.Parent<RadTabStrip>().Find.ByAttributes("class=~" + getAllTabsCommand).As<HtmlDiv>();
 
