@@ -81,9 +81,8 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                // The boolean is sent as the quoted string 'True' or 'False'. The client receives
-                // a non-empty string rather than a boolean.
-                this.CallMethod<bool>(string.Format("set_enabled('{0}')", value));
+                // The boolean is sent as the JavaScript literal true or false.
+                this.CallMethod<bool>(string.Format("set_enabled({0})", value ? "true" : "false"));
             }
         }
 
@@ -98,9 +97,8 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                // The value is placed inside single quotes unescaped, so a quote in the value
-                // breaks the script.
-                this.CallMethod<string>(string.Format("set_text('{0}')", value));
+                // The value is placed inside single quotes with quotes and backslashes escaped.
+                this.CallMethod<string>(string.Format("set_text('{0}')", EscapeScriptString(value)));
             }
         }
 
@@ -144,7 +142,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                this.CallMethod<bool>(string.Format("set_selected('{0}')", value));
+                this.CallMethod<bool>(string.Format("set_selected({0})", value ? "true" : "false"));
             }
         }
 
@@ -162,7 +160,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                this.CallMethod<bool>(string.Format("set_checked('{0}')", value));
+                this.CallMethod<bool>(string.Format("set_checked({0})", value ? "true" : "false"));
             }
         }
 
@@ -177,7 +175,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                this.CallMethod<bool>(string.Format("set_allowDrag('{0}')", value));
+                this.CallMethod<bool>(string.Format("set_allowDrag({0})", value ? "true" : "false"));
             }
         }
 
@@ -207,7 +205,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                this.CallMethod<string>(string.Format("set_toolTip('{0}')", value));
+                this.CallMethod<string>(string.Format("set_toolTip('{0}')", EscapeScriptString(value)));
             }
         }
 
@@ -351,6 +349,11 @@ namespace Telerik.WebAii.Controls.Html
         private void InitializeListItemLocator()
         {
             this.expressionList = new HtmlFindExpression(new string[] { "class=~rlbItem", "TagName=li" });
+        }
+
+        private static string EscapeScriptString(string s)
+        {
+            return s == null ? s : s.Replace("\\", "\\\\").Replace("'", "\\'");
         }
         #endregion
     }
