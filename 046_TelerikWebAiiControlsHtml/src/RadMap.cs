@@ -94,9 +94,9 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                // Convert.ToDecimal uses the current culture, so a locale with a comma decimal
-                // separator can misread a value such as "23.5".
-                return Convert.ToDecimal(CallMethod<string>("kendoWidget.center().lng"));
+                // The script returns a dot-separated number such as "23.5", so it is parsed with
+                // the invariant culture.
+                return Convert.ToDecimal(CallMethod<string>("kendoWidget.center().lng"), CultureInfo.InvariantCulture);
             }
         }
 
@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                return Convert.ToDecimal(CallMethod<string>("kendoWidget.center().lat"));
+                return Convert.ToDecimal(CallMethod<string>("kendoWidget.center().lat"), CultureInfo.InvariantCulture);
             }
         }
 
