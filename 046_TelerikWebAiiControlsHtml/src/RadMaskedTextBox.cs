@@ -60,9 +60,9 @@ namespace Telerik.WebAii.Controls.Html
 			}
 			set
 			{
-				// The bool is formatted as 'True' or 'False' and passed as a quoted string, not as
+				// The bool is formatted as 'true' or 'false' and passed unquoted, as
 				// a JavaScript boolean.
-				this.CallMethod<bool>(string.Format("set_allowEmptyEnumerations('{0}')", value)); 
+				this.CallMethod<bool>(string.Format("set_allowEmptyEnumerations({0})", value ? "true" : "false")); 
 			}
 		}
 
@@ -78,9 +78,9 @@ namespace Telerik.WebAii.Controls.Html
 			}
 			set
 			{
-				// The value is passed the same way as in AllowEmptyEnumerations, as a quoted
-				// 'True' or 'False'.
-				this.CallMethod<bool>(string.Format("set_hideOnBlur('{0}')", value)); 
+				// The value is passed the same way as in AllowEmptyEnumerations, as an unquoted
+				// 'true' or 'false'.
+				this.CallMethod<bool>(string.Format("set_hideOnBlur({0})", value ? "true" : "false")); 
 			}
 		}
 
