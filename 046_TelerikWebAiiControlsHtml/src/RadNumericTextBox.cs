@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Controls.HtmlControls;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
@@ -54,15 +55,15 @@ namespace Telerik.WebAii.Controls.Html
 		{
 			get 
 			{
-				// double.Parse uses the current culture, so a decimal separator from the client
-				// that does not match the culture can make the parse fail or give the wrong value.
-				return double.Parse(this.CallMethod<string>("get_maxValue()")); 
+				// The client writes the number with a dot as the decimal separator, so it is
+				// parsed with the invariant culture.
+				return double.Parse(this.CallMethod<string>("get_maxValue()"), CultureInfo.InvariantCulture); 
 			}
 			set
 			{
-				// The value is formatted with the current culture, so it can be written with a
-				// comma as the decimal separator.
-				this.CallMethod<string>(string.Format("set_maxValue('{0}')", value)); 
+				// The value is formatted with the invariant culture, so it is always written with a
+				// dot as the decimal separator.
+				this.CallMethod<string>(string.Format(CultureInfo.InvariantCulture, "set_maxValue('{0}')", value)); 
 			}
 		}
 
@@ -73,11 +74,11 @@ namespace Telerik.WebAii.Controls.Html
 		{
 			get
 			{
-				return double.Parse(this.CallMethod<string>("get_minValue();"));
+				return double.Parse(this.CallMethod<string>("get_minValue();"), CultureInfo.InvariantCulture);
 			}
 			set
 			{
-				this.CallMethod<string>(string.Format("set_minValue('{0}')", value)); 
+				this.CallMethod<string>(string.Format(CultureInfo.InvariantCulture, "set_minValue('{0}')", value)); 
 			}
 		}
 
