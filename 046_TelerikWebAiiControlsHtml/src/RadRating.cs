@@ -216,10 +216,9 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public decimal SelectedValue
         {
-            // Parses using the current culture, while the setter formats with invariant culture;
-            // for example, "2.5" parses differently under a culture that uses a comma as the
-            // decimal separator.
-            get { return decimal.Parse(CallMethod<string>("get_value()")); }
+            // Parses and formats using invariant culture, so a value such as "2.5" reads the
+            // same under a culture that uses a comma as the decimal separator.
+            get { return decimal.Parse(CallMethod<string>("get_value()"), NumberFormatInfo.InvariantInfo); }
             set
             {
                 string script = string.Format("set_value({0})", Convert.ToString(value, NumberFormatInfo.InvariantInfo));
