@@ -24,6 +24,18 @@ namespace Telerik.WebAii.Controls.Html
         {
             InitializeRibbonBarButtonLocator();
         }
+
+        public override IFindExpression LocatorExpression
+        {
+            get
+            {
+                if (this.expressionList == null)
+                {
+                    InitializeRibbonBarButtonLocator();
+                }
+                return this.expressionList;
+            }
+        }
         
         /// <summary>
         /// The element is validated again against this narrower locator after the base assignment.

@@ -162,7 +162,7 @@ namespace Telerik.WebAii.Controls.Html
         }
 
         /// <summary>
-        /// The position is counted among RadRibbonBarButton matches in the container, compared by
+        /// The position is counted among RadRibbonBarItem matches in the container, compared by
         /// absolute tag index. A miss returns 0, which is the same as the first item.
         /// </summary>
         public int ItemIndex
@@ -186,7 +186,7 @@ namespace Telerik.WebAii.Controls.Html
                         containerControl = this.ParentGroup;
                         break;
                 }
-                var items = new List<RadRibbonBarButton>(containerControl.Find.AllControls<RadRibbonBarButton>());
+                var items = new List<RadRibbonBarItem>(containerControl.Find.AllControls<RadRibbonBarItem>());
                 for (int i = 0; i < items.Count; i++)
                 {
                     if (this.BaseElement.AbsoluteTagIndex == items[i].BaseElement.AbsoluteTagIndex)
