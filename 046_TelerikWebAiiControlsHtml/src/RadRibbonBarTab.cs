@@ -78,9 +78,8 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public bool IsSelected
         {
-            // This looks for any descendant list item with rrbSelectedTab under this element, not
-            // the element's own class.
-            get { return this.Find.ByCustom<HtmlListItem>(li => li.CssClass.Contains("rrbSelectedTab")) != null; }
+            // This checks the element's own class for rrbSelectedTab.
+            get { return this.CssClass.Contains("rrbSelectedTab"); }
         }
 
         public int GroupCount
