@@ -251,9 +251,8 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                // bool.ToString() gives "True" or "False", so the page receives the quoted text
-                // 'True' or 'False' rather than a script boolean.
-                CallMethod<string>(String.Format("set_pauseOnMouseOver('{0}')", value));
+                // The value is written as the script boolean literal true or false.
+                CallMethod<string>(String.Format("set_pauseOnMouseOver({0})", value ? "true" : "false"));
             }
         }
         /// <summary>
@@ -267,7 +266,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                CallMethod<string>(String.Format("set_wrapFrames('{0}')", value));
+                CallMethod<string>(String.Format("set_wrapFrames({0})", value ? "true" : "false"));
             }
         }
 
