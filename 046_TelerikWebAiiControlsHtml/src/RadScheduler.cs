@@ -167,7 +167,7 @@ namespace Telerik.WebAii.Controls.Html
                 if (editButtons != null)
                 {
                     //return (save buttons) is inside scheduler    OR    insert buttons is inside scheduler
-                    return saveButtons.Parent<HtmlDiv>().ID == this.ID || insertButtons.Parent<HtmlDiv>().ID == this.ID;
+                    return (saveButtons != null && saveButtons.Parent<HtmlDiv>().ID == this.ID) || (insertButtons != null && insertButtons.Parent<HtmlDiv>().ID == this.ID);
                 }
                 else
                     return AdvancedFormDiv != null || advancedFormModalDiv != null;
