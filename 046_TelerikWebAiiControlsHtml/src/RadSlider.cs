@@ -92,10 +92,9 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public decimal CurrentValue
         {
-            // The client value is parsed with the current culture, while setters write with the
-            // invariant culture; a culture using a decimal comma can therefore read values back
-            // differently.
-            get { return decimal.Parse(CallMethod<string>("get_value()")); }
+            // The client value is parsed with the invariant culture, matching the setters, so
+            // values read back the same under a culture using a decimal comma.
+            get { return decimal.Parse(CallMethod<string>("get_value()"), CultureInfo.InvariantCulture); }
             set
             {
                 // Invariant culture keeps a dot as decimal separator, so 2.5 is sent as
@@ -148,7 +147,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public decimal SelectionStart
         {
-            get { return decimal.Parse(CallMethod<string>("get_selectionStart()")); }
+            get { return decimal.Parse(CallMethod<string>("get_selectionStart()"), CultureInfo.InvariantCulture); }
             set
             {
                 string setStartExpression = String.Format("set_selectionStart({0})", value.ToString(CultureInfo.InvariantCulture));
@@ -161,7 +160,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public decimal SelectionEnd
         {
-            get { return decimal.Parse(CallMethod<string>("get_selectionEnd()")); }
+            get { return decimal.Parse(CallMethod<string>("get_selectionEnd()"), CultureInfo.InvariantCulture); }
             set
             {
                 string setEndExpression = String.Format("set_selectionEnd({0})", value.ToString(CultureInfo.InvariantCulture));
@@ -216,7 +215,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public decimal SmallChange
         {
-            get { return decimal.Parse(CallMethod<string>("get_smallChange()")); }
+            get { return decimal.Parse(CallMethod<string>("get_smallChange()"), CultureInfo.InvariantCulture); }
             set
             {
                 string setSmallChangeExpression = String.Format("set_smallChange({0})", value.ToString(CultureInfo.InvariantCulture));
@@ -229,7 +228,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public decimal LargeChange
         {
-            get { return decimal.Parse(CallMethod<string>("get_largeChange()")); }
+            get { return decimal.Parse(CallMethod<string>("get_largeChange()"), CultureInfo.InvariantCulture); }
             set
             {
                 string setLargeChangeExpression = String.Format("set_largeChange({0})", value.ToString(CultureInfo.InvariantCulture));
@@ -242,7 +241,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public decimal MinimumValue
         {
-            get { return decimal.Parse(CallMethod<string>("get_minimumValue()")); }
+            get { return decimal.Parse(CallMethod<string>("get_minimumValue()"), CultureInfo.InvariantCulture); }
             set
             {
                 string setMinimumValueExpression = String.Format("set_minimumValue({0})", value.ToString(CultureInfo.InvariantCulture));
@@ -255,7 +254,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public decimal MaximumValue
         {
-            get { return decimal.Parse(CallMethod<string>("get_maximumValue()")); }
+            get { return decimal.Parse(CallMethod<string>("get_maximumValue()"), CultureInfo.InvariantCulture); }
             set
             {
                 string setMaximumValueExpression = String.Format("set_maximumValue({0})", value.ToString(CultureInfo.InvariantCulture));
