@@ -54,9 +54,9 @@ namespace Telerik.WebAii.Controls.Html
         public bool ClickToOpen
         {
             get { return CallMethod<bool>("get_clickToOpen()"); }
-            // The bool is formatted as "True"/"False" inside quotes, so the script receives a
-            // string rather than a boolean literal.
-            set { string command = string.Format("set_clickToOpen('{0}')", value); CallMethod<string>(command); }
+            // The bool is written as an unquoted lowercase literal, so the script receives a
+            // boolean rather than a string.
+            set { string command = string.Format("set_clickToOpen({0})", value ? "true" : "false"); CallMethod<string>(command); }
         }
 
         public SplitterSlideDirection SlideDirection
