@@ -257,9 +257,8 @@ namespace Telerik.WebAii.Controls.Html
                 string id;
                 if (IsMultiPageEnabled(out id))
                 {
-                    // The bool is formatted by String.Format as "True" or "False" and passed as a
-                    // quoted string, not a script boolean.
-                    string script = string.Format("$find('{0}').set_visible('{1}')", id, value);
+                    // The bool is lowered to "true" or "false" and passed as a script boolean.
+                    string script = string.Format("$find('{0}').set_visible({1})", id, value.ToString().ToLower(CultureInfo.InvariantCulture));
                     this.OwnerBrowser.Actions.InvokeScript(script);
                 }
             }
@@ -754,9 +753,8 @@ namespace Telerik.WebAii.Controls.Html
                 // The image URL is not sent for content-template or text tiles.
                 if (!this.Type.Equals(TileType.RadContentTemplateTile) && !this.Type.Equals(TileType.RadTextTile))
                 {
-                    // The URL is lower-cased before it is sent, so mixed-case paths reach the
-                    // client changed.
-                    string methodCall = String.Format("set_imageUrl('{0}')", value.ToString().ToLower(CultureInfo.CurrentCulture));
+                    // The URL is sent as given.
+                    string methodCall = String.Format("set_imageUrl('{0}')", value);
                     this.CallMethod<string>(methodCall);
                 }
             }
@@ -802,9 +800,8 @@ namespace Telerik.WebAii.Controls.Html
                 // setter does nothing.
                 if (this.Type == TileType.RadImageAndTextTile || this.Type == TileType.RadTextTile)
                 {
-                    // The text is lower-cased and wrapped in single quotes, so a value containing
-                    // a quote breaks the script.
-                    string methodCall = String.Format("set_text('{0}')", value.ToString().ToLower(CultureInfo.CurrentCulture));
+                    // The text is wrapped in single quotes, with backslashes and quotes escaped.
+                    string methodCall = String.Format("set_text('{0}')", value.Replace("\\", "\\\\").Replace("'", "\\'"));
                     this.CallMethod<bool>(methodCall);
                 }
             }
@@ -822,7 +819,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                string methodCall = String.Format("set_navigateUrl('{0}')", value.ToString().ToLower(CultureInfo.CurrentCulture));
+                string methodCall = String.Format("set_navigateUrl('{0}')", value);
                 this.CallMethod<bool>(methodCall);
             }
         }
@@ -873,7 +870,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                string methodCall = String.Format("set_id('{0}')", value.ToString().ToLower(CultureInfo.CurrentCulture));
+                string methodCall = String.Format("set_id('{0}')", value);
                 this.CallMethod<bool>(methodCall);
             }
         }
@@ -1339,7 +1336,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                string methodCall = String.Format("set_height({0})", value.ToString().ToLower(CultureInfo.CurrentCulture));
+                string methodCall = String.Format("set_height('{0}')", value.ToString().ToLower(CultureInfo.CurrentCulture));
                 this.CallMethod<string>(methodCall);
             }
         }
