@@ -125,14 +125,14 @@ namespace Telerik.WebAii.Controls.Html
         public bool Enabled
         {
             get { return CallMethod<bool>("get_enabled()"); }
-            // The bool is sent quoted as 'True'/'False', a string, not a boolean literal.
-            set { CallMethod<bool>(string.Format("set_enabled('{0}')", value)); }
+            // The bool is sent as a boolean literal.
+            set { CallMethod<bool>(string.Format("set_enabled({0})", value ? "true" : "false")); }
         }
 
         public bool Selected
         {
             get { return CallMethod<bool>("get_selected()"); }
-            set { CallMethod<bool>(string.Format("set_selected('{0}')", value)); }
+            set { CallMethod<bool>(string.Format("set_selected({0})", value ? "true" : "false")); }
         }
 
         public bool Visible
@@ -443,8 +443,8 @@ namespace Telerik.WebAii.Controls.Html
                 if (!IsMultiPageEnabled(out id))
                     return;
 
-                // The bool is sent quoted, as a string.
-                string setVisibilityCommand = string.Format("$find('{0}').set_visible('{1}')", id, value);
+                // The bool is sent as a boolean literal.
+                string setVisibilityCommand = string.Format("$find('{0}').set_visible({1})", id, value ? "true" : "false");
                 this.OwnerBrowser.Actions.InvokeScript(setVisibilityCommand);
             }
         }
