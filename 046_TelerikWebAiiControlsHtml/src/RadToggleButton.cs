@@ -73,9 +73,8 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public string ImageUrl
         {
-            // Calls the same client method as SelectedToggleStateText, so the returned value is
-            // the state's text.
-            get { return CallMethod<string>("get_selectedToggleState().get_text()"); }
+            // Reads the image url of the selected toggle state.
+            get { return CallMethod<string>("get_selectedToggleState().get_imageUrl()"); }
         }
 
         /// <summary>
