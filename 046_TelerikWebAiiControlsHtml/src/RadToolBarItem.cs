@@ -124,7 +124,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                CallMethod<bool>(string.Format("set_enabled('{0}')", value));
+                CallMethod<bool>(string.Format("set_enabled({0})", value ? "true" : "false"));
             }
         }
 
