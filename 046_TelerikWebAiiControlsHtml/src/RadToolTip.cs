@@ -69,10 +69,9 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                // The client locator resolves to the tooltip that is currently shown on the page,
-                // not to this instance by ID. CallMethod calls can therefore act on another
-                // tooltip if several are open.
-                return "Telerik.Web.UI.RadToolTip.getCurrent()";
+                // The client locator resolves to this instance by the ID that AssignElement derives;
+                // a tooltip without one resolves to the tooltip that is currently shown.
+                return string.IsNullOrEmpty(toolTipID) ? "Telerik.Web.UI.RadToolTip.getCurrent()" : string.Format("$find('{0}')", toolTipID);
             }
         }
 
@@ -119,9 +118,8 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                // The bool is formatted as 'True' or 'False', a non-empty string. The client
-                // receives a string, not a boolean.
-                string script = string.Format("set_modal('{0}')", value);
+                // The bool is sent as a JavaScript boolean literal.
+                string script = string.Format("set_modal({0})", value ? "true" : "false");
                 CallMethod<string>(script);
             }
         }
@@ -137,7 +135,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                string script = string.Format("set_showCallout('{0}')", value);
+                string script = string.Format("set_showCallout({0})", value ? "true" : "false");
                 CallMethod<string>(script);
             }
         }
@@ -153,7 +151,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                string script = string.Format("set_mouseTrailing('{0}')", value);
+                string script = string.Format("set_mouseTrailing({0})", value ? "true" : "false");
                 CallMethod<string>(script);
             }
         }
@@ -169,7 +167,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                // Numeric setters send the number unquoted. Text and bool setters wrap the value
+                // Numeric setters send the number unquoted. Text setters wrap the value
                 // in single quotes, so a value containing a quote breaks the script.
                 string script = string.Format("set_showDelay({0})", value);
                 CallMethod<string>(script);
