@@ -159,10 +159,9 @@ namespace Telerik.WebAii.Controls.Html
 		public Boolean Expanded
 		{
 			get { return CallMethod<Boolean>("get_expanded()"); }
-			// The boolean is formatted with .NET casing and quoted, so the script receives the
-			// string 'True' or 'False' and not a script boolean. The other boolean setters build
-			// the same form.
-			set { CallMethod<Boolean>(String.Format("set_expanded('{0}')", value)); }
+			// The boolean is written as an unquoted lowercase literal, so the script receives
+			// a script boolean. The other boolean setters build the same form.
+			set { CallMethod<Boolean>(String.Format("set_expanded({0})", value ? "true" : "false")); }
 		}
 
 		/// <summary>
@@ -181,7 +180,7 @@ namespace Telerik.WebAii.Controls.Html
 		public Boolean Selected
 		{
 			get { return CallMethod<Boolean>("get_selected()"); }
-			set { CallMethod<Boolean>(String.Format("set_selected('{0}')", value)); }
+			set { CallMethod<Boolean>(String.Format("set_selected({0})", value ? "true" : "false")); }
 		}
 
 		/// <summary>
@@ -200,7 +199,7 @@ namespace Telerik.WebAii.Controls.Html
 		public Boolean Enabled
 		{
 			get { return CallMethod<Boolean>("get_enabled()"); }
-			set { CallMethod<Boolean>(String.Format("set_enabled('{0}')", value)); }
+			set { CallMethod<Boolean>(String.Format("set_enabled({0})", value ? "true" : "false")); }
 		}
 
 		/// <summary>
@@ -219,7 +218,7 @@ namespace Telerik.WebAii.Controls.Html
 		public Boolean Checked
 		{
 			get { return CallMethod<Boolean>("get_checked()"); }
-			set { CallMethod<Boolean>(String.Format("set_checked('{0}')", value)); }
+			set { CallMethod<Boolean>(String.Format("set_checked({0})", value ? "true" : "false")); }
 		}
 
 		/// <summary>
@@ -582,7 +581,7 @@ namespace Telerik.WebAii.Controls.Html
 		public Boolean PostBack
 		{
 			get { return CallMethod<Boolean>("get_postBack()"); }
-			set { CallMethod<Boolean>(String.Format("set_postBack('{0}')", value)); }
+			set { CallMethod<Boolean>(String.Format("set_postBack({0})", value ? "true" : "false")); }
 		}
 
 		/// <summary>
