@@ -102,7 +102,7 @@ namespace Telerik.WebAii.Controls.Html
 		public Boolean Enabled
 		{
 			get { return CallMethod<Boolean>("get_enabled()"); }
-			set { CallMethod<Boolean>(String.Format("set_enabled('{0}')", value)); }
+			set { CallMethod<Boolean>(String.Format("set_enabled({0})", value ? "true" : "false")); }
 		}
 
 		/// <summary>
@@ -216,7 +216,7 @@ namespace Telerik.WebAii.Controls.Html
 		public Boolean AllowedNodeEditing
 		{
 			get { return CallMethod<Boolean>("get_allowNodeEditing()"); }
-			set { CallMethod<Boolean>(String.Format("set_allowNodeEditing('{0}')", value)); }
+			set { CallMethod<Boolean>(String.Format("set_allowNodeEditing({0})", value ? "true" : "false")); }
 		}
 		#endregion
 
