@@ -437,8 +437,8 @@ namespace Telerik.WebAii.Controls.Html
         public RadWizardStep ActiveStep
         {
             get { return this.CallMethod<RadWizardStep>("get_activeWizardStep()"); }
-            // The step is formatted with ToString and passed as a quoted string.
-            set { this.CallMethod<RadWizardStep>(string.Format("set_activeWizardStep('{0}')", value)); }
+            // The step is passed as its client-side object, reached through its ClientSideLocator.
+            set { this.CallMethod<RadWizardStep>(string.Format("set_activeWizardStep({0})", value.ClientSideLocator)); }
         }
 
 
@@ -714,9 +714,8 @@ namespace Telerik.WebAii.Controls.Html
         public bool Enabled
         {
             get { return CallMethod<bool>("get_enabled()"); }
-            // The bool's ToString gives "True" or "False", so the script receives a quoted string
-            // rather than a script boolean.
-            set { CallMethod<bool>(string.Format("set_enabled('{0}')", value)); }
+            // The value is written as a script boolean literal, true or false.
+            set { CallMethod<bool>(string.Format("set_enabled({0})", value ? "true" : "false")); }
         }
 
 
@@ -727,7 +726,7 @@ namespace Telerik.WebAii.Controls.Html
         public bool AllowReturn
         {
             get { return CallMethod<bool>("get_allowReturn()"); }
-            set { CallMethod<bool>(string.Format("set_allowReturn('{0}')", value)); }
+            set { CallMethod<bool>(string.Format("set_allowReturn({0})", value ? "true" : "false")); }
         }
 
 
@@ -737,7 +736,7 @@ namespace Telerik.WebAii.Controls.Html
         public bool DisplayCancelButton
         {
             get { return CallMethod<bool>("get_displayCancelButton()"); }
-            set { CallMethod<bool>(string.Format("set_displayCancelButton('{0}')", value)); }
+            set { CallMethod<bool>(string.Format("set_displayCancelButton({0})", value ? "true" : "false")); }
         }
 
 
@@ -756,8 +755,8 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public bool CausesValidation
         {
-            get { return CallMethod<bool>("get_validationGroup()"); }
-            set { CallMethod<bool>(string.Format("set_validationGroup('{0}')", value)); }
+            get { return CallMethod<bool>("get_causesValidation()"); }
+            set { CallMethod<bool>(string.Format("set_causesValidation({0})", value ? "true" : "false")); }
         }
 
 
