@@ -101,7 +101,7 @@ namespace Telerik.WebAii.Controls.Html
             {
                 // The resource is checked first so that a slot with no resource returns null
                 // instead of failing on get_text().
-                if (!string.IsNullOrEmpty(CallMethod<string>("get_resource")))
+                if (!string.IsNullOrEmpty(CallMethod<string>("get_resource()")))
                     return CallMethod<string>("get_resource().get_text()");
                 return null;
             }
