@@ -161,14 +161,14 @@ namespace Telerik.JustMock.CodeFixes
 
     /// <summary>
     /// Rebuilds the access chain on the mock variable from the identifiers inside nodeToMock,
-    /// ignoring identifiers whose parent is an argument. With names [foo, Bar] and skip 1 the
+    /// ignoring identifiers that lie inside an argument. With names [foo, Bar] and skip 1 the
     /// result is "mockFoo.Bar".
     /// </summary>
     private static ExpressionSyntax MakeMockMemeberAccessExpression(string mockVariableName, ExpressionSyntax nodeToMock, int skip = -1)
     {
       List<IdentifierNameSyntax> names = nodeToMock.DescendantNodes()
         .OfType<IdentifierNameSyntax>()
-        .Where(identifier => identifier.Kind() == SyntaxKind.IdentifierName && identifier.Parent != null && identifier.Parent.Kind() != SyntaxKind.Argument)
+        .Where(identifier => identifier.Kind() == SyntaxKind.IdentifierName && identifier.Parent != null && !identifier.Ancestors().TakeWhile(ancestor => ancestor != nodeToMock).Any(ancestor => ancestor.IsKind(SyntaxKind.Argument)))
         .ToList();
 
       // When there are no more names than the skip count, nothing is skipped.
