@@ -88,14 +88,14 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors.VerificationDescript
 
             if (StepType == AutomationDescriptorType.Verification)
             {
-                // The first argument is false for assert code and true for the wait's lambda body,
-                // so the same comparison is built in both shapes.
+                // The first argument is false for assert code and true for the wait's lambda body;
+                // the wait uses equality because the lambda applies the Is/IsNot sense itself.
                 assertConditionExpr = GenCodeBinaryOperatorExpression(false, propertyName, valueType, value, compareOpType);
                 InvokeMethod("Assert", "IsTrue", assertConditionExpr, FailureMessage);
             }
             else if (StepType == AutomationDescriptorType.Wait)
             {
-                assertConditionExpr = GenCodeBinaryOperatorExpression(true, propertyName, valueType, value, compareOpType);
+                assertConditionExpr = GenCodeBinaryOperatorExpression(true, propertyName, valueType, value, CodeBinaryOperatorType.IdentityEquality);
                 InvokeWaitMethod(ControlName, controlType, Timeout, CheckInterval, assertConditionExpr);
             }
         }
