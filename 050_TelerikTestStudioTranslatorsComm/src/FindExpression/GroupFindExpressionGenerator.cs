@@ -60,10 +60,11 @@ namespace Telerik.TestStudio.Translators.Common.FindExpression
             findExp.Initialize(leafClauses);
 
             // Counts the host-wide matches that come before this element. The element is found
-            // again by comparing TagNameIndex, so the count becomes its GroupIndex.
+            // again by comparing TagName and TagNameIndex, so the count becomes its GroupIndex.
             foreach (var foundElement in element.Host.LocateAllInHost(leafClauses))
             {
-                if (((Element)foundElement).TagNameIndex != element.TagNameIndex)
+                if (((Element)foundElement).TagNameIndex != element.TagNameIndex
+                    || !string.Equals(((Element)foundElement).TagName, element.TagName, StringComparison.OrdinalIgnoreCase))
                 {
                     rootMatchingElementIndex++;
                 }
@@ -131,14 +132,15 @@ namespace Telerik.TestStudio.Translators.Common.FindExpression
         /// <summary>
         /// This is a depth-first search over the candidate matches of each group. It records the
         /// index of a match only when the deeper groups end exactly on the element, and it relies
-        /// on TagNameIndex to identify the same element.
+        /// on TagName and TagNameIndex to identify the same element.
         /// </summary>
         private static bool FindInSubTree(HtmlTreeCrawler crawler, Element element, Element searchRoot, string[][] clauseGroups, int clauseIndex, ref int[] clauseGroupIndexes, ref Element[] clauseGroupElements)
         {
             // Once every group has been used, the path is correct only if the last match is the
             // element itself.
             if (clauseIndex >= clauseGroups.Length)
-                return element.TagNameIndex == searchRoot.TagNameIndex;
+                return element.TagNameIndex == searchRoot.TagNameIndex
+                    && string.Equals(searchRoot.TagName, element.TagName, StringComparison.OrdinalIgnoreCase);
 
             var currentGroup = clauseGroups.ElementAtOrDefault(clauseIndex);
             if (currentGroup == null || currentGroup.Length == 0)
