@@ -52,6 +52,7 @@ namespace Telerik.Charting
                 {
                     this.gapLength = value;
                     this.barWidth = null;
+                    this.MarkAllPlotInfosAsInvalid();
                     this.ScheduleUpdate();
                 }
             }
