@@ -183,7 +183,11 @@ namespace Telerik.Charting
             List<Axis3DType> axisTypes;
             if (this.relevantDataPointPropertyNames.TryGetValue(e.PropertyName, out axisTypes))
             {
-                this.MarkSomePlotInfosAsInvalid();
+                foreach (Axis3DType axisType in axisTypes)
+                {
+                    this.MarkAllPlotInfosAsInvalid(axisType);
+                }
+
                 if (this.chart != null)
                 {
                     this.chart.MessageDispatcher.DispatchMessage(new Chart3DDispatcherMessage("DataPointPropertyChanged", axisTypes));
