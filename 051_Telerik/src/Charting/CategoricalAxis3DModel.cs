@@ -203,7 +203,7 @@ namespace Telerik.Charting
 
 		private double ComputeRelativePositionForTick(int categoryIndex, int categoriesCount)
 		{
-			if (categoriesCount == 1)
+			if (categoriesCount == 1 && this.PlotMode != AxisPlotMode.BetweenTicks)
 			{
 				return 0.5;
 			}
