@@ -79,6 +79,7 @@ namespace Telerik.Charting
                 if (this.tickOrigin != value)
                 {
                     this.tickOrigin = value;
+                    this.tickPositionsCache.Clear();
                     this.ScheduleUpdate();
                 }
             }
