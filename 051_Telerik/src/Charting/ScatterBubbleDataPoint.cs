@@ -43,9 +43,9 @@ namespace Telerik.Charting
                 this.bubbleSize = (double?)e.NewValue;
             }
             base.OnPropertyChanged(e);
-            // Recomputed after the base handler; the point is empty only when both the Y value and
-            // the bubble size are empty.
-            this.isEmpty = CheckIsEmpty(this.YValue) && CheckIsEmpty(this.bubbleSize);
+            // Recomputed after the base handler; the point is empty when either the Y value or
+            // the bubble size is empty.
+            this.isEmpty = CheckIsEmpty(this.YValue) || CheckIsEmpty(this.bubbleSize);
         }
 
         internal override object GetTooltipValue()
