@@ -108,7 +108,7 @@ namespace Telerik.Charting
             // Width and height are swapped, matching GetDesiredSize, which adds the title's height
             // to the axis width.
             owner.title.Arrange(
-                new RadRect(titleX, availableRect.Y + (availableRect.Height - owner.title.desiredSize.Height) / 2,
+                new RadRect(titleX, availableRect.Y + (availableRect.Height - owner.title.desiredSize.Width) / 2,
                     owner.title.desiredSize.Height, owner.title.desiredSize.Width), true);
             // Scales to the zoomed height and rounds to whole pixels. Example: 200 * 1.5 = 300,
             // and 101.3 becomes 101.
