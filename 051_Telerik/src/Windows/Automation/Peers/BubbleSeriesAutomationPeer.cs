@@ -102,9 +102,22 @@ namespace Telerik.Windows.Automation.Peers
         internal override void ClearSelection()
         {
             CategoricalSeries series = this.OwningSeries as CategoricalSeries;
-            foreach (Telerik.Charting.DataPoint point in series.DataPoints)
+            if (series != null)
             {
-                point.IsSelected = false;
+                foreach (Telerik.Charting.DataPoint point in series.DataPoints)
+                {
+                    point.IsSelected = false;
+                }
+                return;
+            }
+
+            ScatterBubbleSeries scatterSeries = this.OwningSeries as ScatterBubbleSeries;
+            if (scatterSeries != null)
+            {
+                foreach (Telerik.Charting.DataPoint point in scatterSeries.DataPoints)
+                {
+                    point.IsSelected = false;
+                }
             }
         }
 
