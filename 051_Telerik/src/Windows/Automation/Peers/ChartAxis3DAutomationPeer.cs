@@ -52,15 +52,15 @@ namespace Telerik.Windows.Automation.Peers
         /// <inheritdoc />
         protected sealed override string GetItemStatusCore()
         {
-            if (AutomationManager.AutomationMode == AutomationMode.Full)
+            if (AutomationManager.AutomationMode == AutomationMode.Advanced || AutomationManager.AutomationMode == AutomationMode.Full)
             {
-                // In full automation mode the item status carries the serialized property list, so
+                // In advanced or full mode the item status carries the serialized property list, so
                 // UI automation tools can read axis settings without other patterns.
                 List<PropertyValuePair> kvps = GetCustomPropertyValuesCore();
                 return kvps.Serialize();
             }
 
-            // Outside full mode the default item status is reported and no properties are
+            // Outside these modes the default item status is reported and no properties are
             // gathered.
             return base.GetItemStatusCore();
         }
