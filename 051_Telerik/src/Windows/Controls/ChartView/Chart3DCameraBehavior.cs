@@ -505,9 +505,9 @@ namespace Telerik.Windows.Controls.ChartView
                 IsAnyKeyCombinationSatisfied(this.dragToRotateKeyCombinations) :
                 e.ChangedButton == MouseButton.Left;
 
-            // Capture is requested only when nothing holds the mouse. If capture is refused,
-            // rotation does not start.
-            shouldStartRotate = shouldStartRotate && (Mouse.Captured != null || renderSurface.CaptureMouse());
+            // Capture is requested unless the render surface already holds the mouse. If capture
+            // is refused, rotation does not start.
+            shouldStartRotate = shouldStartRotate && (Mouse.Captured == renderSurface || renderSurface.CaptureMouse());
             return shouldStartRotate;
         }
 
@@ -592,7 +592,7 @@ namespace Telerik.Windows.Controls.ChartView
             // With a modifier key held the wheel changes the field of view. When the field of view
             // is already at its 30 or 100 limit and does not change, the wheel falls through to
             // change the distance instead.
-            if (this.ShouldUpdateFieldOfView() && !this.UpdateFieldOfView(-e.Delta))
+            if (this.ShouldUpdateFieldOfView() && this.UpdateFieldOfView(-e.Delta))
             {
                 return;
             }
