@@ -225,8 +225,8 @@ namespace Telerik.Windows.Controls.ChartView
 
             if (source != null)
             {
-                // Enumerates the old source again. Items that no longer belong to it stay hooked.
-                foreach (var item in source)
+                // Unhooks the items the bindings hold, including items already gone from the source.
+                foreach (var item in this.bindings.Select(b => b.DataItem))
                 {
                     this.UnhookPropertyChanged(item);
                 }
