@@ -456,9 +456,9 @@ namespace Telerik.Windows.Controls.ChartView
 					List<int> list = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, i);
 					foreach (int current in list)
 					{
-						if (chartElementPresenter != labelPositionInfos[i].DataPoint.Presenter)
+						if (chartElementPresenter != labelPositionInfos[current].DataPoint.Presenter)
 						{
-							chartElementPresenter = labelPositionInfos[i].DataPoint.Presenter;
+							chartElementPresenter = labelPositionInfos[current].DataPoint.Presenter;
 							flag = ChartSmartLabelsStrategy.SupportsLabelsSwapping(chartElementPresenter);
 						}
 						if (i != current && flag)
