@@ -404,13 +404,13 @@ namespace Telerik.Windows.Controls.ChartView
         }
 
         /// <summary>
-        /// Both this method and its inner generators are endless. The outer loop only restarts an
-        /// inner loop that already never ends, so the order is left, right, then widening vertical
-        /// steps from -2 * step.
+        /// Both this method and its inner generators stop after MaxDistance + 2 passes. The outer
+        /// loop only repeats the inner slots, which the caller skips, so the order is left, right,
+        /// then widening vertical steps from -2 * step.
         /// </summary>
         private static IEnumerable<RadRect> GetDefaultSeriesSmartSlots(RadRect pointMark, RadRect label, bool isSeriesVertical)
         {
-            for (var multplier = -2; multplier < int.MaxValue; multplier++)
+            for (var multplier = -2; multplier < MaxDistance; multplier++)
             {
                 if (isSeriesVertical)
                 {
@@ -431,7 +431,7 @@ namespace Telerik.Windows.Controls.ChartView
 
         private static IEnumerable<RadRect> GetSlotsForDefaultVerticalSeries(RadRect pointMark, RadRect label)
         {
-            for (var multplier = -2; multplier < int.MaxValue; multplier++)
+            for (var multplier = -2; multplier < MaxDistance; multplier++)
             {
                 var pointLabelDistance = ChartSmartLabelsStrategy.GetSmartStep(pointMark, label);
                 var smartStep = pointLabelDistance * multplier;
@@ -444,7 +444,7 @@ namespace Telerik.Windows.Controls.ChartView
 
         private static IEnumerable<RadRect> GetSlotsForDefaultHorizontalSeries(RadRect pointMark, RadRect label)
         {
-            for (var multplier = -2; multplier < int.MaxValue; multplier++)
+            for (var multplier = -2; multplier < MaxDistance; multplier++)
             {
                 var pointLabelDistance = ChartSmartLabelsStrategy.GetSmartStep(pointMark, label);
                 var smartStep = pointLabelDistance * multplier;
@@ -455,14 +455,14 @@ namespace Telerik.Windows.Controls.ChartView
         }
 
         /// <summary>
-        /// An endless generator. Each pass re-yields the preferred slots, then slots above and
-        /// below the last preferred one, then slots to the side shifted by multiplier * gap. The
-        /// consumer must break or fail through Align; repeated rects are skipped by the caller's
-        /// set.
+        /// A generator of MaxDistance + 2 passes. Each pass re-yields the preferred slots, then
+        /// slots above and below the last preferred one, then slots to the side shifted by
+        /// multiplier * gap. The consumer stops at the first slot that fits; repeated rects are
+        /// skipped by the caller's set.
         /// </summary>
         private static IEnumerable<RadRect> GetLineSeriesSmartSlots(RadRect pointMark, RadRect label, int pointIndex, ConnectorDirection[] connectorDirections, bool isVerticalSeries)
         {
-            for (var multiplier = -2; multiplier < int.MaxValue; multiplier++)
+            for (var multiplier = -2; multiplier < MaxDistance; multiplier++)
             {
                 var preferredSlots = GetPreferredSlotsForLineSeries(pointMark, label, pointIndex, isVerticalSeries, connectorDirections);
                 foreach (var preferredSlot in preferredSlots)
@@ -475,8 +475,8 @@ namespace Telerik.Windows.Controls.ChartView
                 // walks the side slots right to left.
                 double stepX = multiplier * gap; // stepX is the x-coordinate of the left upper point of the slot relative to the left upper point of the point.
                 double stepY = label.Height + 2 * gap;
-                // Last() re-enumerates preferredSlots. This is finite only for the non-Smile/Frown
-                // directions, because the smile generator never ends.
+                // Last() re-enumerates preferredSlots, which is finite for every direction, as the
+                // smile generator also stops after MaxDistance + 2 passes.
                 yield return Shift(preferredSlots.Last(), 0, -stepY);
                 yield return Shift(preferredSlots.Last(), 0, stepY);
                 yield return Shift(label, -stepX + pointMark.Width + gap, gap);
@@ -488,7 +488,7 @@ namespace Telerik.Windows.Controls.ChartView
         /// Yields the two best slots for the point's direction, best first. For horizontal series,
         /// Left and Right are handled in the opposite order from vertical series, so the same
         /// direction value lands on the opposite side. Smile and Frown both go to the smile
-        /// generator, which loops without end, so the caller must stop enumerating.
+        /// generator, which stops after MaxDistance + 2 passes.
         /// </summary>
         private static IEnumerable<RadRect> GetPreferredSlotsForLineSeries(RadRect pointMark, RadRect label, int pointIndex, bool isVerticalSeries, ConnectorDirection[] connectorDirections)
         {
@@ -593,7 +593,7 @@ namespace Telerik.Windows.Controls.ChartView
         /// </summary>
         private static IEnumerable<RadRect> GetSmileSlotsForVerticalLineSeries(RadRect pointMark, RadRect label, ConnectorDirection direction)
         {
-            for (var multiplier = -2; multiplier < int.MaxValue; multiplier++)
+            for (var multiplier = -2; multiplier < MaxDistance; multiplier++)
             {
                 var preferredSlots = direction == ConnectorDirection.Smile ?
                                         GetSmileRisingPreferredSlots(pointMark, label) :
