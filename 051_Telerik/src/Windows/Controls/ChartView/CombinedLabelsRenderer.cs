@@ -202,8 +202,8 @@ namespace Telerik.Windows.Controls.ChartView
         }
 
         /// <summary>
-        /// Called with no RenderSurface, InitializeRenderers creates nothing, and the else branch
-        /// then dereferences a null textBlockRenderer.
+        /// Called with no RenderSurface, InitializeRenderers creates nothing, and an empty size
+        /// is returned.
         /// </summary>
         internal RadSize Measure(ILabelModel3D label)
         {
@@ -213,11 +213,13 @@ namespace Telerik.Windows.Controls.ChartView
             {
                 return this.contentPresenterRenderer.Measure(label);
             }
-            else
+            else if (this.textBlockRenderer != null)
             {
                 RadSize textBlockSize = this.textBlockRenderer.Measure(label);
                 return textBlockSize;
             }
+
+            return new RadSize();
         }
 
         /// <summary>
