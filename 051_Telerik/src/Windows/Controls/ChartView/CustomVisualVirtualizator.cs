@@ -67,11 +67,12 @@ namespace Telerik.Windows.Controls.ChartView
                 if (!this.customVisualsAddedDuringCurrentRender.Contains(customVisual))
                 {
                     customVisualsToRemove.Add(customVisual);
+                    this.addedCustomVisualsSet.Remove(customVisual);
                 }
             }
 
-            // The removed visuals stay in addedCustomVisualsSet, so re-adding one later will not
-            // reach the viewport again.
+            // The removed visuals are also dropped from addedCustomVisualsSet, so re-adding one
+            // later reaches the viewport again.
             this.renderer.owner.chart.viewportManager.Remove(customVisualsToRemove);
         }
     }
