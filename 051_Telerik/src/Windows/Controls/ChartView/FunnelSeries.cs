@@ -264,6 +264,11 @@ namespace Telerik.Windows.Controls.ChartView
                     }
                 }
             }
+
+            for (int i = connectorsCount; i < this.labelConnectorPaths.Count; i++)
+            {
+                this.labelConnectorPaths[i].Visibility = Visibility.Collapsed;
+            }
         }
 
         internal override void UpdateLabelConnectors()
