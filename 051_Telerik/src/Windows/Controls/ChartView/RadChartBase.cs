@@ -1524,9 +1524,9 @@ namespace Telerik.Windows.Controls.ChartView
                 var targetSeries = series as PointTemplateSeries;
                 if (targetSeries == null)
                 {
-                    // The loop stops at the first series that is not a PointTemplateSeries, so no
-                    // render targets are invalidated for the series after it.
-                    return;
+                    // Series that are not a PointTemplateSeries have no shared render target and
+                    // are skipped.
+                    continue;
                 }
 
                 renderTargets.Add(targetSeries.sharedRenderTarget);
