@@ -86,7 +86,7 @@ namespace Telerik.Windows.Controls.ChartView
             ScatterBubbleDataPoint p = (ScatterBubbleDataPoint)point;
             if (values.Length > 2)
             {
-                p.BubbleSize = values[2].Value;
+                p.BubbleSize = values[2];
             }
         }
     }
