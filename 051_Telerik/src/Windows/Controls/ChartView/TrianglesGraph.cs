@@ -280,8 +280,8 @@ namespace Telerik.Windows.Controls.ChartView
             //So that if we have new entry for the key in further mapping it doesn't contain these ones
             bool flipedTrianglesHaveSameParent = this.TryFindCommonParent(firstBeforeFlip, secondBeforeFlip, out Triangle firstPreviousBranchParent, out Triangle secondPreviousBranchParent, out Triangle commonParent);
 
-            // The old triangles must already have parents; a root triangle has no childToParent
-            // entry and would throw here.
+            // An old triangle without a childToParent entry is a root and is dropped from the
+            // root set instead.
             this.RemoveLeafTriangle(firstBeforeFlip);
             this.RemoveLeafTriangle(secondBeforeFlip);
 
@@ -545,8 +545,12 @@ namespace Telerik.Windows.Controls.ChartView
 
         private void RemoveLeafTriangle(Triangle triangle)
         {
-            // This throws when the triangle has no parent entry.
-            Triangle parentTriangle = this.childToParent[triangle];
+            // A triangle with no parent entry is a root and leaves the root set.
+            if (!this.childToParent.TryGetValue(triangle, out Triangle parentTriangle))
+            {
+                this.rootTriangles.Remove(triangle);
+                return;
+            }
             HashSet<Triangle> siblings = this.parentToChildren[parentTriangle];
 
             this.childToParent.Remove(triangle);
