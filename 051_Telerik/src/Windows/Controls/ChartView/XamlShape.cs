@@ -362,8 +362,8 @@ namespace Telerik.Windows.Controls.ChartView
         {
             OhlcShape stick = this.xamlShape as OhlcShape;
 
-            // Rebuilds only when the slot moved or Open/Close changed since the last build,
-            // skipping redundant geometry work on every arrange.
+            // Rebuilds only when the slot moved, the point was replaced or Open/Close changed since
+            // the last build, skipping redundant geometry work on every arrange.
             if (stick != null && this.shouldUpdateGeometry)
             {
                 this.UpdateGeometry(stick);
@@ -409,6 +409,7 @@ namespace Telerik.Windows.Controls.ChartView
             // still keeps the original point.
             ohlc.DataPoint = newDataPoint as OhlcDataPoint;
             ohlc.Tag = newDataPoint;
+            this.shouldUpdateGeometry = true;
         }
 
         private void OnDataPointPropertyChanged(object sender, PropertyChangedEventArgs e)
