@@ -605,17 +605,23 @@ namespace Telerik.Windows.Controls
 	    }
 
 	    /// <summary>
-	    /// No matching re-coerce of the start is needed here, because CoerceZoomRange changes the
-	    /// start only when the window is pinned against 1.
+	    /// CoerceZoomRange can move the start when the window is pinned against 1, so the start
+	    /// property is then coerced again.
 	    /// </summary>
 	    private static object CoerceHorizontalZoomRangeEnd(DependencyObject target, object value)
 	    {
 	        RadCartesianChart chart = (RadCartesianChart)target;
 
 	        chart.desiredHorizontalZoomRangeEnd = (double)value;
+	        double oldRangeStart = chart.actualHorizontalZoomRangeStart;
 	        chart.actualHorizontalZoomRangeStart = chart.desiredHorizontalZoomRangeStart;
 	        chart.actualHorizontalZoomRangeEnd = chart.desiredHorizontalZoomRangeEnd;
 	        CoerceZoomRange(ref chart.actualHorizontalZoomRangeStart, ref chart.actualHorizontalZoomRangeEnd, chart.minZoomCache.Width, chart.maxZoomCache.Width);
+
+	        if (oldRangeStart != chart.actualHorizontalZoomRangeStart)
+	        {
+	            chart.CoerceValue(HorizontalZoomRangeStartProperty);
+	        }
 
 	        return chart.actualHorizontalZoomRangeEnd;
 	    }
@@ -659,9 +665,15 @@ namespace Telerik.Windows.Controls
 	        RadCartesianChart chart = (RadCartesianChart)target;
 
 	        chart.desiredVerticalZoomRangeEnd = (double)value;
+	        double oldRangeStart = chart.actualVerticalZoomRangeStart;
 	        chart.actualVerticalZoomRangeStart = chart.desiredVerticalZoomRangeStart;
 	        chart.actualVerticalZoomRangeEnd = chart.desiredVerticalZoomRangeEnd;
 	        CoerceZoomRange(ref chart.actualVerticalZoomRangeStart, ref chart.actualVerticalZoomRangeEnd, chart.minZoomCache.Height, chart.maxZoomCache.Height);
+
+	        if (oldRangeStart != chart.actualVerticalZoomRangeStart)
+	        {
+	            chart.CoerceValue(VerticalZoomRangeStartProperty);
+	        }
 
 	        return chart.actualVerticalZoomRangeEnd;
 	    }
