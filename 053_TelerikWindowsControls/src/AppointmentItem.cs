@@ -659,6 +659,11 @@ namespace Telerik.Windows.Controls
         private static void OnIsSelectedPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             UpdateVisualState(d as AppointmentItem);
+            var appItem = d as AppointmentItem;
+            if (appItem != null)
+            {
+                appItem.OnIsSelectedChanged();
+            }
         }
 
         /// <summary>
