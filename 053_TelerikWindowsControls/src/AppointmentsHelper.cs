@@ -404,11 +404,13 @@ namespace Telerik.Windows.Controls
             #endregion
 
             #region recurring
-            // Each repetition is taken as the whole's span shifted by i days, checked up to
-            // MaxOccurrences times.
-            for (int i = 0; i < whole.RecurrencePattern.MaxOccurrences; i++)
+            // Each repetition produced by the pattern near the part is taken as the whole's span
+            // moved to that occurrence start.
+            TimeSpan duration = whole.End - whole.Start;
+            DateTime from = part.Start.Ticks > duration.Ticks ? part.Start - duration : DateTime.MinValue;
+            foreach (DateTime start in whole.RecurrencePattern.GetOccurrences(whole.Start, from, part.End))
             {
-                if (part.IntersectsWith(new DateSpan(whole.Start.AddDays(i), whole.End.AddDays(i))))
+                if (part.IntersectsWith(new DateSpan(start, start + duration)))
                 {
                     return true;
                 }
