@@ -305,7 +305,12 @@ namespace Telerik.Windows.Controls
                     }
                     else
                     {
-                        return this.IndexTree.GetValue(rightIndex);
+                        var end2 = this.IndexTree.GetValue(rightIndex);
+                        if (isEndDateInCollection)
+                        {
+                            end2 += this.IndexTree[rightIndex];
+                        }
+                        return end2;
                     }
                 }
             }
