@@ -17,9 +17,8 @@ namespace Telerik.Windows.Controls
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // Any true value returns the InputMode passed as the parameter, and every other value
-            // returns DateTimePicker. A null parameter also takes the first branch and then fails
-            // on the cast.
-            return (parameter == null || value is bool && (bool)value) ? (InputMode)parameter : InputMode.DateTimePicker;
+            // returns DateTimePicker. A null parameter also returns DateTimePicker.
+            return (parameter != null && value is bool && (bool)value) ? (InputMode)parameter : InputMode.DateTimePicker;
         }
 
         /// <summary>
