@@ -113,9 +113,9 @@ namespace Telerik.Windows.Controls {
                 groupTicksStart = groupTimeSpanStart.Ticks / this.GroupLength.Ticks * this.GroupLength.Ticks + start.Ticks;
                 appointmentAnchorDate = new DateTime(groupTicksStart);
                 appointmentStart = appointmentAnchorDate > start ? appointmentAnchorDate : start;
-                // One tick is added so an occurrence ending exactly on a group boundary still
-                // reaches that group; the end is clamped to the range end.
-                appointmentEnd = o.End < end ? o.End.AddTicks(1) : end;                
+                // The end is exclusive; one tick is added only for a zero-length occurrence so it
+                // still reaches its group; the end is clamped to the range end.
+                appointmentEnd = o.End < end ? (o.End > o.Start ? o.End : o.End.AddTicks(1)) : end;
 
                 for (current = appointmentStart; current < appointmentEnd; current = current.Add(this.GroupLength)) {
                     if (!filter(current)) {
