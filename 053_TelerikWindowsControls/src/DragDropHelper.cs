@@ -611,7 +611,7 @@ namespace Telerik.Windows.Controls
         private void OnDragDropCompleted(object sender, DragDropCompletedEventArgs e)
         {
             // Clear the cursor here because here it is called for certain that the mouse left the source AppointmentItem=>
-            // No matter what the cursor is, it should be Arrow as a result.
+            // No matter what the cursor is, no override should remain as a result.
             this.UpdateCursor();
             // None means the drop was refused or cancelled (for example with Escape); any other
             // effect commits the resize or notifies that the drag finished.
@@ -689,8 +689,8 @@ namespace Telerik.Windows.Controls
 
         private void UpdateCursor()
         {
-            // The cursor is forced to Arrow whatever state the resize feedback left it in.
-            Mouse.OverrideCursor = Cursors.Arrow;
+            // The cursor override is cleared whatever state the resize feedback left it in.
+            Mouse.OverrideCursor = null;
         }
 
         private void DragCompleted(object dataObject)
