@@ -118,7 +118,10 @@ namespace Telerik.Windows.Controls
 
         protected override Size ArrangeOverride(Size finalSize)
         {
-            this.decorationsRecycleHelper.ArrangeDecorations();
+            if (this.decorationsRecycleHelper != null)
+            {
+                this.decorationsRecycleHelper.ArrangeDecorations();
+            }
             return finalSize;
         }
 
