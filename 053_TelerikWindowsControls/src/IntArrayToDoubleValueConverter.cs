@@ -27,9 +27,8 @@ namespace Telerik.Windows.Controls
             if (value != null)
             {
                 double val = (double)value;
-                // The parse succeeds only for whole numbers, since "2.5" is not a valid int
-                // string.
-                return new int[] { int.Parse(val.ToString()) };
+                // Fractional values are rounded to the nearest whole number.
+                return new int[] { (int)Math.Round(val) };
             }
             return null;
         }
