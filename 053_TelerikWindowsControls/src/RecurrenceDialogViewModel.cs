@@ -626,9 +626,9 @@ namespace Telerik.Windows.Controls
 
         private static WeekOfMonth GetWeekOfMonth(DateTimeOffset date, int[] dayOfMonth)
         {
-            int result = 1;
+            int result = 0;
             DateTime firstDay = new DateTime(date.Year, date.Month, 1);
-            for (int i = 1; i < dayOfMonth.Length; i++)
+            for (int i = 0; i < dayOfMonth.Length; i++)
             {
                 for (int j = 0; j < dayOfMonth[i]; j++)
                 {
@@ -641,7 +641,7 @@ namespace Telerik.Windows.Controls
                 }
             }
 
-            return (WeekOfMonth)result;
+            return result > 4 ? WeekOfMonth.Last : (WeekOfMonth)result;
         }
 
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1030:UseEventsWhereAppropriate")]
