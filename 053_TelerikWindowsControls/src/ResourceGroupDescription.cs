@@ -93,7 +93,7 @@ namespace Telerik.Windows.Controls
                 {
                     // If any resource of this type is present, the occurrence belongs to a named
                     // group, even one outside GroupNames, and so it is kept out of the null group.
-                    if ((resourceNames.Count > 0) && (appointmentResources != null)
+                    if ((appointmentResources != null)
                         && appointmentResources.OfType<IResource>().Any(res => res.ResourceType == this.ResourceType))
                     {
                         continue;
