@@ -110,7 +110,7 @@ namespace Telerik.Windows.Controls.ScheduleView
         {
             // The Y component is made relative to the current offset, so it is zero when the
             // scroll above has already reached scrollingY.
-            Point offset = new Point(this.ScrollingSettings.HorizontalOffset, scrollingY - this.ScrollingSettings.VerticalOffset);
+            Point offset = new Point(-this.ScrollingSettings.HorizontalOffset, scrollingY - this.ScrollingSettings.VerticalOffset);
 
             var currentGroup = this.PositioningHelper.GetGroupInfo(offset);
             // The group under that point becomes the selection target, and the view is then
