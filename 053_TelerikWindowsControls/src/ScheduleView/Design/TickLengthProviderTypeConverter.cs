@@ -60,7 +60,12 @@ namespace Telerik.Windows.Controls.ScheduleView.Design
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
-            return this.ConvertFromAString(value as string);
+            if (value is string)
+            {
+                return this.ConvertFromAString((string)value);
+            }
+
+            return base.ConvertTo(context, culture, value, destinationType);
         }
 
         /// <summary>
