@@ -317,9 +317,9 @@ namespace Telerik.Windows.Controls.ScheduleView
 
         public DateTime? SnapDateToGroup(DateTime baseDateTime)
         {
-            // Picks the last group date strictly before the given time, relying on the group infos
-            // being in ascending date order; null when no group has a date before it.
-            return this.BottomLevelGroupItemInfos.Select(gr => gr.GetGroupbyDate()).LastOrDefault(d => d.HasValue && d.Value < baseDateTime);
+            // Picks the last group date at or before the given time, relying on the group infos
+            // being in ascending date order; null when no group has a date at or before it.
+            return this.BottomLevelGroupItemInfos.Select(gr => gr.GetGroupbyDate()).LastOrDefault(d => d.HasValue && d.Value <= baseDateTime);
         }
 
         public Point TransFromPointToHighlightPanel(Point point)
