@@ -82,7 +82,7 @@ namespace Telerik.Windows.Controls.ScheduleView
                 }
 
                 // The last fallback enumerates the whole source on every call.
-                return this.dataSource.Cast<object>().Count();
+                return this.dataSource == null ? 0 : this.dataSource.Cast<object>().Count();
             }
         }
 
