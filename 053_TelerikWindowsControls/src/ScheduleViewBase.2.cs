@@ -335,10 +335,10 @@ namespace Telerik.Windows.Controls
             var scheduleView = sender as ScheduleViewBase;
             if (scheduleView != null)
             {
-                var appointmentToEdit = GetOccurrenceToEdit(e.Parameter, scheduleView);
+                var appointmentToEdit = GetOccurrenceToEdit(e.Parameter, scheduleView) ?? GetOccurrenceToEdit((e.OriginalSource as FrameworkElement).GetTemplatedParent() as AppointmentItem);
                 // The mode depends on whether editing of the master could begin. A refused
                 // BeginEdit opens the dialog read-only.
-                var viewMode = scheduleView.BeginEdit(appointmentToEdit.GetMaster()) ? AppointmentViewMode.Edit : AppointmentViewMode.ReadOnly;
+                var viewMode = appointmentToEdit != null && scheduleView.BeginEdit(appointmentToEdit.GetMaster()) ? AppointmentViewMode.Edit : AppointmentViewMode.ReadOnly;
 
                 // In read-only mode the recurrence dialog gets a no-op commit, so closing it never
                 // commits an edit that was never begun.
@@ -347,15 +347,6 @@ namespace Telerik.Windows.Controls
                 if (appointmentToEdit != null)
                 {
                     scheduleView.EditAppointmentRecurrence(appointmentToEdit, commit, viewMode);
-                }
-                else
-                {
-                    var temp = e.OriginalSource as FrameworkElement;
-                    var item = temp.GetTemplatedParent() as AppointmentItem;
-                    if (item != null)
-                    {
-                        scheduleView.EditAppointmentRecurrence(appointmentToEdit, commit, viewMode);
-                    }
                 }
             }
         }
