@@ -81,8 +81,9 @@ namespace Telerik.Windows.Controls {
                 Occurrence appointmentOccurrence = draggedAppointment as Occurrence;
                 if (appointmentRegular != null) {
                     // Holding Control, or dragging from a control with no appointment source,
-                    // copies instead of moving, so the original stays where it was.
-                    if (state.IsControlPressed || state.SourceAppointmentsSource == null) {
+                    // copies instead of moving, so the original stays where it was. A drop into
+                    // another source copies too; DragDropCompleted then removes the original.
+                    if (state.IsControlPressed || state.SourceAppointmentsSource == null || (object)state.SourceAppointmentsSource != (object)state.DestinationAppointmentsSource) {
                         this.CopyAppointment(state, targetSlot, appointmentRegular);
                     } else {
                         this.DragAppointment(state, targetSlot, appointmentRegular);
@@ -92,7 +93,7 @@ namespace Telerik.Windows.Controls {
                     // copied directly; any other occurrence asks whether to affect the single
                     // occurrence or the series.
                     if (appointmentOccurrence.State == RecurrenceState.Exception) {
-                        if (state.IsControlPressed || state.SourceAppointmentsSource == null) {
+                        if (state.IsControlPressed || state.SourceAppointmentsSource == null || (object)state.SourceAppointmentsSource != (object)state.DestinationAppointmentsSource) {
                             this.CopyAppointment(state, targetSlot, appointmentOccurrence);
                         } else {
                             this.DragAppointment(state, targetSlot, appointmentOccurrence);
