@@ -290,7 +290,7 @@ namespace Telerik.Windows.Controls
 		/// <summary>
 		/// Identifies the <see cref="FirstDayOfWeek"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty FirstDayOfWeekProperty = DependencyProperty.Register("FirstDayOfWeek", typeof(DateTimeFormatInfo), typeof(ScheduleViewBase), new PropertyMetadata(null, OnFirstDayOfWeekChanged));
+		public static readonly DependencyProperty FirstDayOfWeekProperty = DependencyProperty.Register("FirstDayOfWeek", typeof(DayOfWeek?), typeof(ScheduleViewBase), new PropertyMetadata(null, OnFirstDayOfWeekChanged));
 
 		/// <summary>
 		/// Identifies the <see cref="AppointmentsSourceProperty"/> dependency property.
