@@ -238,7 +238,7 @@ namespace Telerik.Windows.Controls
                 if (timeOfDay.Ticks + additionalOffset > this.ScheduleView.DayEndTimeCache.Ticks)
                 {
                     daysCount++;
-                    additionalOffset -= (tempDate.TimeOfDay.Ticks + additionalOffset) - this.ScheduleView.DayEndTimeCache.Ticks;
+                    additionalOffset -= allowedPeriod.Ticks;
                 }
 
                 tempDate = startDate.Add(TimeSpan.FromTicks(additionalOffset)).AddDays(daysCount);
