@@ -249,6 +249,10 @@ namespace Telerik.Windows.Controls
 
         protected override Size ArrangeOverride(Size finalSize)
         {
+            if (this.ScheduleView == null)
+            {
+                return base.ArrangeOverride(finalSize);
+            }
             //In ShouldRefreshScheduleViewAgain we check whether it is necessary to refresh
             //both horizontal and vertical panels ( this.ScheduleView.ScheduleViewTimeRulerLinesPanel )
             //when this.InvalidatingOnMouseOver is set to true.
