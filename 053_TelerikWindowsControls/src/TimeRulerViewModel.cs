@@ -182,6 +182,10 @@ namespace Telerik.Windows.Controls
                 long Duration = (long)Math.Ceiling((start - date).TotalDays);
                 TimeSpan dayDuration;
                 dayDuration = DateSpan.End.TimeOfDay - DateSpan.Start.TimeOfDay;
+                if (dayDuration < TimeSpan.Zero)
+                {
+                    dayDuration = TimeSpan.FromHours(24) - dayDuration.Duration();
+                }
 
                 dateData.Ticks = CreateTrimmedTicks(date, dayDuration, Duration);
                 // Only the daily window counts: Start 08:00, End 18:00 and 3 days give 30 h.
