@@ -183,7 +183,7 @@ namespace ArtOfTest.Common
             keyInfo.KeyPath = keyInfo.Components[0];
             return PerformActionOnCurrentKey(info =>
             {
-                RegistryKey createdKey = null;
+                RegistryKey createdKey = keyInfo.Components.Count == 2 ? keyInfo.Key.CreateSubKey(string.Empty) : null;
                 for (int i = 1; i < keyInfo.Components.Count - 1; i++)
                 {
                     var keyPathComponents = keyInfo.Components.Skip(1).Take(i);
