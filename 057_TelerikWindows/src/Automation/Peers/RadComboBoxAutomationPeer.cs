@@ -15,7 +15,7 @@ namespace Telerik.Windows.Automation.Peers
     /// <summary>
     /// RadComboBoxAutomationPeer to expose RadComboBox's low level automation information to the automation extensions
     /// </summary>
-    public class RadComboBoxAutomationPeer : SelectorAutomationPeer, IValueProvider, IExpandCollapseProvider
+    public class RadComboBoxAutomationPeer : SelectorAutomationPeer, IValueProvider, IExpandCollapseProvider, ISelectionProvider
     {
         private const int MaxCountGenerateItemEvents = 20;
 
