@@ -120,7 +120,7 @@ namespace Telerik.Windows.Automation.Peers
         {
             get
             {
-                return this.ProviderFromPeer(this);
+                return this.ProviderFromPeer(this.ItemsControlAutomationPeer);
             }
         }
 
