@@ -159,9 +159,9 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         protected override string GetItemStatusCore()
         {
-            // Settings are reported only in test mode. Outside it, and when the owner is not a
+            // Settings are reported only in advanced or test mode. Outside them, and when the owner is not a
             // masked input, the base item status is returned.
-            if (AutomationManager.AutomationMode == AutomationMode.Test && this.OwnerCasted != null)
+            if ((AutomationManager.AutomationMode == AutomationMode.Advanced || AutomationManager.AutomationMode == AutomationMode.Test) && this.OwnerCasted != null)
             {
                 List<PropertyValuePair> pairs = this.OwnerCasted.ListControlProperties();
                 // These pairs are appended after the owner's own property list, so they end up
