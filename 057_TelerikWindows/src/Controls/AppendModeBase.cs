@@ -106,7 +106,7 @@ namespace Telerik.Windows.Controls
             // Both StartsWith modes compare ordinally, so this flag picks case-sensitivity: true
             // means Ordinal, false means OrdinalIgnoreCase. Nothing is appended unless the item
             // text starts with what was typed.
-            var mode = (this.TextSearchMode == TextSearchMode.StartsWithCaseSensitive || this.TextSearchMode == TextSearchMode.StartsWith);
+            var mode = this.TextSearchMode == TextSearchMode.StartsWithCaseSensitive;
             if (hasSearchText)
             {
                 if (highlightedItemText.StartsWith(this.searchText, mode ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase))
