@@ -26,6 +26,8 @@ namespace Telerik.Windows.Controls
             public Guid State { get; set; }
 
             public bool HasError { get; set; }
+
+            public AggregateException Error { get; set; }
         }
 
         private CancellationTokenSource currentCancellationTokenSource;
@@ -261,6 +263,10 @@ namespace Telerik.Windows.Controls
                         this.ItemsFound(null, new AsyncItemSearchEventArgs(items));
                     }
                 }
+                else if (currentState.Error != null && this.ItemsFound != null)
+                {
+                    this.ItemsFound(null, new AsyncItemSearchEventArgs(items, true, currentState.Error));
+                }
             }
         }
         
@@ -282,9 +288,9 @@ namespace Telerik.Windows.Controls
             catch (OperationCanceledException ex)
             {
                 // Cancellation is not marked HasError. ItemsFound is raised right here, on the
-                // worker thread, with any items gathered so far.
+                // worker thread, with any items gathered so far, unless a newer run has started.
                 aggregatedException = new AggregateException(new Exception[] { ex });
-                if (this.ItemsFound != null)
+                if (this.ItemsFound != null && this.currentStateGuid == currentState.State)
                 {
                     this.ItemsFound(null, new AsyncItemSearchEventArgs(matchingItems, true, null));
                 }
@@ -298,7 +304,7 @@ namespace Telerik.Windows.Controls
                 {
                     Exception item = flattenedException.InnerExceptions[i];
                     // Cancellations inside the aggregate are dropped. ItemsFound fires only if a
-                    // real failure is left, and it fires from the worker thread.
+                    // real failure is left, and it fires later on the UI thread.
                     if (!(item is OperationCanceledException))
                     {
                         if (list == null)
@@ -311,10 +317,8 @@ namespace Telerik.Windows.Controls
                 if (list != null && list.Count > 0)
                 {
                     aggregatedException = new AggregateException(flattenedException.ToString(), list);
-                    if (this.ItemsFound != null)
-                    {
-                        this.ItemsFound(null, new AsyncItemSearchEventArgs(matchingItems, true, aggregatedException));
-                    }
+                    currentState.Items = matchingItems;
+                    currentState.Error = aggregatedException;
                 }
             }
             catch (Exception ex)
