@@ -497,10 +497,8 @@ namespace Telerik.Windows.Controls
 					if (this.IsNegativeValue)
 					{
 						string negativePattern = this.GetNegativeCurrencyPattern("{0}");
-						Regex regex = new Regex(string.Format(negativePattern, new object[]
-						{
-							"[()0123456789" + this.Placeholder + this.NumberSeparator.Token + this.DecimalSeparator.Token + "]*"
-						}));
+						string[] patternParts = negativePattern.Split(new string[] { "{0}" }, StringSplitOptions.None);
+						Regex regex = new Regex(Regex.Escape(patternParts[0]) + "[()0123456789" + this.Placeholder + this.NumberSeparator.Token + this.DecimalSeparator.Token + "]*" + ((patternParts.Length > 1) ? Regex.Escape(patternParts[1]) : string.Empty));
 						if (regex.IsMatch(this.TextInternal))
 						{
 							text = regex.Match(this.TextInternal).Value;
@@ -519,7 +517,7 @@ namespace Telerik.Windows.Controls
 								this.Value.Value
 							});
 						}
-						else
+						else if (!string.IsNullOrEmpty(text))
 						{
 							result = result.Replace(text, this.Value.Value.ToString(this.FormatString, this.Culture));
 						}
