@@ -343,7 +343,7 @@ namespace Telerik.Windows.Controls
             second = groupSizes.Length > 1 ? groupSizes[1] : groupSizes[0];
 
             // third group size
-            third = groupSizes.Length > 2 ? groupSizes[2] : groupSizes[0];
+            third = groupSizes.Length > 2 ? groupSizes[2] : groupSizes[groupSizes.Length - 1];
 
             // The first size must be 1 to 9. The second size is range-checked only when exactly
             // three sizes are given.
