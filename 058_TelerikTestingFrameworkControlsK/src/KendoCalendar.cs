@@ -73,10 +73,9 @@ namespace Telerik.TestingFramework.Controls.KendoUI
             {
                 try
                 {
-                    string value = CallMethod<string>("value().toString()");
-                    // Expects JavaScript Date.toString output such as "Fri Apr 29 00:00:00
-                    // UTC+0300 2011"; a browser that formats differently fails the parse.
-                    return DateTime.ParseExact(value, "ddd MMM d HH:mm:ss UTCzzzzz yyyy", CultureInfo.InvariantCulture);
+                    string value = CallMethod<string>("value().toISOString()");
+                    // Reads the value as an ISO 8601 UTC string and converts it to local time.
+                    return DateTime.Parse(value, CultureInfo.InvariantCulture);
                 }
                 catch (Exception)
                 {
@@ -99,10 +98,10 @@ namespace Telerik.TestingFramework.Controls.KendoUI
         {
             get 
             { 
-                // The selected cell's text is usually only the day number, so DateTime.Parse
-                // relies on the current culture and may throw on text it cannot read.
-                var ff = this.CallMethod<string>("element.find('.k-state-selected').children().eq(0).text()");
-                return DateTime.Parse(ff);
+                // Reads the widget's selected value as an ISO 8601 UTC string, since the
+                // selected cell's text is usually only the day number.
+                var ff = this.CallMethod<string>("value().toISOString()");
+                return DateTime.Parse(ff, CultureInfo.InvariantCulture);
             }
         }
 
