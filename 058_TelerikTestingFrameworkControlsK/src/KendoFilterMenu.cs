@@ -72,9 +72,9 @@ namespace Telerik.TestingFramework.Controls.KendoUI
             base.AssignElement(e);
             if (this.ValidateControl())
             {
-                // Searches inside this control for the filterable header; it stays null if
+                // This control is itself the filterable header; it stays null if
                 // validation fails.
-                ContentFilterMenuTh = Find.ByAttributes<HtmlContainerControl>(new string[]{ "class=~k-filterable"});
+                ContentFilterMenuTh = e.As<HtmlContainerControl>();
             }
         }
         #endregion
