@@ -43,8 +43,10 @@ namespace Telerik.TestingFramework.Controls.KendoUI
         public void Clear()
         {
             string valueTyped = string.Empty;
-            // Types an empty string into whatever has focus, so nothing is cleared unless this
-            // input is already focused and its text selected.
+            // Focuses this input, selects its text and deletes it before typing the empty string.
+            this.MouseClick(MouseClickType.LeftClick);
+            this.OwnerBrowser.Manager.Desktop.KeyBoard.KeyPress(System.Windows.Forms.Keys.A | System.Windows.Forms.Keys.Control);
+            this.OwnerBrowser.Manager.Desktop.KeyBoard.KeyPress(System.Windows.Forms.Keys.Delete);
             this.OwnerBrowser.Manager.Desktop.KeyBoard.TypeText(valueTyped, 50, 50, false);
         }
 
