@@ -102,9 +102,9 @@ namespace Telerik.Windows.Automation.Peers
 
         protected override string GetItemStatusCore()
         {
-            // The "!#"-separated status string is only built in Peers mode; in any other mode the
-            // platform's item status is returned unchanged.
-            if(AutomationManager.AutomationMode != AutomationMode.Peers)
+            // The "!#"-separated status string is only built in Peers and Testing modes; in any other
+            // mode the platform's item status is returned unchanged.
+            if(AutomationManager.AutomationMode != AutomationMode.Peers && AutomationManager.AutomationMode != AutomationMode.Testing)
             {
                 return base.GetItemStatusCore();
             }
