@@ -110,14 +110,16 @@ namespace Telerik.Windows.Controls.GridView
                         throw new InvalidOperationException("A column group with this name already exists.");
                     }
 
-                    // The lambda checks the added group's own name, which is checked again just
-                    // above, not each child's name.
+                    // The lambda checks each child's name, then registers the child. The children
+                    // get the grid below, when the group's DataControl setter passes it down.
                     this.TraverseColumnGroups(columnGroup, c =>
                         {
-                            if (this.GroupNames.Contains(columnGroup.Name))
+                            if (this.GroupNames.Contains(c.Name))
                             {
                                 throw new ArgumentException("A column group with this name already exists.");
                             }
+
+                            this.GroupNames.Add(c.Name);
                         });
 
                         this.GroupNames.Add(columnGroup.Name);
@@ -194,14 +196,10 @@ namespace Telerik.Windows.Controls.GridView
                     }
                 }
 
-                // Adds RowCount row definitions for each row, so the Grid ends up with the square
-                // of the level count. Only the extra rows beyond the levels are empty.
+                // Adds one row definition for each row, so the Grid ends up with one row per level.
                 foreach (var row in this.realizedColumnGroupRows.Values.Reverse())
                 {
-                    for (var i = 0; i < this.realizedColumnGroupRows.Values.Count; i++)
-                    {
-                        this.ParentPresenter.CommonHeadersGrid.RowDefinitions.Add(new RowDefinition());
-                    }
+                    this.ParentPresenter.CommonHeadersGrid.RowDefinitions.Add(new RowDefinition());
 
                     if (!this.ParentPresenter.CommonHeadersGrid.Children.Contains(row))
                     {
@@ -378,6 +376,11 @@ namespace Telerik.Windows.Controls.GridView
                     var newGroup = eventArgs.NewItems[0] as GridViewColumnGroup;
                     if (newGroup != null)
                     {
+                        if (this.GroupNames.Contains(newGroup.Name))
+                        {
+                            throw new ArgumentException("A column group with this name already exists.");
+                        }
+
                         this.TraverseColumnGroups(newGroup, c =>
                         {
                             if (this.GroupNames.Contains(c.Name))
@@ -385,6 +388,8 @@ namespace Telerik.Windows.Controls.GridView
                                 throw new ArgumentException("A column group with this name already exists.");
                             }
                             });
+
+                        this.GroupNames.Add(newGroup.Name);
                     }
                 }
 
