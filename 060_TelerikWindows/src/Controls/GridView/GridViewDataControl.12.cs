@@ -445,7 +445,7 @@ namespace Telerik.Windows.Controls.GridView
                                     measureData.Viewport.Left + dataControl.CellsPanelHorizontalOffset, 
                                     measureData.Viewport.Top), 
                                 new Point(
-                                        measureData.Viewport.Width - dataControl.CellsPanelHorizontalOffset, 
+                                        measureData.Viewport.Right, 
                                         measureData.Viewport.Bottom)));
                 }
                 else
