@@ -677,16 +677,15 @@ namespace Telerik.Windows.Controls.GridView
 
             if (item != null)
             {
-                var hashCode = item.GetHashCode();
-                if (this.PropertyDescriptorValueChangedSubscriptions.ContainsKey(hashCode))
+                if (this.PropertyDescriptorValueChangedSubscriptions.ContainsKey(item))
                 {
-                    var subscriptions = this.PropertyDescriptorValueChangedSubscriptions[hashCode];
+                    var subscriptions = this.PropertyDescriptorValueChangedSubscriptions[item];
                     foreach (var subscription in subscriptions)
                     {
                         subscription.Dispose();
                     }
 
-                    this.PropertyDescriptorValueChangedSubscriptions.Remove(hashCode);
+                    this.PropertyDescriptorValueChangedSubscriptions.Remove(item);
                 }
             }
         }
@@ -927,10 +926,8 @@ namespace Telerik.Windows.Controls.GridView
 
             if (item != null)
             {
-                // Entries are keyed by the item's hash code. ClearIctdSubscriptions finds an entry
-                // only while that code is unchanged.
-                var hashCode = item.GetHashCode();
-                if (!this.PropertyDescriptorValueChangedSubscriptions.ContainsKey(hashCode))
+                // Entries are keyed by the item instance, compared by reference.
+                if (!this.PropertyDescriptorValueChangedSubscriptions.ContainsKey(item))
                 {
                     IEnumerable<PropertyDescriptor> descriptors =
                         this.Columns.OfType<GridViewBoundColumnBase>().Where(i => i.ItemPropertyInfo != null).Select(i => i.ItemPropertyInfo.Descriptor).OfType<PropertyDescriptor>().Distinct();
@@ -942,7 +939,7 @@ namespace Telerik.Windows.Controls.GridView
                             (d, c) => PropertyDescriptorValueChanged(item, d.Name)))
                          .ToArray();
 
-                    this.PropertyDescriptorValueChangedSubscriptions.Add(hashCode, subscriptions);
+                    this.PropertyDescriptorValueChangedSubscriptions.Add(item, subscriptions);
                 }
             }
         }
