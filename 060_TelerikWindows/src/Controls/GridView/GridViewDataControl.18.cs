@@ -87,10 +87,10 @@ namespace Telerik.Windows.Controls.GridView
             // the sorting will not start. We should not update the columns, because the szorting is canceled.
             if (!sortingArgs.Cancel && !sortingArgs.IsMultipleColumnSorting)
             {
-                // The old states are cleared first, then rebuilt from the current descriptors. The
-                // sorted column's new state is applied last so it is not overwritten.
-                this.UpdateColumnSortStatesOnRefresh(sortingArgs);
+                // The states are rebuilt from the current descriptors first, then every other column
+                // is cleared. The sorted column's new state is applied last so it is not overwritten.
                 this.UpdateDataColumnSortStatesOnRefresh();
+                this.UpdateColumnSortStatesOnRefresh(sortingArgs);
             }
 
             // We should change the column Sorting State when sort is cancelled but 
@@ -244,7 +244,7 @@ namespace Telerik.Windows.Controls.GridView
                 currentCell.ValidationPassed = false;
                 if (currentCell.IsInEditMode)
                 {
-                    PerformCellEditEnded(currentCell);
+                    contentIsValid = PerformCellEditEnded(currentCell);
                 }
 
                 if (contentIsValid)
@@ -389,7 +389,7 @@ namespace Telerik.Windows.Controls.GridView
         {
             if (parentRow != null)
             {
-                parentRow.HasInvalidCells = isValid;
+                parentRow.HasInvalidCells = !isValid;
             }
         }
 
