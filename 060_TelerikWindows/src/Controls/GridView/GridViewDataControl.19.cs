@@ -476,7 +476,7 @@ namespace Telerik.Windows.Controls.GridView
                 {
                     SetInvalidStateToRow(gridViewRow, validatingEventRowArgs.ValidationResults, GridViewValidationMode.InEditMode);
                 }
-                return true;
+                return false;
             }
 
             // A cell-level error takes priority: that cell becomes current and is reopened for
@@ -487,7 +487,7 @@ namespace Telerik.Windows.Controls.GridView
                 this.CurrentCellInfo = new GridViewCellInfo(gridViewRow.DataContext, errorColumn);
                 this.BeginEdit();
                 gridViewRow.HasInvalidCells = true;
-                return true;
+                return false;
             }
 
             GridViewRowValidatedEventArgs validatedEventRowArgs = new GridViewRowValidatedEventArgs(RowValidatedEvent, gridViewRow);
