@@ -575,7 +575,7 @@ namespace Telerik.Windows.Controls.GridView
 
                                 System.Action scrollCallback = () =>
                                 {
-                                    this.ScrollIndexIntoViewRecursive(e.Element, index, indexesQueue, scrollFinishedCallback, scrollFailedCallback);
+                                    this.ScrollIndexIntoViewRecursive(e.Element, originalIndex, indexesQueue, scrollFinishedCallback, scrollFailedCallback);
                                 };
 
                                 // The next level is posted instead of called directly, so the
