@@ -234,10 +234,11 @@ namespace Telerik.Windows.Controls.GridView
             }
             else
             {
-                // Off the UI thread only the base handler is queued. Cache clearing, LoadData,
-                // aggregates and sort-state updates below still run at once on the calling thread,
-                // so they can run before the queued base handler.
-                this.Dispatcher.BeginInvoke((Action)(() => base.OnItemsCollectionChanged(sender, e)));
+                // Off the UI thread the whole handler is queued, so the base handler, cache
+                // clearing, LoadData, aggregates and sort-state updates all run on the UI thread
+                // in order.
+                this.Dispatcher.BeginInvoke((Action)(() => this.OnItemsCollectionChanged(sender, e)));
+                return;
             }
 
             if (e != null && e.Action == NotifyCollectionChangedAction.Reset)
