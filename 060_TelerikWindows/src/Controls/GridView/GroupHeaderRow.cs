@@ -336,8 +336,12 @@ namespace Telerik.Windows.Controls.GridView
 
 		private void ApplyColumnAggregatesAlignmentVisualState()
 		{
-			// This assumes a RadGridView, so a null grid would throw here.
+			// This assumes a RadGridView; with no grid there is no alignment state to apply.
 			var grid = this.GridViewDataControl as RadGridView;
+			if (grid == null)
+			{
+				return;
+			}
 			ColumnAggregatesAlignment aggregatesAlignment = grid.ColumnAggregatesAlignment;
 
 			switch (aggregatesAlignment)
