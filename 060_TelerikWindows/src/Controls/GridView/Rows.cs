@@ -254,8 +254,11 @@ namespace Telerik.Windows.Controls.GridView
                     if (this.ShouldSkipItem(item))
                     {
                         // The new-item placeholder takes no slot, so the range grows by one to
-                        // keep the requested number of rows.
-                        endIndex++;
+                        // keep the requested number of rows, but never past the last item.
+                        if (endIndex < this.dataItemCollection.Count - 1)
+                        {
+                            endIndex++;
+                        }
                     }
                     else if (this.IsItemPinned(item))
                     {
@@ -286,11 +289,14 @@ namespace Telerik.Windows.Controls.GridView
             for (var i = startIndex; i <= endIndex; i++)
             {
                 var item = this.NotPinnedRows[i];
-                // The skipped placeholder is replaced by the next row only while at least two rows
-                // remain after the end.
-                if (this.ShouldSkipItem(item) && endIndex < lastNotPinnedRowIndex - 1)
+                // The skipped placeholder is replaced by the next row only while at least one row
+                // remains after the end.
+                if (this.ShouldSkipItem(item))
                 {
-                    endIndex++;
+                    if (endIndex < lastNotPinnedRowIndex)
+                    {
+                        endIndex++;
+                    }
                 }
                 else
                 {
@@ -358,16 +364,14 @@ namespace Telerik.Windows.Controls.GridView
 
         private void OnDataItemCollectionGroupCollectionChanged(object sender, NotifyGroupCollectionChangedEventArgs e)
         {
-            // A collapse only changes the collapsed group's row count, so that entry is dropped
-            // without passing the event on.
+            // A collapse changes the row counts of the collapsed group and all its ancestors, so
+            // those entries are dropped before the event is passed on.
             if (e.Action == NotifyGroupCollectionChangedAction.GroupCollapsed)
             {
-                this.groupToRowCountCache.Remove(e.AffectedGroup);
+                this.UpdateGroupToRowCountCache(e.AffectedGroup);
             }
-            else
-            {
-                this.groupCollectionChanged(e);
-            }
+
+            this.groupCollectionChanged(e);
         }
 
         private void OnDataItemCollectionCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
