@@ -186,6 +186,7 @@ namespace Telerik.Windows.Controls.GridView.SearchPanel
             bool itemFromAnyComboColumnApplies = false;
             foreach (GridViewComboBoxColumn column in this.ComboboxColumns)
             {
+                convertedValue = null;
                 if (column.IsLightweightModeEnabled)
                 {
                     var currentRow = column.DataControl.CurrentItem;
