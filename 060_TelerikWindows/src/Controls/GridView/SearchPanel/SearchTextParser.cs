@@ -47,16 +47,17 @@ namespace Telerik.Windows.Controls.GridView.SearchPanel
             var tempValues = new List<string>();
             bool stack = false;
             var stackPosition = -1;
+            var itemIndex = -1;
 
             foreach (var item in values)
             {
+                itemIndex++;
                 // A phrase may open with a bare quote or with an operator and a quote, as in -"red
                 // car", so the prefix stays with the rebuilt phrase.
                 if (item.StartsWith("\"") || (StartsWithSpecialCharacter(item) && HasInitialQuotationElement(item)))
                 {
-                    // IndexOf returns the first equal word, so a phrase whose opening word also
-                    // appears earlier in the text starts its range from that earlier position.
-                    stackPosition = values.IndexOf(item);
+                    // The phrase range starts at the position of this opening word.
+                    stackPosition = itemIndex;
                     stack = true;
                 }
                 if (!stack)
@@ -68,7 +69,7 @@ namespace Telerik.Windows.Controls.GridView.SearchPanel
                     var stackValuesInQuotation = new StringBuilder();
                     // Joins every word from the opening one up to the closing one with single
                     // spaces; runs of spaces inside the quotes collapse to one.
-                    for (int i = stackPosition; i < values.IndexOf(item); i++)
+                    for (int i = stackPosition; i < itemIndex; i++)
                     {
                         stackValuesInQuotation.Append(values[i] + " ");
                     }
