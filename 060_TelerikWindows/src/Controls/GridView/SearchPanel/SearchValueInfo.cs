@@ -11,8 +11,8 @@ namespace Telerik.Windows.Controls.GridView.SearchPanel
     internal class SearchValueInfo
     {
         /// <summary>
-        /// Holds the text built up by insertions and removals; the constructor taking a string
-        /// fills it only when that string starts with an operator.
+        /// Holds the text built up by insertions and removals; the constructors taking a string or
+        /// a symbol fill it with the initial filter value.
         /// </summary>
         private readonly StringBuilder stringBuilder = new StringBuilder();
         private string filterValue;
@@ -27,9 +27,8 @@ namespace Telerik.Windows.Controls.GridView.SearchPanel
         public SearchValueInfo(int index, char symbol)
         {
             this.index = index;
-            // This path leaves the builder empty, so a later inserted character is appended to an
-            // empty builder rather than to this symbol.
-            filterValue = string.Format("{0}", symbol);
+            // The builder holds this symbol, so a later inserted character is appended after it.
+            filterValue = stringBuilder.Append(symbol).ToString();
         }
 
         public SearchValueInfo(int index, string value)
@@ -50,7 +49,7 @@ namespace Telerik.Windows.Controls.GridView.SearchPanel
             }
             else
             {
-                filterValue = value;
+                filterValue = stringBuilder.Append(value).ToString();
             }
         }
 
