@@ -144,7 +144,14 @@ namespace Telerik.Windows.Controls.GridView.Selection
 
                 if (this.Owner.ItemSelection.GetIsItemSelected(columnItem) == this.isSelected)
                 {
-                    // A matching row extends the current run downward by one row.
+                    // A matching row directly below the current run extends it downward by one row;
+                    // a matching row after a gap starts a new run at that row.
+                    if (index != currentRegion.Top + currentRegion.Height)
+                    {
+                        this.AddToAffectedRegionsIsNotEmpty(currentRegion);
+                        currentRegion = new CellRegion(left: 0, top: index, width: columnCount, height: 0);
+                    }
+
                     currentRegion.UpdateBounds(currentRegion.Left, currentRegion.Top, currentRegion.Width, currentRegion.Height + 1);
                 }
                 else
