@@ -468,7 +468,7 @@ namespace Telerik.Windows.Controls.GridView.Selection
             this.SelectedCells.Unite(cellsToUnselect);
             if (this.owner.EffectiveCanUserSelectColumns)
             {
-                this.UpdateSelectedCellsCountForColumn(cellsToSelect, cellsToUnselect);
+                this.UpdateSelectedCellsCountForColumn(cellsToUnselect, cellsToSelect);
                 this.UpdateColumIsSelectedState();
             }
 
