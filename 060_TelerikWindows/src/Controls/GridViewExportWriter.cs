@@ -166,6 +166,7 @@ namespace Telerik.Windows.Controls
             // still run.
             var renderRowsContinuationAction = new Action<Task[]>(t => 
             {
+                Task.WaitAll(t);
                 try
                 {
                     this.RenderDataRows(this.Options.Items ?? items);
@@ -187,6 +188,7 @@ namespace Telerik.Windows.Controls
 
             var renderRestOfAsyncExportAction = new Action<Task[]>(t => 
             {
+                Task.WaitAll(t);
                 if (this.Options.ShowColumnFooters)
                 {
                     this.RenderFooterRow();
@@ -209,6 +211,8 @@ namespace Telerik.Windows.Controls
                 {
                     this.BaseStream.Dispose();
                 }
+
+                Task.WaitAll(t);
             });
 
             // Flushing and disposing happen only after the table end is written. Without this
@@ -226,6 +230,7 @@ namespace Telerik.Windows.Controls
             {
                 var callExportFinishedCallbackAction = new Action<Task[]>(t =>
                 {
+                    Task.WaitAll(t);
                     exportFinishedCallback.Invoke();
                 });
 
