@@ -36,9 +36,10 @@ namespace ArtOfTest.WebAii.Silverlight
             else
             {
                 // A missing local entry is filled with a new default instance of the property
-                // type, which fails for types without a parameterless constructor.
+                // type, or null for reference types without a parameterless constructor.
                 if (PropertyBag.ContainsKey(property.Name) == false)
-                    PropertyBag[property.Name] = Activator.CreateInstance(property.Type);
+                    PropertyBag[property.Name] = (property.Type.IsValueType || property.Type.GetConstructor(Type.EmptyTypes) != null)
+                        ? Activator.CreateInstance(property.Type) : null;
 
                 return PropertyBag[property.Name];
             }
