@@ -51,7 +51,7 @@ namespace ArtOfTest.WebAii.Silverlight
                     propertyPeer.FromRealObject(realObject.GetType().GetProperty(pi.Name).GetValue(realObject, null));
                     pi.SetValue(peer, propertyPeer, null);
                 }
-                else if (targetType.IsValueType)
+                else if (targetType.IsValueType && !pi.PropertyType.IsEnum)
                 {
                     pi.SetValue(peer, realObject.GetType().GetProperty(pi.Name).GetValue(realObject, null), null);
                 }
@@ -102,7 +102,7 @@ namespace ArtOfTest.WebAii.Silverlight
                             pi2.SetValue(o, realObj, null);
                         }
                     }
-                    else if (pi.PropertyType.IsValueType)
+                    else if (pi.PropertyType.IsValueType && !pi.PropertyType.IsEnum)
                     {
                         pi2.SetValue(o, s, null);
                     }
