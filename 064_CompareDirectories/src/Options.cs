@@ -20,6 +20,8 @@ namespace CompareDirectories
             // The relative log path is resolved once against the current directory, so the delete
             // and every later append use the same absolute file.
             this.LogFile = System.IO.Path.GetFullPath(this.LogFile);
+            this.Path1 = System.IO.Path.GetFullPath(this.Path1);
+            this.Path2 = System.IO.Path.GetFullPath(this.Path2);
         }
 
         /// <summary>
