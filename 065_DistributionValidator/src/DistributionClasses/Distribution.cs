@@ -128,9 +128,9 @@ namespace DistributionValidator.DistributionClasses
         /// <param name="oneToOneMatch">Flag denoting whether there should be exact match between current distribution directory and distribution's one.</param>
         public Distribution(string directory, bool oneToOneMatch = true)
         {
-            // The oneToOneMatch argument is not passed on; every recorded directory gets the
-            // default of true.
+            // Every recorded directory gets the given oneToOneMatch value.
             this.InitializeDistribution(directory);
+            SetOneToOneMatch(this.RootDirectory, oneToOneMatch);
         }
 
         #endregion
@@ -193,6 +193,20 @@ namespace DistributionValidator.DistributionClasses
         #endregion
 
         #region Private Methods
+
+        /// <summary>
+        /// Sets the one-to-one match flag on a distribution directory and all of its subdirectories.
+        /// </summary>
+        /// <param name="distributionDirectory">Distribution directory to start from.</param>
+        /// <param name="oneToOneMatch">Flag value to set.</param>
+        private static void SetOneToOneMatch(DistributionDirectory distributionDirectory, bool oneToOneMatch)
+        {
+            distributionDirectory.OneToOneMatch = oneToOneMatch;
+            foreach (DistributionDirectory subDirectory in distributionDirectory.Directories)
+            {
+                SetOneToOneMatch(subDirectory, oneToOneMatch);
+            }
+        }
 
         /// <summary>
         /// Produces a string that represents directory prefix while pretty printing.
@@ -533,9 +547,9 @@ namespace DistributionValidator.DistributionClasses
         {
             this.ValidateItems(directoryNames, distributionDirectoryNames, traversedDirectoryNames, oneToOneMatch, ItemType.Directory);
 
-            // Recursion needs exact, case-sensitive name equality, unlike the wildcard matching
-            // used to report added and removed directories.
-            IEnumerable<string> existingDirectories = distributionDirectoryNames.Intersect(directoryNames);
+            // Recursion uses the same case-insensitive wildcard matching used to report added and
+            // removed directories; a wildcard entry is matched to only its first actual directory.
+            IEnumerable<string> existingDirectories = distributionDirectoryNames.Distinct().Where(n => directoryNames.Any(d => Regex.IsMatch(d, new Wildcard(n).ToString(), RegexOptions.IgnoreCase)));
             DistributionDirectory correspondingDirectory;
             string correspondingFileSystemDirectory;
             foreach (string existingDirectory in existingDirectories)
@@ -543,10 +557,10 @@ namespace DistributionValidator.DistributionClasses
                 correspondingDirectory = (from d in parentDistributionDirectory.Directories
                                           where d.Name == existingDirectory
                                           select d).First();
-                // Built from the description's name; the exact match above guarantees it exists on
-                // disk.
-                correspondingFileSystemDirectory = Path.Combine(rootDirectory, correspondingDirectory.Name);
-                traversedDirectoryNames.Add(correspondingDirectory.Name);
+                // Built from the actual directory name matched above, so it exists on disk.
+                string actualDirectoryName = directoryNames.First(d => Regex.IsMatch(d, new Wildcard(existingDirectory).ToString(), RegexOptions.IgnoreCase));
+                correspondingFileSystemDirectory = Path.Combine(rootDirectory, actualDirectoryName);
+                traversedDirectoryNames.Add(actualDirectoryName);
                 this.ValidateDistribution(correspondingFileSystemDirectory, correspondingDirectory, traversedDirectoryNames);
                 // Pops the name pushed above so sibling directories get the right relative path.
                 traversedDirectoryNames.Remove(traversedDirectoryNames.Last());
