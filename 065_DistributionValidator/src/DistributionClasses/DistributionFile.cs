@@ -153,9 +153,8 @@ namespace DistributionValidator.DistributionClasses
         public bool IsBinaryFile()
         {
             string extension = Path.GetExtension(this.Name);
-            // The comparison is case-sensitive, so "App.EXE" is not treated as a binary and skips
-            // every version-info check.
-            return extension == ".exe" || extension == ".dll";
+            // The comparison ignores case, so "App.EXE" is treated as a binary as well.
+            return string.Equals(extension, ".exe", StringComparison.OrdinalIgnoreCase) || string.Equals(extension, ".dll", StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
