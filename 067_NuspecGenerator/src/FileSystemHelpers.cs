@@ -33,7 +33,7 @@ namespace NuspecGenerator
             var uri2 = new Uri(path);
             // MakeRelativeUri returns forward slashes, so these are turned back into the platform
             // separator.
-            return uri.MakeRelativeUri(uri2).ToString().Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
+            return Uri.UnescapeDataString(uri.MakeRelativeUri(uri2).ToString()).Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
         }
 
         public string GetDirectoryName(string relativePath)
