@@ -194,20 +194,26 @@ namespace NuspecGenerator
         public IEnumerable<string> GetFilesGroup(string filename, IEnumerable<string> files)
         {
             var FilesGroup = new List<string>();
+            var uniqueNames = GetUniqueFilesNames(files.ToList()).ToList();
             foreach (var file in files)
             {
                 var fileTry = fileSystemHelpers.Combine(fileSystemHelpers.GetDirectoryName(file), fileSystemHelpers.GetFileNameWithoutExtension(file));
-                var assemblyTry = fileSystemHelpers.Combine(fileSystemHelpers.GetDirectoryName(filename), fileSystemHelpers.GetFileNameWithoutExtension(filename));
+                var assemblyTry = uniqueNames.Contains(filename) ? filename : fileSystemHelpers.Combine(fileSystemHelpers.GetDirectoryName(filename), fileSystemHelpers.GetFileNameWithoutExtension(filename));
 
-                // This is a substring test, so "A\\Lib" also gathers files of "A\\Lib.Extra" into
-                // its group.
-                if (fileTry.Contains(assemblyTry))
+                // A file joins the group with the longest name equal to its path or followed by a
+                // dot, so "A\\Lib" leaves the files of "A\\Lib.Extra" to that group.
+                if (IsFileOfAssembly(fileTry, assemblyTry) && !uniqueNames.Any(name => name.Length > assemblyTry.Length && IsFileOfAssembly(fileTry, name)))
                 {
                     FilesGroup.Add(file);
                 }
             }
 
             return FilesGroup;
+        }
+
+        private static bool IsFileOfAssembly(string fileTry, string assemblyTry)
+        {
+            return fileTry == assemblyTry || fileTry.StartsWith(assemblyTry + ".");
         }
 
         private string GetTargetFramework(IEnumerable<string> fileGroup)
