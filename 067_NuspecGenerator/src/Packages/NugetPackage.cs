@@ -142,11 +142,11 @@ namespace NuspecGenerator.Packages
             {
                 // NuspecAssemblyPath changes on every pass and ends at the last file.
                 this.NuspecAssemblyPath = nuspec;
+                this.dependecyResolver = null;
                 var versionRetriever = new VersionRetriever(nuspec);
                 var frameworkVersion = versionRetriever.GetTargetVersion();
-                // A new package resolver is created for each file, but it reads from
-                // DependecyResolver, which is built once from the first NuspecAssemblyPath and
-                // then reused.
+                // A new package resolver is created for each file, and it reads from
+                // DependecyResolver, which is rebuilt from the current NuspecAssemblyPath.
                 var dependencies = this.CreatePackageDependecyResolver().GetPackageDependencies(frameworkVersion);
                 this.PackageDependencies.AddRange(dependencies);
 
