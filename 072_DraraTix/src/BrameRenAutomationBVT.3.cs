@@ -28,7 +28,7 @@ using System.IO; // added by TestWeb, to handle file and path information
             manager.Start();
            
             manager.LaunchNewBrowser();
-            ActiveBrowser.NavigateTo(@"http://www.google.com");
+            manager.ActiveBrowser.NavigateTo(@"http://www.google.com");
            
 
         }
