@@ -81,10 +81,9 @@ namespace DraraTix
 		
 		public AccountInfoPage()
 		{
-			// Index 1 takes the second "iexplore" process, so at least two IE processes must be
-			// running or this throws IndexOutOfRangeException; process order is not guaranteed.
+			// Takes the "iexplore" process that owns a main window; if none is running this throws.
 			this.ieProcess =
-				System.Diagnostics.Process.GetProcessesByName("iexplore")[1];
+				Array.Find(System.Diagnostics.Process.GetProcessesByName("iexplore"), p => p.MainWindowHandle != IntPtr.Zero);
 
 			this.browserInstance =
 				AutomationElement.FromHandle(
@@ -221,10 +220,12 @@ namespace DraraTix
 	public class MouseEvents
 	{
 		/// <summary>
-		/// The long parameters are 64-bit, while the native arguments are 32-bit.
+		/// The parameter types match the native argument sizes.
 		/// </summary>
 		[DllImport("user32.dll", CharSet = CharSet.Auto, CallingConvention = CallingConvention.StdCall)]
-		private static extern void mouse_event(long dwFlags, long dx, long dy, long cButtons, long dwExtraInfo);
+		private static extern void mouse_event(uint dwFlags, int dx, int dy, uint cButtons, UIntPtr dwExtraInfo);
+		[DllImport("user32.dll")]
+		private static extern bool SetCursorPos(int X, int Y);
 		private const int MOUSEEVENTF_LEFTDOWN = 0x02;
 		private const int MOUSEEVENTF_LEFTUP = 0x04;
 		private const int MOUSEEVENTF_RIGHTDOWN = 0x08;
@@ -232,9 +233,10 @@ namespace DraraTix
 
 		public static void click(long x, long y)
 		{
-			// Down and up flags in one call make a single click; dx and dy are ignored without
-			// MOUSEEVENTF_MOVE, so the click lands wherever the cursor already is.
-			mouse_event(MOUSEEVENTF_LEFTDOWN | MOUSEEVENTF_LEFTUP, x, y, 0, 0);
+			// Down and up flags in one call make a single click; the cursor is first moved to
+			// the point, so the click lands there.
+			SetCursorPos((int)x, (int)y);
+			mouse_event(MOUSEEVENTF_LEFTDOWN | MOUSEEVENTF_LEFTUP, 0, 0, 0, UIntPtr.Zero);
 		}
 	}
 }
