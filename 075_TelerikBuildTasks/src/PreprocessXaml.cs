@@ -322,10 +322,10 @@ namespace Telerik.BuildTasks
                 // Then run V2 for the conditionals to avoid conflicting of merged file indentation.
                 var processor = this.InitializeProcessorV2();
                 var xmlResolver = new ProjectStringXmlResolver();
-                // The v1 output is served only when the requested path text equals ItemSpec
-                // exactly. Every other path, such as merged or included fragments, is read from
-                // disk.
-                xmlResolver.StringResolver = absolutePath => absolutePath == sourceFile ? processedResultFromVersion1 : null;
+                // The v1 output is served only when the requested path text equals the full
+                // source path exactly. Every other path, such as merged or included fragments, is
+                // read from disk.
+                xmlResolver.StringResolver = absolutePath => absolutePath == sourcePath ? processedResultFromVersion1 : null;
                 processor.XmlResolver = xmlResolver;
                 processor.DocumentUri = new Uri(sourcePath, UriKind.Absolute);
 
