@@ -130,9 +130,8 @@ namespace Telerik.BuildTasks
             var buildArguments = buildDefinitionItem.GetMetadata("BuildArguments");
             if (!string.IsNullOrEmpty(buildArguments))
             {
-                // Both this and the agent settings replace ProcessParameters with a fresh
-                // dictionary, so when RunOnSameAgent is set the agent settings overwrite these
-                // build arguments.
+                // The agent settings below are added to the parameters set here, so these build
+                // arguments are kept when RunOnSameAgent is set.
                 this.AddParametersToBuildRequest(buildRequest, buildDefinitionItem.GetMetadata("BuildArguments"));
             }
 
@@ -146,8 +145,8 @@ namespace Telerik.BuildTasks
 
         private void AddBuildAgentSettingsToBuildRequest(IBuildRequest buildRequest)
         {
-            // Starts from an empty parameter set rather than the definition's existing parameters.
-            var processParameters = WorkflowHelpers.DeserializeProcessParameters(string.Empty);
+            // Starts from the request's existing parameters so earlier settings are kept.
+            var processParameters = WorkflowHelpers.DeserializeProcessParameters(buildRequest.ProcessParameters);
             this.AddAgentSettings(processParameters);
 
             buildRequest.ProcessParameters = WorkflowHelpers.SerializeProcessParameters(processParameters);
@@ -173,7 +172,7 @@ namespace Telerik.BuildTasks
             {
                 var agentSettings = new Microsoft.TeamFoundation.Build.Workflow.Activities.AgentSettings();
                 agentSettings.Name = this.BuildAgent;
-                processParameters.Add(AgentSettingsParameterKey, agentSettings);
+                processParameters[AgentSettingsParameterKey] = agentSettings;
             }
         }
 
