@@ -102,30 +102,36 @@ namespace Telerik.BuildTasks
             if (!File.Exists(path))
                 return null;
 
-            FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-            XmlReader xmlReader = XmlReader.Create(stream);
-
-            if (!xmlReader.ReadToDescendant("resources"))
-                return null;
-
-            xmlReader = xmlReader.ReadSubtree();
-            xmlReader.Read();
-
-            xmlReader.MoveToContent();
-            if (xmlReader.NodeType != XmlNodeType.Element)
-                return null;
-
-            Dictionary<string, string> keyValue = new Dictionary<string, string>();
-            // Each child element of "resources" becomes one entry, its local name lowercased and
-            // its inner XML as the value; on a duplicate name the last one wins.
-            while (xmlReader.Read())
+            using (FileStream stream = File.Open(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            using (XmlReader fileReader = XmlReader.Create(stream))
             {
-                xmlReader.MoveToContent();
-                if (xmlReader.NodeType == XmlNodeType.Element)
-                    keyValue[xmlReader.LocalName.ToLower()] = xmlReader.ReadInnerXml();
-            }
+                XmlReader xmlReader = fileReader;
 
-            return keyValue;
+                if (!xmlReader.ReadToDescendant("resources"))
+                    return null;
+
+                xmlReader = xmlReader.ReadSubtree();
+                xmlReader.Read();
+
+                xmlReader.MoveToContent();
+                if (xmlReader.NodeType != XmlNodeType.Element)
+                    return null;
+
+                Dictionary<string, string> keyValue = new Dictionary<string, string>();
+                // Each child element of "resources" becomes one entry, its local name lowercased and
+                // its inner XML as the value; on a duplicate name the last one wins.
+                bool more = xmlReader.Read();
+                while (more)
+                {
+                    xmlReader.MoveToContent();
+                    if (xmlReader.NodeType == XmlNodeType.Element)
+                        keyValue[xmlReader.LocalName.ToLower()] = xmlReader.ReadInnerXml();
+                    else
+                        more = xmlReader.Read();
+                }
+
+                return keyValue;
+            }
         }
 
         private string GetResource(Dictionary<string, string> dictionary, string resource)
