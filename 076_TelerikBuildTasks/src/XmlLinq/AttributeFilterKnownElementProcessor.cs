@@ -38,7 +38,15 @@ namespace Telerik.BuildTasks.XmlLinq
                     string localName = nameSegments[1];
                     // The prefix is resolved against the namespaces in scope on this element.
                     XNamespace ns = input.GetNamespaceOfPrefix(prefix);
-                    name = ns + localName;
+                    if (ns == null)
+                    {
+                        this.LogAttributeWarning(input, PreprocessorNames.NameAttribute, "Prefix '{0}' is not declared in scope.", prefix);
+                        success = false;
+                    }
+                    else
+                    {
+                        name = ns + localName;
+                    }
                 }
                 else if (nameSegments.Length == 1)
                 {
