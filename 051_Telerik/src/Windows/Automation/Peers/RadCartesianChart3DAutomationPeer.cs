@@ -95,7 +95,7 @@ namespace Telerik.Windows.Automation.Peers
         /// <inheritdoc />
         protected sealed override string GetItemStatusCore()
         {
-            if (AutomationManager.AutomationMode == AutomationMode.Full)
+            if (AutomationManager.AutomationMode == AutomationMode.Advanced || AutomationManager.AutomationMode == AutomationMode.Full)
             {
                 List<PropertyValuePair> kvps = GetCustomPropertyValuesCore();
                 return kvps.Serialize();
