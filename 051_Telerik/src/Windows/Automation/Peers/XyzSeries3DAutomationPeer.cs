@@ -41,9 +41,9 @@ namespace Telerik.Windows.Automation.Peers
         /// <inheritdoc />
         protected sealed override string GetItemStatusCore()
         {
-            // In full automation mode the item status is the serialized property list; otherwise
+            // In advanced or full mode the item status is the serialized property list; otherwise
             // the default status is used.
-            if (AutomationManager.AutomationMode == AutomationMode.Full)
+            if (AutomationManager.AutomationMode == AutomationMode.Advanced || AutomationManager.AutomationMode == AutomationMode.Full)
             {
                 List<PropertyValuePair> kvps = GetCustomPropertyValuesCore();
                 return kvps.Serialize();
