@@ -26,5 +26,13 @@ namespace Telerik.Windows.Controls.Chart.Tests
             Assert.False(bubble.isEmpty);
             Assert.Equal(2d, bubble.Label);
         }
+
+        [Fact]
+        public void AScatterBubbleIsEmptyWhenItsYValueOrItsSizeIsMissing()
+        {
+            Assert.True(new ScatterBubbleDataPoint { XValue = 1, YValue = 3 }.isEmpty);
+            Assert.True(new ScatterBubbleDataPoint { XValue = 1, BubbleSize = 2 }.isEmpty);
+            Assert.False(new ScatterBubbleDataPoint { XValue = 1, YValue = 3, BubbleSize = 2 }.isEmpty);
+        }
     }
 }
