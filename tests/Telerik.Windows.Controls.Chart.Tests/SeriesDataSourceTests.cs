@@ -25,6 +25,10 @@ namespace Telerik.Windows.Controls.Chart.Tests
         {
         }
 
+        private class ScatterBubbleModel : ChartSeriesModel<ScatterBubbleDataPoint>
+        {
+        }
+
         private class Series : ISeries
         {
             public Series(ISeriesModel model)
@@ -89,6 +93,17 @@ namespace Telerik.Windows.Controls.Chart.Tests
 
             Assert.Equal(new double?[] { 1, 3, 5, null }, model.DataPoints.Cast<ScatterDataPoint>().Select(p => p.XValue).ToArray());
             Assert.Equal(new double?[] { 2, 4, null, 7 }, model.DataPoints.Cast<ScatterDataPoint>().Select(p => p.YValue).ToArray());
+        }
+
+        [Fact]
+        public void AScatterBubbleArrayWithoutASizeGivesANullSize()
+        {
+            var model = new ScatterBubbleModel();
+            var source = new ScatterBubbleSeriesDataSource { Owner = new Series(model) };
+
+            source.ItemsSource = new object[] { new double?[] { 1, 2, 3 }, new double?[] { 4, 5, null } };
+
+            Assert.Equal(new double?[] { 3, null }, model.DataPoints.Cast<ScatterBubbleDataPoint>().Select(p => p.BubbleSize).ToArray());
         }
     }
 }
