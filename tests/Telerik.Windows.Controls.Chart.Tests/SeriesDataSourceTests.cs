@@ -17,6 +17,20 @@ namespace Telerik.Windows.Controls.Chart.Tests
             public object Amount { get; set; }
         }
 
+        public class Reading : INotifyPropertyChanged
+        {
+            public event PropertyChangedEventHandler PropertyChanged;
+
+            public string Month { get; set; }
+
+            public double Amount { get; set; }
+
+            public bool IsWatched
+            {
+                get { return this.PropertyChanged != null; }
+            }
+        }
+
         private class CategoricalModel : ChartSeriesModel<CategoricalDataPoint>
         {
         }
@@ -76,6 +90,25 @@ namespace Telerik.Windows.Controls.Chart.Tests
             source.ItemsSource = new[] { 7.5, 2 };
             Assert.Equal(new double?[] { 7.5, 2 }, model.DataPoints.Cast<CategoricalDataPoint>().Select(p => p.Value).ToArray());
             Assert.Null(model.DataPoints[0].Category);
+        }
+
+        [Fact]
+        public void ClearingTheSourceUnhooksTheItemsItHeld()
+        {
+            var source = new CategoricalSeriesDataSource
+            {
+                Owner = new Series(new CategoricalModel()),
+                CategoryBinding = new PropertyNameDataPointBinding("Month"),
+                ValueBinding = new PropertyNameDataPointBinding("Amount"),
+            };
+            var reading = new Reading { Month = "Jan", Amount = 12 };
+            var readings = new ObservableCollection<Reading> { reading };
+
+            source.ItemsSource = readings;
+            Assert.True(reading.IsWatched);
+
+            readings.Clear();
+            Assert.False(reading.IsWatched);
         }
 
         [Fact]
