@@ -93,7 +93,7 @@ namespace NuspecGenerator
  
 
 
-            string currentDirectory = options.BinariesPath;
+            string currentDirectory = Path.GetFullPath(options.BinariesPath);
             string outputDirectory = options.OutputPath;
 
             // Framework folders are set here; everything that follows reads AssembliesPath, so
