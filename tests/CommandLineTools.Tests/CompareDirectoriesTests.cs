@@ -84,6 +84,20 @@ namespace CommandLineTools.Tests
         }
 
         [Fact]
+        public void RelativeFolderPathsAreTakenFromTheCurrentFolder()
+        {
+            var dir = Tool.TempDir();
+            Directory.CreateDirectory(Path.Combine(dir, "left", "sub"));
+            Directory.CreateDirectory(Path.Combine(dir, "right", "sub"));
+            Directory.CreateDirectory(Path.Combine(dir, "left", "onlyleft"));
+
+            var run = Run(dir, "--path1", "left", "--path2", "right", "--logfile", "result.log");
+
+            Assert.True(run.ExitCode == 0, run.Error);
+            Assert.Contains("Left Only Folder: onlyleft", File.ReadAllText(Path.Combine(dir, "result.log")));
+        }
+
+        [Fact]
         public void MissingRequiredOptionShowsUsageAndExitsWithOne()
         {
             var dir = Tool.TempDir();
