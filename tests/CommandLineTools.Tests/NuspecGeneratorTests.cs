@@ -89,6 +89,22 @@ public class Control { " + body + " }";
         }
 
         [Fact]
+        public void EachBuildOfALibraryGetsTheFrameworkAssembliesItReferences()
+        {
+            var dir = Tool.TempDir();
+            var bin = MakeBinaries(dir);
+            Tool.CompileLibrary(Path.Combine(bin, "WPF40", "Sample.Shared.dll"), Library(".NET Framework 4", ".NETFramework,Version=v4.0", ""));
+            Tool.CompileLibrary(Path.Combine(bin, "WPF45", "Sample.Shared.dll"), Library(".NET Framework 4.5", ".NETFramework,Version=v4.5", "public System.Xml.XmlDocument D;"), "System.Xml.dll");
+
+            var run = Tool.Run("067_NuspecGenerator", "NuspecGenerator", dir, IoMap, "--binariespath", bin, "--outputpath", Path.Combine(dir, "out"));
+
+            Assert.True(run.ExitCode == 0, run.Error);
+            Assert.Equal(
+                new[] { "mscorlib|net40", "mscorlib|net45", "System.Xml|net45" },
+                Metadata(dir, "Sample.Shared").Element("frameworkAssemblies").Elements().Select(e => e.Attribute("assemblyName").Value + "|" + e.Attribute("targetFramework").Value));
+        }
+
+        [Fact]
         public void MissingOutputPathShowsUsageAndExitsWithOne()
         {
             var dir = Tool.TempDir();
