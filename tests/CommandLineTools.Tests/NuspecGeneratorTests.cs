@@ -105,6 +105,19 @@ public class Control { " + body + " }";
         }
 
         [Fact]
+        public void ARelativeBinariesPathIsTakenFromTheCurrentFolder()
+        {
+            var dir = Tool.TempDir();
+            var bin = MakeBinaries(dir);
+            Tool.CompileLibrary(Path.Combine(bin, "WPF45", "Sample.Controls.dll"), Library(".NET Framework 4.5", ".NETFramework,Version=v4.5", ""));
+
+            var run = Tool.Run("067_NuspecGenerator", "NuspecGenerator", dir, IoMap, "--binariespath", "bin", "--outputpath", "out");
+
+            Assert.True(run.ExitCode == 0, run.Error);
+            Assert.Equal("Sample.Controls.for.$PartialID$", Metadata(dir, "Sample.Controls").Element("id").Value);
+        }
+
+        [Fact]
         public void MissingOutputPathShowsUsageAndExitsWithOne()
         {
             var dir = Tool.TempDir();
