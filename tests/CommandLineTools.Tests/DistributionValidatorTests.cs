@@ -95,6 +95,22 @@ public class C { }";
         }
 
         [Fact]
+        public void AFolderNamedInOtherCaseIsValidatedToo()
+        {
+            var dir = Tool.TempDir();
+            var dist = Path.Combine(dir, "dist");
+            Tool.Write(Path.Combine(dist, "Docs", "readme.txt"), "read me");
+            Assert.Equal(0, Run(dir, "--directory", "dist", "--distributionfile", "dist.xml").ExitCode);
+            File.WriteAllText(Path.Combine(dir, "dist.xml"), File.ReadAllText(Path.Combine(dir, "dist.xml")).Replace("Name=\"Docs\"", "Name=\"docs\""));
+            File.Delete(Path.Combine(dist, "Docs", "readme.txt"));
+
+            var run = Run(dir, "--directory", "dist", "--distributionfile", "dist.xml", "--outputfile", "errors.txt", "--versions", "Major=5");
+
+            Assert.Equal(1, run.ExitCode);
+            Assert.Equal(new[] { "- Docs" + Path.DirectorySeparatorChar + "readme.txt" }, File.ReadAllLines(Path.Combine(dir, "errors.txt")));
+        }
+
+        [Fact]
         public void MissingDirectoryOptionShowsUsageAndExitsWithOne()
         {
             var dir = Tool.TempDir();
