@@ -111,6 +111,19 @@ public class C { }";
         }
 
         [Fact]
+        public void ABinaryWithAnUpperCaseExtensionIsChecked()
+        {
+            var dir = Tool.TempDir();
+            Tool.CompileLibrary(Path.Combine(dir, "dist", "Sample.DLL"), LibrarySource);
+            Assert.Equal(0, Run(dir, "--directory", "dist", "--distributionfile", "dist.xml", "--companyname", "Example Co", "--copyrightstring", "Copyright 2024").ExitCode);
+
+            var run = Run(dir, "--directory", "dist", "--distributionfile", "dist.xml", "--outputfile", "errors.txt", "--versions", "Major=5", "--trial");
+
+            Assert.Equal(1, run.ExitCode);
+            Assert.Equal(new[] { "! Sample.DLL (VersionError. XML attribute Version is missing for binary file!)" }, File.ReadAllLines(Path.Combine(dir, "errors.txt")));
+        }
+
+        [Fact]
         public void MissingDirectoryOptionShowsUsageAndExitsWithOne()
         {
             var dir = Tool.TempDir();
