@@ -42,6 +42,23 @@ namespace Telerik.BuildTasks.Tests
         }
 
         [Fact]
+        public void BuildArgumentsAreQueuedWithTheAgentOfTheCurrentBuild()
+        {
+            using (var server = new TempFolder())
+            {
+                var engine = new BuildEngine();
+                var definition = new TaskItem(@"Controls\Nightly", false);
+                definition.SetMetadata("BuildArguments", "/p:Flavor=Release");
+
+                var ok = Task(server, engine, definition).Execute();
+
+                Assert.True(ok, string.Join("\n", engine.Errors));
+                var queued = File.ReadAllText(Path.Combine(server.Path, "defaultcollection", "Controls", "Nightly", "queue", "1.txt"));
+                Assert.Equal("AboveNormal" + Environment.NewLine + "MSBuildArguments=/p:Flavor=Release\nAgentSettings=AgentSettings(Name=Agent2)\n", queued);
+            }
+        }
+
+        [Fact]
         public void MalformedOrUnknownDefinitionsFailTheTask()
         {
             using (var server = new TempFolder())
