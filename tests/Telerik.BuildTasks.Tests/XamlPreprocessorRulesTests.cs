@@ -124,6 +124,16 @@ namespace Telerik.BuildTasks.Tests
         }
 
         [Fact]
+        public void AttributeFilterWithAnUndeclaredPrefixIsWarnedAndSkipped()
+        {
+            var log = new Log();
+            var root = Transform("<c:AttributeFilter Name=\"q:Tag\"/><Grid x:Key=\"G\"/>", log);
+
+            Assert.Equal("G", Keys(root));
+            Assert.Equal(new[] { "2: Element AttributeFilter has misformatted Name. Prefix 'q' is not declared in scope." }, log.Warnings);
+        }
+
+        [Fact]
         public void UndeclaredPrefixInAValueIsAnError()
         {
             var log = new Log();
