@@ -72,6 +72,30 @@ namespace Telerik.BuildTasks.Tests
         }
 
         [Fact]
+        public void TextResourcesWrittenWithoutWhitespaceAreAllIncluded()
+        {
+            using (var folder = new TempFolder())
+            {
+                folder.Write("strings.xml", "<resources><first>One</first><second>Two</second></resources>");
+                var engine = new BuildEngine();
+                var current = Directory.GetCurrentDirectory();
+                // Text resource files are found from the current folder, as from the project's in a build.
+                Directory.SetCurrentDirectory(folder.Path);
+                try
+                {
+                    var ok = Run(folder, Head + "<Grid x:Key=\"<?include \"strings.xml\" first?>\"/><Grid x:Key=\"<?include \"strings.xml\" second?>\"/></ResourceDictionary>", engine);
+                    Assert.True(ok, string.Join("\n", engine.Errors));
+                }
+                finally
+                {
+                    Directory.SetCurrentDirectory(current);
+                }
+
+                Assert.Contains("<Grid x:Key=\"One\"/><Grid x:Key=\"Two\"/>", File.ReadAllText(Path.Combine(folder.Path, "Out.xaml")));
+            }
+        }
+
+        [Fact]
         public void UndefinedSymbolInAConditionFailsTheBuild()
         {
             using (var folder = new TempFolder())
