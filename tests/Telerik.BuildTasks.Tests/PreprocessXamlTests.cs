@@ -96,6 +96,32 @@ namespace Telerik.BuildTasks.Tests
         }
 
         [Fact]
+        public void Version1dot5FileGivenByARelativePathGetsItsVersion1Pass()
+        {
+            using (var folder = new TempFolder())
+            {
+                folder.Write("Main.xaml", "<?xaml-preprocessor version=\"1.5\"?>\n" + Head +
+                    "<?WPF BEGIN?><Grid x:Key=\"Wpf\"/><?WPF END?><?SILVERLIGHT BEGIN?><Grid x:Key=\"Sl\"/><?SILVERLIGHT END?></ResourceDictionary>");
+                var engine = new BuildEngine();
+                var current = Directory.GetCurrentDirectory();
+                Directory.SetCurrentDirectory(folder.Path);
+                try
+                {
+                    var task = new PreprocessXaml { BuildEngine = engine, SourceFile = new TaskItem("Main.xaml"), DestinationFile = new TaskItem("Out.xaml"), RootDirectory = folder.Path + Path.DirectorySeparatorChar, WPF = true };
+                    Assert.True(task.Execute(), string.Join("\n", engine.Errors));
+                }
+                finally
+                {
+                    Directory.SetCurrentDirectory(current);
+                }
+
+                var output = File.ReadAllText(Path.Combine(folder.Path, "Out.xaml"));
+                Assert.Contains("<Grid x:Key=\"Wpf\"/>", output);
+                Assert.DoesNotContain("Sl", output);
+            }
+        }
+
+        [Fact]
         public void UndefinedSymbolInAConditionFailsTheBuild()
         {
             using (var folder = new TempFolder())
