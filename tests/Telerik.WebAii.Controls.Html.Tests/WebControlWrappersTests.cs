@@ -16,7 +16,7 @@ namespace Telerik.WebAii.Controls.Html.Tests
 {
     // The wrappers read and drive pages served from 127.0.0.1 to one headless Chromium. Each page holds the markup
     // and the client-side objects of its control as a page of that library would have them.
-    public class WebControlWrappersTests : IClassFixture<ChromiumFixture>
+    public partial class WebControlWrappersTests : IClassFixture<ChromiumFixture>
     {
         // A server-rendered grid (046): the master table and its rows, and the client objects that $find gives.
         private const string RadGridPage =
