@@ -35,5 +35,15 @@ namespace Telerik.WebAii.Controls.Html.Tests
             Assert.Equal(new[] { "Banana" }, combo.VisibleItems.Select(item => item.InnerText));
         }
 
+        [Fact]
+        public void A_checked_combo_box_item_is_unchecked()
+        {
+            Open("combocheck.html", RadComboBoxPage);
+            RadComboBoxItem apple = _browser.Find.ById<RadComboBox>("combo").Items[0];
+
+            apple.Checked = false;
+
+            Assert.False(apple.Checked);
+        }
     }
 }
