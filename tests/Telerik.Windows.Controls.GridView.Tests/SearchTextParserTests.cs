@@ -32,6 +32,16 @@ namespace Telerik.Windows.Controls.GridView.Tests
             Assert.Equal(expected.Length, SearchTextParser.GetSearchValueInfoCount());
         }
 
+        [Theory]
+        [InlineData("\"red car\" \"red bike\"", new[] { "red car", "red bike" })]
+        [InlineData("\"old car\" \"new car\"", new[] { "old car", "new car" })]
+        public void EachQuotedPhraseIsOneTermWhenItsWordsRepeatAnEarlierPhrase(string text, string[] expected)
+        {
+            SearchTextParser.Parse(text);
+
+            Assert.Equal(expected, SearchTextParser.GetSearchValueInfos().Select(i => i.FilterValue).ToArray());
+        }
+
         [Fact]
         public void IndexPastTheEndGivesTheLastTerm()
         {
