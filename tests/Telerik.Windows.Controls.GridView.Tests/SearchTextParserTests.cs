@@ -79,5 +79,17 @@ namespace Telerik.Windows.Controls.GridView.Tests
             Assert.Null(info.TokenType);
             Assert.True(info.IsComposite);
         }
+
+        [Fact]
+        public void TypingAndDeletingEditsAParsedTerm()
+        {
+            var info = new SearchValueInfo(0, "ab");
+            info.Update('c', true);
+            Assert.Equal("abc", info.FilterValue);
+
+            info.Update('c', false);
+            info.Update('b', false);
+            Assert.Equal("a", info.FilterValue);
+        }
     }
 }
