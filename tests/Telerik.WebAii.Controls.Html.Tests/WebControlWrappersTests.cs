@@ -93,6 +93,19 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "});" +
             "</script></body></html>";
 
+        // A jQuery-widget calendar with 29 April 2011 selected, and a grid's filterable header cell with its filter
+        // menu (058), reached through the widgets' client objects that $(...).data(...) gives.
+        private const string KendoCalendarAndFilterMenuPage =
+            "<html><body>" +
+            "<div id='calendar' data-role='calendar'><table><tbody><tr>" +
+            "<td class='k-state-selected'><a data-value='2011/3/29'>29</a></td></tr></tbody></table></div>" +
+            "<table><thead><tr><th id='age' class='k-header k-filterable'>Age</th></tr></thead></table>" +
+            "<script>" +
+            "var calendar = { value: function () { return new Date(2011, 3, 29); } };" +
+            "var menu = { popup: { shown: false, visible: function () { return this.shown; }, open: function () { this.shown = true; } } };" +
+            "window.$ = function () { return { data: function (name) { return name === 'kendoCalendar' ? calendar : menu; } }; };" +
+            "</script></body></html>";
+
         // An Angular drop-down list (059) with its popup list; an item's click selects it as the component does.
         private const string AngularPage =
             "<html><body>" +
@@ -257,6 +270,16 @@ namespace Telerik.WebAii.Controls.Html.Tests
 
             Assert.True(two.Selected);
             Assert.False(strip.AllTabs[0].Selected);
+        }
+
+        [Fact]
+        public void A_jquery_calendar_s_selected_date_is_read()
+        {
+            Open("kendocalendar.html", KendoCalendarAndFilterMenuPage);
+            KendoCalendar calendar = _browser.Find.ById<KendoCalendar>("calendar");
+
+            Assert.Equal(new DateTime(2011, 4, 29), calendar.CalendarFullDateValue);
+            Assert.Equal(new DateTime(2011, 4, 29), calendar.SelectedDate);
         }
 
         [Fact]
