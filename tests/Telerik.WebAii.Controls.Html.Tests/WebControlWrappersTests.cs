@@ -283,6 +283,17 @@ namespace Telerik.WebAii.Controls.Html.Tests
         }
 
         [Fact]
+        public void A_jquery_filter_menu_is_opened_on_its_header_cell()
+        {
+            Open("kendofiltermenu.html", KendoCalendarAndFilterMenuPage);
+            KendoFilterMenu menu = _browser.Find.ById<KendoFilterMenu>("age");
+
+            Assert.Equal("false", menu.FilterMenuOpened);
+            menu.Open();
+            Assert.Equal("true", menu.FilterMenuOpened);
+        }
+
+        [Fact]
         public void An_item_is_selected_from_an_angular_drop_down_list()
         {
             Open("angular.html", AngularPage);
