@@ -43,9 +43,8 @@ namespace Telerik.Web.UI.Translators.RadInput
 
             set
             {
-                // A .NET bool formats as "True" or "False", and that text is sent inside quotes to
-                // the client.
-                CallMethod<bool>(string.Format("set_allowEmptyEnumerations('{0}')", value));
+                // The bool is sent as a script boolean literal, true or false.
+                CallMethod<bool>(string.Format("set_allowEmptyEnumerations({0})", value ? "true" : "false"));
             }
         }
 
@@ -58,9 +57,8 @@ namespace Telerik.Web.UI.Translators.RadInput
 
             set
             {
-                // The same quoted "True"/"False" formatting applies here as for
-                // AllowEmptyEnumerations.
-                CallMethod<bool>(string.Format("set_hideOnBlur('{0}')", value));
+                // The same literal formatting applies here as for AllowEmptyEnumerations.
+                CallMethod<bool>(string.Format("set_hideOnBlur({0})", value ? "true" : "false"));
             }
         }
     }
