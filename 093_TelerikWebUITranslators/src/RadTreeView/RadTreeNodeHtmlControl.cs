@@ -51,28 +51,26 @@ namespace Telerik.Web.UI.Translators.RadTreeView
         public bool Expanded
         {
             get { return CallMethod<bool>("get_expanded()"); }
-            // The bool is written inside quotes, so the client receives the string 'True' or
-            // 'False' rather than a script boolean. The same applies to the other bool setters
-            // here.
-            set { CallMethod<bool>(String.Format("set_expanded('{0}')", value)); }
+            // The bool is written as a script boolean literal, as in the other bool setters here.
+            set { CallMethod<bool>(String.Format("set_expanded({0})", value ? "true" : "false")); }
         }
 
         public bool Selected
         {
             get { return CallMethod<bool>("get_selected()"); }
-            set { CallMethod<bool>(String.Format("set_selected('{0}')", value)); }
+            set { CallMethod<bool>(String.Format("set_selected({0})", value ? "true" : "false")); }
         }
 
         public bool Enabled
         {
             get { return CallMethod<bool>("get_enabled()"); }
-            set { CallMethod<bool>(String.Format("set_enabled('{0}')", value)); }
+            set { CallMethod<bool>(String.Format("set_enabled({0})", value ? "true" : "false")); }
         }
 
         public bool Checked
         {
             get { return CallMethod<bool>("get_checked()"); }
-            set { CallMethod<bool>(String.Format("set_checked('{0}')", value)); }
+            set { CallMethod<bool>(String.Format("set_checked({0})", value ? "true" : "false")); }
         }
 
         public String Text
@@ -181,7 +179,7 @@ namespace Telerik.Web.UI.Translators.RadTreeView
         public bool PostBack
         {
             get { return CallMethod<bool>("get_postBack()"); }
-            set { CallMethod<bool>(String.Format("set_postBack('{0}')", value)); }
+            set { CallMethod<bool>(String.Format("set_postBack({0})", value ? "true" : "false")); }
         }
 
         public bool Visible
