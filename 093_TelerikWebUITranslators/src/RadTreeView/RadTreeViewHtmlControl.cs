@@ -65,9 +65,9 @@ namespace Telerik.Web.UI.Translators.RadTreeView
             }
             set
             {
-                // The boolean is written quoted, e.g. set_enabled('True'); the result of
-                // CallMethod is not used.
-                CallMethod<bool>(string.Format("set_enabled('{0}')", value));
+                // The boolean is written as a script literal, e.g. set_enabled(true); the result
+                // of CallMethod is not used.
+                CallMethod<bool>(string.Format("set_enabled({0})", value ? "true" : "false"));
             }
         }
         
