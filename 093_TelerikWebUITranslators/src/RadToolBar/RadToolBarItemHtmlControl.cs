@@ -70,7 +70,7 @@ namespace Telerik.Web.UI.Translators.RadToolBar
         public bool Enabled
         {
             get { return CallMethod<bool>("get_enabled()"); }
-            set { CallMethod<bool>(String.Format("set_enabled('{0}')", value)); }
+            set { CallMethod<bool>(String.Format("set_enabled({0})", value ? "true" : "false")); }
         }
 
         public int Index
