@@ -171,9 +171,9 @@ namespace Telerik.Web.UI.Translators.RadTabStrip
                     return;
                 }
 
-                const string multiPageVisible = "$find('{0}').set_visible('{1}')";
-                // The bool is formatted into the script as text, e.g. set_visible('True').
-                string visibility = string.Format(multiPageVisible, id, value);
+                const string multiPageVisible = "$find('{0}').set_visible({1})";
+                // The bool is written into the script as a boolean literal, e.g. set_visible(true).
+                string visibility = string.Format(multiPageVisible, id, value ? "true" : "false");
 
                 OwnerBrowser.Actions.InvokeScript(visibility);
             }
