@@ -130,7 +130,7 @@ namespace Telerik.Web.UI.Translators.RadToolTip
             }
             set
             {
-                string js = string.Format("set_modal({0})", value);
+                string js = string.Format("set_modal({0})", value ? "true" : "false");
                 CallMethod<bool>(js);
             }
         }
