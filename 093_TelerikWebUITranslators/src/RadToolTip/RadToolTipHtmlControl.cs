@@ -66,9 +66,9 @@ namespace Telerik.Web.UI.Translators.RadToolTip
         {
             get
             {
-                // Client script resolves to the tooltip currently shown, so with several tooltips
-                // the calls act on the active one, not on ClientId.
-                return "Telerik.Web.UI.RadToolTip.getCurrent()";
+                // Client script resolves to this tooltip by its ClientId; without one, to the tooltip
+                // currently shown.
+                return string.IsNullOrEmpty(toolTipID) ? "Telerik.Web.UI.RadToolTip.getCurrent()" : string.Format("$find('{0}')", toolTipID);
             }
         }
 
