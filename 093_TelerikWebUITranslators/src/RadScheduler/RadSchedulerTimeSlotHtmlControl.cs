@@ -110,7 +110,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             {
                 // Returns null when the first call yields null or an empty string, so callers must
                 // check for null. A resource costs two script calls.
-                if (!string.IsNullOrEmpty(CallMethod<string>("get_resource")))
+                if (!string.IsNullOrEmpty(CallMethod<string>("get_resource()")))
                 {
                     return CallMethod<string>("get_resource().get_text()");
                 }
