@@ -53,7 +53,9 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "  var index = prefix + i, expanded = false, group = li.querySelector('ul');" +
             "  nodes.push({ _li: li, get_text: function () { return li.querySelector('.rtIn').textContent; }," +
             "    get_expanded: function () { return expanded; }, _getHierarchicalIndex: function () { return index; }," +
-            "    expand: function () { expanded = true; group.style.display = ''; } });" +
+            "    expand: function () { expanded = true; group.style.display = ''; }," +
+            "    collapse: function () { expanded = false; group.style.display = 'none'; }," +
+            "    set_expanded: function (value) { if (value) this.expand(); else this.collapse(); } });" +
             "  if (group) addNodes(group, index + ':'); }); }" +
             "addNodes(document.querySelector('#tree > ul'), '');" +
             "var tree = { get_allNodes: function () { return nodes; }," +
@@ -213,6 +215,20 @@ namespace Telerik.WebAii.Controls.Html.Tests
             tree.ExpandNodeByText("Fruits");
 
             Assert.True(fruits.Expanded);
+        }
+
+        [Fact]
+        public void A_server_tree_node_is_collapsed_by_setting_expanded_to_false()
+        {
+            Open("radtreecollapse.html", RadTreeViewPage);
+            RadTreeNode fruits = _browser.Find.ById<RadTreeView>("tree").FindNodeByText("Fruits");
+
+            fruits.Expanded = true;
+            Assert.True(fruits.Expanded);
+
+            fruits.Expanded = false;
+
+            Assert.False(fruits.Expanded);
         }
 
         [Fact]
