@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Exceptions;
@@ -170,6 +171,14 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "<div id='openPopup' class='RadMenuPopup RadMenuPopup_Default' style='display:block'><ul><li>Save</li></ul></div>" +
             "</form></body></html>";
 
+        // A server-rendered slider (046): its wrapper div and the client object that $find gives, at 2.5.
+        private const string RadSliderPage =
+            "<html><body><div id='RadSliderWrapper_volume' class='RadSlider'></div>" +
+            "<script>" +
+            "var slider = { get_value: function () { return 2.5; } };" +
+            "window.$find = function (id) { return id === 'volume' ? slider : null; };" +
+            "</script></body></html>";
+
         private readonly ChromiumFixture _fixture;
         private readonly Browser _browser;
 
@@ -229,6 +238,23 @@ namespace Telerik.WebAii.Controls.Html.Tests
             fruits.Expanded = false;
 
             Assert.False(fruits.Expanded);
+        }
+
+        [Fact]
+        public void A_server_slider_s_value_is_read_the_same_under_a_culture_with_a_decimal_comma()
+        {
+            Open("radslider.html", RadSliderPage);
+            RadSlider slider = _browser.Find.ById<RadSlider>("RadSliderWrapper_volume");
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(2.5m, slider.CurrentValue);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
