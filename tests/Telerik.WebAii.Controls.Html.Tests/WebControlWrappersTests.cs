@@ -179,6 +179,16 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "window.$find = function (id) { return id === 'volume' ? slider : null; };" +
             "</script></body></html>";
 
+        // A server-rendered ribbon (046) with one group holding a split button and then a plain button, and the
+        // ribbon's client object, which has no quick access toolbar.
+        private const string RadRibbonBarPage =
+            "<html><body><div id='ribbon' class='RadRibbonBar'><div class='rrbButtonGroup'><div class='rrbButtonGroupIn'>" +
+            "<a id='paste' class='rrbButton'><span class='rrbButtonMid rrbSplitButton'>Paste</span></a>" +
+            "<a id='copy' class='rrbButton'><span class='rrbButtonMid'>Copy</span></a>" +
+            "</div></div></div>" +
+            "<script>window.$find = function (id) { return id === 'ribbon' ? { get_quickAccessToolbar: function () { return null; } } : null; };</script>" +
+            "</body></html>";
+
         private readonly ChromiumFixture _fixture;
         private readonly Browser _browser;
 
@@ -255,6 +265,15 @@ namespace Telerik.WebAii.Controls.Html.Tests
             {
                 CultureInfo.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void A_ribbon_split_button_is_no_plain_button_and_a_plain_button_counts_it_in_its_index()
+        {
+            Open("radribbon.html", RadRibbonBarPage);
+
+            Assert.Throws<ArgumentException>(() => _browser.Find.ById("paste").As<RadRibbonBarButton>());
+            Assert.Equal(1, _browser.Find.ById("copy").As<RadRibbonBarButton>().ItemIndex);
         }
 
         [Fact]
