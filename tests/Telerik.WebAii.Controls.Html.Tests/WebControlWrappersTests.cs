@@ -179,10 +179,13 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "window.$find = function (id) { return id === 'volume' ? slider : null; };" +
             "</script></body></html>";
 
-        // A server-rendered ribbon (046) with one group holding a split button and then a plain button, and the
-        // ribbon's client object, which has no quick access toolbar.
+        // A server-rendered ribbon (046) with two tabs, the second selected, one group holding a split button and then
+        // a plain button, and the ribbon's client object, which has no quick access toolbar.
         private const string RadRibbonBarPage =
-            "<html><body><div id='ribbon' class='RadRibbonBar'><div class='rrbButtonGroup'><div class='rrbButtonGroupIn'>" +
+            "<html><body><div id='ribbon' class='RadRibbonBar'><ul class='rrbTabStrip'>" +
+            "<li id='home' class='rrbTab'><a class='rrbTablabel'>Home</a></li>" +
+            "<li id='insert' class='rrbTab rrbSelectedTab'><a class='rrbTablabel'>Insert</a></li></ul>" +
+            "<div class='rrbButtonGroup'><div class='rrbButtonGroupIn'>" +
             "<a id='paste' class='rrbButton'><span class='rrbButtonMid rrbSplitButton'>Paste</span></a>" +
             "<a id='copy' class='rrbButton'><span class='rrbButtonMid'>Copy</span></a>" +
             "</div></div></div>" +
@@ -274,6 +277,15 @@ namespace Telerik.WebAii.Controls.Html.Tests
 
             Assert.Throws<ArgumentException>(() => _browser.Find.ById("paste").As<RadRibbonBarButton>());
             Assert.Equal(1, _browser.Find.ById("copy").As<RadRibbonBarButton>().ItemIndex);
+        }
+
+        [Fact]
+        public void A_ribbon_tab_is_selected_by_its_own_class()
+        {
+            Open("radribbontabs.html", RadRibbonBarPage);
+
+            Assert.False(_browser.Find.ById("home").As<RadRibbonBarTab>().IsSelected);
+            Assert.True(_browser.Find.ById("insert").As<RadRibbonBarTab>().IsSelected);
         }
 
         [Fact]
