@@ -192,6 +192,17 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "<script>window.$find = function (id) { return id === 'ribbon' ? { get_quickAccessToolbar: function () { return null; } } : null; };</script>" +
             "</body></html>";
 
+        // Two server-rendered tooltips (046) in their wrappers, and their client objects; the second is the one shown.
+        private const string RadToolTipPage =
+            "<html><body>" +
+            "<div id='RadToolTipWrapper_tipA'><table id='a' class='rtWrapper'><tr><td>Alpha</td></tr></table></div>" +
+            "<div id='RadToolTipWrapper_tipB'><table id='b' class='rtWrapper'><tr><td>Beta</td></tr></table></div>" +
+            "<script>" +
+            "var tips = { tipA: { get_text: function () { return 'Alpha'; } }, tipB: { get_text: function () { return 'Beta'; } } };" +
+            "window.$find = function (id) { return tips[id] || null; };" +
+            "(window.Telerik = window.Telerik || {}).Web = { UI: { RadToolTip: { getCurrent: function () { return tips.tipB; } } } };" +
+            "</script></body></html>";
+
         private readonly ChromiumFixture _fixture;
         private readonly Browser _browser;
 
@@ -286,6 +297,14 @@ namespace Telerik.WebAii.Controls.Html.Tests
 
             Assert.False(_browser.Find.ById("home").As<RadRibbonBarTab>().IsSelected);
             Assert.True(_browser.Find.ById("insert").As<RadRibbonBarTab>().IsSelected);
+        }
+
+        [Fact]
+        public void A_tooltip_reads_its_own_client_object_while_another_is_shown()
+        {
+            Open("radtooltip.html", RadToolTipPage);
+
+            Assert.Equal("Alpha", _browser.Find.ById("a").As<RadToolTip>().Text);
         }
 
         [Fact]
