@@ -363,7 +363,7 @@ namespace Telerik.WebAii.Controls.Html
                 itemText = textElement != null ? textElement.GetPreservedInnerText(true) : null;
 
                 linkElement = Find.ByAttributes("class=~rpLink").As<HtmlAnchor>();
-                expandHandle = Find.ByAttributes("class=~rpExpandHandle").As<HtmlSpan>();
+                expandHandle = Find.ByAttributes<HtmlSpan>("class=~rpExpandHandle");
                 
             }
         }
