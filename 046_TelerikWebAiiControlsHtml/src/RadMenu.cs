@@ -237,7 +237,7 @@ namespace Telerik.WebAii.Controls.Html
       }
       set
       {
-        CallMethod<bool>(@"set_clicked('{0}')", value);
+        CallMethod<bool>(string.Format("set_clicked({0})", value ? "true" : "false"));
       }
     }
 
