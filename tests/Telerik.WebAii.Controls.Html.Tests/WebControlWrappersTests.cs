@@ -203,6 +203,18 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "(window.Telerik = window.Telerik || {}).Web = { UI: { RadToolTip: { getCurrent: function () { return tips.tipB; } } } };" +
             "</script></body></html>";
 
+        // A server-rendered panel bar (046): a parent item with an expand handle, its child and a root item without
+        // one, as leaf items are rendered.
+        private const string RadPanelBarPage =
+            "<html><body><div id='panel' class='RadPanelBar RadPanelBar_Default'><ul class='rpRootGroup'>" +
+            "<li class='rpItem rpFirst'><a class='rpLink rpExpandable' href='#'><span class='rpOut'><span class='rpExpandHandle'></span>" +
+            "<span class='rpText'>Mail</span></span></a><div class='rpSlide'><ul class='rpGroup'>" +
+            "<li class='rpItem'><a class='rpLink' href='#'><span class='rpOut'><span class='rpText'>Inbox</span></span></a></li></ul></div></li>" +
+            "<li class='rpItem rpLast'><a class='rpLink' href='#'><span class='rpOut'><span class='rpText'>Notes</span></span></a></li>" +
+            "</ul></div>" +
+            "<script>window.$find = function (id) { return id === 'panel' ? { get_allItems: function () { return []; } } : null; };</script>" +
+            "</body></html>";
+
         private readonly ChromiumFixture _fixture;
         private readonly Browser _browser;
 
@@ -314,6 +326,15 @@ namespace Telerik.WebAii.Controls.Html.Tests
             RadMenu menu = _browser.Find.ById<RadMenu>("menu");
 
             Assert.Equal("openPopup", menu.PopupDiv.ID);
+        }
+
+        [Fact]
+        public void A_server_panel_bar_s_items_are_read_with_its_leaf_items_that_have_no_expand_handle()
+        {
+            Open("radpanelbar.html", RadPanelBarPage);
+            RadPanelBar panel = _browser.Find.ById<RadPanelBar>("panel");
+
+            Assert.Equal(3, panel.AllItems.Count);
         }
 
         [Fact]
