@@ -201,6 +201,17 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "var tips = { tipA: { get_text: function () { return 'Alpha'; } }, tipB: { get_text: function () { return 'Beta'; } } };" +
             "window.$find = function (id) { return tips[id] || null; };" +
             "(window.Telerik = window.Telerik || {}).Web = { UI: { RadToolTip: { getCurrent: function () { return tips.tipB; } } } };" +
+        // A server-rendered menu (046) and the client objects of the menu and its item, whose setters take a value as
+        // the script does: any non-empty string is true.
+        private const string RadMenuClientPage =
+            "<html><body><form id='form1'><div id='menu' class='RadMenu RadMenu_Default'><ul class='rmRootGroup'>" +
+            "<li class='rmItem'><a class='rmLink' href='#'><span class='rmText'>File</span></a></li></ul></div></form>" +
+            "<script>" +
+            "function flag() { var value = true; return { get: function () { return value; }, set: function (v) { value = !!v; } }; }" +
+            "var clicked = flag(), enabled = flag(), focused = flag();" +
+            "var item = { get_enabled: enabled.get, set_enabled: enabled.set, get_focused: focused.get, set_focused: focused.set };" +
+            "var menu = { get_clicked: clicked.get, set_clicked: clicked.set, _extractItemFromDomElement: function () { return item; } };" +
+            "window.$find = function (id) { return id === 'menu' ? menu : null; };" +
             "</script></body></html>";
 
         // A server-rendered panel bar (046): a parent item with an expand handle, its child and a root item without
@@ -335,6 +346,22 @@ namespace Telerik.WebAii.Controls.Html.Tests
             RadPanelBar panel = _browser.Find.ById<RadPanelBar>("panel");
 
             Assert.Equal(3, panel.AllItems.Count);
+        }
+
+        [Fact]
+        public void A_server_menu_is_unclicked_and_its_item_disabled_and_unfocused_through_their_client_objects()
+        {
+            Open("radmenuclient.html", RadMenuClientPage);
+            RadMenu menu = _browser.Find.ById<RadMenu>("menu");
+            RadMenuItem file = _browser.Find.ByExpression<RadMenuItem>("class=~rmItem", "tagname=li");
+
+            menu.Clicked = false;
+            file.Enabled = false;
+            file.Focused = false;
+
+            Assert.False(menu.Clicked);
+            Assert.False(file.Enabled);
+            Assert.False(file.Focused);
         }
 
         [Fact]
