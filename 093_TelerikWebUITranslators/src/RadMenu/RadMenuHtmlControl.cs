@@ -83,9 +83,7 @@ namespace Telerik.Web.UI.Translators.RadMenu
         public bool Clicked
         {
             get { return CallMethod<bool>("get_clicked()"); }
-            // The bool is formatted into quotes, so the script gets the string 'True' or 'False',
-            // not a boolean.
-            set { CallMethod<bool>("set_clicked('{0}')", value); }
+            set { CallMethod<bool>(string.Format("set_clicked({0})", value ? "true" : "false")); }
         }
 
         public IList<RadMenuItemHtmlControl> AllItems
