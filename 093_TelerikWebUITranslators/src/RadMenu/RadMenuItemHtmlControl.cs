@@ -93,9 +93,7 @@ namespace Telerik.Web.UI.Translators.RadMenu
             }
             set
             {
-                // The value is formatted into the script text in single quotes, so a bool is sent
-                // as the string 'True' or 'False'.
-                this.CallMethod<bool>("set_enabled('{0}')", value);
+                this.CallMethod<bool>(string.Format("set_enabled({0})", value ? "true" : "false"));
             }
         }
 
@@ -165,7 +163,7 @@ namespace Telerik.Web.UI.Translators.RadMenu
 
             set
             {
-                this.CallMethod<bool>(string.Format("set_focused('{0}')", value));
+                this.CallMethod<bool>(string.Format("set_focused({0})", value ? "true" : "false"));
             }
         }
 
