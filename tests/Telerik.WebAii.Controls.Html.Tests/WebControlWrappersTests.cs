@@ -40,6 +40,21 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "window.$find = function (id) { return { grid: grid, grid_ctl00: tableView }[id] || null; };" +
             "</script></body></html>";
 
+        // A server-rendered grid (046) with static headers: the header cells stand in a table of their own, whose id
+        // has the "_Header" suffix; $find knows only the master table view and its columns.
+        private const string RadGridStaticHeadersPage =
+            "<html><body><div id='grid' class='RadGrid RadGrid_Default'>" +
+            "<div class='rgHeaderDiv'><table id='grid_ctl00_Header' class='rgMasterTable'>" +
+            "<thead><tr><th class='rgHeader'>Name</th><th class='rgHeader'>Age</th></tr></thead></table></div>" +
+            "<div class='rgDataDiv'><table id='grid_ctl00' class='rgMasterTable'>" +
+            "<tbody><tr id='grid_ctl00__0' class='rgRow'><td>Ann</td><td>31</td></tr></tbody></table></div></div>" +
+            "<script>" +
+            "var columns = ['Name', 'Age'].map(function (name) { return { get_uniqueName: function () { return name; } }; });" +
+            "var tableView = { _hasMultiHeaders: false, get_columns: function () { return columns; } };" +
+            "var grid = { ClientSettings: { Selecting: { AllowRowSelect: true } } };" +
+            "window.$find = function (id) { return { grid: grid, grid_ctl00: tableView }[id] || null; };" +
+            "</script></body></html>";
+
         // A server-rendered tree view (046), its nodes' text in links (as nodes with a navigate URL have it), and the
         // client objects of the tree and its nodes.
         private const string RadTreeViewPage =
@@ -255,6 +270,18 @@ namespace Telerik.WebAii.Controls.Html.Tests
 
             Assert.True(master.DataItems[1].Selected);
             Assert.False(master.DataItems[0].Selected);
+        }
+
+        [Fact]
+        public void A_column_of_a_server_grid_with_static_headers_is_found_by_its_name()
+        {
+            Open("radgridstatic.html", RadGridStaticHeadersPage);
+            RadGrid grid = _browser.Find.ById<RadGrid>("grid");
+
+            GridTableHeader age = grid.FindColumnByName("Age");
+
+            Assert.Equal(1, age.ColumnIndex);
+            Assert.Equal("grid_ctl00_Header", age.TableID);
         }
 
         [Fact]
