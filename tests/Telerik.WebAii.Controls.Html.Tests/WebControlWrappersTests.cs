@@ -55,6 +55,25 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "window.$find = function (id) { return { grid: grid, grid_ctl00: tableView }[id] || null; };" +
             "</script></body></html>";
 
+        // A server-rendered grid (046) grouped by team: a group header row before the data rows, whose expand
+        // column holds bare input buttons carrying the collapse or expand class; a click on a row selects it.
+        private const string RadGridGroupedPage =
+            "<html><body><div id='grid' class='RadGrid RadGrid_Default'><table id='grid_ctl00' class='rgMasterTable'>" +
+            "<thead><tr><th class='rgHeader rgExpandCol'></th><th class='rgHeader'>Name</th></tr></thead><tbody>" +
+            "<tr class='rgGroupHeader'><td colspan='2'>Team: A</td></tr>" +
+            "<tr id='grid_ctl00__0' class='rgRow'><td><input type='button' class='rgCollapse'></td><td>Ann</td></tr>" +
+            "<tr id='grid_ctl00__1' class='rgAltRow'><td><input type='button' class='rgExpand'></td><td>Bob</td></tr>" +
+            "</tbody></table></div>" +
+            "<script>" +
+            "var items = [].map.call(document.querySelectorAll('#grid_ctl00 tbody tr[id]'), function (row) {" +
+            "  var selected = false; row.addEventListener('click', function () { selected = true; });" +
+            "  return { get_selected: function () { return selected; } };" +
+            "});" +
+            "var tableView = { _hasMultiHeaders: false, get_dataItems: function () { return items; } };" +
+            "var grid = { ClientSettings: { Selecting: { AllowRowSelect: true } } };" +
+            "window.$find = function (id) { return { grid: grid, grid_ctl00: tableView }[id] || null; };" +
+            "</script></body></html>";
+
         // A server-rendered tree view (046), its nodes' text in links (as nodes with a navigate URL have it), and the
         // client objects of the tree and its nodes.
         private const string RadTreeViewPage =
@@ -282,6 +301,16 @@ namespace Telerik.WebAii.Controls.Html.Tests
 
             Assert.Equal(1, age.ColumnIndex);
             Assert.Equal("grid_ctl00_Header", age.TableID);
+        }
+
+        [Fact]
+        public void A_server_grid_row_s_expanded_state_is_read_from_a_bare_input_button()
+        {
+            Open("radgridgrouped.html", RadGridGroupedPage);
+            GridTableView master = _browser.Find.ById<RadGrid>("grid").MasterTable;
+
+            Assert.True(master.DataItems[0].Expanded);
+            Assert.False(master.DataItems[1].Expanded);
         }
 
         [Fact]
