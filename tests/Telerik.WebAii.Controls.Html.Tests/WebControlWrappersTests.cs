@@ -314,6 +314,18 @@ namespace Telerik.WebAii.Controls.Html.Tests
         }
 
         [Fact]
+        public void A_server_grid_row_is_selected_by_its_data_item_index_past_a_group_header()
+        {
+            Open("radgridselect.html", RadGridGroupedPage);
+            GridTableView master = _browser.Find.ById<RadGrid>("grid").MasterTable;
+
+            master.SelectItem(1);
+
+            Assert.True(master.DataItems[1].Selected);
+            Assert.False(master.DataItems[0].Selected);
+        }
+
+        [Fact]
         public void A_server_tree_node_is_found_by_its_text_and_expanded_through_its_client_object()
         {
             Open("radtree.html", RadTreeViewPage);
