@@ -111,6 +111,8 @@ namespace Telerik.WebAii.Controls.Html
             {
                 if (ValidateControl())
                 {
+                    commandItemTop = null;
+                    commandItemBottom = null;
                     // The grid id is the part of the table id before "_ctl00"; an id without that
                     // text gives IndexOf -1 and Substring throws, which AssignFailed then reports.
                     gridId = ID.Substring(0, ID.IndexOf("_ctl00", StringComparison.Ordinal));
