@@ -126,7 +126,7 @@ namespace Telerik.WebAii.Controls.Html
         public bool Focused
         {
             get { return CallMethod<bool>("get_focused()"); }
-            set { CallMethod<bool>("set_focused('{0}')", value); }
+            set { CallMethod<bool>(string.Format("set_focused({0})", value ? "true" : "false")); }
         }
 
         /// <summary>
