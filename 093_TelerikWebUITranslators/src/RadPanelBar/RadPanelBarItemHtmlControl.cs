@@ -83,8 +83,7 @@ namespace Telerik.Web.UI.Translators.RadPanelBar
         public bool Focused
         {
             get { return CallMethod<bool>("get_focused()"); }
-            // The format argument is passed to CallMethod rather than formatted here.
-            set { CallMethod<bool>("set_focused('{0}')", value); }
+            set { CallMethod<bool>(string.Format("set_focused({0})", value ? "true" : "false")); }
         }
 
         public bool Expanded
