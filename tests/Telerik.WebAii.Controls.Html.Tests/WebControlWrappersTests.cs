@@ -248,6 +248,20 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "window.$find = function (id) { return id === 'menu' ? menu : null; };" +
             "</script></body></html>";
 
+        // A server-rendered diagram (046): a shape group, a connection group and another shape group in one parent,
+        // and the widget's shapes and connections arrays, each in its own order.
+        private const string RadDiagramPage =
+            "<html><body><div id='diagram' class='RadDiagram RadDiagram_Default'><svg><g><g>" +
+            "<g transform='translate(10,20)'><rect width='30' height='40'></rect></g>" +
+            "<g><g><path d='M40 40 L100 60'></path></g></g>" +
+            "<g transform='translate(100,60)'><rect width='50' height='20'></rect></g>" +
+            "</g></g></svg></div>" +
+            "<script>" +
+            "function shape(x, y) { return { bounds: function () { return { x: x, y: y }; } }; }" +
+            "var widget = { shapes: [shape(10, 20), shape(100, 60)], connections: [{ options: { from: { shapeId: 'first' }, to: { shapeId: 'second' } } }] };" +
+            "window.$find = function (id) { return id === 'diagram' ? { get_kendoWidget: function () { return widget; } } : null; };" +
+            "</script></body></html>";
+
         // A server-rendered panel bar (046): a parent item with an expand handle, its child and a root item without
         // one, as leaf items are rendered.
         private const string RadPanelBarPage =
@@ -430,6 +444,18 @@ namespace Telerik.WebAii.Controls.Html.Tests
             Assert.False(menu.Clicked);
             Assert.False(file.Enabled);
             Assert.False(file.Focused);
+        }
+
+        [Fact]
+        public void A_server_diagram_s_shape_and_connection_are_read_by_their_own_index_when_they_are_mixed()
+        {
+            Open("raddiagram.html", RadDiagramPage);
+
+            var elements = _browser.Find.AllControls<DiagramElement>();
+
+            Assert.Equal(100m, elements[2].PositionX);
+            Assert.Equal("first", elements[1].ConnectionFrom);
+            Assert.Equal("second", elements[1].ConnectionTo);
         }
 
         [Fact]
