@@ -262,6 +262,14 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "window.$find = function (id) { return id === 'diagram' ? { get_kendoWidget: function () { return widget; } } : null; };" +
             "</script></body></html>";
 
+        // A server-rendered editor (046) whose fore-color tool has no inner span, so its command name comes from its
+        // second class.
+        private const string RadEditorPage =
+            "<html><body><div id='editor' class='RadEditor reWrapper'><ul class='reToolbar'>" +
+            "<li><a class='reTool reForeColor' href='#' title='Color'></a></li></ul></div>" +
+            "<script>window.$find = function (id) { return id === 'editor' ? { get_toolbarMode: function () { return 1; } } : null; };</script>" +
+            "</body></html>";
+
         // A server-rendered panel bar (046): a parent item with an expand handle, its child and a root item without
         // one, as leaf items are rendered.
         private const string RadPanelBarPage =
@@ -456,6 +464,16 @@ namespace Telerik.WebAii.Controls.Html.Tests
             Assert.Equal(100m, elements[2].PositionX);
             Assert.Equal("first", elements[1].ConnectionFrom);
             Assert.Equal("second", elements[1].ConnectionTo);
+        }
+
+        [Fact]
+        public void A_server_editor_tool_without_an_inner_span_takes_its_command_name_from_its_class()
+        {
+            Open("radeditor.html", RadEditorPage);
+
+            EditorCommand foreColor = _browser.Find.ByExpression<EditorCommand>("class=~reTool", "tagname=a");
+
+            Assert.Equal("ForeColor", foreColor.CommandName);
         }
 
         [Fact]
