@@ -235,6 +235,8 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "var tips = { tipA: { get_text: function () { return 'Alpha'; } }, tipB: { get_text: function () { return 'Beta'; } } };" +
             "window.$find = function (id) { return tips[id] || null; };" +
             "(window.Telerik = window.Telerik || {}).Web = { UI: { RadToolTip: { getCurrent: function () { return tips.tipB; } } } };" +
+            "</script></body></html>";
+
         // A server-rendered menu (046) and the client objects of the menu and its item, whose setters take a value as
         // the script does: any non-empty string is true.
         private const string RadMenuClientPage =
