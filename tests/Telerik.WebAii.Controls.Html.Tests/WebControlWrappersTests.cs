@@ -252,7 +252,7 @@ namespace Telerik.WebAii.Controls.Html.Tests
 
         // A server-rendered diagram (046): a shape group, a connection group and another shape group in one parent,
         // and the widget's shapes and connections arrays, each in its own order.
-        private const string RadDiagramPage =
+        private const string RadDiagramShapesPage =
             "<html><body><div id='diagram' class='RadDiagram RadDiagram_Default'><svg><g><g>" +
             "<g transform='translate(10,20)'><rect width='30' height='40'></rect></g>" +
             "<g><g><path d='M40 40 L100 60'></path></g></g>" +
@@ -459,7 +459,7 @@ namespace Telerik.WebAii.Controls.Html.Tests
         [Fact]
         public void A_server_diagram_s_shape_and_connection_are_read_by_their_own_index_when_they_are_mixed()
         {
-            Open("raddiagram.html", RadDiagramPage);
+            Open("raddiagram.html", RadDiagramShapesPage);
 
             var elements = _browser.Find.AllControls<DiagramElement>();
 
