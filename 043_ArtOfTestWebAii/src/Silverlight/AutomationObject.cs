@@ -39,10 +39,10 @@ namespace ArtOfTest.WebAii.Silverlight
             {
                 if (!this.PropertyBag.ContainsKey(property.Name))
                 {
-                    // A missing local property is filled with a default instance of its type; this
-                    // throws for types with no parameterless constructor, and a null string type
-                    // fails as well.
-                    this.PropertyBag[property.Name] = Activator.CreateInstance(property.Type, null);
+                    // A missing local property is filled with a default instance of its type, or
+                    // null for reference types with no parameterless constructor, such as string.
+                    this.PropertyBag[property.Name] = (property.Type.IsValueType || property.Type.GetConstructor(Type.EmptyTypes) != null)
+                        ? Activator.CreateInstance(property.Type, null) : null;
                 }
 
                 return this.PropertyBag[property.Name];
