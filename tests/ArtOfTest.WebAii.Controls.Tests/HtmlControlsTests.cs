@@ -273,6 +273,18 @@ namespace ArtOfTest.WebAii.Controls.Tests
         }
 
         [Fact]
+        public void A_jquery_set_is_filtered_by_whole_class_names_and_gives_later_siblings()
+        {
+            Open("jquery-filters.html",
+                "<html><body><ul><li id='first' class='btn-primary'>A</li><li id='second' class='btn big'>B</li><li id='third'>C</li></ul></body></html>");
+            jQuery.jQuery items = _browser.Find.jQuery().tag("li");
+
+            Assert.Equal(new[] { "second" }, items.classes("btn").all().Select(e => e.IdAttributeValue));
+            Assert.Equal(new[] { "second", "third" }, items.classes("btn-primary").siblings().all().Select(e => e.IdAttributeValue));
+            Assert.Null(items.id<HtmlListItem>("none"));
+        }
+
+        [Fact]
         public void A_control_waits_for_its_style_and_visibility()
         {
             Open("wait.html",
