@@ -285,6 +285,17 @@ namespace ArtOfTest.WebAii.Controls.Tests
         }
 
         [Fact]
+        public void A_jquery_control_reads_an_attribute_by_its_name()
+        {
+            // the page's jQuery, reduced to the attr call
+            Open("jquery-attr.html",
+                "<html><head><script>window.$ = function (e) { return { attr: function (name) { return e.getAttribute(name); } }; };</script></head>" +
+                "<body><a id='home' title='Start'>Home</a></body></html>");
+
+            Assert.Equal("Start", _browser.Find.ById<HtmlAnchor>("home").TojQueryControl().GetAttributeValue("title"));
+        }
+
+        [Fact]
         public void A_control_waits_for_its_style_and_visibility()
         {
             Open("wait.html",
