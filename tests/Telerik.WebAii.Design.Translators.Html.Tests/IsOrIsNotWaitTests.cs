@@ -1,5 +1,13 @@
+using System;
 using System.CodeDom;
+using System.Collections.Generic;
+using ArtOfTest.Common;
+using ArtOfTest.Common.Design.ProjectModel;
+using ArtOfTest.Common.Design.ProjectModel.Elements;
+using ArtOfTest.WebAii.Core;
+using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.Common.Design.CodeGeneration;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using Telerik.TestStudio.Translators.Common.Descriptors.VerificationDescriptors;
 using Telerik.TestStudio.Translators.Common.Enums;
 using Xunit;
@@ -23,12 +31,31 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             Assert.Equal(lambda, verification.Lambda(language, new CodePropertyReferenceExpression(new CodeVariableReferenceExpression("c"), "Enabled")));
         }
 
+        [Fact]
+        public void The_wait_of_an_is_not_value_check_waits_for_another_value()
+        {
+            var verification = new EnabledVerification { IsOrIsNot = SimpleBooleanLogic.IsNot, StepType = AutomationDescriptorType.Wait };
+
+            Assert.Contains("c => !((c.Text == \"Off\"))", verification.WaitCode("Text", "Off"));
+        }
+
         // A control's Is/IsNot verification, as the translators derive them.
         private class EnabledVerification : IsOrIsNotVerificationDescriptor
         {
             public string Lambda(CodeGenerationLanguage language, CodeExpression condition)
             {
                 return GetLambdaExpression(language, condition);
+            }
+
+            public string WaitCode(string propertyName, string value)
+            {
+                var find = new HtmlFindExpression("id=lamp");
+                var element = new FindExpressionElement(new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, find) }, "Lamp", TechnologyType.Html, ProjectModelNodeKind.ElementNode);
+                ElementDescriptors.Add(ControlName, new ElementDescriptor(ControlName, new PageUri(new Uri("http://127.0.0.1/"), "Home"), null, null, element, typeof(object), string.Empty));
+                CodeGenLang = CodeGenerationLanguage.CSharp;
+                TestMethod = new CodeMemberMethod();
+                ToCode(typeof(object), propertyName, new NonBound(value, propertyName, typeof(string)));
+                return global::Tests.Shared.StepCode.Code(TestMethod);
             }
 
             protected override string ControlName { get { return "Control"; } }
