@@ -56,5 +56,17 @@ namespace Telerik.JustMock.Analyzers.Tests
 				Assert.EndsWith(expected, snippet);
 			}
 		}
+
+		[Fact]
+		public void Arrangement_fix_for_a_call_leaves_the_member_access_of_its_argument_in_the_argument()
+		{
+			using (var host = new Host("public class C { public int P { get; set; } public void D(int x) { } public void Q(C c) { D(c.P); } }"))
+			{
+				var diagnostic = host.Diagnostics().Single(d => d.Id == "JMA001" && d.GetMessage().Contains("method 'D'"));
+				var snippet = Host.Snippet(host.Fix(new CreateMethodMockArrangementFixProvider(), diagnostic).Single());
+
+				Assert.EndsWith("Mock.Arrange(() => mockC.D(c.P));", snippet);
+			}
+		}
 	}
 }
