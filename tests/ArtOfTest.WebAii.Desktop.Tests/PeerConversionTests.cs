@@ -4,7 +4,8 @@ using Xunit;
 namespace ArtOfTest.WebAii.Desktop.Tests
 {
     /// <summary>
-    /// A XAML peer made from its real object and back, where the peer's enum is its own type of the real one's.
+    /// A XAML peer made from its real object and back, where the peer's enum is its own type of the real one's;
+    /// a peer outside the application holds its properties itself.
     /// </summary>
     public class PeerConversionTests
     {
@@ -17,6 +18,12 @@ namespace ArtOfTest.WebAii.Desktop.Tests
 
             Assert.Equal(Silverlight.UI.DayOfWeek.Friday, peer.Day);
             Assert.Equal(System.DayOfWeek.Friday, ((RealDay)peer.ToRealObject()).Day);
+        }
+
+        [Fact]
+        public void An_unset_text_of_a_peer_outside_the_application_is_null()
+        {
+            Assert.Null(new DayPeer().GetProperty(new AutomationProperty("Text", typeof(string))));
         }
 
         public class RealDay
