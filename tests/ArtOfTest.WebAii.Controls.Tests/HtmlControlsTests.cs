@@ -296,6 +296,12 @@ namespace ArtOfTest.WebAii.Controls.Tests
         }
 
         [Fact]
+        public void A_jquery_events_data_is_written_as_a_script_string()
+        {
+            Assert.Equal("{altKey:true,data:\"Two Words\"}", new jQueryEventObject { AltKey = true, Data = "Two Words" }.ToString());
+        }
+
+        [Fact]
         public void A_control_waits_for_its_style_and_visibility()
         {
             Open("wait.html",
