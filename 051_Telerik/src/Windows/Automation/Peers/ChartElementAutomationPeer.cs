@@ -81,12 +81,12 @@ namespace Telerik.Windows.Automation.Peers
 
         /// <summary>
         /// Sealed so derived peers change the reported status only through
-        /// GetCustomPropertyValuesCore. The serialized property list is returned only in full
-        /// automation mode; any other mode gets the default status.
+        /// GetCustomPropertyValuesCore. The serialized property list is returned only in advanced
+        /// or full automation mode; any other mode gets the default status.
         /// </summary>
         protected sealed override string GetItemStatusCore()
         {
-            if (AutomationManager.AutomationMode == AutomationMode.Full)
+            if (AutomationManager.AutomationMode == AutomationMode.Advanced || AutomationManager.AutomationMode == AutomationMode.Full)
             {
                 var properties = this.GetCustomPropertyValuesCore();
                 return properties.Serialize();
