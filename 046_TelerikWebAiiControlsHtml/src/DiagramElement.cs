@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
@@ -61,7 +62,7 @@ namespace Telerik.WebAii.Controls.Html
                     }
                 }
                 // Assumes the DOM child order matches the order of the widget's shapes array.
-                return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().width"));
+                return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().width"), CultureInfo.InvariantCulture);
             }
         }
 
@@ -83,7 +84,7 @@ namespace Telerik.WebAii.Controls.Html
                         shapeCount++;
                     }
                 }
-                return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().height"));
+                return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().height"), CultureInfo.InvariantCulture);
             }
         }
 
@@ -105,7 +106,7 @@ namespace Telerik.WebAii.Controls.Html
                         shapeCount++;
                     }
                 }
-                return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().x"));
+                return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().x"), CultureInfo.InvariantCulture);
             }
         }
 
@@ -127,7 +128,7 @@ namespace Telerik.WebAii.Controls.Html
                         shapeCount++;
                     }
                 }
-                return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().y"));
+                return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().y"), CultureInfo.InvariantCulture);
             }
         }
 
