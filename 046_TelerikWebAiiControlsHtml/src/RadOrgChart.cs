@@ -140,7 +140,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             // The index is put into the script between single quotes, so an index that contains a
             // quote breaks the script.
-            this.CallMethod<string>("drillDownOnNode('{0}')", hierarchicalIndex);
+            this.CallMethod<string>(string.Format("drillDownOnNode('{0}')", hierarchicalIndex));
         }
 
         /// <summary>
