@@ -97,9 +97,8 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             }
             set
             {
-                // The bool is formatted as 'True' or 'False' inside quotes, so the client receives
-                // a string and not a script boolean.
-                this.CallMethod<bool> (string.Format("set_autoPostBack('{0}')", value));
+                // The bool is sent as a script boolean literal, true or false.
+                this.CallMethod<bool> (string.Format("set_autoPostBack({0})", value ? "true" : "false"));
             }
         }
 
@@ -137,7 +136,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             }
             set
             {
-                this.CallMethod<bool>(string.Format("set_enableMultiSelect('{0}')", value));
+                this.CallMethod<bool>(string.Format("set_enableMultiSelect({0})", value ? "true" : "false"));
             }
         }
 
@@ -154,7 +153,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             }
             set
             {
-                this.CallMethod<bool>(string.Format("set_useColumnHeadersAsSelectors('{0}')", value));
+                this.CallMethod<bool>(string.Format("set_useColumnHeadersAsSelectors({0})", value ? "true" : "false"));
             }
         }
 
@@ -171,7 +170,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             }
             set
             {
-                this.CallMethod<bool>(string.Format("set_useRowHeadersAsSelectors('{0}')", value));
+                this.CallMethod<bool>(string.Format("set_useRowHeadersAsSelectors({0})", value ? "true" : "false"));
             }
         }
 
