@@ -95,8 +95,7 @@ namespace Telerik.Web.UI.Translators.RadToolTip
             }
             set
             {
-                // A bool formats as "True"/"False"; the text is inserted unquoted into the script.
-                string js = string.Format("set_showCallout({0})", value);
+                string js = string.Format("set_showCallout({0})", value ? "true" : "false");
                 CallMethod<bool>(js);
             }
         }
