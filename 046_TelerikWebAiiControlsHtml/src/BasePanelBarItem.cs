@@ -302,8 +302,7 @@ namespace Telerik.WebAii.Controls.Html
                 var textElement = Find.ByAttributes("class=~rpText");
                 // A null itemText disables ClientSideLocator for this item.
                 itemText = textElement == null ? null : textElement.GetPreservedInnerText(true);
-                var handleElement = Find.ByAttributes("class=~rpExpandHandle");
-                expandHandle = handleElement == null ? null : handleElement.As<HtmlSpan>();
+                expandHandle = Find.ByAttributes<HtmlSpan>("class=~rpExpandHandle");
             });
         }
         #endregion
