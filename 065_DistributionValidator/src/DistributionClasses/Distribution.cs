@@ -129,8 +129,7 @@ namespace DistributionValidator.DistributionClasses
         public Distribution(string directory, bool oneToOneMatch = true)
         {
             // Every recorded directory gets the given oneToOneMatch value.
-            this.InitializeDistribution(directory);
-            SetOneToOneMatch(this.RootDirectory, oneToOneMatch);
+            this.InitializeDistribution(directory, oneToOneMatch);
         }
 
         #endregion
@@ -195,20 +194,6 @@ namespace DistributionValidator.DistributionClasses
         #region Private Methods
 
         /// <summary>
-        /// Sets the one-to-one match flag on a distribution directory and all of its subdirectories.
-        /// </summary>
-        /// <param name="distributionDirectory">Distribution directory to start from.</param>
-        /// <param name="oneToOneMatch">Flag value to set.</param>
-        private static void SetOneToOneMatch(DistributionDirectory distributionDirectory, bool oneToOneMatch)
-        {
-            distributionDirectory.OneToOneMatch = oneToOneMatch;
-            foreach (DistributionDirectory subDirectory in distributionDirectory.Directories)
-            {
-                SetOneToOneMatch(subDirectory, oneToOneMatch);
-            }
-        }
-
-        /// <summary>
         /// Produces a string that represents directory prefix while pretty printing.
         /// </summary>
         /// <param name="level">Prefix level.</param>
@@ -268,13 +253,14 @@ namespace DistributionValidator.DistributionClasses
         /// Initializes a list of distribution directories, based on a list of directory names.
         /// </summary>
         /// <param name="directories">A list of directory names (FullName not Name).</param>
+        /// <param name="oneToOneMatch">Flag denoting whether there should be exact match between current distribution directory and distribution's one.</param>
         /// <returns>List of DistributionDirectory instances.</returns>
-        private List<DistributionDirectory> InitializeDistributionDirectories(IEnumerable<string> directories)
+        private List<DistributionDirectory> InitializeDistributionDirectories(IEnumerable<string> directories, bool oneToOneMatch)
         {
             var result = new List<DistributionDirectory>();
             foreach (string directory in directories)
             {
-                result.Add(new DistributionDirectory(directory));
+                result.Add(new DistributionDirectory(directory, oneToOneMatch));
             }
 
             return result;
@@ -300,19 +286,20 @@ namespace DistributionValidator.DistributionClasses
         /// Recursively iterates through all of the root directory contents and initializes all distribution directory structure with DistributionFile, DistributionDirectory instances.
         /// </summary>
         /// <param name="rootDirectory">Root directory to iterate through.</param>
+        /// <param name="oneToOneMatch">Flag denoting whether there should be exact match between current distribution directory and distribution's one.</param>
         /// <param name="distributionDirectory">Current distribution directory. Initialize as null for the very first process.</param>
-        private void InitializeDistribution(string rootDirectory, DistributionDirectory distributionDirectory = null)
+        private void InitializeDistribution(string rootDirectory, bool oneToOneMatch, DistributionDirectory distributionDirectory = null)
         {
             if (distributionDirectory == null)
             {
-                this.RootDirectory = new DistributionDirectory(rootDirectory);
+                this.RootDirectory = new DistributionDirectory(rootDirectory, oneToOneMatch);
                 distributionDirectory = this.RootDirectory;
             }
 
             string[] files = Directory.GetFiles(rootDirectory);
             List<DistributionFile> distributionFiles = this.InitializeDistributionFiles(files);
             string[] directories = Directory.GetDirectories(rootDirectory);
-            List<DistributionDirectory> distributionDirectories = this.InitializeDistributionDirectories(directories);
+            List<DistributionDirectory> distributionDirectories = this.InitializeDistributionDirectories(directories, oneToOneMatch);
 
             distributionDirectory.Files = distributionFiles;
             distributionDirectory.Directories = distributionDirectories;
@@ -321,7 +308,7 @@ namespace DistributionValidator.DistributionClasses
             // to the same directory.
             for (int i = 0; i < directories.Length; i++)
             {
-                this.InitializeDistribution(directories[i], distributionDirectories[i]);
+                this.InitializeDistribution(directories[i], oneToOneMatch, distributionDirectories[i]);
             }
         }
 
