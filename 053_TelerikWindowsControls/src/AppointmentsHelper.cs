@@ -406,7 +406,7 @@ namespace Telerik.Windows.Controls
             #region recurring
             // Each repetition produced by the pattern near the part is taken as the whole's span
             // moved to that occurrence start.
-            TimeSpan duration = whole.End - whole.Start;
+            TimeSpan duration = whole.Duration();
             DateTime from = part.Start.Ticks > duration.Ticks ? part.Start - duration : DateTime.MinValue;
             foreach (DateTime start in whole.RecurrencePattern.GetOccurrences(whole.Start, from, part.End))
             {
