@@ -536,16 +536,20 @@ namespace DistributionValidator.DistributionClasses
 
             // Recursion uses the same case-insensitive wildcard matching used to report added and
             // removed directories; a wildcard entry is matched to only its first actual directory.
-            IEnumerable<string> existingDirectories = distributionDirectoryNames.Distinct().Where(n => directoryNames.Any(d => Regex.IsMatch(d, new Wildcard(n).ToString(), RegexOptions.IgnoreCase)));
             DistributionDirectory correspondingDirectory;
             string correspondingFileSystemDirectory;
-            foreach (string existingDirectory in existingDirectories)
+            foreach (string existingDirectory in distributionDirectoryNames.Distinct())
             {
+                string actualDirectoryName = directoryNames.FirstOrDefault(d => Regex.IsMatch(d, new Wildcard(existingDirectory).ToString(), RegexOptions.IgnoreCase));
+                if (actualDirectoryName == null)
+                {
+                    continue;
+                }
+
                 correspondingDirectory = (from d in parentDistributionDirectory.Directories
                                           where d.Name == existingDirectory
                                           select d).First();
                 // Built from the actual directory name matched above, so it exists on disk.
-                string actualDirectoryName = directoryNames.First(d => Regex.IsMatch(d, new Wildcard(existingDirectory).ToString(), RegexOptions.IgnoreCase));
                 correspondingFileSystemDirectory = Path.Combine(rootDirectory, actualDirectoryName);
                 traversedDirectoryNames.Add(actualDirectoryName);
                 this.ValidateDistribution(correspondingFileSystemDirectory, correspondingDirectory, traversedDirectoryNames);
