@@ -195,10 +195,10 @@ namespace NuspecGenerator
         {
             var FilesGroup = new List<string>();
             var uniqueNames = GetUniqueFilesNames(files.ToList()).ToList();
+            var assemblyTry = uniqueNames.Contains(filename) ? filename : fileSystemHelpers.Combine(fileSystemHelpers.GetDirectoryName(filename), fileSystemHelpers.GetFileNameWithoutExtension(filename));
             foreach (var file in files)
             {
                 var fileTry = fileSystemHelpers.Combine(fileSystemHelpers.GetDirectoryName(file), fileSystemHelpers.GetFileNameWithoutExtension(file));
-                var assemblyTry = uniqueNames.Contains(filename) ? filename : fileSystemHelpers.Combine(fileSystemHelpers.GetDirectoryName(filename), fileSystemHelpers.GetFileNameWithoutExtension(filename));
 
                 // A file joins the group with the longest name equal to its path or followed by a
                 // dot, so "A\\Lib" leaves the files of "A\\Lib.Extra" to that group.
