@@ -105,9 +105,10 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid {
 
                     // Flags enums need a multi-select editor, because a combo box can hold only
                     // one value at a time.
-                    if(type.GetNonNullableType().GetCustomAttributes(true).FirstOrDefault(at => at is FlagsAttribute) != null) {
+                    Type enumType = type.GetNonNullableType();
+                    if(enumType.GetCustomAttributes(true).FirstOrDefault(at => at is FlagsAttribute) != null) {
                         FlagEnumEditor editor = CreateEditor<FlagEnumEditor>(FlagEnumEditor.ValueProperty, binding);
-                        editor.EnumType = type.GetNonNullableType();
+                        editor.EnumType = enumType;
                         return editor;
                     }
 
