@@ -311,13 +311,6 @@ namespace Telerik.WebAii.Controls.Html
         {
             get           
             {
-                if (this.visibleItemsList == null)
-                {
-                    // Uses a cache separate from Items, so removing entries here leaves Items
-                    // unchanged.
-                    this.visibleItemsList = new List<RadComboBoxItem>(this.DropDownDiv.Find.AllControls<RadComboBoxItem>());
-                }
-
                 // If the filter is off, there is nothing to do
                 if(this.FilterEnabled)
                 {
@@ -330,6 +323,12 @@ namespace Telerik.WebAii.Controls.Html
 
                     // Remove the items that are not visible
                     this.visibleItemsList.RemoveAll(item => !item.Visible);
+                }
+                else if (this.visibleItemsList == null)
+                {
+                    // Uses a cache separate from Items, so removing entries here leaves Items
+                    // unchanged.
+                    this.visibleItemsList = new List<RadComboBoxItem>(this.DropDownDiv.Find.AllControls<RadComboBoxItem>());
                 }
 
                 return this.visibleItemsList;
