@@ -154,13 +154,14 @@ namespace Telerik.WebAii.Controls.Html
         {
             if (_changeLayoutButton != null)
             {
-                if (CommonHelper.GetControl(_changeLayoutButton) == null)
+                HtmlControl changeLayoutControl = CommonHelper.GetControl(_changeLayoutButton);
+                if (changeLayoutControl == null)
                 {
                     _changeLayoutButton.As<HtmlButton>().MouseClick();
                 }
                 else
                 {
-                    CommonHelper.GetControl(_changeLayoutButton).MouseClick();
+                    changeLayoutControl.MouseClick();
                 }
             }
         }
