@@ -63,8 +63,7 @@ namespace Telerik.TestStudio.Translators.Common.FindExpression
             // again by comparing TagName and TagNameIndex, so the count becomes its GroupIndex.
             foreach (var foundElement in element.Host.LocateAllInHost(leafClauses))
             {
-                if (((Element)foundElement).TagNameIndex != element.TagNameIndex
-                    || !string.Equals(((Element)foundElement).TagName, element.TagName, StringComparison.OrdinalIgnoreCase))
+                if (!IsSameElement((Element)foundElement, element))
                 {
                     rootMatchingElementIndex++;
                 }
@@ -139,8 +138,7 @@ namespace Telerik.TestStudio.Translators.Common.FindExpression
             // Once every group has been used, the path is correct only if the last match is the
             // element itself.
             if (clauseIndex >= clauseGroups.Length)
-                return element.TagNameIndex == searchRoot.TagNameIndex
-                    && string.Equals(searchRoot.TagName, element.TagName, StringComparison.OrdinalIgnoreCase);
+                return IsSameElement(searchRoot, element);
 
             var currentGroup = clauseGroups.ElementAtOrDefault(clauseIndex);
             if (currentGroup == null || currentGroup.Length == 0)
@@ -167,6 +165,16 @@ namespace Telerik.TestStudio.Translators.Common.FindExpression
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// Two elements of one host are the same element when they have the same tag name and the
+        /// same index among the elements of that tag.
+        /// </summary>
+        private static bool IsSameElement(Element found, Element element)
+        {
+            return found.TagNameIndex == element.TagNameIndex
+                && string.Equals(found.TagName, element.TagName, StringComparison.OrdinalIgnoreCase);
         }
 
         private static bool CalculateGroupIndex(HtmlTreeCrawler crawler, Element element, Element searchRoot, string[] clauses, ref int index)
