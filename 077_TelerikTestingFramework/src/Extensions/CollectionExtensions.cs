@@ -553,8 +553,7 @@ namespace Telerik.TestingFramework.Extensions
         {
             if (enumerable != null)
             {
-                T item = enumerable.FirstOrDefault<T>();
-                return object.Equals(item, default(T));
+                return !enumerable.GetEnumerator().MoveNext();
             }
             return true;
         }
@@ -591,6 +590,7 @@ namespace Telerik.TestingFramework.Extensions
         {
             var maxItem = default(T);
             var maxKey = default(TKey);
+            var found = false;
             if (enumerable != null)
             {
                 foreach (var item in enumerable)
@@ -598,8 +598,9 @@ namespace Telerik.TestingFramework.Extensions
                     if (item == null)
                         continue;
                     var key = selector(item);
-                    if (maxItem == null || (item != null && key.CompareTo(maxKey) > 0))
+                    if (!found || (item != null && key.CompareTo(maxKey) > 0))
                     {
+                        found = true;
                         maxItem = item;
                         maxKey = key;
                     }
@@ -661,7 +662,7 @@ namespace Telerik.TestingFramework.Extensions
                     if (item == null)
                         continue;
                     var key = selector(item);
-                    if (maxItem == null || key.CompareTo(maxKey.Value) > 0)
+                    if (!maxKey.HasValue || key.CompareTo(maxKey.Value) > 0)
                     {
                         maxItem = item;
                         maxKey = key;
@@ -681,6 +682,7 @@ namespace Telerik.TestingFramework.Extensions
         {
             var minItem = default(T);
             var minKey = default(TKey);
+            var found = false;
             if (enumerable != null)
             {
                 foreach (var item in enumerable)
@@ -688,8 +690,9 @@ namespace Telerik.TestingFramework.Extensions
                     if (item == null)
                         continue;
                     var key = selector(item);
-                    if (minItem == null || (item != null && key.CompareTo(minKey) < 0))
+                    if (!found || (item != null && key.CompareTo(minKey) < 0))
                     {
+                        found = true;
                         minItem = item;
                         minKey = key;
                     }
@@ -748,7 +751,7 @@ namespace Telerik.TestingFramework.Extensions
                     if (item == null)
                         continue;
                     var key = selector(item);
-                    if (minItem == null || key.CompareTo(minKey.Value) < 0)
+                    if (!minKey.HasValue || key.CompareTo(minKey.Value) < 0)
                     {
                         minItem = item;
                         minKey = key;
