@@ -104,7 +104,7 @@ namespace Telerik.TestingFramework {
 										  out string strUnitName,
 										  uint uiDivisor = 1024) {
 			System.Diagnostics.Debug.Assert(uiDivisor == 1 << 10||
-											uiDivisor == 1          ,
+											uiDivisor == 1000       ,
 											"A byte count can be formatted either by powers of two "+
 											"or exact powers of ten. Since a byte count is represented "+
 											"by an integer quantity of bits, there is no loss of "+
@@ -117,7 +117,7 @@ namespace Telerik.TestingFramework {
 			decimal dDivisor = uiDivisor;
 			units = (decimal)ulByteCount;
 			int iUnitPowersConsumed = 0;
-			while(units > uiDivisor) {
+			while(uiDivisor > 1 && units > uiDivisor) {
 				units /= dDivisor;
 				++iUnitPowersConsumed;
 			}
@@ -374,13 +374,13 @@ namespace Telerik.TestingFramework {
 				case TimeUnit.Milliseconds:
 					return TimeSpan.FromMilliseconds(units);
 				case TimeUnit.Microseconds:
-					return TimeSpan.FromMilliseconds(units / 1000d);
+					return TimeSpan.FromTicks((long)(units * 10d));
 				case TimeUnit.NtFileTimeTicks:
-					return TimeSpan.FromMilliseconds(units / 10000d);
+					return TimeSpan.FromTicks((long)units);
 				case TimeUnit.Nanoseconds:
-					return TimeSpan.FromMilliseconds(units / 1e+06);
+					return TimeSpan.FromTicks((long)(units / 100d));
 				case TimeUnit.Picoseconds:
-					return TimeSpan.FromMilliseconds(units / 1e+09);
+					return TimeSpan.FromTicks((long)(units / 1e+05));
 				default:
 					throw new NotSupportedException("The provided unit {0} is either too cultural-subjective or not otherwise supported or implemented.".FormatWith(timeUnit));
 			}
@@ -408,7 +408,7 @@ namespace Telerik.TestingFramework {
 									  strMutexName,
 									  out bCreated,
 									  security);
-					bResult = true;
+					bResult = bCreated || mutex.WaitOneTrapAbandonment(0);
 				} catch(UnauthorizedAccessException) {
 					//Not going to acquire this one.
 				}
