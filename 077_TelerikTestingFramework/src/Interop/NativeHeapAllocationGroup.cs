@@ -30,6 +30,7 @@ namespace Telerik.TestingFramework.Interop
 		private readonly List<UINT_PTR> _pointers = new List<UINT_PTR>();
 		private readonly List<object> _references = new List<object>();
 		private UINT_PTR _uiTotalBytesAllocated = UINT_PTR.Zero;
+		private readonly Dictionary<UINT_PTR, UINT_PTR> _sizes = new Dictionary<UINT_PTR, UINT_PTR>();
 	#endregion Fields
 
 	#region Methods
@@ -72,6 +73,7 @@ namespace Telerik.TestingFramework.Interop
 				// The size is truncated to 32 bits, so requests of 4 GB or more wrap around.
 				UINT_PTR pv = _pointers[_pointers.Count - 1] = KERNEL32.HeapAlloc((uint)cb);
 				if (UINT_PTR.Zero == pv) throw new Win32Exception();
+				_sizes[pv] = cb;
 				// The total counts only successful requests, in requested bytes, not heap
 				// overhead.
 				_uiTotalBytesAllocated += cb;
@@ -87,9 +89,14 @@ namespace Telerik.TestingFramework.Interop
 		/// <returns>If the method succeeds, the return value is a pointer to the reallocated storage.</returns>
 		public UINT_PTR Realloc(UINT_PTR pv, UINT_PTR cb)
 		{
-			// The old block is not freed and stays until dispose. Copying cb bytes reads past the
-			// old block when growing, so callers must ensure pv holds at least cb bytes.
+			// The old block is not freed and stays until dispose. At most the old block's size is
+			// copied when it was allocated by this group.
 			UINT_PTR pvNew = Alloc(cb);
+			if (UINT_PTR.Zero == pv) return pvNew;
+			UINT_PTR cbOld;
+			bool bKnown;
+			lock (_pointers) bKnown = _sizes.TryGetValue(pv, out cbOld);
+			if (bKnown && (long)(IntPtr)cbOld < (long)(IntPtr)cb) cb = cbOld;
 			MSVCRT.memcpy(pvNew, pv, cb);
 			return pvNew;
 		}
@@ -146,8 +153,8 @@ namespace Telerik.TestingFramework.Interop
 			// -1 means "to the end": for example, with 10 items and iStart 3, 7 structures are
 			// copied.
 			if (iLength == -1) iLength = list.Count - iStart;
-			// char is counted as 2 bytes here, which matches the UTF-16 layout written by
-			// StructureToPtr for the double-null buffer.
+			// char is counted as 2 bytes here; the double-null buffer is copied separately as
+			// UTF-16.
 			int iStructSize = (int)MarshalHelper.SizeOf<T>();
 			int iTotalBytes = iStructSize * iLength;
 			UINT_PTR pvFirst = Alloc((UINT_PTR)iTotalBytes), pv = pvFirst;
@@ -211,7 +218,9 @@ namespace Telerik.TestingFramework.Interop
 			iCharacterCount = 0;
 			char[] chDoubleNullTerminatedBuffer = strings.JoinDoubleNullTerminated();
 			iCharacterCount = chDoubleNullTerminatedBuffer.Length;
-			return AllocArrayCopy(chDoubleNullTerminatedBuffer);
+			UINT_PTR pvBuffer = Alloc((UINT_PTR)(iCharacterCount * 2));
+			Marshal.Copy(chDoubleNullTerminatedBuffer, 0, pvBuffer, iCharacterCount);
+			return pvBuffer;
 		}
 
 		/// <summary>
