@@ -110,7 +110,7 @@ namespace Telerik.TestingFramework.Net
     /// The regex used to parse the cookie timestamps.  This could have been the Internet date/time format per RFC822, but this
     /// just allows us to support all the weird timestamp formats that Google and other web sites use.
     /// </summary>
-    private static readonly Regex s_cookieTimestampRegex = new Regex(@"(?<dayofweek>[^\s]+), (?<day>\d+)-(?<month>[^\s]+)-(?<year>\d+) (?<hours>\d+):(?<minutes>\d+):(?<seconds>\d+) GMT", RegexOptions.Compiled | RegexOptions.Singleline);
+    private static readonly Regex s_cookieTimestampRegex = new Regex(@"(?<dayofweek>[^\s]+), (?<day>\d+)[-\s](?<month>[^\s]+)[-\s](?<year>\d+) (?<hours>\d+):(?<minutes>\d+):(?<seconds>\d+) GMT", RegexOptions.Compiled | RegexOptions.Singleline);
 
     /// <summary>
     /// The three-letter month lookup table.
@@ -390,7 +390,10 @@ namespace Telerik.TestingFramework.Net
             if (string.Equals(headerContent.DispositionType, "form-data", StringComparison.OrdinalIgnoreCase)
               && !string.IsNullOrEmpty(headerContent.Parameters["name"]))
             {
-              formContent.Add(headerContent.Parameters["name"], data);
+              string prior;
+              formContent[headerContent.Parameters["name"]] = formContent.TryGetValue(headerContent.Parameters["name"], out prior)
+                ? prior + "\r\n--" + boundary + "\r\n" + data
+                : data;
               continue;
             }
           }
