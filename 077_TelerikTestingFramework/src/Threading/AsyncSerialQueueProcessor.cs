@@ -484,7 +484,10 @@ namespace Telerik.TestingFramework.Threading
       lock (_objCoreDataLock)
       {
         if (_processingCompleteEventInternal != null)
+        {
           _processingCompleteEventInternal.Close();
+          _processingCompleteEventInternal = null;
+        }
 
         if (_processingCompleteEventExternal != null)
           _processingCompleteEventExternal.Close();
@@ -568,9 +571,9 @@ namespace Telerik.TestingFramework.Threading
 
       // Make this call synchronous all the way up the call chain.
       if (waitSpan == null)
-        Monitor.Enter(_objCoreDataLock);
+        Monitor.Enter(_objCallbackLock);
       else
-        if (!Monitor.TryEnter(_objCoreDataLock, waitSpan.Value))
+        if (!Monitor.TryEnter(_objCallbackLock, waitSpan.Value))
           return false;
       // Avoid using a default context SynchronizationContext because it can wind up in a state that produces a deadlock.
       SynchronizationContext contextSave = SynchronizationContext.Current;
@@ -583,7 +586,7 @@ namespace Telerik.TestingFramework.Threading
       }
       finally
       {
-        Monitor.Exit(_objCoreDataLock);
+        Monitor.Exit(_objCallbackLock);
         SynchronizationContext.SetSynchronizationContext(contextSave);
       }
 
@@ -722,14 +725,14 @@ namespace Telerik.TestingFramework.Threading
               _bPoolThreadIsReadyForMessages = false;
               _iActiveThreadId = null;
               // When shutting down, make sure any waiters on ProcessingCompleteWaitHandle are unblocked.
-              if (!_bContinue)
+              if (!_bContinue && _processingCompleteEventInternal != null)
                 _processingCompleteEventInternal.Set();
               return;
             }
 
             // Check if we're starved.
             DateTime currentTime = DateTime.UtcNow;
-            bFromIdleSignal = bIsIdle || currentTime - _lastOnIdleLocalCallTime > MaxIdleStarvationTimeSpan;
+            bFromIdleSignal = bIsIdle || (MaxIdleStarvationTimeSpan >= TimeSpan.Zero && currentTime - _lastOnIdleLocalCallTime > MaxIdleStarvationTimeSpan);
             if (bFromIdleSignal)
             {
               // Ensure that the host does not receive idle events any more often than the specified starvation interval to prevent stack overflow.
