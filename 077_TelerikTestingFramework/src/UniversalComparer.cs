@@ -60,7 +60,7 @@ namespace Telerik.TestingFramework
                 {
                     maxValueObject = itemObject;
                 }
-                else if (UniversalComparer.Compare(itemObject, maxValueObject) > 0)
+                else if (itemObject != null && UniversalComparer.Compare(itemObject, maxValueObject) > 0)
                 {
                     maxValueObject = itemObject;
                 }
