@@ -187,10 +187,9 @@ namespace Telerik.TestingFramework
         /// <returns>Version represented by "dVersion"</returns>
         public static implicit operator UniversalVersion(double dVersion)
         {
-            // double.ToString follows the current culture. Where the decimal separator is a comma,
-            // the text has no "." and parsing fails. A value such as 1.10 prints as "1.1", so it
-            // becomes 1.1.
-            return new UniversalVersion(dVersion.ToString());
+            // The number is printed with the invariant culture, so the separator is always ".".
+            // A value such as 1.10 prints as "1.1", so it becomes 1.1.
+            return new UniversalVersion(dVersion.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -200,14 +199,15 @@ namespace Telerik.TestingFramework
         /// <returns>Version represented by "inputVersion"</returns>
         public static implicit operator UniversalVersion(System.Version inputVersion)
         {
-            // System.Version gives -1 for a Build or Revision it does not have, and that -1 is
-            // copied in as a component. new Version(1, 2) becomes 1.2.-1.-1.
+            // System.Version gives -1 for a Build or Revision it does not have, and those parts
+            // are left out. new Version(1, 2) becomes 1.2.
             UniversalVersion returnVersion = new UniversalVersion(
                 1,
+                new[] {
                 inputVersion.Major,
                 inputVersion.Minor,
                 inputVersion.Build,
-                inputVersion.Revision);
+                inputVersion.Revision }.Where(c => c >= 0).ToArray());
             return returnVersion;
         }
 
@@ -366,8 +366,12 @@ namespace Telerik.TestingFramework
         /// <returns>True if version1 is equal to version2</returns>
         public static bool operator ==(UniversalVersion version1, UniversalVersion version2)
         {
-            // Equality goes through Compare, so 1.2 and 1.2.0 are not equal here, and a null
-            // operand throws when its components are read.
+            // Equality goes through Compare, so 1.2 and 1.2.0 are not equal here. A null operand
+            // is equal only to another null.
+            if (ReferenceEquals(version1, null) || ReferenceEquals(version2, null))
+            {
+                return ReferenceEquals(version1, version2);
+            }
             return UniversalVersion.Compare(version1, version2) == 0;
         }
 
