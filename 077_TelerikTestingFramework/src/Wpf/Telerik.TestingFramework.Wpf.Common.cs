@@ -937,6 +937,7 @@ namespace Telerik.TestingFramework.Wpf
         public override object Convert(object[] values)
         {
             bool? bValue1 = null;
+            bool bSeeded = false;
 
             for (int i = 0; i < values.Length; i++)
             {
@@ -967,12 +968,12 @@ namespace Telerik.TestingFramework.Wpf
                     bCurrent = (bool?)objCurrent;
                 }
 
-                // The first value seeds the result even when it came from a promotion; later
-                // values fold into it left to right. A skipped first value leaves the seed null,
-                // and index 1 then folds into that null.
-                if (i == 0)
+                // The first value not skipped seeds the result even when it came from a promotion;
+                // later values fold into it left to right.
+                if (!bSeeded)
                 {
                     bValue1 = bCurrent;
+                    bSeeded = true;
                 }
                 else
                 {
