@@ -391,7 +391,7 @@ namespace Telerik.TestStudio
                return _recordView;
 
             case UIWindowsContext.Results:
-               return _recordView;
+               return _resultsView;
 
             case UIWindowsContext.TestLists:
                return _testListsView;
