@@ -363,6 +363,8 @@ namespace Telerik.TestStudio
             // is not handled by viewer_SchedulerActiveViewChanged, so the state stays a DayView
             // state.
             scheduler.SetRunResult(runResult);
+            if(state == ResultsUIState.WeekOrMonthView || state == ResultsUIState.TimelineResults)
+                SplitLayout();
             state = ResultsUIState.DayViewTestResults;
             // The handler ignores sender and args, so nulls are safe to pass. With no selected
             // result it shows a warning instead.
@@ -502,6 +504,13 @@ namespace Telerik.TestStudio
             gridSplitter.Visibility = Visibility.Collapsed;
             this.PANEL_TestResults.Visibility = Visibility.Collapsed;
             tileItemGrid.RowDefinitions[0].Height = new GridLength(0);
+            if(state == ResultsUIState.DayViewTestResults || state == ResultsUIState.DayViewStepResults)
+            {
+                if(scheduler.SchedulerViewMode == SchedulerViewMode.Week || scheduler.SchedulerViewMode == SchedulerViewMode.Month)
+                    state = ResultsUIState.WeekOrMonthView;
+                else
+                    state = ResultsUIState.TimelineResults;
+            }
 
             // This puts the scheduler back in the left panel in case the report was showing.
             calendarButn_Click(null, null);
