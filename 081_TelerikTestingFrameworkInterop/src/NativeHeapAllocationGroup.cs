@@ -79,12 +79,22 @@ namespace Telerik.TestingFramework.Interop
 
         public UINT_PTR Realloc(UINT_PTR pv, UINT_PTR cb)
         {
-            // The new block belongs to this group, and exactly cb bytes are copied into it from
-            // pv.
+            // The new block belongs to this group. The smaller of cb and the old block's size is
+            // copied into it from pv, and nothing is copied when pv is zero.
             UINT_PTR uiHeapAllocation = Alloc(cb);
-            MSVCRT.memcpy(uiHeapAllocation, pv, cb);
+            if (pv != UINT_PTR.Zero)
+            {
+                long lCbCopy = Math.Min(((IntPtr)cb).ToInt64(), HeapSize(KERNEL32.GetProcessHeap(), 0, (IntPtr)pv).ToInt64());
+                if (lCbCopy > 0)
+                {
+                    MSVCRT.memcpy(uiHeapAllocation, pv, (UINT_PTR)new IntPtr(lCbCopy));
+                }
+            }
             return uiHeapAllocation;
         }
+
+        [DllImport(Constants.ModuleNames.KERNEL32)]
+        private static extern IntPtr HeapSize(IntPtr hHeap, uint dwFlags, IntPtr lpMem);
 
         public void Free(UINT_PTR pv)
         {
