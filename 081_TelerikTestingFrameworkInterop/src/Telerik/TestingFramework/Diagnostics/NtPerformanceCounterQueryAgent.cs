@@ -41,7 +41,7 @@ namespace Telerik.TestingFramework.Diagnostics
         /// </summary>
         protected override void Dispose(bool bFinalizer)
         {
-            Counters.Clear();
+            _counters?.Clear();
             if (!_hQuery.IsNull)
             {
                 PDH.PdhCloseQuery(_hQuery).TryThrowPdhException();
@@ -99,6 +99,7 @@ namespace Telerik.TestingFramework.Diagnostics
                     }
                     status.TryThrowPdhException("PdhAddCounter(hQuery = {0}) failed.", _agent._hQuery);
                     _counters.Add(counter);
+                    counter._agent = _agent;
                 }
                 catch
                 {
