@@ -126,7 +126,8 @@ namespace Telerik.TestingFramework
         [Conditional("DEBUG")]
         public static void DebugBreakForExamination(object obj0, object obj1 = null, params object[] anyObjects)
         {
-            Debugger.Break();
+            if (Debugger.IsAttached)
+                Debugger.Break();
         }
 
         #endregion
@@ -702,7 +703,7 @@ namespace Telerik.TestingFramework
                 {
                     bool created;
                     mutex = new Mutex(true, strMutexName, out created, mutexSecurity);
-                    grabbed = true;
+                    grabbed = created || mutex.WaitOneTrapAbandonment(0);
                 }
                 catch (UnauthorizedAccessException)
                 {
