@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Telerik.TestingFramework.Extensions;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -180,9 +181,9 @@ namespace Telerik.TestingFramework
         /// </returns>
         public static implicit operator UniversalVersion(double dVersion)
         {
-            // ToString follows the current culture, so the parsed text uses that culture's decimal
+            // ToString uses the invariant culture, so the parsed text always uses a dot as the decimal
             // separator. The double 1.20 prints as "1.2" and becomes [1, 2], not [1, 20].
-            return new UniversalVersion(dVersion.ToString());
+            return new UniversalVersion(dVersion.ToString(CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -194,9 +195,12 @@ namespace Telerik.TestingFramework
         /// </returns>
         public static implicit operator UniversalVersion(Version inputVersion)
         {
-            // Version reports -1 for a Build or Revision it was created without, and that -1 is
-            // stored here as a component.
-            return new UniversalVersion(1, inputVersion.Major, inputVersion.Minor, inputVersion.Build, inputVersion.Revision);
+            // Version reports -1 for a Build or Revision it was created without, and such a
+            // component is left out here.
+            var version = new UniversalVersion(1, inputVersion.Major, inputVersion.Minor);
+            if (inputVersion.Build >= 0) version[2] = inputVersion.Build;
+            if (inputVersion.Revision >= 0) version[3] = inputVersion.Revision;
+            return version;
         }
 
         /// <summary>
@@ -221,7 +225,8 @@ namespace Telerik.TestingFramework
         /// </returns>
         public static implicit operator UniversalVersion(FileVersionInfo inputVersion)
         {
-            return new UniversalVersion(inputVersion.FileVersion);
+            string strFileVersion = inputVersion.FileVersion ?? string.Empty;
+            return new UniversalVersion(new string(strFileVersion.Trim().TakeWhile(c => !char.IsWhiteSpace(c)).ToArray()));
         }
 
         public static bool TryParse(string strVersion, out UniversalVersion version)
@@ -319,7 +324,9 @@ namespace Telerik.TestingFramework
         /// <param name="version2">The right-hand <see cref="UniversalVersion"/>.</param>
         public static bool operator ==(UniversalVersion version1, UniversalVersion version2)
         {
-            // Both operands must be non-null, because Compare reads _components from each of them.
+            // Null operands are handled here, because Compare reads _components from each of them.
+            if (ReferenceEquals(version1, version2)) return true;
+            if (ReferenceEquals(version1, null) || ReferenceEquals(version2, null)) return false;
             return Compare(version1, version2) == 0;
         }
 
