@@ -332,9 +332,10 @@ namespace Telerik.TestingFramework.Interop.Win32
     public interface IDownloadManager
     {
         /// <summary>
-        /// Unlike the other methods in this file, this one has no PreserveSig, so the runtime turns
-        /// a failing HRESULT into a thrown exception rather than returning it.
+        /// Like the other methods in this file, this one has PreserveSig, so a failing HRESULT is
+        /// returned rather than thrown as an exception.
         /// </summary>
+        [MethodImpl(MethodImplOptions.PreserveSig)]
         HRESULT Download(IMoniker pmk, IBindCtx pbc, uint dwBindVerb, BINDF grfBINDF, 
             ref BINDINFO pBindInfo,
             [MarshalAs(UnmanagedType.LPWStr)] string pszHeaders, 
@@ -347,16 +348,16 @@ namespace Telerik.TestingFramework.Interop.Win32
     public interface IDropTarget
     {
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        HRESULT DragEnter(IDataObject pDataObj, uint grfKeyState, POINTL pt, out uint pdwEffect);
+        HRESULT DragEnter(IDataObject pDataObj, uint grfKeyState, POINTL pt, ref uint pdwEffect);
 
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        HRESULT DragOver(uint grfKeyState, POINTL pt, out uint pdwEffect);
+        HRESULT DragOver(uint grfKeyState, POINTL pt, ref uint pdwEffect);
 
         [MethodImpl(MethodImplOptions.PreserveSig)]
         HRESULT DragLeave();
 
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        HRESULT Drop(IDataObject pDataObj, uint grfKeyState, POINTL pt, out uint pdwEffect);
+        HRESULT Drop(IDataObject pDataObj, uint grfKeyState, POINTL pt, ref uint pdwEffect);
     }
 
     [ComImport, GuidAttribute("000214F2-0000-0000-C000-000000000046")]
