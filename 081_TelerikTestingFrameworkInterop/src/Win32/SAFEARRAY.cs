@@ -3,9 +3,9 @@ namespace Telerik.TestingFramework.Interop.Win32
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Pack = 4 fixes the header layout, and the pointer fields still follow the process bitness.
+    /// Default packing matches the native header layout, and the pointer fields follow the process bitness.
     /// </summary>
-    [StructLayout(LayoutKind.Sequential, Pack = 4)]
+    [StructLayout(LayoutKind.Sequential)]
     public struct SAFEARRAY
     {
         public ushort cDims;
