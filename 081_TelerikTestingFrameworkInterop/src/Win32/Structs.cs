@@ -244,10 +244,10 @@ namespace Telerik.TestingFramework.Interop.Win32
         public UINT_PTR rgrstmap;
 
         /// <summary>
-        /// A 64-bit count where the other counts in this file are 32-bit; changing the width would
+        /// A 32-bit count matching the native long; changing the width would
         /// move every field after it.
         /// </summary>
-        public Int64 crstmap;
+        public Int32 crstmap;
 
         public JET_LGPOS lgposStop;
 
@@ -291,7 +291,7 @@ namespace Telerik.TestingFramework.Interop.Win32
         /// </summary>
         public ushort ib;
         public ushort isec;
-        public Int64  lGeneration;
+        public Int32  lGeneration;
     }
 
     public struct JET_SIGNATURE
