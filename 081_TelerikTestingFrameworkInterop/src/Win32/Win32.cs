@@ -252,7 +252,7 @@ namespace Telerik.TestingFramework.Interop.Win32
 
         [PreserveSig]
         HRESULT GetObjectText([In] int lFlags,
-		                        string pstrObjectText);
+		                        [MarshalAs(UnmanagedType.BStr)] out string pstrObjectText);
 
         [PreserveSig]
         HRESULT SpawnDerivedClass([In] int lFlags
@@ -267,7 +267,8 @@ namespace Telerik.TestingFramework.Interop.Win32
                           IWbemClassObject pCompareTo);
 
          [PreserveSig]
-       HRESULT GetPropertyOrigin(string pstrClassName);
+       HRESULT GetPropertyOrigin([In, MarshalAs(UnmanagedType.LPWStr)] string wszName,
+                                 [MarshalAs(UnmanagedType.BStr)] out string pstrClassName);
 
          [PreserveSig]
         HRESULT InheritsFrom([In, MarshalAs(UnmanagedType.LPWStr)] string strAncestor);
@@ -292,11 +293,11 @@ namespace Telerik.TestingFramework.Interop.Win32
         HRESULT DeleteMethod([In, MarshalAs(UnmanagedType.LPWStr)] string wszName);
 
         /// <summary>
-        /// This parameter is declared long, a 64-bit value, while the other flag parameters on this
-        /// interface are int.
+        /// This parameter is declared int, a 32-bit value, like the other flag parameters on this
+        /// interface.
         /// </summary>
         [PreserveSig]
-         HRESULT BeginMethodEnumeration([In]long lEnumFlags);
+         HRESULT BeginMethodEnumeration([In]int lEnumFlags);
 
 
         /// <summary>
@@ -305,8 +306,9 @@ namespace Telerik.TestingFramework.Interop.Win32
         /// </summary>
         [PreserveSig]
          HRESULT NextMethod([In] int lFlags,
-                                       [In, MarshalAs(UnmanagedType.Interface)]
-		                                IWbemClassObject ppInSignature,
+                                       [MarshalAs(UnmanagedType.BStr)] out string pstrName,
+                                       [MarshalAs(UnmanagedType.Interface)]
+		                                out IWbemClassObject ppInSignature,
                                        [In, Out, MarshalAs(UnmanagedType.Interface)]
 		                                ref IWbemClassObject ppOutSignature);
 
@@ -321,7 +323,7 @@ namespace Telerik.TestingFramework.Interop.Win32
 		                                        out IWbemQualifierSet ppQualSet);
         [PreserveSig]
         HRESULT GetMethodOrigin([In, MarshalAs(UnmanagedType.LPWStr)] string wszMethodName,
-                                        string pstrClassName);
+                                        [MarshalAs(UnmanagedType.BStr)] out string pstrClassName);
 
     }
 
@@ -396,7 +398,7 @@ namespace Telerik.TestingFramework.Interop.Win32
         /// </summary>
         [PreserveSig]
         HRESULT GetPropertyBSTR([In]Uri_PROPERTY uriProp,
-                                        [Out, MarshalAs(UnmanagedType.BStr)]string pbstrProperty,
+                                        [MarshalAs(UnmanagedType.BStr)]out string pbstrProperty,
                                         [In]UInt32 dwFlags);
 
         [PreserveSig]
