@@ -190,7 +190,7 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls
 
         /// <summary>
         /// Tries up to 10 times while the channel is closed, sleeping 10 s after each null proxy,
-        /// so at most about 100 s in all. An exception skips the sleep and goes straight to the
+        /// so at most about 100 s in all. An exception also waits 10 s before the
         /// next attempt. configProxy can stay null if no attempt returned a proxy.
         /// </summary>
         private void WaitToConnect()
@@ -219,7 +219,11 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls
                         break;
                     }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    Trace.WriteLine("MachineInformationControl WaitToConnect exception: " + ex.Message);
+                    System.Threading.Thread.Sleep(10000);
+                }
             }
 
             configProxy = proxy;
