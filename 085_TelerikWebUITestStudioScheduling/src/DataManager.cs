@@ -91,6 +91,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
             // The provider is registered under its own key; ProviderKey must match that key for
             // CurrentProvider to return it.
             Providers.Add(provider.ProviderKey, provider);
+            ProviderKey = provider.ProviderKey;
         }
     }
 }

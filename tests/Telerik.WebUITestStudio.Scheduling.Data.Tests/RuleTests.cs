@@ -31,15 +31,14 @@ namespace Telerik.WebUITestStudio.Scheduling.Data.Tests
         {
             DataManager manager = new DataManager(new NamedProvider("Archive"));
 
-            // ProviderKey falls back to "DefaultProvider", under which no provider was registered.
-            Assert.Equal("DefaultProvider", manager.ProviderKey);
-            Assert.Throws<KeyNotFoundException>(() => manager.CurrentProvider);
-
-            manager.ProviderKey = "Archive";
+            // The provider passed in is the default: ProviderKey is its key.
+            Assert.Equal("Archive", manager.ProviderKey);
             Assert.Same(manager.Providers["Archive"], manager.CurrentProvider);
 
+            // A null key falls back to "DefaultProvider", under which no provider was registered.
             manager.ProviderKey = null;
             Assert.Equal("DefaultProvider", manager.ProviderKey);
+            Assert.Throws<KeyNotFoundException>(() => manager.CurrentProvider);
             Assert.IsType<OpenAccessDataProvider>(this.database.NewManager().CurrentProvider);
         }
 
