@@ -100,8 +100,8 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                 // that file and needs write access to it.
                 var serviceConfiguration = System.Configuration.ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                 var op = serviceConfiguration.ConnectionStrings.ConnectionStrings["OAConnectionString"];
-                // This throws if no OAConnectionString entry exists; the catch only logs it, so
-                // UpdateCreateDB still returns true with nothing saved.
+                // This throws if no OAConnectionString entry exists; the catch logs and rethrows it, so
+                // UpdateCreateDB returns false with nothing saved.
                 op.ProviderName = dbType;
                 op.ConnectionString = connectionString;
                 serviceConfiguration.Save();
@@ -109,6 +109,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
             catch(Exception exc)
             {
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Saving OA Connection String Failed: " + exc.Message, System.Diagnostics.EventLogEntryType.Error);
+                throw;
             }
         }
         /// <summary>
