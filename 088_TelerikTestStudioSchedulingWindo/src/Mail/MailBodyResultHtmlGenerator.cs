@@ -52,11 +52,14 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Mail
                 XmlElement testResults = _planContent.CreateElement("TestResults");
                 runResultElement.AppendChild(testResults);
 
-                // One empty Item is added per test result, so the stylesheet sees how many there
-                // are but no per-test data.
+                // One Item is added per test result, carrying the per-test values shown under the headers.
                 foreach (TestResult tr in result.TestResults)
                 {
                     XmlElement els = _planContent.CreateElement("Item");
+                    els.AppendChild(GetElement("TestName", tr.TestName));
+                    els.AppendChild(GetElement("EndTime", tr.EndTime.ToString()));
+                    els.AppendChild(GetElement("PassedTotal", string.Format("{0}/{1}", tr.TotalPassedSteps, tr.AllTestStepCount)));
+                    els.AppendChild(GetElement("Result", tr.Result.ToString()));
                     testResults.AppendChild(els);
                 }
 

@@ -28,6 +28,13 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Resources
             <td><xsl:value-of select=""count(TestResults/Item)""/> tests</td>
             <td><xsl:value-of select=""Summary""/></td>
           </tr>
+          <xsl:for-each select=""TestResults/Item"">
+            <tr>
+              <td><xsl:value-of select=""TestName""/></td>
+              <td><xsl:value-of select=""PassedTotal""/></td>
+              <td><xsl:value-of select=""Result""/></td>
+            </tr>
+          </xsl:for-each>
         </table>
         <p><small><xsl:value-of select=""AutoGenMessage""/></small></p>
       </body>
