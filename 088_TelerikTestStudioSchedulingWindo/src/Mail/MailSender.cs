@@ -108,7 +108,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Mail
         public virtual void SetBody(string body)
         {
             
-            AlternateView view = AlternateView.CreateAlternateViewFromString(body, Encoding.UTF32, "text/html");
+            AlternateView view = AlternateView.CreateAlternateViewFromString(body, Encoding.UTF8, "text/html");
             SetAlernativeView(view);
 
         }
