@@ -296,9 +296,11 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.ObjectParsing
             dbRun.TestListName = run.TestList;
 
             // Note: Only one notification setting for a run
+            dbRun.NotificationSettingsDBs.Clear();
             dbRun.NotificationSettingsDBs.Add(ParseToDB(run.Notification));
 
             // Note: Only one schedule for a run
+            dbRun.ScheduleDBs.Clear();
             dbRun.ScheduleDBs.Add(ParseToDB(run.Schedule));
 
             return dbRun;
