@@ -26,7 +26,7 @@ namespace Telerik.TestStudio.Shared.Serialization
             {
                 // Required members are always written, even when null or default, and must be
                 // present when read.
-                property.Required = Required.Always;
+                property.Required = Required.AllowNull;
                 property.DefaultValueHandling = DefaultValueHandling.Include;
                 property.NullValueHandling = NullValueHandling.Include;
             }
