@@ -132,6 +132,10 @@ namespace Telerik.TestStudio.Shared.Storage.Cloud
             else
             {
                 var memberInjectionPrefix = string.Empty;
+                if (leftExpression.NodeType == ExpressionType.Convert)
+                {
+                    leftExpression = ((UnaryExpression)leftExpression).Operand;
+                }
 
                 while (leftExpression != null)
                 {
@@ -181,7 +185,7 @@ namespace Telerik.TestStudio.Shared.Storage.Cloud
                 case "Guid":
                     // JsonConvert.ToString adds the surrounding quotes and escapes the text so it
                     // is a valid JSON string.
-                    equalityTest = JsonConvert.ToString(Convert.ToString(equalityTest, CultureInfo.InvariantCulture));
+                    equalityTest = equalityTest == null ? "null" : JsonConvert.ToString(Convert.ToString(equalityTest, CultureInfo.InvariantCulture));
                     break;
                 case "DateTime":
                     var formattedDate = ((DateTime)equalityTest).ToString("yyyy-MM-ddTHH:mmm:ssss.fffZ", CultureInfo.InvariantCulture);
@@ -199,16 +203,20 @@ namespace Telerik.TestStudio.Shared.Storage.Cloud
             // comparisons nest as { field : { $op : value } }.
             if (_operatorTokens.TryGetValue(expressionType, out var operatorName))
             {
-                var complexOperand = string.Format(this.keyValueFormat, operatorName, equalityTest);
-                return string.Format(this.keyValueFormat, parsedLeftExpresion, complexOperand);
+                var complexOperand = string.Format(CultureInfo.InvariantCulture, this.keyValueFormat, operatorName, equalityTest);
+                return string.Format(CultureInfo.InvariantCulture, this.keyValueFormat, parsedLeftExpresion, complexOperand);
             }
 
-            return string.Format(this.keyValueFormat, parsedLeftExpresion, equalityTest);
+            return string.Format(CultureInfo.InvariantCulture, this.keyValueFormat, parsedLeftExpresion, equalityTest);
         }
 
         private object EvaluateToConstant(Expression expression)
         {
             var memberExpression = expression as MemberExpression;
+            if (memberExpression == null || (memberExpression.Expression != null && !(memberExpression.Expression is ConstantExpression)))
+            {
+                return Expression.Lambda<Func<object>>(Expression.Convert(expression, typeof(object))).Compile()();
+            }
             // The compiled lambda returns the member expression node itself. The node's own
             // Expression, usually the captured-variable constant, becomes the object the field or
             // property is read from.
