@@ -157,7 +157,7 @@ namespace Telerik.TestStudio.Shared.Storage.Cloud
 
         public async Task<IQueryable<T>> All(CancellationToken token)
         {
-            return await this.All(null, CancellationToken.None);
+            return await this.All(null, token);
         }
 
         public async Task<IQueryable<T>> All(Expression<Func<T, bool>> criteria)
@@ -306,7 +306,7 @@ namespace Telerik.TestStudio.Shared.Storage.Cloud
         /// </summary>
         public async Task<T> GetSingle(Expression<Func<T, bool>> criteria, CancellationToken token)
         {
-            var items = (await this.All(criteria));
+            var items = (await this.All(criteria, token));
 
             return items != null ? items.FirstOrDefault() : null;
         }
