@@ -29,6 +29,7 @@ namespace Telerik.TestStudio.Shared.Storage.Cloud
         /// each instance.
         /// </summary>
         private static readonly AsyncSemaphore _maxOpenConnectionsFromProcess;
+        private static readonly HttpClient _sharedHttpClient = new HttpClient();
         static CloudStorageSession()
         {
             _maxOpenConnectionsFromProcess = new AsyncSemaphore(10);
@@ -82,7 +83,7 @@ namespace Telerik.TestStudio.Shared.Storage.Cloud
 
                 HttpResponseMessage response = null;
 
-                HttpClient httpClient = new HttpClient();
+                HttpClient httpClient = _sharedHttpClient;
 
                 // Read once so the Authorization header uses one consistent token value for the
                 // whole request.
