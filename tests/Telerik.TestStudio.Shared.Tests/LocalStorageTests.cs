@@ -156,7 +156,7 @@ namespace Telerik.TestStudio.Shared.Tests
         }
 
         [Fact]
-        public async Task StreamsRoundTripFromTheStartAndMissingFileGivesNoTask()
+        public async Task StreamsRoundTripFromTheStartAndMissingFileGivesNoStream()
         {
             using (var folder = new TempFolder())
             {
@@ -170,7 +170,7 @@ namespace Telerik.TestStudio.Shared.Tests
 
                 Assert.Equal(0, copy.Position);
                 Assert.Equal(new byte[] { 1, 2, 3 }, ((MemoryStream)copy).ToArray());
-                Assert.Null(io.SaveFileToStreamAsync(Path.Combine(folder.Path, "none")));
+                Assert.Null(await io.SaveFileToStreamAsync(Path.Combine(folder.Path, "none")));
             }
         }
 

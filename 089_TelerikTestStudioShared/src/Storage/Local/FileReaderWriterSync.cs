@@ -268,9 +268,9 @@ namespace Telerik.TestStudio.Shared.Storage.Local
             }
             else
             {
-                // A missing file returns a null Task rather than a Task holding null, so awaiting
-                // the result throws.
-                return null;
+                // A missing file returns a Task holding null, so awaiting the result gives a null
+                // stream.
+                return Task.FromResult<Stream>(null);
             }
         }
 
