@@ -69,7 +69,7 @@ namespace Telerik.TestStudio.Shared.Tests
         }
 
         [Fact]
-        public async Task PagingCountsEveryLoadedDocumentBeforeTheFilter()
+        public async Task PagingCountsTheMatchingDocumentsBeforeThePage()
         {
             using (var folder = new TempFolder())
             {
@@ -80,7 +80,7 @@ namespace Telerik.TestStudio.Shared.Tests
                 var page = await repository.All(d => d.Data.Content == "even", 1, 1);
 
                 Assert.Single(page);
-                Assert.Equal(5, page.TotalCount);
+                Assert.Equal(3, page.TotalCount);
             }
         }
 

@@ -95,6 +95,8 @@ namespace Telerik.TestStudio.Shared.Storage.Local
                 queryable = queryable.Where(criteria);
             }
 
+            var totalCount = queryable.Count();
+
             if (skip > 0)
             {
                 queryable = queryable.Skip(skip);
@@ -105,9 +107,8 @@ namespace Telerik.TestStudio.Shared.Storage.Local
                 queryable = queryable.Take(take);
             }
 
-            // TotalCount counts every loaded document before the filter and paging, not just the
-            // items that match criteria.
-            return new StorageCollection<T>(queryable) { TotalCount = allItems.Count };
+            // TotalCount counts the items that match criteria, before paging.
+            return new StorageCollection<T>(queryable) { TotalCount = totalCount };
         }
 
         public async Task<T> GetById(string id)
