@@ -77,6 +77,11 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
                 }
             }
 
+            if (parentCalendar == null)
+            {
+                return false;
+            }
+
             // Must come before the plain "k-content" test, because a meta view table also contains
             // "k-content". Swapping the order would record zooming in as a day pick.
             if (parentCalendar.CssClass.Contains("k-content k-meta-view"))
