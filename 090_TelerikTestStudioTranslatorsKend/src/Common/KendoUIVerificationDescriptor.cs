@@ -178,7 +178,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
             }
             else if (value.GetType() == typeof(String))
             {
-                string escapedDoubleQuote = ((string)value).Replace("\"", "\\\"");
+                string escapedDoubleQuote = ((string)value).Replace("\\", "\\\\").Replace("\"", "\\\"");
                 // Quotes are escaped and each CRLF splits the literal into concatenated parts. For
                 // example, a"b CRLF c becomes "a\"b" +CRLF"c".
                 string encodedNewLine = escapedDoubleQuote.Replace("\r\n", "\" +\r\n\"");
