@@ -98,14 +98,14 @@ namespace  Telerik.TestStudio.Web
             }
 
 
-            // These teardown calls run whether or not disposing is true.
-            if(this.testVisualizer1 != null)
+            // These teardown calls run only when disposing is true.
+            if(disposing && this.testVisualizer1 != null)
                 this.testVisualizer1.ShutDown();
 
-            if(this.testDataViewer1 != null)
+            if(disposing && this.testDataViewer1 != null)
                 this.testDataViewer1.Detach();
 
-            if(this.elementHost1 != null)
+            if(disposing && this.elementHost1 != null)
                 this.elementHost1.Dispose();
 
 
