@@ -111,11 +111,11 @@ namespace Telerik.Web.UI.Translators.Common
             else if (valueToValidate.GetType() == typeof(String))
             {
                 //string needs double enclosed quotes
-                string replaced = ((string)valueToValidate).Replace("\"", "\\\"");
-                // Quotes were escaped on the line above so the literal stays closed, e.g. a"b →
-                // "a\"b". Each CRLF here ends the literal and continues it on the next source
-                // line, joined with +.
-                string append = replaced.Replace("\r\n", "\" +\r\n\"");
+                string replaced = ((string)valueToValidate).Replace("\\", "\\\\").Replace("\"", "\\\"");
+                // Backslashes and quotes were escaped on the line above so the literal stays
+                // closed and keeps its value, e.g. a"b → "a\"b". Each CRLF is kept as \r\n, ends
+                // the literal and continues it on the next source line, joined with +.
+                string append = replaced.Replace("\r\n", "\\r\\n\" +\r\n\"");
                 valueToValidate = String.Format("\"{0}\"", append);
             }
             else if (valueToValidate.GetType() == typeof(DateTime))
