@@ -45,9 +45,9 @@ namespace Telerik.Web.UI.Translators.RadCalendar
 
             // Read through ControlElement, which base.Initialize has to set first.
             this.value = radCalendarControl.AutoPostBack;
-            // Returning the value means the item only appears when AutoPostBack is on, so the
-            // recorded check always expects enabled.
-            return value;
+            // The item appears for either AutoPostBack state, so the recorded check can expect
+            // enabled or disabled.
+            return true;
         }
 
 
