@@ -25,7 +25,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
         public override bool Initialize(Element currentElement)
         {
             base.Initialize(currentElement);
-            RadCalendarHtmlControl calendar = currentElement.As<RadCalendarHtmlControl>();
+            RadCalendarHtmlControl calendar = ControlElement.As<RadCalendarHtmlControl>();
 
             this.value = calendar.EnableMultiSelect;
 
