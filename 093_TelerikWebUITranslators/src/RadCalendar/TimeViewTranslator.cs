@@ -88,7 +88,8 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             {
 				// Check whether the clicked element is of a supported for recording type, 
 				// since we can only take actions of the type: Table cell, A tag or a DIV tag
-				if (cmdElement.ElementType == ElementType.TableCell || cmdElement.ElementType == ElementType.DefinitionListDefinition)
+				if (cmdElement.ElementType == ElementType.TableCell || cmdElement.ElementType == ElementType.DefinitionListDefinition
+					|| cmdElement.ElementType == ElementType.Anchor)
 				{
 					// First try the parent's text, then the clicked element's own text.
 					DateTime date;
