@@ -38,7 +38,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             // Passes "RadPicker" so the base resolves the picker element rather than the calendar
             // default.
             base.Initialize(currentElement, "RadPicker");
-            RadPickerHtmlControl radPicker = currentElement.As<RadPickerHtmlControl>();
+            RadPickerHtmlControl radPicker = this.ControlElement.As<RadPickerHtmlControl>();
             this.visible = radPicker.IsTimePopupVisible;
             // Returns the visibility, so the quick task is offered only while the time popup is
             // showing.
