@@ -57,9 +57,9 @@ namespace Telerik.Web.UI.Translators.RadComboBox
                     return true;
                 }
 
-                // Other clicks are still claimed but record nothing, since recordedDescriptor
+                // Other clicks are left for other translators, since recordedDescriptor
                 // stays null.
-                return true;
+                return false;
             }
 
             // Non-click commands are not handled here.
