@@ -32,9 +32,9 @@ namespace Telerik.Web.UI.Translators.RadComboBox
             base.Initialize(currentElement);
 			RadComboBoxHtmlControl combo = currentElement.As<RadComboBoxHtmlControl>();
 			this.isEnabled = combo.Enabled;
-			// The task is offered only when the combo is disabled. It is hidden for enabled
-			// combos.
-			return !this.isEnabled;
+			// The task is offered for both enabled and disabled combos and records the
+			// current state.
+			return true;
 		}
 	}
 }
