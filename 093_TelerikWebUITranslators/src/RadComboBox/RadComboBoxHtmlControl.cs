@@ -236,9 +236,8 @@ namespace Telerik.Web.UI.Translators.RadComboBox
         /// </returns>
         public RadComboBoxItemHtmlControl FindItem(Predicate<RadComboBoxItemHtmlControl> predicate)
         {
-            // Searches below this control's element. Items are read from the drop-down div, so
-            // this search may not reach the same elements as Items.
-            return this.Find.ByCustom<RadComboBoxItemHtmlControl>(predicate);
+            // Searches the items read from the drop-down div, the same elements as Items.
+            return this.Items.FirstOrDefault(item => predicate(item));
         }
 
         public RadComboBoxItemHtmlControl FindItemByText(string itemText)
