@@ -64,11 +64,11 @@ namespace Telerik.Web.UI.Translators.RadEditor
         {
             RadEditorHtmlControl gridEditor = ControlElement.As<RadEditorHtmlControl>();
             RadEditorMode currentMode = gridEditor.Mode;
-            // The comparison requires an exact match between the live mode and the stored mode.
+            // The comparison checks the live mode against the stored mode.
             RadEditorMode verifyMode = Mode;
 
-            // Any difference fails, and both modes are reported by their enum names.
-            if (currentMode != verifyMode)
+            // The check fails when the match result disagrees with the IsOrIsNot setting, and both modes are reported by their enum names.
+            if ((currentMode == verifyMode) != (IsOrIsNot == SimpleBooleanLogic.Is))
                 throw new VerificationException(targetBrowser, this, "Editor current mode verification failed", verifyMode.ToString(), currentMode.ToString());
         }
 
