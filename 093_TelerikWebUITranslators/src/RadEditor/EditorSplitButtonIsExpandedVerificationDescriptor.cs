@@ -90,7 +90,7 @@ namespace Telerik.Web.UI.Translators.RadEditor
             string errorMsg = "EditorSplitButton expanded  verification failed";
             // The generated assertion compares IsExpanded with true when the setting is Is, and
             // with false otherwise.
-            ToCode(errorMsg, typeof(RadEditorHtmlControl), "IsExpanded", IsOrIsNot == SimpleBooleanLogic.Is);
+            ToCode(errorMsg, typeof(RadEditorSplitButtonHtmlControl), "IsExpanded", IsOrIsNot == SimpleBooleanLogic.Is);
 
 
         }
