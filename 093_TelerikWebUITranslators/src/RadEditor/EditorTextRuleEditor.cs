@@ -25,6 +25,7 @@ namespace Telerik.Web.UI.Translators.RadEditor
 		{
 			// Works only after InitParams, because editorText is created there.
 			editorText.SelectedValue = descriptor.Text;
+			compareMode.SelectedValue = descriptor.CompareType;
 		}
 
 		public override IRuleParameter[] InitParams(Element element, bool withoutElement)
