@@ -35,9 +35,9 @@ namespace Telerik.Web.UI.Translators.RadGrid
 
         public override void InitDescriptor(TableCellContentForRuleEditorVerificationDescriptor descriptor)
         {
-            // Only the text is restored here; the compare type keeps the default of a fresh
-            // StringCompareParameter.
+            // Both the text and the compare type are restored from the descriptor.
             textEditor.SelectedValue = descriptor.CellContent;
+            compareType.SelectedValue = descriptor.CompareType;
         }
 
         public override IRuleParameter[] InitParams(Element element, bool withoutElement)
