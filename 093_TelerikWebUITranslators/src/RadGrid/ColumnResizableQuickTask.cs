@@ -64,8 +64,8 @@ namespace Telerik.Web.UI.Translators.RadGrid
                     stateValue = item.Visible;
                     break;
             }
-            // The quick check is offered only when the state is currently false.
-            return !stateValue;
+            // The quick check is offered for the current state, whether true or false.
+            return true;
         }
 
         /// <summary>
