@@ -34,6 +34,7 @@ namespace Telerik.Web.UI.Translators.RadGrid
         {
             voperator.SelectedValue = descriptor.IsOrIsNot;
             verificationType.SelectedValue = descriptor.DataItemState;
+            itemIndexEditor.SelectedValue = descriptor.ItemIndex;
         }
 
         /// <summary>  Required UI controls that will be displayed when this quick task applies.  </summary>
