@@ -78,10 +78,9 @@ namespace Telerik.Web.UI.Translators.RadGrid
         public override void ToCode()
         {
             base.ToCode();
-            // Generated code calls DragToUnGroup with no arguments, unlike Execute, which passes
-            // FieldName.
+            // Generated code calls DragToUngroup with FieldName, the same way Execute does.
             InvokeMethod(ControlName, typeof(RadGridGroupPanelHtmlControl),
-                            true, "DragToUnGroup", new object[0]);
+                            true, "DragToUngroup", new object[] { FieldName });
         }
         #endregion
         #region Private fields
