@@ -42,8 +42,8 @@ namespace Telerik.Web.UI.Translators.RadGrid
             else if (element.ElementType == ElementType.Input &&
                 element.GetAttributeValueOrEmpty("class").Contains("rgPage") == true)
             {
-                // Only button, submit and image inputs are handled; any other input type leaves
-                // htmlInput null, so the Parent call below throws.
+                // Only button, submit and image inputs are handled; any other input type is not
+                // treated as a pager element.
                 switch (element.InputElementType)
                 {
                     case InputElementType.Button:
@@ -55,6 +55,10 @@ namespace Telerik.Web.UI.Translators.RadGrid
                     case InputElementType.Image:
                         htmlInput = element.As<HtmlInputImage>();
                         break;
+                }
+                if (htmlInput == null)
+                {
+                    return false;
                 }
                 div = htmlInput.Parent<HtmlDiv>();
                 tableRow = htmlInput.Parent<HtmlTableRow>();
