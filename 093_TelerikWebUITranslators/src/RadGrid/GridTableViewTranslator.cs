@@ -131,8 +131,8 @@ namespace Telerik.Web.UI.Translators.RadGrid
         /// <returns></returns>
         private static bool IsGridCommandItemAnchorOrInput(Element element, string gridId, out GridCommandItemType commandType)
         {
-            // The out value must be set on every path. AddNew is also the result when a button
-            // matches neither the insert nor the refresh pattern.
+            // The out value must be set on every path. AddNew is also left in it when a button
+            // matches neither the insert nor the refresh pattern, and false is returned.
             commandType = GridCommandItemType.AddNew;
 
             // If we are checking to see if the button of the control was clicked
@@ -192,6 +192,10 @@ namespace Telerik.Web.UI.Translators.RadGrid
             {
                 commandType = GridCommandItemType.Refresh;
             }
+            else
+            {
+                return false;
+            }
 
             // The command type is already set at this point, but a null parent still returns
             // false.
@@ -205,6 +209,10 @@ namespace Telerik.Web.UI.Translators.RadGrid
             // Walks from cell to table to row. The command buttons sit in a nested table, and its
             // containing row carries the command row class.
             HtmlTableRow row = table.Parent<HtmlTableRow>();
+            if (row == null)
+            {
+                return false;
+            }
 
             // All the Grid command items seems to be located under a "GridCommandRow_" class
             return row.BaseElement.GetAttributeValueOrEmpty("class")
