@@ -122,9 +122,9 @@ namespace Telerik.Web.UI.Translators.RadGrid
             base.ToCode();
             string message = String.Format(CultureInfo.CurrentCulture,
               "RadGridGroup: text is '{0}'.", Text);
-            // Emits a check of the "Text" property with the stored Text and the Is flag, the same
-            // comparison that Verify makes.
-            ToCode(message, typeof(RadGridGroupHeaderHtmlControl), "Text",
+            // Emits a check of the "HeaderText" property with the stored Text and the Is flag, the
+            // same comparison that Verify makes.
+            ToCode(message, typeof(RadGridGroupHeaderHtmlControl), "HeaderText",
               Text, IsOrIsNot == SimpleBooleanLogic.Is);
         }
 
