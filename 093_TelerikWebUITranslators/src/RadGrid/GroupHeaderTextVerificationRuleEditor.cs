@@ -24,6 +24,7 @@ namespace Telerik.Web.UI.Translators.RadGrid
 		public override void InitDescriptor(GroupHeaderTextComparisonVerificationDescriptor descriptor)
 		{
 			textEditor.SelectedValue = descriptor.HeaderText;
+			compareType.SelectedValue = descriptor.CompareType;
 		}
 
 		public override IRuleParameter[] InitParams(Element element, bool withoutElement)
