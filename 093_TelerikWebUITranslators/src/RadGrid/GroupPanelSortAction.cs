@@ -107,9 +107,9 @@ namespace Telerik.Web.UI.Translators.RadGrid
         public override void ToCode()
         {
             base.ToCode();
-            // Generated code targets RadGridHeaderCellHtmlControl, while Execute wraps the element
-            // as RadGridGroupPanelHtmlControl; both pass only GroupIndex to Sort.
-            InvokeMethod(ControlName, typeof(RadGridHeaderCellHtmlControl),
+            // Generated code and Execute both wrap the element as RadGridGroupPanelHtmlControl;
+            // both pass only GroupIndex to Sort.
+            InvokeMethod(ControlName, typeof(RadGridGroupPanelHtmlControl),
                             true, "Sort", GroupIndex);
         }
         #endregion
