@@ -30,6 +30,7 @@ using ArtOfTest.WebAii.ObjectModel;
         public override void InitDescriptor(PagerDisplayTextComparisonVerificationDescriptor descriptor)
         {
             textEditor.SelectedValue = descriptor.DisplayText;
+            compareType.SelectedValue = descriptor.CompareType;
         }
 
         public override IRuleParameter[] InitParams(Element element, bool withoutElement)
