@@ -201,10 +201,7 @@ namespace Telerik.Web.UI.Translators.RadGrid
         /// </summary>
         private void SetReadOnlyProperties()
         {
-            if (this.ActionType != GridPagingActionType.PageNumber)
-            {
-                DynamicReadOnlyProperties["PageNumber"] = true;
-            }
+            DynamicReadOnlyProperties["PageNumber"] = this.ActionType != GridPagingActionType.PageNumber;
         }
     }
     #endregion
