@@ -171,7 +171,8 @@ namespace Telerik.Web.UI.Translators.RadGrid
                     //set the index of the item
                     this.itemIndex = int.Parse(this.ID.Substring(this.ID.LastIndexOf('_') + 1));
                     //get the grid id
-                    this.gridId = this.ID.Substring(0, this.ID.IndexOf('_'));
+                    int gridIdEnd = this.ID.LastIndexOf("_ctl00", StringComparison.Ordinal);
+                    this.gridId = this.ID.Substring(0, gridIdEnd >= 0 ? gridIdEnd : this.ID.IndexOf('_'));
                     //find the expand collapse button
                     foreach (HtmlTableCell cell in this.Cells)
                     {
