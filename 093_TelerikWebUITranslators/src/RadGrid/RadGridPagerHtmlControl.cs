@@ -158,9 +158,9 @@ namespace Telerik.Web.UI.Translators.RadGrid
 
         public void LoadPage(int pageNumber)
         {
-            // The "p:" prefix makes this a partial text-content match, so page 1 can also match a
-            // link whose text contains 1 such as 10.
-            HtmlAnchor pageNumberLink = Find.ByContent<HtmlAnchor>("p:" + pageNumber, FindContentType.TextContent);
+            // The "l:" prefix makes this an exact text-content match, so page 1 matches only a
+            // link whose text is exactly 1.
+            HtmlAnchor pageNumberLink = Find.ByContent<HtmlAnchor>("l:" + pageNumber, FindContentType.TextContent);
 
             if (pageNumberLink == null)
             {
