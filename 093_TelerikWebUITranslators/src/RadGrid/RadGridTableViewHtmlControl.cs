@@ -261,15 +261,21 @@ namespace Telerik.Web.UI.Translators.RadGrid
             {
                 this.OwnerBrowser.Manager.Desktop.KeyBoard.KeyDown(Keys.ControlKey);
             }
-            foreach (int itemIndex in itemIndexes)
+            try
             {
-                // DataItems is read again for each index, so each click sees the current item
-                // list; an index out of range throws while Control may still be held down.
-                this.DataItems[itemIndex].Click();
+                foreach (int itemIndex in itemIndexes)
+                {
+                    // DataItems is read again for each index, so each click sees the current item
+                    // list; an index out of range throws, and Control is released before it leaves.
+                    this.DataItems[itemIndex].Click();
+                }
             }
-            if (itemIndexes.Length > 1)
+            finally
             {
-                this.OwnerBrowser.Manager.Desktop.KeyBoard.KeyUp(Keys.ControlKey);
+                if (itemIndexes.Length > 1)
+                {
+                    this.OwnerBrowser.Manager.Desktop.KeyBoard.KeyUp(Keys.ControlKey);
+                }
             }
         }
 
