@@ -490,9 +490,9 @@ namespace Telerik.Web.UI.Translators.RadGrid
                 if (IsExpandCollapseButton(element, out actionType))
                 {
                     // The group name is taken from the text of the cell next to the clicked
-                    // button's parent, so it depends on that element layout. The call throws if
-                    // the parent or sibling is missing.
-                    string groupName = element.Parent.GetNextSibling().InnerText;
+                    // button cell, so it depends on that element layout. The call throws if
+                    // the sibling is missing.
+                    string groupName = element.GetNextSibling().InnerText;
                     recordedDescriptor = new GroupExpandCollapseAction(translatorLocatorElement, groupName, actionType);
 
                     return true;
