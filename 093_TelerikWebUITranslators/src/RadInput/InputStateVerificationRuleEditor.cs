@@ -38,7 +38,7 @@ namespace Telerik.Web.UI.Translators.RadInput {
         /// </summary>
         public override void InitDescriptor(InputStateVerificationDescriptor descriptor) {
             this.voperator.SelectedValue = descriptor.IsOrIsNot;
-            this.verificationType.SelectedValue = descriptor.State;
+            this.verificationType.SelectedValue = descriptor.CurrentState;
         }
         
         /// <summary>
@@ -72,7 +72,7 @@ namespace Telerik.Web.UI.Translators.RadInput {
         /// </summary>
         public override void SaveDescriptor(ref InputStateVerificationDescriptor descriptor) {
             descriptor.IsOrIsNot = this.voperator.SelectedValue;
-            descriptor.State = this.verificationType.SelectedValue;
+            descriptor.CurrentState = this.verificationType.SelectedValue;
         }
         
         public override bool Validate(out string errorInfo) {
