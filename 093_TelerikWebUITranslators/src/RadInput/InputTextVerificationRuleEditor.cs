@@ -34,8 +34,9 @@ namespace Telerik.Web.UI.Translators.RadInput
         /// <param name="descriptor">Specific descriptor.</param>
         public override void InitDescriptor(InputTextVerificationDescriptor descriptor)
         {
-            // Only the text is restored; the compare type keeps whatever InitParams set up.
+            // Restore both the text and the compare type from the descriptor.
             textEditor.SelectedValue = descriptor.Value;
+            compareType.SelectedValue = descriptor.CompareType;
         }
 
         /// <summary>
