@@ -127,7 +127,7 @@ namespace Telerik.Web.UI.Translators.RadInput
                 result = string.Format("{0}value {1} '{2}'.",
                                         valuePrefix,
                                         this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not",
-                                        this.Value.ToString());
+                                        this.Value);
 
                 return result;
             }
