@@ -142,7 +142,7 @@ namespace Telerik.Web.UI.Translators.RadMenu
             ToCode(
                 errorMessage,                                 // Failure exception message
                 typeof(RadMenuItemHtmlControl), // Startup HtmlControlType
-                "ItemIndex",                 // Control property to gather from startup control before verification
+                "Index",                 // Control property to gather from startup control before verification
                 this.ItemIndex,                                    // Expected value of the property above
                 this.IsOrIsNot == SimpleBooleanLogic.Is            // Is or IsNot operations
                 );
