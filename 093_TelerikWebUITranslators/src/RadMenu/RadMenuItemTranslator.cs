@@ -57,13 +57,13 @@ namespace Telerik.Web.UI.Translators.RadMenu
             ElementType elementType = element.ElementType;
             string attributeValueOrEmpty = element.GetAttributeValueOrEmpty("class");
 
-            // Mouse events arrive as MouseAt with the event name in command.Data; events other
+            // Mouse events arrive as InvokeEvent with the event name in command.Data; events other
             // than over, out and focus are left for other translators.
-            if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
+            if (command.CommandType.BrowserCommandType == BrowserCommandType.InvokeEvent)
             {
                 // The target may be the link, its text span or the li itself; class prefixes are
                 // compared ordinally and case-sensitively.
-                if (((elementType == ElementType.Image) && attributeValueOrEmpty.StartsWith("rmLink", StringComparison.Ordinal)) ||
+                if (((elementType == ElementType.Anchor) && attributeValueOrEmpty.StartsWith("rmLink", StringComparison.Ordinal)) ||
                     ((elementType == ElementType.Label) && attributeValueOrEmpty.StartsWith("rmText", StringComparison.Ordinal)) ||
                       ((elementType == ElementType.ListItem) && attributeValueOrEmpty.StartsWith("rmItem", StringComparison.Ordinal))
                     )
@@ -100,7 +100,7 @@ namespace Telerik.Web.UI.Translators.RadMenu
             }
             else if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
-                if (((elementType == ElementType.Image) && attributeValueOrEmpty.StartsWith("rmLink", StringComparison.Ordinal)) ||
+                if (((elementType == ElementType.Anchor) && attributeValueOrEmpty.StartsWith("rmLink", StringComparison.Ordinal)) ||
                     ((elementType == ElementType.Label) && attributeValueOrEmpty.StartsWith("rmText", StringComparison.Ordinal)) ||
                       ((elementType == ElementType.ListItem) && attributeValueOrEmpty.StartsWith("rmItem", StringComparison.Ordinal))
                     )
