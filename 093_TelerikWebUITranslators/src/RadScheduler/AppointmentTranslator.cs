@@ -76,7 +76,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
                 return true;
             }
 
-            // From here on any left click on a Custom element is recorded, whatever its class.
+            // From here on a left click on a Custom element is recorded when its class is a known button.
             if (command.CommandType.BrowserCommandType == BrowserCommandType.Click &&
                 element.ElementType == ElementType.Custom)
             {
@@ -101,11 +101,10 @@ namespace Telerik.Web.UI.Translators.RadScheduler
 								recordedDescriptor = new SchedulerInlineFormActionDescriptor(element, InlineFormActionType.OptionsSelect);
 							return true;
 							}
-					// Custom elements with any other class are recorded as a cancel click.
+					// Custom elements with any other class are not recorded here.
 					default:
 						{
-							recordedDescriptor = new SchedulerInlineFormActionDescriptor(element, InlineFormActionType.CancelClick);
-							return true;
+							break;
 						}
                 }
             }
