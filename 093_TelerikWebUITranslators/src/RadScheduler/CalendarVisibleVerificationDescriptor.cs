@@ -58,7 +58,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         {
             RadSchedulerHtmlControl scheduler = ControlElement.As<RadSchedulerHtmlControl>();
 
-            // Verify reads CalendarVisible, while the generated code names a different property.
+            // Verify reads CalendarVisible, the same property the generated code names.
             bool isCalendarVisible = scheduler.CalendarVisible;
 
             bool verificationResult = IsOrIsNot == SimpleBooleanLogic.Is;
@@ -78,7 +78,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
 
             string message = "Scheduler calendar visibility verification failed";
             // The generated code checks the property named here against the expected boolean.
-            ToCode(message, typeof(RadSchedulerHtmlControl), "IsVisibleCalendar", IsOrIsNot == SimpleBooleanLogic.Is);
+            ToCode(message, typeof(RadSchedulerHtmlControl), "CalendarVisible", IsOrIsNot == SimpleBooleanLogic.Is);
         }
 
         #endregion Methods 
