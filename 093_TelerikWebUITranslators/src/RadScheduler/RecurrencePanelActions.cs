@@ -207,9 +207,10 @@ namespace Telerik.Web.UI.Translators.RadScheduler
                 {
                     case InputElementType.CheckBox:
                         HtmlInputCheckBox checkBox = ControlElement.As<HtmlInputCheckBox>();
-                        // Click toggles the box, so the result depends on its state at replay, not
-                        // on checkedValue.
-                        checkBox.Click();
+                        // Click toggles the box, so it is clicked only when its state at replay
+                        // differs from checkedValue.
+                        if (checkBox.Checked != checkedValue)
+                            checkBox.Click();
                         break;
                     case InputElementType.Radio:
                         HtmlInputRadioButton radioButton = ControlElement.As<HtmlInputRadioButton>();
@@ -244,7 +245,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
                 switch (ControlElement.InputElementType)
                 {
                     case InputElementType.CheckBox:
-                        InvokeMethod(ControlName, typeof(HtmlInputCheckBox), true, "Click");
+                        InvokeMethod(ControlName, typeof(HtmlInputCheckBox), true, "Check", checkedValue);
                         break;
                     case InputElementType.Radio:
                         InvokeMethod(ControlName, typeof(HtmlInputRadioButton), true, "Click");
