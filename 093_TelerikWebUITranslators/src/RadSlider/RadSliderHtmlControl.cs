@@ -66,8 +66,8 @@ namespace Telerik.Web.UI.Translators.RadSlider
 
             set
             {
-                // bool.ToString gives "True" or "False"; the client call receives that text as is.
-                string clientSide = string.Format("set_isSelectionRangeEnabled({0})", value.ToString());
+                // The client call receives the lowercase script literal "true" or "false".
+                string clientSide = string.Format("set_isSelectionRangeEnabled({0})", value ? "true" : "false");
                 CallMethod<string>(clientSide);
             }
         }
@@ -121,7 +121,7 @@ namespace Telerik.Web.UI.Translators.RadSlider
 
             set
             {
-                string clientSet = string.Format("set_orientation({0})", value);
+                string clientSet = string.Format("set_orientation({0})", (int)value);
                 CallMethod<string>(clientSet); 
             }
         }
