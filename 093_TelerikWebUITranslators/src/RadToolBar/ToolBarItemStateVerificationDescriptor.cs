@@ -135,7 +135,7 @@ namespace Telerik.Web.UI.Translators.RadToolBar
             string property = ItemState.ToString();
 
 			// Write the performed actions in code:
-            ToCode(info, typeof(RadToolBarItemHtmlControl), property, ItemState, IsOrIsNot == SimpleBooleanLogic.Is);
+            ToCode(info, typeof(RadToolBarItemHtmlControl), property, true, IsOrIsNot == SimpleBooleanLogic.Is);
 		}
 
 		#endregion
