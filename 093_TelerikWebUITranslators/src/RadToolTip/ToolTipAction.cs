@@ -23,6 +23,7 @@ namespace Telerik.Web.UI.Translators.RadToolTip
     {
         #region Fields (1) 
 
+        [DataMember]
         private string currentAction;
 
         #endregion Fields 
