@@ -29,7 +29,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
         {
             base.Initialize(currentElement);
             RadWindowHtmlControl radWindow = currentElement.As<RadWindowHtmlControl>();
-            this.isClosed = radWindow.IsMaximized;
+            this.isClosed = radWindow.IsClosed;
             return true;
         }
         #endregion
