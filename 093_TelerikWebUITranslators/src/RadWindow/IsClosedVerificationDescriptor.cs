@@ -35,8 +35,8 @@ namespace Telerik.Web.UI.Translators.RadWindow
         public IsClosedVerificationDescriptor(Element radWindow, bool expectedValue)
             : base(radWindow)
         {
-            // true expects the window closed and false expects it open, stored as Is or Is_Not.
-            this.IsOrIsNot = expectedValue ? SimpleBooleanLogic.Is : SimpleBooleanLogic.Is_Not;
+            // true expects the window closed and false expects it open, stored as Is or IsNot.
+            this.IsOrIsNot = expectedValue ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
             this.TargetsCustomControlTypes.Add(this.ControlName, typeof(RadWindowHtmlControl));
         }
 
