@@ -82,9 +82,9 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
                     return true;
                 }
 
-                // Throws if the element has no name attribute, since Value is read from its
-                // result.
-                var name = element.GetAttribute("name").Value;
+                // An element without a name attribute is treated as having an empty name.
+                var nameAttr = element.GetAttribute("name");
+                var name = nameAttr != null ? nameAttr.Value : string.Empty;
                 if (element.ElementType == ElementType.Input && name.Equals("RowRemove"))
                 {
                     var fileIndex = element.Parent.AbsoluteSiblingTagIndex;
