@@ -27,9 +27,13 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
         {
             base.Initialize(currentElement);
             RadAsyncUpload upload = ControlElement.As<RadAsyncUpload>();
-            // Unlike the progress tasks there is no zero guard, so with no uploaded files the
-            // index is -1 and goes straight to the control lookups.
+            // With no uploaded files the index is -1, so the task is not offered and the
+            // control lookups are skipped.
             index = upload.UploadedFilesCount - 1;
+            if (index < 0)
+            {
+                return false;
+            }
             fileName = upload.NameOfTheFileWithIndex(index);
             success = upload.FileWithIndexUploadedSuccessfully(index);
             return true;
