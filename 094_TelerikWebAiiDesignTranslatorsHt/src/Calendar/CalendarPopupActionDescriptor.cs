@@ -27,8 +27,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             : base("RadPicker", currentPicker)
         {
             // The target type is fixed here from the action: OpenFastNavigation maps to
-            // RadMonthYearPicker, all others to RadPicker. Setting ActionType later does not
-            // change this mapping.
+            // RadMonthYearPicker, all others to RadPicker. Setting ActionType later updates
+            // this mapping.
             this.pickerActionType = pickerActionType;
             if (this.pickerActionType == PickerActionType.OpenFastNavigation)
             {
@@ -63,6 +63,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             set
             {
                 pickerActionType = value;
+                if (this.TargetsCustomControlTypes != null && this.ControlName != null && this.TargetsCustomControlTypes.ContainsKey(this.ControlName))
+                {
+                    this.TargetsCustomControlTypes[this.ControlName] = value == PickerActionType.OpenFastNavigation ? typeof(RadMonthYearPicker) : typeof(RadPicker);
+                }
                 OnPropertyChanged("ActionType");
             }//set
         }        
