@@ -31,7 +31,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                 string type = "date/time";
                 string date = string.Empty;
                 // Sets the thread culture so that ToShortDateString in the DatePicker case formats
-                // in the picker's culture. This stays in effect after the getter returns.
+                // in the picker's culture. The previous culture is restored before the getter returns.
+                System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
                 System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(this.currentCulture);
 
                 switch (pickerType)
@@ -57,6 +58,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                 }
                    
                 
+                System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
+
                 // The enum name is placed in front. A date picker gives, for example, "DatePicker
                 // selected date is '<short date>'".
                 return string.Format(pickerType + " selected {0} is '{1}'", type, date);
@@ -74,7 +77,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             RadPicker picker = this.ControlElement.As<RadPicker>();
             // Falls back to the current culture's name when the picker has no culture.
             currentCulture = picker.Culture != null ? picker.Culture : System.Globalization.CultureInfo.CurrentCulture.ToString();
-            // Changes the culture of the calling thread, not just of this task.
+            // Changes the culture of the calling thread while the picker values are read.
+            System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(currentCulture);
             this.pickerType = picker.PickerType;
             switch(this.pickerType)
@@ -101,6 +105,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
 
             }
             // DateTime.MinValue is treated as "nothing selected", so the result is false then.
+            System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
             return selectedDate != DateTime.MinValue;
         }
 
