@@ -752,11 +752,6 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                 // CurrentCulture is never null after this constructor runs with a picker.
                 this.currentCulture = (picker.Culture != null) ? picker.Culture : System.Globalization.CultureInfo.CurrentCulture.ToString();
 
-                // Changes the culture of the whole current thread, not just this descriptor. Later
-                // culture-sensitive formatting on this thread, such as ToShortDateString, follows
-                // the picker's culture.
-                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(currentCulture);
-
                 // A DatePicker leaves CurrentTimeFormat unset. Description and Verify use
                 // ToShortDateString for that type, so they never read the format.
                 if (picker.PickerType != RadPickerControlType.DatePicker)
@@ -881,9 +876,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                         break;
                     case RadPickerControlType.DatePicker:
                         retVal = "date";
-                        // A date picker uses the short date pattern of the thread culture. The
-                        // constructor may have set that culture to the picker's culture.
-                        dateOnly = this.SelectedDate.ToShortDateString();
+                        // A date picker uses the short date pattern of the picker's culture, or of
+                        // the thread culture when no culture was recorded.
+                        dateOnly = this.SelectedDate.ToString("d", this.CurrentCulture != null ? System.Globalization.CultureInfo.GetCultureInfo(this.CurrentCulture) : System.Globalization.CultureInfo.CurrentCulture);
                         break;
                     case RadPickerControlType.DateTimePicker:
                         retVal = "date/time";
