@@ -31,8 +31,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             if(picker.PickerType != RadPickerControlType.DatePicker && picker.PickerType != RadPickerControlType.MonthYearPicker)
             {
                 visible = picker.IsTimePopupVisible;
-                // True only when the time popup is visible.
-                return visible;
+                // True for any picker that has a time view.
+                return true;
             }
             return false;
         }
