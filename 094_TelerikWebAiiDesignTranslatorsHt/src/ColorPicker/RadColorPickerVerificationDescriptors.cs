@@ -175,14 +175,13 @@ namespace Telerik.WebAii.Design.Translators.Html.ColorPicker
 
         /// <summary>
         /// This compares with ordinary string equality, so case and format must match exactly. Null
-        /// expected only matches null extracted. IsOrIsNot is not consulted, so IsNot behaves the
-        /// same as Is.
+        /// expected only matches null extracted. IsNot inverts the result of the comparison.
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             var expected = SelectedColor;
             var actual = dataStore.GetValue<string>("SelectedColor");
-            return new VerificationResult(actual == expected, FailureMessage);
+            return new VerificationResult((actual == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
@@ -307,14 +306,14 @@ namespace Telerik.WebAii.Design.Translators.Html.ColorPicker
         }
 
         /// <summary>
-        /// This uses ordinary string equality and ignores IsOrIsNot. For example, "#FF0000" and
+        /// This uses ordinary string equality, inverted for IsNot. For example, "#FF0000" and
         /// "#ff0000" do not match.
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             var expected = SelectedColor;
             var actual = dataStore.GetValue<string>("SelectedColor");
-            return new VerificationResult(actual == expected, FailureMessage);
+            return new VerificationResult((actual == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
