@@ -359,7 +359,7 @@ namespace Telerik.WebAii.Design.Translators.Html.DataPager
                         break;
                 }
             }
-            else if (this.CssClass != string.Empty)
+            else
             {
                 switch (this.ActionType)
                 {
