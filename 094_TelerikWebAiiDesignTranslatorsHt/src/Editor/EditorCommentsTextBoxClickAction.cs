@@ -20,7 +20,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         {
             // Only this constructor registers a custom control type under ControlName. The
             // parameterless one adds nothing.
-            this.TargetsCustomControlTypes.Add(ControlName, typeof(RadEditorCommentsBox));
+            this.TargetsCustomControlTypes.Add(ControlName, typeof(RadEditorCommentsTextBox));
         }
 
         public EditorCommentsTextBoxClickAction()
