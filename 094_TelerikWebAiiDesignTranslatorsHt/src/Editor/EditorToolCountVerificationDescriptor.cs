@@ -126,9 +126,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         {
             int actual = this.ToolCount;
             int tempVal = dataStore.GetValue<int>("ToolCount");
-            // Exact equality: an expected count of 12 passes only when the editor reports exactly
-            // 12 tools.
-            return new VerificationResult(tempVal == actual, FailureMessage);
+            // Compares the reported count against the expected count using the selected compare type.
+            return new VerificationResult(CompareUtils.NumberCompare(tempVal, actual, this.CompareType), FailureMessage);
         }
 
         /// <summary>
