@@ -448,7 +448,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Gauge
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             GaugeType actual = dataStore.GetValue<GaugeType>("GaugeType");
-            GaugeType expected = GaugeType;
+            GaugeType expected = BindData<GaugeType>("GaugeType");
 
             // Both sides are compared as enum names through ToString, so the is or is not logic
             // works on strings. Here the live value comes first.

@@ -273,7 +273,8 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
             }
             try
             {
-                return (T)Convert.ChangeType(bindedData, typeof(T));
+                // An enum is read from the column's text, as a coded test reads it.
+                return typeof(T).IsEnum ? (T)Enum.Parse(typeof(T), bindedData.ToString()) : (T)Convert.ChangeType(bindedData, typeof(T));
             }
             catch (Exception e)
             {
