@@ -36,9 +36,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Gauge
                 if (this.findExpressions == null)
                 {
                     //initialize Find Expression only first time the control is translated.
-                    HtmlFindExpression GaugeExpression = new HtmlFindExpression(new string[] { "class=k-gauge" , "TagName=div"});
-                    // Requires a div with class k-gauge, using the "=" form rather than the "=~"
-                    // form used for explorer items.
+                    HtmlFindExpression GaugeExpression = new HtmlFindExpression(new string[] { "class=~k-gauge" , "TagName=div"});
+                    // Requires a div whose class contains k-gauge, using the "=~" form as
+                    // used for explorer items.
                     this.findExpressions = new HtmlFindExpression[] { GaugeExpression };
                 }
                 return findExpressions;
