@@ -241,11 +241,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                         {
                             int dropRowIndex = GridDataItem.GetRowIndex(dropRow.ID);
 
-                            // Dropping on the lower half of the target row raises the item index
+                            // Dropping on the lower half of the target row raises the drop row index
                             // by one, so the drop means "after" rather than "before" that row.
                             if (!UpperPartOfRow(dropRow, command.Data as DragDropWindowData))
                             {
-                                ++itemIndex;
+                                ++dropRowIndex;
                             }
 
                             ////If user drags nd drops the row to another part on the screen the devland doesn't recordit as expected and
