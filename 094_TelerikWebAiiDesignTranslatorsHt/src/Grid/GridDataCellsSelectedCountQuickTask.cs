@@ -38,7 +38,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)
         {
             // Common check
-            base.Initialize(currentElement, "RadGridTable");
+            base.Initialize(currentElement, "RadGrid");
 
             // The target element is wrapped as RadGrid to read its selection settings.
             RadGrid grid = ControlElement.As<RadGrid>();
