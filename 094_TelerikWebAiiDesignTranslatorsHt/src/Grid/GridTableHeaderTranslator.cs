@@ -126,7 +126,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
             // The trailing space in "rgHeader " keeps this from matching classes that merely start
             // with rgHeader.
-            if (commandElementIdAttributeValue.Contains("SelectCheckBox") && commandElumntParent.CssClassAttributeValue.Contains("rgHeader "))
+            if (commandElementIdAttributeValue.Contains("SelectCheckBox") && (commandElumntParent.CssClassAttributeValue + " ").Contains("rgHeader "))
             {
                var tableViewControlName = GridTableViewTranslator.GridTableViewParent(translatorLocatorElement).Name;
                recordedDescriptor = new SelectingItemsAction(translatorLocatorElement, commandCheckBoxElement.Checked, tableViewControlName);
@@ -296,6 +296,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                   // sorting
                   if (commandElementClass.StartsWith("rgSort", StringComparison.Ordinal))
                   {
+                     sortingCommand = true;
                      // as sorting is a link the tag of the actual row will be input
                      // simply move back to row to determine the column name
                      commandElement = commandElement.Parent.ChildNodes[0];
