@@ -271,9 +271,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         /// <param name="context">The current Sentence context.</param>
         public void OnSentenceLoad(Sentence context)
         {
-            // Every loaded sentence starts with Single, whatever SelectionType the descriptor
-            // holds.
-            context.Params["SelectionType"].Value = SelectionType.Single;
+            // Every loaded sentence starts with the SelectionType the descriptor holds.
+            context.Params["SelectionType"].Value = this.SelectionType;
         }
 
         #endregion
