@@ -232,31 +232,37 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             {
                 ControlElement.OwnerBrowser.Manager.Desktop.KeyBoard.KeyDown(Keys.Shift);
             }
-            switch (SelectionType)
+            try
             {
-                case GridItemSelectionType.Single:
-                    GridDataCell dataCell = ControlElement.As<GridDataCell>();
-                    // Clicks the cell's screen rectangle with the desktop mouse, so the held keys
-                    // apply to a real click; the browser window has to be visible.
-                    ControlElement.OwnerBrowser.Manager.Desktop.Mouse.Click(MouseClickType.LeftClick, dataCell.GetRectangle());
-                    break;
-                case GridItemSelectionType.SingleCheckBox:
-                    GridDataCell gridCell = ControlElement.As<GridDataCell>();
-                    gridCell.ClientSelectCheckBoxClick();
-                    break;
-                case GridItemSelectionType.HeaderCheckBox:
-                    GridTableHeader gridHeader = ControlElement.As<GridTableHeader>();
-                    gridHeader.ClientSelectCheckBoxClick();
-                    break;
+                switch (SelectionType)
+                {
+                    case GridItemSelectionType.Single:
+                        GridDataCell dataCell = ControlElement.As<GridDataCell>();
+                        // Clicks the cell's screen rectangle with the desktop mouse, so the held keys
+                        // apply to a real click; the browser window has to be visible.
+                        ControlElement.OwnerBrowser.Manager.Desktop.Mouse.Click(MouseClickType.LeftClick, dataCell.GetRectangle());
+                        break;
+                    case GridItemSelectionType.SingleCheckBox:
+                        GridDataCell gridCell = ControlElement.As<GridDataCell>();
+                        gridCell.ClientSelectCheckBoxClick();
+                        break;
+                    case GridItemSelectionType.HeaderCheckBox:
+                        GridTableHeader gridHeader = ControlElement.As<GridTableHeader>();
+                        gridHeader.ClientSelectCheckBoxClick();
+                        break;
+                }
             }
-            // If the click throws, these KeyUp calls never run and the keys stay pressed.
-            if (ControlKey)
+            finally
             {
-                ControlElement.OwnerBrowser.Manager.Desktop.KeyBoard.KeyUp(Keys.Control);
-            }
-            if (ShiftKey)
-            {
-                ControlElement.OwnerBrowser.Manager.Desktop.KeyBoard.KeyUp(Keys.Shift);
+                // These KeyUp calls run even if the click throws, so the keys do not stay pressed.
+                if (ControlKey)
+                {
+                    ControlElement.OwnerBrowser.Manager.Desktop.KeyBoard.KeyUp(Keys.Control);
+                }
+                if (ShiftKey)
+                {
+                    ControlElement.OwnerBrowser.Manager.Desktop.KeyBoard.KeyUp(Keys.Shift);
+                }
             }
         }
 
