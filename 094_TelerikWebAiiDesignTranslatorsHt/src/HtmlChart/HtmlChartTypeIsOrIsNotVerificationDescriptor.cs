@@ -141,10 +141,10 @@ namespace Telerik.WebAii.Design.Translators.Html.HtmlChart
         /// <returns></returns>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // Unlike the title check, the expected type comes straight from the property and not
-            // from BindData.
+            // Like the title check, the expected type is resolved through BindData so a bound
+            // data column is honoured.
             HtmlChartType actual = dataStore.GetValue<HtmlChartType>("HtmlChartType");
-            HtmlChartType expected = HtmlChartType;
+            HtmlChartType expected = BindData<HtmlChartType>("HtmlChartType");
 
             // Both enums are compared by their names, so this check depends on ToString giving the
             // same text for equal values; the base class applies Is or Is Not.
