@@ -88,12 +88,13 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             // anchor carries the tool's CSS classes.
             Element command_Element = (Element)command.Element;
             string title = command_Element.CssClassAttributeValue;
+            HtmlAnchor command_parentAnchor = command_Element.As<HtmlControl>().Parent<HtmlAnchor>();
             string command_elementCssClass =
-                command_Element.As<HtmlControl>().Parent<HtmlAnchor>().CssClass;
+                command_parentAnchor != null ? command_parentAnchor.CssClass : null;
 
             // Only clicks whose parent is an anchor are translated. Any other command falls
             // through and returns false, leaving recordedDescriptor null.
-            if(command.BrowserCommandType == BrowserCommandType.Click && 
+            if(command_parentAnchor != null && command.BrowserCommandType == BrowserCommandType.Click && 
                 command_Element.As<HtmlControl>().Parent<HtmlAnchor>().BaseElement.TagName == "a")
             {                
                 // create the Print action descriptor
