@@ -41,7 +41,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
             // Validate the input type.
             InputControl input = ControlElement.As<InputControl>();
             // Returns false before the RadDateInput cast below when the input kind does not match.
-            if (input.InputType != Telerik.WebAii.Controls.Html.RadInputControlType.MaskedTextBox)
+            if (input.InputType != Telerik.WebAii.Controls.Html.RadInputControlType.DateInput)
             {
                 return false;
             }
