@@ -231,9 +231,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
         public void OnSentenceLoad(ArtOfTest.Common.Design.Extensibility.Sentence context)
         {
             context.Params["ValueType"].Value = this.ValueType;
-            // Each time the sentence loads, the compare type is reset to Exact, whatever operator
-            // was stored.
-            context.Params["CompareType"].Value = StringCompareType.Exact;
+            // Each time the sentence loads, the compare type shows the operator that was stored.
+            context.Params["CompareType"].Value = this.CompareType;
         }
 
         /// <summary>
