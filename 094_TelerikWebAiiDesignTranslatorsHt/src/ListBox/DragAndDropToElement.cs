@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Runtime.Serialization;
 using System.ComponentModel;
 using ArtOfTest.Common;
@@ -22,8 +23,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
     public class DragAndDropToElement : RadControlAction
     {
         /// <summary>
-        /// DestinationItemText is also the key under which the drop element is stored in Targets,
-        /// so renaming it breaks the lookup.
+        /// The drop element is stored in Targets under the text it had when recorded, which
+        /// DestinationItemText may no longer match once edited.
         /// </summary>
         string destinationItemText;
         string sourceItemText;
@@ -116,9 +117,9 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
         public override void Execute(Browser browser)
         {
             RadListBoxItem dragItem = ControlElement.As<RadListBoxItem>();
-            // If DestinationItemText is changed after recording, this lookup fails because Targets
-            // is keyed by the recorded text.
-            RadListBoxItem dropItem = (RadListBoxItem)Targets[DestinationItemText];
+            // The drop item is the target other than the dragged one (ControlName), whatever
+            // DestinationItemText now says.
+            RadListBoxItem dropItem = ((Element)Targets.First(t => t.Key != ControlName).Value).As<RadListBoxItem>();
 
             // With no offset given, the drop lands in the middle of the destination item.
             dragItem.DragAndDropTo(dropItem); 
