@@ -222,6 +222,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListView
             // rather than the defaults.
             context.Params["CompareType"].Value = this.CompareType;
             context.Params["CountOrSize"].Value = this.CountOrSize;
+            context.Params["CountOrSizeValue"].Value = this.CountOrSizeValue;
         }
 
         #endregion
