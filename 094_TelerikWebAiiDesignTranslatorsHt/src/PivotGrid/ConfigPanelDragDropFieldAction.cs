@@ -285,7 +285,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                                 {
                                     dropTarget = fieldsInContainer.OrderBy(f => f.ZoneIndex).Last();
                                 }
-                                else if (Index < fieldsInContainer.OrderBy(f => f.ZoneIndex).First().ZoneIndex)
+                                else if (Index <= fieldsInContainer.OrderBy(f => f.ZoneIndex).First().ZoneIndex)
                                 {
                                     dropTarget = fieldContainer;
                                     referenceLocation = OffsetReference.TopLeftCorner;
