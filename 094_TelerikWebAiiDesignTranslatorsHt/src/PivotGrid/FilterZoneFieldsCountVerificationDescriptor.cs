@@ -133,11 +133,13 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         }
 
         /// <summary>
-        /// Unlike the other sentence steps, this overwrites FieldsCount with the live count on
-        /// every load, without checking HasLiveDescriptor or whether the parameter is already set.
+        /// Fills FieldsCount with the live count on load when a live descriptor is available
+        /// and the parameter is not already set.
         /// </summary>
         public void OnSentenceLoad(Sentence context)
         {
+            if (!context.HasLiveDescriptor || context.Params["FieldsCount"].IsSet)
+                return;
             PivotGridFilterZone radPivotGridFilterZone = ControlElement.As<PivotGridFilterZone>();
             context.Params["FieldsCount"].Value = radPivotGridFilterZone.FieldsCount;
         }
