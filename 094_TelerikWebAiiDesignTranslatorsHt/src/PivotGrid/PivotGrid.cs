@@ -319,7 +319,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                             {
                                 base_element = fields.OrderBy(f => f.ZoneIndex).Last();
                             }
-                            else if (Index < fields.OrderBy(f => f.ZoneIndex).First().ZoneIndex)
+                            else if (Index <= fields.OrderBy(f => f.ZoneIndex).First().ZoneIndex)
                             {
                                 base_element = destinationZone;
                                 zoneOffsetReference = OffsetReference.TopLeftCorner;
