@@ -561,10 +561,13 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         }
         public void OnSentenceLoad(Sentence context)
         {
-            RadPivotGrid elem = this.ControlElement.As<RadPivotGrid>();
-            // On load, IsOrIsNot is reset to the live grid's state. An edited expectation is
-            // therefore replaced whenever the sentence loads with a grid present.
-            context.Params["IsOrIsNot"].Value = elem.EnableFieldsDragDrop ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
+            // On load, IsOrIsNot is taken from the live grid's state only when no value is set
+            // yet, so an edited expectation survives reloading the sentence.
+            if (context.HasLiveDescriptor && !context.Params["IsOrIsNot"].IsSet)
+            {
+                RadPivotGrid elem = this.ControlElement.As<RadPivotGrid>();
+                context.Params["IsOrIsNot"].Value = elem.EnableFieldsDragDrop ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
+            }
         }
         #endregion
     }
