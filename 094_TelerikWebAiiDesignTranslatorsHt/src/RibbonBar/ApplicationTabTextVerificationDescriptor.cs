@@ -128,14 +128,14 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             //Get the expected from the dialog or datastore
-            string expectedResult = IsOrIsNot == SimpleBooleanLogic.Is ? Text.ToString() : "not " + Text;
+            string expectedResult = Text;
 
             //Get the actual from the browser
             string actualResult = dataStore.GetValue<string>("Text");
 
 
-            // For IsNot the expected string carries a "not " prefix, e.g. Text "File" gives "not
-            // File". That string is passed with the extracted text to GenerateVerificationResult.
+            // The expected string is the Text value for both Is and IsNot. That string is passed
+            // with the extracted text to GenerateVerificationResult.
             return GenerateVerificationResult(actualResult, expectedResult);            
         }
 
