@@ -102,8 +102,8 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         }
 
         /// <summary>
-        /// Selects which of the four item image addresses ExtractData and ToCode read, so changing
-        /// it changes what is compared.
+        /// Selects which of the four item image addresses ExtractData reads and ToCode checks, so
+        /// changing it changes what is compared.
         /// </summary>
         [Description("The image url variants.")]
         [Category("Behavior")]
@@ -267,29 +267,28 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         }
 
         /// <summary>
-        /// Reads the address from the live item again with the same variant mapping as ExtractData;
+        /// Emits a check of the item property chosen with the same variant mapping as ExtractData;
         /// the two switches have to stay in step.
         /// </summary>
         public override void ToCode()
         {
-            RadRibbonBarItem item = this.ControlElement.As<RadRibbonBarItem>();
             string url = "";
             switch (this.ImageUrlState)
             {
                 case ItemImageUrlVariants.ImageUrl:
-                    url = item.ImageUrl;
+                    url = "ImageUrl";
                     break;
                 case ItemImageUrlVariants.ImageUrlLarge:
-                    url = item.ImageUrlLarge;
+                    url = "ImageUrlLarge";
                     break;
                 case ItemImageUrlVariants.DisabledImageUrl:
-                    url = item.DisabledImageUrl;
+                    url = "DisabledImageUrl";
                     break;
                 case ItemImageUrlVariants.DisabledImageUrlLarge:
-                    url = item.DisabledImageUrlLarge;
+                    url = "DisabledImageUrlLarge";
                     break;
             }
-            this.ToCode(typeof(RadRibbonBarItem), url);            
+            this.ToCode(typeof(RadRibbonBarItem), url, "ImageUrl");            
         }
     }
 
