@@ -77,9 +77,9 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
 		public override void ToCode()
 		{
 			base.ToCode();
-			// The generated name "RibbonBarTab" is also used by the ordinary tab step, while the
+			// The generated name matches the one registered for this application tab, and the
 			// wrapper type here is RadRibbonBarApplicationTab.
-			InvokeMethod("RibbonBarTab",
+			InvokeMethod("RibbonBarApplicationTab",
 				typeof(RadRibbonBarApplicationTab), true,
 				"Click");
 		}
