@@ -59,7 +59,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         {
             get
             {
-                return new Type[] { typeof(QATMenuClickActionDescriptor)};
+                return new Type[] { typeof(QATMenuClickActionDescriptor), typeof(RibbonBarToggleActionDescriptor)};
             }
         }
         
@@ -128,7 +128,6 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
                 typeof(CustomizeQATMenuOpenedVerificationDescriptor),
                 typeof(ContextualTabsEnabled),
                 typeof(RibbonBarContextualTabGroupsCount),
-                typeof(RibbonBarToggleActionDescriptor),
                 typeof(RibbonBarMinimizedVerificationDescriptor)};
         }
 
