@@ -569,7 +569,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
             if (context.HasLiveDescriptor && param.Property.Name == "ItemType")
             {
                 RadRotator control = ControlElement.As<RadRotator>();
-                context.Params["ItemIndex"].Value = type == ItemIndexType.Current ?
+                context.Params["ItemIndex"].Value = (ItemIndexType)param.Value == ItemIndexType.Current ?
                                                 control.CurrentItemIndex : control.InitialItemIndex;
             }
         }
