@@ -114,9 +114,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         /// <returns>The verification result of the verification operation.</returns>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // BindData resolves a data-driven subject when one is bound. With IsNot the expected
-            // value is prefixed "not ", e.g. "not Lunch".
-            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? this.BindData<string>("ExpectedSubject") : "not " + this.BindData<string>("ExpectedSubject");
+            // BindData resolves a data-driven subject when one is bound. The expected value is the
+            // subject itself for both Is and IsNot.
+            string expected = this.BindData<string>("ExpectedSubject");
             string actual = dataStore.GetValue<string>("ExpectedSubject");
             return GenerateVerificationResult(actual, expected);
         }
