@@ -134,9 +134,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
 
         public override void ToCode()
         {
-            // This passes the current Text value itself. The resource and view descriptors pass
-            // BindDataCode for their property instead.
-            ToCode(typeof(RadScheduler), "InlineFormText", (object)Text);
+            // This passes BindDataCode for Text, as the resource and view descriptors do for
+            // their property.
+            ToCode(typeof(RadScheduler), "InlineFormText", BindDataCode("Text"));
         }
 
         #endregion
