@@ -115,14 +115,14 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         }
 
         /// <summary>
-        /// Passes only on exact equality; the selected comparison type is not consulted.
+        /// Passes when the live bound satisfies the selected comparison type against the expected value.
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             Decimal beforeEditBoundary = this.boundary;
             Decimal boundary = dataStore.GetValue<Decimal>("BoundaryType");
 
-            return new VerificationResult(boundary == beforeEditBoundary, FailureMessage);
+            return new VerificationResult(CompareUtils.NumberCompare((double)boundary, (double)beforeEditBoundary, CompareType), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
