@@ -89,8 +89,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         {
             SliderOrientation expectedValue = this.Orientation;
             SliderOrientation foundValue = dataStore.GetValue<SliderOrientation>("Orientation");
-            // This is exact enum equality. The is/is-not sense is not applied here.
-            return new VerificationResult(foundValue == expectedValue, FailureMessage);
+            // This is exact enum equality, with the is/is-not sense applied.
+            return new VerificationResult((foundValue == expectedValue) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
