@@ -131,15 +131,16 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         }
 
         /// <summary>
-        /// This is exact decimal equality. The chosen CompareType is not consulted here, so any
-        /// comparison other than equality is applied, if at all, outside this method.
+        /// Compares the extracted bound with the expected value using the chosen CompareType.
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             decimal expectedValue = this.selectedValue;
             decimal foundValue = dataStore.GetValue<decimal>("SelectionType");
 
-            return new VerificationResult(foundValue == expectedValue, FailureMessage);
+            return new VerificationResult(
+                CompareUtils.NumberCompare((double)foundValue, (double)expectedValue, this.CompareType),
+                FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
