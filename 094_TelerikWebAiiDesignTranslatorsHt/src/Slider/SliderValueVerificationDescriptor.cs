@@ -88,7 +88,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
             decimal foundValue = dataStore.GetValue<decimal>("SliderValue");
             // This is exact decimal equality. A step-rounded value such as 25.50 still equals
             // 25.5.
-            return new VerificationResult(foundValue == expectedValue, FailureMessage);
+            return new VerificationResult((foundValue == expectedValue) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
