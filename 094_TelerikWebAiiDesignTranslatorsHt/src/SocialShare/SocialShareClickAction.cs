@@ -99,8 +99,8 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
         {
             base.ToCode();
 
-            // The generated Click call takes no arguments. ButtonName is used only by Execute.
-            this.InvokeMethod(ControlName, typeof(RadSocialShare), true, "Click");
+            // The generated ClickOption call passes the stored ButtonName, as Execute does.
+            this.InvokeMethod(ControlName, typeof(RadSocialShare), true, "ClickOption", buttonName);
         }
         #endregion
 
