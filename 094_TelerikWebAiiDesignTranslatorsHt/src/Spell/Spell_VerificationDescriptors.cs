@@ -98,8 +98,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
             string value = dataStore.GetValue<string>("ControlToCheck");
 
             // This is a plain ordinal equality, so casing and surrounding whitespace differences
-            // fail the check. IsOrIsNot is not applied here.
-            return new VerificationResult(value == expected, FailureMessage);
+            // count as unequal. IsOrIsNot decides whether equality or inequality passes.
+            return new VerificationResult((value == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override void ToCode()
@@ -183,7 +183,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
             string expected = skin;
             string value = dataStore.GetValue<string>("DialogSkin");
 
-            return new VerificationResult(value == expected, FailureMessage);
+            return new VerificationResult((value == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override void ToCode()
@@ -304,7 +304,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Spell
             string expected = language;
             string value = dataStore.GetValue<string>("LanguageType");
 
-            return new VerificationResult(value == expected, FailureMessage);
+            return new VerificationResult((value == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
