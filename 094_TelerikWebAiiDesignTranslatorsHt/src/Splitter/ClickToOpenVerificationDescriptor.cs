@@ -42,7 +42,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 			// true becomes Is ("click to open is on") and false becomes IsNot ("click to open is
 			// not on").
 			IsOrIsNot = expectedValue == true ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
-			TargetsCustomControlTypes.Add(ControlName, typeof(RadSlidingPane));
+			TargetsCustomControlTypes.Add(ControlName, typeof(RadSlidingZone));
 		}
 
 		#endregion
