@@ -85,7 +85,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
             string actualValue = dataStore.GetValue<string>("ContentUrl");
 
             // Uses exact, case-sensitive string equality. Two null values count as equal.
-            return new VerificationResult(actualValue == expectedValue, FailureMessage);
+            return new VerificationResult((actualValue == expectedValue) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
