@@ -173,9 +173,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 			// property, not from the data store.
 			int expectedValue = this.dimensionValue;
 			int actualValue = dataStore.GetValue<int>("DimensionValue");
-			// The result is an exact integer match; for example an expected Width of 300 passes
-			// only when the live pane reports exactly 300.
-			return new VerificationResult(actualValue == expectedValue, this.FailureMessage);
+			// The live value is compared against the expected value using the chosen CompareType.
+			return new VerificationResult(CompareUtils.NumberCompare(actualValue, expectedValue, this.CompareType), this.FailureMessage);
 		}
 
 
