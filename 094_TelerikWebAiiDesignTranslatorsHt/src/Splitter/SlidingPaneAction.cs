@@ -115,12 +115,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
             base.ToCode();
             if (ControlElement.ElementType == ElementType.Div)
             {
-                // Emits a call named after the Action with PaneId as its argument. For example,
-                // Expand produces Expand(paneId) on the zone.
+                // Emits Expand(paneId) on the zone, matching Execute, whatever the Action value is.
                 InvokeMethod(ControlName,
                               typeof(RadSlidingZone),
                               true,
-                              currentAction.ToString(),
+                              "Expand",
                               new object[] { PaneId });
             }
             else
