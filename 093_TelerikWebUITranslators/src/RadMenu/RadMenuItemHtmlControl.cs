@@ -108,9 +108,8 @@ namespace Telerik.Web.UI.Translators.RadMenu
             }
             set
             {
-                // The text is placed inside single quotes without escaping, so a value that
-                // contains a quote changes the script.
-                this.CallMethod<string>(string.Format("set_text('{0}')", value));
+                // The text is placed inside single quotes, with backslashes and quotes escaped.
+                this.CallMethod<string>(string.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'")));
             }
         }
 
