@@ -130,9 +130,7 @@ namespace Telerik.WebAii.Controls.Html
         public string Text
         {
             get { return CallMethod<string>("get_text()"); }
-            // Values are embedded in single quotes without escaping, so text that contains an
-            // apostrophe breaks the script.
-            set { CallMethod<string>(string.Format("set_text('{0}')", value)); }
+            set { CallMethod<string>(string.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         /// <summary>
