@@ -182,9 +182,8 @@ namespace Telerik.Web.UI.Translators.RadToolTip
             }
             set
             {
-                // Text is inserted unquoted into the script, so any text with spaces or quotes
-                // yields an invalid call.
-                string js = string.Format("set_text({0})", value);
+                // Text is inserted into the script as a quoted string literal.
+                string js = string.Format("set_text({0})", ToScriptString(value));
                 CallMethod<string>(js);
             }
         }
@@ -201,8 +200,8 @@ namespace Telerik.Web.UI.Translators.RadToolTip
             }
             set
             {
-                // Same unquoted insertion as set_text.
-                string js = string.Format("set_title({0})", value);
+                // Same quoted insertion as set_text.
+                string js = string.Format("set_title({0})", ToScriptString(value));
                 CallMethod<string>(js);
             }
         }
@@ -265,6 +264,19 @@ namespace Telerik.Web.UI.Translators.RadToolTip
                 // "RadToolTipWrapper_Tip1" becomes "Tip1"; the parent must exist.
                 toolTipID = element.Parent.IdAttributeValue.Replace("RadToolTipWrapper_", string.Empty);
             }
+        }
+
+        /// <summary>
+        /// Formats a string as a quoted client script literal
+        /// </summary>
+        private static string ToScriptString(string value)
+        {
+            if (value == null)
+            {
+                return "null";
+            }
+            return "'" + value.Replace("\\", "\\\\").Replace("'", "\\'")
+                              .Replace("\r", "\\r").Replace("\n", "\\n") + "'";
         }
 
         /// <summary>
