@@ -289,15 +289,18 @@ namespace Telerik.TestStudio.Web
 						"Please install the Silverlight Desktop Application associated with this test.";
 
 					// Both OutOfBrowserDirectory(true) and (false) roots are searched, the true
-					// root first, each only where it exists. The first folder whose metadata
-					// origin matches exactly wins.
+					// root first, each only where it exists; a metadata file that can't be read is
+					// passed over. The first folder whose metadata origin matches exactly wins.
 					foreach (var dir in new[] { SilverlightUtils.OutOfBrowserDirectory(true), SilverlightUtils.OutOfBrowserDirectory(false) }
 						.Where(d => Directory.Exists(d)).SelectMany(d => Directory.GetDirectories(d)))
 					{
 						string metaPath = Path.Combine(dir, "metadata");
 						if (File.Exists(metaPath))
 						{
-							string metadata = File.ReadAllText(metaPath, Encoding.Unicode);
+							string metadata;
+							try { metadata = File.ReadAllText(metaPath, Encoding.Unicode); }
+							catch (IOException) { continue; }
+							catch (UnauthorizedAccessException) { continue; }
 							var match = SilverlightUtils.OriginalSourceUriRegex.Match(metadata);
 
 							if (match.Success && match.Groups[1].Value == test.SilverlightAppOriginUri)
