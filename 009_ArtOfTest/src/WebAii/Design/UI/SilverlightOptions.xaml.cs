@@ -334,7 +334,10 @@ namespace ArtOfTest.WebAii.Design.UI
                             string metadataPath = Path.Combine(dir, "metadata");
                             if(File.Exists(metadataPath))
                             {
-                                string metadataText = File.ReadAllText(metadataPath, Encoding.Unicode);
+                                string metadataText;
+                                try { metadataText = File.ReadAllText(metadataPath, Encoding.Unicode); }
+                                catch (IOException) { continue; }
+                                catch (UnauthorizedAccessException) { continue; }
                                 var match = SilverlightUtils.OriginalSourceUriRegex.Match(metadataText);
                                 if (match.Success && match.Groups[1].Value == test.SilverlightAppOriginUri)
                                 {
