@@ -245,7 +245,9 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "<script>" +
             "function flag() { var value = true; return { get: function () { return value; }, set: function (v) { value = !!v; } }; }" +
             "var clicked = flag(), enabled = flag(), focused = flag();" +
-            "var item = { get_enabled: enabled.get, set_enabled: enabled.set, get_focused: focused.get, set_focused: focused.set };" +
+            "var item = { get_enabled: enabled.get, set_enabled: enabled.set, get_focused: focused.get, set_focused: focused.set," +
+            "  get_text: function () { return document.querySelector('.rmText').textContent; }," +
+            "  set_text: function (value) { document.querySelector('.rmText').textContent = value; } };" +
             "var menu = { get_clicked: clicked.get, set_clicked: clicked.set, _extractItemFromDomElement: function () { return item; } };" +
             "window.$find = function (id) { return id === 'menu' ? menu : null; };" +
             "</script></body></html>";
@@ -454,6 +456,17 @@ namespace Telerik.WebAii.Controls.Html.Tests
             Assert.False(menu.Clicked);
             Assert.False(file.Enabled);
             Assert.False(file.Focused);
+        }
+
+        [Fact]
+        public void A_server_menu_item_is_given_a_text_with_an_apostrophe_through_its_client_object()
+        {
+            Open("radmenuclient.html", RadMenuClientPage);
+            RadMenuItem file = _browser.Find.ByExpression<RadMenuItem>("class=~rmItem", "tagname=li");
+
+            file.Text = "Ann's";
+
+            Assert.Equal("Ann's", file.Text);
         }
 
         [Fact]
