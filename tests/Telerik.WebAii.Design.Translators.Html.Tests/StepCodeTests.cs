@@ -85,6 +85,23 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             Assert.Contains("Pages.Shop.Stars.SelectedValue = 3;", code);
         }
 
+        public static IEnumerable<object[]> Clicks()
+        {
+            yield return new object[] { new SocialShareClickAction { ButtonName = SocialShareButton.ShareOnTwitter }, typeof(RadSocialShare), ".ClickOption(Telerik.WebAii.Controls.Html.SocialShareButton.ShareOnTwitter);" };
+            yield return new object[] { new RibbonBarApplicationTabClickActionDescriptor(null, "File"), typeof(RadRibbonBarApplicationTab), ".Click();" };
+        }
+
+        [Theory]
+        [MemberData(nameof(Clicks))]
+        public void A_click_calls_on_its_element_what_the_step_clicks(AutomationDescriptor click, Type controlType, string expected)
+        {
+            AddElement(click, "Target", controlType);
+
+            string code = Code(click);
+
+            Assert.Contains(expected, code);
+        }
+
         [Fact]
         public void A_menu_orientation_check_asserts_the_menus_orientation()
         {
@@ -102,6 +119,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             yield return new object[] { new NodeHierarchicalIndexVerificationDescriptor { NodeHierarchicalIndex = "0:1" }, typeof(RadTreeNode), "StringValue(\"HierarchicalIndex\", \"0:1\"," };
             yield return new object[] { new ContextualGroupTabCountVerificationDescriptor { TabCount = 3 }, typeof(RadRibbonBarContextualTabGroup), "NumberValue(\"TabCount\", 3," };
             yield return new object[] { new RibbonBarQuickAccessButtonCountVerificationDescriptor { QuickAccessButtonCount = 4 }, typeof(RadRibbonBar), "NumberValue(\"QATButtonCount\", 4," };
+            yield return new object[] { new RibbonBarItemImageUrlVerificationDescriptor { ImageUrl = "save.png", ImageUrlState = ItemImageUrlVariants.ImageUrlLarge }, typeof(RadRibbonBarItem), "StringValue(\"ImageUrlLarge\", \"save.png\"," };
             yield return new object[] { new ToolTipTextVerificationDescriptor { Text = "Help" }, typeof(RadToolTip), "StringValue(\"Text\", \"Help\"," };
             yield return new object[] { new StatusStringCompareVerificationDescriptor { Status = "Done" }, typeof(RadWindow), "StringValue(\"Status\", \"Done\"," };
             yield return new object[] { new TitleStringCompareVerificationDescriptor { Title = "Cart" }, typeof(RadWindow), "StringValue(\"Title\", \"Cart\"," };
