@@ -40,17 +40,16 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
         /// </summary>
         public override bool Initialize( ITargetElement currentElement )
         {
-            // The result of base initialization is ignored; availability rests only on the live
-            // flag.
+            // The result of base initialization is ignored; the task is offered in either state.
             base.Initialize( currentElement );
 
             RadCalendar rec = ControlElement.As<RadCalendar>();
-            // The flag read here is both the expected value and the availability result.
+            // The flag read here is the expected value.
             value = rec.AutoPostBack;
 
-            // Returns the AutoPostBack flag itself, so this task is offered only when auto
-            // postback is on and "disabled" is never displayed.
-            return value;
+            // Offered for either AutoPostBack state, so the recorded check can expect enabled or
+            // disabled.
+            return true;
         }
 
         /// <summary>
