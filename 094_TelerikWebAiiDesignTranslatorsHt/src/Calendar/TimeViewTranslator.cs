@@ -70,7 +70,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             string currentTimeFormat = timeView.TimeFormat;
             if (command.BrowserCommandType == BrowserCommandType.Click)
             {
-                if (commandElement.ElementType == ElementType.TableCell || commandElement.ElementType == ElementType.Div)
+                if (commandElement.ElementType == ElementType.TableCell || commandElement.ElementType == ElementType.Div
+                    || commandElement.ElementType == ElementType.Anchor)
                 {
                     DateTime date;
                     var time = commandElement.Parent.InnerText;
