@@ -334,9 +334,9 @@ namespace Telerik.WebAii.Design.Translators.Html.ComboBox
 
             RadComboBox combo = ControlElement.As<RadComboBox>();
             this.isEnabled = combo.Enabled;
-            // The task is offered only when the combo is disabled, so the captured expectation is
-            // "is not enabled".
-            return !isEnabled;
+            // The task is offered for both enabled and disabled combos and records the current
+            // state.
+            return true;
         }
     }
 
