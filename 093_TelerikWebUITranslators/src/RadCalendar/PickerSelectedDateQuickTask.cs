@@ -23,8 +23,8 @@ namespace Telerik.Web.UI.Translators.RadCalendar
                 string type = "date/time";
                 string dateString = string.Empty;
                 // Switches the thread's culture so the short date and time strings below are
-                // formatted in the picker's culture. The change stays on the thread after this
-                // getter returns.
+                // formatted in the picker's culture; the previous culture is restored below.
+                CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture;
                 Thread.CurrentThread.CurrentCulture = new CultureInfo(currentCulture);
                 switch (this.pickerType)
                 {
@@ -41,6 +41,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
                         dateString = selectedDate.ToString(CultureInfo.GetCultureInfo(currentCulture));
                         break;
                 }
+                Thread.CurrentThread.CurrentCulture = previousCulture;
 
                 // The picker type goes into the format string itself. Any brace characters in its
                 // name would therefore be taken as format placeholders.
@@ -73,6 +74,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             // Falls back to the machine's current culture when the picker reports none. Both the
             // message and the formatting rely on this culture name.
             this.currentCulture = (picker.Culture != null) ? picker.Culture : CultureInfo.CurrentCulture.ToString();
+            CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo(this.currentCulture);
             this.pickerType = picker.PickerType;
 
@@ -91,6 +93,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
                     selectedDate = timePicker.SelectedDate;
                     break;
             }
+            Thread.CurrentThread.CurrentCulture = previousCulture;
 
             // The quick task is offered only when a date was actually read. A picker type with no
             // matching case, or an empty selection, leaves MinValue, and that gives false.
