@@ -54,7 +54,7 @@ using Telerik.Web.UI.Translators.Common;
         {
             RadEditorHtmlControl radEditor = this.ControlElement.As<RadEditorHtmlControl>();
             RadEditorMode mode = radEditor.Mode;
-            if (mode != CurrentMode)
+            if ((mode == CurrentMode) != (IsOrIsNot == SimpleBooleanLogic.Is))
             {
                 // The exception carries the expected and actual mode names.
                 throw new VerificationException(targetBrowser, this, "Verification Failed", CurrentMode.ToString(), mode.ToString());
