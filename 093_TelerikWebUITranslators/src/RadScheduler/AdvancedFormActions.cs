@@ -106,8 +106,8 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             // The result of this conversion is thrown away; each branch below converts the element
             // again to its own concrete type.
             ControlElement.As<HtmlControl>();
-            // Every supported element type is replayed as a plain click. For a checkbox, the
-            // recorded Checked value is never used to set the state.
+            // Every supported element type is replayed as a plain click. A checkbox is clicked
+            // only when its state differs from the recorded Checked value.
             if (ControlElement.ElementType == ElementType.A)
             {
                 HtmlAnchor current = ControlElement.As<HtmlAnchor>();
@@ -126,12 +126,13 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             else if (ControlElement.ElementType == ElementType.Checkbox)
             {
                 HtmlInputCheckBox current = ControlElement.As<HtmlInputCheckBox>();
-                current.Click();
+                if (current.Checked != isChecked)
+                    current.Click();
             }
         }
 
         /// <summary>
-        /// Generates the same click as Execute, but with no branch for TextArea, so a text area
+        /// Generates the same action as Execute, but with no branch for TextArea, so a text area
         /// target produces no Click call in the code.
         /// </summary>
         public override void ToCode()
@@ -147,7 +148,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             }
             else if (ControlElement.ElementType == ElementType.Checkbox)
             {
-                InvokeMethod(ControlName, typeof(HtmlInputCheckBox), true, "Click");
+                InvokeMethod(ControlName, typeof(HtmlInputCheckBox), true, "Check", isChecked);
             }
         }
 
