@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -37,8 +38,8 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
             // The source text is taken from the live element at record time, not from the caller.
             this.sourceNodeText = sourceNode.InnerText;
 
-            // Execute looks this element up again by DestinationNodeText. If that property is
-            // changed after recording, the lookup no longer finds the stored target.
+            // Execute takes this element as the target other than the source node, so editing
+            // DestinationNodeText later does not lose it.
             Targets.Add(destinationNodeText, destinationNode);
             TargetsCustomControlTypes.Add(ControlName, typeof(RadTreeNode));
         }
@@ -102,8 +103,9 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
         public override void Execute(Browser browser)
         {
             RadTreeNode sourceNode = ControlElement.As<RadTreeNode>();
-            // The cast assumes the stored target resolves to a RadTreeNode.
-            RadTreeNode destinationNode = (RadTreeNode) Targets[DestinationNodeText];
+            // The destination is the target other than the source node (ControlName), whatever
+            // DestinationNodeText now says.
+            RadTreeNode destinationNode = ((Element)Targets.First(t => t.Key != ControlName).Value).As<RadTreeNode>();
             sourceNode.DragAndDropTo(destinationNode);
         }
 
