@@ -137,12 +137,12 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
         }
 
         /// <summary>
-        /// New sentences start with Exact. Only a live descriptor is pre-filled with the input's
+        /// The stored comparison is shown. Only a live descriptor is pre-filled with the input's
         /// current value.
         /// </summary>
         public void OnSentenceLoad(Sentence context)
         {
-            context.Params["CompareType"].Value = StringCompareType.Exact;
+            context.Params["CompareType"].Value = CompareType;
 
             if (context.HasLiveDescriptor)
             {
