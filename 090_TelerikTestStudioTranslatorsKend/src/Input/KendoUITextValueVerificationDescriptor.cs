@@ -134,12 +134,12 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
         }
 
         /// <summary>
-        /// Sets Exact as the default and pre-fills the text only when a live element is
+        /// Shows the stored comparison and pre-fills the text only when a live element is
         /// attached.
         /// </summary>
         public void OnSentenceLoad(Sentence context)
         {
-            context.Params["CompareType"].Value = StringCompareType.Exact;
+            context.Params["CompareType"].Value = CompareType;
 
             if (context.HasLiveDescriptor)
             {
