@@ -28,6 +28,7 @@ using Telerik.WebAii.Design.Translators.Html.Scheduler;
 using Telerik.WebAii.Design.Translators.Html.Notification;
 using Telerik.WebAii.Design.Translators.Html.Splitter;
 using Telerik.WebAii.Design.Translators.Html.ImageEditor;
+using Telerik.WebAii.Design.Translators.Html.Grid;
 using MenuOrientationType = Telerik.TestingFramework.Controls.KendoUI.MenuOrientationType;
 using Xunit;
 using static Tests.Shared.StepCode;
@@ -186,6 +187,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             yield return new object[] { new AppointmentResourcesVerificationDescriptor { Resources = "Room A", StepType = AutomationDescriptorType.Wait }, typeof(SchedulerAppointment) };
             // a string check of an enum-valued property bound to a data column: StringValue takes the column's text
             yield return new object[] { new NotificationPositionVerificationDescriptor { DataBindingExpressions = { { "NotificationPosition", "$(Corner)" } } }, typeof(RadNotification) };
+            // a text with backslashes, such as a path: each one is escaped in the literal
+            yield return new object[] { new DataCellTextIsOrIsNotVerificationDescriptor { CellText = @"C:\logs\" }, typeof(GridDataCell) };
         }
 
         [Theory]
