@@ -450,7 +450,7 @@ namespace Telerik.TestingFramework.Extensions
         }
 
         /// <summary>
-        /// Only the first item is read, and the result depends on whether it equals default(T).
+        /// Only the first item is read: a sequence with any item, even a null or zero one, is not empty.
         /// </summary>
         public static bool IsNullOrEmpty<T>(this IEnumerable enumerable)
         {
@@ -459,10 +459,7 @@ namespace Telerik.TestingFramework.Extensions
                 return true;
             }
 
-            var firstItem = enumerable.FirstOrDefault<T>();
-
-            //!!NOTE: careful you don't change the way this next bit works because it is important for different data structures to be handled correctly!
-            return object.Equals(firstItem, default(T));
+            return !enumerable.GetEnumerator().MoveNext();
         }
 
         public static bool IsNullOrEmpty<T>(this Queue<T> queue)
@@ -493,6 +490,7 @@ namespace Telerik.TestingFramework.Extensions
         {
             T maxItem = default(T);
             TKey maxValue = default(TKey);
+            bool bFound = false;
 
             if (enumerable != null)
             {
@@ -502,9 +500,10 @@ namespace Telerik.TestingFramework.Extensions
                     {
                         TKey currentValue = selector.Invoke(item);
 
-                        if (maxItem == null ||
+                        if (!bFound ||
                             (item != null && currentValue.CompareTo(maxValue) > 0))
                         {
+                            bFound = true;
                             maxItem = item;
                             maxValue = currentValue;
                         }
@@ -591,6 +590,7 @@ namespace Telerik.TestingFramework.Extensions
         {
             T minItem = default(T);
             TKey minValue = default(TKey);
+            bool bFound = false;
 
             if (enumerable != null)
             {
@@ -600,9 +600,10 @@ namespace Telerik.TestingFramework.Extensions
                     {
                         TKey currentValue = selector.Invoke(item);
 
-                        if (minItem == null ||
+                        if (!bFound ||
                             (item != null && currentValue.CompareTo(minValue) < 0))
                         {
+                            bFound = true;
                             minItem = item;
                             minValue = currentValue;
                         }
