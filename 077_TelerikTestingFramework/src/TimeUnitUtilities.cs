@@ -40,16 +40,16 @@ namespace Telerik.TestingFramework
                     // Sub-millisecond units are scaled to milliseconds. For example, 2500
                     // microseconds becomes 2.5 ms, and 20000 file-time ticks (100 ns each) become
                     // 2 ms.
-                    return TimeSpan.FromMilliseconds(((double)units) / 1000d);
+                    return TimeSpan.FromTicks((long)(((double)units) * 10d));
 
                 case TimeUnit.NtFileTimeTicks:
-                    return TimeSpan.FromMilliseconds(((double)units) / 10000d);
+                    return TimeSpan.FromTicks((long)units);
 
                 case TimeUnit.Nanoseconds:
-                    return TimeSpan.FromMilliseconds(((double)units) / 1000000d);
+                    return TimeSpan.FromTicks((long)(((double)units) / 100d));
 
                 case TimeUnit.Picoseconds:
-                    return TimeSpan.FromMilliseconds(((double)units) / 1000000000d);
+                    return TimeSpan.FromTicks((long)(((double)units) / 100000d));
 
                 // === Unsupported / unimplemented in all WPF, WinForms and .NET 1 - .NET 5 / 6 =====================================================
 
