@@ -186,7 +186,7 @@ namespace Telerik.TestingFramework
             units = ulByteCount;
             var unitNameIndex = 0;
 
-            while (units > uiDivisor)
+            while (uiDivisor > 1 && units > uiDivisor)
             {
                 units /= unit;
                 unitNameIndex++;
