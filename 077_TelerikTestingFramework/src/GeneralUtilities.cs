@@ -65,7 +65,8 @@ namespace Telerik.TestingFramework {
 		public static void DebugBreakForExamination(object obj0,
 													object obj1        = null,
 													params object[] anyObjects) {
-			Debugger.Break();
+			if(Debugger.IsAttached)
+				Debugger.Break();
 		}
 
 		/// <summary>
