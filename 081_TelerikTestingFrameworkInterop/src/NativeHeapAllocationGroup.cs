@@ -173,7 +173,9 @@ namespace Telerik.TestingFramework.Interop
             // The count includes every separator and both terminating nulls, because it is the
             // full length of the joined block.
             iCharacterCount = vEnvBlock.Length;
-            return AllocArrayCopy(vEnvBlock);
+            UINT_PTR uiBlock = Alloc((UINT_PTR)(iCharacterCount * 2));
+            Marshal.Copy(vEnvBlock, 0, (IntPtr)uiBlock, iCharacterCount);
+            return uiBlock;
         }
 
         /// <summary>
