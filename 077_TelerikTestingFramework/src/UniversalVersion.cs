@@ -236,9 +236,9 @@ namespace Telerik.TestingFramework
         /// <returns>Version represented by "inputVersion"</returns>
         public static implicit operator UniversalVersion(FileVersionInfo inputVersion)
         {
-            // FileVersion is free text. Text with anything other than dotted integers throws
-            // FormatException, and a null FileVersion throws when it is trimmed.
-            UniversalVersion returnVersion = new UniversalVersion(inputVersion.FileVersion);
+            // FileVersion is free text: only its first word is read, and a missing one reads as "".
+            string strFileVersion = inputVersion.FileVersion ?? string.Empty;
+            UniversalVersion returnVersion = new UniversalVersion(new string(strFileVersion.Trim().TakeWhile(c => !char.IsWhiteSpace(c)).ToArray()));
             return returnVersion;
         }
 
