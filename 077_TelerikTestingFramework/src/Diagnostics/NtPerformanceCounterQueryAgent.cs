@@ -47,7 +47,7 @@ namespace Telerik.TestingFramework.Diagnostics
         {
             // Counters are detached, which removes their handles, before the query that owns them
             // is closed.
-            Counters.Clear();
+            Counters?.Clear();
 
             if (!_hQuery.IsNull)
             {
