@@ -27,6 +27,15 @@ namespace Telerik.TestingFramework.Tests
         }
 
         [Fact]
+        public void NullOperandsCompareWithoutThrowing()
+        {
+            UniversalVersion version = "1.2", none = null;
+            Assert.False(version == null);
+            Assert.True(version != null);
+            Assert.True(none == null);
+        }
+
+        [Fact]
         public void BadTextIsRejected()
         {
             UniversalVersion version;
