@@ -112,6 +112,12 @@ namespace Telerik.TestingFramework.Tests
         }
 
         [Fact]
+        public void CookieTimesWithSpacesAreRead()
+        {
+            Assert.Equal(new DateTime(2021, 6, 9, 10, 18, 14, DateTimeKind.Utc), HttpUtilities.ParseCookieTime("Wed, 09 Jun 2021 10:18:14 GMT"));
+        }
+
+        [Fact]
         public void DuplicateAndEmptyUriParametersAreDropped()
         {
             var parameters = HttpUtilities.ExtractUriParameters("http://h/p?x=1&&x=2&y=&z");
