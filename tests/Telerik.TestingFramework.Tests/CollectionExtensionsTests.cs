@@ -23,5 +23,12 @@ namespace Telerik.TestingFramework.Tests
             Assert.Same(list, ((IEnumerable<string>)list).AsList());
             Assert.Equal(new Dictionary<string, int> { { "a", 1 } }, new[] { new KeyValuePair<string, int>("a", 1) }.AsDictionary());
         }
+
+        [Fact]
+        public void ValueItemsOnEitherSideOfTheDefaultAreFound()
+        {
+            Assert.Equal(-1, new[] { -3, -1, -2 }.MaxOrDefault(i => i));
+            Assert.Equal(3, new[] { 5, 3, 4 }.MinOrDefault(i => i));
+        }
     }
 }
