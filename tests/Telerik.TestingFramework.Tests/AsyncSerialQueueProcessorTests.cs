@@ -42,6 +42,23 @@ namespace Telerik.TestingFramework.Tests
             }
         }
 
+        class NoStarvationProcessor : AsyncSerialQueueProcessor
+        {
+            public NoStarvationProcessor() { MaxIdleStarvationTimeSpan = Timeout.InfiniteTimeSpan; }
+        }
+
+        [Fact]
+        public void MessagesAreHandledWithTheStarvationCheckOff()
+        {
+            using (var processor = new NoStarvationProcessor())
+            using (var done = new ManualResetEvent(false))
+            {
+                processor.HandleMessage += (sender, e) => done.Set();
+                Assert.True(processor.PostMessage(new NumberMessage()));
+                Assert.True(done.WaitOne(TimeSpan.FromSeconds(5)));
+            }
+        }
+
         [Fact]
         public void StoppedProcessorRefusesMessagesAndCallMessageRunsInline()
         {
