@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? InputType.ToString() : "not " + InputType;
+            string expected = InputType.ToString();
             return GenerateVerificationResult(dataStore.GetValue<AutoCompleteBoxInputType>("InputType").ToString(), expected);
         }
 
