@@ -258,15 +258,13 @@ namespace Telerik.WebAii.Design.Translators.Html.AutoCompleteBox
         }
 
         /// <summary>
-        /// Is-not mode prefixes the bound text with "not ", so Text Hello gives an expected value
-        /// of "not Hello". A null bound Text throws at ToString in Is mode but becomes just "not "
-        /// in Is-not mode.
+        /// The expected value is the bound text for both Is and Is-not; GenerateVerificationResult
+        /// applies IsOrIsNot. A null bound Text throws at ToString.
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             // Get correct expected value.            
-            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? BindData<string>("Text").ToString() :
-                                                           "not " + BindData<string>("Text");
+            string expected = BindData<string>("Text").ToString();
 
             // Get actual value.
             string actual = dataStore.GetValue<string>("Text");
