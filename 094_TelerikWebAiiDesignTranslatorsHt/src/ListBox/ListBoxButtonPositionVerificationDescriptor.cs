@@ -117,7 +117,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
         public override VerificationResult Verify(ArtOfTest.Common.Design.Extensibility.DescriptorValueStore dataStore)
         {
             // Set the expected value
-            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? ButtonPosition.ToString() : "not " + ButtonPosition;
+            string expected = ButtonPosition.ToString();
 
             // Get the current ListBox button position
             ListBoxButtonPosition buttonPosition = dataStore.GetValue<ListBoxButtonPosition>("ButtonPosition");
