@@ -69,7 +69,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ListView
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? CurrentLayout.ToString() : "not " + CurrentLayout;
+            string expected = CurrentLayout.ToString();
             return GenerateVerificationResult(dataStore.GetValue<PredefinedLayoutType>("CurrentLayout").ToString(), expected);
         }
 
