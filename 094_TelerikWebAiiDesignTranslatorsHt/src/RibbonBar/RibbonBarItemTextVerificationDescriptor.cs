@@ -235,10 +235,9 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         //The method that peforms the actual verification. 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // For IsNot the expected string gets the prefix "not ", so Text "Save" becomes "not
-            // Save". A null Text throws NullReferenceException from ToString in the Is branch,
-            // while the IsNot branch yields "not ".
-            string expected = (IsOrIsNot == SimpleBooleanLogic.Is ? Text.ToString() : "not " + Text);
+            // The expected string is Text for both Is and IsNot; GenerateVerificationResult applies
+            // IsOrIsNot. A null Text throws NullReferenceException from ToString.
+            string expected = Text.ToString();
             string rcvd = dataStore.GetValue<string>("Text");
 
             // The received value goes first and the expected value second.
