@@ -701,7 +701,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            string lookingFor = IsOrIsNot == 0 ? this.Text.ToString() : "not " + this.Text;
+            string lookingFor = this.Text.ToString();
 
             string actualValue = dataStore.GetValue<String>("Text");
 
