@@ -120,10 +120,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         /// <returns>The verification result of the verification operation.</returns>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // For the is-not case the expected value carries a "not " prefix, e.g. Text "Details"
-            // becomes "not Details". GenerateVerificationResult receives that marker instead of a
-            // separate flag.
-            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? this.Text.ToString() : "not " + this.Text;
+            // The expected value is the text itself for both Is and IsNot;
+            // GenerateVerificationResult applies IsOrIsNot.
+            string expected = this.Text.ToString();
             string actual = dataStore.GetValue<string>("Text");
             return GenerateVerificationResult(actual, expected);
         }
