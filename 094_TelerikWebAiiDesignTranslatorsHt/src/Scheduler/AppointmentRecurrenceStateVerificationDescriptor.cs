@@ -139,8 +139,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             // The expected value is resolved through BindData, so a data-driven run can replace
-            // RecurrenceState. With IsNot it is prefixed "not ", e.g. "not Exception".
-            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? this.BindData<string>("RecurrenceState") : "not " + this.BindData<string>("RecurrenceState");
+            // RecurrenceState. GenerateVerificationResult applies IsOrIsNot.
+            string expected = this.BindData<string>("RecurrenceState");
             string actual = dataStore.GetValue<string>("RecurrenceState");
             return GenerateVerificationResult(actual, expected);
         }
