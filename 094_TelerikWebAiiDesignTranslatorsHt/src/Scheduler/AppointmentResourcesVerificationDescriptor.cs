@@ -127,9 +127,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         /// <param name="dataStore">The data store.</param>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // The resource string is compared exactly. With IsNot it is prefixed "not ", e.g. "not
-            // Room A".
-            string expected = IsOrIsNot == SimpleBooleanLogic.Is ? Resources.ToString() : "not " + Resources;
+            // The resource string is compared exactly; GenerateVerificationResult applies IsOrIsNot.
+            string expected = Resources.ToString();
             string actual = dataStore.GetValue<string>("Resources");
             return GenerateVerificationResult(actual, expected);
         }
