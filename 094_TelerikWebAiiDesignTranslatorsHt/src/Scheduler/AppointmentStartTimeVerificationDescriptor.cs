@@ -116,9 +116,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             // Both sides become short date strings, so the time of day is ignored. For example,
-            // 10:30 and 18:00 on the same day match. With IsNot the expected string is prefixed
-            // "not ".
-            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? GetDateString(this.BindData<DateTime>("ExpectedStart")) : "not " + GetDateString(this.BindData<DateTime>("ExpectedStart"));
+            // 10:30 and 18:00 on the same day match. GenerateVerificationResult applies IsOrIsNot.
+            string expected = GetDateString(this.BindData<DateTime>("ExpectedStart"));
             // Formatting uses the current culture's short date pattern. Expected and actual are
             // formatted by the same call, so they stay consistent within one run.
             string actual = GetDateString(dataStore.GetValue<DateTime>("ExpectedStart"));
