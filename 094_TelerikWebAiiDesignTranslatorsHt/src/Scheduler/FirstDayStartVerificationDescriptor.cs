@@ -115,8 +115,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             // Both sides become short date strings, so a difference in time of day never fails the
-            // check. With IsNot the expected string is prefixed "not ".
-            string expected = (IsOrIsNot == SimpleBooleanLogic.Is) ? GetDateString(this.BindData<DateTime>("FirstDayStart")) : "not " + GetDateString(this.BindData<DateTime>("FirstDayStart"));
+            // check. GenerateVerificationResult applies IsOrIsNot.
+            string expected = GetDateString(this.BindData<DateTime>("FirstDayStart"));
             string actual = GetDateString(dataStore.GetValue<DateTime>("FirstDayStart"));
             return GenerateVerificationResult(actual, expected);
         }
