@@ -120,12 +120,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // The IsNot case travels inside the expected string as a "not " prefix. For example,
-            // Meeting becomes "not Meeting" before it is passed to GenerateVerificationResult. The
-            // resource and view descriptors follow the same convention.
-            string expectedValue = IsOrIsNot == SimpleBooleanLogic.Is ? //check for IS/IS NOT
-                this.BindData<string>("Text") :
-                "not " + this.BindData<string>("Text");
+            // The expected value is the text itself for both Is and IsNot;
+            // GenerateVerificationResult applies IsOrIsNot.
+            string expectedValue = this.BindData<string>("Text");
 
             string actual = dataStore.GetValue<string>("Text");
 
