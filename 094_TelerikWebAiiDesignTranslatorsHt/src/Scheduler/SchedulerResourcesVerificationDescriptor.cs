@@ -119,11 +119,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         /// <param name="dataStore"></param>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // IsNot adds a "not " prefix to the expected string, the same convention as the inline
-            // form text descriptor.
-            string expectedValue = IsOrIsNot == SimpleBooleanLogic.Is ? //check for IS/IS NOT
-                this.BindData<string>("Resources") : 
-                "not " + this.BindData<string>("Resources");
+            // The expected value is the resource string for both Is and IsNot;
+            // GenerateVerificationResult applies IsOrIsNot.
+            string expectedValue = this.BindData<string>("Resources");
             string actual = dataStore.GetValue<string>("Resources");
             
             return this.GenerateVerificationResult(actual, expectedValue);
