@@ -133,10 +133,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // Both sides are compared as enum names. For IsNot, concatenation calls ToString on
-            // View after the "not " prefix.
-            string expectedValue = IsOrIsNot == SimpleBooleanLogic.Is ? //check for IS/IS NOT
-                View.ToString() : "not " + View;
+            // Both sides are compared as enum names; GenerateVerificationResult applies IsOrIsNot.
+            string expectedValue = View.ToString();
             SchedulerViewNavigationType actual = dataStore.GetValue<SchedulerViewNavigationType>("SelectedView");
 
             // The actual value is turned into its name so it matches the string form of the
