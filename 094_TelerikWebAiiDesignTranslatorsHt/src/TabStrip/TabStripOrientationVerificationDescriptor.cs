@@ -96,9 +96,9 @@ namespace Telerik.WebAii.Design.Translators.Html.TabStrip
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // This is a string comparison. For Is, the expected text is the enum name. For IsNot,
-            // it is "not " followed by that name, compared against the actual enum name.
-            string match = IsOrIsNot == SimpleBooleanLogic.Is ? Orientation.ToString() : "not " + this.Orientation;
+            // This is a string comparison of the enum names; GenerateVerificationResult applies
+            // IsOrIsNot.
+            string match = Orientation.ToString();
             TabStripOrientationType actual = dataStore.GetValue<TabStripOrientationType>("OrientationType");
 
             return GenerateVerificationResult(actual.ToString(), match);
