@@ -115,9 +115,9 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
         /// <returns> Returns the results of the verification.</returns>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // For IsNot the expected string carries a prefix; for example, ItemText "Save" gives
-            // "not Save", and GenerateVerificationResult receives that form.
-            string expectedValue = (IsOrIsNot == SimpleBooleanLogic.Is) ? ItemText.ToString() : "not " + ItemText;
+            // The expected string is ItemText for both Is and IsNot; GenerateVerificationResult
+            // applies IsOrIsNot.
+            string expectedValue = ItemText.ToString();
             string extractedValue = dataStore.GetValue<string>("ItemText");
 
             return GenerateVerificationResult(extractedValue, expectedValue);
