@@ -113,8 +113,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             // The comparison is string based: the live enum's ToString is compared with
-            // Orientation's name, or with "not " plus that name for IsNot.
-            string expectedValue = (IsOrIsNot == SimpleBooleanLogic.Is) ? Orientation.ToString() : ("not " + Orientation);
+            // Orientation's name; GenerateVerificationResult applies IsOrIsNot.
+            string expectedValue = Orientation.ToString();
             ToolBarOrientationType extractedValue = dataStore.GetValue<ToolBarOrientationType>("Orientation");
 
             return GenerateVerificationResult(extractedValue.ToString(), expectedValue);
