@@ -139,7 +139,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             int expectedResult = this.dimension;
             int actualResult = dataStore.GetValue<int>("DimensionType");
-            return new VerificationResult(actualResult == expectedResult, FailureMessage);
+            return new VerificationResult((actualResult == expectedResult) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
@@ -306,7 +306,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             int expectedResult = this.duration;
             int actualResult = dataStore.GetValue<int>("DurationType");
-            return new VerificationResult(actualResult == expectedResult, FailureMessage);
+            return new VerificationResult(CompareUtils.NumberCompare(actualResult, expectedResult, CompareType), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
@@ -426,7 +426,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             int expectedResult = this.ItemCount;
             int actualResult = dataStore.GetValue<int>("ItemCount");
-            return new VerificationResult(actualResult == expectedResult, FailureMessage);
+            return new VerificationResult(CompareUtils.NumberCompare(actualResult, expectedResult, CompareType), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
@@ -540,7 +540,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             int expectedResult = this.ItemIndex;
             int actualResult = dataStore.GetValue<int>("ItemIndex");
-            return new VerificationResult(actualResult == expectedResult, FailureMessage);
+            return new VerificationResult(CompareUtils.NumberCompare(actualResult, expectedResult, CompareType), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
@@ -666,7 +666,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             RotatorType expectedResult = this.RotatorType;
             RotatorType actualResult = dataStore.GetValue<RotatorType>("RotatorType");
-            return new VerificationResult(actualResult == expectedResult, FailureMessage);
+            return new VerificationResult((actualResult == expectedResult) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
@@ -748,7 +748,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
         {
             RotatorScrollDirection expectedResult = this.ScrollDirection;
             RotatorScrollDirection actualResult = dataStore.GetValue<RotatorScrollDirection>("ScrollDirection");
-            return new VerificationResult(actualResult == expectedResult, FailureMessage);
+            return new VerificationResult((actualResult == expectedResult) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
