@@ -116,15 +116,14 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         }
 
         /// <summary>
-        /// Compares for exact equality only; the comparison type chosen on the base class is not
-        /// applied here.
+        /// Compares the live value with the expected value using the chosen comparison type.
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             Decimal changeValue = this.change;
             Decimal beforeChangeValue = dataStore.GetValue<Decimal>("ChangeType");
 
-            return new VerificationResult(beforeChangeValue == changeValue, FailureMessage);
+            return new VerificationResult(CompareUtils.NumberCompare((double)beforeChangeValue, (double)changeValue, CompareType), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
