@@ -129,9 +129,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 			int expectedValue = this.count;
 			int actualValue = dataStore.GetValue<int>("PaneCount");
 
-			// The result is an exact match; for example an expected 3 fails when the zone reports
-			// 2 or 4.
-			return new VerificationResult(actualValue == expectedValue, this.FailureMessage);
+			// The live count is compared against the expected count using the chosen CompareType.
+			return new VerificationResult(CompareUtils.NumberCompare(actualValue, expectedValue, this.CompareType), this.FailureMessage);
 		}
 
 
