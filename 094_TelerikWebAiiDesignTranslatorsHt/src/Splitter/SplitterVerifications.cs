@@ -113,10 +113,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
             int expected = this.dimensionValue;
             int actual = dataStore.GetValue<int>("DimensionValue");
 
-            // Only equality is tested here, so CompareType shows in the text but does not change
-            // the result. For example, expected 300 and actual 301 fails whatever compare type is
-            // chosen.
-            return new VerificationResult(actual == expected, this.FailureMessage);
+            // The live value is compared against the expected value using the chosen CompareType.
+            return new VerificationResult(ArtOfTest.Common.CompareUtils.NumberCompare(actual, expected, this.CompareType), this.FailureMessage);
         }
 
         /// <summary>
@@ -314,9 +312,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
             SplitterOrientation expected = this.orientation;
             SplitterOrientation actual = dataStore.GetValue<SplitterOrientation>("Orientation");
 
-            // Only equality is tested; the compare type chosen in the editor does not change the
-            // result.
-            return new VerificationResult(actual == expected, this.FailureMessage);
+            // The orientation names are compared using the compare type chosen in the editor.
+            return new VerificationResult(ArtOfTest.Common.CompareUtils.StringCompare(actual.ToString(), expected.ToString(), this.CompareType), this.FailureMessage);
         }
 
         /// <summary>
@@ -402,8 +399,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
             int expected = this.count;
             int actual = dataStore.GetValue<int>("PaneCount");
 
-            // Only equality is tested; CompareType appears in the messages but not in the result.
-            return new VerificationResult(actual == expected, this.FailureMessage);
+            // The live count is compared against the expected count using the chosen CompareType.
+            return new VerificationResult(ArtOfTest.Common.CompareUtils.NumberCompare(actual, expected, this.CompareType), this.FailureMessage);
         }
 
         /// <summary>
@@ -487,9 +484,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
             int expected = this.count;
             int actual = dataStore.GetValue<int>("SplitBarCount");
 
-            // Only equality is tested; for example, expected 2 and actual 3 fails even under a
-            // "greater" compare type.
-            return new VerificationResult(actual == expected, this.FailureMessage);
+            // The live count is compared against the expected count using the chosen CompareType.
+            return new VerificationResult(ArtOfTest.Common.CompareUtils.NumberCompare(actual, expected, this.CompareType), this.FailureMessage);
         }
 
         /// <summary>
