@@ -123,13 +123,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Splitter
 		/// <inheritdoc cref="IDescriptor.Verify" />
 		public override VerificationResult Verify(DescriptorValueStore dataStore)
 		{
-			// The comparison is between enum values, so string compare options from the base class
-			// play no part here.
+			// The direction names are compared using the compare type chosen on the base class.
 			SplitterSlideDirection expectedValue = this.direction;
 			SplitterSlideDirection actualValue = dataStore.GetValue<SplitterSlideDirection>("SlideDirection");
 
-			// Passes only when both directions are the same enum member.
-			return new VerificationResult(actualValue == expectedValue, this.FailureMessage);
+			return new VerificationResult(CompareUtils.StringCompare(actualValue.ToString(), expectedValue.ToString(), this.CompareType), this.FailureMessage);
 		}
 
 
