@@ -132,9 +132,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             var expected = Text;
             var actual = dataStore.GetValue<string>("Text");
 
-            // String == is ordinal and case-sensitive. Null matches only null, and an empty string
-            // does not match null.
-            return new VerificationResult(actual == expected, FailureMessage);
+            // The texts are compared using the chosen CompareType.
+            return new VerificationResult(CompareUtils.StringCompare(actual, expected, CompareType), FailureMessage);
         }
 
         /// <summary>
