@@ -270,7 +270,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             int expected = this.delay;
             int value = dataStore.GetValue<int>("Delay");
 
-            return new VerificationResult(value == expected,
+            return new VerificationResult(CompareUtils.NumberCompare(value, expected, this.CompareType),
                                           this.FailureMessage);
         }
 
