@@ -121,7 +121,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             var expected = ZIndex;
             var actual = dataStore.GetValue<int>("ZIndex");
 
-            return new VerificationResult(actual == expected, FailureMessage);
+            return new VerificationResult(CompareUtils.NumberCompare(actual, expected, CompareType), FailureMessage);
         }
 
         /// <summary>
