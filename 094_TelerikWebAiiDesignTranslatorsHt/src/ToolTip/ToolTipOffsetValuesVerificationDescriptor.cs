@@ -162,9 +162,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
 			int expected = this.offset;
             int actual = dataStore.GetValue<int>("Offset");
 
-			// Only equality is tested, so CompareType appears in the text and the failure message
-			// but has no effect on the result.
-			return new VerificationResult(actual == expected, FailureMessage);
+			// The live offset is compared against the expected offset using the chosen CompareType.
+			return new VerificationResult(ArtOfTest.Common.CompareUtils.NumberCompare(actual, expected, CompareType), FailureMessage);
 		}
 
 		/// <summary>
