@@ -100,7 +100,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
             RadButtonControlToggleType actualType = this.ButtonToggleType, expected;
             expected = dataStore.GetValue<RadButtonControlToggleType>("ButtonToggleType");
 
-            return new VerificationResult((expected == actualType), FailureMessage);
+            return new VerificationResult((expected == actualType) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override void ToCode()
