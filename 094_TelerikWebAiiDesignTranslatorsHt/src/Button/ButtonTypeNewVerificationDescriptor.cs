@@ -97,11 +97,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // Equality only; any is or is not inversion is left to the base class.
+            // IsOrIsNot decides whether equal or different types pass.
             RadButtonControlType actual = this.ButtonType, expected;
             expected = dataStore.GetValue<RadButtonControlType>("ButtonType");
 
-            return new VerificationResult((expected == actual), FailureMessage);
+            return new VerificationResult((expected == actual) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
 
