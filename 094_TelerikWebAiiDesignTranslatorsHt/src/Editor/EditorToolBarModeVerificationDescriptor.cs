@@ -123,9 +123,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
             Telerik.WebAii.Controls.Html.EditorToolBarMode actual = this.mode;
             Telerik.WebAii.Controls.Html.EditorToolBarMode tempVal = dataStore.GetValue<Telerik.WebAii.Controls.Html.EditorToolBarMode>("ToolBarMode");
 
-            // Plain enum equality, so the step passes only when the live mode is the same member
-            // as the recorded one.
-            return new VerificationResult(tempVal == actual, FailureMessage);
+            // Plain enum equality; IsOrIsNot decides whether the same or a different mode passes.
+            return new VerificationResult((tempVal == actual) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         /// <summary>
