@@ -97,9 +97,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
             SliderDirection foundValue = dataStore.GetValue<bool>("IsDirectionReversed") ?
                                         SliderDirection.Reversed :
                                         SliderDirection.Standard;
-            // The result is plain equality. The Is/IsNot choice is presumably applied by the base
-            // class, since it is not used here.
-            return new VerificationResult(foundValue == expectedValue, FailureMessage);
+            // The result is plain equality, with the is/is-not sense applied.
+            return new VerificationResult((foundValue == expectedValue) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override IQuickTask[] GetQuickTasks()
