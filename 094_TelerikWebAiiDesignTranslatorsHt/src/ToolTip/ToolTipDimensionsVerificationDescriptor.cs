@@ -160,12 +160,11 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
 		/// </summary>
 		public override VerificationResult Verify(DescriptorValueStore dataStore)
 		{
-			// Only equality is tested, so IsOrIsNot appears in the text but has no effect on this
-			// result.
+			// IsOrIsNot decides whether equal or different values pass.
 			int expected = this.dimension;
             int actual = dataStore.GetValue<int>("DimensionType");
 
-			return new VerificationResult(actual == expected, FailureMessage);
+			return new VerificationResult((actual == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
 		}
 
 		/// <summary>
