@@ -121,9 +121,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             ToolTipHideMode expected = this.mode;
             ToolTipHideMode actual = dataStore.GetValue<ToolTipHideMode>("HideMode");
 
-            // The result ignores IsOrIsNot, so an "is not" step still passes only when the modes
-            // are equal.
-            return new VerificationResult(actual == expected, this.FailureMessage);
+            // IsOrIsNot decides whether equal or different modes pass.
+            return new VerificationResult((actual == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), this.FailureMessage);
         }
 
         /// <summary>
