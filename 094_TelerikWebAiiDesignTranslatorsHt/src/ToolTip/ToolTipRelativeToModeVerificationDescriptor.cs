@@ -120,8 +120,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
 			ToolTipRelativeToMode expected = this.mode;
 			ToolTipRelativeToMode actual = dataStore.GetValue<ToolTipRelativeToMode>("RelativeToMode");
 
-			// IsOrIsNot is not applied, so the result is true only when the modes are equal.
-			return new VerificationResult(actual == expected, this.FailureMessage);
+			// IsOrIsNot decides whether equal or different modes pass.
+			return new VerificationResult((actual == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), this.FailureMessage);
 		}
 
 		/// <summary>
