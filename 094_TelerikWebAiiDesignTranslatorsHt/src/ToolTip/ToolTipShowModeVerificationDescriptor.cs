@@ -119,9 +119,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
 			ToolTipShowMode expected = this.mode;
 			ToolTipShowMode actual = dataStore.GetValue<ToolTipShowMode>("ShowMode");
 
-			// IsOrIsNot is not applied here, so an "is not" step still passes only when the modes
-			// are equal.
-			return new VerificationResult(actual == expected, this.FailureMessage);
+			// IsOrIsNot decides whether equal or different modes pass.
+			return new VerificationResult((actual == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), this.FailureMessage);
 		}
 
 		/// <summary>
