@@ -120,8 +120,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
 			string expected = this.id;
 			string actual = dataStore.GetValue<string>("TargetControlId");
 
-			// IsOrIsNot is not applied; the result is true only when the two strings are equal.
-			return new VerificationResult(actual == expected, this.FailureMessage);
+			// IsOrIsNot decides whether equal or different ids pass.
+			return new VerificationResult((actual == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), this.FailureMessage);
 		}
 
 		/// <summary>
