@@ -121,9 +121,9 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolTip
             var expected = Title;
             var actual = dataStore.GetValue<string>("Title");
 
-            // Ordinal equality applies, and a null expected title passes only when the extracted
-            // title is also null.
-            return new VerificationResult(actual == expected, FailureMessage);
+            // Ordinal equality applies, and a null expected title equals only a null extracted
+            // title. IsOrIsNot decides whether equality or inequality passes.
+            return new VerificationResult((actual == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         /// <summary>
