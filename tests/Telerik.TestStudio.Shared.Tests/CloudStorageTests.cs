@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -77,6 +78,25 @@ namespace Telerik.TestStudio.Shared.Tests
                 builder.BuildQueryFromExpression<StorageDocument<ProjectFile>, bool>(d => d.Data.Name == "a\"b" && d.Data.Size > 3, CloudTokens));
             Assert.Equal("{ $or : [ { \"Data.Id\" : \"" + id + "\" }, { \"Data.Size\" : { $lte : 0 } } ] }",
                 builder.BuildQueryFromExpression<StorageDocument<ProjectFile>, bool>(d => d.Data.Id == id || d.Data.Size <= 0));
+        }
+
+        [Fact]
+        public void QueryWritesNullCapturedMembersAndInvariantNumbers()
+        {
+            var builder = new CloudStorageQueryBuilder();
+            var file = new ProjectFile { Name = "a" };
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal("{ \"Data.Name\" : null }", builder.BuildQueryFromExpression<StorageDocument<ProjectFile>, bool>(d => d.Data.Name == null));
+                Assert.Equal("{ \"Data.Name\" : \"a\" }", builder.BuildQueryFromExpression<StorageDocument<ProjectFile>, bool>(d => d.Data.Name == file.Name));
+                Assert.Equal("{ \"Item1\" : { $gt : 2.5 } }", builder.BuildQueryFromExpression<Tuple<double>, bool>(t => t.Item1 > 2.5));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Theory]
