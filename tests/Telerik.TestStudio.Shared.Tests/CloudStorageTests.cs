@@ -144,6 +144,15 @@ namespace Telerik.TestStudio.Shared.Tests
             Assert.Throws<JsonSerializationException>(() => JsonConvert.DeserializeObject<ProjectFile>("{\"Name\":\"a\"}", formatter.SerializerSettings));
         }
 
+        [Fact]
+        public void RequiredMemberHoldingNullIsWrittenAsNull()
+        {
+            var formatter = new TelerikJsonMediaTypeFormatter();
+            formatter.RequiredMemberSelector = new RequiredName("Name");
+
+            Assert.Contains("\"Name\":null", JsonConvert.SerializeObject(new ProjectFile(), formatter.SerializerSettings));
+        }
+
         private class RequiredName : System.Net.Http.Formatting.IRequiredMemberSelector
         {
             private readonly string _name;
