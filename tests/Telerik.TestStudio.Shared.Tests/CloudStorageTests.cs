@@ -153,6 +153,20 @@ namespace Telerik.TestStudio.Shared.Tests
             Assert.Contains("\"Name\":null", JsonConvert.SerializeObject(new ProjectFile(), formatter.SerializerSettings));
         }
 
+        [Fact]
+        public async Task RepositoryPassesTheCallersTokenOn()
+        {
+            using (var server = new CaptureServer())
+            {
+                var repository = new CloudStorageRepository<StorageDocument<ProjectFile>, ProjectFile>(new CloudStorageSession(server.Uri), "tests", "1");
+                var cancelled = new CancellationToken(true);
+
+                Assert.Empty(await repository.All(cancelled));
+                Assert.Null(await repository.GetSingle(d => d.Data.Name == "a", cancelled));
+                Assert.Empty(server.Requests);
+            }
+        }
+
         private class RequiredName : System.Net.Http.Formatting.IRequiredMemberSelector
         {
             private readonly string _name;
