@@ -1,5 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Mail;
 using System.Reflection;
+using System.Text;
 using ArtOfTest.WebAii.Design.Execution;
+using Telerik.TestStudio.Scheduling.WindowsService.Mail;
 using Telerik.TestStudio.Shared.Communication.Transports;
 using Xunit;
 
@@ -25,6 +31,35 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Tests
             RunResult result = new RunResult("Smoke") { PassedResult = passed };
 
             Assert.Equal(mailed, (bool)check.Invoke(null, new object[] { settings, result, runnerError }));
+        }
+
+        /// <summary>
+        /// The result mail's HTML body (MailSender.SetResultHTMLBody) has a row for each test: its name, passed/total
+        /// steps and result.
+        /// </summary>
+        [Fact]
+        public void ResultMailHasARowForEachTest()
+        {
+            BodyCapture sender = new BodyCapture();
+            List<TestResult> tests = new List<TestResult> { new TestResult { TestName = "Login" } };
+
+            sender.SetResultHTMLBody(new RunResult("Smoke", DateTime.Now, DateTime.Now, new Dictionary<string, string>(), tests));
+
+            string body = new StreamReader(sender.View.ContentStream, Encoding.GetEncoding(sender.View.ContentType.CharSet)).ReadToEnd();
+            Assert.Contains("<td>Login</td>", body);
+        }
+
+        private class BodyCapture : MailSender
+        {
+            public BodyCapture() : base("127.0.0.1", 25, null, null) { }
+
+            public AlternateView View { get; private set; }
+
+            public override void SetAlernativeView(AlternateView view)
+            {
+                View = view;
+                base.SetAlernativeView(view);
+            }
         }
     }
 }
