@@ -9,6 +9,7 @@ using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.TestingFramework.Controls.KendoUI;
+using Telerik.TestStudio.Translators.KendoUI.Calendar;
 using Telerik.TestStudio.Translators.KendoUI.Common;
 using Telerik.TestStudio.Translators.KendoUI.Menu;
 using Telerik.TestStudio.Translators.KendoUI.TreeView;
@@ -112,6 +113,17 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             string code = Code(orientation);
 
             Assert.Contains("Assert.IsTrue((Pages.Shop.Nav.OrientationType == Telerik.TestingFramework.Controls.KendoUI.MenuOrientationType.vertical), \"Menu orientation verification failed\");", code);
+        }
+
+        [Fact]
+        public void A_string_checks_literal_keeps_the_values_backslashes()
+        {
+            var check = new KendoUICalendarDateValueVerificationDescriptor { DateValue = @"C:\a\b", IsOrIsNot = SimpleBooleanLogic.Is };
+            AddElement(check, "Cal", typeof(KendoCalendar));
+
+            string code = Code(check);
+
+            Assert.Contains("Pages.Shop.Cal.DateValue == \"C:\\\\a\\\\b\"", code);
         }
 
         public static IEnumerable<object[]> PropertyChecks()
