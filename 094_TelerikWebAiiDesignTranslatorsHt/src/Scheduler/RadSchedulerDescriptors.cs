@@ -854,10 +854,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
             switch (base.ControlElement.InputElementType)
             {
                 case InputElementType.CheckBox:
-                    // A click toggles the checkbox, so replay reaches the recorded state only if
-                    // the box starts in the state it had while recording.
+                    // A click toggles the checkbox, so it is clicked only when its state at replay
+                    // differs from the recorded Checked value.
                     HtmlInputCheckBox _rPACheckbox = this.ControlElement.As<HtmlInputCheckBox>();
-                        _rPACheckbox.Click();
+                        if (_rPACheckbox.Checked != checkedValue)
+                            _rPACheckbox.Click();
                         break;
                 case InputElementType.Radio:
                     HtmlInputRadioButton _rPAradio = this.ControlElement.As<HtmlInputRadioButton>();
