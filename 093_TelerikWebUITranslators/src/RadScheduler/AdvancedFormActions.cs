@@ -106,7 +106,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             // The result of this conversion is thrown away; each branch below converts the element
             // again to its own concrete type.
             ControlElement.As<HtmlControl>();
-            // Every supported element type is replayed as a plain click. A checkbox is clicked
+            // Anchors, spans and text areas are replayed as a plain click. A checkbox is clicked
             // only when its state differs from the recorded Checked value.
             if (ControlElement.ElementType == ElementType.A)
             {
