@@ -217,7 +217,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                string script = string.Format("set_title('{0}')", value);
+                string script = string.Format("set_title('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"));
                 CallMethod<string>(script);
             }
         }
@@ -233,7 +233,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                string script = string.Format("set_text('{0}')", value);
+                string script = string.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"));
                 CallMethod<string>(script);
             }
         }
