@@ -56,13 +56,13 @@ namespace Telerik.Web.UI.Translators.RadPanelBar
         public string Text
         {
             get { return CallMethod<string>("get_text()"); }
-            set { CallMethod<string>(String.Format("set_text('{0}')", value)); }
+            set { CallMethod<string>(String.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         public string ItemValue
         {
             get { return CallMethod<string>("get_value()"); }
-            set { CallMethod<string>(String.Format("set_value('{0}')", value)); }
+            set { CallMethod<string>(String.Format("set_value('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         public int Level
