@@ -53,7 +53,7 @@ namespace Telerik.Web.UI.Translators.RadToolBar
         public string Text
         {
             get { return CallMethod<string>("get_text()"); }
-            set { CallMethod<string>(String.Format("set_text('{0}')", value)); }
+            set { CallMethod<string>(String.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         public int Level
@@ -64,7 +64,7 @@ namespace Telerik.Web.UI.Translators.RadToolBar
         public string ItemValue
         {
             get { return CallMethod<string>("get_value()"); }
-            set { CallMethod<string>(String.Format("set_value('{0}')", value)); }
+            set { CallMethod<string>(String.Format("set_value('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         public bool Enabled
@@ -81,7 +81,7 @@ namespace Telerik.Web.UI.Translators.RadToolBar
         public string ToolTip
         {
             get { return CallMethod<string>("get_toolTip()"); }
-            set { CallMethod<string>(String.Format("set_toolTip('{0}')", value)); }
+            set { CallMethod<string>(String.Format("set_toolTip('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         public bool Clicked
