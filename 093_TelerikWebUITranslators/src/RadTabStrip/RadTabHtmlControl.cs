@@ -80,7 +80,7 @@ namespace Telerik.Web.UI.Translators.RadTabStrip
             }
             set
             {
-                CallMethod<string>(string.Format("set_text('{0}')", value));
+                CallMethod<string>(string.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'")));
             }
         }
 
@@ -93,7 +93,7 @@ namespace Telerik.Web.UI.Translators.RadTabStrip
 
             set
             {
-                CallMethod<string>(string.Format("set_value('{0}')", value));
+                CallMethod<string>(string.Format("set_value('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'")));
             }
         }
 
