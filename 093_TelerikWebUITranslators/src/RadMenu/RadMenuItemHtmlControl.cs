@@ -124,7 +124,7 @@ namespace Telerik.Web.UI.Translators.RadMenu
             }
             set
             {
-                this.CallMethod<string>(string.Format("set_value('{0}')", value));
+                this.CallMethod<string>(string.Format("set_value('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'")));
             }
         }
 
