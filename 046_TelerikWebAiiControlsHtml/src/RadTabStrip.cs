@@ -69,15 +69,13 @@ namespace Telerik.WebAii.Controls.Html
         public string Text
         {
             get { return CallMethod<string>("get_text()"); }
-            // Values are pasted into single quotes unescaped, so text containing a quote breaks
-            // the script.
-            set { CallMethod<string>(string.Format("set_text('{0}')", value)); }
+            set { CallMethod<string>(string.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         public string TabValue
         {
             get { return CallMethod<string>("get_value()"); }
-            set { CallMethod<string>(string.Format("set_value('{0}')", value)); }
+            set { CallMethod<string>(string.Format("set_value('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         /// <summary>
