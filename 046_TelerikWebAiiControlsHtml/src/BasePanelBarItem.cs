@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Controls.Html
         public string Text
         {
             get { return CallMethod<string>("get_text()"); }
-            set { CallMethod<string>(string.Format("set_text('{0}')", value)); }
+            set { CallMethod<string>(string.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         /// <summary>
@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Controls.Html
         public string ItemValue
         {
             get { return CallMethod<string>("get_value()"); }
-            set { CallMethod<string>(string.Format("set_value('{0}')", value)); }
+            set { CallMethod<string>(string.Format("set_value('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         /// <summary>
