@@ -83,7 +83,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                CallMethod<string>(string.Format("set_text('{0}')", value));
+                CallMethod<string>(string.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'")));
             }
         }
 
@@ -109,7 +109,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                CallMethod<string>(string.Format("set_value('{0}')", value));
+                CallMethod<string>(string.Format("set_value('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'")));
             }
         }
 
@@ -150,7 +150,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                CallMethod<string>(string.Format("set_toolTip('{0}')", value));
+                CallMethod<string>(string.Format("set_toolTip('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'")));
             }
         }
 
