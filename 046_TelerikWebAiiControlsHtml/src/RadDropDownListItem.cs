@@ -107,7 +107,7 @@ namespace Telerik.WebAii.Controls.Html
              }
              set
              {
-                 CallMethod<string>(string.Format("set_text('{0}')", value));
+                 CallMethod<string>(string.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'")));
              }
          }
         /// <summary>
@@ -121,7 +121,7 @@ namespace Telerik.WebAii.Controls.Html
              }
              set
              {
-                 CallMethod<string>(string.Format("set_value('{0}')", value));
+                 CallMethod<string>(string.Format("set_value('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'")));
              }
          }
         /// <summary>
