@@ -140,7 +140,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get { return CallMethod<string>("get_value()")
                 ; }
-            set { CallMethod<string>(string.Format("set_value('{0}')", value)); }
+            set { CallMethod<string>(string.Format("set_value('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'"))); }
         }
 
         /// <summary>
