@@ -499,6 +499,7 @@ namespace ArtOfTest.WebAii.Design.UI
 
             if (drillDown)
             {
+                SplitLayout();
                 CurrentState = ResultsUIState.DayViewTestResults;
                 reportButn_Click(null, null);
             }
@@ -616,6 +617,12 @@ namespace ArtOfTest.WebAii.Design.UI
                 PANEL_TestResults.Visibility = Visibility.Collapsed;
 
             tileItemGrid.RowDefinitions[0].Height = new GridLength(0);
+            if (CurrentState.In(ResultsUIState.DayViewTestResults, ResultsUIState.DayViewStepResults))
+            {
+                CurrentState = ResultsViewerControl.Scheduler.ActiveViewDefinitionIndex == 1 || ResultsViewerControl.Scheduler.ActiveViewDefinitionIndex == 2
+                    ? ResultsUIState.WeekOrMonthView
+                    : ResultsUIState.TimelineResults;
+            }
             // Passing a null sender switches back to the calendar without recording a button use
             // in the metrics.
             this.calendarButn_Click(null, null);
