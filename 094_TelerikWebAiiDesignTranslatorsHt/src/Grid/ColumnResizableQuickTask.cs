@@ -62,8 +62,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                break;
          }
 
-         // The task is offered only when the chosen flag is false.
-         return !stateValue;
+         // The task is offered for the current state, whether true or false.
+         return true;
       }
 
       public override AutomationDescriptor GetTask()
