@@ -397,7 +397,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
         public override void ToCode()
         {
-            this.ToCode(typeof(GridGroupHeader), "Text", this.BindDataCode("Text"));
+            this.ToCode(typeof(GridGroupHeader), "HeaderText", this.BindDataCode("Text"));
         }
 
         #endregion
