@@ -161,8 +161,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         /// <summary>
         /// True only for an anchor or input whose id starts with the grid id and which lies in a
         /// table inside a row whose class starts with "rgCommandRow" that holds an rgCommandTable.
-        /// commandType defaults to AddRecordButton, so an element that passes these checks but
-        /// matches no known button is reported as Add.
+        /// A button that matches none of the known ids and classes returns false, with commandType
+        /// left at AddNew.
         /// </summary>
         private static bool IsGridCommandItemAnchorOrInput(Element element, string gridId, out GridCommandItemType commandType)
         {
@@ -190,8 +190,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
             }
             else if (cssClass.Contains("rgExp"))
             {
-                // Only exact export classes are mapped; any other rgExp class keeps the
-                // AddRecordButton default.
+                // Only exact export classes are mapped; any other rgExp class is no known button.
                 switch (cssClass)
                 {
                     case "rgExpCSV":
@@ -206,7 +205,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                     case "rgExpDOC":
                         commandType = GridCommandItemType.ExportWord;
                         break;
+                    default:
+                        return false;
                 }
+            }
+            else
+            {
+                return false;
             }
 
             HtmlTable parentTable = cell.Parent<HtmlTable>();
