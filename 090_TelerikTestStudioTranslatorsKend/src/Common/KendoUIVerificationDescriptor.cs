@@ -180,8 +180,8 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
             {
                 string escapedDoubleQuote = ((string)value).Replace("\\", "\\\\").Replace("\"", "\\\"");
                 // Quotes are escaped and each CRLF splits the literal into concatenated parts. For
-                // example, a"b CRLF c becomes "a\"b" +CRLF"c".
-                string encodedNewLine = escapedDoubleQuote.Replace("\r\n", "\" +\r\n\"");
+                // example, a"b CRLF c becomes "a\"b\r\n" +CRLF"c".
+                string encodedNewLine = escapedDoubleQuote.Replace("\r\n", "\\r\\n\" +\r\n\"");
 
                 value = String.Format("\"{0}\"", encodedNewLine);
             }
