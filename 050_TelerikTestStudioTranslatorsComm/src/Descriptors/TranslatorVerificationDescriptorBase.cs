@@ -136,7 +136,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors
             }
             else if (value.GetType() == typeof(string))
             {
-                string temp = ((string)value).Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r\n", "\" +\r\n\"");
+                string temp = ((string)value).Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r\n", "\\r\\n\" +\r\n\"");
                 value = string.Format("\"{0}\"", temp);
             }
             else if (value.GetType() == typeof(DateTime))
