@@ -178,6 +178,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             yield return new object[] { new AllowFieldsReorderingVerificationDescriptor(), typeof(RadPivotGrid) };
             yield return new object[] { new ContextualTabsEnabled(), typeof(RadRibbonBar) };
             yield return new object[] { new SliderValueVerificationDescriptor { SliderValue = 25.5m }, typeof(RadSlider) };
+            // a group header's is-or-is-not text check: the wrapper holds the text as HeaderText
+            yield return new object[] { new Grid.GroupHeaderTextIsOrIsNotVerificationDescriptor { Text = "Fruit" }, typeof(GridGroupHeader) };
             yield return new object[] { new SocialShareBloggerVisibleVerificationDescriptor(), typeof(SocialShareBlogger) };
             yield return new object[] { new SocialShareDeliciousVisibleVerificationDescriptor(), typeof(SocialShareDelicious) };
             yield return new object[] { new SocialShareDiggVisibleVerificationDescriptor(), typeof(SocialShareDigg) };
