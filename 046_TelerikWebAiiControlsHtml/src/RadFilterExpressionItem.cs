@@ -27,13 +27,13 @@ namespace Telerik.WebAii.Controls.Html
                     // The value is read again on every access; if the lookup throws
                     // NullReferenceException, the value from the last successful read is returned,
                     // or null.
-                    field = Find.ByAttributes<HtmlAnchor>("class=rfField").InnerText;
+                    this.field = Find.ByAttributes<HtmlAnchor>("class=rfField").InnerText;
                 }
                 catch(NullReferenceException)
                 {
                     
                 }
-                return field;
+                return this.field;
             }
         }
 

@@ -66,8 +66,8 @@ namespace Telerik.Web.UI.Translators.RadGrid
         [Description("The field name of the group that is to be sorted.")]
         public string GroupField 
         {
-            get { return field; }
-            set { field = value; OnPropertyChanged("GroupField"); }
+            get { return this.field; }
+            set { this.field = value; OnPropertyChanged("GroupField"); }
         }
 
         /// <summary>

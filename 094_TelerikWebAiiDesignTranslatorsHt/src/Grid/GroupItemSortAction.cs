@@ -57,7 +57,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
         [PrimaryProperty()]
         public string GroupField
         {
-            get { return field; }
+            get { return this.field; }
             set
             {
                 this.field = value;
