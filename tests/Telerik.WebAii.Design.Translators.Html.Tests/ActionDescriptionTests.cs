@@ -1,3 +1,4 @@
+using Telerik.WebAii.Design.Translators.Html.Grid;
 using Telerik.WebAii.Design.Translators.Html.ListBox;
 using Xunit;
 
@@ -19,6 +20,14 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             };
 
             Assert.Equal("RadListBox(''): '{Select all}' action -> 'Select'", action.FriendlyDescription);
+        }
+
+        [Fact]
+        public void A_recorded_group_sort_describes_the_field_it_was_recorded_with()
+        {
+            var action = new GroupItemSortAction(null, "Country", "Desc");
+
+            Assert.Contains("'Descending' order of 'Country' groups", action.FriendlyDescription);
         }
     }
 }
