@@ -262,40 +262,45 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                 ControlElement.OwnerBrowser.Manager.Desktop.KeyBoard.KeyDown((Keys.Shift));
             }
 
-            switch (SelectionType)
+            try
             {
-                case GridCellSelectionType.Single:
-                    // A Single selection clicks the cell's own rectangle.
-                    GridDataCell cell = ControlElement.As<GridDataCell>();
+                switch (SelectionType)
+                {
+                    case GridCellSelectionType.Single:
+                        // A Single selection clicks the cell's own rectangle.
+                        GridDataCell cell = ControlElement.As<GridDataCell>();
 
-                    ControlElement.OwnerBrowser.Manager.Desktop.Mouse.Click(
-                        MouseClickType.LeftClick,
-                        cell.GetRectangle());
-                    break;
-                case GridCellSelectionType.Column:
-                    GridTableHeader header = ControlElement.As<GridTableHeader>();
+                        ControlElement.OwnerBrowser.Manager.Desktop.Mouse.Click(
+                            MouseClickType.LeftClick,
+                            cell.GetRectangle());
+                        break;
+                    case GridCellSelectionType.Column:
+                        GridTableHeader header = ControlElement.As<GridTableHeader>();
 
-                    // A Column selection clicks 10 pixels left of and 10 pixels below the header's
-                    // top-right corner. ToCode emits the same offsets and reference, so change
-                    // both together.
-                    ControlElement.OwnerBrowser.Manager.Desktop.Mouse.Click(
-                        MouseClickType.LeftClick,
-                        ArtOfTest.WebAii.Win32.Mouse.CalculateOffset(header.GetRectangle(),
-                        new Point(-10, 10),
-                        OffsetReference.TopRightCorner));
-                    break;
+                        // A Column selection clicks 10 pixels left of and 10 pixels below the header's
+                        // top-right corner. ToCode emits the same offsets and reference, so change
+                        // both together.
+                        ControlElement.OwnerBrowser.Manager.Desktop.Mouse.Click(
+                            MouseClickType.LeftClick,
+                            ArtOfTest.WebAii.Win32.Mouse.CalculateOffset(header.GetRectangle(),
+                            new Point(-10, 10),
+                            OffsetReference.TopRightCorner));
+                        break;
+                }
             }
-
-            // Keys are released after the switch whichever branch ran, including when no branch
-            // matched. Control is released before Shift here.
-            if (ControlKey)
+            finally
             {
-                ControlElement.OwnerBrowser.Manager.Desktop.KeyBoard.KeyUp((Keys.Control));
-            }
+                // Keys are released after the switch whichever branch ran, including when no branch
+                // matched or the click threw. Control is released before Shift here.
+                if (ControlKey)
+                {
+                    ControlElement.OwnerBrowser.Manager.Desktop.KeyBoard.KeyUp((Keys.Control));
+                }
 
-            if (ShiftKey)
-            {
-                ControlElement.OwnerBrowser.Manager.Desktop.KeyBoard.KeyUp((Keys.Shift));
+                if (ShiftKey)
+                {
+                    ControlElement.OwnerBrowser.Manager.Desktop.KeyBoard.KeyUp((Keys.Shift));
+                }
             }
         }
 
