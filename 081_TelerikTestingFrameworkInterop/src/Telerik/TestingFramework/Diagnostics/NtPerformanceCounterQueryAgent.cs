@@ -41,7 +41,7 @@ namespace Telerik.TestingFramework.Diagnostics
         /// </summary>
         protected override void Dispose(bool bFinalizer)
         {
-            _counters?.Clear();
+            Counters?.Clear();
             if (!_hQuery.IsNull)
             {
                 PDH.PdhCloseQuery(_hQuery).TryThrowPdhException();
