@@ -204,10 +204,10 @@ namespace Telerik.TestingFramework
             UniversalVersion returnVersion = new UniversalVersion(
                 1,
                 new[] {
-                inputVersion.Major,
-                inputVersion.Minor,
-                inputVersion.Build,
-                inputVersion.Revision }.Where(c => c >= 0).ToArray());
+                    inputVersion.Major,
+                    inputVersion.Minor,
+                    inputVersion.Build,
+                    inputVersion.Revision }.Where(c => c >= 0).ToArray());
             return returnVersion;
         }
 
