@@ -37,9 +37,9 @@ namespace Telerik.TestingFramework
                     return TimeSpan.FromMilliseconds(units);
 
                 case TimeUnit.Microseconds:
-                    // Sub-millisecond units are scaled to milliseconds. For example, 2500
-                    // microseconds becomes 2.5 ms, and 20000 file-time ticks (100 ns each) become
-                    // 2 ms.
+                    // Sub-millisecond units are converted to ticks (100 ns each), so fractions of a
+                    // millisecond are kept. For example, 2500 microseconds becomes 2.5 ms, and
+                    // 20000 file-time ticks become 2 ms.
                     return TimeSpan.FromTicks((long)(((double)units) * 10d));
 
                 case TimeUnit.NtFileTimeTicks:
