@@ -190,8 +190,8 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls
 
         /// <summary>
         /// Tries up to 10 times while the channel is closed, sleeping 10 s after each null proxy,
-        /// so at most about 100 s in all. An exception also waits 10 s before the
-        /// next attempt. configProxy can stay null if no attempt returned a proxy.
+        /// so at most about 100 s in all. An exception also waits 10 s before the next attempt.
+        /// configProxy can stay null if no attempt returned a proxy.
         /// </summary>
         private void WaitToConnect()
         {
