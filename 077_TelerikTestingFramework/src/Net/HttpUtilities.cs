@@ -390,8 +390,8 @@ namespace Telerik.TestingFramework.Net
             if (string.Equals(headerContent.DispositionType, "form-data", StringComparison.OrdinalIgnoreCase)
               && !string.IsNullOrEmpty(headerContent.Parameters["name"]))
             {
-              string prior;
-              formContent[headerContent.Parameters["name"]] = formContent.TryGetValue(headerContent.Parameters["name"], out prior)
+              string name = headerContent.Parameters["name"], prior;
+              formContent[name] = formContent.TryGetValue(name, out prior)
                 ? prior + "\r\n--" + boundary + "\r\n" + data
                 : data;
               continue;
