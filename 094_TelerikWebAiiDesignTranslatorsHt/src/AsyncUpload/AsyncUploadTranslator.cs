@@ -83,8 +83,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
                 }
 
                 // An element without a name attribute is treated as having an empty name.
-                var nameAttr = element.GetAttribute("name");
-                var name = nameAttr != null ? nameAttr.Value : string.Empty;
+                var name = element.GetAttributeValueOrEmpty("name");
                 if (element.ElementType == ElementType.Input && name.Equals("RowRemove"))
                 {
                     var fileIndex = element.Parent.AbsoluteSiblingTagIndex;
