@@ -30,10 +30,6 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                 // Fallback wording for picker types not listed in the switch.
                 string type = "date/time";
                 string date = string.Empty;
-                // Sets the thread culture so that ToShortDateString in the DatePicker case formats
-                // in the picker's culture. The previous culture is restored before the getter returns.
-                System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
-                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(this.currentCulture);
 
                 switch (pickerType)
                 {
@@ -45,7 +41,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                         break;
                     case RadPickerControlType.DatePicker:
                         type = "date";
-                        date = this.selectedDate.ToShortDateString();
+                        // The short date pattern of the picker's culture.
+                        date = this.selectedDate.ToString("d", new System.Globalization.CultureInfo(this.currentCulture));
                         break;
                     case RadPickerControlType.DateTimePicker:
                         type = "date/time";
@@ -58,8 +55,6 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                 }
                    
                 
-                System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
-
                 // The enum name is placed in front. A date picker gives, for example, "DatePicker
                 // selected date is '<short date>'".
                 return string.Format(pickerType + " selected {0} is '{1}'", type, date);
@@ -83,8 +78,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             this.pickerType = picker.PickerType;
             switch(this.pickerType)
             {
-                 // Date pickers do not set currentTimeFormat. Their message uses ToShortDateString
-                 // instead.
+                 // Date pickers do not set currentTimeFormat. Their message uses the short date
+                 // pattern instead.
                  case RadPickerControlType.DatePicker:
                      RadDatePicker datePicker = this.ControlElement.As<RadDatePicker>();
                     this.selectedDate = datePicker.SelectedDate;
