@@ -40,7 +40,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
         /// </summary>
         public override bool Initialize( ITargetElement currentElement )
         {
-            // The result of base initialization is ignored; the task is offered in either state.
+            // The result of base initialization is ignored.
             base.Initialize( currentElement );
 
             RadCalendar rec = ControlElement.As<RadCalendar>();
