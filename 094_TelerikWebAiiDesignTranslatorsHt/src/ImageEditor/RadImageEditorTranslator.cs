@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             // Only clicks whose parent is an anchor are translated. Any other command falls
             // through and returns false, leaving recordedDescriptor null.
             if(command_parentAnchor != null && command.BrowserCommandType == BrowserCommandType.Click && 
-                command_Element.As<HtmlControl>().Parent<HtmlAnchor>().BaseElement.TagName == "a")
+                command_parentAnchor.BaseElement.TagName == "a")
             {                
                 // create the Print action descriptor
                 if (command_elementCssClass.Contains("riePrint") && command_elementCssClass.Contains("rtbWrap"))
