@@ -267,28 +267,11 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
         }
 
         /// <summary>
-        /// Emits a check of the item property chosen with the same variant mapping as ExtractData;
-        /// the two switches have to stay in step.
+        /// Emits a check of the item property named after ImageUrlState, the one ExtractData reads.
         /// </summary>
         public override void ToCode()
         {
-            string url = "";
-            switch (this.ImageUrlState)
-            {
-                case ItemImageUrlVariants.ImageUrl:
-                    url = "ImageUrl";
-                    break;
-                case ItemImageUrlVariants.ImageUrlLarge:
-                    url = "ImageUrlLarge";
-                    break;
-                case ItemImageUrlVariants.DisabledImageUrl:
-                    url = "DisabledImageUrl";
-                    break;
-                case ItemImageUrlVariants.DisabledImageUrlLarge:
-                    url = "DisabledImageUrlLarge";
-                    break;
-            }
-            this.ToCode(typeof(RadRibbonBarItem), url, "ImageUrl");            
+            this.ToCode(typeof(RadRibbonBarItem), this.ImageUrlState.ToString(), "ImageUrl");
         }
     }
 
