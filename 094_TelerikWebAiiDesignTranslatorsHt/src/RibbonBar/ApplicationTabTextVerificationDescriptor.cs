@@ -134,8 +134,8 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
             string actualResult = dataStore.GetValue<string>("Text");
 
 
-            // The expected string is the Text value for both Is and IsNot. That string is passed
-            // with the extracted text to GenerateVerificationResult.
+            // The expected string is Text for both Is and IsNot; GenerateVerificationResult applies
+            // IsOrIsNot.
             return GenerateVerificationResult(actualResult, expectedResult);            
         }
 
