@@ -67,7 +67,8 @@ namespace Telerik.Web.UI.Translators.RadEditor
             // The comparison checks the live mode against the stored mode.
             RadEditorMode verifyMode = Mode;
 
-            // The check fails when the match result disagrees with the IsOrIsNot setting, and both modes are reported by their enum names.
+            // The check fails when the match result disagrees with the IsOrIsNot setting, and both
+            // modes are reported by their enum names.
             if ((currentMode == verifyMode) != (IsOrIsNot == SimpleBooleanLogic.Is))
                 throw new VerificationException(targetBrowser, this, "Editor current mode verification failed", verifyMode.ToString(), currentMode.ToString());
         }
