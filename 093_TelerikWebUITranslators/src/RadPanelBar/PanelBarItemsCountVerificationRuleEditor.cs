@@ -46,7 +46,8 @@ namespace Telerik.Web.UI.Translators.RadPanelBar
             StaticStringParameter parameterText1 = new StaticStringParameter(string.Format("items count"));
             this.voperator = new RuleParameterEditor<Common.SimpleBooleanLogic>("is/not?", false);
             
-            // The count choices are taken from the live panel bar when the editor opens with an element.
+            // The count choices are taken from the live panel bar when the editor opens with an
+            // element.
             this.count = new RuleParameterEditor<int>("count?",
                 withoutElement ? new int[0] : GetItemsCount(element.As<RadPanelBarHtmlControl>()));
 
