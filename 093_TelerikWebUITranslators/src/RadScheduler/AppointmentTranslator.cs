@@ -76,7 +76,8 @@ namespace Telerik.Web.UI.Translators.RadScheduler
                 return true;
             }
 
-            // From here on a left click on a Custom element is recorded when its class is a known button.
+            // From here on a left click on a Custom element is recorded when its class is a known
+            // button.
             if (command.CommandType.BrowserCommandType == BrowserCommandType.Click &&
                 element.ElementType == ElementType.Custom)
             {
