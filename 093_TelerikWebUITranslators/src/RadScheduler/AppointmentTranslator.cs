@@ -102,11 +102,6 @@ namespace Telerik.Web.UI.Translators.RadScheduler
 								recordedDescriptor = new SchedulerInlineFormActionDescriptor(element, InlineFormActionType.OptionsSelect);
 							return true;
 							}
-					// Custom elements with any other class are not recorded here.
-					default:
-						{
-							break;
-						}
                 }
             }
 
