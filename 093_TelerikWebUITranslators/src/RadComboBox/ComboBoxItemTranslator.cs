@@ -56,13 +56,9 @@ namespace Telerik.Web.UI.Translators.RadComboBox
 
                     return true;
                 }
-
-                // Other clicks are left for other translators, since recordedDescriptor
-                // stays null.
-                return false;
             }
 
-            // Non-click commands are not handled here.
+            // Other clicks and non-click commands are left for other translators.
             return false;
         }
         #endregion //Methods
