@@ -53,13 +53,8 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             // The recorded culture is saved so that Description can format times the same way
             // later.
             currentCulture = currentPicker.Culture != null ? currentPicker.Culture : CultureInfo.CurrentCulture.ToString();
-            // This sets the thread culture only while the descriptor is built; the previous
-            // thread culture is restored afterwards.
-            CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo(CurrentCulture);
 
 			base.TargetsCustomControlTypes.Add(ControlName, typeof(RadPickerHtmlControl));
-            Thread.CurrentThread.CurrentCulture = previousCulture;
         }
 
         /// <summary>
