@@ -34,7 +34,6 @@ namespace Telerik.Web.UI.Translators.RadInput
         /// <param name="descriptor">Specific descriptor.</param>
         public override void InitDescriptor(InputTextVerificationDescriptor descriptor)
         {
-            // Restore both the text and the compare type from the descriptor.
             textEditor.SelectedValue = descriptor.Value;
             compareType.SelectedValue = descriptor.CompareType;
         }
