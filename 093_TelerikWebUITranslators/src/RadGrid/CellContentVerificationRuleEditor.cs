@@ -35,7 +35,6 @@ namespace Telerik.Web.UI.Translators.RadGrid
 
         public override void InitDescriptor(TableCellContentForRuleEditorVerificationDescriptor descriptor)
         {
-            // Both the text and the compare type are restored from the descriptor.
             textEditor.SelectedValue = descriptor.CellContent;
             compareType.SelectedValue = descriptor.CompareType;
         }
