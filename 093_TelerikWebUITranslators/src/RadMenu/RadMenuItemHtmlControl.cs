@@ -108,7 +108,6 @@ namespace Telerik.Web.UI.Translators.RadMenu
             }
             set
             {
-                // The text is placed inside single quotes, with backslashes and quotes escaped.
                 this.CallMethod<string>(string.Format("set_text('{0}')", (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'")));
             }
         }
