@@ -1,9 +1,5 @@
-using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Chromium.Tests;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Design.Translators.Html.Grid;
 using Xunit;
@@ -37,7 +33,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         {
             Element table = _chromium.Browser.Find.ById("RadGrid1_ctl00");
             Element clicked = _chromium.Browser.Find.ById("RadGrid1_ctl00_ctl02_ctl00_SaveChangesButton");
-            var command = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Click), clicked, ActionPoint.Empty, null, ActionPoint.Empty, null, null, null);
+            var command = RecordedClick.On(clicked);
 
             ActionDescriptor recorded;
             Assert.False(new GridTableViewTranslator().TranslateCommand(table, command, out recorded));

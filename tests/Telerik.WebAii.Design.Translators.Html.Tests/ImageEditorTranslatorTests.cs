@@ -1,8 +1,5 @@
-using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Chromium.Tests;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Design.Translators.Html.ImageEditor;
 using Xunit;
@@ -34,7 +31,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         {
             Element editor = _chromium.Browser.Find.ById("RadImageEditor1");
             Element clicked = _chromium.Browser.Find.ById("canvas");
-            var command = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Click), clicked, ActionPoint.Empty, null, ActionPoint.Empty, null, null, null);
+            var command = RecordedClick.On(clicked);
 
             ActionDescriptor recorded;
             Assert.False(new RadImageEditorTranslator().TranslateCommand(editor, command, out recorded));

@@ -1,9 +1,5 @@
-using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Chromium.Tests;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.TestStudio.Translators.KendoUI.Calendar;
 using Xunit;
@@ -35,7 +31,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         {
             Element calendar = _chromium.Browser.Find.ById("calendar");
             Element clicked = _chromium.Browser.Find.ById("today");
-            var command = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Click), clicked, ActionPoint.Empty, null, ActionPoint.Empty, null, null, null);
+            var command = RecordedClick.On(clicked);
 
             ActionDescriptor recorded;
             Assert.False(new KendoUICalendarTranslator().TranslateCommand(calendar, command, out recorded));

@@ -1,9 +1,6 @@
 using System;
-using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Chromium.Tests;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Design.Translators.Html.Calendar;
 using Xunit;
@@ -36,7 +33,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         {
             Element timeView = _chromium.Browser.Find.ById("RadTimeView1_timeView");
             Element link = _chromium.Browser.Find.ById("one");
-            var command = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Click), link, ActionPoint.Empty, null, ActionPoint.Empty, null, null, null);
+            var command = RecordedClick.On(link);
 
             ActionDescriptor recorded;
             Assert.True(new TimeViewTranslator().TranslateCommand(timeView, command, out recorded));
