@@ -1,9 +1,14 @@
 using System.Collections.Generic;
+using System.Data;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.WebAii.Controls.Html;
+using Telerik.WebAii.Design.Translators.Html.ColorPicker;
 using Telerik.WebAii.Design.Translators.Html.Common;
+using Telerik.WebAii.Design.Translators.Html.Editor;
+using Telerik.WebAii.Design.Translators.Html.Gauge;
 using Telerik.WebAii.Design.Translators.Html.RibbonBar;
 using Telerik.WebAii.Design.Translators.Html.Scheduler;
 using Telerik.WebAii.Design.Translators.Html.Slider;
@@ -15,11 +20,18 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
 {
     /// <summary>
     /// A control verification's verdict on the value its extraction stored: an "is not" check fails
-    /// on the very value it names, and a number check compares the live value with the expected one
-    /// by the comparison the step chose.
+    /// on the very value it names, a number check compares the live value with the expected one
+    /// by the comparison the step chose, and a check bound to a data column expects the column's value.
     /// </summary>
     public class VerificationVerdictTests
     {
+        private static DescriptorValueStore Read(string name, object value)
+        {
+            var store = new DescriptorValueStore();
+            store.Add(name, value);
+            return store;
+        }
+
         public static IEnumerable<object[]> IsNotChecks()
         {
             yield return new object[] { new ApplicationTabTextVerificationDescriptor { Text = "File" }, "Text", "File" };
@@ -37,10 +49,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         public void An_is_not_check_fails_on_the_value_it_names(IsOrIsNotVerificationDescriptor check, string key, object value)
         {
             check.IsOrIsNot = SimpleBooleanLogic.IsNot;
-            var store = new DescriptorValueStore();
-            store.Add(key, value);
 
-            Assert.False(check.Verify(store).Passed);
+            Assert.False(check.Verify(Read(key, value)).Passed);
         }
 
         public static IEnumerable<object[]> GreaterThanChecks()
@@ -48,6 +58,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             yield return new object[] { new BoundaryValuesVerificationDescriptor { BoundaryType = SliderBoundaryValueType.Maximum, BoundaryValue = 50m }, "BoundaryType", 100m };
             yield return new object[] { new SliderSelectionValuesVerificationDescriptor { SelectionType = SliderSelectionValueType.End, SelectionValue = 50m }, "SelectionType", 100m };
             yield return new object[] { new PaneDimensionsVerificationDescriptor { DimensionValue = 200 }, "DimensionValue", 300 };
+            yield return new object[] { new EditorToolCountVerificationDescriptor { ToolCount = 10 }, "ToolCount", 12 };
         }
 
         [Theory]
@@ -55,10 +66,31 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         public void A_number_check_passes_a_live_value_that_satisfies_its_comparison(NumberComparerVerificationDescriptor check, string key, object live)
         {
             check.CompareType = NumberCompareType.GreaterThan;
-            var store = new DescriptorValueStore();
-            store.Add(key, live);
 
-            Assert.True(check.Verify(store).Passed);
+            Assert.True(check.Verify(Read(key, live)).Passed);
+        }
+
+        [Theory]
+        [InlineData("#00FF00", true)]
+        [InlineData("#FF0000", false)]
+        public void A_selected_color_is_not_check_passes_only_on_another_color(string read, bool passed)
+        {
+            var check = new PaletteSelectedColorVerificationDescriptor { SelectedColor = "#FF0000", IsOrIsNot = SimpleBooleanLogic.IsNot };
+
+            Assert.Equal(passed, check.Verify(Read("SelectedColor", read)).Passed);
+        }
+
+        [Fact]
+        public void A_gauge_type_check_bound_to_a_data_column_expects_the_columns_type()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Type");
+            table.Rows.Add("Radial");
+            var test = new Test("Gauges", "Gauges.tstest") { DataEnabled = true };
+            var check = new GaugeTypeIsOrIsNotVerificationDescriptor { GaugeType = GaugeType.Linear, Data = table.Rows[0], OwnerTest = test };
+            check.DataBindingExpressions["GaugeType"] = "$(Type)";
+
+            Assert.True(check.Verify(Read("GaugeType", GaugeType.Radial)).Passed);
         }
     }
 }
