@@ -43,24 +43,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                // The shape index is this element's position among its parent's transform (shape) children, found by
-                // comparing parsed markup; the same lookup is repeated in each getter.
-                HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
-                int shapeIndex = 0;
-                int shapeCount = 0;
-                for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
-                {
-                    // No break, so if two siblings have identical markup the last match wins; if
-                    // none match, the index stays 0 and shape 0 is read.
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
-                    {
-                        shapeIndex = shapeCount;
-                    }
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
-                    {
-                        shapeCount++;
-                    }
-                }
+                int shapeIndex = GetShapeIndex();
                 // Assumes the DOM child order matches the order of the widget's shapes array.
                 return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().width"), CultureInfo.InvariantCulture);
             }
@@ -70,20 +53,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
-                int shapeIndex = 0;
-                int shapeCount = 0;
-                for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
-                {
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
-                    {
-                        shapeIndex = shapeCount;
-                    }
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
-                    {
-                        shapeCount++;
-                    }
-                }
+                int shapeIndex = GetShapeIndex();
                 return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().height"), CultureInfo.InvariantCulture);
             }
         }
@@ -92,20 +62,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
-                int shapeIndex = 0;
-                int shapeCount = 0;
-                for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
-                {
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
-                    {
-                        shapeIndex = shapeCount;
-                    }
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
-                    {
-                        shapeCount++;
-                    }
-                }
+                int shapeIndex = GetShapeIndex();
                 return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().x"), CultureInfo.InvariantCulture);
             }
         }
@@ -114,20 +71,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
-                int shapeIndex = 0;
-                int shapeCount = 0;
-                for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
-                {
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
-                    {
-                        shapeIndex = shapeCount;
-                    }
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
-                    {
-                        shapeCount++;
-                    }
-                }
+                int shapeIndex = GetShapeIndex();
                 return Convert.ToDecimal(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].bounds().y"), CultureInfo.InvariantCulture);
             }
         }
@@ -136,20 +80,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
-                int shapeIndex = 0;
-                int shapeCount = 0;
-                for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
-                {
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
-                    {
-                        shapeIndex = shapeCount;
-                    }
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
-                    {
-                        shapeCount++;
-                    }
-                }
+                int shapeIndex = GetShapeIndex();
                 // Unit.Parse accepts a bare number or a unit suffix such as "px"; the fractional
                 // part of the angle is dropped by the int cast.
                 return (int)Unit.Parse(this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().shapes[" + shapeIndex + "].options.rotation.angle")).Value;
@@ -160,25 +91,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
-                int connectionIndex = 0;
-                // Children whose markup contains "transform" are counted and subtracted, so the
-                // DOM index maps onto the connections array, e.g. DOM index 5 with 3 transform
-                // siblings gives connections[2].
-                int transformCount = 0;
-                for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
-                {
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
-                    {
-                        transformCount++;
-                    }
-                    else if (tempParentElement.BaseElement.Children[i].Children[0].Children[0].ParsedElement.ToString() == this.BaseElement.Children[0].Children[0].ParsedElement.ToString())
-                    {
-                        connectionIndex = i - transformCount;
-                    }
-                }
-                // Only the transform siblings before the match are subtracted, so the mapping
-                // holds wherever those siblings appear.
+                int connectionIndex = GetConnectionIndex();
                 return this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().connections[" + connectionIndex + "].options.from.shapeId");
             }
         }
@@ -187,20 +100,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             get
             {
-                HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
-                int connectionIndex = 0;
-                int transformCount = 0;
-                for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
-                {
-                    if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
-                    {
-                        transformCount++;
-                    }
-                    else if (tempParentElement.BaseElement.Children[i].Children[0].Children[0].ParsedElement.ToString() == this.BaseElement.Children[0].Children[0].ParsedElement.ToString())
-                    {
-                        connectionIndex = i - transformCount;
-                    }
-                }
+                int connectionIndex = GetConnectionIndex();
                 return this.Parent<RadDiagram>().CallMethod<string>("get_kendoWidget().connections[" + connectionIndex + "].options.to.shapeId");
             }
         }
@@ -215,6 +115,56 @@ namespace Telerik.WebAii.Controls.Html
             base.AssignElement(e);
 
             ValidateControl();
+        }
+
+        /// <summary>
+        /// The shape index is this element's position among its parent's transform (shape)
+        /// children, found by comparing parsed markup.
+        /// </summary>
+        private int GetShapeIndex()
+        {
+            HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
+            int shapeIndex = 0;
+            int shapeCount = 0;
+            for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
+            {
+                // No break, so if two siblings have identical markup the last match wins; if
+                // none match, the index stays 0 and shape 0 is read.
+                if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
+                {
+                    shapeIndex = shapeCount;
+                }
+                if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
+                {
+                    shapeCount++;
+                }
+            }
+            return shapeIndex;
+        }
+
+        /// <summary>
+        /// Children whose markup contains "transform" are counted and subtracted, so the DOM index
+        /// maps onto the connections array, e.g. DOM index 5 with 3 transform siblings gives
+        /// connections[2]. Only the transform siblings before the match are subtracted, so the
+        /// mapping holds wherever those siblings appear.
+        /// </summary>
+        private int GetConnectionIndex()
+        {
+            HtmlControl tempParentElement = this.BaseElement.Parent.As<HtmlControl>();
+            int connectionIndex = 0;
+            int transformCount = 0;
+            for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
+            {
+                if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
+                {
+                    transformCount++;
+                }
+                else if (tempParentElement.BaseElement.Children[i].Children[0].Children[0].ParsedElement.ToString() == this.BaseElement.Children[0].Children[0].ParsedElement.ToString())
+                {
+                    connectionIndex = i - transformCount;
+                }
+            }
+            return connectionIndex;
         }
 
         private void InitializeDiagramElement()
