@@ -13,11 +13,7 @@ namespace Telerik.WebAii.Controls.Html
     /// </summary>
     public class RadLightTab : BaseTab
     {
-        #region Fields (3)
-        /// <summary>
-        /// This field is never assigned here; LocatorExpression returns the base locator instead.
-        /// </summary>
-        private HtmlFindExpression expressionList;
+        #region Fields (2)
         private string tabStripId;
         private HtmlAnchor linkElement;
         #endregion Fields
@@ -35,15 +31,7 @@ namespace Telerik.WebAii.Controls.Html
         }
         #endregion Constructors
 
-        #region Properties (4)
-        public override ArtOfTest.Common.IFindExpression LocatorExpression
-        {
-            get
-            {
-                return base.LocatorExpression;
-            }
-        }
-
+        #region Properties (3)
         IList<RadLightTab> tabList;
         public new IList<RadLightTab> Tabs
         {
