@@ -51,13 +51,13 @@ namespace ArtOfTest.WebAii.Silverlight
                     propertyPeer.FromRealObject(realObject.GetType().GetProperty(pi.Name).GetValue(realObject, null));
                     pi.SetValue(peer, propertyPeer, null);
                 }
-                else if (targetType.IsValueType && !pi.PropertyType.IsEnum)
-                {
-                    pi.SetValue(peer, realObject.GetType().GetProperty(pi.Name).GetValue(realObject, null), null);
-                }
                 else if (pi.PropertyType.IsEnum)
                 {
                     pi.SetValue(peer, Enum.Parse(pi.PropertyType, realObject.GetType().GetProperty(pi.Name).GetValue(realObject, null).ToString(), true), null);
+                }
+                else if (targetType.IsValueType)
+                {
+                    pi.SetValue(peer, realObject.GetType().GetProperty(pi.Name).GetValue(realObject, null), null);
                 }
                 else if (targetType == typeof(string))
                 {
@@ -102,13 +102,13 @@ namespace ArtOfTest.WebAii.Silverlight
                             pi2.SetValue(o, realObj, null);
                         }
                     }
-                    else if (pi.PropertyType.IsValueType && !pi.PropertyType.IsEnum)
-                    {
-                        pi2.SetValue(o, s, null);
-                    }
                     else if (pi.PropertyType.IsEnum)
                     {
                         pi2.SetValue(o, Enum.Parse(pi2.PropertyType, s.ToString(), true), null);
+                    }
+                    else if (pi.PropertyType.IsValueType)
+                    {
+                        pi2.SetValue(o, s, null);
                     }
                 }
             }
