@@ -73,9 +73,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
             {
                 try
                 {
-                    string value = CallMethod<string>("value().toISOString()");
-                    // Reads the value as an ISO 8601 UTC string and converts it to local time.
-                    return DateTime.Parse(value, CultureInfo.InvariantCulture);
+                    return SelectedDate;
                 }
                 catch (Exception)
                 {
@@ -99,7 +97,8 @@ namespace Telerik.TestingFramework.Controls.KendoUI
             get 
             { 
                 // Reads the widget's selected value as an ISO 8601 UTC string, since the
-                // selected cell's text is usually only the day number.
+                // selected cell's text is usually only the day number, and converts it to local
+                // time.
                 var ff = this.CallMethod<string>("value().toISOString()");
                 return DateTime.Parse(ff, CultureInfo.InvariantCulture);
             }
