@@ -184,6 +184,8 @@ namespace Telerik.Windows.Controls
                 dayDuration = DateSpan.End.TimeOfDay - DateSpan.Start.TimeOfDay;
                 if (dayDuration < TimeSpan.Zero)
                 {
+                    // Handles a window that wraps midnight: Start 22:00 and End 02:00 give -20 h,
+                    // which becomes 4 h.
                     dayDuration = TimeSpan.FromHours(24) - dayDuration.Duration();
                 }
 
@@ -197,12 +199,6 @@ namespace Telerik.Windows.Controls
 
         private IEnumerable<TickData> CreateTrimmedTicks(DateTime date, TimeSpan dayDuration, long days)
         {
-            if (dayDuration < TimeSpan.Zero)
-            {
-                // Handles a window that wraps midnight: Start 22:00 and End 02:00 give -20 h,
-                // which becomes 4 h.
-                dayDuration = TimeSpan.FromHours(24) - dayDuration.Duration();
-            }
             List<TickData> ticks = new List<TickData>();
             for (int i = 0; i < days; i++)
             {
