@@ -73,6 +73,11 @@ namespace Telerik.Windows.Controls {
                 return;
             }
 
+            // Holding Control, or dragging from a control with no appointment source, copies
+            // instead of moving, so the original stays where it was. A drop into another source
+            // copies too; DragDropCompleted then removes the original.
+            bool copies = state.IsControlPressed || state.SourceAppointmentsSource == null || (object)state.SourceAppointmentsSource != (object)state.DestinationAppointmentsSource;
+
             for (int i = 0; i < targetSlots.Count; i++) {
                 IOccurrence draggedAppointment = draggedAppointments[i];
                 Slot targetSlot = targetSlots[i];
@@ -80,10 +85,7 @@ namespace Telerik.Windows.Controls {
                 IAppointment appointmentRegular = draggedAppointment as IAppointment;
                 Occurrence appointmentOccurrence = draggedAppointment as Occurrence;
                 if (appointmentRegular != null) {
-                    // Holding Control, or dragging from a control with no appointment source,
-                    // copies instead of moving, so the original stays where it was. A drop into
-                    // another source copies too; DragDropCompleted then removes the original.
-                    if (state.IsControlPressed || state.SourceAppointmentsSource == null || (object)state.SourceAppointmentsSource != (object)state.DestinationAppointmentsSource) {
+                    if (copies) {
                         this.CopyAppointment(state, targetSlot, appointmentRegular);
                     } else {
                         this.DragAppointment(state, targetSlot, appointmentRegular);
@@ -93,7 +95,7 @@ namespace Telerik.Windows.Controls {
                     // copied directly; any other occurrence asks whether to affect the single
                     // occurrence or the series.
                     if (appointmentOccurrence.State == RecurrenceState.Exception) {
-                        if (state.IsControlPressed || state.SourceAppointmentsSource == null || (object)state.SourceAppointmentsSource != (object)state.DestinationAppointmentsSource) {
+                        if (copies) {
                             this.CopyAppointment(state, targetSlot, appointmentOccurrence);
                         } else {
                             this.DragAppointment(state, targetSlot, appointmentOccurrence);
