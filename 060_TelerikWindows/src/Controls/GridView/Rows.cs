@@ -251,19 +251,11 @@ namespace Telerik.Windows.Controls.GridView
                 for (int i = startIndex; i <= endIndex; i++)
                 {
                     var item = this.dataItemCollection[i];
-                    if (this.ShouldSkipItem(item))
+                    // The new-item placeholder takes no slot, nor do pinned rows, which are shown
+                    // apart from the scrolling rows, so the range grows by one to keep the
+                    // requested number of rows, but never past the last item.
+                    if (this.ShouldSkipItem(item) || this.IsItemPinned(item))
                     {
-                        // The new-item placeholder takes no slot, so the range grows by one to
-                        // keep the requested number of rows, but never past the last item.
-                        if (endIndex < this.dataItemCollection.Count - 1)
-                        {
-                            endIndex++;
-                        }
-                    }
-                    else if (this.IsItemPinned(item))
-                    {
-                        // Pinned rows are shown apart from the scrolling rows, so they take no
-                        // slot either, but the range never grows past the last item.
                         if (endIndex < this.dataItemCollection.Count - 1)
                         {
                             endIndex++;
