@@ -289,6 +289,12 @@ namespace Telerik.Windows.Controls
                     int leftIndex = this.BottomLevelHeaders.IndexOf(leftGroupHeader);
                     int rightIndex = this.BottomLevelHeaders.IndexOf(rightGroupHeader);
 
+                    var end2 = this.IndexTree.GetValue(rightIndex);
+                    if (isEndDateInCollection)
+                    {
+                        end2 += this.IndexTree[rightIndex];
+                    }
+
                     // When leftIndex is above 0, the running sum at leftIndex - 1 is the leading
                     // edge of the left header. When the left header is the first one, its leading
                     // edge is 0, so the running sum at the right index already gives the length.
@@ -296,20 +302,10 @@ namespace Telerik.Windows.Controls
                     {
                         leftIndex--;
                         var start2 = this.IndexTree.GetValue(leftIndex);
-                        var end2 = this.IndexTree.GetValue(rightIndex);
-                        if (isEndDateInCollection)
-                        {
-                            end2 += this.IndexTree[rightIndex];
-                        }
                         return end2 - start2;
                     }
                     else
                     {
-                        var end2 = this.IndexTree.GetValue(rightIndex);
-                        if (isEndDateInCollection)
-                        {
-                            end2 += this.IndexTree[rightIndex];
-                        }
                         return end2;
                     }
                 }
