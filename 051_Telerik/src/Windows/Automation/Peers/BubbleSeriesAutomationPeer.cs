@@ -101,7 +101,9 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         internal override void ClearSelection()
         {
-            CategoricalSeries series = this.OwningSeries as CategoricalSeries;
+            // OwningSeries walks up the visual tree, so it is read once for both casts.
+            ChartSeries owningSeries = this.OwningSeries;
+            CategoricalSeries series = owningSeries as CategoricalSeries;
             if (series != null)
             {
                 foreach (Telerik.Charting.DataPoint point in series.DataPoints)
@@ -111,7 +113,7 @@ namespace Telerik.Windows.Automation.Peers
                 return;
             }
 
-            ScatterBubbleSeries scatterSeries = this.OwningSeries as ScatterBubbleSeries;
+            ScatterBubbleSeries scatterSeries = owningSeries as ScatterBubbleSeries;
             if (scatterSeries != null)
             {
                 foreach (Telerik.Charting.DataPoint point in scatterSeries.DataPoints)
