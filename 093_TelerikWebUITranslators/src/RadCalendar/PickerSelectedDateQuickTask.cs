@@ -22,26 +22,23 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             {
                 string type = "date/time";
                 string dateString = string.Empty;
-                // Switches the thread's culture so the short date and time strings below are
-                // formatted in the picker's culture; the previous culture is restored below.
-                CultureInfo previousCulture = Thread.CurrentThread.CurrentCulture;
-                Thread.CurrentThread.CurrentCulture = new CultureInfo(currentCulture);
+                // The short date and time strings below are formatted in the picker's culture.
+                CultureInfo culture = new CultureInfo(currentCulture);
                 switch (this.pickerType)
                 {
                     case RadPickerControlType.TimePicker:
                         type = "time";
-                        dateString = selectedDate.ToShortTimeString();
+                        dateString = selectedDate.ToString("t", culture);
                         break;
                     case RadPickerControlType.DatePicker:
                         type = "date";
-                        dateString = selectedDate.ToShortDateString();
+                        dateString = selectedDate.ToString("d", culture);
                         break;
                     case RadPickerControlType.DateTimePicker:
                         type = "date/time";
                         dateString = selectedDate.ToString(CultureInfo.GetCultureInfo(currentCulture));
                         break;
                 }
-                Thread.CurrentThread.CurrentCulture = previousCulture;
 
                 // The picker type goes into the format string itself. Any brace characters in its
                 // name would therefore be taken as format placeholders.
