@@ -56,17 +56,18 @@ namespace Telerik.Web.UI.Translators.RadMenu
             Element element = command.Element;
             ElementType elementType = element.ElementType;
             string attributeValueOrEmpty = element.GetAttributeValueOrEmpty("class");
+            // The target may be the link, its text span or the li itself; class prefixes are
+            // compared ordinally and case-sensitively.
+            bool isItemElement =
+                ((elementType == ElementType.Anchor) && attributeValueOrEmpty.StartsWith("rmLink", StringComparison.Ordinal)) ||
+                ((elementType == ElementType.Label) && attributeValueOrEmpty.StartsWith("rmText", StringComparison.Ordinal)) ||
+                ((elementType == ElementType.ListItem) && attributeValueOrEmpty.StartsWith("rmItem", StringComparison.Ordinal));
 
             // Mouse events arrive as InvokeEvent with the event name in command.Data; events other
             // than over, out and focus are left for other translators.
             if (command.CommandType.BrowserCommandType == BrowserCommandType.InvokeEvent)
             {
-                // The target may be the link, its text span or the li itself; class prefixes are
-                // compared ordinally and case-sensitively.
-                if (((elementType == ElementType.Anchor) && attributeValueOrEmpty.StartsWith("rmLink", StringComparison.Ordinal)) ||
-                    ((elementType == ElementType.Label) && attributeValueOrEmpty.StartsWith("rmText", StringComparison.Ordinal)) ||
-                      ((elementType == ElementType.ListItem) && attributeValueOrEmpty.StartsWith("rmItem", StringComparison.Ordinal))
-                    )
+                if (isItemElement)
                 {
                     MenuItemActionType actionType = MenuItemActionType.Open;
                     switch ((command.Data).ToString())
@@ -100,10 +101,7 @@ namespace Telerik.Web.UI.Translators.RadMenu
             }
             else if (command.CommandType.BrowserCommandType == BrowserCommandType.Click)
             {
-                if (((elementType == ElementType.Anchor) && attributeValueOrEmpty.StartsWith("rmLink", StringComparison.Ordinal)) ||
-                    ((elementType == ElementType.Label) && attributeValueOrEmpty.StartsWith("rmText", StringComparison.Ordinal)) ||
-                      ((elementType == ElementType.ListItem) && attributeValueOrEmpty.StartsWith("rmItem", StringComparison.Ordinal))
-                    )
+                if (isItemElement)
                 {
                     recordedDescriptor = new MenuItemActionDescriptor(translatorLocatorElement, MenuItemActionType.Click, element.InnerText);
                     return true;
