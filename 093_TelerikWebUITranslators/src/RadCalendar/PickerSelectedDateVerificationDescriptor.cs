@@ -9,7 +9,6 @@ using ArtOfTest.WebAii.Design.Exceptions;
 using ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts;
 using System.Runtime.Serialization;
 using Telerik.Web.UI.Translators.Common;
-using System.Threading;
 using System.Globalization;
 
 
