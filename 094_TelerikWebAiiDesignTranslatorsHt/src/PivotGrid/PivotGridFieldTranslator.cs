@@ -117,7 +117,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                             recordedDescriptor = new PivotGridFieldShowFilterAction(translatorLocatorElement, pgField.UniqueName);
                             return true;
                         }
-                        else if (commandName == "ContextMenu" && translatorLocatorElement.As<PivotGridField>().Parent<PivotGridConfigurationPanel>() != null && translatorLocatorElement.As<PivotGridField>().Parent<PivotGridConfigurationPanel>().FieldsContextMenuEnabled)
+                        else if (commandName == "ContextMenu" && translatorLocatorElement.As<PivotGridField>().Parent<PivotGridConfigurationPanel>()?.FieldsContextMenuEnabled == true)
                         {
                             recordedDescriptor = new ConfigurationPanelShowFieldContextMenu(translatorLocatorElement, pgField.UniqueName);
                             return true;
