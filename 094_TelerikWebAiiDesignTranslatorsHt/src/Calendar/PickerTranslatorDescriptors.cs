@@ -752,8 +752,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                 // CurrentCulture is never null after this constructor runs with a picker.
                 this.currentCulture = (picker.Culture != null) ? picker.Culture : System.Globalization.CultureInfo.CurrentCulture.ToString();
 
-                // A DatePicker leaves CurrentTimeFormat unset. Description and Verify use
-                // ToShortDateString for that type, so they never read the format.
+                // A DatePicker leaves CurrentTimeFormat unset. For that type Description uses the
+                // short date pattern of CurrentCulture and Verify uses ToShortDateString, so they
+                // never read the format.
                 if (picker.PickerType != RadPickerControlType.DatePicker)
                 {
                     this.currentTimeFormat = picker.InputTimeFormat;
