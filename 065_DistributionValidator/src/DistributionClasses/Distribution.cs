@@ -540,7 +540,8 @@ namespace DistributionValidator.DistributionClasses
             string correspondingFileSystemDirectory;
             foreach (string existingDirectory in distributionDirectoryNames.Distinct())
             {
-                string actualDirectoryName = directoryNames.FirstOrDefault(d => Regex.IsMatch(d, new Wildcard(existingDirectory).ToString(), RegexOptions.IgnoreCase));
+                Wildcard wildcard = new Wildcard(existingDirectory);
+                string actualDirectoryName = directoryNames.FirstOrDefault(d => Regex.IsMatch(d, wildcard.ToString(), RegexOptions.IgnoreCase));
                 if (actualDirectoryName == null)
                 {
                     continue;
