@@ -1,10 +1,5 @@
 using System;
 using System.CodeDom;
-using System.Collections.Generic;
-using ArtOfTest.Common;
-using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.ProjectModel.Elements;
-using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
@@ -49,9 +44,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
 
             public string WaitCode(string propertyName, string value)
             {
-                var find = new HtmlFindExpression("id=lamp");
-                var element = new FindExpressionElement(new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, find) }, "Lamp", TechnologyType.Html, ProjectModelNodeKind.ElementNode);
-                ElementDescriptors.Add(ControlName, new ElementDescriptor(ControlName, new PageUri(new Uri("http://127.0.0.1/"), "Home"), null, null, element, typeof(object), string.Empty));
+                global::Tests.Shared.HtmlElements.AddElement(this, new PageUri(new Uri("http://127.0.0.1/"), "Home"), "lamp", "Lamp", typeof(object), ControlName);
                 CodeGenLang = CodeGenerationLanguage.CSharp;
                 TestMethod = new CodeMemberMethod();
                 ToCode(typeof(object), propertyName, new NonBound(value, propertyName, typeof(string)));
