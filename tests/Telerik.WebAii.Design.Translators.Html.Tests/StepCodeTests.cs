@@ -2,11 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Linq;
-using ArtOfTest.Common;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.ProjectModel.Elements;
-using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using Telerik.TestingFramework.Controls.KendoUI;
 using Telerik.TestStudio.Translators.KendoUI.Calendar;
@@ -32,6 +28,7 @@ using Telerik.WebAii.Design.Translators.Html.ImageEditor;
 using Telerik.WebAii.Design.Translators.Html.Grid;
 using MenuOrientationType = Telerik.TestingFramework.Controls.KendoUI.MenuOrientationType;
 using Xunit;
+using Tests.Shared;
 using static Tests.Shared.StepCode;
 
 namespace Telerik.WebAii.Design.Translators.Html.Tests
@@ -52,9 +49,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
 
         private static void AddElement(AutomationDescriptor step, string name, Type controlType)
         {
-            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=" + name)) };
-            var find = new FindExpressionElement(expressions, name, TechnologyType.Html, ProjectModelNodeKind.ElementNode);
-            step.ElementDescriptors.Add(step.PrimaryTargetKey, new ElementDescriptor(step.PrimaryTargetKey, Page, null, null, find, controlType, string.Empty));
+            HtmlElements.AddElement(step, Page, name, name, controlType);
             new AutomationStep(step, string.Empty, null);
         }
 
