@@ -1,9 +1,5 @@
-using ArtOfTest.Common.Design;
-using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Chromium.Tests;
-using ArtOfTest.WebAii.Design;
-using ArtOfTest.WebAii.Design.Translation;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Design.Translators.Html.Rating;
 using Xunit;
@@ -42,7 +38,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         {
             Element rating = _chromium.Browser.Find.ById("RadRating1");
             Element clicked = _chromium.Browser.Find.ById(id);
-            var command = new HtmlCapturedCommand(new HtmlCommandType(BrowserCommandType.Click), clicked, ActionPoint.Empty, null, ActionPoint.Empty, null, null, null);
+            var command = RecordedClick.On(clicked);
 
             ActionDescriptor recorded;
             Assert.True(new RatingTranslator().TranslateCommand(rating, command, out recorded));
