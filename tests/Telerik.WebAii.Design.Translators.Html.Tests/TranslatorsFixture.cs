@@ -4,8 +4,6 @@ using System.IO;
 using ArtOfTest.Common;
 using ArtOfTest.Common.Design;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
-using ArtOfTest.Common.Design.ProjectModel;
-using ArtOfTest.Common.Design.ProjectModel.Elements;
 using ArtOfTest.WebAii.Chromium.Tests;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.Design;
@@ -102,10 +100,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         {
             var verification = new SocialShareMainButtonsCountDescriptor { SocialShareMainButtonsCount = expectedCount, CompareType = NumberCompareType.Equals };
             verification.SetRole(VerificationDescriptorRole.Verification);
-            var expressions = new[] { new KeyValuePair<TechnologyType, IFindExpression>(TechnologyType.Html, new HtmlFindExpression("id=RadSocialShare1")) };
-            var find = new FindExpressionElement(expressions, "SocialShare", TechnologyType.Html, ProjectModelNodeKind.ElementNode);
-            verification.ElementDescriptors.Add(verification.PrimaryTargetKey,
-                new ElementDescriptor(verification.PrimaryTargetKey, new PageUri(new Uri(PageUrl), "Social share"), null, null, find, typeof(RadSocialShare), string.Empty));
+            HtmlElements.AddElement(verification, new PageUri(new Uri(PageUrl), "Social share"), "RadSocialShare1", "SocialShare", typeof(RadSocialShare));
 
             string file = "SocialShare" + expectedCount + ".tstest";
             Test test = new Test("SocialShare" + expectedCount, file);
