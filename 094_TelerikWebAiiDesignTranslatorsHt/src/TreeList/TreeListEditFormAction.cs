@@ -38,10 +38,9 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
             this.editMode = editMode;
             this.type = actionType;
             this.index = itemIndex;
-            // The registered control type follows the edit mode, so a recorded action always names
-            // the same type that Execute and ToCode later cast to.
-            TargetsCustomControlTypes.Add(this.ControlName, 
-                editMode == TreeListEditFormType.EditForms ? typeof(TreeListEditForm) : typeof(TreeListDataCell));
+            // The edit form is registered in every edit mode, the same type that Execute and ToCode
+            // later cast to.
+            TargetsCustomControlTypes.Add(this.ControlName, typeof(TreeListEditForm));
         }
 
         /// <summary>
@@ -118,26 +117,23 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         /// <param name="browser">The browser.</param>
         public override void Execute(Browser browser)
         {
-            // Only the EditForms mode does anything on playback; any other edit mode leaves
-            // Execute a no-op, though ToCode still emits a call on TreeListDataCell.
-            if (EditMode == TreeListEditFormType.EditForms)
-            {
-                var radTreelistEditForm = ControlElement.As<TreeListEditForm>();
+            // The translator records the edit form's element, and only TreeListEditForm has
+            // Insert, Update and Cancel, so every edit mode acts on the edit form.
+            var radTreelistEditForm = ControlElement.As<TreeListEditForm>();
 
-                // An ActionType outside Insert, Update and Cancel falls through silently and
-                // clicks nothing.
-                switch (ActionType)
-                {
-                    case TreeListEditFormActionType.Insert:
-                        radTreelistEditForm.Insert();
-                        break;
-                    case TreeListEditFormActionType.Update:
-                        radTreelistEditForm.Update();
-                        break;
-                    case TreeListEditFormActionType.Cancel:
-                        radTreelistEditForm.Cancel();
-                        break;
-                }
+            // An ActionType outside Insert, Update and Cancel falls through silently and
+            // clicks nothing.
+            switch (ActionType)
+            {
+                case TreeListEditFormActionType.Insert:
+                    radTreelistEditForm.Insert();
+                    break;
+                case TreeListEditFormActionType.Update:
+                    radTreelistEditForm.Update();
+                    break;
+                case TreeListEditFormActionType.Cancel:
+                    radTreelistEditForm.Cancel();
+                    break;
             }
         }
 
@@ -169,10 +165,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
 
             // This must pick the same type as the constructor registered under ControlName, or the
             // generated code would cast the element to a different control.
-            Type controlType = EditMode == TreeListEditFormType.EditForms ? 
-                typeof(TreeListEditForm) : typeof(TreeListDataCell);
-
-            InvokeMethod(ControlName, controlType, true, methodName);
+            InvokeMethod(ControlName, typeof(TreeListEditForm), true, methodName);
         }
     }
 }
