@@ -180,6 +180,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Window
                     rw.Resize(this.leftOrWidth, this.topOrHeight);
                     break;
                 case WindowActionType.Show:
+                    rw.Show();
                     break;
             }
         }
