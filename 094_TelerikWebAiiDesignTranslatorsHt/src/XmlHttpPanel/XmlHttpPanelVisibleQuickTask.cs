@@ -33,15 +33,13 @@ namespace Telerik.WebAii.Design.Translators.Html.XmlHttpPanel
             // The visibility captured here becomes the expectation of the created step.
             isVisible = xmlHttpPanelControl.Visible;
 
-            // Returns the visibility itself, so the task reports success only when the panel is
-            // visible.
-            return isVisible;
+            // Reports success for both states.
+            return true;
         }
 
         public override ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
         {
-            // When this runs after a successful Initialize, isVisible is true and the step expects
-            // Is.
+            // The step expects Is when isVisible is true and Is Not otherwise.
             return new XmlHttpPanelVisibleVerificationDescriptor(ControlElement, isVisible);
         }
         #endregion Methods
