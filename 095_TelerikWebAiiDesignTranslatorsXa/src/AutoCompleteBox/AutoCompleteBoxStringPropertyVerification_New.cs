@@ -48,7 +48,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.AutoCompleteBox
 
         protected override void InitializeDefaultSentenceLoadParameters()
         {
-            DefaultSentenceLoadParameters["PropertyDescription"] = "searchText";
+            DefaultSentenceLoadParameters["PropertyDescription"] = "text";
         }
 
         protected override object GetValueByProperty(string name)
