@@ -46,14 +46,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.AutoCompleteBox
 
         protected override void InitializeDescriptionPropertyReference()
         {
-            // The wording "items count" differs from the default "item count" set in
-            // InitializeDefaultSentenceLoadParameters.
             DescriptionPropertyReference["items count"] = "ItemsCount";
         }
 
         protected override void InitializeDefaultSentenceLoadParameters()
         {
-            DefaultSentenceLoadParameters["PropertyDescription"] = "item count";
+            DefaultSentenceLoadParameters["PropertyDescription"] = "items count";
         }
         #endregion
 
@@ -134,15 +132,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.AutoCompleteBox
 
         protected override void InitializeDefaultSentenceLoadParameters()
         {
-            DefaultSentenceLoadParameters["IsOrIsNot"] = "IsOpened";
+            DefaultSentenceLoadParameters["IsOrIsNot"] = "IsPopUpOpened";
             DefaultSentenceLoadParameters["PropertyDescription"] = "opened";
         }
 
         protected override void InitializeDescriptionPropertyReference()
         {
-            // The sentence maps "opened" to "IsOpened", but GetValueByProperty only reads
-            // "IsPopUpOpened", so a step built from the sentence alone throws.
-            DescriptionPropertyReference["opened"] = "IsOpened";
+            // The sentence maps "opened" to "IsPopUpOpened", the name GetValueByProperty reads.
+            DescriptionPropertyReference["opened"] = "IsPopUpOpened";
         }
         #endregion
 
