@@ -50,9 +50,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.BulletGraph
         {
             get
             {
-                // Narrows the base default to Silverlight only, even though each translator in
-                // this group reports Silverlight and WPF.
-                return TechnologyType.Silverlight;
+                // Keeps the base default, matching the Silverlight and WPF support reported by
+                // each translator in this group.
+                return base.TechnologyType;
             }
         }
 
