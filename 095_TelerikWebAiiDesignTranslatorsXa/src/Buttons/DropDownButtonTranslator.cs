@@ -85,9 +85,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
                     if (popup != null)
                     {
                         FrameworkElement element = (FrameworkElement)command.Element;
-                        // A click whose popup parent is this same drop-down button records
+                        // A click on an element inside this drop-down button's popup records
                         // nothing; all other left clicks record a toggle.
-                        if (!translatorLocatorElement.Equals(popup.Parent<IRadDropDownButton>()))
+                        if (!popup.Equals(element.Parent<IPopup>()))
                         {
                             // Reads IsOpen after the click has been captured, so the state it sees
                             // is the result of that click: open means the click opened the popup.
