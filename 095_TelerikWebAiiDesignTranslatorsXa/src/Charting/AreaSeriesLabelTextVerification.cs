@@ -61,9 +61,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// <returns>The value of the property</returns>
         protected override object GetValueByProperty(string name)
         {
-            // Reads the element as a series item label, a different type from the one used in
+            // Reads the element as an area series, the same type as the one used in
             // ExtractData.
-            ChartSeriesItemLabel chartSeriesItemLabel = ControlElement.CastAs<ChartSeriesItemLabel>();
+            ChartSeriesArea chartSeriesItemLabel = ControlElement.As<ChartSeriesArea>();
 
             switch (name)
             {
