@@ -49,9 +49,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// <returns></returns>
         protected override object GetValueByProperty(string name)
         {
-            // The element is cast to the label type here, not to the bar series, so the
-            // verify-time read and ExtractData below go through different types.
-            var selectedChart = this.ControlElement.CastAs<ChartSeriesItemLabel>();
+            // The element is cast to the bar series here, as ExtractData below reads it.
+            var selectedChart = this.ControlElement.CastAs<Telerik.WebAii.Controls.Xaml.Charting.Series.ChartSeriesBar>();
             switch (name)
             {
 
@@ -70,8 +69,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// <param name="dataStore"></param>
         public override void ExtractData(IApplication hostApp, DescriptorValueStore dataStore)
         {
-            // The value shown in the designer is read through the bar series type, not the label
-            // type used in GetValueByProperty.
+            // The value shown in the designer is read through the bar series type, as in
+            // GetValueByProperty.
             dataStore.Add(PropertyName, this.ControlElement.As<Telerik.WebAii.Controls.Xaml.Charting.Series.ChartSeriesBar>().LabelText);
         }
 
