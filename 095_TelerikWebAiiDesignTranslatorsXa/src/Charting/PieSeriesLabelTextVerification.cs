@@ -35,9 +35,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         protected override object GetValueByProperty(string name)
         {
-            // This reads the element as ChartSeriesItemLabel. ExtractData below reads it as
-            // ChartSeriesPie.
-            ChartSeriesItemLabel pieSeriesItemLabel = this.ControlElement.CastAs<ChartSeriesItemLabel>();
+            // This reads the element as ChartSeriesPie, the same as ExtractData below.
+            ChartSeriesPie pieSeriesItemLabel = this.ControlElement.As<ChartSeriesPie>();
             switch (name)
             {
                 case "LabelText":
