@@ -32,7 +32,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
             // The verification receives the element, the captured color string and this fixed
             // property name.
             return new RangeBarSeriesColorVerification(
-                this.ControlElement, this.Value, "BarSeriesColorValue");
+                this.ControlElement, this.Value, "RangeBarSeriesColorValue");
         }
 
         /// <summary>
