@@ -35,9 +35,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         protected override object GetValueByProperty(string name)
         {
-            // This reads the element as ChartSeriesItemLabel. ExtractData below reads it as
-            // ChartSeriesSplineArea.
-            ChartSeriesItemLabel splineSeriesItemLabel = this.ControlElement.CastAs<ChartSeriesItemLabel>();
+            // This reads the element as ChartSeriesSplineArea, the same as ExtractData below.
+            ChartSeriesSplineArea splineSeriesItemLabel = this.ControlElement.As<ChartSeriesSplineArea>();
             switch (name)
             {
                 case "LabelText":
