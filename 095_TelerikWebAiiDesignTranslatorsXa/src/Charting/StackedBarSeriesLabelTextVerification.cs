@@ -13,7 +13,7 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 {
 	/// <summary>
-	/// The label text is stored from the series but read back through the item-label type.
+	/// The label text is stored from the series and read back through the same series type.
 	/// </summary>
 	[Serializable]
 	[DataContract(Name = "RadChartStackedBarSeriesLabelTextVerification")]
@@ -34,17 +34,16 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 		/// </summary>
 		public override void ExtractData(IApplication hostApp, DescriptorValueStore dataStore)
 		{
-			// Here the element is read as the stacked bar series, whereas GetValueByProperty casts
-			// it to ChartSeriesItemLabel.
+			// Here the element is read as the stacked bar series, as GetValueByProperty also casts
+			// it to ChartSeriesStackedBar.
 			dataStore.Add(this.PropertyName, ControlElement.As<ChartSeriesStackedBar>().LabelText);
 		}
 
 		// Extracts the Stacked bar series label text
 		protected override object GetValueByProperty(string name)
 		{
-			// The element is cast to the item-label type, not to the series type used in
-			// ExtractData.
-			ChartSeriesItemLabel seriesElement = ControlElement.CastAs<ChartSeriesItemLabel>();
+			// The element is cast to the same series type used in ExtractData.
+			ChartSeriesStackedBar seriesElement = ControlElement.CastAs<ChartSeriesStackedBar>();
 		
 			switch (name)
 			{
