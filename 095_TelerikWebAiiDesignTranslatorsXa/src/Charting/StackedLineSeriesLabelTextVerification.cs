@@ -13,8 +13,8 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 {
 	/// <summary>
-	/// The label text is recorded from the stacked line series but read back through the item-label
-	/// type.
+	/// The label text is recorded from the stacked line series and read back through the
+	/// same series type.
 	/// </summary>
 	[Serializable]
 	[DataContract(Name = "RadChartStackedLineSeriesLabelTextVerification")]
@@ -35,9 +35,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 		// Extracts the Stacked line series label text
 		protected override object GetValueByProperty(string name)
 		{
-			// The element is cast to ChartSeriesItemLabel, not to ChartSeriesStackedLine as in
-			// ExtractData.
-			ChartSeriesItemLabel seriesElement = ControlElement.CastAs<ChartSeriesItemLabel>();
+			// The element is cast to ChartSeriesStackedLine, as in ExtractData.
+			ChartSeriesStackedLine seriesElement = ControlElement.CastAs<ChartSeriesStackedLine>();
 		
 			switch (name)
 			{
