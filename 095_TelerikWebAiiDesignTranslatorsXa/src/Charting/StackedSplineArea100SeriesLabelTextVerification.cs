@@ -13,8 +13,8 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 {
 	/// <summary>
-	/// The label text is recorded from the spline area 100 series but read back through the
-	/// item-label type.
+	/// The label text is recorded from the spline area 100 series and read back through the
+	/// same series type.
 	/// </summary>
 	[Serializable]
 	[DataContract(Name = "RadChartStackedSplineArea100SeriesLabelTextVerification")]
@@ -38,9 +38,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 		// Extracts the Stacked spline area 100 series label text
 		protected override object GetValueByProperty(string name)
 		{
-			// The element is cast to ChartSeriesItemLabel, not to the series type used in
-			// ExtractData.
-			ChartSeriesItemLabel seriesElement = ControlElement.CastAs<ChartSeriesItemLabel>();
+			// The element is cast to the same series type used in ExtractData.
+			ChartSeriesStackedSplineArea100 seriesElement = ControlElement.CastAs<ChartSeriesStackedSplineArea100>();
 		
 			switch (name)
 			{
