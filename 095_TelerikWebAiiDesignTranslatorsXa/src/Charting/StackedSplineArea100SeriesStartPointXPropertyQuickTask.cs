@@ -27,18 +27,18 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         {
             // The point verification is shared by several tasks, so "StartPointX" picks which
             // coordinate it checks.
-            return new StackedSplineAreaSeriesStartEndPointPropertyVerification(this.ControlElement, this.Value, "StartPointX", this.PropertyDescription);
+            return new StackedSplineArea100SeriesStartEndPointPropertyVerification(this.ControlElement, this.Value, "StartPointX", this.PropertyDescription);
         }
         public override bool Initialize(ArtOfTest.Common.ITargetElement currentElement)
         {
             // The direct cast throws InvalidCastException when the target element is not a
             // FrameworkElement.
             FrameworkElement radControl = (FrameworkElement)currentElement;
-            double startPointX = radControl.CastAs<ChartSeriesStackedSplineArea>().StartPointX;
+            double startPointX = radControl.CastAs<ChartSeriesStackedSplineArea100>().StartPointX;
 
             // The coordinate is passed as a double, so the comparison stays numeric rather than
             // text.
-            Initialize("stackedsplinearea", radControl, startPointX);
+            Initialize("stackedsplinearea100", radControl, startPointX);
             return true;
         }
     }
