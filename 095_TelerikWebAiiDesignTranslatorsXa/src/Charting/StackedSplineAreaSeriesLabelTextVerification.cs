@@ -13,7 +13,7 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 {
 	/// <summary>
-	/// The label text is recorded from the spline area series but read back through the item-label
+	/// The label text is recorded from the spline area series and read back through the same
 	/// type.
 	/// </summary>
 	[Serializable]
@@ -38,9 +38,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 		// Extracts the Stacked spline area series label text
 		protected override object GetValueByProperty(string name)
 		{
-			// The element is cast to ChartSeriesItemLabel, not to ChartSeriesStackedSplineArea as
-			// in ExtractData.
-			ChartSeriesItemLabel seriesElement = ControlElement.CastAs<ChartSeriesItemLabel>();
+			// The element is cast to ChartSeriesStackedSplineArea, as in ExtractData.
+			ChartSeriesStackedSplineArea seriesElement = ControlElement.CastAs<ChartSeriesStackedSplineArea>();
 		
 			switch (name)
 			{
