@@ -16,7 +16,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
     using Telerik.WebAii.Controls.Xaml.Charting.Series;
 
     /// <summary>
-    /// CodedUITest control property verification descriptor for the LabelText property of the ChartSeriesItemLabel object.
+    /// CodedUITest control property verification descriptor for the LabelText property of the ChartSeriesStepArea object.
     /// </summary>
     [Serializable]
     [DataContract(Name = "RadChartStepAreaSeriesLabelTextVerification")]
@@ -66,10 +66,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// <param name="name">The name of the property.</param>
         protected override object GetValueByProperty(String name)
         {
-            // Verification casts the same element to ChartSeriesItemLabel, which differs from the
-            // series type used during extraction, so both views must expose LabelText for
-            // extraction and checking to agree.
-            ChartSeriesItemLabel control = ControlElement.CastAs<ChartSeriesItemLabel>();
+            // Verification casts the same element to ChartSeriesStepArea, the series type used
+            // during extraction, so extraction and checking read LabelText the same way.
+            ChartSeriesStepArea control = ControlElement.CastAs<ChartSeriesStepArea>();
 
             // Only "LabelText" is handled here, and it must match the key used when extracting.
             switch (name)
