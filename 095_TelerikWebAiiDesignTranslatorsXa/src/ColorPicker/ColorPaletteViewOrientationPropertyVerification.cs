@@ -20,7 +20,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ColorPicker
 		/// Initializes a new instance of the <see cref="ColorPaletteViewOrientationPropertyVerification"/> class.
 		/// </summary>
 		public ColorPaletteViewOrientationPropertyVerification()
-            : base("radcolorpaletteviewitem", typeof(IRadColorPaletteView))
+            : base("radcolorpaletteview", typeof(IRadColorPaletteView))
 		{
 		}
 
