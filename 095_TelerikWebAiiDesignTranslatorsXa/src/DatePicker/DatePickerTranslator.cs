@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.DatePicker
 
     #region RadDatePicker Translator
 
-    public class DatePickerTranslator : DateTimePickerTranslator
+    public class DatePickerTranslator : DateTimePickerTranslator, IVerificationProvider
     {
         #region Fields
 
@@ -125,8 +125,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.DatePicker
         /// </summary>
         public new Type[] GetVerifications()
         {
-            // The new modifier hides the base method, so callers that reach this type through the
-            // base type or the interface may get the base list instead.
+            // The interface is declared again on this class, so callers that reach this type
+            // through the interface get this list.
             return new[] { typeof(PopupOpenVerification), typeof(DatePickerStringPropertyVerification), typeof(DatePickerIsOrIsNotVerification) };
         }
 
