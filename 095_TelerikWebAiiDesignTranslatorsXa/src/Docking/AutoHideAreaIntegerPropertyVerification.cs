@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Docking
         protected override void InitializeDefaultSentenceLoadParameters()
         {
             // Sets the description word preselected when the sentence is first loaded.
-            DefaultSentenceLoadParameters["PropertyDescription"] = "index";
+            DefaultSentenceLoadParameters["PropertyDescription"] = "selected index";
         }
 
         /// <summary>
