@@ -88,8 +88,8 @@ using Telerik.WebAii.Controls.Xaml;
 
 		public override void ToCode()
 		{
-            // The generated code passes only the index; the thumb name does not reach it.
-            ToCodeTargetInvokeMethod("DragToReorder", HeaderCellIndex);
+            // The generated code passes both the index and the thumb name.
+            ToCodeTargetInvokeMethod("DragToHeaderGripper", HeaderCellIndex, ThumbName);
 		}
 
 		#endregion
