@@ -18,7 +18,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.HtmlPlaceholder
     {
         protected override string PropertyDescription
         {
-            get { return "HTML source"; }
+            get { return "html source"; }
         }
 
         public override AutomationDescriptor GetTask()
