@@ -72,7 +72,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
         protected override void InitializeDefaultSentenceLoadParameters()
         {
             // Prefilled description for a newly added check.
-            DefaultSentenceLoadParameters["PropertyDescription"] = "item count";
+            DefaultSentenceLoadParameters["PropertyDescription"] = "selected index";
         }
 
         /// <summary>
