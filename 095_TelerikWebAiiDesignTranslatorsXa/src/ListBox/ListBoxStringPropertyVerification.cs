@@ -54,6 +54,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
         {
             // Maps the visible label to the property name handled in GetValueByProperty.
             DescriptionPropertyReference["text"] = "Text";
+            DescriptionPropertyReference["typedText"] = "TypedText";
         }
 
         /// <summary>
