@@ -170,12 +170,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                 {
                     case ListBoxSelectionMode.ByIndex:
                         {
-                            tc.SelectItem(BindData<int>("SelectionIndex"), ListBoxSelectionModifierKey.None);
+                            tc.SelectItem(BindData<int>("SelectionIndex"), ListBoxSelectionModifierKey.Shift);
                         }
                         break;
                     case ListBoxSelectionMode.ByText:
                         {
-                            tc.SelectItem(BindData<string>("SelectionText"), ListBoxSelectionModifierKey.None);
+                            tc.SelectItem(BindData<string>("SelectionText"), ListBoxSelectionModifierKey.Shift);
                         }
                         break;
                 }
@@ -197,14 +197,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                         {
                             ToCodeTargetInvokeMethod("SelectItem",
                                 BindDataExpression("SelectionIndex", SelectionIndex),
-                                ListBoxSelectionModifierKey.None);
+                                ListBoxSelectionModifierKey.Shift);
                         }
                         break;
                     case ListBoxSelectionMode.ByText:
                         {
                             ToCodeTargetInvokeMethod("SelectItem",
                               BindDataExpression("SelectionText", SelectionText),
-                              ListBoxSelectionModifierKey.None);
+                              ListBoxSelectionModifierKey.Shift);
                         }
                         break;
                 }
