@@ -71,8 +71,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.PanelBar
             // words back to a property.
             DescriptionPropertyReference["expanded"] = "IsExpanded";
             DescriptionPropertyReference["selected"] = "IsSelected";
-            // ItemMouseOverQuickTask describes itself as "hovered over", not "hovered". That text
-            // is not a key in this table.
+            // ItemMouseOverQuickTask describes itself as "hovered over".
+            DescriptionPropertyReference["hovered over"] = "IsMouseOver";
             DescriptionPropertyReference["hovered"] = "IsMouseOver"; 
         }
 
