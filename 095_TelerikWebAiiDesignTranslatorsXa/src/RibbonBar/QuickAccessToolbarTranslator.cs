@@ -109,7 +109,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
           FrameworkElement clickedButton = command.Element as FrameworkElement;
 
           // If the captured button is the application button we must count the click on it as a valid regonized user action
-          IRadRibbonBar ribbonBar = translatorLocatorElement.CastAs<IRadRibbonBar>();
+          IRadRibbonBar ribbonBar = translatorLocatorElement.Parent<IRadRibbonBar>();
           IRadRibbonDropDownButton applicationButton = ribbonBar.ApplicationButtonElement;
 
           // A click is recorded only when its nearest drop-down button ancestor equals the
@@ -122,9 +122,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
             OpenCloseActionType openCloseActionType = applicationButton.DropDownPopupElement.IsOpen ?
               OpenCloseActionType.Close : OpenCloseActionType.Open;
 
-            // The descriptor is built from the toolbar element this translator located, not from
-            // the ribbon bar.
-            recordedDescriptor = new RibbonApplicationMenuToggleAction(translatorLocatorElement, openCloseActionType);
+            // The descriptor is built from the ribbon bar that hosts the located toolbar.
+            recordedDescriptor = new RibbonApplicationMenuToggleAction((FrameworkElement)ribbonBar, openCloseActionType);
 
             return true;
           }
