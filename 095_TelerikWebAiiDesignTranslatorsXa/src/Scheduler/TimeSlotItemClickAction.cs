@@ -9,7 +9,6 @@ using System.Runtime.Serialization;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using System.ComponentModel;
 using RadScheduler = Telerik.WebAii.Controls.Xaml.Scheduler.RadScheduler;
-using SchedulerWeekPresenter = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerWeekPresenter;
 using TimeSlotItem = Telerik.WebAii.Controls.Xaml.Scheduler.TimeSlotItem;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
@@ -45,7 +44,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
         }
 
         public TimeSlotItemClickAction( FrameworkElement target, TimeSlotActionType actionType, string text )
-            : base( "schedulerpresenter", typeof( SchedulerWeekPresenter ), target )
+            : base( "schedulerpresenter", typeof( TimeSlotItem ), target )
         {
             this.actionType = actionType;
             this.text = text;
