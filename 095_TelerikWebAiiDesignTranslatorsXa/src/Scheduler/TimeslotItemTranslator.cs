@@ -107,10 +107,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
                     // "Header"; otherwise the action stays Select.
                     if (string.IsNullOrEmpty(parentButton.Name))
                     {
-                        // parentGrid may be null; "Header".Equals(null) returns false, so in that
-                        // case the action simply stays Select.
+                        // parentGrid may be null; in that case the action simply stays Select.
                         Grid parentGrid = parentButton.Parent<Grid>();
-                        if ("Header".Equals(parentGrid.Name))
+                        if (parentGrid != null && "Header".Equals(parentGrid.Name))
                         {
                             action = TimeSlotActionType.OpenDay;
                         }
