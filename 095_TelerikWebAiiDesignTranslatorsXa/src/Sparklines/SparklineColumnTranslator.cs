@@ -38,14 +38,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
 		}
 
 		/// <summary>
-		/// The parents are the column-sparkline translator plus the win/loss control type, so
+		/// The parents are the column-sparkline and win/loss-sparkline translators, so
 		/// columns inside either chart are recognised.
 		/// </summary>
 		public override Type[] ParentLocators
 		{
 			get
 			{
-				return new Type[] { typeof(ColumnSparklineTranslator), typeof(RadWinLossSparkline) };
+				return new Type[] { typeof(ColumnSparklineTranslator), typeof(WinLossSparklineTranslator) };
 			}
 		}
         

@@ -11,7 +11,7 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
 {
 	/// <summary>
-	/// Locates win/loss sparklines. Its control type also scopes SparklineColumnTranslator.
+	/// Locates win/loss sparklines. Its translator type also scopes SparklineColumnTranslator.
 	/// </summary>
 	public class WinLossSparklineTranslator : RadControlActionTranslatorBase, IVerificationProvider
 	{
