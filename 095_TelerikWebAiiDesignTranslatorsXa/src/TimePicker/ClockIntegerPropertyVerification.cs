@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TimePicker
             // case runs.
             switch (PropertyName)
             {
-                case "ItemElements.Count":
+                case "Items.Count":
                     // The count of the clock's item elements at the moment of verification.
                     return element.ItemElements.Count;
                 default:
