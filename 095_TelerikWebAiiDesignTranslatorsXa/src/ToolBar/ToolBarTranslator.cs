@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ToolBar
                     // Records only clicks on the overflow toggle named PART_DropdownButton; an
                     // unnamed or different toggle records nothing.
                     if (toggleButton != null && toggleButton.Name.Equals("PART_DropdownButton") &&
-                        (toggleButton.CastAs<IRadToolBar>()).Equals(radToolBar))
+                        (element.Parent<IRadToolBar>()).Equals(radToolBar))
                     {
                         // Reads the overflow popup state after the click: open means the click
                         // opened it.
