@@ -59,7 +59,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeListView
         protected override object GetValueByProperty(string name)
         {
             var c = ControlElement.CastAs<RadCell>();
-            switch (PropertyName)
+            switch (name)
             {
                 case "IsEditable": return c.IsEditable;
                 case "IsInEditMode": return c.IsInEditMode;
