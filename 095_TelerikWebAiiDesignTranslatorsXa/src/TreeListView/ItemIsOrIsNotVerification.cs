@@ -55,7 +55,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeListView
         protected override object GetValueByProperty(string name)
         {
             var c = ControlElement.CastAs<RadTreeListViewItem>();
-            switch (PropertyName)
+            switch (name)
             {
                 // IsExpanded and IsSelected are read through the RadTreeViewItem cast, while
                 // IsAlternate comes from the tree list item itself.
