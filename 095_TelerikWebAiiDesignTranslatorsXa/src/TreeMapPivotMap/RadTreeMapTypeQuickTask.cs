@@ -31,9 +31,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeMapPivotMap
 
         public override AutomationDescriptor GetTask()
         {
-            // The third argument is a display name, while the verification reads the property by
-            // the key "RadTreeMapAndPivotMapTypes".
-            return new RadTreeMapTypeVerification(ControlElement, Value, "TreeMap Type");
+            // The third argument is the key by which the verification reads the property.
+            return new RadTreeMapTypeVerification(ControlElement, Value, "RadTreeMapAndPivotMapTypes");
         }
 
         public override bool Initialize(TAD.ITargetElement currentElement)
