@@ -51,15 +51,15 @@ namespace Telerik.WebAii.Design.Translators.Xaml.WatermarkTextBox
 
         protected override void InitializeDefaultSentenceLoadParameters()
         {
-            DefaultSentenceLoadParameters["IsOrIsNot"] = "IsVisible";
+            DefaultSentenceLoadParameters["IsOrIsNot"] = "IsWatermarkVisible";
             DefaultSentenceLoadParameters["PropertyDescription"] = "visible";
         }
 
         protected override void InitializeDescriptionPropertyReference()
         {
-            // The word "visible" in the sentence maps to "IsVisible", while the quick task checks
-            // "IsWatermarkVisible".
-            DescriptionPropertyReference["visible"] = "IsVisible";
+            // The word "visible" in the sentence maps to "IsWatermarkVisible", the same property
+            // the quick task checks.
+            DescriptionPropertyReference["visible"] = "IsWatermarkVisible";
         }
 
         protected override object GetValueByProperty(string name)
