@@ -176,8 +176,11 @@ namespace Telerik.Windows.Controls.Behaviors
             if (selectedItemsSource != null)
             {
                 WeakReference refListBoxControl = ListBoxSelectedItemsBehavior.Behaviors.Keys.FirstOrDefault(r => r.Target == listBoxControl);
-                ListBoxSelectedItemsBehavior behaviorInstance;
-                Behaviors.TryGetValue(refListBoxControl, out behaviorInstance);
+                ListBoxSelectedItemsBehavior behaviorInstance = null;
+                if (refListBoxControl != null)
+                {
+                    Behaviors.TryGetValue(refListBoxControl, out behaviorInstance);
+                }
 
                 if (behaviorInstance != null)
                 {
