@@ -40,6 +40,8 @@ namespace Telerik.Windows.Controls.FileSearch
 
         private string[] lastSearchParams;
 
+        private string[] runningSearchParams;
+
         private string searchPattern;
 
         private string searchDirPath;
@@ -256,7 +258,7 @@ namespace Telerik.Windows.Controls.FileSearch
             {
                 connection.Open();
 
-                string queryString = this.GetSearchQuery(this.lastSearchParams[0], this.lastSearchParams[1]);
+                string queryString = this.GetSearchQuery(this.runningSearchParams[0], this.runningSearchParams[1]);
 
                 using (OleDbCommand command = new OleDbCommand(queryString, connection))
                 {
@@ -325,8 +327,8 @@ namespace Telerik.Windows.Controls.FileSearch
             // Removes wildcards because the disk walk treats the pattern as a regex, where "*"
             // would be a quantifier. For example, "*.txt" becomes ".txt", and its "." then matches
             // any character.
-            string searchPattern = this.lastSearchParams[0].Contains("*") ? this.lastSearchParams[0].Replace("*", String.Empty) : this.lastSearchParams[0];
-            this.ExecuteFrameworkSearch(this.lastSearchParams[1], searchPattern);
+            string searchPattern = this.runningSearchParams[0].Contains("*") ? this.runningSearchParams[0].Replace("*", String.Empty) : this.runningSearchParams[0];
+            this.ExecuteFrameworkSearch(this.runningSearchParams[1], searchPattern);
         }
 
         /// <summary>
@@ -340,6 +342,16 @@ namespace Telerik.Windows.Controls.FileSearch
             folders.Enqueue(rootDir);
 
             List<IPropertyValueProvider> tempResults = new List<IPropertyValueProvider>();
+
+            try
+            {
+                Regex.IsMatch(String.Empty, pattern.ToLowerInvariant());
+            }
+            catch (ArgumentException)
+            {
+                this.worker.ReportProgress(100, tempResults.ToArray());
+                return;
+            }
 
             while (folders.Count > 0)
             {
@@ -446,6 +458,7 @@ namespace Telerik.Windows.Controls.FileSearch
                 return;
             }
 
+            this.runningSearchParams = (string[])e.Argument;
             this.Search();
         }
 
