@@ -113,13 +113,24 @@ namespace Telerik.Windows.Controls.Input
         
         public void RemoveFocusableElement(Control element)
         {
-            // Focus moves on before removal so the removed node is not left as the current one; if
-            // it was the only element the node stays and is removed from the list.
+            // The current node moves on before removal, and focus with it only while the scope has
+            // keyboard focus; if it was the only element the node is cleared after removal.
             if (this.focusedElement != null && this.focusedElement.Value == element)
             {
-                this.FocusNextElement();
+                if (this.isKeyboardFocusWithin)
+                {
+                    this.FocusNextElement();
+                }
+                else
+                {
+                    this.focusedElement = this.focusedElement.Next ?? this.focusableElements.First;
+                }
             }
             this.focusableElements.Remove(element);
+            if (this.focusedElement != null && this.focusedElement.List == null)
+            {
+                this.focusedElement = null;
+            }
         }
 
         private static void OnGotFocus(Control element)
