@@ -230,7 +230,7 @@ namespace Telerik.Windows.Controls
                 {
                     // Every entry at or above the inserted value moves up by one, except the slot
                     // just inserted, so the stored values stay distinct.
-                    if (this.DisplayIndexes[i] >= newDisplayIndex && i != newDisplayIndex)
+                    if (this.DisplayIndexes[i] >= tileIndex && i != newDisplayIndex)
                     {
                         this.DisplayIndexes[i]++;
                     }
@@ -2279,6 +2279,7 @@ namespace Telerik.Windows.Controls
                 {
                     // A tile's style and template are reselected when its data item raises
                     // PropertyChanged. This subscription is removed in ResetState and RemoveItem.
+                    p.PropertyChanged -= this.OnInpcItemPropertyChanged;
                     p.PropertyChanged += this.OnInpcItemPropertyChanged;
                 }
 
@@ -2290,7 +2291,8 @@ namespace Telerik.Windows.Controls
 
         private void OnInpcItemPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var tile = this.GetTileForItem(sender);
+            Tile tile;
+            this.RealizedItems.TryGetValue(sender, out tile);
 
             if (tile != null)
             {
@@ -2640,8 +2642,8 @@ namespace Telerik.Windows.Controls
                     if (this.RealizedItems.ContainsKey(item))
                     {
                         this.RealizedItems.Remove(item);
-                        this.UnsubscribeFromCurrentInpcItemPropertyChanged(item);
                     }
+                    this.UnsubscribeFromCurrentInpcItemPropertyChanged(item);
 
                     // Uses the event's starting index for every removed item, which assumes the
                     // items were removed together in one block.
