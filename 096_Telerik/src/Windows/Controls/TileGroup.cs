@@ -87,7 +87,7 @@ namespace Telerik.Windows.Controls
             // A null or non-TileGroup argument makes this group compare as smaller. Lifted
             // comparisons with an unset index are false, so the HasValue checks decide those
             // cases.
-            if (item == null || (this.DisplayIndex < item.DisplayIndex && this.DisplayIndex.HasValue && item.DisplayIndex.HasValue))
+            if (item == null || (this.DisplayIndex < item.DisplayIndex && this.DisplayIndex.HasValue && item.DisplayIndex.HasValue) || (!this.DisplayIndex.HasValue && item.DisplayIndex.HasValue))
             {
                 return -1;
             }
