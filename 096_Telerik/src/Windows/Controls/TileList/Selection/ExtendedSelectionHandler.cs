@@ -115,10 +115,11 @@ namespace Telerik.Windows.Controls.TileList.Selection
             var tileList = focusedTile.ParentTileList;
             if (tileList != null)
             {
-                List<Tile> availableTiles = tileList.RealizedTiles;
+                List<Tile> availableTiles = tileList.RealizedTiles.OrderBy(t => t.DisplayIndex).ToList();
                 object correspondingSelectedItem = this.TileList.IsDataBound ? this.TileList.GetDataItem(this.Anchor) : this.Anchor;
                 int currentPropertyDefinitionIndex = availableTiles.Contains(focusedTile) ? availableTiles.IndexOf(focusedTile) : 0;
                 int anchorIndex = availableTiles.Contains(this.Anchor) ? availableTiles.IndexOf(this.Anchor) : currentPropertyDefinitionIndex;
+                var previousItems = new List<object>(this.SelectedItems);
                 // The anchor keeps its selection, so the range reselects it without a state
                 // change.
                 ClearAll(availableTiles.Where(t => t.IsSelected && t != this.Anchor));
@@ -128,7 +129,7 @@ namespace Telerik.Windows.Controls.TileList.Selection
                 // is passed as the added items. With anchor 2 and focus 5, tiles 3, 4 and 5 are
                 // reported as added.
                 var unselectedItems = new List<object>(this.SelectedItems.Where(i => i != correspondingSelectedItem));
-                this.CreateItemSelectionInfo(unselectedItems, new List<object>());
+                this.CreateItemSelectionInfo(unselectedItems, previousItems.Where(i => !this.SelectedItems.Contains(i)).ToList());
             }
         }
 
@@ -154,12 +155,11 @@ namespace Telerik.Windows.Controls.TileList.Selection
         }
 
         /// <summary>
-        /// The index is matched against DisplayIndex, not the position in the list. The tile must
-        /// exist, because a missing one gives null and the next line dereferences it.
+        /// The index is the position of the tile in the realized tiles ordered by DisplayIndex.
         /// </summary>
         private void SelectTile(List<Tile> availableTiles, int index)
         {
-            Tile selectTile = availableTiles.FirstOrDefault(t => t.DisplayIndex == index);
+            Tile selectTile = availableTiles[index];
             selectTile.IsSelected = true;
             this.UpdateSelectedItems(selectTile, this.TileList.IsDataBound ? this.TileList.GetDataItem(selectTile) : selectTile);
         }
