@@ -33,11 +33,11 @@ namespace Telerik.Windows.Controls.TileList.Selection
 
         internal override void ToggleSelectedState(Tile oldTile, Tile newTile)
         {
-            if (newTile != null && !newTile.IsSelected)
+            if (newTile != null && newTile != oldTile && !newTile.IsSelected)
             {
                 newTile.IsSelected = true;
             }
-            if (oldTile != null && oldTile.IsSelected)
+            if (oldTile != null && oldTile != newTile && oldTile.IsSelected)
             {
                 oldTile.IsSelected = false;
             }
