@@ -780,14 +780,20 @@ namespace Telerik.Windows.Controls
         }
 
         /// <summary>
-        /// DraggedTile is dereferenced here. A drag that starts on something other than a Tile
-        /// throws before the null check in OnDragInitialize is reached.
+        /// A drag that starts on something other than a Tile only clears DraggedTile, so the null
+        /// check in OnDragInitialize ends it.
         /// </summary>
         internal void InitializeRequiredProperties(Tile tile)
         {
+            this.DraggedTile = tile;
+
+            if (this.DraggedTile == null)
+            {
+                return;
+            }
+
             this.ParentTileList.IsReordering = true;
 
-            this.DraggedTile = tile;
             this.OriginalGroupOwner = this.targetGroup = this.DraggedTile.Group;
             this.OriginalGroupContainer = this.RealizedGroupContainers.FirstOrDefault(c => c.Group == this.OriginalGroupOwner);
         }
