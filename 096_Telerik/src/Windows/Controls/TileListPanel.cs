@@ -280,17 +280,18 @@ namespace Telerik.Windows.Controls
                 case NotifyCollectionChangedAction.Replace:
                 case NotifyCollectionChangedAction.Move:
                     {
-                        this.RemoveInternalChildRange(args.Position.Index, args.ItemUICount);
                         if (args.ItemUICount > 0)
                         {
-                            // realizedItems is treated as parallel to Children. The same range is
-                            // dropped only when the list is long enough to hold it. Add and Reset
-                            // are ignored here.
-                            if (this.realizedItems.Count >= args.Position.Index + args.ItemUICount)
+                            // realizedItems is not kept in child order, so the containers being
+                            // dropped are removed from it by reference. Add and Reset are ignored
+                            // here.
+                            for (int i = 0; i < args.ItemUICount; i++)
                             {
-                                this.realizedItems.RemoveRange(args.Position.Index, args.ItemUICount);
+                                this.realizedItems.Remove(this.Children[args.Position.Index + i] as Tile);
                             }
                         }
+
+                        this.RemoveInternalChildRange(args.Position.Index, args.ItemUICount);
                     }
 
                     break;
@@ -373,6 +374,7 @@ namespace Telerik.Windows.Controls
             {
                 var arrangeSize = this.CalculateArrangeSize(tile);
                 var location = RadTileList.CalculateTileLocation(tile, this.FirstColumnIndex, this.PlaceHolderSide, this.verticalCorrection);
+                location.X -= this.horizontalOffset;
 
                 // This clears any transform left on the tile so it renders exactly at its arranged
                 // rectangle.
