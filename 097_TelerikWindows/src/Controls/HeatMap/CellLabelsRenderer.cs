@@ -33,7 +33,7 @@ namespace Telerik.Windows.Controls.HeatMap
             {
                 if (this.renderSurface != value)
                 {
-                    this.ClearElements();
+                    this.Destroy();
 
                     this.renderSurface = value;
                 }
