@@ -45,7 +45,7 @@ namespace Telerik.Windows.Controls.Map
             typeof(BingRestMapProvider),
             new PropertyMetadata(true, UseSessionChanged));
 
-        private const string ElevationServiceUri = "http://dev.virtualearth.net/REST/v1/Elevation/{type}?{options}";
+        private const string ElevationServiceUri = "https://dev.virtualearth.net/REST/v1/Elevation/{type}?{options}";
         private const string SearchLocationServiceUri = "https://dev.virtualearth.net/REST/v1/Locations/{query}?{options}";
         private const string RouteServiceUri = "https://dev.virtualearth.net/REST/V1/Routes/{mode}?{options}";
 
