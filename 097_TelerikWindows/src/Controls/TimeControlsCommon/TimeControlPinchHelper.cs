@@ -111,11 +111,11 @@ namespace Telerik.Windows.Controls.TimeControlsCommon
 
             double newSelectionEnd = selectionStart + selectionRange;
             // Shifts the window left instead of shrinking it, so the clamped range keeps its
-            // width.
+            // width as far as the whole period allows.
             if (newSelectionEnd > 1)
             {
                 newSelectionEnd = 1;
-                selectionStart = 1 - selectionRange;
+                selectionStart = Math.Max(0, 1 - selectionRange);
             }
 
             var startTicks = periodStartTicks + selectionStart * totalPeriodTime;
