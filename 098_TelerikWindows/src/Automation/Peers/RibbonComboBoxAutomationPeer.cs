@@ -49,9 +49,15 @@ namespace Telerik.Windows.Automation.Peers
         {
             if (item != null)
             {
-                // Items that are not RadRibbonComboBoxItem containers, such as data items, reach
-                // the constructor as null owners.
-                return new RibbonComboBoxItemAutomationPeer(item as RadRibbonComboBoxItem, this);
+                // Items that are not RadRibbonComboBoxItem containers, such as data items, are
+                // handled by the base combo box peer.
+                var container = item as RadRibbonComboBoxItem;
+                if (container != null)
+                {
+                    return new RibbonComboBoxItemAutomationPeer(container, this);
+                }
+
+                return base.CreateItemAutomationPeer(item);
             }
 
             return null;
