@@ -161,8 +161,8 @@ namespace Telerik.Windows.Automation.Peers
         /// <returns>A list containing the children.</returns>
         protected override List<AutomationPeer> GetChildrenCore()
         {
-            // Throws if the tab container is not realized, because TabOwner is then null.
-            if (this.TabOwner.Items.Count <= 0)
+            // Returns no children if the tab container is not realized, because TabOwner is then null.
+            if (this.TabOwner == null || this.TabOwner.Items.Count <= 0)
             {
                 return null;
             }
