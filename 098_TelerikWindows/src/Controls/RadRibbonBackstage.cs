@@ -729,7 +729,7 @@ namespace Telerik.Windows.Controls
             int nextTabIndex = this.ItemContainerGenerator.IndexFromContainer(focusedItem) + direction;
             // Returning false lets the normal keyboard navigation handle the move when there is no
             // neighbouring index to step to.
-            if (nextTabIndex <= -1 || nextTabIndex >= this.Items.Count - 1)
+            if (nextTabIndex <= -1 || nextTabIndex >= this.Items.Count)
             {
                 return false;
             }
