@@ -2434,7 +2434,7 @@ namespace Telerik.Windows.Controls
                             // Setters from the tab's own style are copied only when
                             // ContextualTabsStyle does not already set that property, so the
                             // contextual style wins on conflicts.
-                            if (!newStyle.BasedOn.Setters.Any(x => (x as Setter).Property.Name.Equals((setter as Setter).Property.Name)))
+                            if (newStyle.BasedOn == null || !newStyle.BasedOn.Setters.Any(x => x is Setter && setter is Setter && ((Setter)x).Property.Name.Equals(((Setter)setter).Property.Name)))
                             {
                                 newStyle.Setters.Add(setter);
                             }
