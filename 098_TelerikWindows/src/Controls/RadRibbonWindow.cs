@@ -143,7 +143,7 @@ namespace Telerik.Windows.Controls
 
             // The glass-off and Luna templates draw their own caption buttons, so the native ones
             // are hidden. Every other template shows them.
-            if (win.appliedTemplateName == Constants.AeroGlassOffTemplate || win.appliedTemplateName == Constants.LunaTemplate)
+            if (win.appliedTemplateName == Constants.AeroGlassOffTemplate || win.appliedTemplateName == Constants.LunaTemplate || win.appliedTemplateName == Constants.ClassicGlassOffTemplate)
             {
                 win.HideNativeWindowButtons();
             }
@@ -200,8 +200,8 @@ namespace Telerik.Windows.Controls
                 }
                 else if (Utility.IsOSWindows8OrNewer)
                 {
-                    // FixGlassFrameThickness adds the padded border to whatever thickness this
-                    // chrome currently holds.
+                    // FixGlassFrameThickness adds the padded border to this chrome's design
+                    // thickness.
                     ribWin.aeroChrome = (WindowChrome)dictionary["AeroChrome"];
                     ribWin.FixGlassFrameThickness();
                     ribWin.SetValue(WindowChrome.WindowChromeProperty, ribWin.aeroChrome);
@@ -375,6 +375,8 @@ namespace Telerik.Windows.Controls
 
         private static ResourceDictionary dictionary = new ResourceDictionary();
         private static Style style;
+        private static Thickness designAeroChromeGlassFrameThickness;
+        private static Thickness designAeroChromeResizeBorderThickness;
 
         #endregion
 
@@ -491,6 +493,8 @@ namespace Telerik.Windows.Controls
             string uri = "/Telerik.Windows.Controls.RibbonView.2017.3.1116.1145;component/themes/RibbonWindow.xaml";
             dictionary = Application.LoadComponent(new Uri(uri, UriKind.RelativeOrAbsolute)) as ResourceDictionary;
             style = (Style)dictionary[typeof(RadRibbonWindow)];
+            designAeroChromeGlassFrameThickness = ((WindowChrome)dictionary["AeroChrome"]).GlassFrameThickness;
+            designAeroChromeResizeBorderThickness = ((WindowChrome)dictionary["AeroChrome"]).ResizeBorderThickness;
 
             CaptionButtonsReservedWidthProperty = CaptionButtonsReservedWidthPropertyKey.DependencyProperty;
             IsUsingGlassProperty = IsUsingGlassPropertyKey.DependencyProperty;
@@ -942,8 +946,8 @@ namespace Telerik.Windows.Controls
         /// <summary>
         /// Adds the padded-border metric to the aero resize border on the left, right and bottom,
         /// and to the glass frame on all four sides. When the metric is zero, the glass frame grows
-        /// by 4 instead. Example: a metric of 4 grows each glass side by 4. Every call adds again
-        /// to the current values.
+        /// by 4 instead. Example: a metric of 4 grows each glass side by 4. Every call starts from
+        /// the design values, so repeated calls do not add up.
         /// </summary>
         private void FixGlassFrameThickness()
         {
@@ -952,7 +956,7 @@ namespace Telerik.Windows.Controls
 
             if (paddedBorder != 0)
             {
-                var rbt = this.aeroChrome.ResizeBorderThickness;
+                var rbt = designAeroChromeResizeBorderThickness;
 
                 rbt.Left += paddedBorder;
                 rbt.Right += paddedBorder;
@@ -963,7 +967,7 @@ namespace Telerik.Windows.Controls
 
             paddedBorder = paddedBorder == 0 ? padding : paddedBorder;
 
-            var thickness = this.aeroChrome.GlassFrameThickness;
+            var thickness = designAeroChromeGlassFrameThickness;
             thickness.Left += paddedBorder;
             thickness.Right += paddedBorder;
             thickness.Top += paddedBorder;
