@@ -240,10 +240,10 @@ namespace Telerik.Windows.Controls.RibbonView
         {
             RadRibbonView associatedRibbon = ribbonReferences.FirstOrDefault(x => x == ribbon);
 
-            // This is true only when the ribbon is not registered in ribbonReferences.
+            // This is true only when the ribbon is registered in ribbonReferences.
             // DetachHandlers removes the ribbon from that list and also nulls
             // keytipServiceReference, so after a detach the result is false.
-            return associatedRibbon == null && keytipServiceReference != null && keytipServiceReference.isKeyboardNavigationActive;
+            return associatedRibbon != null && keytipServiceReference != null && keytipServiceReference.isKeyboardNavigationActive;
         }
 
         internal void ClearSession()
