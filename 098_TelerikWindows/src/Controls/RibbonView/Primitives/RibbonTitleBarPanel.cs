@@ -128,13 +128,16 @@ namespace Telerik.Windows.Controls.RibbonView.Primitives
                 totalHeight = Math.Max(totalHeight, qat.DesiredSize.Height);
             }
 
+            double qatDesiredWidth = qat != null ? qat.DesiredSize.Width : 0d;
+            double panelDesiredWidth = panel != null ? panel.DesiredSize.Width : 0d;
+
             if (title != null)
             {
-                // The title measure reads the toolbar's and panel's sizes, so it depends on both
-                // being present and measured first.
-                var startAvailableWidth = contextualGroupsPosition == 0 ? qat.DesiredSize.Width : contextualGroupsPosition + panel.DesiredSize.Width;
+                // The title measure reads the toolbar's and panel's sizes, so both are measured
+                // first; a missing one counts as zero width.
+                var startAvailableWidth = contextualGroupsPosition == 0 ? qatDesiredWidth : contextualGroupsPosition + panelDesiredWidth;
                 var availableWidth = Math.Max(0, availableSize.Width - startAvailableWidth);
-                var idealWidth = Math.Min(availableSize.Width - qat.DesiredSize.Width, Math.Max(0, contextualGroupsPosition - qat.DesiredSize.Width));
+                var idealWidth = Math.Min(availableSize.Width - qatDesiredWidth, Math.Max(0, contextualGroupsPosition - qatDesiredWidth));
                 // The title gets the larger of the space after the toolbar or groups and the gap
                 // between the toolbar and the groups. For example, width 800, toolbar 100, groups
                 // at 500 and 150 wide: 150 after the groups against a 400 gap gives 400.
@@ -144,9 +147,9 @@ namespace Telerik.Windows.Controls.RibbonView.Primitives
                 totalHeight = Math.Max(totalHeight, title.DesiredSize.Height);
             }
 
-            // The desired width adds the panel, toolbar and title widths, so all three are
-            // expected to exist here.
-            return new Size(panel.DesiredSize.Width + qat.DesiredSize.Width + title.DesiredSize.Width, totalHeight);
+            // The desired width adds the panel, toolbar and title widths; a missing one counts
+            // as zero.
+            return new Size(panelDesiredWidth + qatDesiredWidth + (title != null ? title.DesiredSize.Width : 0d), totalHeight);
         }
 
         /// <summary>
