@@ -13,13 +13,21 @@ namespace Telerik.Windows.Documents.Commands.Fields
     {
         protected override void PreserveStateBeforeExecute(TocUpdateEntryInfosContext context)
         {
+            TableOfContentsField tocField = context.GetTocField();
+            // EntryInfos holds the state before execute; undo re-adds these.
+            context.EntryInfos.Clear();
+
+            foreach (TableOfContentsEntryInfo entryInfo in tocField.GetEntryInfos())
+            {
+                // Clones are kept so later changes to the field's entries do not affect the stored
+                // copies.
+                context.EntryInfos.Add(entryInfo.Clone());
+            }
         }
 
         protected override void ExecuteOverride(TocUpdateEntryInfosContext context)
         {
             TableOfContentsField tocField = context.GetTocField();
-            // EntryInfos holds the state after execute; undo re-adds these.
-            context.EntryInfos.Clear();
 
             tocField.ClearEntryInfos();
             foreach (HierarchicalIndex paragraphIndex in context.HierarchicalIndexesToBookmark.Keys)
@@ -32,13 +40,6 @@ namespace Telerik.Windows.Documents.Commands.Fields
                 tocField.paragraphToTc.TryGetValue(paragraphLayoutBox.AssociatedParagraph, out tcid);
 
                 tocField.AddTableOfContentsEntryInfo(context.HierarchicalIndexesToBookmark[paragraphIndex], tcid, paragraphLayoutBox.AssociatedParagraph, context.TabStopPosition);
-            }
-
-            foreach (TableOfContentsEntryInfo entryInfo in tocField.GetEntryInfos())
-            {
-                // Clones are kept so later changes to the field's entries do not affect the stored
-                // copies.
-                context.EntryInfos.Add(entryInfo.Clone());
             }
         }
 
