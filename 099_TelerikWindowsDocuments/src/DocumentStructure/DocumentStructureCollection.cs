@@ -876,7 +876,7 @@ namespace Telerik.Windows.Documents.DocumentStructure
                             return null;
                         }
 
-                        prevNode = nextAssociatedBox.Node;
+                        prevNode = ((BoxStartNode)nextAssociatedBox.Node).End;
                         break;
                     }
                     else
@@ -885,7 +885,7 @@ namespace Telerik.Windows.Documents.DocumentStructure
                     }
                 }
 
-                // Stepping back parentRightPosition-1 nodes from the previous box's start lands on
+                // Stepping back parentRightPosition-1 nodes from the previous box's end lands on
                 // the node at the same depth as the original box. For example, climbing two levels
                 // means one step back.
                 while (prevNode != null && parentRightPosition > 1)
@@ -1308,7 +1308,7 @@ namespace Telerik.Windows.Documents.DocumentStructure
             if (lastChild is BoxStartNode)
             {
                 // if this is a container start node we need to remove both nodes
-                this.RemoveElementFromBoxCollection(lastChild.Next);
+                this.RemoveElementFromBoxCollection(((BoxStartNode)lastChild).End);
                 this.RemoveElementFromBoxCollection(lastChild);
             }
             else
@@ -1615,9 +1615,14 @@ namespace Telerik.Windows.Documents.DocumentStructure
                 return previousEnd.Start;
             }
             // A leaf's previous node is either a sibling or the parent's start node. An end node
-            // before a leaf belongs to a container sibling, and it is returned as an end node, not
-            // as its start node.
+            // before a leaf belongs to a container sibling, and its start node is returned, so the
+            // node represents the sibling.
             searchedBox = (BoxNode)boxNode.Previous;
+
+            if (searchedBox is BoxEndNode)
+            {
+                return ((BoxEndNode)searchedBox).Start;
+            }
 
 
             if (searchedBox is BoxStartNode)
