@@ -9,9 +9,9 @@ namespace Telerik.Windows.Documents.FormatProviders.Html
     public class FloatingUIContainerImportingEventArgs : EventArgs
     {
         /// <summary>
-        /// Gets a value indicating whether the event was handled.
+        /// Gets or sets a value indicating whether the event was handled.
         /// </summary>
-        public bool Handled { get; private set; }
+        public bool Handled { get; set; }
 
         /// <summary>
         /// Gets the current imported HTML comment.
@@ -36,8 +36,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html
         /// <param name="targetParagraph">The current <see cref="Paragraph"/> which will contain the strongly typed UIElement.</param>
         public FloatingUIContainerImportingEventArgs(string commentContent, string htmlContent, Paragraph targetParagraph)
         {
-            // Handled has a private setter and starts false, so handlers cannot change it from
-            // outside this class.
+            // Handled starts false; handlers may set it to true to mark the import as handled.
             this.Handled = false;
             this.CommentContent = commentContent;
             this.HtmlContent = htmlContent;
