@@ -4,8 +4,8 @@ using Telerik.Windows.Documents.Model;
 namespace Telerik.Windows.Documents.FormatProviders.Html
 {
     /// <summary>
-    /// Handled has a private setter and the constructor sets it to false, so handlers cannot change
-    /// it.
+    /// The constructor sets Handled to false; handlers can set it to true to take over creating
+    /// the container.
     /// </summary>
     public class InlineUIContainerImportingEventArgs : EventArgs
     {
@@ -17,7 +17,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html
             this.TargetParagraph = targetParagraph;
         }
 
-        public bool Handled { get; private set; }
+        public bool Handled { get; set; }
 
         public string CommentContent { get; private set; }
 
