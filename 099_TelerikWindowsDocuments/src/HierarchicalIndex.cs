@@ -129,8 +129,14 @@ namespace Telerik.Windows.Documents
                 // a box end stays in that box.
                 while (currentNumber + inlineBox.PositionsCountInBox < hierarchicalIndex.positionInInline)
                 {
+                    InlineLayoutBox nextBox = DocumentStructureCollection.GetNextSiblingForDocumentElement(inlineBox, box.AssociatedDocumentElement) as InlineLayoutBox;
+                    if (nextBox == null)
+                    {
+                        break;
+                    }
+
                     currentNumber += inlineBox.PositionsCountInBox;
-                    inlineBox = DocumentStructureCollection.GetNextSiblingForDocumentElement(inlineBox, box.AssociatedDocumentElement) as InlineLayoutBox;
+                    inlineBox = nextBox;
                 }
 
                 box = inlineBox;
