@@ -34,6 +34,7 @@ namespace Telerik.Windows.Documents.Imaging
                     // The stream is disposed when the using block ends, so the bitmap must finish
                     // reading it inside EndInit.
                     placeholderBitmapImage.BeginInit();
+                    placeholderBitmapImage.CacheOption = BitmapCacheOption.OnLoad;
                     placeholderBitmapImage.StreamSource = noImageStreamSource;
                     placeholderBitmapImage.EndInit();
                 }
