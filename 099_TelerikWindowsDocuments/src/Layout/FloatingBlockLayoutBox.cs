@@ -649,11 +649,11 @@ namespace Telerik.Windows.Documents.Layout
             float alignedToParagraph = (float)(relativeFromRect.Y + floatingBox.AssociatedFloatingBlock.EffectiveMargin.Top);
 
             float finalY = alignedToParagraph;
-            // Only a page-relative offset overrides the paragraph position; the anchor Y here is
-            // still the paragraph top, so the offset is applied from the paragraph.
+            // Only a page-relative offset overrides the paragraph position; the offset is applied
+            // from the document top, not from the paragraph.
             if (verticalPosition.ValueType == FloatingBlocks.PositionValueType.Offset && verticalPosition.RelativeFrom == FloatingBlocks.VerticalRelativeFrom.Page)
             {
-                finalY = relativeFromRect.Y + (float)floatingBox.AssociatedFloatingBlock.VerticalPosition.Offset;
+                finalY = (float)floatingBox.AssociatedFloatingBlock.VerticalPosition.Offset;
             }
 
             // A block that affects layout is never placed above its paragraph's aligned position,
