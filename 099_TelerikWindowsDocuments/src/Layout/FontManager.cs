@@ -168,17 +168,13 @@ namespace Telerik.Windows.Documents.Layout
             }
 
             char[] supportedSymbol;
-            // Reads outside the lock, then checks again inside it so a font is not computed twice.
-            // Writes happen under the lock but reads may not, so Dictionary access is not fully
-            // serialized.
-            if (!supportedFontCharacters.TryGetValue(fontFamily.Source, out supportedSymbol))
+            // Reads and writes both happen under the lock, so Dictionary access is serialized and
+            // a font is not computed twice.
+            lock (lockObject)
             {
-                lock (lockObject)
+                if (!supportedFontCharacters.TryGetValue(fontFamily.Source, out supportedSymbol))
                 {
-                    if (!supportedFontCharacters.TryGetValue(fontFamily.Source, out supportedSymbol))
-                    {
-                        return supportedFontCharacters[fontFamily.Source] = GetSupportedCharactersInternal(fontFamily);
-                    }
+                    return supportedFontCharacters[fontFamily.Source] = GetSupportedCharactersInternal(fontFamily);
                 }
             }
             return supportedSymbol;
@@ -191,7 +187,7 @@ namespace Telerik.Windows.Documents.Layout
             Typeface typeface = fontFamily.GetTypefaces().FirstOrDefault();
 
             GlyphTypeface glyphTypeface;
-            if (!typeface.TryGetGlyphTypeface(out glyphTypeface))
+            if (typeface == null || !typeface.TryGetGlyphTypeface(out glyphTypeface))
             {
                 // When no glyph typeface can be obtained the empty array is cached like any other
                 // result, and the font is not retried later.
