@@ -15,9 +15,9 @@ namespace Telerik.Windows.Documents.Layout
         internal const string IdeographicSpace = "\u3000";
 
         /// <summary>
-        /// This holds two zero-width characters, so it is two chars long.
+        /// This holds one zero-width character, so it is one char long.
         /// </summary>
-        internal const string ZeroWidthSpace = "\u200b\u200b";
+        internal const string ZeroWidthSpace = "\u200b";
 
         internal const string Lozenge = "◊";
         internal const string NotSign = "¬";
