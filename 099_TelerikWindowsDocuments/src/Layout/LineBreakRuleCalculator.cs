@@ -16,10 +16,10 @@ namespace Telerik.Windows.Documents.Layout
         private readonly Paragraph associatedParagraph;
 
         /// <summary>
-        /// Matches every span layout box by type alone; both the first and the last search share
-        /// it.
+        /// Matches every span layout box whose text has at least one character; both the first and
+        /// the last search share it.
         /// </summary>
-        private static Func<InlineLayoutBox, bool> SpanWithTextWithAtLeastOneChar = box => box is SpanLayoutBox;
+        private static Func<InlineLayoutBox, bool> SpanWithTextWithAtLeastOneChar = box => box is SpanLayoutBox && ((SpanLayoutBox)box).Text.Length > 0;
 
         public LineBreakRuleCalculator(RadDocument document, Paragraph associatedParagraph)
         {
@@ -40,8 +40,8 @@ namespace Telerik.Windows.Documents.Layout
                 return false;
             }
 
-            // Non-span boxes at the start of the group are skipped, so the first span box decides
-            // the result.
+            // Non-span boxes and empty spans at the start of the group are skipped, so the first
+            // span box with text decides the result.
             SpanLayoutBox firstSpanWithTextWithAtLeastOneChar = currentGroupInlines.FirstOrDefault(SpanWithTextWithAtLeastOneChar) as SpanLayoutBox;
             return this.FirstCharacterInSpanLayoutBoxSatisfiesRule(firstSpanWithTextWithAtLeastOneChar, lineBreakingRule);
         }
@@ -55,7 +55,8 @@ namespace Telerik.Windows.Documents.Layout
                 return false;
             }
 
-            // Trailing non-span boxes are skipped, so the last span box decides the result.
+            // Trailing non-span boxes and empty spans are skipped, so the last span box with text
+            // decides the result.
             SpanLayoutBox lastSpanWithTextWithAtLeastOneChar = currentGroupInlines.LastOrDefault(SpanWithTextWithAtLeastOneChar) as SpanLayoutBox;
             return this.LastCharacterInSpanLayoutBoxSatisfiesRule(lastSpanWithTextWithAtLeastOneChar, lineBreakingRule);
         }
