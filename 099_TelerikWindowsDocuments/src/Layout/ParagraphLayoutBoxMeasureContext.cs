@@ -302,6 +302,7 @@ namespace Telerik.Windows.Documents.Layout
             this.StartSpaceCharsOffset = context.StartSpaceCharsOffset;
             this.LineAvailableWidth = context.LineAvailableWidth;
             this.ChildIndex = context.ChildIndex;
+            this.GroupEndsWithNoLineBreakAfterChar = context.GroupEndsWithNoLineBreakAfterChar;
 
             this.previousStateForNoLineBreaksAfterRule = context.previousStateForNoLineBreaksAfterRule;
             this.previousStateForNoLineBreaksBeforeRule = context.previousStateForNoLineBreaksBeforeRule;
