@@ -514,14 +514,15 @@ namespace Telerik.Windows.Documents.Layout
 			}
 			while (!this.measureContext.MeasureCompleted);
 
-			if (this.GetRootDocument().LayoutMode == DocumentLayoutMode.Paged && this.measureContext.HasFloatingBlocks)
+			RadDocument rootDocument = this.GetRootDocument();
+			if (rootDocument != null && rootDocument.LayoutMode == DocumentLayoutMode.Paged && this.measureContext.HasFloatingBlocks)
 			{
 				this.layoutHelper.CheckAllFloatingBlocksAreIncluded(availableSize);
 			}
 
 			// Endnotes are placed only by the last layout box of the section, after its body
 			// content has been measured.
-			if (this.IsLastBox)
+			if (this.IsLastBox && rootDocument != null)
 			{
 				this.measureContext.RecalculatingSectionLayout = false;
 				Section section = this.AssociatedSection;
@@ -637,6 +638,7 @@ namespace Telerik.Windows.Documents.Layout
 			RadDocument radDocument = this.GetRootDocument();
 			if (radDocument == null)
 			{
+				this.measureContext.MeasureCompleted = true;
 				return SizeF.Empty;
 			}
 
