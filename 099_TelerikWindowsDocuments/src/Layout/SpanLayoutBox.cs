@@ -720,9 +720,8 @@ namespace Telerik.Windows.Documents.Layout
                 case "\u2005":
                     formattingSymbol = FormattingSymbols.FourPerEmSpace;
                     return true;
-                // Zero-width space is recognised only as a doubled pair; a single one stays plain
-                // text.
-                case "\u200b\u200b":
+                // Zero-width space is recognised as a single character.
+                case "\u200b":
                     formattingSymbol = FormattingSymbols.ZeroWidthSpace;
                     return true;
                 case "\u3000":
