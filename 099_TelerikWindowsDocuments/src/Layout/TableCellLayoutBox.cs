@@ -131,7 +131,7 @@ namespace Telerik.Windows.Documents.Layout
                 // When nothing is placed yet and the content alone exceeds the restriction, null
                 // signals that the box can never fit, which differs from false, meaning it does
                 // not fit here.
-                if (this.currentY == 0 && desiredHeight > this.verticalHeightRestriction.Value)
+                if (this.currentY <= this.AssociatedTableCell.Padding.Vertical && this.currentY + desiredHeight > this.verticalHeightRestriction.Value)
                 {
                     return null;
                 }
