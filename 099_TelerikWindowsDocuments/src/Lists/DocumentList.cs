@@ -689,7 +689,7 @@ namespace Telerik.Windows.Documents.Lists
         }
 
         /// <summary>
-        /// Moves items that have fallen out of layout into the waiting state by dropping them, and
+        /// Moves items that have fallen out of layout into the waiting state by parking them, and
         /// promotes waiting paragraphs that are now laid out.
         /// </summary>
         internal void EnsureParagraphsAreSifted()
@@ -699,6 +699,7 @@ namespace Telerik.Windows.Documents.Lists
             {
                 if (this.IsParagraphFake(this.paragraphs[i]))
                 {
+                    this.fakeParagraphs.Add(this.paragraphs[i]);
                     this.paragraphs.RemoveAt(i);
                     // Walks backwards, so this ends at the lowest removed index, where re-layout
                     // must begin.
@@ -711,12 +712,12 @@ namespace Telerik.Windows.Documents.Lists
                 this.EnsureSubsequentParagraphsMeasureIsInvalidated(invalidationIndex.Value);
             }
 
-            while (this.fakeParagraphs.Count > 0)
+            for (int j = this.fakeParagraphs.Count - 1; j >= 0; j--)
             {
-                Paragraph paragraph = this.fakeParagraphs[this.fakeParagraphs.Count - 1];
-                this.fakeParagraphs.RemoveAt(this.fakeParagraphs.Count - 1);
+                Paragraph paragraph = this.fakeParagraphs[j];
                 if (!this.IsParagraphFake(paragraph))
                 {
+                    this.fakeParagraphs.RemoveAt(j);
                     this.paragraphs.Add(paragraph);
                     this.EnsureParagraphsMeasureIsInvalidated();
                     this.areIndexesDirty = true;
