@@ -253,9 +253,13 @@ namespace Telerik.Windows.Documents.Lists
             }
             else if (!ListStyles.ContainsKey(listStyle.ID))
             {
-                this.OnListStyleEditing(listStyle);
+                this.OnListStylesInUseChanging();
+
+                this.OnListStyleAdding(listStyle);
                 ListStyles[ListIdGenerator.VerifyListStyleID(listStyle.ID)] = listStyle;
-                this.OnListStyleEdited(listStyle);
+                this.OnListStyleAdded(listStyle);
+
+                this.OnListStylesInUseChanged();
             }
         }
 
