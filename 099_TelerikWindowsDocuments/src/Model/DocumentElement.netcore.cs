@@ -478,8 +478,9 @@ namespace Telerik.Windows.Documents.Model
 		{
 			if( this.cachedParent != null )
 			{
-				this.SetNewParent( this.cachedParent );
+				DocumentElement newParent = this.cachedParent;
 				this.cachedParent = null;
+				this.SetNewParent( newParent );
 			}
 		}
 
