@@ -241,6 +241,26 @@ namespace Telerik.Windows.Documents.Model
 
             copy.IsLastParagraphClosed = this.IsLastParagraphClosed;
 
+            foreach (KeyValuePair<string, StyleDefinition> style in this.Styles)
+            {
+                copy.Styles[style.Key] = new StyleDefinition(style.Value);
+            }
+
+            foreach (KeyValuePair<int, ListStyle> listStyle in this.ListStyles)
+            {
+                copy.ListStyles[listStyle.Key] = listStyle.Value;
+            }
+
+            foreach (KeyValuePair<int, DocumentList> list in this.DocumentLists)
+            {
+                copy.DocumentLists[list.Key] = list.Value;
+            }
+
+            foreach (KeyValuePair<string, StyleDefinition> numberingStyle in this.NumberingStyles)
+            {
+                copy.NumberingStyles[numberingStyle.Key] = numberingStyle.Value;
+            }
+
             foreach (DocumentElement documentElement in this.DocumentElementsList)
             {
                 copy.DocumentElementsList.Add(documentElement.CreateDeepCopy());
