@@ -166,7 +166,7 @@ namespace Telerik.Windows.Documents.Model
             if (bytes != null && bytes.Length > 0)
             {
                 Size originalSize = ImageSizeDecodersManager.GetSize(bytes, extension);
-                if (!originalSize.IsEmpty)
+                if (originalSize.Width != 0 && originalSize.Height != 0 && !originalSize.IsEmpty)
                 {
                     double correctedWidth = Math.Min(originalSize.Width, widthSpecified);
                     double correctedHeight = Math.Min(originalSize.Height, heightSpecified);
