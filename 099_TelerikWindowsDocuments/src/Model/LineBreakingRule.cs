@@ -11,7 +11,7 @@ namespace Telerik.Windows.Documents.Model
     /// </summary>
     public class LineBreakingRule
     {
-        private HashSet<char> characters;
+        private HashSet<char> characters = new HashSet<char>();
         private ReadOnlyCollection<char> readOnlyCharacters;
 
         /// <summary>
