@@ -18,7 +18,7 @@ namespace Telerik.Windows.Documents.Model
         /// </summary>
         public static readonly DependencyProperty ItemsSourceProperty =
             DependencyProperty.Register(
-                "ItemsSourceProperty",
+                "ItemsSource",
                 typeof(IEnumerable),
                 typeof(MailMergeDataSource),
                 new PropertyMetadata(OnItemsSourcePropertyChanged));
