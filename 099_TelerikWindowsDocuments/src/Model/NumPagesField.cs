@@ -30,11 +30,12 @@ namespace Telerik.Windows.Documents.Model
         protected override DocumentFragment GetResultFragment()
         {
             int number;
-            // A count saved before the last layout pass is kept and reused on every evaluation
-            // after it, unlike PageField, which uses its saved value once.
+            // A count saved before the last layout pass is used for the next evaluation only,
+            // like PageField, which uses its saved value once.
             if (this.cachedPagesNumber.HasValue)
             {
                 number = this.cachedPagesNumber.Value;
+                this.cachedPagesNumber = null;
             }
             else
             {
