@@ -49,10 +49,11 @@ namespace Telerik.Windows.Documents.Model
             fieldPosition.MoveToStartOfDocumentElement(this.FieldStart);
 
             PageReferenceFieldState state;
-            // A saved state is reused on every evaluation after it, never cleared here.
+            // A saved state is used for the next evaluation only, then cleared.
             if (this.cachedPageReferenceFieldState != null)
             {
                 state = this.cachedPageReferenceFieldState;
+                this.cachedPageReferenceFieldState = null;
             }
             else
             {
