@@ -675,17 +675,17 @@ namespace Telerik.Windows.Documents.Model
             // Null is rejected before the Field property is read.
             Guard.ThrowExceptionIfNull(fieldStart, "fieldStart");
             FieldDisplayMode fieldDisplayMode;
-            // A field showing its result switches to the document-wide display mode, or to
-            // DisplayName when that mode is also Result; a field in any other mode always goes
-            // back to Code. For example, Result with document mode Code gives Code, and Result
-            // with document mode Result gives DisplayName.
-            if (fieldStart.Field.DisplayMode == FieldDisplayMode.Result)
+            // A field showing its codes switches to the document-wide display mode, or to
+            // DisplayName when that mode is also Code; a field in any other mode always goes
+            // to Code. For example, Code with document mode Result gives Result, and Code
+            // with document mode Code gives DisplayName.
+            if (fieldStart.Field.DisplayMode == FieldDisplayMode.Code)
             {
                 // The document-wide mode is read from the field's own document, which need not be
                 // this instance.
                 fieldDisplayMode = fieldStart.Field.Document.FieldsDisplayMode;
 
-                if (fieldDisplayMode == FieldDisplayMode.Result)
+                if (fieldDisplayMode == FieldDisplayMode.Code)
                 {
                     fieldDisplayMode = FieldDisplayMode.DisplayName;
                 }
