@@ -303,9 +303,9 @@ namespace Telerik.Windows.Documents.Model
                 {
                     if (RevisionInfo.ShouldMerge(nextRangePosition.RevisionInfo, revisionInfo))
                     {
-                        // Moves the caret back so that it sits before the next range's start
-                        // marker, with the same effect as the branch above.
-                        this.Document.CaretPosition.MoveToPrevious();
+                        // Moves the caret forward past the next range's start marker, with the
+                        // same effect as the branch above.
+                        this.Document.CaretPosition.MoveToNext();
                         return;
                     }
                 }
