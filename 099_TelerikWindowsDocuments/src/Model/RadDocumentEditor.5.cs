@@ -408,14 +408,16 @@ namespace Telerik.Windows.Documents.Model
         /// </summary>
         public void Cut()
         {
-            // The public overload copies and then deletes unconditionally. A denied clipboard
-            // therefore also skips the delete, because the exception leaves before Delete runs.
+            // The public overload deletes only after a successful copy. A denied clipboard
+            // therefore also skips the delete, so no content is lost.
             if (!this.Document.Selection.IsEmpty)
             {
                 try
                 {
-                    this.Copy();
-                    this.Delete(false);
+                    if (this.Copy(null))
+                    {
+                        this.Delete(false);
+                    }
                 }
                 catch (System.Security.SecurityException)
                 {
