@@ -242,9 +242,9 @@ namespace Telerik.Windows.Documents.Model
                 // paragraph, so paragraphs with different indents keep their difference until they
                 // reach a bound.
                 double leftIndent = this.GetValidParagraphLeftIndent(paragraph, paragraph.LeftIndent + value);
-                // The context has no paragraph list, so it acts on the current selection while
-                // carrying this paragraph's value.
-                ChangeParagraphStylePropertyCommandContext<double> commandContext = new ChangeParagraphStylePropertyCommandContext<double>(this.Document, leftIndent);
+                // Each paragraph gets its own context so that its own clamped value is applied to
+                // it alone.
+                ChangeParagraphStylePropertyCommandContext<double> commandContext = new ChangeParagraphStylePropertyCommandContext<double>(this.Document, leftIndent, Enumerable.Repeat(paragraph, 1));
                 DocumentCommands.ChangeParagraphLeftIndent.Execute(commandContext);
             }
         }
@@ -417,7 +417,7 @@ namespace Telerik.Windows.Documents.Model
             using (new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_ListCommand_Name")))
             {
                 // ToList stops the selection from being enumerated again while level changes run.
-                IEnumerable<Paragraph> paragraphs = CommandHelper.GetSelectedParagraphs(this.Document).ToList();
+                IEnumerable<Paragraph> paragraphs = CommandHelper.GetSelectedParagraphs(this.Document).Where(p => p.IsInList).ToList();
                 this.ExecuteIncrementParagraphsListLevel(value, paragraphs);
             }
         }
