@@ -379,17 +379,23 @@ namespace Telerik.Windows.Documents.Model
                     List<RevisionRangeStart> removeInScopeRangeStarts = rangeStarts
                                         .Where(s => !this.Document.GetContainingAnnotationRanges<RevisionRangeStart>(s).Any())
                                         .ToList();
+                    bool isBlocked = false;
                     foreach (RevisionRangeStart rangeStartToReject in removeInScopeRangeStarts)
                     {
-                        // The first range without permission ends this pass only. Every later pass
-                        // re-reads the markers, so if a marker can never be removed for lack of
-                        // permission, the while loop keeps running.
+                        // The first range without permission ends this pass and the range phase,
+                        // so a marker that can never be removed does not keep the loop running.
                         if (!this.permissionChecker.HasEditingPermissionsForAnnotationRange(rangeStartToReject, true))
                         {
+                            isBlocked = true;
                             break;
                         }
 
                         this.AcceptRangeRevision(rangeStartToReject);
+                    }
+
+                    if (isBlocked)
+                    {
+                        break;
                     }
 
                     rangeStarts = this.Document.GetAnnotationMarkersOfType<RevisionRangeStart>().ToList();
@@ -454,13 +460,20 @@ namespace Telerik.Windows.Documents.Model
                     List<RevisionRangeStart> removeInScopeRangeStarts = rangeStarts
                         .Where(s => !this.Document.GetContainingAnnotationRanges<RevisionRangeStart>(s).Any())
                         .ToList();
+                    bool isBlocked = false;
                     foreach (RevisionRangeStart rangeStartToReject in removeInScopeRangeStarts)
                     {
                         if (!this.permissionChecker.HasEditingPermissionsForAnnotationRange(rangeStartToReject, true))
                         {
+                            isBlocked = true;
                             break;
                         }
                         this.RejectRangeRevision(rangeStartToReject);
+                    }
+
+                    if (isBlocked)
+                    {
+                        break;
                     }
 
                     rangeStarts = this.Document.GetAnnotationMarkersOfType<RevisionRangeStart>().ToList();
@@ -583,20 +596,7 @@ namespace Telerik.Windows.Documents.Model
         {
             if (paragraph.IsDeleted)
             {
-                // The selection spans the whole paragraph, including its closing mark, so the
-                // paragraph itself is deleted and not only its content. If the command cannot run,
-                // the paragraph is kept.
-                SelectionRange sel = new SelectionRange();
-                sel.StartPosition = new DocumentPosition(this.Document);
-                sel.StartPosition.MoveToStartOfDocumentElement(paragraph);
-                sel.EndPosition = new DocumentPosition(sel.StartPosition);
-                sel.EndPosition.MoveToEndOfDocumentElement(paragraph);
-                sel.IsLastParagraphSymbolSelected = true;
-                DeleteParagraphCommandContext context = new DeleteParagraphCommandContext(this.Document, sel);
-                if (DocumentCommands.DeleteParagraph.CanExecute(context))
-                {
-                    DocumentCommands.DeleteParagraph.Execute(context);
-                }
+                this.ExecuteDeleteParagraphCommand(paragraph);
             }
             else if (paragraph.IsInserted)
             {
@@ -681,12 +681,33 @@ namespace Telerik.Windows.Documents.Model
 
         private void RejectParagraphRevision(Paragraph paragraph)
         {
-            // Only a deleted paragraph is restored here. An inserted paragraph goes unchanged
-            // through this method.
+            // A deleted paragraph is restored here. An inserted paragraph is removed.
             if (paragraph.IsDeleted)
             {
                 ClearDocumentElementhRevisionInfoCommandContext<Paragraph> context = new ClearDocumentElementhRevisionInfoCommandContext<Paragraph>(this.Document, paragraph);
                 DocumentCommands.ClearParagraphRevisionInfo.Execute(context);
+            }
+            else if (paragraph.IsInserted)
+            {
+                this.ExecuteDeleteParagraphCommand(paragraph);
+            }
+        }
+
+        private void ExecuteDeleteParagraphCommand(Paragraph paragraph)
+        {
+            // The selection spans the whole paragraph, including its closing mark, so the
+            // paragraph itself is deleted and not only its content. If the command cannot run,
+            // the paragraph is kept.
+            SelectionRange sel = new SelectionRange();
+            sel.StartPosition = new DocumentPosition(this.Document);
+            sel.StartPosition.MoveToStartOfDocumentElement(paragraph);
+            sel.EndPosition = new DocumentPosition(sel.StartPosition);
+            sel.EndPosition.MoveToEndOfDocumentElement(paragraph);
+            sel.IsLastParagraphSymbolSelected = true;
+            DeleteParagraphCommandContext context = new DeleteParagraphCommandContext(this.Document, sel);
+            if (DocumentCommands.DeleteParagraph.CanExecute(context))
+            {
+                DocumentCommands.DeleteParagraph.Execute(context);
             }
         }
 
