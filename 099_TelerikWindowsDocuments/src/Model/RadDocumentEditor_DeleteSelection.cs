@@ -193,17 +193,25 @@ namespace Telerik.Windows.Documents.Model
             using (UndoGroupScope documentHistoryUndoGroupScope = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_DeleteCommand_Name")))
             {
                 DocumentCommands.SaveParagraphStyle.Execute(new SaveParagraphStyleCommandContext(this.Document, true));
+                HashSet<AnnotationRangeStart> rangesToDelete = null;
                 if (this.HasAnnotationRanges(selectionRanges))
                 {
-                    selectionRanges = this.PreprocessAnnotations(selectionRanges);
+                    rangesToDelete = GetAnnotationRangesToDeleteAndSplitBy(selectionRanges);
+                    selectionRanges = this.SplitSelectionRangesDependingOnAnnotationRanges(selectionRanges, rangesToDelete);
                 }
 
-                // The protection check runs after annotations were processed, on the ranges that
-                // will actually be deleted; when it throws, the annotation deletions already done
-                // are inside the open undo group.
+                // The protection check runs after the ranges were split around annotations, on the
+                // ranges that will actually be deleted; annotations are deleted only after it passes.
                 if (this.RespectDocumentProtection && DocumentSelection.ContainsProtectedPermissionRanges(this.Document, selectionRanges))
                 {
                     throw new InvalidOperationException("Selection contains uneditable ranges");
+                }
+
+                if (rangesToDelete != null)
+                {
+                    // Annotation ranges are deleted from last to first in document order, so
+                    // earlier ranges keep their positions.
+                    DeleteAnnotationRanges(rangesToDelete.OrderByDescending(c => HierarchicalIndex.GetHierarchicalIndexByBox(c.FirstLayoutBox)));
                 }
 
                 // Splitting around annotations produces ranges in ascending order, so the
@@ -481,20 +489,6 @@ namespace Telerik.Windows.Documents.Model
                 MergeRevisionRangesCommandContext mergeContext2 = new MergeRevisionRangesCommandContext(this.Document, endPosition);
                 DocumentCommands.MergeRevisionRanges.Execute(mergeContext2);
             }
-        }
-
-        SelectionRangeCollection PreprocessAnnotations(SelectionRangeCollection selectionRanges)
-        {
-            HashSet<AnnotationRangeStart> rangesToDelete = GetAnnotationRangesToDeleteAndSplitBy(selectionRanges);
-
-            selectionRanges = this.SplitSelectionRangesDependingOnAnnotationRanges(selectionRanges, rangesToDelete);
-
-            // Annotation ranges are deleted from last to first in document order, so earlier
-            // ranges keep their positions.
-            IOrderedEnumerable<AnnotationRangeStart> orderedRangesToDelete = rangesToDelete.OrderByDescending(c => HierarchicalIndex.GetHierarchicalIndexByBox(c.FirstLayoutBox));
-            DeleteAnnotationRanges(orderedRangesToDelete);
-
-            return selectionRanges;
         }
 
         bool HasAnnotationRanges(SelectionRangeCollection selectionRanges)
