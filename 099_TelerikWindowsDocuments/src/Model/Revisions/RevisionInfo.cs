@@ -126,12 +126,13 @@ namespace Telerik.Windows.Documents.Model.Revisions
         /// <returns></returns>
         public RevisionInfo CreateDeepCopy()
         {
-            // Tag is not copied; the new instance's constructor sets Author and Date, and the
-            // initializer then overwrites both.
+            // The new instance's constructor sets Author and Date, and the
+            // initializer then overwrites both and copies Tag.
             return new RevisionInfo()
             {
                 Author = this.Author,
-                Date = this.Date
+                Date = this.Date,
+                Tag = this.Tag
             };
         }
 
