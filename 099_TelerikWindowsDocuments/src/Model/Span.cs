@@ -675,8 +675,6 @@ namespace Telerik.Windows.Documents.Model
                 return true;
             }
 
-            ignoreStyle = false;
-
             // A null span never matches, and neither does a Break.
             if (other == null || other.IsBreak)
             {
