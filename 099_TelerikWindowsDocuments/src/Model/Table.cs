@@ -636,7 +636,7 @@ namespace Telerik.Windows.Documents.Model
 
 			TableRow newRow = CreateRowCopy(existingRow, false);
 
-			foreach (TableCell cell in newRow.Cells)
+			foreach (TableCell cell in newRow.Cells.ToList())
 			{
 				if (cell.HasRowSpan)
 				{
@@ -934,7 +934,7 @@ namespace Telerik.Windows.Documents.Model
 							// so the new column takes its left neighbour's formatting.
 							if (insertingToRight)
 							{
-								newCell = CreateCellCopy(cell.PreviousSibling as TableCell, true);
+								newCell = CreateCellCopy((cell.PreviousSibling as TableCell) ?? cell, true);
 							}
 							else
 							{
