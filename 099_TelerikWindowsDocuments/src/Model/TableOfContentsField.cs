@@ -1007,6 +1007,7 @@ namespace Telerik.Windows.Documents.Model
 
             // An invalid \o or \l range is recorded in Error, and an empty list is returned;
             // GetResultFragment then shows the error text.
+            this.Error = null;
             try
             {
                 paragraphs = this.GetAllParagraphEntries(this.EvaluationContext.Document);
