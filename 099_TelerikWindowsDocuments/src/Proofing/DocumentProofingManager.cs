@@ -117,12 +117,13 @@ namespace Telerik.Windows.Documents.Proofing
         }
 
         /// <summary>
-        /// This splits the span into runs of text outside hyperlink and mark ranges. It moves the
-        /// fromPosition passed in, so the caller's position ends past the scanned inlines.
+        /// This splits the span into runs of text outside hyperlink and mark ranges. It moves a
+        /// copy of fromPosition, so the caller's position is left where it was.
         /// </summary>
         private IEnumerable<System.Tuple<DocumentPosition, DocumentPosition>> SplitRangeToUpdate(
             DocumentPosition fromPosition, DocumentPosition toPosition)
         {
+            fromPosition = new DocumentPosition(fromPosition);
             DocumentPosition firstRangePosition = null; // start of the first uninterrupted range
             DocumentPosition currentRangePosition = new DocumentPosition(fromPosition);
             bool updateIgnoredWordInformationNeeded = true;
