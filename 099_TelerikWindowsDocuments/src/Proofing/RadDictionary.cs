@@ -56,9 +56,9 @@ namespace Telerik.Windows.Documents.Proofing
         {
             get
             {
+                this.EnsureDictionaryLoaded();
                 // This enumerates the keys of metaphoneByWord, not WordsList, so each word appears
-                // once even if it was loaded twice. It does not call EnsureDictionaryLoaded, so it
-                // is empty until something else triggers loading.
+                // once even if it was loaded twice.
                 return this.metaphoneByWord.Keys;
             }
         }
