@@ -39,7 +39,7 @@ namespace Telerik.Windows.Documents.RichTextBoxCommands
             {
                 //Keeping the reference to the passed value is dangerous. The passed in value may be a "Local Value" of a Xaml item from the UI.
                 //This can cause the application to break. DO NOT keep the reference to such values!
-                fontFamily = parameter as FontFamily;
+                fontFamily = new FontFamily(((FontFamily)parameter).BaseUri, ((FontFamily)parameter).Source);
             }
             else if (parameter is string)
             {
