@@ -391,7 +391,7 @@ namespace Telerik.Windows.Documents.Selection
             }
 
             this.ReleaseMouseCapture();
-            if( this.presenter != null && source == SourceType.Touch )
+            if( this.presenter != null && this.presenter.Owner != null && source == SourceType.Touch )
             {
                 this.presenter.Owner.ShowSelectionMarkers();
             }
