@@ -61,9 +61,9 @@ namespace Telerik.Windows.Documents
         public override void MoveToPrevious()
         {
             LayoutBox boxToMove = this.GetPreviousCellLayoutBox();
-            // Uses the next valid position even when moving backward, so the previous cell's box
-            // is kept when it is itself valid.
-            this.UpdateChildPosition(DocumentPosition.GetNextValidPosition(boxToMove));
+            // Uses the previous valid position, so the previous cell's box is kept when it is
+            // itself valid.
+            this.UpdateChildPosition(DocumentPosition.GetPreviousValidPosition(boxToMove));
         }
 
         private LayoutBox GetNextCellLayoutBox()
