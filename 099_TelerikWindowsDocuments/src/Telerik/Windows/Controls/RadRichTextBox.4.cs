@@ -615,10 +615,10 @@ namespace Telerik.Windows.Controls
                     }
 
                     // Printing needs paged layout whatever mode the user was in. Read-only is
-                    // turned off while printing and restored afterwards.
+                    // turned on while printing and restored afterwards.
                     this.Document.LayoutMode = DocumentLayoutMode.Paged;
                     this.ActiveEditorPresenter = printPresenter;
-                    this.IsReadOnly = false;
+                    this.IsReadOnly = true;
                 };
 
                 printPresenter.PrintingCompleted += delegate(object o, PrintCompletedEventArgs e)
