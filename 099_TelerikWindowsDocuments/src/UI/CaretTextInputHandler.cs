@@ -376,6 +376,11 @@ namespace Telerik.Windows.Documents.UI
                 // pattern is tried before the e-mail pattern.
                 if (System.Text.RegularExpressions.Regex.IsMatch(text, this.pagePresenter.Owner.HyperlinkPattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase))
                 {
+                    if (text.StartsWith(WorldWideWebPrefix, StringComparison.OrdinalIgnoreCase))
+                    {
+                        text = HttpProtocolPrefix + text;
+                    }
+
                     this.InsertHyperlink(document, startPosition, endPosition, text);
                 }
                 else if (System.Text.RegularExpressions.Regex.IsMatch(text, this.pagePresenter.Owner.EmailPattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase))
