@@ -982,12 +982,12 @@ namespace Telerik.Windows.Documents.UI
         }
 
         /// <summary>
-        /// Called with a null section box only when the container was not added, because the
-        /// margins below need a section box.
+        /// Returns early when there is no section box, because the margins below need a section
+        /// box.
         /// </summary>
         void UpdateHeaderFooterUI(SectionLayoutBox sectionBox)
         {
-            if (!this.isHeaderFooterContainerAddedToUI)
+            if (!this.isHeaderFooterContainerAddedToUI || sectionBox == null)
             {
                 return;
             }
