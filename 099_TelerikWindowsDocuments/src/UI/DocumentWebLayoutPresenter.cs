@@ -927,7 +927,7 @@ namespace Telerik.Windows.Documents.UI
             // document units and the transform scales them to pixels.
             ScaleTransform transform = new ScaleTransform();
             transform.ScaleX = this.ScaleFactor.Width;
-            transform.ScaleY = this.ScaleFactor.Width;
+            transform.ScaleY = this.ScaleFactor.Height;
             this.editorCanvas.RenderTransform = transform;
 
             // The viewport is in unscaled document units: the visible pixel size divided by the
