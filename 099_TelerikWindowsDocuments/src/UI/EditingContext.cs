@@ -133,9 +133,9 @@ namespace Telerik.Windows.Documents.UI
         {
             if (this.Type.HasFlag(EditingContextTypes.HeaderFooter))
             {
-                // An existing HeaderFooter flag is kept while the other flags are dropped, so
-                // listeners do not see it turn off and back on.
-                this.Type = EditingContextTypes.HeaderFooter;
+                // An existing HeaderFooter flag is kept with the base Text flag while the other
+                // flags are dropped, so listeners do not see it turn off and back on.
+                this.Type = EditingContextTypes.Text | EditingContextTypes.HeaderFooter;
             }
             else
             {
