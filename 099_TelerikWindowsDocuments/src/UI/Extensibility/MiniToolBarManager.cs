@@ -77,6 +77,7 @@ namespace Telerik.Windows.Documents.UI.Extensibility
                 if (ctrlOrShiftPressed)
                 {
                     this.showOnKeyUp = true;
+                    this.currentMousePosition = position;
                     return;
                 }
 
@@ -136,8 +137,8 @@ namespace Telerik.Windows.Documents.UI.Extensibility
         {
             if (this.showOnKeyUp)
             {
-                // The show uses the last position seen by RegisterMouseMove; if the mouse never
-                // moved, it is the default point.
+                // The show uses the last position seen by RegisterMouseLeftButtonUp or
+                // RegisterMouseMove.
                 this.ShowSemitransparentSelectionMiniToolBar(this.currentMousePosition);
                 this.showOnKeyUp = false;
             }
