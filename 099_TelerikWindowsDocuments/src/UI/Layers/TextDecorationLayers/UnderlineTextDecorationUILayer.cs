@@ -72,9 +72,10 @@ namespace Telerik.Windows.Documents.UI.Layers.TextDecorationLayers
                     currentIsRtl = spanBox.IsRtl;
                 }
 
-                // Only Subscript counts here. Superscript boxes are treated like normal text for
+                // Both Subscript and Superscript boxes are kept apart from normal text for
                 // grouping.
-                var isSuperSubScriptLayoutBox = spanBox.AssociatedSpan.BaselineAlignment == Telerik.Windows.Documents.Model.BaselineAlignment.Subscript;
+                var isSuperSubScriptLayoutBox = spanBox.AssociatedSpan.BaselineAlignment == Telerik.Windows.Documents.Model.BaselineAlignment.Subscript ||
+                    spanBox.AssociatedSpan.BaselineAlignment == Telerik.Windows.Documents.Model.BaselineAlignment.Superscript;
                 if (currentIsSuperSubScriptLayoutBox == null)
                 {
                     currentIsSuperSubScriptLayoutBox = isSuperSubScriptLayoutBox;
