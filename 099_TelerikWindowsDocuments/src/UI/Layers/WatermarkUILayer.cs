@@ -43,8 +43,7 @@ namespace Telerik.Windows.Documents.UI.Layers
         protected override IEnumerable<IUIProvider> EnumerateVisibleProviders()
         {
             // Watermarks are produced only in paged layout mode; other modes yield no providers.
-            // The null check on the context comes after the context is already dereferenced.
-            if (this.CurrentUpdateContext.Presenter.Owner.Document.LayoutMode == DocumentLayoutMode.Paged && this.CurrentUpdateContext != null)
+            if (this.CurrentUpdateContext != null && this.CurrentUpdateContext.Presenter.Owner.Document.LayoutMode == DocumentLayoutMode.Paged)
             {
                 IUIProvider provider = this.GetAssociatedUIProvider(this.CurrentUpdateContext.CurrentSectionBox.GetSectionSlicesHeadBox());
                 yield return provider;
