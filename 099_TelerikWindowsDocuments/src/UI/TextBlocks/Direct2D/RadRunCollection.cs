@@ -16,6 +16,7 @@ namespace Telerik.Windows.Documents.UI.TextBlocks.Direct2D
         /// </summary>
         public void AddRange(IEnumerable<RadRun> inlines)
         {
+            int startIndex = this.Items.Count;
             foreach (RadRun item in inlines)
             {
                 // Items are added through the inner list so that a single Add notification is
@@ -24,11 +25,11 @@ namespace Telerik.Windows.Documents.UI.TextBlocks.Direct2D
             }
 
             // The sequence is enumerated a second time here, so it must give the same items on
-            // each pass. Index 0 is reported even though the items are appended at the end.
+            // each pass. The index reported is where the first appended item was placed.
             this.OnCollectionChanged(new System.Collections.Specialized.NotifyCollectionChangedEventArgs(
                 System.Collections.Specialized.NotifyCollectionChangedAction.Add,
                 inlines.ToList(),
-                0));
+                startIndex));
         }
     }
 }
