@@ -324,10 +324,10 @@ namespace Telerik.Windows.Documents.UI.TextBlocks.Direct2D
                         }
                     }
 
-                    // Every right-to-left run is made to end with a left-to-right mark, and the
-                    // check keeps a second pass from adding another; this indexes the last
-                    // character, so a run with empty text throws here.
-                    if (run.FlowDirection == FlowDirection.RightToLeft && run.Text[run.Text.Length - 1] != ZERO_WIDTH_LTR_MARK_CHAR)
+                    // Every non-empty right-to-left run is made to end with a left-to-right mark,
+                    // and the check keeps a second pass from adding another; a run with empty text
+                    // is left as is.
+                    if (run.FlowDirection == FlowDirection.RightToLeft && run.Text.Length > 0 && run.Text[run.Text.Length - 1] != ZERO_WIDTH_LTR_MARK_CHAR)
                     {
                         run.Text += ZERO_WIDTH_LTR_MARK_CHAR;
                     }
