@@ -281,6 +281,11 @@ namespace Telerik.Windows.Documents.UI.UIProviders
                     endColumnIndex = 0;
                 }
             }
+            else if (thumb.IsLeftBorder)
+            {
+                rightBorder = thumbCellBoundingRect.Left + thumbCellBoundingRect.Width - thumbCell.Padding.Horizontal;
+                endColumnIndex = 0;
+            }
             else
             {
                 rightBorder = double.MaxValue;
