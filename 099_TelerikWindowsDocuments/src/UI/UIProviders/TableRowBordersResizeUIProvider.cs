@@ -227,11 +227,9 @@ namespace Telerik.Windows.Documents.UI.UIProviders
             ResizeThumb thumb = ( ResizeThumb )sender;
 
             thumb.AccumulatedDelta += e.VerticalChange;
-            // The view offset is added on every delta, so scrolling during a drag is folded into
-            // the accumulated movement.
-            thumb.AccumulatedDelta += this.CurrentUpdateContext.ViewOffset.Y;
-
-            double newTop = thumb.StartDragValue + thumb.AccumulatedDelta;
+            // The view offset is added once per delta on top of the accumulated movement, so it
+            // is not folded into the accumulated value.
+            double newTop = thumb.StartDragValue + thumb.AccumulatedDelta + this.CurrentUpdateContext.ViewOffset.Y;
             // Clamp first, then convert back by the view offset: e.g. start 100, delta -90, min
             // top 50 gives max(70, 10) = 70 before subtracting the offset.
             newTop = Math.Max( thumb.MinCanvasTop + RowMinHeight, newTop );
@@ -243,7 +241,7 @@ namespace Telerik.Windows.Documents.UI.UIProviders
 
             // The guide line stops where the row would reach RowMinHeight, measured from the
             // original thumb position.
-            this.MarkLine.Y1 = this.MarkLine.Y2 = Math.Max( this.marklineTopOffset - thumb.CellBox.AssociatedTableCell.Row.FirstLayoutBox.ControlBoundingRectangle.Height + RowMinHeight, newTop - this.CurrentUpdateContext.ViewOffset.Y );
+            this.MarkLine.Y1 = this.MarkLine.Y2 = Math.Max( this.marklineTopOffset - thumb.CellBox.AssociatedTableCell.Row.FirstLayoutBox.ControlBoundingRectangle.Height + RowMinHeight, newTop );
         }
 
         private void RowResizeThumb_DragCompleted( object sender, DragCompletedEventArgs e )
@@ -253,7 +251,6 @@ namespace Telerik.Windows.Documents.UI.UIProviders
 
             // Positive delta means the thumb moved up, which shrinks the row.
             double delta = thumb.StartDragValue - thumb.ResizeThumbDrag;
-            delta += this.CurrentUpdateContext.ViewOffset.Y;
 
             TableRow row = thumb.CellBox.AssociatedTableCell.Row;
             double cellSpacing = row.Table.CellSpacing;
