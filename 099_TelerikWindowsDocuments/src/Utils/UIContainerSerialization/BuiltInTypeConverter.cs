@@ -45,9 +45,9 @@ namespace Telerik.Windows.Documents.Utils.UIContainerSerialization
                 if (sourceType == SIZE_TYPE)
                 {
                     var size = (System.Windows.Size)value;
-                    // Width and height are formatted in the given culture, so the separator inside
-                    // each number depends on it.
-                    return string.Format(culture, "{0},{1}", size.Width, size.Height);
+                    // Width and height are formatted in the invariant culture, so the separator
+                    // inside each number does not clash with the comma between them.
+                    return string.Format(CultureInfo.InvariantCulture, "{0},{1}", size.Width, size.Height);
                 }
                 else if (sourceType == DATETIME_TYPE)
                 {
