@@ -49,9 +49,9 @@ namespace Telerik.Windows.Documents.Utils
                 throw new NotSupportedException();
             }
 
-            // The value is written without converting it to UTC first, so a local time is written
-            // with the 'Z' suffix unchanged.
-            return date.Value.ToString(UniversalDateTimeConverter.DATETIME_FORMAT, invariantCultureInfo);
+            // A local time is converted to UTC before it is written with the 'Z' suffix.
+            DateTime dateValue = date.Value.Kind == DateTimeKind.Local ? date.Value.ToUniversalTime() : date.Value;
+            return dateValue.ToString(UniversalDateTimeConverter.DATETIME_FORMAT, invariantCultureInfo);
         }
     }
 }
