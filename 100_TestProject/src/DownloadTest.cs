@@ -181,6 +181,8 @@ namespace TestProject
             // running when the test starts.
             var process = Process.GetProcesses().Single(p => p.ProcessName.ToLower() == pName);
 
+            process.Kill();
+            process.WaitForExit();
             process.Close();
         }
     }
