@@ -39,6 +39,12 @@ namespace TestProject229
         static string downloadtext = "empty";
 
         /// <summary>
+        /// Held by a handler for its whole run, so the test thread waits for a running handler to
+        /// finish before it reads downloadtext.
+        /// </summary>
+        private static readonly object downloadLock = new object();
+
+        /// <summary>
         /// Sends two Down keys and then Return to whatever window has focus. The pauses add up to
         /// 2.5 s.
         /// </summary>
@@ -128,7 +134,10 @@ namespace TestProject229
 
                 Pages.SampleTextFilesAnd.DownloadLink.Click(false);
                 Thread.Sleep(5000);
-                Log.WriteLine(downloadtext);
+                lock (downloadLock)
+                {
+                    Log.WriteLine(downloadtext);
+                }
                 // Dismisses any dialog that is still open after the wait.
                 Manager.Current.Desktop.KeyBoard.KeyPress(System.Windows.Forms.Keys.Escape);
                 Manager.DialogMonitor.RemoveDialog(DownloadDialog);
@@ -139,30 +148,36 @@ namespace TestProject229
        
         void HandelerIE(IDialog dialog)
         {
-            // The keystrokes go to the desktop, so the dialog has to be active and focused to
-            // receive them.
-            dialog.Window.SetActive();
-            dialog.Window.SetFocus();
-            Manager.Current.Log.WriteLine(dialog.Window.Caption.ToString());
-            MoveMouse();
-            CopyToClipboard();
+            lock (downloadLock)
+            {
+                // The keystrokes go to the desktop, so the dialog has to be active and focused to
+                // receive them.
+                dialog.Window.SetActive();
+                dialog.Window.SetFocus();
+                Manager.Current.Log.WriteLine(dialog.Window.Caption.ToString());
+                MoveMouse();
+                CopyToClipboard();
 
-            Manager.Current.Desktop.KeyBoard.KeyPress(System.Windows.Forms.Keys.Escape);
-            // Marks the dialog as handled so the monitor doesn't process it again.
-            dialog.HandleCount = 1;
-            dialog.CurrentState = DialogCurrentState.Handled;
-            dialog.Window.Close();
+                Manager.Current.Desktop.KeyBoard.KeyPress(System.Windows.Forms.Keys.Escape);
+                // Marks the dialog as handled so the monitor doesn't process it again.
+                dialog.HandleCount = 1;
+                dialog.CurrentState = DialogCurrentState.Handled;
+                dialog.Window.Close();
+            }
         }
 
         void HandelerChrome(IDialog dialoge)
         {
-            dialoge.Window.SetActive();
-            dialoge.Window.SetFocus();
-            Manager.Current.Log.WriteLine(dialoge.Window.Caption.ToString());
-            CopyToClipboard();
-            dialoge.HandleCount = 1;
-            dialoge.CurrentState = DialogCurrentState.Handled;
-            dialoge.Window.Close();
+            lock (downloadLock)
+            {
+                dialoge.Window.SetActive();
+                dialoge.Window.SetFocus();
+                Manager.Current.Log.WriteLine(dialoge.Window.Caption.ToString());
+                CopyToClipboard();
+                dialoge.HandleCount = 1;
+                dialoge.CurrentState = DialogCurrentState.Handled;
+                dialoge.Window.Close();
+            }
         }
     }
 }
