@@ -65,6 +65,7 @@ namespace TreeViewUITest
         #region Generated Tests
 
         
+        [Test]
         public void SampleWebAiiTest()
         {
             Manager.LaunchNewBrowser(); 
