@@ -53,6 +53,12 @@ namespace MySampleTests
 		{
 		}
 
+		[TestInitialize()]
+		public void MyTestInitialize()
+		{
+			Initialize(false, new TestContextWriteLine(this.TestContext.WriteLine));
+		}
+
 		[TestCleanup()]
 		public void MyTestCleanup()
 		{
