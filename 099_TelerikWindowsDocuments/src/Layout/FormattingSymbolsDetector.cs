@@ -70,7 +70,7 @@ namespace Telerik.Windows.Documents.Layout
                    text == "\u2002" ||
                    text == "\u2003" ||
                    text == "\u2005" ||
-                   text == "\u200B\u200B";
+                   text == "\u200B";
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace Telerik.Windows.Documents.Layout
                    text.EndsWith("\u2003", StringComparison.Ordinal) ||
                    text.EndsWith("\u2002", StringComparison.Ordinal) ||
                    text.EndsWith("\u2005", StringComparison.Ordinal) ||
-                   text.EndsWith("\u200B\u200B", StringComparison.Ordinal);
+                   text.EndsWith("\u200B", StringComparison.Ordinal);
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace Telerik.Windows.Documents.Layout
                    text == "\u2002" ||
                    text == "\u2005" ||
                    text == "\u3000" ||
-                   text == "\u200B\u200B";
+                   text == "\u200B";
         }
     }
 }
