@@ -284,9 +284,8 @@ namespace Telerik.WebAii.Design.Translators.Html.HtmlChart
             RadHtmlChart htmlChart = this.ControlElement.As<RadHtmlChart>();
             isVisible = htmlChart.Visible;
 
-            // Unlike the other quick tasks, this returns the visibility flag, so a hidden chart
-            // returns false from Initialize.
-            return isVisible;
+            // Reports success for both states; the captured visibility decides the expectation.
+            return true;
         }
 
         /// <summary>
