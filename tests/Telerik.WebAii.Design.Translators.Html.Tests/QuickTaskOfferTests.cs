@@ -8,6 +8,7 @@ using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Design.Translators.Html.Button;
 using Telerik.WebAii.Design.Translators.Html.Rotator;
 using Telerik.WebAii.Design.Translators.Html.ToolTip;
+using Telerik.WebAii.Design.Translators.Html.XmlHttpPanel;
 using Xunit;
 
 namespace Telerik.WebAii.Design.Translators.Html.Tests
@@ -24,12 +25,14 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             "<table id='tip' class='rtWrapper'><tr><td>Help</td></tr></table>" +
             "<div id='RadRotator1' class='RadRotator RadRotator_Default'><ul><li>one</li><li>two</li><li>three</li></ul></div>" +
             "<a id='RadButton1' class='RadButton RadButton_Default rbToggleButton' href='#'><span class='rbText'>Save</span></a>" +
+            "<div id='RadXmlHttpPanel1' class='RadXmlHttpPanel'></div>" +
             "<script>" +
             "var tip = { get_showCallout: function () { return true; } };" +
             // the framework's page script has its own Telerik object: the tooltip's namespace joins it
             "window.Telerik = window.Telerik || {}; Telerik.Web = { UI: { RadToolTip: { getCurrent: function () { return tip; } } } };" +
             "var clients = { RadRotator1: { get_initialItemIndex: function () { return 2; }, get_currentItemIndex: function () { return 0; } }," +
-            " RadButton1: { get_checked: function () { return true; } } };" +
+            " RadButton1: { get_checked: function () { return true; } }," +
+            " RadXmlHttpPanel1: { get_visible: function () { return false; } } };" +
             "function $find(id) { return clients[id]; }" +
             "</script>" +
             "</body></html>";
@@ -49,6 +52,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         [InlineData("tip", typeof(ToolTipShowCalloutQuickTask), "callout is shown.")]
         [InlineData("RadRotator1", typeof(InitialItemIndexQuickTask), "initial item index is '2'.")]
         [InlineData("RadButton1", typeof(ButtonCheckedQuickTask), "RadButton is checked.")]
+        [InlineData("RadXmlHttpPanel1", typeof(XmlHttpPanelVisibleQuickTask), "control is not visible.")]
         public void The_translator_offers_the_quick_task_and_its_step_passes_on_the_page(string id, Type taskType, string message)
         {
             Element element = _chromium.Browser.Find.ById(id);
