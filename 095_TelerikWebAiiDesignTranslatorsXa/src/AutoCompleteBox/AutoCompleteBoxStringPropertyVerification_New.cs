@@ -115,7 +115,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.AutoCompleteBox
 
         protected override void InitializeDefaultSentenceLoadParameters()
         {
-            DefaultSentenceLoadParameters["PropertyDescription"] = "Text";
+            DefaultSentenceLoadParameters["PropertyDescription"] = "text";
         }
 
         protected override object GetValueByProperty(string name)
