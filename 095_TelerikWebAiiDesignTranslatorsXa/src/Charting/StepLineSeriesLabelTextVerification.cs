@@ -16,7 +16,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
     using Telerik.WebAii.Controls.Xaml.Charting.Series;
 
     /// <summary>
-    /// CodedUITest control property verification descriptor for the LabelText property of the ChartSeriesItemLabel object.
+    /// CodedUITest control property verification descriptor for the LabelText property of the ChartSeriesStepLine object.
     /// </summary>
     [Serializable]
     [DataContract(Name = "RadChartStepLineSeriesLabelTextVerification")]
@@ -53,9 +53,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// <param name="name">The name of the property.</param>
         protected override object GetValueByProperty(String name)
         {
-            // Verification reads LabelText through ChartSeriesItemLabel, while extraction below
-            // reads it from ChartSeriesStepLine, so both views must yield the same text.
-            ChartSeriesItemLabel control = ControlElement.CastAs<ChartSeriesItemLabel>();
+            // Verification reads LabelText through ChartSeriesStepLine, as extraction below does.
+            ChartSeriesStepLine control = ControlElement.CastAs<ChartSeriesStepLine>();
 
             // Only "LabelText" is accepted, and it matches the key ExtractData stores.
             switch (name)
