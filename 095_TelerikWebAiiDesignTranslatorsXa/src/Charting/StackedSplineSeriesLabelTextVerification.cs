@@ -13,8 +13,8 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 {
 	/// <summary>
-	/// The label text is recorded from the stacked spline series but read back through the
-	/// item-label type.
+	/// The label text is recorded from the stacked spline series and read back through the
+	/// same series type.
 	/// </summary>
 	[Serializable]
 	[DataContract(Name = "RadChartStackedSplineSeriesLabelTextVerification")]
@@ -38,9 +38,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
 		// Extracts the Stacked spline series label text
 		protected override object GetValueByProperty(string name)
 		{
-			// The element is cast to ChartSeriesItemLabel, not to ChartSeriesStackedSpline as in
-			// ExtractData.
-			ChartSeriesItemLabel seriesElement = ControlElement.CastAs<ChartSeriesItemLabel>();
+			// The element is cast to ChartSeriesStackedSpline, as in ExtractData.
+			ChartSeriesStackedSpline seriesElement = ControlElement.CastAs<ChartSeriesStackedSpline>();
 		
 			switch (name)
 			{
