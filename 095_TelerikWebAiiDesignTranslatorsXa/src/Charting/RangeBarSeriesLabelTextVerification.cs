@@ -35,9 +35,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         protected override object GetValueByProperty(string name)
         {
-            // This reads the element as ChartSeriesItemLabel. ExtractData below reads it as
-            // ChartSeriesRangeBar.
-            ChartSeriesItemLabel rangeBarSeriesItemLabel = this.ControlElement.CastAs<ChartSeriesItemLabel>();
+            // This reads the element as ChartSeriesRangeBar, the same as ExtractData below.
+            ChartSeriesRangeBar rangeBarSeriesItemLabel = this.ControlElement.As<ChartSeriesRangeBar>();
             switch (name)
             {
                 case "LabelText":
