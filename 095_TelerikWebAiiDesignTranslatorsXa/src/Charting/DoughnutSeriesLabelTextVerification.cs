@@ -49,9 +49,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// <returns></returns>
         protected override object GetValueByProperty(string name)
         {
-            // As in the bar label check, the verify-time read casts to the label type rather than
-            // to the doughnut series.
-            var selectedChart = this.ControlElement.CastAs<ChartSeriesItemLabel>();
+            // The verify-time read casts to the doughnut series, the type ExtractData below reads.
+            var selectedChart = this.ControlElement.CastAs<ChartSeriesDoughnut>();
             switch (name)
             {
 
