@@ -308,12 +308,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         #region ***Methods***
 
         /// <summary>
-        /// Here the element is cast to ChartSeriesItemLabel, not to ChartSeriesSpline as in
-        /// ExtractData. The element must therefore support both views for the two paths to agree.
+        /// Here the element is cast to ChartSeriesSpline, as in ExtractData.
         /// </summary>
         protected override object GetValueByProperty(String name)
         {
-            ChartSeriesItemLabel contextEl = ControlElement.CastAs<ChartSeriesItemLabel>();
+            ChartSeriesSpline contextEl = ControlElement.CastAs<ChartSeriesSpline>();
 
             switch (name)
             {
@@ -362,11 +361,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         #region ***Methods***
 
         /// <summary>
-        /// Reads through ChartSeriesItemLabel. Only "LabelText" is handled.
+        /// Reads through ChartSeriesStackedArea100. Only "LabelText" is handled.
         /// </summary>
         protected override object GetValueByProperty(String name)
         {
-            ChartSeriesItemLabel contextEl = ControlElement.CastAs<ChartSeriesItemLabel>();
+            ChartSeriesStackedArea100 contextEl = ControlElement.CastAs<ChartSeriesStackedArea100>();
 
             switch (name)
             {
@@ -414,11 +413,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         #region ***Methods***
 
         /// <summary>
-        /// Reads through ChartSeriesItemLabel. Only "LabelText" is handled.
+        /// Reads through ChartSeriesStackedArea. Only "LabelText" is handled.
         /// </summary>
         protected override object GetValueByProperty(String name)
         {
-            ChartSeriesItemLabel contextEl = ControlElement.CastAs<ChartSeriesItemLabel>();
+            ChartSeriesStackedArea contextEl = ControlElement.CastAs<ChartSeriesStackedArea>();
 
             switch (name)
             {
@@ -467,11 +466,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         #region ***Methods***
 
         /// <summary>
-        /// Reads through ChartSeriesItemLabel. Only "LabelText" is handled.
+        /// Reads through ChartSeriesStackedBar100. Only "LabelText" is handled.
         /// </summary>
         protected override object GetValueByProperty(String name)
         {
-            ChartSeriesItemLabel contextEl = ControlElement.CastAs<ChartSeriesItemLabel>();
+            ChartSeriesStackedBar100 contextEl = ControlElement.CastAs<ChartSeriesStackedBar100>();
 
             switch (name)
             {
