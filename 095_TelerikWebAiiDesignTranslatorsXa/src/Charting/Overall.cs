@@ -142,13 +142,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         }
         
         /// <summary>
-        /// At verification time the label is read through a ChartSeriesItemLabel view of the
-        /// element, not through the series type used in ExtractData. Both sides must produce the
-        /// same text for a recorded step to pass.
+        /// At verification time the label is read through the same series type used in
+        /// ExtractData.
         /// </summary>
         protected override object GetValueByProperty(string name)
         {
-            ChartSeriesItemLabel series = this.ControlElement.CastAs<ChartSeriesItemLabel>();		
+            ChartSeriesHorizontalBar series = this.ControlElement.CastAs<ChartSeriesHorizontalStackedBar>();		
 		
 			switch (name)
             {
@@ -328,11 +327,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         }
         
         /// <summary>
-        /// Reads the label through ChartSeriesItemLabel; only "LabelText" is accepted.
+        /// Reads the label through the series type, as ExtractData does; only "LabelText" is
+        /// accepted.
         /// </summary>
         protected override object GetValueByProperty(string name)
         {
-            ChartSeriesItemLabel series = this.ControlElement.CastAs<ChartSeriesItemLabel>();		
+            ChartSeriesHorizontalBar series = this.ControlElement.CastAs<ChartSeriesHorizontalStackedBar100>();		
 		
 			switch (name)
             {
@@ -499,7 +499,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         
         protected override object GetValueByProperty(string name)
         {
-            ChartSeriesItemLabel series = this.ControlElement.CastAs<ChartSeriesItemLabel>();		
+            ChartSeriesHorizontalRangeBar series = this.ControlElement.CastAs<ChartSeriesHorizontalRangeBar>();		
 		
 			switch (name)
             {
@@ -626,12 +626,12 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         }
         
         /// <summary>
-        /// Verification reads the label through ChartSeriesItemLabel and throws for any name other
-        /// than "LabelText".
+        /// Verification reads the label through ChartSeriesHorizontalBar, as ExtractData does, and
+        /// throws for any name other than "LabelText".
         /// </summary>
         protected override object GetValueByProperty(string name)
         {
-            ChartSeriesItemLabel series = this.ControlElement.CastAs<ChartSeriesItemLabel>();		
+            ChartSeriesHorizontalBar series = this.ControlElement.CastAs<ChartSeriesHorizontalBar>();		
 		
 			switch (name)
             {
