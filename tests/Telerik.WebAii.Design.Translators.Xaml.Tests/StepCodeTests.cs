@@ -9,6 +9,7 @@ using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Calendar;
 using Telerik.WebAii.Design.Translators.Xaml.CoverFlow;
+using Telerik.WebAii.Design.Translators.Xaml.GridView;
 using Xunit;
 using static Tests.Shared.StepCode;
 
@@ -43,6 +44,17 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
 
             Assert.Contains("// CalendarButtonSelectionAction: select '15' action.", code);
             Assert.Contains("DayView.ButtonClick(\"15\", 2);", code);
+        }
+
+        [Fact]
+        public void A_column_reorder_step_drags_to_the_recorded_thumb_as_its_replay_does()
+        {
+            var reorder = new RadGridViewDragToReorderAction(new FrameworkElement(), 2) { ThumbName = HeaderCellThumbName.RightThumb };
+            AddElement(reorder, "PriceHeader", typeof(IGridViewHeaderCell));
+
+            string code = Code(reorder);
+
+            Assert.Contains("PriceHeader.DragToHeaderGripper(2, Telerik.WebAii.Controls.Xaml.HeaderCellThumbName.RightThumb);", code);
         }
 
         [Fact]
