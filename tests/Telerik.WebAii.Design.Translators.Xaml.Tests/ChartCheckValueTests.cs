@@ -85,6 +85,28 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
         }
 
         [Fact]
+        public void A_range_bar_color_step_checks_the_range_bar_color_member()
+        {
+            var step = Step(new RangeBarSeriesColorQuickTask(), "#FF336699", "Ranges", typeof(ChartSeriesRangeBar));
+
+            string code = Code(step);
+
+            Assert.Contains("Pages.Sales.Ranges.RangeBarSeriesColorValue, \"#FF336699\"", code);
+        }
+
+        [Fact]
+        public void The_stacked_spline_area_100_point_check_offers_tasks_that_make_its_own_steps()
+        {
+            var offering = new StackedSplineArea100SeriesStartEndPointPropertyVerification();
+
+            foreach (RadControlPropertyQuickTask task in offering.GetQuickTasks())
+            {
+                task.Initialize("stackedsplinearea100", new FrameworkElement(), 12D);
+                Assert.IsType<StackedSplineArea100SeriesStartEndPointPropertyVerification>(task.GetTask());
+            }
+        }
+
+        [Fact]
         public void A_count_check_records_and_compares_the_count_as_text()
         {
             // the count quick task records the count as a double, the verification reads it as an int
