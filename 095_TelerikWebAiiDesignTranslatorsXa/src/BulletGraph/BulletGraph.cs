@@ -99,10 +99,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.BulletGraph
 
             switch (name)
             {
-                // This key carries its own "Horizontal" prefix, while the label text check uses a
-                // plain "LabelText". The key is matched exactly, so the vertical check cannot
-                // accept this name.
-                case "HorizontalLabelColorValue":
+                // The key is the wrapper's member name, as the quick task passes it.
+                case "LabelColorValue":
                     return radcontrol.LabelColorValue;
 
                 default:
@@ -233,7 +231,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.BulletGraph
                 // This key shares the element with the label colour check but reads
                 // TickColorValue. Swapping the keys between the two checks would compare the wrong
                 // colour.
-                case "HorizontalTickColorValue":
+                case "TickColorValue":
                     return radcontrol.TickColorValue;
 
                 default:
