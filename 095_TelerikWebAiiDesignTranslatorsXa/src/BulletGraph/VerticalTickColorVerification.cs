@@ -49,7 +49,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.BulletGraph
             {
                 // Only this exact name is accepted. The quick task that builds this descriptor has
                 // to pass the same string.
-                case "VerticalTickColorValue":
+                case "TickColorValue":
                     return control.TickColorValue;
             }
 
