@@ -392,7 +392,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.GridView
         {
             return new GroupPanelIntegerPropertyVerification(
                 this.ControlElement, this.Value,
-                "GroupPanelItem.Count", PropertyDescription);
+                "Items.Count", PropertyDescription);
         }
         #endregion
 
