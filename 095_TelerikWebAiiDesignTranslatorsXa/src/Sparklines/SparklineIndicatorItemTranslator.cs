@@ -11,8 +11,7 @@ using Telerik.WebAii.Design.Translators.Xaml.Common;
 namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
 {
 	/// <summary>
-	/// The "indicatoritem" tag is scoped to area and linear sparklines, given here as control types
-	/// rather than translator types.
+	/// The "indicatoritem" tag is scoped to area and linear sparklines by their translators.
 	/// </summary>
 	public class SparklineIndicatorItemTranslator : RadControlActionTranslatorBase, IVerificationProvider
 	{
@@ -41,7 +40,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
 		{
 			get
 			{
-				return new Type[] { typeof(RadAreaSparkline), typeof(RadLinearSparkline) };
+				return new Type[] { typeof(AreaSparklineTranslator), typeof(LinearSparklineTranslator) };
 			}
 		}
 
