@@ -42,7 +42,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Sparklines
         {
             get
             {
-                return new Type[] { typeof(RadScatterSparkline) };
+                return new Type[] { typeof(ScatterSparklineTranslator) };
             }
         }
 
