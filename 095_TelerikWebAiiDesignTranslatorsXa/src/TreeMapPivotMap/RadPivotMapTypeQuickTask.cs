@@ -31,8 +31,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeMapPivotMap
 
         public override AutomationDescriptor GetTask()
         {
-            // The third argument is a display name, not a property key.
-            return new RadPivotMapTypeVerification(ControlElement, Value, "PivotMap Type");
+            // The third argument is the key by which the verification reads the property.
+            return new RadPivotMapTypeVerification(ControlElement, Value, "RadTreeMapAndPivotMapTypes");
         }
 
         public override bool Initialize(TAD.ITargetElement currentElement)
