@@ -58,6 +58,21 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
         }
 
         [Fact]
+        public void A_shift_selection_step_selects_with_the_shift_key()
+        {
+            // a Shift+click step as a saved test loads it (the step's class is internal to the translators)
+            Type type = typeof(Telerik.WebAii.Design.Translators.Xaml.ListBox.ListBoxItemTranslator).Assembly
+                .GetType("Telerik.WebAii.Design.Translators.Xaml.ListBox.ShiftSelectItem+ShiftListBoxSelectAction");
+            var select = (AutomationDescriptor)Activator.CreateInstance(type);
+            type.GetProperty("SelectionText").SetValue(select, "Pear");
+            AddElement(select, "Fruits", typeof(IRadListBox));
+
+            string code = Code(select);
+
+            Assert.Contains("Fruits.SelectItem(\"Pear\", Telerik.WebAii.Controls.Xaml.ListBoxSelectionModifierKey.Shift);", code);
+        }
+
+        [Fact]
         public void A_property_verification_asserts_or_waits_through_its_comparer()
         {
             var count = new CoverFlowIntegerPropertyVerification(new FrameworkElement(), 5, "Items.Count", "item count");
