@@ -13,6 +13,7 @@ using Telerik.WebAii.Design.Translators.Xaml.BulletGraph;
 using Telerik.WebAii.Design.Translators.Xaml.Charting;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Design.Translators.Xaml.Sparklines;
+using Telerik.WebAii.Design.Translators.Xaml.TreeMapPivotMap;
 using Xunit;
 using static Tests.Shared.StepCode;
 
@@ -45,6 +46,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
             yield return new object[] { new PieSeriesTypeQuickTask(), "pie", "Revenue", typeof(ChartSeriesPie), "ChartType" };
             yield return new object[] { new LinearSparklineTypeQuickTask(), "radlinearsparkline", "Trend", typeof(RadLinearSparkline), "SparklineType" };
             yield return new object[] { new VerticalBulletGraphTypeQuickTask(), "radverticalbulletgraph", "Target", typeof(RadVerticalBulletGraph), "BulletGraphType" };
+            yield return new object[] { new RadTreeMapTypeQuickTask(), "Squarified", "Map", typeof(RadTreeMap), "RadTreeMapAndPivotMapTypes" };
+            yield return new object[] { new RadPivotMapTypeQuickTask(), "SliceDice", "Pivot", typeof(RadPivotMap), "RadTreeMapAndPivotMapTypes" };
         }
 
         [Theory]
