@@ -76,14 +76,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedTextBox
         }
 
         /// <summary>
-        /// The switch uses the descriptor's PropertyName. Any name outside the three cases throws,
-        /// and the message shows the name that was passed in.
+        /// Any name outside the three cases throws.
         /// </summary>
         protected override Object GetValueByProperty(string name)
         {
             IRadMaskedTextBox radMaskedTextBox = ControlElement.CastAs<IRadMaskedTextBox>();
 
-            switch (PropertyName)
+            switch (name)
             {
                 case "IsEmpty":
                     return radMaskedTextBox.IsEmpty;
