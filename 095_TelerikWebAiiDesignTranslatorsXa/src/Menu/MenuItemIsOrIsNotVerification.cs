@@ -86,14 +86,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Menu
         #region Methods
 
         /// <summary>
-        /// This switch uses PropertyName and not the name argument; name only appears in the
-        /// exception message. IsPopupOpen has no case here, so it throws.
+        /// IsPopupOpen has no case here, so it throws.
         /// </summary>
         protected override object GetValueByProperty(string name)
         {
             IRadMenuItem control = this.ControlElement.CastAs<IRadMenuItem>();
 
-            switch (this.PropertyName)
+            switch (name)
             {
                 case "IsSubmenuOpen":
                     return control.IsSubmenuOpen;
