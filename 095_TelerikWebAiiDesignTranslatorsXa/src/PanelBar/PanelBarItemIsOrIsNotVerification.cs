@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.PanelBar
             // The element is re-cast on every read, so the value reflects the live control at
             // verification time.
             IRadPanelBarItem control = ControlElement.CastAs<IRadPanelBarItem>();
-            switch (PropertyName)
+            switch (name)
             {
                 case "IsExpanded":
                     return control.IsExpanded;
