@@ -91,7 +91,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
         {
             // The element is re-cast on every read, so the value reflects the live tab item.
             IRadTabItem control = ControlElement.CastAs<IRadTabItem>();
-            switch (PropertyName)
+            switch (name)
             {
                 case "IsSelected":
                     return control.IsSelected;
