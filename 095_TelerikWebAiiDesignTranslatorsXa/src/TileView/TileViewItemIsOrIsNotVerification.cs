@@ -60,9 +60,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
         protected override Object GetValueByProperty(string name)
         {
             IRadTileViewItem item = ControlElement.CastAs<IRadTileViewItem>();
-            // The switch is on PropertyName, not the name argument. The exception message still
-            // reports the argument.
-            switch (PropertyName)
+            switch (name)
             {
                 case "IsRestored":
                     return item.IsRestored;
