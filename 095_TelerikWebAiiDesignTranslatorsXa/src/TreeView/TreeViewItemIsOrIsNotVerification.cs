@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeView
         protected override object GetValueByProperty(string name)
         {
             IRadTreeViewItem item = ControlElement.CastAs<IRadTreeViewItem>();
-            switch (PropertyName)
+            switch (name)
             {
                 case "IsExpanded":
                     return item.IsExpanded;
