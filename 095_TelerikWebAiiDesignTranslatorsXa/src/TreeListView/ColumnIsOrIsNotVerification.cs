@@ -63,7 +63,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeListView
         protected override object GetValueByProperty(string name)
         {
             var c = ControlElement.CastAs<RadColumn>();
-            switch (PropertyName)
+            switch (name)
             {
                 case "IsSortable": return c.IsSortable;
                 case "IsResizable": return c.IsResizable;
