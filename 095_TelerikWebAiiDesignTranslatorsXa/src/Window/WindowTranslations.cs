@@ -217,7 +217,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Window
         {
             // Any property other than the five state flags throws InvalidOperationException.
             IRadWindow control = ControlElement.CastAs<IRadWindow>();
-            switch (this.PropertyName)
+            switch (name)
             {
                 case "IsOpen":
                     return control.IsOpen;
