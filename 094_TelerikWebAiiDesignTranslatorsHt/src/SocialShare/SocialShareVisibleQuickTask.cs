@@ -37,9 +37,8 @@ namespace Telerik.WebAii.Design.Translators.Html.SocialShare
             // use.
             this.isVisible = control.Visible;
           
-            // Returns the visibility itself, so Initialize reports false when the control is
-            // hidden.
-            return this.isVisible;
+            // Reports success for both states; the captured visibility decides the expectation.
+            return true;
         }
 
         public override AutomationDescriptor GetTask()
