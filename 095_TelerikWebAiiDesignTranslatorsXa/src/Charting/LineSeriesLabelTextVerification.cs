@@ -40,9 +40,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Charting
         /// </summary>
         protected override object GetValueByProperty(string name)
         {
-            // This reads the element as ChartSeriesItemLabel. ExtractData below reads it as
-            // ChartSeriesLine.
-            ChartSeriesItemLabel lineSeriesItemLabel = this.ControlElement.CastAs<ChartSeriesItemLabel>();
+            // This reads the element as ChartSeriesLine, the same as ExtractData below.
+            ChartSeriesLine lineSeriesItemLabel = this.ControlElement.As<ChartSeriesLine>();
             switch (name)
             {
                 case "LabelText":
