@@ -70,9 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
         protected override object GetValueByProperty(string name)
         {
             RadCoverFlowItem item = ControlElement.CastAs<RadCoverFlowItem>();
-            // The switch reads PropertyName, not the name argument; the argument only appears in
-            // the exception message.
-            switch (this.PropertyName)
+            switch (name)
             {
                 case "IsSelected":
                     return item.IsSelected;
