@@ -266,9 +266,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Buttons
         {
             IRadSplitButton radSplitButton = ControlElement.CastAs<IRadSplitButton>();
 
-            // Switches on PropertyName, not the name argument; name only appears in the exception
-            // text.
-            switch (PropertyName)
+            switch (name)
             {
                 case "DropDownPopupElement.IsOpen":
                     // Throws if the split button has no drop-down popup element, since IsOpen is
