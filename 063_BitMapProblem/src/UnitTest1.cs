@@ -22,6 +22,12 @@ namespace BitMapProblem
             set { testContextInstance = value; }
         }
 
+        [TestInitialize()]
+        public void MyTestInitialize()
+        {
+            Initialize(false, new ArtOfTest.WebAii.TestTemplates.TestContextWriteLine(this.TestContext.WriteLine));
+        }
+
         [TestMethod]
         public void TestMethod1()
         {
