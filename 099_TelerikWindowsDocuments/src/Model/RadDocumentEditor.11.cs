@@ -358,10 +358,6 @@ namespace Telerik.Windows.Documents.Model
 
             private void UpdateEntryInfos(TableOfContentsField tocField, List<Paragraph> paragraphs)
             {
-                // Old entries are cleared first so a refresh never keeps entries for paragraphs
-                // that are gone.
-                tocField.ClearEntryInfos();
-
                 double tabStopPosition = GetTabStopPosition(this.documentEditor.Document.CaretPosition);
 
                 var paragraphBookmarkNames = this.EnsureParagraphsHaveBookmarksForTableOfContents(paragraphs);
