@@ -752,13 +752,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Docking
             DefaultSentenceLoadParameters["IsOrIsNot"] = "IsSelected" ;
         }
 
-        /// <summary>
-        /// The switch uses the PropertyName property, not the name argument; name appears only in
-        /// the exception message.
-        /// </summary>
         protected override object GetValueByProperty(string name)
         {
-            switch ( PropertyName )
+            switch ( name )
             {
                 case "IsSelected":
                     return Pane.IsSelected;
