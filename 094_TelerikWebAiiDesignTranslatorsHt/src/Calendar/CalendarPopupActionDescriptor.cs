@@ -26,18 +26,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
         public CalendarPopupActionDescriptor(Element currentPicker, PickerActionType pickerActionType)
             : base("RadPicker", currentPicker)
         {
-            // The target type is fixed here from the action: OpenFastNavigation maps to
-            // RadMonthYearPicker, all others to RadPicker. Setting ActionType later updates
-            // this mapping.
+            // The target type is fixed here from the action (see TargetControlType). Setting
+            // ActionType later updates this mapping.
             this.pickerActionType = pickerActionType;
-            if (this.pickerActionType == PickerActionType.OpenFastNavigation)
-            {
-                this.TargetsCustomControlTypes.Add(this.ControlName, typeof(RadMonthYearPicker));                
-            }
-            else
-            {
-                this.TargetsCustomControlTypes.Add(this.ControlName, typeof(RadPicker));
-            }
+            this.TargetsCustomControlTypes.Add(this.ControlName, TargetControlType(this.pickerActionType));
         }
 
         /// <summary>
@@ -45,6 +37,15 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
         /// </summary>
         public CalendarPopupActionDescriptor()
         {
+        }
+
+        /// <summary>
+        /// The control type a step of the given action targets: OpenFastNavigation maps to
+        /// RadMonthYearPicker, all others to RadPicker.
+        /// </summary>
+        private static Type TargetControlType(PickerActionType actionType)
+        {
+            return actionType == PickerActionType.OpenFastNavigation ? typeof(RadMonthYearPicker) : typeof(RadPicker);
         }
 
         /// <summary>
@@ -65,7 +66,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                 pickerActionType = value;
                 if (this.TargetsCustomControlTypes != null && this.ControlName != null && this.TargetsCustomControlTypes.ContainsKey(this.ControlName))
                 {
-                    this.TargetsCustomControlTypes[this.ControlName] = value == PickerActionType.OpenFastNavigation ? typeof(RadMonthYearPicker) : typeof(RadPicker);
+                    this.TargetsCustomControlTypes[this.ControlName] = TargetControlType(value);
                 }
                 OnPropertyChanged("ActionType");
             }//set
