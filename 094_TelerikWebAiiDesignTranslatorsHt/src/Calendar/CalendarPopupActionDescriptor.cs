@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             set
             {
                 pickerActionType = value;
-                if (this.TargetsCustomControlTypes != null && this.ControlName != null && this.TargetsCustomControlTypes.ContainsKey(this.ControlName))
+                if (this.TargetsCustomControlTypes.ContainsKey(this.ControlName))
                 {
                     this.TargetsCustomControlTypes[this.ControlName] = TargetControlType(value);
                 }
