@@ -128,13 +128,14 @@ namespace Telerik.WebAii.Controls.Html
             int shapeCount = 0;
             for (int i = 0; i < tempParentElement.BaseElement.Children.Count; i++)
             {
+                string childMarkup = tempParentElement.BaseElement.Children[i].ParsedElement.ToString();
                 // No break, so if two siblings have identical markup the last match wins; if
                 // none match, the index stays 0 and shape 0 is read.
-                if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString() == this.BaseElement.ParsedElement.ToString())
+                if (childMarkup == this.BaseElement.ParsedElement.ToString())
                 {
                     shapeIndex = shapeCount;
                 }
-                if (tempParentElement.BaseElement.Children[i].ParsedElement.ToString().Contains("transform"))
+                if (childMarkup.Contains("transform"))
                 {
                     shapeCount++;
                 }
