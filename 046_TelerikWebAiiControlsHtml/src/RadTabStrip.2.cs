@@ -257,8 +257,8 @@ namespace Telerik.WebAii.Controls.Html
                 string id;
                 if (IsMultiPageEnabled(out id))
                 {
-                    // The bool is lowered to "true" or "false" and passed as a script boolean.
-                    string script = string.Format("$find('{0}').set_visible({1})", id, value.ToString().ToLower(CultureInfo.InvariantCulture));
+                    // The bool is passed as a script boolean, true or false.
+                    string script = string.Format("$find('{0}').set_visible({1})", id, value ? "true" : "false");
                     this.OwnerBrowser.Actions.InvokeScript(script);
                 }
             }
