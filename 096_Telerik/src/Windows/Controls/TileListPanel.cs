@@ -280,15 +280,12 @@ namespace Telerik.Windows.Controls
                 case NotifyCollectionChangedAction.Replace:
                 case NotifyCollectionChangedAction.Move:
                     {
-                        if (args.ItemUICount > 0)
+                        // realizedItems is not kept in child order, so the containers being
+                        // dropped are removed from it by reference. Add and Reset are ignored
+                        // here.
+                        for (int i = 0; i < args.ItemUICount; i++)
                         {
-                            // realizedItems is not kept in child order, so the containers being
-                            // dropped are removed from it by reference. Add and Reset are ignored
-                            // here.
-                            for (int i = 0; i < args.ItemUICount; i++)
-                            {
-                                this.realizedItems.Remove(this.Children[args.Position.Index + i] as Tile);
-                            }
+                            this.realizedItems.Remove(this.Children[args.Position.Index + i] as Tile);
                         }
 
                         this.RemoveInternalChildRange(args.Position.Index, args.ItemUICount);
