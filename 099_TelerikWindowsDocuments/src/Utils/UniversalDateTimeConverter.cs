@@ -49,9 +49,17 @@ namespace Telerik.Windows.Documents.Utils
                 throw new NotSupportedException();
             }
 
-            // A local time is converted to UTC before it is written with the 'Z' suffix.
-            DateTime dateValue = date.Value.Kind == DateTimeKind.Local ? date.Value.ToUniversalTime() : date.Value;
-            return dateValue.ToString(UniversalDateTimeConverter.DATETIME_FORMAT, invariantCultureInfo);
+            return UniversalDateTimeConverter.FormatDate(date.Value, invariantCultureInfo);
+        }
+
+        /// <summary>
+        /// Writes the date in DATETIME_FORMAT with the given provider. A local time is converted
+        /// to UTC before it is written with the 'Z' suffix.
+        /// </summary>
+        internal static string FormatDate(DateTime date, IFormatProvider provider)
+        {
+            DateTime dateValue = date.Kind == DateTimeKind.Local ? date.ToUniversalTime() : date;
+            return dateValue.ToString(UniversalDateTimeConverter.DATETIME_FORMAT, provider);
         }
     }
 }

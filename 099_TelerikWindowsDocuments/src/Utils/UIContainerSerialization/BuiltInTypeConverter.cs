@@ -51,8 +51,7 @@ namespace Telerik.Windows.Documents.Utils.UIContainerSerialization
                 }
                 else if (sourceType == DATETIME_TYPE)
                 {
-                    var date = (DateTime)value;
-                    return (date.Kind == DateTimeKind.Local ? date.ToUniversalTime() : date).ToString(UniversalDateTimeConverter.DATETIME_FORMAT, culture);
+                    return UniversalDateTimeConverter.FormatDate((DateTime)value, culture);
                 }
                 return string.Format(culture, "{0}", value);
             }
