@@ -267,27 +267,21 @@ namespace Telerik.Windows.Documents.UI.UIProviders
             }
             double rightBorder;
 
-            // The thumb may not move right past the end of the neighbouring column. With no
-            // neighbour there is no right limit.
-            if (endColumnIndex + 1 < thumbCell.Row.Table.Grid.Columns.Count)
+            if (thumb.IsLeftBorder)
             {
-                rightBorder = Math.Min(thumbCellBoundingRect.Left + thumbCellBoundingRect.Width + thumbCell.Row.Table.Grid.Columns[endColumnIndex + 1].Width, this.CalculateMaxCanvasLeft(thumbCell));
-
-                if (thumb.IsLeftBorder)
-                {
-                    // A left-border thumb can move right only up to the cell's content edge. It
-                    // resizes column 0 itself.
-                    rightBorder = thumbCellBoundingRect.Left + thumbCellBoundingRect.Width - thumbCell.Padding.Horizontal;
-                    endColumnIndex = 0;
-                }
-            }
-            else if (thumb.IsLeftBorder)
-            {
+                // A left-border thumb can move right only up to the cell's content edge. It
+                // resizes column 0 itself.
                 rightBorder = thumbCellBoundingRect.Left + thumbCellBoundingRect.Width - thumbCell.Padding.Horizontal;
                 endColumnIndex = 0;
             }
+            else if (endColumnIndex + 1 < thumbCell.Row.Table.Grid.Columns.Count)
+            {
+                // The thumb may not move right past the end of the neighbouring column.
+                rightBorder = Math.Min(thumbCellBoundingRect.Left + thumbCellBoundingRect.Width + thumbCell.Row.Table.Grid.Columns[endColumnIndex + 1].Width, this.CalculateMaxCanvasLeft(thumbCell));
+            }
             else
             {
+                // With no neighbour there is no right limit.
                 rightBorder = double.MaxValue;
             }
 
