@@ -370,36 +370,7 @@ namespace Telerik.Windows.Documents.Model
         {
             using (UndoGroupScope undo = new UndoGroupScope(this.Document, this.GetDisplayText("Documents_Commands_AcceptAllRevisionsCommand_Name")))
             {
-                // Only outermost ranges, those not contained in another revision range, are
-                // processed in each pass. Handling an outer range may change or remove the inner
-                // ones, so the markers are read again after each pass until none are left.
-                List<RevisionRangeStart> rangeStarts = this.Document.GetAnnotationMarkersOfType<RevisionRangeStart>().ToList();
-                while (rangeStarts.Count > 0)
-                {
-                    List<RevisionRangeStart> removeInScopeRangeStarts = rangeStarts
-                                        .Where(s => !this.Document.GetContainingAnnotationRanges<RevisionRangeStart>(s).Any())
-                                        .ToList();
-                    bool isBlocked = false;
-                    foreach (RevisionRangeStart rangeStartToReject in removeInScopeRangeStarts)
-                    {
-                        // The first range without permission ends this pass and the range phase,
-                        // so a marker that can never be removed does not keep the loop running.
-                        if (!this.permissionChecker.HasEditingPermissionsForAnnotationRange(rangeStartToReject, true))
-                        {
-                            isBlocked = true;
-                            break;
-                        }
-
-                        this.AcceptRangeRevision(rangeStartToReject);
-                    }
-
-                    if (isBlocked)
-                    {
-                        break;
-                    }
-
-                    rangeStarts = this.Document.GetAnnotationMarkersOfType<RevisionRangeStart>().ToList();
-                }
+                this.ProcessOutermostRevisionRanges(this.AcceptRangeRevision);
 
                 // Rows are listed up front because accepting a revision can delete rows during the
                 // walk. The root check skips rows that are no longer attached to this document.
@@ -454,30 +425,7 @@ namespace Telerik.Windows.Documents.Model
             {
                 // Works like accepting everything but in reverse: delete ranges are restored and
                 // insert ranges are removed, in the same outermost-first passes.
-                List<RevisionRangeStart> rangeStarts = this.Document.GetAnnotationMarkersOfType<RevisionRangeStart>().ToList();
-                while (rangeStarts.Count > 0)
-                {
-                    List<RevisionRangeStart> removeInScopeRangeStarts = rangeStarts
-                        .Where(s => !this.Document.GetContainingAnnotationRanges<RevisionRangeStart>(s).Any())
-                        .ToList();
-                    bool isBlocked = false;
-                    foreach (RevisionRangeStart rangeStartToReject in removeInScopeRangeStarts)
-                    {
-                        if (!this.permissionChecker.HasEditingPermissionsForAnnotationRange(rangeStartToReject, true))
-                        {
-                            isBlocked = true;
-                            break;
-                        }
-                        this.RejectRangeRevision(rangeStartToReject);
-                    }
-
-                    if (isBlocked)
-                    {
-                        break;
-                    }
-
-                    rangeStarts = this.Document.GetAnnotationMarkersOfType<RevisionRangeStart>().ToList();
-                }
+                this.ProcessOutermostRevisionRanges(this.RejectRangeRevision);
 
                 foreach (TableRow row in this.Document.EnumerateChildrenOfType<TableRow>().Where((row) => row.HasRevisions).ToList())
                 {
@@ -517,6 +465,35 @@ namespace Telerik.Windows.Documents.Model
                         this.RejectFormattingRevision(revision);
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// Only outermost ranges, those not contained in another revision range, are processed in
+        /// each pass. Handling an outer range may change or remove the inner ones, so the markers
+        /// are read again after each pass until none are left.
+        /// </summary>
+        private void ProcessOutermostRevisionRanges(Action<RevisionRangeStart> processRange)
+        {
+            List<RevisionRangeStart> rangeStarts = this.Document.GetAnnotationMarkersOfType<RevisionRangeStart>().ToList();
+            while (rangeStarts.Count > 0)
+            {
+                List<RevisionRangeStart> removeInScopeRangeStarts = rangeStarts
+                    .Where(s => !this.Document.GetContainingAnnotationRanges<RevisionRangeStart>(s).Any())
+                    .ToList();
+                foreach (RevisionRangeStart rangeStart in removeInScopeRangeStarts)
+                {
+                    // The first range without permission ends this pass and the range phase,
+                    // so a marker that can never be removed does not keep the loop running.
+                    if (!this.permissionChecker.HasEditingPermissionsForAnnotationRange(rangeStart, true))
+                    {
+                        return;
+                    }
+
+                    processRange(rangeStart);
+                }
+
+                rangeStarts = this.Document.GetAnnotationMarkersOfType<RevisionRangeStart>().ToList();
             }
         }
 
