@@ -394,7 +394,7 @@ namespace Telerik.Windows.Controls.ChartView
             // NaN or infinity comes from a zero starting span, for example when both touches share
             // this coordinate. A result is also rejected if it would zoom in when the pinch already
             // began at MaxZoom, or zoom out when it began at MinZoom.
-            bool resultIsInvalid = double.IsNaN(rescaleFactor) || double.IsInfinity(rescaleFactor) || (rescaleFactor > 1 && context.initialZoom >= context.maxZoom) ||
+            bool resultIsInvalid = !LinearAxisModel.IsValidDouble(rescaleFactor) || (rescaleFactor > 1 && context.initialZoom >= context.maxZoom) ||
                (rescaleFactor < 1 && context.initialZoom <= context.minZoom);
             if (resultIsInvalid)
             {
