@@ -404,29 +404,14 @@ namespace Telerik.Windows.Controls.ChartView
         }
 
         /// <summary>
-        /// Both this method and its inner generators stop after MaxDistance + 2 passes. The outer
-        /// loop only repeats the inner slots, which the caller skips, so the order is left, right,
-        /// then widening vertical steps from -2 * step.
+        /// The slots of the generator for the series orientation, which stops after MaxDistance + 2
+        /// passes, so the order is left, right, then widening vertical steps from -2 * step.
         /// </summary>
         private static IEnumerable<RadRect> GetDefaultSeriesSmartSlots(RadRect pointMark, RadRect label, bool isSeriesVertical)
         {
-            for (var multplier = -2; multplier < MaxDistance; multplier++)
-            {
-                if (isSeriesVertical)
-                {
-                    foreach (var slot in GetSlotsForDefaultVerticalSeries(pointMark, label))
-                    {
-                        yield return slot;
-                    }
-                }
-                else
-                {
-                    foreach (var slot in GetSlotsForDefaultHorizontalSeries(pointMark, label))
-                    {
-                        yield return slot;
-                    }
-                }
-            }
+            return isSeriesVertical ?
+                    GetSlotsForDefaultVerticalSeries(pointMark, label) :
+                    GetSlotsForDefaultHorizontalSeries(pointMark, label);
         }
 
         private static IEnumerable<RadRect> GetSlotsForDefaultVerticalSeries(RadRect pointMark, RadRect label)
