@@ -182,11 +182,10 @@ namespace Telerik.Windows.Controls.GridView.SearchPanel
 
         private void HandleFilteringWhenComboboxColumnExists(SearchValueInfo valueInfo)
         {
-            object convertedValue = null;
             bool itemFromAnyComboColumnApplies = false;
             foreach (GridViewComboBoxColumn column in this.ComboboxColumns)
             {
-                convertedValue = null;
+                object convertedValue = null;
                 if (column.IsLightweightModeEnabled)
                 {
                     var currentRow = column.DataControl.CurrentItem;
@@ -203,7 +202,7 @@ namespace Telerik.Windows.Controls.GridView.SearchPanel
             }
 
             // Falls back to a plain text descriptor only when no lookup column produced a value.
-            if (convertedValue == null && !itemFromAnyComboColumnApplies)
+            if (!itemFromAnyComboColumnApplies)
             {
                 this.CreateAndAddRegularSearchFilterDescriptor(valueInfo);
             }
