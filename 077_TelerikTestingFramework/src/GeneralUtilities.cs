@@ -363,28 +363,7 @@ namespace Telerik.TestingFramework {
 		}
 
 		public static TimeSpan TimeUnitsToTimeSpan(double units, TimeUnit timeUnit) {
-			switch(timeUnit) {
-				case TimeUnit.Days:
-					return TimeSpan.FromDays(units);
-				case TimeUnit.Hours:
-					return TimeSpan.FromHours(units);
-				case TimeUnit.Minutes:
-					return TimeSpan.FromMinutes(units);
-				case TimeUnit.Seconds:
-					return TimeSpan.FromSeconds(units);
-				case TimeUnit.Milliseconds:
-					return TimeSpan.FromMilliseconds(units);
-				case TimeUnit.Microseconds:
-					return TimeSpan.FromTicks((long)(units * 10d));
-				case TimeUnit.NtFileTimeTicks:
-					return TimeSpan.FromTicks((long)units);
-				case TimeUnit.Nanoseconds:
-					return TimeSpan.FromTicks((long)(units / 100d));
-				case TimeUnit.Picoseconds:
-					return TimeSpan.FromTicks((long)(units / 1e+05));
-				default:
-					throw new NotSupportedException("The provided unit {0} is either too cultural-subjective or not otherwise supported or implemented.".FormatWith(timeUnit));
-			}
+			return TimeUnitUtilities.TimeUnitsToTimeSpan(units, timeUnit);
 		}
 
 		static readonly MutexRights s_essentialMutexRights = 
