@@ -52,39 +52,39 @@ namespace Telerik.Windows.Documents.Model.Fields
 			List<string> includedStyleNames = styleNameFromNumberIfPossible.Split(new char[] { ',' }).ToList<string>();
 			Paragraph paragraph = beforeParagraph;
 			Paragraph stylizedParagraph = null;
-			foreach (Paragraph paragraph1 in document.EnumerateChildrenOfType<Paragraph>())
+			foreach (Paragraph currentParagraph in document.EnumerateChildrenOfType<Paragraph>())
 			{
 				// Stops at beforeParagraph only after a match is found; with no match before it,
 				// the scan continues and may return a later paragraph.
-				if (object.ReferenceEquals(paragraph, paragraph1) && stylizedParagraph != null)
+				if (object.ReferenceEquals(paragraph, currentParagraph) && stylizedParagraph != null)
 				{
 					break;
 				}
-				if (!includedStyleNames.Contains(paragraph1.StyleName))
+				if (!includedStyleNames.Contains(currentParagraph.StyleName))
 				{
 					continue;
 				}
-				stylizedParagraph = paragraph1;
+				stylizedParagraph = currentParagraph;
 			}
 			return stylizedParagraph;
 		}
 
 		internal static string GetStyleNameFromNumberIfPossible(string styleName, bool allBefore = false)
 		{
-			int num;
+			int headingLevel;
 			// Only 1 to 9 map to heading styles; any other text is returned unchanged as a style
 			// name. With allBefore, 3 gives "Heading1,Heading2,Heading3".
-			if (!int.TryParse(styleName, out num) || num > 9 || num < 1)
+			if (!int.TryParse(styleName, out headingLevel) || headingLevel > 9 || headingLevel < 1)
 			{
 				return styleName;
 			}
 			StringBuilder sb = new StringBuilder(string.Empty);
 			if (allBefore)
 			{
-				for (int i = 1; i <= num; i++)
+				for (int i = 1; i <= headingLevel; i++)
 				{
 					sb.Append("Heading").Append(i.ToString());
-					if (i < num)
+					if (i < headingLevel)
 					{
 						sb.Append(",");
 					}
@@ -92,14 +92,14 @@ namespace Telerik.Windows.Documents.Model.Fields
 			}
 			else
 			{
-				sb.Append("Heading").Append(num.ToString());
+				sb.Append("Heading").Append(headingLevel.ToString());
 			}
 			return sb.ToString();
 		}
 
 		internal static string GetNumberResultWithFormatting(int num, string formatting)
 		{
-			string lower;
+			string result;
 			// Both the field-switch spellings and the NumberingFormat names are accepted; unknown
 			// or null formatting falls back to decimal.
 			string str = formatting;
@@ -110,121 +110,121 @@ namespace Telerik.Windows.Documents.Model.Fields
 					case "ARABIC":
 					case "Arabic":
 					{
-						lower = num.ToString();
-						return lower;
+						result = num.ToString();
+						return result;
 					}
 					case "ALPHABETIC":
 					case "AlphabeticUpper":
 					{
-						lower = TelerikUtils.IntegerToLetterString(num).ToUpper();
-						return lower;
+						result = TelerikUtils.IntegerToLetterString(num).ToUpper();
+						return result;
 					}
 					case "alphabetic":
 					case "AlphabeticLower":
 					{
-						lower = TelerikUtils.IntegerToLetterString(num);
-						return lower;
+						result = TelerikUtils.IntegerToLetterString(num);
+						return result;
 					}
 					case "ArabicDash":
 					{
 						// ArabicDash: 5 gives "- 5 -". Hex: 255 gives "FF".
-						lower = string.Format("- {0} -", num);
-						return lower;
+						result = string.Format("- {0} -", num);
+						return result;
 					}
 					case "Hex":
 					{
-						lower = string.Format("{0:X}", num);
-						return lower;
+						result = string.Format("{0:X}", num);
+						return result;
 					}
 					case "roman":
 					case "RomanLower":
 					{
-						lower = MathUtilities.IntegerToRomanString(num);
-						return lower;
+						result = MathUtilities.IntegerToRomanString(num);
+						return result;
 					}
 					case "Roman":
 					case "RomanUpper":
 					{
-						lower = MathUtilities.IntegerToRomanString(num).ToUpper();
-						return lower;
+						result = MathUtilities.IntegerToRomanString(num).ToUpper();
+						return result;
 					}
 				}
 			}
-			lower = num.ToString();
-			return lower;
+			result = num.ToString();
+			return result;
 		}
 
 		internal static string ConvertNumberingFormatToGeneralSwitchArgument(NumberingFormat formatting)
 		{
-			string str;
+			string switchArgument;
 			NumberingFormat numberingFormat = formatting;
 			switch (numberingFormat)
 			{
 				case NumberingFormat.AlphabeticUpper:
 				{
-					str = "ALPHABETIC";
+					switchArgument = "ALPHABETIC";
 					break;
 				}
 				case NumberingFormat.AlphabeticLower:
 				{
-					str = "alphabetic";
+					switchArgument = "alphabetic";
 					break;
 				}
 				case NumberingFormat.ArabicDash:
 				{
 					// ArabicDash and Hex keep their enum names, which
 					// GetNumberResultWithFormatting also accepts.
-					str = NumberingFormat.ArabicDash.ToString();
+					switchArgument = NumberingFormat.ArabicDash.ToString();
 					break;
 				}
 				case NumberingFormat.Hex:
 				{
-					str = NumberingFormat.Hex.ToString();
+					switchArgument = NumberingFormat.Hex.ToString();
 					break;
 				}
 				case NumberingFormat.RomanLower:
 				{
-					str = "roman";
+					switchArgument = "roman";
 					break;
 				}
 				case NumberingFormat.RomanUpper:
 				{
-					str = "Roman";
+					switchArgument = "Roman";
 					break;
 				}
 				default:
 				{
-					str = "ARABIC";
+					switchArgument = "ARABIC";
 					break;
 				}
 			}
-			return str;
+			return switchArgument;
 		}
 
 		internal static string ConvertSeparatorTypeToString(CaptionSeparatorType separatorType)
 		{
-			string str;
+			string separator;
 			CaptionSeparatorType captionSeparatorType = separatorType;
 			switch (captionSeparatorType)
 			{
 				case CaptionSeparatorType.Period:
 				{
-					str = ".";
+					separator = ".";
 					break;
 				}
 				case CaptionSeparatorType.Colon:
 				{
-					str = ":";
+					separator = ":";
 					break;
 				}
 				default:
 				{
 					// Every separator other than Period and Colon becomes a hyphen.
-					str = "-";
+					separator = "-";
 					break;
 				}
 			}
-			return str;
+			return separator;
 		}
 
 		/// <summary>
