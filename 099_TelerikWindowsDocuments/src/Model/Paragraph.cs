@@ -1118,16 +1118,16 @@ namespace Telerik.Windows.Documents.Model
             add
             {
                 EventHandler handler = this.tabStopsChanged;
-                EventHandler handler2;
+                EventHandler expectedHandler;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler value2 = (EventHandler)Delegate.Combine(handler2, value);
-                    // CompareExchange returns the value it found. If that differs from handler2,
+                    expectedHandler = handler;
+                    EventHandler combinedHandler = (EventHandler)Delegate.Combine(expectedHandler, value);
+                    // CompareExchange returns the value it found. If that differs from expectedHandler,
                     // another thread won the race and the loop repeats with the fresh delegate.
-                    handler = Interlocked.CompareExchange<EventHandler>(ref this.tabStopsChanged, value2, handler2);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref this.tabStopsChanged, combinedHandler, expectedHandler);
                 }
-                while (handler != handler2);
+                while (handler != expectedHandler);
             }
 
             // Mirrors the add accessor. Removal is retried until it is applied to the latest
@@ -1135,14 +1135,14 @@ namespace Telerik.Windows.Documents.Model
             remove
             {
                 EventHandler handler = this.tabStopsChanged;
-                EventHandler handler2;
+                EventHandler expectedHandler;
                 do
                 {
-                    handler2 = handler;
-                    EventHandler value2 = (EventHandler)Delegate.Remove(handler2, value);
-                    handler = Interlocked.CompareExchange<EventHandler>(ref this.tabStopsChanged, value2, handler2);
+                    expectedHandler = handler;
+                    EventHandler remainingHandlers = (EventHandler)Delegate.Remove(expectedHandler, value);
+                    handler = Interlocked.CompareExchange<EventHandler>(ref this.tabStopsChanged, remainingHandlers, expectedHandler);
                 }
-                while (handler != handler2);
+                while (handler != expectedHandler);
             }
         }
 
