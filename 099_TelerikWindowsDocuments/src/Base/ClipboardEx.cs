@@ -251,13 +251,13 @@ namespace Telerik.Windows.Documents.Base
         public static DocumentFragment GetDocumentFromClipboard(string dataFormat, Func<string, string> clipboardStringFilter = null)
         {
             string value = null;
-            object value2 = Clipboard.GetData(dataFormat);
+            object clipboardData = Clipboard.GetData(dataFormat);
 
             // Only exact string payloads are used. Streams and other types give a null result for
             // this format.
-            if (value2 != null && value2.GetType () == typeof(string))
+            if (clipboardData != null && clipboardData.GetType () == typeof(string))
             {
-                value = (string)value2;
+                value = (string)clipboardData;
             }
 
             if (value == null)

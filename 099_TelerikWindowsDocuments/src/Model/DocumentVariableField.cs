@@ -90,20 +90,20 @@ namespace Telerik.Windows.Documents.Model
 			{
 				return this.CreateFragmentFromText(string.Empty);
 			}
-			object obj = base.Document.DocumentVariables.EvaluateVariableValue(this.VariableName);
-			DocumentFragment documentFragment = obj as DocumentFragment;
+			object variableValue = base.Document.DocumentVariables.EvaluateVariableValue(this.VariableName);
+			DocumentFragment documentFragment = variableValue as DocumentFragment;
 			// Fragments and documents are inserted as rich content; any other value is shown
 			// through ToString.
 			if (documentFragment != null)
 			{
 				return documentFragment;
 			}
-			RadDocument radDocument = obj as RadDocument;
+			RadDocument radDocument = variableValue as RadDocument;
 			if (radDocument != null)
 			{
 				return new DocumentFragment(radDocument);
 			}
-			return this.CreateFragmentFromText(DocumentVariableField.ConvertValueToString(obj));
+			return this.CreateFragmentFromText(DocumentVariableField.ConvertValueToString(variableValue));
 		}
 	}
 }

@@ -40,12 +40,12 @@ namespace Telerik.Windows.Documents.UI.UIProviders
             uiElement.MouseLeftButtonUp += this.UIElement_MouseLeftButtonUp;
             uiElement.MouseEnter += this.UIElement_MouseEnter;
 
-            string str = this.HyperlinkInline.GetRootDocument().HyperlinkToolTipFormatString;
+            string toolTipFormatString = this.HyperlinkInline.GetRootDocument().HyperlinkToolTipFormatString;
             // The tooltip is set only when the document defines a format string, and rewritten
             // only when the text differs.
-            if (!string.IsNullOrEmpty(str))
+            if (!string.IsNullOrEmpty(toolTipFormatString))
             {
-                string uri = HyperlinkNavigationModeHelper.GetHyperlinkUrl(this.HyperlinkInline, str);
+                string uri = HyperlinkNavigationModeHelper.GetHyperlinkUrl(this.HyperlinkInline, toolTipFormatString);
 
                 if (string.Compare((string)ToolTipService.GetToolTip(uiElement), uri) != 0)
                 {
