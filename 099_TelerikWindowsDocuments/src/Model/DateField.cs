@@ -71,10 +71,10 @@ namespace Telerik.Windows.Documents.Model
 			{
 				return;
 			}
-			CalendarTypes? nullable = calendarType;
-			if (nullable.HasValue)
+			CalendarTypes? currentCalendarType = calendarType;
+			if (currentCalendarType.HasValue)
 			{
-				switch (nullable.GetValueOrDefault())
+				switch (currentCalendarType.GetValueOrDefault())
 				{
 					case CalendarTypes.SakaEra:
 					{

@@ -46,8 +46,8 @@ namespace Telerik.Windows.Documents.UI.Layers.TextDecorationLayers
             if (editor.ShowComments && this.Document.IsInComment(spanBox.AssociatedSpan))
             {
                 // Only the first containing comment range decides the color.
-                IEnumerable<CommentRangeStart> enumerable = this.Document.GetContainingAnnotationRanges<CommentRangeStart>(spanBox.AssociatedSpan, false);
-                CommentRangeEnd rangeEnd = (CommentRangeEnd)enumerable.First().End;
+                IEnumerable<CommentRangeStart> commentRanges = this.Document.GetContainingAnnotationRanges<CommentRangeStart>(spanBox.AssociatedSpan, false);
+                CommentRangeEnd rangeEnd = (CommentRangeEnd)commentRanges.First().End;
 
                 CommentAppearanceSettings settings = rangeEnd.Comment.InitializeCommentSettingsFromPresenter(this.editor);
 
