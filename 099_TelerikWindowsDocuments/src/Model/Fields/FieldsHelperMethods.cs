@@ -102,10 +102,9 @@ namespace Telerik.Windows.Documents.Model.Fields
 			string result;
 			// Both the field-switch spellings and the NumberingFormat names are accepted; unknown
 			// or null formatting falls back to decimal.
-			string str = formatting;
-			if (str != null)
+			if (formatting != null)
 			{
-				switch (str)
+				switch (formatting)
 				{
 					case "ARABIC":
 					case "Arabic":
@@ -157,8 +156,7 @@ namespace Telerik.Windows.Documents.Model.Fields
 		internal static string ConvertNumberingFormatToGeneralSwitchArgument(NumberingFormat formatting)
 		{
 			string switchArgument;
-			NumberingFormat numberingFormat = formatting;
-			switch (numberingFormat)
+			switch (formatting)
 			{
 				case NumberingFormat.AlphabeticUpper:
 				{
@@ -204,8 +202,7 @@ namespace Telerik.Windows.Documents.Model.Fields
 		internal static string ConvertSeparatorTypeToString(CaptionSeparatorType separatorType)
 		{
 			string separator;
-			CaptionSeparatorType captionSeparatorType = separatorType;
-			switch (captionSeparatorType)
+			switch (separatorType)
 			{
 				case CaptionSeparatorType.Period:
 				{
