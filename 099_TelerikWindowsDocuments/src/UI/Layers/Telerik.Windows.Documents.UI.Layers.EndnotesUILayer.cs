@@ -45,9 +45,7 @@ namespace Telerik.Windows.Documents.UI.Layers
                 currentSection = (SectionLayoutBox)document.Sections.Last.LastLayoutBox;
             }
 
-            IEnumerable<IUIProvider> tmp = currentSection.GetEndnotes().Select(f => this.GetAssociatedUIProvider(f));
-
-            return tmp;
+            return currentSection.GetEndnotes().Select(f => this.GetAssociatedUIProvider(f));
         }
 
         /// <summary>

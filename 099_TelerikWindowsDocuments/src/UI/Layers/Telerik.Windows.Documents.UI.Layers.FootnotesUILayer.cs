@@ -45,9 +45,7 @@ namespace Telerik.Windows.Documents.UI.Layers
                 return Enumerable.Empty<IUIProvider>();
             }
 
-            var tmp = this.CurrentUpdateContext.CurrentSectionBox.GetFootnotes().Select(f => this.GetAssociatedUIProvider(f));
-
-            return tmp;
+            return this.CurrentUpdateContext.CurrentSectionBox.GetFootnotes().Select(f => this.GetAssociatedUIProvider(f));
         }
 
         /// <summary>
