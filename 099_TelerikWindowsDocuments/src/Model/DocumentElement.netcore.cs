@@ -270,7 +270,7 @@ namespace Telerik.Windows.Documents.Model
 					// Consecutive boxes can belong to this same element, as when one element spans
 					// several boxes, so the walk continues until a box of a different element is
 					// found.
-					if( ( object )documentElement != previousLayoutBox.AssociatedDocumentElement )
+					if( documentElement != previousLayoutBox.AssociatedDocumentElement )
 					{
 						return previousLayoutBox.AssociatedDocumentElement;
 					}
@@ -299,7 +299,7 @@ namespace Telerik.Windows.Documents.Model
 				for( LayoutBox nextLayoutBox = layoutBox; nextLayoutBox != null;
 					nextLayoutBox = DocumentStructureCollection.GetNextSiblingForDocumentElementOnSameLevel( nextLayoutBox, null ) )
 				{
-					if( ( object )documentElement != nextLayoutBox.AssociatedDocumentElement )
+					if( documentElement != nextLayoutBox.AssociatedDocumentElement )
 					{
 						return nextLayoutBox.AssociatedDocumentElement;
 					}

@@ -87,7 +87,7 @@ namespace Telerik.Windows.Documents.UI
                 if (availableElements != null && availableElements.Count > 0)
                 {
                     var element = (T)availableElements.Pop();
-                    return (T)element;
+                    return element;
                 }
                 else
                 {

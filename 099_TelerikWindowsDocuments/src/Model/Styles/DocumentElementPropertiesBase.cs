@@ -453,7 +453,7 @@ namespace Telerik.Windows.Documents.Model.Styles
                 this.OriginalProperties = this.CreateInstance();
                 this.OriginalProperties.CopyPropertiesFrom(fromProperties.OriginalProperties);
                 this.OriginalProperties.StyleName = fromProperties.OriginalProperties.StyleName;
-                this.RevisionInfo = (RevisionInfo)fromProperties.RevisionInfo.CreateDeepCopy();
+                this.RevisionInfo = fromProperties.RevisionInfo.CreateDeepCopy();
             }
         }
 

@@ -124,7 +124,7 @@ namespace Telerik.Windows.Documents.UI.UIProviders
             Rectangle backgroundUI = this.CurrentUpdateContext.ObjectPool.CreateObject<Rectangle>();
             // Z-order follows tree depth, so a paragraph background nested in a cell draws above
             // the cell and table fills.
-            System.Windows.Controls.Panel.SetZIndex(backgroundUI, (int)this.LayoutBox.TreeLevel);
+            System.Windows.Controls.Panel.SetZIndex(backgroundUI, this.LayoutBox.TreeLevel);
 
             backgroundUI.Fill = new SolidColorBrush(this.GetBackgroundColor());
             backgroundUI.Stroke = null;

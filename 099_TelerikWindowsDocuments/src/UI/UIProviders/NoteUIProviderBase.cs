@@ -140,7 +140,7 @@ namespace Telerik.Windows.Documents.UI.UIProviders
                     // the main editor becomes active with its caret unchanged.
                     if (this.Note.AssociatedRangeEnd.Start != null)
                     {
-                        owner.Document.CaretPosition.MoveToInline((Inline)this.Note.AssociatedRangeEnd.Start);
+                        owner.Document.CaretPosition.MoveToInline(this.Note.AssociatedRangeEnd.Start);
                         owner.UpdateEditorLayout();
                     }
 
