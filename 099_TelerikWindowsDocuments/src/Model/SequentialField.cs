@@ -97,10 +97,10 @@ namespace Telerik.Windows.Documents.Model
             this.restartCountingOnHeadingLevel.SetValue(fieldCodeExpression.GetSwitchArgument(SequentialField.ShouldRestartCountingSwitch));
         }
 
-        private int? GetValidRestartLevelValue(string str)
+        private int? GetValidRestartLevelValue(string levelText)
         {
             int level;
-            if (int.TryParse(str, out level) && (level >= 1 && level <= 9))
+            if (int.TryParse(levelText, out level) && (level >= 1 && level <= 9))
             {
                 return level;
             }
