@@ -4,8 +4,8 @@ namespace Telerik.Windows.Controls.GridView
 
     public partial class GridViewDataControl
     {
-        // The delegates behind the events whose accessors GridViewDataControl.3, .16, .17 and .19
-        // write out.
+        // The delegates behind the events whose accessors GridViewDataControl.EditAndMoveCommands,
+        // .ScrollIntoViewAndSelection, .SelectionTouchAndSorting and .BeginEditAndRowValidation write out.
         private EventHandler<VisibilityChangedEventArgs> os;
         private EventHandler<GridViewSelectedCellsChangedEventArgs> pr;
         private EventHandler<GridViewSelectedCellsChangingEventArgs> ps;
