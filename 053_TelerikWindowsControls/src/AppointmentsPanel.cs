@@ -289,10 +289,10 @@ namespace Telerik.Windows.Controls
                     int leftIndex = this.BottomLevelHeaders.IndexOf(leftGroupHeader);
                     int rightIndex = this.BottomLevelHeaders.IndexOf(rightGroupHeader);
 
-                    var end2 = this.IndexTree.GetValue(rightIndex);
+                    var trailingEdge = this.IndexTree.GetValue(rightIndex);
                     if (isEndDateInCollection)
                     {
-                        end2 += this.IndexTree[rightIndex];
+                        trailingEdge += this.IndexTree[rightIndex];
                     }
 
                     // When leftIndex is above 0, the running sum at leftIndex - 1 is the leading
@@ -301,12 +301,12 @@ namespace Telerik.Windows.Controls
                     if (leftIndex > 0)
                     {
                         leftIndex--;
-                        var start2 = this.IndexTree.GetValue(leftIndex);
-                        return end2 - start2;
+                        var leadingEdge = this.IndexTree.GetValue(leftIndex);
+                        return trailingEdge - leadingEdge;
                     }
                     else
                     {
-                        return end2;
+                        return trailingEdge;
                     }
                 }
             }
@@ -497,17 +497,17 @@ namespace Telerik.Windows.Controls
                 }
 
                 int startIndex = this.FirstVisibleBottomLevelIndex;
-                double length2 = 0;
+                double firstVisibleOffset = 0;
                 if (startIndex > 0)
                 {
-                    length2 = this.IndexTree.GetValue(startIndex - 1);
+                    firstVisibleOffset = this.IndexTree.GetValue(startIndex - 1);
                 }
 
                 var horizontalOffset = this.ScheduleView.HorizontalOffset;
                 var verticalOffset = this.ScheduleView.VerticalOffset;
 
                 var lastOffset = isHorizontal ? verticalOffset : horizontalOffset;
-                length += lastOffset - length2;
+                length += lastOffset - firstVisibleOffset;
 
                 // The loop walks the headers from the first visible one, measuring their tick
                 // panels and appointments, until the remaining length runs out. The last header

@@ -16,11 +16,11 @@ namespace Telerik.Windows.Controls
             }
             // The tolerance grows with the size of the values. Comparing 100 with 100.00005 gives
             // (100 + 100.00005 + 10) × 1e-6 ≈ 0.00021, so they count as close.
-            double num = ((Math.Abs(value1) + Math.Abs(value2)) + 10.0) * EPSILON;
-            double num2 = value1 - value2;
+            double tolerance = ((Math.Abs(value1) + Math.Abs(value2)) + 10.0) * EPSILON;
+            double difference = value1 - value2;
             // Both bounds are strict, so a difference equal to the tolerance does not count as
             // close.
-            return ((-num < num2) && (num > num2));
+            return ((-tolerance < difference) && (tolerance > difference));
         }
 
         public static bool GreaterThan(double value1, double value2)

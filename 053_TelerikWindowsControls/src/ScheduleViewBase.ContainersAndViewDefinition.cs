@@ -259,12 +259,12 @@ namespace Telerik.Windows.Controls
                 .Where((System.Collections.Generic.IEnumerable<Telerik.Windows.Controls.ScheduleView.Occurrence> ocs) => ocs.Any())
                 .SelectMany((System.Collections.Generic.IEnumerable<Telerik.Windows.Controls.ScheduleView.Occurrence> ocs, int i) => AppointmentsHelper.GenerateAppointmentSlotInformations(ocs, roundService, i));
 
-            var list = slotInfo.ToList();
+            var slotInfos = slotInfo.ToList();
             // Slot infos are sorted before the group is built, because the layout depends on their
             // order.
-            list.Sort(AppointmentsHelper.CompareAppointmentInformations);
+            slotInfos.Sort(AppointmentsHelper.CompareAppointmentInformations);
 
-            return AppointmentsHelper.InitializeAppointmentSlotGroup(list, parentResources);
+            return AppointmentsHelper.InitializeAppointmentSlotGroup(slotInfos, parentResources);
         }
 
         internal bool GetShowAllDayArea()

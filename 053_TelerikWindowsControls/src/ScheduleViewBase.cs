@@ -99,13 +99,13 @@ namespace Telerik.Windows.Controls
             {
                 if (scheduler.ViewDefinitions.Any(v => v is WeekViewDefinition))
                 {
-                    var list = scheduler.ViewDefinitions.ToList();
-                    return list.FindIndex(v => v is WeekViewDefinition);
+                    var viewDefinitions = scheduler.ViewDefinitions.ToList();
+                    return viewDefinitions.FindIndex(v => v is WeekViewDefinition);
                 }
                 else if (scheduler.ViewDefinitions.Any(v => v is MonthViewDefinition))
                 {
-                    var list = scheduler.ViewDefinitions.ToList();
-                    return list.FindIndex(v => v is MonthViewDefinition);
+                    var viewDefinitions = scheduler.ViewDefinitions.ToList();
+                    return viewDefinitions.FindIndex(v => v is MonthViewDefinition);
                 }
 
                 return scheduler.ActiveViewDefinitionIndex;
@@ -114,8 +114,8 @@ namespace Telerik.Windows.Controls
             {
                 if (scheduler.ViewDefinitions.Any(v => v is MonthViewDefinition))
                 {
-                    var list = scheduler.ViewDefinitions.ToList();
-                    return list.FindIndex(v => v is MonthViewDefinition);
+                    var viewDefinitions = scheduler.ViewDefinitions.ToList();
+                    return viewDefinitions.FindIndex(v => v is MonthViewDefinition);
                 }                
             }
 
@@ -132,8 +132,8 @@ namespace Telerik.Windows.Controls
                 // DayViewDefinition test would also match week views.
                 if (scheduler.ViewDefinitions.Any(v => v is DayViewDefinition && !(v is WeekViewDefinition)))
                 {
-                    var list = scheduler.ViewDefinitions.ToList();
-                    return list.FindIndex(v => v is DayViewDefinition && !(v is WeekViewDefinition));
+                    var viewDefinitions = scheduler.ViewDefinitions.ToList();
+                    return viewDefinitions.FindIndex(v => v is DayViewDefinition && !(v is WeekViewDefinition));
                 }
 
                 return scheduler.ActiveViewDefinitionIndex;
@@ -142,15 +142,15 @@ namespace Telerik.Windows.Controls
             {
                 if (scheduler.ViewDefinitions.Any(v => v is WeekViewDefinition))
                 {
-                    var list = scheduler.ViewDefinitions.ToList();
-                    return list.FindIndex(v => v is WeekViewDefinition);
+                    var viewDefinitions = scheduler.ViewDefinitions.ToList();
+                    return viewDefinitions.FindIndex(v => v is WeekViewDefinition);
                 }
                 else if (scheduler.ViewDefinitions.Any(v => v is DayViewDefinition && !(v is WeekViewDefinition)))
                 {
-                    var list = scheduler.ViewDefinitions.ToList();
+                    var viewDefinitions = scheduler.ViewDefinitions.ToList();
                     // This FindIndex has no week exclusion, so it returns the first day-derived
                     // definition, which may be a week view listed before the pure day view.
-                    return list.FindIndex(v => v is DayViewDefinition);
+                    return viewDefinitions.FindIndex(v => v is DayViewDefinition);
                 }
             }
 

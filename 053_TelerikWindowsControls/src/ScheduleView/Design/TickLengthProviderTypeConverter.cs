@@ -82,11 +82,11 @@ namespace Telerik.Windows.Controls.ScheduleView.Design
         /// </summary>
         public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
         {
-            var list = DefaultTickLengthProviders.Keys.ToList();
-            list.Insert(0, "Auto");
+            var standardValues = DefaultTickLengthProviders.Keys.ToList();
+            standardValues.Insert(0, "Auto");
 
 
-            StandardValuesCollection collection = new StandardValuesCollection(list);
+            StandardValuesCollection collection = new StandardValuesCollection(standardValues);
             return collection;
         }
 
@@ -106,19 +106,19 @@ namespace Telerik.Windows.Controls.ScheduleView.Design
             // Fallback for unrecognized units. It uses the same overload and slot as the hours
             // case, so an unknown unit such as "5x" parses like "1h".
             DateTimeInterval interval = new DateTimeInterval(1, 0, 0, 0);
-            // The leading digits end up in array[0]: "15min" splits into "15" and "". A null value
+            // The leading digits end up in parts[0]: "15min" splits into "15" and "". A null value
             // throws ArgumentNullException here.
-            var array = Regex.Split(value, @"\D+");
+            var parts = Regex.Split(value, @"\D+");
 
-            if (array.Count() > 0)
+            if (parts.Count() > 0)
             {
-                var newValue = array[0];
+                var newValue = parts[0];
 
 
                 int i = 0;
                 // A missing or overflowing number leaves i at 0 and gives a zero-length interval:
                 // "min" yields 0 minutes.
-                int.TryParse(array[0], out i);
+                int.TryParse(parts[0], out i);
 
                 var unitKeyword = value.Substring(newValue.Length);
 
