@@ -471,14 +471,14 @@ namespace Telerik.Windows.Controls.GridView
                 cell.Measure(availableSizeForMeasure);
             }
 
-            var size2 = cell.DesiredSize;
+            var measuredSize = cell.DesiredSize;
             if (cell != null && cell.Column != null)
             {
                 var gridViewColumn = column as GridViewColumn;
                 // Rows marked as cleared do not feed auto column widths.
                 if (!this.RadRowItem.IsCleared && gridViewColumn != null)
                 {
-                    gridViewColumn.UpdateDesiredWidthOnAutoColumns(isCommonHeader, DoubleUtil.AreClose(desiredWidth, 0) ? size2.Width : desiredWidth);
+                    gridViewColumn.UpdateDesiredWidthOnAutoColumns(isCommonHeader, DoubleUtil.AreClose(desiredWidth, 0) ? measuredSize.Width : desiredWidth);
                 }
 
                 var columnWidth = column.Width;

@@ -308,19 +308,19 @@ namespace Telerik.Windows.Controls.GridView
                 case NotifyCollectionChangedAction.Replace:
                     // Replace always notifies, even with an empty list when both item lists are
                     // null.
-                    var list = new List<object>();
+                    var changedItems = new List<object>();
 
                     if (e.OldItems != null)
                     {
-                        list.AddRange(e.OldItems.Cast<object>());
+                        changedItems.AddRange(e.OldItems.Cast<object>());
                     }
 
                     if (e.NewItems != null)
                     {
-                        list.AddRange(e.NewItems.Cast<object>());
+                        changedItems.AddRange(e.NewItems.Cast<object>());
                     }
 
-                    items = list;
+                    items = changedItems;
                     break;
             }
 

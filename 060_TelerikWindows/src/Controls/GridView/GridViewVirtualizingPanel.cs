@@ -714,11 +714,11 @@ namespace Telerik.Windows.Controls.GridView
             }
             else
             {
-                var parent2 = this.ParentOfType<GridViewDataControl>();
+                var parentGrid = this.ParentOfType<GridViewDataControl>();
 
-                if (parent2 != null)
+                if (parentGrid != null)
                 {
-                    return string.Format("[GVVP: Parent={0};]", parent2.ToString());
+                    return string.Format("[GVVP: Parent={0};]", parentGrid.ToString());
                 }
                 else
                 {
@@ -4836,14 +4836,14 @@ namespace Telerik.Windows.Controls.GridView
                             (childAsGridViewRow.HierarchyChildPresenter != null &&
                              childAsGridViewRow.HierarchyChildPresenter.Content != null))
                         {
-                            var nestedGrids = child.ChildrenOfType<GridViewVirtualizingPanel>();
-                            foreach (GridViewVirtualizingPanel nestedG in nestedGrids)
+                            var nestedPanels = child.ChildrenOfType<GridViewVirtualizingPanel>();
+                            foreach (GridViewVirtualizingPanel nestedPanel in nestedPanels)
                             {
-                                nestedG.InvalidateMeasure();
+                                nestedPanel.InvalidateMeasure();
                             }
                             {
-                                var nestedGrids2 = child.ChildrenOfType<GridViewDataControl>();
-                                foreach (GridViewDataControl nestedGrid in nestedGrids2)
+                                var nestedGrids = child.ChildrenOfType<GridViewDataControl>();
+                                foreach (GridViewDataControl nestedGrid in nestedGrids)
                                 {
                                     nestedGrid.InvalidateMeasure();
                                 }

@@ -444,7 +444,7 @@ namespace Telerik.Windows.Controls.GridView
             {
                 this.ToggleGroupsExpandState(group.ParentsAndSelf(), true);
                 QueryableCollectionViewGroup groupkey = group as QueryableCollectionViewGroup;
-                bool flag = true;
+                bool rebuildIndexStorage = true;
                 if ((groupkey != null) && (base.VirtualizingPanel.IndexStorage != null))
                 {
                     // If the header row is not found, or there is no index storage, the whole
@@ -454,10 +454,10 @@ namespace Telerik.Windows.Controls.GridView
                     {
                         int rowCount = groupkey.GetRowCount(new Func<IGroup, bool>(this.IsGroupExpanded), base.Owner.ShowGroupFooters, this.FlatContainerGenerator.Rows.GroupToRowCountCache);
                         base.VirtualizingPanel.IndexStorage.InsertRange(index, base.Owner.RowHeight, rowCount - 1);
-                        flag = false;
+                        rebuildIndexStorage = false;
                     }
                 }
-                if (flag)
+                if (rebuildIndexStorage)
                 {
                     base.VirtualizingPanel.InvalidateIndexStorage();
                 }
@@ -473,7 +473,7 @@ namespace Telerik.Windows.Controls.GridView
             {
                 this.ToggleGroupsExpandState(Enumerable.Repeat<IGroup>(group, 1), false);
                 QueryableCollectionViewGroup groupkey = group as QueryableCollectionViewGroup;
-                bool flag = true;
+                bool rebuildIndexStorage = true;
                 if (groupkey != null)
                 {
                     int index = this.FlatContainerGenerator.Rows.IndexOf(new GroupRowItem(groupkey, GroupRowType.GroupHeader));
@@ -484,10 +484,10 @@ namespace Telerik.Windows.Controls.GridView
                         {
                             base.VirtualizingPanel.IndexStorage.RemoveRange(index, rowCount - 1);
                         }
-                        flag = false;
+                        rebuildIndexStorage = false;
                     }
                 }
-                if (flag)
+                if (rebuildIndexStorage)
                 {
                     base.VirtualizingPanel.InvalidateIndexStorage();
                 }
@@ -744,22 +744,22 @@ namespace Telerik.Windows.Controls.GridView
                         }
                         return;
                     }
-                    List<IGroup> list = null;
+                    List<IGroup> groupPath = null;
                     IEnumerable<IGroup> source = group.ParentsAndSelf();
                     if (source != null)
                     {
-                        list = source.ToList<IGroup>();
+                        groupPath = source.ToList<IGroup>();
                     }
-                    bool flag = false;
-                    foreach (IGroup parentGroup in list)
+                    bool hasCollapsedGroupOnPath = false;
+                    foreach (IGroup parentGroup in groupPath)
                     {
                         if (!this.IsGroupExpanded(parentGroup))
                         {
-                            flag = true;
+                            hasCollapsedGroupOnPath = true;
                             break;
                         }
                     }
-                    if (flag)
+                    if (hasCollapsedGroupOnPath)
                     {
                         this.ExpandGroup(group);
                         base.Owner.Dispatcher.BeginInvoke(new Action(() => this.ScrollRowIntoView(dataItem, scrollFinishedCallback, scrollFailedCallback)), DispatcherPriority.Render, new object[0]);
@@ -767,7 +767,7 @@ namespace Telerik.Windows.Controls.GridView
                     }
                     if (this.FlatContainerGenerator != null)
                     {
-                        index = this.FlatContainerGenerator.Rows.GetRowIndexFromItem(dataItem, list);
+                        index = this.FlatContainerGenerator.Rows.GetRowIndexFromItem(dataItem, groupPath);
                     }
                 }
                 else
