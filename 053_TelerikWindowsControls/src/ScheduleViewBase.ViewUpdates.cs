@@ -58,7 +58,7 @@ namespace Telerik.Windows.Controls
             visibleRangeStart = date;
             // Timeline views measure the visible range from CurrentDate rather than from the
             // item's own day.
-            if ((object)this.ActiveViewDefinition is TimelineViewDefinition)
+            if (this.ActiveViewDefinition is TimelineViewDefinition)
             {
                 visibleRangeStart = this.CurrentDate;
             }
@@ -81,7 +81,7 @@ namespace Telerik.Windows.Controls
 
         private void ResetAllTimeRulers()
         {
-            if ((object)this.TimeRulerPanel != null)
+            if (this.TimeRulerPanel != null)
             {
                 this.TimeRulerPanel.FullyResetTimeRuler();
             }

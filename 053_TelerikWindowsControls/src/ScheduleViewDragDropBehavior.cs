@@ -76,7 +76,7 @@ namespace Telerik.Windows.Controls {
             // Holding Control, or dragging from a control with no appointment source, copies
             // instead of moving, so the original stays where it was. A drop into another source
             // copies too; DragDropCompleted then removes the original.
-            bool copies = state.IsControlPressed || state.SourceAppointmentsSource == null || (object)state.SourceAppointmentsSource != (object)state.DestinationAppointmentsSource;
+            bool copies = state.IsControlPressed || state.SourceAppointmentsSource == null || state.SourceAppointmentsSource != state.DestinationAppointmentsSource;
 
             for (int i = 0; i < targetSlots.Count; i++) {
                 IOccurrence draggedAppointment = draggedAppointments[i];
@@ -121,7 +121,7 @@ namespace Telerik.Windows.Controls {
                 IAppointment appointmentRegular = appointmentOccurrence as IAppointment;
                 // Removal from the source only happens when the drag crossed between different
                 // appointment sources; within one source the item was edited in place.
-                if ((object)state.SourceAppointmentsSource != (object)state.DestinationAppointmentsSource) {
+                if (state.SourceAppointmentsSource != state.DestinationAppointmentsSource) {
                     if (appointmentRegular != null) {
                         IList sourceList = state.SourceAppointmentsSource as IList;
                         
@@ -309,7 +309,7 @@ namespace Telerik.Windows.Controls {
         }
 
         private void DragOccurrence(DragDropState state, Slot targetSlot, Occurrence occurrence, RecurrenceMode mode) {
-            if ((object)state.SourceAppointmentsSource == (object)state.DestinationAppointmentsSource) {
+            if (state.SourceAppointmentsSource == state.DestinationAppointmentsSource) {
                 if (mode == RecurrenceMode.Occurrence) {
                     if (state.IsControlPressed) {
                         this.CopyAppointment(state, targetSlot, occurrence);
