@@ -2832,7 +2832,7 @@ namespace Telerik.Windows.Controls.GridView
                 this.FlatGenerator.Rows.UpdateGroupToRowCountCache(group);
 
                 // SingleOrDefault throws if more than one header row is shown for the same group.
-                var groupHeaderRow = this.Children.OfType<GroupHeaderRow>().SingleOrDefault(ghr => (object)ghr.Group == (object)group);
+                var groupHeaderRow = this.Children.OfType<GroupHeaderRow>().SingleOrDefault(ghr => ghr.Group == group);
 
                 if (groupHeaderRow != null && groupHeaderRow.IsExpanded != isExpanded)
                 {

@@ -242,7 +242,7 @@ namespace Telerik.Windows.Controls.GridView
 
         public object Header
         {
-            get { return (object)this.GetValue(HeaderProperty); }
+            get { return this.GetValue(HeaderProperty); }
             set { this.SetValue(HeaderProperty, value); }
         }
 
