@@ -303,7 +303,7 @@ namespace Telerik.Windows.Controls
             CollectionViewGroup group = this.Info.Group;
             if (group != null)
             {
-                INotifyCollectionChanged items = (INotifyCollectionChanged)group.Items;
+                INotifyCollectionChanged items = group.Items;
 
                 this.groupItemsCollectionChangedHandler = items.RegisterCollectionChangedHandler(this.CollectionViewCollectionChanged);
             }

@@ -968,7 +968,7 @@ namespace Telerik.Windows.Controls
             }
             else
             {
-                IScheduleViewDialogHost dialogHost = dialogViewModel.DialogHost as IScheduleViewDialogHost;
+                IScheduleViewDialogHost dialogHost = dialogViewModel.DialogHost;
                 // The host comes from the view model created above, so it is the one built from
                 // the edit dialog style.
                 dialogHost.Show(isModal: true);

@@ -108,7 +108,7 @@ namespace Telerik.Windows.Controls
 
             // A single item (an AppointmentItem's occurrence or a direct IOccurrence) wins over
             // collections. With no usable parameter, the whole current selection is deleted.
-            var item = GetOccurrenceToEdit(commandParameter as AppointmentItem) as IOccurrence ?? commandParameter as IOccurrence;
+            var item = GetOccurrenceToEdit(commandParameter as AppointmentItem) ?? commandParameter as IOccurrence;
             if (item != null)
             {
                 return new[] { item };
@@ -600,7 +600,7 @@ namespace Telerik.Windows.Controls
             // date, while 09:00 lands on start's date itself.
             if (timeTosnap.TimeOfDay < this.GetDayStartTime())
             {
-                timeTosnap = start.Date.AddDays((double)1).Add(timeTosnap.TimeOfDay);
+                timeTosnap = start.Date.AddDays(1).Add(timeTosnap.TimeOfDay);
             }
             else
             {

@@ -1660,7 +1660,7 @@ namespace Telerik.Windows.Controls
                 // measured along the axis the all-day items stack on. A horizontal layout uses
                 // width and a vertical one uses height. For example, 3 intersected appointments
                 // with MinAppointmentHeight 20 in a vertical layout give 60.
-                return (double)this.MaxIntersectedAppointmentsCount * (this.IsHorizontal() ? this.MinAppointmentWidth : this.MinAppointmentHeight);
+                return this.MaxIntersectedAppointmentsCount * (this.IsHorizontal() ? this.MinAppointmentWidth : this.MinAppointmentHeight);
             }
         }
 

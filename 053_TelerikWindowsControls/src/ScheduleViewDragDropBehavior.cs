@@ -342,7 +342,7 @@ namespace Telerik.Windows.Controls {
                     // For a whole-series move between sources the master is removed after the copy
                     // unless Control is held.
                     if (!state.IsControlPressed && sourceList != null) {
-                        sourceList.Remove((IAppointment)occurrence.Master);
+                        sourceList.Remove(occurrence.Master);
                     }
                 }
             }

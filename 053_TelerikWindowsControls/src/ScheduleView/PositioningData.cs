@@ -338,7 +338,7 @@ namespace Telerik.Windows.Controls.ScheduleView
             HighlightPanel highlightDecorationsPanel = this.scheduleView.ScheduleViewHighlightPanel;
             if (elementHost != null && highlightDecorationsPanel != null)
             {
-                return elementHost.TransformToDescendant((Visual)highlightDecorationsPanel);
+                return elementHost.TransformToDescendant(highlightDecorationsPanel);
             }
 
             // Falls back to identity when there is no host or highlight panel, so callers always

@@ -75,7 +75,7 @@ namespace Telerik.Windows.Controls
                 return;
             }
 
-            var e = new SelectionChangedEventArgs(Selector.SelectionChangedEvent, (IList)this.removed.ToArray(), (IList)this.added.ToArray());
+            var e = new SelectionChangedEventArgs(Selector.SelectionChangedEvent, this.removed.ToArray(), this.added.ToArray());
             this.added.Clear();
             this.removed.Clear();
             if (this.SelectionChanged != null)
