@@ -23,7 +23,7 @@ namespace Telerik.Windows.Controls
         {
             base.CopyChildTableDefinitionsFrom(source);
 
-            RelationBase sourceRelatrion = source.Relation as RelationBase;
+            RelationBase sourceRelatrion = source.Relation;
             // A self-referencing relation repeats the same layout at each level, so one child
             // sharing the source relation is added instead of copying children, which stops the
             // copy from recursing without end.

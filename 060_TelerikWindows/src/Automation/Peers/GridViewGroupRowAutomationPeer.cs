@@ -89,7 +89,7 @@ namespace Telerik.Windows.Automation.Peers
                 return baseName;
             }
 
-            var groupInfo = (this.OwnerGroupRow as FrameworkElement).DataContext as Telerik.Windows.Data.QueryableCollectionViewGroup;
+            var groupInfo = this.OwnerGroupRow.DataContext as Telerik.Windows.Data.QueryableCollectionViewGroup;
 
             if(groupInfo != null && groupInfo.Key != null)
             {
@@ -112,7 +112,7 @@ namespace Telerik.Windows.Automation.Peers
                 return baseAutomationId;
             }
 
-            var groupInfo = (this.OwnerGroupRow as FrameworkElement).DataContext as Telerik.Windows.Data.QueryableCollectionViewGroup;
+            var groupInfo = this.OwnerGroupRow.DataContext as Telerik.Windows.Data.QueryableCollectionViewGroup;
 
             if(groupInfo != null && groupInfo.Key != null)
             {

@@ -91,7 +91,7 @@ namespace Telerik.Windows.Automation.Peers
 
             // When no explicit name is set, the group's key becomes the name; a group with a null
             // key or a non-group data context falls back to the base name.
-            Data.QueryableCollectionViewGroup groupRowDataContext = (this.OwnerGroupRow as FrameworkElement).DataContext as Data.QueryableCollectionViewGroup;
+            Data.QueryableCollectionViewGroup groupRowDataContext = this.OwnerGroupRow.DataContext as Data.QueryableCollectionViewGroup;
             if (groupRowDataContext != null && groupRowDataContext.Key != null)
             {
                 return groupRowDataContext.Key.ToString();
@@ -108,7 +108,7 @@ namespace Telerik.Windows.Automation.Peers
                 return automationId;
             }
 
-            Data.QueryableCollectionViewGroup groupRowDataContext = (this.OwnerGroupRow as FrameworkElement).DataContext as Data.QueryableCollectionViewGroup;
+            Data.QueryableCollectionViewGroup groupRowDataContext = this.OwnerGroupRow.DataContext as Data.QueryableCollectionViewGroup;
             if (groupRowDataContext != null && groupRowDataContext.Key != null)
             {
                 // Level is part of the id because equal keys can appear at different nesting

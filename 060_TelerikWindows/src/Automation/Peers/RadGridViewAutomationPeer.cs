@@ -68,7 +68,7 @@ namespace Telerik.Windows.Automation.Peers
             }
 
             var rowPeer = System.Windows.Automation.Peers.UIElementAutomationPeer.FromElement(row) as GridViewRowAutomationPeer;
-            var rowItemPeer = CachedPeers.FindPeer(row.Item) as DataItemAutomationPeer;
+            var rowItemPeer = CachedPeers.FindPeer(row.Item);
 
             // If either peer is missing the events source stays as it was.
             if (rowPeer != null && rowItemPeer != null)

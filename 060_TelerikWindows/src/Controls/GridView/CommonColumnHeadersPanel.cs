@@ -145,7 +145,7 @@ namespace Telerik.Windows.Controls.GridView
 
                 for (int i = 0; i < ColumnGroupRow.Level.CommonColumnHeaderInfos.Count; i++)
                 {
-                    var column = orderedColumns[i] as CommonColumnHeaderInfo;
+                    var column = orderedColumns[i];
                     if (column != null && column.IsVisible)
                     {
                         this.AddNewCell(RadRowItem, column);

@@ -1315,7 +1315,7 @@ namespace Telerik.Windows.Controls.GridView
                     var columnElement = this.RadRowItem.ColumnFromDisplayIndex(index);
                     if (columnElement.IsVisible)
                     {
-                        var cell = this.GetVirtualizedCell(columnElement, true) as GridViewCellBase;
+                        var cell = this.GetVirtualizedCell(columnElement, true);
                         var groupHeaderCell = cell as GridViewGroupHeaderCell;
                         if (groupHeaderCell != null)
                         {

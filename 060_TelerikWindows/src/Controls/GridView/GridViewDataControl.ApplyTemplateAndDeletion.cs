@@ -118,7 +118,7 @@ namespace Telerik.Windows.Controls.GridView
                 {
                     if (cell.IsInEditMode)
                     {
-                        UIElement editingElement = cell.GetEditingElement() as UIElement;
+                        UIElement editingElement = cell.GetEditingElement();
                         if (editingElement == null)
                             break;
 
@@ -350,7 +350,7 @@ namespace Telerik.Windows.Controls.GridView
             // Without a relation, the definition's DataSource is used as is.
             object source = definition.DataSource;
 
-            RelationBase relation = definition.Relation as RelationBase;
+            RelationBase relation = definition.Relation;
             if (relation != null)
             {
                 DataItemCollection parentSource = null;

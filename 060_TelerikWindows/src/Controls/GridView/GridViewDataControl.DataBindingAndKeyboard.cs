@@ -67,7 +67,7 @@ namespace Telerik.Windows.Controls.GridView
             object dataSource = this.TableDefinition.DataSource;
             if (this.ParentRow != null && this.TableDefinition.Relation is RelationBase)
             {
-                dataSource = ((RelationBase)this.TableDefinition.Relation).GetDataSource(this.ParentRow.DataContext, this.Items);
+                dataSource = this.TableDefinition.Relation.GetDataSource(this.ParentRow.DataContext, this.Items);
             }
 
             this.Bind(dataSource);

@@ -289,10 +289,10 @@ namespace Telerik.Windows.Controls.GridView
 
                 if (this.IsGrouping && this.Items.CollectionView.IsGrouped)
                 {
-                    QueryableCollectionViewGroup group = ((QueryableCollectionViewGroup)this.Items.CollectionView.RootQCVGGroup).FindLastLevelGroupByItem(item);
+                    QueryableCollectionViewGroup group = this.Items.CollectionView.RootQCVGGroup.FindLastLevelGroupByItem(item);
                     if (group != null)
                     {
-                        List<IGroup> groupsPath = ((IGroup)group).ParentsAndSelf().ToList();
+                        List<IGroup> groupsPath = group.ParentsAndSelf().ToList();
 
                         if (forceGroupExpand)
                         {

@@ -2860,7 +2860,7 @@ namespace Telerik.Windows.Controls.GridView
                 // The rows are not all realized yet when the container count (without the new row,
                 // plus the sticky rows) differs from the window size. For example, indexRange 19
                 // expects 20. An empty cache is let through.
-                if (((IEnumerable<IVirtualizedContainer>)this.containersToArrangeCache).Where(r => !(r is GridViewNewRow)).Count() + this.stickyGroupsCount != this.indexRange + 1 &&
+                if (this.containersToArrangeCache.Where(r => !(r is GridViewNewRow)).Count() + this.stickyGroupsCount != this.indexRange + 1 &&
                     this.containersToArrangeCache.Count != 0)
                 {
                     return;

@@ -552,7 +552,7 @@ namespace Telerik.Windows.Controls.GridView
                         itemIndex++;
                         if ((itemIndex >= 0) && (itemIndex < base.Items.Count))
                         {
-                            object dataItem = (base.Owner.ItemsSource is VirtualQueryableCollectionView) ? ((IEnumerable) base.Items).OfType<object>().ElementAtOrDefault<object>(itemIndex) : base.Items[itemIndex];
+                            object dataItem = (base.Owner.ItemsSource is VirtualQueryableCollectionView) ? base.Items.OfType<object>().ElementAtOrDefault<object>(itemIndex) : base.Items[itemIndex];
                             base.Owner.ScrollIndicator.UpdateDataItem(dataItem);
                         }
                     }
@@ -732,7 +732,7 @@ namespace Telerik.Windows.Controls.GridView
                     QueryableCollectionViewGroup group = null;
                     if (((base.Items != null) && (base.Items.CollectionView != null)) && (base.Items.CollectionView.RootQCVGGroup != null))
                     {
-                        group = ((QueryableCollectionViewGroup) base.Items.CollectionView.RootQCVGGroup).FindLastLevelGroupByItem(dataItem);
+                        group = base.Items.CollectionView.RootQCVGGroup.FindLastLevelGroupByItem(dataItem);
                     }
                     // An item in no group fails at once, without waiting for the dispatcher. This
                     // differs from the unfound-index path below, which posts the failure.

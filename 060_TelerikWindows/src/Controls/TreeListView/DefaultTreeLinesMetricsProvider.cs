@@ -48,7 +48,7 @@ namespace Telerik.Windows.Controls.TreeListView
                     // rebuilt through the same descriptors the owner uses.
                     if (this.ParentTreeListView.FilterDescriptors.Count != 0 || this.ParentTreeListView.SortDescriptors.Count != 0)
                     {
-                        var filteredItemsList = ((QueryableFactory.CreateQueryable(collection.SourceCollection, ((QueryableCollectionView)collection).ItemType)).Where(this.ParentTreeListView.FilterDescriptors)
+                        var filteredItemsList = ((QueryableFactory.CreateQueryable(collection.SourceCollection, collection.ItemType)).Where(this.ParentTreeListView.FilterDescriptors)
                            .Sort(this.ParentTreeListView.SortDescriptors)).OfType<object>().ToList();
                         // An item missing from the filtered list, or an empty filtered list,
                         // counts as last.
@@ -78,7 +78,7 @@ namespace Telerik.Windows.Controls.TreeListView
             {
                 if (this.ParentTreeListView.FilterDescriptors.Count != 0 || this.ParentTreeListView.SortDescriptors.Count != 0)
                 {
-                    var filteredItemsList = ((QueryableFactory.CreateQueryable(collection.SourceCollection, ((QueryableCollectionView)collection).ItemType)).Where(this.ParentTreeListView.FilterDescriptors)
+                    var filteredItemsList = ((QueryableFactory.CreateQueryable(collection.SourceCollection, collection.ItemType)).Where(this.ParentTreeListView.FilterDescriptors)
                        .Sort(this.ParentTreeListView.SortDescriptors)).OfType<object>().ToList();
                     if (filteredItemsList != null && filteredItemsList.Count() > 0 && filteredItemsList.Contains(item))
                     {
@@ -105,7 +105,7 @@ namespace Telerik.Windows.Controls.TreeListView
             {
                 if (this.ParentTreeListView.FilterDescriptors.Count != 0 || this.ParentTreeListView.SortDescriptors.Count != 0)
                 {
-                    var filteredItemsList = ((QueryableFactory.CreateQueryable(collection.SourceCollection, ((QueryableCollectionView)collection).ItemType)).Where(this.ParentTreeListView.FilterDescriptors)
+                    var filteredItemsList = ((QueryableFactory.CreateQueryable(collection.SourceCollection, collection.ItemType)).Where(this.ParentTreeListView.FilterDescriptors)
                         .Sort(this.ParentTreeListView.SortDescriptors)).OfType<object>().ToList();
                     if (filteredItemsList != null && filteredItemsList.Count() > 0 && filteredItemsList.Contains(item))
                     {
@@ -136,7 +136,7 @@ namespace Telerik.Windows.Controls.TreeListView
                 {
                     if (this.ParentTreeListView.FilterDescriptors.Count != 0 || this.ParentTreeListView.SortDescriptors.Count != 0)
                     {
-                        var filteredItemsList = ((QueryableFactory.CreateQueryable(collection.SourceCollection, ((QueryableCollectionView)collection).ItemType)).Where(this.ParentTreeListView.FilterDescriptors)
+                        var filteredItemsList = ((QueryableFactory.CreateQueryable(collection.SourceCollection, collection.ItemType)).Where(this.ParentTreeListView.FilterDescriptors)
                           .Sort(this.ParentTreeListView.SortDescriptors)).OfType<object>().ToList();
                         if (filteredItemsList != null && filteredItemsList.Count() > 0 && filteredItemsList.Contains(item))
                         {
