@@ -514,8 +514,7 @@ namespace Telerik.Windows.Controls
                 TimeSpan offsetFromDate = timeZoneFrom.GetUtcOffset(originalDateTime);
                 TimeSpan offsetToDate = timeZoneTo.GetUtcOffset(originalDateTime - offsetFromDate);
 
-                DateTime result = originalDateTime - (offsetFromDate - offsetToDate);
-                return result;
+                return originalDateTime - (offsetFromDate - offsetToDate);
             }
 
             return originalDateTime;

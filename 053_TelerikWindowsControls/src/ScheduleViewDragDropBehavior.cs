@@ -140,8 +140,7 @@ namespace Telerik.Windows.Controls {
         /// <exclude/>
         public virtual bool CanStartResize(DragDropState state) {
             ReadOnlyHelper readOnlyProvider = state.ServiceProvider.GetService<ReadOnlyHelper>();
-            Boolean result = readOnlyProvider == null || readOnlyProvider.CanResizeAppointment(state.Appointment);
-            return result;
+            return readOnlyProvider == null || readOnlyProvider.CanResizeAppointment(state.Appointment);
         }
 
         /// <exclude/>

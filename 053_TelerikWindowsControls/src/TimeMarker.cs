@@ -72,8 +72,7 @@ namespace Telerik.Windows.Controls
                     new GradientStop { Offset = .741, Color = Colors.White}
                 }
                 };
-                TimeMarker result = new TimeMarker("Tentative", linearGradient);
-                return result;
+                return new TimeMarker("Tentative", linearGradient);
             }
         }
 
@@ -129,8 +128,7 @@ namespace Telerik.Windows.Controls
             byte r = Convert.ToByte(value.Substring(3, 2), 16);
             byte g = Convert.ToByte(value.Substring(5, 2), 16);
             byte b = Convert.ToByte(value.Substring(7, 2), 16);
-            Color result = Color.FromArgb(a, r, g, b);
-            return result;
+            return Color.FromArgb(a, r, g, b);
         }
 
         /// <summary>

@@ -86,8 +86,7 @@ namespace Telerik.Windows.Controls.ScheduleView.Design
             standardValues.Insert(0, "Auto");
 
 
-            StandardValuesCollection collection = new StandardValuesCollection(standardValues);
-            return collection;
+            return new StandardValuesCollection(standardValues);
         }
 
         #endregion

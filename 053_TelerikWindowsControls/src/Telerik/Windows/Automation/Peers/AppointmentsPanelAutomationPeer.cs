@@ -40,8 +40,7 @@ namespace Telerik.Windows.Automation.Peers
                 var groupHeaders= Panel.ScheduleView.Children.OfType<GroupHeader>()
                     .SelectMany(GetSubGroupsAndSelf);
 
-                var peerss = groupHeaders.Select(UIElementAutomationPeer.CreatePeerForElement).ToList();
-                return peerss;
+                return groupHeaders.Select(UIElementAutomationPeer.CreatePeerForElement).ToList();
             }
             return new List<AutomationPeer>();
         }
