@@ -195,8 +195,7 @@ namespace Telerik.Windows.Controls.GridView
 
         internal HashSet<GridViewRowItem> GetRowTrackingRoot()
         {
-            var result = this.rowTrackingRoot;
-            return result;
+            return this.rowTrackingRoot;
         }
 
         internal int GetNumberOfTrackedRows()

@@ -420,8 +420,7 @@ namespace Telerik.Windows.Controls.GridView
                 return true;
             }
 
-            bool valid = ValidateCell(cell);
-            return valid;
+            return ValidateCell(cell);
         }
 
         private static bool ValidateCell(GridViewCell cell)
