@@ -55,34 +55,34 @@ namespace Telerik.Windows.Controls
             // returned. This keeps concurrent subscribers from losing each other's handlers.
             add
             {
-                EventHandler eventHandler = this.go;
-                EventHandler eventHandler2;
+                EventHandler current = this.go;
+                EventHandler previous;
                 do
                 {
-                    eventHandler2 = eventHandler;
-                    EventHandler value2 = (EventHandler)global::System.Delegate.Combine(eventHandler2, value);
+                    previous = current;
+                    EventHandler combined = (EventHandler)global::System.Delegate.Combine(previous, value);
                     // CompareExchange returns the value that was current before the swap. If it
                     // differs from the snapshot, another thread won the race, and the loop
                     // repeats.
-                    eventHandler = global::System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.go, value2, eventHandler2);
+                    current = global::System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.go, combined, previous);
                 }
-                while ((object)eventHandler != (object)eventHandler2);
+                while ((object)current != (object)previous);
             }
             // Mirrors the add loop. Removing a handler that was never added leaves the list
             // unchanged, and the loop still ends after one pass.
             remove
             {
-                EventHandler eventHandler = this.go;
-                EventHandler eventHandler2;
+                EventHandler current = this.go;
+                EventHandler previous;
                 do
                 {
-                    eventHandler2 = eventHandler;
+                    previous = current;
                     // Delegate.Remove returns null once the last handler is removed, so the stored
                     // list can go back to null.
-                    EventHandler value2 = (EventHandler)global::System.Delegate.Remove(eventHandler2, value);
-                    eventHandler = global::System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.go, value2, eventHandler2);
+                    EventHandler removed = (EventHandler)global::System.Delegate.Remove(previous, value);
+                    current = global::System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.go, removed, previous);
                 }
-                while ((object)eventHandler != (object)eventHandler2);
+                while ((object)current != (object)previous);
             }
         }
 
