@@ -367,7 +367,7 @@ namespace Telerik.Windows.Controls
 
             double fixedLength = this.ScheduleView.GetAppointmentPanelLength();
             double previousItemLength = isHorizontal ? this.ScheduleView.MinAppointmentHeight : this.ScheduleView.MinAppointmentWidth;
-            Size availableSize2 = isHorizontal ? new Size(availableSize.Width, double.PositiveInfinity) : new Size(double.PositiveInfinity, availableSize.Height);
+            Size tickPanelAvailableSize = isHorizontal ? new Size(availableSize.Width, double.PositiveInfinity) : new Size(double.PositiveInfinity, availableSize.Height);
 
             // The array holds one running maximum per grouping level, indexed by Level - 1. It is
             // rebuilt on every measure, so a maximum from an earlier layout never carries over.
@@ -517,7 +517,7 @@ namespace Telerik.Windows.Controls
                     this.LastVisibleBottomLevelIndex = i;
                     GroupHeader header = this.BottomLevelHeaders[i];
 
-                    this.UpdateTickPanel(header, isHorizontal, availableSize2);
+                    this.UpdateTickPanel(header, isHorizontal, tickPanelAvailableSize);
 
                     double maxLength = this.IndexTree[i];
                     double previousMaxLength = i > 0 ? this.IndexTree.GetValue(i - 1) : 0;
@@ -578,7 +578,7 @@ namespace Telerik.Windows.Controls
 
                 foreach (var rootHeader in headers)
                 {
-                    this.UpdateTickPanel(rootHeader, isHorizontal, availableSize2);
+                    this.UpdateTickPanel(rootHeader, isHorizontal, tickPanelAvailableSize);
                 }
 
                 // Tick panels were just measured, and the time ruler length counts toward the

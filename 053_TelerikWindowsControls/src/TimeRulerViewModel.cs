@@ -235,26 +235,26 @@ namespace Telerik.Windows.Controls
         {
             List<TickData> ticks = new List<TickData>();
 
-            DateTime tempDate = date.DateTime;
+            DateTime majorTickDate = date.DateTime;
 
-            while (tempDate < date.DateTime.Add(duration))
+            while (majorTickDate < date.DateTime.Add(duration))
             {
-                this.majorTickLength = majorTickLengthProvider.GetNextStart(this.PixelLength, tempDate) - tempDate;
+                this.majorTickLength = majorTickLengthProvider.GetNextStart(this.PixelLength, majorTickDate) - majorTickDate;
 
-                AddMajorTick(date, ticks, this.majorTickLength, tempDate - date.DateTime);
+                AddMajorTick(date, ticks, this.majorTickLength, majorTickDate - date.DateTime);
 
-                tempDate = this.majorTickLengthProvider.GetNextStart(this.PixelLength, tempDate);
+                majorTickDate = this.majorTickLengthProvider.GetNextStart(this.PixelLength, majorTickDate);
             }
 
-            DateTime tempDate2 = date.DateTime;
+            DateTime minorTickDate = date.DateTime;
 
-            while (tempDate2 < date.DateTime.Add(duration))
+            while (minorTickDate < date.DateTime.Add(duration))
             {
-                this.minorTickLength = this.minorTickLengthProvider.GetNextStart(this.PixelLength, tempDate2) - tempDate2;
+                this.minorTickLength = this.minorTickLengthProvider.GetNextStart(this.PixelLength, minorTickDate) - minorTickDate;
 
-                AddMinorTick(date, ticks, this.minorTickLength, tempDate2 - date.DateTime);
+                AddMinorTick(date, ticks, this.minorTickLength, minorTickDate - date.DateTime);
 
-                tempDate2 = this.minorTickLengthProvider.GetNextStart(this.PixelLength, tempDate2);
+                minorTickDate = this.minorTickLengthProvider.GetNextStart(this.PixelLength, minorTickDate);
             }
 
             ticks.Sort((first, second) => Comparer<TimeSpan>.Default.Compare(first.Offset, second.Offset));
@@ -283,35 +283,35 @@ namespace Telerik.Windows.Controls
             List<TickData> ticks = new List<TickData>();
 
             DateTime endDateTime = date.DateTime.Add(date.Duration);
-            DateTime tempDate = date.DateTime;
+            DateTime majorTickDate = date.DateTime;
 
-            while (tempDate <= endDateTime)
+            while (majorTickDate <= endDateTime)
             {
-                this.majorTickLength = majorTickLengthProvider.GetNextStart(this.PixelLength, tempDate) - tempDate;
+                this.majorTickLength = majorTickLengthProvider.GetNextStart(this.PixelLength, majorTickDate) - majorTickDate;
 
-                AddMajorTick(date, ticks, this.majorTickLength, tempDate - date.DateTime);
+                AddMajorTick(date, ticks, this.majorTickLength, majorTickDate - date.DateTime);
 
                 // Stops after the end tick, since clamping would keep returning endDateTime.
-                if (tempDate == endDateTime)
+                if (majorTickDate == endDateTime)
                 {
                     break;
                 }
-                tempDate = this.MinDateTime(endDateTime, this.majorTickLengthProvider.GetNextStart(this.PixelLength, tempDate));
+                majorTickDate = this.MinDateTime(endDateTime, this.majorTickLengthProvider.GetNextStart(this.PixelLength, majorTickDate));
             }
 
-            DateTime tempDate2 = date.DateTime;
+            DateTime minorTickDate = date.DateTime;
 
-            while (tempDate2 <= endDateTime)
+            while (minorTickDate <= endDateTime)
             {
-                this.minorTickLength = this.minorTickLengthProvider.GetNextStart(this.PixelLength, tempDate2) - tempDate2;
+                this.minorTickLength = this.minorTickLengthProvider.GetNextStart(this.PixelLength, minorTickDate) - minorTickDate;
 
-                AddMinorTick(date, ticks, this.minorTickLength, tempDate2 - date.DateTime);
+                AddMinorTick(date, ticks, this.minorTickLength, minorTickDate - date.DateTime);
 
-                if (tempDate2 == endDateTime)
+                if (minorTickDate == endDateTime)
                 {
                     break;
                 }
-                tempDate2 = this.MinDateTime(endDateTime, this.minorTickLengthProvider.GetNextStart(this.PixelLength, tempDate2));
+                minorTickDate = this.MinDateTime(endDateTime, this.minorTickLengthProvider.GetNextStart(this.PixelLength, minorTickDate));
             }
 
             ticks.Sort((first, second) => Comparer<TimeSpan>.Default.Compare(first.Offset, second.Offset));
