@@ -53,11 +53,11 @@ namespace Telerik.Windows.Controls.GridView
         {
             add
             {
-                this.pt += value;
+                this.preparingCellForEditEvent += value;
             }
             remove
             {
-                this.pt -= value;
+                this.preparingCellForEditEvent -= value;
             }
         }
 
@@ -68,28 +68,28 @@ namespace Telerik.Windows.Controls.GridView
         {
             add
             {
-                this.pu += value;
+                this.preparedCellForEditEvent += value;
             }
             remove
             {
-                this.pu -= value;
+                this.preparedCellForEditEvent -= value;
             }
         }
 
         internal void RaisePreparedCellForEdit(GridViewPreparingCellForEditEventArgs preparingCellForEditEventArgs)
         {
-            if (this.pu != null)
+            if (this.preparedCellForEditEvent != null)
             {
-                this.pu(this, preparingCellForEditEventArgs);
+                this.preparedCellForEditEvent(this, preparingCellForEditEventArgs);
             }
         }
 
         internal GridViewPreparingCellForEditEventArgs RaisePreparingCellForEdit(FrameworkElement editingElement)
         {
             var preparingCellForEditEventArgs = new GridViewPreparingCellForEditEventArgs(this.CurrentColumn, this.RowInEditMode, editingElement, this.editingEventArgs);
-            if (this.pt != null)
+            if (this.preparingCellForEditEvent != null)
             {
-                this.pt(this, preparingCellForEditEventArgs);
+                this.preparingCellForEditEvent(this, preparingCellForEditEventArgs);
             }
 
             return preparingCellForEditEventArgs;

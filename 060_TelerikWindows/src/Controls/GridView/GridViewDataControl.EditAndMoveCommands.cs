@@ -848,7 +848,7 @@ namespace Telerik.Windows.Controls.GridView
                 // Lock-free add: combine with the current delegate list and publish it only if no
                 // other thread swapped the field in between; on a lost race, retry with the newer
                 // list so no subscription is dropped.
-                EventHandler<VisibilityChangedEventArgs> handler = this.os;
+                EventHandler<VisibilityChangedEventArgs> handler = this.searchPanelVisibilityChangedEvent;
                 EventHandler<VisibilityChangedEventArgs> newHandler;
 
                 do
@@ -856,7 +856,7 @@ namespace Telerik.Windows.Controls.GridView
                     newHandler = handler;
                     EventHandler<VisibilityChangedEventArgs> newHandlerValue =
                         (EventHandler<VisibilityChangedEventArgs>)Delegate.Combine(newHandler, value);
-                    handler = Interlocked.CompareExchange(ref this.os, newHandlerValue, newHandler);
+                    handler = Interlocked.CompareExchange(ref this.searchPanelVisibilityChangedEvent, newHandlerValue, newHandler);
                 }
                 while (handler != newHandler);
             }
@@ -865,7 +865,7 @@ namespace Telerik.Windows.Controls.GridView
             {
                 // Same compare-and-swap loop as the add accessor, so concurrent removes and adds
                 // never overwrite each other's result.
-                EventHandler<VisibilityChangedEventArgs> handler = this.os;
+                EventHandler<VisibilityChangedEventArgs> handler = this.searchPanelVisibilityChangedEvent;
                 EventHandler<VisibilityChangedEventArgs> newHandler;
 
                 do
@@ -873,7 +873,7 @@ namespace Telerik.Windows.Controls.GridView
                     newHandler = handler;
                     EventHandler<VisibilityChangedEventArgs> newHandlerValue =
                         (EventHandler<VisibilityChangedEventArgs>)Delegate.Remove(newHandler, value);
-                    handler = Interlocked.CompareExchange(ref this.os, newHandlerValue, newHandler);
+                    handler = Interlocked.CompareExchange(ref this.searchPanelVisibilityChangedEvent, newHandlerValue, newHandler);
                 }
                 while (handler != newHandler);
             }

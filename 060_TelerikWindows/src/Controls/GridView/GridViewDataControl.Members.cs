@@ -4,13 +4,11 @@ namespace Telerik.Windows.Controls.GridView
 
     public partial class GridViewDataControl
     {
-        // The delegates behind the events whose accessors GridViewDataControl.EditAndMoveCommands,
-        // .ScrollIntoViewAndSelection, .SelectionTouchAndSorting and .BeginEditAndRowValidation write out.
-        private EventHandler<VisibilityChangedEventArgs> os;
-        private EventHandler<GridViewSelectedCellsChangedEventArgs> pr;
-        private EventHandler<GridViewSelectedCellsChangingEventArgs> ps;
-        private EventHandler<GridViewPreparingCellForEditEventArgs> pt;
-        private EventHandler<GridViewPreparingCellForEditEventArgs> pu;
+        // The delegates behind the events whose accessors GridViewDataControl.EditAndMoveCommands
+        // and .BeginEditAndRowValidation write out.
+        private EventHandler<VisibilityChangedEventArgs> searchPanelVisibilityChangedEvent;
+        private EventHandler<GridViewPreparingCellForEditEventArgs> preparingCellForEditEvent;
+        private EventHandler<GridViewPreparingCellForEditEventArgs> preparedCellForEditEvent;
 
         private event EventHandler<GridView.FrozenColumnsChangedEventArgs> FrozenColumnsChangedInternal;
 

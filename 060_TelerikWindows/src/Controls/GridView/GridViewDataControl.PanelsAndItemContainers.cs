@@ -425,7 +425,7 @@ namespace Telerik.Windows.Controls.GridView
         {
             // The handler is copied to a local first, so a handler removed after the null check is
             // still not called through null.
-            EventHandler<VisibilityChangedEventArgs> handler = this.os;
+            EventHandler<VisibilityChangedEventArgs> handler = this.searchPanelVisibilityChangedEvent;
             if (handler != null)
             {
                 handler(this, e);

@@ -532,11 +532,11 @@ namespace Telerik.Windows.Controls.GridView
         {
             add
             {
-                this.pr += value;
+                this.selectedCellsChangedEvent += value;
             }
             remove
             {
-                this.pr -= value;
+                this.selectedCellsChangedEvent -= value;
             }
         }
 

@@ -21,8 +21,8 @@ namespace Telerik.Windows.Controls.GridView
         /// </summary>
         public event EventHandler<GridViewSelectedCellsChangingEventArgs> SelectedCellsChanging
         {
-            add { this.ps += value; }
-            remove { this.ps -= value; }
+            add { this.selectedCellsChangingEvent += value; }
+            remove { this.selectedCellsChangingEvent -= value; }
         }
 
         /// <summary>
@@ -100,10 +100,10 @@ namespace Telerik.Windows.Controls.GridView
 
         internal virtual void OnSelectedCellsChanged(CellInfoCollection selectedCells, CellInfoCollection unselectedCells)
         {
-            if (this.pr != null)
+            if (this.selectedCellsChangedEvent != null)
             {
                 var eventArgs = new GridViewSelectedCellsChangedEventArgs(selectedCells, unselectedCells);
-                this.pr(this, eventArgs);
+                this.selectedCellsChangedEvent(this, eventArgs);
             }
 
             this.SuggestCommandRequery();
@@ -129,9 +129,9 @@ namespace Telerik.Windows.Controls.GridView
 
         protected virtual void OnSelectedCellsChanging(GridViewSelectedCellsChangingEventArgs args)
         {
-            if (this.ps != null)
+            if (this.selectedCellsChangingEvent != null)
             {
-                this.ps(this, args);
+                this.selectedCellsChangingEvent(this, args);
             }
         }
 
