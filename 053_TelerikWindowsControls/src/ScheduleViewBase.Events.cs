@@ -55,7 +55,7 @@ namespace Telerik.Windows.Controls
             // returned. This keeps concurrent subscribers from losing each other's handlers.
             add
             {
-                EventHandler current = this.go;
+                EventHandler current = this.visibleRangeChanged;
                 EventHandler previous;
                 do
                 {
@@ -64,7 +64,7 @@ namespace Telerik.Windows.Controls
                     // CompareExchange returns the value that was current before the swap. If it
                     // differs from the snapshot, another thread won the race, and the loop
                     // repeats.
-                    current = global::System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.go, combined, previous);
+                    current = global::System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.visibleRangeChanged, combined, previous);
                 }
                 while ((object)current != (object)previous);
             }
@@ -72,7 +72,7 @@ namespace Telerik.Windows.Controls
             // unchanged, and the loop still ends after one pass.
             remove
             {
-                EventHandler current = this.go;
+                EventHandler current = this.visibleRangeChanged;
                 EventHandler previous;
                 do
                 {
@@ -80,7 +80,7 @@ namespace Telerik.Windows.Controls
                     // Delegate.Remove returns null once the last handler is removed, so the stored
                     // list can go back to null.
                     EventHandler removed = (EventHandler)global::System.Delegate.Remove(previous, value);
-                    current = global::System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.go, removed, previous);
+                    current = global::System.Threading.Interlocked.CompareExchange<EventHandler>(ref this.visibleRangeChanged, removed, previous);
                 }
                 while ((object)current != (object)previous);
             }
@@ -302,9 +302,9 @@ namespace Telerik.Windows.Controls
         /// </summary>
         protected virtual void OnVisibleRangeChanged(EventArgs args)
         {
-            if (this.go != null)
+            if (this.visibleRangeChanged != null)
             {
-                this.go(this, args);
+                this.visibleRangeChanged(this, args);
             }
         }
 

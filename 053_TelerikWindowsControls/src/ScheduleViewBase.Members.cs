@@ -19,7 +19,7 @@ namespace Telerik.Windows.Controls
         /// <summary>
         /// The handlers of VisibleRangeChanged.
         /// </summary>
-        private EventHandler go;
+        private EventHandler visibleRangeChanged;
 
         /// <summary>
         /// The decoration blocks of a slot in the group (any group when null): one for each time
