@@ -150,9 +150,9 @@ namespace Telerik.Windows.Controls
 			get
 			{
 				InputBehavior result = this.InputBehavior;
-				int num = this.TextInternal.IndexOf(this.Placeholder, this.EditableTextStart);
+				int placeholderIndex = this.TextInternal.IndexOf(this.Placeholder, this.EditableTextStart);
 				int decimalSeparatorIndex = this.GetDecimalSeparatorIndex(this.TextInternal);
-				if (num >= this.EditableTextStart)
+				if (placeholderIndex >= this.EditableTextStart)
 				{
 					if (this.SelectionStart > decimalSeparatorIndex && decimalSeparatorIndex != -1 && decimalSeparatorIndex < this.Snapshot.CaretIndex)
 					{
@@ -167,7 +167,7 @@ namespace Telerik.Windows.Controls
 				}
 				else
 				{
-					if (num == -1 && this.TextInternal.Length > this.EditableTextStart && this.TextInternal[this.EditableTextStart] == '0')
+					if (placeholderIndex == -1 && this.TextInternal.Length > this.EditableTextStart && this.TextInternal[this.EditableTextStart] == '0')
 					{
 						result = InputBehavior.Insert;
 					}
@@ -234,23 +234,23 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		internal string ParseLiteralMask(string mask)
 		{
-			bool flag = false;
-			string[] array = mask.Split(new string[]
+			bool hasFraction = false;
+			string[] maskParts = mask.Split(new string[]
 			{
 				",",
 				"."
 			}, StringSplitOptions.RemoveEmptyEntries);
-			flag = (array.Length > 1);
-			if (flag)
+			hasFraction = (maskParts.Length > 1);
+			if (hasFraction)
 			{
-				this.Precision = array[1].Length;
+				this.Precision = maskParts[1].Length;
 			}
-			string text = mask;
+			string parsedMask = mask;
 			if (this.AutoFillNumberGroupSeparators)
 			{
-				text = this.InsertSeparatorsOverride(mask);
+				parsedMask = this.InsertSeparatorsOverride(mask);
 			}
-			return text;
+			return parsedMask;
 		}
 		/// <summary>
 		/// Expands a compact digit mask. For "#5.2": the precision is 2, the fraction becomes the
@@ -261,14 +261,14 @@ namespace Telerik.Windows.Controls
 		internal string ParseDigitMask(string mask)
 		{
 			StringBuilder stringBuilder = new StringBuilder();
-			bool flag = false;
-			string[] array = mask.Split(new string[]
+			bool hasFraction = false;
+			string[] maskParts = mask.Split(new string[]
 			{
 				",",
 				"."
 			}, StringSplitOptions.RemoveEmptyEntries);
-			bool flag2 = array[0].Length > 0;
-			INumericTokenValidationRule numericTokenValidationRule = flag2 ? ((INumericTokenValidationRule)TokenLocator.GetTokenRule(array[0][0], TokenTypes.AlphaNumeric)) : null;
+			bool hasToken = maskParts[0].Length > 0;
+			INumericTokenValidationRule numericTokenValidationRule = hasToken ? ((INumericTokenValidationRule)TokenLocator.GetTokenRule(maskParts[0][0], TokenTypes.AlphaNumeric)) : null;
 			// A first character that is not a numeric token rule leaves the mask unchanged.
 			if (numericTokenValidationRule == null)
 			{
@@ -280,44 +280,44 @@ namespace Telerik.Windows.Controls
 			if (numericTokenValidationRule != null && !numericTokenValidationRule.AllowsPrecision)
 			{
 				i = 0;
-				flag = false;
+				hasFraction = false;
 			}
-			else if (array.Length <= 1 || !int.TryParse(array[1].ToString(), out i))
+			else if (maskParts.Length <= 1 || !int.TryParse(maskParts[1].ToString(), out i))
 			{
 				i = 0;
 			}
 			this.Precision = i;
-			flag = this.Precision > 0;
-			if (flag)
+			hasFraction = this.Precision > 0;
+			if (hasFraction)
 			{
 				stringBuilder.Append(this.DecimalSeparator.Token);
 			}
 			// Fraction slots use the same token as the integer part, so the whole amount accepts
 			// the same characters.
-			if (array[0].Length > 0)
+			if (maskParts[0].Length > 0)
 			{
-				stringBuilder.Append(new string(array[0][0], this.Precision));
+				stringBuilder.Append(new string(maskParts[0][0], this.Precision));
 			}
-			int num;
-			if (array[0].Length == 1)
+			int integerDigitCount;
+			if (maskParts[0].Length == 1)
 			{
-				stringBuilder.Insert(0, array[0][0].ToString());
+				stringBuilder.Insert(0, maskParts[0][0].ToString());
 			}
-			else if (array[0].Length > 1)
+			else if (maskParts[0].Length > 1)
 			{
-				num = int.Parse(array[0].Substring(1).ToString());
-				if (num == 0)
+				integerDigitCount = int.Parse(maskParts[0].Substring(1).ToString());
+				if (integerDigitCount == 0)
 				{
-					num++;
+					integerDigitCount++;
 				}
-				stringBuilder.Insert(0, new string(array[0][0], num));
+				stringBuilder.Insert(0, new string(maskParts[0][0], integerDigitCount));
 			}
-			string text = stringBuilder.ToString();
+			string parsedMask = stringBuilder.ToString();
 			if (this.AutoFillNumberGroupSeparators)
 			{
-				text = this.InsertSeparatorsOverride(text);
+				parsedMask = this.InsertSeparatorsOverride(parsedMask);
 			}
-			return text;
+			return parsedMask;
 		}
 		protected override void OnInitialized(EventArgs e)
 		{
@@ -344,29 +344,29 @@ namespace Telerik.Windows.Controls
 				// parsed instead.
 				string editableText = this.TextInternal.Substring(this.EditableTextStart, (this.EditableTextLength < this.TextInternal.Length) ? this.EditableTextLength : this.TextInternal.Length);
 				char c = (this.NumberSeparator.Token.Length != 0) ? this.NumberSeparator.Token[0] : '\0';
-				string text = RadMaskedInputBase.TrimTextStart(editableText, new char[]
+				string trimmedText = RadMaskedInputBase.TrimTextStart(editableText, new char[]
 				{
 					this.Placeholder,
 					c
 				});
 				if (this.GetDecimalSeparatorIndex(editableText) != -1)
 				{
-					text = text.TrimEnd(new char[]
+					trimmedText = trimmedText.TrimEnd(new char[]
 					{
 						this.Placeholder
 					});
 				}
-				this.Builder = new StringBuilder(text);
+				this.Builder = new StringBuilder(trimmedText);
 				if (this.AutoFillZeros)
 				{
 					this.Builder.Replace(this.Placeholder.ToString(), "0");
 				}
 				if (this.Builder.ToString().Contains(this.Placeholder))
 				{
-					int num = text.IndexOf(this.DecimalSeparator.Token);
-					if (num - 1 >= 0)
+					int decimalSeparatorIndex = trimmedText.IndexOf(this.DecimalSeparator.Token);
+					if (decimalSeparatorIndex - 1 >= 0)
 					{
-						this.Builder.Replace(this.Placeholder, '0', num, this.Builder.Length - num);
+						this.Builder.Replace(this.Placeholder, '0', decimalSeparatorIndex, this.Builder.Length - decimalSeparatorIndex);
 					}
 					if (this.Builder.ToString().IndexOf(this.Placeholder) > -1)
 					{
@@ -377,43 +377,43 @@ namespace Telerik.Windows.Controls
 			catch (ArgumentOutOfRangeException)
 			{
 			}
-			decimal num2 = 0m;
-			bool flag = false;
-			bool flag2 = decimal.TryParse(this.Builder.ToString(), NumberStyles.Any, this.Culture, out num2);
+			decimal parsedValue = 0m;
+			bool isNull = false;
+			bool isParsed = decimal.TryParse(this.Builder.ToString(), NumberStyles.Any, this.Culture, out parsedValue);
 			// Text with no digits at all counts as a successful parse: the value becomes 0, or
 			// null when AllowNull is set.
-			if (!flag2)
+			if (!isParsed)
 			{
-				int num3 = this.Builder.ToString().Count((char x) => char.IsDigit(x));
-				if (num3 == 0)
+				int digitCount = this.Builder.ToString().Count((char x) => char.IsDigit(x));
+				if (digitCount == 0)
 				{
-					flag2 = true;
-					flag = false;
+					isParsed = true;
+					isNull = false;
 					if (MaskedInputExtensions.GetAllowNull(this))
 					{
-						flag = true;
+						isNull = true;
 					}
 				}
 			}
-			if (flag2)
+			if (isParsed)
 			{
 				// The text carries no sign, so the sign comes from IsNegativeValue. A zero stays
 				// zero because -0 is not applied.
-				if (this.IsNegativeValue && num2 > 0m)
+				if (this.IsNegativeValue && parsedValue > 0m)
 				{
-					num2 = -num2;
+					parsedValue = -parsedValue;
 				}
 				object value = null;
-				if (!flag)
+				if (!isNull)
 				{
-					value = num2;
+					value = parsedValue;
 				}
 				base.SetValue(RadMaskedInputBase.ValueInternalProperty, value);
 				// Writing ValueInternal can move the caret, so the caret position taken before is
 				// put back.
 				this.SelectionStart = selectionStart;
 			}
-			return flag2;
+			return isParsed;
 		}
 		protected override string CoerceTextOverride(ref int selectionStart)
 		{
@@ -421,14 +421,14 @@ namespace Telerik.Windows.Controls
 		}
 		protected override string CoerceTextInternalOverride(ref int selectionStart)
 		{
-			decimal num;
+			decimal parsedValue;
 			// The value goes through its string form so any boxed number type ends up as decimal;
 			// text that cannot be parsed gives null, and null shows placeholders only.
-			bool value = decimal.TryParse((this.ValueInternal == null) ? string.Empty : this.ValueInternal.ToString(), out num);
+			bool value = decimal.TryParse((this.ValueInternal == null) ? string.Empty : this.ValueInternal.ToString(), out parsedValue);
 			decimal? value2;
 			if (value)
 			{
-				value2 = new decimal?(num);
+				value2 = new decimal?(parsedValue);
 			}
 			else
 			{
@@ -445,12 +445,12 @@ namespace Telerik.Windows.Controls
 		protected override void CoerceStronglyTypeValueFromInternalValueOverride()
 		{
 			object value = base.GetValue(RadMaskedInputBase.ValueInternalProperty);
-			decimal num = 0m;
+			decimal parsedValue = 0m;
 			if (value != null)
 			{
-				if (decimal.TryParse(value.ToString(), out num))
+				if (decimal.TryParse(value.ToString(), out parsedValue))
 				{
-					value = num;
+					value = parsedValue;
 				}
 			}
 			else
@@ -485,7 +485,7 @@ namespace Telerik.Windows.Controls
 			{
 				return result;
 			}
-			string text = string.Empty;
+			string numberText = string.Empty;
 			if (!string.IsNullOrEmpty(result) && !string.IsNullOrEmpty(this.FormatString))
 			{
 				decimal? value = this.Value;
@@ -493,7 +493,7 @@ namespace Telerik.Windows.Controls
 				{
 					int editableTextStart = this.EditableTextStart;
 					int editableTextLength = this.EditableTextLength;
-					bool flag = this.FormatString.Contains("{");
+					bool isCompositeFormat = this.FormatString.Contains("{");
 					if (this.IsNegativeValue)
 					{
 						string negativePattern = this.GetNegativeCurrencyPattern("{0}");
@@ -501,25 +501,25 @@ namespace Telerik.Windows.Controls
 						Regex regex = new Regex(Regex.Escape(patternParts[0]) + "[()0123456789" + this.Placeholder + this.NumberSeparator.Token + this.DecimalSeparator.Token + "]*" + ((patternParts.Length > 1) ? Regex.Escape(patternParts[1]) : string.Empty));
 						if (regex.IsMatch(this.TextInternal))
 						{
-							text = regex.Match(this.TextInternal).Value;
+							numberText = regex.Match(this.TextInternal).Value;
 						}
 					}
 					else
 					{
-						text = result.Substring(editableTextStart, editableTextLength);
+						numberText = result.Substring(editableTextStart, editableTextLength);
 					}
 					try
 					{
-						if (flag)
+						if (isCompositeFormat)
 						{
 							result = string.Format(this.Culture, this.FormatString, new object[]
 							{
 								this.Value.Value
 							});
 						}
-						else if (!string.IsNullOrEmpty(text))
+						else if (!string.IsNullOrEmpty(numberText))
 						{
-							result = result.Replace(text, this.Value.Value.ToString(this.FormatString, this.Culture));
+							result = result.Replace(numberText, this.Value.Value.ToString(this.FormatString, this.Culture));
 						}
 					}
 					catch (FormatException)
@@ -596,28 +596,28 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		protected int GetValueRankFromIndex(int index)
 		{
-			int num = base.HasMask ? this.GetDecimalSeparatorIndex(this.TextInternal) : this.GetDecimalPositionNoMask();
-			int num2 = -1;
-			int num3 = (base.HasMask ? this.EditableTextEnd : (this.TextInternal.Length - 1));
-			if (num == -1)
+			int decimalSeparatorIndex = base.HasMask ? this.GetDecimalSeparatorIndex(this.TextInternal) : this.GetDecimalPositionNoMask();
+			int digitRank = -1;
+			int lastIndex = (base.HasMask ? this.EditableTextEnd : (this.TextInternal.Length - 1));
+			if (decimalSeparatorIndex == -1)
 			{
-				for (int i = num3; i >= index; i--)
+				for (int i = lastIndex; i >= index; i--)
 				{
 					if (char.IsDigit(this.TextInternal[i]))
 					{
-						num2++;
+						digitRank++;
 					}
 				}
 			}
 			else
 			{
-				if (num > index)
+				if (decimalSeparatorIndex > index)
 				{
-					for (int j = num; j >= index; j--)
+					for (int j = decimalSeparatorIndex; j >= index; j--)
 					{
 						if (char.IsDigit(this.TextInternal[j]))
 						{
-							num2++;
+							digitRank++;
 						}
 					}
 				}
@@ -625,10 +625,10 @@ namespace Telerik.Windows.Controls
 				{
 					// Past the separator the rank is the negative distance, which assumes the
 					// fraction has no separators in it.
-					num2 = num - index;
+					digitRank = decimalSeparatorIndex - index;
 				}
 			}
-			return num2;
+			return digitRank;
 		}
 		protected override bool HandleDivideKey()
 		{
@@ -647,12 +647,12 @@ namespace Telerik.Windows.Controls
 			if (!this.AllowSkipPlaceholders)
 			{
 				int selectionStart = this.SelectionStart;
-				int num = this.TextInternal.LastIndexOf(this.Placeholder);
+				int lastPlaceholderIndex = this.TextInternal.LastIndexOf(this.Placeholder);
 				// Left arrow cannot enter the leading placeholder area; it stops just right of the
 				// last placeholder.
-				if (num != -1 && num >= selectionStart && this.ValueInternal != null)
+				if (lastPlaceholderIndex != -1 && lastPlaceholderIndex >= selectionStart && this.ValueInternal != null)
 				{
-					this.SelectionStart = num + 1;
+					this.SelectionStart = lastPlaceholderIndex + 1;
 					return;
 				}
 			}
@@ -672,11 +672,11 @@ namespace Telerik.Windows.Controls
 			{
 				return this.HandlePasteNoMask(value, out returnString);
 			}
-			decimal num = 0m;
-			bool result = decimal.TryParse(value.ToString(), NumberStyles.Any, this.Culture, out num);
+			decimal parsedValue = 0m;
+			bool result = decimal.TryParse(value.ToString(), NumberStyles.Any, this.Culture, out parsedValue);
 			if (result)
 			{
-				returnString = num;
+				returnString = parsedValue;
 			}
 			else
 			{
@@ -688,10 +688,10 @@ namespace Telerik.Windows.Controls
 		{
 			// Spinning on a leading placeholder is moved to the first digit, so the spin always
 			// acts on a real digit.
-			int num = this.TextInternal.IndexOfAny("0123456789".ToCharArray(), this.EditableTextStart);
-			if (num > position)
+			int firstDigitIndex = this.TextInternal.IndexOfAny("0123456789".ToCharArray(), this.EditableTextStart);
+			if (firstDigitIndex > position)
 			{
-				position = num;
+				position = firstDigitIndex;
 			}
 			char editableCharForPosition = this.MaskedTextResolved[position];
 			char editableCharForPosition2 = this.TextInternal[position];
@@ -700,14 +700,14 @@ namespace Telerik.Windows.Controls
 			ITokenValidationRule tokenRule = TokenLocator.GetTokenRule(editableCharForPosition, TokenTypes.AlphaNumeric);
 			if (tokenRule != null)
 			{
-				int num2 = tokenRule.ValidChars.IndexOf(editableCharForPosition2);
-				if (num2 != -1)
+				int validCharIndex = tokenRule.ValidChars.IndexOf(editableCharForPosition2);
+				if (validCharIndex != -1)
 				{
 					if (value)
 					{
-						if (num2 + 1 < tokenRule.ValidChars.Length)
+						if (validCharIndex + 1 < tokenRule.ValidChars.Length)
 						{
-							c = tokenRule.ValidChars[num2 + 1];
+							c = tokenRule.ValidChars[validCharIndex + 1];
 						}
 						else
 						{
@@ -718,9 +718,9 @@ namespace Telerik.Windows.Controls
 					{
 						if (!value)
 						{
-							if (num2 - 1 >= 0)
+							if (validCharIndex - 1 >= 0)
 							{
-								c = tokenRule.ValidChars[num2 - 1];
+								c = tokenRule.ValidChars[validCharIndex - 1];
 							}
 							else
 							{
@@ -735,7 +735,7 @@ namespace Telerik.Windows.Controls
 				}
 				// Wrapping the leading digit to '0' would drop a digit, so it skips to '1' going
 				// up or '9' going down.
-				if (c == '0' && num >= position)
+				if (c == '0' && firstDigitIndex >= position)
 				{
 					c = value ? '1' : '9';
 				}
@@ -754,32 +754,32 @@ namespace Telerik.Windows.Controls
 				int valueRankFromIndex = this.GetValueRankFromIndex(position);
 				// E.g. the caret on the hundreds digit adds or subtracts 100 per spin.
 				decimal d = (decimal)Math.Pow(10.0, (double)valueRankFromIndex);
-				decimal num3 = 0m;
-				if (decimal.TryParse((this.ValueInternal == null) ? string.Empty : this.ValueInternal.ToString(), out num3))
+				decimal newValue = 0m;
+				if (decimal.TryParse((this.ValueInternal == null) ? string.Empty : this.ValueInternal.ToString(), out newValue))
 				{
 					decimal maxValueForMask = this.GetMaxValueForMask();
-					num3 += (value ? d : (-d));
+					newValue += (value ? d : (-d));
 					// A spin whose result would need more integer digits than the mask holds is
 					// ignored. E.g. with "#,###" the limit is 10000, so 9950 + 100 is refused.
 					if (value)
 					{
-						if (maxValueForMask <= num3)
+						if (maxValueForMask <= newValue)
 						{
 							return;
 						}
 					}
 					else
 					{
-						if (maxValueForMask <= Math.Abs(num3))
+						if (maxValueForMask <= Math.Abs(newValue))
 						{
 							return;
 						}
 					}
-					this.ValueInternal = num3;
-					num3 = (decimal)this.ValueInternal;
+					this.ValueInternal = newValue;
+					newValue = (decimal)this.ValueInternal;
 					// A spin that crosses zero flips the sign flag so the negative pattern follows
 					// the value.
-					this.IsNegativeValue = (num3 < 0m);
+					this.IsNegativeValue = (newValue < 0m);
 					this.CoerceTextInternal();
 				}
 			}
@@ -798,15 +798,15 @@ namespace Telerik.Windows.Controls
 			// Decimal keys move the caret just past the decimal separator instead of inserting it.
 			// The key codes are matched against the separator the culture uses, so only the key
 			// giving that character jumps.
-			bool flag = this.DecimalSeparator.Token == ((keyCode == 190 || keyCode == 47) ? ".".ToString() : string.Empty) || this.DecimalSeparator.Token == ((keyCode == 188 || keyCode == 43) ? ",".ToString() : string.Empty);
+			bool handled = this.DecimalSeparator.Token == ((keyCode == 190 || keyCode == 47) ? ".".ToString() : string.Empty) || this.DecimalSeparator.Token == ((keyCode == 188 || keyCode == 43) ? ",".ToString() : string.Empty);
 			if (keyCode == 110 || keyCode == 65)
 			{
-				flag = true;
+				handled = true;
 			}
-			string text = base.HasMask ? this.MaskedTextResolved : this.TextInternal;
-			if (flag && text.IndexOf(this.DecimalSeparator.Token) > -1)
+			string displayedText = base.HasMask ? this.MaskedTextResolved : this.TextInternal;
+			if (handled && displayedText.IndexOf(this.DecimalSeparator.Token) > -1)
 			{
-				this.SelectionStart = text.IndexOf(this.DecimalSeparator.Token) + this.DecimalSeparator.Length;
+				this.SelectionStart = displayedText.IndexOf(this.DecimalSeparator.Token) + this.DecimalSeparator.Length;
 			}
 			// Shift with PositiveKeyCode, or AddKeyCode, makes the value positive; when it is
 			// already positive the key is only swallowed.
@@ -816,7 +816,7 @@ namespace Telerik.Windows.Controls
 				{
 					this.ToggleNegativeSignKey();
 				}
-				flag = true;
+				handled = true;
 			}
 			if (keyCode == 24 && Keyboard.Modifiers == ModifierKeys.Shift)
 			{
@@ -824,9 +824,9 @@ namespace Telerik.Windows.Controls
 				{
 					this.ToggleNegativeSignKey();
 				}
-				flag = true;
+				handled = true;
 			}
-			return flag;
+			return handled;
 		}
 		/// <summary>
 		/// The sign flag is reset through the field, not the property, so no sign change is applied
@@ -846,13 +846,13 @@ namespace Telerik.Windows.Controls
 		}
 		protected override bool IsSeparator(char character)
 		{
-			bool flag = false;
-			bool flag2 = false;
+			bool isSeparatorToken = false;
+			bool isCurrencySymbolCharacter = false;
 			// The currency symbol may be several characters; any single character of it counts as
 			// a separator.
-			flag = (this.Separators.Where((Separator x) => x.Token == character.ToString()).Count<Separator>() > 0);
-			flag2 = this.CurrencySymbol.Token.Contains(character);
-			bool result = flag || flag2;
+			isSeparatorToken = (this.Separators.Where((Separator x) => x.Token == character.ToString()).Count<Separator>() > 0);
+			isCurrencySymbolCharacter = this.CurrencySymbol.Token.Contains(character);
+			bool result = isSeparatorToken || isCurrencySymbolCharacter;
 			return result;
 		}
 		protected string InsertSeparatorsOverride(string mask)
@@ -887,28 +887,28 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		protected override int OnSelectionOnFocus(SelectionOnFocus selectionOnFocus)
 		{
-			bool flag;
+			bool valueIsZeroOrNull;
 			if (this.Value.HasValue)
 			{
 				decimal? value = this.Value;
-				decimal num = 0m;
-				flag = (value.GetValueOrDefault() == num && value.HasValue);
+				decimal zero = 0m;
+				valueIsZeroOrNull = (value.GetValueOrDefault() == zero && value.HasValue);
 			}
 			else
 			{
-				flag = true;
+				valueIsZeroOrNull = true;
 			}
-			bool flag2 = flag;
+			bool isZeroOrNull = valueIsZeroOrNull;
 			if (selectionOnFocus == SelectionOnFocus.CaretToEditableFocusedPosition || selectionOnFocus == SelectionOnFocus.CaretToEditableCloseFocusedPosition)
 			{
-				int num2 = base.HasMask ? this.GetDecimalSeparatorIndex(this.MaskedTextResolved) : this.TextInternal.IndexOf(this.DecimalSeparator.Token);
-				if (num2 == -1)
+				int caretPosition = base.HasMask ? this.GetDecimalSeparatorIndex(this.MaskedTextResolved) : this.TextInternal.IndexOf(this.DecimalSeparator.Token);
+				if (caretPosition == -1)
 				{
-					num2 = this.EditableTextEnd + 1;
+					caretPosition = this.EditableTextEnd + 1;
 				}
-				if (flag2)
+				if (isZeroOrNull)
 				{
-					return num2;
+					return caretPosition;
 				}
 				return base.OnSelectionOnFocus(SelectionOnFocus.Unchanged);
 			}
@@ -930,9 +930,9 @@ namespace Telerik.Windows.Controls
 				return string.Empty;
 			}
 			this.MaskResolved = this.Mask;
-			bool flag = false;
-			bool flag2 = false;
-			string text = string.Empty;
+			bool hasDigitMask = false;
+			bool hasLiteralMask = false;
+			string currencyPattern = string.Empty;
 			StringBuilder stringBuilder = new StringBuilder(this.MaskResolved);
 			StringBuilder stringBuilder2 = new StringBuilder(this.MaskResolved);
 			this.LiteralPositions.Clear();
@@ -943,20 +943,20 @@ namespace Telerik.Windows.Controls
 			// the number part.
 			Match match = regex.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
 			Match match2 = regex2.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
-			flag = (match != null && match.Success);
-			flag2 = (match2 != null && match2.Success);
+			hasDigitMask = (match != null && match.Success);
+			hasLiteralMask = (match2 != null && match2.Success);
 			if (this.MaskResolved.Length == 0)
 			{
 				return string.Empty;
 			}
-			if (flag)
+			if (hasDigitMask)
 			{
 				stringBuilder2 = new StringBuilder(this.ParseDigitMask(match.Value));
 				stringBuilder.Replace(match.Value, stringBuilder2.ToString());
 			}
 			else
 			{
-				if (flag2)
+				if (hasLiteralMask)
 				{
 					stringBuilder2 = new StringBuilder(this.ParseLiteralMask(match2.Value));
 					stringBuilder.Replace(match2.Value, stringBuilder2.ToString());
@@ -969,13 +969,13 @@ namespace Telerik.Windows.Controls
 			{
 				this.Separators.Add(new Separator("(", false, true));
 				this.Separators.Add(new Separator(")", false, true));
-				text = this.GetNegativeCurrencyPattern(stringBuilder2.ToString());
+				currencyPattern = this.GetNegativeCurrencyPattern(stringBuilder2.ToString());
 			}
 			else
 			{
-				text = this.GetPositiveCurrencyPattern(stringBuilder2.ToString());
+				currencyPattern = this.GetPositiveCurrencyPattern(stringBuilder2.ToString());
 			}
-			stringBuilder.Replace(stringBuilder2.ToString(), text);
+			stringBuilder.Replace(stringBuilder2.ToString(), currencyPattern);
 			for (int i = 0; i < stringBuilder.Length; i++)
 			{
 				// A backslash escapes the next character and is removed; the index stays on the
@@ -1032,8 +1032,8 @@ namespace Telerik.Windows.Controls
 			if (!MaskedInputExtensions.GetAllowMinusOnZeroValue(this))
 			{
 				decimal? value = this.Value;
-				decimal num = 0m;
-				if (value.GetValueOrDefault() == num && value.HasValue)
+				decimal zero = 0m;
+				if (value.GetValueOrDefault() == zero && value.HasValue)
 				{
 					return;
 				}
@@ -1077,8 +1077,8 @@ namespace Telerik.Windows.Controls
 					// the caret moves by one to stay on the same digit.
 					if ((decimal)this.ValueInternal == 0m)
 					{
-						int num2 = this.IsNegativeValue ? 1 : -1;
-						this.SelectionStart = stateSnapshot.CaretIndex + num2;
+						int caretShift = this.IsNegativeValue ? 1 : -1;
+						this.SelectionStart = stateSnapshot.CaretIndex + caretShift;
 					}
 				}
 			}
@@ -1110,9 +1110,9 @@ namespace Telerik.Windows.Controls
 			// argument, so it relies on the thread culture.
 			decimal value = decimal.Parse(radMaskedInputValueChangingEventArgs.NewValue.ToString(), NumberStyles.Any);
 			decimal? value2 = this.Value;
-			decimal num = value2.HasValue ? this.Value.Value : new decimal(-1, -1, -1, true, 0);
-			radMaskedInputValueChangingEventArgs.Handled = object.Equals(value, num);
-			radMaskedInputValueChangingEventArgs.ReverseValue = num;
+			decimal currentValue = value2.HasValue ? this.Value.Value : new decimal(-1, -1, -1, true, 0);
+			radMaskedInputValueChangingEventArgs.Handled = object.Equals(value, currentValue);
+			radMaskedInputValueChangingEventArgs.ReverseValue = currentValue;
 			return radMaskedInputValueChangingEventArgs.Handled;
 		}
 		private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs args)
@@ -1135,16 +1135,16 @@ namespace Telerik.Windows.Controls
 		private void EnsureCurrencySymbolsAreLiterals(string maskedText)
 		{
 			string token = this.CurrencySymbol.Token;
-			int num = maskedText.IndexOf(token);
-			if (num == -1)
+			int symbolIndex = maskedText.IndexOf(token);
+			if (symbolIndex == -1)
 			{
 				return;
 			}
 			for (int i = 0; i < token.Length; i++)
 			{
-				if (!this.LiteralPositions.Contains(num + i))
+				if (!this.LiteralPositions.Contains(symbolIndex + i))
 				{
-					this.LiteralPositions.Add(num + i);
+					this.LiteralPositions.Add(symbolIndex + i);
 				}
 			}
 		}
@@ -1157,15 +1157,15 @@ namespace Telerik.Windows.Controls
 			if (this.Value != null)
 			{
 				decimal? value = this.Value;
-				decimal num = 0m;
-				if (value.GetValueOrDefault() < num && value.HasValue)
+				decimal zero = 0m;
+				if (value.GetValueOrDefault() < zero && value.HasValue)
 				{
 					this.IsNegativeValue = true;
 					return;
 				}
 				value = this.Value;
-				num = 0m;
-				if (value.GetValueOrDefault() > num && value.HasValue)
+				zero = 0m;
+				if (value.GetValueOrDefault() > zero && value.HasValue)
 				{
 					this.IsNegativeValue = false;
 					return;
@@ -1282,22 +1282,22 @@ namespace Telerik.Windows.Controls
 			{
 				placeholder = "0123456789";
 			}
-			int num = this.TextInternal.IndexOfAny(placeholder.ToCharArray());
-			if (num >= 0)
+			int firstDigitIndex = this.TextInternal.IndexOfAny(placeholder.ToCharArray());
+			if (firstDigitIndex >= 0)
 			{
 				if (!string.IsNullOrEmpty(this.MaskedText))
 				{
-					if (!string.IsNullOrEmpty(this.TextInternal) && this.MaskedText.Length > num && this.TextInternal.Length > num)
+					if (!string.IsNullOrEmpty(this.TextInternal) && this.MaskedText.Length > firstDigitIndex && this.TextInternal.Length > firstDigitIndex)
 					{
-						if (this.TextInternal[num] == this.MaskedText[num])
+						if (this.TextInternal[firstDigitIndex] == this.MaskedText[firstDigitIndex])
 						{
-							num = -1;
+							firstDigitIndex = -1;
 						}
 					}
 				}
 			}
 			int decimalSeparatorIndex = this.GetDecimalSeparatorIndex(this.TextInternal);
-			if (num == -1)
+			if (firstDigitIndex == -1)
 			{
 				if (decimalSeparatorIndex > 1)
 				{
@@ -1327,9 +1327,9 @@ namespace Telerik.Windows.Controls
 			}
 			else
 			{
-				if (position < num)
+				if (position < firstDigitIndex)
 				{
-					position = this.FindNextAvailablePosition(false, num - 1);
+					position = this.FindNextAvailablePosition(false, firstDigitIndex - 1);
 				}
 			}
 		}
@@ -1345,10 +1345,10 @@ namespace Telerik.Windows.Controls
 			{
 				return this.CoerceTextNoMask(value);
 			}
-			string text = string.Empty;
+			string coercedText = string.Empty;
 			if (string.IsNullOrEmpty(this.MaskedTextResolved))
 			{
-				return text;
+				return coercedText;
 			}
 			if (this.Snapshot == null)
 			{
@@ -1366,57 +1366,57 @@ namespace Telerik.Windows.Controls
 						this.Builder[i] = this.Placeholder;
 					}
 				}
-				text = this.Builder.ToString();
+				coercedText = this.Builder.ToString();
 				this.SelectionStart = this.Snapshot.CaretIndex;
 			}
 			else
 			{
-				string text2 = value.Value.ToString("C" + this.Precision, this.Culture.NumberFormat);
+				string formattedValue = value.Value.ToString("C" + this.Precision, this.Culture.NumberFormat);
 				if (!string.IsNullOrEmpty(this.NumberSeparator.Token))
 				{
-					text2 = text2.Replace(this.NumberSeparator.Token, string.Empty);
+					formattedValue = formattedValue.Replace(this.NumberSeparator.Token, string.Empty);
 				}
-				string[] array = text2.Split(this.Separators.Select((Separator x) => x.Token).ToArray<string>(), StringSplitOptions.RemoveEmptyEntries);
+				string[] valueParts = formattedValue.Split(this.Separators.Select((Separator x) => x.Token).ToArray<string>(), StringSplitOptions.RemoveEmptyEntries);
 				int decimalSeparatorIndex = this.GetDecimalSeparatorIndex(this.Builder.ToString());
-				bool flag = array.Length > 1 && decimalSeparatorIndex != -1;
-				int num = 0;
-				if (flag)
+				bool hasFraction = valueParts.Length > 1 && decimalSeparatorIndex != -1;
+				int fractionLength = 0;
+				if (hasFraction)
 				{
 					// The fraction is cut to the slots the mask has after the separator.
-					num = Math.Min(array[1].Length, this.Builder.ToString().Length - decimalSeparatorIndex - 1);
+					fractionLength = Math.Min(valueParts[1].Length, this.Builder.ToString().Length - decimalSeparatorIndex - 1);
 				}
-				int num2 = this.EditableTextEnd - num;
-				Stack<char> stack = new Stack<char>(array[0]);
-				for (int j = 0; j <= num2; j++)
+				int integerEnd = this.EditableTextEnd - fractionLength;
+				Stack<char> stack = new Stack<char>(valueParts[0]);
+				for (int j = 0; j <= integerEnd; j++)
 				{
-					if (num2 - j >= 0 && this.Builder.Length > num2 - j)
+					if (integerEnd - j >= 0 && this.Builder.Length > integerEnd - j)
 					{
-						char c = this.Builder[num2 - j];
-						if (!this.IsSeparator(c) && !this.IsLiteral(num2 - j) && !this.IsEscaped(num2 - j))
+						char c = this.Builder[integerEnd - j];
+						if (!this.IsSeparator(c) && !this.IsLiteral(integerEnd - j) && !this.IsEscaped(integerEnd - j))
 						{
 							if (stack.Count > 0)
 							{
 								char value3 = stack.Pop();
-								this.Builder[num2 - j] = value3;
+								this.Builder[integerEnd - j] = value3;
 							}
 							else
 							{
-								this.Builder[num2 - j] = this.Placeholder;
+								this.Builder[integerEnd - j] = this.Placeholder;
 							}
 						}
 					}
 				}
-				int num3 = decimalSeparatorIndex + 1;
-				if (flag)
+				int fractionStart = decimalSeparatorIndex + 1;
+				if (hasFraction)
 				{
-					for (int k = 0; k < num; k++)
+					for (int k = 0; k < fractionLength; k++)
 					{
-						this.Builder[num3 + k] = array[1][k];
+						this.Builder[fractionStart + k] = valueParts[1][k];
 					}
 				}
-				text = this.Builder.ToString();
+				coercedText = this.Builder.ToString();
 			}
-			return text;
+			return coercedText;
 		}
 		private void CoerceTextInternal()
 		{
@@ -1432,10 +1432,10 @@ namespace Telerik.Windows.Controls
 		{
 			int currencyPositivePattern = this.Culture.NumberFormat.CurrencyPositivePattern;
 			string format = "{0}{1}{2}";
-			string text = string.Empty;
+			string pattern = string.Empty;
 			if (currencyPositivePattern == 0)
 			{
-				text = string.Format(format, new object[]
+				pattern = string.Format(format, new object[]
 				{
 					this.CurrencySymbol.Token,
 					string.Empty,
@@ -1446,7 +1446,7 @@ namespace Telerik.Windows.Controls
 			{
 				if (currencyPositivePattern == 1)
 				{
-					text = string.Format(format, new object[]
+					pattern = string.Format(format, new object[]
 					{
 						basePattern,
 						string.Empty,
@@ -1457,7 +1457,7 @@ namespace Telerik.Windows.Controls
 				{
 					if (currencyPositivePattern == 2)
 					{
-						text = string.Format(format, new object[]
+						pattern = string.Format(format, new object[]
 						{
 							this.CurrencySymbol.Token,
 							" ",
@@ -1468,7 +1468,7 @@ namespace Telerik.Windows.Controls
 					{
 						if (currencyPositivePattern == 3)
 						{
-							text = string.Format(format, new object[]
+							pattern = string.Format(format, new object[]
 							{
 								basePattern,
 								" ",
@@ -1480,9 +1480,9 @@ namespace Telerik.Windows.Controls
 			}
 			if (!this.IsCurrencySymbolVisible)
 			{
-				text = text.Remove(text.IndexOf(this.CurrencySymbol.Token), this.CurrencySymbol.Length).Trim();
+				pattern = pattern.Remove(pattern.IndexOf(this.CurrencySymbol.Token), this.CurrencySymbol.Length).Trim();
 			}
-			return text;
+			return pattern;
 		}
 		/// <summary>
 		/// Negative patterns 0 to 15 place the bracket or sign, symbol and space around the number
@@ -1493,10 +1493,10 @@ namespace Telerik.Windows.Controls
 		{
 			int currencyNegativePattern = this.Culture.NumberFormat.CurrencyNegativePattern;
 			string format = "{0}{1}{2}{3}{4}";
-			string text = string.Empty;
+			string pattern = string.Empty;
 			if (currencyNegativePattern == 0)
 			{
-				text = string.Format(format, new object[]
+				pattern = string.Format(format, new object[]
 				{
 					"(",
 					this.CurrencySymbol.Token,
@@ -1509,7 +1509,7 @@ namespace Telerik.Windows.Controls
 			{
 				if (currencyNegativePattern == 1)
 				{
-					text = string.Format(format, new object[]
+					pattern = string.Format(format, new object[]
 					{
 						string.Empty,
 						this.NegativeSign.Token,
@@ -1522,7 +1522,7 @@ namespace Telerik.Windows.Controls
 				{
 					if (currencyNegativePattern == 2)
 					{
-						text = string.Format(format, new object[]
+						pattern = string.Format(format, new object[]
 						{
 							string.Empty,
 							this.CurrencySymbol.Token,
@@ -1535,7 +1535,7 @@ namespace Telerik.Windows.Controls
 					{
 						if (currencyNegativePattern == 3)
 						{
-							text = string.Format(format, new object[]
+							pattern = string.Format(format, new object[]
 							{
 								string.Empty,
 								this.CurrencySymbol.Token,
@@ -1548,7 +1548,7 @@ namespace Telerik.Windows.Controls
 						{
 							if (currencyNegativePattern == 4)
 							{
-								text = string.Format(format, new object[]
+								pattern = string.Format(format, new object[]
 								{
 									"(",
 									basePattern,
@@ -1561,7 +1561,7 @@ namespace Telerik.Windows.Controls
 							{
 								if (currencyNegativePattern == 5)
 								{
-									text = string.Format(format, new object[]
+									pattern = string.Format(format, new object[]
 									{
 										string.Empty,
 										this.NegativeSign.Token,
@@ -1574,7 +1574,7 @@ namespace Telerik.Windows.Controls
 								{
 									if (currencyNegativePattern == 6)
 									{
-										text = string.Format(format, new object[]
+										pattern = string.Format(format, new object[]
 										{
 											string.Empty,
 											basePattern,
@@ -1587,7 +1587,7 @@ namespace Telerik.Windows.Controls
 									{
 										if (currencyNegativePattern == 7)
 										{
-											text = string.Format(format, new object[]
+											pattern = string.Format(format, new object[]
 											{
 												string.Empty,
 												basePattern,
@@ -1600,7 +1600,7 @@ namespace Telerik.Windows.Controls
 										{
 											if (currencyNegativePattern == 8)
 											{
-												text = string.Format(format, new object[]
+												pattern = string.Format(format, new object[]
 												{
 													string.Empty,
 													this.NegativeSign.Token,
@@ -1613,7 +1613,7 @@ namespace Telerik.Windows.Controls
 											{
 												if (currencyNegativePattern == 9)
 												{
-													text = string.Format(format, new object[]
+													pattern = string.Format(format, new object[]
 													{
 														this.NegativeSign.Token,
 														this.CurrencySymbol.Token,
@@ -1626,7 +1626,7 @@ namespace Telerik.Windows.Controls
 												{
 													if (currencyNegativePattern == 10)
 													{
-														text = string.Format(format, new object[]
+														pattern = string.Format(format, new object[]
 														{
 															string.Empty,
 															basePattern,
@@ -1639,7 +1639,7 @@ namespace Telerik.Windows.Controls
 													{
 														if (currencyNegativePattern == 11)
 														{
-															text = string.Format(format, new object[]
+															pattern = string.Format(format, new object[]
 															{
 																string.Empty,
 																this.CurrencySymbol.Token,
@@ -1652,7 +1652,7 @@ namespace Telerik.Windows.Controls
 														{
 															if (currencyNegativePattern == 12)
 															{
-																text = string.Format(format, new object[]
+																pattern = string.Format(format, new object[]
 																{
 																	string.Empty,
 																	this.CurrencySymbol.Token,
@@ -1665,7 +1665,7 @@ namespace Telerik.Windows.Controls
 															{
 																if (currencyNegativePattern == 13)
 																{
-																	text = string.Format(format, new object[]
+																	pattern = string.Format(format, new object[]
 																	{
 																		string.Empty,
 																		basePattern,
@@ -1678,7 +1678,7 @@ namespace Telerik.Windows.Controls
 																{
 																	if (currencyNegativePattern == 14)
 																	{
-																		text = string.Format(format, new object[]
+																		pattern = string.Format(format, new object[]
 																		{
 																			"(",
 																			this.CurrencySymbol.Token,
@@ -1691,7 +1691,7 @@ namespace Telerik.Windows.Controls
 																	{
 																		if (currencyNegativePattern == 15)
 																		{
-																			text = string.Format(format, new object[]
+																			pattern = string.Format(format, new object[]
 																			{
 																				"(",
 																				basePattern,
@@ -1717,9 +1717,9 @@ namespace Telerik.Windows.Controls
 			}
 			if (!this.IsCurrencySymbolVisible)
 			{
-				text = text.Remove(text.IndexOf(this.CurrencySymbol.Token), this.CurrencySymbol.Length).Trim();
+				pattern = pattern.Remove(pattern.IndexOf(this.CurrencySymbol.Token), this.CurrencySymbol.Length).Trim();
 			}
-			return text;
+			return pattern;
 		}
 		/// <summary>
 		/// Same as ParseMask but without redetermining the sign or adding bracket separators, so
@@ -1728,8 +1728,8 @@ namespace Telerik.Windows.Controls
 		private string ParseMaskInternal()
 		{
 			this.MaskResolved = this.Mask;
-			bool flag = false;
-			bool flag2 = false;
+			bool hasDigitMask = false;
+			bool hasLiteralMask = false;
 			StringBuilder stringBuilder = new StringBuilder(this.MaskResolved);
 			StringBuilder stringBuilder2 = new StringBuilder(this.MaskResolved);
 			this.LiteralPositions.Clear();
@@ -1738,20 +1738,20 @@ namespace Telerik.Windows.Controls
 			Regex regex2 = new Regex(RadMaskedCurrencyInput.LiteralMask);
 			Match match = regex.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
 			Match match2 = regex2.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
-			flag = (match != null && match.Success);
-			flag2 = (match2 != null && match2.Success);
+			hasDigitMask = (match != null && match.Success);
+			hasLiteralMask = (match2 != null && match2.Success);
 			if (this.MaskResolved.Length == 0)
 			{
 				return string.Empty;
 			}
-			if (flag)
+			if (hasDigitMask)
 			{
 				stringBuilder2 = new StringBuilder(this.ParseDigitMask(match.Value));
 				stringBuilder.Replace(match.Value, stringBuilder2.ToString());
 			}
 			else
 			{
-				if (flag2)
+				if (hasLiteralMask)
 				{
 					stringBuilder2 = new StringBuilder(this.ParseLiteralMask(match2.Value));
 					stringBuilder.Replace(match2.Value, stringBuilder2.ToString());
@@ -1816,22 +1816,22 @@ namespace Telerik.Windows.Controls
 		private void SwitchOnePositionToTheLeft(int position)
 		{
 			StringBuilder stringBuilder = new StringBuilder(this.TextInternal);
-			int num = stringBuilder.ToString().IndexOf((from x in stringBuilder.ToString()
+			int firstDigitIndex = stringBuilder.ToString().IndexOf((from x in stringBuilder.ToString()
 			where !this.IsPlaceholder(x) && !this.IsSeparator(x)
 			select x).FirstOrDefault<char>());
-			int num2 = 0;
-			if (num == -1)
+			int placeholderIndex = 0;
+			if (firstDigitIndex == -1)
 			{
 				return;
 			}
-			for (int i = num; i < position; i++)
+			for (int i = firstDigitIndex; i < position; i++)
 			{
 				char c = stringBuilder[i];
 				if (char.IsDigit(c))
 				{
-					num2 = stringBuilder.ToString().Substring(0, position).LastIndexOf(this.Placeholder);
+					placeholderIndex = stringBuilder.ToString().Substring(0, position).LastIndexOf(this.Placeholder);
 					stringBuilder[i] = this.Placeholder;
-					stringBuilder[num2] = c;
+					stringBuilder[placeholderIndex] = c;
 				}
 			}
 			this.TextInternal = stringBuilder.ToString();
@@ -1843,16 +1843,16 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		private int DetermineCaretRightOffset(int position, string text)
 		{
-			int num = text.LastIndexOf(this.Placeholder);
-			int num2 = text.LastIndexOfAny("01234567890".ToCharArray());
-			int result = Math.Max(num, num2) + 1 - position;
+			int lastPlaceholderIndex = text.LastIndexOf(this.Placeholder);
+			int lastDigitIndex = text.LastIndexOfAny("01234567890".ToCharArray());
+			int result = Math.Max(lastPlaceholderIndex, lastDigitIndex) + 1 - position;
 			return result;
 		}
 		private int SetCaretRightOffset(int position, string text)
 		{
-			int num = text.LastIndexOf(this.Placeholder);
-			int num2 = text.LastIndexOfAny("01234567890".ToCharArray());
-			int result = Math.Max(num, num2) - position + 1;
+			int lastPlaceholderIndex = text.LastIndexOf(this.Placeholder);
+			int lastDigitIndex = text.LastIndexOfAny("01234567890".ToCharArray());
+			int result = Math.Max(lastPlaceholderIndex, lastDigitIndex) - position + 1;
 			return result;
 		}
 		/// <summary>
@@ -1862,19 +1862,19 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		private void OnIsNegativeValueChanged()
 		{
-			decimal num = 0m;
-			bool flag = false;
-			flag = (this.ValueInternal != null && decimal.TryParse(this.ValueInternal.ToString(), out num));
+			decimal parsedValue = 0m;
+			bool isParsed = false;
+			isParsed = (this.ValueInternal != null && decimal.TryParse(this.ValueInternal.ToString(), out parsedValue));
 			int offset = this.DetermineCaretRightOffset(this.SelectionStart, this.Text);
-			if (flag)
+			if (isParsed)
 			{
 				if (this.IsNegativeValue)
 				{
-					base.SetValue(RadMaskedInputBase.ValueInternalProperty, -Math.Abs(num));
+					base.SetValue(RadMaskedInputBase.ValueInternalProperty, -Math.Abs(parsedValue));
 				}
 				else
 				{
-					base.SetValue(RadMaskedInputBase.ValueInternalProperty, Math.Abs(num));
+					base.SetValue(RadMaskedInputBase.ValueInternalProperty, Math.Abs(parsedValue));
 				}
 				SelectionStartOnSignChanged selectionStartOnSignChanged = (SelectionStartOnSignChanged)base.GetValue(MaskedInputExtensions.SelectionStartOnSignChangedProperty);
 				if (selectionStartOnSignChanged == SelectionStartOnSignChanged.AlwaysShowOnRight)
@@ -1892,15 +1892,15 @@ namespace Telerik.Windows.Controls
 		private decimal GetMaxValueForMask()
 		{
 			this.UpdateEditableTextEndPositions();
-			string text = this.MaskedTextResolved.Substring(this.EditableTextStart, this.EditableTextLength);
-			int num = this.GetDecimalSeparatorIndex(text);
-			int length = (num > -1) ? num : this.EditableTextLength;
-			string text2 = this.MaskedTextResolved.Substring(this.EditableTextStart, length);
+			string editableMask = this.MaskedTextResolved.Substring(this.EditableTextStart, this.EditableTextLength);
+			int decimalSeparatorIndex = this.GetDecimalSeparatorIndex(editableMask);
+			int length = (decimalSeparatorIndex > -1) ? decimalSeparatorIndex : this.EditableTextLength;
+			string integerMask = this.MaskedTextResolved.Substring(this.EditableTextStart, length);
 			if (this.NumberSeparator != null && !string.IsNullOrEmpty(this.NumberSeparator.Token))
 			{
-				text2 = text2.Replace(this.NumberSeparator.Token, string.Empty);
+				integerMask = integerMask.Replace(this.NumberSeparator.Token, string.Empty);
 			}
-			return decimal.Parse(new string('9', text2.Length)) + 1m;
+			return decimal.Parse(new string('9', integerMask.Length)) + 1m;
 		}
 		private void TryClearNegativeSign()
 		{
@@ -1937,36 +1937,36 @@ namespace Telerik.Windows.Controls
 		{
 			int caretIndex = this.Snapshot.CaretIndex;
 			string a = this.Snapshot.Text.Substring(this.Snapshot.CaretIndex, this.Snapshot.SelectionLength);
-			string text = value.ToString();
-			string text2 = (this.ValueInternal != null) ? ((decimal)this.ValueInternal).ToString(this.FormatString, this.Culture) : this.TextInternal;
-			StringBuilder stringBuilder = new StringBuilder(text2);
-			int num = text2.Length - caretIndex;
+			string pastedText = value.ToString();
+			string currentText = (this.ValueInternal != null) ? ((decimal)this.ValueInternal).ToString(this.FormatString, this.Culture) : this.TextInternal;
+			StringBuilder stringBuilder = new StringBuilder(currentText);
+			int rightOffset = currentText.Length - caretIndex;
 			int selectionLength = this.Snapshot.SelectionLength;
 			if (selectionLength > 0 && stringBuilder.ToString().Length >= selectionLength)
 			{
 				stringBuilder.Remove(caretIndex, selectionLength);
-				num = text2.Length - (selectionLength + this.Snapshot.CaretIndex);
+				rightOffset = currentText.Length - (selectionLength + this.Snapshot.CaretIndex);
 				this.Snapshot.SelectionLength = 0;
 			}
-			stringBuilder.Insert(caretIndex, text);
+			stringBuilder.Insert(caretIndex, pastedText);
 			// When the selection held the decimal separator but not all the text, and the paste
 			// has none, the separator is put back at its old distance from the end.
-			if (a.Contains(this.DecimalSeparator.Token) && a.Length != this.Snapshot.Text.Length && !text.Contains(this.DecimalSeparator.Token))
+			if (a.Contains(this.DecimalSeparator.Token) && a.Length != this.Snapshot.Text.Length && !pastedText.Contains(this.DecimalSeparator.Token))
 			{
-				stringBuilder.Insert(stringBuilder.Length - (text2.Length - text2.IndexOf(this.DecimalSeparator.Token)) + 1, this.DecimalSeparator.Token);
+				stringBuilder.Insert(stringBuilder.Length - (currentText.Length - currentText.IndexOf(this.DecimalSeparator.Token)) + 1, this.DecimalSeparator.Token);
 			}
-			decimal num2 = 0m;
-			bool result = decimal.TryParse(stringBuilder.ToString(), NumberStyles.Any, this.Culture, out num2);
+			decimal parsedValue = 0m;
+			bool result = decimal.TryParse(stringBuilder.ToString(), NumberStyles.Any, this.Culture, out parsedValue);
 			if (result)
 			{
-				returnString = num2;
-				string value2 = num2.ToString(this.FormatString, this.Culture);
-				bool flag = string.IsNullOrEmpty(text2);
-				int carretIndex = string.IsNullOrEmpty(this.FormatString) ? text.Length : value2.IndexOf(this.DecimalSeparator.Token);
+				returnString = parsedValue;
+				string value2 = parsedValue.ToString(this.FormatString, this.Culture);
+				bool wasEmpty = string.IsNullOrEmpty(currentText);
+				int carretIndex = string.IsNullOrEmpty(this.FormatString) ? pastedText.Length : value2.IndexOf(this.DecimalSeparator.Token);
 				// The caret keeps its distance from the right end, except for empty or fully
 				// replaced text, where it goes to the decimal separator or, with no format, after
 				// the pasted length.
-				this.Snapshot.CaretIndex = ((flag || text2.Length == a.Length) ? carretIndex : (value2.Length - num));
+				this.Snapshot.CaretIndex = ((wasEmpty || currentText.Length == a.Length) ? carretIndex : (value2.Length - rightOffset));
 				return true;
 			}
 			returnString = this.ValueInternal;
@@ -1979,21 +1979,21 @@ namespace Telerik.Windows.Controls
 		protected override int GetRightOffset()
 		{
 			int result = 0;
-			int num = this.TextInternal.IndexOf(this.DecimalSeparator.Token);
-			int num2 = this.TextInternal.LastIndexOfAny("0123456789".ToCharArray());
-			bool flag = num != -1;
-			int num3 = flag ? num : num2;
-			result = num3 - this.SelectionStart;
+			int decimalSeparatorIndex = this.TextInternal.IndexOf(this.DecimalSeparator.Token);
+			int lastDigitIndex = this.TextInternal.LastIndexOfAny("0123456789".ToCharArray());
+			bool hasDecimalSeparator = decimalSeparatorIndex != -1;
+			int anchorIndex = hasDecimalSeparator ? decimalSeparatorIndex : lastDigitIndex;
+			result = anchorIndex - this.SelectionStart;
 			return result;
 		}
 		protected override void SetFromRightOffset(int offset)
 		{
-			int num = this.TextInternal.IndexOf(this.DecimalSeparator.Token);
-			int num2 = this.TextInternal.LastIndexOfAny("0123456789".ToCharArray());
-			bool flag = num != -1;
-			int num3 = flag ? num : num2;
+			int decimalSeparatorIndex = this.TextInternal.IndexOf(this.DecimalSeparator.Token);
+			int lastDigitIndex = this.TextInternal.LastIndexOfAny("0123456789".ToCharArray());
+			bool hasDecimalSeparator = decimalSeparatorIndex != -1;
+			int anchorIndex = hasDecimalSeparator ? decimalSeparatorIndex : lastDigitIndex;
 			// The result is clamped so it never goes below 0.
-			this.SelectionStart = Math.Max(0, num3 - offset);
+			this.SelectionStart = Math.Max(0, anchorIndex - offset);
 		}
 		protected override bool CanModifyChar(char character)
 		{
@@ -2023,13 +2023,13 @@ namespace Telerik.Windows.Controls
 				return;
 			}
 			base.InsertCharNoMask(character);
-			decimal num = 0m;
-			bool flag = this.TryParseText(ref num);
-			int num2 = this.TextInternal.IndexOf(this.DecimalSeparator.Token);
-			bool flag2 = num2 != -1 && this.SelectionStart > num2;
+			decimal parsedValue = 0m;
+			bool isParsed = this.TryParseText(ref parsedValue);
+			int decimalSeparatorIndex = this.TextInternal.IndexOf(this.DecimalSeparator.Token);
+			bool isInFraction = decimalSeparatorIndex != -1 && this.SelectionStart > decimalSeparatorIndex;
 			int rightOffset = this.GetRightOffset();
 			this.Builder = new StringBuilder(this.TextInternal);
-			if (flag2)
+			if (isInFraction)
 			{
 				if (this.Builder.Length > this.SelectionStart && this.CanModifyChar(this.Builder[this.SelectionStart]))
 				{
@@ -2043,11 +2043,11 @@ namespace Telerik.Windows.Controls
 			this.TextInternal = this.Builder.ToString();
 			this.CoerceValueOverride();
 			this.CoerceTextInternal();
-			if (flag)
+			if (isParsed)
 			{
 				// After a digit in the fraction the caret moves one right, because an overwrite
 				// does not push the text.
-				this.SetFromRightOffset(rightOffset + (flag2 ? -1 : 0));
+				this.SetFromRightOffset(rightOffset + (isInFraction ? -1 : 0));
 				return;
 			}
 			int decimalPositionNoMask = this.GetDecimalPositionNoMask();
@@ -2072,26 +2072,26 @@ namespace Telerik.Windows.Controls
 			{
 				return;
 			}
-			bool flag = Keyboard.Modifiers == ModifierKeys.Control;
-			if (flag)
+			bool isControlPressed = Keyboard.Modifiers == ModifierKeys.Control;
+			if (isControlPressed)
 			{
 				this.SelectionStart = this.Snapshot.CaretIndex;
 			}
 			int rightOffset = this.GetRightOffset();
 			// In the integer part the offset is 1 less since a character was removed; in the
 			// fraction digits are replaced, so the offset stays.
-			int num = (flag || this.IsPositionAfterDecimalPoint(this.Snapshot.CaretIndex)) ? 0 : -1;
-			int num2 = (this.Snapshot.SelectionLength == 0) ? this.FindPreviousAvailablePositionNoMask() : this.Snapshot.CaretIndex;
-			int num3 = (this.Snapshot.SelectionLength != 0) ? this.Snapshot.SelectionLength : 1;
-			if (flag)
+			int offsetChange = (isControlPressed || this.IsPositionAfterDecimalPoint(this.Snapshot.CaretIndex)) ? 0 : -1;
+			int removeStart = (this.Snapshot.SelectionLength == 0) ? this.FindPreviousAvailablePositionNoMask() : this.Snapshot.CaretIndex;
+			int removeLength = (this.Snapshot.SelectionLength != 0) ? this.Snapshot.SelectionLength : 1;
+			if (isControlPressed)
 			{
 				// Ctrl+Backspace removes back to the previous separator.
-				int num4 = num2 + 1;
-				num2 = this.FindPreviousSeparatorPosition(num2);
-				num3 = num4 - num2;
+				int removeEnd = removeStart + 1;
+				removeStart = this.FindPreviousSeparatorPosition(removeStart);
+				removeLength = removeEnd - removeStart;
 			}
-			this.Remove(num2, num3, true);
-			this.SetFromRightOffset(rightOffset + num);
+			this.Remove(removeStart, removeLength, true);
+			this.SetFromRightOffset(rightOffset + offsetChange);
 			this.Snapshot.TakeSnapshot();
 		}
 		protected override void HandleSpinNoMask(bool isUp)
@@ -2101,23 +2101,23 @@ namespace Telerik.Windows.Controls
 				return;
 			}
 			// Without a mask the digit left of the caret is spun, using the '#' digit rule.
-			int num = Math.Max(0, this.SelectionStart - 1);
+			int spinIndex = Math.Max(0, this.SelectionStart - 1);
 			char c = '#';
 			char c2 = '0';
-			char editableCharForPosition = this.TextInternal[num];
+			char editableCharForPosition = this.TextInternal[spinIndex];
 			ITokenValidationRule tokenRule = TokenLocator.GetTokenRule(c, TokenTypes.AlphaNumeric);
 			if (tokenRule == null)
 			{
 				return;
 			}
-			int num2 = tokenRule.ValidChars.IndexOf(editableCharForPosition);
-			if (num2 != -1)
+			int validCharIndex = tokenRule.ValidChars.IndexOf(editableCharForPosition);
+			if (validCharIndex != -1)
 			{
 				if (isUp)
 				{
-					if (num2 + 1 < tokenRule.ValidChars.Length)
+					if (validCharIndex + 1 < tokenRule.ValidChars.Length)
 					{
-						c2 = tokenRule.ValidChars[num2 + 1];
+						c2 = tokenRule.ValidChars[validCharIndex + 1];
 					}
 					else
 					{
@@ -2128,9 +2128,9 @@ namespace Telerik.Windows.Controls
 				{
 					if (!isUp)
 					{
-						if (num2 - 1 >= 0)
+						if (validCharIndex - 1 >= 0)
 						{
-							c2 = tokenRule.ValidChars[num2 - 1];
+							c2 = tokenRule.ValidChars[validCharIndex - 1];
 						}
 						else
 						{
@@ -2151,47 +2151,47 @@ namespace Telerik.Windows.Controls
 			StringBuilder stringBuilder = new StringBuilder(this.TextInternal);
 			if (this.SpinMode == SpinMode.Position)
 			{
-				stringBuilder[num] = c2;
+				stringBuilder[spinIndex] = c2;
 				this.TextInternal = stringBuilder.ToString();
 				this.SelectionStart = selectionStart;
 				this.CoerceValueOverride();
 				return;
 			}
-			int valueRankFromIndex = this.GetValueRankFromIndex(num);
+			int valueRankFromIndex = this.GetValueRankFromIndex(spinIndex);
 			decimal d = (decimal)Math.Pow(10.0, (double)valueRankFromIndex);
-			decimal num3 = 0m;
-			if (decimal.TryParse((this.ValueInternal == null) ? string.Empty : this.ValueInternal.ToString(), out num3))
+			decimal newValue = 0m;
+			if (decimal.TryParse((this.ValueInternal == null) ? string.Empty : this.ValueInternal.ToString(), out newValue))
 			{
 				// Without a mask the limit is decimal.MaxValue.
-				decimal num4 = this.HasMask ? this.GetMaxValueForMask() : new decimal(-1, -1, -1, false, 0);
-				num3 += (isUp ? d : (-d));
+				decimal maxValue = this.HasMask ? this.GetMaxValueForMask() : new decimal(-1, -1, -1, false, 0);
+				newValue += (isUp ? d : (-d));
 				if (isUp)
 				{
-					if (num4 <= num3)
+					if (maxValue <= newValue)
 					{
 						return;
 					}
 				}
 				else
 				{
-					if (num4 <= Math.Abs(num3))
+					if (maxValue <= Math.Abs(newValue))
 					{
 						return;
 					}
 				}
-				this.ValueInternal = num3;
+				this.ValueInternal = newValue;
 				this.IsNegativeValue = ((decimal)this.ValueInternal < 0m);
 				this.CoerceTextInternal();
 			}
 		}
 		protected override void ClearSelectionNoMask()
 		{
-			bool flag = this.SelectionLength != 0;
+			bool hadSelection = this.SelectionLength != 0;
 			base.ClearSelectionNoMask();
 			decimal value = 0m;
 			// A cleared selection that leaves no number and no minus sign also drops the sign
 			// flag.
-			if (flag && !this.TryParseText(ref value) && !this.TextInternal.Contains(this.NegativeSign.Token))
+			if (hadSelection && !this.TryParseText(ref value) && !this.TextInternal.Contains(this.NegativeSign.Token))
 			{
 				this.isNegativeValue = false;
 			}
@@ -2206,8 +2206,8 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		protected override void ReplaceChar(StringBuilder text, ref int position)
 		{
-			int num = this.TextInternal.IndexOf(this.DecimalSeparator.Token);
-			if (num != -1 && position > num)
+			int decimalSeparatorIndex = this.TextInternal.IndexOf(this.DecimalSeparator.Token);
+			if (decimalSeparatorIndex != -1 && position > decimalSeparatorIndex)
 			{
 				text[position] = '0';
 				position++;
@@ -2233,19 +2233,19 @@ namespace Telerik.Windows.Controls
 			bool result2 = false;
 			char c = (this.CurrencySymbol.Token.Length != 0) ? this.CurrencySymbol.Token[0] : '\0';
 			char c2 = (this.NumberSeparator.Token.Length != 0) ? this.NumberSeparator.Token[0] : '\0';
-			string text = this.TextInternal.Trim(new char[]
+			string trimmedText = this.TextInternal.Trim(new char[]
 			{
 				' ',
 				c2,
 				c
 			});
-			if (decimal.TryParse(text, NumberStyles.Number, this.Culture, out result))
+			if (decimal.TryParse(trimmedText, NumberStyles.Number, this.Culture, out result))
 			{
 				result2 = true;
 			}
 			else
 			{
-				if (decimal.TryParse(text, NumberStyles.Any, this.Culture, out result))
+				if (decimal.TryParse(trimmedText, NumberStyles.Any, this.Culture, out result))
 				{
 					result2 = true;
 				}
@@ -2255,8 +2255,8 @@ namespace Telerik.Windows.Controls
 		private bool CoerceValueNoMask()
 		{
 			decimal value = 0m;
-			bool flag = this.TryParseText(ref value);
-			if (flag)
+			bool isParsed = this.TryParseText(ref value);
+			if (isParsed)
 			{
 				if (this.IsNegativeValue && value > 0m)
 				{
@@ -2269,33 +2269,33 @@ namespace Telerik.Windows.Controls
 				// Text with no digits gives 0, or null with AllowNull, and clears the sign.
 				if (this.TextInternal.Count((char x) => char.IsDigit(x)) == 0)
 				{
-					decimal? num = new decimal?(0m);
+					decimal? newValue = new decimal?(0m);
 					if (MaskedInputExtensions.GetAllowNull(this))
 					{
-						num = null;
+						newValue = null;
 					}
 					this.IsNegativeValue = false;
-					base.SetValue(RadMaskedInputBase.ValueInternalProperty, num);
-					decimal? num2 = num;
-					decimal num3 = 0m;
-					if (num2.GetValueOrDefault() == num3 && num2.HasValue)
+					base.SetValue(RadMaskedInputBase.ValueInternalProperty, newValue);
+					decimal? coercedValue = newValue;
+					decimal zero = 0m;
+					if (coercedValue.GetValueOrDefault() == zero && coercedValue.HasValue)
 					{
 						this.SelectionStart = this.GetSelectionStartWhenPositiveNullOrZero();
 					}
-					flag = true;
+					isParsed = true;
 				}
 			}
-			return flag;
+			return isParsed;
 		}
 		private string CoerceTextNoMask(decimal? value)
 		{
-			string text = string.Empty;
+			string coercedText = string.Empty;
 			if (value.HasValue)
 			{
-				text = value.Value.ToString(this.FormatString, this.Culture);
+				coercedText = value.Value.ToString(this.FormatString, this.Culture);
 				if (!this.IsCurrencySymbolVisible)
 				{
-					text = text.Replace(this.CurrencySymbol.Token, string.Empty);
+					coercedText = coercedText.Replace(this.CurrencySymbol.Token, string.Empty);
 				}
 			}
 			// A negative null or zero is shown with a sign only when the matching Allow setting is
@@ -2304,14 +2304,14 @@ namespace Telerik.Windows.Controls
 			{
 				if ((value == null && MaskedInputExtensions.GetAllowMinusOnNullValue(this)) || (value.HasValue && value.Value == 0m && MaskedInputExtensions.GetAllowMinusOnZeroValue(this)))
 				{
-					if (text.Contains(this.CurrencySymbol.Token))
+					if (coercedText.Contains(this.CurrencySymbol.Token))
 					{
-						text = text.Replace(this.CurrencySymbol.Token, string.Empty).Trim();
+						coercedText = coercedText.Replace(this.CurrencySymbol.Token, string.Empty).Trim();
 					}
-					text = (string.IsNullOrEmpty(this.FormatString) ? ("-" + text) : this.GetNegativeCurrencyPattern(text));
+					coercedText = (string.IsNullOrEmpty(this.FormatString) ? ("-" + coercedText) : this.GetNegativeCurrencyPattern(coercedText));
 				}
 			}
-			return text;
+			return coercedText;
 		}
 	}
 }
