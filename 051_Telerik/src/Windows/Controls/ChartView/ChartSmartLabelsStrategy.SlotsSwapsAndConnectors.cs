@@ -270,12 +270,12 @@ namespace Telerik.Windows.Controls.ChartView
 		/// </summary>
 		private static ChartSmartLabelsStrategy.ConnectorDirection[] GenerateAreaConnectorDirections(ChartSmartLabelsStrategy.SmartLabelsStrategySeriesContext context, Func<RadPoint, double> middleCoordinate, double plotLength)
 		{
-			ChartSmartLabelsStrategy.ConnectorDirection[] array = ChartSmartLabelsStrategy.GenerateConnectorDirections(context, middleCoordinate, plotLength);
+			ChartSmartLabelsStrategy.ConnectorDirection[] connectorDirections = ChartSmartLabelsStrategy.GenerateConnectorDirections(context, middleCoordinate, plotLength);
 			if (context.IsVerticalSeries)
 			{
-				return ChartSmartLabelsStrategy.TransformVerticalConnectorDirectionsToAreaPointInfos(array, context.IsNumericalAxisInverse);
+				return ChartSmartLabelsStrategy.TransformVerticalConnectorDirectionsToAreaPointInfos(connectorDirections, context.IsNumericalAxisInverse);
 			}
-			return ChartSmartLabelsStrategy.TransformHorizontalConnectorDirectionsToAreaPointInfos(array, context.IsNumericalAxisInverse);
+			return ChartSmartLabelsStrategy.TransformHorizontalConnectorDirectionsToAreaPointInfos(connectorDirections, context.IsNumericalAxisInverse);
 		}
 		/// <summary>
 		/// Vertical series: when not inverse, any bottom-side direction becomes Top. When inverse,
@@ -284,30 +284,30 @@ namespace Telerik.Windows.Controls.ChartView
 		/// </summary>
 		private static ChartSmartLabelsStrategy.ConnectorDirection[] TransformVerticalConnectorDirectionsToAreaPointInfos(ChartSmartLabelsStrategy.ConnectorDirection[] connectorDirections, bool isNumericAxisInverse)
 		{
-			ChartSmartLabelsStrategy.ConnectorDirection[] array = new ChartSmartLabelsStrategy.ConnectorDirection[connectorDirections.Length];
+			ChartSmartLabelsStrategy.ConnectorDirection[] areaDirections = new ChartSmartLabelsStrategy.ConnectorDirection[connectorDirections.Length];
 			for (int i = 0; i < connectorDirections.Length; i++)
 			{
 				if (isNumericAxisInverse)
 				{
 					if (connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.TopLeft || connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.Top || connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.TopRight)
 					{
-						array[i] = ChartSmartLabelsStrategy.ConnectorDirection.Bottom;
+						areaDirections[i] = ChartSmartLabelsStrategy.ConnectorDirection.Bottom;
 					}
 					else
 					{
-						array[i] = connectorDirections[i];
+						areaDirections[i] = connectorDirections[i];
 					}
 				}
 				else if (connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.BottomRight || connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.Bottom || connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.BottomLeft)
 				{
-					array[i] = ChartSmartLabelsStrategy.ConnectorDirection.Top;
+					areaDirections[i] = ChartSmartLabelsStrategy.ConnectorDirection.Top;
 				}
 				else
 				{
-					array[i] = connectorDirections[i];
+					areaDirections[i] = connectorDirections[i];
 				}
 			}
-			return array;
+			return areaDirections;
 		}
 		/// <summary>
 		/// Horizontal counterpart: when not inverse, left-side directions become Right. When
@@ -315,30 +315,30 @@ namespace Telerik.Windows.Controls.ChartView
 		/// </summary>
 		private static ChartSmartLabelsStrategy.ConnectorDirection[] TransformHorizontalConnectorDirectionsToAreaPointInfos(ChartSmartLabelsStrategy.ConnectorDirection[] connectorDirections, bool isNumericAxisInverse)
 		{
-			ChartSmartLabelsStrategy.ConnectorDirection[] array = new ChartSmartLabelsStrategy.ConnectorDirection[connectorDirections.Length];
+			ChartSmartLabelsStrategy.ConnectorDirection[] areaDirections = new ChartSmartLabelsStrategy.ConnectorDirection[connectorDirections.Length];
 			for (int i = 0; i < connectorDirections.Length; i++)
 			{
 				if (isNumericAxisInverse)
 				{
 					if (connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.TopRight || connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.Right || connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.BottomRight)
 					{
-						array[i] = ChartSmartLabelsStrategy.ConnectorDirection.Left;
+						areaDirections[i] = ChartSmartLabelsStrategy.ConnectorDirection.Left;
 					}
 					else
 					{
-						array[i] = connectorDirections[i];
+						areaDirections[i] = connectorDirections[i];
 					}
 				}
 				else if (connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.BottomLeft || connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.Left || connectorDirections[i] == ChartSmartLabelsStrategy.ConnectorDirection.TopLeft)
 				{
-					array[i] = ChartSmartLabelsStrategy.ConnectorDirection.Right;
+					areaDirections[i] = ChartSmartLabelsStrategy.ConnectorDirection.Right;
 				}
 				else
 				{
-					array[i] = connectorDirections[i];
+					areaDirections[i] = connectorDirections[i];
 				}
 			}
-			return array;
+			return areaDirections;
 		}
 		/// <summary>
 		/// Scores the connector for the label's current FinalLayoutSlot. The -1 / Empty pair means
@@ -365,17 +365,17 @@ namespace Telerik.Windows.Controls.ChartView
 		{
 			List<Point> result = null;
 			// This starts at int.MaxValue, so the first alternative is always taken.
-			int num = 2147483647;
+			int fewestConflicts = 2147483647;
 			foreach (List<Point> current in series.GetLabelConnectorAlternatives(info))
 			{
-				int count = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index1, newSlot1, current, index2, newSlot2).Count;
-				int count2 = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index1, newSlot1, current, index2, newSlot2).Count;
-				if (result == null || count + count2 < num)
+				int pointMarkConflicts = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index1, newSlot1, current, index2, newSlot2).Count;
+				int labelConflicts = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index1, newSlot1, current, index2, newSlot2).Count;
+				if (result == null || pointMarkConflicts + labelConflicts < fewestConflicts)
 				{
 					result = current;
-					num = count + count2;
+					fewestConflicts = pointMarkConflicts + labelConflicts;
 				}
-				if (num == 0)
+				if (fewestConflicts == 0)
 				{
 					break;
 				}
@@ -389,7 +389,7 @@ namespace Telerik.Windows.Controls.ChartView
 		/// </summary>
 		private static void SwapReversedLabels(ReadOnlyCollection<ChartSeriesLabelPositionInfo> labelPositionInfos)
 		{
-			double num = 200.0;
+			double maxDistance = 200.0;
 			for (int i = 0; i < labelPositionInfos.Count; i++)
 			{
 				if (ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[i].DataPoint.Presenter))
@@ -402,10 +402,10 @@ namespace Telerik.Windows.Controls.ChartView
 							double x2 = labelPositionInfos[j].DataPoint.layoutSlot.Center.X;
 							// The test is written as !(200 < d) rather than d <= 200, so a NaN
 							// distance still lets the pair through.
-							if (!(num < Math.Abs(x - x2)))
+							if (!(maxDistance < Math.Abs(x - x2)))
 							{
-								bool flag = ChartSmartLabelsStrategy.AreLabelsReversed(labelPositionInfos[i], labelPositionInfos[j]);
-								if (flag)
+								bool areReversed = ChartSmartLabelsStrategy.AreLabelsReversed(labelPositionInfos[i], labelPositionInfos[j]);
+								if (areReversed)
 								{
 									ChartSmartLabelsStrategy.SwapLabelsIfEstimationIsBetter(labelPositionInfos, i, j, false);
 								}
@@ -425,8 +425,8 @@ namespace Telerik.Windows.Controls.ChartView
 			{
 				if (ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[i].DataPoint.Presenter))
 				{
-					List<int> list = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, i);
-					foreach (int current in list)
+					List<int> conflicts = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, i);
+					foreach (int current in conflicts)
 					{
 						if (i != current && ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[current].DataPoint.Presenter))
 						{
@@ -443,25 +443,25 @@ namespace Telerik.Windows.Controls.ChartView
 		private static void SwapLabelsForConnectorsThatOverlapLabels(ReadOnlyCollection<ChartSeriesLabelPositionInfo> labelPositionInfos)
 		{
 			IChartElementPresenter chartElementPresenter = null;
-			bool flag = false;
+			bool supportsSwapping = false;
 			for (int i = 0; i < labelPositionInfos.Count; i++)
 			{
 				if (chartElementPresenter != labelPositionInfos[i].DataPoint.Presenter)
 				{
 					chartElementPresenter = labelPositionInfos[i].DataPoint.Presenter;
-					flag = ChartSmartLabelsStrategy.SupportsLabelsSwapping(chartElementPresenter);
+					supportsSwapping = ChartSmartLabelsStrategy.SupportsLabelsSwapping(chartElementPresenter);
 				}
-				if (flag)
+				if (supportsSwapping)
 				{
-					List<int> list = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, i);
-					foreach (int current in list)
+					List<int> conflicts = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, i);
+					foreach (int current in conflicts)
 					{
 						if (chartElementPresenter != labelPositionInfos[current].DataPoint.Presenter)
 						{
 							chartElementPresenter = labelPositionInfos[current].DataPoint.Presenter;
-							flag = ChartSmartLabelsStrategy.SupportsLabelsSwapping(chartElementPresenter);
+							supportsSwapping = ChartSmartLabelsStrategy.SupportsLabelsSwapping(chartElementPresenter);
 						}
-						if (i != current && flag)
+						if (i != current && supportsSwapping)
 						{
 							ChartSmartLabelsStrategy.SwapLabelsIfEstimationIsBetter(labelPositionInfos, i, current, false);
 						}
@@ -530,15 +530,15 @@ namespace Telerik.Windows.Controls.ChartView
 		private static void SwapLabelsForIntersectingConnectors(ReadOnlyCollection<ChartSeriesLabelPositionInfo> labelPositionInfos)
 		{
 			ChartSeries chartSeries = null;
-			bool flag = false;
+			bool supportsSwapping = false;
 			for (int i = 0; i < labelPositionInfos.Count; i++)
 			{
 				if (chartSeries != labelPositionInfos[i].DataPoint.Presenter)
 				{
 					chartSeries = (ChartSeries)labelPositionInfos[i].DataPoint.Presenter;
-					flag = ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[i].DataPoint.Presenter);
+					supportsSwapping = ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[i].DataPoint.Presenter);
 				}
-				if (flag)
+				if (supportsSwapping)
 				{
 					RadPoint center = labelPositionInfos[i].DataPoint.layoutSlot.Center;
 					List<Point> connector = labelPositionInfos[i].Connector;
@@ -547,9 +547,9 @@ namespace Telerik.Windows.Controls.ChartView
 						if (chartSeries != labelPositionInfos[j].DataPoint.Presenter)
 						{
 							chartSeries = (ChartSeries)labelPositionInfos[j].DataPoint.Presenter;
-							flag = ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[j].DataPoint.Presenter);
+							supportsSwapping = ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[j].DataPoint.Presenter);
 						}
-						if (flag)
+						if (supportsSwapping)
 						{
 							RadPoint center2 = labelPositionInfos[j].DataPoint.layoutSlot.Center;
 							if (!(RadMath.GetPointDistance(center.X, center2.X, center.Y, center2.Y) > 150.0))
@@ -572,8 +572,8 @@ namespace Telerik.Windows.Controls.ChartView
 		/// </summary>
 		private static bool SupportsLabelsSwapping(IChartElementPresenter series)
 		{
-			bool flag = series is BarSeries || series is RangeBarSeries || series is OhlcSeriesBase;
-			return !flag;
+			bool isBarLikeSeries = series is BarSeries || series is RangeBarSeries || series is OhlcSeriesBase;
+			return !isBarLikeSeries;
 		}
 		/// <summary>
 		/// Each label is centred on the other's old centre and keeps its own size. Equal sizes are
@@ -588,33 +588,33 @@ namespace Telerik.Windows.Controls.ChartView
 			newSlot2 = new RadRect(finalLayoutSlot.Center.X - finalLayoutSlot2.Width / 2.0, finalLayoutSlot.Center.Y - finalLayoutSlot2.Height / 2.0, finalLayoutSlot2.Width, finalLayoutSlot2.Height);
 			// Exact double comparison. Sizes from the same text measurement match exactly, but any
 			// other difference falls through to the conflict count.
-			bool flag = finalLayoutSlot.Width == finalLayoutSlot2.Width && finalLayoutSlot.Height == finalLayoutSlot2.Height;
+			bool haveSameSize = finalLayoutSlot.Width == finalLayoutSlot2.Width && finalLayoutSlot.Height == finalLayoutSlot2.Height;
 			bool result;
-			if (flag)
+			if (haveSameSize)
 			{
 				result = true;
 			}
 			else
 			{
-				int num = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, newSlot1, index1, index2);
-				int num2 = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, newSlot2, index1, index2);
-				if (num + num2 == 0)
+				int newConflicts1 = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, newSlot1, index1, index2);
+				int newConflicts2 = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, newSlot2, index1, index2);
+				if (newConflicts1 + newConflicts2 == 0)
 				{
 					result = true;
 				}
 				else
 				{
-					int num3 = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, labelPositionInfos[index1].FinalLayoutSlot, index1, index2);
-					int num4 = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, labelPositionInfos[index2].FinalLayoutSlot, index1, index2);
-					if (num > 0)
+					int oldConflicts1 = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, labelPositionInfos[index1].FinalLayoutSlot, index1, index2);
+					int oldConflicts2 = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, labelPositionInfos[index2].FinalLayoutSlot, index1, index2);
+					if (newConflicts1 > 0)
 					{
-						ChartSmartLabelsStrategy.GetBestSwapSlot(labelPositionInfos, index1, index2, ref newSlot1, ref num);
+						ChartSmartLabelsStrategy.GetBestSwapSlot(labelPositionInfos, index1, index2, ref newSlot1, ref newConflicts1);
 					}
-					if (num2 > 0)
+					if (newConflicts2 > 0)
 					{
-						ChartSmartLabelsStrategy.GetBestSwapSlot(labelPositionInfos, index2, index1, ref newSlot2, ref num2);
+						ChartSmartLabelsStrategy.GetBestSwapSlot(labelPositionInfos, index2, index1, ref newSlot2, ref newConflicts2);
 					}
-					result = (num + num2 <= num3 + num4);
+					result = (newConflicts1 + newConflicts2 <= oldConflicts1 + oldConflicts2);
 				}
 			}
 			return result;
@@ -625,23 +625,23 @@ namespace Telerik.Windows.Controls.ChartView
 		/// </summary>
 		private static void GetBestSwapSlot(ReadOnlyCollection<ChartSeriesLabelPositionInfo> labelPositionInfos, int index1, int index2, ref RadRect newSlot, ref int newConflicts)
 		{
-			int num = newConflicts;
+			int fewestConflicts = newConflicts;
 			RadRect radRect = newSlot;
 			foreach (RadRect current in ChartSmartLabelsStrategy.GetSwapLabelAlternativePositions(labelPositionInfos[index1], newSlot))
 			{
-				int num2 = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, current, index1, index2);
-				if (num2 < num)
+				int conflicts = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, current, index1, index2);
+				if (conflicts < fewestConflicts)
 				{
-					num = num2;
+					fewestConflicts = conflicts;
 					radRect = current;
-					if (num == 0)
+					if (fewestConflicts == 0)
 					{
 						break;
 					}
 				}
 			}
 			newSlot = radRect;
-			newConflicts = num;
+			newConflicts = fewestConflicts;
 		}
 		private static IEnumerable<RadRect> GetSwapLabelAlternativePositions(ChartSeriesLabelPositionInfo info, RadRect slot)
 		{
@@ -682,19 +682,19 @@ namespace Telerik.Windows.Controls.ChartView
 		/// </summary>
 		private static int CalculateLabelLabelConflicts(ReadOnlyCollection<ChartSeriesLabelPositionInfo> labelPositionInfos, RadRect slot, int skipIndex1, int skipIndex2)
 		{
-			int num = 0;
+			int conflicts = 0;
 			for (int i = 0; i < labelPositionInfos.Count; i++)
 			{
 				if (slot.IntersectsWith(labelPositionInfos[i].DataPoint.layoutSlot))
 				{
-					num++;
+					conflicts++;
 				}
 				if (i != skipIndex1 && i != skipIndex2 && slot.IntersectsWith(labelPositionInfos[i].FinalLayoutSlot))
 				{
-					num++;
+					conflicts++;
 				}
 			}
-			return num;
+			return conflicts;
 		}
 		/// <summary>
 		/// A swap is rejected when either new connector would be longer than 50 pixels, or when the
@@ -704,45 +704,45 @@ namespace Telerik.Windows.Controls.ChartView
 		/// </summary>
 		private static bool SwapLabelsIfEstimationIsBetter(ReadOnlyCollection<ChartSeriesLabelPositionInfo> labelPositionInfos, int i, int k, bool includeConnectorConnectorConflicts = false)
 		{
-			RadRect empty;
-			RadRect empty2;
+			RadRect newSlot1;
+			RadRect newSlot2;
 			bool result;
-			if (!ChartSmartLabelsStrategy.TryGetSwappedLabelSlots(labelPositionInfos, i, k, out empty, out empty2))
+			if (!ChartSmartLabelsStrategy.TryGetSwappedLabelSlots(labelPositionInfos, i, k, out newSlot1, out newSlot2))
 			{
 				result = false;
 			}
 			else
 			{
-				double labelConnectorLength = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[i], empty);
+				double labelConnectorLength = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[i], newSlot1);
 				if (50.0 < labelConnectorLength)
 				{
 					result = false;
 				}
 				else
 				{
-					double labelConnectorLength2 = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[k], empty2);
+					double labelConnectorLength2 = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[k], newSlot2);
 					if (50.0 < labelConnectorLength2)
 					{
 						result = false;
 					}
 					else
 					{
-						double num = labelConnectorLength + labelConnectorLength2;
-						double labelConnectorLength3 = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[i]) + ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[k]);
-						if (labelConnectorLength3 + 10.0 <= num)
+						double newConnectorsLength = labelConnectorLength + labelConnectorLength2;
+						double oldConnectorsLength = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[i]) + ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[k]);
+						if (oldConnectorsLength + 10.0 <= newConnectorsLength)
 						{
 							result = false;
 						}
 						else
 						{
-							int num2 = ChartSmartLabelsStrategy.CalculateTotalOldConnectorConflicts(labelPositionInfos, i, k, includeConnectorConnectorConflicts);
-							int num3 = ChartSmartLabelsStrategy.CalculateTotalNewConnectorConflicts(labelPositionInfos, i, empty, k, empty2, includeConnectorConnectorConflicts);
-							if ((num < labelConnectorLength3 && num3 <= num2) || (num < labelConnectorLength3 + 10.0 && num3 < num2))
+							int oldConflicts = ChartSmartLabelsStrategy.CalculateTotalOldConnectorConflicts(labelPositionInfos, i, k, includeConnectorConnectorConflicts);
+							int newConflicts = ChartSmartLabelsStrategy.CalculateTotalNewConnectorConflicts(labelPositionInfos, i, newSlot1, k, newSlot2, includeConnectorConnectorConflicts);
+							if ((newConnectorsLength < oldConnectorsLength && newConflicts <= oldConflicts) || (newConnectorsLength < oldConnectorsLength + 10.0 && newConflicts < oldConflicts))
 							{
 								// Connectors are rebuilt only after both slots are set, so each
 								// one is scored against the other label's final position.
-								labelPositionInfos[i].FinalLayoutSlot = empty;
-								labelPositionInfos[k].FinalLayoutSlot = empty2;
+								labelPositionInfos[i].FinalLayoutSlot = newSlot1;
+								labelPositionInfos[k].FinalLayoutSlot = newSlot2;
 								ChartSeries series = (ChartSeries)labelPositionInfos[i].DataPoint.Presenter;
 								labelPositionInfos[i].Connector = ChartSmartLabelsStrategy.GetBestConnector(series, labelPositionInfos, i);
 								series = (ChartSeries)labelPositionInfos[k].DataPoint.Presenter;
@@ -761,22 +761,22 @@ namespace Telerik.Windows.Controls.ChartView
 		}
 		private static int CalculateTotalOldConnectorConflicts(ReadOnlyCollection<ChartSeriesLabelPositionInfo> labelPositionInfos, int index1, int index2, bool includeConnectorConnectorConflicts)
 		{
-			List<int> list = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index1);
-			List<int> list2 = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index2);
-			List<int> list3 = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index1);
-			List<int> list4 = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index2);
-			int num = ConnectorConflictsUtilities.CalculateSeriesConflicts(labelPositionInfos, index1);
-			int num2 = ConnectorConflictsUtilities.CalculateSeriesConflicts(labelPositionInfos, index2);
-			int num3 = ConnectorConflictsUtilities.CalculateConnectorConflictsForLabelSlot(labelPositionInfos, labelPositionInfos[index1].FinalLayoutSlot, index1, index2);
-			int num4 = ConnectorConflictsUtilities.CalculateConnectorConflictsForLabelSlot(labelPositionInfos, labelPositionInfos[index2].FinalLayoutSlot, index2, index1);
-			int num5 = 0;
-			int num6 = 0;
+			List<int> pointMarkConflicts1 = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index1);
+			List<int> pointMarkConflicts2 = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index2);
+			List<int> labelConflicts1 = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index1);
+			List<int> labelConflicts2 = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index2);
+			int seriesConflicts1 = ConnectorConflictsUtilities.CalculateSeriesConflicts(labelPositionInfos, index1);
+			int seriesConflicts2 = ConnectorConflictsUtilities.CalculateSeriesConflicts(labelPositionInfos, index2);
+			int slotConnectorConflicts1 = ConnectorConflictsUtilities.CalculateConnectorConflictsForLabelSlot(labelPositionInfos, labelPositionInfos[index1].FinalLayoutSlot, index1, index2);
+			int slotConnectorConflicts2 = ConnectorConflictsUtilities.CalculateConnectorConflictsForLabelSlot(labelPositionInfos, labelPositionInfos[index2].FinalLayoutSlot, index2, index1);
+			int connectorConflicts1 = 0;
+			int connectorConflicts2 = 0;
 			if (includeConnectorConnectorConflicts)
 			{
-				num5 = ConnectorConflictsUtilities.CalculateConnectorConflicts(labelPositionInfos, index1);
-				num6 = ConnectorConflictsUtilities.CalculateConnectorConflicts(labelPositionInfos, index2);
+				connectorConflicts1 = ConnectorConflictsUtilities.CalculateConnectorConflicts(labelPositionInfos, index1);
+				connectorConflicts2 = ConnectorConflictsUtilities.CalculateConnectorConflicts(labelPositionInfos, index2);
 			}
-			return list.Count + list2.Count + list3.Count + list4.Count + num + num2 + num3 + num4 + num5 + num6;
+			return pointMarkConflicts1.Count + pointMarkConflicts2.Count + labelConflicts1.Count + labelConflicts2.Count + seriesConflicts1 + seriesConflicts2 + slotConnectorConflicts1 + slotConnectorConflicts2 + connectorConflicts1 + connectorConflicts2;
 		}
 		/// <summary>
 		/// Mirrors CalculateTotalOldConnectorConflicts with both labels moved. Passing a null
@@ -784,22 +784,22 @@ namespace Telerik.Windows.Controls.ChartView
 		/// </summary>
 		private static int CalculateTotalNewConnectorConflicts(ReadOnlyCollection<ChartSeriesLabelPositionInfo> labelPositionInfos, int index1, RadRect newSlot1, int index2, RadRect newSlot2, bool includeConnectorConnectorConflicts)
 		{
-			List<int> list = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index1, newSlot1, null, index2, newSlot2);
-			List<int> list2 = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index2, newSlot2, null, index1, newSlot1);
-			List<int> list3 = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index1, newSlot1, null, index2, newSlot2);
-			List<int> list4 = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index2, newSlot2, null, index1, newSlot1);
-			int num = ConnectorConflictsUtilities.CalculateLineSeriesConflicts(labelPositionInfos, index1, newSlot1, null);
-			int num2 = ConnectorConflictsUtilities.CalculateLineSeriesConflicts(labelPositionInfos, index2, newSlot2, null);
-			int num3 = ConnectorConflictsUtilities.CalculateConnectorConflictsForLabelSlot(labelPositionInfos, newSlot1, index1, index2);
-			int num4 = ConnectorConflictsUtilities.CalculateConnectorConflictsForLabelSlot(labelPositionInfos, newSlot2, index2, index1);
-			int num5 = 0;
-			int num6 = 0;
+			List<int> pointMarkConflicts1 = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index1, newSlot1, null, index2, newSlot2);
+			List<int> pointMarkConflicts2 = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index2, newSlot2, null, index1, newSlot1);
+			List<int> labelConflicts1 = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index1, newSlot1, null, index2, newSlot2);
+			List<int> labelConflicts2 = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index2, newSlot2, null, index1, newSlot1);
+			int lineSeriesConflicts1 = ConnectorConflictsUtilities.CalculateLineSeriesConflicts(labelPositionInfos, index1, newSlot1, null);
+			int lineSeriesConflicts2 = ConnectorConflictsUtilities.CalculateLineSeriesConflicts(labelPositionInfos, index2, newSlot2, null);
+			int slotConnectorConflicts1 = ConnectorConflictsUtilities.CalculateConnectorConflictsForLabelSlot(labelPositionInfos, newSlot1, index1, index2);
+			int slotConnectorConflicts2 = ConnectorConflictsUtilities.CalculateConnectorConflictsForLabelSlot(labelPositionInfos, newSlot2, index2, index1);
+			int connectorConflicts1 = 0;
+			int connectorConflicts2 = 0;
 			if (includeConnectorConnectorConflicts)
 			{
-				num5 = ConnectorConflictsUtilities.CalculateConnectorConflicts(labelPositionInfos, index1, newSlot1, null, index2, newSlot2);
-				num6 = ConnectorConflictsUtilities.CalculateConnectorConflicts(labelPositionInfos, index2, newSlot2, null, index1, newSlot1);
+				connectorConflicts1 = ConnectorConflictsUtilities.CalculateConnectorConflicts(labelPositionInfos, index1, newSlot1, null, index2, newSlot2);
+				connectorConflicts2 = ConnectorConflictsUtilities.CalculateConnectorConflicts(labelPositionInfos, index2, newSlot2, null, index1, newSlot1);
 			}
-			return list.Count + list2.Count + list3.Count + list4.Count + num + num2 + num3 + num4 + num5 + num6;
+			return pointMarkConflicts1.Count + pointMarkConflicts2.Count + labelConflicts1.Count + labelConflicts2.Count + lineSeriesConflicts1 + lineSeriesConflicts2 + slotConnectorConflicts1 + slotConnectorConflicts2 + connectorConflicts1 + connectorConflicts2;
 		}
 		private static double GetLabelConnectorLength(ChartSeriesLabelPositionInfo info, RadRect newLabelLayoutslot)
 		{
@@ -869,9 +869,9 @@ namespace Telerik.Windows.Controls.ChartView
 				{
 					chartSeriesLabelPositionInfo.Connector = ChartSmartLabelsStrategy.GetBestConnector(chartSeries, labelPositionInfos, i);
 				}
-				int num = ConnectorConflictsUtilities.CalculatePointMarkConflicts(chartSeriesLabelPositionInfo.Connector[0], chartSeriesLabelPositionInfo.Connector[1], labelPositionInfos, i);
-				int num2 = ConnectorConflictsUtilities.CalculateLabelConflicts(chartSeriesLabelPositionInfo.Connector[0], chartSeriesLabelPositionInfo.Connector[1], labelPositionInfos, i);
-				if (num + num2 > 0)
+				int pointMarkConflicts = ConnectorConflictsUtilities.CalculatePointMarkConflicts(chartSeriesLabelPositionInfo.Connector[0], chartSeriesLabelPositionInfo.Connector[1], labelPositionInfos, i);
+				int labelConflicts = ConnectorConflictsUtilities.CalculateLabelConflicts(chartSeriesLabelPositionInfo.Connector[0], chartSeriesLabelPositionInfo.Connector[1], labelPositionInfos, i);
+				if (pointMarkConflicts + labelConflicts > 0)
 				{
 					chartSeriesLabelPositionInfo.Connector = ChartSmartLabelsStrategy.GetBestConnector(chartSeries, labelPositionInfos, i);
 				}
