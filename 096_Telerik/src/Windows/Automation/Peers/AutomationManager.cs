@@ -69,15 +69,15 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         public static List<PropertyValuePair> ListControlProperties(this Control control)
         {
-            var list = new List<PropertyValuePair>();
+            var properties = new List<PropertyValuePair>();
             if (control != null)
             {
-                list.Add(new PropertyValuePair("Name", control.Name));
-                list.Add(new PropertyValuePair("IsEnabled", control.IsEnabled));
-                list.Add(new PropertyValuePair("IsFocused", control.IsFocused));
-                list.Add(new PropertyValuePair("Visibility", control.Visibility));
+                properties.Add(new PropertyValuePair("Name", control.Name));
+                properties.Add(new PropertyValuePair("IsEnabled", control.IsEnabled));
+                properties.Add(new PropertyValuePair("IsFocused", control.IsFocused));
+                properties.Add(new PropertyValuePair("Visibility", control.Visibility));
             }
-            return list;
+            return properties;
         }
 
         /// <summary>
@@ -85,14 +85,14 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         public static List<PropertyValuePair> ListRangeBaseControlProperties(this System.Windows.Controls.Primitives.RangeBase control)
         {
-            var list = ListControlProperties(control);
+            var properties = ListControlProperties(control);
             if (control != null)
             {
-                list.Add(new PropertyValuePair("Minimum", control.Minimum));
-                list.Add(new PropertyValuePair("Maximum", control.Maximum));
-                list.Add(new PropertyValuePair("Value", control.Value));
+                properties.Add(new PropertyValuePair("Minimum", control.Minimum));
+                properties.Add(new PropertyValuePair("Maximum", control.Maximum));
+                properties.Add(new PropertyValuePair("Value", control.Value));
             }
-            return list;
+            return properties;
         }
 
         /// <summary>
@@ -100,16 +100,16 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         public static List<PropertyValuePair> ListSelectorProperties(this System.Windows.Controls.Primitives.Selector control)
         {
-            var list = ListControlProperties(control);
+            var properties = ListControlProperties(control);
             if (control != null)
             {
-                list.Add(new PropertyValuePair("SelectedIndex", control.SelectedIndex));
-                list.Add(new PropertyValuePair("SelectedItem", control.SelectedItem));
-                list.Add(new PropertyValuePair("SelectedValue", control.SelectedValue));
-                list.Add(new PropertyValuePair("SelectedValuePath", control.SelectedValuePath));
-                list.Add(new PropertyValuePair("DisplayMemberPath", control.DisplayMemberPath));
+                properties.Add(new PropertyValuePair("SelectedIndex", control.SelectedIndex));
+                properties.Add(new PropertyValuePair("SelectedItem", control.SelectedItem));
+                properties.Add(new PropertyValuePair("SelectedValue", control.SelectedValue));
+                properties.Add(new PropertyValuePair("SelectedValuePath", control.SelectedValuePath));
+                properties.Add(new PropertyValuePair("DisplayMemberPath", control.DisplayMemberPath));
             }
-            return list;
+            return properties;
         }
 
         /// <summary>
@@ -117,13 +117,13 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         public static List<PropertyValuePair> ListListBoxItemProperties(this ListBoxItem item)
         {
-            var list = ListControlProperties(item);
+            var properties = ListControlProperties(item);
             if (item != null)
             {
-                list.Add(new PropertyValuePair("IsSelected", item.IsSelected));
-                list.Add(new PropertyValuePair("Content", item.Content));
+                properties.Add(new PropertyValuePair("IsSelected", item.IsSelected));
+                properties.Add(new PropertyValuePair("Content", item.Content));
             }
-            return list;
+            return properties;
         }
 
         /// <summary>

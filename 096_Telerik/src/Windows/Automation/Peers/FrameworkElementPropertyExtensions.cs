@@ -14,15 +14,15 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         public static List<PropertyValuePair> ListFrameworkElementProperties(this FrameworkElement element)
         {
-            var list = new List<PropertyValuePair>();
+            var properties = new List<PropertyValuePair>();
             if (element != null)
             {
-                list.Add(new PropertyValuePair("Name", element.Name));
-                list.Add(new PropertyValuePair("IsEnabled", element.IsEnabled));
-                list.Add(new PropertyValuePair("IsFocused", element.IsFocused));
-                list.Add(new PropertyValuePair("Visibility", element.Visibility));
+                properties.Add(new PropertyValuePair("Name", element.Name));
+                properties.Add(new PropertyValuePair("IsEnabled", element.IsEnabled));
+                properties.Add(new PropertyValuePair("IsFocused", element.IsFocused));
+                properties.Add(new PropertyValuePair("Visibility", element.Visibility));
             }
-            return list;
+            return properties;
         }
 
         /// <summary>
@@ -30,12 +30,12 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         public static List<PropertyValuePair> ListContentControlProperties(this ContentControl control)
         {
-            var list = control.ListControlProperties();
+            var properties = control.ListControlProperties();
             if (control != null)
             {
-                list.Add(new PropertyValuePair("Content", control.Content));
+                properties.Add(new PropertyValuePair("Content", control.Content));
             }
-            return list;
+            return properties;
         }
 
         /// <summary>
@@ -43,12 +43,12 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         public static List<PropertyValuePair> ListItemsControlProperties(this ItemsControl control)
         {
-            var list = control.ListControlProperties();
+            var properties = control.ListControlProperties();
             if (control != null)
             {
-                list.Add(new PropertyValuePair("ItemsCount", control.Items.Count));
+                properties.Add(new PropertyValuePair("ItemsCount", control.Items.Count));
             }
-            return list;
+            return properties;
         }
 
         /// <summary>
@@ -56,12 +56,12 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         public static List<PropertyValuePair> ListHeaderedContentControlProperties(this HeaderedContentControl control)
         {
-            var list = control.ListContentControlProperties();
+            var properties = control.ListContentControlProperties();
             if (control != null)
             {
-                list.Add(new PropertyValuePair("Header", control.Header));
+                properties.Add(new PropertyValuePair("Header", control.Header));
             }
-            return list;
+            return properties;
         }
 
         /// <summary>
@@ -69,13 +69,13 @@ namespace Telerik.Windows.Automation.Peers
         /// </summary>
         public static List<PropertyValuePair> ListHeaderedItemsControlProperties(this HeaderedItemsControl control)
         {
-            var list = control.ListControlProperties();
+            var properties = control.ListControlProperties();
             if (control != null)
             {
-                list.Add(new PropertyValuePair("Header", control.Header));
-                list.Add(new PropertyValuePair("ItemsCount", control.Items.Count));
+                properties.Add(new PropertyValuePair("Header", control.Header));
+                properties.Add(new PropertyValuePair("ItemsCount", control.Items.Count));
             }
-            return list;
+            return properties;
         }
     }
 }
