@@ -100,15 +100,15 @@ namespace SynoNia.Xaml.Controls.PdfViewer.Layers
         {
             Guard.ThrowExceptionIfNull<IUIProvider>(provider, "provider");
             // HashSet.Add rejects duplicates, so a provider's elements join the canvas only once.
-            bool flag = this.uiProviders.Add(provider);
-            if (flag)
+            bool isAdded = this.uiProviders.Add(provider);
+            if (isAdded)
             {
                 foreach (UIElement item in provider.GetUIElements(context))
                 {
                     container.Children.Add(item);
                 }
             }
-            return flag;
+            return isAdded;
         }
 
         protected bool RemoveUIProvider(IUIProvider provider)
@@ -116,25 +116,25 @@ namespace SynoNia.Xaml.Controls.PdfViewer.Layers
             Guard.ThrowExceptionIfNull<IUIProvider>(provider, "provider");
             // Elements come off the canvas first, then ReleaseElements runs, and only when the
             // provider was actually in the set.
-            bool flag = this.RemoveUIProviderNoRecycle(provider);
-            if (flag)
+            bool isRemoved = this.RemoveUIProviderNoRecycle(provider);
+            if (isRemoved)
             {
                 provider.ReleaseElements();
             }
-            return flag;
+            return isRemoved;
         }
 
         private bool RemoveUIProviderNoRecycle(IUIProvider provider)
         {
-            bool flag = this.uiProviders.Remove(provider);
-            if (flag)
+            bool isRemoved = this.uiProviders.Remove(provider);
+            if (isRemoved)
             {
                 foreach (UIElement item in provider.UIElements)
                 {
                     container.Children.Remove(item);
                 }
             }
-            return flag;
+            return isRemoved;
         }
 
         protected abstract IEnumerable<IUIProvider> EnumerateVisibleProviders(UILayerUpdateContext context);
