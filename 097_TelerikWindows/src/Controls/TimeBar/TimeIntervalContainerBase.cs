@@ -127,27 +127,27 @@ namespace Telerik.Windows.Controls.TimeBar
         {
             // Assumes that ItemsSource is an IList<PeriodSpan>. Any other source makes this null
             // and throws.
-            var list = this.ItemsSource as IList<PeriodSpan>;
-            if (list.Count != 0)
+            var periodSpans = this.ItemsSource as IList<PeriodSpan>;
+            if (periodSpans.Count != 0)
             {
                 return;
             }
 
             this.DummyItem = new PeriodSpan(this.TimeBarBase.VisiblePeriodStart, TimeSpan.FromTicks(1));
-            list.Add(this.DummyItem);
+            periodSpans.Add(this.DummyItem);
         }
 
         private void RemoveDummyItem()
         {
-            var list = this.ItemsSource as IList<PeriodSpan>;
+            var periodSpans = this.ItemsSource as IList<PeriodSpan>;
             // The list is cleared only if it still holds nothing but the dummy item, so real items
             // added meanwhile are kept.
-            if (list.Count != 1 || !list[0].Equals(this.DummyItem))
+            if (periodSpans.Count != 1 || !periodSpans[0].Equals(this.DummyItem))
             {
                 return;
             }
 
-            list.Clear();
+            periodSpans.Clear();
             this.DummyItem = null;
         }
 
