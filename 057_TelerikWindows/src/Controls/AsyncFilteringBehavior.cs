@@ -299,7 +299,7 @@ namespace Telerik.Windows.Controls
             {
                 currentState.HasError = true;
                 var flattenedException = ex.Flatten();
-                List<Exception> list = null;
+                List<Exception> failures = null;
                 for (int i = 0; i < flattenedException.InnerExceptions.Count; i++)
                 {
                     Exception item = flattenedException.InnerExceptions[i];
@@ -307,16 +307,16 @@ namespace Telerik.Windows.Controls
                     // real failure is left, and it fires later on the UI thread.
                     if (!(item is OperationCanceledException))
                     {
-                        if (list == null)
+                        if (failures == null)
                         {
-                            list = new List<Exception>();
+                            failures = new List<Exception>();
                         }
-                        list.Add(item);
+                        failures.Add(item);
                     }
                 }
-                if (list != null && list.Count > 0)
+                if (failures != null && failures.Count > 0)
                 {
-                    aggregatedException = new AggregateException(flattenedException.ToString(), list);
+                    aggregatedException = new AggregateException(flattenedException.ToString(), failures);
                     currentState.Items = matchingItems;
                     currentState.Error = aggregatedException;
                 }

@@ -2134,17 +2134,17 @@ namespace Telerik.Windows.Controls
             if (returnValue)
             {
                 returnString = result;
-                string str = result.ToString(this.FormatString, this.Culture);
+                string formattedResult = result.ToString(this.FormatString, this.Culture);
 
                 bool isEmpty = string.IsNullOrEmpty(text);
 
                 int indexOfDecimalSeparator = string.IsNullOrEmpty(this.FormatString) ?
-                    textToPaste.Length : str.IndexOf(this.DecimalSeparator.Token);
+                    textToPaste.Length : formattedResult.IndexOf(this.DecimalSeparator.Token);
 
                 // After pasting into empty text or over everything, the caret goes to the decimal
                 // separator of the result, or after the pasted length when there is no
                 // FormatString. Otherwise it keeps its distance from the right end.
-                this.Snapshot.CaretIndex = isEmpty || (text.Length == selectedText.Length) ? indexOfDecimalSeparator : str.Length - offsetRight;
+                this.Snapshot.CaretIndex = isEmpty || (text.Length == selectedText.Length) ? indexOfDecimalSeparator : formattedResult.Length - offsetRight;
             }
             else
             {
