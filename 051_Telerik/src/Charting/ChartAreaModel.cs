@@ -337,14 +337,14 @@ namespace Telerik.Charting
 
         private static void AddValues(Dictionary<AxisModel, List<object>> axisValues, AxisModel axis, IEnumerable<object> values)
         {
-            List<object> list;
-            if (!axisValues.TryGetValue(axis, out list))
+            List<object> valuesOfAxis;
+            if (!axisValues.TryGetValue(axis, out valuesOfAxis))
             {
-                list = new List<object>();
-                axisValues.Add(axis, list);
+                valuesOfAxis = new List<object>();
+                axisValues.Add(axis, valuesOfAxis);
             }
 
-            list.AddRange(values);
+            valuesOfAxis.AddRange(values);
         }
 
         /// <summary>

@@ -310,12 +310,12 @@ namespace Telerik.Windows.Controls.ChartView
 
         private static Func<int, int> CreateGetIndexFromCoordinateFunc(HashSet<int> valuesSet)
         {
-            var list = new List<int>(valuesSet);
-            list.Sort();
+            var sortedValues = new List<int>(valuesSet);
+            sortedValues.Sort();
             var intToDoubleDict = new Dictionary<int, int>();
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sortedValues.Count; i++)
             {
-                intToDoubleDict[list[i]] = i;
+                intToDoubleDict[sortedValues[i]] = i;
             }
 
             Func<int, int> func = (intValue) =>
