@@ -1550,20 +1550,20 @@ namespace Telerik.Windows.Controls
             return allChildren;
         }
 
-        private static void TryCollectChildElements(List<FrameworkElement> list, object obj)
+        private static void TryCollectChildElements(List<FrameworkElement> allChildren, object child)
         {
-            var childGroup = obj as LayoutControlGroupBase;
+            var childGroup = child as LayoutControlGroupBase;
             if (childGroup != null)
             {
-                list.AddRange(ConvertHierarchyToFlatList(childGroup));
+                allChildren.AddRange(ConvertHierarchyToFlatList(childGroup));
                 childGroup.Items.Clear();
             }
             else
             {
-                var fe = obj as FrameworkElement;
+                var fe = child as FrameworkElement;
                 if (fe != null)
                 {
-                    list.Add(fe);
+                    allChildren.Add(fe);
                 }
             }
         }
