@@ -706,10 +706,10 @@ namespace SynoNia.Xaml.Controls.Grid.Еxport
         /// </summary>
         private static ICellValue GetStringValue(object content, ICellValue cellValue)
         {
-            var str = content.ToString();
-            if (!string.IsNullOrEmpty(str))
+            var contentText = content.ToString();
+            if (!string.IsNullOrEmpty(contentText))
             {
-                cellValue = CellValueFactory.ToTextCellValue(str);
+                cellValue = CellValueFactory.ToTextCellValue(contentText);
             }
 
             return cellValue;
