@@ -425,17 +425,17 @@ namespace Telerik.Windows.Controls
 			// The value goes through its string form so any boxed number type ends up as decimal;
 			// text that cannot be parsed gives null, and null shows placeholders only.
 			bool value = decimal.TryParse((this.ValueInternal == null) ? string.Empty : this.ValueInternal.ToString(), out parsedValue);
-			decimal? value2;
+			decimal? coercedValue;
 			if (value)
 			{
-				value2 = new decimal?(parsedValue);
+				coercedValue = new decimal?(parsedValue);
 			}
 			else
 			{
 				decimal? num2 = null;
-				value2 = num2;
+				coercedValue = num2;
 			}
-			return this.CoerceText(value2);
+			return this.CoerceText(coercedValue);
 		}
 		/// <summary>
 		/// Copies ValueInternal into Value. Null becomes 0 unless AllowNull is set. With a one-way
@@ -694,13 +694,13 @@ namespace Telerik.Windows.Controls
 				position = firstDigitIndex;
 			}
 			char editableCharForPosition = this.MaskedTextResolved[position];
-			char editableCharForPosition2 = this.TextInternal[position];
+			char currentChar = this.TextInternal[position];
 			char c = '0';
 			bool value = forwardSpin.Value;
 			ITokenValidationRule tokenRule = TokenLocator.GetTokenRule(editableCharForPosition, TokenTypes.AlphaNumeric);
 			if (tokenRule != null)
 			{
-				int validCharIndex = tokenRule.ValidChars.IndexOf(editableCharForPosition2);
+				int validCharIndex = tokenRule.ValidChars.IndexOf(currentChar);
 				if (validCharIndex != -1)
 				{
 					if (value)
@@ -934,48 +934,48 @@ namespace Telerik.Windows.Controls
 			bool hasLiteralMask = false;
 			string currencyPattern = string.Empty;
 			StringBuilder stringBuilder = new StringBuilder(this.MaskResolved);
-			StringBuilder stringBuilder2 = new StringBuilder(this.MaskResolved);
+			StringBuilder numberMask = new StringBuilder(this.MaskResolved);
 			this.LiteralPositions.Clear();
 			this.EscapedPositions.Clear();
-			Regex regex = new Regex(RadMaskedCurrencyInput.DigitMask);
-			Regex regex2 = new Regex(RadMaskedCurrencyInput.LiteralMask);
+			Regex digitRegex = new Regex(RadMaskedCurrencyInput.DigitMask);
+			Regex literalRegex = new Regex(RadMaskedCurrencyInput.LiteralMask);
 			// Matches of one character are skipped so a lone token or separator is not taken as
 			// the number part.
-			Match match = regex.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
-			Match match2 = regex2.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
-			hasDigitMask = (match != null && match.Success);
-			hasLiteralMask = (match2 != null && match2.Success);
+			Match digitMatch = digitRegex.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
+			Match literalMatch = literalRegex.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
+			hasDigitMask = (digitMatch != null && digitMatch.Success);
+			hasLiteralMask = (literalMatch != null && literalMatch.Success);
 			if (this.MaskResolved.Length == 0)
 			{
 				return string.Empty;
 			}
 			if (hasDigitMask)
 			{
-				stringBuilder2 = new StringBuilder(this.ParseDigitMask(match.Value));
-				stringBuilder.Replace(match.Value, stringBuilder2.ToString());
+				numberMask = new StringBuilder(this.ParseDigitMask(digitMatch.Value));
+				stringBuilder.Replace(digitMatch.Value, numberMask.ToString());
 			}
 			else
 			{
 				if (hasLiteralMask)
 				{
-					stringBuilder2 = new StringBuilder(this.ParseLiteralMask(match2.Value));
-					stringBuilder.Replace(match2.Value, stringBuilder2.ToString());
+					numberMask = new StringBuilder(this.ParseLiteralMask(literalMatch.Value));
+					stringBuilder.Replace(literalMatch.Value, numberMask.ToString());
 				}
 			}
-			this.MaskResolved = stringBuilder2.ToString();
+			this.MaskResolved = numberMask.ToString();
 			// Brackets of negative patterns must be separators or typing would treat them as
 			// editable.
 			if (this.IsNegativeValue)
 			{
 				this.Separators.Add(new Separator("(", false, true));
 				this.Separators.Add(new Separator(")", false, true));
-				currencyPattern = this.GetNegativeCurrencyPattern(stringBuilder2.ToString());
+				currencyPattern = this.GetNegativeCurrencyPattern(numberMask.ToString());
 			}
 			else
 			{
-				currencyPattern = this.GetPositiveCurrencyPattern(stringBuilder2.ToString());
+				currencyPattern = this.GetPositiveCurrencyPattern(numberMask.ToString());
 			}
-			stringBuilder.Replace(stringBuilder2.ToString(), currencyPattern);
+			stringBuilder.Replace(numberMask.ToString(), currencyPattern);
 			for (int i = 0; i < stringBuilder.Length; i++)
 			{
 				// A backslash escapes the next character and is removed; the index stays on the
@@ -1360,8 +1360,8 @@ namespace Telerik.Windows.Controls
 			{
 				for (int i = 0; i < this.Builder.Length; i++)
 				{
-					char value2 = this.Builder[i];
-					if (!this.IsSeparator(value2) && !this.IsLiteral(i) && !this.IsEscaped(i))
+					char character = this.Builder[i];
+					if (!this.IsSeparator(character) && !this.IsLiteral(i) && !this.IsEscaped(i))
 					{
 						this.Builder[i] = this.Placeholder;
 					}
@@ -1396,8 +1396,8 @@ namespace Telerik.Windows.Controls
 						{
 							if (stack.Count > 0)
 							{
-								char value3 = stack.Pop();
-								this.Builder[integerEnd - j] = value3;
+								char digit = stack.Pop();
+								this.Builder[integerEnd - j] = digit;
 							}
 							else
 							{
@@ -1731,39 +1731,39 @@ namespace Telerik.Windows.Controls
 			bool hasDigitMask = false;
 			bool hasLiteralMask = false;
 			StringBuilder stringBuilder = new StringBuilder(this.MaskResolved);
-			StringBuilder stringBuilder2 = new StringBuilder(this.MaskResolved);
+			StringBuilder numberMask = new StringBuilder(this.MaskResolved);
 			this.LiteralPositions.Clear();
 			this.EscapedPositions.Clear();
-			Regex regex = new Regex(RadMaskedCurrencyInput.DigitMask);
-			Regex regex2 = new Regex(RadMaskedCurrencyInput.LiteralMask);
-			Match match = regex.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
-			Match match2 = regex2.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
-			hasDigitMask = (match != null && match.Success);
-			hasLiteralMask = (match2 != null && match2.Success);
+			Regex digitRegex = new Regex(RadMaskedCurrencyInput.DigitMask);
+			Regex literalRegex = new Regex(RadMaskedCurrencyInput.LiteralMask);
+			Match digitMatch = digitRegex.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
+			Match literalMatch = literalRegex.Matches(this.MaskResolved).Cast<Match>().Where((Match x) => x.Length > 1).FirstOrDefault<Match>();
+			hasDigitMask = (digitMatch != null && digitMatch.Success);
+			hasLiteralMask = (literalMatch != null && literalMatch.Success);
 			if (this.MaskResolved.Length == 0)
 			{
 				return string.Empty;
 			}
 			if (hasDigitMask)
 			{
-				stringBuilder2 = new StringBuilder(this.ParseDigitMask(match.Value));
-				stringBuilder.Replace(match.Value, stringBuilder2.ToString());
+				numberMask = new StringBuilder(this.ParseDigitMask(digitMatch.Value));
+				stringBuilder.Replace(digitMatch.Value, numberMask.ToString());
 			}
 			else
 			{
 				if (hasLiteralMask)
 				{
-					stringBuilder2 = new StringBuilder(this.ParseLiteralMask(match2.Value));
-					stringBuilder.Replace(match2.Value, stringBuilder2.ToString());
+					numberMask = new StringBuilder(this.ParseLiteralMask(literalMatch.Value));
+					stringBuilder.Replace(literalMatch.Value, numberMask.ToString());
 				}
 			}
 			if (this.IsNegativeValue)
 			{
-				stringBuilder = stringBuilder.Replace(stringBuilder2.ToString(), this.GetNegativeCurrencyPattern(stringBuilder2.ToString()));
+				stringBuilder = stringBuilder.Replace(numberMask.ToString(), this.GetNegativeCurrencyPattern(numberMask.ToString()));
 			}
 			else
 			{
-				stringBuilder = stringBuilder.Replace(stringBuilder2.ToString(), this.GetPositiveCurrencyPattern(stringBuilder2.ToString()));
+				stringBuilder = stringBuilder.Replace(numberMask.ToString(), this.GetPositiveCurrencyPattern(numberMask.ToString()));
 			}
 			for (int i = 0; i < stringBuilder.Length; i++)
 			{
@@ -1807,7 +1807,7 @@ namespace Telerik.Windows.Controls
 				}
 				this.TextInternal = stringBuilder.ToString();
 			}
-			return stringBuilder2.ToString();
+			return numberMask.ToString();
 		}
 		/// <summary>
 		/// Moves each digit left of a position into the nearest placeholder before that position,
@@ -1960,13 +1960,13 @@ namespace Telerik.Windows.Controls
 			if (result)
 			{
 				returnString = parsedValue;
-				string value2 = parsedValue.ToString(this.FormatString, this.Culture);
+				string formattedValue = parsedValue.ToString(this.FormatString, this.Culture);
 				bool wasEmpty = string.IsNullOrEmpty(currentText);
-				int carretIndex = string.IsNullOrEmpty(this.FormatString) ? pastedText.Length : value2.IndexOf(this.DecimalSeparator.Token);
+				int carretIndex = string.IsNullOrEmpty(this.FormatString) ? pastedText.Length : formattedValue.IndexOf(this.DecimalSeparator.Token);
 				// The caret keeps its distance from the right end, except for empty or fully
 				// replaced text, where it goes to the decimal separator or, with no format, after
 				// the pasted length.
-				this.Snapshot.CaretIndex = ((wasEmpty || currentText.Length == a.Length) ? carretIndex : (value2.Length - rightOffset));
+				this.Snapshot.CaretIndex = ((wasEmpty || currentText.Length == a.Length) ? carretIndex : (formattedValue.Length - rightOffset));
 				return true;
 			}
 			returnString = this.ValueInternal;
@@ -2103,7 +2103,7 @@ namespace Telerik.Windows.Controls
 			// Without a mask the digit left of the caret is spun, using the '#' digit rule.
 			int spinIndex = Math.Max(0, this.SelectionStart - 1);
 			char c = '#';
-			char c2 = '0';
+			char newChar = '0';
 			char editableCharForPosition = this.TextInternal[spinIndex];
 			ITokenValidationRule tokenRule = TokenLocator.GetTokenRule(c, TokenTypes.AlphaNumeric);
 			if (tokenRule == null)
@@ -2117,11 +2117,11 @@ namespace Telerik.Windows.Controls
 				{
 					if (validCharIndex + 1 < tokenRule.ValidChars.Length)
 					{
-						c2 = tokenRule.ValidChars[validCharIndex + 1];
+						newChar = tokenRule.ValidChars[validCharIndex + 1];
 					}
 					else
 					{
-						c2 = tokenRule.ValidChars.First<char>();
+						newChar = tokenRule.ValidChars.First<char>();
 					}
 				}
 				else
@@ -2130,28 +2130,28 @@ namespace Telerik.Windows.Controls
 					{
 						if (validCharIndex - 1 >= 0)
 						{
-							c2 = tokenRule.ValidChars[validCharIndex - 1];
+							newChar = tokenRule.ValidChars[validCharIndex - 1];
 						}
 						else
 						{
-							c2 = tokenRule.ValidChars.Last<char>();
+							newChar = tokenRule.ValidChars.Last<char>();
 						}
 					}
 				}
 			}
 			else
 			{
-				c2 = (isUp ? TokenLocator.GetFirstAllowedCharForTokenRule(tokenRule.Token, tokenRule.Type) : TokenLocator.GetLastAllowedCharForTokenRule(tokenRule.Token, tokenRule.Type));
+				newChar = (isUp ? TokenLocator.GetFirstAllowedCharForTokenRule(tokenRule.Token, tokenRule.Type) : TokenLocator.GetLastAllowedCharForTokenRule(tokenRule.Token, tokenRule.Type));
 			}
-			if (c2 == '0')
+			if (newChar == '0')
 			{
-				c2 = (isUp ? '1' : '9');
+				newChar = (isUp ? '1' : '9');
 			}
 			int selectionStart = this.SelectionStart;
 			StringBuilder stringBuilder = new StringBuilder(this.TextInternal);
 			if (this.SpinMode == SpinMode.Position)
 			{
-				stringBuilder[spinIndex] = c2;
+				stringBuilder[spinIndex] = newChar;
 				this.TextInternal = stringBuilder.ToString();
 				this.SelectionStart = selectionStart;
 				this.CoerceValueOverride();
@@ -2230,27 +2230,27 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		private bool TryParseText(ref decimal result)
 		{
-			bool result2 = false;
-			char c = (this.CurrencySymbol.Token.Length != 0) ? this.CurrencySymbol.Token[0] : '\0';
-			char c2 = (this.NumberSeparator.Token.Length != 0) ? this.NumberSeparator.Token[0] : '\0';
+			bool isParsed = false;
+			char symbolChar = (this.CurrencySymbol.Token.Length != 0) ? this.CurrencySymbol.Token[0] : '\0';
+			char groupSeparatorChar = (this.NumberSeparator.Token.Length != 0) ? this.NumberSeparator.Token[0] : '\0';
 			string trimmedText = this.TextInternal.Trim(new char[]
 			{
 				' ',
-				c2,
-				c
+				groupSeparatorChar,
+				symbolChar
 			});
 			if (decimal.TryParse(trimmedText, NumberStyles.Number, this.Culture, out result))
 			{
-				result2 = true;
+				isParsed = true;
 			}
 			else
 			{
 				if (decimal.TryParse(trimmedText, NumberStyles.Any, this.Culture, out result))
 				{
-					result2 = true;
+					isParsed = true;
 				}
 			}
-			return result2;
+			return isParsed;
 		}
 		private bool CoerceValueNoMask()
 		{
