@@ -482,29 +482,29 @@ namespace Telerik.Windows.Controls.ChartView
 					double labelConnectorLength = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[i]);
 					RadPoint center = labelPositionInfos[i].DataPoint.layoutSlot.Center;
 					RadRect finalLayoutSlot = labelPositionInfos[i].FinalLayoutSlot;
-					RadPoint center2 = finalLayoutSlot.Center;
+					RadPoint labelCenter = finalLayoutSlot.Center;
 					for (int j = i + 1; j < labelPositionInfos.Count; j++)
 					{
 						if (ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[j].DataPoint.Presenter))
 						{
-							RadPoint center3 = labelPositionInfos[j].FinalLayoutSlot.Center;
-							if (!(RadMath.GetPointDistance(center.X, center3.X, center.Y, center3.Y) > 50.0))
+							RadPoint otherLabelCenter = labelPositionInfos[j].FinalLayoutSlot.Center;
+							if (!(RadMath.GetPointDistance(center.X, otherLabelCenter.X, center.Y, otherLabelCenter.Y) > 50.0))
 							{
-								RadPoint center4 = labelPositionInfos[j].DataPoint.layoutSlot.Center;
-								if (!(RadMath.GetPointDistance(center4.X, center2.X, center4.Y, center2.Y) > 50.0))
+								RadPoint otherPointCenter = labelPositionInfos[j].DataPoint.layoutSlot.Center;
+								if (!(RadMath.GetPointDistance(otherPointCenter.X, labelCenter.X, otherPointCenter.Y, labelCenter.Y) > 50.0))
 								{
-									RadRect radRect;
-									RadRect radRect2;
-									if (ChartSmartLabelsStrategy.TryGetSwappedLabelSlots(labelPositionInfos, i, j, out radRect, out radRect2))
+									RadRect newSlot1;
+									RadRect newSlot2;
+									if (ChartSmartLabelsStrategy.TryGetSwappedLabelSlots(labelPositionInfos, i, j, out newSlot1, out newSlot2))
 									{
-										ChartSeriesLabelPositionInfo info = ChartSmartLabelsStrategy.Copy(labelPositionInfos[i], radRect, null);
+										ChartSeriesLabelPositionInfo info = ChartSmartLabelsStrategy.Copy(labelPositionInfos[i], newSlot1, null);
 										double labelConnectorLength2 = ChartSmartLabelsStrategy.GetLabelConnectorLength(info);
 										// Continues only when the first label's connector would
 										// get strictly shorter. The second label is then checked
 										// the same way.
 										if (!(labelConnectorLength <= labelConnectorLength2))
 										{
-											info = ChartSmartLabelsStrategy.Copy(labelPositionInfos[j], radRect2, null);
+											info = ChartSmartLabelsStrategy.Copy(labelPositionInfos[j], newSlot2, null);
 											// This uses the stored connector, which can be null,
 											// in which case GetLabelConnectorLength computes it
 											// and stores it on the info.
@@ -551,12 +551,12 @@ namespace Telerik.Windows.Controls.ChartView
 						}
 						if (supportsSwapping)
 						{
-							RadPoint center2 = labelPositionInfos[j].DataPoint.layoutSlot.Center;
-							if (!(RadMath.GetPointDistance(center.X, center2.X, center.Y, center2.Y) > 150.0))
+							RadPoint otherPointCenter = labelPositionInfos[j].DataPoint.layoutSlot.Center;
+							if (!(RadMath.GetPointDistance(center.X, otherPointCenter.X, center.Y, otherPointCenter.Y) > 150.0))
 							{
 								Point p = connector[0];
-								List<Point> connector2 = labelPositionInfos[j].Connector;
-								if (RadLine.LinesIntersect(p.X, connector[0].Y, connector[1].X, connector[1].Y, connector2[0].X, connector2[0].Y, connector2[1].X, connector2[1].Y))
+								List<Point> otherConnector = labelPositionInfos[j].Connector;
+								if (RadLine.LinesIntersect(p.X, connector[0].Y, connector[1].X, connector[1].Y, otherConnector[0].X, otherConnector[0].Y, otherConnector[1].X, otherConnector[1].Y))
 								{
 									ChartSmartLabelsStrategy.SwapLabelsIfEstimationIsBetter(labelPositionInfos, i, j, true);
 								}
@@ -626,21 +626,21 @@ namespace Telerik.Windows.Controls.ChartView
 		private static void GetBestSwapSlot(ReadOnlyCollection<ChartSeriesLabelPositionInfo> labelPositionInfos, int index1, int index2, ref RadRect newSlot, ref int newConflicts)
 		{
 			int fewestConflicts = newConflicts;
-			RadRect radRect = newSlot;
+			RadRect bestSlot = newSlot;
 			foreach (RadRect current in ChartSmartLabelsStrategy.GetSwapLabelAlternativePositions(labelPositionInfos[index1], newSlot))
 			{
 				int conflicts = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, current, index1, index2);
 				if (conflicts < fewestConflicts)
 				{
 					fewestConflicts = conflicts;
-					radRect = current;
+					bestSlot = current;
 					if (fewestConflicts == 0)
 					{
 						break;
 					}
 				}
 			}
-			newSlot = radRect;
+			newSlot = bestSlot;
 			newConflicts = fewestConflicts;
 		}
 		private static IEnumerable<RadRect> GetSwapLabelAlternativePositions(ChartSeriesLabelPositionInfo info, RadRect slot)
