@@ -369,9 +369,9 @@ namespace Telerik.Windows.Controls.RadialMenu
             // Each name goes to its own state group. GoToState's result is ignored, so names the
             // template lacks are skipped silently.
             var states = state.Split(new char[] { ',' });
-            foreach (string str in states)
+            foreach (string stateName in states)
             {
-                VisualStateManager.GoToState(this, str, animate);
+                VisualStateManager.GoToState(this, stateName, animate);
             }
         }
 
