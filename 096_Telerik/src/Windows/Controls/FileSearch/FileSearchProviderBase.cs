@@ -404,9 +404,9 @@ namespace Telerik.Windows.Controls.FileSearch
 
                 try
                 {
-                    foreach (var str in Directory.EnumerateDirectories(currentFolder))
+                    foreach (var subfolder in Directory.EnumerateDirectories(currentFolder))
                     {
-                        folders.Enqueue(str);
+                        folders.Enqueue(subfolder);
                     }
                 }
                 catch (ArgumentException)
