@@ -365,7 +365,7 @@ namespace Telerik.Windows.Controls.ChartView
 		{
 			List<Point> result = null;
 			// This starts at int.MaxValue, so the first alternative is always taken.
-			int fewestConflicts = 2147483647;
+			int fewestConflicts = int.MaxValue;
 			foreach (List<Point> current in series.GetLabelConnectorAlternatives(info))
 			{
 				int pointMarkConflicts = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index1, newSlot1, current, index2, newSlot2).Count;
