@@ -432,8 +432,7 @@ namespace Telerik.Windows.Controls
 			}
 			else
 			{
-				decimal? num2 = null;
-				coercedValue = num2;
+				coercedValue = null;
 			}
 			return this.CoerceText(coercedValue);
 		}
@@ -852,8 +851,7 @@ namespace Telerik.Windows.Controls
 			// a separator.
 			isSeparatorToken = (this.Separators.Where((Separator x) => x.Token == character.ToString()).Count<Separator>() > 0);
 			isCurrencySymbolCharacter = this.CurrencySymbol.Token.Contains(character);
-			bool result = isSeparatorToken || isCurrencySymbolCharacter;
-			return result;
+			return isSeparatorToken || isCurrencySymbolCharacter;
 		}
 		protected string InsertSeparatorsOverride(string mask)
 		{
@@ -887,18 +885,17 @@ namespace Telerik.Windows.Controls
 		/// </summary>
 		protected override int OnSelectionOnFocus(SelectionOnFocus selectionOnFocus)
 		{
-			bool valueIsZeroOrNull;
+			bool isZeroOrNull;
 			if (this.Value.HasValue)
 			{
 				decimal? value = this.Value;
 				decimal zero = 0m;
-				valueIsZeroOrNull = (value.GetValueOrDefault() == zero && value.HasValue);
+				isZeroOrNull = (value.GetValueOrDefault() == zero && value.HasValue);
 			}
 			else
 			{
-				valueIsZeroOrNull = true;
+				isZeroOrNull = true;
 			}
-			bool isZeroOrNull = valueIsZeroOrNull;
 			if (selectionOnFocus == SelectionOnFocus.CaretToEditableFocusedPosition || selectionOnFocus == SelectionOnFocus.CaretToEditableCloseFocusedPosition)
 			{
 				int caretPosition = base.HasMask ? this.GetDecimalSeparatorIndex(this.MaskedTextResolved) : this.TextInternal.IndexOf(this.DecimalSeparator.Token);
@@ -1845,15 +1842,13 @@ namespace Telerik.Windows.Controls
 		{
 			int lastPlaceholderIndex = text.LastIndexOf(this.Placeholder);
 			int lastDigitIndex = text.LastIndexOfAny("01234567890".ToCharArray());
-			int result = Math.Max(lastPlaceholderIndex, lastDigitIndex) + 1 - position;
-			return result;
+			return Math.Max(lastPlaceholderIndex, lastDigitIndex) + 1 - position;
 		}
 		private int SetCaretRightOffset(int position, string text)
 		{
 			int lastPlaceholderIndex = text.LastIndexOf(this.Placeholder);
 			int lastDigitIndex = text.LastIndexOfAny("01234567890".ToCharArray());
-			int result = Math.Max(lastPlaceholderIndex, lastDigitIndex) - position + 1;
-			return result;
+			return Math.Max(lastPlaceholderIndex, lastDigitIndex) - position + 1;
 		}
 		/// <summary>
 		/// Applies the sign to the stored value as its absolute value, so toggling twice gives the
