@@ -247,10 +247,10 @@ namespace Telerik.Windows.Controls.ChartView
                 var model = (ISeriesModelWithAxes)context.Series.Model;
                 context.IsScatterHorizontalAxisInverse = model.FirstAxis.IsInverse;
             }
-            var model2 = context.Series.Model;
+            var seriesModel = context.Series.Model;
 
             // If the plot direction value is missing, the default of Vertical is used.
-            context.IsVerticalSeries = AxisPlotDirection.Vertical == model2.GetTypedValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical);
+            context.IsVerticalSeries = AxisPlotDirection.Vertical == seriesModel.GetTypedValue(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical);
             context.IsCategoricalAxisInverse = IsCategoricalAxisInverse(context.Series as CategoricalSeries);
             context.IsNumericalAxisInverse = IsNumericalAxisInverse(context.Series);
 
