@@ -366,13 +366,13 @@ namespace Telerik.Windows.Controls.ChartView
 			List<Point> result = null;
 			// This starts at int.MaxValue, so the first alternative is always taken.
 			int fewestConflicts = int.MaxValue;
-			foreach (List<Point> current in series.GetLabelConnectorAlternatives(info))
+			foreach (List<Point> connector in series.GetLabelConnectorAlternatives(info))
 			{
-				int pointMarkConflicts = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index1, newSlot1, current, index2, newSlot2).Count;
-				int labelConflicts = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index1, newSlot1, current, index2, newSlot2).Count;
+				int pointMarkConflicts = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, index1, newSlot1, connector, index2, newSlot2).Count;
+				int labelConflicts = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, index1, newSlot1, connector, index2, newSlot2).Count;
 				if (result == null || pointMarkConflicts + labelConflicts < fewestConflicts)
 				{
-					result = current;
+					result = connector;
 					fewestConflicts = pointMarkConflicts + labelConflicts;
 				}
 				if (fewestConflicts == 0)
@@ -426,11 +426,11 @@ namespace Telerik.Windows.Controls.ChartView
 				if (ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[i].DataPoint.Presenter))
 				{
 					List<int> conflicts = ConnectorConflictsUtilities.CalculatePointMarkConflicts(labelPositionInfos, i);
-					foreach (int current in conflicts)
+					foreach (int otherIndex in conflicts)
 					{
-						if (i != current && ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[current].DataPoint.Presenter))
+						if (i != otherIndex && ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[otherIndex].DataPoint.Presenter))
 						{
-							ChartSmartLabelsStrategy.SwapLabelsIfEstimationIsBetter(labelPositionInfos, i, current, false);
+							ChartSmartLabelsStrategy.SwapLabelsIfEstimationIsBetter(labelPositionInfos, i, otherIndex, false);
 						}
 					}
 				}
@@ -454,16 +454,16 @@ namespace Telerik.Windows.Controls.ChartView
 				if (supportsSwapping)
 				{
 					List<int> conflicts = ConnectorConflictsUtilities.CalculateLabelConflicts(labelPositionInfos, i);
-					foreach (int current in conflicts)
+					foreach (int otherIndex in conflicts)
 					{
-						if (chartElementPresenter != labelPositionInfos[current].DataPoint.Presenter)
+						if (chartElementPresenter != labelPositionInfos[otherIndex].DataPoint.Presenter)
 						{
-							chartElementPresenter = labelPositionInfos[current].DataPoint.Presenter;
+							chartElementPresenter = labelPositionInfos[otherIndex].DataPoint.Presenter;
 							supportsSwapping = ChartSmartLabelsStrategy.SupportsLabelsSwapping(chartElementPresenter);
 						}
-						if (i != current && supportsSwapping)
+						if (i != otherIndex && supportsSwapping)
 						{
-							ChartSmartLabelsStrategy.SwapLabelsIfEstimationIsBetter(labelPositionInfos, i, current, false);
+							ChartSmartLabelsStrategy.SwapLabelsIfEstimationIsBetter(labelPositionInfos, i, otherIndex, false);
 						}
 					}
 				}
@@ -627,13 +627,13 @@ namespace Telerik.Windows.Controls.ChartView
 		{
 			int fewestConflicts = newConflicts;
 			RadRect bestSlot = newSlot;
-			foreach (RadRect current in ChartSmartLabelsStrategy.GetSwapLabelAlternativePositions(labelPositionInfos[index1], newSlot))
+			foreach (RadRect alternativeSlot in ChartSmartLabelsStrategy.GetSwapLabelAlternativePositions(labelPositionInfos[index1], newSlot))
 			{
-				int conflicts = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, current, index1, index2);
+				int conflicts = ChartSmartLabelsStrategy.CalculateLabelLabelConflicts(labelPositionInfos, alternativeSlot, index1, index2);
 				if (conflicts < fewestConflicts)
 				{
 					fewestConflicts = conflicts;
-					bestSlot = current;
+					bestSlot = alternativeSlot;
 					if (fewestConflicts == 0)
 					{
 						break;
