@@ -695,14 +695,14 @@ namespace Telerik.Windows.Controls
 			char editableCharForPosition = this.MaskedTextResolved[position];
 			char currentChar = this.TextInternal[position];
 			char c = '0';
-			bool value = forwardSpin.Value;
+			bool isForward = forwardSpin.Value;
 			ITokenValidationRule tokenRule = TokenLocator.GetTokenRule(editableCharForPosition, TokenTypes.AlphaNumeric);
 			if (tokenRule != null)
 			{
 				int validCharIndex = tokenRule.ValidChars.IndexOf(currentChar);
 				if (validCharIndex != -1)
 				{
-					if (value)
+					if (isForward)
 					{
 						if (validCharIndex + 1 < tokenRule.ValidChars.Length)
 						{
@@ -715,7 +715,7 @@ namespace Telerik.Windows.Controls
 					}
 					else
 					{
-						if (!value)
+						if (!isForward)
 						{
 							if (validCharIndex - 1 >= 0)
 							{
@@ -730,13 +730,13 @@ namespace Telerik.Windows.Controls
 				}
 				else
 				{
-					c = (value ? TokenLocator.GetFirstAllowedCharForTokenRule(tokenRule.Token, tokenRule.Type) : TokenLocator.GetLastAllowedCharForTokenRule(tokenRule.Token, tokenRule.Type));
+					c = (isForward ? TokenLocator.GetFirstAllowedCharForTokenRule(tokenRule.Token, tokenRule.Type) : TokenLocator.GetLastAllowedCharForTokenRule(tokenRule.Token, tokenRule.Type));
 				}
 				// Wrapping the leading digit to '0' would drop a digit, so it skips to '1' going
 				// up or '9' going down.
 				if (c == '0' && firstDigitIndex >= position)
 				{
-					c = value ? '1' : '9';
+					c = isForward ? '1' : '9';
 				}
 				int selectionStart = this.SelectionStart;
 				StringBuilder stringBuilder = new StringBuilder(this.TextInternal);
@@ -752,15 +752,15 @@ namespace Telerik.Windows.Controls
 				}
 				int valueRankFromIndex = this.GetValueRankFromIndex(position);
 				// E.g. the caret on the hundreds digit adds or subtracts 100 per spin.
-				decimal d = (decimal)Math.Pow(10.0, (double)valueRankFromIndex);
+				decimal step = (decimal)Math.Pow(10.0, (double)valueRankFromIndex);
 				decimal newValue = 0m;
 				if (decimal.TryParse((this.ValueInternal == null) ? string.Empty : this.ValueInternal.ToString(), out newValue))
 				{
 					decimal maxValueForMask = this.GetMaxValueForMask();
-					newValue += (value ? d : (-d));
+					newValue += (isForward ? step : (-step));
 					// A spin whose result would need more integer digits than the mask holds is
 					// ignored. E.g. with "#,###" the limit is 10000, so 9950 + 100 is refused.
-					if (value)
+					if (isForward)
 					{
 						if (maxValueForMask <= newValue)
 						{
@@ -2153,13 +2153,13 @@ namespace Telerik.Windows.Controls
 				return;
 			}
 			int valueRankFromIndex = this.GetValueRankFromIndex(spinIndex);
-			decimal d = (decimal)Math.Pow(10.0, (double)valueRankFromIndex);
+			decimal step = (decimal)Math.Pow(10.0, (double)valueRankFromIndex);
 			decimal newValue = 0m;
 			if (decimal.TryParse((this.ValueInternal == null) ? string.Empty : this.ValueInternal.ToString(), out newValue))
 			{
 				// Without a mask the limit is decimal.MaxValue.
 				decimal maxValue = this.HasMask ? this.GetMaxValueForMask() : new decimal(-1, -1, -1, false, 0);
-				newValue += (isUp ? d : (-d));
+				newValue += (isUp ? step : (-step));
 				if (isUp)
 				{
 					if (maxValue <= newValue)
