@@ -797,7 +797,7 @@ namespace Telerik.Windows.Controls
 			// Decimal keys move the caret just past the decimal separator instead of inserting it.
 			// The key codes are matched against the separator the culture uses, so only the key
 			// giving that character jumps.
-			bool handled = this.DecimalSeparator.Token == ((keyCode == 190 || keyCode == 47) ? ".".ToString() : string.Empty) || this.DecimalSeparator.Token == ((keyCode == 188 || keyCode == 43) ? ",".ToString() : string.Empty);
+			bool handled = this.DecimalSeparator.Token == ((keyCode == 190 || keyCode == 47) ? PointCharacter : string.Empty) || this.DecimalSeparator.Token == ((keyCode == 188 || keyCode == 43) ? CommaCharacter : string.Empty);
 			if (keyCode == 110 || keyCode == 65)
 			{
 				handled = true;
@@ -809,7 +809,7 @@ namespace Telerik.Windows.Controls
 			}
 			// Shift with PositiveKeyCode, or AddKeyCode, makes the value positive; when it is
 			// already positive the key is only swallowed.
-			if ((keyCode == 187 && Keyboard.Modifiers == ModifierKeys.Shift) || keyCode == 107)
+			if ((keyCode == PositiveKeyCode && Keyboard.Modifiers == ModifierKeys.Shift) || keyCode == AddKeyCode)
 			{
 				if (this.IsNegativeValue)
 				{
