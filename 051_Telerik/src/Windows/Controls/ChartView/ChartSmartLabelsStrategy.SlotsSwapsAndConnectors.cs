@@ -97,13 +97,13 @@ namespace Telerik.Windows.Controls.ChartView
 			{
 				yield return alternativePosition;
 			}
-			foreach (RadRect alternativePosition2 in ChartSmartLabelsStrategy.GetSlotsInRadius(pointMark, newSlot, 2, 10.0, 60.0))
+			foreach (RadRect alternativePosition in ChartSmartLabelsStrategy.GetSlotsInRadius(pointMark, newSlot, 2, 10.0, 60.0))
 			{
-				yield return alternativePosition2;
+				yield return alternativePosition;
 			}
-			foreach (RadRect alternativePosition3 in ChartSmartLabelsStrategy.GetSlotsInRadius(pointMark, newSlot, 3, 10.0, 80.0))
+			foreach (RadRect alternativePosition in ChartSmartLabelsStrategy.GetSlotsInRadius(pointMark, newSlot, 3, 10.0, 80.0))
 			{
-				yield return alternativePosition3;
+				yield return alternativePosition;
 			}
 			yield break;
 		}
@@ -175,16 +175,16 @@ namespace Telerik.Windows.Controls.ChartView
 			double step = 20.0;
 			if (isSeriesVertical)
 			{
-				foreach (RadRect alteranativePosition in ChartSmartLabelsStrategy.GetVerticalBarSeriesSlots(pointMark, newSlot, step))
+				foreach (RadRect alternativePosition in ChartSmartLabelsStrategy.GetVerticalBarSeriesSlots(pointMark, newSlot, step))
 				{
-					yield return alteranativePosition;
+					yield return alternativePosition;
 				}
 			}
 			else
 			{
-				foreach (RadRect alteranativePosition2 in ChartSmartLabelsStrategy.GetHorizontalBarSeriesSlots(pointMark, newSlot, step))
+				foreach (RadRect alternativePosition in ChartSmartLabelsStrategy.GetHorizontalBarSeriesSlots(pointMark, newSlot, step))
 				{
-					yield return alteranativePosition2;
+					yield return alternativePosition;
 				}
 			}
 			yield break;
@@ -479,7 +479,7 @@ namespace Telerik.Windows.Controls.ChartView
 			{
 				if (ChartSmartLabelsStrategy.SupportsLabelsSwapping(labelPositionInfos[i].DataPoint.Presenter))
 				{
-					double labelConnectorLength = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[i]);
+					double oldLength1 = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[i]);
 					RadPoint center = labelPositionInfos[i].DataPoint.layoutSlot.Center;
 					RadRect finalLayoutSlot = labelPositionInfos[i].FinalLayoutSlot;
 					RadPoint labelCenter = finalLayoutSlot.Center;
@@ -498,19 +498,19 @@ namespace Telerik.Windows.Controls.ChartView
 									if (ChartSmartLabelsStrategy.TryGetSwappedLabelSlots(labelPositionInfos, i, j, out newSlot1, out newSlot2))
 									{
 										ChartSeriesLabelPositionInfo info = ChartSmartLabelsStrategy.Copy(labelPositionInfos[i], newSlot1, null);
-										double labelConnectorLength2 = ChartSmartLabelsStrategy.GetLabelConnectorLength(info);
+										double newLength1 = ChartSmartLabelsStrategy.GetLabelConnectorLength(info);
 										// Continues only when the first label's connector would
 										// get strictly shorter. The second label is then checked
 										// the same way.
-										if (!(labelConnectorLength <= labelConnectorLength2))
+										if (!(oldLength1 <= newLength1))
 										{
 											info = ChartSmartLabelsStrategy.Copy(labelPositionInfos[j], newSlot2, null);
 											// This uses the stored connector, which can be null,
 											// in which case GetLabelConnectorLength computes it
 											// and stores it on the info.
-											double labelConnectorLength3 = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[j]);
-											double labelConnectorLength4 = ChartSmartLabelsStrategy.GetLabelConnectorLength(info);
-											if (!(labelConnectorLength3 <= labelConnectorLength4))
+											double oldLength2 = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[j]);
+											double newLength2 = ChartSmartLabelsStrategy.GetLabelConnectorLength(info);
+											if (!(oldLength2 <= newLength2))
 											{
 												ChartSmartLabelsStrategy.SwapLabelsIfEstimationIsBetter(labelPositionInfos, i, j, false);
 											}
@@ -713,21 +713,21 @@ namespace Telerik.Windows.Controls.ChartView
 			}
 			else
 			{
-				double labelConnectorLength = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[i], newSlot1);
-				if (50.0 < labelConnectorLength)
+				double newLength1 = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[i], newSlot1);
+				if (50.0 < newLength1)
 				{
 					result = false;
 				}
 				else
 				{
-					double labelConnectorLength2 = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[k], newSlot2);
-					if (50.0 < labelConnectorLength2)
+					double newLength2 = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[k], newSlot2);
+					if (50.0 < newLength2)
 					{
 						result = false;
 					}
 					else
 					{
-						double newConnectorsLength = labelConnectorLength + labelConnectorLength2;
+						double newConnectorsLength = newLength1 + newLength2;
 						double oldConnectorsLength = ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[i]) + ChartSmartLabelsStrategy.GetLabelConnectorLength(labelPositionInfos[k]);
 						if (oldConnectorsLength + 10.0 <= newConnectorsLength)
 						{
