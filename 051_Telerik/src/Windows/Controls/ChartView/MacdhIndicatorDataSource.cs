@@ -209,9 +209,9 @@ namespace Telerik.Windows.Controls.ChartView
                 }
                 else
                 {
-                    CategoricalDataPoint item2 = this.GenerateDataPoint(item, -1) as CategoricalDataPoint;
-                    item2.Value = macd - signalEMA;
-                    model.DataPoints.Add(item2);
+                    CategoricalDataPoint newDataPoint = this.GenerateDataPoint(item, -1) as CategoricalDataPoint;
+                    newDataPoint.Value = macd - signalEMA;
+                    model.DataPoints.Add(newDataPoint);
                 }
 
                 currentIndex++;
