@@ -152,8 +152,7 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid
                     // the last segment is validated.
                     var split = columnName.Split(new[] { '[', ']' }, StringSplitOptions.RemoveEmptyEntries);
                     var propertyName = split.LastOrDefault();
-                    string result = this.validationFunc.Invoke(propertyName, this[propertyName]);
-                    return result;
+                    return this.validationFunc.Invoke(propertyName, this[propertyName]);
                 }
 
                 return null;
