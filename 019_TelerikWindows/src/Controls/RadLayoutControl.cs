@@ -1930,8 +1930,7 @@ namespace Telerik.Windows.Controls
 
             LayoutControlSelectionIndicator indicator = thumb.ParentOfType<LayoutControlSelectionIndicator>();
 
-            bool res = indicator == this.resizerControl;
-            return res;
+            return indicator == this.resizerControl;
         }
 
         private void OnHoveredItemChanged()

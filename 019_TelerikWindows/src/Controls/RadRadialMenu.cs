@@ -840,8 +840,7 @@ namespace Telerik.Windows.Controls
 
         internal T GetTemplatePartField<T>(string name) where T : DependencyObject
         {
-            T result = this.GetTemplateChild(name) as T;
-            return result;
+            return this.GetTemplateChild(name) as T;
         }
 
         internal void InitializeLayer(LayerBase layer)
