@@ -354,8 +354,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import
                 .SelectMany(s => s.Decalrations)
                 .ToList();
 
-            CssDeclarationCollection result = new CssDeclarationCollection(decalrations);
-            return result;
+            return new CssDeclarationCollection(decalrations);
         }
 
         private bool ShouldCreateStyleForSelector(Selector selector)
@@ -1575,8 +1574,7 @@ namespace Telerik.Windows.Documents.FormatProviders.Html.Import
             PropertyEvaluationResult result;
             if (styleEvaluator.EvaluatePropertyValue(node, "list-style-type", false, out result))
             {
-                var value = HtmlHelper.StringToListNumberingFormat(result.Value.ToString());
-                return value;
+                return HtmlHelper.StringToListNumberingFormat(result.Value.ToString());
             }
 
             if ((GetNodeType(node) & DocumentNodeType.OrderedList) == DocumentNodeType.OrderedList)
