@@ -96,8 +96,7 @@ namespace Telerik.Charting
                 labelFormat = "p0";
             }
 
-            string result = this.normalizedValue.ToString(labelFormat);
-            return result;
+            return this.normalizedValue.ToString(labelFormat);
         }
 	}
 }

@@ -325,8 +325,7 @@ namespace Telerik.Charting
 
         static double TransformRelativePosition(double relativeValue, double relativeOffset, double relativeDelta)
         {
-            var result = relativeOffset + relativeValue * relativeDelta;
-            return result;
+            return relativeOffset + relativeValue * relativeDelta;
         }
 
         double TransformRelativePositionForTick(double normalizedPosition)
@@ -335,14 +334,12 @@ namespace Telerik.Charting
             {
                 // Needs EstablishPlotModeOffsets to have run first; Value throws if the offset is
                 // still null.
-                var result = TransformRelativePosition(normalizedPosition, this.plotModeOffsetRelative.Value, this.plotModeDeltaRelative);
-                return result;
+                return TransformRelativePosition(normalizedPosition, this.plotModeOffsetRelative.Value, this.plotModeDeltaRelative);
             }
 
             if (this.PlotMode == AxisPlotMode.BetweenTicks)
             {
-                var result = TransformRelativePosition(normalizedPosition, 0, this.plotModeDeltaRelative);
-                return result;
+                return TransformRelativePosition(normalizedPosition, 0, this.plotModeDeltaRelative);
             }
 
             return normalizedPosition;
@@ -357,8 +354,7 @@ namespace Telerik.Charting
 
             // Every mode other than OnTicks applies the offset; for modes without padding it is 0
             // and the delta is 1, so they are unchanged.
-            var result = TransformRelativePosition(normalizedPosition, this.plotModeOffsetRelative.Value, this.plotModeDeltaRelative);
-            return result;
+            return TransformRelativePosition(normalizedPosition, this.plotModeOffsetRelative.Value, this.plotModeDeltaRelative);
         }
 
         ValueRange<double> GetTickRange(AxisRange3D range, double tickStep, double delta)

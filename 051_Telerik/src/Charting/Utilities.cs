@@ -85,8 +85,7 @@ namespace Telerik.Charting
             double deltaX = (point2.X - point1.X) * relativePosition;
             double deltaY = (point2.Y - point1.Y) * relativePosition;
 
-            RadPoint result = new RadPoint(point1.X + deltaX, point1.Y + deltaY);
-            return result;
+            return new RadPoint(point1.X + deltaX, point1.Y + deltaY);
         }
 
         internal static RadPoint3D GetPoint(RadPoint3D point1, RadPoint3D point2, double relativePosition)
@@ -185,8 +184,7 @@ namespace Telerik.Charting
 
         internal static bool IsValidLocation(RadPoint3D point3D)
         {
-            bool result = LinearAxisModel.IsValidDouble(point3D.X) && LinearAxisModel.IsValidDouble(point3D.Y) && LinearAxisModel.IsValidDouble(point3D.Z);
-            return result;
+            return LinearAxisModel.IsValidDouble(point3D.X) && LinearAxisModel.IsValidDouble(point3D.Y) && LinearAxisModel.IsValidDouble(point3D.Z);
         }
 
         internal static double Pow2(double value)

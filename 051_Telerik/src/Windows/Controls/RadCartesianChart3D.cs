@@ -1010,8 +1010,7 @@ namespace Telerik.Windows.Controls
 
             var mustDisplayAxes = this.ShouldDisplayAxes();
 
-            ChartUpdateContext3D result = new ChartUpdateContext3D(projector, this.model.PlotAreaSize, surfaceSize, mustDisplayAxes);
-            return result;
+            return new ChartUpdateContext3D(projector, this.model.PlotAreaSize, surfaceSize, mustDisplayAxes);
         }
 
         private bool ShouldDisplayAxes()

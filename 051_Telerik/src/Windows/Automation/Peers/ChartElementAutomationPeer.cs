@@ -51,8 +51,7 @@ namespace Telerik.Windows.Automation.Peers
             // The constructor only accepts a FrameworkElement, so this cast yields the owner
             // itself.
             var element = this.Owner as FrameworkElement;
-            var result = element.ListFrameworkElementProperties();
-            return result;
+            return element.ListFrameworkElementProperties();
         }
 
         /// <summary>

@@ -606,8 +606,7 @@ namespace Telerik.Windows.Controls.ChartView
         {
             // With no keys configured, either Shift key acts as the field of view modifier.
             var keys = this.fieldOfViewModifierKeys.Count != 0 ? this.fieldOfViewModifierKeys : defaultFieldOfViewModifierKeys;
-            var result = keys.Any(key => Keyboard.IsKeyDown(key));
-            return result;
+            return keys.Any(key => Keyboard.IsKeyDown(key));
         }
 
         private bool UpdateFieldOfView(int delta)

@@ -143,8 +143,7 @@ namespace Telerik.Windows.Controls.ChartView
 
         internal double GetDisplayDirectionValue(Point3D point)
         {
-            var value = GetCoordinate(point, this.displayDirection);
-            return value;
+            return GetCoordinate(point, this.displayDirection);
         }
 
         /// <summary>
@@ -281,8 +280,7 @@ namespace Telerik.Windows.Controls.ChartView
         {
             Func<int, int> getIndex;
             this.axisToGetIndexFunc.TryGetValue(axisModel, out getIndex);
-            var result = getIndex(intValue);
-            return result;
+            return getIndex(intValue);
         }
 
         private static void PopulateValueSets(
@@ -320,8 +318,7 @@ namespace Telerik.Windows.Controls.ChartView
 
             Func<int, int> func = (intValue) =>
             {
-                var result = intToDoubleDict[intValue];
-                return result;
+                return intToDoubleDict[intValue];
             };
             return func;
         }
@@ -712,8 +709,7 @@ namespace Telerik.Windows.Controls.ChartView
 
             var tabularTriangleIndexer = new TabularTriangleIndexer(this.owner.chart.model);
             var triangleIndexes = tabularTriangleIndexer.CalculateTriangleIndexes(context.SurfacePoints, context.ActualDisplayDirection);
-            var result = new Int32Collection(triangleIndexes);
-            return result;
+            return new Int32Collection(triangleIndexes);
         }
 
         private MeshGeometry3D GenerateMesh(SurfaceSeries3DColorizerContext colorizerContext)
