@@ -26,8 +26,7 @@ namespace Telerik.Windows.Controls.HeatMap
             var position = (HeatMapRowLabelsPanelPosition)value;
             // The value must be a HeatMapRowLabelsPanelPosition; any other type throws on the
             // unboxing cast.
-            var result = position == HeatMapRowLabelsPanelPosition.Right ? 2 : 0;
-            return result;
+            return position == HeatMapRowLabelsPanelPosition.Right ? 2 : 0;
         }
 
         /// <summary>

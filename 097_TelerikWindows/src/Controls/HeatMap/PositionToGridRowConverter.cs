@@ -25,8 +25,7 @@ namespace Telerik.Windows.Controls.HeatMap
             // map itself.
             var position = (HeatMapColumnLabelsPanelPosition)value;
             // The value must be a HeatMapColumnLabelsPanelPosition; other types throw on the cast.
-            var result = position == HeatMapColumnLabelsPanelPosition.Bottom ? 2 : 0;
-            return result;
+            return position == HeatMapColumnLabelsPanelPosition.Bottom ? 2 : 0;
         }
 
         /// <summary>
