@@ -50,8 +50,7 @@ namespace Telerik.Windows.Controls
         protected override DependencyObject GetContainerForItemOverride()
         {
             // Data items are wrapped in the ribbon item type so they use its default style.
-            RadRibbonComboBoxItem item = new RadRibbonComboBoxItem();
-            return item;
+            return new RadRibbonComboBoxItem();
         }
 
         /// <summary>

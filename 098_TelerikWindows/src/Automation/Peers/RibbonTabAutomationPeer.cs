@@ -96,8 +96,7 @@ namespace Telerik.Windows.Automation.Peers
         /// <returns>The current item</returns>
         public object GetItem()
         {
-            object item = this.Item;
-            return item;
+            return this.Item;
         }
 
         /// <summary>

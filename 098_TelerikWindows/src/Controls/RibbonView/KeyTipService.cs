@@ -447,8 +447,7 @@ namespace Telerik.Windows.Controls.RibbonView
 
         private static Control GetFocusedElement()
         {
-            Control result = Keyboard.FocusedElement as Control;
-            return result;
+            return Keyboard.FocusedElement as Control;
         }
 
         private static bool PreparePropertiesForKeyTipControl(UIElement child, bool isKeyTipControlExists, ref KeyTipLevel level, ref string accessText, out UIElement realElement, out KeyTipType type)

@@ -60,8 +60,7 @@ namespace Telerik.Windows.Controls.RibbonView.Primitives
                 }
             }
             
-            var result = new Size(availableSize.Width, totalHeight + currentRowHeight);
-            return result;
+            return new Size(availableSize.Width, totalHeight + currentRowHeight);
         }
 
         /// <summary>
