@@ -130,30 +130,30 @@ namespace ArtOfTest.WebAii.HttpProxy
 		{
 			// Asks for options 1 to 7 in PerConnOption order. The two last-detect options are
 			// never requested, so the switch below only sees values it handles.
-			WinINETInterop.InternetPerConnOption[] array = new WinINETInterop.InternetPerConnOption[7];
+			WinINETInterop.InternetPerConnOption[] options = new WinINETInterop.InternetPerConnOption[7];
 
-			array[0] = default(WinINETInterop.InternetPerConnOption);
-			array[0].dwOption = 1;
+			options[0] = default(WinINETInterop.InternetPerConnOption);
+			options[0].dwOption = 1;
 
-			array[1] = default(WinINETInterop.InternetPerConnOption);
-			array[1].dwOption = 2;
+			options[1] = default(WinINETInterop.InternetPerConnOption);
+			options[1].dwOption = 2;
 
-			array[2] = default(WinINETInterop.InternetPerConnOption);
-			array[2].dwOption = 3;
+			options[2] = default(WinINETInterop.InternetPerConnOption);
+			options[2].dwOption = 3;
 
-			array[3] = default(WinINETInterop.InternetPerConnOption);
-			array[3].dwOption = 4;
+			options[3] = default(WinINETInterop.InternetPerConnOption);
+			options[3].dwOption = 4;
 
-			array[4] = default(WinINETInterop.InternetPerConnOption);
-			array[4].dwOption = 5;
+			options[4] = default(WinINETInterop.InternetPerConnOption);
+			options[4].dwOption = 5;
 
-			array[5] = default(WinINETInterop.InternetPerConnOption);
-			array[5].dwOption = 6;
+			options[5] = default(WinINETInterop.InternetPerConnOption);
+			options[5].dwOption = 6;
 
-			array[6] = default(WinINETInterop.InternetPerConnOption);
-			array[6].dwOption = 7;
+			options[6] = default(WinINETInterop.InternetPerConnOption);
+			options[6].dwOption = 7;
 
-			WinINETInterop.InternetPerConnOption[] defaultOptions = array;
+			WinINETInterop.InternetPerConnOption[] defaultOptions = options;
 			WinINETInterop.InternetPerConnOptionList internetPerConnOptionList = default(WinINETInterop.InternetPerConnOptionList);
 			internetPerConnOptionList.dwSize = Marshal.SizeOf(internetPerConnOptionList);
 			// A null connection name targets the LAN (default) connection rather than a named
@@ -164,52 +164,52 @@ namespace ArtOfTest.WebAii.HttpProxy
 			// The union is 8 bytes (FILETIME), so one entry is 12 bytes on 32-bit and 16 bytes on
 			// 64-bit, where 4 bytes of padding follow dwOption. For example, entry 3 starts at +36
 			// or +48.
-			int num = Marshal.SizeOf(typeof(WinINETInterop.InternetPerConnOption));
-			IntPtr intPtr = Marshal.AllocCoTaskMem(num * defaultOptions.Length);
-			int num2 = 0;
+			int optionSize = Marshal.SizeOf(typeof(WinINETInterop.InternetPerConnOption));
+			IntPtr optionBlock = Marshal.AllocCoTaskMem(optionSize * defaultOptions.Length);
+			int optionIndex = 0;
 			// WinINet expects the entries back to back in one native block, so each one is copied
 			// to base + index * entry size.
-			while (num2 < defaultOptions.Length)
+			while (optionIndex < defaultOptions.Length)
 			{
 				IntPtr pvDest;
 				if (IntPtr.Size == 4)
 				{
-					pvDest = new IntPtr(intPtr.ToInt32() + num2 * num);
+					pvDest = new IntPtr(optionBlock.ToInt32() + optionIndex * optionSize);
 				}
 				else
 				{
-					pvDest = new IntPtr(intPtr.ToInt64() + (long)(num2 * num));
+					pvDest = new IntPtr(optionBlock.ToInt64() + (long)(optionIndex * optionSize));
 				}
-				Marshal.StructureToPtr(defaultOptions[num2], pvDest, false);
-				num2++;
+				Marshal.StructureToPtr(defaultOptions[optionIndex], pvDest, false);
+				optionIndex++;
 			}
-			internetPerConnOptionList.pOptions = intPtr;
-			IntPtr intPtr2 = Marshal.AllocCoTaskMem(Marshal.SizeOf(internetPerConnOptionList));
-			Marshal.StructureToPtr(internetPerConnOptionList, intPtr2, false);
+			internetPerConnOptionList.pOptions = optionBlock;
+			IntPtr optionListBlock = Marshal.AllocCoTaskMem(Marshal.SizeOf(internetPerConnOptionList));
+			Marshal.StructureToPtr(internetPerConnOptionList, optionListBlock, false);
 			// In/out length: WinINet reads the list size from here and may write back the size it
 			// needs.
-			int num3 = Marshal.SizeOf(internetPerConnOptionList);
-			bool flag = WinINETInterop.NativeMethods.InternetQueryOption(IntPtr.Zero, WinINETInterop.InternetOption.INTERNET_OPTION_PER_CONNECTION_OPTION, intPtr2, ref num3);
+			int optionListSize = Marshal.SizeOf(internetPerConnOptionList);
+			bool succeeded = WinINETInterop.NativeMethods.InternetQueryOption(IntPtr.Zero, WinINETInterop.InternetOption.INTERNET_OPTION_PER_CONNECTION_OPTION, optionListBlock, ref optionListSize);
 			// Stays null when the query fails, so callers must treat null as "settings unknown".
 			IEProxySettings result = null;
-			if (flag)
+			if (succeeded)
 			{
 				result = new IEProxySettings();
 				// WinINet fills each entry's Value inside the pOptions block, so the list is read
 				// back and then walked entry by entry.
-				WinINETInterop.InternetPerConnOptionList internetPerConnOptionList2 = (WinINETInterop.InternetPerConnOptionList)Marshal.PtrToStructure(intPtr2, typeof(WinINETInterop.InternetPerConnOptionList));
-				for (int i = 0; i < internetPerConnOptionList2.dwOptionCount; i++)
+				WinINETInterop.InternetPerConnOptionList returnedOptionList = (WinINETInterop.InternetPerConnOptionList)Marshal.PtrToStructure(optionListBlock, typeof(WinINETInterop.InternetPerConnOptionList));
+				for (int i = 0; i < returnedOptionList.dwOptionCount; i++)
 				{
 					WinINETInterop.InternetPerConnOption internetPerConnOption;
 					if (IntPtr.Size == 4)
 					{
 						internetPerConnOption = (WinINETInterop.InternetPerConnOption)
-							Marshal.PtrToStructure(new IntPtr(((IntPtr)((long)internetPerConnOptionList2.pOptions)).ToInt32() + i * num), typeof(WinINETInterop.InternetPerConnOption));
+							Marshal.PtrToStructure(new IntPtr(((IntPtr)((long)returnedOptionList.pOptions)).ToInt32() + i * optionSize), typeof(WinINETInterop.InternetPerConnOption));
 					}
 					else
 					{
 						internetPerConnOption = (WinINETInterop.InternetPerConnOption)
-							Marshal.PtrToStructure(new IntPtr(((IntPtr)((long)internetPerConnOptionList2.pOptions)).ToInt64() + (long)(i * num)), typeof(WinINETInterop.InternetPerConnOption));
+							Marshal.PtrToStructure(new IntPtr(((IntPtr)((long)returnedOptionList.pOptions)).ToInt64() + (long)(i * optionSize)), typeof(WinINETInterop.InternetPerConnOption));
 					}
 					// String options are copied into managed strings and their native buffers
 					// released. DWORD options are copied as they are. Any option id without a case
@@ -249,103 +249,103 @@ namespace ArtOfTest.WebAii.HttpProxy
 						"Undocumented option {0} not implemented", internetPerConnOption.dwOption ));
 				}
 			}
-			Marshal.FreeCoTaskMem(intPtr);
-			Marshal.FreeCoTaskMem(intPtr2);
+			Marshal.FreeCoTaskMem(optionBlock);
+			Marshal.FreeCoTaskMem(optionListBlock);
 			return result;
 		}
 		internal static bool InstallSystemProxy(IEProxySettings settings)
 		{
 			// Writes all seven options at once, so every setting is replaced, including the ones
 			// the caller left at default.
-			WinINETInterop.InternetPerConnOption[] array = new WinINETInterop.InternetPerConnOption[7];
+			WinINETInterop.InternetPerConnOption[] options = new WinINETInterop.InternetPerConnOption[7];
 
-			array[0] = default(WinINETInterop.InternetPerConnOption);
-			array[0].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_FLAGS;
-			array[0].Value.dwValue = settings.Flags;
+			options[0] = default(WinINETInterop.InternetPerConnOption);
+			options[0].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_FLAGS;
+			options[0].Value.dwValue = settings.Flags;
 
-			array[1] = default(WinINETInterop.InternetPerConnOption);
-			array[1].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_PROXY_SERVER;
+			options[1] = default(WinINETInterop.InternetPerConnOption);
+			options[1].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_PROXY_SERVER;
 			// A null setting is sent as an empty string, so every string slot holds an allocation
 			// that can be freed the same way below.
 			if (settings.ProxyServerString == null)
-				array[1].Value.pszValue = Marshal.StringToHGlobalAuto(string.Empty);
+				options[1].Value.pszValue = Marshal.StringToHGlobalAuto(string.Empty);
 			else
-				array[1].Value.pszValue = Marshal.StringToHGlobalAuto(settings.ProxyServerString);
+				options[1].Value.pszValue = Marshal.StringToHGlobalAuto(settings.ProxyServerString);
 
-			array[2] = default(WinINETInterop.InternetPerConnOption);
-			array[2].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_PROXY_BYPASS;
+			options[2] = default(WinINETInterop.InternetPerConnOption);
+			options[2].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_PROXY_BYPASS;
 			if (settings.ProxyBypassString == null)
-				array[2].Value.pszValue = Marshal.StringToHGlobalAuto(string.Empty);
+				options[2].Value.pszValue = Marshal.StringToHGlobalAuto(string.Empty);
 			else
-				array[2].Value.pszValue = Marshal.StringToHGlobalAuto(settings.ProxyBypassString);
+				options[2].Value.pszValue = Marshal.StringToHGlobalAuto(settings.ProxyBypassString);
 
-			array[3] = default(WinINETInterop.InternetPerConnOption);
-			array[3].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_URL;
+			options[3] = default(WinINETInterop.InternetPerConnOption);
+			options[3].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_URL;
 			if (settings.AutoconfigURLString == null)
-				array[3].Value.pszValue = Marshal.StringToHGlobalAuto(string.Empty);
+				options[3].Value.pszValue = Marshal.StringToHGlobalAuto(string.Empty);
 			else
-				array[3].Value.pszValue = Marshal.StringToHGlobalAuto(settings.AutoconfigURLString);
+				options[3].Value.pszValue = Marshal.StringToHGlobalAuto(settings.AutoconfigURLString);
 
 			// Autodiscovery flags and the reload delay are plain DWORDs and need no allocation.
-			array[4] = default(WinINETInterop.InternetPerConnOption);
-			array[4].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTODISCOVERY_FLAGS;
-			array[4].Value.dwValue = settings.AutodiscoveryFlags;
+			options[4] = default(WinINETInterop.InternetPerConnOption);
+			options[4].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTODISCOVERY_FLAGS;
+			options[4].Value.dwValue = settings.AutodiscoveryFlags;
 
-			array[5] = default(WinINETInterop.InternetPerConnOption);
-			array[5].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_SECONDARY_URL;
+			options[5] = default(WinINETInterop.InternetPerConnOption);
+			options[5].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_SECONDARY_URL;
 			if (settings.AutoconfigSecondaryURLString == null)
-				array[5].Value.pszValue = Marshal.StringToHGlobalAuto(string.Empty);
+				options[5].Value.pszValue = Marshal.StringToHGlobalAuto(string.Empty);
 			else
-				array[5].Value.pszValue = Marshal.StringToHGlobalAuto(settings.AutoconfigSecondaryURLString);
+				options[5].Value.pszValue = Marshal.StringToHGlobalAuto(settings.AutoconfigSecondaryURLString);
 
-			array[6] = default(WinINETInterop.InternetPerConnOption);
-			array[6].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_RELOAD_DELAY_MINS;
-			array[6].Value.dwValue = settings.AutoconfigReloadDelayMins;
+			options[6] = default(WinINETInterop.InternetPerConnOption);
+			options[6].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_RELOAD_DELAY_MINS;
+			options[6].Value.dwValue = settings.AutoconfigReloadDelayMins;
 
-			WinINETInterop.InternetPerConnOption[] defaultOptions = array;
+			WinINETInterop.InternetPerConnOption[] defaultOptions = options;
 			WinINETInterop.InternetPerConnOptionList internetPerConnOptionList = default(WinINETInterop.InternetPerConnOptionList);
 			internetPerConnOptionList.dwSize = Marshal.SizeOf(internetPerConnOptionList);
 			internetPerConnOptionList.pszConnection = null;
 			internetPerConnOptionList.dwOptionCount = defaultOptions.Length;
 			internetPerConnOptionList.dwOptionError = 0;
-			int num = Marshal.SizeOf(typeof(WinINETInterop.InternetPerConnOption));
-			IntPtr intPtr = Marshal.AllocCoTaskMem(num * defaultOptions.Length);
-			int num2 = 0;
-			while (num2 < defaultOptions.Length)
+			int optionSize = Marshal.SizeOf(typeof(WinINETInterop.InternetPerConnOption));
+			IntPtr optionBlock = Marshal.AllocCoTaskMem(optionSize * defaultOptions.Length);
+			int optionIndex = 0;
+			while (optionIndex < defaultOptions.Length)
 			{
 				IntPtr pvDest;
 				if (IntPtr.Size == 4)
 				{
-					pvDest = new IntPtr(intPtr.ToInt32() + num2 * num);
+					pvDest = new IntPtr(optionBlock.ToInt32() + optionIndex * optionSize);
 				}
 				else
 				{
-					pvDest = new IntPtr(intPtr.ToInt64() + (long)(num2 * num));
+					pvDest = new IntPtr(optionBlock.ToInt64() + (long)(optionIndex * optionSize));
 				}
-				Marshal.StructureToPtr(defaultOptions[num2], pvDest, false);
-				num2++;
+				Marshal.StructureToPtr(defaultOptions[optionIndex], pvDest, false);
+				optionIndex++;
 			}
-			internetPerConnOptionList.pOptions = intPtr;
+			internetPerConnOptionList.pOptions = optionBlock;
 			// The native list holds the address of the option block, so both blocks must stay
 			// alive until InternetSetOption returns.
-			IntPtr intPtr2 = Marshal.AllocCoTaskMem(internetPerConnOptionList.dwSize);
-			Marshal.StructureToPtr(internetPerConnOptionList, intPtr2, false);
-			bool flag = WinINETInterop.NativeMethods.InternetSetOption(IntPtr.Zero, WinINETInterop.InternetOption.INTERNET_OPTION_PER_CONNECTION_OPTION, intPtr2, Marshal.SizeOf(internetPerConnOptionList));
-			Marshal.FreeCoTaskMem(intPtr2);
-			Marshal.FreeCoTaskMem(intPtr);
+			IntPtr optionListBlock = Marshal.AllocCoTaskMem(internetPerConnOptionList.dwSize);
+			Marshal.StructureToPtr(internetPerConnOptionList, optionListBlock, false);
+			bool succeeded = WinINETInterop.NativeMethods.InternetSetOption(IntPtr.Zero, WinINETInterop.InternetOption.INTERNET_OPTION_PER_CONNECTION_OPTION, optionListBlock, Marshal.SizeOf(internetPerConnOptionList));
+			Marshal.FreeCoTaskMem(optionListBlock);
+			Marshal.FreeCoTaskMem(optionBlock);
 			// Entries 1, 2, 3 and 5 are the string options. They are freed only after the set
 			// call, because the native entries point at them.
-			Marshal.FreeHGlobal(array[1].Value.pszValue);
-			Marshal.FreeHGlobal(array[2].Value.pszValue);
-			Marshal.FreeHGlobal(array[3].Value.pszValue);
-			Marshal.FreeHGlobal(array[5].Value.pszValue);
+			Marshal.FreeHGlobal(options[1].Value.pszValue);
+			Marshal.FreeHGlobal(options[2].Value.pszValue);
+			Marshal.FreeHGlobal(options[3].Value.pszValue);
+			Marshal.FreeHGlobal(options[5].Value.pszValue);
 			// Refresh runs only after a successful set, so already running WinINet clients reload
 			// the new settings. The result is false if either call fails.
-			if (flag)
+			if (succeeded)
 			{
-				flag = WinINETInterop.NativeMethods.InternetSetOption(IntPtr.Zero, WinINETInterop.InternetOption.INTERNET_OPTION_REFRESH, IntPtr.Zero, 0);
+				succeeded = WinINETInterop.NativeMethods.InternetSetOption(IntPtr.Zero, WinINETInterop.InternetOption.INTERNET_OPTION_REFRESH, IntPtr.Zero, 0);
 			}
-			return flag;
+			return succeeded;
 		}
 
 		internal static bool InstallSystemProxy(string host, int port)
