@@ -293,7 +293,7 @@ namespace Telerik.TestingFramework.Interop.Win32
             // The out parameter must be assigned before it is read. The default instance also
             // serves only as the template that GetBytes turns into a correctly sized buffer.
             ProcessInformation = new PROCESS_BASIC_INFORMATION();
-            int num;
+            int returnLength;
             // The buffer is sized from the serialized structure, and its Length is passed as
             // ProcessInformationLength. The size the native side is told about therefore always
             // matches the array the marshaller pins. If the structure layout and its byte form
@@ -304,7 +304,7 @@ namespace Telerik.TestingFramework.Interop.Win32
             // failure is dealt with there before the buffer is read back. If that call throws, the
             // caller's ProcessInformation keeps the default structure assigned at the top, because
             // an out parameter writes straight into the caller's variable.
-            NTDLL.NtQueryInformationProcess(ProcessHandle, PROCESSINFOCLASS.ProcessBasicInformation, bytes, bytes.Length, out num).TryThrowNtException("");
+            NTDLL.NtQueryInformationProcess(ProcessHandle, PROCESSINFOCLASS.ProcessBasicInformation, bytes, bytes.Length, out returnLength).TryThrowNtException("");
             // The byte[] parameter is declared In, Out, so the data the native call writes is
             // copied back into this same array. Converting it here replaces the placeholder
             // structure with the queried values.
@@ -323,7 +323,7 @@ namespace Telerik.TestingFramework.Interop.Win32
         public static void NtQueryInformationProcessIgnoredStatus(HANDLE ProcessHandle, out PROCESS_BASIC_INFORMATION ProcessInformation)
         {
             ProcessInformation = new PROCESS_BASIC_INFORMATION();
-            int num;
+            int returnLength;
             // Same sizing rule as the throwing overload: the array length handed to the native
             // call is the one GetBytes produced for the structure.
             byte[] bytes = UniversalConverter.GetBytes(ProcessInformation);
@@ -331,7 +331,7 @@ namespace Telerik.TestingFramework.Interop.Win32
             // result still comes from the buffer, which then holds whatever GetBytes put in it
             // (the serialized default structure) plus any bytes the native call did write. Callers
             // cannot tell success from failure.
-            NTDLL.NtQueryInformationProcess(ProcessHandle, PROCESSINFOCLASS.ProcessBasicInformation, bytes, bytes.Length, out num);
+            NTDLL.NtQueryInformationProcess(ProcessHandle, PROCESSINFOCLASS.ProcessBasicInformation, bytes, bytes.Length, out returnLength);
             // The values are taken from the buffer whether or not the query succeeded.
             ProcessInformation = UniversalConverter.FromBytes<PROCESS_BASIC_INFORMATION>(bytes);
         }
