@@ -540,17 +540,17 @@ namespace Telerik.TestingFramework.CDP
             }
 
             bool accept = parts.Length > 1 && parts[1] == "accept";
-            string text = parts.Length > 2 ? parts[2] : string.Empty;
+            string promptText = parts.Length > 2 ? parts[2] : string.Empty;
             if (accept)
             {
-                await dialog.Accept(text).ConfigureAwait(false);
+                await dialog.Accept(promptText).ConfigureAwait(false);
             }
             else
             {
                 await dialog.Dismiss().ConfigureAwait(false);
             }
 
-            this.JSDialogClosed?.Invoke(this, new JSDialogClosedEventArgs(this.ClientId, accept, text, ToDialogType(dialog.DialogType)));
+            this.JSDialogClosed?.Invoke(this, new JSDialogClosedEventArgs(this.ClientId, accept, promptText, ToDialogType(dialog.DialogType)));
         }
 
         /// <summary>
