@@ -510,10 +510,10 @@ namespace ArtOfTest.InternetExplorer
                 case BrowserActionType.OpenNewTab:
                     {
                         object url = request.Data;
-                        object flag = null;
+                        object navigateFlags = null;
                         if (request.ActionType == BrowserActionType.OpenNewTab)
                         {
-                            flag = BrowserNavConstants.OpenInNewTab;
+                            navigateFlags = BrowserNavConstants.OpenInNewTab;
                         }
 
                         // Dev10 #615729 IE may have a bug when it is trying to navigate to a new URL and think it is busy,
@@ -530,7 +530,7 @@ namespace ArtOfTest.InternetExplorer
                         // This will throw an exception if the form is not a valid window. It does not throw an exception
                         // if for example the window got closed before attempting to execute this. Make sure we use Navigate2
                         // so we can maintain the current search headers.
-                        ((IWebBrowser2)_ie).Navigate2(ref url, ref flag, ref empty, ref empty, ref empty);
+                        ((IWebBrowser2)_ie).Navigate2(ref url, ref navigateFlags, ref empty, ref empty, ref empty);
                     }
                     break;
 
