@@ -486,121 +486,121 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
 
             error = string.Empty;
             bool success;
-            object obj;
+            object previousValue;
             string err;
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_ZOOM_KEY, IE_ZOOM_NAME);
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_ZOOM_KEY, IE_ZOOM_NAME);
             // Each setting follows the same pattern: read the current value, record it, then
             // overwrite it. The read must come before the write, or the saved value would already
             // be the test value and undo could not restore the user's setting. A missing value is
             // recorded as null.
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_ZOOM_KEY, RegName = IE_ZOOM_NAME, Value = obj });
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_ZOOM_KEY, RegName = IE_ZOOM_NAME, Value = previousValue });
             success = RegistryHelper.TrySetObjectValue(IE_ZOOM_VALUE, out error, "HKCU", IE_ZOOM_KEY, IE_ZOOM_NAME);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROTECT_MODE_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_PROTECT_MODE_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROTECT_MODE_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_PROTECT_MODE_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_PROTECT_MODE_VALUE, out err, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROTECT_MODE_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROTECT_MODE_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_PROTECT_MODE_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROTECT_MODE_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_PROTECT_MODE_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_PROTECT_MODE_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROTECT_MODE_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_PROTECT_MODE_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_PROTECT_MODE_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_PROTECT_MODE_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_PROTECT_MODE_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_PROTECT_MODE_VALUE, out err, "HKCU", IE_INTERNET_ZONE_KEY, IE_PROTECT_MODE_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_COMPATIBILITY_MODE_KEY, IE_INTRANET_COMPATIBILITY_MODE_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_COMPATIBILITY_MODE_KEY, RegName = IE_INTRANET_COMPATIBILITY_MODE_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_COMPATIBILITY_MODE_KEY, IE_INTRANET_COMPATIBILITY_MODE_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_COMPATIBILITY_MODE_KEY, RegName = IE_INTRANET_COMPATIBILITY_MODE_NAME, Value = previousValue });
             // The compatibility-mode value is saved and set early in ConfigureBrowser, even though
             // GetBrowserConfigurationStatus checks it last. Order does not matter to the status
             // check, which needs all values to match.
             success &= Record(RegistryHelper.TrySetObjectValue(IE_INTRANET_COMPATIBILITY_MODE_VALUE, out err, "HKCU", IE_COMPATIBILITY_MODE_KEY, IE_INTRANET_COMPATIBILITY_MODE_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_NEW_WINDOW_KEY, IE_POPUP_BLOCKER_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_NEW_WINDOW_KEY, RegName = IE_POPUP_BLOCKER_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_NEW_WINDOW_KEY, IE_POPUP_BLOCKER_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_NEW_WINDOW_KEY, RegName = IE_POPUP_BLOCKER_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_POPUP_BLOCKER_VALUE, out err, "HKCU", IE_NEW_WINDOW_KEY, IE_POPUP_BLOCKER_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TABS_KEY, IE_POPUP_WINDOW_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TABS_KEY, RegName = IE_POPUP_WINDOW_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_TABS_KEY, IE_POPUP_WINDOW_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TABS_KEY, RegName = IE_POPUP_WINDOW_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_POPUP_WINDOW_VALUE, out err, "HKCU", IE_TABS_KEY, IE_POPUP_WINDOW_NAME), err, ref error);
 
             // configure the "Trusted Sites Zone"
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_TRUSTED_SITES_MESSAGE_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_TRUSTED_SITES_MESSAGE_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_TRUSTED_SITES_MESSAGE_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_TRUSTED_SITES_MESSAGE_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_TRUSTED_SITES_MESSAGE_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_TRUSTED_SITES_MESSAGE_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_JAVASCRIPT_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_JAVASCRIPT_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_JAVASCRIPT_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_JAVASCRIPT_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_JAVASCRIPT_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_JAVASCRIPT_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_JAVASCRIPT_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_JAVASCRIPT_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_JAVASCRIPT_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_JAVASCRIPT_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_JAVASCRIPT_VALUE, out err, "HKCU", IE_INTERNET_ZONE_KEY, IE_JAVASCRIPT_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_JAVASCRIPT_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_JAVASCRIPT_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_JAVASCRIPT_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_JAVASCRIPT_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_JAVASCRIPT_VALUE, out err, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_JAVASCRIPT_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_MIXED_CONTENT_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_MIXED_CONTENT_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_MIXED_CONTENT_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_MIXED_CONTENT_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_MIXED_CONTENT_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_MIXED_CONTENT_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_MIXED_CONTENT_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_MIXED_CONTENT_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_MIXED_CONTENT_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_MIXED_CONTENT_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_MIXED_CONTENT_VALUE, out err, "HKCU", IE_INTERNET_ZONE_KEY, IE_MIXED_CONTENT_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_MIXED_CONTENT_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_MIXED_CONTENT_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_MIXED_CONTENT_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_MIXED_CONTENT_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_MIXED_CONTENT_VALUE, out err, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_MIXED_CONTENT_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_ENABLE_DOWNLOAD_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_ENABLE_DOWNLOAD_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_ENABLE_DOWNLOAD_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_PROMPT_DOWNLOAD_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_TRUSTED_SITES_ZONE_KEY, RegName = IE_PROMPT_DOWNLOAD_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_PROMPT_DOWNLOAD_VALUE, out err, "HKCU", IE_TRUSTED_SITES_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_ENABLE_DOWNLOAD_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_ENABLE_DOWNLOAD_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_ENABLE_DOWNLOAD_VALUE, out err, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_PROMPT_DOWNLOAD_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCAL_INTRANET_ZONE_KEY, RegName = IE_PROMPT_DOWNLOAD_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_PROMPT_DOWNLOAD_VALUE, out err, "HKCU", IE_LOCAL_INTRANET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_ENABLE_DOWNLOAD_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_ENABLE_DOWNLOAD_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_ENABLE_DOWNLOAD_VALUE, out err, "HKCU", IE_INTERNET_ZONE_KEY, IE_ENABLE_DOWNLOAD_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_PROMPT_DOWNLOAD_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_INTERNET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_INTERNET_ZONE_KEY, RegName = IE_PROMPT_DOWNLOAD_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_PROMPT_DOWNLOAD_VALUE, out err, "HKCU", IE_INTERNET_ZONE_KEY, IE_PROMPT_DOWNLOAD_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_NOTIFY_DOWNLOAD_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_NOTIFY_DOWNLOAD_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_NOTIFY_DOWNLOAD_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_NOTIFY_DOWNLOAD_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_NOTIFY_DOWNLOAD_VALUE, out err, "HKCU", IE_MAIN_KEY, IE_NOTIFY_DOWNLOAD_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_PROTECTED_MODE_BANNER_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_PROTECTED_MODE_BANNER_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_PROTECTED_MODE_BANNER_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_PROTECTED_MODE_BANNER_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_PROTECTED_MODE_BANNER_VALUE, out err, "HKCU", IE_MAIN_KEY, IE_PROTECTED_MODE_BANNER_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCKDOWN_KEY, IE_IEXPLORE_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCKDOWN_KEY, RegName = IE_IEXPLORE_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_LOCKDOWN_KEY, IE_IEXPLORE_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_LOCKDOWN_KEY, RegName = IE_IEXPLORE_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_IEXPLORE_VALUE, out err, "HKCU", IE_LOCKDOWN_KEY, IE_IEXPLORE_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_FORM_SUGGEST_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_FORM_SUGGEST_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_FORM_SUGGEST_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_FORM_SUGGEST_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_FORM_SUGGEST_VALUE, out err, "HKCU", IE_MAIN_KEY, IE_FORM_SUGGEST_NAME), err, ref error);
 
-            obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_FORM_PASS_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_FORM_PASS_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_MAIN_KEY, IE_FORM_PASS_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_MAIN_KEY, RegName = IE_FORM_PASS_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_FORM_PASS_VALUE, out err, "HKCU", IE_MAIN_KEY, IE_FORM_PASS_NAME), err, ref error);
 
             // Written under HKLM rather than HKCU. Because the hive is not stored in the saved
             // entry, undo picks HKLM by matching IE_FEATURE_BFCACHE_KEY.
-            obj = RegistryHelper.GetKeyObjectValue("HKLM", IE_FEATURE_BFCACHE_KEY, IE_FEATURE_BFCACHE_NAME);
-            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_FEATURE_BFCACHE_KEY, RegName = IE_FEATURE_BFCACHE_NAME, Value = obj });
+            previousValue = RegistryHelper.GetKeyObjectValue("HKLM", IE_FEATURE_BFCACHE_KEY, IE_FEATURE_BFCACHE_NAME);
+            microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_FEATURE_BFCACHE_KEY, RegName = IE_FEATURE_BFCACHE_NAME, Value = previousValue });
             success &= Record(RegistryHelper.TrySetObjectValue(IE_FEATURE_BFCACHE_VALUE, out err, "HKLM", IE_FEATURE_BFCACHE_KEY, IE_FEATURE_BFCACHE_NAME), err, ref error);
 
             // This guard differs from the status check. Here the IE_RANOREX_ADDON_KEY flag is
@@ -609,8 +609,8 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.InternetExplorer
             // condition changes, both methods need to keep the same meaning.
             if (RegistryHelper.CheckKey("HKCU", IE_RANOREX_STATS_KEY))
             {
-                obj = RegistryHelper.GetKeyObjectValue("HKCU", IE_RANOREX_ADDON_KEY, IE_RANOREX_FLAG_NAME);
-                microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_RANOREX_ADDON_KEY, RegName = IE_RANOREX_FLAG_NAME, Value = obj });
+                previousValue = RegistryHelper.GetKeyObjectValue("HKCU", IE_RANOREX_ADDON_KEY, IE_RANOREX_FLAG_NAME);
+                microSoftBrowserList.Add(new MicrosoftBrowsersProperties { RegKey = IE_RANOREX_ADDON_KEY, RegName = IE_RANOREX_FLAG_NAME, Value = previousValue });
                 success &= Record(RegistryHelper.TrySetObjectValue(IE_RANOREX_FLAG_VALUE, out err, "HKCU", IE_RANOREX_ADDON_KEY, IE_RANOREX_FLAG_NAME), err, ref error);
             }
 

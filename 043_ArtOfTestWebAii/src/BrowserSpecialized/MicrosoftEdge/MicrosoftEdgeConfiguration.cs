@@ -104,8 +104,8 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.MicrosoftEdge
             var savedSettings = new List<MicrosoftBrowsersProperties>();
             foreach (var setting in EdgeSettings)
             {
-                object obj = RegistryHelper.GetKeyObjectValue("HKCU", setting.RegKey, setting.RegName);
-                savedSettings.Add(new MicrosoftBrowsersProperties { RegKey = setting.RegKey, RegName = setting.RegName, Value = obj });
+                object previousValue = RegistryHelper.GetKeyObjectValue("HKCU", setting.RegKey, setting.RegName);
+                savedSettings.Add(new MicrosoftBrowsersProperties { RegKey = setting.RegKey, RegName = setting.RegName, Value = previousValue });
 
                 string error;
                 if (!RegistryHelper.TrySetObjectValue(setting.Value, out error, "HKCU", setting.RegKey, setting.RegName))
