@@ -311,17 +311,17 @@ namespace ArtOfTest.WebAii.BrowserSpecialized.Firefox
             // SetupDefaultPrefs blanks the matching lines in allCommand in place and returns the
             // removed originals, which become the saved values.
             var settingsToPersS = SetupDefaultPrefs(allCommand);
-            foreach (var str in settingsToPersS)
+            foreach (var prefLine in settingsToPersS)
             {
                 // Takes the text from the first quote up to the first comma, keeping the quotes.
                 // Example: user_pref("javascript.enabled", false); gives key "javascript.enabled"
                 // with quotes and value false. A pref that is present twice throws on Add because
                 // of the duplicate key.
-                var settingName = str.Substring(str.IndexOf('"'), str.IndexOf(',') - str.IndexOf('"'));
+                var settingName = prefLine.Substring(prefLine.IndexOf('"'), prefLine.IndexOf(',') - prefLine.IndexOf('"'));
                 settingName = settingName.TrimEnd(',');
                 // The value is everything after the first comma, so a string value that contains a
                 // comma is kept whole, minus the trailing ");" and spaces.
-                var settingValue = (str.Substring(str.IndexOf(','))).TrimStart(',');
+                var settingValue = (prefLine.Substring(prefLine.IndexOf(','))).TrimStart(',');
                 settingValue = settingValue.TrimEnd(')', ';').Trim();
 
                 savedValues.Add(settingName, settingValue);
