@@ -61,8 +61,8 @@ namespace ArtOfTest.WebAii.DesktopAutomation.Patterns
         /// </summary>
         public DesktopElement[] GetSelection()
         {
-            var array = pattern.GetCurrentSelection();
-            return EnumNativeArray(array).ToArray();
+            var nativeSelection = pattern.GetCurrentSelection();
+            return EnumNativeArray(nativeSelection).ToArray();
         }
 
         public IAccessible GetIAccessible()

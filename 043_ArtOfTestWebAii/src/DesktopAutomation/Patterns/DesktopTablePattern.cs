@@ -29,14 +29,14 @@ namespace ArtOfTest.WebAii.DesktopAutomation.Patterns
 
         public DesktopElement[] GetColumnHeaders()
         {
-            var array = pattern.GetCurrentColumnHeaders();
-            return EnumNativeArray(array).ToArray();
+            var nativeHeaders = pattern.GetCurrentColumnHeaders();
+            return EnumNativeArray(nativeHeaders).ToArray();
         }
 
         public DesktopElement[] GetRowHeaders()
         {
-            var array = pattern.GetCurrentRowHeaders();
-            return EnumNativeArray(array).ToArray();
+            var nativeHeaders = pattern.GetCurrentRowHeaders();
+            return EnumNativeArray(nativeHeaders).ToArray();
         }
 
         public string GetTextOfRowHeaders()
