@@ -145,14 +145,14 @@ namespace Telerik.TestingFramework.Extensions
 
         public static T2[] ConvertAll<T1, T2>(this T1[] array1, Func<T1, T2> func)
         {
-            T2[] array2 = new T2[array1.Length];
+            T2[] converted = new T2[array1.Length];
 
             for (int i = 0; i < array1.Length; i++)
             {
-                array2[i] = func.Invoke(array1[i]);
+                converted[i] = func.Invoke(array1[i]);
             }
 
-            return array2;
+            return converted;
         }
 
         /// <summary>
