@@ -258,7 +258,7 @@ namespace Telerik.TestingFramework.Interop
                 {
                     // Types that are not registered fall back to their plain ToString, and the
                     // format string is ignored.
-                    return s_func ?? (s_func = (v, str) => { return v.ToString(); });
+                    return s_func ?? (s_func = (v, format) => { return v.ToString(); });
                 }
                 set { s_func = value; }
             }
@@ -282,20 +282,20 @@ namespace Telerik.TestingFramework.Interop
 
         static UniversalConverter()
         {
-            ConverterToString<sbyte>.Convert = (v, str) => { return v.ToString(str); };
-            ConverterToString<byte>.Convert = (v, str) => { return v.ToString(str); };
-            ConverterToString<Int16>.Convert = (v, str) => { return v.ToString(str); };
-            ConverterToString<UInt16>.Convert = (v, str) => { return v.ToString(str); };
-            ConverterToString<Int32>.Convert = (v, str) => { return v.ToString(str); };
-            ConverterToString<UInt32>.Convert = (v, str) => { return v.ToString(str); };
-            ConverterToString<Int64>.Convert = (v, str) => { return v.ToString(str); };
-            ConverterToString<UInt64>.Convert = (v, str) => { return v.ToString(str); };
-            ConverterToString<float>.Convert = (v, str) => { return v.ToString(str); };
-            ConverterToString<double>.Convert = (v, str) => { return v.ToString(str); };
-            ConverterToString<String>.Convert = (v, str) => { return v; };
-            ConverterToString<DateTime>.Convert = (v, str) => { return v.ToString(str); };
+            ConverterToString<sbyte>.Convert = (v, format) => { return v.ToString(format); };
+            ConverterToString<byte>.Convert = (v, format) => { return v.ToString(format); };
+            ConverterToString<Int16>.Convert = (v, format) => { return v.ToString(format); };
+            ConverterToString<UInt16>.Convert = (v, format) => { return v.ToString(format); };
+            ConverterToString<Int32>.Convert = (v, format) => { return v.ToString(format); };
+            ConverterToString<UInt32>.Convert = (v, format) => { return v.ToString(format); };
+            ConverterToString<Int64>.Convert = (v, format) => { return v.ToString(format); };
+            ConverterToString<UInt64>.Convert = (v, format) => { return v.ToString(format); };
+            ConverterToString<float>.Convert = (v, format) => { return v.ToString(format); };
+            ConverterToString<double>.Convert = (v, format) => { return v.ToString(format); };
+            ConverterToString<String>.Convert = (v, format) => { return v; };
+            ConverterToString<DateTime>.Convert = (v, format) => { return v.ToString(format); };
             // The format argument is not used for TimeSpan.
-            ConverterToString<TimeSpan>.Convert = (v, str) => { return v.ToString(); };
+            ConverterToString<TimeSpan>.Convert = (v, format) => { return v.ToString(); };
 
             ConverterFromString<sbyte>.Convert = sbyte.TryParse;
             ConverterFromString<byte>.Convert = Byte.TryParse;
