@@ -281,11 +281,11 @@ namespace ArtOfTest.WebAii.ObjectModel
       private void PopulateStylesCollection()
       {
          // Split style string by ';'
-         string[] strs = this._value.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-         foreach (string str in strs)
+         string[] declarations = this._value.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+         foreach (string declaration in declarations)
          {
             // See if it has a value
-            string[] nv = str.Split(":".ToCharArray());
+            string[] nv = declaration.Split(":".ToCharArray());
 
             if (nv.Length == 2)
             {
