@@ -295,8 +295,8 @@ namespace ArtOfTest.Common
                 return true;
             }
 
-            int flag;
-            if (!(int.TryParse(flagBHO, out flag) && flag == 1))
+            int bhoFlags;
+            if (!(int.TryParse(flagBHO, out bhoFlags) && bhoFlags == 1))
             {
                 return true;
             }
