@@ -410,8 +410,8 @@ namespace ArtOfTest.SLExtension
             else
             {
                 // Recurse.
-                int num = VisualTreeHelper.GetChildrenCount(depObj);
-                for (int i = 0; i < num; i++)
+                int childCount = VisualTreeHelper.GetChildrenCount(depObj);
+                for (int i = 0; i < childCount; i++)
                 {
                     GetTextRecursiveInt(VisualTreeHelper.GetChild(depObj, i), sb);
                 }
