@@ -133,25 +133,25 @@ namespace ArtOfTest.WebAii.HttpProxy
 			WinINETInterop.InternetPerConnOption[] options = new WinINETInterop.InternetPerConnOption[7];
 
 			options[0] = default(WinINETInterop.InternetPerConnOption);
-			options[0].dwOption = 1;
+			options[0].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_FLAGS;
 
 			options[1] = default(WinINETInterop.InternetPerConnOption);
-			options[1].dwOption = 2;
+			options[1].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_PROXY_SERVER;
 
 			options[2] = default(WinINETInterop.InternetPerConnOption);
-			options[2].dwOption = 3;
+			options[2].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_PROXY_BYPASS;
 
 			options[3] = default(WinINETInterop.InternetPerConnOption);
-			options[3].dwOption = 4;
+			options[3].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_URL;
 
 			options[4] = default(WinINETInterop.InternetPerConnOption);
-			options[4].dwOption = 5;
+			options[4].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTODISCOVERY_FLAGS;
 
 			options[5] = default(WinINETInterop.InternetPerConnOption);
-			options[5].dwOption = 6;
+			options[5].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_SECONDARY_URL;
 
 			options[6] = default(WinINETInterop.InternetPerConnOption);
-			options[6].dwOption = 7;
+			options[6].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_RELOAD_DELAY_MINS;
 
 			WinINETInterop.InternetPerConnOption[] defaultOptions = options;
 			WinINETInterop.InternetPerConnOptionList internetPerConnOptionList = default(WinINETInterop.InternetPerConnOptionList);
