@@ -204,12 +204,12 @@ namespace ArtOfTest.WebAii.HttpProxy
 					if (IntPtr.Size == 4)
 					{
 						internetPerConnOption = (WinINETInterop.InternetPerConnOption)
-							Marshal.PtrToStructure(new IntPtr(((IntPtr)((long)returnedOptionList.pOptions)).ToInt32() + i * optionSize), typeof(WinINETInterop.InternetPerConnOption));
+							Marshal.PtrToStructure(new IntPtr(returnedOptionList.pOptions.ToInt32() + i * optionSize), typeof(WinINETInterop.InternetPerConnOption));
 					}
 					else
 					{
 						internetPerConnOption = (WinINETInterop.InternetPerConnOption)
-							Marshal.PtrToStructure(new IntPtr(((IntPtr)((long)returnedOptionList.pOptions)).ToInt64() + (long)(i * optionSize)), typeof(WinINETInterop.InternetPerConnOption));
+							Marshal.PtrToStructure(new IntPtr(returnedOptionList.pOptions.ToInt64() + (long)(i * optionSize)), typeof(WinINETInterop.InternetPerConnOption));
 					}
 					// String options are copied into managed strings and their native buffers
 					// released. DWORD options are copied as they are. Any option id without a case
