@@ -15,8 +15,7 @@ namespace ArtOfTest.WebAii.Core
         {
             var userAppDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             Path.Combine(userAppDataFolder, ARTOFTEST_FOLDER_NAME);
-            var combine = Path.Combine(userAppDataFolder, ARTOFTEST_FOLDER_NAME);
-            return combine;
+            return Path.Combine(userAppDataFolder, ARTOFTEST_FOLDER_NAME);
         }
     }
 }
