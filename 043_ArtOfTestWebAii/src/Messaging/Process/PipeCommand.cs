@@ -32,8 +32,7 @@ namespace ArtOfTest.WebAii.Messaging.Process
             using(MemoryStream ms = new MemoryStream(bytes))
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                T obj =  (T)bf.Deserialize(ms);
-                return obj;
+                return (T)bf.Deserialize(ms);
             }
         }
     }
