@@ -11,8 +11,7 @@ namespace Telerik.TestingFramework.XamlExtension
             // SHA1 is unkeyed, so the same input gives the same result on each call.
             SHA1 hmac = SHA1.Create();
             byte[] hash = hmac.ComputeHash(UTF8Encoding.UTF8.GetBytes(toHash));
-            string base64New = Convert.ToBase64String(hash);
-            return base64New;
+            return Convert.ToBase64String(hash);
         }
     }
 
