@@ -80,8 +80,8 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
 
             // Button down (with the left-button flag) is followed by button up to make a full
             // click.
-            User32.PostMessage(_window.Handle, 0x0201, new IntPtr(0x1), clickParam);
-            User32.PostMessage(_window.Handle, 0x0202, (IntPtr)0x0, clickParam);
+            User32.PostMessage(_window.Handle, (uint)WindowsMessages.WM_LBUTTONDOWN, new IntPtr(0x1), clickParam);
+            User32.PostMessage(_window.Handle, (uint)WindowsMessages.WM_LBUTTONUP, (IntPtr)0x0, clickParam);
         }
     }
 }
