@@ -362,7 +362,7 @@ namespace Telerik.TestingFramework.Interop
 
         public static String WindowsDirectory
         {
-            get { return KERNEL32.GetWindowsDirectory(260); }
+            get { return KERNEL32.GetWindowsDirectory(Constants.MAX_PATH); }
         }
 
         #endregion
