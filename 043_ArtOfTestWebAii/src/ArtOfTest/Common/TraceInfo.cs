@@ -463,9 +463,9 @@ namespace ArtOfTest.Common
                             if (s_isInInfiniteLoop)
                                 return null;
                             s_isInInfiniteLoop = true;
-                            // 260 is the MAX_PATH buffer size. The temp folder is used only when
+                            // MAX_PATH is the buffer size. The temp folder is used only when
                             // no log folder is configured.
-                            string folderPath = string.IsNullOrWhiteSpace(RegistryConstants.LogFolderPath) ? KERNEL32.GetTempPath(260) : RegistryConstants.LogFolderPath;
+                            string folderPath = string.IsNullOrWhiteSpace(RegistryConstants.LogFolderPath) ? KERNEL32.GetTempPath(Constants.MAX_PATH) : RegistryConstants.LogFolderPath;
                             strTraceFilePath = Path.Combine(folderPath, TRACE_LOG_FILE_NAME);
                             // The computed default is cached in memory only, in the HKLM slot,
                             // where HKCU and HKLM values still override it after the next reload.
