@@ -56,13 +56,13 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
         {
             // The base must bind ControlElement before the node properties below are read.
             base.Initialize(currentElement, "RadOrgChartNode");
-            RadOrgChartNode list =
+            RadOrgChartNode node =
                                 ControlElement.As<RadOrgChartNode>();
 
             // The current state becomes the expected state. Initialize always returns true, so the
             // check is always offered.
-            isCollapsed = list.GroupCollapsed;
-            index = list.HierarchicalIndex;
+            isCollapsed = node.GroupCollapsed;
+            index = node.HierarchicalIndex;
 
             return true;
         }

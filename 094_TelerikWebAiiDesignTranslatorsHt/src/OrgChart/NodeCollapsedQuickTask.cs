@@ -56,13 +56,13 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
         {
             // The base must bind ControlElement before the node properties below are read.
             base.Initialize(currentElement, "RadOrgChartNode");
-            RadOrgChartNode list =
+            RadOrgChartNode node =
                                 ControlElement.As<RadOrgChartNode>();
 
             // The current Collapsed value becomes the expected state. Initialize always returns
             // true.
-            isCollapsed = list.Collapsed;
-            index = list.HierarchicalIndex;
+            isCollapsed = node.Collapsed;
+            index = node.HierarchicalIndex;
 
             return true;
         }

@@ -54,11 +54,11 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
         {
             // The base must bind ControlElement before Index is read.
             base.Initialize(currentElement, "RadOrgChartItem");
-            RadOrgChartGroupItem list =
+            RadOrgChartGroupItem groupItem =
                                 ControlElement.As<RadOrgChartGroupItem>();
 
             // The current index becomes the expected value. Initialize always returns true.
-            nodeIndex = list.Index;
+            nodeIndex = groupItem.Index;
 
             return true;
         }

@@ -43,11 +43,11 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
         {
             // The base call binds ControlElement before Items is read.
             base.Initialize(currentElement);
-            RadOrgChart list =
+            RadOrgChart orgChart =
                 ControlElement.As<RadOrgChart>();
 
             // The current count becomes the expected value, and 0 is accepted.
-            count = list.Items.Count;
+            count = orgChart.Items.Count;
             return true;
         }
 

@@ -117,11 +117,11 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
         {
             // Items.Count is read live on each run. An empty chart gives 0, which is compared like
             // any other value.
-            RadOrgChart list = ControlElement.As<RadOrgChart>();
+            RadOrgChart orgChart = ControlElement.As<RadOrgChart>();
 
             // Always use the same data names in order to access the extracted data in the
             // verify function.
-            dataStore.Add("ItemCount", list.Items.Count);
+            dataStore.Add("ItemCount", orgChart.Items.Count);
         }
 
         /// <summary>

@@ -110,11 +110,11 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
         public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
         {
             // The level is read from the live node on each run.
-            RadOrgChartNode list = ControlElement.As<RadOrgChartNode>();
+            RadOrgChartNode node = ControlElement.As<RadOrgChartNode>();
 
             // Always use the same data names in order to access the extracted data in the
             // verify function.
-            dataStore.Add("NodeLevel", list.NodeLevel);
+            dataStore.Add("NodeLevel", node.NodeLevel);
         }
 
         /// <summary>
