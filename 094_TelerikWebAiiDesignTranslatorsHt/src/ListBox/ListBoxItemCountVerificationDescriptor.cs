@@ -206,15 +206,15 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
             RadListBox listBox = ControlElement.As<RadListBox>();
 
             // The list include the itemCount, selectedItems count, checkedItem count.
-            List<int> list = new List<int>();
+            List<int> counts = new List<int>();
 
             // The order All, Selected, Checked must match the order of the three quick tasks and
             // the item type values.
-            list.Add(listBox.Items.Count);
-            list.Add(listBox.SelectedItems.Count);
-            list.Add(listBox.CheckedItems.Count);
+            counts.Add(listBox.Items.Count);
+            counts.Add(listBox.SelectedItems.Count);
+            counts.Add(listBox.CheckedItems.Count);
 
-            valueStore.Add("ItemCount", list);
+            valueStore.Add("ItemCount", counts);
         }
 
         /// <summary>

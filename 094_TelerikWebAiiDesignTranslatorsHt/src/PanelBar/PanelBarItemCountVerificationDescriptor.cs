@@ -171,10 +171,10 @@ namespace Telerik.WebAii.Design.Translators.Html.PanelBar
         public void GetExtendedEditorInfo(DescriptorValueStore valueStore)
         {
             RadPanelBar panelBar = ControlElement.As<RadPanelBar>();
-            List<int> list = new List<int>();
-            list.Add(panelBar.AllItems.Count);
-            list.Add(panelBar.RootItems.Count);
-            valueStore.Add("ItemCount", list);
+            List<int> counts = new List<int>();
+            counts.Add(panelBar.AllItems.Count);
+            counts.Add(panelBar.RootItems.Count);
+            valueStore.Add("ItemCount", counts);
         }
 
         public void OnParameterChanged(SentenceParam param, Sentence context)

@@ -205,11 +205,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Upload
             var upload = ControlElement.As<RadUpload>();
             // Live values in the order Initial, Current, Max, the same order as the cases in
             // ExtractData.
-            var list = new List<int>();
-            list.Add(upload.InitialFileInputCount);
-            list.Add(upload.InputFiles.Count);
-            list.Add(upload.MaxFileCount);
-            valueStore.Add("NodeCount", list);
+            var counts = new List<int>();
+            counts.Add(upload.InitialFileInputCount);
+            counts.Add(upload.InputFiles.Count);
+            counts.Add(upload.MaxFileCount);
+            valueStore.Add("NodeCount", counts);
         }
 
         /// <summary>
