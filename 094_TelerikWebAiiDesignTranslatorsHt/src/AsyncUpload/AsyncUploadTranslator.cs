@@ -89,14 +89,14 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
                     var fileIndex = element.Parent.AbsoluteSiblingTagIndex;
                     var value = element.As<HtmlInputButton>().Value;
                     // Initial value is overwritten by every switch branch that does not return.
-                    var tmp = ButtonValue.Remove;
+                    var buttonValue = ButtonValue.Remove;
                     switch (value)
                     {
                         case "Cancel":
-                            tmp = ButtonValue.Cancel;
+                            buttonValue = ButtonValue.Cancel;
                             break;
                         case "Remove":
-                            tmp = ButtonValue.Remove;
+                            buttonValue = ButtonValue.Remove;
                             break;
                         default:
                             // Buttons with any other caption are left to the remaining
@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Design.Translators.Html.AsyncUpload
                             return false;
                     }
 
-                    recordedDescriptor = new AsyncUploadButtonClickAction(translatorLocatorElement, fileIndex, tmp);
+                    recordedDescriptor = new AsyncUploadButtonClickAction(translatorLocatorElement, fileIndex, buttonValue);
 	                return true;
                 }
             }

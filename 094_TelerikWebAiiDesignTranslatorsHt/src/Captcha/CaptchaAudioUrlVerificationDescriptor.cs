@@ -83,9 +83,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Captcha
 
         public override void ExtractData(IAutomationHost targetHost, DescriptorValueStore dataStore)
         {
-            string text = this.ControlElement.As<RadCaptcha>().AudioUrl;
+            string audioUrl = this.ControlElement.As<RadCaptcha>().AudioUrl;
             // The store key matches the property name that Verify binds.
-            dataStore.Add("CaptchaAudioUrl", text);
+            dataStore.Add("CaptchaAudioUrl", audioUrl);
         }
 
         public override ArtOfTest.Common.Design.Extensibility.VerificationResult Verify(DescriptorValueStore dataStore)

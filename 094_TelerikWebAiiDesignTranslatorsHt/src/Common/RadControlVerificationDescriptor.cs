@@ -220,8 +220,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Common
             {
                 // Quotes are escaped as backslash-quote, e.g. a"b becomes "a\"b"; each CRLF splits
                 // the literal into concatenated lines.
-                string tmp = ((string)value).Replace("\\", @"\\").Replace("\"", @"\""");
-                string result = tmp.Replace("\r\n", "\\r\\n\" +\r\n\"");
+                string escaped = ((string)value).Replace("\\", @"\\").Replace("\"", @"\""");
+                string result = escaped.Replace("\r\n", "\\r\\n\" +\r\n\"");
 
                 value = string.Format("\"{0}\"", result);
             }

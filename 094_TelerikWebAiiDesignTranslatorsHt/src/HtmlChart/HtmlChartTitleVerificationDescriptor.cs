@@ -131,9 +131,9 @@ namespace Telerik.WebAii.Design.Translators.Html.HtmlChart
             , DescriptorValueStore dataStore)
         {
             //The target element is found in TargetElement property.          
-            string text = ControlElement.As<RadHtmlChart>().Title;
+            string title = ControlElement.As<RadHtmlChart>().Title;
             //HTMLChart conent
-            dataStore.Add("HtmlChartTitle", text);
+            dataStore.Add("HtmlChartTitle", title);
         }
 
         /// <summary>
