@@ -165,7 +165,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid {
 
             // Null and empty text both read as "empty", e.g. "cell [2,3] text is empty." instead
             // of "cell [2,3] text is ''."
-            string s = string.IsNullOrEmpty(text) ?
+            string textValue = string.IsNullOrEmpty(text) ?
                 "empty" : String.Format("'{0}'", CellText);
 
             return String.Format(
@@ -173,7 +173,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid {
                RowIndex,
                CellIndex,
                IsOrIsNot == 0 ? "is" : "is not",
-               s
+               textValue
                );
          }
       }

@@ -92,13 +92,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid {
             }
 
             // Null and empty text both read as "empty", e.g. "cell text is not empty."
-            string s = string.IsNullOrEmpty(CellText) ? 
+            string textValue = string.IsNullOrEmpty(CellText) ? 
                 "empty" : String.Format("'{0}'", CellText);
 
             return String.Format(
                "cell text {0} {1}.",
                IsOrIsNot == 0 ? "is" : "is not",
-               s
+               textValue
                );
          }
       }
