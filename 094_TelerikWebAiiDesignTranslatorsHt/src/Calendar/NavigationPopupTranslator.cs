@@ -104,8 +104,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                     string previousYears;
                     // The decade shifts by 10. For example, FirstYear 2010 and LastYear 2019 give
                     // "2000 - 2009".
-                    var x = popup.FirstYear - 10;
-                    previousYears = x.ToString() + " - " + (popup.LastYear - 10).ToString();
+                    var firstYear = popup.FirstYear - 10;
+                    previousYears = firstYear.ToString() + " - " + (popup.LastYear - 10).ToString();
                     recordedDescriptor = new CalendarFastNavigationPopupActionDescriptor(translatorLocatorElement, PopupNavigationType.PreviousYears, previousYears);
 
                     return true;
@@ -115,8 +115,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                     if (nextYearClass == "rcDisabled")
                         return false;
                     string nextYears;
-                    var x = popup.FirstYear + 10;
-                    nextYears = x.ToString() + " - " + (popup.LastYear + 10).ToString();
+                    var firstYear = popup.FirstYear + 10;
+                    nextYears = firstYear.ToString() + " - " + (popup.LastYear + 10).ToString();
                     recordedDescriptor = new CalendarFastNavigationPopupActionDescriptor(translatorLocatorElement, PopupNavigationType.NextYears, nextYears);
 
                     return true;
