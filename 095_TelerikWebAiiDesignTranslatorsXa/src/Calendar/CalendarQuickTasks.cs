@@ -62,10 +62,10 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
             // The task is offered only in Month display mode; in any other mode it is hidden.
             if(displayMode != CalendarDisplayMode.Month)
                 return false;
-            ICalendarButton ChildCalendarButtonf = element.CastAs<ICalendarButton>();
+            ICalendarButton calendarButton = element.CastAs<ICalendarButton>();
 
-            bool CalendarButtonHasChildToday = ChildCalendarButtonf.HasTodayBackground;
-            this.buttonText = ((IFrameworkElement)ChildCalendarButtonf).Text;
+            bool CalendarButtonHasChildToday = calendarButton.HasTodayBackground;
+            this.buttonText = ((IFrameworkElement)calendarButton).Text;
 
             // The current state becomes the expected value, so the check passes on the page where
             // it was created.
@@ -123,10 +123,10 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
             // As for the today background task, the task is offered only in Month mode.
             if (displayMode != CalendarDisplayMode.Month)
                 return false;
-            ICalendarButton ChildCalendarButtonf = ((IFrameworkElement)element).CastAs<ICalendarButton>();
+            ICalendarButton calendarButton = ((IFrameworkElement)element).CastAs<ICalendarButton>();
 
-            bool CalendarButtonIsSelected = ChildCalendarButtonf.IsSelected;
-            this.buttonText = ((IFrameworkElement)ChildCalendarButtonf).Text;
+            bool CalendarButtonIsSelected = calendarButton.IsSelected;
+            this.buttonText = ((IFrameworkElement)calendarButton).Text;
 
             // The current selection becomes the expected value.
             Initialize("calendarbutton", (FrameworkElement)currentElement, CalendarButtonIsSelected);

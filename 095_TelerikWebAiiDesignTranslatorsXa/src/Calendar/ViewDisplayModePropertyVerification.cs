@@ -77,11 +77,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
 		{
 			// The element is viewed as a calendar view, matching the type given to the base
 			// constructor.
-			ICalendarView Button = ControlElement.CastAs<ICalendarView>();
+			ICalendarView calendarView = ControlElement.CastAs<ICalendarView>();
 			switch (name)
 			{
 				case "DisplayMode":
-					return Button.DisplayMode;
+					return calendarView.DisplayMode;
 			}
 
 			throw new InvalidOperationException("Unhandled property verification scenario! Property: [" + name + "].");

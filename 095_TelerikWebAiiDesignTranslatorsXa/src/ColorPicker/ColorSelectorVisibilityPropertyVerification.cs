@@ -43,16 +43,16 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ColorPicker
 		protected override object GetValueByProperty(string name)
 		{
 			// The element is viewed as a color selector, matching the base type.
-			IRadColorSelector Button = ControlElement.CastAs<IRadColorSelector>();
+			IRadColorSelector selector = ControlElement.CastAs<IRadColorSelector>();
 			switch (name)
 			{
 				case "NoColorVisibility":
 					// The visibility value is returned unchanged for the base comparison.
-					return Button.NoColorVisibility;
+					return selector.NoColorVisibility;
 				case "HeaderPaletteVisibility":
-					return Button.HeaderPaletteVisibility;
+					return selector.HeaderPaletteVisibility;
 				case "StandardPaletteVisibility":
-					return Button.StandardPaletteVisibility;
+					return selector.StandardPaletteVisibility;
 			}
 
 			// Thrown for any other property name.
