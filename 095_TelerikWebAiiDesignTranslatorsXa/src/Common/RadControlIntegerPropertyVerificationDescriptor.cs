@@ -61,15 +61,15 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
 			// parsed through its string form.
 			get
 			{
-				object obj = this.ExpectedValue;
-				if (obj == null)
+				object expectedValue = this.ExpectedValue;
+				if (expectedValue == null)
 				{
 					// A missing expected value reads as -1 instead of throwing.
 					return -1;
 				}
 				// Throws FormatException if the stored text is not a whole number, for example
 				// "3.5".
-				return int.Parse(obj.ToString());
+				return int.Parse(expectedValue.ToString());
 			}
 			set
 			{

@@ -43,9 +43,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.DateTimePicker
             FrameworkElement element = (FrameworkElement)currentElement;
 
             // All three picker kinds are read through the date-time picker interface.
-            string text = element.CastAs<IRadDateTimePicker>().Culture;
+            string culture = element.CastAs<IRadDateTimePicker>().Culture;
             // With no culture set there is nothing to check against, so the task is not offered.
-            if (String.IsNullOrEmpty(text))
+            if (String.IsNullOrEmpty(culture))
             {
                 return false;
             }
@@ -55,13 +55,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.DateTimePicker
             switch (xamlTag)
             {
                 case "raddatetimepicker":
-                    base.Initialize("raddatetimepicker", element, text);
+                    base.Initialize("raddatetimepicker", element, culture);
                     break;
                 case "raddatepicker":
-                    base.Initialize("raddatepicker", element, text);
+                    base.Initialize("raddatepicker", element, culture);
                     break;
                 case "radtimepicker":
-                    base.Initialize("radtimepicker", element, text);
+                    base.Initialize("radtimepicker", element, culture);
                     break;
             }
 
