@@ -140,7 +140,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
 		{
 			// BindDataCode is given the Resources property name, not its current value as the
 			// inline form text descriptor does.
-			ToCode(typeof(RadScheduler), "ResourceTypesString", (object)this.BindDataCode("Resources"));
+			ToCode(typeof(RadScheduler), "ResourceTypesString", this.BindDataCode("Resources"));
 		}
 
         #endregion

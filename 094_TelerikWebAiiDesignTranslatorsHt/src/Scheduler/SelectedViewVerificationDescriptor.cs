@@ -147,7 +147,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
             // The enum type is passed with the binding for View, so the generated code can state
             // the view as a typed value.
             ToCode(typeof(RadScheduler), "SelectedView", typeof(SchedulerViewNavigationType), 
-				(object)this.BindDataCode("View"));
+				this.BindDataCode("View"));
         }
         #endregion
     }

@@ -245,8 +245,8 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
                     // Changing the type re-seeds the expected count with the live count for that
                     // type; for example, switching to Root on a toolbar with 4 root items sets
                     // ItemCount to 4. CompareType is written back unchanged.
-                    context.Params["ItemCount"].Value = (object)extractedValue;
-                    context.Params["CompareType"].Value = (object)CompareType;
+                    context.Params["ItemCount"].Value = extractedValue;
+                    context.Params["CompareType"].Value = CompareType;
                 }
             }
         }
