@@ -236,7 +236,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
                     return PropertyDescription;
                 }
 
-                string expected = ExpectedValue == (object)null ? string.Empty : ExpectedValue.ToString();
+                string expected = ExpectedValue == null ? string.Empty : ExpectedValue.ToString();
                 return string.Format("{0} '{1}' '{2}'.", PropertyDescription, Comparison, expected);
 			}
         }
