@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Filter
                 else
                 {
                     // IsOrIsNot value 0 reads as "is" and every other value reads as "is not".
-                    return string.Format("item type '{0}' '{1}'", this.IsOrIsNot == 0 ? "is" : "is not", this.ItemType.ToString());
+                    return string.Format("item type '{0}' '{1}'", this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", this.ItemType.ToString());
                 }
             }
         }

@@ -172,7 +172,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid {
                "cell [{0},{1}] text {2} {3}.",
                RowIndex,
                CellIndex,
-               IsOrIsNot == 0 ? "is" : "is not",
+               IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not",
                textValue
                );
          }

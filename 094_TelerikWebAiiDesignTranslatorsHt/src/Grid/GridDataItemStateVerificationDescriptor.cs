@@ -130,7 +130,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid {
 
             return String.Format(
                "item '{0}' {1} '{2}'.", ItemIndex,
-               IsOrIsNot == 0 ? "is" : "is not",
+               IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not",
                selectedString);
          }
       }

@@ -97,7 +97,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid {
 
             return String.Format(
                "cell text {0} {1}.",
-               IsOrIsNot == 0 ? "is" : "is not",
+               IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not",
                textValue
                );
          }

@@ -579,7 +579,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
                 {
                     return string.Format("Contextual tabs enabled state");
                 }
-                return string.Format("Contextual tabs '{0}' enabled", IsOrIsNot == 0 ? "are" : "are not");
+                return string.Format("Contextual tabs '{0}' enabled", IsOrIsNot == SimpleBooleanLogic.Is ? "are" : "are not");
             }
         }
 
@@ -679,7 +679,7 @@ namespace Telerik.WebAii.Design.Translators.Html.RibbonBar
                 {
                     return "text";
                 }
-                return string.Format(" '{0}' text {1} '{2}'", this.index, IsOrIsNot == 0 ? "is" : "is not", this.text);
+                return string.Format(" '{0}' text {1} '{2}'", this.index, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", this.text);
             }
         }
 

@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
                 {
                     return string.Format("checkbox '{0}' checked state", checkBoxType);
                 }
-                return string.Format("checkbox '{0}' {1} checked", checkBoxType, ((IsOrIsNot == 0) ? "is" : "is not"));
+                return string.Format("checkbox '{0}' {1} checked", checkBoxType, ((IsOrIsNot == SimpleBooleanLogic.Is) ? "is" : "is not"));
             }
         }
 

@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
                 {
                     return string.Format("'{0}' visibility", panelType);
                 }
-                return string.Format("'{0}' {1} visible", panelType, ((IsOrIsNot == 0) ? "is" : "is not"));
+                return string.Format("'{0}' {1} visible", panelType, ((IsOrIsNot == SimpleBooleanLogic.Is) ? "is" : "is not"));
             }
         }
 
