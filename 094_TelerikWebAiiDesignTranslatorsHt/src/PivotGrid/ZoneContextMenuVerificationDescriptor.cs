@@ -48,7 +48,7 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
                 string description = string.Empty;
                 // Only the full description uses this text; for example, IsNot gives
                 // "ZoneContextMenu is not enabled."
-                string enumValue = (SimpleBooleanLogic)this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not";
+                string enumValue = this.IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not";
 
                 // Extraction steps show a label without the expected state.
                 if (this.StepType == AutomationDescriptorType.Extraction)
