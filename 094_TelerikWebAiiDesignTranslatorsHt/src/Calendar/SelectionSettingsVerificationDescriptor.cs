@@ -202,7 +202,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
         {
             // The expected value is true for Is and false for IsNot; the live flag must equal it.
             bool expectedResult = IsOrIsNot == SimpleBooleanLogic.Is;
-            bool result = (bool)dataStore.GetValue<bool>( "SelectionType" );
+            bool result = dataStore.GetValue<bool>( "SelectionType" );
 
             return GenerateVerificationResult( result, expectedResult );
         }

@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Input
             {
                 // Masked text boxes are recorded with ResetCursorOnFocus turned on.
                 bool isMaskedTextBox =
-                    ((RadInput)radInputControl.Parent<RadInput>()).InputType ==
+                    radInputControl.Parent<RadInput>().InputType ==
                     RadInputControlType.MaskedTextBox;
 
                 recordedDescriptor = new TypeInputTextAction(translatorLocatorElement,

@@ -76,7 +76,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
             get { return this.itemText; }
             set
             {
-                this.itemText = value as string;
+                this.itemText = value;
             }
         }
         /// <summary>

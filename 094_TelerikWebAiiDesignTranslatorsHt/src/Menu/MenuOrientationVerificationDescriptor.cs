@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
         {
             // Both sides become enum member names before the comparison, so the check compares
             // names.
-            var expected = ((MenuOrientationType)Orientation).ToString();
+            var expected = Orientation.ToString();
             var actual = dataStore.GetValue<MenuOrientationType>("OrientationType").ToString();
 
             return GenerateVerificationResult(actual, expected);

@@ -186,11 +186,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Rotator
                 // Any value other than PauseOnMouseOver is treated as WrapFrames.
                 if ((RotatorBehaviorType)parameter.Value == RotatorBehaviorType.PauseOnMouseOver)
                 {
-                    context.Params["IsOrIsNot"].Value = (SimpleBooleanLogic)((rotator.PauseOnMouseOver == true) ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot);
+                    context.Params["IsOrIsNot"].Value = (rotator.PauseOnMouseOver == true) ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
                 }
                 else
                 {
-                    context.Params["IsOrIsNot"].Value = (SimpleBooleanLogic)((rotator.WrapFrames == true) ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot);
+                    context.Params["IsOrIsNot"].Value = (rotator.WrapFrames == true) ? SimpleBooleanLogic.Is : SimpleBooleanLogic.IsNot;
                 }
             }
         }
