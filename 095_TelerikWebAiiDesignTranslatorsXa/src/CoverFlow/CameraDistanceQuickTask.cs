@@ -28,7 +28,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
         {
             FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-            RadCoverFlow coverFlow = (RadCoverFlow)actualElement.CastAs<RadCoverFlow>();
+            RadCoverFlow coverFlow = actualElement.CastAs<RadCoverFlow>();
             double cameraDistanceValue = coverFlow.CameraDistance;
 
             base.Initialize("radcoverflow", actualElement, cameraDistanceValue);
@@ -61,7 +61,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
             {
                 FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-                RadCoverFlow coverFlow = (RadCoverFlow)actualElement.CastAs<RadCoverFlow>();
+                RadCoverFlow coverFlow = actualElement.CastAs<RadCoverFlow>();
                 double cameraRotationValue = coverFlow.CameraRotation;
 
                 base.Initialize("radcoverflow", actualElement, cameraRotationValue);
@@ -107,7 +107,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
         {
             FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-            RadCoverFlow coverFlow = (RadCoverFlow)actualElement.CastAs<RadCoverFlow>();
+            RadCoverFlow coverFlow = actualElement.CastAs<RadCoverFlow>();
             // The state at initialisation becomes the expected value.
             bool reflectionEnabledValue = coverFlow.IsReflectionEnabled;
 

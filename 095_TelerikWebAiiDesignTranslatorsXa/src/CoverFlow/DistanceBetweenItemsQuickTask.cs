@@ -28,7 +28,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
         {
             FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-            RadCoverFlow coverFlow = (RadCoverFlow)actualElement.CastAs<RadCoverFlow>();
+            RadCoverFlow coverFlow = actualElement.CastAs<RadCoverFlow>();
             double distanceBetweenItemsValue = coverFlow.DistanceBetweenItems;
 
             base.Initialize("radcoverflow", actualElement, distanceBetweenItemsValue);

@@ -28,7 +28,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
         {
             FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-            RadCoverFlow item = (RadCoverFlow)actualElement.CastAs<RadCoverFlow>();
+            RadCoverFlow item = actualElement.CastAs<RadCoverFlow>();
             // An empty cover flow records 0 as the expected count.
             int indexValue = item.Items.Count;
 

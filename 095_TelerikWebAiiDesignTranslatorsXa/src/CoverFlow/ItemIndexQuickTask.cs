@@ -28,7 +28,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
         {
             FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-            RadCoverFlowItem item = (RadCoverFlowItem)actualElement.CastAs<RadCoverFlowItem>();
+            RadCoverFlowItem item = actualElement.CastAs<RadCoverFlowItem>();
             int indexValue = item.Index;
 
             base.Initialize("radcoverflowitem", actualElement, indexValue);

@@ -48,7 +48,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
         {
             FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-            RadCoverFlowItem radItem = (RadCoverFlowItem)actualElement.CastAs<RadCoverFlowItem>();
+            RadCoverFlowItem radItem = actualElement.CastAs<RadCoverFlowItem>();
             bool isSelectedValue = radItem.IsSelected;
             // The index is stored before base initialisation because DescriptionStart reads it.
             this.itemIndex = radItem.Index;

@@ -27,7 +27,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
         {
             FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-            RadCoverFlow coverFlow = (RadCoverFlow)actualElement.CastAs<RadCoverFlow>();
+            RadCoverFlow coverFlow = actualElement.CastAs<RadCoverFlow>();
             double offsetYValue = coverFlow.OffsetY;
 
             base.Initialize("radcoverflow", actualElement, offsetYValue);

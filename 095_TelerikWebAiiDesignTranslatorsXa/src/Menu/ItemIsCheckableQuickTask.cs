@@ -53,7 +53,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Menu
 
             // Both the checkable flag and the text are read at initialisation, so the recorded
             // step keeps the values seen at that moment.
-            IRadMenuItem radItem = (IRadMenuItem)actualElement.CastAs<IRadMenuItem>();
+            IRadMenuItem radItem = actualElement.CastAs<IRadMenuItem>();
             bool isCheckableValue = radItem.IsCheckable;
             this.itemText = radItem.ItemText;
 

@@ -30,7 +30,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Menu
         {
             FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-            IRadMenuItem radItem = (IRadMenuItem)actualElement.CastAs<IRadMenuItem>();
+            IRadMenuItem radItem = actualElement.CastAs<IRadMenuItem>();
             // The current text becomes the expected value, so the step passes only while the text
             // stays the same.
             string itemTextValue = radItem.ItemText;

@@ -30,7 +30,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Menu
         {
             FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-            IRadMenu menu = (IRadMenu)actualElement.CastAs<IRadMenu>();
+            IRadMenu menu = actualElement.CastAs<IRadMenu>();
             // The enum value is kept as it is, not converted to text.
             Orientation menuOrientation = menu.Orientation;
 
