@@ -218,13 +218,13 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
                     { 
                         Rectangle headerTabelRect = recordedElement.OwnerBrowser.ContentWindow.MakeRelative(hcHeader.GetRectangle());
 
-                        Element drppedOverElement = (Element)command.Element2;
+                        Element droppedOverElement = (Element)command.Element2;
                         // First preference is the element reported under the drop; it must itself
                         // be a reorderable header cell.
-                        if (drppedOverElement != null && IsTreeListTableHeader(drppedOverElement) && drppedOverElement.As<TreeListHeaderCell>().Reorderable)
+                        if (droppedOverElement != null && IsTreeListTableHeader(droppedOverElement) && droppedOverElement.As<TreeListHeaderCell>().Reorderable)
                         {
 
-                            recordedDescriptor = new TreeListColumnsReorderAction(translatorLocatorElement, drppedOverElement.InnerText);
+                            recordedDescriptor = new TreeListColumnsReorderAction(translatorLocatorElement, droppedOverElement.InnerText);
                             return true;
                         }
                         else if (headerTabelRect.Contains(dropPoint))
