@@ -54,8 +54,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.MaskedTextBox
          {
             if (findExpressions == null)
             {
-               ArtOfTest.WebAii.Silverlight.XamlFindExpression AXFXL0 = new ArtOfTest.WebAii.Silverlight.XamlFindExpression(new string[] { "XamlTagBase=radmaskedtextbox" });
-               findExpressions = new ArtOfTest.WebAii.Silverlight.XamlFindExpression[] { AXFXL0 };
+               ArtOfTest.WebAii.Silverlight.XamlFindExpression findExpression = new ArtOfTest.WebAii.Silverlight.XamlFindExpression(new string[] { "XamlTagBase=radmaskedtextbox" });
+               findExpressions = new ArtOfTest.WebAii.Silverlight.XamlFindExpression[] { findExpression };
             }
 
             return findExpressions;

@@ -53,8 +53,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.NumericUpDown
             {
                 if (findExpressions == null)
                 {
-                    ArtOfTest.WebAii.Silverlight.XamlFindExpression AXFXL0 = new ArtOfTest.WebAii.Silverlight.XamlFindExpression(new string[] { "XamlTagBase=radnumericupdown" });
-                    findExpressions = new ArtOfTest.WebAii.Silverlight.XamlFindExpression[] { AXFXL0 };
+                    ArtOfTest.WebAii.Silverlight.XamlFindExpression findExpression = new ArtOfTest.WebAii.Silverlight.XamlFindExpression(new string[] { "XamlTagBase=radnumericupdown" });
+                    findExpressions = new ArtOfTest.WebAii.Silverlight.XamlFindExpression[] { findExpression };
                 }
 
                 return findExpressions;
