@@ -548,10 +548,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Scheduler
                 }
                 else if (AutomationDescriptor.AreSameIncludingElements(previousDescriptor, currentDescriptor))
                 {
-                    InlineFormSetText previousDescriptor1 = previousDescriptor as InlineFormSetText;
+                    InlineFormSetText previousSetText = previousDescriptor as InlineFormSetText;
                     // The previous text is replaced, not appended, because each new descriptor
                     // already carries the full current text.
-                    previousDescriptor1.Text = ((InlineFormSetText)currentDescriptor).Text;
+                    previousSetText.Text = ((InlineFormSetText)currentDescriptor).Text;
                     // Stops translation, so the new descriptor is not added as a separate step.
                     stopTranslation = true;
                     return;
