@@ -28,11 +28,11 @@ namespace Telerik.WebAii.Design.Translators.Xaml.CoverFlow
         {
             FrameworkElement actualElement = (FrameworkElement)currentElement;
 
-            RadCoverFlow item = actualElement.CastAs<RadCoverFlow>();
+            RadCoverFlow coverFlow = actualElement.CastAs<RadCoverFlow>();
             // An empty cover flow records 0 as the expected count.
-            int indexValue = item.Items.Count;
+            int itemCount = coverFlow.Items.Count;
 
-            base.Initialize("radcoverflow", actualElement, indexValue);
+            base.Initialize("radcoverflow", actualElement, itemCount);
 
             return true;
         }
