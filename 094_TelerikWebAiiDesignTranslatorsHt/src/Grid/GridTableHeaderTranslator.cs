@@ -122,11 +122,11 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
          {
 
             var commandCheckBoxElement = commandElement.As<HtmlInputCheckBox>();
-            var commandElumntParent = commandElement.Parent;
+            var commandElementParent = commandElement.Parent;
 
             // The trailing space in "rgHeader " keeps this from matching classes that merely start
             // with rgHeader.
-            if (commandElementIdAttributeValue.Contains("SelectCheckBox") && (commandElumntParent.CssClassAttributeValue + " ").Contains("rgHeader "))
+            if (commandElementIdAttributeValue.Contains("SelectCheckBox") && (commandElementParent.CssClassAttributeValue + " ").Contains("rgHeader "))
             {
                var tableViewControlName = GridTableViewTranslator.GridTableViewParent(translatorLocatorElement).Name;
                recordedDescriptor = new SelectingItemsAction(translatorLocatorElement, commandCheckBoxElement.Checked, tableViewControlName);

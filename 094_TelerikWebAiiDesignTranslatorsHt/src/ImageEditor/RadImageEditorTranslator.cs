@@ -58,7 +58,7 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
         /// </summary>
         public bool HasClassName(HtmlControl element, string matchClassName)
         {
-            bool classExits = false;
+            bool classExists = false;
             // Only single spaces are treated as separators. Other whitespace stays inside a token
             // and prevents the match.
             string[] classNames = element.CssClass.Split(' ');
@@ -67,12 +67,12 @@ namespace Telerik.WebAii.Design.Translators.Html.ImageEditor
             {
                 if (cN == matchClassName)
                 {
-                    classExits = true;
+                    classExists = true;
                     break;
                 }
             }
 
-            return classExits;
+            return classExists;
         }
 
         #region IActionTranslator Members

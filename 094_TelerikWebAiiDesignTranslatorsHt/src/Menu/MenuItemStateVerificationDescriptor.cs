@@ -221,9 +221,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Menu
             RadMenu menu = item.Parent<RadMenu>();
             // Lists the sibling texts as choices for the Text parameter, using the same level rule
             // as UpdateElement.
-            IList<RadMenuItem> itemChidlren = item.Level == 0 ? menu.RootItems : item.Parent<RadMenuItem>().Items;
+            IList<RadMenuItem> itemChildren = item.Level == 0 ? menu.RootItems : item.Parent<RadMenuItem>().Items;
             List<string> lst = new List<string>();
-            foreach (RadMenuItem elem in itemChidlren)
+            foreach (RadMenuItem elem in itemChildren)
             {
                 // make sure we don't add two menu items with same text
                 if (!lst.Contains(elem.Text))

@@ -209,10 +209,10 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
             // The offered values are ordered with the all-items count first and the root-items
             // count second.
             RadToolBar toolbar = ControlElement.As<RadToolBar>();
-            List<int> drowpdowns = new List<int>();
-            drowpdowns.Add(toolbar.AllItems.Count);
-            drowpdowns.Add(toolbar.RootItems.Count);
-            valueStore.Add("ItemCount", drowpdowns);
+            List<int> counts = new List<int>();
+            counts.Add(toolbar.AllItems.Count);
+            counts.Add(toolbar.RootItems.Count);
+            valueStore.Add("ItemCount", counts);
         }
 
         /// <summary>

@@ -216,7 +216,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
                     // column is reorderable and the reorder div was found.
                     if (((HtmlControl)hcHeader).Parent<RadTreeList>().AllowColumnsReorder && treeHeaderCell.Reorderable && headerTable != null)
                     { 
-                        Rectangle headerTabelRect = recordedElement.OwnerBrowser.ContentWindow.MakeRelative(hcHeader.GetRectangle());
+                        Rectangle headerTableRect = recordedElement.OwnerBrowser.ContentWindow.MakeRelative(hcHeader.GetRectangle());
 
                         Element droppedOverElement = (Element)command.Element2;
                         // First preference is the element reported under the drop; it must itself
@@ -227,7 +227,7 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
                             recordedDescriptor = new TreeListColumnsReorderAction(translatorLocatorElement, droppedOverElement.InnerText);
                             return true;
                         }
-                        else if (headerTabelRect.Contains(dropPoint))
+                        else if (headerTableRect.Contains(dropPoint))
                         {
                             HtmlTableRow hcHR = translatorLocatorElement.Parent.As<HtmlTableRow>();
                             HtmlTableCell droppedOver = FindTableCellByDropPoint(hcHR, dropPoint);

@@ -185,32 +185,32 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         /// <param name="browser">The browser.</param>
         public override void Execute(Browser browser)
         {
-            var radTreeistPager = ControlElement.As<TreeListPager>();
+            var radTreeListPager = ControlElement.As<TreeListPager>();
 
             switch (ActionType)
             {
                 case TreeListPagingActionType.FirstPage:
-                    radTreeistPager.LoadFirstPage();
+                    radTreeListPager.LoadFirstPage();
                     break;
                 case TreeListPagingActionType.PreviousPages:
-                    radTreeistPager.LoadPreviousPages();
+                    radTreeListPager.LoadPreviousPages();
                     break;
                 case TreeListPagingActionType.PreviousPage:
-                    radTreeistPager.LoadPreviousPage();
+                    radTreeListPager.LoadPreviousPage();
                     break;
                 case TreeListPagingActionType.NextPage:
-                    radTreeistPager.LoadNextPage();
+                    radTreeListPager.LoadNextPage();
                     break;
                 case TreeListPagingActionType.NextPages:
-                    radTreeistPager.LoadNextPages();
+                    radTreeListPager.LoadNextPages();
                     break;
                 case TreeListPagingActionType.LastPage:
-                    radTreeistPager.LoadLastPage();
+                    radTreeListPager.LoadLastPage();
                     break;
                 case TreeListPagingActionType.PageNumber:
                     // PageNumber is passed through unchecked; what a page outside the pager's
                     // range does is up to TreeListPager.
-                    radTreeistPager.LoadPage(this.PageNumber);
+                    radTreeListPager.LoadPage(this.PageNumber);
                     break;
             }
         }
