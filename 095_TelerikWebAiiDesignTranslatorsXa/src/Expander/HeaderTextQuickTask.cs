@@ -32,9 +32,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Expander
             // The cast assumes a Xaml framework element target; any other element throws
             // InvalidCastException.
             FrameworkElement fe = (FrameworkElement)currentElement;
-            string hederText = fe.CastAs<IRadExpander>().HeaderText;
+            string headerText = fe.CastAs<IRadExpander>().HeaderText;
             // The current header text, which may be null or empty, becomes the expected value.
-            Initialize("radexpander", fe, hederText);
+            Initialize("radexpander", fe, headerText);
             return true;
         }
     }

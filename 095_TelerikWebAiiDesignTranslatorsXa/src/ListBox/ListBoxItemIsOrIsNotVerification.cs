@@ -344,8 +344,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                 FrameworkElement control = (FrameworkElement)currentElement;
                 IRadListBoxItem listBoxItem = control.CastAs<IRadListBoxItem>();
                 itemText = listBoxItem.Text;
-                bool isMouseOvedred = listBoxItem.IsMouseOver;
-                Initialize("radlistboxitem", control, isMouseOvedred);
+                bool isMouseOver = listBoxItem.IsMouseOver;
+                Initialize("radlistboxitem", control, isMouseOver);
                 return true;
             }
         }
@@ -374,9 +374,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ListBox
                 FrameworkElement control = (FrameworkElement)currentElement;
                 IRadListBoxItem listBoxItem = control.CastAs<IRadListBoxItem>();
                 itemText = listBoxItem.Text;
-                // Despite the variable name, this holds the item index.
-                int isMouseOvedred = listBoxItem.Index;
-                Initialize("radlistboxitem", control, isMouseOvedred);
+                int itemIndex = listBoxItem.Index;
+                Initialize("radlistboxitem", control, itemIndex);
                 return true;
             }
         }

@@ -306,14 +306,14 @@ namespace Telerik.WebAii.Design.Translators.Xaml.ScheduleView
                 // so Nitro doesn't pick it up.
                 if (this.findExpressions == null)
                 {
-                    XamlFindExpression expresssion = new XamlFindExpression("XamlTagBase=appointmentitem");
+                    XamlFindExpression expression = new XamlFindExpression("XamlTagBase=appointmentitem");
                     string[] parentHints = new string[1];
                     parentHints[0] = "XamlTagBase=appointmentspanel";
                     HierarchyConstraint constraint = new HierarchyConstraint(
                         new XamlFindExpression(parentHints), "-1");
 
-                    expresssion.AddHierarchyConstraint(constraint);
-                    this.findExpressions = new XamlFindExpression[] {expresssion};
+                    expression.AddHierarchyConstraint(constraint);
+                    this.findExpressions = new XamlFindExpression[] {expression};
                 }
                 return this.findExpressions;
             }

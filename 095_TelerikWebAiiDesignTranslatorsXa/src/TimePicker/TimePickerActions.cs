@@ -106,8 +106,8 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TimePicker
         {
             // Replay toggles from the popup's current state, so the result matches the recording
             // only if the starting state matches.
-            var radePicker = this.ControlElement.CastAs<IRadTimePicker>();
-            radePicker.TogglePopup();
+            var timePicker = this.ControlElement.CastAs<IRadTimePicker>();
+            timePicker.TogglePopup();
         }
 
         ///<summary>
