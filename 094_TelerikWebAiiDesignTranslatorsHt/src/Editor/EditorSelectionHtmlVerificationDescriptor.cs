@@ -123,14 +123,12 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // Despite its name, "actual" holds the expected value stored in the step. The live
-            // value extracted from the editor is tempVal.
-            string actual = this.SelectionHtml;
-            string tempVal = dataStore.GetValue<string>("SelectionHtml");
+            string expected = this.SelectionHtml;
+            string actual = dataStore.GetValue<string>("SelectionHtml");
 
             // The live value goes first and the expected value second. Keep that order, since any
             // comparison type that is not symmetric depends on it.
-            return new VerificationResult(CompareUtils.StringCompare(tempVal, actual, this.CompareType), FailureMessage);
+            return new VerificationResult(CompareUtils.StringCompare(actual, expected, this.CompareType), FailureMessage);
         }
 
         /// <summary>

@@ -70,8 +70,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
          recordedDescriptor = null;
          var commandElement = command.Element;
          var commandElementType = commandElement.ElementType;
-         // Despite the name this holds the CSS class, which the checks below compare against.
-         var commandElementIdAttributeValue = commandElement.CssClassAttributeValue;
+         var commandElementCssClass = commandElement.CssClassAttributeValue;
          if (command.BrowserCommandType == BrowserCommandType.Click)
          {
             var groupPanelItem = translatorLocatorElement.As<GridGroupPanelItem>();
@@ -79,7 +78,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
             // The sort button's class is rgSort plus a direction suffix; stripping the prefix
             // leaves the suffix as the order text.
-            if (commandElementType == ElementType.Input && commandElementIdAttributeValue.Contains("rgSort"))
+            if (commandElementType == ElementType.Input && commandElementCssClass.Contains("rgSort"))
             {
                // Sorting
                var fieldOrderStr = commandElement.CssClassAttributeValue.Replace("rgSort", string.Empty);
@@ -90,7 +89,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
             // The ungroup button is matched on an exact class, unlike the sort button's Contains
             // match.
-            if (commandElementType == ElementType.Input && commandElementIdAttributeValue == "rgUngroup")
+            if (commandElementType == ElementType.Input && commandElementCssClass == "rgUngroup")
             {
                // ungroup 
                recordedDescriptor = new UngroupButtonAction(translatorLocatorElement, fieldName);

@@ -108,12 +108,11 @@ namespace Telerik.WebAii.Design.Translators.Html.PanelBar
 
         public override VerificationResult Verify(ArtOfTest.Common.Design.Extensibility.DescriptorValueStore dataStore)
         {
-            // Both values are item indexes despite the variable names.
-            int actualCount = dataStore.GetValue<int>("ItemIndex");
+            int actualIndex = dataStore.GetValue<int>("ItemIndex");
 
-            int expectedCount = BindData<int>("ItemIndex");
+            int expectedIndex = BindData<int>("ItemIndex");
 
-            return GenerateVerificationResult(actualCount, expectedCount);
+            return GenerateVerificationResult(actualIndex, expectedIndex);
         }
 
         #endregion
