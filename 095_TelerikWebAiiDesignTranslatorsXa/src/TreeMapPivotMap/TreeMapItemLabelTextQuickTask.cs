@@ -39,10 +39,9 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeMapPivotMap
         {
             FrameworkElement element = (FrameworkElement)currentElement;
 
-            // Takes Text through the FrameworkElement view of the item; the variable holds label
-            // text despite its name.
-            string color = ((FrameworkElement)element.As<SynoNia.RadTreeMapItem>()).Text;
-            Initialize("radtreemapitem", element, color);
+            // Takes Text through the FrameworkElement view of the item.
+            string labelText = ((FrameworkElement)element.As<SynoNia.RadTreeMapItem>()).Text;
+            Initialize("radtreemapitem", element, labelText);
 
             // Always reports success.
             return true;
