@@ -94,13 +94,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Button
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // The expected value is the recorded property, and the actual one is read from the
-            // store, even though the variable names say the reverse; the equality test gives the
-            // same result either way.
-            RadButtonControlToggleType actualType = this.ButtonToggleType, expected;
-            expected = dataStore.GetValue<RadButtonControlToggleType>("ButtonToggleType");
+            RadButtonControlToggleType expected = this.ButtonToggleType, actual;
+            actual = dataStore.GetValue<RadButtonControlToggleType>("ButtonToggleType");
 
-            return new VerificationResult((expected == actualType) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
+            return new VerificationResult((actual == expected) == (IsOrIsNot == SimpleBooleanLogic.Is), FailureMessage);
         }
 
         public override void ToCode()
