@@ -9,7 +9,7 @@ using WindowState = ArtOfTest.WebAii.Controls.Xaml.Wpf.WindowState;
 namespace ArtOfTest.WebAii.Design.Tests
 {
     /// <summary>
-    /// The steps whose thumbnails the storyboard picks (issue 25, 25u), without a browser: the code each generates, the
+    /// The steps whose thumbnails the storyboard picks, without a browser: the code each generates, the
     /// alert handler's buttons and the wait for an address's match.
     /// </summary>
     public class StoryboardStepsTests

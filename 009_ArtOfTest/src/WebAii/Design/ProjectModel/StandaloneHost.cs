@@ -773,7 +773,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 
         /// <summary>
         /// The folders of the projects this host opened, the latest first (the IDE's application menu and its welcome
-        /// view list them, and open one when it is clicked). Written from those callers (issue 31, 31a).
+        /// view list them, and open one when it is clicked). Written from those callers.
         /// </summary>
         public System.Collections.ObjectModel.ObservableCollection<string> RecentProjects { get; } = new System.Collections.ObjectModel.ObservableCollection<string>();
 
