@@ -146,19 +146,19 @@ namespace ArtOfTest.WebAii.Design
             try
             {
                 var settings = configuration.ConnectionStrings.ConnectionStrings;
-                var flag = false;
+                var found = false;
                 // The scan uses ordinal, case-sensitive Equals on Name, so a name differing only
                 // by case is treated as absent.
                 for (var index = 0; index < settings.Count; index++)
                 {
                     if (settings[index].Name.Equals(key))
                     {
-                        flag = true;
+                        found = true;
                         break;
                     }
                 }
 
-                if (flag)
+                if (found)
                 {
                     // The collection indexer is given the key only after an exact match has been
                     // found, which guarantees a non-null entry here.
