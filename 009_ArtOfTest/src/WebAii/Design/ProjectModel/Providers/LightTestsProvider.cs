@@ -1195,15 +1195,15 @@ namespace ArtOfTest.WebAii.Design.ProjectModel.Providers
 
         string NextAvailableFolderName(string folderPath)
         {
-            var num = 0;
+            var suffixNumber = 0;
             var initialPath = folderPath;
 
             // Adds "(1)", "(2)" and so on until the name is free. For "Tests" with "Tests" and
             // "Tests(1)" taken, the result is "Tests(2)".
             while (Directory.Exists(folderPath))
             {
-                num++;
-                folderPath = string.Format("{0}({1})", initialPath, num);
+                suffixNumber++;
+                folderPath = string.Format("{0}({1})", initialPath, suffixNumber);
             }
 
             return folderPath;
