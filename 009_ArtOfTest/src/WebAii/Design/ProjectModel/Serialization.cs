@@ -163,7 +163,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
         /// </summary>
         public static string UnGZipString(string compbytes)
         {
-            string str;
+            string uncompString;
 
             MemoryStream compfile = null;
             System.IO.Compression.GZipStream DecompressionStream = null;
@@ -187,7 +187,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                         offset += read;
                     DecompressionStream.Close();
                     compfile.Close();
-                    str = System.Text.Encoding.ASCII.GetString(uncompData);
+                    uncompString = System.Text.Encoding.ASCII.GetString(uncompData);
                     InReader.Close();
                 }
             }
@@ -204,7 +204,7 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
                 }
             }
 
-            return str;
+            return uncompString;
         }
     }
 }
