@@ -250,18 +250,18 @@ namespace ArtOfTest.WebAii.Design.UI.MenuApplications
         {
             // The tolerance box is handled even while the selector is updating, because it is not
             // tied to the selection.
-            double num = (double)_tolerance;
-            bool ok = ValidateEntry(this.DiffToleranceValue.Text, 100, out num);
+            double tolerance = (double)_tolerance;
+            bool ok = ValidateEntry(this.DiffToleranceValue.Text, 100, out tolerance);
             if (ok)
             {
                 if (!string.IsNullOrEmpty(DiffToleranceValue.Text))
                 {
                     // Rewriting the text with the parsed number raises this handler again; the
                     // second pass sees the same value and writes the same text, so it settles.
-                    this.DiffToleranceValue.Text = num.ToString();
+                    this.DiffToleranceValue.Text = tolerance.ToString();
                 }
                 // Truncates toward zero, so 2.9 becomes 2 and 0.5 becomes 0.
-                _tolerance = (int)num;
+                _tolerance = (int)tolerance;
             }
             else
             {
