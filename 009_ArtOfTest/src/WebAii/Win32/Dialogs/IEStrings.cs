@@ -84,9 +84,9 @@ namespace ArtOfTest.WebAii.Win32.Dialogs
         {
             try
             {
-                object obj = Registry.CurrentUser.OpenSubKey(
+                object downloadDirectory = Registry.CurrentUser.OpenSubKey(
                     @"SOFTWARE\Microsoft\Internet Explorer\Main").GetValue("Default Download Directory");
-                return obj.ToString();
+                return downloadDirectory.ToString();
             }
             catch { }
             return Environment.GetFolderPath(Environment.SpecialFolder.Personal);
