@@ -80,16 +80,16 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
         {
             get
             {
-                string str = string.Empty;
+                string keyText = string.Empty;
                 // Modifiers are shown ahead of the key, for example "Press Control + A (3 times)";
                 // with no modifiers this gives "Press A".
                 if ((KeyData & Keys.Modifiers) != Keys.None)
                 {
-                    str = (KeyData & Keys.Modifiers).ToString();
-                    str += " + ";
+                    keyText = (KeyData & Keys.Modifiers).ToString();
+                    keyText += " + ";
                 }
 
-                str += (KeyData & Keys.KeyCode).ToString();
+                keyText += (KeyData & Keys.KeyCode).ToString();
 
                 string rc = string.Empty;
                 // A repeat count of 1 or less adds no suffix.
@@ -97,7 +97,7 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Silverlight.Descriptors
                 {
                     rc = string.Format(" ({0} times)", _repeatCount.ToString());
                 }
-                return string.Format("Press {0}{1}", str, rc);
+                return string.Format("Press {0}{1}", keyText, rc);
             }
         }
 
