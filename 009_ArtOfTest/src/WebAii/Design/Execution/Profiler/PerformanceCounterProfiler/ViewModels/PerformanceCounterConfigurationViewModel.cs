@@ -178,12 +178,12 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.
             {
                 foreach (IPerformanceCounterSelectedCounterViewModel counter in SelectedCounters)
                 {
-                    SampledPerformanceObject obj;
-                    if (!returnValue.TryGetValue(counter.ObjectName, out obj))
+                    SampledPerformanceObject performanceObject;
+                    if (!returnValue.TryGetValue(counter.ObjectName, out performanceObject))
                     {
-                        obj = new SampledPerformanceObject();
-                        obj.Name = counter.ObjectName;
-                        returnValue.Add(counter.ObjectName, obj);
+                        performanceObject = new SampledPerformanceObject();
+                        performanceObject.Name = counter.ObjectName;
+                        returnValue.Add(counter.ObjectName, performanceObject);
                     }
 
                     SampledPerformanceObjectInstance instance;
@@ -191,11 +191,11 @@ namespace ArtOfTest.WebAii.Design.Execution.Profiler.PerformanceCounterProfiler.
                     // a null instance becomes the empty key; the stored Name keeps the unmodified
                     // value. For example "w3wp.1" is keyed as "w3wp%2E1" but named "w3wp.1".
                     string instanceNameWithDotsReplaced = (counter.InstanceName ?? string.Empty).Replace(".", "%2E");
-                    if (!obj.Instances.TryGetValue(instanceNameWithDotsReplaced, out instance))
+                    if (!performanceObject.Instances.TryGetValue(instanceNameWithDotsReplaced, out instance))
                     {
                         instance = new SampledPerformanceObjectInstance();
                         instance.Name = counter.InstanceName;
-                        obj.Instances.Add(instanceNameWithDotsReplaced, instance);
+                        performanceObject.Instances.Add(instanceNameWithDotsReplaced, instance);
                     }
 
                     SampledPerformanceCounter counterSample;
