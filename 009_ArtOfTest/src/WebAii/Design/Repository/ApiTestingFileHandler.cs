@@ -122,12 +122,12 @@ namespace ArtOfTest.WebAii.Design.Repository
             {
                 var content = SafeFileOperations.ReadFileContent(projectSettingsPath);
 
-                var obj = JObject.Parse(content);
+                var projectSettings = JObject.Parse(content);
 
-                obj["projectLanguage"] = projectLanguage;
+                projectSettings["projectLanguage"] = projectLanguage;
 
 
-                if (!SafeFileOperations.CreateOrUpdateFile(obj.ToString(), projectSettingsPath))
+                if (!SafeFileOperations.CreateOrUpdateFile(projectSettings.ToString(), projectSettingsPath))
                 {
                     return false;
                 }
