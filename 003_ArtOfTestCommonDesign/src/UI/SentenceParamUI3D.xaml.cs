@@ -132,14 +132,14 @@ namespace ArtOfTest.Common.Design.UI
                 // parameter as its only argument. If no such method exists, the list stays empty.
                 if (_context.Descriptor.GetType().GetMethod(_parameter.StaticValueListMethod) != null)
                 {
-                    object obj = _context.Descriptor.GetType()
+                    object valueList = _context.Descriptor.GetType()
                         .GetMethod(_parameter.StaticValueListMethod)
                         .Invoke(_context.Descriptor, new object[] { _parameter });
 
-                    if (typeof(IEnumerable).IsAssignableFrom(obj.GetType()))
+                    if (typeof(IEnumerable).IsAssignableFrom(valueList.GetType()))
                     {
                         uiDisplayList.AddRange(
-                            ListFromIEnumerator(((IEnumerable)obj).GetEnumerator()));
+                            ListFromIEnumerator(((IEnumerable)valueList).GetEnumerator()));
                     }
                     // NOTE: do no other thing, if we have a static valuelist method that returns something
                     // that not IEnumerable then the app has an issue and it is better to shutdown and the error
