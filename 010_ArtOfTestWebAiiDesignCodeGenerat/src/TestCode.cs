@@ -723,7 +723,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
             int startOffset = e.Modification.StartOffset;
 
-            string str = string.Empty;
+            string insStr = string.Empty;
 
             string delStr = string.Empty;
 
@@ -744,10 +744,10 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
                 // Each new line typed into the view gets the cut indent again. With LeastOffset
                 // 12, "a\nb" becomes "a\n" plus 12 spaces plus "b".
-                str = e.Modification.InsertedText.Replace("\n", "\n" + new string(' ', step.LeastOffset));
+                insStr = e.Modification.InsertedText.Replace("\n", "\n" + new string(' ', step.LeastOffset));
                 int offsetLine = fromLine + e.Modification.InsertionEndLineIndex - e.Modification.LinesInserted;
                 if(_document.Lines[offsetLine].Text.Length < step.LeastOffset)
-                    str = new string(' ', step.LeastOffset - _document.Lines[offsetLine].Text.Length) + str;
+                    insStr = new string(' ', step.LeastOffset - _document.Lines[offsetLine].Text.Length) + insStr;
 
                 delStr = e.Modification.DeletedText;
 
@@ -772,7 +772,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                 // The step's end moves by the view's own change plus the indent characters added
                 // to inserted text, minus those added to deleted text. This keeps the next mapped
                 // edit aligned until the next reparse.
-                step.EditableMethodEnd += e.Modification.LengthDelta + (str.Length - e.Modification.InsertedText.Length) 
+                step.EditableMethodEnd += e.Modification.LengthDelta + (insStr.Length - e.Modification.InsertedText.Length) 
                     - (delStr.Length - e.Modification.DeletedText.Length);
 
                 step.MethodEnd += e.Modification.LengthDelta;
@@ -782,7 +782,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
                 // When the whole file is shown, a rename done straight in the code cannot be told
                 // apart, so the later sync is flagged as a rename.
                 _routineRenamed = true;
-                str = e.Modification.InsertedText;
+                insStr = e.Modification.InsertedText;
                 delStr = e.Modification.DeletedText;
             }
             if(e.Modification.DeletedText != string.Empty)
@@ -793,7 +793,7 @@ namespace ArtOfTest.WebAii.Design.CodeGeneration
 
             if(e.Modification.InsertedText != string.Empty)
             {
-                _document.InsertText(DocumentModificationType.Overwrite, startOffset, str);
+                _document.InsertText(DocumentModificationType.Overwrite, startOffset, insStr);
             }
         }
 
