@@ -190,8 +190,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
 
         public virtual ICustomEditor GenerateCustomEditor(IStepViewModel stepViewModel)
         {
-            ICustomEditor editor = new DefaultCustomEditor(stepViewModel);
-            return editor;
+            return new DefaultCustomEditor(stepViewModel);
         }
 
         public virtual bool CanGenerateCustomEditor(IStepViewModel stepViewModel)
@@ -315,8 +314,7 @@ namespace ArtOfTest.Common.Design.Extensibility.Descriptors
                     }
                     else
                     {
-                        object val = DataResolver.GetAtomicValue(bindExp, _data, true);
-                        return val;
+                        return DataResolver.GetAtomicValue(bindExp, _data, true);
                     }
                 }
                 else
