@@ -1089,8 +1089,7 @@ namespace ArtOfTest.WebAii.Design.Repository
 
          // The lambda must use the same parameter object that the member expressions were built
          // from, or the expression cannot be compiled or translated.
-         var lambda = Expression.Lambda<Func<IStorageDocument<RunResultCountersTransport>, bool>>(resultExpression, new List<ParameterExpression>() { parameter });
-         return lambda;
+         return Expression.Lambda<Func<IStorageDocument<RunResultCountersTransport>, bool>>(resultExpression, new List<ParameterExpression>() { parameter });
       }
       private Expression<Func<IStorageDocument<LightTestListTransport>, bool>>
               BuildLightTestListsForTestListIdsCriteriaLambdaExpression(Guid[] ids)
@@ -1102,8 +1101,7 @@ namespace ArtOfTest.WebAii.Design.Repository
          //Testlist ids OR
          Expression idsCondition = BuildOrExpressionFromArray<Guid>(ids, _dataMemberExpression, "Id");
 
-         var lambda = Expression.Lambda<Func<IStorageDocument<LightTestListTransport>, bool>>(idsCondition, new List<ParameterExpression>() { parameter });
-         return lambda;
+         return Expression.Lambda<Func<IStorageDocument<LightTestListTransport>, bool>>(idsCondition, new List<ParameterExpression>() { parameter });
       }
 
 
