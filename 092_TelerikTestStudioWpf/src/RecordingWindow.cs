@@ -160,8 +160,7 @@ namespace Telerik.TestStudio.Wpf
                 // Throws if the process has exited; MainModule can also fail for processes this
                 // one cannot inspect.
                 Process p = Process.GetProcessById(pid); 
-                WpfAppNode app = new WpfAppNode(p.MainModule.FileName);
-                return app;
+                return new WpfAppNode(p.MainModule.FileName);
             }
         }        
 
@@ -169,8 +168,7 @@ namespace Telerik.TestStudio.Wpf
         {
             get
             {
-                WpfWindowNode window = new WpfWindowNode(this.Window.Caption);
-                return window;
+                return new WpfWindowNode(this.Window.Caption);
             }
         }
 
@@ -184,8 +182,7 @@ namespace Telerik.TestStudio.Wpf
             element.Reference.EnsureReferencePath();
             System.Windows.Rect r = _services.GetScreenRectangle(element.Reference);
             // Rounding to whole pixels can shift edges by up to half a pixel.
-            Rectangle rect = Rectangle.Round(new RectangleF((float)r.Left, (float)r.Top, (float)r.Width, (float)r.Height));
-            return rect;
+            return Rectangle.Round(new RectangleF((float)r.Left, (float)r.Top, (float)r.Width, (float)r.Height));
         }
 
         protected bool IsActiveWindow()
