@@ -314,8 +314,8 @@ namespace ArtOfTest.WebAii.Design
         {
             // Field names must match those written in GetObjectData. The bitmap is rebuilt from
             // the PNG bytes, because the Bitmap field itself is not serialized.
-            _dom = (string)info.GetString("_dom");
-            _key = (string)info.GetString("_key");
+            _dom = info.GetString("_dom");
+            _key = info.GetString("_key");
             _mode = (BrowserStateCaptureMode)info.GetValue("_mode", typeof(BrowserStateCaptureMode));
             _imageBytes = (byte[])info.GetValue("_imageBytes", typeof(byte[]));
             BinaryToImage();

@@ -40,7 +40,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 
                 foreach (ElementDescriptor descriptor in descriptors)
                 {
-                    Test test = descriptor.OwnerTest as Test;
+                    Test test = descriptor.OwnerTest;
                     if ((onlyDescriptor != null && descriptor != onlyDescriptor)
                         || (onlyStep != null && descriptor.OwnerStep != onlyStep)
                         || (onlyTest != null && test != onlyTest)
@@ -78,7 +78,7 @@ namespace ArtOfTest.WebAii.Design.Execution
 
                 if (markTestsChanged)
                 {
-                    foreach (Test test in updatedDescriptors.Select(d => d.OwnerTest as Test).Where(t => t != null).Distinct())
+                    foreach (Test test in updatedDescriptors.Select(d => d.OwnerTest).Where(t => t != null).Distinct())
                     {
                         test.SetTestDirty();
                     }

@@ -230,7 +230,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 StandaloneUtils.ImportBugTrackersSettings(bugConfigSet);
             }
             BugTrackingMain main = new BugTrackingMain(bugConfigSet);
-            Window parent = (Window)this.ParentOfType<Window>();
+            Window parent = this.ParentOfType<Window>();
             System.Windows.Forms.DialogResult result =
                 ModalWindow.Show(main, parent, 600, 450, false, null, null);
 
@@ -355,7 +355,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 TraceInfo.TestStudio.ReportException(e.Error, "Unable to submit the bug!");
                 MessageBoxes.ShowErrorDialog("Unable to submit the bug! Error: " + e.Error.Message);
             }
-            Window window = (Window)this.ParentOfType<Window>();
+            Window window = this.ParentOfType<Window>();
             window.Close();
         }
 

@@ -424,7 +424,7 @@ namespace ArtOfTest.WebAii.Design.UI
                 return;
             }
 
-            Test test = (Test)selector.SelectedDescriptor.OwnerTest;
+            Test test = selector.SelectedDescriptor.OwnerTest;
 
             if (test == null)
             {

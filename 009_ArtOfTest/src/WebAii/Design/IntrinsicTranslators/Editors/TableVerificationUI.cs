@@ -51,11 +51,11 @@ namespace ArtOfTest.WebAii.Design.IntrinsicTranslators.Editors
         {
             if (e.NewWord == TableVerificationType.ColumnsCount)
             {
-                _value.SelectedValue = (int)((Element)TargetElement).As<HtmlTable>().ColumnCount;
+                _value.SelectedValue = ((Element)TargetElement).As<HtmlTable>().ColumnCount;
             }
             else
             {
-                _value.SelectedValue = (int)((Element)TargetElement).As<HtmlTable>().Rows.Count;
+                _value.SelectedValue = ((Element)TargetElement).As<HtmlTable>().Rows.Count;
             }
         }
 

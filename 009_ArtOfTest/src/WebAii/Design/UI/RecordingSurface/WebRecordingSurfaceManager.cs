@@ -701,7 +701,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             silvealRect.Offset(browserRect.Location);
             
             VisualFindInfo info = new VisualFindInfo(
-                                            new XamlFindExpression((string[])(new[] {"Uid=" + e.HashCode})),
+                                            new XamlFindExpression(new[] {"Uid=" + e.HashCode}),
                                             recorder.OwnerApp.Find);
 
             // The hash code is XORed with the app id's hash so equal hash codes from two

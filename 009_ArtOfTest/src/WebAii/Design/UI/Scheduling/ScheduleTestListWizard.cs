@@ -69,7 +69,7 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling
 			{
 				// _stepIndex is zero-based but shown one-based, so index 0 with all four steps
 				// reads "Step 1 of 4".
-				return string.Format("{0} - Step {1} of {2}", _dialogTitle, (int)_stepIndex + 1, StepCount);
+				return string.Format("{0} - Step {1} of {2}", _dialogTitle, _stepIndex + 1, StepCount);
 			}
 		}
 		internal int StepCount
