@@ -189,7 +189,7 @@ namespace Telerik.TestStudio.Wpf
         {
             lock (s_lock)
             {
-                return (IntPtr)Window.Handle == s_activeRecordingHwnd;
+                return Window.Handle == s_activeRecordingHwnd;
             }
         }
 
