@@ -53,7 +53,7 @@ namespace ArtOfTest.Common.Design.UI
             if (int.TryParse(tag, out windowOwner))
             {
                 IntPtr hWnd = WpfUtils.GetInteropHandle(new WindowInteropHelper(this));
-                NativeMethods.User32.SetWindowLong(hWnd, -21, windowOwner);
+                NativeMethods.User32.SetWindowLong(hWnd, NativeMethods.User32.GWL_USERDATA, windowOwner);
             }
 
             PreviewKeyDown += new KeyEventHandler(ModalWindowFrame_PreviewKeyDown);
