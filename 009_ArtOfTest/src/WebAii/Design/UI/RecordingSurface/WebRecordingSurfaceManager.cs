@@ -1080,7 +1080,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
                 // On IE 9 and later the bound handle's window long at index -21 (GWL_USERDATA) is
                 // used as the IE window; when it is zero, or on the Silverlight desktop surface,
                 // the bound handle itself is used.
-                IntPtr ptr = new IntPtr(ArtOfTest.Common.Win32.NativeMethods.User32.GetWindowLong(remotedBrowserHwnd, -21));
+                IntPtr ptr = new IntPtr(ArtOfTest.Common.Win32.NativeMethods.User32.GetWindowLong(remotedBrowserHwnd, ArtOfTest.Common.Win32.NativeMethods.User32.GWL_USERDATA));
                 ptrBrowser = ptr;
             }
             // _ieWindow is read later by ToggleRecording and HighlightElement, so Bind must run
