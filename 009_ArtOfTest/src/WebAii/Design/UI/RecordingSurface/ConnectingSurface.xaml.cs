@@ -65,7 +65,7 @@ namespace ArtOfTest.WebAii.Design.UI.RecordingSurface
             // data and the surface is sized to that window.
             if (parentWindow.ClassName == "TabWindowClass")
             {
-                int realParentHwnd = (int)NativeMethods.User32.GetWindowLong(parentWindow.Handle,
+                int realParentHwnd = NativeMethods.User32.GetWindowLong(parentWindow.Handle,
                     GwlUserData);
                 parentWindow = new Window(new IntPtr(realParentHwnd));
             }
