@@ -86,9 +86,9 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Primitives
 
 					// Set the IsMouseOver binding on the last column header
 					if ((lastColumnHeader != null) && (isMouseOverSplitterMultiBinding != null)) {
-						Binding binding2 = new Binding(UIElement.IsMouseOverProperty.Name);
-						binding2.Source = previousCurrentSplitter;
-						isMouseOverSplitterMultiBinding.Bindings.Add(binding2);
+						Binding previousCurrentSplitterBinding = new Binding(UIElement.IsMouseOverProperty.Name);
+						previousCurrentSplitterBinding.Source = previousCurrentSplitter;
+						isMouseOverSplitterMultiBinding.Bindings.Add(previousCurrentSplitterBinding);
 						lastColumnHeader.SetBinding(TreeListViewColumnHeader.IsMouseOverSplitterProperty, isMouseOverSplitterMultiBinding);
 					}
 				}
