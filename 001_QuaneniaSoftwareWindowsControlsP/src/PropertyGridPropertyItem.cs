@@ -94,9 +94,9 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid {
 					if (!converter.GetStandardValuesSupported()) return null;
 					System.Collections.ICollection collection = converter.GetStandardValues();
 					if ((collection!= null) && (collection.Count > 0)) {
-						object[] array = new object[collection.Count];
-						collection.CopyTo(array, 0);
-						return array;
+						object[] standardValues = new object[collection.Count];
+						collection.CopyTo(standardValues, 0);
+						return standardValues;
 					}
 				}
 				return null;
@@ -377,12 +377,12 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid {
 			get {
 				IEnumerable standardValues = this.StandardValues;
 				if (standardValues != null) {
-					List<string> list = new List<string>();
+					List<string> valuesAsStrings = new List<string>();
 					foreach(object value in standardValues) {
 						string valueAsString = this.GetValueAsString(value);
-						if (valueAsString != null) list.Add(valueAsString);
+						if (valueAsString != null) valuesAsStrings.Add(valueAsString);
 					}
-					return (list.Count > 0) ? list : null;
+					return (valuesAsStrings.Count > 0) ? valuesAsStrings : null;
 				}
 				return null;
 			}
