@@ -495,11 +495,11 @@ namespace Telerik.JustMock.VS.Async
 			{
 				using (ManagementObjectCollection processList = searcher.Get())
 				{
-					foreach (ManagementObject obj in processList)
+					foreach (ManagementObject win32Process in processList)
 					{
 						try
 						{
-							Process childProcess = Process.GetProcessById((Int32)(UInt32)obj["ProcessId"]);
+							Process childProcess = Process.GetProcessById((Int32)(UInt32)win32Process["ProcessId"]);
 
 							result.Add(childProcess);
 						}
