@@ -93,8 +93,8 @@ namespace Telerik.JustMock.VS
 		private void InitializeSolutionEventHandling(DTE2 applicationObject)
 		{
 			object solution = new Microsoft.VisualStudio.Shell.ServiceProvider((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)applicationObject).GetService(typeof(SVsSolution));
-			uint num1;
-			((IVsSolution)solution).AdviseSolutionEvents((IVsSolutionEvents)this, out num1);
+			uint solutionEventsCookie;
+			((IVsSolution)solution).AdviseSolutionEvents((IVsSolutionEvents)this, out solutionEventsCookie);
 		}
 
 		/// <summary>
