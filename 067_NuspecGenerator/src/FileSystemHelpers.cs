@@ -29,11 +29,11 @@ namespace NuspecGenerator
             // Without the trailing separator the Uri treats the last folder as a file and the
             // relative path loses that folder.
             rootPath = AddTrailingSlash(rootPath);
-            var uri = new Uri(rootPath);
-            var uri2 = new Uri(path);
+            var rootUri = new Uri(rootPath);
+            var pathUri = new Uri(path);
             // MakeRelativeUri returns forward slashes, so these are turned back into the platform
             // separator.
-            return Uri.UnescapeDataString(uri.MakeRelativeUri(uri2).ToString()).Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
+            return Uri.UnescapeDataString(rootUri.MakeRelativeUri(pathUri).ToString()).Replace(Path.AltDirectorySeparatorChar, Path.DirectorySeparatorChar);
         }
 
         public string GetDirectoryName(string relativePath)
