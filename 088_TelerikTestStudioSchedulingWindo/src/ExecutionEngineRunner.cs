@@ -88,8 +88,8 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                 id = machineId;
                 // The run goes on its own thread so the service call returns at once; StartRun
                 // catches its own exceptions, which keeps them from ending the service.
-                var t1 = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(StartRun));
-                t1.Start(run);
+                var runThread = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(StartRun));
+                runThread.Start(run);
                 return true;
             }
             catch(Exception exc)
