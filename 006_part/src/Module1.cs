@@ -345,9 +345,9 @@ internal unsafe partial class Module1
       return;
     // The decrement must come before the exit callbacks run; only the caller that takes the shared
     // count to zero goes on to the final teardown.
-    int num = Interlocked.Decrement(ref Module1.bi) == 0 ? 1 : 0;
+    int isLastReference = Interlocked.Decrement(ref Module1.bi) == 0 ? 1 : 0;
     _app_exit_callback();
-    if (num == 0)
+    if (isLastReference == 0)
       return;
     Module1.em();
   }
@@ -360,9 +360,9 @@ internal unsafe partial class Module1
     {
       // Mirrors OnDomainUnload: the exit callbacks always run, but final teardown happens only
       // when this was the last reference.
-      int num = Interlocked.Decrement(ref Module1.bi) == 0 ? 1 : 0;
+      int isLastReference = Interlocked.Decrement(ref Module1.bi) == 0 ? 1 : 0;
       Module1.RunAppExitCallback();
-      if (num == 0)
+      if (isLastReference == 0)
         return;
       Module1.em();
     }
@@ -381,7 +381,7 @@ internal unsafe partial class Module1
   [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
   internal static unsafe void Initialize(b.LanguageSupport* t)
   {
-    bool flag = false;
+    bool countRaised = false;
     RuntimeHelpers.PrepareConstrainedRegions();
     try
     {
@@ -398,7 +398,7 @@ internal unsafe partial class Module1
       finally
       {
         Interlocked.Increment(ref Module1.bi);
-        flag = true;
+        countRaised = true;
       }
       Module1.ej(t);
     }
@@ -406,13 +406,13 @@ internal unsafe partial class Module1
     {
       // Cleanup is only valid after the reference count was raised, otherwise the decrement would
       // unbalance it.
-      if (flag)
+      if (countRaised)
         Module1.Cleanup(t, ex);
       Module1.ReportLoadFailure(Module1.GetStringRoot((e*) t), ex);
     }
     catch
     {
-      if (flag)
+      if (countRaised)
         Module1.Cleanup(t, null);
       Module1.ReportLoadFailure(Module1.GetStringRoot((e*) t), null);
     }
@@ -492,9 +492,9 @@ internal unsafe partial class Module1
     // so calls must be paired with RemoveLockReference or DereferenceLock.
     if (!Module1.IsLockCreated())
     {
-      object obj = new object();
+      object lockObject = new object();
       Module1.lockHandle = (void*) 0;
-      Module1.ey(obj);
+      Module1.ey(lockObject);
       Module1.lockRefCount = 0;
     }
     Module1.lockRefCount = Module1.lockRefCount + 1;
@@ -521,28 +521,28 @@ internal unsafe partial class Module1
   [return: MarshalAs(UnmanagedType.U1)]
   internal static bool TryEnterLock()
   {
-    bool flag = false;
+    bool entered = false;
     // Enters only if the lock exists, and reports that, so the caller knows whether a matching
     // TryExitLock is needed.
     if (Module1.IsLockCreated())
     {
       Monitor.Enter(Module1.ez());
-      flag = true;
+      entered = true;
     }
-    return flag;
+    return entered;
   }
 
   [DebuggerStepThrough]
   [return: MarshalAs(UnmanagedType.U1)]
   internal static bool TryExitLock()
   {
-    bool flag = false;
+    bool exited = false;
     if (Module1.IsLockCreated())
     {
       Monitor.Exit(Module1.ez());
-      flag = true;
+      exited = true;
     }
-    return flag;
+    return exited;
   }
 
   [DebuggerStepThrough]
@@ -566,19 +566,19 @@ internal unsafe partial class Module1
   internal static unsafe int _initatexit_m()
   {
     bool flag = true;
-    int num = 0;
+    int listCreated = 0;
     if (Module1.ReferenceLock() == flag)
     {
       // 128 bytes hold 32 four-byte entries, which is why the list size is set to 32; begin and
       // end start equal, so the list is empty.
-      IntPtr num1 = Marshal.AllocHGlobal(128);
+      IntPtr exitList = Marshal.AllocHGlobal(128);
       // Begin and end are stored encoded, so every reader has to decode them before use.
-      Module1.bv = (delegate*<void>*) Module1._encode_pointer(num1.ToPointer());
+      Module1.bv = (delegate*<void>*) Module1._encode_pointer(exitList.ToPointer());
       Module1.bw = Module1.bv;
       Module1.bu = 32U;
-      num = 1;
+      listCreated = 1;
     }
-    return num;
+    return listCreated;
   }
 
   [DebuggerStepThrough]
@@ -588,8 +588,8 @@ internal unsafe partial class Module1
     // left untouched.
     if (Module1.ReferenceLock() == true)
     {
-      IntPtr num = Marshal.AllocHGlobal(128);
-      Module1.__onexitbegin_app_domain = (delegate*<void>*) Module1._encode_pointer(num.ToPointer());
+      IntPtr exitList = Marshal.AllocHGlobal(128);
+      Module1.__onexitbegin_app_domain = (delegate*<void>*) Module1._encode_pointer(exitList.ToPointer());
       Module1.__onexitend_app_domain = Module1.__onexitbegin_app_domain;
       Module1.__exit_list_size_app_domain = 32U;
     }
@@ -645,13 +645,13 @@ internal unsafe partial class Module1
 			// A null or empty value leaves the output string as the caller passed it.
 			if (!string.IsNullOrEmpty(supportAutomation))
 			{
-				char* str;
+				char* chars;
 				// The text is copied into a temporary unmanaged buffer for the string API and
 				// freed right after, so the output must keep its own copy.
-				IntPtr intPtr = Marshal.StringToHGlobalUni(supportAutomation);
-				str = (char*)intPtr.ToPointer();
-				NS_StringSetData(_retval, str, (uint)supportAutomation.Length);
-				Marshal.FreeHGlobal(intPtr);
+				IntPtr buffer = Marshal.StringToHGlobalUni(supportAutomation);
+				chars = (char*)buffer.ToPointer();
+				NS_StringSetData(_retval, chars, (uint)supportAutomation.Length);
+				Marshal.FreeHGlobal(buffer);
 			}
 			return 0u;
 		}
@@ -717,27 +717,27 @@ internal unsafe partial class Module1
 			if (string.IsNullOrEmpty((string)((GCHandle)new IntPtr(*(int*)((byte*)t + 12)))
 				.Target))
 			{
-				string text = "<None>";
-				if (!string.IsNullOrEmpty(text))
+				string message = "<None>";
+				if (!string.IsNullOrEmpty(message))
 				{
-					char* str2;
-					IntPtr intPtr2 = Marshal.StringToHGlobalUni(text);
-					str2 = (char*)intPtr2.ToPointer();
-					NS_StringSetData(_retval, str2, (uint)text.Length);
-					Marshal.FreeHGlobal(intPtr2);
+					char* chars;
+					IntPtr buffer = Marshal.StringToHGlobalUni(message);
+					chars = (char*)buffer.ToPointer();
+					NS_StringSetData(_retval, chars, (uint)message.Length);
+					Marshal.FreeHGlobal(buffer);
 				}
 			}
 			else
 			{
-				string text2 = (string)((GCHandle)new IntPtr(*(int*)((byte*)t + 12)))
+				string message = (string)((GCHandle)new IntPtr(*(int*)((byte*)t + 12)))
 					.Target;
-				if (!string.IsNullOrEmpty(text2))
+				if (!string.IsNullOrEmpty(message))
 				{
-					char* str;
-					IntPtr intPtr = Marshal.StringToHGlobalUni(text2);
-					str = (char*)intPtr.ToPointer();
-					NS_StringSetData(_retval, str, (uint)text2.Length);
-					Marshal.FreeHGlobal(intPtr);
+					char* chars;
+					IntPtr buffer = Marshal.StringToHGlobalUni(message);
+					chars = (char*)buffer.ToPointer();
+					NS_StringSetData(_retval, chars, (uint)message.Length);
+					Marshal.FreeHGlobal(buffer);
 				}
 			}
 			return 0u;
@@ -838,17 +838,17 @@ internal unsafe partial class Module1
 
   internal static unsafe uint Release(ArtOfTestFireFoxExt* t)
   {
-    uint num;
+    uint refCount;
     // When the count reaches zero it is set back to 1 before teardown, so an AddRef/Release pair
     // made during teardown cannot reach zero again and free the object twice.
-    if ((num = (uint) (*(int*) ((byte*) t + 20) += -1)) == 0U)
+    if ((refCount = (uint) (*(int*) ((byte*) t + 20) += -1)) == 0U)
     {
       *(int*) ((byte*) t + 20) = 1;
       Module1.gs(t);
       Module1.delete((void*) t);
       return 0U;
     }
-    return num;
+    return refCount;
   }
 
   /// <summary>
@@ -870,15 +870,15 @@ internal unsafe partial class Module1
 
   internal static unsafe uint ReleaseCommand(MzCommand* t)
   {
-    uint num;
-    if ((num = (uint) (*(int*) ((byte*) t + 128) += -1)) == 0U)
+    uint refCount;
+    if ((refCount = (uint) (*(int*) ((byte*) t + 128) += -1)) == 0U)
     {
       *(int*) ((byte*) t + 128) = 1;
       Module1.hk(t);
       Module1.delete((void*) t);
       return 0U;
     }
-    return num;
+    return refCount;
   }
 
   internal static unsafe void* DestroyCommand(MzCommand* t, uint flags)
@@ -1114,12 +1114,12 @@ internal unsafe partial class Module1
 	{
 		if (!string.IsNullOrEmpty(@string))
 		{
-			char* str;
-			IntPtr intPtr = Marshal.StringToHGlobalUni(@string);
-			str = (char*)intPtr.ToPointer();
+			char* chars;
+			IntPtr buffer = Marshal.StringToHGlobalUni(@string);
+			chars = (char*)buffer.ToPointer();
 			// The length is given in UTF-16 code units, which matches string.Length.
-			NS_StringSetData(retval, str, (uint)@string.Length);
-			Marshal.FreeHGlobal(intPtr);
+			NS_StringSetData(retval, chars, (uint)@string.Length);
+			Marshal.FreeHGlobal(buffer);
 		}
 	}
 }
