@@ -93,7 +93,7 @@ namespace ArtOfTest.Common.TFSClient
             // The base class writes its own values first, and LoadFrom reads them back in the same
             // order before the name.
             base.SaveTo(store);
-            store.AddValue("ServerName", (object)_serverName);
+            store.AddValue("ServerName", _serverName);
         }
 
         /// <summary>
