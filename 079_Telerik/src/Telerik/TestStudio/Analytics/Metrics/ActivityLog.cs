@@ -100,7 +100,7 @@ namespace Telerik.TestStudio.Analytics.Metrics
 
 			try
 			{
-				File.AppendAllText(_filePath, string.Format("{0}: {1} \r\n", (object) DateTime.Now.ToString(), (object) line));
+				File.AppendAllText(_filePath, string.Format("{0}: {1} \r\n", DateTime.Now.ToString(), line));
 			}
 			catch (Exception ex)
 			{
