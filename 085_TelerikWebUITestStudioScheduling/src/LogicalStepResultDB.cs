@@ -85,7 +85,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 		public static TestResultDB OpenAccessEnhancedGetchildTestResult(LogicalStepResultDB instance)
 		{
 			Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-			if (((object)sm) != null)
+			if (sm != null)
 				{
 					int f = 0 + OpenAccessEnhancedInheritedFieldCount;
 					// An unloaded field is fetched through the state manager, and the backing
@@ -103,7 +103,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
 			// With a state manager attached, the write goes through it with both the old and the
 			// new value; a detached object just sets the field.
-			if (((object)sm) != null)
+			if (sm != null)
 				sm.setObjectField(instance, 0 + OpenAccessEnhancedInheritedFieldCount, instance.childTestResult, value);
 			else
 				instance.childTestResult = value;
@@ -117,7 +117,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags > 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 				{
 					int f = 1 + OpenAccessEnhancedInheritedFieldCount;
 					if (!sm.isLoaded(instance, f))
@@ -135,7 +135,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags != 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 					sm.setGuidField(instance, 1 + OpenAccessEnhancedInheritedFieldCount, instance.childTestResultID, value);
 				else
 					instance.childTestResultID = value;
@@ -148,7 +148,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 		public static TestResultDB OpenAccessEnhancedGetinnerTestResult(LogicalStepResultDB instance)
 		{
 			Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-			if (((object)sm) != null)
+			if (sm != null)
 				{
 					int f = 2 + OpenAccessEnhancedInheritedFieldCount;
 					if (!sm.isLoaded(instance, f))
@@ -161,7 +161,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 		public static void OpenAccessEnhancedSetinnerTestResult(LogicalStepResultDB instance, TestResultDB value)
 		{
 			Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-			if (((object)sm) != null)
+			if (sm != null)
 				sm.setObjectField(instance, 2 + OpenAccessEnhancedInheritedFieldCount, instance.innerTestResult, value);
 			else
 				instance.innerTestResult = value;
@@ -173,7 +173,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags > 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 				{
 					int f = 3 + OpenAccessEnhancedInheritedFieldCount;
 					if (!sm.isLoaded(instance, f))
@@ -189,7 +189,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags != 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 					sm.setGuidField(instance, 3 + OpenAccessEnhancedInheritedFieldCount, instance.innerTestResultID, value);
 				else
 					instance.innerTestResultID = value;
@@ -204,7 +204,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags > 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 				{
 					int f = 4 + OpenAccessEnhancedInheritedFieldCount;
 					if (!sm.isLoaded(instance, f))
@@ -220,7 +220,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags != 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 					sm.setBooleanField(instance, 4 + OpenAccessEnhancedInheritedFieldCount, instance.isLoop, value);
 				else
 					instance.isLoop = value;
@@ -235,7 +235,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags > 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 				{
 					int f = 5 + OpenAccessEnhancedInheritedFieldCount;
 					if (!sm.isLoaded(instance, f))
@@ -251,7 +251,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags != 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 					sm.setStringField(instance, 5 + OpenAccessEnhancedInheritedFieldCount, instance.logicDetails, value);
 				else
 					instance.logicDetails = value;
@@ -266,7 +266,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags > 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 				{
 					int f = 6 + OpenAccessEnhancedInheritedFieldCount;
 					if (!sm.isLoaded(instance, f))
@@ -282,7 +282,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags != 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 					sm.setIntField(instance, 6 + OpenAccessEnhancedInheritedFieldCount, instance.loopIteration, value);
 				else
 					instance.loopIteration = value;

@@ -44,7 +44,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 		public static TestResultDB OpenAccessEnhancedGettestAsStepResult(TestAsStepResultDB instance)
 		{
 			Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-			if (((object)sm) != null)
+			if (sm != null)
 				{
 					int f = 0 + OpenAccessEnhancedInheritedFieldCount;
 					if (!sm.isLoaded(instance, f))
@@ -57,7 +57,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 		public static void OpenAccessEnhancedSettestAsStepResult(TestAsStepResultDB instance, TestResultDB value)
 		{
 			Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-			if (((object)sm) != null)
+			if (sm != null)
 				sm.setObjectField(instance, 0 + OpenAccessEnhancedInheritedFieldCount, instance.testAsStepResult, value);
 			else
 				instance.testAsStepResult = value;
@@ -71,7 +71,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags > 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 				{
 					int f = 1 + OpenAccessEnhancedInheritedFieldCount;
 					if (!sm.isLoaded(instance, f))
@@ -87,7 +87,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 			if (instance.OpenAccessEnhancedFlags != 0)
 			{
 				Telerik.OpenAccess.SPI.dataobjects.StateManager sm = instance.OpenAccessEnhancedStateManager;
-				if (((object)sm) != null)
+				if (sm != null)
 					sm.setGuidField(instance, 1 + OpenAccessEnhancedInheritedFieldCount, instance.testResultID, value);
 				else
 					instance.testResultID = value;
