@@ -252,7 +252,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService.Mail
 
                 // The subject is passed as the user token. Only synchronous errors, such as a
                 // missing sender or recipient, are caught below.
-                this.client.SendAsync(Message, (object)this.Message.Subject);
+                this.client.SendAsync(Message, this.Message.Subject);
             }
             catch (Exception ex)
             {
