@@ -271,7 +271,7 @@ internal unsafe partial class Module1
   {
     // Keeps an object reachable so this otherwise empty callback has a managed body; it always
     // returns 0.
-    GC.KeepAlive((object) int.MaxValue);
+    GC.KeepAlive(int.MaxValue);
     return 0;
   }
 
@@ -433,7 +433,7 @@ internal unsafe partial class Module1
   [DebuggerStepThrough]
   internal static unsafe e* AllocateStringRoot(e* t)
   {
-    *(int*) t = ((IntPtr) GCHandle.Alloc((object) null)).ToInt32();
+    *(int*) t = ((IntPtr) GCHandle.Alloc(null)).ToInt32();
     return t;
   }
 
@@ -452,7 +452,7 @@ internal unsafe partial class Module1
     // The slot must have been filled by AllocateStringRoot first; an uninitialized slot does not
     // convert to a valid handle.
     GCHandle handle = (GCHandle) new IntPtr(*(int*) t);
-    handle.Target = (object) target;
+    handle.Target = target;
     return t;
   }
 
@@ -678,7 +678,7 @@ internal unsafe partial class Module1
       // reads it; the nonzero return tells the caller the call failed.
       string target = ex.ToString();
       GCHandle gcHandle = (GCHandle) new IntPtr(*(int*) ((byte*) t + 12));
-      gcHandle.Target = (object) target;
+      gcHandle.Target = target;
       // Any nonzero value signals failure, so callers must not treat the returned string as valid.
       return 2147500037U;
     }
@@ -746,7 +746,7 @@ internal unsafe partial class Module1
   [DebuggerStepThrough]
   internal static unsafe k* AllocateCommandRoot(k* t)
   {
-    *(int*) t = ((IntPtr) GCHandle.Alloc((object) null)).ToInt32();
+    *(int*) t = ((IntPtr) GCHandle.Alloc(null)).ToInt32();
     return t;
   }
 
@@ -762,7 +762,7 @@ internal unsafe partial class Module1
   internal static unsafe k* SetCommandRoot(k* t, BrowserCommand target)
   {
     GCHandle handle = (GCHandle) new IntPtr(*(int*) t);
-    handle.Target = (object) target;
+    handle.Target = target;
     return t;
   }
 
@@ -775,7 +775,7 @@ internal unsafe partial class Module1
   [DebuggerStepThrough]
   internal static unsafe l* AllocateProxyRoot(l* t)
   {
-    *(int*) t = ((IntPtr) GCHandle.Alloc((object) null)).ToInt32();
+    *(int*) t = ((IntPtr) GCHandle.Alloc(null)).ToInt32();
     return t;
   }
 
@@ -791,7 +791,7 @@ internal unsafe partial class Module1
   internal static unsafe l* SetProxyRoot(l* t, FireFoxClientProxy target)
   {
     GCHandle handle = (GCHandle) new IntPtr(*(int*) t);
-    handle.Target = (object) target;
+    handle.Target = target;
     return t;
   }
 
