@@ -565,9 +565,8 @@ internal unsafe partial class Module1
   [DebuggerStepThrough]
   internal static unsafe int _initatexit_m()
   {
-    bool flag = true;
     int listCreated = 0;
-    if (Module1.ReferenceLock() == flag)
+    if (Module1.ReferenceLock() == true)
     {
       // 128 bytes hold 32 four-byte entries, which is why the list size is set to 32; begin and
       // end start equal, so the list is empty.
@@ -705,9 +704,8 @@ internal unsafe partial class Module1
 
 		internal static unsafe uint GetSupportsJsLogging(ArtOfTestFireFoxExt* t, int* _retval)
 		{
-			bool flag = true;
 			*_retval = ((((FireFoxClientProxy)((GCHandle)new IntPtr(*(int*)((byte*)t + 16)))
-				.Target).SupportsJsLogging() == flag) ? 1 : 0);
+				.Target).SupportsJsLogging() == true) ? 1 : 0);
 			return 0u;
 		}
 
