@@ -2036,8 +2036,7 @@ namespace ArtOfTest.Common.TFSClient
             {
                 // attempt to load the assembly if we can
                 AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(CurrentDomain_AssemblyResolve);
-                TFSBuildClientManager mgr = new TFSBuildClientManager(_server);
-                return mgr;
+                return new TFSBuildClientManager(_server);
             }
             catch (Exception ex)
             {
