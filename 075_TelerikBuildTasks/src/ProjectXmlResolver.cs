@@ -27,8 +27,7 @@ namespace Telerik.BuildTasks
                 // LocalPath, not the URI text: an include resolved against its document is a
                 // "file:///..." URI, which is no file path.
                 var absoluteFile = absoluteUri.LocalPath;
-                var fileStream = File.OpenRead(absoluteFile);
-                return fileStream;
+                return File.OpenRead(absoluteFile);
             }
 
             throw new NotImplementedException(string.Format(

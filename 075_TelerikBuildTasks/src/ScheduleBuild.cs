@@ -100,8 +100,7 @@ namespace Telerik.BuildTasks
             var projectCollectionUri = this.GetProjectCollectionUri();
             var projectCollection = TfsTeamProjectCollectionFactory.GetTeamProjectCollection(projectCollectionUri);
 
-            var buildServer = (IBuildServer)projectCollection.GetService(typeof(IBuildServer));
-            return buildServer;
+            return (IBuildServer)projectCollection.GetService(typeof(IBuildServer));
         }
 
         private static IBuildDefinition GetBuildDefinition(string teamProject,
