@@ -609,8 +609,7 @@ namespace Telerik.BuildTasks
                     var transform = context.RequireNamespace(parentInputElement, output, oldNs);
                     // An empty prefix from RequireNamespace means the default namespace, so the
                     // name is written without a colon.
-                    var newName = (string.IsNullOrWhiteSpace(transform.DesiredPrefix) ? string.Empty : transform.DesiredPrefix + ":") + s.Groups[2].Value;
-                    return newName;
+                    return (string.IsNullOrWhiteSpace(transform.DesiredPrefix) ? string.Empty : transform.DesiredPrefix + ":") + s.Groups[2].Value;
                 });
             return value;
         }
@@ -625,8 +624,7 @@ namespace Telerik.BuildTasks
             // The first registered location whose URI is a base of the document wins, so
             // registration order decides overlaps.
             var file = this.assemblyLocations.FirstOrDefault(a => a.Uri.IsBaseOf(absoluteUri));
-            var assembly = file == null ? null : file.Assembly;
-            return assembly;
+            return file == null ? null : file.Assembly;
         }
 
         void IPreprocessorContext.AddXmlnsDefinition(string assembly, string clrNamespace, string uriNamespace)
@@ -762,8 +760,7 @@ namespace Telerik.BuildTasks
         public override string ToString()
         {
             var result = this.Transform();
-            var resultText = result.ToString();
-            return resultText;
+            return result.ToString();
         }
 
         private XDocument Resolve(Uri absoluteUri)
@@ -775,8 +772,7 @@ namespace Telerik.BuildTasks
                 var xmlReader = new XmlTextReader(absoluteUri.LocalPath, stream);
                 // DTD and external entities are not fetched while reading.
                 xmlReader.XmlResolver = null;
-                var xdocument = XDocument.Load(xmlReader, LoadOptions.SetLineInfo | LoadOptions.SetBaseUri);
-                return xdocument;
+                return XDocument.Load(xmlReader, LoadOptions.SetLineInfo | LoadOptions.SetBaseUri);
             }
         }
 
