@@ -419,8 +419,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 		protected override object OpenAccessEnhancedMemberwiseClone()
 		{
 			// Holds no fields of its own beyond those the base clone copies.
-			LogicalStepResultDB result = (LogicalStepResultDB)base.OpenAccessEnhancedMemberwiseClone();
-			return result;
+			return (LogicalStepResultDB)base.OpenAccessEnhancedMemberwiseClone();
 		}
 	}
 

@@ -178,8 +178,7 @@ namespace Telerik.WebUITestStudio.Scheduling.Data
 		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
 		protected override object OpenAccessEnhancedMemberwiseClone()
 		{
-			TestAsStepResultDB result = (TestAsStepResultDB)base.OpenAccessEnhancedMemberwiseClone();
-			return result;
+			return (TestAsStepResultDB)base.OpenAccessEnhancedMemberwiseClone();
 		}
 	}
 
