@@ -1531,8 +1531,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
         public static string GetSchedulingServerUrl()
         {
             Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            string url = configuration.AppSettings.Settings["ScheduleServerUrl"].Value;
-            return url;
+            return configuration.AppSettings.Settings["ScheduleServerUrl"].Value;
         }
 
         /// <summary>
