@@ -172,8 +172,7 @@ namespace Telerik.TestStudio.Shared.Communication
             await HandleResponse(response);
 
             // GetValues throws when the header is absent.
-            var values = response.Headers.GetValues(headerKey);
-            return values;
+            return response.Headers.GetValues(headerKey);
         }
 
         protected async Task<T> Get<T>(string resource)
@@ -245,8 +244,7 @@ namespace Telerik.TestStudio.Shared.Communication
         protected async Task<T> Post<T, U>(string resource, U objectToPost)
         {
             var response = await _httpClient.PostAsync(resource, objectToPost, JsonFormatter);
-            var value = await HandleResponse<T>(response);
-            return value;
+            return await HandleResponse<T>(response);
         }
 
         protected async Task Post<U>(string resource, U objectToPost)
@@ -266,8 +264,7 @@ namespace Telerik.TestStudio.Shared.Communication
         protected async Task<T> Put<T, U>(string resource, U objectToPost)
         {
             var response = await _httpClient.PutAsync(resource, objectToPost, JsonFormatter);
-            var value = await HandleResponse<T>(response);
-            return value;
+            return await HandleResponse<T>(response);
         }
 
         protected async Task<bool> Put<U>(string resource, U objectToPost)
@@ -293,8 +290,7 @@ namespace Telerik.TestStudio.Shared.Communication
             // throwing.
             if (response.Content != null)
             {
-                var responseValue = await response.Content.ReadAsAsync<T>(MediaFormatters);
-                return responseValue;
+                return await response.Content.ReadAsAsync<T>(MediaFormatters);
             }
 
             // no more bombing on not having a data payload. We'll just return nothing.

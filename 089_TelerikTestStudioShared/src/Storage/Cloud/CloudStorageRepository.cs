@@ -274,8 +274,7 @@ namespace Telerik.TestStudio.Shared.Storage.Cloud
                 }
                 else if (response.IsSuccessStatusCode)
                 {
-                    var result = await GetContentAsync<T>(response.Content);
-                    return result;
+                    return await GetContentAsync<T>(response.Content);
                 }
                 else
                 {
