@@ -255,7 +255,7 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Primitives {
           new ParameterModifier[0]);
 
         if (pi != null) {
-          Attribute[] attrs = GetAttributeArrayFromMemberInfo((MemberInfo)pi);
+          Attribute[] attrs = GetAttributeArrayFromMemberInfo(pi);
           if (attrs != null) {
             foreach (Attribute attribute in attrs)
               attributes.Add(attribute);
