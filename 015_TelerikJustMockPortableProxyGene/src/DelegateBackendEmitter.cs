@@ -40,7 +40,7 @@ namespace Telerik.JustMock.Portable.ProxyGenerator
             module.Types.Add(backendType);
             // The interface takes the delegate's generic parameters, and the signature is
             // rewritten to use them so it stays valid outside the delegate.
-            foreach (var genPara in (@delegateType as TypeReference).GenericParameters)
+            foreach (var genPara in @delegateType.GenericParameters)
                 genPara.Import(backendType);
             MethodDefinition invokeMethod = new MethodDefinition("Invoke", MethodAttributes.Public | MethodAttributes.Virtual | MethodAttributes.Abstract,
                 module.Import(delegateInvoke.ReturnType.ReplaceGenericParameters(backendType.GenericParameters, GenericParameterType.Type), backendType));
