@@ -61,7 +61,7 @@ namespace Telerik.JustMock.VS.Async.Commands {
                     // Other projects are added to the same update window only when their JustMock
                     // reference has the same path as the selected one, so they are updated
                     // together.
-                    var solutionEnumerator = ((_Solution)application.Solution).Projects.GetEnumerator();
+                    var solutionEnumerator = application.Solution.Projects.GetEnumerator();
                     while (solutionEnumerator.MoveNext())
                     {
                         var currentProjectDescription = new ProjectDescription(solutionEnumerator.Current as Project);
@@ -84,7 +84,7 @@ namespace Telerik.JustMock.VS.Async.Commands {
                 };
                 addReferenceView.View.ProjectDescription = selectedProjectDescription;
                 // The default copy target is a "JustMock" folder next to the solution file.
-                addReferenceView.View.SpecificPath = Path.Combine(Path.GetDirectoryName(((_Solution)application.Solution).FullName), "JustMock");
+                addReferenceView.View.SpecificPath = Path.Combine(Path.GetDirectoryName(application.Solution.FullName), "JustMock");
                 addReferenceView.WindowStyle = WindowStyle.ToolWindow;
                 addReferenceView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 addReferenceView.MinHeight = 280;
