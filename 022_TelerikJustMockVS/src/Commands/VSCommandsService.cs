@@ -57,24 +57,24 @@ namespace Telerik.JustMock.VS.Commands
         /// </summary>
         public void CreateCommands(OleMenuCommandService mcs)
         {
-            enableJustMockCommand = new EnableJustMockCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.EnableProfiler));
-            disableJustMockCommand = new DisableJustMockCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.DisableProfiler));
-            updateReferencesCommand = new UpdateReferencesCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.UpdateReferences));
+            enableJustMockCommand = new EnableJustMockCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.EnableProfiler));
+            disableJustMockCommand = new DisableJustMockCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.DisableProfiler));
+            updateReferencesCommand = new UpdateReferencesCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.UpdateReferences));
 
             justMockCommands = new List<JustMockCommand>()
             {
                 enableJustMockCommand,
                 disableJustMockCommand,
-                new WhyProfilerIsDisabledCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.WhyProfilerIsDisabled)),
-                new ShowOptionDialogCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.ShowOptions)),
-                new ShowDocumentationCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.ShowDocumentation)),
-                new ShowAboutDialogCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.ShowAbout)),
-                new ShowSuggestAFeatureCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.SuggestAFeature)),
-                new ViewReleaseHistoryCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.ViewReleaseHistory)),
-                new ReportIssueCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.ReportIssue)),
-                new ShowAnalyticsCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.ShowAnalytics)),
-                new AddJustMockReferencesCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.AddJustMockReferences)),
-                new ShowLicenseInformationCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, (int)PkgCmdIDList.LicenseInformation)),
+                new WhyProfilerIsDisabledCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.WhyProfilerIsDisabled)),
+                new ShowOptionDialogCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.ShowOptions)),
+                new ShowDocumentationCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.ShowDocumentation)),
+                new ShowAboutDialogCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.ShowAbout)),
+                new ShowSuggestAFeatureCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.SuggestAFeature)),
+                new ViewReleaseHistoryCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.ViewReleaseHistory)),
+                new ReportIssueCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.ReportIssue)),
+                new ShowAnalyticsCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.ShowAnalytics)),
+                new AddJustMockReferencesCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.AddJustMockReferences)),
+                new ShowLicenseInformationCommand(stateAddIn, this.applicationObject, new System.ComponentModel.Design.CommandID(GuidList.guidTelerik_JustMock_VSCmdSet, PkgCmdIDList.LicenseInformation)),
                 this.updateReferencesCommand,
             };
 
