@@ -94,7 +94,7 @@ namespace Telerik.JustMock.VS
 		{
 			object solution = new Microsoft.VisualStudio.Shell.ServiceProvider((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)applicationObject).GetService(typeof(SVsSolution));
 			uint solutionEventsCookie;
-			((IVsSolution)solution).AdviseSolutionEvents((IVsSolutionEvents)this, out solutionEventsCookie);
+			((IVsSolution)solution).AdviseSolutionEvents(this, out solutionEventsCookie);
 		}
 
 		/// <summary>
@@ -187,11 +187,11 @@ namespace Telerik.JustMock.VS
 								// Owned by the main IDE window so that CenterOwner centres it over
 								// that window.
 								var hostWindow = new WpfHostWindow<LicenseInformationWindow>(dte.MainWindow.HWnd);
-								(hostWindow as Window).WindowStyle = WindowStyle.None;
-								(hostWindow as Window).AllowsTransparency = true;
-								(hostWindow as Window).Background = Brushes.Transparent;
-								(hostWindow as Window).WindowStartupLocation = WindowStartupLocation.CenterOwner;
-								(hostWindow as Window).Show();
+								hostWindow.WindowStyle = WindowStyle.None;
+								hostWindow.AllowsTransparency = true;
+								hostWindow.Background = Brushes.Transparent;
+								hostWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+								hostWindow.Show();
 							}
 							catch { }
 						}
