@@ -594,13 +594,13 @@ namespace Telerik.BuildTasks
                         if (info.HasLineInfo())
                         {
                             var messageWithLine = string.Format("{0} Line {1}, position {2}.", message, info.LineNumber, info.LinePosition);
-                            ((ILog)context).LogError(string.Empty, string.Empty, string.Empty, input.BaseUri, info.LineNumber, info.LinePosition, info.LineNumber, info.LinePosition, messageWithLine);
+                            context.LogError(string.Empty, string.Empty, string.Empty, input.BaseUri, info.LineNumber, info.LinePosition, info.LineNumber, info.LinePosition, messageWithLine);
                             var exception = new XmlException(message, null, info.LineNumber, info.LinePosition);
                             throw new LoggedException(exception);
                         }
                         else
                         {
-                            ((ILog)context).LogError(message);
+                            context.LogError(message);
                             var exception = new XmlException(message);
                             throw new LoggedException(exception);
                         }

@@ -13,7 +13,7 @@ namespace Telerik.BuildTasks.XmlLinq
             var commentInput = input as XComment;
             if (commentInput != null)
             {
-                var comment = commentInput.Value.Trim() as string;
+                var comment = commentInput.Value.Trim();
                 if (comment.StartsWith("PUBLIC:"))
                 {
                     // The marker is cut off and the text padded with one space on each side, so

@@ -29,7 +29,7 @@ namespace Telerik.BuildTasks.XmlLinq
 
             // if the root of the included document has assembly demand attribute the assembly is 
             // resolved according to that. otherise the assembly resolution is derived.
-            var assemblyInstruction = ((System.Collections.IEnumerable)includedDoc.Nodes())
+            var assemblyInstruction = includedDoc.Nodes()
                                   .OfType<XProcessingInstruction>()
                                   .LastOrDefault(a => a.Target == "assembly");
             // The last assembly processing instruction wins; blank data is ignored and the
