@@ -339,7 +339,7 @@ namespace Telerik.TestStudio.Scheduling.ClientMachine.Controls
                         Content = " Unable to connect to Scheduling Server! \r\n Either the Server is "
                         + "not working or its URL has been changed. \r\n Reconnect manually? \r\n",
                         Owner = this,
-                        Closed = (x, y) => result = ((y as WindowClosedEventArgs).DialogResult)
+                        Closed = (x, y) => result = y.DialogResult
                      }
                     );
 
