@@ -200,7 +200,7 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Project.Load Successful!", EventLogEntryType.Information);
                 if (test_list.IsDynamic)
                 {
-                    TestCollection testCollection = ((FolderNode)project.RootNode).GetTests();
+                    TestCollection testCollection = project.RootNode.GetTests();
                     List<Test> testsToRun;
 
                     if (test_list.Filter.AcceptAll)
