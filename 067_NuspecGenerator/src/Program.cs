@@ -111,8 +111,8 @@ namespace NuspecGenerator
             var slAssemblies = AssemblyHelpers.GetAssemblies(Silverlight.AssembliesPath, AssembliesToExclude);
             foreach (var assembly in slAssemblies)
             {
-                var x = new VersionRetriever(assembly);
-                var productName = x.GetProductName();
+                var versionRetriever = new VersionRetriever(assembly);
+                var productName = versionRetriever.GetProductName();
                 nuspecDescription = AssemblyHelpers.GetNugetDescription(assembly);
                 if (productName.Contains(DocumentProcessingProductName))
                 {
@@ -170,8 +170,8 @@ namespace NuspecGenerator
             // same order and number.
             for (int i = 0; i < wpf40DocumentAssemblies.Length; i++)
             {
-                var x = new VersionRetriever(wpf40DocumentAssemblies[i]);
-                var productName = x.GetProductName();
+                var versionRetriever = new VersionRetriever(wpf40DocumentAssemblies[i]);
+                var productName = versionRetriever.GetProductName();
                 nuspecDescription = AssemblyHelpers.GetNugetDescription(wpf40DocumentAssemblies[i]);
                 if (productName.Contains(DocumentProcessingProductName))
                 {
