@@ -299,14 +299,14 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
             {
                 TestStudioSchedulingService.ServiceLog.WriteEntry("Project Compile failed!", EventLogEntryType.Error);
                 unexpectedRunnerErrorOccurred = true;
-                var s = new StringBuilder();
+                var errors = new StringBuilder();
                 foreach (var error in compilerResult.Errors)
                 {
-                    s.AppendLine(error.ToString());
+                    errors.AppendLine(error.ToString());
                 }
                 // All compiler errors go into the one failed result so the e-mail shows the
                 // reason.
-                GenerateFakeRunResult(string.Format("The Project '{0}' failed to compile!", project.UserSettings.AssemblyName) + " Errors: " + s.ToString());
+                GenerateFakeRunResult(string.Format("The Project '{0}' failed to compile!", project.UserSettings.AssemblyName) + " Errors: " + errors.ToString());
                 SendMail(runResult, run.Notification);
                 PublishToServer(); //Publish a corresponding message to the server
                 rc = null;
