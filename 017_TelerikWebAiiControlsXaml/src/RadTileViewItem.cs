@@ -58,12 +58,12 @@ namespace Telerik.WebAii.Controls.Xaml
                 // GetProperty must not return null here, because ToString is called on the result.
                 string state = GetProperty(positionProperty).ToString();
                 
-                int num;
-                // An unparsable value leaves num at 0, so a failed parse is indistinguishable from
+                int position;
+                // An unparsable value leaves position at 0, so a failed parse is indistinguishable from
                 // position 0.
-                int.TryParse(state, out num);
+                int.TryParse(state, out position);
 
-                return num;
+                return position;
             }
         }
         
