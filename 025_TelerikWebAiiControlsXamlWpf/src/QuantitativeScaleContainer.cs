@@ -25,19 +25,19 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 {
                     // Returns null, not an empty list, when no PositioningScalePanel exists; the
                     // cache stays empty in that case, so the search runs again on the next call.
-                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> list = base.Find.AllByType("PositioningScalePanel");
-                    if (list.Count == 0)
+                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> panels = base.Find.AllByType("PositioningScalePanel");
+                    if (panels.Count == 0)
                     {
                         return null;
                     }
                     // Every child of the first panel is cast to a tick, whatever its actual type.
-                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> children = list[0].Children;
-                    List<HorizontalLabelTick> list2 = new List<HorizontalLabelTick>();
-                    foreach (ArtOfTest.WebAii.Silverlight.FrameworkElement element2 in children)
+                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> children = panels[0].Children;
+                    List<HorizontalLabelTick> ticks = new List<HorizontalLabelTick>();
+                    foreach (ArtOfTest.WebAii.Silverlight.FrameworkElement child in children)
                     {
-                        list2.Add(element2.CastAs<HorizontalLabelTick>());
+                        ticks.Add(child.CastAs<HorizontalLabelTick>());
                     }
-                    this.cacheHorizontalLabelTickList = list2;
+                    this.cacheHorizontalLabelTickList = ticks;
                 }
                 return this.cacheHorizontalLabelTickList;
             }
@@ -50,18 +50,18 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 // Same caching and null rule as the horizontal list, over the same panel.
                 if (this.cacheVerticalLabelTickList == null)
                 {
-                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> list = base.Find.AllByType("PositioningScalePanel");
-                    if (list.Count == 0)
+                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> panels = base.Find.AllByType("PositioningScalePanel");
+                    if (panels.Count == 0)
                     {
                         return null;
                     }
-                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> children = list[0].Children;
-                    List<VerticalLabelTick> list2 = new List<VerticalLabelTick>();
-                    foreach (ArtOfTest.WebAii.Silverlight.FrameworkElement element2 in children)
+                    IList<ArtOfTest.WebAii.Silverlight.FrameworkElement> children = panels[0].Children;
+                    List<VerticalLabelTick> ticks = new List<VerticalLabelTick>();
+                    foreach (ArtOfTest.WebAii.Silverlight.FrameworkElement child in children)
                     {
-                        list2.Add(element2.CastAs<VerticalLabelTick>());
+                        ticks.Add(child.CastAs<VerticalLabelTick>());
                     }
-                    this.cacheVerticalLabelTickList = list2;
+                    this.cacheVerticalLabelTickList = ticks;
                 }
                 return this.cacheVerticalLabelTickList;
             }
