@@ -75,9 +75,9 @@ namespace Telerik.TestingFramework.Controls.KendoUI
                 // Escapes backslashes first, then quotes and line breaks, so the value stays a
                 // single-quoted script literal. For example, a'b becomes a\'b.
                 string escaped = value == null ? null : value.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n");
-                string str = string.Format("title('{0}')", escaped);
+                string script = string.Format("title('{0}')", escaped);
 
-                this.CallMethod<string>(str);
+                this.CallMethod<string>(script);
             }
         }
 
