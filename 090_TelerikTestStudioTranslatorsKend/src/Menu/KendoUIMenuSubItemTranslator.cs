@@ -97,7 +97,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
         {
             recordedDescriptor = null;
             Element element = (Element)command.Element;
-            string str = element.CssClassAttributeValue;
+            string cssClass = element.CssClassAttributeValue;
 
             bool result = false;
 
