@@ -84,17 +84,17 @@ namespace Telerik.Web.UI.Translators.RadInput {
         /// </summary>
         public override void ToCode() {
             base.ToCode();
-            string str = string.Empty;
+            string methodName = string.Empty;
             switch (this.SpinButtonType) {
                 case Telerik.Web.UI.Translators.RadInput.SpinButtonType.Up:
-                    str = "SpinUpClick";
+                    methodName = "SpinUpClick";
                     break;
 
                 case Telerik.Web.UI.Translators.RadInput.SpinButtonType.Down:
-                    str = "SpinDownClick";
+                    methodName = "SpinDownClick";
                     break;
             }
-            this.InvokeMethod(ControlName, typeof(RadNumericTextBoxHtmlControl), true, str);
+            this.InvokeMethod(ControlName, typeof(RadNumericTextBoxHtmlControl), true, methodName);
         }
     }
 }
