@@ -69,8 +69,8 @@ namespace Telerik.WebAii.Controls.Xaml
 
             // Only a solid brush yields a colour; a gradient background or no background leaves
             // TickColor null.
-            var element1 = this.Background as SolidColorBrush;
-            this.tickColor = element1 == null ? null : element1.Color;
+            var backgroundBrush = this.Background as SolidColorBrush;
+            this.tickColor = backgroundBrush == null ? null : backgroundBrush.Color;
             // Actual rendered size rather than the declared Height and Width, so the values are 0
             // before layout.
             this.tickHeight = this.ActualHeight;

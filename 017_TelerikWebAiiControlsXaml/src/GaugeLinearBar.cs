@@ -70,15 +70,15 @@ namespace Telerik.WebAii.Controls.Xaml
             var elementEmptyPath = Find.ByName<ArtOfTest.WebAii.Silverlight.UI.Path>("PART_EmptyPath");
 
             // A fill that is not a solid brush gives a null colour rather than an error.
-            var element1 = element.Fill as SolidColorBrush;
-            this.linearBarColor = element1 == null ? null : element1.Color;
+            var barFill = element.Fill as SolidColorBrush;
+            this.linearBarColor = barFill == null ? null : barFill.Color;
 
-            var element2 = ((ArtOfTest.WebAii.Silverlight.UI.Shape)elementEmptyPath).Fill as SolidColorBrush;
-            this.emptyPathColor = element2 == null ? null : element2.Color;
+            var emptyPathFill = ((ArtOfTest.WebAii.Silverlight.UI.Shape)elementEmptyPath).Fill as SolidColorBrush;
+            this.emptyPathColor = emptyPathFill == null ? null : emptyPathFill.Color;
 
             // The stroke comes from the same bar path as the fill, not from the empty path.
-            var element3 = element.Stroke as SolidColorBrush;
-            this.linearBarStroke = element3 == null ? null : element3.Color;
+            var barStroke = element.Stroke as SolidColorBrush;
+            this.linearBarStroke = barStroke == null ? null : barStroke.Color;
         }
     }
 }

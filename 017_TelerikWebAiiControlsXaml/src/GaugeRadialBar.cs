@@ -71,15 +71,15 @@ namespace Telerik.WebAii.Controls.Xaml
             var elementEmptyPath = Find.ByName<ArtOfTest.WebAii.Silverlight.UI.Path>("PART_EmptyPath");
 
             // Only a solid fill yields a colour; otherwise RadialBarColor is null.
-            var element1 = element.Fill as SolidColorBrush;
-            this.radialBarColor = element1 == null ? null : element1.Color;
+            var barFill = element.Fill as SolidColorBrush;
+            this.radialBarColor = barFill == null ? null : barFill.Color;
 
-            var element2 = ((ArtOfTest.WebAii.Silverlight.UI.Shape)elementEmptyPath).Fill as SolidColorBrush;
-            this.emptyPathColor = element2 == null ? null : element2.Color;
+            var emptyPathFill = ((ArtOfTest.WebAii.Silverlight.UI.Shape)elementEmptyPath).Fill as SolidColorBrush;
+            this.emptyPathColor = emptyPathFill == null ? null : emptyPathFill.Color;
 
             // The stroke comes from the bar path, not from the empty path.
-            var element3 = element.Stroke as SolidColorBrush;
-            this.radialBarStroke = element3 == null ? null : element3.Color;
+            var barStroke = element.Stroke as SolidColorBrush;
+            this.radialBarStroke = barStroke == null ? null : barStroke.Color;
         }
     }
 }
