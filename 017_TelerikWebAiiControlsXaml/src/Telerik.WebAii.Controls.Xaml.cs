@@ -48,8 +48,8 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                string base2 = base.ToolTipText;
-                return ((string.IsNullOrEmpty(base2) ? base.ToolTipText : base2));
+                string baseToolTip = base.ToolTipText;
+                return ((string.IsNullOrEmpty(baseToolTip) ? base.ToolTipText : baseToolTip));
             }
         }
 
