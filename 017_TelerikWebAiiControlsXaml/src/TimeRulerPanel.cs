@@ -117,12 +117,12 @@ namespace Telerik.WebAii.Controls.Xaml
                     // The result holds only the parents; the inner items are reachable only
                     // through InnerTimeRulerItems.
                     timeRulerItems = parentTimeRulerItems;
-                    IList<FrameworkElement> items2 = this.Find.AllByType("TimeRulerMonthViewGroupItem");
+                    IList<FrameworkElement> monthViewGroupItems = this.Find.AllByType("TimeRulerMonthViewGroupItem");
                     // Keeps only month-view group items as wide as the first one found. With
                     // widths 100, 100 and 50, only the two of width 100 remain.
-                    items2 = items2.Where(item => item.ActualWidth == (items2.FirstOrDefault<FrameworkElement>()).ActualWidth).ToList<FrameworkElement>();
+                    monthViewGroupItems = monthViewGroupItems.Where(item => item.ActualWidth == (monthViewGroupItems.FirstOrDefault<FrameworkElement>()).ActualWidth).ToList<FrameworkElement>();
 
-                    foreach (var item in items2)
+                    foreach (var item in monthViewGroupItems)
                     {
                         timeRulerItems.Add(item.CastAs<ITimeRulerItem>());
                         
