@@ -41,8 +41,8 @@ namespace Telerik.Windows.Data
         private static string RemoveBraces(string result)
         {
             // Removes square brackets - "[" and "]".
-            string result2 = result.Replace("[", string.Empty);
-            result = result2.Replace("]", string.Empty);
+            string withoutOpeningBrackets = result.Replace("[", string.Empty);
+            result = withoutOpeningBrackets.Replace("]", string.Empty);
             return result;
         }
 
@@ -206,10 +206,10 @@ namespace Telerik.Windows.Data
                 {
                     result = (object item) =>
                     {
-                        var result2 = func.Invoke(item);
+                        var value = func.Invoke(item);
                         // Substitutes TargetNullValue only when the already converted and
                         // formatted result is null.
-                        return result2 ?? binding.TargetNullValue;
+                        return value ?? binding.TargetNullValue;
                     };
                 }
 
