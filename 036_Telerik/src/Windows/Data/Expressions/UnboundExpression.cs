@@ -201,9 +201,9 @@ namespace Telerik.Windows.Data.Expressions
                 return;
             }
 
-            Type target2 = nullable && common.IsValueType ? typeof(Nullable<>).MakeGenericType(common) : common;
-            left = ConvertTo(left, target2);
-            right = ConvertTo(right, target2);
+            Type unifiedType = nullable && common.IsValueType ? typeof(Nullable<>).MakeGenericType(common) : common;
+            left = ConvertTo(left, unifiedType);
+            right = ConvertTo(right, unifiedType);
         }
 
         private static Expression ConvertTo(Expression expression, Type type)
