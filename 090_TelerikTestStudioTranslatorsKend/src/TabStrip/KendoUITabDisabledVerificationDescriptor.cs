@@ -91,12 +91,12 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            bool value = dataStore.GetValue<bool>("IsDisabled");
+            bool actualValue = dataStore.GetValue<bool>("IsDisabled");
 
             // The expected value is derived from IsOrIsNot: Is gives true and IsNot gives false.
-            bool value1 = IsOrIsNot == SimpleBooleanLogic.Is;
+            bool expectedValue = IsOrIsNot == SimpleBooleanLogic.Is;
 
-            return GenerateVerificationResult(value, value1);
+            return GenerateVerificationResult(actualValue, expectedValue);
         }
 
         public override void ToCode()

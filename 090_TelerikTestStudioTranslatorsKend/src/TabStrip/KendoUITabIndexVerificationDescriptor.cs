@@ -124,12 +124,12 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             // The actual index comes from the store that ExtractData filled.
-            int value = dataStore.GetValue<int>("TabIndex");
+            int actualValue = dataStore.GetValue<int>("TabIndex");
 
-            int value1 = this.BindData<int>("TabIndex");
+            int expectedValue = this.BindData<int>("TabIndex");
 
            // The actual value is passed first and the expected value second.
-           return this.GenerateVerificationResult(value, value1);
+           return this.GenerateVerificationResult(actualValue, expectedValue);
         }
 
         public override void ToCode()

@@ -90,13 +90,13 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            bool value = dataStore.GetValue<bool>("IsSelected");
+            bool actualValue = dataStore.GetValue<bool>("IsSelected");
 
             // The expected value is derived from IsOrIsNot: Is gives true and IsNot gives false.
-            bool value1 = IsOrIsNot == SimpleBooleanLogic.Is;
+            bool expectedValue = IsOrIsNot == SimpleBooleanLogic.Is;
 
             // The actual value is passed first and the expected value second.
-            return GenerateVerificationResult(value, value1);
+            return GenerateVerificationResult(actualValue, expectedValue);
         }
 
         public override void ToCode()

@@ -94,14 +94,14 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            string value = dataStore.GetValue<string>("TabTitle");
+            string actualValue = dataStore.GetValue<string>("TabTitle");
 
             // The expected title is read through BindData under the TabTitle name rather than from
             // the field.
-            string value1 = this.BindData<string>("TabTitle");
+            string expectedValue = this.BindData<string>("TabTitle");
 
             // The actual value is passed first and the expected value second.
-            return this.GenerateVerificationResult(value, value1);
+            return this.GenerateVerificationResult(actualValue, expectedValue);
         }
 
         public override void ToCode()

@@ -91,14 +91,14 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            int value = dataStore.GetValue<int>("TabCount");
+            int actualValue = dataStore.GetValue<int>("TabCount");
 
             // The expected count is read through BindData under the TabCount name rather than from
             // the field.
-            int value1 = this.BindData<int>("TabCount");
+            int expectedValue = this.BindData<int>("TabCount");
 
             // The actual value is passed first and the expected value second.
-            return this.GenerateVerificationResult(value, value1);
+            return this.GenerateVerificationResult(actualValue, expectedValue);
         }
 
         public override void ToCode()
