@@ -23,7 +23,7 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 // Every Rectangle becomes a band; with none the list is empty, not null.
-                List<ChartViewPlotBand> plotband = Find.AllByType<Rectangle>().Select(plotband1 => new ChartViewPlotBand(plotband1)).ToList();
+                List<ChartViewPlotBand> plotband = Find.AllByType<Rectangle>().Select(rectangle => new ChartViewPlotBand(rectangle)).ToList();
                 return plotband;
             }
         }

@@ -32,8 +32,8 @@ namespace Telerik.WebAii.Controls.Xaml
 				if(items == null)
 				{
 					items = new List<IRadPivotFieldBoxItem>();
-					XamlFindExpression fe2 = new XamlFindExpression("XamlTag=fieldboxitem");
-					foreach (FrameworkElement fe in Find.AllByExpression(fe2))
+					XamlFindExpression fieldBoxItemExpression = new XamlFindExpression("XamlTag=fieldboxitem");
+					foreach (FrameworkElement fe in Find.AllByExpression(fieldBoxItemExpression))
 					{
 						// The tag is checked again on each result so that only field box items are
 						// wrapped.
