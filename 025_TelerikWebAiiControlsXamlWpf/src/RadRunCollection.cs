@@ -131,9 +131,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 			// throws a NullReferenceException after Store has already been cleared.
 			var realObjects = realObject as System.Collections.IList;
 
-			foreach (var obj in realObjects)
+			foreach (var realRun in realObjects)
 			{
-				var run = new RadRun(obj);
+				var run = new RadRun(realRun);
 				this.Store.Add(run);
 			}
 		}
