@@ -173,10 +173,10 @@ namespace Telerik.WebAii.Controls.Html
         private void InitializeTaskLocator()
         {
             HtmlFindExpression expression = new HtmlFindExpression("class=~rgtTask ", "tagname=div");
-            HtmlFindExpression expression1 = new HtmlFindExpression("class=rgtTaskWrap", "tagname=div");
+            HtmlFindExpression taskWrapExpression = new HtmlFindExpression("class=rgtTaskWrap", "tagname=div");
             // Only a div that is the direct child of the rgtTaskWrap div (offset -1) matches;
             // "class=" is exact here, unlike the contains match on the task.
-            expression.AddHierarchyConstraint(new HierarchyConstraint(expression1, -1));
+            expression.AddHierarchyConstraint(new HierarchyConstraint(taskWrapExpression, -1));
             expressionList = expression;
         }
 

@@ -268,9 +268,9 @@ namespace Telerik.WebAii.Controls.Html
 						return;
 					}
 
-					string script2 = string.Format(
+					string enableScript = string.Format(
 						"var mgrInput = $get('{0}');" + "mgrInput.disabled = ''", this.ID);
-                    this.OwnerBrowser.Actions.InvokeScript(script2);
+                    this.OwnerBrowser.Actions.InvokeScript(enableScript);
 				}
 			}
 		}
