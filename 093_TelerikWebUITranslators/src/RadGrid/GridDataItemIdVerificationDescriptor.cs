@@ -84,10 +84,10 @@ namespace Telerik.Web.UI.Translators.RadGrid {
             }
             if (((Telerik.Web.UI.Translators.Common.SimpleBooleanLogic.Is != this.IsOrIsNot) 
                         && (this.ItemId == remoteValue))) {
-                string message2 = "RadGridDataItem: data item ID verification failed";
+                string message = "RadGridDataItem: data item ID verification failed";
                 // In this branch the mode is always IsNot, so the expected text reads "not <id>".
-                string expected2 = ((Telerik.Web.UI.Translators.Common.SimpleBooleanLogic.Is == this.IsOrIsNot) ? this.ItemId : "not " + this.ItemId);
-                throw new VerificationException(targetBrowser, this, message2, expected2, remoteValue);
+                string expected = ((Telerik.Web.UI.Translators.Common.SimpleBooleanLogic.Is == this.IsOrIsNot) ? this.ItemId : "not " + this.ItemId);
+                throw new VerificationException(targetBrowser, this, message, expected, remoteValue);
             }
         }
         

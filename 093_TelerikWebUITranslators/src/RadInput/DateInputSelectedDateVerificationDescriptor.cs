@@ -77,11 +77,11 @@ namespace Telerik.Web.UI.Translators.RadInput {
             }
             if (((Telerik.Web.UI.Translators.Common.SimpleBooleanLogic.Is != this.IsOrIsNot) 
                         && (this.SelectedDate == remoteValue))) {
-                string message2 = "RadDateInputselected date verification failed";
+                string message = "RadDateInputselected date verification failed";
                 // In this branch the mode is always IsNot, so the expected text reads "not
                 // <date>".
-                string expected2 = ((Telerik.Web.UI.Translators.Common.SimpleBooleanLogic.Is == this.IsOrIsNot) ? this.SelectedDate.ToShortDateString() : "not " + this.SelectedDate.ToShortDateString());
-                throw new VerificationException(targetBrowser, this, message2, expected2, remoteValue.ToShortDateString());
+                string expected = ((Telerik.Web.UI.Translators.Common.SimpleBooleanLogic.Is == this.IsOrIsNot) ? this.SelectedDate.ToShortDateString() : "not " + this.SelectedDate.ToShortDateString());
+                throw new VerificationException(targetBrowser, this, message, expected, remoteValue.ToShortDateString());
             }
         }
         
