@@ -79,11 +79,11 @@ namespace Telerik.WebAii.Controls.Html
         {
             var unorderedList = new HtmlFindExpression("id=~Playlist_ItemsList", "tagname=ul");
 
-            var list = new HtmlFindExpression("tagname=li");
+            var listItem = new HtmlFindExpression("tagname=li");
             // -1 lets the ul be an ancestor at any depth, not only the direct parent.
-            list.AddHierarchyConstraint(new HierarchyConstraint(unorderedList, -1));
+            listItem.AddHierarchyConstraint(new HierarchyConstraint(unorderedList, -1));
 
-            this.playlistItemLocator = list;
+            this.playlistItemLocator = listItem;
         }
     }
 }
