@@ -357,8 +357,8 @@ namespace Telerik.WebAii.Controls.Html
       {
         // The text is placed inside single quotes, so it is JavaScript-encoded to keep quotes and
         // backslashes from breaking the script. A null value throws.
-        var text = String.Format(@"set_text('{0}')", HttpUtility.JavaScriptStringEncode(value.ToString()));
-        this.CallMethod<string>(text);
+        var script = String.Format(@"set_text('{0}')", HttpUtility.JavaScriptStringEncode(value.ToString()));
+        this.CallMethod<string>(script);
       }
     }
 
@@ -502,10 +502,10 @@ namespace Telerik.WebAii.Controls.Html
     {
       base.AssignElement(e);
 
-      string temp = this.ID;
+      string elementId = this.ID;
       // The element id carries a "_popup" suffix. For example, "Notification1_popup" gives client
       // id "Notification1". Every occurrence of "_popup" is removed.
-      this.notificationID = temp.Replace(@"_popup", string.Empty);
+      this.notificationID = elementId.Replace(@"_popup", string.Empty);
     }
     #endregion METHODS
 
