@@ -1058,21 +1058,21 @@ namespace Telerik.WebAii.Controls.Html
             set
             {
                 // An unmapped enum value sends 0, so the animation becomes None.
-                int temp = 0;
+                int animationType = 0;
                 
                 switch (value)
                 {
                     case PeekTemplateAnimation.None:
-                        temp = 0;
+                        animationType = 0;
                         break;
                     case PeekTemplateAnimation.Resize:
-                        temp = 1;
+                        animationType = 1;
                         break;
                     case PeekTemplateAnimation.Fade:
-                        temp = 2;
+                        animationType = 2;
                         break;
                     case PeekTemplateAnimation.Slide:
-                        temp = 4;
+                        animationType = 4;
                         break;
                     default:
                         break;
@@ -1080,7 +1080,7 @@ namespace Telerik.WebAii.Controls.Html
 
                 try
                 {
-                    string methodCall = String.Format("get_peekAnimationManager().set_animationType({0})", temp);
+                    string methodCall = String.Format("get_peekAnimationManager().set_animationType({0})", animationType);
                     this.CallMethod<string>(methodCall);
                 }
                 catch (Exception)
