@@ -136,8 +136,8 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors
             }
             else if (value.GetType() == typeof(string))
             {
-                string temp = ((string)value).Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r\n", "\\r\\n\" +\r\n\"");
-                value = string.Format("\"{0}\"", temp);
+                string escaped = ((string)value).Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r\n", "\\r\\n\" +\r\n\"");
+                value = string.Format("\"{0}\"", escaped);
             }
             else if (value.GetType() == typeof(DateTime))
             {
