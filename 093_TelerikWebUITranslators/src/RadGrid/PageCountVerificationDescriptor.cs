@@ -112,8 +112,8 @@ namespace Telerik.Web.UI.Translators.RadGrid
 			base.ToCode();
 
 			// Same text as Verify so both report alike.
-			string text = "RadGridTable: page count verification failed";
-			this.ToCode(text,
+			string message = "RadGridTable: page count verification failed";
+			this.ToCode(message,
 				typeof(RadGridTableViewHtmlControl),
 				"PageCount",
 				PageCount,

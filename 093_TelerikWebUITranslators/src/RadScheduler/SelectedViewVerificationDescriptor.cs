@@ -95,8 +95,8 @@ namespace Telerik.Web.UI.Translators.RadScheduler
 			base.ToCode();
 
 			// Matches the Verify message, so both report the same failure text.
-			string text = "Scheduler selected view verification failed";
-			this.ToCode(text,
+			string message = "Scheduler selected view verification failed";
+			this.ToCode(message,
 				typeof(RadSchedulerHtmlControl),
                 "SelectedView",
 				 View,

@@ -120,10 +120,10 @@ namespace Telerik.Web.UI.Translators.RadSlider
 		{
 			base.ToCode();
 
-            string text = "RadSlider value verification failed";
+            string message = "RadSlider value verification failed";
             // "SliderValue" is emitted as the member name on RadSliderHtmlControl, while Verify
             // reads CurrentValue; the generated path has to exist on that type.
-            this.ToCode(text,
+            this.ToCode(message,
                 typeof(RadSliderHtmlControl),
                 "SliderValue",
                 SliderValue,

@@ -171,8 +171,8 @@ namespace Telerik.Web.UI.Translators.RadToolTip
 			base.ToCode();
 
 			// This wording differs from the Verify message ("Hide event").
-			string text = "RadToolTip: HideEvent verification failed";
-			this.ToCode(text,
+			string message = "RadToolTip: HideEvent verification failed";
+			this.ToCode(message,
 				typeof(RadToolTipHtmlControl),
 				"HideEvent",
 				HideEvent,

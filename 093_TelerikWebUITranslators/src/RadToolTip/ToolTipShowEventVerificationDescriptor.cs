@@ -170,8 +170,8 @@ namespace Telerik.Web.UI.Translators.RadToolTip
 
 			// This wording differs from the Verify message ("Show event"), so generated and
 			// recorded failures read slightly differently.
-			string text = "RadToolTip: ShowEvent verification failed";
-			this.ToCode(text,
+			string message = "RadToolTip: ShowEvent verification failed";
+			this.ToCode(message,
 				typeof(RadToolTipHtmlControl),
 				"ShowEvent",
 				ShowEvent,

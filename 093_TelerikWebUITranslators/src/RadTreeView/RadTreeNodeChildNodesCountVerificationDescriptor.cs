@@ -147,10 +147,10 @@ namespace Telerik.Web.UI.Translators.RadTreeView
 
             // This is the same failure text Verify uses, so recorded and generated runs report
             // alike.
-            string text = string.Format("RadTreeView node '{0}' child nodes count verification failed", Text);
+            string message = string.Format("RadTreeView node '{0}' child nodes count verification failed", Text);
             // "Nodes.Count" is emitted as a member path on RadTreeNodeHtmlControl and must stay a
             // valid path on that type.
-            this.ToCode(text,
+            this.ToCode(message,
                 typeof(RadTreeNodeHtmlControl),
                 "Nodes.Count",
                 NodesCount,
