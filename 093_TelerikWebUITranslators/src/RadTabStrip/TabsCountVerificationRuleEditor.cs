@@ -97,11 +97,11 @@ namespace Telerik.Web.UI.Translators.RadTabStrip
         {
             // Offers the total and root tab counts; for 5 tabs with 3 at the root the choices are
             // 5 and 3.
-            var list = new List<int>(new int[] { tabStrip.AllTabs.Count, tabStrip.RootTabs.Count });
+            var counts = new List<int>(new int[] { tabStrip.AllTabs.Count, tabStrip.RootTabs.Count });
             var result = new List<int>();
 
             // Drops a repeat so a flat strip, where both counts are equal, offers one choice.
-            foreach (var i in list)
+            foreach (var i in counts)
                 if (!result.Contains(i)) result.Add(i);
 
             return result.ToArray();

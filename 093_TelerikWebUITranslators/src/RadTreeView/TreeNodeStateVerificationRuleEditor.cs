@@ -113,17 +113,17 @@ namespace Telerik.Web.UI.Translators.RadTreeView
             RadTreeViewHtmlControl treeView = treeNode.Parent<RadTreeViewHtmlControl>();
             IList<RadTreeNodeHtmlControl> nodes = 
                 treeNode.Level == 0 ? treeView.RootNodes : treeNode.Parent<RadTreeNodeHtmlControl>().Nodes;
-            var list = new List<string>();
+            var texts = new List<string>();
             foreach (RadTreeNodeHtmlControl node in nodes)
             {
                 // Duplicate texts are listed once, in order of first appearance.
-                if (!list.Contains(node.Text))
+                if (!texts.Contains(node.Text))
                 {
-                    list.Add(node.Text);
+                    texts.Add(node.Text);
                 }
             }
 
-            return list.ToArray();
+            return texts.ToArray();
         }
     }
 }
