@@ -43,7 +43,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
                 }
                 else
                 {
-                    return String.Format("$(\"{0}:eq({1})\").data(\"kendoPager\")", (string)this.BaseElement.TagName, this.BaseElement.TagNameIndex);
+                    return String.Format("$(\"{0}:eq({1})\").data(\"kendoPager\")", this.BaseElement.TagName, this.BaseElement.TagNameIndex);
                 }
             }
         }

@@ -41,7 +41,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
                 {
                     // Without an ID, the widget is located by tag name and tag index. For example,
                     // the first ul becomes $("ul:eq(0)").
-                    return String.Format("$(\"{0}:eq({1})\").data(\"kendoPanelBar\")", (string)this.BaseElement.TagName, this.BaseElement.TagNameIndex);
+                    return String.Format("$(\"{0}:eq({1})\").data(\"kendoPanelBar\")", this.BaseElement.TagName, this.BaseElement.TagNameIndex);
                 }
             }
         }

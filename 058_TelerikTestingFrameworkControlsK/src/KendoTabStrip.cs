@@ -41,7 +41,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
                 {
                     // Without an ID, the widget is located by tag name and tag index. For example,
                     // the second div becomes $("div:eq(1)").
-                    return String.Format("$(\"{0}:eq({1})\").data(\"kendoTabStrip\")", (string)this.BaseElement.TagName, this.BaseElement.TagNameIndex);
+                    return String.Format("$(\"{0}:eq({1})\").data(\"kendoTabStrip\")", this.BaseElement.TagName, this.BaseElement.TagNameIndex);
                 }
             }
         }

@@ -46,7 +46,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
             {
                 // The widget is always located by tag name and tag index, even when the element
                 // has an ID.
-                return String.Format("$(\"{0}:eq({1})\").data(\"kendoTreeView\")", (string)this.BaseElement.TagName, this.BaseElement.TagNameIndex);
+                return String.Format("$(\"{0}:eq({1})\").data(\"kendoTreeView\")", this.BaseElement.TagName, this.BaseElement.TagNameIndex);
             }
         }
 

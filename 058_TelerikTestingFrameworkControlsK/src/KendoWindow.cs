@@ -45,7 +45,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
                 {
                     // Mixes the outer tag name with the content div's tag index, so both elements
                     // must be divs for the selector to work.
-                    return String.Format("$(\"{0}:eq({1})\").data(\"kendoWindow\")", (string)this.BaseElement.TagName, ContentWindowDiv.BaseElement.TagNameIndex);
+                    return String.Format("$(\"{0}:eq({1})\").data(\"kendoWindow\")", this.BaseElement.TagName, ContentWindowDiv.BaseElement.TagNameIndex);
                 }
             }
         }
