@@ -61,7 +61,7 @@ namespace Telerik.WebAii.Controls.Xaml
                     groupHeaders = new List<IGroupHeader>();
                     foreach (GroupHeader item in timeRulerBasisItems)
                     {
-                        groupHeaders.Add(item as IGroupHeader);
+                        groupHeaders.Add(item);
                     }
                 }
                 return groupHeaders;
@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Controls.Xaml
                         // only exists on a hidden item returns nothing.
                         if (appointment.IsVisible)
                         {
-                            appointmentItems.Add(appointment as IAppointmentItem);
+                            appointmentItems.Add(appointment);
                         }
                     }
                 }

@@ -83,10 +83,10 @@ namespace Telerik.WebAii.Controls.Xaml
 
             // The mark's colours come only from the path named PART_PointMarkPath; a template
             // without it leaves nothing to read.
-            Path path = (Path)Find.ByName<Path>("PART_PointMarkPath");
+            Path path = Find.ByName<Path>("PART_PointMarkPath");
 
            // Stroke and Fill are read through Shape, the common base of the path.
-           Shape shape = (Shape)path;
+           Shape shape = path;
 
             SolidColorBrush brush = shape.Stroke as SolidColorBrush;
             this.pointMarkStrokeColor = brush == null ? null : brush.Color;

@@ -28,7 +28,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 // More than one button can be named PART_DropDownButton. Only the one whose parent
                 // Grid is PART_MainGrid is returned, or null if there is none.
                 return this.Find.AllByName<RadDropDownButton>("PART_DropDownButton")
-                    .FirstOrDefault(b => ((FrameworkElement)b.Parent<Grid>()).Name == "PART_MainGrid");
+                    .FirstOrDefault(b => b.Parent<Grid>().Name == "PART_MainGrid");
             }
         }
 

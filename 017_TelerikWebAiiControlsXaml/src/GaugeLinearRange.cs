@@ -50,7 +50,7 @@ namespace Telerik.WebAii.Controls.Xaml
 
             // Relies on a template part named PART_RangePath; only a solid fill gives a colour,
             // otherwise Color is null.
-            var element = ((ArtOfTest.WebAii.Silverlight.UI.Shape)Find.ByName<ArtOfTest.WebAii.Silverlight.UI.Path>("PART_RangePath")).Fill as SolidColorBrush;
+            var element = Find.ByName<ArtOfTest.WebAii.Silverlight.UI.Path>("PART_RangePath").Fill as SolidColorBrush;
             this.color = element == null ? null : element.Color;
         }
     }

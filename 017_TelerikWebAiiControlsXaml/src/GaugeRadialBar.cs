@@ -74,7 +74,7 @@ namespace Telerik.WebAii.Controls.Xaml
             var barFill = element.Fill as SolidColorBrush;
             this.radialBarColor = barFill == null ? null : barFill.Color;
 
-            var emptyPathFill = ((ArtOfTest.WebAii.Silverlight.UI.Shape)elementEmptyPath).Fill as SolidColorBrush;
+            var emptyPathFill = elementEmptyPath.Fill as SolidColorBrush;
             this.emptyPathColor = emptyPathFill == null ? null : emptyPathFill.Color;
 
             // The stroke comes from the bar path, not from the empty path.

@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Controls.Xaml
             base.AssignReference(reference);
 
             // Uses the first Rectangle found inside the tick; only a solid fill gives a colour.
-            var element = ((ArtOfTest.WebAii.Silverlight.UI.Shape)Find.ByType<ArtOfTest.WebAii.Silverlight.UI.Rectangle>()).Fill as SolidColorBrush;
+            var element = Find.ByType<ArtOfTest.WebAii.Silverlight.UI.Rectangle>().Fill as SolidColorBrush;
             this.tickColor = element == null ? null : element.Color;
             // Declared Height and Width, unlike the custom tick mark, which reads the rendered
             // size; these may be NaN when the size is not set explicitly.

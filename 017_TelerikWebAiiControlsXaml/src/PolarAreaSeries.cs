@@ -18,7 +18,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // The first path's fill is taken as the area colour; with no paths, indexing
                 // Paths[0] throws.
-                var brush = ((Path)Paths[0]).Fill as SolidColorBrush;
+                var brush = Paths[0].Fill as SolidColorBrush;
                 // A fill that is not a SolidColorBrush yields null.
                 this.polarAreaColor = brush == null ? null : brush.Color;
                 return polarAreaColor;

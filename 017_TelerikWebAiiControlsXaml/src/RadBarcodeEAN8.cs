@@ -87,7 +87,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Indexing throws when fewer than five paths exist, so a partly rendered barcode
                 // fails here and not later in a test assertion.
-                Path path = Find.AllByType<Path>()[0] as Path;
+                Path path = Find.AllByType<Path>()[0];
                 return path;
             }
         }
@@ -96,7 +96,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[1] as Path;
+                Path path = Find.AllByType<Path>()[1];
                 return path;
             }
         }
@@ -105,7 +105,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[2] as Path;
+                Path path = Find.AllByType<Path>()[2];
                 return path;
             }
         }
@@ -114,7 +114,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[3] as Path;
+                Path path = Find.AllByType<Path>()[3];
                 return path;
             }
         }
@@ -123,7 +123,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[4] as Path;
+                Path path = Find.AllByType<Path>()[4];
                 return path;
             }
         }
@@ -148,7 +148,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[0] as TextBlock;
+                TextBlock textBlock = Find.AllByType<TextBlock>()[0];
                 return textBlock;
             }
         }
@@ -157,7 +157,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[1] as TextBlock;
+                TextBlock textBlock = Find.AllByType<TextBlock>()[1];
                 return textBlock;
             }
         }

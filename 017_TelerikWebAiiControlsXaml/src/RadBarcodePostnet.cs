@@ -62,7 +62,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[0] as Path;
+                Path path = Find.AllByType<Path>()[0];
                 return path;
             }
         }
@@ -83,7 +83,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.ByType<TextBlock>() as TextBlock;
+                TextBlock textBlock = Find.ByType<TextBlock>();
                 return textBlock;
             }
         }

@@ -92,7 +92,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Indexing throws when fewer than five paths exist, so a partly rendered barcode
                 // fails here.
-                Path path = Find.AllByType<Path>()[0] as Path;
+                Path path = Find.AllByType<Path>()[0];
                 return path;
             }
         }
@@ -101,7 +101,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[1] as Path;
+                Path path = Find.AllByType<Path>()[1];
                 return path;
             }
         }
@@ -110,7 +110,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[2] as Path;
+                Path path = Find.AllByType<Path>()[2];
                 return path;
             }
         }
@@ -119,7 +119,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[3] as Path;
+                Path path = Find.AllByType<Path>()[3];
                 return path;
             }
         }
@@ -128,7 +128,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[4] as Path;
+                Path path = Find.AllByType<Path>()[4];
                 return path;
             }
         }
@@ -153,7 +153,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[0] as TextBlock;
+                TextBlock textBlock = Find.AllByType<TextBlock>()[0];
                 return textBlock;
             }
         }
@@ -162,7 +162,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[1] as TextBlock;
+                TextBlock textBlock = Find.AllByType<TextBlock>()[1];
                 return textBlock;
             }
         }
@@ -171,7 +171,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[2] as TextBlock;
+                TextBlock textBlock = Find.AllByType<TextBlock>()[2];
                 return textBlock;
             }
         }
@@ -180,7 +180,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[3] as TextBlock;
+                TextBlock textBlock = Find.AllByType<TextBlock>()[3];
                 return textBlock;
             }
         }

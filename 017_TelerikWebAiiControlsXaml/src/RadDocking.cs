@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Controls.Xaml
                         {
                             if (SplitContainerXamlTag.Equals(container.XamlTag))
                             {
-                                this.panelContainers.Add((IRadSplitContainer)container.CastAs<RadSplitContainer>());
+                                this.panelContainers.Add(container.CastAs<RadSplitContainer>());
                             }
                         }
                     }

@@ -112,7 +112,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 IList<ITimeRulerPanel> result = new List<ITimeRulerPanel>();
                 foreach (TimeRulerPanel timeRulerPanel in this.Find.AllByType<TimeRulerPanel>())
                 {
-                    result.Add((ITimeRulerPanel)timeRulerPanel);
+                    result.Add(timeRulerPanel);
                 }
                 return result;
             }
@@ -886,7 +886,7 @@ namespace Telerik.WebAii.Controls.Xaml
         public bool PerformActionOnTheOpenedDialogWindow<T>(string controlAutomationId, Func<T, bool> applyAction)
             where T : IFrameworkElement
         {
-            IFrameworkElement openedDialogWindow = (IFrameworkElement)this.OpenedDialogWindow;
+            IFrameworkElement openedDialogWindow = this.OpenedDialogWindow;
             if (openedDialogWindow == null)
                 throw new ArgumentNullException("There are no openned scheduleview dialog windows!");
             T element = openedDialogWindow.Find.ByAutomationId<T>(controlAutomationId);
@@ -896,7 +896,7 @@ namespace Telerik.WebAii.Controls.Xaml
         public void VerifyPropertyInTheOpenedDialogWindow<T>(string controlAutomationId, Action<T> verifyProperty)
             where T : IFrameworkElement
         {
-            IFrameworkElement openedDialogWindow = (IFrameworkElement)this.OpenedDialogWindow;
+            IFrameworkElement openedDialogWindow = this.OpenedDialogWindow;
             if (openedDialogWindow == null)
                 throw new ArgumentNullException("There are no openned scheduleview dialog windows!");
             T element = openedDialogWindow.Find.ByAutomationId<T>(controlAutomationId);

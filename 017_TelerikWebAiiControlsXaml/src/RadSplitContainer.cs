@@ -36,7 +36,7 @@ namespace Telerik.WebAii.Controls.Xaml
                         {
                             if (PaneGroupXamlTag.Equals(group.XamlTag))
                             {
-                                paneGroups.Add((IRadPaneGroup)group.CastAs<RadPaneGroup>());
+                                paneGroups.Add(group.CastAs<RadPaneGroup>());
                             }
                         }
                     }
@@ -63,7 +63,7 @@ namespace Telerik.WebAii.Controls.Xaml
                         {
                             if (this.XamlTag.Equals(container.XamlTag))
                             {
-                                this.splitContainers.Add((IRadSplitContainer)container.CastAs<RadSplitContainer>());
+                                this.splitContainers.Add(container.CastAs<RadSplitContainer>());
                             }
                         }
                     }

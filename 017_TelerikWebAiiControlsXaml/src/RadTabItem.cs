@@ -150,7 +150,7 @@ namespace Telerik.WebAii.Controls.Xaml
             var parent = Parent<IRadTabControl>();
             if (parent != null)
             {
-                ((ITargetElement)parent).Refresh();
+                parent.Refresh();
             }
         }
 

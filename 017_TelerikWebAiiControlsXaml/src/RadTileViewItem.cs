@@ -259,7 +259,7 @@ namespace Telerik.WebAii.Controls.Xaml
             // Refreshes the parent tile view after the click because toggling can rearrange every
             // tile, not just this one.
             ToggleStateButtonElement.User.Click();
-            (Parent<IRadTileView>() as ITargetElement).Refresh();
+            Parent<IRadTileView>().Refresh();
         }
 
         /// <summary>

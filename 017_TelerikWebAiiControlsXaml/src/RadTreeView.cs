@@ -148,7 +148,7 @@ namespace Telerik.WebAii.Controls.Xaml
                     // unlike the node lists it draws from.
                     if (node.IsSelected)
                     {
-                        rootSelectedNodes.Add((IRadTreeViewItem)node);
+                        rootSelectedNodes.Add(node);
                     }
                 }
 

@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Compared by the name of the state value, so any state other than these exact
                 // names counts as false.
-                return ((object)GetProperty(windowState)).ToString().Equals("Maximized");
+                return GetProperty(windowState).ToString().Equals("Maximized");
             }
         }
 
@@ -97,7 +97,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                return ((object)GetProperty(windowState)).ToString().Equals("Minimized");
+                return GetProperty(windowState).ToString().Equals("Minimized");
             }
         }
 
@@ -301,7 +301,7 @@ namespace Telerik.WebAii.Controls.Xaml
             // The same rectangle and reference point are used for start and end, so the drop lands
             // at the start point shifted by offsetByX and offsetByY.
             System.Drawing.Rectangle absolutebound = this.GetScreenRectangle();
-            ((ArtOfTest.WebAii.IAnnotationHost)this.Application).Manager.Desktop.Mouse.DragDrop(
+            this.Application.Manager.Desktop.Mouse.DragDrop(
                 absolutebound,
                 posX,
                 posY,

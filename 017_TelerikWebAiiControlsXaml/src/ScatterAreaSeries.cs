@@ -30,7 +30,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // If there is no fill, or the fill is not a solid brush, this returns null instead
                 // of throwing.
-                var brush = ((Shape)Paths[1]).Fill as SolidColorBrush;
+                var brush = Paths[1].Fill as SolidColorBrush;
                 return this.areaColor = (brush == null ? null : brush.Color);
             }
         }

@@ -49,7 +49,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public object Content
         {
-            get { return (object)GetProperty(contentProperty); }
+            get { return GetProperty(contentProperty); }
             set { this.SetProperty(contentProperty, value); }
         }
 
@@ -58,7 +58,7 @@ namespace Telerik.WebAii.Controls.Xaml
         /// </summary>
         public object Group
         {
-            get { return (object)GetProperty(groupProperty); }
+            get { return GetProperty(groupProperty); }
             set { this.SetProperty(groupProperty, value); }
         }
 

@@ -144,7 +144,7 @@ namespace Telerik.WebAii.Controls.Xaml
                 IList<TimeRulerMonthViewItem> items = this.Find.AllByType<TimeRulerMonthViewItem>();
                 foreach (TimeRulerMonthViewItem item in items)
                 {
-                    timeRullerMonthViewItems.Add(item as ITimeRulerMonthViewItem);
+                    timeRullerMonthViewItems.Add(item);
                 }
                 // When this.Find.AllByType<TimeRulerMonthViewItem>() returnes more than 7 results
                 // we filter them only to those that have width equal to that of the first such item.

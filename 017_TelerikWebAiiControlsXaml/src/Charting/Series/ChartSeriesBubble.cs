@@ -131,7 +131,7 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
 
             Path buggleElementPath = this.Find.ByName<Path>("PART_BubbleElement");
             // A fill that is not a SolidColorBrush leaves the color null.
-            this.color = (((Shape)buggleElementPath).Fill as SolidColorBrush) == null ? null : (((Shape)buggleElementPath).Fill as SolidColorBrush).Color;
+            this.color = (buggleElementPath.Fill as SolidColorBrush) == null ? null : (buggleElementPath.Fill as SolidColorBrush).Color;
             this.center = new Point();
             this.center.X = this.CenterPoint.X;
             this.center.Y = this.CenterPoint.Y;

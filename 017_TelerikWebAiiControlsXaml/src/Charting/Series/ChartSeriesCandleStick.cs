@@ -101,9 +101,9 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
 
             Rectangle rect = this.Find.ByName<Rectangle>("PART_CenterRectangle");
             // A fill that is not a SolidColorBrush leaves the color null.
-            this.color = (((Shape)rect).Fill as SolidColorBrush) == null ? null : (((Shape)rect).Fill as SolidColorBrush).Color;
-            this.rectangleHeight = ((FrameworkElement)rect).Height;
-            this.rectangleWidth = ((FrameworkElement)rect).Width;
+            this.color = (rect.Fill as SolidColorBrush) == null ? null : (rect.Fill as SolidColorBrush).Color;
+            this.rectangleHeight = rect.Height;
+            this.rectangleWidth = rect.Width;
 
             // This overwrites the rectangle color, and the upper line points are in turn
             // overwritten by the lower line below, so the cached color and points end up from the

@@ -81,7 +81,7 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
 
             Path seriesElementPath = this.Find.ByName<Path>("PART_DefiningGeometry");
             // A fill that is not a SolidColorBrush leaves the color null.
-            this.color = (((Shape)seriesElementPath).Fill as SolidColorBrush) == null ? null : (((Shape)seriesElementPath).Fill as SolidColorBrush).Color;
+            this.color = (seriesElementPath.Fill as SolidColorBrush) == null ? null : (seriesElementPath.Fill as SolidColorBrush).Color;
 
             this.doughnutStartAngle = this.StartAngle;
             this.doughnutSweepAngle = this.SweepAngle;

@@ -79,9 +79,9 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
 
             Rectangle rect = this.Find.ByName<Rectangle>("PART_DefiningGeometry");
             // A fill that is not a SolidColorBrush leaves the color null.
-            this.color = (((Shape)rect).Fill as SolidColorBrush) == null ? null : (((Shape)rect).Fill as SolidColorBrush).Color;
-            this.barWidth = ((FrameworkElement)rect).Width;
-            this.barHeight = ((FrameworkElement)rect).Height;
+            this.color = (rect.Fill as SolidColorBrush) == null ? null : (rect.Fill as SolidColorBrush).Color;
+            this.barWidth = rect.Width;
+            this.barHeight = rect.Height;
         }
     }
 }

@@ -146,7 +146,7 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
             Line lineGeometry = this.Find.ByName<Line>("PART_LineGeometry");
             // The color is taken from the line's Stroke; a stroke that is not a SolidColorBrush leaves
             // it null.
-            this.color = (((Shape)lineGeometry).Stroke as SolidColorBrush) == null ? null : (((Shape)lineGeometry).Stroke as SolidColorBrush).Color;
+            this.color = (lineGeometry.Stroke as SolidColorBrush) == null ? null : (lineGeometry.Stroke as SolidColorBrush).Color;
             this.startPoint = new Point();
             this.startPoint.X = lineGeometry.X1;
             this.startPoint.Y = lineGeometry.Y1;

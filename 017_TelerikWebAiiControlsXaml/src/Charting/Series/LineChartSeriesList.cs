@@ -86,7 +86,7 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
             base.AssignReference(reference);
             // The colour is taken from the stroke of the top border path; a non-solid stroke gives
             // a null colour.
-            SolidColorBrush ColorBrush = ((Shape)Find.ByName<Path>("PART_TopBorderLine")).Stroke as SolidColorBrush;
+            SolidColorBrush ColorBrush = Find.ByName<Path>("PART_TopBorderLine").Stroke as SolidColorBrush;
             this.color = (ColorBrush == null) ? null : ColorBrush.Color;
         }
 
