@@ -228,7 +228,7 @@ namespace Telerik.Windows.Data
                     Expression next = descriptor.CreateFilterExpression(item);
                     body = body == null ? next : (this.FilterDescriptors.LogicalOperator == FilterCompositionLogicalOperator.And ? Expression.AndAlso(body, next) : Expression.OrElse(body, next));
                 }
-                var predicate = (Func<object, object>)BindingToExpressionHelper.CreateUntypedMemberAccessFunc(Expression.Lambda(body, item));
+                var predicate = BindingToExpressionHelper.CreateUntypedMemberAccessFunc(Expression.Lambda(body, item));
                 query = query.Where(i => (bool)predicate(i));
             }
 
@@ -283,7 +283,7 @@ namespace Telerik.Windows.Data
         private Func<object, object> CreateKeyGetter(Func<ParameterExpression, Expression> createKeyExpression)
         {
             ParameterExpression item = Expression.Parameter(this.elementType, "item");
-            return (Func<object, object>)BindingToExpressionHelper.CreateUntypedMemberAccessFunc(Expression.Lambda(createKeyExpression(item), item));
+            return BindingToExpressionHelper.CreateUntypedMemberAccessFunc(Expression.Lambda(createKeyExpression(item), item));
         }
 
         private void OnDescriptorsChanged(object sender, NotifyCollectionChangedEventArgs e)

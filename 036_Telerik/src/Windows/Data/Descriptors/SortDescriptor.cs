@@ -167,7 +167,7 @@ namespace Telerik.Windows.Data
                     this.aggregateResults = new AggregateResultCollection();
                     if (this.aggregateFunctions != null)
                     {
-                        List<object> leaves = ((IGroup)this).Leaves().Cast<object>().ToList();
+                        List<object> leaves = this.Leaves().Cast<object>().ToList();
                         foreach (AggregateFunction function in this.aggregateFunctions)
                         {
                             this.aggregateResults.Add(function.Calculate(leaves));
