@@ -280,7 +280,7 @@ namespace Telerik.WebAii.Controls.Html
                 {
                     // The cell search can reach cells of nested tables, so only cells whose
                     // closest row has this row's ID are kept.
-                    this.dataCells = new List<GridDataCell>(this.Find.AllByCustom<GridDataCell>(cell => this.ID.Equals(((GridDataCell)cell).Parent<HtmlTableRow>().ID)));
+                    this.dataCells = new List<GridDataCell>(this.Find.AllByCustom<GridDataCell>(cell => this.ID.Equals(cell.Parent<HtmlTableRow>().ID)));
                 }
 
                 return this.dataCells;
@@ -392,7 +392,7 @@ namespace Telerik.WebAii.Controls.Html
                 CommonHelper.GetControl(expandbutton).Click();
                 // The click only starts the expand, so the call polls every 500 ms for up to 5 s
                 // until Expanded becomes true.
-                new WaitSync(5000, 500).For(item => ((GridDataItem)item).Expanded, this, 5000);
+                new WaitSync(5000, 500).For(item => item.Expanded, this, 5000);
             }
             else
             {
@@ -412,7 +412,7 @@ namespace Telerik.WebAii.Controls.Html
                 Element expandbutton = ExpandCollapseButton;
 
                 CommonHelper.GetControl(expandbutton).Click();
-                new WaitSync(5000, 500).For(item => !((GridDataItem)item).Expanded, this, 5000);
+                new WaitSync(5000, 500).For(item => !item.Expanded, this, 5000);
                 // Refresh reloads the DOM view after collapsing, since the nested rows have
                 // changed.
                 this.Refresh();

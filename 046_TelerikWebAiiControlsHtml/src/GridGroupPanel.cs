@@ -234,7 +234,7 @@ namespace Telerik.WebAii.Controls.Html
                 delegate(HtmlTableCell cell)
                 {
                     return cell.InnerText.Contains(name);
-                }) as HtmlControl;
+                });
 
             if (headerToClick == null)
             {
@@ -274,7 +274,7 @@ namespace Telerik.WebAii.Controls.Html
                 delegate(HtmlTableCell cell)
                 {
                     return cell.InnerText.Contains(name);
-                }) as HtmlTableCell;
+                });
 
             if (headerToClick == null)
             {

@@ -73,7 +73,7 @@ namespace Telerik.WebAii.Controls.Html
             // Contains matches a substring of the whole class attribute, so "rgBack" also matches
             // longer class names. CssClassAttributeValue is assumed to be non-null for the
             // elements being searched.
-            HtmlControl backButton = (HtmlControl)Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgBack"); })
+            HtmlControl backButton = Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgBack"); })
                        .As<HtmlButton>();
 
             // This null check raises a clearer error than a NullReferenceException from the click
@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             // The three classes must appear contiguously and in this order within the class
             // attribute for the substring to match.
-            HtmlControl wordButton = (HtmlControl)Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgButton rgColumnItem rgWordExport"); })
+            HtmlControl wordButton = Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgButton rgColumnItem rgWordExport"); })
                        .As<HtmlSpan>();
 
             if (wordButton == null)
@@ -101,7 +101,7 @@ namespace Telerik.WebAii.Controls.Html
 
         public void CsvButtonMobileExportFormClick()
         {
-            HtmlControl csvButton = (HtmlControl)Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgButton rgColumnItem rgCsvExport"); })
+            HtmlControl csvButton = Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgButton rgColumnItem rgCsvExport"); })
                        .As<HtmlSpan>();
 
             if (csvButton == null)
@@ -113,7 +113,7 @@ namespace Telerik.WebAii.Controls.Html
 
         public void ExcelButtonMobileExportFormClick()
         {
-            HtmlControl excelButton = (HtmlControl)Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgButton rgColumnItem rgExcelExport"); })
+            HtmlControl excelButton = Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgButton rgColumnItem rgExcelExport"); })
                        .As<HtmlSpan>();
 
             if (excelButton == null)
@@ -125,7 +125,7 @@ namespace Telerik.WebAii.Controls.Html
 
         public void PdfButtonMobileExportFormClick()
         {
-            HtmlControl pdfButton = (HtmlControl)Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgButton rgColumnItem rgPdfExport"); })
+            HtmlControl pdfButton = Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgButton rgColumnItem rgPdfExport"); })
                        .As<HtmlSpan>();
 
             if (pdfButton == null)
@@ -140,7 +140,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             // Only "rgPrint" is required here, unlike the export buttons, which need the full
             // class sequence.
-            HtmlControl printButton = (HtmlControl)Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgPrint"); })
+            HtmlControl printButton = Find.ByCustom(delegate(Element button) { return button.CssClassAttributeValue.Contains("rgPrint"); })
                        .As<HtmlSpan>();
 
             if (printButton == null)

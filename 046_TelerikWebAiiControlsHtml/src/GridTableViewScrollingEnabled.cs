@@ -38,7 +38,7 @@ namespace Telerik.WebAii.Controls.Html
                 // Client calls go through the master table view of the enclosing RadGrid, so this
                 // throws or fails if no RadGrid parent exists.
                 var grid = this.Parent<RadGrid>();
-                return string.Format("$find('{0}').get_masterTableView()", ((HtmlControl)grid).ID);
+                return string.Format("$find('{0}').get_masterTableView()", grid.ID);
             }
         }
 

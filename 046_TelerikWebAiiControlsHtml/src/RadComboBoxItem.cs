@@ -220,7 +220,7 @@ namespace Telerik.WebAii.Controls.Html
             if (this.ValidateControl())
             {
                 // Get the parent ID of the combo box owner
-                string comboItemSet = ((HtmlDiv)this.Parent<HtmlDiv>()).Parent<HtmlDiv>().ID;
+                string comboItemSet = this.Parent<HtmlDiv>().Parent<HtmlDiv>().ID;
 
                 // Trim the "_DropDown" suffix
                 this.comboID = comboItemSet.Substring(0, comboItemSet.Length - 9);

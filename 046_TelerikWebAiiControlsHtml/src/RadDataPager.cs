@@ -398,7 +398,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             else
             {
-                destinationLink = (HtmlAnchor) numPart.Find.ByContent<HtmlSpan>(pageNumber.ToString()).Parent<HtmlAnchor>();
+                destinationLink = numPart.Find.ByContent<HtmlSpan>(pageNumber.ToString()).Parent<HtmlAnchor>();
             }
 
             if (destinationLink != null)
@@ -425,7 +425,7 @@ namespace Telerik.WebAii.Controls.Html
             // or, when it has no child element, its own text is exactly "..."; numbered page links
             // are skipped.
             return dataPagerDiv.Find.ByAttributes<HtmlDiv>("class=~rdpNumPart").Find.AllByCustom<HtmlAnchor>(link => link.BaseElement.Children.Count > 0
-                ? ((HtmlSpan)link.BaseElement.ChildNodes[0].As<HtmlSpan>()).TextContent.Equals("...")
+                ? link.BaseElement.ChildNodes[0].As<HtmlSpan>().TextContent.Equals("...")
                 : link.TextContent.Equals("..."));
         }
         #endregion //Overridden Methods

@@ -481,7 +481,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public RadControlAssert ControlAssert()
         {
-            return new RadControlAssert((HtmlControl)this);
+            return new RadControlAssert(this);
         }
 
 

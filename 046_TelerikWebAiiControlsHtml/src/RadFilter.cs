@@ -202,7 +202,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public RadControlAssert ControlAssert()
         {
-            return new RadControlAssert((HtmlControl)this);
+            return new RadControlAssert(this);
         }
         /// <summary>
         /// Initializes the filter's locator.

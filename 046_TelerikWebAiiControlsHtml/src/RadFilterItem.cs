@@ -145,7 +145,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public RadControlAssert ControlAssert()
         {
-            return new RadControlAssert((HtmlControl)this);
+            return new RadControlAssert(this);
         }
 
         /// <summary>

@@ -67,7 +67,7 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public void SelectItem(int index)
         {
-            HtmlControl item = (HtmlControl)Find.ByAttributes("class=~rsbList").As<HtmlUnorderedList>().Find.AllByAttributes("class=~rsbListItem")[index].As<HtmlListItem>();
+            HtmlControl item = Find.ByAttributes("class=~rsbList").As<HtmlUnorderedList>().Find.AllByAttributes("class=~rsbListItem")[index].As<HtmlListItem>();
 
             // The item is hovered before it is clicked so the list sees the same mouse sequence a
             // user would make.

@@ -69,7 +69,7 @@ namespace Telerik.WebAii.Controls.Html
         {
             // Zero-based index into the suggestion items; an out-of-range index throws from the
             // indexer.
-            HtmlControl item = (HtmlControl)Find.ByAttributes("class=~rsbList").As<HtmlUnorderedList>().Find.AllByAttributes("class=~rsbListItem")[index].As<HtmlListItem>();
+            HtmlControl item = Find.ByAttributes("class=~rsbList").As<HtmlUnorderedList>().Find.AllByAttributes("class=~rsbListItem")[index].As<HtmlListItem>();
             
             // Hover before click, matching the user mouse sequence.
             item.MouseHover();

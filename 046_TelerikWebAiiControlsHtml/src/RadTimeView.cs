@@ -143,7 +143,7 @@ namespace Telerik.WebAii.Controls.Html
             string timeToSelect = selectedTime.ToString(currentTimeFormat);
 
             // Find the a tag which contains the requested time
-            HtmlControl cell = (HtmlControl)this.Find.ByContent<HtmlAnchor>(timeToSelect);
+            HtmlControl cell = this.Find.ByContent<HtmlAnchor>(timeToSelect);
 
             // Reaching this point means no anchor with exactly that text exists, and the selection
             // fails with the text included in the message.

@@ -1150,8 +1150,8 @@ namespace Telerik.WebAii.Controls.Html
 				// Right-clicks the centre of the text span in desktop coordinates. For example, a
 				// span at (100, 40) that is 60 by 20 pixels is clicked at (130, 50). The integer
 				// halves drop any odd pixel, and each coordinate reads the rectangle again.
-				Point linkCenter = new Point((int)(nodeLink.GetRectangle().X + nodeLink.GetRectangle().Width / 2),
-					(int)(nodeLink.GetRectangle().Y + nodeLink.GetRectangle().Height / 2));
+				Point linkCenter = new Point(nodeLink.GetRectangle().X + nodeLink.GetRectangle().Width / 2,
+					nodeLink.GetRectangle().Y + nodeLink.GetRectangle().Height / 2);
 				// This is a real desktop mouse click, not a script event, so the browser window
 				// must be visible for it to land.
 				Manager.Current.Desktop.Mouse.Click(MouseClickType.RightClick, linkCenter);

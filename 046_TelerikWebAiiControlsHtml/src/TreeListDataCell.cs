@@ -176,7 +176,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             else
             {
-                ((HtmlButton)this.expandCollapseButton.As<HtmlButton>()).MouseClick();
+                this.expandCollapseButton.As<HtmlButton>().MouseClick();
             }
         }
 
@@ -204,7 +204,7 @@ namespace Telerik.WebAii.Controls.Html
             // fallback, the caller must refresh.
             if (CommonHelper.GetControl(this.editButton) == null)
             {
-                ((HtmlButton)this.editButton.As<HtmlButton>()).MouseClick();
+                this.editButton.As<HtmlButton>().MouseClick();
             }
             else
             {
@@ -221,7 +221,7 @@ namespace Telerik.WebAii.Controls.Html
                 throw new InvalidOperationException("The built-in 'Edit' button cannot be located!");
             }
 
-            ((HtmlButton)this.editCommandButton.As<HtmlButton>()).Click();
+            this.editCommandButton.As<HtmlButton>().Click();
             this.Parent<HtmlTable>().Refresh();
         }
 
@@ -234,7 +234,7 @@ namespace Telerik.WebAii.Controls.Html
 
             if (CommonHelper.GetControl(this.addButton) == null)
             {
-                ((HtmlButton)this.addButton.As<HtmlButton>()).MouseClick();
+                this.addButton.As<HtmlButton>().MouseClick();
             }
             else
             {
@@ -251,7 +251,7 @@ namespace Telerik.WebAii.Controls.Html
                 throw new InvalidOperationException("The built-in 'Delete' button cannot be located!");
             }
 
-            ((HtmlButton)this.deleteCommandButton.As<HtmlButton>()).MouseClick();
+            this.deleteCommandButton.As<HtmlButton>().MouseClick();
         }
 
         public void ClientSelectCheckBoxClick()

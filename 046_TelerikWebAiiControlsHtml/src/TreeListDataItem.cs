@@ -394,7 +394,7 @@ namespace Telerik.WebAii.Controls.Html
 
                 // Polls every 500 ms for up to 4.5 s until the row reports expanded; Refresh then
                 // reloads the DOM so later reads see the new rows.
-                new WaitSync(timeout: 5000, checkInterval: 500).For(item => ((TreeListDataItem)item).Expanded, this, timeout: 4500);
+                new WaitSync(timeout: 5000, checkInterval: 500).For(item => item.Expanded, this, timeout: 4500);
                 Refresh();
             }
             else
@@ -412,7 +412,7 @@ namespace Telerik.WebAii.Controls.Html
             if (CanLiteExpand && !LiteExpanded)
             {
                 CommonHelper.GetControl(LiteExpandCollapseButton).Click();
-                new WaitSync(timeout: 5000, checkInterval: 500).For(item => ((TreeListDataItem)item).LiteExpanded, this, timeout: 4500);
+                new WaitSync(timeout: 5000, checkInterval: 500).For(item => item.LiteExpanded, this, timeout: 4500);
                 Refresh();
             }
             else
@@ -439,7 +439,7 @@ namespace Telerik.WebAii.Controls.Html
                 }
 
                 // Waits for the reverse condition, the row no longer expanded, before refreshing.
-                new WaitSync(timeout: 5000, checkInterval: 500).For(item => !((TreeListDataItem)item).Expanded, this, timeout: 4500);
+                new WaitSync(timeout: 5000, checkInterval: 500).For(item => !item.Expanded, this, timeout: 4500);
                 Refresh();
             }
             else
@@ -457,7 +457,7 @@ namespace Telerik.WebAii.Controls.Html
             if (CanLiteExpand && LiteExpanded)
             {
                 CommonHelper.GetControl(LiteExpandCollapseButton).Click();
-                new WaitSync(timeout: 5000, checkInterval: 500).For(item => !((TreeListDataItem)item).LiteExpanded, this, timeout: 4500);
+                new WaitSync(timeout: 5000, checkInterval: 500).For(item => !item.LiteExpanded, this, timeout: 4500);
                 Refresh();
             }
             else

@@ -67,7 +67,7 @@ namespace Telerik.WebAii.Controls.Html
             get
             {
                 return string.Format("$find('{0}').get_columns()[{1}]",
-                    ((HtmlControl)this.Parent<RadTreeList>()).ID,
+                    this.Parent<RadTreeList>().ID,
                         this.CellIndex);
             }
         }
@@ -234,7 +234,7 @@ namespace Telerik.WebAii.Controls.Html
                 }
                 else if (insertRootItemButton.As<HtmlButton>() != null)
                 {
-                    ((HtmlButton)insertRootItemButton.As<HtmlButton>()).MouseClick();
+                    insertRootItemButton.As<HtmlButton>().MouseClick();
                 }
             }
             else

@@ -120,7 +120,7 @@ namespace Telerik.WebAii.Controls.Html
             // first child is not a span can throw here. Numbers compare as text: 3 matches "3",
             // but not "03".
             HtmlAnchor element = Find.ByCustom<HtmlDiv>(div =>
-                div.CssClass.Contains("rtlNumPart")).Find.ByCustom<HtmlAnchor>(link => ((HtmlSpan)link.BaseElement.ChildNodes[0].As<HtmlSpan>()).TextContent.Equals(pageNumber.ToString()));
+                div.CssClass.Contains("rtlNumPart")).Find.ByCustom<HtmlAnchor>(link => link.BaseElement.ChildNodes[0].As<HtmlSpan>().TextContent.Equals(pageNumber.ToString()));
 
             if (element != null)
             {
@@ -319,14 +319,14 @@ namespace Telerik.WebAii.Controls.Html
         {
             return tableRow.Find.ByCustom<HtmlDiv>(div =>
                 div.CssClass.Contains("rtlNumPart"))
-                .Find.AllByCustom<HtmlAnchor>(link => ((HtmlSpan)link.BaseElement.ChildNodes[0].As<HtmlSpan>()).TextContent.Equals("..."));
+                .Find.AllByCustom<HtmlAnchor>(link => link.BaseElement.ChildNodes[0].As<HtmlSpan>().TextContent.Equals("..."));
         }
 
         private static ReadOnlyCollection<HtmlAnchor> GetLiteNextPrevPagesLinks(HtmlTableRow tableRow)
         {
             return tableRow.Find.ByCustom<HtmlDiv>(div =>
                 div.CssClass.Contains("rtlNumPart"))
-                .Find.AllByCustom<HtmlAnchor>(link => ((HtmlSpan)link.BaseElement.ChildNodes[0].As<HtmlSpan>()).TextContent.Equals("..."));
+                .Find.AllByCustom<HtmlAnchor>(link => link.BaseElement.ChildNodes[0].As<HtmlSpan>().TextContent.Equals("..."));
         }
 
         private static Element GetAdvancedPagerButton(HtmlTableRow tableRow, TreeListAdvancedPagerActionType actionType)
