@@ -250,7 +250,7 @@ namespace Telerik.TestStudio.Translators.Common.Descriptors
                 }
                 else
                 {
-                    value = valueToValidate.GetType().Name == "NonBound" ? (object)((NonBound)valueToValidate).PropertyValue : valueToValidate.ToString();
+                    value = valueToValidate.GetType().Name == "NonBound" ? ((NonBound)valueToValidate).PropertyValue : valueToValidate.ToString();
                     right = new CodeFieldReferenceExpression(new CodeTypeReferenceExpression(valueType), value.ToString());
                 }
             }
