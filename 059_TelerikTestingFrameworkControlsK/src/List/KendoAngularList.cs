@@ -29,7 +29,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI.Angular.List
         public IList<KendoAngularListItem> FindItems(Func<KendoAngularListItem, bool> predicate)
         {
             var resultItems = Items.Where(predicate);
-            return (IList<KendoAngularListItem>) new List<KendoAngularListItem>(resultItems);
+            return new List<KendoAngularListItem>(resultItems);
         }
 
         public IList<KendoAngularListItem> SelectedItemsList 
