@@ -45,7 +45,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
         public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            var routerLocationElement = (Element)command.Element;
+            var routerLocationElement = command.Element;
 
             // The clicked element must sit inside a table. The view checks below read that table's
             // CSS class.
@@ -87,7 +87,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
             if (parentCalendar.CssClass.Contains("k-content k-meta-view"))
             {
                 // Throws if the clicked element has no data-value attribute.
-                var dataValue = ((object)(routerLocationElement.GetAttribute("data-value"))).ToString();
+                var dataValue = routerLocationElement.GetAttribute("data-value").ToString();
 
                 recordedDescriptor = new KendoCalendarNavigateDown(translatorLocatorElement, dataValue, routerLocationElement.InnerText);
                 return true;
@@ -99,7 +99,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
                 var calendar = translatorLocatorElement.As<KendoCalendar>();
                 var calendarFullDate = calendar.CalendarFullDateValue;
 
-                var dataValue = ((object)(routerLocationElement.GetAttribute("data-value"))).ToString();
+                var dataValue = routerLocationElement.GetAttribute("data-value").ToString();
 
                 recordedDescriptor = new KendoCalendarSelectDay(translatorLocatorElement, dataValue, calendarFullDate, routerLocationElement.InnerText);
                 return true;

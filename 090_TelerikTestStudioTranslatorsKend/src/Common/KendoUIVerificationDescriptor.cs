@@ -246,7 +246,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Common
                 else
                 {
                     // Enum-style path, for example valueType T with value "V" yields T.V.
-                    object value = valueToValidate.GetType().Name == "NonBound" ? (object)((NonBound)valueToValidate).PropertyValue : valueToValidate.ToString();
+                    object value = valueToValidate.GetType().Name == "NonBound" ? ((NonBound)valueToValidate).PropertyValue : valueToValidate.ToString();
                     CodeTypeReferenceExpression className = new CodeTypeReferenceExpression(valueType);
                     valueExpr = new CodeFieldReferenceExpression(className, value.ToString());
                 }

@@ -68,7 +68,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.FilterMenu
         public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            ArtOfTest.WebAii.ObjectModel.Element element = (ArtOfTest.WebAii.ObjectModel.Element)command.Element;
+            ArtOfTest.WebAii.ObjectModel.Element element = command.Element;
             string cssClass = element.CssClassAttributeValue;
 
             // Only a click on an element whose class contains "k-icon k-filter" is recorded; every

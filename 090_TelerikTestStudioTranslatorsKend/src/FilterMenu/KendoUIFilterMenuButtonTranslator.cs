@@ -63,12 +63,12 @@ namespace Telerik.TestStudio.Translators.KendoUI.FilterMenu
         public override bool TranslateCommand(Element translatorLocatorElement, ArtOfTest.WebAii.Design.Translation.HtmlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            Element element = (Element)command.Element;
+            Element element = command.Element;
 
             if (command.BrowserCommandType == BrowserCommandType.Click)
             {
                 // The button name is read at record time and stored in the step.
-                KendoFilterMenuButton button = ((Element)element).As<KendoFilterMenuButton>();
+                KendoFilterMenuButton button = element.As<KendoFilterMenuButton>();
                 recordedDescriptor = new KendoFilterButtonClickAction(element, button.ButtonName);
                 return true;
             }

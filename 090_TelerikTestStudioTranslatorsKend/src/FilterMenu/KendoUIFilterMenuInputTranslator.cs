@@ -60,7 +60,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.FilterMenu
         public override bool TranslateCommand(Element translatorLocatorElement, ArtOfTest.WebAii.Design.Translation.HtmlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            Element element = (Element)command.Element;
+            Element element = command.Element;
 
 
             if (command.BrowserCommandType == BrowserCommandType.SetText)

@@ -91,7 +91,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            ArtOfTest.WebAii.ObjectModel.Element element = (ArtOfTest.WebAii.ObjectModel.Element)command.Element;
+            ArtOfTest.WebAii.ObjectModel.Element element = command.Element;
             string cssClass = element.CssClassAttributeValue;
 
             // Every click inside the cell is recorded, whatever inner element was clicked; the

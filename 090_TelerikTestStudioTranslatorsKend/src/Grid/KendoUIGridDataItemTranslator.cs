@@ -83,7 +83,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            ArtOfTest.WebAii.ObjectModel.Element element = (ArtOfTest.WebAii.ObjectModel.Element)command.Element;
+            ArtOfTest.WebAii.ObjectModel.Element element = command.Element;
             // Rows never produce recorded steps; returning false lets a cell or other translator
             // record the click.
             return false;

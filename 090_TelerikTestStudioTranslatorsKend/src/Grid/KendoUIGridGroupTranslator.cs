@@ -85,7 +85,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Grid
         public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ArtOfTest.Common.Design.Extensibility.Descriptors.ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            ArtOfTest.WebAii.ObjectModel.Element element = (ArtOfTest.WebAii.ObjectModel.Element)command.Element;
+            ArtOfTest.WebAii.ObjectModel.Element element = command.Element;
             // Group rows record no steps; only the group check is offered.
             return false;
         }

@@ -67,7 +67,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Input
         {
             recordedDescriptor = null;
 
-            Element element = (Element)command.Element;
+            Element element = command.Element;
 
             if (command.BrowserCommandType == BrowserCommandType.SetText)
             {

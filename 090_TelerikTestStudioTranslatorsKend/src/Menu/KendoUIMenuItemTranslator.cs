@@ -52,7 +52,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
         public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            Element el = command.Element as Element;
+            Element el = command.Element;
             string classValue = el.CssClassAttributeValue;
             if (command.BrowserCommandType == BrowserCommandType.Click)
             {

@@ -96,7 +96,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
             out ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            Element element = (Element)command.Element;
+            Element element = command.Element;
             string cssClass = element.CssClassAttributeValue;
 
             bool result = false;

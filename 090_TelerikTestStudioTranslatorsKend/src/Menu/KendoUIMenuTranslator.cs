@@ -69,7 +69,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
             out ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            Element element = (Element)command.Element;
+            Element element = command.Element;
 
             bool result = false;
             return result;

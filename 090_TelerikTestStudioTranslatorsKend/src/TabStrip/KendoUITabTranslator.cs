@@ -67,7 +67,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.TabStrip
         public override bool TranslateCommand(Element translatorLocatorElement, HtmlCapturedCommand command, out ActionDescriptor recordedDescriptor)
         {
             recordedDescriptor = null;
-            Element element = command.Element as Element;
+            Element element = command.Element;
             // Only clicks are translated. Any other command returns false and leaves the
             // descriptor null.
             if (command.BrowserCommandType == ArtOfTest.WebAii.Design.BrowserCommandType.Click)

@@ -63,7 +63,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Window
             recordedDescriptor = null;
             // This is the element that was actually clicked, such as the icon.
             // translatorLocatorElement is the window that matched the locator.
-            Element targetElement = (Element)command.Element;
+            Element targetElement = command.Element;
 
             // Key presses inside a window are never translated here. Returning false leaves them
             // to other translators.
@@ -76,7 +76,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Window
             {
                 // The checks below are substring tests on the clicked element's class list, so an
                 // icon carrying extra classes still matches.
-                string cssClass = targetElement.CssClassAttributeValue as string;
+                string cssClass = targetElement.CssClassAttributeValue;
                 if (cssClass.Contains("k-icon k-close"))
                 {
                     // The action is bound to the window, not the icon, so playback calls the
