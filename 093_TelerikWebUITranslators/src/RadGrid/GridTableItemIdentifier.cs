@@ -60,7 +60,7 @@ namespace Telerik.Web.UI.Translators.RadGrid
                 return false;
             }
 
-            HtmlTableCell firstCell = row.Cells[0] as HtmlTableCell;
+            HtmlTableCell firstCell = row.Cells[0];
             // A row is a header row when its first cell is a th with a class beginning
             // "GridHeader_".
             return firstCell.TagName == "th"

@@ -30,7 +30,7 @@ namespace Telerik.Web.UI.Translators.RadGrid
             field = groupField;
             // Only the exact, case-sensitive text "Desc" gives descending order; anything else,
             // including "desc" or empty, falls back to Ascending. A null sortType throws here.
-            order =  (GroupPanelSortOrderType)((sortType.Equals("Desc")) ? GroupPanelSortOrderType.Descending : GroupPanelSortOrderType.Ascending);
+            order = (sortType.Equals("Desc")) ? GroupPanelSortOrderType.Descending : GroupPanelSortOrderType.Ascending;
             // Registers the panel control type under ControlName so replay and generated code can
             // wrap the element as RadGridGroupPanelHtmlControl.
             TargetsCustomControlTypes.Add(ControlName, typeof(RadGridGroupPanelHtmlControl));
