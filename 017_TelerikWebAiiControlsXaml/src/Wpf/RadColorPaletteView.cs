@@ -58,7 +58,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                     // Every child of the uniform grid is wrapped with no tag filter, unlike the
                     // outlook bar and panel bar lists.
                     itemElements = new List<IRadColorPaletteViewItem>();
-                    FrameworkElement panel = this.UniformGrid as FrameworkElement;
+                    FrameworkElement panel = this.UniformGrid;
                     // With no uniform grid found, the cached list stays empty until
                     // AssignReference resets it.
                     if (panel != null)

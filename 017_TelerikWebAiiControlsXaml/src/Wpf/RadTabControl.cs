@@ -175,7 +175,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             get
             {
                 Rectangle dockRect = DockPanel.GetScreenRectangle();
-                Rectangle contentRect = ((FrameworkElement)ContentPresenterElement).GetScreenRectangle();
+                Rectangle contentRect = ContentPresenterElement.GetScreenRectangle();
                 if (dockRect.Bottom <= contentRect.Top)
                     return Position.Top;
                 if (contentRect.Bottom <= dockRect.Top)
