@@ -87,7 +87,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             // The getter runs again here, so the button is looked up twice.
             if (DeleteButton != null)
             {
-                ((IFrameworkElement)DeleteButton).User.Click();
+                DeleteButton.User.Click();
             }
             else
             {

@@ -52,7 +52,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 // only.
                 foreach (var item in VirtualizingPanel.Children)
                 {
-                    if ("gridviewrow".Equals(item.XamlTag) && ((FrameworkElement)item.CastAs<GridViewRow>()).IsVisible)
+                    if ("gridviewrow".Equals(item.XamlTag) && item.CastAs<GridViewRow>().IsVisible)
                     {
                         rows.Add(item.CastAs<GridViewRow>());
                     }

@@ -50,7 +50,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 {
                     // Returns null when the background is not a solid colour brush, for example a
                     // gradient.
-                    return backgroundColor.Color as ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+                    return backgroundColor.Color;
                 }
 
                 return null;

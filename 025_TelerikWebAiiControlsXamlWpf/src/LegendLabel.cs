@@ -54,7 +54,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
                 if (labelColor != null)
                 {
-                    return labelColor.Color as ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+                    return labelColor.Color;
                 }
 
                 return null;

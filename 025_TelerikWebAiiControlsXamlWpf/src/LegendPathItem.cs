@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
                 if (fillColor != null)
                 {
-                    return fillColor.Color as ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+                    return fillColor.Color;
                 }
 
                 return null;
@@ -109,7 +109,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
                 if (strokeColor != null)
                 {
-                    return strokeColor.Color  as ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+                    return strokeColor.Color;
                 }
                 
                 return null;

@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 {
                     // The casts to object force a reference comparison, so no overloaded equality
                     // decides whether the element changed.
-                    if ((object)element != (object)this.navigationPanel.Element)
+                    if (element != this.navigationPanel.Element)
                     {
                         this.navigationPanel.Element = element;
                     }

@@ -55,7 +55,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // Reads the path text from a text block named "pathTextBox" inside the split
                 // button, so the split button must be present.
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement) this.RadSplitButton).Find.ByName<ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock>("pathTextBox").Text;
+                return this.RadSplitButton.Find.ByName<ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock>("pathTextBox").Text;
             }
         }
 

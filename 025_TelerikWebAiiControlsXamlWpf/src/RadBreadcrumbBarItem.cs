@@ -18,7 +18,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             // Refreshes first so that the toggle part is found in the current visual tree.
             base.Refresh();
-            ((ArtOfTest.WebAii.Silverlight.FrameworkElement) base.Find.ByName<RadToggleButton>("DropDownPart")).User.Click();
+            base.Find.ByName<RadToggleButton>("DropDownPart").User.Click();
             return this;
         }
 

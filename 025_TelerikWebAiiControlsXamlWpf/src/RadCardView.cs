@@ -40,7 +40,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         /// </summary>
         public object SelectedItem
         {
-            get { return (object)GetProperty(RadCardView.selectedItemProperty); }
+            get { return GetProperty(RadCardView.selectedItemProperty); }
             set { SetProperty(RadCardView.selectedItemProperty, value); }
         }
 

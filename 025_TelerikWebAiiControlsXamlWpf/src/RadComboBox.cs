@@ -327,7 +327,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             // The mouse is moved over the centre of the drop-down's scroll viewer first, so the
             // wheel turn is applied to the list.
             Point mouseCoords = UserInteractionHelper.GetCenterPoint(this.DropDownScrollViewer.GetScreenRectangle());
-            this.Application.Desktop.Mouse.HoverOver((Point) mouseCoords);
+            this.Application.Desktop.Mouse.HoverOver(mouseCoords);
             this.Application.Desktop.Mouse.TurnWheel(delta, direction);
         }
 

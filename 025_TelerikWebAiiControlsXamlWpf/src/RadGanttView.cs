@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 if (tasks == null)
                 {
-                    tasks = ((FrameworkElement)TimeLinePanel).Find.AllByType<Task>();
+                    tasks = TimeLinePanel.Find.AllByType<Task>();
                 }
                 return tasks;
 
@@ -103,7 +103,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 if (summaries == null)
                 {
-                    summaries = ((FrameworkElement)TimeLinePanel).Find.AllByType<Summary>();
+                    summaries = TimeLinePanel.Find.AllByType<Summary>();
                 }
                 return summaries;
 
@@ -116,7 +116,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 if (milestones == null)
                 {
-                    milestones = ((FrameworkElement)TimeLinePanel).Find.AllByType<Milestone>();
+                    milestones = TimeLinePanel.Find.AllByType<Milestone>();
                 }
                 return milestones;
 

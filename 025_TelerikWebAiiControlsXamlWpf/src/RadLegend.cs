@@ -37,7 +37,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
                 if (backgroundColor != null)
                 {
-                    return backgroundColor.Color as ArtOfTest.WebAii.Controls.Xaml.Wpf.Color;
+                    return backgroundColor.Color;
                 }
                 
                 return null;            

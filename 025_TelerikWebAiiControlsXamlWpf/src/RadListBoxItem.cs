@@ -107,7 +107,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
         public int Index
         {
-            get { return (int)base.AbsoluteSiblingTagIndex; }
+            get { return base.AbsoluteSiblingTagIndex; }
         }
 
         public ContentPresenter ContentPresenterElement

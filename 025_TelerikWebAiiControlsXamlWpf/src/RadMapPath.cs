@@ -228,7 +228,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
         public object PathData {
             // Calls ToString inside the application, so the text is the geometry's own string form
             // as rendered there.
-            get { return ((Geometry)Path.Data).InvokeMethod("ToString"); }
+            get { return Path.Data.InvokeMethod("ToString"); }
         }
 
         /// <summary>

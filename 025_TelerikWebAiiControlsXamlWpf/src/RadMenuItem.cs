@@ -70,7 +70,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                                         // item filters out separators and other non-item children.
                                         if (this.XamlTag.Equals(el.XamlTag))
                                         {
-                                            this.itemElements.Add( (IRadMenuItem)el.CastAs<RadMenuItem>());
+                                            this.itemElements.Add(el.CastAs<RadMenuItem>());
                                         }
                                     }
                                 }

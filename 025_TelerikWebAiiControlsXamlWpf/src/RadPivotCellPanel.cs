@@ -45,7 +45,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                         {
                             // Only cells whose TextBlock view is visible are kept. Collapsed
                             // placeholder cells are skipped.
-                            this.cells.Add((IRadPivotCell)cell.CastAs<RadPivotCell>());
+                            this.cells.Add(cell.CastAs<RadPivotCell>());
                         }
                     }
                 }
@@ -66,7 +66,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                     // No visibility filter here, so collapsed cells are included as well.
                     foreach (ArtOfTest.WebAii.Silverlight.FrameworkElement cell in this.Children)
                     {
-                        this.allCells.Add((IRadPivotCell)cell.CastAs<RadPivotCell>());
+                        this.allCells.Add(cell.CastAs<RadPivotCell>());
                     }
                 }
                 return this.allCells;

@@ -46,7 +46,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
                     foreach (FrameworkElement f in foundItems)
                     {
-                        element = (FrameworkElement)f;
+                        element = f;
 
                         // The tag is checked again after the search; only elements tagged
                         // fieldboxitem are kept.

@@ -47,7 +47,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                         // Re-checks the tag on each hit, so only exact matches are wrapped.
                         if (pivot.XamlTag == "treegridrowheader")
                         {
-                            Headers.Add((IRadPivotFieldListHeader)pivot.CastAs<RadPivotFieldListHeader>());
+                            Headers.Add(pivot.CastAs<RadPivotFieldListHeader>());
                         }
                     }
                 }
@@ -74,7 +74,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                         {
                             // Each match is re-wrapped as the group header type so that Expand,
                             // Collapse and Toggle are available.
-                            GroupHeaders.Add((IRadPivotFieldListGroupHeader)pivot.CastAs<RadPivotFieldListGroupHeader>());
+                            GroupHeaders.Add(pivot.CastAs<RadPivotFieldListGroupHeader>());
                         }
                     }
                 }

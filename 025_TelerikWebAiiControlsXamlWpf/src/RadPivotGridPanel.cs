@@ -41,7 +41,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                         //Checking visibility property for each TextBlock, due to template using
                         if (header.XamlTag == "pivotheader" && header.CastAs<ArtOfTest.WebAii.Controls.Xaml.Wpf.TextBlock>().IsVisible)
                         {
-                            headers.Add((IRadPivotHeader)header.CastAs<RadPivotHeader>());
+                            headers.Add(header.CastAs<RadPivotHeader>());
                         }
                     }
                 }
@@ -65,7 +65,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                         // groups.
                         if (header.XamlTag == "pivotheader")
                         {
-                            allHeaders.Add((IRadPivotHeader)header.CastAs<RadPivotHeader>());
+                            allHeaders.Add(header.CastAs<RadPivotHeader>());
                         }
                     }
                 }
@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                         // visible.
                         if (header.XamlTag == "pivotgroupheader" && header.CastAs<RadPivotGroupHeader>().IsVisible)
                         {
-                            groupheaders.Add((IRadPivotGroupHeader)header.CastAs<RadPivotGroupHeader>());
+                            groupheaders.Add(header.CastAs<RadPivotGroupHeader>());
                         }
                     }
                 }
@@ -113,7 +113,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                         // included.
                         if (header.XamlTag == "pivotgroupheader")
                         {
-                            allGroupHeaders.Add((IRadPivotGroupHeader)header.CastAs<RadPivotGroupHeader>());
+                            allGroupHeaders.Add(header.CastAs<RadPivotGroupHeader>());
                         }
                     }
                 }

@@ -258,7 +258,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 // named Border inside that button's own template. Both names must match the
                 // template for the chain to work. The ButtonPart and DropDownPart getters below
                 // all follow this pattern.
-                var color = ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("OuterBorder").BorderBrush as SolidColorBrush;
+                var color = this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("OuterBorder").BorderBrush as SolidColorBrush;
                 if (color != null)
                 {
                     return color.Color;
@@ -274,7 +274,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("OuterBorder").Opacity;
+                return this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("OuterBorder").Opacity;
             }
         }
 
@@ -282,7 +282,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("OuterBorder").Visibility;
+                return this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("OuterBorder").Visibility;
             }
         }
 
@@ -292,7 +292,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // Mouse-over and pressed visuals are read through Background, while the outer
                 // border and focus visual are read through BorderBrush.
-                var color = ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("OuterMouseOverBorder").Background as SolidColorBrush;
+                var color = this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("OuterMouseOverBorder").Background as SolidColorBrush;
                 if (color != null)
                 {
                     return color.Color;
@@ -308,7 +308,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("OuterMouseOverBorder").Opacity;
+                return this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("OuterMouseOverBorder").Opacity;
             }
         }
 
@@ -316,7 +316,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("OuterMouseOverBorder").Visibility;
+                return this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("OuterMouseOverBorder").Visibility;
             }
         }
 
@@ -324,7 +324,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                var color = ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("OuterPressedBorder").Background as SolidColorBrush;
+                var color = this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("OuterPressedBorder").Background as SolidColorBrush;
                 if (color != null)
                 {
                     return color.Color;
@@ -340,7 +340,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("OuterPressedBorder").Opacity;
+                return this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("OuterPressedBorder").Opacity;
             }
         }
 
@@ -348,7 +348,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("OuterPressedBorder").Visibility;
+                return this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("OuterPressedBorder").Visibility;
             }
         }
 
@@ -356,7 +356,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                var color = ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("FocusVisual").BorderBrush as SolidColorBrush;
+                var color = this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("FocusVisual").BorderBrush as SolidColorBrush;
                 if (color != null)
                 {
                     return color.Color;
@@ -372,7 +372,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("FocusVisual").Opacity;
+                return this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("FocusVisual").Opacity;
             }
         }
 
@@ -380,7 +380,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadButton)this.Find.ByName<RadButton>("ButtonPart")).Find.ByName<Border>("FocusVisual").Visibility;
+                return this.Find.ByName<RadButton>("ButtonPart").Find.ByName<Border>("FocusVisual").Visibility;
             }
         }
 
@@ -391,7 +391,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 // The drop-down half is a toggle button named "DropDownPart". Its part names
                 // repeat those in ButtonPart, so each half is searched separately to keep the two
                 // from being confused.
-                var color = ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("OuterBorder").BorderBrush as SolidColorBrush;
+                var color = this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("OuterBorder").BorderBrush as SolidColorBrush;
                 if (color != null)
                 {
                     return color.Color;
@@ -407,7 +407,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("OuterBorder").Opacity;
+                return this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("OuterBorder").Opacity;
             }
         }
 
@@ -415,7 +415,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("OuterBorder").Visibility;
+                return this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("OuterBorder").Visibility;
             }
         }
 
@@ -423,7 +423,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                var color = ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("OuterMouseOverBorder").Background as SolidColorBrush;
+                var color = this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("OuterMouseOverBorder").Background as SolidColorBrush;
                 if (color != null)
                 {
                     return color.Color;
@@ -439,7 +439,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("OuterMouseOverBorder").Opacity;
+                return this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("OuterMouseOverBorder").Opacity;
             }
         }
 
@@ -447,7 +447,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("OuterMouseOverBorder").Visibility;
+                return this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("OuterMouseOverBorder").Visibility;
             }
         }
 
@@ -455,7 +455,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                var color = ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("OuterPressedBorder").Background as SolidColorBrush;
+                var color = this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("OuterPressedBorder").Background as SolidColorBrush;
                 if (color != null)
                 {
                     return color.Color;
@@ -471,7 +471,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("OuterPressedBorder").Opacity;
+                return this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("OuterPressedBorder").Opacity;
             }
         }
 
@@ -479,7 +479,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("OuterPressedBorder").Visibility;
+                return this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("OuterPressedBorder").Visibility;
             }
         }
 
@@ -487,7 +487,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                var color = ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("FocusVisual").BorderBrush as SolidColorBrush;
+                var color = this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("FocusVisual").BorderBrush as SolidColorBrush;
                 if (color != null)
                 {
                     return color.Color;
@@ -503,7 +503,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("FocusVisual").Opacity;
+                return this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("FocusVisual").Opacity;
             }
         }
 
@@ -511,7 +511,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("FocusVisual").Visibility;
+                return this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("FocusVisual").Visibility;
             }
         }
 
@@ -521,7 +521,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // CheckedVisual exists only in the toggle half, because only the drop-down part
                 // carries a checked state.
-                var color = ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("CheckedVisual").Background as SolidColorBrush;
+                var color = this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("CheckedVisual").Background as SolidColorBrush;
                 if (color != null)
                 {
                     return color.Color;
@@ -537,7 +537,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("CheckedVisual").Opacity;
+                return this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("CheckedVisual").Opacity;
             }
         }
 
@@ -559,7 +559,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((RadToggleButton)this.Find.ByName<RadToggleButton>("DropDownPart")).Find.ByName<Border>("CheckedVisual").Visibility;
+                return this.Find.ByName<RadToggleButton>("DropDownPart").Find.ByName<Border>("CheckedVisual").Visibility;
             }
         }
 

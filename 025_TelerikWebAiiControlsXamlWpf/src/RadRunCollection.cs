@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
 		IEnumerator<RadRun> IEnumerable<RadRun>.GetEnumerator()
 		{
-			return (IEnumerator<RadRun>)this.Store.GetEnumerator();
+			return this.Store.GetEnumerator();
 		}
 
 		#endregion
@@ -114,7 +114,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
 		public System.Collections.IEnumerator GetEnumerator()
 		{
-			return (System.Collections.IEnumerator)this.Store.GetEnumerator();
+			return this.Store.GetEnumerator();
 		}
 
 		#endregion

@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // The cast selects the AutomationObject overload of GetProperty for the registered
                 // property.
-                return (DateTime)((ArtOfTest.WebAii.Silverlight.AutomationObject<FrameworkElement>)this).GetProperty(RadScheduleView.currentDate);
+                return (DateTime)this.GetProperty(RadScheduleView.currentDate);
             }
             set
             {
@@ -120,7 +120,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return (int)((ArtOfTest.WebAii.Silverlight.AutomationObject<FrameworkElement>)this).GetProperty(RadScheduleView.activeViewDefinitionIndex);
+                return (int)this.GetProperty(RadScheduleView.activeViewDefinitionIndex);
             }
 
             set
@@ -1458,7 +1458,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             // Reading OpenedDialogWindow can block for up to about 25 s while it waits for motion
             // and for the window.
-            IFrameworkElement window = (IFrameworkElement)this.OpenedDialogWindow;
+            IFrameworkElement window = this.OpenedDialogWindow;
 
             if (window == null)
             {
@@ -1484,7 +1484,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             // The dialog lookup and its waits are the same as in
             // PerformActionOnTheOpenedDialogWindow.
-            IFrameworkElement window = (IFrameworkElement)this.OpenedDialogWindow;
+            IFrameworkElement window = this.OpenedDialogWindow;
 
             if (window == null)
             {

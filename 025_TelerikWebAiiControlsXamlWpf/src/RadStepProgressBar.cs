@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // Refreshes first so that the search sees the current items.
                 base.Refresh();
-                ArtOfTest.WebAii.Controls.Xaml.Wpf.ScrollViewer viewer = (ArtOfTest.WebAii.Controls.Xaml.Wpf.ScrollViewer) base.Find.ByName<ArtOfTest.WebAii.Controls.Xaml.Wpf.ScrollViewer>("PART_ScrollViewer");
+                ArtOfTest.WebAii.Controls.Xaml.Wpf.ScrollViewer viewer = base.Find.ByName<ArtOfTest.WebAii.Controls.Xaml.Wpf.ScrollViewer>("PART_ScrollViewer");
                 this.items = new List<RadStepProgressBarItem>();
                 if (viewer == null)
                 {

@@ -75,7 +75,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 FrameworkElement popup = DropDownContent;
                 // Visibility of the drop-down content decides open or closed, not a Popup IsOpen
                 // flag.
-                return (popup != null && ((FrameworkElement)popup).IsVisible);
+                return (popup != null && popup.IsVisible);
             }
         }
 
@@ -115,7 +115,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 if (IsDropDownOpen)
                 {
-                    return ((FrameworkElement)DropDownContent).Find.ByName<RadButton>("PART_Close");
+                    return DropDownContent.Find.ByName<RadButton>("PART_Close");
                 }
 
                 // Reading a button while the drop-down is closed throws instead of returning null.
@@ -129,7 +129,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 if (IsDropDownOpen)
                 {
-                    return ((FrameworkElement)DropDownContent).Find.ByName<RadButton>("PART_Clear");
+                    return DropDownContent.Find.ByName<RadButton>("PART_Clear");
                 }
 
                 throw new ArgumentNullException("The Clear button cannot be located as the DropDown is not opened");
@@ -145,9 +145,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 if (components == null)
                 {
                     components = new List<RadTimeSpanPickerComponent>();
-                    ((FrameworkElement)DropDownContent).Refresh();
+                    DropDownContent.Refresh();
                     // Overwrites the empty list assigned just above.
-                    components = ((FrameworkElement)DropDownContent).Find.AllByType<RadTimeSpanPickerComponent>();
+                    components = DropDownContent.Find.AllByType<RadTimeSpanPickerComponent>();
                 }
 
                 return components;
@@ -164,7 +164,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             DropDownButton.User.Click();
             Refresh();
-            ((FrameworkElement)DropDownContent).Refresh();
+            DropDownContent.Refresh();
             // Waits until the button stops moving: a 200 ms check, 100 ms polling, giving up after
             // 10 seconds.
             DropDownButton.Wait.ForNoMotion(200, 100, 10000);

@@ -264,7 +264,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             // so the drop lands at the grab point plus offsetByX and offsetByY.
             Rectangle windowRectangle = base.GetScreenRectangle();
 
-            ((IAnnotationHost)this.Application).Manager.Desktop.Mouse.DragDrop(windowRectangle, X, Y, startPoint, windowRectangle, offsetByX, offsetByY, startPoint, 5, 0);
+            this.Application.Manager.Desktop.Mouse.DragDrop(windowRectangle, X, Y, startPoint, windowRectangle, offsetByX, offsetByY, startPoint, 5, 0);
 
         }
 

@@ -22,7 +22,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 //// The ((Shape)Paths[0]).Fill returns an Instance of SolidColorBrush so it need to be cast in SolidColorBrush class 
                 //// only then the .Color value is read.
-                radarAreaColor = (((Shape)Paths[0]).Fill as SolidColorBrush) == null ? null : ((SolidColorBrush)(((Shape)Paths[0]).Fill)).Color;
+                radarAreaColor = (Paths[0].Fill as SolidColorBrush) == null ? null : ((SolidColorBrush)(Paths[0].Fill)).Color;
                 return radarAreaColor;
             }
         }

@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // Takes the fill of the first path and needs at least one path. Returns null when
                 // that fill is not a SolidColorBrush.
-                rangeColor = ((Shape)Paths[0]).Fill is SolidColorBrush ? ((SolidColorBrush)((Shape)Paths[0]).Fill).Color : null;
+                rangeColor = Paths[0].Fill is SolidColorBrush ? ((SolidColorBrush)Paths[0].Fill).Color : null;
                 return rangeColor;
             }
         }

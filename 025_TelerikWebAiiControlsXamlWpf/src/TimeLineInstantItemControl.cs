@@ -27,7 +27,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // Each size getter reads the first Rectangle found under this item, so a template
                 // that places another Rectangle earlier changes what is measured.
-                return ((Rectangle)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>()).ActualWidth;
+                return Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().ActualWidth;
             }
         }
 
@@ -38,7 +38,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((Rectangle)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>()).ActualHeight;
+                return Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().ActualHeight;
             }
         }
 
@@ -51,7 +51,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // Holds only while the first Rectangle is filled with a LinearGradientBrush; any
                 // other brush makes the cast throw.
-                return ((LinearGradientBrush)((Shape)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>()).Fill).GradientStops;
+                return ((LinearGradientBrush)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().Fill).GradientStops;
             }
            
         }
@@ -65,7 +65,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                // The "as" cast yields null for a non-solid fill, and reading Color from it then
                // throws.
-               return ((((Shape)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>())).Fill as SolidColorBrush).Color;
+               return (Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().Fill as SolidColorBrush).Color;
             }
         }
 

@@ -26,7 +26,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // Width and height come from the first Rectangle inside the item, not from the
                 // item itself.
-                return ((Rectangle)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>()).ActualWidth;
+                return Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().ActualWidth;
             }
         }
 
@@ -37,7 +37,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                return ((Rectangle)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>()).ActualHeight;
+                return Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().ActualHeight;
             }
         }
 
@@ -50,14 +50,14 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // Stroke takes priority: a gradient stroke is reported when present, otherwise the
                 // fill is assumed to be a LinearGradientBrush.
-                if (((Shape)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>()).Stroke != null && ((Shape)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>()).Stroke is LinearGradientBrush)
+                if (Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().Stroke != null && Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().Stroke is LinearGradientBrush)
                 {
-                    return ((LinearGradientBrush)((Shape)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>()).Stroke).GradientStops;
+                    return ((LinearGradientBrush)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().Stroke).GradientStops;
                 }
                 else
                 {
                     // Throws if the fill is not a LinearGradientBrush.
-                    return ((LinearGradientBrush)((Shape)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>()).Fill).GradientStops;
+                    return ((LinearGradientBrush)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().Fill).GradientStops;
                 }
                 
             }
@@ -95,7 +95,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             get
             {
                 // A non-solid fill leaves the "as" cast null and the Color read throws.
-                return ((((Shape)Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>())).Fill as SolidColorBrush).Color;
+                return (Find.ByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Rectangle>().Fill as SolidColorBrush).Color;
             }
         }
 

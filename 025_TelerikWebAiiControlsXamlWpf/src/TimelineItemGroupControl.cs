@@ -35,7 +35,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // Takes the second Path found, so the group must contain at least two Paths or the
                 // index throws.
-                return Find.AllByType<Path>()[1] as Path;
+                return Find.AllByType<Path>()[1];
             }
         }
 

@@ -90,7 +90,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
 
         public ITextBlock GetValueTextBlock()
         {
-            ((FrameworkElement)radSpreadsheetEditor).Refresh();
+            radSpreadsheetEditor.Refresh();
             double scale;
             try
             {
@@ -111,8 +111,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 // Canvas coordinates and sizes are multiplied by the zoom so they are in the same
                 // space as the cell rectangle, e.g. left 100 at 150% becomes 150.
                 if (positionOnCanvas.Contains(txtBlock.CanvasLeft * scale, txtBlock.CanvasTop * scale,
-                    txtBlock.CanvasLeft * scale + ((FrameworkElement)txtBlock).ActualWidth * scale,
-                    txtBlock.CanvasTop * scale + ((FrameworkElement)txtBlock).ActualHeight * scale,
+                    txtBlock.CanvasLeft * scale + txtBlock.ActualWidth * scale,
+                    txtBlock.CanvasTop * scale + txtBlock.ActualHeight * scale,
                     5))
                 {
                     return txtBlock.TextBlock;
@@ -174,7 +174,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             // Only the first border on the selection layer is checked, with a tolerance of 3.
             FrameworkElement selectionFrameworkElement = radSpreadsheetEditor.SelectionLayer.Find.ByType<Border>();
             SpreadsheetBorder spreadsheetBorder = selectionFrameworkElement.CastAs<SpreadsheetBorder>();
-            if(positionOnCanvas.IsInElement(spreadsheetBorder.CanvasLeft, spreadsheetBorder.CanvasTop, spreadsheetBorder.CanvasLeft + ((FrameworkElement)spreadsheetBorder).ActualWidth, spreadsheetBorder.CanvasTop + ((FrameworkElement)spreadsheetBorder).ActualHeight, 3))
+            if(positionOnCanvas.IsInElement(spreadsheetBorder.CanvasLeft, spreadsheetBorder.CanvasTop, spreadsheetBorder.CanvasLeft + spreadsheetBorder.ActualWidth, spreadsheetBorder.CanvasTop + spreadsheetBorder.ActualHeight, 3))
             {
                 return true;
             }

@@ -59,7 +59,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
                 // This works only when the label's RenderTransform is a RotateTransform. Any other
                 // transform, or none, makes the "as" cast yield null, and reading Angle then
                 // throws instead of returning 0.
-                return (((ArtOfTest.WebAii.Silverlight.FrameworkElement)Label).RenderTransform as ArtOfTest.WebAii.Silverlight.UI.RotateTransform).Angle;
+                return (Label.RenderTransform as ArtOfTest.WebAii.Silverlight.UI.RotateTransform).Angle;
             }
         }
 
@@ -106,7 +106,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
                 // Canvas.Left is an attached property, so it is read by owner type name and
                 // property name rather than through a member of the label. Both strings must match
                 // the WPF names exactly.
-                return (((ArtOfTest.WebAii.Silverlight.FrameworkElement)Label).GetAttachedProperty<System.Double>("System.Windows.Controls.Canvas", "Left"));
+                return (Label.GetAttachedProperty<System.Double>("System.Windows.Controls.Canvas", "Left"));
             }
         }
 
@@ -119,7 +119,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
             {
                 // This reads Canvas.Top the same way as CanvasLeft. The value is relative to the
                 // enclosing Canvas, not to the map or the screen.
-                return (((ArtOfTest.WebAii.Silverlight.FrameworkElement)Label).GetAttachedProperty<System.Double>("System.Windows.Controls.Canvas", "Top"));
+                return (Label.GetAttachedProperty<System.Double>("System.Windows.Controls.Canvas", "Top"));
             }
         }
 
@@ -130,7 +130,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
         {
             get
             {
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)Label).Visibility;
+                return Label.Visibility;
             }
         }
 
@@ -340,7 +340,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
             {
                 // This reads the Canvas.Left attached property of the wrapped presenter by owner
                 // and property name.
-                return (((ArtOfTest.WebAii.Silverlight.FrameworkElement)ContentPresenter).GetAttachedProperty<System.Double>("System.Windows.Controls.Canvas", "Left"));
+                return (ContentPresenter.GetAttachedProperty<System.Double>("System.Windows.Controls.Canvas", "Left"));
             }
         }
 
@@ -352,7 +352,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
             get
             {
                 // This reads the Canvas.Top attached property of the wrapped presenter.
-                return (((ArtOfTest.WebAii.Silverlight.FrameworkElement)ContentPresenter).GetAttachedProperty<System.Double>("System.Windows.Controls.Canvas", "Top"));
+                return (ContentPresenter.GetAttachedProperty<System.Double>("System.Windows.Controls.Canvas", "Top"));
             }
         }
 
@@ -364,7 +364,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
             get
             {
                 // The visibility comes from the wrapped presenter, not from this wrapper.
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)ContentPresenter).Visibility;
+                return ContentPresenter.Visibility;
             }
         }
 
@@ -375,7 +375,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
         {
             get
             {
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)ContentPresenter).ActualHeight;
+                return ContentPresenter.ActualHeight;
             }
         }
 
@@ -386,7 +386,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
         {
             get
             {
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)ContentPresenter).ActualWidth;
+                return ContentPresenter.ActualWidth;
             }
         }
 
@@ -402,7 +402,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
             {
                 // Paths are searched under the wrapped presenter, and each read returns newly built
                 // wrappers.
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)ContentPresenter).Find.AllByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Path>().Select((ArtOfTest.WebAii.Controls.Xaml.Wpf.Path path) => {
+                return ContentPresenter.Find.AllByType<ArtOfTest.WebAii.Controls.Xaml.Wpf.Path>().Select((ArtOfTest.WebAii.Controls.Xaml.Wpf.Path path) => {
                     return new RadMapPath(path);
                 }).ToList();
             }
@@ -1458,7 +1458,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
             get
             {
                 // Opacity is that of the named border part, not of the item.
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)Find.ByName<Border>("Header_Background")).Opacity;
+                return Find.ByName<Border>("Header_Background").Opacity;
             }
         }
 
@@ -1469,7 +1469,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
         {
             get
             {
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)Find.ByName<Border>("Header_Background")).Visibility;
+                return Find.ByName<Border>("Header_Background").Visibility;
             }
         }
 
@@ -1502,7 +1502,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
             {
                 // This is the opacity of the "Background_Selected" part, which can differ from the
                 // item's own opacity.
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)Find.ByName<Border>("Background_Selected")).Opacity;
+                return Find.ByName<Border>("Background_Selected").Opacity;
             }
         }
 
@@ -1514,7 +1514,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
             get
             {
                 // This is the visibility of the "Background_Selected" part.
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)Find.ByName<Border>("Background_Selected")).Visibility;
+                return Find.ByName<Border>("Background_Selected").Visibility;
             }
         }
 
@@ -1558,7 +1558,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
             get
             {
                 // This is the opacity of the template part named "Border".
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)Find.ByName<Border>("Border")).Opacity;
+                return Find.ByName<Border>("Border").Opacity;
             }
         }
 
@@ -1570,7 +1570,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf {
             get
             {
                 // This is the visibility of the template part named "Border".
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement)Find.ByName<Border>("Border")).Visibility;
+                return Find.ByName<Border>("Border").Visibility;
             }
         }
 

@@ -53,7 +53,7 @@ namespace Telerik.WebAii.Controls.Xaml.Input.RadPasswordBox
             {
                 // The password is read as the text block content of the inner watermark element,
                 // so it reflects what that element displays.
-                return ((ArtOfTest.WebAii.Silverlight.FrameworkElement) this.WatermarkVisualElement).TextBlockContent;
+                return this.WatermarkVisualElement.TextBlockContent;
             }
         }
 
