@@ -25,8 +25,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Every Line below the annotation is treated as a gridline; an annotation with
                 // none gives an empty list.
-                List<ChartViewGridlines> gridlines = Find.AllByType<Line>().Select(gridline => new ChartViewGridlines(gridline)).ToList();
-                return gridlines;
+                return Find.AllByType<Line>().Select(gridline => new ChartViewGridlines(gridline)).ToList();
             }
         }
 
@@ -38,8 +37,7 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 // Every TextBlock below the annotation is treated as a label.
-                List<ChartViewAxisLabel> labels = Find.AllByType<TextBlock>().Select(label => new ChartViewAxisLabel(label)).ToList();
-                return labels;
+                return Find.AllByType<TextBlock>().Select(label => new ChartViewAxisLabel(label)).ToList();
             }
         }
 

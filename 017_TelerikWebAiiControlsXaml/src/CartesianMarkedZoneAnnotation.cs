@@ -24,8 +24,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Every Rectangle becomes a zone, so any other rectangle in the template is
                 // counted too; none gives an empty list.
-                List<ChartViewMarkedZone> markzone = Find.AllByType<Rectangle>().Select(markedzone => new ChartViewMarkedZone(markedzone)).ToList();
-                return markzone;
+                return Find.AllByType<Rectangle>().Select(markedzone => new ChartViewMarkedZone(markedzone)).ToList();
             }
         }
 
@@ -50,8 +49,7 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 // Labels are rebuilt from a fresh search on each read.
-                List<ChartViewAxisLabel> labels = Find.AllByType<TextBlock>().Select(label => new ChartViewAxisLabel(label)).ToList();
-                return labels;
+                return Find.AllByType<TextBlock>().Select(label => new ChartViewAxisLabel(label)).ToList();
             }
         }
 

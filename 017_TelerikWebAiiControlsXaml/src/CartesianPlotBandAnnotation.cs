@@ -23,8 +23,7 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 // Every Rectangle becomes a band; with none the list is empty, not null.
-                List<ChartViewPlotBand> plotband = Find.AllByType<Rectangle>().Select(rectangle => new ChartViewPlotBand(rectangle)).ToList();
-                return plotband;
+                return Find.AllByType<Rectangle>().Select(rectangle => new ChartViewPlotBand(rectangle)).ToList();
             }
         }
 
@@ -47,8 +46,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                List<ChartViewAxisLabel> labels = Find.AllByType<TextBlock>().Select(label => new ChartViewAxisLabel(label)).ToList();
-                return labels;
+                return Find.AllByType<TextBlock>().Select(label => new ChartViewAxisLabel(label)).ToList();
             }
         }
 

@@ -107,8 +107,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                List<ChartViewAxisLabel> labels = Find.AllByType<TextBlock>().Select(label => new ChartViewAxisLabel(label)).ToList();
-                return labels;
+                return Find.AllByType<TextBlock>().Select(label => new ChartViewAxisLabel(label)).ToList();
             }
         }
 
@@ -121,8 +120,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Keeps labels whose visibility text ends in "Visible", excluding Collapsed ones;
                 // the list is rebuilt on each read.
-                List<ChartViewAxisLabel> labels = Find.AllByType<TextBlock>().Where((label => label.Visibility.ToString().EndsWith("Visible"))).Select(label => new ChartViewAxisLabel(label)).ToList();
-                return labels;
+                return Find.AllByType<TextBlock>().Where((label => label.Visibility.ToString().EndsWith("Visible"))).Select(label => new ChartViewAxisLabel(label)).ToList();
             }
         }
 
@@ -133,8 +131,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                PanZoomBar panZoomBar = Find.ByType<PanZoomBar>();
-                return panZoomBar;
+                return Find.ByType<PanZoomBar>();
             }
         }
 
@@ -170,8 +167,7 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 // Every Rectangle under this axis counts as a tick, including any not used as one.
-                List<ChartViewAxisTick> ticks = Find.AllByType<Rectangle>().Select(tick => new ChartViewAxisTick(tick)).ToList();
-                return ticks;
+                return Find.AllByType<Rectangle>().Select(tick => new ChartViewAxisTick(tick)).ToList();
             }
         }
 
@@ -183,8 +179,7 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 // Visible ticks use the same "Visible" suffix test as the labels.
-                List<ChartViewAxisTick> ticks = Find.AllByType<Rectangle>().Where((tick => tick.Visibility.ToString().EndsWith("Visible"))).Select(tick => new ChartViewAxisTick(tick)).ToList();
-                return ticks;
+                return Find.AllByType<Rectangle>().Where((tick => tick.Visibility.ToString().EndsWith("Visible"))).Select(tick => new ChartViewAxisTick(tick)).ToList();
             }
         }
 

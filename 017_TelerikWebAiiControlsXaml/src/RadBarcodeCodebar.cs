@@ -75,8 +75,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Searches again on each call, so the count follows the current tree rather than
                 // the attach-time state.
-                int count = this.Find.AllByType<Path>().Count;
-                return count;
+                return this.Find.AllByType<Path>().Count;
             }
         }
         #endregion
@@ -104,8 +103,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                int count = this.Find.AllByType<TextBlock>().Count;
-                return count;
+                return this.Find.AllByType<TextBlock>().Count;
             }
         }
         #endregion

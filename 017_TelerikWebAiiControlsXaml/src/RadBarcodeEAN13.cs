@@ -143,8 +143,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Counts all Paths under the control at call time. It can exceed five if the tree
                 // holds other Paths; only the first five are mapped to parts.
-                int count = this.Find.AllByType<Path>().Count;
-                return count;
+                return this.Find.AllByType<Path>().Count;
             }
         }
         #endregion
@@ -200,8 +199,7 @@ namespace Telerik.WebAii.Controls.Xaml
             get
             {
                 // Counts all TextBlocks live, independent of the three captured at attach time.
-                int count = this.Find.AllByType<TextBlock>().Count;
-                return count;
+                return this.Find.AllByType<TextBlock>().Count;
             }
         }
         #endregion

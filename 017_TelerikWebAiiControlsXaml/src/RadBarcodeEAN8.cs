@@ -87,8 +87,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Indexing throws when fewer than five paths exist, so a partly rendered barcode
                 // fails here and not later in a test assertion.
-                Path path = Find.AllByType<Path>()[0];
-                return path;
+                return Find.AllByType<Path>()[0];
             }
         }
 
@@ -96,8 +95,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[1];
-                return path;
+                return Find.AllByType<Path>()[1];
             }
         }
 
@@ -105,8 +103,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[2];
-                return path;
+                return Find.AllByType<Path>()[2];
             }
         }
 
@@ -114,8 +111,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[3];
-                return path;
+                return Find.AllByType<Path>()[3];
             }
         }
 
@@ -123,8 +119,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[4];
-                return path;
+                return Find.AllByType<Path>()[4];
             }
         }
 
@@ -148,8 +143,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[0];
-                return textBlock;
+                return Find.AllByType<TextBlock>()[0];
             }
         }
 
@@ -157,8 +151,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[1];
-                return textBlock;
+                return Find.AllByType<TextBlock>()[1];
             }
         }
 

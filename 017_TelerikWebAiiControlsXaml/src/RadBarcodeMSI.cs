@@ -62,8 +62,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[0];
-                return path;
+                return Find.AllByType<Path>()[0];
             }
         }
 
@@ -83,8 +82,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.ByType<TextBlock>();
-                return textBlock;
+                return Find.ByType<TextBlock>();
             }
         }
 

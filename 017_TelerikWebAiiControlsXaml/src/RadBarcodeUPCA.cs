@@ -92,8 +92,7 @@ namespace Telerik.WebAii.Controls.Xaml
             {
                 // Indexing throws when fewer than five paths exist, so a partly rendered barcode
                 // fails here.
-                Path path = Find.AllByType<Path>()[0];
-                return path;
+                return Find.AllByType<Path>()[0];
             }
         }
 
@@ -101,8 +100,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[1];
-                return path;
+                return Find.AllByType<Path>()[1];
             }
         }
 
@@ -110,8 +108,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[2];
-                return path;
+                return Find.AllByType<Path>()[2];
             }
         }
 
@@ -119,8 +116,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[3];
-                return path;
+                return Find.AllByType<Path>()[3];
             }
         }
 
@@ -128,8 +124,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                Path path = Find.AllByType<Path>()[4];
-                return path;
+                return Find.AllByType<Path>()[4];
             }
         }
 
@@ -153,8 +148,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[0];
-                return textBlock;
+                return Find.AllByType<TextBlock>()[0];
             }
         }
 
@@ -162,8 +156,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[1];
-                return textBlock;
+                return Find.AllByType<TextBlock>()[1];
             }
         }
 
@@ -171,8 +164,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[2];
-                return textBlock;
+                return Find.AllByType<TextBlock>()[2];
             }
         }
 
@@ -180,8 +172,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                TextBlock textBlock = Find.AllByType<TextBlock>()[3];
-                return textBlock;
+                return Find.AllByType<TextBlock>()[3];
             }
         }
 

@@ -268,8 +268,7 @@ namespace Telerik.WebAii.Controls.Xaml
         {
             get
             {
-                var item = this.Find.AllByType("RadCollapsiblePanel").FirstOrDefault();
-                return item;
+                return this.Find.AllByType("RadCollapsiblePanel").FirstOrDefault();
 
             }
         }

@@ -286,8 +286,7 @@ namespace Telerik.WebAii.Controls.Xaml
 
                 // The backstage popup has to be found first. If it is missing, this throws rather
                 // than returning null.
-                var backstagecontent = BackstagePopup.Find.ByType<RadRibbonBackstage>();
-                return backstagecontent;
+                return BackstagePopup.Find.ByType<RadRibbonBackstage>();
             }
         }
 

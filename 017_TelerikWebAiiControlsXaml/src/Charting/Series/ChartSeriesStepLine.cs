@@ -86,8 +86,7 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
             /*We cannot simply use Parent(1) to find the series, since some series are clipped by other series panels. Therefore, 
              * we should locate the series by the recognition of cliped panels.*/
             FrameworkElement series = Parent("Series"); // refers to the series panels
-            var index = chartPanelList.Children.IndexOf(series);
-            return index;
+            return chartPanelList.Children.IndexOf(series);
         }
 
         /// <summary>
