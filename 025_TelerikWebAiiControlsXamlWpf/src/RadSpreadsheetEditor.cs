@@ -11,8 +11,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
     {
         public IVisualCell GetVisualCell(int row, int column)
         {
-            VisualCell visualCell = VisualCell.Create(row, column, this);
-            return visualCell;
+            return VisualCell.Create(row, column, this);
         }
 
         public FrameworkElement LeftMarginsPanel
