@@ -75,9 +75,7 @@ namespace Telerik.Windows.Data
             var expressionBuilder = ExpressionBuilderFactory.MemberAccess(objectType, memberType, memberName);
             try
             {
-                var memberAccessExpression = expressionBuilder.CreateLambdaExpression();
-
-                return memberAccessExpression;
+                return expressionBuilder.CreateLambdaExpression();
             }
             catch (ArgumentException)
             {
@@ -91,9 +89,7 @@ namespace Telerik.Windows.Data
             var expressionBuilder = ExpressionBuilderFactory.MemberAccess(objectType, memberType, memberName);
             try
             {
-                var memberAccessExpression = expressionBuilder.CreateLambdaExpression();
-
-                return memberAccessExpression;
+                return expressionBuilder.CreateLambdaExpression();
             }
             catch (ArgumentException)
             {

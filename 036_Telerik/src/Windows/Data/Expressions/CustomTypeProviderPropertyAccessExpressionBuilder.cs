@@ -40,9 +40,7 @@ namespace Telerik.Windows.Data.Expressions
 
             var constantReplacement = Expression.Constant(this.MemberName);
 
-            var methodCall = Expression.Call(customTypeProviderExtensionsMethod, this.ParameterExpression, constantReplacement);
-
-            return methodCall;
+            return Expression.Call(customTypeProviderExtensionsMethod, this.ParameterExpression, constantReplacement);
         }
     }
 

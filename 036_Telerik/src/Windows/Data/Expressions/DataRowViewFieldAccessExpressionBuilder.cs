@@ -41,9 +41,7 @@ namespace Telerik.Windows.Data.Expressions
             var dataRowViewFieldMethod = DataRowViewFieldMethod.MakeGenericMethod(this.columnDataType);
             var constantReplacement = Expression.Constant(this.MemberName);
 
-            var methodCall = Expression.Call(dataRowViewFieldMethod, this.ParameterExpression, constantReplacement);
-
-            return methodCall;
+            return Expression.Call(dataRowViewFieldMethod, this.ParameterExpression, constantReplacement);
         }
     }
 }
