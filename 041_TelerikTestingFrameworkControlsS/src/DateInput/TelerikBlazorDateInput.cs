@@ -63,8 +63,7 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.DateInput
             // Reads the mask the widget is using right now, which can differ from options.format.
             // PerfromDateUpdate counts its segments.
             var script = "TelerikBlazor._instances['" + elementId + "'].currentFormat";
-            var format = OwnerBrowser.Actions.InvokeScript(script);
-            return format;
+            return OwnerBrowser.Actions.InvokeScript(script);
         }
 
         /// <summary>
