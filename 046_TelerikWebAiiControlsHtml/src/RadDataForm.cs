@@ -58,8 +58,7 @@ namespace Telerik.WebAii.Controls.Html
                 string dataFormID = this.OwnerBrowser.Actions.InvokeScript(script);
                 // The unique id uses '$' separators, while $find expects the client id with '_' in
                 // their place.
-                string result = String.Format("$find('{0}')", dataFormID.Replace("$", "_"));
-                return result;
+                return String.Format("$find('{0}')", dataFormID.Replace("$", "_"));
             }
         }
 
