@@ -49,8 +49,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
         {
             // Searches only beneath the item container, so items rendered outside it are not
             // found.
-            IList<KendoListViewItem> items = new List<KendoListViewItem>(ItemContainer.Find.AllByCustom<KendoListViewItem>(predicate));
-            return items;
+            return new List<KendoListViewItem>(ItemContainer.Find.AllByCustom<KendoListViewItem>(predicate));
         }
 
         public IList<KendoListViewItem> SelectedItemsList

@@ -104,8 +104,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
     public IList<KendoMenu> FindItems(Predicate<KendoMenu> predicate)
     {
         // Finds nested KendoMenu controls, not menu items.
-        IList<KendoMenu> items = new List<KendoMenu>(Find.AllByCustom<KendoMenu>(predicate));
-        return items;
+        return new List<KendoMenu>(Find.AllByCustom<KendoMenu>(predicate));
     }
     /// <summary>
     /// Finds a KendoMenu satisfying the provided predicate
