@@ -96,8 +96,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Calendar
 
                 var actualValueInfo = actualValue.Split('/');
 
-                var constructedDayValue = actualValueInfo[0] + ", " + actualValueInfo[1] + ", " + actualValueInfo[2];
-                return constructedDayValue;
+                return actualValueInfo[0] + ", " + actualValueInfo[1] + ", " + actualValueInfo[2];
             }
         }
 

@@ -71,8 +71,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Menu
             recordedDescriptor = null;
             Element element = command.Element;
 
-            bool result = false;
-            return result;
+            return false;
         }
 
         /// <summary>

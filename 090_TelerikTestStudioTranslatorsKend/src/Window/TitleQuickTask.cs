@@ -37,9 +37,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.Window
 
 		public override AutomationDescriptor GetTask()
 		{
-			var result =  new KendoUIWindowTitleVerificationDescriptor(ControlElement, title);
-
-			return result;
+			return new KendoUIWindowTitleVerificationDescriptor(ControlElement, title);
 		}
 	}
 }
