@@ -79,9 +79,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
         {
             get
             {
-                var response = this.CallMethod<bool>("_getPopup().IsVisible()");
-
-                return response;
+                return this.CallMethod<bool>("_getPopup().IsVisible()");
             }
         }
 
@@ -92,8 +90,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
         {
             get
             {
-                bool autoPostBack = this.CallMethod<bool> ("get_autoPostBack()");
-                return autoPostBack;
+                return this.CallMethod<bool> ("get_autoPostBack()");
             }
             set
             {
@@ -130,9 +127,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
         {
             get
             {
-                var enableMultiSelect = this.CallMethod<bool>("get_enableMultiSelect()");
-
-                return enableMultiSelect;
+                return this.CallMethod<bool>("get_enableMultiSelect()");
             }
             set
             {
@@ -147,9 +142,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
         {
             get
             {
-                var useColumnHeadersAsSelectors = this.CallMethod<bool>("get_useColumnHeadersAsSelectors()");
-
-                return useColumnHeadersAsSelectors;
+                return this.CallMethod<bool>("get_useColumnHeadersAsSelectors()");
             }
             set
             {
@@ -164,9 +157,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
         {
             get
             {
-                var useRowHeadersAsSelectors = this.CallMethod<bool>("get_useRowHeadersAsSelectors()");
-
-                return useRowHeadersAsSelectors;
+                return this.CallMethod<bool>("get_useRowHeadersAsSelectors()");
             }
             set
             {
@@ -181,9 +172,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
         {
             get
             {
-                string response = this.CallMethod<string>("get_culture()", null);
-
-                return response;
+                return this.CallMethod<string>("get_culture()", null);
             }
         }
 
@@ -208,8 +197,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
         {
             get
             {
-                var step = this.CallMethod<int>("get_fastNavigationStep()");
-                return step;
+                return this.CallMethod<int>("get_fastNavigationStep()");
             }
         }
 

@@ -91,9 +91,7 @@ namespace Telerik.Web.UI.Translators.RadComboBox
         {
             get
             {
-                string resutl = string.Format("item '{0}' index {1} '{2}'", Text, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", Index);
-
-                return resutl;
+                return string.Format("item '{0}' index {1} '{2}'", Text, IsOrIsNot == SimpleBooleanLogic.Is ? "is" : "is not", Index);
             }
         }
 

@@ -93,8 +93,7 @@ namespace Telerik.Web.UI.Translators.RadMenu
                 // Calls the client get_allItems() first so the item controls exist before
                 // searching.
                 InitializeItems();
-                var items = new List<RadMenuItemHtmlControl>(Find.AllControls<RadMenuItemHtmlControl>());
-                return items;
+                return new List<RadMenuItemHtmlControl>(Find.AllControls<RadMenuItemHtmlControl>());
             }
         }
 

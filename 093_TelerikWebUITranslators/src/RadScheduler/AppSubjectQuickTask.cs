@@ -22,9 +22,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         {
             get
             {
-                string displayMessage = string.Format("subject is '{0}'", subject);
-
-                return displayMessage;
+                return string.Format("subject is '{0}'", subject);
             }
         }
 

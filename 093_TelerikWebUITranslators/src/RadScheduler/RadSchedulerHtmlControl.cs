@@ -149,8 +149,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             if (AdvancedFormDiv == null)
                 return null;
 
-            HtmlInputCheckBox checkbox = AdvancedFormDiv.Find.ByCustom<HtmlInputCheckBox>(checkbox1 => checkbox1.ID.EndsWith("_Form_AllDayEvent", StringComparison.OrdinalIgnoreCase));
-            return checkbox;
+            return AdvancedFormDiv.Find.ByCustom<HtmlInputCheckBox>(checkbox1 => checkbox1.ID.EndsWith("_Form_AllDayEvent", StringComparison.OrdinalIgnoreCase));
         }
     }
 
@@ -173,8 +172,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         {
             // Unlike the other advanced-form members this one has no null check on
             // AdvancedFormDiv.
-            HtmlInputCheckBox checkbox = AdvancedFormDiv.Find.ByCustom<HtmlInputCheckBox>(checkbox1 => checkbox1.ID.EndsWith("_Form_RecurrentAppointment", StringComparison.OrdinalIgnoreCase));
-            return checkbox;
+            return AdvancedFormDiv.Find.ByCustom<HtmlInputCheckBox>(checkbox1 => checkbox1.ID.EndsWith("_Form_RecurrentAppointment", StringComparison.OrdinalIgnoreCase));
         }
     }
 
@@ -195,8 +193,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         {
             if (AdvancedFormDiv != null)
             {
-                var div = AdvancedFormDiv.Find.ByCustom<HtmlDiv>(div1 => div1.ID.EndsWith("_Form_RecurrencePanel", StringComparison.OrdinalIgnoreCase));
-                return div;
+                return AdvancedFormDiv.Find.ByCustom<HtmlDiv>(div1 => div1.ID.EndsWith("_Form_RecurrencePanel", StringComparison.OrdinalIgnoreCase));
             }
             return null;
         }
@@ -220,8 +217,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         {
             if (AdvancedFormDiv != null)
             {
-                var div = AdvancedFormDiv.Find.ByCustom<HtmlDiv>(div1 => div1.ID.EndsWith("_Form_AdvancedControlsPanel", StringComparison.OrdinalIgnoreCase));
-                return div;
+                return AdvancedFormDiv.Find.ByCustom<HtmlDiv>(div1 => div1.ID.EndsWith("_Form_AdvancedControlsPanel", StringComparison.OrdinalIgnoreCase));
             }
             return null;
         }
@@ -265,8 +261,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
     {
         get
         {
-            HtmlDiv div = Find.ByAttributes<HtmlDiv>("class=rsDatePickerWrapper");
-            return div;
+            return Find.ByAttributes<HtmlDiv>("class=rsDatePickerWrapper");
         }
     }
 

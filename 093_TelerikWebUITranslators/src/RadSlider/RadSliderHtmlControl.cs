@@ -60,8 +60,7 @@ namespace Telerik.Web.UI.Translators.RadSlider
             get
             {
                 string clientGet = "get_isSelectionRangeEnabled()";
-                bool value = CallMethod<bool>(clientGet);
-                return value;
+                return CallMethod<bool>(clientGet);
             }
 
             set

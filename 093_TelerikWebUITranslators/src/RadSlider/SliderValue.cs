@@ -22,8 +22,7 @@ namespace Telerik.Web.UI.Translators.RadSlider
         {
             get
             {
-                string displayMessage = string.Format(" value is '{0}'", selectedValue);
-                return displayMessage;
+                return string.Format(" value is '{0}'", selectedValue);
             }
         }
 

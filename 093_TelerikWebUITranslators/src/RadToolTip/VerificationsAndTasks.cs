@@ -38,9 +38,7 @@ namespace Telerik.Web.UI.Translators.RadToolTip
             get
             {
                 // Shows the raw code and its name, for example 2 gives " ShowEvent is 2(OnClick)".
-                string displayMessage = string.Format(" ShowEvent is {0}({1})", showEvent, ShowEventMode);
-
-                return displayMessage;
+                return string.Format(" ShowEvent is {0}({1})", showEvent, ShowEventMode);
             }
         }
 
@@ -91,9 +89,7 @@ namespace Telerik.Web.UI.Translators.RadToolTip
             get
             {
                 // For example 16 gives " HideEvent is '16'(FromCode)".
-                string displayMessage = string.Format(" HideEvent is '{0}'({1})", hideEvent, HideEventMode);
-
-                return displayMessage;
+                return string.Format(" HideEvent is '{0}'({1})", hideEvent, HideEventMode);
             }
         }
 

@@ -103,8 +103,7 @@ namespace Telerik.Web.UI.Translators.RadTreeView
                 // are in place.
                 InitializeNodes();
                 
-                List<RadTreeNodeHtmlControl> nodes = new List<RadTreeNodeHtmlControl>( this.Find.AllControls<RadTreeNodeHtmlControl>() );
-                return nodes;
+                return new List<RadTreeNodeHtmlControl>( this.Find.AllControls<RadTreeNodeHtmlControl>() );
             }
         }
 
@@ -154,9 +153,7 @@ namespace Telerik.Web.UI.Translators.RadTreeView
         {
             InitializeNodes();
             
-            var list = new List<RadTreeNodeHtmlControl>(this.Find.AllByCustom<RadTreeNodeHtmlControl>(predicate));
-
-            return list;
+            return new List<RadTreeNodeHtmlControl>(this.Find.AllByCustom<RadTreeNodeHtmlControl>(predicate));
         }
 
         public void UnselectAllNodes()

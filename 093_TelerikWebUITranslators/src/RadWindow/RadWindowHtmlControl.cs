@@ -81,8 +81,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
             get 
             {
                 var functionName = "isActive()";
-                var result = this.CallMethod<bool>(functionName);
-                return result;
+                return this.CallMethod<bool>(functionName);
             } 
         }
 
@@ -95,8 +94,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
             get 
             {
                 var functionName = "isClosed()";
-                var result = this.CallMethod<bool>(functionName);
-                return result;
+                return this.CallMethod<bool>(functionName);
             } 
         }
 
@@ -108,8 +106,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
             get 
             {
                 var functionName = "isMaximized()";
-                var result = this.CallMethod<bool>(functionName);
-                return result;
+                return this.CallMethod<bool>(functionName);
             }
         }
 
@@ -121,8 +118,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
             get
             {
                 var functionName = "isMinimized()";
-                var result = this.CallMethod<bool>(functionName);
-                return result;
+                return this.CallMethod<bool>(functionName);
             } 
         }
 
@@ -135,8 +131,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
             get
             {
                 var functionName = "isModal()";
-                var result = this.CallMethod<bool>(functionName);
-                return result;
+                return this.CallMethod<bool>(functionName);
             }
         }
 
@@ -149,8 +144,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
             get 
             {
                 var functionName = "isPinned()";
-                var result = this.CallMethod<bool>(functionName, false);
-                return result;
+                return this.CallMethod<bool>(functionName, false);
             }
         }
         
@@ -162,8 +156,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
             get 
             {
                 var functionName = "get_status()";
-                var result = this.CallMethod<string>(functionName);
-                return result;
+                return this.CallMethod<string>(functionName);
             }
         }
 
@@ -175,8 +168,7 @@ namespace Telerik.Web.UI.Translators.RadWindow
             get 
             {
                 var functionName = "get_title()";
-                var result = this.CallMethod<string>(functionName);
-                return result;
+                return this.CallMethod<string>(functionName);
             }
         }
 
