@@ -81,10 +81,10 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             // Each range colour is null when that rectangle's fill is not a solid brush.
             ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush fill = elements[0].Fill as ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
             this.firstRangeColor = (fill == null) ? null : fill.Color;
-            ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush brush2 = elements[1].Fill as ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
-            this.secondRangeColor = (brush2 == null) ? null : brush2.Color;
-            ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush brush3 = elements[2].Fill as ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
-            this.thirdRangeColor = (brush3 == null) ? null : brush3.Color;
+            ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush secondFill = elements[1].Fill as ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
+            this.secondRangeColor = (secondFill == null) ? null : secondFill.Color;
+            ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush thirdFill = elements[2].Fill as ArtOfTest.WebAii.Controls.Xaml.Wpf.SolidColorBrush;
+            this.thirdRangeColor = (thirdFill == null) ? null : thirdFill.Color;
         }
     }
 }
