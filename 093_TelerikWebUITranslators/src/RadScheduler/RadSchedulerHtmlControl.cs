@@ -149,7 +149,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
             if (AdvancedFormDiv == null)
                 return null;
 
-            return AdvancedFormDiv.Find.ByCustom<HtmlInputCheckBox>(checkbox1 => checkbox1.ID.EndsWith("_Form_AllDayEvent", StringComparison.OrdinalIgnoreCase));
+            return AdvancedFormDiv.Find.ByCustom<HtmlInputCheckBox>(checkbox => checkbox.ID.EndsWith("_Form_AllDayEvent", StringComparison.OrdinalIgnoreCase));
         }
     }
 
@@ -172,7 +172,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         {
             // Unlike the other advanced-form members this one has no null check on
             // AdvancedFormDiv.
-            return AdvancedFormDiv.Find.ByCustom<HtmlInputCheckBox>(checkbox1 => checkbox1.ID.EndsWith("_Form_RecurrentAppointment", StringComparison.OrdinalIgnoreCase));
+            return AdvancedFormDiv.Find.ByCustom<HtmlInputCheckBox>(checkbox => checkbox.ID.EndsWith("_Form_RecurrentAppointment", StringComparison.OrdinalIgnoreCase));
         }
     }
 
@@ -193,7 +193,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         {
             if (AdvancedFormDiv != null)
             {
-                return AdvancedFormDiv.Find.ByCustom<HtmlDiv>(div1 => div1.ID.EndsWith("_Form_RecurrencePanel", StringComparison.OrdinalIgnoreCase));
+                return AdvancedFormDiv.Find.ByCustom<HtmlDiv>(div => div.ID.EndsWith("_Form_RecurrencePanel", StringComparison.OrdinalIgnoreCase));
             }
             return null;
         }
@@ -217,7 +217,7 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         {
             if (AdvancedFormDiv != null)
             {
-                return AdvancedFormDiv.Find.ByCustom<HtmlDiv>(div1 => div1.ID.EndsWith("_Form_AdvancedControlsPanel", StringComparison.OrdinalIgnoreCase));
+                return AdvancedFormDiv.Find.ByCustom<HtmlDiv>(div => div.ID.EndsWith("_Form_AdvancedControlsPanel", StringComparison.OrdinalIgnoreCase));
             }
             return null;
         }
