@@ -39,7 +39,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 {
                     // The casts to object force a reference comparison, so no overloaded equality
                     // decides whether the element changed.
-                    if (element != this.navigationPanel.Element)
+                    if ((object)element != (object)this.navigationPanel.Element)
                     {
                         this.navigationPanel.Element = element;
                     }

@@ -104,7 +104,7 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
             {
                 // The cast selects the AutomationObject overload of GetProperty for the registered
                 // property.
-                return (DateTime)this.GetProperty(RadScheduleView.currentDate);
+                return (DateTime)((ArtOfTest.WebAii.Silverlight.AutomationObject<FrameworkElement>)this).GetProperty(RadScheduleView.currentDate);
             }
             set
             {
