@@ -238,7 +238,7 @@ namespace ArtOfTest.WebAiiVSIP
 
 				// GetToolStripColors returns null when the shell colors are unavailable, and the
 				// cast passes that null through.
-				_orchestrator.ToolbarGradientColors = GetToolStripColors();
+				_orchestrator.ToolbarGradientColors = (Color[])GetToolStripColors();
 
 				WebAiiTestEditorFactory f = new WebAiiTestEditorFactory();
 				
