@@ -223,22 +223,22 @@ namespace Telerik.JustMock.VS
         /// </summary>
         int IVsPersistSolutionOpts.LoadUserOptions(IVsSolutionPersistence pPersistence, uint grfLoadOpts)
         {
-            return this.packageImplementation.LoadUserOptions(pPersistence, grfLoadOpts);
+            return ((IVsPersistSolutionOpts)this.packageImplementation).LoadUserOptions(pPersistence, grfLoadOpts);
         }
 
         int IVsPersistSolutionOpts.ReadUserOptions(IStream pOptionsStream, string pszKey)
         {
-            return this.packageImplementation.ReadUserOptions(pOptionsStream, pszKey);
+            return ((IVsPersistSolutionOpts)this.packageImplementation).ReadUserOptions(pOptionsStream, pszKey);
         }
 
         int IVsPersistSolutionOpts.SaveUserOptions(IVsSolutionPersistence pPersistence)
         {
-            return this.packageImplementation.SaveUserOptions(pPersistence);
+            return ((IVsPersistSolutionOpts)this.packageImplementation).SaveUserOptions(pPersistence);
         }
 
         int IVsPersistSolutionOpts.WriteUserOptions(IStream pOptionsStream, string pszKey)
         {
-            return this.packageImplementation.WriteUserOptions(pOptionsStream, pszKey);
+            return ((IVsPersistSolutionOpts)this.packageImplementation).WriteUserOptions(pOptionsStream, pszKey);
         }
     }
 }
