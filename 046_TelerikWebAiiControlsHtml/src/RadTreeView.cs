@@ -572,7 +572,7 @@ namespace Telerik.WebAii.Controls.Html
 		{
 			// Because of the cast, the virtual Click() still dispatches to RadTreeNode's override,
 			// including the navigate and span rules.
-			HtmlControl node = this.FindNodeByText(nodeText);
+			HtmlControl node = (HtmlControl)this.FindNodeByText(nodeText);
 
 			if (node == null)
 			{
