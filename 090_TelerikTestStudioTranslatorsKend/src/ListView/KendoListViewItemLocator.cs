@@ -67,7 +67,7 @@ namespace Telerik.TestStudio.Translators.KendoUI.ListView
             recordedDescriptor = null;
             // The cast result and the class value are not checked or used further; a command whose
             // element is not an Element would fail here.
-            Element el = command.Element;
+            Element el = command.Element as Element;
             string classValue = el.CssClassAttributeValue;
             // Only mouse commands are recorded; any other command type is declined and the
             // descriptor stays null.
