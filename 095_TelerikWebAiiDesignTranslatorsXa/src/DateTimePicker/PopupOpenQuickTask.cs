@@ -64,7 +64,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.DateTimePicker
             FrameworkElement element = (FrameworkElement)currentElement;
 
             // The nullable state is cast to bool, so a null value throws here.
-            bool popupOpen = element.CastAs<IRadDateTimePicker>().IsDropDownOpen;
+            bool popupOpen = (bool)element.CastAs<IRadDateTimePicker>().IsDropDownOpen;
             // For a tag other than the three below, base.Initialize is never called, yet true is
             // still returned.
             switch (xamlTag)
