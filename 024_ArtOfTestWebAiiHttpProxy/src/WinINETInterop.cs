@@ -153,23 +153,22 @@ namespace ArtOfTest.WebAii.HttpProxy
 			options[6] = default(WinINETInterop.InternetPerConnOption);
 			options[6].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_RELOAD_DELAY_MINS;
 
-			WinINETInterop.InternetPerConnOption[] defaultOptions = options;
 			WinINETInterop.InternetPerConnOptionList internetPerConnOptionList = default(WinINETInterop.InternetPerConnOptionList);
 			internetPerConnOptionList.dwSize = Marshal.SizeOf(internetPerConnOptionList);
 			// A null connection name targets the LAN (default) connection rather than a named
 			// dial-up entry.
 			internetPerConnOptionList.pszConnection = null;
-			internetPerConnOptionList.dwOptionCount = defaultOptions.Length;
+			internetPerConnOptionList.dwOptionCount = options.Length;
 			internetPerConnOptionList.dwOptionError = 0;
 			// The union is 8 bytes (FILETIME), so one entry is 12 bytes on 32-bit and 16 bytes on
 			// 64-bit, where 4 bytes of padding follow dwOption. For example, entry 3 starts at +36
 			// or +48.
 			int optionSize = Marshal.SizeOf(typeof(WinINETInterop.InternetPerConnOption));
-			IntPtr optionBlock = Marshal.AllocCoTaskMem(optionSize * defaultOptions.Length);
+			IntPtr optionBlock = Marshal.AllocCoTaskMem(optionSize * options.Length);
 			int optionIndex = 0;
 			// WinINet expects the entries back to back in one native block, so each one is copied
 			// to base + index * entry size.
-			while (optionIndex < defaultOptions.Length)
+			while (optionIndex < options.Length)
 			{
 				IntPtr pvDest;
 				if (IntPtr.Size == 4)
@@ -180,7 +179,7 @@ namespace ArtOfTest.WebAii.HttpProxy
 				{
 					pvDest = new IntPtr(optionBlock.ToInt64() + (long)(optionIndex * optionSize));
 				}
-				Marshal.StructureToPtr(defaultOptions[optionIndex], pvDest, false);
+				Marshal.StructureToPtr(options[optionIndex], pvDest, false);
 				optionIndex++;
 			}
 			internetPerConnOptionList.pOptions = optionBlock;
@@ -302,16 +301,15 @@ namespace ArtOfTest.WebAii.HttpProxy
 			options[6].dwOption = (int)WinINETInterop.PerConnOption.INTERNET_PER_CONN_AUTOCONFIG_RELOAD_DELAY_MINS;
 			options[6].Value.dwValue = settings.AutoconfigReloadDelayMins;
 
-			WinINETInterop.InternetPerConnOption[] defaultOptions = options;
 			WinINETInterop.InternetPerConnOptionList internetPerConnOptionList = default(WinINETInterop.InternetPerConnOptionList);
 			internetPerConnOptionList.dwSize = Marshal.SizeOf(internetPerConnOptionList);
 			internetPerConnOptionList.pszConnection = null;
-			internetPerConnOptionList.dwOptionCount = defaultOptions.Length;
+			internetPerConnOptionList.dwOptionCount = options.Length;
 			internetPerConnOptionList.dwOptionError = 0;
 			int optionSize = Marshal.SizeOf(typeof(WinINETInterop.InternetPerConnOption));
-			IntPtr optionBlock = Marshal.AllocCoTaskMem(optionSize * defaultOptions.Length);
+			IntPtr optionBlock = Marshal.AllocCoTaskMem(optionSize * options.Length);
 			int optionIndex = 0;
-			while (optionIndex < defaultOptions.Length)
+			while (optionIndex < options.Length)
 			{
 				IntPtr pvDest;
 				if (IntPtr.Size == 4)
@@ -322,7 +320,7 @@ namespace ArtOfTest.WebAii.HttpProxy
 				{
 					pvDest = new IntPtr(optionBlock.ToInt64() + (long)(optionIndex * optionSize));
 				}
-				Marshal.StructureToPtr(defaultOptions[optionIndex], pvDest, false);
+				Marshal.StructureToPtr(options[optionIndex], pvDest, false);
 				optionIndex++;
 			}
 			internetPerConnOptionList.pOptions = optionBlock;
