@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -27,6 +28,20 @@ namespace Telerik.Windows.Documents.Xaml
         /// </summary>
         public static T Deserialize<T>(string xaml)
         {
+            // Only what Serialize writes is read: the holder, its element and their dependency objects (children,
+            // brushes, transforms) and null values; any other type, or a factory method, is refused before anything is made.
+            using (System.Xaml.XamlXmlReader reader = new System.Xaml.XamlXmlReader(new StringReader(xaml), XamlReader.GetWpfSchemaContext()))
+            {
+                while (reader.Read())
+                {
+                    if ((reader.NodeType == System.Xaml.XamlNodeType.StartObject && reader.Type != System.Xaml.XamlLanguage.Null && !typeof(DependencyObject).IsAssignableFrom(reader.Type.UnderlyingType))
+                        || (reader.NodeType == System.Xaml.XamlNodeType.StartMember && (reader.Member == System.Xaml.XamlLanguage.FactoryMethod || reader.Member == System.Xaml.XamlLanguage.Arguments)))
+                    {
+                        throw new NotSupportedException("Only the types a UI container is written with are read from XAML: " + (reader.Type != null ? reader.Type.Name : reader.Member.Name));
+                    }
+                }
+            }
+
             ContentControl holder = (ContentControl)XamlReader.Parse(xaml);
             UIElement element = holder.Content as UIElement;
             holder.Content = null;
