@@ -29,12 +29,13 @@ namespace Telerik.Windows.Documents.Xaml
         public static T Deserialize<T>(string xaml)
         {
             // Only what Serialize writes is read: the holder, its element and their dependency objects (children,
-            // brushes, transforms) and null values; any other type, or a factory method, is refused before anything is made.
+            // brushes, transforms), styles, setters and templates, strings, primitive values and null; any other type,
+            // or a factory method, is refused before anything is made.
             using (System.Xaml.XamlXmlReader reader = new System.Xaml.XamlXmlReader(new StringReader(xaml), XamlReader.GetWpfSchemaContext()))
             {
                 while (reader.Read())
                 {
-                    if ((reader.NodeType == System.Xaml.XamlNodeType.StartObject && reader.Type != System.Xaml.XamlLanguage.Null && !typeof(DependencyObject).IsAssignableFrom(reader.Type.UnderlyingType))
+                    if ((reader.NodeType == System.Xaml.XamlNodeType.StartObject && reader.Type != System.Xaml.XamlLanguage.Null && !IsWrittenType(reader.Type.UnderlyingType))
                         || (reader.NodeType == System.Xaml.XamlNodeType.StartMember && (reader.Member == System.Xaml.XamlLanguage.FactoryMethod || reader.Member == System.Xaml.XamlLanguage.Arguments)))
                     {
                         throw new NotSupportedException("Only the types a UI container is written with are read from XAML: " + (reader.Type != null ? reader.Type.Name : reader.Member.Name));
@@ -58,6 +59,12 @@ namespace Telerik.Windows.Documents.Xaml
             }
 
             throw new NotSupportedException("Only UI containers are read from XAML: " + typeof(T).Name);
+        }
+
+        private static bool IsWrittenType(Type type)
+        {
+            return type != null && (typeof(DependencyObject).IsAssignableFrom(type) || typeof(Style).IsAssignableFrom(type) || typeof(SetterBase).IsAssignableFrom(type)
+                || typeof(FrameworkTemplate).IsAssignableFrom(type) || type == typeof(string) || type.IsPrimitive);
         }
 
         private static string Serialize(UIElement element, double width, double height)
