@@ -24,7 +24,7 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid
 		/// <summary>
 		/// Identifies the <see cref="EditorTemplateKey"/> dependency property.
 		/// </summary>
-		public static readonly DependencyProperty EditorTemplateKeyProperty = DependencyProperty.Register("EditorTemplateKey", typeof(ResourceKey), typeof(PropertyGridCategoryEditorItem), new FrameworkPropertyMetadata(null, new PropertyChangedCallback(OnResourceKeyPropertyChanged)));
+		public static readonly DependencyProperty EditorTemplateKeyProperty = DependencyProperty.Register("EditorTemplateKey", typeof(object), typeof(PropertyGridCategoryEditorItem), new FrameworkPropertyMetadata(null, new PropertyChangedCallback(OnResourceKeyPropertyChanged)));
 		
 		/// <summary>
 		/// Initializes the static portion of the <see cref="PropertyGridCategoryEditorItem"/> class.
