@@ -30,7 +30,7 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Themes
 		/// <value>A <see cref="Uri"/> representing the location of the <see cref="ThemedResourceDictionary"/>.</value>
 		public override Uri LocationUri 
 		{ 
-			get { return ThemedResourceDictionary.GetLocationUri(Assembly.GetExecutingAssembly(), "PropertyGrid/Wpf/Themes/Generic_LunaHomestead.cs"); }
+			get { return ThemedResourceDictionary.GetLocationUri(Assembly.GetExecutingAssembly(), "PropertyGrid/Wpf/Themes/Generic_LunaHomestead.xaml"); }
 		}
 		
 		/// <summary>

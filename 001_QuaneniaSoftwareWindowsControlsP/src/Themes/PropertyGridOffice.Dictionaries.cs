@@ -30,7 +30,7 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Themes
 		/// <value>A <see cref="Uri"/> representing the location of the <see cref="ThemedResourceDictionary"/>.</value>
 		public override Uri LocationUri 
 		{ 
-			get { return ThemedResourceDictionary.GetLocationUri(Assembly.GetExecutingAssembly(), "PropertyGrid/Wpf/Themes/Generic_Office2007Black.cs"); }
+			get { return ThemedResourceDictionary.GetLocationUri(Assembly.GetExecutingAssembly(), "PropertyGrid/Wpf/Themes/Generic_Office2007Black.xaml"); }
 		}
 		
 		/// <summary>
@@ -69,7 +69,7 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Themes
 		/// <value>A <see cref="Uri"/> representing the location of the <see cref="ThemedResourceDictionary"/>.</value>
 		public override Uri LocationUri 
 		{ 
-			get { return ThemedResourceDictionary.GetLocationUri(Assembly.GetExecutingAssembly(), "PropertyGrid/Wpf/Themes/Generic_Office2007Blue.cs"); }
+			get { return ThemedResourceDictionary.GetLocationUri(Assembly.GetExecutingAssembly(), "PropertyGrid/Wpf/Themes/Generic_Office2007Blue.xaml"); }
 		}
 		
 		/// <summary>
@@ -108,7 +108,7 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Themes
 		/// <value>A <see cref="Uri"/> representing the location of the <see cref="ThemedResourceDictionary"/>.</value>
 		public override Uri LocationUri 
 		{ 
-			get { return ThemedResourceDictionary.GetLocationUri(Assembly.GetExecutingAssembly(), "PropertyGrid/Wpf/Themes/Generic_Office2007Silver.cs"); }
+			get { return ThemedResourceDictionary.GetLocationUri(Assembly.GetExecutingAssembly(), "PropertyGrid/Wpf/Themes/Generic_Office2007Silver.xaml"); }
 		}
 		
 		/// <summary>
