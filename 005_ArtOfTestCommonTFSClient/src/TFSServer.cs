@@ -1724,8 +1724,8 @@ namespace ArtOfTest.Common.TFSClient
                 }
                 // The server list and the local list are both sorted so the loop below can walk
                 // them together like a merge. At each step only the smaller of the two current
-                // names moves forward.
-                serverItems.Sort(StringComparer.Ordinal);
+                // names moves forward. Both sort without regard to case, as the loop compares them.
+                serverItems.Sort(StringComparer.OrdinalIgnoreCase);
 
                 List<string> localItems = new List<string>();
                 files.Sort(StringComparer.Ordinal);
@@ -1737,6 +1737,7 @@ namespace ArtOfTest.Common.TFSClient
                     // LocalPath.
                     localItems.Add(file.Replace(repository.LocalPath, repository.RemotePath).Replace("\\", "/"));
                 }
+                localItems.Sort(StringComparer.OrdinalIgnoreCase);
 
                 int serverN = 0;
                 int localN = 0;
