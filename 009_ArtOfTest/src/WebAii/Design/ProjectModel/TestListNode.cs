@@ -177,11 +177,10 @@ namespace ArtOfTest.WebAii.Design.ProjectModel
 					testList.Tests.Add(new TestInfo(test.Id.ToString(), test.RelativePath, PathType.File));
 					tests.Add(test);
 				}
-				// An empty or null newTests still clears both lists but does not save, so that
-				// clearing stays in memory only.
-				if (shouldSaveFile)
-					SaveFileAsync();
 			}
+			// An empty or null newTests clears both lists, and the file is saved as well.
+			if (shouldSaveFile)
+				SaveFileAsync();
 		}
 
 		/// <summary>
