@@ -22,15 +22,15 @@ namespace ArtOfTest.WebAii.Design.UI.ElementExplorer
             : base(node.Name)
         {
             // The key lets removal find this node through RemoveByKey. Without NodeData the key
-            // stays unset, and the PropertyChanged subscription below would fail.
+            // stays unset, and there is no FriendlyName to follow.
             if (node.NodeData != null)
             {
                 this.Name = node.NodeData.GetUniqueKey();
+                node.NodeData.PropertyChanged += new PropertyChangedEventHandler(NodeData_PropertyChanged);
             }
 
             node.Children.NodeAdded += new EventHandler<ElementNodeEventArgs>(Children_NodeAdded);
             node.Children.NodeRemoved += new EventHandler<ElementNodeEventArgs>(Children_NodeRemoved);
-            node.NodeData.PropertyChanged += new PropertyChangedEventHandler(NodeData_PropertyChanged);
 
             this.ElementNode = node;
             // Back-reference so the element node can find its tree node.
@@ -82,12 +82,12 @@ namespace ArtOfTest.WebAii.Design.UI.ElementExplorer
 
             // A new frame or frameset becomes the current node, so later children are attached
             // beneath it.
-            if (e.Node.NodeData.Kind == ElementKind.Frame || e.Node.NodeData.Kind == ElementKind.FrameSet)
+            if (e.Node.NodeData?.Kind == ElementKind.Frame || e.Node.NodeData?.Kind == ElementKind.FrameSet)
             {
                 ElementsExplorer.SetCurrentNode(newCNode);
             }
 
-            if (e.Node.NodeData.Kind == ElementKind.Page)
+            if (e.Node.NodeData?.Kind == ElementKind.Page)
             {
                 ElementsExplorer.SetCurrentPageNode(newCNode);
             }
