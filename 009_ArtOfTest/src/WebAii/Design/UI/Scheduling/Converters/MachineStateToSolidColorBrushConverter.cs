@@ -23,9 +23,9 @@ namespace ArtOfTest.WebAii.Design.UI.Scheduling.Converters
             }
             
             var stateValue = (MachineState) value;
-            // Faulted is deliberately shown in the Alive colour; every other state, including any
-            // new enum member, gets the Dead brush, so the dictionary lookup never misses.
-            return stateValue == MachineState.Alive || stateValue == MachineState.Faulted
+            // Only Alive gets the Alive colour; every other state, including any new enum member,
+            // gets the Dead brush, so the dictionary lookup never misses.
+            return stateValue == MachineState.Alive
                 ? MachineStateColors[MachineState.Alive]
                 : MachineStateColors[MachineState.Dead];
         }
