@@ -150,12 +150,11 @@ namespace ArtOfTest.WebAii.Design.UI
             get { return _benchmarkTestStep != null ? _benchmarkTestStep._totalTime - _testStep._totalTime : (TimeSpan?)null; }
         }
 
-        public ulong? DataSizeDelta
+        public long? DataSizeDelta
         {
-            // The subtraction is unsigned: if this run moved more data than the benchmark the
-            // result wraps to a huge value instead of going negative, e.g. 100 - 101 gives
-            // 18446744073709551615.
-            get { return _benchmarkTestStep != null ? (ulong?) (_benchmarkTestStep._ulDataSize - _testStep._ulDataSize) : (ulong?)null; }
+            // The subtraction is signed: if this run moved more data than the benchmark the
+            // result is negative, e.g. 100 - 101 gives -1.
+            get { return _benchmarkTestStep != null ? (long?) ((long)_benchmarkTestStep._ulDataSize - (long)_testStep._ulDataSize) : (long?)null; }
         }
 
         public int? HttpErrorCountDelta
