@@ -129,7 +129,7 @@ namespace ArtOfTest.WebAii.Design.UI
                             // plain attribute name.
                             if (AddTagText.Equals("innertext", StringComparison.OrdinalIgnoreCase))
                             {
-                                TagList.Add(new HtmlIdentificationDescriptor(HtmlSearchType.AndOperatorBetweenAttributes, false));
+                                TagList.Add(new HtmlIdentificationDescriptor(HtmlSearchType.ContentText, false));
                             }
                             else
                             {
