@@ -33,10 +33,11 @@ namespace ArtOfTest.WebAii.Design.UI.SourceControl.Build.ClientUI
                 retVal = new RadButton();
                 object p = cell.GetType().GetProperty("ParentDataControl", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(cell, null);
                 
+                // Only a new button gets the handler, so a reused one raises ButtonClicked once.
+                // Passing true delivers clicks even when another handler has already marked them
+                // handled.
+                retVal.AddHandler(RadButton.ClickEvent, this.ButtonClicked, true);
             }
-            // Passing true delivers clicks even when another handler has already marked them
-            // handled.
-            retVal.AddHandler(RadButton.ClickEvent, this.ButtonClicked, true);
 
             retVal.SetValue(RadButton.ContentProperty, this.Content);
             return retVal;
