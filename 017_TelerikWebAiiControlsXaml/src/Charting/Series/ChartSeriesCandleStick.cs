@@ -92,22 +92,19 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
         }
 
         /// <summary>
-        /// Reads the center rectangle first, then each wick line; every later step writes the same
-        /// fields again.
+        /// Reads the center rectangle's size, then each wick line, and last the rectangle's color,
+        /// so the color is the candle body's.
         /// </summary>
         public override void AssignReference(AutomationReference reference)
         {
             base.AssignReference(reference);
 
             Rectangle rect = this.Find.ByName<Rectangle>("PART_CenterRectangle");
-            // A fill that is not a SolidColorBrush leaves the color null.
-            this.color = (rect.Fill as SolidColorBrush) == null ? null : (rect.Fill as SolidColorBrush).Color;
             this.rectangleHeight = rect.Height;
             this.rectangleWidth = rect.Width;
 
-            // This overwrites the rectangle color, and the upper line points are in turn
-            // overwritten by the lower line below, so the cached color and points end up from the
-            // lower line.
+            // Each line overwrites the color and points read before it, so the cached points end
+            // up from the lower line; the rectangle's color, read after them, is the one kept.
             this.color = this.UpperLine.Fill == null ? null : this.UpperLine.Fill.Color;
             this.startPoint = new Point();
             this.startPoint.X = this.UpperLine.X1;
@@ -124,6 +121,9 @@ namespace Telerik.WebAii.Controls.Xaml.Charting.Series
             this.endPoint = new Point();
             this.endPoint.X = this.LowerLine.X2;
             this.endPoint.Y = this.LowerLine.Y2;
+
+            // A fill that is not a SolidColorBrush leaves the color null.
+            this.color = (rect.Fill as SolidColorBrush) == null ? null : (rect.Fill as SolidColorBrush).Color;
         }
     }
 }
