@@ -35,11 +35,9 @@ namespace Telerik.WebAii.Controls.Xaml
                 // that appear or become visible afterwards are not seen.
                 if (items == null)
                 {
-                    // The lookup happens before the list is created, so a missing ScrollViewer
-                    // throws but still leaves an empty cached list behind; the next read then
-                    // returns that empty list instead of throwing again.
+                    // A missing ScrollViewer throws and leaves nothing cached, so the next read
+                    // looks again.
                     FrameworkElement element = Find.ByName<ScrollViewer>("PART_ScrollViewer");
-                    items = new List<IRadListBoxItem>();
 
                     if (element == null)
                     {
@@ -47,6 +45,7 @@ namespace Telerik.WebAii.Controls.Xaml
                     }
                     else
                     {
+                        items = new List<IRadListBoxItem>();
                         // Only visible items are kept, so an index counts visible items only and
                         // can differ from the item's position among all its siblings.
                         foreach (FrameworkElement listBoxItem in element.Find.AllByType<RadListBoxItem>().Where(i => i.IsVisible))

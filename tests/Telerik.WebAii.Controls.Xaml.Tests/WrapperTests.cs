@@ -80,6 +80,20 @@ namespace Telerik.WebAii.Controls.Xaml.Tests
             Assert.Equal(new[] { "cover", "intro", "back" }, names);
         }
 
+        [Fact]
+        public void ListBoxReadBeforeItsTemplateLoadsKeepsNoEmptyItemList()
+        {
+            var window = NewWindow("<Window Uid='1'><RadListBox Name='box' Uid='2' /></Window>");
+            // A find that misses gives null, the case the list box checks for.
+            window.Find.Strategy = FindStrategy.WhenNotVisibleReturnNull;
+
+            RadListBox box = window.Find.ByName("box").CastAs<RadListBox>();
+
+            Assert.Throws<InvalidOperationException>(() => box.Items);
+            // The scroll viewer is still missing: a second read says so again, not that there are no items.
+            Assert.Throws<InvalidOperationException>(() => box.Items);
+        }
+
         [Theory]
         [InlineData(typeof(DocumentStatisticsInfo))]
         [InlineData(typeof(Wpf.DocumentStatisticsInfo))]
