@@ -410,9 +410,13 @@ namespace Telerik.WebAii.Controls.Xaml
 
             manager.DialogMonitor.AddDialog(uploadDialog);
 
-            // Starts the shared monitor of the current Manager, so the handler stays registered
-            // after this call.
+            // Starts the shared monitor of the current Manager; it keeps running after this call.
             manager.DialogMonitor.Start();
+
+            // The handler is removed once it has answered, so that a later browse with another
+            // file path is not answered with this one.
+            uploadDialog.WaitUntilHandled();
+            manager.DialogMonitor.RemoveDialog(uploadDialog);
 
             activeBrowser.WaitUntilReady();
         }
