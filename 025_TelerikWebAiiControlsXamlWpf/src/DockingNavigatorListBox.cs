@@ -38,13 +38,12 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 if (items == null)
                 {
                     FrameworkElement scrollViewerPanel = Find.ByName<ArtOfTest.WebAii.Controls.Xaml.Wpf.ScrollViewer>("PART_ScrollViewer");
-                    // The list is assigned before the null check. If the scroll viewer is missing,
-                    // an empty list stays cached, and later reads return it without throwing.
-                    items = new List<IRadListBoxItem>();
                     if (scrollViewerPanel == null)
                     {
                         throw new InvalidOperationException("Unable to find the ScrollViewer holding the list box items.");
                     }
+
+                    items = new List<IRadListBoxItem>();
 
                     // Hidden items are skipped, so indexes match what the user sees rather than
                     // the full item set.

@@ -38,7 +38,6 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                 if (items == null)
                 {
                     ArtOfTest.WebAii.Silverlight.FrameworkElement scrollViewer = this.Find.ByName<ScrollViewer>("PART_ScrollViewer");
-                    items = new List<IRadListBoxItem>();
 
                     if (scrollViewer == null)
                     {
@@ -46,6 +45,8 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
                         // list in that case.
                         throw new InvalidOperationException("Unable to find the ScrollViewer holding the list box items.");
                     }
+
+                    items = new List<IRadListBoxItem>();
 
                     // Hidden items are skipped, so an index counts visible items only, in the
                     // order AllByType returns them.
