@@ -471,7 +471,7 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid {
                 SetDefaultStyleToEditor(editor, theme);
                 return editor;
             }
-            editor = SetEditorThroughEditorAttribute(propertyDefinition, theme, translatedType);
+            editor = SetEditorThroughEditorAttribute(propertyDefinition, theme, translatedType, editorBinding);
             if(editor == null) {
                 // translatedType is null when the type is unknown, so the null check must come
                 // first, because ContainsKey(null) throws.
@@ -492,7 +492,7 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid {
         /// Creates the editor that the definition's EditorAttribute asks for. Returns null when
         /// there is none, so the caller falls back to the type-based editors.
         /// </summary>
-        private static FrameworkElement SetEditorThroughEditorAttribute(PropertyDefinition propertyDefinition, Theme theme, Type type) {
+        private static FrameworkElement SetEditorThroughEditorAttribute(PropertyDefinition propertyDefinition, Theme theme, Type type, BindingBase editorBinding) {
             EditorAttribute editorAttribute = propertyDefinition.EditorAttribute;
             Binding editorPropertyBinding = null;
             TypeConverterWrapper editorTypeConverter = null;
@@ -501,12 +501,13 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid {
                 FrameworkElement editor = Activator.CreateInstance(editorAttribute.EditorType) as FrameworkElement;
                 if(editor != null) {
                     if(editorAttribute.TargetProperty != null) {
-                        // The named dependency property is looked up on the editor type. When it
-                        // is not found, the editor is left unbound.
+                        // The named dependency property is looked up on the editor type and bound
+                        // through the editor binding built for the definition. When it is not found,
+                        // or there is no editor binding, the editor is left unbound.
                         var dependencyProperty = DependencyPropertyDescriptor.FromName(editorAttribute.TargetProperty, editorAttribute.EditorType, editorAttribute.EditorType);
-                        if(dependencyProperty != null) {
-                            editorPropertyBinding = propertyDefinition.Binding as Binding;
-                            editor.SetBinding(dependencyProperty.DependencyProperty, editorPropertyBinding);
+                        if(dependencyProperty != null && editorBinding != null) {
+                            editorPropertyBinding = editorBinding as Binding;
+                            editor.SetBinding(dependencyProperty.DependencyProperty, editorBinding);
                         }
                     } else {
                         // Without a target property, the value reaches the editor through
