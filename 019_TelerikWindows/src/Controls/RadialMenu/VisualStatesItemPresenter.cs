@@ -381,8 +381,9 @@ namespace Telerik.Windows.Controls.RadialMenu
         /// <returns>Returns <see cref="bool"/> instance.</returns>
         protected virtual bool CanUpdateVisualState()
         {
-            // Before the template is applied there are no states to go to.
-            return this.isTemplateApplied;
+            // Before the template is applied there are no states to go to, and before a segment
+            // is assigned there is no item whose state to show.
+            return this.isTemplateApplied && this.segment != null;
         }
 
         /// <summary>
@@ -614,13 +615,16 @@ namespace Telerik.Windows.Controls.RadialMenu
         private void UpdateGeometry()
         {
             // Requires Segment to be set. Each render overwrites LayoutSlot's angles and inner
-            // radius, and each path gets new geometry.
+            // radius, and each path gets new geometry; the hover arrow only when the template has one.
             if (this.IsTemplateApplied)
             {
                 this.selectedPath.Data = RenderArc(true);
                 this.mouseOverPath.Data = RenderArc(false);
                 this.arrowGlyph.Data = RenderArrow();
-                this.arrowHoverGlyph.Data = RenderSelectedArrow();
+                if (this.arrowHoverGlyph != null)
+                {
+                    this.arrowHoverGlyph.Data = RenderSelectedArrow();
+                }
             }
         }
 
