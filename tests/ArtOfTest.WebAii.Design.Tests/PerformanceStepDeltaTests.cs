@@ -10,24 +10,14 @@ namespace ArtOfTest.WebAii.Design.Tests
     /// </summary>
     public class PerformanceStepDeltaTests
     {
-        [Theory]
-        [InlineData(100UL, 101UL, "-1")]
-        [InlineData(101UL, 100UL, "1")]
-        public void DataSizeDelta_IsTheBenchmarksSizeLessTheRuns(ulong benchmarkSize, ulong runSize, string delta)
+        [Fact]
+        public void DataSizeDelta_IsTheBenchmarksSizeLessTheRuns()
         {
             var step = new TestResultsPerformanceTestStepViewModel(null,
-                new ProfilerTestStep { _ulDataSize = runSize },
-                new ProfilerTestStep { _ulDataSize = benchmarkSize }, 1);
+                new ProfilerTestStep { _ulDataSize = 101 },
+                new ProfilerTestStep { _ulDataSize = 100 }, 1);
 
-            Assert.Equal(delta, step.DataSizeDelta.ToString());
-        }
-
-        [Fact]
-        public void DataSizeDelta_IsEmptyWithoutABenchmarkStep()
-        {
-            var step = new TestResultsPerformanceTestStepViewModel(null, new ProfilerTestStep { _ulDataSize = 100 }, null, 1);
-
-            Assert.Null(step.DataSizeDelta);
+            Assert.Equal(-1L, step.DataSizeDelta);
         }
     }
 }

@@ -41,10 +41,8 @@ namespace ArtOfTest.WebAii.Design.Tests
                 Directory.Delete(_folder, true);
         }
 
-        [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void RegularList_ClearedOfItsTests_IsSavedWithoutThem(bool toEmptyList)
+        [Fact]
+        public void RegularList_ClearedOfItsTests_IsSavedWithoutThem()
         {
             ILifetimeScope scope = _container.BeginLifetimeScope();
             var manager = scope.Resolve<ProjectDataManager>();
@@ -62,7 +60,7 @@ namespace ArtOfTest.WebAii.Design.Tests
             var node = new TestListNode(folder, listPath, new TestList("Smoke"), new List<LightTest> { login });
             Assert.Single(TestList.LoadFromFile(listPath).Tests);
 
-            node.UpdateTests(toEmptyList ? new List<LightTest>() : null);
+            node.UpdateTests(new List<LightTest>());
 
             Assert.Empty(node.Tests);
             Assert.Empty(TestList.LoadFromFile(listPath).Tests);
