@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
@@ -58,10 +57,8 @@ namespace Telerik.WebAii.Controls.Xaml.Tests
             WpfWindow window = NewWindow();
             FrameworkElement element = window.Find.ByName("loading");
             var agent = new TableAgent(window);
-            agent.Answers["IsBusy"] = "True";
-            // No application's agent connects to the window here: the element's reference is pointed at
-            // the table agent instead (its proxy setter is internal).
-            typeof(AutomationReference).GetProperty("ManagedProxy", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(element.Reference, agent, null);
+            agent.Answers["loading.IsBusy"] = true;
+            agent.PointAt(element);
 
             IRadBusyIndicator busy = element.CastAs<IRadBusyIndicator>();
 
@@ -78,45 +75,6 @@ namespace Telerik.WebAii.Controls.Xaml.Tests
                 names.Add(element.Name);
             }
             return names;
-        }
-
-        /// <summary>
-        /// Stands in for the application's agent: answers property reads from a table by property name.
-        /// </summary>
-        private class TableAgent : ICommunicationProxy
-        {
-            private readonly IApplication window;
-            public readonly Dictionary<string, string> Answers = new Dictionary<string, string>();
-
-            public TableAgent(IApplication window)
-            {
-                this.window = window;
-            }
-
-            public object GetProperty(AutomationProperty property, IAutomationPeer peer)
-            {
-                return Convert.ChangeType(Answers[property.Name], property.Type);
-            }
-
-            public void SetProperty(AutomationProperty property, IAutomationPeer peer, object value) { throw new NotSupportedException(); }
-            public object InvokeMethod(AutomationMethod method, IAutomationPeer peer) { throw new NotSupportedException(); }
-            public string GetVisualTree(string startAt) { throw new NotSupportedException(); }
-            public string GetVisualTree(string startAt, string hash) { throw new NotSupportedException(); }
-            public string GetVisualTree(IAutomationPeer root) { throw new NotSupportedException(); }
-            public string GetVisualTree(IAutomationPeer root, string hash) { throw new NotSupportedException(); }
-            public string GetAllVisualTrees() { throw new NotSupportedException(); }
-            public object GetRectangle(IAutomationPeer peer) { throw new NotSupportedException(); }
-            public object GetRectangle(IAutomationPeer peer, int maxUiBlockingTime) { throw new NotSupportedException(); }
-            public object GetRectangle(IAutomationPeer peer, IAutomationPeer relativeTo) { throw new NotSupportedException(); }
-            public void Highlight(IAutomationPeer peer, bool clear) { throw new NotSupportedException(); }
-            public int GetPeerHashCode(IAutomationPeer peer) { throw new NotSupportedException(); }
-            public void PublishKnownControlTypes(List<string> knownTypes) { throw new NotSupportedException(); }
-            public string GetTextRecursive(AutomationReference reference) { throw new NotSupportedException(); }
-            public Visibility GetVisibility(IAutomationPeer peer) { throw new NotSupportedException(); }
-            public void ScrollToVisible(IAutomationPeer peer) { throw new NotSupportedException(); }
-            public Dictionary<string, string> GetProperties(IAutomationPeer peer) { throw new NotSupportedException(); }
-            public int GetVirtualizedViewportOffset(IAutomationPeer peer) { throw new NotSupportedException(); }
-            public IApplication Application { get { return window; } }
         }
     }
 }
