@@ -31,7 +31,7 @@ namespace QuaneniaSoftware.Windows.Controls.PropertyGrid.Themes
 		/// <value>A <see cref="Uri"/> representing the location of the <see cref="ThemedResourceDictionary"/>.</value>
 		public override Uri LocationUri 
 		{ 
-			get { return new Uri(string.Format(CultureInfo.InvariantCulture, "/{0};component/TreeListView/Wpf/Themes/Generic_LunaNormalColor.xaml", Assembly.GetExecutingAssembly().GetName().Name), UriKind.Relative); }
+			get { return ThemedResourceDictionary.GetLocationUri(Assembly.GetExecutingAssembly(), "TreeListView/Wpf/Themes/Generic_LunaNormalColor.xaml"); }
 		}
 		
 		/// <summary>
