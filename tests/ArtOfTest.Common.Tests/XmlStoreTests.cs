@@ -76,6 +76,28 @@ namespace ArtOfTest.Common.Tests
             Assert.Equal(new[] { "smoke", "login" }, loaded.Tags);
         }
 
+        [Theory]
+        [InlineData("", "Браузер по умолчанию")]
+        [InlineData("<?xml version=\"1.0\" encoding=\"utf-8\"?>\r\n<!-- saved runs -->\r\n", "chrome")]
+        public void Objects_saved_one_after_another_to_a_stream_are_read_back_in_turn(string before, string browser)
+        {
+            using (var stream = new MemoryStream())
+            {
+                byte[] header = System.Text.Encoding.UTF8.GetBytes(before);
+                stream.Write(header, 0, header.Length);
+                XmlStore.SaveToStream(stream, new RunSettings { Browser = browser, Timeout = 1 });
+                XmlStore.SaveToStream(stream, new RunSettings { Browser = "firefox", Timeout = 2 });
+                stream.Position = 0;
+
+                RunSettings first = XmlStore.ReadFromStream<RunSettings>(stream);
+                RunSettings second = XmlStore.ReadFromStream<RunSettings>(stream);
+
+                Assert.Equal(browser, first.Browser);
+                Assert.Equal("firefox", second.Browser);
+                Assert.Equal(2, second.Timeout);
+            }
+        }
+
         [Fact]
         public void Reading_xml_that_is_not_well_formed_fails_with_a_persistence_exception()
         {

@@ -83,7 +83,27 @@ namespace ArtOfTest.Common.Serialization
                     if (!reader.Read())
                         throw new XmlPersistenceException("No element found in stream");
                 string xmlString = reader.ReadOuterXml();
-                stream.Seek(initialOffset + xmlString.Length, SeekOrigin.Begin);
+                // The reader buffers ahead, and xmlString is written anew (what went before the element
+                // dropped, characters not counted in bytes), so the stream is set after the last '>' before
+                // the node the reader now stands on, found by counting lines and columns over the UTF-8 bytes.
+                IXmlLineInfo next = (IXmlLineInfo)reader;
+                long endOffset = initialOffset, offset = initialOffset;
+                int line = 1, column = 1, b;
+                stream.Seek(initialOffset, SeekOrigin.Begin);
+                while ((reader.EOF || line < next.LineNumber || column < next.LinePosition) && (b = stream.ReadByte()) != -1)
+                {
+                    offset++;
+                    if (b == '>')
+                        endOffset = offset;
+                    if (b == '\n')
+                    {
+                        line++;
+                        column = 1;
+                    }
+                    else if ((b & 0xC0) != 0x80 && !(b == 0xEF && offset == initialOffset + 1)) // not a continuation byte or the byte order mark
+                        column += b >= 0xF0 ? 2 : 1;
+                }
+                stream.Seek(endOffset, SeekOrigin.Begin);
                 return ReadFromString<T>(xmlString, knownTypes);
             }
             catch (Exception ex)
