@@ -72,10 +72,28 @@ namespace ArtOfTest.Common.Serialization
                             throw new XmlPersistenceException("No element found in stream");
                     }
                     var str = reader.ReadOuterXml();
-                    // The reader buffers ahead, so the position is set explicitly to beg plus the
-                    // length of the element text. For example, beg 50 and a 120-character element
-                    // give a position of 170.
-                    stream.Seek(beg + str.Length, SeekOrigin.Begin);
+                    // The reader buffers ahead, and str is written anew (what went before the
+                    // element dropped, characters not counted in bytes), so the position is set
+                    // after the last '>' before the node the reader now stands on, found by
+                    // counting lines and columns over the UTF-8 bytes from beg.
+                    var next = (IXmlLineInfo)reader;
+                    long end = beg, pos = beg;
+                    int line = 1, column = 1, b;
+                    stream.Seek(beg, SeekOrigin.Begin);
+                    while ((reader.EOF || line < next.LineNumber || column < next.LinePosition) && (b = stream.ReadByte()) != -1)
+                    {
+                        pos++;
+                        if (b == '>')
+                            end = pos;
+                        if (b == '\n')
+                        {
+                            line++;
+                            column = 1;
+                        }
+                        else if ((b & 0xC0) != 0x80 && !(b == 0xEF && pos == beg + 1)) // not a continuation byte or the byte order mark
+                            column += b >= 0xF0 ? 2 : 1;
+                    }
+                    stream.Seek(end, SeekOrigin.Begin);
 
                     return ReadFromString<T>(str, knownTypes); 
                 }
