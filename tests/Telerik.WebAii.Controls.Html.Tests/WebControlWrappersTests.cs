@@ -9,6 +9,7 @@ using ArtOfTest.WebAii.ObjectModel;
 using Telerik.TestingFramework.Controls.KendoUI;
 using Telerik.TestingFramework.Controls.KendoUI.Angular.DropdownList;
 using Telerik.TestingFramework.Controls.KendoUI.Angular.List;
+using Telerik.TestingFramework.Controls.SynoNia.Blazor.Button;
 using Telerik.TestingFramework.Controls.SynoNia.Blazor.DropdownList;
 using Telerik.TestingFramework.Controls.SynoNia.Blazor.Grid;
 using Xunit;
@@ -187,6 +188,16 @@ namespace Telerik.WebAii.Controls.Html.Tests
             "list.addEventListener('click', function () { var p = TelerikBlazor._instances.c77e; p._visible = !p._visible;" +
             "  popup.style.display = p._visible ? '' : 'none'; });" +
             "</script></body></html>";
+
+        // Web-assembly buttons (041): one on its own, and one each as the toggle of a combo box and of a date picker and
+        // as the action of a window's title bar.
+        private const string BlazorButtonsPage =
+            "<html><body><button class='k-button telerik-blazor'>Save</button>" +
+            "<span class='k-combobox telerik-blazor'><input class='k-input-inner'><button class='k-input-button k-button telerik-blazor'>Open</button></span>" +
+            "<span class='k-datepicker telerik-blazor'><input class='k-input-inner'><button class='k-input-button k-button telerik-blazor'>Pick</button></span>" +
+            "<div class='k-window telerik-blazor'><div class='k-window-titlebar'><span class='k-window-title'>Note</span>" +
+            "<div class='k-window-titlebar-actions'><button class='k-button k-window-titlebar-action telerik-blazor'>Close</button></div></div></div>" +
+            "</body></html>";
 
         // Two tree nodes (058), one marked selected with the class of the current releases, one with the class of
         // the releases from R1_2012 on.
@@ -608,6 +619,14 @@ namespace Telerik.WebAii.Controls.Html.Tests
             list.ToggleList(false, 0);
 
             Assert.True(list.IsExpanded);
+        }
+
+        [Fact]
+        public void A_web_assembly_button_is_found_only_outside_combo_boxes_pickers_and_window_title_bars()
+        {
+            Open("blazorbuttons.html", BlazorButtonsPage);
+
+            Assert.Equal(new[] { "Save" }, _browser.Find.AllControls<TelerikBlazorButton>().Select(button => button.BaseElement.InnerText));
         }
 
         [Theory]

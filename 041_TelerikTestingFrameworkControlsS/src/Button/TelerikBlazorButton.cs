@@ -1,3 +1,4 @@
+using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 
@@ -41,9 +42,12 @@ namespace Telerik.TestingFramework.Controls.SynoNia.Blazor.Button
 
         protected override void InitializeMatchExpression()
         {
-            // Any element that carries both k-button and telerik-blazor matches. The hierarchy
-            // exclusion constants are not applied in this method.
+            // An element that carries both k-button and telerik-blazor matches, unless its parent
+            // is one of the excluded containers of the component version.
             matchExpression = new HtmlFindExpression(TelerikBlazorButtonConstants.ElementFindExpression);
+            matchExpression.AddHierarchyConstraint(new HierarchyConstraint(new HtmlFindExpression(TelerikComponentsVersion < TelerikComponentsVersion.R32021
+                ? TelerikBlazorButtonConstants.HirarchyConstraintFindExpression
+                : TelerikBlazorButtonConstants.R32021HirarchyConstraintFindExpression), -1));
         }
     }
 }
