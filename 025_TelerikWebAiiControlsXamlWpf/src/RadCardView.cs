@@ -6,8 +6,8 @@ using ArtOfTest.WebAii.Silverlight;
 namespace Telerik.WebAii.Controls.Xaml.Wpf
 {
     /// <summary>
-    /// Wraps the live card view for automation. The item and group lists are cached on first
-    /// access, while the part lookups search again on every call.
+    /// Wraps the live card view for automation. The item and group lists are searched again after
+    /// a refresh on every read, and the part lookups search again on every call.
     /// </summary>
     public class RadCardView : Control
     {
@@ -107,16 +107,12 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                // The list is only built on the first read, and Refresh runs only then. Later
-                // reads return the same snapshot even after scrolling, so cards that come into
-                // view are not picked up.
-                if(this.visibleCardViewItems == null)
-                {
-                    // Refresh must run before the search so that the tree reflects the cards
-                    // currently realized in the view port.
-                    Refresh();
-                    this.visibleCardViewItems = this.Find.AllByType<RadCardViewItem>();
-                }
+                // The list is built again on every read, so cards that come into view after
+                // scrolling are picked up and those scrolled out are dropped. Refresh must run
+                // before the search so that the tree reflects the cards currently realized in the
+                // view port.
+                Refresh();
+                this.visibleCardViewItems = this.Find.AllByType<RadCardViewItem>();
 
                 return this.visibleCardViewItems;
             }
@@ -129,13 +125,9 @@ namespace Telerik.WebAii.Controls.Xaml.Wpf
         {
             get
             {
-                // Refresh runs on every read, but the list itself is cached after the first read.
-                // A refreshed tree therefore does not replace a list that already exists.
+                // Refresh runs on every read, and the list is searched again in the refreshed tree.
                 Refresh();
-                if (this.groupItems == null)
-                {
-                    this.groupItems = this.Find.AllByType<RadCardViewGroupItem>();
-                }
+                this.groupItems = this.Find.AllByType<RadCardViewGroupItem>();
 
                 return this.groupItems;
             }

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using ArtOfTest.WebAii.Messaging.Process;
 using ArtOfTest.Common.Win32;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Wpf;
@@ -127,6 +129,45 @@ namespace Telerik.WebAii.Controls.Xaml.Tests
             Assert.IsType<Wpf.RadToggleButton>(asInterface.DropDownElement);
             Assert.Equal("arrow", asInterface.DropDownIndicatorElement.Name);
             Assert.Equal("8", asInterface.DropDownIndicatorElement.Uid);
+        }
+
+        [Fact]
+        public void CardViewReadsTheCardsAndGroupHeadersInViewAgainAfterAScroll()
+        {
+            var window = NewWindow(CardView("north", "a", "b"));
+            var trees = new System.Collections.Generic.Queue<string>();
+            AnswerTreeReads(window, trees);
+            Wpf.RadCardView cards = window.Find.ByType<Wpf.RadCardView>();
+            Assert.Equal(new[] { "a", "b" }, cards.VisibleCardViewItems.Select(card => card.Name).ToArray());
+            Assert.Equal(new[] { "north" }, cards.GroupItems.Select(group => group.Name).ToArray());
+
+            // Scrolled: the agent sends the tree with the cards now realized.
+            trees.Enqueue(CardView("south", "b", "c"));
+
+            Assert.Equal(new[] { "b", "c" }, cards.VisibleCardViewItems.Select(card => card.Name).ToArray());
+            Assert.Equal(new[] { "south" }, cards.GroupItems.Select(group => group.Name).ToArray());
+        }
+
+        private static string CardView(string group, params string[] cards)
+        {
+            return "<Window Uid='1'><RadCardView Name='cards' Uid='2'>" +
+                "<RadCardViewGroupItem Name='" + group + "' Uid='" + group + "' />" +
+                string.Concat(cards.Select(card => "<RadCardViewItem Name='" + card + "' Uid='" + card + "' />")) +
+                "</RadCardView></Window>";
+        }
+
+        /// <summary>
+        /// The window's own agent answers its tree reads: each queued tree once, then "unchanged" (an empty tree).
+        /// </summary>
+        private static void AnswerTreeReads(WpfWindow window, System.Collections.Generic.Queue<string> trees)
+        {
+            Func<BrowserCommand, BrowserCommand> execute = command =>
+            {
+                command.Response = new SilverlightResponse { Out = trees.Count > 0 ? trees.Dequeue() : string.Empty }.AsString();
+                return command;
+            };
+            object proxy = Activator.CreateInstance(typeof(SilverlightProxy), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { window, execute }, null);
+            typeof(WpfWindow).GetField("_proxy", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(window, proxy);
         }
 
         [Fact]
