@@ -35,7 +35,6 @@ namespace Telerik.Windows.Controls.ChartView
             // A triangle with no horizontal edge becomes a Top half followed by a Bottom half that
             // share the row of the middle vertex.
             var triangleInfos = SplitTriangle(point1, point2, point3);
-            var needToAmmend = false;
     
             foreach (TriangleInfo triangleInfo in triangleInfos)
             {
@@ -45,9 +44,6 @@ namespace Telerik.Windows.Controls.ChartView
                 // rows are scanned from the apex down to the base.
                 if (triangleInfo.type == TriangleType.Top)
                 {
-                    // Set so that a Bottom half after a Top half skips the shared middle row,
-                    // which the Top half's exclusive bound never drew.
-                    needToAmmend = true;
                     // The two base corners share y in both CreateTopBottomInfo and the split, so
                     // Min and Max pick the same row.
                     var maxY = Math.Min(triangleInfo.left.y, triangleInfo.right.y);
@@ -69,13 +65,9 @@ namespace Telerik.Windows.Controls.ChartView
                 }
                 else if (triangleInfo.type == TriangleType.Bottom)
                 {
-                    // A lone Bottom triangle starts at its flat top edge. After a Top half it
-                    // starts one row lower.
+                    // A Bottom triangle starts at its flat top edge. After a Top half that is
+                    // the shared middle row, which the Top half's exclusive bound never drew.
                     var minY = Math.Max(triangleInfo.left.y, triangleInfo.right.y);
-                    if (needToAmmend)
-                    {
-                        minY++;
-                    }
     
                     var y = minY;
                     while (y < triangleInfo.bottom.y)
