@@ -286,12 +286,12 @@ namespace Telerik.Windows.Automation.Peers
                     }
                 case System.Windows.Automation.ScrollAmount.LargeDecrement:
                     {
-                        this.CurrentOwner.VerticalOffset += this.ScrollingInfo.ViewportHeight;
+                        this.CurrentOwner.VerticalOffset -= this.ScrollingInfo.ViewportHeight;
                         break;
                     }
                 case System.Windows.Automation.ScrollAmount.LargeIncrement:
                     {
-                        this.CurrentOwner.VerticalOffset -= this.ScrollingInfo.ViewportHeight;
+                        this.CurrentOwner.VerticalOffset += this.ScrollingInfo.ViewportHeight;
                         break;
                     }
                 default:
