@@ -100,9 +100,9 @@ namespace Telerik.Windows.Automation.Peers
             get
             {
                 // The zero check avoids division by zero; the result is capped at 100 percent.
-                if (!DoubleUtil.IsZero(this.ScrollingInfo.ExtentHeight))
+                if (!DoubleUtil.IsZero(this.ScrollingInfo.ExtentWidth))
                 {
-                    return Math.Min(100.0, this.ScrollingInfo.ViewportHeight * 100.0 / this.ScrollingInfo.ExtentHeight);
+                    return Math.Min(100.0, this.ScrollingInfo.ViewportWidth * 100.0 / this.ScrollingInfo.ExtentWidth);
                 }
 
                 return 100.0;
@@ -133,9 +133,9 @@ namespace Telerik.Windows.Automation.Peers
         {
             get
             {
-                if (!DoubleUtil.IsZero(this.ScrollingInfo.ExtentWidth))
+                if (!DoubleUtil.IsZero(this.ScrollingInfo.ExtentHeight))
                 {
-                    return Math.Min(100.0, this.ScrollingInfo.ViewportWidth * 100.0 / this.ScrollingInfo.ExtentWidth);
+                    return Math.Min(100.0, this.ScrollingInfo.ViewportHeight * 100.0 / this.ScrollingInfo.ExtentHeight);
                 }
 
                 return 100.0;
