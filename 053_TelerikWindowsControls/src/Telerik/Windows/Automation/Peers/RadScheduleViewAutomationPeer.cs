@@ -318,13 +318,16 @@ namespace Telerik.Windows.Automation.Peers
                 throw new InvalidOperationException("UIA_OperationCannotBePerformed");
             }
 
-            // Offsets change only when both percents are within 0 to 100, so -1 for either axis
-            // changes neither.
-            if ((horizontalPercent >= 0.0) && (horizontalPercent <= 100.0) && (verticalPercent >= 0.0) && (verticalPercent <= 100.0))
+            // Each offset changes only when its percent is within 0 to 100, so -1 leaves that axis
+            // alone while the other moves.
+            if ((horizontalPercent >= 0.0) && (horizontalPercent <= 100.0))
             {
                 // Extent 1000 with viewport 600 at 50 percent gives an offset of 400 * 50 * 0.01 =
                 // 200.
                 this.CurrentOwner.HorizontalOffset = (this.ScrollingInfo.ExtentWidth - this.ScrollingInfo.ViewportWidth) * horizontalPercent * 0.01;
+            }
+            if ((verticalPercent >= 0.0) && (verticalPercent <= 100.0))
+            {
                 this.CurrentOwner.VerticalOffset = (this.ScrollingInfo.ExtentHeight - this.ScrollingInfo.ViewportHeight) * verticalPercent * 0.01;
             }
         }
