@@ -198,6 +198,16 @@ namespace ArtOfTest.WebAii.Controls.Tests
         }
 
         [Fact]
+        public void An_assert_made_not_to_throw_returns_false_on_a_mismatch()
+        {
+            Open("quiet.html", Form);
+            HtmlSpan note = _browser.Find.ById<HtmlSpan>("note");
+
+            Assert.False(note.AssertAttribute(false).Value("id", StringCompareType.Exact, "other"));
+            Assert.False(note.AssertAttribute(false).Exists("title"));
+        }
+
+        [Fact]
         public void A_screenshot_of_an_element_is_captured()
         {
             Open("capture.html",

@@ -67,7 +67,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
 			{
 				iAttribute attr =GetAttribute(attributeName);
 				if (attr == null) return false;
-				return this.AssertString(expectedValue, attr.Value, compare, true);
+				return this.AssertString(expectedValue, attr.Value, compare, Control.s_throwOnAssertFailed);
 			}
 			finally
 			{
@@ -82,9 +82,9 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
 		/// <returns></returns>
 		public bool Exists(string attributeName)
 		{
-			// The last two arguments are the expected and actual text shown when the assert fails.
+			// The third and fourth arguments are the expected and actual text shown when the assert fails.
 			return this.Assert(Target.BaseElement.GetAttribute(attributeName) != null,
-				"Attribute '{0}' does not exist", attributeName, "<>");
+				"Attribute '{0}' does not exist", attributeName, "<>", _throwOnFailure ?? Control.s_throwOnAssertFailed);
 		}
 
 		/// <summary>
@@ -95,7 +95,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
 		public bool ExistsNot(string attributeName)
 		{
 			return this.Assert(Target.BaseElement.GetAttribute(attributeName) == null,
-				"Attribute '{0}' does exist", attributeName, "<>");
+				"Attribute '{0}' does exist", attributeName, "<>", _throwOnFailure ?? Control.s_throwOnAssertFailed);
 		}
 
 		internal bool? ThrowOnAssertFailed
