@@ -205,6 +205,9 @@ namespace ArtOfTest.WebAii.Controls.Tests
 
             Assert.False(note.AssertAttribute(false).Value("id", StringCompareType.Exact, "other"));
             Assert.False(note.AssertAttribute(false).Exists("title"));
+            HtmlSelect color = _browser.Find.ById<HtmlSelect>("color");
+            Assert.False(color.AssertSelect(false).SelectedValue(StringCompareType.Exact, "g"));
+            Assert.False(color.AssertSelect(false).ValueExists("x"));
         }
 
         [Fact]

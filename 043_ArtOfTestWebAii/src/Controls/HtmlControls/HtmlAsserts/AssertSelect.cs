@@ -10,8 +10,8 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
     public class AssertSelect : BaseControlAssert<HtmlSelect>
     {
         /// <summary>
-        /// This flag is stored but the assertions in this class pass true to AssertString and
-        /// AssertNumber and take the base Assert overload for the existence checks.
+        /// Whether a failed assertion of this instance throws; every assertion in this class passes
+        /// it on.
         /// </summary>
         private bool _throwOnFailure = true;
 
@@ -53,9 +53,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
             // selected option.
             string selectedValue=Target.SelectedOption.Value;
 
-            // The last argument is true, so the throwOnFailure given to the constructor has no
-            // effect here.
-            return AssertString(expectedValue, selectedValue, compareType, true);
+            return AssertString(expectedValue, selectedValue, compareType, _throwOnFailure);
         }
 
         /// <summary>
@@ -69,7 +67,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
         {
             string selectedText=Target.SelectedOption.Text;
 
-            return AssertString(expectedText, selectedText, compareType, true);
+            return AssertString(expectedText, selectedText, compareType, _throwOnFailure);
         }
 
         /// <summary>
@@ -81,8 +79,8 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
         public bool SelectedIndex(NumberCompareType compareType, int index) 
         {
             // Compares Target.SelectedIndex against the given index with the chosen number
-            // comparison, again passing true for throwing.
-            return AssertNumber(Target.SelectedIndex, index, compareType, true);
+            // comparison.
+            return AssertNumber(Target.SelectedIndex, index, compareType, _throwOnFailure);
         }
 
         /// <summary>
@@ -96,7 +94,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
             // The match is exact but ignores case, so "Red" finds an option whose value is "red".
             return Assert(ValueTextExists(expectedValue, true),
                 "Value does not exist", expectedValue, 
-                NotFound);
+                NotFound, _throwOnFailure);
         }
 
         /// <summary>
@@ -110,7 +108,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
             // Searches option text rather than value; the failure message still says "Value".
             return Assert(ValueTextExists(expectedText, false),
                 "Value does not exist", expectedText,
-                NotFound);
+                NotFound, _throwOnFailure);
         }
 
         /// <summary>
@@ -124,7 +122,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
             // Passes when no option value matches the expected string, ignoring case.
             return Assert(!ValueTextExists(expectedValue, true),
                 "Value does not exist", expectedValue,
-                NotFound);
+                NotFound, _throwOnFailure);
         }
 
         /// <summary>
@@ -138,7 +136,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
             // Passes when no option text matches the expected string, ignoring case.
             return Assert(!ValueTextExists(expectedText, false),
                 "Value does not exist", expectedText,
-                NotFound);
+                NotFound, _throwOnFailure);
         }
 
         /// <summary>
@@ -152,7 +150,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
             // Counts every option in the select, whether or not it is selected.
             int itemsCount = Target.Options.Count;
 
-            return AssertNumber(itemsCount, expectedValue, compareType, true);
+            return AssertNumber(itemsCount, expectedValue, compareType, _throwOnFailure);
         }
 
         /// <summary>
