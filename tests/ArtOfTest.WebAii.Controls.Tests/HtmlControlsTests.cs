@@ -195,6 +195,7 @@ namespace ArtOfTest.WebAii.Controls.Tests
 
             Assert.Throws<AssertException>(() => note.AssertContent().InnerText(StringCompareType.Exact, "Goodbye"));
             Assert.False(note.AssertStyle(false).Font(HtmlStyleFont.FontWeight, "400", HtmlStyleType.Computed, StringCompareType.Exact));
+            Assert.Throws<AssertException>(() => note.AssertStyle().Font(HtmlStyleFont.FontWeight, "400", HtmlStyleType.Computed));
         }
 
         [Fact]

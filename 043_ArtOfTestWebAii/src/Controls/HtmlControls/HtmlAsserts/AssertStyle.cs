@@ -16,8 +16,8 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
         /// </summary>
         private HtmlStyleType _defaultStyleType;
         /// <summary>
-        /// Only the four-argument overloads with a compare type read this flag; the three-argument
-        /// path returns a plain comparison and never throws.
+        /// Whether a mismatch throws, in every overload; the ones without a compare type compare
+        /// exactly, ignoring case.
         /// </summary>
         bool _throwOnFailure = true;
 
@@ -77,8 +77,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
         /// <returns></returns>
         public bool Font(HtmlStyleFont styleName, string expectedValue)
         {
-            // Uses DefaultStyleType and an exact comparison, with no assertion failure raised on
-            // mismatch.
+            // Uses DefaultStyleType and an exact comparison that ignores case.
             return CommonStyleAssert(styleName, expectedValue, _defaultStyleType);
         }
 
@@ -314,8 +313,8 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
         }
 
         /// <summary>
-        /// Same normalisation as the overload above, but ends in an exact string compare that only
-        /// returns a result.
+        /// Same normalisation as the overload above, but ends in an exact string compare that
+        /// ignores case.
         /// </summary>
         private bool CommonStyleAssert(object style, string expectedValue, HtmlStyleType styleType)
         {
@@ -333,7 +332,7 @@ namespace ArtOfTest.WebAii.Controls.HtmlControls.HtmlAsserts
                 }
             }
 
-            return CompareUtils.StringCompare(expectedValue, styleValue, FindCompareType.Exact);
+            return AssertString(expectedValue, styleValue, StringCompareType.Same, _throwOnFailure);
         }
 
         internal static string GetStyleValue(HtmlControl control, object styleEnum, HtmlStyleType styleType, out bool isColor)
