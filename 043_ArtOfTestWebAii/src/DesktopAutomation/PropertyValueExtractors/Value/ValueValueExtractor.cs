@@ -3,7 +3,7 @@ using System;
 namespace ArtOfTest.WebAii.DesktopAutomation.PropertyValueExtractors.Value
 {
     /// <summary>
-    /// Reports the value pattern text lowercased, so "Hello" is recorded as "hello".
+    /// Reports the value pattern text as the element holds it, case included.
     /// </summary>
     internal class ValueValueExtractor : IPropertyValueExtractor
     {
@@ -12,7 +12,7 @@ namespace ArtOfTest.WebAii.DesktopAutomation.PropertyValueExtractors.Value
         public string ExtractValue(DesktopElement element)
         {
             var pattern = new Patterns.DesktopValuePattern(element);
-            return pattern.Value.ToString().ToLower();
+            return pattern.Value.ToString();
         }
     }
 }
