@@ -200,5 +200,17 @@ namespace ArtOfTest.WebAii.Chromium.Tests
             _browser.NavigateTo(_fixture.AddPage("after.html", "<html><head><title>After</title></head><body></body></html>"));
             Assert.Equal("After", _browser.PageTitle);
         }
+
+        [Fact]
+        public void A_new_tab_whose_page_fails_to_load_answers_the_error_and_the_next_new_tab_still_opens()
+        {
+            // Nothing listens on the port, so the new tab's navigation is refused.
+            BrowserCommand failed = _browser.ExecuteCommand(new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.NotSet, BrowserActionType.OpenNewTab, "http://127.0.0.1:" + ChromiumFixture.FreePort() + "/", null), false, false);
+            Assert.True(failed.InError);
+            Assert.Contains("ERR_CONNECTION_REFUSED", failed.Response);
+
+            BrowserCommand opened = _browser.ExecuteCommand(new BrowserCommand(BrowserCommandType.Action, BrowserInformationType.NotSet, BrowserActionType.OpenNewTab, _fixture.AddPage("tab.html", Form), null), false, false);
+            Assert.False(opened.InError, opened.Response);
+        }
     }
 }

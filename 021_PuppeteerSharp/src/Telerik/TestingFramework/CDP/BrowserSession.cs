@@ -196,12 +196,22 @@ namespace Telerik.TestingFramework.CDP
 
             EventHandler<string> handler = null;
             IPage newPage = null;
+            Exception navigationError = null;
             // The first tab initialized after this subscription is taken as the new page; the
-            // handler removes itself and navigates with no timeout.
+            // handler removes itself and navigates with no timeout. A failed navigation still
+            // completes the request and is thrown to its caller below.
             handler = async (sender, e) =>
             {
                 this.TabInitialized -= handler;
-                await newPage.GoToAsync(url, new NavigationOptions { Timeout = 0 }).ConfigureAwait(false);
+                try
+                {
+                    await newPage.GoToAsync(url, new NavigationOptions { Timeout = 0 }).ConfigureAwait(false);
+                }
+                catch (Exception ex)
+                {
+                    navigationError = ex;
+                }
+
                 this.openNewTabInProgress.SetResult(true);
             };
 
@@ -212,6 +222,10 @@ namespace Telerik.TestingFramework.CDP
             newPage = page;
 
             await this.openNewTabInProgress.Task.ConfigureAwait(false);
+            if (navigationError != null)
+            {
+                throw navigationError;
+            }
         }
 
         /// <summary>
