@@ -87,9 +87,8 @@ namespace Telerik.WebAii.Controls.Html
 
             set
             {
-                // The value goes into the single-quoted script argument as it is, so quotes or
-                // line breaks in it change the call.
-                string method = string.Format("set_html('{0}')", value);
+                // The value is script-string-encoded before it is put inside the quoted script argument.
+                string method = string.Format("set_html('{0}')", HttpUtility.JavaScriptStringEncode(value));
                 CallMethod<string>(method);
             }
         }
@@ -107,7 +106,7 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                string method = string.Format("set_html('{0}')", value);
+                string method = string.Format("set_html('{0}')", HttpUtility.JavaScriptStringEncode(value));
                 CallMethod<string>(method);
             }
         }

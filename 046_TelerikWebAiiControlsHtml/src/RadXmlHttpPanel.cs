@@ -4,6 +4,7 @@ using ArtOfTest.WebAii.Core;
 using ArtOfTest.WebAii.ObjectModel;
 using System;
 using System.Globalization;
+using System.Web;
 
 namespace Telerik.WebAii.Controls.Html
 {
@@ -195,9 +196,8 @@ namespace Telerik.WebAii.Controls.Html
             }
             set
             {
-                // The HTML is placed inside single quotes, so markup containing a single quote or
-                // a line break will not form a valid script.
-                string script = string.Format("set_html('{0}')", value.ToString());
+                // The HTML is script-string-encoded before it is placed inside the single quotes.
+                string script = string.Format("set_html('{0}')", HttpUtility.JavaScriptStringEncode(value.ToString()));
                 this.CallMethod<string>(script);
             }
         }

@@ -23,5 +23,18 @@ namespace Telerik.WebAii.Controls.Html.Tests
 
             Assert.Equal("<b>bold</b>", editor.DecodedHtml);
         }
+
+        [Fact]
+        public void Markup_with_an_apostrophe_and_a_line_break_set_as_html_or_clean_html_is_read_back_as_that_markup()
+        {
+            Open("editor.html", EditorPage);
+            RadEditor editor = _browser.Find.ById<RadEditor>("editor");
+
+            editor.Html = "<p>Ann's\nday</p>";
+            Assert.Equal("<p>Ann's\nday</p>", editor.Html);
+
+            editor.CleanHtml = "<p>Bob's\nday</p>";
+            Assert.Equal("<p>Bob's\nday</p>", editor.CleanHtml);
+        }
     }
 }
