@@ -20,8 +20,8 @@ namespace Telerik.WebAii.Controls.Html
         #region Fields
 
         /// <summary>
-        /// The list fields hold only the latest query result. Every getter except EditedItems
-        /// queries again on each access.
+        /// The list fields hold only the latest query result. Every getter queries again on each
+        /// access.
         /// </summary>
         HtmlFindExpression treeListLocator;
         IndexesCollection selectedIndexes;
@@ -178,21 +178,14 @@ namespace Telerik.WebAii.Controls.Html
             }
         }
 
-        /// <summary>
-        /// Cached after the first call and never cleared here, so edits made later are not seen
-        /// through this property.
-        /// </summary>
         public IList<TreeListDataItem> EditedItems
         {
             get
             {
-                if (this.editedItems == null)
+                this.editedItems = this.FindItems(delegate(TreeListDataItem item)
                 {
-                    this.editedItems = this.FindItems(delegate(TreeListDataItem item)
-                    {
-                        return item.Edited;
-                    });
-                }
+                    return item.Edited;
+                });
 
                 return this.editedItems;
             }
