@@ -86,6 +86,8 @@ namespace Telerik.WebAii.Controls.Html
         /// </summary>
         public void ApplyButtonMobileFormClick()
         {
+            // Reloads the DOM before the apply button is found, so the click acts on current markup.
+            Refresh();
             HtmlControl element = Find.ByCustom(button => button.CssClassAttributeValue.Contains("rtlDone")).As<HtmlButton>();
 
             if (element == null)
@@ -93,9 +95,6 @@ namespace Telerik.WebAii.Controls.Html
                 throw new InvalidOperationException("Apply button of mobile edit form is not available!");
             }
 
-            // Reloads the DOM before clicking apply, so the click acts on current markup. The
-            // element reference was taken before the refresh.
-            Refresh();
             element.MouseClick();
         }
 
