@@ -215,17 +215,17 @@ namespace Telerik.WebAii.Controls.Html
         #region methods
 
         #region FindItemByText
-        public RadMenuItem FindItemByText(string itemText)
+        public RibbonBarApplicationMenuItem FindItemByText(string itemText)
         {
-            return this.FindItem(delegate(RadMenuItem item) { return item.Text == itemText; });
+            return this.FindItem(delegate(RibbonBarApplicationMenuItem item) { return item.Text == itemText; });
         }
         #endregion
         #region FindItem
-        public RadMenuItem FindItem(System.Predicate<RadMenuItem> predicate)
+        public RibbonBarApplicationMenuItem FindItem(System.Predicate<RibbonBarApplicationMenuItem> predicate)
         {
-            // Requires a RadMenu ancestor to initialize its items before the search.
-            this.Parent<RadMenu>().InitializeItems();
-            return this.Find.ByCustom<RadMenuItem>(predicate);
+            // The application menu that holds this item initializes its items before the search.
+            this.Parent<RibbonBarApplicationMenu>().InitializeItems();
+            return this.Find.ByCustom<RibbonBarApplicationMenuItem>(predicate);
         }
 
 
