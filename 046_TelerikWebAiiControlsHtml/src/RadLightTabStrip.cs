@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using ArtOfTest.WebAii.ObjectModel;
 using ArtOfTest.WebAii.Core;
 
@@ -44,7 +45,8 @@ namespace Telerik.WebAii.Controls.Html
                     // The children sit one level below the digit that ends this tab's level class.
                     int nestedLevel = cssClass[cssClass.Length - 1] - '0' + 1;
                     string getAllTabsCommand = "rtsLevel rtsLevel" + nestedLevel.ToString();
-                    HtmlDiv container = this.Parent<RadTabStrip>().Find.ByAttributes("class=~" + getAllTabsCommand).As<HtmlDiv>();
+                    // The container of the next level whose tabs have this tab as their client parent.
+                    HtmlDiv container = this.Parent<RadTabStrip>().Find.AllByAttributes<HtmlDiv>("class=~" + getAllTabsCommand).First(div => div.Find.AllControls<RadLightTab>()[0].CallMethod<bool>("get_parent() === " + this.ClientSideLocator));
 
                     tabList = new List<RadLightTab>(container.Find.AllControls<RadLightTab>());
                 }
@@ -134,7 +136,8 @@ namespace Telerik.WebAii.Controls.Html
                     // The children sit one level below the digit that ends this tab's level class.
                     int nestedLevel = cssClass[cssClass.Length - 1] - '0' + 1;
                     string getAllTabsCommand = "rtsLevel rtsLevel" + nestedLevel.ToString();
-                    HtmlDiv container = this.Parent<RadTabStrip>().Find.ByAttributes("class=~" + getAllTabsCommand).As<HtmlDiv>();
+                    // The container of the next level whose tabs have this tab as their client parent.
+                    HtmlDiv container = this.Parent<RadTabStrip>().Find.AllByAttributes<HtmlDiv>("class=~" + getAllTabsCommand).First(div => div.Find.AllControls<RadTab>()[0].CallMethod<bool>("get_parent() === " + this.ClientSideLocator));
 
                     tabList = new List<RadTab>(container.Find.AllControls<RadTab>());
                 }

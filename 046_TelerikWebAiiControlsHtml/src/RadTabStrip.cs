@@ -101,9 +101,9 @@ namespace Telerik.WebAii.Controls.Html
                     //get the 'uls' that constains this tab children
                     int nestedLevel = int.Parse((this.Parent<HtmlDiv>()).CssClass.Substring(17, 1)) + 1;
                     string getAllTabsCommand = "rtsLevel rtsLevel" + nestedLevel.ToString();
-                    // The child container is found by its class anywhere in the owning strip, and
-                    // the first match is used.
-                    HtmlDiv container = this.Parent<BaseTabStrip>().Find.ByAttributes("class=~"+ getAllTabsCommand).As<HtmlDiv>();
+                    // Of the strip's containers of the next level, the one whose tabs have this tab as
+                    // their client parent is used.
+                    HtmlDiv container = this.Parent<BaseTabStrip>().Find.AllByAttributes<HtmlDiv>("class=~"+ getAllTabsCommand).First(div => div.Find.AllControls<BaseTab>()[0].CallMethod<bool>("get_parent() === " + this.ClientSideLocator));
 
                     tabList = new List<BaseTab>(container.Find.AllControls<BaseTab>());
                 }
