@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Web;
 using ArtOfTest.Common;
 using ArtOfTest.WebAii.Core;
@@ -81,8 +82,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
         {
             get
             {
-                // Position among sibling elements with the same tag. The panel bar's older code
-                // path maps it back through AllPanels.
+                // Position among sibling elements with the same tag.
                 return this.BaseElement.AbsoluteSiblingTagIndex;
             }
         }
@@ -128,7 +128,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
                 // index directly.
                 if (TelerikComponentsVersion < TelerikComponentsVersion.R1_2014)
                 {
-                    PanelBar.ExpandPanelByIndex(PanelIndex);
+                    PanelBar.ExpandPanelByIndex(PanelBar.AllPanels.ToList().FindIndex(panel => panel.BaseElement.Equals(this.BaseElement)));
                 }
                 else
                 {
@@ -147,7 +147,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
             {
                 if (TelerikComponentsVersion < TelerikComponentsVersion.R1_2014)
                 {
-                    PanelBar.CollapsePanelByIndex(PanelIndex);
+                    PanelBar.CollapsePanelByIndex(PanelBar.AllPanels.ToList().FindIndex(panel => panel.BaseElement.Equals(this.BaseElement)));
                 }
                 else
                 {
