@@ -33,10 +33,9 @@ namespace Telerik.TestingFramework.Controls.KendoUI.Angular.PanelBar
         {
             get
             {
-                // Cached on first read and never refreshed, so items that appear after an expand
-                // are missing from the list.
-                if(panels == null)
-                    panels = new List<KendoAngularPanelBarItem>(Find.AllControls<KendoAngularPanelBarItem>());
+                // Found again on every read, so items that appear or disappear after an expand or
+                // collapse are seen.
+                panels = new List<KendoAngularPanelBarItem>(Find.AllControls<KendoAngularPanelBarItem>());
 
                 return panels;
             }
@@ -71,8 +70,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI.Angular.PanelBar
         /// <returns>A list of KendoAngularPanelBarItem elements.</returns>
         public IList<KendoAngularPanelBarItem> FindItems(Predicate<KendoAngularPanelBarItem> predicate)
         {
-            // Searches the live DOM on every call, unlike AllVisiblePanels, so the result can
-            // differ from the cached list.
+            // Searches the live DOM on every call, as AllVisiblePanels does.
             return new List<KendoAngularPanelBarItem>(Find.AllByCustom(predicate));
         }
 
