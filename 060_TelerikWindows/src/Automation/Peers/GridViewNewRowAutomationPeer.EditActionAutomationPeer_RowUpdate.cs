@@ -20,10 +20,15 @@ namespace Telerik.Windows.Automation.Peers
         }
 
         /// <summary>
-        /// Only the base action runs; this peer adds nothing else before or after it.
+        /// Commits the edit on the owning grid before the base action runs.
         /// </summary>
         internal override void Invoke()
         {
+            var ownerRow = OwnerEditPeer.OwnerRow;
+            var dataControl = ownerRow.GridViewDataControl;
+
+            dataControl.CommitEdit();
+
             base.Invoke();
         }
 
