@@ -42,10 +42,12 @@ namespace Telerik.Web.UI.Translators.RadCalendar
             this.selectionType = selectionType;
             this.selectedDate = date;
             this.currentCalendarCulture = currentCalendarCulture;
-            // Sets the recording thread's culture to the calendar's; an unknown culture name
-            // throws here, and the change stays on the thread afterwards.
+            // Sets the recording thread's culture to the calendar's while the descriptor is set up;
+            // an unknown culture name throws here, and the recorder's culture is put back afterwards.
+            CultureInfo recorderCulture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo(this.currentCalendarCulture);
             TargetsCustomControlTypes.Add(ControlName, typeof(RadCalendarHtmlControl));
+            Thread.CurrentThread.CurrentCulture = recorderCulture;
         }
 
         /// <summary>
