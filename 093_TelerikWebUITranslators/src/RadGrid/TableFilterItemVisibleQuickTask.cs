@@ -35,7 +35,7 @@ using ArtOfTest.WebAii.ObjectModel;
 
         public override AutomationDescriptor GetTask()
         {
-            return new TableIsInInsertModeVerificationDescriptor(ControlElement, isFilterItemVisible);
+            return new TableFilterItemVisibleVerificationDescriptor(ControlElement, isFilterItemVisible);
         }
     }
 }
