@@ -39,10 +39,10 @@ namespace Telerik.Web.UI.Translators.RadScheduler
 
         public override AutomationDescriptor GetTask()
         {
-            // The panel type is always RecurrencePanel; the visibility captured in Initialize is
+            // The panel type is always AdvancedControlPanel; the visibility captured in Initialize is
             // the expected value.
             return new AdvancedEditFormPanelsVisibleVerificationDescriptor(this.ControlElement,
-                AdvancedFormPanelType.RecurrencePanel, isVisible);
+                AdvancedFormPanelType.AdvancedControlPanel, isVisible);
         }
 
         public override bool Initialize(Element currentElement)
