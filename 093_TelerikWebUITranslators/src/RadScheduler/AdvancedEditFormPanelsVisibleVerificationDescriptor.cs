@@ -78,14 +78,14 @@ namespace Telerik.Web.UI.Translators.RadScheduler
         }
 
         /// <summary>
-        /// When the advanced form is hidden, nothing is checked and the verification passes.
+        /// When the advanced form is hidden, its panels count as not visible.
         /// </summary>
         public override void Verify(Browser targetBrowser)
         {
             var scheduler = ControlElement.As<RadSchedulerHtmlControl>();
+            bool isPanelVisible = false;
             if (scheduler.AdvancedFormVisible)
             {
-                bool isPanelVisible = false;
                 // A panel type that is not handled leaves the visibility false.
                 switch (panelType)
                 {
@@ -98,15 +98,15 @@ namespace Telerik.Web.UI.Translators.RadScheduler
 
                         break;
                 }
-                // The expected visibility is derived from IsOrIsNot. A mismatch throws with the
-                // expected and actual values.
-                bool verificationResult = IsOrIsNot == SimpleBooleanLogic.Is;
-                if (isPanelVisible != verificationResult)
-                {
-                    throw new VerificationException(targetBrowser, this,
-                        "Scheduler advanced form panel verification failed",
-                        verificationResult.ToString(), isPanelVisible.ToString());
-                }
+            }
+            // The expected visibility is derived from IsOrIsNot. A mismatch throws with the
+            // expected and actual values.
+            bool verificationResult = IsOrIsNot == SimpleBooleanLogic.Is;
+            if (isPanelVisible != verificationResult)
+            {
+                throw new VerificationException(targetBrowser, this,
+                    "Scheduler advanced form panel verification failed",
+                    verificationResult.ToString(), isPanelVisible.ToString());
             }
         }
 
