@@ -6,6 +6,7 @@ using ArtOfTest.Common.Design.Translation;
 using ArtOfTest.WebAii.Chromium.Tests;
 using ArtOfTest.WebAii.ObjectModel;
 using Telerik.WebAii.Design.Translators.Html.Button;
+using Telerik.WebAii.Design.Translators.Html.Dock;
 using Telerik.WebAii.Design.Translators.Html.Rotator;
 using Telerik.WebAii.Design.Translators.Html.ToolTip;
 using Telerik.WebAii.Design.Translators.Html.XmlHttpPanel;
@@ -14,7 +15,7 @@ using Xunit;
 namespace Telerik.WebAii.Design.Translators.Html.Tests
 {
     /// <summary>
-    /// The quick tasks menu over a page whose tooltip, rotator and checked toggle button answer through client objects
+    /// The quick tasks menu over a page whose tooltip, rotator, checked toggle button and dock answer through client objects
     /// that the page stands in for (the tooltip's current one and $find).
     /// </summary>
     [Collection("Chromium")]
@@ -26,13 +27,15 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             "<div id='RadRotator1' class='RadRotator RadRotator_Default'><ul><li>one</li><li>two</li><li>three</li></ul></div>" +
             "<a id='RadButton1' class='RadButton RadButton_Default rbToggleButton' href='#'><span class='rbText'>Save</span></a>" +
             "<div id='RadXmlHttpPanel1' class='RadXmlHttpPanel'></div>" +
+            "<div id='RadDock1' class='RadDock RadDock_Default'></div>" +
             "<script>" +
             "var tip = { get_showCallout: function () { return true; } };" +
             // the framework's page script has its own Telerik object: the tooltip's namespace joins it
             "window.Telerik = window.Telerik || {}; Telerik.Web = { UI: { RadToolTip: { getCurrent: function () { return tip; } } } };" +
             "var clients = { RadRotator1: { get_initialItemIndex: function () { return 2; }, get_currentItemIndex: function () { return 0; } }," +
             " RadButton1: { get_checked: function () { return true; } }," +
-            " RadXmlHttpPanel1: { get_visible: function () { return false; } } };" +
+            " RadXmlHttpPanel1: { get_visible: function () { return false; } }," +
+            " RadDock1: { get_dockZoneID: function () { return 'RadDockZone1'; }, get_title: function () { return 'News'; } } };" +
             "function $find(id) { return clients[id]; }" +
             "</script>" +
             "</body></html>";
@@ -53,6 +56,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
         [InlineData("RadRotator1", typeof(InitialItemIndexQuickTask), "initial item index is '2'.")]
         [InlineData("RadButton1", typeof(ButtonCheckedQuickTask), "RadButton is checked.")]
         [InlineData("RadXmlHttpPanel1", typeof(XmlHttpPanelVisibleQuickTask), "control is not visible.")]
+        [InlineData("RadDock1", typeof(ParentDockZoneIdQuickTask), "The ID of RadDock's ParentDockZone is RadDockZone1.")]
         public void The_translator_offers_the_quick_task_and_its_step_passes_on_the_page(string id, Type taskType, string message)
         {
             Element element = _chromium.Browser.Find.ById(id);

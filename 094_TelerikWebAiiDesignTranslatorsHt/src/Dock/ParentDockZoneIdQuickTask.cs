@@ -22,7 +22,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Dock
 
         public override ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
         {
-            return new TitleVerificationDescriptor(ControlElement, parentDockZoneId);
+            return new ParentDockZoneIdVerificationDescriptor(ControlElement, parentDockZoneId);
         }
 
         /// <summary>
