@@ -1,4 +1,5 @@
 using System;
+using System.CodeDom;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
@@ -88,7 +89,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         public override void Execute(Browser browser)
         {
             EditorSpinBox spinBox = this.ControlElement.As<EditorSpinBox>();
-            spinBox.Click();
+            // The arrow the step recorded is clicked, found by its class inside the spin box.
+            spinBox.Find.ByAttributes<HtmlAnchor>("class=" + (currentAction == EditorSpinBoxActionType.Increase ? EditorConstants.CssEditorSpinBoxIncrease : EditorConstants.CssEditorSpinBoxDecrease)).Click();
         }
         #endregion Over. Execute
 
@@ -96,7 +98,10 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         public override void ToCode()
         {
             base.ToCode();
-            this.InvokeMethod(this.ControlName, typeof(EditorSpinBox), true, "Click");
+            // Generated as <spin box>.Find.ByAttributes<HtmlAnchor>("class=<arrow>").Click(), as Execute clicks it.
+            CodeExpression arrow = new CodeMethodInvokeExpression(new CodeMethodReferenceExpression(new CodePropertyReferenceExpression(CreateElementReference(this.ControlName), "Find"), "ByAttributes", new CodeTypeReference(typeof(HtmlAnchor))),
+                new CodePrimitiveExpression("class=" + (currentAction == EditorSpinBoxActionType.Increase ? EditorConstants.CssEditorSpinBoxIncrease : EditorConstants.CssEditorSpinBoxDecrease)));
+            this.InvokeMethod(arrow, true, "Click");
         }
         #endregion Over. ToCode
         #endregion Over. Methods
