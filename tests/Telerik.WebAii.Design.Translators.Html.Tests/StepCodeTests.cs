@@ -99,6 +99,24 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             Assert.Contains(expected, code);
         }
 
+        public static IEnumerable<object[]> DragsToElement()
+        {
+            yield return new object[] { new ListBox.DragAndDropToElement(), typeof(RadListBoxItem) };
+            yield return new object[] { new TreeView.DragAndDropToElement(), typeof(RadTreeNode) };
+        }
+
+        [Theory]
+        [MemberData(nameof(DragsToElement))]
+        public void A_drag_to_an_element_drops_on_the_recorded_destination(AutomationDescriptor drag, Type controlType)
+        {
+            AddElement(drag, "Apple", controlType);
+            HtmlElements.AddElement(drag, Page, "Pear", "Pear", controlType, "Pear");
+
+            string code = Code(drag);
+
+            Assert.Contains("Pages.Shop.Apple.DragAndDropTo(Pages.Shop.Pear);", code);
+        }
+
         [Fact]
         public void A_menu_orientation_check_asserts_the_menus_orientation()
         {

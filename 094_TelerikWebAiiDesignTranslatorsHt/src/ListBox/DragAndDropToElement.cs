@@ -131,10 +131,10 @@ namespace Telerik.WebAii.Design.Translators.Html.ListBox
         public override void ToCode()
         {
             base.ToCode();
-            // The generated call passes an empty argument list, so the destination item is not
-            // written into the code.
+            // The destination item is the element other than the dragged one (ControlName), as in
+            // Execute.
             InvokeMethod(ControlName, typeof(RadListBoxItem), true,
-                "DragAndDropTo", new object[] { });
+                "DragAndDropTo", new object[] { CreateElementReference(ElementDescriptors.Keys.First(k => k != ControlName)) });
         }
     }
 }

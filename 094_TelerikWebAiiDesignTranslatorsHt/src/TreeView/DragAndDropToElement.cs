@@ -118,9 +118,9 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeView
         {
             base.ToCode();
 
-            // No destination argument is passed here. The generated call relies on the destination
-            // target that was registered under DestinationNodeText.
-            InvokeMethod(ControlName, typeof(RadTreeNode), true, "DragAndDropTo");
+            // The destination node is the element other than the source node (ControlName), as in
+            // Execute.
+            InvokeMethod(ControlName, typeof(RadTreeNode), true, "DragAndDropTo", CreateElementReference(ElementDescriptors.Keys.First(k => k != ControlName)));
         }
 
         #endregion
