@@ -9,6 +9,7 @@ using Telerik.WebAii.Design.Translators.Html.ColorPicker;
 using Telerik.WebAii.Design.Translators.Html.Common;
 using Telerik.WebAii.Design.Translators.Html.Editor;
 using Telerik.WebAii.Design.Translators.Html.Gauge;
+using Telerik.WebAii.Design.Translators.Html.Notification;
 using Telerik.WebAii.Design.Translators.Html.RibbonBar;
 using Telerik.WebAii.Design.Translators.Html.Scheduler;
 using Telerik.WebAii.Design.Translators.Html.Slider;
@@ -91,6 +92,26 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             check.DataBindingExpressions["GaugeType"] = "$(Type)";
 
             Assert.True(check.Verify(Read("GaugeType", GaugeType.Radial)).Passed);
+        }
+
+        public static IEnumerable<object[]> AnimationChecks()
+        {
+            yield return new object[] { new NotificationAnimationVerificationDescriptor { NotificationAnimation = NotificationAnimation.Fade } };
+            yield return new object[] { new NotificationAnimationIsOrIsNotVerificationDescriptor { NotificationAnimation = NotificationAnimation.Fade } };
+        }
+
+        [Theory]
+        [MemberData(nameof(AnimationChecks))]
+        public void A_notification_animation_check_bound_to_a_data_column_expects_the_columns_animation(VerificationDescriptor check)
+        {
+            var table = new DataTable();
+            table.Columns.Add("Animation");
+            table.Rows.Add("Slide");
+            check.Data = table.Rows[0];
+            check.OwnerTest = new Test("Notes", "Notes.tstest") { DataEnabled = true };
+            check.DataBindingExpressions["NotificationAnimation"] = "$(Animation)";
+
+            Assert.True(check.Verify(Read("NotificationAnimation", NotificationAnimation.Slide)).Passed);
         }
     }
 }

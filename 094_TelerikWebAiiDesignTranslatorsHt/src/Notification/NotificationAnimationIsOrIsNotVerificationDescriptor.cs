@@ -117,7 +117,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             NotificationAnimation extractedAnimationValue = dataStore.GetValue<NotificationAnimation>("NotificationAnimation");
-            NotificationAnimation expectedAnimationValue = this.NotificationAnimation;
+            NotificationAnimation expectedAnimationValue = BindData<NotificationAnimation>("NotificationAnimation");
             // Both sides are compared as enum names, so the outcome depends on ToString of the
             // enum rather than its number.
             return GenerateVerificationResult(extractedAnimationValue.ToString(), expectedAnimationValue.ToString());

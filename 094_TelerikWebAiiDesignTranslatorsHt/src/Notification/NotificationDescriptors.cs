@@ -592,12 +592,12 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         /// <param name="dataStore">Store containing all extracted serialized values for the given verification behavior.</param>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            NotificationAnimation expectedValue = dataStore.GetValue<NotificationAnimation>("NotificationAnimation");
-            NotificationAnimation actualValue = NotificationAnimation;
+            NotificationAnimation actualValue = dataStore.GetValue<NotificationAnimation>("NotificationAnimation");
+            NotificationAnimation expectedValue = BindData<NotificationAnimation>("NotificationAnimation");
 
             // Both enums are converted with ToString, so the comparison is between member names,
             // not numeric values.
-            return GenerateVerificationResult(expectedValue.ToString(), actualValue.ToString());
+            return GenerateVerificationResult(actualValue.ToString(), expectedValue.ToString());
         }
 
         /// <summary>

@@ -118,7 +118,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             NotificationLoadType extractedNotificationLoadTypeValue = dataStore.GetValue<NotificationLoadType>("NotificationLoadType");
-            NotificationLoadType expectedNotificationLoadTypeValue = this.NotificationLoadType;
+            NotificationLoadType expectedNotificationLoadTypeValue = BindData<NotificationLoadType>("NotificationLoadType");
             // Both sides are compared as enum names, so the result depends on ToString of the
             // enum, not on its numeric value.
             return GenerateVerificationResult(extractedNotificationLoadTypeValue.ToString(), expectedNotificationLoadTypeValue.ToString());

@@ -102,7 +102,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             NotificationLoadType valueToVerify = dataStore.GetValue<NotificationLoadType>("NotificationLoadType");
-            NotificationLoadType value = this.NotificationLoadType;
+            NotificationLoadType value = BindData<NotificationLoadType>("NotificationLoadType");
 
             // Both sides are compared as enum names, so the string operators act on names, not
             // numeric values.

@@ -117,7 +117,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             NotificationPosition extractedPositionValue = dataStore.GetValue<NotificationPosition>("NotificationPosition");
-            NotificationPosition expectedPositionValue = this.NotificationPosition;
+            NotificationPosition expectedPositionValue = BindData<NotificationPosition>("NotificationPosition");
             // Both sides are compared as enum names, so the result depends on ToString of the
             // enum, not its numeric value.
             return GenerateVerificationResult(extractedPositionValue.ToString(), expectedPositionValue.ToString());

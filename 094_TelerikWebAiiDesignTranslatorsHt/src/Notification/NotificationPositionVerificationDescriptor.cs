@@ -102,7 +102,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             NotificationPosition valueToVerify = dataStore.GetValue<NotificationPosition>("NotificationPosition");
-            NotificationPosition value = this.NotificationPosition;
+            NotificationPosition value = BindData<NotificationPosition>("NotificationPosition");
 
             // Both sides are compared as enum names, so the string operators act on names, not
             // numeric values.

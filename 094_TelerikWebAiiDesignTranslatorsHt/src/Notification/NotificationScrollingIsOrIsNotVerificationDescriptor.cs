@@ -117,7 +117,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             NotificationScrolling extractedScrollingValue = dataStore.GetValue<NotificationScrolling>("NotificationScrolling");
-            NotificationScrolling expectedScrollingValue = this.NotificationScrolling;
+            NotificationScrolling expectedScrollingValue = BindData<NotificationScrolling>("NotificationScrolling");
             // Both sides are compared as enum names, so the result depends on ToString of the
             // enum, not its numeric value.
             return GenerateVerificationResult(extractedScrollingValue.ToString(), expectedScrollingValue.ToString());

@@ -102,7 +102,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Notification
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
             NotificationScrolling valueToVerify = dataStore.GetValue<NotificationScrolling>("NotificationScrolling");
-            NotificationScrolling value = this.NotificationScrolling;
+            NotificationScrolling value = BindData<NotificationScrolling>("NotificationScrolling");
 
             // Both sides are compared as enum names, so the string operators act on names, not
             // numeric values.
