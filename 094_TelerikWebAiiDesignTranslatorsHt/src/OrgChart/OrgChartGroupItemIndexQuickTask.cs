@@ -40,7 +40,7 @@ namespace Telerik.WebAii.Design.Translators.Html.OrgChart
         /// <returns></returns>
         public override ArtOfTest.Common.Design.Extensibility.Descriptors.AutomationDescriptor GetTask()
         {
-            return new OrgChartNodeHierarchicalIndexVerificationDescriptor(ControlElement, nodeIndex); 
+            return new OrgChartGroupItemIndexVerificationDescriptor(ControlElement, ControlElement.As<RadOrgChartGroupItem>().Text, nodeIndex); 
         }
 
         /// <summary>
