@@ -32,12 +32,13 @@ namespace Telerik.WebAii.Design.Translators.Html.PivotGrid
         }
 
         /// <summary>
-        /// Unlike the other constructor, this one registers no custom control type and passes no
-        /// control name to the base.
+        /// Like the other constructor, this one passes the control name to the base and registers
+        /// the custom control type.
         /// </summary>
         public PivotGridFieldUniqueNameVerificationDescriptor()
+          : base("RadPivotField")
         {
-
+            this.TargetsCustomControlTypes.Add("RadPivotField", typeof(PivotGridField));
         }
         #endregion
 
