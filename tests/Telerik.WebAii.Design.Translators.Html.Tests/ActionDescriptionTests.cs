@@ -1,3 +1,6 @@
+using System;
+using System.Threading;
+using Telerik.WebAii.Design.Translators.Html.Calendar;
 using Telerik.WebAii.Design.Translators.Html.Grid;
 using Telerik.WebAii.Design.Translators.Html.ListBox;
 using Xunit;
@@ -28,6 +31,16 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             var action = new GroupItemSortAction(null, "Country", "Desc");
 
             Assert.Contains("'Descending' order of 'Country' groups", action.FriendlyDescription);
+        }
+
+        [Fact]
+        public void A_recorded_date_click_is_described_in_the_calendar_s_culture_and_leaves_the_thread_s_own()
+        {
+            string threadCulture = Thread.CurrentThread.CurrentCulture.Name;
+            var action = new DateSelectionDescriptor(null, CalendarSelectionType.SelectDate, new DateTime(2026, 12, 17), "de-DE");
+
+            Assert.Equal(threadCulture, Thread.CurrentThread.CurrentCulture.Name);
+            Assert.Contains("Select date '17.12.2026'", action.FriendlyDescription);
         }
     }
 }

@@ -157,7 +157,7 @@ namespace Telerik.Web.UI.Translators.RadCalendar
                 switch (SelectionType)
                 {
                     case CalendarSelectionType.SelectDate:
-                        return String.Format("Select date '{0}'", selectedDate.ToShortDateString());
+                        return String.Format("Select date '{0}'", selectedDate.ToString("d", CultureInfo.GetCultureInfo(this.CurrentCulture)));
                     case CalendarSelectionType.ColumnHeaderClick:
                         return String.Format("Column header is clicked on day '{0}'", dayOfWeek);
                     case CalendarSelectionType.RowHeaderClick:

@@ -44,11 +44,13 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
             this.selectionType = selectionType;
             this.selectedDate = date;
             this.currentCalendarCulture = currentCalendarCulture;
-            // Sets the culture of the calling thread, not only this descriptor. A null culture
-            // name throws ArgumentNullException and an unknown one throws
-            // CultureNotFoundException.
+            // Sets the culture of the calling thread while the descriptor is set up, and puts the
+            // recorder's culture back afterwards. A null culture name throws ArgumentNullException
+            // and an unknown one throws CultureNotFoundException.
+            CultureInfo recorderCulture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo(this.currentCalendarCulture);
             this.TargetsCustomControlTypes.Add(this.ControlName, typeof(RadCalendar));
+            Thread.CurrentThread.CurrentCulture = recorderCulture;
         }
 
         /// <summary>
@@ -280,9 +282,8 @@ namespace Telerik.WebAii.Design.Translators.Html.Calendar
                 switch (this.SelectionType)
                 {
                     case CalendarSelectionType.SelectDate:
-                        // Uses the short date pattern of the current thread culture, which the
-                        // date constructor set from the calendar culture.
-                        return string.Format("Select date '{0}'", selectedDate.ToShortDateString());
+                        // Uses the short date pattern of the calendar culture.
+                        return string.Format("Select date '{0}'", selectedDate.ToString("d", CultureInfo.GetCultureInfo(this.CurrentCulture)));
 
                     case CalendarSelectionType.ColumnHeaderClick:
                         return string.Format("Column header is clicked on day '{0}'", dayOfWeek);
