@@ -88,6 +88,17 @@ namespace Telerik.TestingFramework.Controls.KendoUI
         }
 
         /// <summary>
+        /// The panel's position in the panel bar's AllPanels, which the bar's older code path takes.
+        /// </summary>
+        private int AllPanelsIndex
+        {
+            get
+            {
+                return PanelBar.AllPanels.ToList().FindIndex(panel => panel.BaseElement.Equals(this.BaseElement));
+            }
+        }
+
+        /// <summary>
         /// Gets the PanelBar element of this panel.
         /// </summary>
         public KendoPanelBar PanelBar
@@ -128,7 +139,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
                 // index directly.
                 if (TelerikComponentsVersion < TelerikComponentsVersion.R1_2014)
                 {
-                    PanelBar.ExpandPanelByIndex(PanelBar.AllPanels.ToList().FindIndex(panel => panel.BaseElement.Equals(this.BaseElement)));
+                    PanelBar.ExpandPanelByIndex(AllPanelsIndex);
                 }
                 else
                 {
@@ -147,7 +158,7 @@ namespace Telerik.TestingFramework.Controls.KendoUI
             {
                 if (TelerikComponentsVersion < TelerikComponentsVersion.R1_2014)
                 {
-                    PanelBar.CollapsePanelByIndex(PanelBar.AllPanels.ToList().FindIndex(panel => panel.BaseElement.Equals(this.BaseElement)));
+                    PanelBar.CollapsePanelByIndex(AllPanelsIndex);
                 }
                 else
                 {

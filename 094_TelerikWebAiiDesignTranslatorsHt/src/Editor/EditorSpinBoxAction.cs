@@ -82,6 +82,15 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
                 return String.Format("SpinBox Action -> '{0}'", currentAction.ToString()); 
             }
         }
+
+        /// <summary>
+        /// The attributes of the recorded arrow inside the spin box, by the class the translator
+        /// records it by.
+        /// </summary>
+        private String ArrowAttributes
+        {
+            get { return "class=" + (currentAction == EditorSpinBoxActionType.Increase ? EditorConstants.CssEditorSpinBoxIncrease : EditorConstants.CssEditorSpinBoxDecrease); }
+        }
         #endregion Over. Properties
 
         #region Over. Methods
@@ -90,7 +99,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
         {
             EditorSpinBox spinBox = this.ControlElement.As<EditorSpinBox>();
             // The arrow the step recorded is clicked, found by its class inside the spin box.
-            spinBox.Find.ByAttributes<HtmlAnchor>("class=" + (currentAction == EditorSpinBoxActionType.Increase ? EditorConstants.CssEditorSpinBoxIncrease : EditorConstants.CssEditorSpinBoxDecrease)).Click();
+            spinBox.Find.ByAttributes<HtmlAnchor>(ArrowAttributes).Click();
         }
         #endregion Over. Execute
 
@@ -100,7 +109,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Editor
             base.ToCode();
             // Generated as <spin box>.Find.ByAttributes<HtmlAnchor>("class=<arrow>").Click(), as Execute clicks it.
             CodeExpression arrow = new CodeMethodInvokeExpression(new CodeMethodReferenceExpression(new CodePropertyReferenceExpression(CreateElementReference(this.ControlName), "Find"), "ByAttributes", new CodeTypeReference(typeof(HtmlAnchor))),
-                new CodePrimitiveExpression("class=" + (currentAction == EditorSpinBoxActionType.Increase ? EditorConstants.CssEditorSpinBoxIncrease : EditorConstants.CssEditorSpinBoxDecrease)));
+                new CodePrimitiveExpression(ArrowAttributes));
             this.InvokeMethod(arrow, true, "Click");
         }
         #endregion Over. ToCode
