@@ -276,9 +276,8 @@ namespace Telerik.Windows.Documents.FormatProviders
             }
             catch
             {
-                // An export failure stores an empty array, which UpdateDocument loads as a blank
-                // document.
-                this.Bytes = new byte[0];
+                // An export failure leaves Bytes as they were, so the source keeps its last
+                // exported content.
             }
             finally
             {

@@ -402,9 +402,8 @@ namespace Telerik.Windows.Documents.FormatProviders
                 }
                 catch
                 {
-                    // A failed export writes an empty string, which the source then sees as an
-                    // empty document instead of an error.
-                    this.String = "";
+                    // A failed export leaves String as it was, so the source keeps its last
+                    // exported content.
                 }
             }
             finally
