@@ -77,13 +77,13 @@ namespace Telerik.Windows.Base
 
             RadPropertyMetadata metadata = null;
 
-            // Without metadata, an instance of propertyType is created and cast to
-            // RadPropertyMetadata. Any failure becomes InvalidOperationException.
+            // Without metadata, the default value is propertyType's default: a new instance of a
+            // value type, null for a reference type. Any failure becomes InvalidOperationException.
             if (defaultMetadata == null)
             {
                 try
                 {
-                    metadata = (RadPropertyMetadata)Activator.CreateInstance(propertyType);
+                    metadata = new RadPropertyMetadata(propertyType.IsValueType ? Activator.CreateInstance(propertyType) : null);
                 }
                 catch
                 {
