@@ -49,8 +49,8 @@ namespace Telerik.Windows.Controls.TileList.Selection
         }
 
         /// <summary>
-        /// EndSelection is called even when BeginSelection returned false. In that case it closes
-        /// the enclosing caller's batch early and raises that batch's event.
+        /// Does nothing when another batch is already open (BeginSelection returned false), so
+        /// that batch stays open for its owner to close.
         /// </summary>
         internal void SelectAll(IEnumerable items, IEnumerable<Tile> tiles)
         {
@@ -75,9 +75,8 @@ namespace Telerik.Windows.Controls.TileList.Selection
                 }
 
                 this.CreateItemSelectionInfo(selectedItems, new List<object>());
+                this.EndSelection();
             }
-
-            this.EndSelection();
         }
 
         /// <summary>
