@@ -912,11 +912,11 @@ namespace Telerik.Windows.Controls.TreeMap
                 {
                     addedItems.Add(data);
 
-                    // This removes the new item from the live selection list before the events are
-                    // raised, so the remaining items can be reported as removed without listing
-                    // the new one among them.
-                    this.SelectedItemsInternal.Remove(data);
+                    // The remaining items are reported as removed without listing the new one
+                    // among them; the live selection list is left as it is, so a cancelled
+                    // preview keeps it whole.
                     removedItems.AddRange(this.SelectedItemsInternal.Cast<object>());
+                    removedItems.Remove(data);
                 }
                 else
                 {
