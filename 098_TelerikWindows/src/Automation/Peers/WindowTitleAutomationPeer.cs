@@ -46,8 +46,14 @@ namespace Telerik.Windows.Automation.Peers
             {
                 return name;
             }
-            // The element's Name is used when no explicit automation name exists; otherwise the
-            // result is empty.
+            // The caption shown (Title and ApplicationName, as ToString joins them) is used when
+            // no explicit automation name exists, then the element's Name; otherwise the result
+            // is empty.
+            if (this.TitleOwner != null && !string.IsNullOrEmpty(this.TitleOwner.ToString()))
+            {
+                return this.TitleOwner.ToString();
+            }
+
             if (this.TitleOwner != null && !string.IsNullOrEmpty(this.TitleOwner.Name))
             {
                 return this.TitleOwner.Name;
