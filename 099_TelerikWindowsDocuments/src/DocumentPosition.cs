@@ -204,8 +204,8 @@ namespace Telerik.Windows.Documents
         /// </summary>
         private bool locationChangingSuspended = false;
         /// <summary>
-        /// This is set while a structure change is in progress. Location changed is then deferred
-        /// until PresentationChanged fires.
+        /// This is set while a structure change is in progress on a position that tracks edits.
+        /// Location changed is then deferred until PresentationChanged fires.
         /// </summary>
         private bool locationChangedSuspended = false;
         private bool attachedToPresentationChangedEvent = false;
@@ -927,13 +927,13 @@ namespace Telerik.Windows.Documents
 
             RadDocument document = this.documentBox.AssociatedDocument;
             // While the document structure is changing, locations are not final. The event waits
-            // for PresentationChanged.
+            // for PresentationChanged, which only a position that tracks edits listens to; one that
+            // does not is left unsuspended, so its later moves raise the event again.
             if (document.StructureChangeInProgress)
             {
-                this.locationChangedSuspended = true;
-
                 if (this.trackDocumentChangeEvents)
                 {
+                    this.locationChangedSuspended = true;
                     this.AttachPresentationChangedWeakEventHandler();
                 }
 
