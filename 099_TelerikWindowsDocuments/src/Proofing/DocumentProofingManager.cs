@@ -39,8 +39,8 @@ namespace Telerik.Windows.Documents.Proofing
         /// <returns>WordInfo list.</returns>
         public IList<WordInfo> GetIncorrectWordList()
         {
-            // The list is null only before the first update. After that, this returns the cached
-            // result without rescanning.
+            // The list is null before the first update and after GetNextErrorWord. Otherwise, this
+            // returns the cached result without rescanning.
             if (this.incorrectWords == null)
             {
                 this.UpdateIncorrectWordsList();
@@ -284,8 +284,9 @@ namespace Telerik.Windows.Documents.Proofing
         public WordInfo GetNextErrorWord(DocumentPosition fromPosition, DocumentPosition toPosition)
         {
             // This also clears the shared incorrect-word list, so a list returned earlier is
-            // emptied.
+            // emptied; the list is then dropped, so that GetIncorrectWordList scans again.
             this.InitUpdate();
+            this.incorrectWords = null;
 
             // Words never checked and words previously found incorrect are rescanned. Those cached
             // as correct are skipped.
