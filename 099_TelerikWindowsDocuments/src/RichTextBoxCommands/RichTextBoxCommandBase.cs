@@ -215,8 +215,9 @@ namespace Telerik.Windows.Documents.RichTextBoxCommands
         private void radRichTextBox_ActiveDocumentEditorChanged(object sender, ActiveDocumentEditorChangedEventArgs e)
         {
             this.UpdateSectionStyle();
-            // Note-only commands skip the notification here.
-            if (this.SupportedTargets != CommandTargets.Note)
+            // Commands that support every target pass the target checks in CanExecute in any
+            // editor, so they skip the notification here.
+            if (this.SupportedTargets != (CommandTargets.DocumentBody | CommandTargets.HeaderFooter | CommandTargets.Comment | CommandTargets.Note))
             {
                 this.OnCanExecuteChanged();
             }
