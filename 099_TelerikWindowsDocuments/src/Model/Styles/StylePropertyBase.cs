@@ -71,7 +71,9 @@ namespace Telerik.Windows.Documents.Model.Styles
         {
             if (propertyDefinition == this.PropertyDefinition)
             {
-                this.CheckForValueChange(RadValueSource.Style);
+                // A table cell's padding and text alignment take the table style's value as a
+                // parent value, so a change of that style is checked from the parent source.
+                this.CheckForValueChange(RadValueSource.Parent);
             }
         }
 
