@@ -46,9 +46,10 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TreeListView
         {
             DescriptionPropertyReference["sortable"] = "IsSortable";
             DescriptionPropertyReference["resizable"] = "IsResizable";
-            // The phrase "hovered" maps to IsMouseOver, so the sentence wording differs from the
-            // property name.
+            // The phrases "hovered" and "mouse over" (ColumnIsMouseOverQuickTask's) map to
+            // IsMouseOver, so the sentence wording differs from the property name.
             DescriptionPropertyReference["hovered"] = "IsMouseOver";
+            DescriptionPropertyReference["mouse over"] = "IsMouseOver";
             DescriptionPropertyReference["editable"] = "IsEditable";
         }
 
