@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.WebAii.Silverlight;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
+using Telerik.WebAii.Design.Translators.Xaml.RibbonBar;
 using Telerik.WebAii.Design.Translators.Xaml.TreeListView;
 using Xunit;
 
@@ -17,6 +18,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
         public static IEnumerable<object[]> Tasks()
         {
             yield return new object[] { new ColumnIsMouseOverQuickTask(), "radcolumn", true };
+            yield return new object[] { new WindowTitleTextQuickTask(), "windowtitle", "Report - Editor" };
         }
 
         [Theory]

@@ -16,7 +16,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.RibbonBar
         {
             get
             {
-                return "full text";
+                return "text";
             }
         }
 
