@@ -58,7 +58,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         #region Methods
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            HorizontalAlignment expected = this.Value;
+            HorizontalAlignment expected = this.BindData<HorizontalAlignment>("Value");
             HorizontalAlignment actual = dataStore.GetValue<HorizontalAlignment>(this.PropertyName);
             // The expected and actual values are appended to the failure message, e.g. "Expected:
             // 'Left', Actual: 'Stretch'."

@@ -61,7 +61,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         #region Methods
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            Orientation expected = this.Value;
+            Orientation expected = this.BindData<Orientation>("Value");
             Orientation actual = dataStore.GetValue<Orientation>(this.PropertyName);
             string message = string.Format(this.FailureMessage + "\r\nExpected: '{0}', Actual: '{1}'.", expected, actual);
             return new VerificationResult(expected == actual, message);

@@ -58,7 +58,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         #region Methods
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            VerticalAlignment expected = this.Value;
+            VerticalAlignment expected = this.BindData<VerticalAlignment>("Value");
             VerticalAlignment actual = dataStore.GetValue<VerticalAlignment>(this.PropertyName);
             // The expected and actual values are appended to the failure message, e.g. "Expected:
             // 'Top', Actual: 'Center'."

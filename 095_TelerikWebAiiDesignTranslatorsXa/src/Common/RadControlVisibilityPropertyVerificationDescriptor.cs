@@ -60,7 +60,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
         #region Methods
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            Visibility expected = this.Value;
+            Visibility expected = this.BindData<Visibility>("Value");
             Visibility actual = dataStore.GetValue<Visibility>(this.PropertyName);
             string message = string.Format(this.FailureMessage + "\r\nExpected: '{0}', Actual: '{1}'.", expected, actual);
             return new VerificationResult(expected == actual, message);

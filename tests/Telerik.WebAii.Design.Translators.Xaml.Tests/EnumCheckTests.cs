@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Data;
+using ArtOfTest.Common.Design.Extensibility;
+using ArtOfTest.Common.Design.Extensibility.Descriptors;
+using ArtOfTest.WebAii.Design.ProjectModel;
+using ArtOfTest.WebAii.Silverlight;
+using ArtOfTest.WebAii.Silverlight.UI;
+using Telerik.WebAii.Design.Translators.Xaml.Common;
+using Telerik.WebAii.Design.Translators.Xaml.Expander;
+using Telerik.WebAii.Design.Translators.Xaml.TabControl;
+using Xunit;
+
+namespace Telerik.WebAii.Design.Translators.Xaml.Tests
+{
+    /// <summary>
+    /// The checks of an enum property (alignment, orientation, visibility): a check bound to a data column expects
+    /// the column's value.
+    /// </summary>
+    public class EnumCheckTests
+    {
+        public static IEnumerable<object[]> BoundChecks()
+        {
+            yield return new object[] { new ExpanderHeaderHorizontalAlignmentVerification(new FrameworkElement(), HorizontalAlignment.Left, "HorizontalAlignment"), "Right", HorizontalAlignment.Right };
+            yield return new object[] { new ExpanderHeaderVerticalAlignmentVerification(new FrameworkElement(), VerticalAlignment.Top, "VerticalAlignment"), "Bottom", VerticalAlignment.Bottom };
+            yield return new object[] { new TabControlOrientationPropertyVerification(new FrameworkElement(), Orientation.Horizontal, "Orientation", "orientation"), "Vertical", Orientation.Vertical };
+            yield return new object[] { new TabControlVisibilityPropertyVerification(new FrameworkElement(), Visibility.Visible, "Visibility", "visibility"), "Collapsed", Visibility.Collapsed };
+        }
+
+        [Theory]
+        [MemberData(nameof(BoundChecks))]
+        public void An_enum_check_bound_to_a_data_column_expects_the_columns_value(RadControlPropertyVerificationDescriptor check, string column, object actual)
+        {
+            var table = new DataTable();
+            table.Columns.Add("Expected");
+            table.Rows.Add(column);
+            check.Data = table.Rows[0];
+            check.OwnerTest = new Test("Layout", "Layout.tstest") { DataEnabled = true };
+            check.DataBindingExpressions["Value"] = "$(Expected)";
+            var store = new DescriptorValueStore();
+            store.Add(check.PropertyName, actual);
+
+            Assert.True(check.Verify(store).Passed);
+        }
+    }
+}
