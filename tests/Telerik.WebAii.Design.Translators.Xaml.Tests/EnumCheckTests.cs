@@ -1,10 +1,16 @@
+using System.CodeDom;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
+using ArtOfTest.Common.Design.CodeGeneration;
 using ArtOfTest.Common.Design.Extensibility;
 using ArtOfTest.Common.Design.Extensibility.Descriptors;
 using ArtOfTest.WebAii.Design.ProjectModel;
 using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
+using Microsoft.VisualBasic;
+using Telerik.WebAii.Controls.Xaml;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Design.Translators.Xaml.Expander;
 using Telerik.WebAii.Design.Translators.Xaml.TabControl;
@@ -14,7 +20,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
 {
     /// <summary>
     /// The checks of an enum property (alignment, orientation, visibility): a check bound to a data column expects
-    /// the column's value.
+    /// the column's value, and the code it generates for a Visual Basic project compares the values with "=".
     /// </summary>
     public class EnumCheckTests
     {
@@ -40,6 +46,30 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
             store.Add(check.PropertyName, actual);
 
             Assert.True(check.Verify(store).Passed);
+        }
+
+        [Theory]
+        [InlineData(VerificationDescriptorRole.Verification)]
+        [InlineData(VerificationDescriptorRole.Wait)]
+        public void An_enum_check_compares_by_value_in_visual_basic(VerificationDescriptorRole role)
+        {
+            var check = new ExpanderHeaderHorizontalAlignmentVerification(new FrameworkElement(), HorizontalAlignment.Left, "HorizontalAlignment");
+            StepCodeTests.AddElement(check, "Details", typeof(IRadExpander));
+            check.SetRole(role);
+            check.CodeGenLang = CodeGenerationLanguage.VisualBasic;
+            check.TestMethod = new CodeMemberMethod();
+            check.ToCode();
+
+            var writer = new StringWriter();
+            using (var vb = new VBCodeProvider())
+            {
+                foreach (CodeStatement statement in check.TestMethod.Statements)
+                {
+                    vb.GenerateCodeFromStatement(statement, writer, new CodeGeneratorOptions());
+                }
+            }
+
+            Assert.Contains(".HorizontalAlignment = ArtOfTest.WebAii.Silverlight.UI.HorizontalAlignment.Left)", writer.ToString());
         }
     }
 }

@@ -487,7 +487,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
                     return;
                 }
 
-                CodeBinaryOperatorExpression binaryCompare = new CodeBinaryOperatorExpression(src, CodeBinaryOperatorType.IdentityEquality, enumReference);
+                CodeBinaryOperatorExpression binaryCompare = new CodeBinaryOperatorExpression(src, CodeBinaryOperatorType.ValueEquality, enumReference);
                 CodeMethodInvokeExpression expression = new CodeMethodInvokeExpression(methodRef, binaryCompare);
                 this.TestMethod.Statements.Add(expression);
 
@@ -496,7 +496,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Common
             {
                 CodeVariableReferenceExpression varRef = this.GenerateLambdaVariableRef();
                 CodeExpression propExpr = new CodePropertyReferenceExpression(varRef, PropertyName);
-                CodeBinaryOperatorExpression cond = new CodeBinaryOperatorExpression(propExpr, CodeBinaryOperatorType.IdentityEquality, enumReference);
+                CodeBinaryOperatorExpression cond = new CodeBinaryOperatorExpression(propExpr, CodeBinaryOperatorType.ValueEquality, enumReference);
                 CodeExpression lambda = this.GenerateLambdaExpression(varRef, cond);
 
                 // Passing false as the last argument makes the generated wait expect the condition
