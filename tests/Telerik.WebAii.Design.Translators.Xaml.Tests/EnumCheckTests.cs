@@ -11,15 +11,19 @@ using ArtOfTest.WebAii.Silverlight;
 using ArtOfTest.WebAii.Silverlight.UI;
 using Microsoft.VisualBasic;
 using Telerik.WebAii.Controls.Xaml;
+using SchedulerViewType = Telerik.WebAii.Controls.Xaml.Scheduler.SchedulerViewType;
+using Telerik.WebAii.Design.Translators.Xaml.Calendar;
 using Telerik.WebAii.Design.Translators.Xaml.Common;
 using Telerik.WebAii.Design.Translators.Xaml.Expander;
+using Telerik.WebAii.Design.Translators.Xaml.Scheduler;
 using Telerik.WebAii.Design.Translators.Xaml.TabControl;
+using Telerik.WebAii.Design.Translators.Xaml.TileView;
 using Xunit;
 
 namespace Telerik.WebAii.Design.Translators.Xaml.Tests
 {
     /// <summary>
-    /// The checks of an enum property (alignment, orientation, visibility): a check bound to a data column expects
+    /// The checks of an enum property (an alignment, orientation, visibility, click mode, expand direction, display mode, tab position, state or view type): a check bound to a data column expects
     /// the column's value, and the code it generates for a Visual Basic project compares the values with "=".
     /// </summary>
     public class EnumCheckTests
@@ -30,6 +34,13 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Tests
             yield return new object[] { new ExpanderHeaderVerticalAlignmentVerification(new FrameworkElement(), VerticalAlignment.Top, "VerticalAlignment"), "Bottom", VerticalAlignment.Bottom };
             yield return new object[] { new TabControlOrientationPropertyVerification(new FrameworkElement(), Orientation.Horizontal, "Orientation", "orientation"), "Vertical", Orientation.Vertical };
             yield return new object[] { new TabControlVisibilityPropertyVerification(new FrameworkElement(), Visibility.Visible, "Visibility", "visibility"), "Collapsed", Visibility.Collapsed };
+            yield return new object[] { new ExpanderClickModeVerification { Value = ClickMode.Release }, "Press", ClickMode.Press };
+            yield return new object[] { new ExpandeDirectionVerification { Value = ExpandDirection.Down }, "Up", ExpandDirection.Up };
+            yield return new object[] { new ViewDisplayModePropertyVerification(new FrameworkElement(), CalendarDisplayMode.Month, "DisplayMode", "display mode"), "Year", CalendarDisplayMode.Year };
+            yield return new object[] { new TabPositionPropertyVerification(new FrameworkElement(), Position.Top, "TabPosition", "tab position"), "Bottom", Position.Bottom };
+            yield return new object[] { new FluidContentPropertyVerification(new FrameworkElement(), FluidContentControlState.Normal, "State", "state"), "Large", FluidContentControlState.Large };
+            yield return new object[] { new SchedulerPresenterTypePropertyVerification(new FrameworkElement(), SchedulerViewType.Day, "PresenterType", "presenter type"), "Week", SchedulerViewType.Week };
+            yield return new object[] { new SchedulerViewTypePropertyVerification(new FrameworkElement(), SchedulerViewType.Day, "CurrentView", "current view"), "Month", SchedulerViewType.Month };
         }
 
         [Theory]

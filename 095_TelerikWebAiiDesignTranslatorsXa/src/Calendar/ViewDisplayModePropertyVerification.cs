@@ -93,7 +93,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Calendar
 		/// </summary>
 		public override VerificationResult Verify(DescriptorValueStore dataStore)
 		{
-			CalendarDisplayMode expectedValue = this.Value;
+			CalendarDisplayMode expectedValue = this.BindData<CalendarDisplayMode>("Value");
 			CalendarDisplayMode actualValue = dataStore.GetValue<CalendarDisplayMode>(PropertyName);
 
 			// Both values go into the message, for example "Expected: 'Month', Actual: 'Year'.",

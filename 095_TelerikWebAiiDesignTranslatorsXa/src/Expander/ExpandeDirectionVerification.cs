@@ -31,7 +31,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Expander
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            var expectedValue = this.Value;
+            var expectedValue = this.BindData<ExpandDirection>("Value");
             // The actual value is looked up under PropertyName, so the store must have been filled
             // for that same name.
             var actualValue = dataStore.GetValue<ExpandDirection>(this.PropertyName);

@@ -30,7 +30,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Expander
         #region Methods
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            var expectedValue = this.Value;
+            var expectedValue = this.BindData<ClickMode>("Value");
             // Read under PropertyName, so the store must hold a ClickMode for that name, or the
             // typed read fails.
             var actualValue = dataStore.GetValue<ClickMode>(this.PropertyName);

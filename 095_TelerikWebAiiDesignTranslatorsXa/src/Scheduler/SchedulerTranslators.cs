@@ -451,7 +451,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            SchedulerViewType expected = Value;
+            SchedulerViewType expected = BindData<SchedulerViewType>("Value");
             // The value is read back from the store under the property path captured earlier, so
             // PropertyName must match a case in GetValueByProperty.
             SchedulerViewType actual = dataStore.GetValue<SchedulerViewType>(this.PropertyName);
@@ -570,7 +570,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.Scheduler
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            SchedulerViewType expected = Value;
+            SchedulerViewType expected = BindData<SchedulerViewType>("Value");
             SchedulerViewType actual = dataStore.GetValue<SchedulerViewType>(this.PropertyName);
             string detailedFailureMessage = string.Format(FailureMessage + "\r\nExpected: '{0}', Actual: '{1}'.", expected, actual);
             return new VerificationResult(object.Equals(actual, expected), detailedFailureMessage);

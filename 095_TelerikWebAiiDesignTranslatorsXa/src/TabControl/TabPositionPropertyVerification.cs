@@ -77,7 +77,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TabControl
 
         public override ArtOfTest.Common.Design.Extensibility.VerificationResult Verify(ArtOfTest.Common.Design.Extensibility.DescriptorValueStore dataStore)
         {
-            Position expectedValue = Value;
+            Position expectedValue = BindData<Position>("Value");
             // The actual value is read from the stored values under PropertyName, which must be
             // "TabPosition" for GetValueByProperty to have supplied it.
             Position actualValue = dataStore.GetValue<Position>(PropertyName);

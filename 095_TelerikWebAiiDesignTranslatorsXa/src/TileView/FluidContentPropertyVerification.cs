@@ -89,7 +89,7 @@ namespace Telerik.WebAii.Design.Translators.Xaml.TileView
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            FluidContentControlState expectedObj = this.Value;
+            FluidContentControlState expectedObj = this.BindData<FluidContentControlState>("Value");
             FluidContentControlState objValue = dataStore.GetValue<FluidContentControlState>("State");
 
             // For example, it ends with "Expected: 'Normal', Actual: 'Large'." added after the
