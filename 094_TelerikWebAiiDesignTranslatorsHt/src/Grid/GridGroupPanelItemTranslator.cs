@@ -114,7 +114,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                   // the group item is dragged and the the drop point is out of the group panel item rectangle
                   // simply unbind the group item
 
-                  var dragCommandElementText = commandElementType == ElementType.TableCell ? commandElement.InnerText : commandElement.Parent.InnerText;
+                  var dragCommandElementText = commandElementType == ElementType.TableHeader ? commandElement.InnerText : commandElement.Parent.InnerText;
 
                   // to select the group panel control
                   var groupPanelItem = translatorLocatorElement.As<GridGroupPanelItem>();
@@ -142,7 +142,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
       {
          // Ordinal prefix match, so classes such as rgGroupItem followed by other names still
          // count.
-         return element.ElementType == ElementType.TableCell && element.CssClassAttributeValue.StartsWith("rgGroupItem", StringComparison.Ordinal);
+         return element.ElementType == ElementType.TableHeader && element.CssClassAttributeValue.StartsWith("rgGroupItem", StringComparison.Ordinal);
       }
    }
 }

@@ -153,7 +153,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
                   if (groupPanelRectangle.Contains(new Point(dragData.WindowDropPointX, dragData.WindowDropPointY)))
                   {
                      // drag to grouping
-                     var headerText = commandElementType == ElementType.TableCell ? commandElement.InnerText : commandElement.Parent.InnerText;
+                     var headerText = commandElementType == ElementType.TableHeader ? commandElement.InnerText : commandElement.Parent.InnerText;
                      recordedDescriptor = new DragToGroupAction(translatorLocatorElement, headerText.Replace("&nbsp;", " "));
 
                      return true;
@@ -228,7 +228,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
 
       private static bool IsGridTableHeader(Element element)
       {
-         return element.ElementType == ElementType.TableCell && element.CssClassAttributeValue.StartsWith("rgHeader", StringComparison.Ordinal);
+         return element.ElementType == ElementType.TableHeader && element.CssClassAttributeValue.StartsWith("rgHeader", StringComparison.Ordinal);
       }
 
       /// <summary>
@@ -285,7 +285,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Grid
          else
          {
             // A click directly on the header cell selects the column rather than sorting.
-            if (commandElementType == translatorElementType && commandElementType == ElementType.TableCell)
+            if (commandElementType == translatorElementType && commandElementType == ElementType.TableHeader)
             {
                return translatorElement.InnerText.Replace("&nbsp;", " ");
             }

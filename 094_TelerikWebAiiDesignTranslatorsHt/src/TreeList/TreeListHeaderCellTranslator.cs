@@ -326,12 +326,12 @@ namespace Telerik.WebAii.Design.Translators.Html.TreeList
         }
 
         /// <summary>
-        /// True for a td directly inside an rtlHeader row; a null parent gives false instead of an
+        /// True for a th directly inside an rtlHeader row; a null parent gives false instead of an
         /// exception.
         /// </summary>
         private static bool IsTreeListTableHeader(Element element)
         {
-            return element.ElementType == ElementType.TableCell && element.Parent != null &&
+            return element.ElementType == ElementType.TableHeader && element.Parent != null &&
                 element.Parent.ElementType == ElementType.TableRow && element.Parent.CssClassAttributeValue.Contains("rtlHeader");
         }
 
