@@ -15,6 +15,7 @@ using Telerik.WebAii.Design.Translators.Html.Scheduler;
 using Telerik.WebAii.Design.Translators.Html.Slider;
 using Telerik.WebAii.Design.Translators.Html.Spell;
 using Telerik.WebAii.Design.Translators.Html.Splitter;
+using Telerik.WebAii.Design.Translators.Html.ToolBar;
 using Xunit;
 
 namespace Telerik.WebAii.Design.Translators.Html.Tests
@@ -112,6 +113,29 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             check.DataBindingExpressions["NotificationAnimation"] = "$(Animation)";
 
             Assert.True(check.Verify(Read("NotificationAnimation", NotificationAnimation.Slide)).Passed);
+        }
+
+        public static IEnumerable<object[]> BoundChecks()
+        {
+            yield return new object[] { new RadToolBarItemTextVerificationDescriptor { ItemText = "Save" }, "ItemText", "ItemText", "Open" };
+            yield return new object[] { new ChangeValuesVerificationDescriptor { ChangeValue = 1m }, "ChangeValue", "ChangeType", 5m };
+            yield return new object[] { new BoundaryValuesVerificationDescriptor { BoundaryValue = 50m }, "BoundaryValue", "BoundaryType", 100m };
+            yield return new object[] { new SliderSelectionValuesVerificationDescriptor { SelectionValue = 50m }, "SelectionValue", "SelectionType", 100m };
+            yield return new object[] { new SliderValueVerificationDescriptor { SliderValue = 25m }, "SliderValue", "SliderValue", 30m };
+        }
+
+        [Theory]
+        [MemberData(nameof(BoundChecks))]
+        public void A_check_bound_to_a_data_column_expects_the_columns_value(VerificationDescriptor check, string property, string key, object live)
+        {
+            var table = new DataTable();
+            table.Columns.Add("Expected");
+            table.Rows.Add(live.ToString());
+            check.Data = table.Rows[0];
+            check.OwnerTest = new Test("Bound", "Bound.tstest") { DataEnabled = true };
+            check.DataBindingExpressions[property] = "$(Expected)";
+
+            Assert.True(check.Verify(Read(key, live)).Passed);
         }
     }
 }

@@ -119,7 +119,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            Decimal beforeEditBoundary = this.boundary;
+            Decimal beforeEditBoundary = BindData<Decimal>("BoundaryValue");
             Decimal boundary = dataStore.GetValue<Decimal>("BoundaryType");
 
             return new VerificationResult(CompareUtils.NumberCompare((double)boundary, (double)beforeEditBoundary, CompareType), FailureMessage);

@@ -120,7 +120,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            Decimal changeValue = this.change;
+            Decimal changeValue = BindData<Decimal>("ChangeValue");
             Decimal beforeChangeValue = dataStore.GetValue<Decimal>("ChangeType");
 
             return new VerificationResult(CompareUtils.NumberCompare((double)beforeChangeValue, (double)changeValue, CompareType), FailureMessage);

@@ -135,7 +135,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
         /// </summary>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            decimal expectedValue = this.selectedValue;
+            decimal expectedValue = BindData<decimal>("SelectionValue");
             decimal foundValue = dataStore.GetValue<decimal>("SelectionType");
 
             return new VerificationResult(

@@ -84,7 +84,7 @@ namespace Telerik.WebAii.Design.Translators.Html.Slider
 
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            decimal expectedValue = this.SliderValue;
+            decimal expectedValue = BindData<decimal>("SliderValue");
             decimal foundValue = dataStore.GetValue<decimal>("SliderValue");
             // This is exact decimal equality. A step-rounded value such as 25.50 still equals
             // 25.5.

@@ -115,9 +115,9 @@ namespace Telerik.WebAii.Design.Translators.Html.ToolBar
         /// <returns> Returns the results of the verification.</returns>
         public override VerificationResult Verify(DescriptorValueStore dataStore)
         {
-            // The expected string is ItemText for both Is and IsNot; GenerateVerificationResult
-            // applies IsOrIsNot.
-            string expectedValue = ItemText.ToString();
+            // The expected string is ItemText (or the data bound to it) for both Is and IsNot;
+            // GenerateVerificationResult applies IsOrIsNot.
+            string expectedValue = BindData<string>("ItemText");
             string extractedValue = dataStore.GetValue<string>("ItemText");
 
             return GenerateVerificationResult(extractedValue, expectedValue);
