@@ -281,9 +281,19 @@ namespace Telerik.TestStudio.Scheduling.WindowsService
             }
             catch (Exception exc)
             {
-                // An exception here is only logged: IsRunnerWorking stays true and nothing is
-                // published or mailed.
+                // The run ends as the other failure paths end it: a failed result is mailed and
+                // published, and the runner is free again. Without the run (the exception came
+                // before it was read) there is nothing to report.
                 TestStudioSchedulingService.ServiceLog.WriteEntry("The TestList run prepartion failed and execution cannot continue! Error message: " + exc.Message + " StackTrace: " + exc.StackTrace, EventLogEntryType.Error);
+                IsRunnerWorking = false;
+                if (run != null)
+                {
+                    unexpectedRunnerErrorOccurred = true;
+                    GenerateFakeRunResult("The TestList run preparation failed! " + exc.Message);
+                    SendMail(runResult, run.Notification);
+                    PublishToServer(); //Publish a corresponding message to the server
+                    Dispose();
+                }
             }
         }
         /// <summary>
