@@ -90,6 +90,26 @@ namespace ArtOfTest.Runner.Tests
             Assert.Equal("1/2 passed, 1 failed, 0 not run", run.Summary);
         }
 
+        // A runner that saves the run after each step, running the list a second time: the second run holds its own two
+        // results once each (saved into the project, where a run without out= goes).
+        [Fact]
+        public void TestListSavedAfterEachStepRunsAgain()
+        {
+            string resultsFolder = Path.Combine(_fixture.Project, RunResult.ResultsFolderName);
+            CommandLineRunner runner = new CommandLineRunner(null, null, null) { PersistResultForEachStep = true };
+            try
+            {
+                runner.ExecuteTestList(_fixture.ListPath);
+                Assert.Equal((int)ExitCode.HasFails, runner.ExecuteTestList(_fixture.ListPath));
+
+                Assert.Equal("1/2 passed, 1 failed, 0 not run", ReadResult(_fixture.Project).Summary);
+            }
+            finally
+            {
+                Directory.Delete(resultsFolder, true);
+            }
+        }
+
         // A dynamic list as the IDE's dynamic list builder makes it (a condition under the lists' own property name
         // FriendlyName, which the runner's test match names Name) runs the project's tests its filter takes.
         [Fact]

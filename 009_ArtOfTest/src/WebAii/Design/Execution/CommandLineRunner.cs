@@ -26,6 +26,9 @@ namespace ArtOfTest.WebAii.Design.Execution
         private string resultName;
         private string rootFolder;
         private RunResult runResult;
+        // The handlers a list run puts on the execution events; they come off when the run ends.
+        private Action<TestResult> testResultCreated;
+        private Action<AutomationStepResult> stepCompleted;
         private TfsPublishArgs tfsPublishArgs;
         private Settings currentSettings;
         private string paramFilePath;
@@ -504,8 +507,11 @@ namespace ArtOfTest.WebAii.Design.Execution
             // so the presistance mechanism will not save the results for each step
             ExecutionEventsManager.FireEvents = PersistResultForEachStep;
 
-            ExecutionEventsManager.TestResultCreated += tR => runResult.TestResults.Add(tR);
-            ExecutionEventsManager.StepCompleted += sR =>
+            // A run that ended early (a test that could not be loaded) left its handlers on.
+            ExecutionEventsManager.TestResultCreated -= testResultCreated;
+            ExecutionEventsManager.StepCompleted -= stepCompleted;
+            testResultCreated = tR => runResult.TestResults.Add(tR);
+            stepCompleted = sR =>
             {
                 if (!String.IsNullOrEmpty(resultName))
                     runResult.FileName = resultName;
@@ -518,6 +524,8 @@ namespace ArtOfTest.WebAii.Design.Execution
                 runResult.GenerateResultSummary();
                 runResult.SaveToResultFile(resultsFolder, appendTime, true, true, ResultExportFileFormats);
             };
+            ExecutionEventsManager.TestResultCreated += testResultCreated;
+            ExecutionEventsManager.StepCompleted += stepCompleted;
 
             string binaryFolder = CommandLineHelper.GetBinaryFolder(project, projectPath);
 
@@ -732,6 +740,8 @@ namespace ArtOfTest.WebAii.Design.Execution
 
             ExtensionsManager.Current.OnAfterTestListCompleted(runResult);
             runResult = null;
+            ExecutionEventsManager.TestResultCreated -= testResultCreated;
+            ExecutionEventsManager.StepCompleted -= stepCompleted;
 
             if (list.Settings.Web.RecycleBrowser)
             {
