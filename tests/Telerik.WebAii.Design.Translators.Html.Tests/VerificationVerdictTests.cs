@@ -82,39 +82,6 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             Assert.Equal(passed, check.Verify(Read("SelectedColor", read)).Passed);
         }
 
-        [Fact]
-        public void A_gauge_type_check_bound_to_a_data_column_expects_the_columns_type()
-        {
-            var table = new DataTable();
-            table.Columns.Add("Type");
-            table.Rows.Add("Radial");
-            var test = new Test("Gauges", "Gauges.tstest") { DataEnabled = true };
-            var check = new GaugeTypeIsOrIsNotVerificationDescriptor { GaugeType = GaugeType.Linear, Data = table.Rows[0], OwnerTest = test };
-            check.DataBindingExpressions["GaugeType"] = "$(Type)";
-
-            Assert.True(check.Verify(Read("GaugeType", GaugeType.Radial)).Passed);
-        }
-
-        public static IEnumerable<object[]> AnimationChecks()
-        {
-            yield return new object[] { new NotificationAnimationVerificationDescriptor { NotificationAnimation = NotificationAnimation.Fade } };
-            yield return new object[] { new NotificationAnimationIsOrIsNotVerificationDescriptor { NotificationAnimation = NotificationAnimation.Fade } };
-        }
-
-        [Theory]
-        [MemberData(nameof(AnimationChecks))]
-        public void A_notification_animation_check_bound_to_a_data_column_expects_the_columns_animation(VerificationDescriptor check)
-        {
-            var table = new DataTable();
-            table.Columns.Add("Animation");
-            table.Rows.Add("Slide");
-            check.Data = table.Rows[0];
-            check.OwnerTest = new Test("Notes", "Notes.tstest") { DataEnabled = true };
-            check.DataBindingExpressions["NotificationAnimation"] = "$(Animation)";
-
-            Assert.True(check.Verify(Read("NotificationAnimation", NotificationAnimation.Slide)).Passed);
-        }
-
         public static IEnumerable<object[]> BoundChecks()
         {
             yield return new object[] { new RadToolBarItemTextVerificationDescriptor { ItemText = "Save" }, "ItemText", "ItemText", "Open" };
@@ -122,6 +89,9 @@ namespace Telerik.WebAii.Design.Translators.Html.Tests
             yield return new object[] { new BoundaryValuesVerificationDescriptor { BoundaryValue = 50m }, "BoundaryValue", "BoundaryType", 100m };
             yield return new object[] { new SliderSelectionValuesVerificationDescriptor { SelectionValue = 50m }, "SelectionValue", "SelectionType", 100m };
             yield return new object[] { new SliderValueVerificationDescriptor { SliderValue = 25m }, "SliderValue", "SliderValue", 30m };
+            yield return new object[] { new GaugeTypeIsOrIsNotVerificationDescriptor { GaugeType = GaugeType.Linear }, "GaugeType", "GaugeType", GaugeType.Radial };
+            yield return new object[] { new NotificationAnimationVerificationDescriptor { NotificationAnimation = NotificationAnimation.Fade }, "NotificationAnimation", "NotificationAnimation", NotificationAnimation.Slide };
+            yield return new object[] { new NotificationAnimationIsOrIsNotVerificationDescriptor { NotificationAnimation = NotificationAnimation.Fade }, "NotificationAnimation", "NotificationAnimation", NotificationAnimation.Slide };
         }
 
         [Theory]
